@@ -1,0 +1,11 @@
+namespace Pelrobex.Scripting.Common.Model
+{
+    /// <summary>
+    /// Lets functions in a set be saved or removed.
+    /// </summary>
+    public interface IEditableFunctions
+    {
+        void AddSave(IFunction function);
+        void Delete(IFunction function);
+    }
+}

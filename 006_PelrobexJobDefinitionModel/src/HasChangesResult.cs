@@ -1,0 +1,12 @@
+using Pelrobex.Data.Model.Metadata;
+
+namespace Pelrobex.JobDefinition.Model
+{
+    public class HasChangesResult
+    {
+        /// <summary>
+        /// Reports only whether changes exist, not what they are.
+        /// </summary>
+        public bool HasChanges { get; set; }
+    }
+}

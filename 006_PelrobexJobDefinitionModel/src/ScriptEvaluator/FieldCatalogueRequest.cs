@@ -1,0 +1,13 @@
+using Pelrobex.Data.Model.Json;
+
+namespace Pelrobex.JobDefinition.Model.ScriptEvaluator;
+
+public class FieldCatalogueRequest
+{
+    public string? TransformHash { get; set; }
+
+    /// <summary>
+    /// Scopes the catalogue to one record of the transform.
+    /// </summary>
+    public string? RecordId { get; set; }
+}

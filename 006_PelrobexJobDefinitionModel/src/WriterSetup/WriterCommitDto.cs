@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Pelrobex.Data.Model.Json;
+
+namespace Pelrobex.JobDefinition.Model.WriterSetup;
+
+public class WriterCommitDto
+{
+    /// <summary>
+    /// Flags set from the writer's capabilities and read by the caller, not edited through this
+    /// shape.
+    /// </summary>
+    public bool SupportsCommitNoData { get; set; }
+
+    public bool SupportsCommittableTransaction { get; set; }
+
+    public List<string>? CommittableTransactionIds { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Pelrobex.IManWebUI
+{
+    public partial class DescriptionControl
+    {
+        protected global::System.Web.UI.WebControls.TextBox DescriptionTextBox;
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using Pelrobex.InternalServices.Client;
+using System.Web;
+
+namespace Pelrobex.IManWebUI
+{
+  public class HttpContextUserAuthorizationProvider : IClientAuthenticationHeaderProvider
+  {
+    private const string AUTHORIZATION_HEADER = "Authorization";
+    private const string BEARER_PREFIX = "Bearer ";
+
+    public string AuthorizationHeader { 
+      get
+      {
+        // Every occurrence of "Bearer " is stripped, not only a leading one; this is null when the
+        // header is absent.
+        return HttpContext.Current.Request?.Headers[AUTHORIZATION_HEADER]?.Replace(BEARER_PREFIX, string.Empty);
+      }
+    }
+  }
+
+}

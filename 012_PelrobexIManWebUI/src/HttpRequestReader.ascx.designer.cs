@@ -1,0 +1,34 @@
+namespace Pelrobex.IManWebUI
+{
+    public partial class HttpRequestReader
+    {
+        protected global::Pelrobex.IManWebUI.Controls.TranformModelSignalerCtl TranformModelSignaler;
+        protected global::Pelrobex.IManWebUI.TransformIdControl TransformIdControl;
+        protected global::Pelrobex.IManWebUI.DescriptionControl DescriptionControl;
+        protected global::Pelrobex.IManWebUI.TransformPriority TransformPriorityControl;
+        protected global::System.Web.UI.WebControls.Panel EndpointPanel;
+        protected global::System.Web.UI.WebControls.DropDownList EndpointDD;
+        protected global::System.Web.UI.UpdatePanel ButtonUpdatePanel;
+        protected global::System.Web.UI.WebControls.Button RefreshPreviewButton;
+        protected global::System.Web.UI.WebControls.Button SaveChangesButton;
+        protected global::System.Web.UI.WebControls.Button CloseButton;
+        protected global::System.Web.UI.UpdatePanel TransactionUpdatePanel;
+        protected global::System.Web.UI.WebControls.Panel TransactionControlsPanel;
+        protected global::System.Web.UI.WebControls.TextBox TransactionIdTextBox;
+        protected global::System.Web.UI.WebControls.RegularExpressionValidator TranIdRegExValidator;
+        protected global::System.Web.UI.UpdatePanel FieldMappingGridUpdatePanel;
+        protected global::Syncfusion.Web.UI.WebControls.Grid.Grouping.GridGroupingControl FieldMappingGrid;
+        protected global::Pelrobex.IManWebUI.SaveCallBackControl DestructiveChangesSaveCallBack;
+        protected global::System.Web.UI.UpdatePanel FldMapButtonUpdatePanel;
+        protected global::System.Web.UI.WebControls.Button FldMapRefreshBtn;
+        protected global::System.Web.UI.WebControls.Button FldMapSaveBtn;
+        protected global::System.Web.UI.WebControls.Button FldMapCloseBtn;
+        protected global::Pelrobex.IManWebUI.AuditControl AuditControl;
+        protected global::System.Web.UI.UpdatePanel AuditUpdatePanel;
+        protected global::System.Web.UI.WebControls.Button AuditRefreshBtn;
+        protected global::System.Web.UI.WebControls.Button AuditSaveBtn;
+        protected global::System.Web.UI.WebControls.Button AuditCloseBtn;
+        protected global::Pelrobex.IManWebUI.PreviewGridControl PreviewGridControl;
+        protected global::Pelrobex.IManWebUI.SaveCallBackControl ErrorReport;
+    }
+}

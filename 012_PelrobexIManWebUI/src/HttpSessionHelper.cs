@@ -1,0 +1,65 @@
+using System.Web;
+using System.Web.SessionState;
+using Pelrobex.JobDefinition;
+
+namespace Pelrobex.IManWebUI
+{
+  /// <summary>
+  /// Transform-scoped overloads prefix the key with the transform's hash and a dash; a null
+  /// transform gives a key that starts with just "-".
+  /// </summary>
+  internal class HttpSessionHelper
+  {
+    public static void SetSessionVariable(string name, object value)
+    {
+      SetSessionVariablePrivate(HttpContext.Current.Session, name, value);
+    }
+
+    public static void SetSessionVariable(TransformDefinition tfmDef, string name, object value)
+    {
+      SetSessionVariablePrivate(HttpContext.Current.Session, SessionKey(tfmDef, name), value);
+    }
+
+    public static object GetSessionVariable(string name)
+    {
+      return GetSessionVariablePrivate(HttpContext.Current.Session, name);
+    }
+
+    public static object GetSessionVariable(TransformDefinition tfmDef, string name)
+    {
+      return GetSessionVariablePrivate(HttpContext.Current.Session, SessionKey(tfmDef, name));
+    }
+
+    public static void RemoveSessionVariable(string name)
+    {
+      HttpContext.Current.Session.Remove(name);
+    }
+
+    public static void RemoveSessionVariable(TransformDefinition tfmDef, string name)
+    {
+      HttpContext.Current.Session.Remove(SessionKey(tfmDef, name));
+    }
+
+    private static void SetSessionVariablePrivate(HttpSessionState state, string name, object value)
+    {
+      // HttpSessionState.Add replaces any existing value under the same key.
+      state.Add(name, value);
+    }
+
+    private static object GetSessionVariablePrivate(HttpSessionState state, string name)
+    {
+      // Returns null when there is no session, for example in a request that has session state
+      // disabled.
+      if (state != null && state[name] != null)
+      {
+        return state[name];
+      }
+      return null;
+    }
+
+    private static string SessionKey(TransformDefinition tfmDef, string name)
+    {
+      return (tfmDef?.HashCode ?? string.Empty) + "-" + name;
+    }
+  }
+}

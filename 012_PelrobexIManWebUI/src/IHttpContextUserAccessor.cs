@@ -1,0 +1,11 @@
+using System.Security.Claims;
+
+namespace Pelrobex.IManWebUI;
+
+public interface IHttpContextUserAccessor
+{
+    /// <summary>
+    /// Returns the claims principal of the current user.
+    /// </summary>
+    ClaimsPrincipal GetUser();
+}

@@ -1,0 +1,9 @@
+namespace Pelrobex.IManWebUI
+{
+    public partial class OmitHeader
+    {
+        protected global::System.Web.UI.WebControls.Panel OmitHeaderPanel;
+
+        protected global::System.Web.UI.WebControls.CheckBox OmitHeaderCheckBox;
+    }
+}

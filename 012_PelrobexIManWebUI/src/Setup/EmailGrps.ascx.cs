@@ -1,0 +1,22 @@
+using System;
+using System.Web.UI;
+using Pelrobex.Utils;
+
+namespace Pelrobex.IManWebUI.Setup
+{
+    public class EmailGrps : UserControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        protected void Page_PreRender(object sender, EventArgs e)
+        {
+            ResourceHelper.RegisterClientScript(this,
+                "/jscript/Managers/EmailGroupManager.js", true);
+
+            ScriptManager.RegisterStartupScript(this, typeof(EmailGrps),
+                ClientID + Guid.NewGuid(), "new EmailGroupManager().init();", true);
+        }
+    }
+}

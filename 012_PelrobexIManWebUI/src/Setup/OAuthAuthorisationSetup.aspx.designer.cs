@@ -1,0 +1,11 @@
+namespace Pelrobex.IManWebUI.Setup
+{
+    public partial class OAuthAuthorisationSetup
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::System.Web.UI.ScriptManager PageScriptManager;
+
+        protected global::System.Web.UI.UpdatePanel AuthBtnUpdatePanel;
+    }
+}

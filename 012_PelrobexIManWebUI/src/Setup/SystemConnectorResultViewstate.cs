@@ -1,0 +1,24 @@
+using System;
+using Pelrobex.Data.Repository.SystemConnectors;
+
+namespace Pelrobex.IManWebUI.Setup
+{
+    [Serializable]
+    public class SystemConnectorAuthViewstateModel
+    {
+        public Guid RequestId { get; set; }
+
+        public SystemConnectorDto SystemConnector { get; set; }
+    }
+    public class ConnectorAuthorisationModel
+    {
+        private const string VIEWSTATE_VAR_SYS_AUTH_ID = "SystemConnectorAuthorisation";
+
+        public static SystemConnectorAuthViewstateModel Instance
+        {
+            get => (SystemConnectorAuthViewstateModel)HttpSessionHelper.GetSessionVariable(VIEWSTATE_VAR_SYS_AUTH_ID);
+
+            set => HttpSessionHelper.SetSessionVariable(VIEWSTATE_VAR_SYS_AUTH_ID, value);
+        }
+    }
+}

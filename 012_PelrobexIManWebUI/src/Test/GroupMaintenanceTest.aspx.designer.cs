@@ -1,0 +1,13 @@
+namespace Pelrobex.IManWebUI.Test
+{
+    public partial class GroupMaintenanceTest
+    {
+        protected global::System.Web.UI.WebControls.Label ValueLbl;
+
+        protected global::System.Web.UI.WebControls.PlaceHolder DynUIPlaceholder;
+
+        protected global::System.Web.UI.WebControls.Button DynUIBtn;
+
+        protected global::System.Web.UI.WebControls.Label DynUIValue;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Pelrobex.IManWebUI
+{
+    public partial class TransformPriority
+    {
+        protected global::System.Web.UI.WebControls.Panel PriorityControlPanel;
+
+        protected global::System.Web.UI.WebControls.DropDownList PriorityDropDown;
+    }
+}

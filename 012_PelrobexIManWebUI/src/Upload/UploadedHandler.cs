@@ -1,0 +1,3 @@
+namespace Pelrobex.IManWebUI.Upload
+{
+}

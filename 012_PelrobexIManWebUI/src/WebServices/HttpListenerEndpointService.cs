@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using System.ServiceModel.Activation;
+using System.Threading.Tasks;
+using MediatR;
+using Pelrobex.Data.Repository.HttpListenerEndpoints;
+using Pelrobex.IManWebUI.WebServices.Interfaces;
+using CustomPropertySets = Pelrobex.Data.Repository.CustomPropertySets;
+
+namespace Pelrobex.IManWebUI.WebServices
+{
+    [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Required), ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    public class HttpListenerEndpointService : IHttpListenerEndpointService
+    {
+        private readonly IMediator _mediator;
+
+        public HttpListenerEndpointService(IMediator mediator)
+        {
+            _mediator = mediator;
+        }
+
+        public async Task<IEnumerable<HttpListenerEndpointDto>> GetHttpListenerEndpoints()
+        {
+            IEnumerable<HttpListenerEndpointDto> endpoints = await _mediator.Send(new GetAllRequest()).ConfigureAwait(false);
+            return endpoints;
+        }
+
+        public async Task<HttpListenerEndpointDto> AddOrUpdateHttpListenerEndpoint(HttpListenerEndpointDto endpoint)
+        {
+            HttpListenerEndpointDto updatedEndpoint = await _mediator.Send(new AddUpdateCommand(endpoint)).ConfigureAwait(false);
+            return updatedEndpoint;
+        }
+        public async Task<bool> DeleteHttpListenerEndpoint(string httpListenerEndpointId)
+        {
+            bool successful = await _mediator.Send(new DeleteCommand(httpListenerEndpointId)).ConfigureAwait(false);
+            return successful;
+        }
+        public async Task<IEnumerable<KeyValuePair<int, string>>> GetCustomPropertySets(string httpListenerEndpointId)
+        {
+            if (!string.IsNullOrWhiteSpace(httpListenerEndpointId))
+            {
+                HttpListenerEndpointDto endpoint = await _mediator.Send(new GetByIdRequest(httpListenerEndpointId)).ConfigureAwait(false);
+
+                bool isEnabled = await IsCustomPropertySetIdDdEnabled(endpoint);
+                if (!isEnabled)
+                {
+                    CustomPropertySets.CustomPropertySetDto result = await _mediator.Send(
+                        new CustomPropertySets.GetByIdRequest(endpoint.CustomPropertySetId.Value, false)).ConfigureAwait(false);
+                    return new List<KeyValuePair<int, string>> {new KeyValuePair<int, string>(result.CustomPropertySetId, result.Name)};
+                }
+            }
+            IList<CustomPropertySets.CustomPropertySetDto> propertySets =
+                await _mediator.Send(new CustomPropertySets.GetAllRequest()).ConfigureAwait(false);
+
+            return propertySets.Select(s => new KeyValuePair<int, string>(s.CustomPropertySetId, s.Name)).ToList();
+        }
+        public async Task<bool> IsUniqueRoute(IsUniqueRouteDto isUniqueRouteDto)
+        {
+            bool result = await _mediator.Send(new IsRouteUniqueRequest(isUniqueRouteDto)).ConfigureAwait(false);
+            return result;
+        }
+        private async Task<bool> IsCustomPropertySetIdDdEnabled(HttpListenerEndpointDto endpoint)
+        {
+            bool result = await
+                 _mediator.Send(new CanCustomPropertySetChangeRequest(endpoint.HttpListenerEndpointId)).ConfigureAwait(false);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pelrobex.IManWebUI.Workflow
+{
+    public class DocumentAttachmentMenuList
+    {
+        public string[] MenuItems { get; set; }
+    }
+}

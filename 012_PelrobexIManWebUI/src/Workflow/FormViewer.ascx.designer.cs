@@ -1,0 +1,7 @@
+namespace Pelrobex.IManWebUI.Workflow
+{
+    public partial class FormViewer
+    {
+        protected global::Microsoft.Reporting.WebForms.ReportViewer ReportViewer;
+    }
+}

@@ -1,0 +1,21 @@
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Pelrobex.InternalServices.DataService
+{
+    public class PeriodicTimerWrapper : IPeriodicTimer
+    {
+        readonly PeriodicTimer _periodicTimer;
+
+        public PeriodicTimerWrapper(PeriodicTimer periodicTimer)
+        {
+            _periodicTimer = periodicTimer;
+        }
+              
+        public async Task<bool> WaitForNextTickAsync(CancellationToken cancellationToken)
+        {
+            var b = await _periodicTimer.WaitForNextTickAsync(cancellationToken);
+            return b;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Pelrobex.Data.Transform.HttpListener.Interchange;
+using System.Threading.Tasks;
+
+namespace Pelrobex.Data.Transform.HttpListener.Transform
+{
+    [TransformCoordinatorProcessorMode(designMode: true)]
+    public class DesignTransformCoordinator : ITransformCoordinatorProcessor
+    {
+        private readonly MessageQueueHttpClient _queueClient;
+   
+        public DesignTransformCoordinator(MessageQueueHttpClient queueClient)
+        {        
+            _queueClient = queueClient;
+        }
+
+        /// <summary>
+        /// Sends the context to the job's queue and waits for the reply on the same job id; the
+        /// returned context is the reply, not the one passed in.
+        /// </summary>
+        public async Task<IHttpListenerContext<string>> Process(System.Net.Http.HttpRequestMessage request, ConcreteHttpListenerContext httpListenerContext)
+        {           
+            // The send is not awaited, so it must finish queuing before the reply can arrive.
+            _queueClient.Send(httpListenerContext, httpListenerContext.HttpListenerEndpoint.JobId);
+            IHttpListenerContext<string> context = await _queueClient.GetReplyMessage(httpListenerContext.HttpListenerEndpoint.JobId);
+
+            return context;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pelrobex.Utils.Mail
+{
+    public class BaseUrlProvider
+    {
+        public string BaseUrl { get; set; }
+    }
+}

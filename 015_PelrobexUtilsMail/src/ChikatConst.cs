@@ -1,0 +1,7 @@
+namespace Pelrobex.Utils.Mail
+{
+    internal class ChikatConst
+    {
+        public const string LIC_KEY = @"<CHILKAT_UNLOCK_CODE>";
+    }
+}

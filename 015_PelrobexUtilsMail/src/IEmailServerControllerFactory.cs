@@ -1,0 +1,13 @@
+using Pelrobex.Log;
+
+namespace Pelrobex.Utils.Mail
+{
+	/// <summary>
+	/// Creates a receiving controller for the server identified by popServerId, passing the tracer
+	/// through.
+	/// </summary>
+	public interface IEmailServerControllerFactory
+	{
+		IEmailServerController CreateEmailServerController(string popServerId, ITracerSlim tracer);
+	}
+}

@@ -1,0 +1,10 @@
+namespace Pelrobex.Connectors.Intacct
+{
+    /// <summary>
+    /// Supplies the base service URL for requests.
+    /// </summary>
+    public interface IBaseUrlProvider
+    {
+        string Url { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Syncfusion.Web.Forms.Grouping 
+{
+	internal class AssemblyInfo : Syncfusion.GroupingWebAssembly
+	{
+	}
+}

@@ -1,0 +1,34 @@
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using MediatR;
+using NHibernate.Linq;
+using Pelrobex.Data.Model.CustomPropertySets;
+
+namespace Pelrobex.Data.Repository.CustomPropertySets
+{
+    // ReSharper disable once UnusedMember.Global
+    internal class GetByIdHandler : IRequestHandler<GetByIdRequest, CustomPropertySetDto>
+    {
+        private readonly HibernateRepository _repository;
+
+        public GetByIdHandler(HibernateRepository repository)
+        {
+            _repository = repository;
+        }
+
+        /// <summary>
+        /// Id 0 skips the query. Properties are mapped only when the request asks for them.
+        /// </summary>
+        public async Task<CustomPropertySetDto> Handle(GetByIdRequest request, CancellationToken cancellationToken)
+        {
+            CustomPropertySet cs = null;
+            if (request.CustomPropertySetId != 0)
+            {
+                cs = await _repository.Query<CustomPropertySet>().Where(c => c.CustomPropertySetId == request.CustomPropertySetId).FirstOrDefaultAsync();
+            }
+
+            return CustomPropertySetMapper.Build(cs, request.IncludeProperties);
+        }
+    }
+}

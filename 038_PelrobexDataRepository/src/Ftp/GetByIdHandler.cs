@@ -1,0 +1,37 @@
+using MediatR;
+using Pelrobex.Data.Repository.Devices;
+using Pelrobex.Data.Repository.DeviceTypes;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Pelrobex.Data.Repository.Locations;
+
+namespace Pelrobex.Data.Repository.Ftp
+{
+    internal class GetByIdHandler : IRequestHandler<GetByIdRequest, Model.Ftp.FtpDto>
+    {
+        private readonly HibernateRepository _repository;
+
+        public GetByIdHandler(HibernateRepository repository)
+        {
+            _repository = repository;
+        }
+
+        /// <summary>
+        /// An empty Id skips the lookup and leaves the server null, which is then passed straight
+        /// to the mapper.
+        /// </summary>
+        public async Task<Model.Ftp.FtpDto> Handle(GetByIdRequest request, CancellationToken cancellationToken)
+        {
+            FTPServer ftpServer = null;
+            if (!String.IsNullOrEmpty(request.FtpServerId))
+            {
+                ftpServer = await _repository
+                    .Retrieve<FTPServer>(request.FtpServerId, true);
+            }
+
+            return FtpServerMapper.Build(ftpServer);
+        }
+
+    }
+}

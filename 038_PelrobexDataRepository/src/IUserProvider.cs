@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Pelrobex.Data.Repository
+{
+    public interface IUserProvider
+    {
+        string UserId { get; }
+        List<string> Role { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Pelrobex.Data.Repository.Lookups
+{
+    public enum RoleType
+    {
+        Security = 1,
+        Lookup = 2
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pelrobex.Data.Repository.OM
+{
+    public interface IDeletableEntity
+    {
+        void ResetId();
+    }
+}

@@ -1,0 +1,53 @@
+using Pelrobex.Data.Model.SchedulingOptions;
+
+namespace Pelrobex.Data.Repository.SchedulingOptions
+{
+    /// <summary>
+    /// Copies the two fields between the stored options row and its transfer form.
+    /// </summary>
+    public static class SchedulingOptionsMapper
+    {
+        public static SchedulingOptionsDto Build(ScheduleOpts schedulingOption)
+        {
+            return new SchedulingOptionsDto
+            {
+                Id = schedulingOption.Id,
+                PauseSchedules = schedulingOption.PauseSchedules,
+            };
+        }
+       
+        public static ScheduleOpts Build(SchedulingOptionsDto schedulingOption)
+        {
+            return new ScheduleOpts
+            {
+                Id = schedulingOption.Id,
+                PauseSchedules = schedulingOption.PauseSchedules
+            };
+        }
+
+        /// <summary>
+        /// Overwrites the tracked row in place and returns that same instance, so the session keeps
+        /// tracking it.
+        /// </summary>
+        public static ScheduleOpts Build(SchedulingOptionsDto schedulingOption, ScheduleOpts schedulingOptionDb)
+        {
+            schedulingOptionDb.Id = schedulingOption.Id;
+            schedulingOptionDb.PauseSchedules = schedulingOption.PauseSchedules;
+  
+            return schedulingOptionDb;
+        }
+        
+        /// <summary>
+        /// Currently sets the same fields as the in-place Build overload.
+        /// </summary>
+        public static ScheduleOpts BuildForOAuthUpdate(SchedulingOptionsDto schedulingOption, ScheduleOpts schedulingOptionDb)
+        {
+            schedulingOptionDb.Id = schedulingOption.Id;
+            schedulingOptionDb.PauseSchedules = schedulingOption.PauseSchedules;
+
+            return schedulingOptionDb;
+        }
+        
+        
+    }
+}

@@ -1,0 +1,35 @@
+namespace Pelrobex.Data.Repository.WebBehaviours
+{
+    using System.Threading;
+    using System.Threading.Tasks;
+    using MediatR;
+    using Pelrobex.Utils.Entities;
+    
+    /// <summary>
+    /// Resolved by MediatR for GetWebBehaviourByIdRequest; the Options on the request are not read
+    /// here.
+    /// </summary>
+    internal class GetWebBehaviourByIdHandler : IRequestHandler<GetWebBehaviourByIdRequest, WebBehaviourDto>
+    {
+        private readonly HibernateRepository _repository;
+        
+        /// <summary>
+        /// Initializes a new instance of the <see cref="GetWebBehaviourByIdHandler"/> class.
+        /// </summary>
+        /// <param name="repository">The repository<see cref="HibernateRepository"/>.</param>
+        public GetWebBehaviourByIdHandler(HibernateRepository repository)
+        {
+            _repository = repository;
+        }
+        
+        public async Task<WebBehaviourDto> Handle(GetWebBehaviourByIdRequest request, CancellationToken cancellationToken)
+        {
+            // The id is passed straight through; what comes back for an unknown id depends on the
+            // repository.
+            WebserviceBehaviour behaviour = await _repository.Retrieve<WebserviceBehaviour>(request.WebserviceBehaviourId);
+            // Whatever the repository returned, including a missing record, is handed to the
+            // mapper unchanged.
+            return WebBehaviourMapper.Build(behaviour);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Pelrobex.Data.Repository.WebBehaviours
+{
+    public enum GetWebBehaviourOptions
+    {
+        None = 0,
+        Authentication = 1
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using Pelrobex.Resources;
+
+namespace ImanAdminConsole
+{
+    /// <summary>
+    /// Creates the Sample SageCRM Extract Job
+    /// </summary>
+    internal class SampleSageCRMExtractJob : SampleJobCreator
+    {
+        private const String JOB_RESOURCE = "SAMSAGECRMEX.xml";
+        private const String WRITE_TRANSFORM = "Write";
+
+        public override void CreateSampleDefinition()
+        {
+            var jobDef = GetJobDefinitionResource(JOB_RESOURCE);
+            // The "Write" transform must exist in the resource XML; its output directory is
+            // pointed at the shared OutputData folder, creating it if needed.
+            jobDef.TransformDefinition(WRITE_TRANSFORM).IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, CreateOutputDataDirectory());
+            SaveDefinition(jobDef);
+        }
+    }
+}

@@ -1,0 +1,165 @@
+using Pelrobex.Data.Transform;
+using Pelrobex.Resources;
+using System;
+
+namespace Pelrobex.Connectors.SagePay
+{
+    /// <summary>
+    /// Sends one Release request per record of a 'Release' job. It disposes the wrapper it is given
+    /// along with itself.
+    /// </summary>
+    class Release : ISagePayTransaction, IDisposable
+    {
+        #region Local Members
+
+        // members local to our class that are customised for our needs
+        private eTransformErrorAction _errAction;               //  what we do when couldn't submit an order
+        private TransactionIterator _iterator;                  //  our interator to access all our data values for a 'Post'
+        private string _transformId;                            //  our transform id
+        private eERPUpdateOperation _updateOperation;           //  what we is trying to do with our data, for 'Release' we wouldn't use
+                                                                //  this field
+        private SagePayWrapper _wrapper;                        //  our wrapper provides access to the Sage Pay Apis
+        #endregion
+
+        #region Public Methods
+        /// <summary>
+        /// Must run before CreateTransactions, which uses the iterator and wrapper unchecked. The
+        /// update operation is kept but never read here.
+        /// </summary>
+        public void Initialise(string transformId, TransactionIterator iterator, eERPUpdateOperation updateOperation,
+                               eTransformErrorAction errorAction, SagePayWrapper wrapper)
+        {
+            // initialise our local class members for our various post types, we do this as our transaction
+            // details are dependent on the 'Post' sections value within the job XML
+
+            // store our transform name
+            _transformId = transformId;
+            // set our iterator, access 'Post' v ery little outside of here
+            _iterator = iterator;
+            // store what we are going to do if we encounter erros within our 'Post'
+            _errAction = errorAction;
+            // since we are using an abstract class for all our types can save the update operation, this 
+            // allows us to expand in the future to use other forms of transaction types
+            _updateOperation = updateOperation;
+            // stores our wrapper object that provide the cotnext in which are api operate,
+            // this then gives us access to all the important bits and pieces we need for our
+            // communication to the end point
+            _wrapper = wrapper;
+        }
+
+        /// <summary>
+        /// An empty iterator sends nothing. Only the first record's id is compared, and a mismatch
+        /// throws before anything is audited or sent.
+        /// </summary>
+        public void CreateTransactions()
+        {
+            // if we have some data, check it before processing
+            if (_iterator.EOF == false)
+            {
+                // reset our pointer
+                _iterator.MoveFirst();
+
+                // double check to make sure we have the right transaction type
+                string transactionId;
+
+                transactionId = _iterator.Item().TransactionId;
+                if (transactionId != "Release")
+                    throw new Exception(string.Format(SagePayRsrc.INVALID_ENTRY_TRAN_ID, transactionId, "Release"));
+            }
+
+            // process each of our entries
+            while (_iterator.Read())
+            {
+                // get our current transaction
+                Transaction transaction = _iterator.Item();
+
+                // notify that we are going to process a transaction
+                _wrapper.AuditController.OnProcess(_transformId, transaction);
+
+                // now create the SagePay transaction
+                CreateEntry(transaction);
+            }
+        }
+
+        /// <summary>
+        /// Always throws, so records go through CreateTransactions.
+        /// </summary>
+        public void Post()
+        {
+            throw new NotSupportedException();
+        }
+        #endregion
+
+        #region Internal Auxiliary
+        private void CreateEntry(Transaction transaction)
+        {
+            // create our request structure
+            RequestMessage request = _wrapper.GenerateRequest(MessageType.Post);
+            // No TxType field is read, so every record is sent as Release.
+            request.TransactionType = SagePayImportType.Release;
+
+            // get our vendor code value
+            string code;
+
+            // we need to set our vendor code, it must be unique!!!
+            code = transaction.GetValueNullReturn("VendorTxCode") as string;
+            // Thrown outside the try, so a missing or empty code skips LogError and ends the run
+            // under any error action.
+            if (string.IsNullOrEmpty(code))
+                throw new SagePayException(string.Empty, string.Empty, SagePayRsrc.VENDOR_TRAN_CODE_EMPTY);
+            request.MerchantReference = code;
+
+            // this will now set our properties using our class properties over any fields
+            _wrapper.SetFields(request, transaction);
+
+            // OnInsert runs only when RunTransaction returns without throwing.
+            try
+            {
+                // do the transaction from user entered components, it also wotnts the 
+                // context of the whole transaction for reporting
+                ReplyMessage response = _wrapper.RunTransaction(request, transaction);
+
+                // notify wer have inserted a new element
+                _wrapper.AuditController.OnInsert(_transformId, transaction);
+            }
+            catch (Exception ex)
+            {
+                /// log the exception to our file, this call might throw another exception and hide the 
+                // origianl issue with the entry, but we still need to log it to our file
+                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.Release)));
+
+                // Anything but ABORT swallows the logged error. OnInsert is skipped for this
+                // record and the next one is processed.
+                switch (_errAction)
+                {
+                    case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                        throw;
+                }
+            }
+        }
+        #endregion
+
+        #region "Dispose"
+        public void Dispose()
+        {
+            Dispose(true);
+            // Stops the finalizer running for an object already cleaned up.
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// The finalizer passes false, so the wrapper is released only through Dispose.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+                _wrapper.Dispose();
+        }
+
+        ~Release()
+        {
+            Dispose(false);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,188 @@
+using Pelrobex.Data.Transform;
+using Pelrobex.Resources;
+using System;
+
+namespace Pelrobex.Connectors.SagePay
+{
+    /// <summary>
+    /// Sends Repeat requests for a 'Repeat' job. Both Repeat and Repeat3D TxType values go out as
+    /// Repeat, and the wrapper it is given is disposed with it.
+    /// </summary>
+    class Repeat : ISagePayTransaction, IDisposable
+    {
+        #region Local Members
+
+        // members local to our class that are customised for our needs
+        private eTransformErrorAction _errAction;               //  what we do when couldn't submit an order
+        private TransactionIterator _iterator;                  //  our interator to access all our data values for a 'Post'
+        private string _transformId;                            //  our transform id
+        private eERPUpdateOperation _updateOperation;           //  what we is trying to do with our data,  for 'Repeat' we wouldn't
+                                                                //  use this field
+        private SagePayWrapper _wrapper;                        //  our wrapper provides access to the Sage Pay Apis
+        #endregion
+
+        #region Public Methods
+        /// <summary>
+        /// Must run before CreateTransactions, which uses the iterator and wrapper unchecked. The
+        /// update operation is kept but never read here.
+        /// </summary>
+        public void Initialise(string transformId, TransactionIterator iterator, eERPUpdateOperation updateOperation,
+                               eTransformErrorAction errorAction, SagePayWrapper wrapper)
+        {
+            // initialise our local class members for our various post types, we do this as our transaction
+            // details are dependent on the 'Post' sections value within the job XML
+
+            // store our transform name
+            _transformId = transformId;
+            // set our iterator, access 'Post' v ery little outside of here
+            _iterator = iterator;
+            // store what we are going to do if we encounter erros within our 'Post'
+            _errAction = errorAction;
+            // since we are using an abstract class for all our types can save the update operation, this 
+            // allows us to expand in the future to use other forms of transaction types
+            _updateOperation = updateOperation;
+            // stores our wrapper object that provide the cotnext in which are api operate,
+            // this then gives us access to all the important bits and pieces we need for our
+            // communication to the end point
+            _wrapper = wrapper;
+        }
+
+        /// <summary>
+        /// An empty iterator sends nothing. Only the first record's id is compared, and a mismatch
+        /// throws before anything is audited or sent.
+        /// </summary>
+        public void CreateTransactions()
+        {
+            // if we have some data, check it before processing
+            if (_iterator.EOF == false)
+            {
+                // reset our pointer
+                _iterator.MoveFirst();
+
+                // double check to make sure we have the right transaction type
+                string transactionId;
+
+                transactionId = _iterator.Item().TransactionId;
+                if (transactionId != "Repeat")
+                    throw new Exception(string.Format(SagePayRsrc.INVALID_ENTRY_TRAN_ID, transactionId, "Repeat"));
+            }
+
+            // process each of our entries
+            while (_iterator.Read())
+            {
+                // get our current transaction
+                Transaction transaction = _iterator.Item();
+
+                // notify that we are going to process a transaction
+                _wrapper.AuditController.OnProcess(_transformId, transaction);
+
+                // now create the SagePay transaction
+                CreateEntry(transaction);
+            }
+        }
+
+        /// <summary>
+        /// Always throws, so records go through CreateTransactions.
+        /// </summary>
+        public void Post()
+        {
+            throw new NotSupportedException();
+        }
+        #endregion
+
+        #region Internal Auxiliary
+        /// <summary>
+        /// TxType is checked first and VendorTxCode second. Both throw outside the try, so they
+        /// skip LogError and end the run under any error action.
+        /// </summary>
+        private void CreateEntry(Transaction transaction)
+        {
+            // create our request structure
+            RequestMessage request = _wrapper.GenerateRequest(MessageType.Post);
+
+            // determine what kind of transaction type
+            string txType;
+
+            // determine our entry type
+            txType = transaction.GetValueNullReturn("TxType") as string;
+            var importType = SagePayWrapper.ConvertTxTypeToEnum(txType);
+
+            // Only Repeat and Repeat3D are accepted, and any other TxType throws.
+            switch (importType)
+            {
+                // valid types for this underlying transaction type
+                case SagePayImportType.Repeat:
+                // Repeat3D is sent as a plain Repeat and logged under the Repeat name as well.
+                case SagePayImportType.Repeat3D:
+                    {
+                        // by convention we only support the 'repeat' type
+                        request.TransactionType = SagePayImportType.Repeat;
+
+                        // get our vendor code value
+                        string code;
+
+                        // we need to set our vendor code, it must be unique!!!
+                        code = transaction.GetValueNullReturn("VendorTxCode") as string;
+                        if (string.IsNullOrEmpty(code))
+                            throw new SagePayException(string.Empty, string.Empty, SagePayRsrc.VENDOR_TRAN_CODE_EMPTY);
+                        request.MerchantReference = code;
+
+                        // this will now set our properties using our class properties over any fields
+                        _wrapper.SetFields(request, transaction);
+
+                        // OnInsert runs only when RunTransaction returns without throwing.
+                        try
+                        {
+                            // do the transaction from user entered components, it also wotnts the 
+                            // context of the whole transaction for reporting
+                            ReplyMessage response = _wrapper.RunTransaction(request, transaction);
+
+                            // notify wer have inserted a new element
+                            _wrapper.AuditController.OnInsert(_transformId, transaction);
+                        }
+                        catch (Exception ex)
+                        {
+                            /// log the exception to our file, this call might throw another exception and hide the 
+                            // origianl issue with the entry, but we still need to log it to our file
+                            _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.Repeat)));
+
+                            // Anything but ABORT swallows the logged error, skips OnInsert and
+                            // moves to the next record.
+                            switch (_errAction)
+                            {
+                                case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                                    throw;
+                            }
+                        }
+                    }
+                    break;
+                default:
+                    throw new SagePayException(string.Empty, string.Empty, string.Format(SagePayRsrc.INVALID_TRANSACTION_TYPE_FOR_UNDERLYING_TX, txType));
+            }
+        }
+        #endregion
+
+        #region "Dispose"
+        public void Dispose()
+        {
+            // Stops the finalizer running for an object already cleaned up.
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// The finalizer passes false, so the wrapper is released only through Dispose.
+        /// </summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposing)
+                _wrapper.Dispose();
+        }
+
+        ~Repeat()
+        {
+            Dispose(false);
+        }
+        #endregion
+    }
+}

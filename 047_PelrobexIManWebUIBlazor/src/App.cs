@@ -1,0 +1,13 @@
+using System;
+using Microsoft.AspNetCore.Components;
+
+namespace Pelrobex.IManWebUI.Blazor
+{
+    public class App : ComponentBase
+    {
+        /// <summary>
+        /// Null until assigned; only this class and subclasses can reach it.
+        /// </summary>
+        protected Exception Exception { get; set; }
+    }
+}

@@ -1,0 +1,39 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
+
+namespace Pelrobex.IManWebUI.Blazor.Components;
+
+public partial class ActionButton : ComponentBase
+{
+    [Parameter]
+    public EventCallback OnClick { get; set; }
+
+    [Parameter]
+    public string ButtonText { get; set; }
+
+    [Parameter]
+    public string IconName { get; set; }
+
+    [Parameter]
+    public bool Enabled { get; set; }
+
+    [Parameter]
+    public string CssClass { get; set; }
+
+    [Parameter]
+    public string ImagePath { get; set; }
+
+    [Inject]
+    private IJSRuntime JSRuntime { get; set; }
+
+    /// <summary>
+    /// A disabled button swallows clicks rather than relying on markup to block them.
+    /// </summary>
+    private async Task Click()
+    {
+        if (Enabled)
+        {
+            await OnClick.InvokeAsync();
+        }
+    }
+}

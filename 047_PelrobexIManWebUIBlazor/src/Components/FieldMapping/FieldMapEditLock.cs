@@ -1,0 +1,13 @@
+namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
+
+/// <summary>
+/// Only exposes a lock flag and a change notification; nothing shown here sets the flag.
+/// </summary>
+public sealed class FieldMapEditLock
+{
+	private bool _locked;
+
+	public event Action? Changed;
+
+	public bool IsLocked => _locked;
+}

@@ -1,0 +1,10 @@
+namespace Pelrobex.IManWebUI.Blazor.Components;
+
+/// <summary>
+/// Picker is the mode for choosing a path, as against Full browsing.
+/// </summary>
+public enum FileSystemBrowseMode
+{
+    Full,
+    Picker,
+}

@@ -1,0 +1,12 @@
+using Microsoft.AspNetCore.Components;
+
+namespace Pelrobex.IManWebUI.Blazor.Components;
+
+/// <summary>
+/// Holds the text for a help tooltip.
+/// </summary>
+public class HelpTip : ComponentBase
+{
+    [Parameter]
+    public string Text { get; set; }
+}

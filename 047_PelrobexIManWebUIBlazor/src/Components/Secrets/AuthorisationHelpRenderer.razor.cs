@@ -1,0 +1,13 @@
+namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
+{
+    using Microsoft.AspNetCore.Components;
+    using System;
+
+    public class AuthoriseMessage : ComponentBase
+    {
+        private string? message;
+
+        [Parameter]
+        public String? Message { get => message; set => message = value; }
+    }
+}

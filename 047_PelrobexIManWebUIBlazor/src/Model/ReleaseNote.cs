@@ -1,0 +1,24 @@
+namespace Pelrobex.IManWebUI.Blazor.Model
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// One release's notes, grouped into breaking changes, enhancements and fixes, each a list of
+    /// issue-numbered items.
+    /// </summary>
+    public class ReleaseNote
+    {
+        public string MajorVersion { get; set; }
+        public string MinorVersion { get; set; }
+        public string Date { get; set; }
+        public List<ReleaseNoteItem> BreakingChanges { get; set; }
+        public List<ReleaseNoteItem> Enhancements { get; set; }
+        public List<ReleaseNoteItem> Fixes { get; set; }
+    }
+
+    public class ReleaseNoteItem
+    {
+        public string IssueNo { get; set; }
+        public string Description { get; set; }
+    }
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Components;
+using Pelrobex.IManWebUI.Blazor.Components;
+using Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
+using Pelrobex.IManWebUI.Blazor.Store.FieldMapUseCase;
+using Pelrobex.JobDefinition.FieldMaps;
+using Pelrobex.JobDefinition.Model;
+using Syncfusion.Blazor.Inputs;
+
+namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
+
+/// <summary>
+/// Base class for editors that work with the shared field-mapping grid
+/// (<see cref="FieldMappingGrid"/>).
+/// </summary>
+public abstract partial class FieldMapEditorBase : TransformEditorBase
+{
+    #region Fluxor projections
+
+    /// <summary>
+    /// This component's entry in <see cref="FieldMapState"/>.
+    /// </summary>
+    protected FieldMapEntry? FieldMapSlot => this.State.Value.Entries.GetValueOrDefault(this.InstanceKey);
+
+    /// <summary>
+    /// The field map being edited. Persist with <see cref="PersistFieldMap"/> after edits.
+    /// </summary>
+    protected FieldMapDto? FieldMap { get; private set; }
+    protected string? SelectedRecordId { get; private set; }
+    protected List<RecordOption> Records { get; set; } = [];
+    protected List<FieldMappingRow>? GridRows { get; private set; }
+    protected List<FieldMapColumnDto> Columns { get; private set; } = [];
+    protected FieldMapCapabilities Capabilities { get; set; } = null!;
+
+    /// <summary>
+    /// Default capability flags for derived editors.
+    /// </summary>
+    protected virtual FieldMapCapabilities DefaultCapabilities => new() { CanAddRows = true, CanRemoveRows = true, CanReorderRows = true, CanEditColumnsPerRow = false };
+
+    /// <summary>
+    /// Whether rows that have no matching field may be added when a batch is saved.
+    /// </summary>
+    protected virtual bool AllowRowAdditions => true;
+
+    protected FieldMappingGrid? BatchGrid { get; set; }
+
+    /// <summary>
+    /// The currently selected record's mapping DTO.
+    /// </summary>
+    protected virtual FieldMapRecordDto? SelectedRecord => this.FieldMap?.GetRecord(this.SelectedRecordId ?? string.Empty);
+
+    #endregion
+
+    #region Row-reorder handler
+
+    /// <summary>
+    /// Rebuilds the selected record's fields in the grid's new order, then persists.
+    /// Fields with no matching row are kept at the end.
+    /// </summary>
+    /// <param name="ordered">Grid rows in their new on-screen order.</param>
+    protected void OnRowsReordered(IReadOnlyList<FieldMappingRow> ordered)
+    {
+        // Nothing is done when no record is selected or it has no field list.
+        FieldMapRecordDto? selected = this.SelectedRecord;
+        if (selected?.Fields is null) return;
+
+        List<FieldMapFieldDto> source = selected.Fields;
+        List<FieldMapFieldDto> reordered = new(source.Count);
+        foreach (FieldMappingRow row in ordered)
+        {
+            // A row tagged through ForeignData wins; otherwise the name and Position must match
+            // exactly, case-sensitive.
+            FieldMapFieldDto? match = source.FirstOrDefault(f =>
+                (f.ForeignData is FieldMappingRow stamped && ReferenceEquals(stamped, row)) ||
+                (string.Equals(f.Name, row.FieldName, StringComparison.Ordinal)
+                    && string.Equals(f.Start, row.Properties.GetValueOrDefault("Position"), StringComparison.Ordinal)));
+
+            // Each field is added at most once, even when two rows match it. For example,
+            // duplicate name and Position pairs all resolve to the first match.
+            if (match is not null && !reordered.Contains(match)) reordered.Add(match);
+        }
+        // Fields with no row are added after the ordered ones in their old order, so reordering
+        // never drops a field.
+        foreach (FieldMapFieldDto leftover in source)
+            if (!reordered.Contains(leftover)) reordered.Add(leftover);
+
+        selected.Fields = reordered;
+
+        this.PersistFieldMap();
+    }
+
+    #endregion
+
+    #region Batch-edit modal
+
+    /// <summary>
+    /// Copies the rows committed by the batch-edit grid back into the selected record's
+    /// fields, rebuilds the grid rows and persists.
+    /// </summary>
+    /// <param name="rows">The committed FieldMappingRow list.</param>
+    protected void OnBatchSaved(IReadOnlyList<FieldMappingRow> rows)
+    {
+        FieldMapRecordDto? selected = this.SelectedRecord;
+        if (selected is null) return;
+
+        // A null field list is handled as empty, so every row counts as new.
+        List<FieldMapFieldDto> existing = selected.Fields ?? new List<FieldMapFieldDto>();
+        List<FieldMapFieldDto> updated = new(rows.Count);
+
+        foreach (FieldMappingRow row in rows)
+        {
+            // Matches only by name and Position, unlike reorder, which also checks the ForeignData
+            // tag; the first duplicate wins.
+            FieldMapFieldDto? match = existing.FirstOrDefault(f =>
+                string.Equals(f.Name, row.FieldName, StringComparison.Ordinal) &&
+                string.Equals(f.Start, row.Properties.GetValueOrDefault("Position"), StringComparison.Ordinal));
+
+            // When additions are not allowed, rows with no matching field are dropped and are not
+            // saved.
+            if (match is null && !this.AllowRowAdditions) continue;
+
+            FieldMapFieldDto field = match ?? new FieldMapFieldDto();
+            // The row is prepared before it is copied, so the copy sees the prepared values.
+            this.PrepareRowForSave(row);
+            this.CopyRowToField(row, field);
+            updated.Add(field);
+        }
+
+        // Fields with no committed row are dropped, unlike in reorder.
+        selected.Fields = updated;
+
+        // Rows are rebuilt before persisting so the grid shows the new field objects.
+        this.RebuildGridRows();
+
+        this.PersistFieldMap();
+    }
+
+    #endregion
+
+    #region Batch commit
+
+    /// <summary>
+    /// Returns true when the batch grid has unsaved edits or the field map differs from
+    /// the stored entry.
+    /// </summary>
+    /// <returns>True when there are pending changes; otherwise false.</returns>
+    protected bool HasJournalableState()
+    {
+        // Unsaved grid edits count as pending even when the map equals the stored entry.
+        if (this.BatchGrid?.BatchDirty == true) return true;
+        // False when there is no stored snapshot; != is whatever equality FieldMapDto defines.
+        return this.FieldMapSlot?.Current is { } snap && this.FieldMap != snap;
+    }
+
+    /// <summary>
+    /// Saves any unsaved batch-grid edits.
+    /// </summary>
+    /// <returns>True when a batch was saved; false when there was nothing to save.</returns>
+    protected async Task<bool> CommitBatchAndJournalAsync()
+    {
+        // Returns false without saving when there is no grid or it is not dirty.
+        if (this.BatchGrid is null || !this.BatchGrid.BatchDirty) return false;
+        await this.BatchGrid.SaveBatchAsync();
+        return true;
+    }
+
+    #endregion
+}

@@ -1,0 +1,24 @@
+using System.Linq;
+using Microsoft.AspNetCore.Components;
+using Pelrobex.IManWebUI.Blazor.Components;
+using Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
+using Pelrobex.JobDefinition.Model;
+using Pelrobex.IManWebUI.Blazor.Store.FieldMapUseCase;
+
+namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
+
+/// <summary>
+/// Field-mapping edit form for the fixed-width reader.
+/// </summary>
+public class FixedWidthReaderFieldEditForm : FieldMappingEditFormBase
+{
+    #region Properties
+
+    /// <summary>Position read from the row's properties.</summary>
+    private int Position => Int.Get(this.Row?.Properties, "Position");
+
+    /// <summary>Length read from the row's properties.</summary>
+    private int Length => Int.Get(this.Row?.Properties, "Length");
+
+    #endregion
+}

@@ -1,0 +1,87 @@
+using Microsoft.AspNetCore.Components;
+using Microsoft.JSInterop;
+using Pelrobex.IManWebUI.Blazor.Store.EditUseCase;
+using Pelrobex.IManWebUI.Blazor.Store.EditLookupKeyDefinitionUseCase;
+using Fluxor.Blazor.Web.Components;
+using Fluxor;
+
+namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.TieredLookup;
+
+public partial class TieredLookupFunctionMaterialisation
+    : FluxorComponent
+{
+    private const string TO_COPY_TEXT = "Copy";
+    private const string COPIED_TEXT = "Copied!";
+    private string _functionText;
+    private IState<EditState> _editState;
+    private IState<EditLookupKeyDefinitionState> _editLookupKeyDefinitionState;
+    private IJSRuntime _jsRuntime;
+
+    [Inject] protected IState<EditState> EditState { get; set; } = null!;
+    [Inject] protected IState<EditLookupKeyDefinitionState> EditLookupKeyDefinitionState { get; set; } = null!;
+    [Inject] public IJSRuntime JSRuntime { get; set; } = null!;
+
+    protected string CopyButtonText { get; set; } = TO_COPY_TEXT;
+
+    /// <summary>
+    /// Rebuilt on every read, so it always reflects the current state.
+    /// </summary>
+    protected string MaterialisedFunction => CreateMaterialisedFunction();
+
+    protected override void OnInitialized()
+    {
+        base.OnInitialized();
+        // Lets the view update after the lookup key definition changes, which a plain state
+        // subscription might not trigger.
+        SubscribeToAction<LookupKeyDefinitionStateSetAction>(OnLookupKeyDefinitionStateSet);
+    }
+
+    protected override Task OnAfterRenderAsync(bool firstRender)
+    {
+        // The function can only be built once a lookup table exists. Before that, the display is
+        // left unchanged.
+        if (EditState.Value.LookupTable != null)
+        {
+            UpdateFunctionDisplay();
+        }
+        
+        return base.OnAfterRenderAsync(firstRender);
+    }
+
+    private void OnLookupKeyDefinitionStateSet(LookupKeyDefinitionStateSetAction action)
+    {
+        if (EditState.Value.LookupTable != null)
+        {
+            UpdateFunctionDisplay();
+            // The action handler runs outside the normal render cycle, so a render has to be
+            // requested explicitly.
+            StateHasChanged();
+        }
+    }
+
+    protected async Task CopyToClipboard()
+    {
+        try
+        {
+            // The browser clipboard API can reject the write, for example when permission is
+            // missing or the page is not focused. That rejection arrives here as a JSException.
+            await JSRuntime.InvokeVoidAsync("navigator.clipboard.writeText", CreateMaterialisedFunction(true));
+            CopyButtonText = COPIED_TEXT;
+            StateHasChanged();
+            
+            // Reset button text after 2 seconds
+            await Task.Delay(2000);
+        }
+        catch (JSException)
+        {
+            // Handle clipboard access errors gracefully
+        }
+        finally
+        {
+            // Runs after the delay, or straight away on failure, so the button always goes back to
+            // "Copy".
+            CopyButtonText = TO_COPY_TEXT;
+            StateHasChanged();
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+using BlazorMonaco;
+
+using HtmlAgilityPack;
+
+using Microsoft.AspNetCore.Components;
+
+using Newtonsoft.Json;
+
+using Pelrobex.IManWebUI.Blazor.Fluxor.Store.JsonInputUsageIndexState;
+using Pelrobex.IManWebUI.Blazor.Model;
+using Pelrobex.IManWebUI.Blazor.Store;
+using Pelrobex.IManWebUI.Blazor.Store.KeyLookupsState;
+
+using Pelrobex.Data.Model.Lookups;
+
+using Syncfusion.Blazor.RichTextEditor;
+
+namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.ValidationControls;
+
+public class RangeValueFormControl : ComponentBase
+{
+	[Parameter]
+	public ControlValueType ControlValueType { get; set; }
+	[Parameter]
+	public int KeyId { get; set; }
+	[Parameter]
+	public LookupKeyDto LookupKey { get; set; }
+	[Parameter]
+	public LookupKeyDefinitionDto LookupKeyDefinition { get; set; }
+	/// <summary>
+	/// Parameter sets for the minimum and maximum inputs, which are rendered as dynamic components
+	/// of ComponentType.
+	/// </summary>
+	protected Dictionary<string, object> MinComponentParameters { get; }
+	protected Dictionary<string, object> MaxComponentParameters { get; }
+	/// <summary>
+	/// Private copies of the parameters, apparently kept to detect when an incoming value changes.
+	/// </summary>
+	ControlValueType valueType;
+	int keyId;
+	LookupKeyDto lookupKey;
+	LookupKeyDefinitionDto lookupKeyDefinition;
+
+	protected Type ComponentType { get; }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Pelrobex.IManWebUI.Blazor.Model;
+
+namespace Pelrobex.IManWebUI.Blazor.Services;
+
+public interface IChatService
+{
+    /// <summary>
+    /// Returns the whole reply at once. The streaming variant yields frames as they arrive.
+    /// </summary>
+    Task<ChatMessageResponse> SendMessageAsync(ChatMessageRequest request, CancellationToken ct);
+
+    /// <summary>
+    /// Sends a message to the streaming chat endpoint, yielding update frames as they arrive
+    /// </summary>
+    IAsyncEnumerable<ChatStreamUpdate> SendMessageStreamingAsync(ChatMessageRequest request, CancellationToken ct);
+
+    Task RateMessageAsync(ChatRatingRequest request, CancellationToken ct);
+    /// <summary>
+    /// Summaries for a listing. GetConversationAsync fetches one conversation's turns by id.
+    /// </summary>
+    Task<IReadOnlyList<ChatConversationSummary>> GetConversationsAsync(CancellationToken ct);
+    Task<IReadOnlyList<ChatTurnRecord>> GetConversationAsync(string conversationId, CancellationToken ct);
+}

@@ -1,0 +1,50 @@
+using Fluxor;
+using Pelrobex.Data.Model.Lookups;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.EditUseCase;
+
+/// <summary>
+/// Fluxor feature state for the lookup edit screen.
+/// </summary>
+[FeatureState]
+public class EditState
+{
+	/// <summary>
+	/// Upper bound on the number of key definition levels.
+	/// </summary>
+	private const int MAX_KEY_DEFINITIONS = 6;
+	private readonly bool _isLoading;
+	private readonly int _addNewLookupKeyId;
+	private int _editDepth;
+	private readonly LookupKeyDefinitionDto _entryDefinition;
+	private readonly IEnumerable<LookupKeyDefinitionDto> _keyDefinitions;
+	/// <summary>
+	/// Arrays of value definitions, one collection per element.
+	/// </summary>
+	private readonly IEnumerable<LookupKeyDefinitionDto>[] _lookupValueDefinitions;
+	private readonly IEnumerable<LookupKeyDto> _lookupKeys;
+	private readonly List<LookupKeyBatchUpdateEntryDto> _pendingUpdates;
+
+	internal static IEnumerable<LookupKeyDefinitionDto>[] EmptyLookupValueArray { get; }
+
+	public bool IsLoading => _isLoading;
+	public int EditDepth => _editDepth;
+	public bool HasChanges { get; }
+	public int AddNewLookupKeyId { get; set; }
+	public string LookupId { get; }
+
+	public LookupKeyDefinitionDto EntryDefinition => _entryDefinition;
+	public IEnumerable<LookupKeyDefinitionDto> KeyDefinitions => _keyDefinitions;
+	public IEnumerable<LookupKeyDefinitionDto>[] LookupValueDefinitions => _lookupValueDefinitions;
+	public IEnumerable<LookupKeyDto> LookupKeys => _lookupKeys;
+
+	/// <summary>
+	/// The same list instance is sent as the batch entries when keys are saved.
+	/// </summary>
+	public List<LookupKeyBatchUpdateEntryDto> PendingUpdates => _pendingUpdates;
+
+	/// <summary>
+	/// Context values sent with both key fetches and key saves.
+	/// </summary>
+	public string[] Context { get; }
+}

@@ -1,0 +1,73 @@
+using Pelrobex.JobDefinition.Model;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.FilterUseCase;
+
+public class LoadFilterAction
+{
+    /// <summary>
+    /// Starts loading the filter definition of one transform.
+    /// </summary>
+    private readonly string _transformHash;
+
+    public string TransformHash => _transformHash;
+}
+
+public class LoadFilterSuccessAction
+{
+    /// <summary>
+    /// Returns the loaded filter under the requesting transform's hash.
+    /// </summary>
+    private readonly string _transformHash;
+    private readonly FilterDefinitionDto _filter;
+
+    public string TransformHash => _transformHash;
+    public FilterDefinitionDto Filter => _filter;
+}
+
+public class LoadFilterFailureAction
+{
+    /// <summary>
+    /// Load outcome when fetching the filter fails.
+    /// </summary>
+    private readonly string _transformHash;
+    private readonly string _errorMessage;
+
+    public string TransformHash => _transformHash;
+    public string ErrorMessage => _errorMessage;
+}
+
+public class UpdateFilterAction
+{
+    /// <summary>
+    /// Requests saving an edited filter for the given transform.
+    /// </summary>
+    private readonly string _transformHash;
+    private readonly FilterDefinitionDto _filter;
+
+    public string TransformHash => _transformHash;
+    public FilterDefinitionDto Filter => _filter;
+}
+
+public class FilterUpdatedAction
+{
+    /// <summary>
+    /// Save confirmation carrying the filter as stored.
+    /// </summary>
+    private readonly string _transformHash;
+    private readonly FilterDefinitionDto _filter;
+
+    public string TransformHash => _transformHash;
+    public FilterDefinitionDto Filter => _filter;
+}
+
+public class FilterSaveFailureAction
+{
+    /// <summary>
+    /// Save outcome when storing the filter fails, keyed by the same hash.
+    /// </summary>
+    private readonly string _transformHash;
+    private readonly string _errorMessage;
+
+    public string TransformHash => _transformHash;
+    public string ErrorMessage => _errorMessage;
+}

@@ -1,0 +1,11 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+/// <summary>
+/// Raised when creation is refused because autosaved data exists for the open or requested
+/// integration.
+/// </summary>
+public record AddFailedWithAutosavedIntegrationAction
+{
+	public bool LoadedIntegrationHasAutosaved { get; init; }
+	public bool RequestedIntegrationHasAutosaved { get; init; }
+}

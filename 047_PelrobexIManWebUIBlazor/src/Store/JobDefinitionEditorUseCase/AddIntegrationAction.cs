@@ -1,0 +1,15 @@
+using Pelrobex.JobDefinition.Model;
+using Pelrobex.Resources;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record AddIntegrationAction
+{
+	public string NewIntegrationId { get; init; } = null!;
+	/// <summary>
+	/// Decides what happens to unsaved work in the integration already open before the new one is
+	/// created.
+	/// </summary>
+	public LoadedIntegrationSaveOption LoadedIntegrationSaveOption { get; init; }
+	public JobDefinitionOpenFileType JobDefinitionOpenFile { get; init; }
+}

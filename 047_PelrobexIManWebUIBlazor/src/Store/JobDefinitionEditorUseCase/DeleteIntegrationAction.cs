@@ -1,0 +1,9 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record DeleteIntegrationAction
+{
+	/// <summary>
+	/// Text the user typed to confirm the deletion.
+	/// </summary>
+	public string DeleteConfirmation { get; init; } = null!;
+}

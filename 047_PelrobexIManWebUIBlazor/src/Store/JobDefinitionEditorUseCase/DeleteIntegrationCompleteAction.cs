@@ -1,0 +1,9 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record DeleteIntegrationCompleteAction
+{
+	/// <summary>
+	/// Identifies the deleted integration so lists can drop it.
+	/// </summary>
+	public string IntegrationId { get; init; } = null!;
+}

@@ -1,0 +1,10 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record DiagramNavigateAwayAction
+{
+	public string NavigationTarget { get; init; } = null!;
+	/// <summary>
+	/// When true, pending edits are saved before moving to NavigationTarget.
+	/// </summary>
+	public bool SaveChanges { get; init; }
+}

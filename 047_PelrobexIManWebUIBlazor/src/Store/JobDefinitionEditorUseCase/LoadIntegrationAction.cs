@@ -1,0 +1,14 @@
+using Pelrobex.JobDefinition.Model;
+using Pelrobex.Resources;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record LoadIntegrationAction
+{
+	public string IntegrationId { get; init; } = null!;
+	/// <summary>
+	/// Decides what happens to unsaved work in the integration already open.
+	/// </summary>
+	public LoadedIntegrationSaveOption LoadedIntegrationSaveOption { get; init; }
+	public JobDefinitionOpenFileType JobDefinitionOpenFile { get; init; }
+}

@@ -1,0 +1,9 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record UpdateAlertGroupAction
+{
+	/// <summary>
+	/// Sets which alert group the loaded job notifies.
+	/// </summary>
+	public string AlertGroupId { get; init; } = null!;
+}

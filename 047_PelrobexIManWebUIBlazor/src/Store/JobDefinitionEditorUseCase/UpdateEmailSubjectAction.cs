@@ -1,0 +1,10 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record UpdateEmailSubjectAction
+{
+	/// <summary>
+	/// Changes the email subject of the named report group.
+	/// </summary>
+	public string ReportGroupId { get; init; } = null!;
+	public string EmailSubject { get; init; } = null!;
+}

@@ -1,0 +1,9 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record UpdateReportGroupValueActionComplete
+{
+	/// <summary>
+	/// Names the report group whose email settings were just updated.
+	/// </summary>
+	public string ReportGroupId { get; init; } = null!;
+}

@@ -1,0 +1,11 @@
+using Pelrobex.Resources;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record UpdateTransformFailureChange
+{
+	/// <summary>
+	/// Sets how the job handles a transform failure.
+	/// </summary>
+	public eTransformFailure TransformFailure { get; init; }
+}

@@ -1,0 +1,9 @@
+namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+
+public record UpdateWriteDebugDataChange
+{
+	/// <summary>
+	/// Whether the job writes debug data while running.
+	/// </summary>
+	public bool WriteDebugData { get; init; }
+}

@@ -1,0 +1,15 @@
+using System;
+namespace Pelrobex.IManWebUI.Blazor.Store.ScriptTaskUseCase
+{
+	/// <summary>
+	/// Reports a failed script task load for one step.
+	/// </summary>
+	public class LoadScriptTaskFailureAction
+	{
+		private readonly String transformHash;
+		private readonly String errorMessage;
+
+		public String TransformHash => transformHash;
+		public String ErrorMessage => errorMessage;
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using Pelrobex.JobDefinition.Model;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.ScriptTaskUseCase
+{
+	/// <summary>
+	/// Carries the script task as saved for one step.
+	/// </summary>
+	public class ScriptTaskUpdatedAction
+	{
+		private readonly String transformHash;
+		private readonly ScriptTask scriptTask;
+
+		public String TransformHash => transformHash;
+		public ScriptTask ScriptTask => scriptTask;
+	}
+}

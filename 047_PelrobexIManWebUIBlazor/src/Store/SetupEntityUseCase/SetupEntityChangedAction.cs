@@ -1,0 +1,16 @@
+using System;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.SetupEntityUseCase
+{
+	/// <summary>
+	/// Notifies that a setup entity with the given id has changed.
+	/// </summary>
+	public class SetupEntityChangedAction
+	{
+		private readonly SetupEntity entity;
+		private readonly String entityId;
+
+		public SetupEntity Entity => entity;
+		public String EntityId => entityId;
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
+{
+	/// <summary>
+	/// Selects a system for a step; on success the field map is reloaded.
+	/// </summary>
+	public class SetSystemConnectorSystemAction
+	{
+		private readonly String transformHash;
+		private readonly String systemId;
+
+		public String TransformHash => transformHash;
+		public String SystemId => systemId;
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
+{
+	/// <summary>
+	/// Reports a failed connector post, with the response body, reason phrase or exception message.
+	/// </summary>
+	public class SystemConnectorSaveFailureAction
+	{
+		private readonly String transformHash;
+		private readonly String errorMessage;
+
+		public String TransformHash => transformHash;
+		public String ErrorMessage => errorMessage;
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+using Pelrobex.JobDefinition.Model;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
+{
+	/// <summary>
+	/// Carries the setup the server returned after a successful post.
+	/// </summary>
+	public class SystemConnectorSetupSavedAction
+	{
+		private readonly String transformHash;
+		private readonly SystemConnectorSetupDto setup;
+
+		public String TransformHash => transformHash;
+		public SystemConnectorSetupDto Setup => setup;
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.TransformFieldsUseCase
+{
+	/// <summary>
+	/// Reports a failed field load for one step, carrying the message to show.
+	/// </summary>
+	public class LoadTransformFieldsFailureAction
+	{
+		private readonly String transformHash;
+		private readonly String errorMessage;
+
+		public String TransformHash => transformHash;
+		public String ErrorMessage => errorMessage;
+	}
+}

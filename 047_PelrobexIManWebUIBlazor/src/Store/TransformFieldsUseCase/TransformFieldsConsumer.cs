@@ -1,0 +1,15 @@
+using Fluxor;
+using Pelrobex.JobDefinition.Model;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.TransformFieldsUseCase;
+
+public sealed class TransformFieldsConsumer
+{
+    private readonly IDispatcher _dispatcher;
+    /// <summary>
+    /// These are delegates, so each call sees the current hash and slice.
+    /// </summary>
+    private readonly Func<string> _transformHash;
+    private readonly Func<TransformFieldsEntry> _slice;
+    private readonly Action<TransformFieldsDto> _onFields;
+}

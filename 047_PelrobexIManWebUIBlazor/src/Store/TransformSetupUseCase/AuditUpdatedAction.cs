@@ -1,0 +1,17 @@
+using Pelrobex.IManWebUI.Blazor.Store;
+using Pelrobex.JobDefinition.Model;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
+{
+    /// <summary>
+    /// Confirms an audit change; null means no audit definition.
+    /// </summary>
+    public class AuditUpdatedAction
+    {
+        private readonly string _transformHash;
+        private readonly AuditDefinitionDto? _audit;
+
+        public string TransformHash => _transformHash;
+        public AuditDefinitionDto? Audit => _audit;
+    }
+}

@@ -1,0 +1,16 @@
+using Pelrobex.IManWebUI.Blazor.Store;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
+{
+    /// <summary>
+    /// Asks to change the comment; null clears it.
+    /// </summary>
+    public class UpdateCommentAction
+    {
+        private readonly string _transformHash;
+        private readonly string? _comment;
+
+        public string TransformHash => _transformHash;
+        public string? Comment => _comment;
+    }
+}

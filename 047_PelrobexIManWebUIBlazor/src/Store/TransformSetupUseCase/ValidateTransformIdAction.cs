@@ -1,0 +1,16 @@
+using Pelrobex.IManWebUI.Blazor.Store;
+
+namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
+{
+    /// <summary>
+    /// Asks whether an identifier is unique; unlike the update, it is never null.
+    /// </summary>
+    public class ValidateTransformIdAction
+    {
+        private readonly string _transformHash;
+        private readonly string _transformId;
+
+        public string TransformHash => _transformHash;
+        public string TransformId => _transformId;
+    }
+}

@@ -1,0 +1,14 @@
+using Autofac.Multitenant;
+
+namespace Pelrobex.Scheduler
+{
+	internal class StaticStrategy : ITenantIdentificationStrategy
+	{
+		public bool TryIdentifyTenant(out object tenantId)
+		{
+			// Always reports tenant 0, so every scope resolves as the one tenant.
+			tenantId = 0;
+			return true;
+		}
+	}
+}

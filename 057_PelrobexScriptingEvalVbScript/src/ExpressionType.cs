@@ -1,0 +1,10 @@
+namespace Pelrobex.Scripting.Eval.VbScript;
+
+public enum ExpressionType
+{
+	FieldEval,
+	FilterCondition,
+	TaskScript,
+	FileNameEval,
+	UrlEval
+}

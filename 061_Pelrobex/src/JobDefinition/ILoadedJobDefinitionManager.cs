@@ -1,0 +1,7 @@
+namespace Pelrobex.JobDefinition;
+
+public interface ILoadedJobDefinitionManager
+{
+    void ClearLoadedState();
+    LoadedJobDefinitionState GetLoadedState();
+}

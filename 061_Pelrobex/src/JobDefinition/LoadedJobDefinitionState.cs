@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Pelrobex.Data.Model.Integration;
+using Pelrobex.Tenancy.Model;
+
+namespace Pelrobex.JobDefinition
+{
+    /// <summary>
+    /// One user's open job definition and its securities; the list is fixed and only its contents
+    /// change.
+    /// </summary>
+    public class LoadedJobDefinitionState
+    {
+        public string UserId { get; set; }
+        public JobDefinition JobDefinition { get; set; }
+        public List<IntegrationSecurityDto> IntegrationSecurities { get; } = new List<IntegrationSecurityDto>();
+    }
+}

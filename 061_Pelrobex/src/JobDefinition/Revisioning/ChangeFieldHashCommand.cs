@@ -1,0 +1,18 @@
+namespace Pelrobex.JobDefinition.Revisioning
+{
+    internal class ChangeFieldHashCommand : FieldRevisionCommand
+    {
+        public override void Execute(ITransformTableAdapter transformTableAdapter, TransformDefinition transformDef, RecordRevision revision,
+                                        RevisionPass revisionPass)
+        {
+            if (revisionPass != RevisionPass.ALTER_TRANSFORM_ONLY)
+                return;
+
+
+            base.Execute(transformTableAdapter, transformDef, revision, revisionPass);
+
+            // The adapter is handed the propagation list and decides what goes into it.
+            _adapter.ChangeFieldHash(revision, _revisionsToPropagate);
+        }
+    }
+}

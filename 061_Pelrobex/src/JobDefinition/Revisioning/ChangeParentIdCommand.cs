@@ -1,0 +1,42 @@
+namespace Pelrobex.JobDefinition.Revisioning
+{
+    internal class ChangeParentIdCommand : RecordRevisionCommand
+    {
+
+        private TransformRecordDefinition _recDef;
+        public override void Execute(ITransformTableAdapter transformTableAdapter, TransformDefinition transformDef, RecordRevision revision,
+                                        RevisionPass revisionPass)
+        {
+            if (revisionPass != RevisionPass.ALTER_TRANSFORM_ONLY)
+                return;
+            base.Execute(transformTableAdapter, transformDef, revision, revisionPass);
+
+            _recDef = transformDef.RecordDefById(revision.RecordId);
+
+            RecordRevision targetRevision = revision;
+            // Handle regular modification of field
+            if (_supportRenamableRecords)
+            {
+                // Use the first output name. In this instance it must be assumed that the record rname across all 
+                // target connectors is the same
+                var lis = _adapter.TranslateInputRecordIdToOutputs(targetRevision.RecordId);
+                // Both the record and its new parent take the first output id. An unmapped parent
+                // keeps its input id.
+                if (lis.Count > 0)
+                {
+                    targetRevision = targetRevision.MemberwiseClone();
+                    targetRevision.RecordId = lis[0];
+
+                    // Do similar for the parent.
+                    var lis2 = _adapter.TranslateInputRecordIdToOutputs(targetRevision.NewParentId);
+                    if (lis2.Count > 0)
+                    {
+                        targetRevision.NewParentId = lis2[0];
+                    }
+                }
+            }
+
+            _adapter.ChangeParentId(targetRevision, _revisionsToPropagate);
+        }
+    }
+}

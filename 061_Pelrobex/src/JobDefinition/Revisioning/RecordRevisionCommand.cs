@@ -1,0 +1,15 @@
+namespace Pelrobex.JobDefinition.Revisioning
+{
+    class RecordRevisionCommand : RevisionCommand
+    {
+        public override void Execute(ITransformTableAdapter transformTableAdapter, TransformDefinition transformDef, RecordRevision revision,
+                                        RevisionPass revisionPass)
+        {
+            // Gates on the pass before the adapter is captured, so on other passes _adapter is not
+            // set by this call.
+            if (revisionPass != RevisionPass.ALTER_TRANSFORM_ONLY)
+                return;
+            base.Execute(transformTableAdapter, transformDef, revision, revisionPass);
+        }
+    }
+}

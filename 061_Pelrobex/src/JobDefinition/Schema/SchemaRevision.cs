@@ -1,0 +1,55 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+
+
+#endregion Using Directives
+
+namespace Pelrobex.JobDefinition.Schema
+{
+    /// <summary>
+    /// Provides a definition for a schema revision
+    /// </summary>
+    public class SchemaRevision
+    {
+
+        public SchemaRevisionType Type { get; set; }
+        public string RecordId { get; set; }
+        public string ParentId { get; set; }
+        public string FieldName { get; set; }
+        public string Message { get; set; }
+
+       public SchemaRevision(SchemaRevisionType type)
+        {
+            Type = type;
+        }
+
+    }
+
+
+    /// <summary>
+    /// Splits out the result of the differencing operation
+    /// </summary>
+    public class SchemaDifferenceResult
+    {
+
+        /// <summary>
+        /// The order is constructive first, then new records, then destructive, so additions come
+        /// before removals. Each call returns a new list.
+        /// </summary>
+        public List<SchemaRevision> Merged()
+        {
+            List<SchemaRevision> merge = new List<SchemaRevision>(Constructive);
+            merge.AddRange(NewRecords);
+            merge.AddRange(Destructive);
+            return merge;
+        }
+
+
+        public List<SchemaRevision> Constructive { get; set; } = new List<SchemaRevision>();
+        public List<SchemaRevision> Destructive { get; set; } = new List<SchemaRevision>();
+        public List<SchemaRevision> NewRecords { get; set; } = new List<SchemaRevision>();
+    }
+
+}

@@ -1,0 +1,12 @@
+namespace Pelrobex.JobDefinition
+{
+    /// <summary>
+    /// Holds no state and does no work yet.
+    /// </summary>
+    class TransformDefinitionLoader
+    {
+        public TransformDefinitionLoader()
+        {
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using MediatR;
+using Microsoft.AspNetCore.Mvc;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.BasicAuth;
+using Pelrobex.Data.Repository.BasicAuth;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+/// Basic-auth records under entity-api/BasicAuth. Each action requires its own permission and
+/// forwards directly to a MediatR request.
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class BasicAuthController : ControllerBase
+{
+	private readonly IMediator _mediator;
+
+	public BasicAuthController(IMediator mediator)
+	{
+		_mediator = mediator;
+	}
+
+	[HttpGet]
+	[HasPermission(AuthPPermissions.GetBasicAuth)]
+	public async Task<IEnumerable<BasicAuthDto>> Get()
+	{
+		// Returns every record, unpaged.
+		var response = await _mediator.Send(new GetAllRequest());
+
+		return response;
+	}
+
+	[HttpGet]
+	[Route("{basicAuthId}")]
+	[HasPermission(AuthPPermissions.GetBasicAuth)]
+	public async Task<BasicAuthDto> GetById(string basicAuthId)
+	{
+		var response = await _mediator.Send(new GetBasicAuthByIdRequest(basicAuthId));
+
+		return response;
+	}
+
+	[HttpPost]
+	[Consumes("application/json")]
+	[HasPermission(AuthPPermissions.AddUpdateBasicAuth)]
+	public async Task<BasicAuthDto> AddOrUpdate(BasicAuthDto basicAuth)
+	{
+		// One POST creates or updates; which of the two happens is decided by the handler from the
+		// DTO.
+		var response = await _mediator.Send(new AddUpdateCommand(basicAuth));
+
+		return response;
+	}
+
+	[HttpDelete]
+	[Route("{basicAuthId}")]
+	[HasPermission(AuthPPermissions.DeleteBasicAuth)]
+	public async Task<bool> Delete(string basicAuthId)
+	{
+		// The result is the handler's boolean and is returned as the response body rather than
+		// mapped to a status code.
+		var response = await _mediator.Send(new DeleteCommand(basicAuthId));
+
+		return response;
+	}
+}

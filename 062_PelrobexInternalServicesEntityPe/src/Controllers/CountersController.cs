@@ -1,0 +1,67 @@
+using MediatR;
+using Microsoft.AspNetCore.Mvc;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.Counters;
+using Pelrobex.Data.Repository.Counters;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers
+{
+	/// <summary>
+	/// Counter records under entity-api/Counters. The route comes from the class name, so renaming
+	/// the class changes the URL.
+	/// </summary>
+	[Route("entity-api/[controller]")]
+	[ApiController]
+	public class CountersController : ControllerBase
+	{
+		private readonly IMediator _mediator;
+		public CountersController(IMediator mediator)
+		{
+			_mediator = mediator;
+		}
+		[HttpGet]
+		[HasPermission(AuthPPermissions.GetCounters)]
+		public async Task<IEnumerable<CounterDto>> Get()
+		{
+			// Returns all counters, unpaged.
+			var response = await _mediator.Send(new GetAllRequest());
+
+			return response;
+		}
+
+		[HttpGet]
+		[Route("{counterId}")]
+		[HasPermission(AuthPPermissions.GetCounters)]
+		public async Task<CounterDto> GetById(string counterId)
+		{
+			var response = await _mediator.Send(new GetCounterByIdRequest(counterId));
+
+			return response;
+		}
+
+		[HttpPost]
+		[Consumes("application/json")]
+		[HasPermission(AuthPPermissions.AddUpdateCounters)]
+		public async Task<CounterDto> AddOrUpdate(CounterDto counters)
+		{
+			// Create and update share one endpoint; the handler decides which applies.
+			var response = await _mediator.Send(new AddUpdateCommand(counters));
+
+			return response;
+		}
+
+		[HttpDelete]
+		[Route("{counterId}")]
+		[HasPermission(AuthPPermissions.DeleteCounters)]
+		public async Task<bool> Delete(string counterId)
+		{
+			// A false result still yields HTTP 200 with false in the body.
+			var response = await _mediator.Send(new DeleteCommand(counterId));
+
+			return response;
+		}
+	}
+}

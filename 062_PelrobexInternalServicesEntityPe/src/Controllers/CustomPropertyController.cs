@@ -1,0 +1,91 @@
+using MediatR;
+using Microsoft.AspNetCore.Mvc;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.CustomProperties;
+using Pelrobex.Data.Repository.CustomProperties;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+/// Custom properties, addressed by integer ids and by property set.
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class CustomPropertyController : ControllerBase
+{
+	private readonly IMediator _mediator;
+
+	public CustomPropertyController(IMediator mediator)
+	{
+		_mediator = mediator;
+	}
+
+	[HttpGet]
+	[Route("GetCustomPropertiesBySetId/{customPropertySetId}")]
+	[HasPermission(AuthPPermissions.GetCustomProperties)]
+	public async Task<IEnumerable<CustomPropertyDto>> GetCustomPropertiesBySetId(int customPropertySetId)
+	{
+		try
+		{
+			var response = await _mediator.Send(new GetPropertyBySetRequest(customPropertySetId));
+			return response;
+		}
+		catch (Exception e)
+		{
+			// Rethrows as a plain Exception whose message is the full original ToString text,
+			// including the stack trace. The original exception type is lost, so callers cannot
+			// catch specific types.
+			throw new Exception(e.ToString());
+		}
+	}
+
+	[HttpGet]
+	[Route("{customPropertyId}")]
+	[HasPermission(AuthPPermissions.GetCustomProperties)]
+	public async Task<CustomPropertyDto> GetCustomPropertiesById(int customPropertyId)
+	{
+		try
+		{
+			var response = await _mediator.Send(new GetPropertyByIdRequest(customPropertyId));
+
+			return response;
+		}
+		catch (Exception e)
+		{
+			throw new Exception(e.ToString());
+		}
+	}
+
+	[HttpPost]
+	[Consumes("application/json")]
+	[HasPermission(AuthPPermissions.AddUpdateCustomProperties)]
+	public async Task<CustomPropertyDto> AddOrUpdateCustomProperty(CustomPropertyDto customProperty)
+	{
+		try
+		{
+			var response = await _mediator.Send(new AddUpdateCommand(customProperty));
+
+			return response;
+		}
+		catch (Exception e)
+		{
+			throw new Exception(e.ToString());
+		}
+	}
+
+	[HttpDelete]
+	[Route("{customPropertyId}")]
+	[HasPermission(AuthPPermissions.DeleteCustomProperties)]
+	public async Task<bool> DeleteCustomProperty(int customPropertyId)
+	{
+			// Unlike the other actions, exceptions from the delete propagate with their original
+			// type.
+			var response = await _mediator.Send(new DeleteCommand(customPropertyId));
+
+			return response;
+	}
+}

@@ -1,0 +1,61 @@
+using Microsoft.AspNetCore.Mvc;
+using MediatR;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.DbConnection;
+using Pelrobex.Data.Repository.DbConnection;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+/// Connections are keyed by a string data server id in the route, not an integer.
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class DatabaseConnectionController : ControllerBase
+{
+    private readonly IMediator _mediator;
+    public DatabaseConnectionController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+    [HttpGet]
+    [HasPermission(AuthPPermissions.DbConnection_Read)]
+    public async Task<IEnumerable<DbConnectionDto>> Get()
+    {
+        // Returns every connection with no paging or filtering.
+        var result = await _mediator.Send(new GetAllRequest());
+        return result;
+    }
+    [HttpGet]
+    [Route("{dataServerId}")]
+    [HasPermission(AuthPPermissions.DbConnection_Read)]
+    public async Task<DbConnectionDto> GetById(string dataServerId)
+    {
+        var result = await _mediator.Send(new GetByIdRequest(dataServerId));
+        return result;
+    }
+    /// <summary>
+    /// One POST both inserts and updates; the handler decides which, and only Create permission is
+    /// checked, even for updates.
+    /// </summary>
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.DbConnection_Create)]
+    public async Task<DbConnectionDto> AddOrUpdate([FromBody]DbConnectionDto databaseConnection)
+    {
+        var result = await _mediator.Send(new AddUpdateCommand(databaseConnection));
+        return result;
+    }
+    /// <summary>
+    /// The bool result is whatever the handler reports; this action does not turn false into a 404.
+    /// </summary>
+    [HttpDelete]
+    [Route("{dataServerId}")]
+    [HasPermission(AuthPPermissions.DbConnection_Delete)]
+    public async Task<bool> Delete(string dataServerId)
+    {
+        var result = await _mediator.Send(new DeleteCommand(dataServerId));
+        return result;
+    }
+}

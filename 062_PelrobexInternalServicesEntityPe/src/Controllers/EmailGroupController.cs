@@ -1,0 +1,49 @@
+using Microsoft.AspNetCore.Mvc;
+using MediatR;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.EmailGrp;
+using Pelrobex.Data.Repository.EmailGrp;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+/// Email groups have no get-by-id endpoint; clients read the full list and pick from it.
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class EmailGroupController : ControllerBase
+{
+    private readonly IMediator _mediator;
+    public EmailGroupController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+    [HttpGet]
+    [HasPermission(AuthPPermissions.EmailGroup_Read)]
+    public async Task<IEnumerable<SimpleEmailGroupDto>> Get()
+    {
+        var result = await _mediator.Send(new GetAllRequest());
+        return result;
+    }
+    /// <summary>
+    /// Insert and update share this action and the Create permission; the handler chooses between
+    /// them from the DTO.
+    /// </summary>
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.EmailGroup_Create)]
+    public async Task<SimpleEmailGroupDto> AddOrUpdate([FromBody]SimpleEmailGroupDto emailGroup)
+    {
+        var result = await _mediator.Send(new AddUpdateCommand(emailGroup));
+        return result;
+    }
+    [HttpDelete]
+    [Route("{emailGroupId}")]
+    [HasPermission(AuthPPermissions.EmailGroup_Delete)]
+    public async Task<bool> Delete(string emailGroupId)
+    {
+        var result = await _mediator.Send(new DeleteCommand(emailGroupId));
+        return result;
+    }
+}

@@ -1,0 +1,58 @@
+using Microsoft.AspNetCore.Mvc;
+using MediatR;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.FileEvents;
+using Pelrobex.Data.Repository.FileEvents;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+/// File events use string ids; the handler's return value is sent as is, so a missing id on GetById
+/// yields whatever the handler returns.
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class FileEventController : ControllerBase
+{
+    private readonly IMediator _mediator;
+    public FileEventController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+    [HttpGet]
+    [HasPermission(AuthPPermissions.FileEvents_Read)]
+    public async Task<IEnumerable<FileEventsDto>> Get()
+    {
+        var result = await _mediator.Send(new GetAllRequest());
+        return result;
+    }
+    [HttpGet]
+    [Route("{fileEventId}")]
+    [HasPermission(AuthPPermissions.FileEvents_Read)]
+    public async Task<FileEventsDto> GetById(string fileEventId)
+    {
+        var result = await _mediator.Send(new GetByIdRequest(fileEventId));
+        return result;
+    }
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.FileEvents_Create)]
+    public async Task<FileEventsDto> AddOrUpdate([FromBody]FileEventsDto fileEvent)
+    {
+        // Add and update both go through this command under the Create permission.
+        var result = await _mediator.Send(new AddUpdateCommand(fileEvent));
+        return result;
+    }
+    /// <summary>
+    /// The route template matches GetById, so the HTTP verb alone separates read from delete.
+    /// </summary>
+    [HttpDelete]
+    [Route("{fileEventId}")]
+    [HasPermission(AuthPPermissions.FileEvents_Delete)]
+    public async Task<bool> Delete(string fileEventId)
+    {
+        var result = await _mediator.Send(new DeleteCommand(fileEventId));
+        return result;
+    }
+}

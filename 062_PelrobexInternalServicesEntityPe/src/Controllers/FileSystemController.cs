@@ -1,0 +1,80 @@
+using Microsoft.AspNetCore.Mvc;
+using MediatR;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.FileSystem;
+using Pelrobex.Data.Repository.FileSystem;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+/// Only AddOrUpdate here turns validation failures into a 400 response; everywhere else exceptions
+/// pass through unchanged.
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class FileSystemController : ControllerBase
+{
+    private readonly IMediator _mediator;
+    public FileSystemController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+    [HttpGet]
+    [HasPermission(AuthPPermissions.FileSystem_Read)]
+    public async Task<IEnumerable<FileSystemDto>> Get()
+    {
+        var result = await _mediator.Send(new GetAllRequest());
+        return result;
+    }
+    [HttpGet]
+    [Route("{fileSystemId}")]
+    [HasPermission(AuthPPermissions.FileSystem_Read)]
+    public async Task<FileSystemDto> GetById(string fileSystemId)
+    {
+        // Uses a file-system specific request type rather than the shared GetByIdRequest name.
+        var result = await _mediator.Send(new GetFileSystemByIdRequest(fileSystemId));
+        return result;
+    }
+    [HttpPost]
+    [Consumes("application/json")]
+    [ProducesResponseType(typeof(FileSystemDto), StatusCodes.Status200OK)]
+    [ProducesResponseType(typeof(ValidationProblemDetails), StatusCodes.Status400BadRequest)]
+    [HasPermission(AuthPPermissions.FileSystem_Create)]
+    public async Task<ActionResult<FileSystemDto>> AddOrUpdate([FromBody] FileSystemDto fileSystem)
+    {
+        // A FluentValidation ValidationException thrown from the pipeline or handler is caught
+        // here so the client gets field-level errors instead of a server error.
+        try
+        {
+            var result = await _mediator.Send(new AddUpdateCommand(fileSystem));
+            return Ok(result);
+        }
+        catch (FluentValidation.ValidationException ex)
+        {
+            // Groups messages by property so each field appears once, e.g. two failures on
+            // "Config" become Config: [msg1, msg2].
+            var errors = ex.Errors
+                          .GroupBy(e => e.PropertyName)
+                          .ToDictionary(
+                              g => g.Key,
+                              g => g.Select(e => e.ErrorMessage).ToArray());
+            // The Detail text points users at the Config field, so it should change if validation
+            // of other fields becomes the main cause.
+            return BadRequest(new ValidationProblemDetails(errors)
+            {
+                Title = "Validation failed",
+                Status = StatusCodes.Status400BadRequest,
+                Detail = "One or more validation errors occurred. Please check the Config field for proper credentials."
+            });
+        }
+    }
+    [HttpDelete]
+    [Route("{fileSystemId}")]
+    [HasPermission(AuthPPermissions.FileSystem_Delete)]
+    public async Task<bool> Delete(string fileSystemId)
+    {
+        var result = await _mediator.Send(new DeleteCommand(fileSystemId));
+        return result;
+    }
+}

@@ -1,0 +1,56 @@
+using Microsoft.AspNetCore.Mvc;
+using MediatR;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.Ftp;
+using Pelrobex.Data.Repository.Ftp;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+/// The class is named FTPController, so the route segment comes from that name, not from the file
+/// name.
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class FTPController : ControllerBase
+{
+    private readonly IMediator _mediator;
+    public FTPController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+    [HttpGet]
+    [HasPermission(AuthPPermissions.FTP_Read)]
+    public async Task<IEnumerable<FtpDto>> Get()
+    {
+        var result = await _mediator.Send(new GetAllRequest());
+        return result;
+    }
+    [HttpGet]
+    [Route("{ftpId}")]
+    [HasPermission(AuthPPermissions.FTP_Read)]
+    public async Task<FtpDto> GetById(string ftpId)
+    {
+        var result = await _mediator.Send(new GetByIdRequest(ftpId));
+        return result;
+    }
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.FTP_Create)]
+    public async Task<FtpDto> AddOrUpdate([FromBody]FtpDto ftp)
+    {
+        // Add and update share this command and are guarded only by the Create permission.
+        var result = await _mediator.Send(new AddUpdateCommand(ftp));
+        return result;
+    }
+    [HttpDelete]
+    [Route("{ftpId}")]
+    [HasPermission(AuthPPermissions.FTP_Delete)]
+    public async Task<bool> Delete(string ftpId)
+    {
+        // Returns the handler's bool directly; no status code mapping is done here.
+        var result = await _mediator.Send(new DeleteCommand(ftpId));
+        return result;
+    }
+}

@@ -1,0 +1,69 @@
+using MediatR;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.CustomPropertySets;
+using Pelrobex.Data.Model.HttpListenerEndpoints;
+using Pelrobex.Data.Repository.HttpListenerEndpoints;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+[Route("entity-api/[controller]")]
+[ApiController]
+public class HttpListenerEndpointController : ControllerBase
+{
+    private readonly IMediator _mediator;
+
+    public HttpListenerEndpointController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+
+    [HttpGet]
+    [HasPermission(AuthPPermissions.HttpListenerRead)]
+    public async Task<IEnumerable<HttpListenerEndpointDto>> Get()
+    {
+        var response = await _mediator.Send(new GetAllRequest());
+
+        return response;
+    }
+
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.HttpListenerWrite)]
+    public async Task<HttpListenerEndpointDto> AddOrUpdate(HttpListenerEndpointDto endpoint)
+    {
+        var response = await _mediator.Send(new AddUpdateCommand(endpoint));
+        return response;
+    }
+
+    [HttpDelete]
+    [Route("{httpListenerEndpointId}")]
+    [HasPermission(AuthPPermissions.HttpListenerDelete)]
+    public async Task<bool> Delete(string httpListenerEndpointId)
+    {
+        var response = await _mediator.Send(new DeleteCommand(httpListenerEndpointId));
+        return response;
+    }
+
+    [HttpGet]
+    [Route("GetCustomPropertySets")]
+    [Route("GetCustomPropertySets/{httpListenerEndpointId}")]
+    [HasPermission(AuthPPermissions.HttpListenerRead)]
+    public async Task<IEnumerable<CustomPropertySetDto>> GetCustomPropertySets(string httpListenerEndpointId)
+    {
+        var response = await _mediator.Send(new GetCustomPropertySetsForEndpointRequest(httpListenerEndpointId));
+        return response;
+    }
+
+    [HttpPost]
+    [Route("IsUniqueRoute")]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.HttpListenerRead)]
+    public async Task<bool> IsUniqueRoute(IsUniqueRouteDto isUniqueRouteDto)
+    {
+        var response = await _mediator.Send(new IsRouteUniqueRequest(isUniqueRouteDto));
+        return response;
+    }
+}

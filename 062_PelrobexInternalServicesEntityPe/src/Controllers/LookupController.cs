@@ -1,0 +1,57 @@
+using MediatR;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.Lookups;
+using Pelrobex.Data.Repository.Lookups;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+[Route("entity-api/[controller]")]
+[ApiController]
+public class LookupController : ControllerBase
+{
+    private readonly IMediator _mediator;
+
+    public LookupController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+
+    [HttpGet]
+    [HasPermission(AuthPPermissions.LookupRead)]
+    public async Task<IEnumerable<LookupDto>> Get()
+    {
+        var response = await _mediator.Send(new LookupGetAllRequest());
+        return response;
+    }
+
+    [HttpGet]
+    [Route("{lookupId}")]
+    [HasPermission(AuthPPermissions.LookupRead)]
+    public async Task<LookupDto> GetById(string lookupId)
+    {
+        var response = await _mediator.Send(new LookupGetByIdRequest(lookupId));
+        return response;
+    }
+
+
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.LookupWrite)]
+    public async Task<LookupDto> AddOrUpdate(LookupDto lookup)
+    {
+        var response = await _mediator.Send(new LookupAddUpdateCommand(lookup));
+        return response;
+    }
+
+    [HttpDelete]
+    [Route("{lookupId}")]
+    [HasPermission(AuthPPermissions.LookupDelete)]
+    public async Task<bool> Delete(string lookupId)
+    {
+        var response = await _mediator.Send(new LookupDeleteCommand(lookupId));
+        return response;
+    }
+}

@@ -1,0 +1,48 @@
+using MediatR;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Pelrobex.Data.Model.Lookups;
+using Pelrobex.Data.Repository.Lookups;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+[Route("entity-api/[controller]")]
+[ApiController]
+public class LookupEntryController : ControllerBase
+{
+    private readonly IMediator _mediator;
+
+    public LookupEntryController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+
+    [HttpGet]
+    [Route("{lookupId}")]
+    [HasPermission(AuthPPermissions.LookupEntryRead)]
+    public async Task<IEnumerable<LookupEntryDto>> Get(string lookupId)
+    {
+        var response = await _mediator.Send(new LookupEntryGetCommand(lookupId));
+        return response;
+    }
+    
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.LookupEntryWrite)]
+    public async Task<LookupEntryDto> AddOrUpdate(LookupEntryDto entry)
+    {
+        var response = await _mediator.Send(new LookupEntryAddUpdateCommand(entry));
+        return response;
+    }
+
+    [HttpDelete]
+    [Route("{lookupId}/{lookupKey}")]
+    [HasPermission(AuthPPermissions.LookupEntryDelete)]
+    public async Task<bool> Delete(string lookupId, string lookupKey)
+    {
+        var response = await _mediator.Send(new LookupEntryDeleteCommand(lookupId, lookupKey));
+        return response;
+    }
+}

@@ -1,0 +1,90 @@
+using MediatR;
+using Pelrobex.AuthPermissions.AspNetCore;
+using Microsoft.AspNetCore.Mvc;
+using Pelrobex.Data.Repository.WebserviceLookup;
+using Pelrobex.Data.Model.WebserviceLookup;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+using Pelrobex.InternalServices.EntityPersistence.CompositionRoot;
+using System.Threading.Tasks;
+
+namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
+
+/// <summary>
+///     Controller class for webservice lookups
+/// </summary>
+[Route("entity-api/[controller]")]
+[ApiController]
+public class WebserviceLookupController : ControllerBase
+{
+    /// <summary>
+    /// Each action forwards to a lookup-specific request type through the mediator.
+    /// </summary>
+    private readonly IMediator _mediator;
+
+    /// <summary>
+    ///     The constructor
+    /// </summary>
+    /// <param name="mediator"></param>
+    public WebserviceLookupController(IMediator mediator)
+    {
+        _mediator = mediator;
+    }
+
+    /// <summary>
+    ///     Gets all webservice definitions
+    /// </summary>
+    /// <returns></returns>
+    [HttpGet]
+    [HasPermission(AuthPPermissions.WebLookupView)]
+    public async Task<IEnumerable<WebserviceLookupDto>> Get()
+    {
+        // The permission check happens before this call, so unauthorised callers never reach the
+        // handler.
+        var result = await _mediator.Send(new GetAllWebserviceLookupRequest());
+        return result;
+    }
+
+    /// <summary>
+    ///     Gets individual webservice lookup
+    /// </summary>
+    /// <param name="webserviceLookupId"></param>
+    /// <returns></returns>
+    [HttpGet("{webserviceLookupId}")]
+    [HasPermission(AuthPPermissions.WebLookupView)]
+    public async Task<WebserviceLookupDto> GetById(string webserviceLookupId)
+    {
+        // The id is a string route value, passed through with no parsing.
+        var result = await _mediator.Send(new GetWebserviceLookupByIdRequest(webserviceLookupId));
+        return result;
+    }
+
+    /// <summary>
+    ///     Adds or updates webservice lookup
+    /// </summary>
+    /// <param name="webserviceLookup"></param>
+    /// <returns></returns>
+    [HttpPost]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.WebLookupAddUpdate)]
+    public async Task<WebserviceLookupDto> AddOrUpdate(WebserviceLookupDto webserviceLookup)
+    {
+        // One route both adds and updates; the handler chooses which.
+        var result = await _mediator.Send(new AddUpdateWebserviceLookupCommand(webserviceLookup));
+        return result;
+    }
+
+    /// <summary>
+    ///     Deletes individual webservice lookup
+    /// </summary>
+    /// <param name="webserviceLookupd"></param>
+    /// <returns></returns>
+    [HttpDelete("{webserviceLookupId}")]
+    [HasPermission(AuthPPermissions.WebLookupDelete)]
+    public async Task<bool> Delete([FromRoute(Name = "webserviceLookupId")] string webserviceLookupd)
+    {
+        // The parameter name differs from the route token, so FromRoute maps it; renaming the
+        // route token without updating Name would leave the id unbound.
+        var result = await _mediator.Send(new DeleteWebserviceLookupCommand(webserviceLookupd));
+        return result;
+    }
+}

@@ -1,0 +1,33 @@
+#nullable enable
+using System.Text.Json;
+
+namespace Pelrobex.Utils.Messaging.Model
+{
+    public interface IMessageQueueFactory
+    {
+        /// <summary>
+        /// Every overload ends in optional serializer options, so positional calls must keep the
+        /// other parameters in order.
+        /// </summary>
+        IMessageQueue Create(string path, JsonSerializerOptions? jsonSerializerOptions = null);
+
+        IMessageQueue Create(string path, string user, JsonSerializerOptions? jsonSerializerOptions = null);
+
+        IMessageQueue Create(string path, bool sharedModeDenyReceive, JsonSerializerOptions? jsonSerializerOptions = null);
+
+        IMessageQueue Create(string path, bool sharedModeDenyReceive, bool enableCache,
+            JsonSerializerOptions? jsonSerializerOptions = null);
+
+        /// <summary>
+        /// Takes no path; which queue it yields depends on the implementation.
+        /// </summary>
+        IMessageQueue Create(JsonSerializerOptions? jsonSerializerOptions = null);
+
+        bool Exists(string path);
+
+        /// <summary>
+        /// Exists and Delete take the same path string as Create.
+        /// </summary>
+        void Delete(string path);
+    }
+}

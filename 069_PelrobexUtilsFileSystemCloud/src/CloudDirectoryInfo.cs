@@ -1,0 +1,186 @@
+using Pelrobex.Utils.FileSystem.Model;
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace Pelrobex.Utils.FileSystem.Cloud
+{
+    [Serializable]
+    public class CloudDirectoryInfo : DirectoryInfoBase
+    {
+        private readonly CloudClientFactory _factory;
+        private readonly Pelrobex.Utils.FileSystem.Cloud.Internal.BlobPathMapper _mapper;
+        private readonly string _path;
+
+        public CloudDirectoryInfo(IFileSystem fileSystem, 
+            CloudClientFactory factory,
+            Pelrobex.Utils.FileSystem.Cloud.Internal.BlobPathMapper mapper,
+            string path)
+            : base(fileSystem)
+        {
+            _factory = factory ?? throw new ArgumentNullException(nameof(factory));
+            _mapper = mapper ?? throw new ArgumentNullException(nameof(mapper));
+            // A null path throws here; an empty one is accepted.
+            _path = path ?? throw new ArgumentNullException(nameof(path));
+        }
+
+        public override void Delete()
+        {
+            // Non-recursive, so it throws when the folder holds any blob.
+            FileSystem.Directory.Delete(_path);
+        }
+
+        /// <summary>
+        /// There is no cached state to reload.
+        /// </summary>
+        public override void Refresh() { }
+
+        public override FileAttributes Attributes
+        {
+            get => FileAttributes.Directory;
+            set { /* Cloud directories do not support attribute manipulation */ }
+        }
+
+        public override DateTime CreationTime
+        {
+            get => DateTime.Now;
+            set { /* Cloud directories do not support setting the creation time */ }
+        }
+
+        public override DateTime CreationTimeUtc
+        {
+            get => DateTime.UtcNow;
+            set { /* Cloud directories do not support setting the creation time */ }
+        }
+
+        public override bool Exists => FileSystem.Directory.Exists(_path);
+
+        public override string Extension => string.Empty;
+
+        public override string FullName => _path;
+
+        public override DateTime LastAccessTime
+        {
+            get => DateTime.Now;
+            set { /* Cloud directories do not support setting the access time */ }
+        }
+
+        public override DateTime LastAccessTimeUtc
+        {
+            get => DateTime.UtcNow;
+            set { /* Cloud directories do not support setting the access time */ }
+        }
+
+        public override DateTime LastWriteTime
+        {
+            get => DateTime.Now;
+            set { /* Cloud directories do not support setting the write time */ }
+        }
+
+        public override DateTime LastWriteTimeUtc
+        {
+            get => DateTime.UtcNow;
+            set { /* Cloud directories do not support setting the write time */ }
+        }
+
+        /// <summary>
+        /// Trailing slashes are trimmed first, so "a/b/" is named "b" and not an empty string.
+        /// </summary>
+        public override string Name => Path.GetFileName(_path.TrimEnd('/'));
+
+        public override IDirectoryInfo Parent
+        {
+            get
+            {
+                var parentPath = FileSystem.Path.GetDirectoryName(_path);
+                return parentPath != null ? FileSystem.DirectoryInfo.New(parentPath) : null;
+            }
+        }
+
+        public override IDirectoryInfo Root
+        {
+            get
+            {
+                var rootPath = FileSystem.Path.GetPathRoot(_path);
+                // Uses this folder itself as root when no root can be taken from the path.
+                return FileSystem.DirectoryInfo.New(rootPath ?? _path);
+            }
+        }
+
+        public override void Create()
+        {
+            FileSystem.Directory.CreateDirectory(_path);
+        }
+
+        public override IDirectoryInfo CreateSubdirectory(string path)
+        {
+            var combinedPath = FileSystem.Path.Combine(_path, path);
+            // Only builds the descriptor; nothing is written until Create is called.
+            return FileSystem.DirectoryInfo.New(combinedPath);
+        }
+
+        public override void Delete(bool recursive)
+        {
+            FileSystem.Directory.Delete(_path, recursive);
+        }
+
+        public override IDirectoryInfo[] GetDirectories()
+        {
+            return GetDirectories("*", SearchOption.TopDirectoryOnly);
+        }
+
+        public override IDirectoryInfo[] GetDirectories(string searchPattern)
+        {
+            return GetDirectories(searchPattern, SearchOption.TopDirectoryOnly);
+        }
+
+        public override IDirectoryInfo[] GetDirectories(string searchPattern, SearchOption searchOption)
+        {
+            var dirPaths = FileSystem.Directory.GetDirectories(_path, searchPattern, searchOption);
+            return Array.ConvertAll(dirPaths, d => FileSystem.DirectoryInfo.New(d));
+        }
+
+        public override IFileInfo[] GetFiles()
+        {
+            return GetFiles("*", SearchOption.TopDirectoryOnly);
+        }
+
+        public override IFileInfo[] GetFiles(string searchPattern)
+        {
+            return GetFiles(searchPattern, SearchOption.TopDirectoryOnly);
+        }
+
+        public override IFileInfo[] GetFiles(string searchPattern, SearchOption searchOption)
+        {
+            var filePaths = FileSystem.Directory.GetFiles(_path, searchPattern, searchOption);
+            return Array.ConvertAll(filePaths, f => FileSystem.FileInfo.New(f));
+        }
+
+        public override IFileSystemInfo[] GetFileSystemInfos()
+        {
+            return GetFileSystemInfos("*", SearchOption.TopDirectoryOnly);
+        }
+
+        public override IFileSystemInfo[] GetFileSystemInfos(string searchPattern)
+        {
+            return GetFileSystemInfos(searchPattern, SearchOption.TopDirectoryOnly);
+        }
+
+        public override IFileSystemInfo[] GetFileSystemInfos(string searchPattern, SearchOption searchOption)
+        {
+            var files = GetFiles(searchPattern, searchOption);
+            var dirs = GetDirectories(searchPattern, searchOption);
+            var result = new List<IFileSystemInfo>();
+            result.AddRange(files);
+            result.AddRange(dirs);
+            return result.ToArray();
+        }
+
+        public override void MoveTo(string destDirName)
+        {
+            FileSystem.Directory.Move(_path, destDirName);
+        }
+
+        public override string ToString() => _path;
+    }
+}

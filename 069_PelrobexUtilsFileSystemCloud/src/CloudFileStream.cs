@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+
+namespace Pelrobex.Utils.FileSystem.Cloud;
+
+using Model;
+
+/// <summary>
+/// File Stream to support cloud blob storage, caching byte arrray data and pushing it up to blob on close.
+/// </summary>
+/// <seealso cref="Pelrobex.Utils.FileSystem.Model.FileSystemStream" />
+public class CloudFileStream : FileSystemStream
+{
+    private readonly MemoryStream _inner;      // local buffer
+    private readonly Action<MemoryStream>? _onDispose;  // callback to upload
+    private bool _disposed;
+
+    public CloudFileStream(MemoryStream inner,
+                           string       name,
+                           bool         isAsync  = false,
+                           Action<MemoryStream>? onDispose = null)
+        : base(inner, name, isAsync)
+    {
+        _inner     = inner;
+        _onDispose = onDispose;
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        // Guarded so a second Dispose does not upload again.
+        if (!_disposed & disposing)
+        {
+            _inner.Flush();
+            if (_onDispose != null)
+            {
+                // Upload failures are swallowed, so a failed write is silent to the caller.
+                try { _onDispose(_inner); }
+                catch { /* swallow or log */ }
+            }
+            // Marked disposed even when the upload fails, so the upload is never retried.
+            _disposed = true;
+        }
+        base.Dispose(disposing);
+    }
+}

@@ -1,0 +1,6 @@
+namespace Pelrobex.IManWebUI
+{
+    public partial class ParameterReader
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pelrobex.IManWebUI.Setup
+{
+    public partial class CustomPropertiesSetup
+    {
+        protected global::System.Web.UI.WebControls.Button SaveRtnBtn;
+    }
+}

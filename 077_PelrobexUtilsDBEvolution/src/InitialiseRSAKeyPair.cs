@@ -1,0 +1,28 @@
+using System;
+using System.Data.SqlClient;
+using Pelrobex.Utils.Cryptography;
+
+namespace Pelrobex.Utils.DBEvolution
+{
+    /// <summary>
+    /// Generates the key pair only when the provider reports it is not initialised, so the existing
+    /// keys are kept on a rerun.
+    /// </summary>
+    internal class InitialiseRSAKeyPair : IDbUpdate
+    {
+        private IEncryptProvider _encryptProvider;
+        
+        public InitialiseRSAKeyPair(IEncryptProvider encryptProvider)
+        {
+            _encryptProvider = encryptProvider;
+        }
+        
+        public void Execute(EventHandler<MessagingEventArgs> statusDelegate)
+        {
+            if (!_encryptProvider.IsInitialised)
+            {
+                _encryptProvider.InitialiseKeys();
+            }
+        }
+    }
+}

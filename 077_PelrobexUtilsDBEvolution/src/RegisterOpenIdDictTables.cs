@@ -1,0 +1,22 @@
+using System;
+using Pelrobex.Utils.Cryptography;
+using Pelrobex.Utils.Data;
+
+namespace Pelrobex.Utils.DBEvolution
+{
+    /// <summary>
+    /// An upgrade step whose Execute does nothing; the stored provider is never used.
+    /// </summary>
+    public class RegisterOpenIdDictTables : IDbUpdate
+    {
+        private IEncryptProvider _encryptProvider;
+        public RegisterOpenIdDictTables(IEncryptProvider encryptProvider)
+        {
+            _encryptProvider = encryptProvider;
+        }
+        
+        public void Execute(EventHandler<MessagingEventArgs> statusDelegate)
+        {
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Pelrobex.JobDefinition;
+using System;
+using System.Threading.Tasks;
+
+namespace Pelrobex.Utils.DBEvolution.Samples
+{
+    /// <summary>
+    /// Class supporting the creation of a sample Salesforce to Sage 300 vendor request export
+    /// </summary>
+    internal class SalesforceSage300VendorUpload : SampleJobCreator
+    {
+        /// <summary>
+        /// Name of the bundled job template; the definition is loaded from it unchanged, with no
+        /// input or output folders set.
+        /// </summary>
+        private const String JOB_RESOURCE = "SFS300VENDUPLD.xml";
+        /// <summary>
+        /// Construct instance
+        /// </summary>
+        public SalesforceSage300VendorUpload(JobDefinitionLoader jobDefinitionLoader) : base(jobDefinitionLoader)
+        {
+        }
+        /// <summary>
+        /// create the sample definition
+        /// </summary>
+        public override async Task CreateSampleDefinition()
+        {
+            // No sample folders or files are created here, so the saved job keeps whatever
+            // locations the template holds.
+            JobDefinition aJD = GetJobDefinitionResource(JOB_RESOURCE);
+            await SaveDefinition(aJD);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Pelrobex.LogService.Dequeue.Model;
+
+public class SignalRGroup
+{
+
+    public string? JobId { get; set; }
+
+}

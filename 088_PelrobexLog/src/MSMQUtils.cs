@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace Pelrobex.Log
+{
+    public class MSMQUtils
+    {
+        private const string MSMQ_LIB = "Mqrt.dll";
+
+        [DllImport("kernel32", SetLastError = true)]
+        private static extern IntPtr LoadLibrary(string lpFileName);
+
+        [DllImport("kernel32.dll")]
+        private static extern bool FreeLibrary(IntPtr lib);
+        
+        /// <summary>
+        /// The service counts as installed when its runtime library can be loaded; any load failure
+        /// means false.
+        /// </summary>
+        public static bool MSMQInstalled()
+        {
+            IntPtr lib = IntPtr.Zero;
+            try
+            {
+                lib = LoadLibrary(MSMQ_LIB);
+                return (lib != IntPtr.Zero);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            finally
+            {
+                // Release the handle on every path so the check leaves no library loaded.
+                if (lib != IntPtr.Zero)
+                {
+                    FreeLibrary(lib);
+                }
+                lib = IntPtr.Zero;
+            }
+        }
+    }
+}

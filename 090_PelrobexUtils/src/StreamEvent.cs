@@ -1,0 +1,9 @@
+namespace Pelrobex.Utils
+{
+    public enum StreamEvent
+    {
+        Read,
+        Write,
+        Flush
+    }
+}

@@ -1,0 +1,979 @@
+namespace Pelrobex.Connectors.SageCRM.SageCRMSOAPService {
+    using System.Xml.Serialization;
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.4016")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://tempuri.org/type")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class quoteitems : ewarebase {
+        private int createdbyField;
+        private bool createdbyFieldSpecified;
+        private System.DateTime createddateField;
+        private bool createddateFieldSpecified;
+        private string descriptionField;
+        private double discountField;
+        private bool discountFieldSpecified;
+        private double discountrateField;
+        private bool discountrateFieldSpecified;
+        private double discountsumField;
+        private bool discountsumFieldSpecified;
+        private string donotrepriceField;
+        private quit_erplocation erplocationField;
+        private bool erplocationFieldSpecified;
+        private string intforeignidField;
+        private int intidField;
+        private bool intidFieldSpecified;
+        private System.DateTime intlastsyncdateField;
+        private bool intlastsyncdateFieldSpecified;
+        private int lineitemidField;
+        private bool lineitemidFieldSpecified;
+        private int linenumberField;
+        private bool linenumberFieldSpecified;
+        private string linetypeField;
+        private double listpriceField;
+        private bool listpriceFieldSpecified;
+        private int orderquoteidField;
+        private bool orderquoteidFieldSpecified;
+        private int productfamilyidField;
+        private bool productfamilyidFieldSpecified;
+        private int productidField;
+        private bool productidFieldSpecified;
+        private string promoteField;
+        private double quantityField;
+        private bool quantityFieldSpecified;
+        private double quotedpriceField;
+        private bool quotedpriceFieldSpecified;
+        private double quotedpricetotalField;
+        private bool quotedpricetotalFieldSpecified;
+        private quit_repricingstatus repricingstatusField;
+        private bool repricingstatusFieldSpecified;
+        private string synchmessageField;
+        private double taxField;
+        private bool taxFieldSpecified;
+        private int tax_cidField;
+        private bool tax_cidFieldSpecified;
+        private double taxrateField;
+        private bool taxrateFieldSpecified;
+        private System.DateTime timestampField;
+        private bool timestampFieldSpecified;
+        private quit_uomid uomidField;
+        private bool uomidFieldSpecified;
+        private int updatedbyField;
+        private bool updatedbyFieldSpecified;
+        private System.DateTime updateddateField;
+        private bool updateddateFieldSpecified;
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 0)]
+        public int createdby {
+            get {
+                return this.createdbyField;
+            }
+            set {
+                this.createdbyField = value;
+                this.RaisePropertyChanged("createdby");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool createdbySpecified {
+            get {
+                return this.createdbyFieldSpecified;
+            }
+            set {
+                this.createdbyFieldSpecified = value;
+                this.RaisePropertyChanged("createdbySpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 1)]
+        public System.DateTime createddate {
+            get {
+                return this.createddateField;
+            }
+            set {
+                this.createddateField = value;
+                this.RaisePropertyChanged("createddate");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool createddateSpecified {
+            get {
+                return this.createddateFieldSpecified;
+            }
+            set {
+                this.createddateFieldSpecified = value;
+                this.RaisePropertyChanged("createddateSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 2)]
+        public string description {
+            get {
+                return this.descriptionField;
+            }
+            set {
+                this.descriptionField = value;
+                this.RaisePropertyChanged("description");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 3)]
+        public double discount {
+            get {
+                return this.discountField;
+            }
+            set {
+                this.discountField = value;
+                this.RaisePropertyChanged("discount");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool discountSpecified {
+            get {
+                return this.discountFieldSpecified;
+            }
+            set {
+                this.discountFieldSpecified = value;
+                this.RaisePropertyChanged("discountSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 4)]
+        public double discountrate {
+            get {
+                return this.discountrateField;
+            }
+            set {
+                this.discountrateField = value;
+                this.RaisePropertyChanged("discountrate");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool discountrateSpecified {
+            get {
+                return this.discountrateFieldSpecified;
+            }
+            set {
+                this.discountrateFieldSpecified = value;
+                this.RaisePropertyChanged("discountrateSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 5)]
+        public double discountsum {
+            get {
+                return this.discountsumField;
+            }
+            set {
+                this.discountsumField = value;
+                this.RaisePropertyChanged("discountsum");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool discountsumSpecified {
+            get {
+                return this.discountsumFieldSpecified;
+            }
+            set {
+                this.discountsumFieldSpecified = value;
+                this.RaisePropertyChanged("discountsumSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 6)]
+        public string donotreprice {
+            get {
+                return this.donotrepriceField;
+            }
+            set {
+                this.donotrepriceField = value;
+                this.RaisePropertyChanged("donotreprice");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 7)]
+        public quit_erplocation erplocation {
+            get {
+                return this.erplocationField;
+            }
+            set {
+                this.erplocationField = value;
+                this.RaisePropertyChanged("erplocation");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool erplocationSpecified {
+            get {
+                return this.erplocationFieldSpecified;
+            }
+            set {
+                this.erplocationFieldSpecified = value;
+                this.RaisePropertyChanged("erplocationSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 8)]
+        public string intforeignid {
+            get {
+                return this.intforeignidField;
+            }
+            set {
+                this.intforeignidField = value;
+                this.RaisePropertyChanged("intforeignid");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 9)]
+        public int intid {
+            get {
+                return this.intidField;
+            }
+            set {
+                this.intidField = value;
+                this.RaisePropertyChanged("intid");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool intidSpecified {
+            get {
+                return this.intidFieldSpecified;
+            }
+            set {
+                this.intidFieldSpecified = value;
+                this.RaisePropertyChanged("intidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 10)]
+        public System.DateTime intlastsyncdate {
+            get {
+                return this.intlastsyncdateField;
+            }
+            set {
+                this.intlastsyncdateField = value;
+                this.RaisePropertyChanged("intlastsyncdate");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool intlastsyncdateSpecified {
+            get {
+                return this.intlastsyncdateFieldSpecified;
+            }
+            set {
+                this.intlastsyncdateFieldSpecified = value;
+                this.RaisePropertyChanged("intlastsyncdateSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 11)]
+        public int lineitemid {
+            get {
+                return this.lineitemidField;
+            }
+            set {
+                this.lineitemidField = value;
+                this.RaisePropertyChanged("lineitemid");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool lineitemidSpecified {
+            get {
+                return this.lineitemidFieldSpecified;
+            }
+            set {
+                this.lineitemidFieldSpecified = value;
+                this.RaisePropertyChanged("lineitemidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 12)]
+        public int linenumber {
+            get {
+                return this.linenumberField;
+            }
+            set {
+                this.linenumberField = value;
+                this.RaisePropertyChanged("linenumber");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool linenumberSpecified {
+            get {
+                return this.linenumberFieldSpecified;
+            }
+            set {
+                this.linenumberFieldSpecified = value;
+                this.RaisePropertyChanged("linenumberSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 13)]
+        public string linetype {
+            get {
+                return this.linetypeField;
+            }
+            set {
+                this.linetypeField = value;
+                this.RaisePropertyChanged("linetype");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 14)]
+        public double listprice {
+            get {
+                return this.listpriceField;
+            }
+            set {
+                this.listpriceField = value;
+                this.RaisePropertyChanged("listprice");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool listpriceSpecified {
+            get {
+                return this.listpriceFieldSpecified;
+            }
+            set {
+                this.listpriceFieldSpecified = value;
+                this.RaisePropertyChanged("listpriceSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 15)]
+        public int orderquoteid {
+            get {
+                return this.orderquoteidField;
+            }
+            set {
+                this.orderquoteidField = value;
+                this.RaisePropertyChanged("orderquoteid");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool orderquoteidSpecified {
+            get {
+                return this.orderquoteidFieldSpecified;
+            }
+            set {
+                this.orderquoteidFieldSpecified = value;
+                this.RaisePropertyChanged("orderquoteidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 16)]
+        public int productfamilyid {
+            get {
+                return this.productfamilyidField;
+            }
+            set {
+                this.productfamilyidField = value;
+                this.RaisePropertyChanged("productfamilyid");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool productfamilyidSpecified {
+            get {
+                return this.productfamilyidFieldSpecified;
+            }
+            set {
+                this.productfamilyidFieldSpecified = value;
+                this.RaisePropertyChanged("productfamilyidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 17)]
+        public int productid {
+            get {
+                return this.productidField;
+            }
+            set {
+                this.productidField = value;
+                this.RaisePropertyChanged("productid");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool productidSpecified {
+            get {
+                return this.productidFieldSpecified;
+            }
+            set {
+                this.productidFieldSpecified = value;
+                this.RaisePropertyChanged("productidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 18)]
+        public string promote {
+            get {
+                return this.promoteField;
+            }
+            set {
+                this.promoteField = value;
+                this.RaisePropertyChanged("promote");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 19)]
+        public double quantity {
+            get {
+                return this.quantityField;
+            }
+            set {
+                this.quantityField = value;
+                this.RaisePropertyChanged("quantity");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool quantitySpecified {
+            get {
+                return this.quantityFieldSpecified;
+            }
+            set {
+                this.quantityFieldSpecified = value;
+                this.RaisePropertyChanged("quantitySpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 20)]
+        public double quotedprice {
+            get {
+                return this.quotedpriceField;
+            }
+            set {
+                this.quotedpriceField = value;
+                this.RaisePropertyChanged("quotedprice");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool quotedpriceSpecified {
+            get {
+                return this.quotedpriceFieldSpecified;
+            }
+            set {
+                this.quotedpriceFieldSpecified = value;
+                this.RaisePropertyChanged("quotedpriceSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 21)]
+        public double quotedpricetotal {
+            get {
+                return this.quotedpricetotalField;
+            }
+            set {
+                this.quotedpricetotalField = value;
+                this.RaisePropertyChanged("quotedpricetotal");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool quotedpricetotalSpecified {
+            get {
+                return this.quotedpricetotalFieldSpecified;
+            }
+            set {
+                this.quotedpricetotalFieldSpecified = value;
+                this.RaisePropertyChanged("quotedpricetotalSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 22)]
+        public quit_repricingstatus repricingstatus {
+            get {
+                return this.repricingstatusField;
+            }
+            set {
+                this.repricingstatusField = value;
+                this.RaisePropertyChanged("repricingstatus");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool repricingstatusSpecified {
+            get {
+                return this.repricingstatusFieldSpecified;
+            }
+            set {
+                this.repricingstatusFieldSpecified = value;
+                this.RaisePropertyChanged("repricingstatusSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 23)]
+        public string synchmessage {
+            get {
+                return this.synchmessageField;
+            }
+            set {
+                this.synchmessageField = value;
+                this.RaisePropertyChanged("synchmessage");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 24)]
+        public double tax {
+            get {
+                return this.taxField;
+            }
+            set {
+                this.taxField = value;
+                this.RaisePropertyChanged("tax");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool taxSpecified {
+            get {
+                return this.taxFieldSpecified;
+            }
+            set {
+                this.taxFieldSpecified = value;
+                this.RaisePropertyChanged("taxSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 25)]
+        public int tax_cid {
+            get {
+                return this.tax_cidField;
+            }
+            set {
+                this.tax_cidField = value;
+                this.RaisePropertyChanged("tax_cid");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool tax_cidSpecified {
+            get {
+                return this.tax_cidFieldSpecified;
+            }
+            set {
+                this.tax_cidFieldSpecified = value;
+                this.RaisePropertyChanged("tax_cidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 26)]
+        public double taxrate {
+            get {
+                return this.taxrateField;
+            }
+            set {
+                this.taxrateField = value;
+                this.RaisePropertyChanged("taxrate");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool taxrateSpecified {
+            get {
+                return this.taxrateFieldSpecified;
+            }
+            set {
+                this.taxrateFieldSpecified = value;
+                this.RaisePropertyChanged("taxrateSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 27)]
+        public System.DateTime timestamp {
+            get {
+                return this.timestampField;
+            }
+            set {
+                this.timestampField = value;
+                this.RaisePropertyChanged("timestamp");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool timestampSpecified {
+            get {
+                return this.timestampFieldSpecified;
+            }
+            set {
+                this.timestampFieldSpecified = value;
+                this.RaisePropertyChanged("timestampSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 28)]
+        public quit_uomid uomid {
+            get {
+                return this.uomidField;
+            }
+            set {
+                this.uomidField = value;
+                this.RaisePropertyChanged("uomid");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool uomidSpecified {
+            get {
+                return this.uomidFieldSpecified;
+            }
+            set {
+                this.uomidFieldSpecified = value;
+                this.RaisePropertyChanged("uomidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 29)]
+        public int updatedby {
+            get {
+                return this.updatedbyField;
+            }
+            set {
+                this.updatedbyField = value;
+                this.RaisePropertyChanged("updatedby");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool updatedbySpecified {
+            get {
+                return this.updatedbyFieldSpecified;
+            }
+            set {
+                this.updatedbyFieldSpecified = value;
+                this.RaisePropertyChanged("updatedbySpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order = 30)]
+        public System.DateTime updateddate {
+            get {
+                return this.updateddateField;
+            }
+            set {
+                this.updateddateField = value;
+                this.RaisePropertyChanged("updateddate");
+            }
+        }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool updateddateSpecified {
+            get {
+                return this.updateddateFieldSpecified;
+            }
+            set {
+                this.updateddateFieldSpecified = value;
+                this.RaisePropertyChanged("updateddateSpecified");
+            }
+        }
+    }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "2.0.50727.4016")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://tempuri.org/type")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class products : ewarebase {
+        
+        private int channelidField;
+        
+        private bool channelidFieldSpecified;
+        
+        private int createdbyField;
+        
+        private bool createdbyFieldSpecified;
+        
+        private System.DateTime createddateField;
+        
+        private bool createddateFieldSpecified;
+        
+        private string descriptionField;
+        
+        private double listpriceField;
+        
+        private bool listpriceFieldSpecified;
+        
+        private int listprice_cidField;
+        
+        private bool listprice_cidFieldSpecified;
+        
+        private string nameField;
+        
+        private int productidField;
+        
+        private bool productidFieldSpecified;
+        
+        private System.DateTime timestampField;
+        
+        private bool timestampFieldSpecified;
+        
+        private int updatedbyField;
+        
+        private bool updatedbyFieldSpecified;
+        
+        private System.DateTime updateddateField;
+        
+        private bool updateddateFieldSpecified;
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=0)]
+        public int channelid {
+            get {
+                return this.channelidField;
+            }
+            set {
+                this.channelidField = value;
+                this.RaisePropertyChanged("channelid");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool channelidSpecified {
+            get {
+                return this.channelidFieldSpecified;
+            }
+            set {
+                this.channelidFieldSpecified = value;
+                this.RaisePropertyChanged("channelidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=1)]
+        public int createdby {
+            get {
+                return this.createdbyField;
+            }
+            set {
+                this.createdbyField = value;
+                this.RaisePropertyChanged("createdby");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool createdbySpecified {
+            get {
+                return this.createdbyFieldSpecified;
+            }
+            set {
+                this.createdbyFieldSpecified = value;
+                this.RaisePropertyChanged("createdbySpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=2)]
+        public System.DateTime createddate {
+            get {
+                return this.createddateField;
+            }
+            set {
+                this.createddateField = value;
+                this.RaisePropertyChanged("createddate");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool createddateSpecified {
+            get {
+                return this.createddateFieldSpecified;
+            }
+            set {
+                this.createddateFieldSpecified = value;
+                this.RaisePropertyChanged("createddateSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=3)]
+        public string description {
+            get {
+                return this.descriptionField;
+            }
+            set {
+                this.descriptionField = value;
+                this.RaisePropertyChanged("description");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=4)]
+        public double listprice {
+            get {
+                return this.listpriceField;
+            }
+            set {
+                this.listpriceField = value;
+                this.RaisePropertyChanged("listprice");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool listpriceSpecified {
+            get {
+                return this.listpriceFieldSpecified;
+            }
+            set {
+                this.listpriceFieldSpecified = value;
+                this.RaisePropertyChanged("listpriceSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=5)]
+        public int listprice_cid {
+            get {
+                return this.listprice_cidField;
+            }
+            set {
+                this.listprice_cidField = value;
+                this.RaisePropertyChanged("listprice_cid");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool listprice_cidSpecified {
+            get {
+                return this.listprice_cidFieldSpecified;
+            }
+            set {
+                this.listprice_cidFieldSpecified = value;
+                this.RaisePropertyChanged("listprice_cidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=6)]
+        public string name {
+            get {
+                return this.nameField;
+            }
+            set {
+                this.nameField = value;
+                this.RaisePropertyChanged("name");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=7)]
+        public int productid {
+            get {
+                return this.productidField;
+            }
+            set {
+                this.productidField = value;
+                this.RaisePropertyChanged("productid");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool productidSpecified {
+            get {
+                return this.productidFieldSpecified;
+            }
+            set {
+                this.productidFieldSpecified = value;
+                this.RaisePropertyChanged("productidSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=8)]
+        public System.DateTime timestamp {
+            get {
+                return this.timestampField;
+            }
+            set {
+                this.timestampField = value;
+                this.RaisePropertyChanged("timestamp");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool timestampSpecified {
+            get {
+                return this.timestampFieldSpecified;
+            }
+            set {
+                this.timestampFieldSpecified = value;
+                this.RaisePropertyChanged("timestampSpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=9)]
+        public int updatedby {
+            get {
+                return this.updatedbyField;
+            }
+            set {
+                this.updatedbyField = value;
+                this.RaisePropertyChanged("updatedby");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool updatedbySpecified {
+            get {
+                return this.updatedbyFieldSpecified;
+            }
+            set {
+                this.updatedbyFieldSpecified = value;
+                this.RaisePropertyChanged("updatedbySpecified");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(Order=10)]
+        public System.DateTime updateddate {
+            get {
+                return this.updateddateField;
+            }
+            set {
+                this.updateddateField = value;
+                this.RaisePropertyChanged("updateddate");
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool updateddateSpecified {
+            get {
+                return this.updateddateFieldSpecified;
+            }
+            set {
+                this.updateddateFieldSpecified = value;
+                this.RaisePropertyChanged("updateddateSpecified");
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Pelrobex.DataService
+{
+  public interface IContainer
+  {
+    object Resolve<T>();
+  }
+}

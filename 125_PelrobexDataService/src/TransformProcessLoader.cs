@@ -1,0 +1,13 @@
+namespace Pelrobex.DataService
+{
+    internal class TransformProcessLoader : ITransformProcessLoader
+    {
+        public ILoadedTransformProcess Load(string jobId)
+        {
+            // Each call creates and loads a separate application domain; the caller must dispose
+            // the result to unload it.
+            LoadedTransformProcess loadedProcess = new LoadedTransformProcess(jobId);
+            return loadedProcess;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Syncfusion;
+
+namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
+{
+	internal class AssemblyInfo:GridGroupingWebAssembly
+	{
+
+	}
+}
