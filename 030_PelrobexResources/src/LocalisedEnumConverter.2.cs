@@ -7,12 +7,12 @@ namespace Pelrobex.Resources
     using System.Globalization;
     using System.Text;
 
-    public class LocalisedEnumConverter : EnumConverter
+    public class ResourceEnumConverter : EnumConverter
     {
         Type _enumType;
         ResourceManager resourceManager;
         Dictionary<string, string> _lookupResource;
-        public LocalisedEnumConverter(Type type, ResourceManager resourceManager)
+        public ResourceEnumConverter(Type type, ResourceManager resourceManager)
             : base(type)
         {
             _enumType = type;
@@ -46,6 +46,42 @@ namespace Pelrobex.Resources
             }
 
             return base.ConvertTo(context, culture, value, destinationType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            string text = value as string;
+            if (text != null)
+            {
+                foreach (Enum member in Enum.GetValues(_enumType))
+                {
+                    if (string.Equals(ConvertToString(context, culture, member), text, StringComparison.OrdinalIgnoreCase))
+                        return member;
+                }
+            }
+
+            return base.ConvertFrom(context, culture, value);
+        }
+
+        /// <summary>The display text of an enum value, through the converter its type names.</summary>
+        public static string ConvertToString(Enum value)
+        {
+            return TypeDescriptor.GetConverter(value.GetType()).ConvertToString(value);
+        }
+
+        /// <summary>The enum value whose display text (or member name) is <paramref name="description"/>.</summary>
+        public static Enum ConvertDescriptionToEnum(Type enumType, string description)
+        {
+            return (Enum)TypeDescriptor.GetConverter(enumType).ConvertFrom(description);
+        }
+
+        /// <summary>Every value of an enum with its display text, in declaration order.</summary>
+        public static List<KeyValuePair<Enum, string>> GetValues(Type enumType)
+        {
+            List<KeyValuePair<Enum, string>> values = new List<KeyValuePair<Enum, string>>();
+            foreach (Enum member in Enum.GetValues(enumType))
+                values.Add(new KeyValuePair<Enum, string>(member, ConvertToString(member)));
+            return values;
         }
     }
 }
