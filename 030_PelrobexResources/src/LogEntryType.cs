@@ -10,5 +10,6 @@ public enum LogEntryType
     Summary = 2,
     NonTransformSpecific = 3,
     JobStart = 4,
-    JobComplete = 5
+    JobComplete = 5,
+    Error = 6
 }

@@ -167,6 +167,11 @@ public abstract class PollingFileSystemWatcherBase : IFileSystemWatcher
 		};
 	}
 
+	public IWaitForChangedResult WaitForChanged(WatcherChangeTypes changeType, TimeSpan timeout)
+	{
+		return WaitForChanged(changeType, (int)timeout.TotalMilliseconds);
+	}
+
 	public void Dispose()
 	{
 		Dispose(true);
