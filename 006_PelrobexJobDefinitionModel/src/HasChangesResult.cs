@@ -1,4 +1,3 @@
-using Pelrobex.Data.Model.Metadata;
 
 namespace Pelrobex.JobDefinition.Model
 {

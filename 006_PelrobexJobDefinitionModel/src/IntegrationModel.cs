@@ -39,7 +39,8 @@ namespace Pelrobex.JobDefinition.Model
         NoIntegrationLoaded,
         TransformNotFound,
         Error,
-        DetectionNotSupported
+        DetectionNotSupported,
+        NotApplicable
     }
 
 }

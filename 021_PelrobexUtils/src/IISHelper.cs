@@ -157,10 +157,10 @@ namespace Pelrobex.Utils
                     {
                         case ObjectState.Stopped:
                         case ObjectState.Stopping:
-                            return IISState.Stopped;
+                            return IISState.Stop;
                         case ObjectState.Started:
                         case ObjectState.Starting:
-                            return IISState.Running;
+                            return IISState.Start;
                         case ObjectState.Unknown:
                             return IISState.Unknown;
                         default:
@@ -188,7 +188,7 @@ namespace Pelrobex.Utils
         /// </summary>
         public static void StopAppPool(string appPool)
         {
-            ChangeStateAppPool(appPool, IISState.Stopped);
+            ChangeStateAppPool(appPool, IISState.Stop);
         }
 
         /// <summary>
@@ -196,7 +196,7 @@ namespace Pelrobex.Utils
         /// </summary>
         public static void StartAppPool(string appPool)
         {
-            ChangeStateAppPool(appPool, IISState.Running);
+            ChangeStateAppPool(appPool, IISState.Start);
         }
 
         /// <summary>
@@ -404,13 +404,13 @@ namespace Pelrobex.Utils
                     var appPool = manager.ApplicationPools[appPoolId];
                     switch (state)
                     {
-                        case IISState.Running:
+                        case IISState.Start:
                             if (appPool.State == Microsoft.Web.Administration.ObjectState.Stopped)
                             {
                                 appPool.Start();
                             }
                             break;
-                        case IISState.Stopped:
+                        case IISState.Stop:
                             if (appPool.State == Microsoft.Web.Administration.ObjectState.Started)
                             {
                                 appPool.Stop();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Pelrobex.Utils.FileSystem.Model;
 using Pelrobex.Utils.FileSystem.OneDrive.Internal;
 
@@ -161,5 +162,40 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
         /// No logical drives exist for a Graph drive, so an empty array is returned.
         /// </summary>
         public string[] GetLogicalDrives() => new string[0];
+
+        // The enumerations and entry lists of the directory interface, answered by the listings
+        // above; entries list files before folders.
+        public IEnumerable<string> EnumerateDirectories(string path) => GetDirectories(path);
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern) => GetDirectories(path, searchPattern);
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => GetDirectories(path, searchPattern, searchOption);
+        public IEnumerable<string> EnumerateFiles(string path) => GetFiles(path);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern) => GetFiles(path, searchPattern);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => GetFiles(path, searchPattern, searchOption);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path) => GetFileSystemEntries(path);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, SearchOption searchOption) => GetFileSystemEntries(path, searchPattern, searchOption);
+        public string[] GetFileSystemEntries(string path) => GetFileSystemEntries(path, "*", SearchOption.TopDirectoryOnly);
+        public string[] GetFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern, SearchOption.TopDirectoryOnly);
+        public string[] GetFileSystemEntries(string path, string searchPattern, SearchOption searchOption)
+            => GetFiles(path, searchPattern, searchOption).Concat(GetDirectories(path, searchPattern, searchOption)).ToArray();
+
+#if NET
+        // Newer frameworks' members: only RecurseSubdirectories of the enumeration options is
+        // read; a drive has no links or Unix modes.
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, enumerationOptions);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, enumerationOptions);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, enumerationOptions);
+        public string[] GetDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, ToSearchOption(enumerationOptions));
+        public string[] GetFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, ToSearchOption(enumerationOptions));
+        public string[] GetFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, ToSearchOption(enumerationOptions));
+
+        internal static SearchOption ToSearchOption(EnumerationOptions enumerationOptions)
+            => enumerationOptions != null && enumerationOptions.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+
+        public IDirectoryInfo CreateDirectory(string path, UnixFileMode unixCreateMode) => CreateDirectory(path);
+        public IDirectoryInfo CreateTempSubdirectory(string prefix = null) => CreateDirectory(_fs.Path.Combine(_fs.Path.GetTempPath(), prefix + _fs.Path.GetRandomFileName()));
+        public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) => throw new NotSupportedException("Symbolic links are not supported for OneDrive.");
+        public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) => throw new NotSupportedException("Symbolic links are not supported for OneDrive.");
+#endif
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Pelrobex.Utils.FileSystem.Model;
@@ -101,6 +102,32 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
         public override void MoveTo(string destDirName) => FileSystem.Directory.Move(_path, destDirName);
 
         public override string ToString() => _path;
+
+        // The enumerations of the directory info, answered by the arrays above.
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories() => GetDirectories();
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern) => GetDirectories(searchPattern);
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, SearchOption searchOption) => GetDirectories(searchPattern, searchOption);
+        public override IEnumerable<IFileInfo> EnumerateFiles() => GetFiles();
+        public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern) => GetFiles(searchPattern);
+        public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, SearchOption searchOption) => GetFiles(searchPattern, searchOption);
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos() => GetFileSystemInfos();
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern) => GetFileSystemInfos(searchPattern);
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, SearchOption searchOption) => GetFileSystemInfos(searchPattern, searchOption);
+
+#if NET
+        // Newer frameworks' members: only RecurseSubdirectories of the enumeration options is
+        // read; a drive folder is never a link.
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, enumerationOptions);
+        public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(searchPattern, enumerationOptions);
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, enumerationOptions);
+        public override IDirectoryInfo[] GetDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, OneDriveDirectory.ToSearchOption(enumerationOptions));
+        public override IFileInfo[] GetFiles(string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(searchPattern, OneDriveDirectory.ToSearchOption(enumerationOptions));
+        public override IFileSystemInfo[] GetFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, OneDriveDirectory.ToSearchOption(enumerationOptions));
+
+        public override string LinkTarget => null;
+        public override void CreateAsSymbolicLink(string pathToTarget) => throw new NotSupportedException("Symbolic links are not supported for OneDrive.");
+        public override IFileSystemInfo ResolveLinkTarget(bool returnFinalTarget) => null;
+#endif
         #endregion
 
     }

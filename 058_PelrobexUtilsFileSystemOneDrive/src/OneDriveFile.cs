@@ -1,6 +1,13 @@
 using System;
 using System.IO;
 using System.Text;
+#if NET
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.Win32.SafeHandles;
+#endif
 using Pelrobex.Utils.FileSystem.Model;
 using Pelrobex.Utils.FileSystem.OneDrive.Internal;
 
@@ -277,4 +284,98 @@ public class OneDriveFile : IFile
     public void SetLastAccessTimeUtc(string path, DateTime lastAccessTimeUtc) { }
     public void SetLastWriteTime(string path, DateTime lastWriteTime) { }
     public void SetLastWriteTimeUtc(string path, DateTime lastWriteTimeUtc) { }
+
+    /// <summary>
+    /// Drive items have no file-system encryption, so these do nothing, as in OneDriveFileInfo.
+    /// </summary>
+    public void Decrypt(string path) { }
+    public void Encrypt(string path) { }
+
+#if NET
+    // The members that newer frameworks add to the file interface, mapped onto the ones above.
+    public void AppendAllBytes(string path, byte[] bytes)
+    {
+        using (var stream = OpenAppend(path)) stream.Write(bytes, 0, bytes.Length);
+    }
+
+    public void AppendAllBytes(string path, ReadOnlySpan<byte> bytes) => AppendAllBytes(path, bytes.ToArray());
+    public void AppendAllText(string path, ReadOnlySpan<char> contents) => AppendAllText(path, contents.ToString());
+    public void AppendAllText(string path, ReadOnlySpan<char> contents, Encoding encoding) => AppendAllText(path, contents.ToString(), encoding);
+    public void WriteAllBytes(string path, ReadOnlySpan<byte> bytes) => WriteAllBytes(path, bytes.ToArray());
+    public void WriteAllText(string path, ReadOnlySpan<char> contents) => WriteAllText(path, contents.ToString());
+    public void WriteAllText(string path, ReadOnlySpan<char> contents, Encoding encoding) => WriteAllText(path, contents.ToString(), encoding);
+
+    /// <summary>
+    /// With overwrite, an existing destination file is deleted before the move.
+    /// </summary>
+    public void Move(string sourceFileName, string destFileName, bool overwrite)
+    {
+        if (overwrite && Exists(destFileName)) Delete(destFileName);
+        Move(sourceFileName, destFileName);
+    }
+
+    public FileSystemStream Open(string path, FileStreamOptions options) => Open(path, options.Mode, options.Access, options.Share);
+
+    /// <summary>
+    /// The async forms run the synchronous Graph calls on the thread pool.
+    /// </summary>
+    public Task AppendAllBytesAsync(string path, byte[] bytes, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllBytes(path, bytes), cancellationToken);
+    public Task AppendAllBytesAsync(string path, ReadOnlyMemory<byte> bytes, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllBytes(path, bytes.ToArray()), cancellationToken);
+    public Task AppendAllLinesAsync(string path, IEnumerable<string> contents, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllLines(path, contents), cancellationToken);
+    public Task AppendAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllLines(path, contents, encoding), cancellationToken);
+    public Task AppendAllTextAsync(string path, string contents, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllText(path, contents), cancellationToken);
+    public Task AppendAllTextAsync(string path, string contents, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllText(path, contents, encoding), cancellationToken);
+    public Task AppendAllTextAsync(string path, ReadOnlyMemory<char> contents, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllText(path, contents.ToString()), cancellationToken);
+    public Task AppendAllTextAsync(string path, ReadOnlyMemory<char> contents, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => AppendAllText(path, contents.ToString(), encoding), cancellationToken);
+    public Task<byte[]> ReadAllBytesAsync(string path, CancellationToken cancellationToken = default) => Task.Run(() => ReadAllBytes(path), cancellationToken);
+    public Task<string[]> ReadAllLinesAsync(string path, CancellationToken cancellationToken = default) => Task.Run(() => ReadAllLines(path), cancellationToken);
+    public Task<string[]> ReadAllLinesAsync(string path, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => ReadAllLines(path, encoding), cancellationToken);
+    public Task<string> ReadAllTextAsync(string path, CancellationToken cancellationToken = default) => Task.Run(() => ReadAllText(path), cancellationToken);
+    public Task<string> ReadAllTextAsync(string path, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => ReadAllText(path, encoding), cancellationToken);
+    public IAsyncEnumerable<string> ReadLinesAsync(string path, CancellationToken cancellationToken = default) => ReadLinesAsync(path, Encoding.UTF8, cancellationToken);
+    public Task WriteAllBytesAsync(string path, byte[] bytes, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllBytes(path, bytes), cancellationToken);
+    public Task WriteAllBytesAsync(string path, ReadOnlyMemory<byte> bytes, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllBytes(path, bytes.ToArray()), cancellationToken);
+    public Task WriteAllLinesAsync(string path, IEnumerable<string> contents, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllLines(path, contents), cancellationToken);
+    public Task WriteAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllLines(path, contents, encoding), cancellationToken);
+    public Task WriteAllTextAsync(string path, string contents, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllText(path, contents), cancellationToken);
+    public Task WriteAllTextAsync(string path, string contents, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllText(path, contents, encoding), cancellationToken);
+    public Task WriteAllTextAsync(string path, ReadOnlyMemory<char> contents, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllText(path, contents.ToString()), cancellationToken);
+    public Task WriteAllTextAsync(string path, ReadOnlyMemory<char> contents, Encoding encoding, CancellationToken cancellationToken = default) => Task.Run(() => WriteAllText(path, contents.ToString(), encoding), cancellationToken);
+
+    public async IAsyncEnumerable<string> ReadLinesAsync(string path, Encoding encoding, [EnumeratorCancellation] CancellationToken cancellationToken = default)
+    {
+        using (var reader = new StreamReader(OpenRead(path), encoding))
+        {
+            string line;
+            while ((line = await reader.ReadLineAsync(cancellationToken).ConfigureAwait(false)) != null) yield return line;
+        }
+    }
+
+    /// <summary>
+    /// A drive has no links, handles or Unix modes.
+    /// </summary>
+    public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) => throw new NotSupportedException("Symbolic links are not supported for OneDrive.");
+    public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) => throw new NotSupportedException("Symbolic links are not supported for OneDrive.");
+    public SafeFileHandle OpenHandle(string path, FileMode mode = FileMode.Open, FileAccess access = FileAccess.Read, FileShare share = FileShare.Read, FileOptions options = FileOptions.None, long preallocationSize = 0) => throw NoHandles();
+    public UnixFileMode GetUnixFileMode(string path) => throw new NotSupportedException("Unix file modes are not supported for OneDrive.");
+    public UnixFileMode GetUnixFileMode(SafeFileHandle fileHandle) => throw NoHandles();
+    public void SetUnixFileMode(string path, UnixFileMode mode) => throw new NotSupportedException("Unix file modes are not supported for OneDrive.");
+    public void SetUnixFileMode(SafeFileHandle fileHandle, UnixFileMode mode) => throw NoHandles();
+    public FileAttributes GetAttributes(SafeFileHandle fileHandle) => throw NoHandles();
+    public void SetAttributes(SafeFileHandle fileHandle, FileAttributes fileAttributes) => throw NoHandles();
+    public DateTime GetCreationTime(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetCreationTimeUtc(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastAccessTime(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastAccessTimeUtc(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastWriteTime(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastWriteTimeUtc(SafeFileHandle fileHandle) => throw NoHandles();
+    public void SetCreationTime(SafeFileHandle fileHandle, DateTime creationTime) => throw NoHandles();
+    public void SetCreationTimeUtc(SafeFileHandle fileHandle, DateTime creationTimeUtc) => throw NoHandles();
+    public void SetLastAccessTime(SafeFileHandle fileHandle, DateTime lastAccessTime) => throw NoHandles();
+    public void SetLastAccessTimeUtc(SafeFileHandle fileHandle, DateTime lastAccessTimeUtc) => throw NoHandles();
+    public void SetLastWriteTime(SafeFileHandle fileHandle, DateTime lastWriteTime) => throw NoHandles();
+    public void SetLastWriteTimeUtc(SafeFileHandle fileHandle, DateTime lastWriteTimeUtc) => throw NoHandles();
+
+    static NotSupportedException NoHandles() => new NotSupportedException("SafeFileHandle is not supported for OneDrive.");
+#endif
 }

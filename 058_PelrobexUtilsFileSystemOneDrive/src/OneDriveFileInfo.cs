@@ -204,4 +204,13 @@ public class OneDriveFileInfo : FileInfoBase
     public override void Encrypt() { }
 
     public override string ToString() => _path;
+
+#if NET
+    // Newer frameworks' members; a drive item is never a link.
+    public override void MoveTo(string destFileName, bool overwrite) => FileSystem.File.Move(_path, destFileName, overwrite);
+    public override FileSystemStream Open(FileStreamOptions options) => FileSystem.File.Open(_path, options);
+    public override string LinkTarget => null;
+    public override void CreateAsSymbolicLink(string pathToTarget) => throw new NotSupportedException("Symbolic links are not supported for OneDrive.");
+    public override IFileSystemInfo ResolveLinkTarget(bool returnFinalTarget) => null;
+#endif
 }

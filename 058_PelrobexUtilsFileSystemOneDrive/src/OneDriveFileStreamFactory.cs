@@ -95,6 +95,11 @@ internal sealed class OneDriveFileStreamFactory : IFileStreamFactory
     public FileSystemStream New(string path, FileMode mode, FileAccess access, FileShare share, int bufferSize, FileOptions options)
         => FileSystem.File.Open(path, mode, access, share);
 
+#if NET
+    public FileSystemStream New(string path, FileStreamOptions options)
+        => FileSystem.File.Open(path, options.Mode, options.Access, options.Share);
+#endif
+
     /// <summary>
     /// Only the name of the FileStream is used. The returned stream starts empty and has no upload
     /// callback, so no content is read from the wrapped stream or written to the drive.

@@ -104,6 +104,11 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
 
         public override IFileSystemStreamReader StreamReader { get; }
 
+        /// <summary>
+        /// The drive root is the empty path.
+        /// </summary>
+        public override string RootPath => string.Empty;
+
         #endregion
 
         internal CloudWatchNotificationSettings Notifications

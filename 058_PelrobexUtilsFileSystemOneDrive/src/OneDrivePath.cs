@@ -115,5 +115,51 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
             // rules.
             return path.All(c => !invalid.Contains(c));
         }
+
+#if NET
+        // Newer frameworks' members, answered by the string forms above; paths have no root, so
+        // none is fully qualified.
+        public string Combine(params ReadOnlySpan<string> paths) => Combine(paths.ToArray());
+        public bool EndsInDirectorySeparator(string path) => !string.IsNullOrEmpty(path) && (path[path.Length - 1] == '/' || path[path.Length - 1] == '\\');
+        public bool EndsInDirectorySeparator(ReadOnlySpan<char> path) => EndsInDirectorySeparator(path.ToString());
+        public ReadOnlySpan<char> GetDirectoryName(ReadOnlySpan<char> path) => GetDirectoryName(path.ToString());
+        public ReadOnlySpan<char> GetExtension(ReadOnlySpan<char> path) => GetExtension(path.ToString());
+        public ReadOnlySpan<char> GetFileName(ReadOnlySpan<char> path) => GetFileName(path.ToString());
+        public ReadOnlySpan<char> GetFileNameWithoutExtension(ReadOnlySpan<char> path) => GetFileNameWithoutExtension(path.ToString());
+        public ReadOnlySpan<char> GetPathRoot(ReadOnlySpan<char> path) => GetPathRoot(path.ToString());
+        public bool HasExtension(ReadOnlySpan<char> path) => HasExtension(path.ToString());
+        public bool IsPathRooted(ReadOnlySpan<char> path) => false;
+        public bool IsPathFullyQualified(string path) => false;
+        public bool IsPathFullyQualified(ReadOnlySpan<char> path) => false;
+        public string GetFullPath(string path, string basePath) => GetFullPath(Combine(basePath, path));
+
+        /// <summary>
+        /// Both paths are taken from the drive root, e.g. ("a/b", "a/c/d.txt") gives "../c/d.txt".
+        /// </summary>
+        public string GetRelativePath(string relativeTo, string path)
+            => Normalize(System.IO.Path.GetRelativePath("/" + GetFullPath(relativeTo), "/" + GetFullPath(path)));
+
+        public string Join(string path1, string path2) => Join(new[] { path1, path2 });
+        public string Join(string path1, string path2, string path3) => Join(new[] { path1, path2, path3 });
+        public string Join(string path1, string path2, string path3, string path4) => Join(new[] { path1, path2, path3, path4 });
+        public string Join(params string[] paths) => Normalize(System.IO.Path.Join(paths));
+        public string Join(params ReadOnlySpan<string> paths) => Join(paths.ToArray());
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2) => Join(path1.ToString(), path2.ToString());
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3) => Join(path1.ToString(), path2.ToString(), path3.ToString());
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, ReadOnlySpan<char> path4) => Join(path1.ToString(), path2.ToString(), path3.ToString(), path4.ToString());
+        public string TrimEndingDirectorySeparator(string path) => path == null ? null : path.TrimEnd('/', '\\');
+        public ReadOnlySpan<char> TrimEndingDirectorySeparator(ReadOnlySpan<char> path) => TrimEndingDirectorySeparator(path.ToString());
+        public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, Span<char> destination, out int charsWritten)
+            => TryCopy(Join(path1, path2), destination, out charsWritten);
+        public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, Span<char> destination, out int charsWritten)
+            => TryCopy(Join(path1, path2, path3), destination, out charsWritten);
+
+        private static bool TryCopy(string value, Span<char> destination, out int charsWritten)
+        {
+            bool copied = value.AsSpan().TryCopyTo(destination);
+            charsWritten = copied ? value.Length : 0;
+            return copied;
+        }
+#endif
     }
 }

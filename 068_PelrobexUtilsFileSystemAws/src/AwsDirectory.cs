@@ -367,5 +367,45 @@ namespace Pelrobex.Utils.FileSystem.Aws
         public void SetCurrentDirectory(string path) => throw new NotSupportedException("Setting current directory is not supported for S3.");
         public string GetDirectoryRoot(string path) => _fs.Path.GetPathRoot(path) ?? path;
         public string[] GetLogicalDrives() => new string[0];
+
+        // The enumerating forms list eagerly through the array forms above.
+        public IEnumerable<string> EnumerateDirectories(string path) => GetDirectories(path);
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern) => GetDirectories(path, searchPattern);
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => GetDirectories(path, searchPattern, searchOption);
+        public IEnumerable<string> EnumerateFiles(string path) => GetFiles(path);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern) => GetFiles(path, searchPattern);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => GetFiles(path, searchPattern, searchOption);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path) => GetFileSystemEntries(path);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, SearchOption searchOption) => GetFileSystemEntries(path, searchPattern, searchOption);
+        public string[] GetFileSystemEntries(string path) => GetFileSystemEntries(path, "*", SearchOption.TopDirectoryOnly);
+        public string[] GetFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern, SearchOption.TopDirectoryOnly);
+
+        /// <summary>
+        /// Files first, then directories, as AwsDirectoryInfo lists them.
+        /// </summary>
+        public string[] GetFileSystemEntries(string path, string searchPattern, SearchOption searchOption)
+            => GetFiles(path, searchPattern, searchOption).Concat(GetDirectories(path, searchPattern, searchOption)).ToArray();
+
+#if NET
+        // The members that newer frameworks add; enumeration options only choose the depth.
+        private static SearchOption Depth(EnumerationOptions options)
+            => options.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+
+        public string[] GetDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, Depth(enumerationOptions));
+        public string[] GetFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, Depth(enumerationOptions));
+        public string[] GetFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, Depth(enumerationOptions));
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, enumerationOptions);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, enumerationOptions);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, enumerationOptions);
+        public IDirectoryInfo CreateDirectory(string path, UnixFileMode unixCreateMode) => CreateDirectory(path);
+
+        /// <summary>
+        /// S3 has no links and no temporary folder.
+        /// </summary>
+        public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) => throw new NotSupportedException();
+        public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) => throw new NotSupportedException();
+        public IDirectoryInfo CreateTempSubdirectory(string prefix = null) => throw new NotSupportedException();
+#endif
     }
 }

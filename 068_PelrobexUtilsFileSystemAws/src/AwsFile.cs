@@ -6,6 +6,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.Win32.SafeHandles;
 
 namespace Pelrobex.Utils.FileSystem.Aws
 {
@@ -589,5 +593,100 @@ namespace Pelrobex.Utils.FileSystem.Aws
             using var writer = new StreamWriter(fs, encoding);
             writer.Write(contents);
         }
+
+        /// <summary>
+        /// S3 has no file-system encryption, so these do nothing, as in AwsFileInfo.
+        /// </summary>
+        public void Decrypt(string path) { }
+        public void Encrypt(string path) { }
+
+#if NET
+        // The members that newer frameworks add to the file interface, mapped onto the ones above.
+        public void AppendAllBytes(string path, byte[] bytes)
+        {
+            using var stream = OpenAppend(path);
+            stream.Write(bytes, 0, bytes.Length);
+        }
+
+        public void AppendAllBytes(string path, ReadOnlySpan<byte> bytes) => AppendAllBytes(path, bytes.ToArray());
+        public void AppendAllText(string path, ReadOnlySpan<char> contents) => AppendAllText(path, contents.ToString());
+        public void AppendAllText(string path, ReadOnlySpan<char> contents, Encoding encoding) => AppendAllText(path, contents.ToString(), encoding);
+        public void WriteAllBytes(string path, ReadOnlySpan<byte> bytes) => WriteAllBytes(path, bytes.ToArray());
+        public void WriteAllText(string path, ReadOnlySpan<char> contents) => WriteAllText(path, contents.ToString());
+        public void WriteAllText(string path, ReadOnlySpan<char> contents, Encoding encoding) => WriteAllText(path, contents.ToString(), encoding);
+
+        public void Move(string sourceFileName, string destFileName, bool overwrite)
+        {
+            Copy(sourceFileName, destFileName, overwrite);
+            Delete(sourceFileName);
+        }
+
+        public FileSystemStream Open(string path, FileStreamOptions options) => Open(path, options.Mode, options.Access, options.Share);
+
+        /// <summary>
+        /// The async forms run the S3 calls synchronously and return a finished task.
+        /// </summary>
+        public Task AppendAllBytesAsync(string path, byte[] bytes, CancellationToken cancellationToken = default) => Run(() => AppendAllBytes(path, bytes));
+        public Task AppendAllBytesAsync(string path, ReadOnlyMemory<byte> bytes, CancellationToken cancellationToken = default) => Run(() => AppendAllBytes(path, bytes.ToArray()));
+        public Task AppendAllLinesAsync(string path, IEnumerable<string> contents, CancellationToken cancellationToken = default) => Run(() => AppendAllLines(path, contents));
+        public Task AppendAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, CancellationToken cancellationToken = default) => Run(() => AppendAllLines(path, contents, encoding));
+        public Task AppendAllTextAsync(string path, string contents, CancellationToken cancellationToken = default) => Run(() => AppendAllText(path, contents));
+        public Task AppendAllTextAsync(string path, string contents, Encoding encoding, CancellationToken cancellationToken = default) => Run(() => AppendAllText(path, contents, encoding));
+        public Task AppendAllTextAsync(string path, ReadOnlyMemory<char> contents, CancellationToken cancellationToken = default) => Run(() => AppendAllText(path, contents.ToString()));
+        public Task AppendAllTextAsync(string path, ReadOnlyMemory<char> contents, Encoding encoding, CancellationToken cancellationToken = default) => Run(() => AppendAllText(path, contents.ToString(), encoding));
+        public Task<byte[]> ReadAllBytesAsync(string path, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllBytes(path));
+        public Task<string[]> ReadAllLinesAsync(string path, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllLines(path));
+        public Task<string[]> ReadAllLinesAsync(string path, Encoding encoding, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllLines(path, encoding));
+        public Task<string> ReadAllTextAsync(string path, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllText(path));
+        public Task<string> ReadAllTextAsync(string path, Encoding encoding, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllText(path, encoding));
+        public IAsyncEnumerable<string> ReadLinesAsync(string path, CancellationToken cancellationToken = default) => ReadLinesAsync(path, Encoding.UTF8, cancellationToken);
+        public Task WriteAllBytesAsync(string path, byte[] bytes, CancellationToken cancellationToken = default) => Run(() => WriteAllBytes(path, bytes));
+        public Task WriteAllBytesAsync(string path, ReadOnlyMemory<byte> bytes, CancellationToken cancellationToken = default) => Run(() => WriteAllBytes(path, bytes.ToArray()));
+        public Task WriteAllLinesAsync(string path, IEnumerable<string> contents, CancellationToken cancellationToken = default) => Run(() => WriteAllLines(path, contents));
+        public Task WriteAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, CancellationToken cancellationToken = default) => Run(() => WriteAllLines(path, contents, encoding));
+        public Task WriteAllTextAsync(string path, string contents, CancellationToken cancellationToken = default) => Run(() => WriteAllText(path, contents));
+        public Task WriteAllTextAsync(string path, string contents, Encoding encoding, CancellationToken cancellationToken = default) => Run(() => WriteAllText(path, contents, encoding));
+        public Task WriteAllTextAsync(string path, ReadOnlyMemory<char> contents, CancellationToken cancellationToken = default) => Run(() => WriteAllText(path, contents.ToString()));
+        public Task WriteAllTextAsync(string path, ReadOnlyMemory<char> contents, Encoding encoding, CancellationToken cancellationToken = default) => Run(() => WriteAllText(path, contents.ToString(), encoding));
+
+        public async IAsyncEnumerable<string> ReadLinesAsync(string path, Encoding encoding, [EnumeratorCancellation] CancellationToken cancellationToken = default)
+        {
+            using var reader = new StreamReader(OpenRead(path), encoding);
+            string line;
+            while ((line = await reader.ReadLineAsync(cancellationToken)) != null)
+                yield return line;
+        }
+
+        private static Task Run(Action action)
+        {
+            action();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// S3 objects have no links, handles or Unix modes.
+        /// </summary>
+        public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) => throw new NotSupportedException();
+        public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) => throw new NotSupportedException();
+        public SafeFileHandle OpenHandle(string path, FileMode mode = FileMode.Open, FileAccess access = FileAccess.Read, FileShare share = FileShare.Read, FileOptions options = FileOptions.None, long preallocationSize = 0) => throw new NotSupportedException();
+        public UnixFileMode GetUnixFileMode(string path) => throw new NotSupportedException();
+        public UnixFileMode GetUnixFileMode(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public void SetUnixFileMode(string path, UnixFileMode mode) => throw new NotSupportedException();
+        public void SetUnixFileMode(SafeFileHandle fileHandle, UnixFileMode mode) => throw new NotSupportedException();
+        public FileAttributes GetAttributes(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public void SetAttributes(SafeFileHandle fileHandle, FileAttributes fileAttributes) => throw new NotSupportedException();
+        public DateTime GetCreationTime(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public DateTime GetCreationTimeUtc(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public DateTime GetLastAccessTime(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public DateTime GetLastAccessTimeUtc(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public DateTime GetLastWriteTime(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public DateTime GetLastWriteTimeUtc(SafeFileHandle fileHandle) => throw new NotSupportedException();
+        public void SetCreationTime(SafeFileHandle fileHandle, DateTime creationTime) => throw new NotSupportedException();
+        public void SetCreationTimeUtc(SafeFileHandle fileHandle, DateTime creationTimeUtc) => throw new NotSupportedException();
+        public void SetLastAccessTime(SafeFileHandle fileHandle, DateTime lastAccessTime) => throw new NotSupportedException();
+        public void SetLastAccessTimeUtc(SafeFileHandle fileHandle, DateTime lastAccessTimeUtc) => throw new NotSupportedException();
+        public void SetLastWriteTime(SafeFileHandle fileHandle, DateTime lastWriteTime) => throw new NotSupportedException();
+        public void SetLastWriteTimeUtc(SafeFileHandle fileHandle, DateTime lastWriteTimeUtc) => throw new NotSupportedException();
+#endif
     }
 }

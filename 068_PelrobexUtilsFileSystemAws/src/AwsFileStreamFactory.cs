@@ -123,5 +123,9 @@ namespace Pelrobex.Utils.FileSystem.Aws
             // MemoryStream and never reads the file's contents.
             return new AwsFileStream(new MemoryStream(), fileStream.Name);
         }
+
+#if NET
+        public FileSystemStream New(string path, FileStreamOptions options) => FileSystem.File.Open(path, options);
+#endif
     }
 }

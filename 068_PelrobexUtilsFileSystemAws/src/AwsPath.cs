@@ -159,5 +159,74 @@ namespace Pelrobex.Utils.FileSystem.Aws
             char[] invalidChars = GetInvalidPathChars();
             return !path.Any(c => invalidChars.Contains(c));
         }
+
+#if NET
+        // The members that newer frameworks add, on the same rules as the string forms above.
+        public string Combine(params ReadOnlySpan<string> paths) => CombineSegments(paths.ToArray());
+
+        /// <summary>
+        /// Joins the parts with one '/' between them where neither side has one; unlike Combine, a
+        /// rooted part does not restart the path and no leading slash is added.
+        /// </summary>
+        public string Join(params string[] paths)
+        {
+            var result = string.Empty;
+            foreach (var part in paths)
+            {
+                if (string.IsNullOrEmpty(part)) continue;
+                var s = Normalize(part);
+                result = result.Length == 0 || result.EndsWith("/") || s.StartsWith("/") ? result + s : result + "/" + s;
+            }
+            return result;
+        }
+
+        public string Join(params ReadOnlySpan<string> paths) => Join(paths.ToArray());
+        public string Join(string path1, string path2) => Join(new[] { path1, path2 });
+        public string Join(string path1, string path2, string path3) => Join(new[] { path1, path2, path3 });
+        public string Join(string path1, string path2, string path3, string path4) => Join(new[] { path1, path2, path3, path4 });
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2) => Join(path1.ToString(), path2.ToString());
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3) => Join(path1.ToString(), path2.ToString(), path3.ToString());
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, ReadOnlySpan<char> path4) => Join(path1.ToString(), path2.ToString(), path3.ToString(), path4.ToString());
+
+        public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, Span<char> destination, out int charsWritten)
+            => TryCopy(Join(path1, path2), destination, out charsWritten);
+
+        public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, Span<char> destination, out int charsWritten)
+            => TryCopy(Join(path1, path2, path3), destination, out charsWritten);
+
+        private static bool TryCopy(string value, Span<char> destination, out int charsWritten)
+        {
+            charsWritten = value.TryCopyTo(destination) ? value.Length : 0;
+            return charsWritten == value.Length;
+        }
+
+        public bool EndsInDirectorySeparator(string path) => !string.IsNullOrEmpty(path) && (path.EndsWith("/") || path.EndsWith("\\"));
+        public bool EndsInDirectorySeparator(ReadOnlySpan<char> path) => EndsInDirectorySeparator(path.ToString());
+
+        /// <summary>
+        /// Drops one trailing separator, but leaves a lone "/" as it is.
+        /// </summary>
+        public string TrimEndingDirectorySeparator(string path) => EndsInDirectorySeparator(path) && path.Length > 1 ? path.Substring(0, path.Length - 1) : path;
+        public ReadOnlySpan<char> TrimEndingDirectorySeparator(ReadOnlySpan<char> path) => TrimEndingDirectorySeparator(path.ToString()).AsSpan();
+
+        public string GetFullPath(string path, string basePath) => IsPathRooted(path) ? GetFullPath(path) : Combine(basePath, path);
+
+        /// <summary>
+        /// Both paths are taken as they are written, with '/' separators, e.g. ("a/b", "a/b/c/d")
+        /// gives "c/d".
+        /// </summary>
+        public string GetRelativePath(string relativeTo, string path)
+            => Normalize(System.IO.Path.GetRelativePath("/" + Normalize(relativeTo).TrimStart('/'), "/" + Normalize(path).TrimStart('/')));
+
+        public bool IsPathFullyQualified(string path) => IsPathRooted(path);
+        public bool IsPathFullyQualified(ReadOnlySpan<char> path) => IsPathRooted(path.ToString());
+        public bool IsPathRooted(ReadOnlySpan<char> path) => IsPathRooted(path.ToString());
+        public bool HasExtension(ReadOnlySpan<char> path) => HasExtension(path.ToString());
+        public ReadOnlySpan<char> GetDirectoryName(ReadOnlySpan<char> path) => GetDirectoryName(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetExtension(ReadOnlySpan<char> path) => GetExtension(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetFileName(ReadOnlySpan<char> path) => GetFileName(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetFileNameWithoutExtension(ReadOnlySpan<char> path) => GetFileNameWithoutExtension(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetPathRoot(ReadOnlySpan<char> path) => GetPathRoot(path.ToString()).AsSpan();
+#endif
     }
 }

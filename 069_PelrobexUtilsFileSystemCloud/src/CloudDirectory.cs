@@ -47,7 +47,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
             if (string.IsNullOrEmpty(searchPrefix)) return true;
 
             // A "directory" exists if there's at least one blob with this prefix
-            foreach (var blobItem in containerClient.GetBlobs(prefix: searchPrefix))
+            foreach (var blobItem in containerClient.GetBlobs(new GetBlobsOptions { Prefix = searchPrefix }))
             {
                 // Only the first listed blob is needed, so enumeration stops after one page at
                 // most.
@@ -92,7 +92,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
             if (searchOption == SearchOption.TopDirectoryOnly)
             {
                 // Use hierarchy traversal for efficiency when not recursive
-                var hierarchyItems = containerClient.GetBlobsByHierarchy(delimiter: "/", prefix: searchPrefix);
+                var hierarchyItems = containerClient.GetBlobsByHierarchy(new GetBlobsByHierarchyOptions { Delimiter = "/", Prefix = searchPrefix });
                 foreach (var blobItem in hierarchyItems)
                 {
                     // Names ending in "/" are folder marker blobs and are left out of the file
@@ -114,7 +114,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
             {
                 // A flat listing of every blob under the prefix covers all depths; the pattern is
                 // tested against the last name segment only.
-                var blobs = containerClient.GetBlobs(prefix: searchPrefix);
+                var blobs = containerClient.GetBlobs(new GetBlobsOptions { Prefix = searchPrefix });
                 foreach (var blobItem in blobs)
                 {
                     if (!blobItem.Name.EndsWith("/") && MatchesPattern(System.IO.Path.GetFileName(blobItem.Name), searchPattern))
@@ -161,7 +161,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
             // A folder can come back both as a virtual prefix and as a marker blob, and the set
             // keeps only one of them.
             var directories = new HashSet<string>();
-            var items = containerClient.GetBlobsByHierarchy(delimiter: "/", prefix: searchPrefix);
+            var items = containerClient.GetBlobsByHierarchy(new GetBlobsByHierarchyOptions { Delimiter = "/", Prefix = searchPrefix });
 
             foreach (var blobItem in items)
             {
@@ -266,7 +266,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
             var blobsToDelete = new List<string>();
             // Everything under the prefix is collected before any deletion, so the list does not
             // change while being enumerated.
-            var blobs = containerClient.GetBlobs(prefix: normalizedPrefix);
+            var blobs = containerClient.GetBlobs(new GetBlobsOptions { Prefix = normalizedPrefix });
             
             foreach (var blobItem in blobs)
             {
@@ -377,5 +377,45 @@ namespace Pelrobex.Utils.FileSystem.Cloud
         /// </summary>
         public string GetDirectoryRoot(string path) => _fs.Path.GetPathRoot(path) ?? path;
         public string[] GetLogicalDrives() => new string[0];
+
+        // The enumerating forms list eagerly through the array forms above.
+        public IEnumerable<string> EnumerateDirectories(string path) => GetDirectories(path);
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern) => GetDirectories(path, searchPattern);
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => GetDirectories(path, searchPattern, searchOption);
+        public IEnumerable<string> EnumerateFiles(string path) => GetFiles(path);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern) => GetFiles(path, searchPattern);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => GetFiles(path, searchPattern, searchOption);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path) => GetFileSystemEntries(path);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, SearchOption searchOption) => GetFileSystemEntries(path, searchPattern, searchOption);
+        public string[] GetFileSystemEntries(string path) => GetFileSystemEntries(path, "*", SearchOption.TopDirectoryOnly);
+        public string[] GetFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern, SearchOption.TopDirectoryOnly);
+
+        /// <summary>
+        /// Files first, then folders, as CloudDirectoryInfo lists them.
+        /// </summary>
+        public string[] GetFileSystemEntries(string path, string searchPattern, SearchOption searchOption)
+            => GetFiles(path, searchPattern, searchOption).Concat(GetDirectories(path, searchPattern, searchOption)).ToArray();
+
+#if NET
+        // The members that newer frameworks add; enumeration options only choose the depth.
+        private static SearchOption Depth(EnumerationOptions options)
+            => options.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+
+        public string[] GetDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, Depth(enumerationOptions));
+        public string[] GetFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, Depth(enumerationOptions));
+        public string[] GetFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, Depth(enumerationOptions));
+        public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, enumerationOptions);
+        public IEnumerable<string> EnumerateFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, enumerationOptions);
+        public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, enumerationOptions);
+        public IDirectoryInfo CreateDirectory(string path, UnixFileMode unixCreateMode) => CreateDirectory(path);
+
+        /// <summary>
+        /// Blob storage has no links and no temporary folder.
+        /// </summary>
+        public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) => throw new NotSupportedException();
+        public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) => throw new NotSupportedException();
+        public IDirectoryInfo CreateTempSubdirectory(string prefix = null) => throw new NotSupportedException();
+#endif
     }
 }

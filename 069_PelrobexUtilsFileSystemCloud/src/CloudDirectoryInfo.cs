@@ -182,5 +182,36 @@ namespace Pelrobex.Utils.FileSystem.Cloud
         }
 
         public override string ToString() => _path;
+
+        // The enumerating forms list eagerly through the array forms above.
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories() => GetDirectories();
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern) => GetDirectories(searchPattern);
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, SearchOption searchOption) => GetDirectories(searchPattern, searchOption);
+        public override IEnumerable<IFileInfo> EnumerateFiles() => GetFiles();
+        public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern) => GetFiles(searchPattern);
+        public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, SearchOption searchOption) => GetFiles(searchPattern, searchOption);
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos() => GetFileSystemInfos();
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern) => GetFileSystemInfos(searchPattern);
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, SearchOption searchOption) => GetFileSystemInfos(searchPattern, searchOption);
+
+#if NET
+        // The members that newer frameworks add; enumeration options only choose the depth.
+        private static SearchOption Depth(EnumerationOptions options)
+            => options.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+
+        public override IDirectoryInfo[] GetDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, Depth(enumerationOptions));
+        public override IFileInfo[] GetFiles(string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(searchPattern, Depth(enumerationOptions));
+        public override IFileSystemInfo[] GetFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, Depth(enumerationOptions));
+        public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, enumerationOptions);
+        public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(searchPattern, enumerationOptions);
+        public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, enumerationOptions);
+
+        /// <summary>
+        /// Blob folders are never links.
+        /// </summary>
+        public override string LinkTarget => null;
+        public override void CreateAsSymbolicLink(string pathToTarget) => throw new NotSupportedException();
+        public override IFileSystemInfo ResolveLinkTarget(bool returnFinalTarget) => throw new NotSupportedException();
+#endif
     }
 }

@@ -257,4 +257,17 @@ public class CloudFileInfo : FileInfoBase
     public override void Encrypt() { /* No-op for cloud */ }
 
     public override string ToString() => _path;
+
+#if NET
+    // The members that newer frameworks add, mapped onto the file operations.
+    public override void MoveTo(string destFileName, bool overwrite) => FileSystem.File.Move(_path, destFileName, overwrite);
+    public override FileSystemStream Open(FileStreamOptions options) => FileSystem.File.Open(_path, options);
+
+    /// <summary>
+    /// Blobs are never links.
+    /// </summary>
+    public override string? LinkTarget => null;
+    public override void CreateAsSymbolicLink(string pathToTarget) => throw new NotSupportedException();
+    public override IFileSystemInfo? ResolveLinkTarget(bool returnFinalTarget) => throw new NotSupportedException();
+#endif
 }

@@ -36,6 +36,8 @@ internal class CloudFileInfoFactory : IFileInfoFactory
     /// <value>The file system.</value>
     public IFileSystem FileSystem => _fileSystem;
 
+    System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => _fileSystem;
+
     /// <summary>
     /// Initializes a new instance of the <see cref="FileInfoBase"/> class.
     /// </summary>

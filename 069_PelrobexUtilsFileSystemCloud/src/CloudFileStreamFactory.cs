@@ -17,6 +17,8 @@ internal sealed class CloudFileStreamFactory : IFileStreamFactory
 
     public IFileSystem FileSystem { get; }
 
+    System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => FileSystem;
+
     /// <summary>
     /// Opens the file through `FileSystem.File.Open(...)`.
     /// </summary>
@@ -220,4 +222,8 @@ internal sealed class CloudFileStreamFactory : IFileStreamFactory
         // copied, and disposing it uploads nothing because no callback is set.
         return new CloudFileStream(new MemoryStream(), fileStream.Name);
     }
+
+#if NET
+    public FileSystemStream New(string path, FileStreamOptions options) => FileSystem.File.Open(path, options);
+#endif
 }

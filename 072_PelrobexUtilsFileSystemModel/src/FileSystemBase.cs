@@ -23,12 +23,12 @@ namespace Pelrobex.Utils.FileSystem.Model
 
     public abstract class FileSystemStreamWriterBase : IFileSystemStreamWriter
     {
-        protected FileSystemStreamWriterBase(IFileSystem fileSystem)
+        protected FileSystemStreamWriterBase(System.IO.Abstractions.IFileSystem fileSystem)
         {
             FileSystem = fileSystem;
         }
 
-        public IFileSystem FileSystem { get; }
+        public System.IO.Abstractions.IFileSystem FileSystem { get; }
 
         public abstract TextWriter CreateStreamWriter(string path);
 
@@ -37,12 +37,12 @@ namespace Pelrobex.Utils.FileSystem.Model
 
     public abstract class FileSystemStreamReaderBase : IFileSystemStreamReader
     {
-        protected FileSystemStreamReaderBase(IFileSystem fileSystem)
+        protected FileSystemStreamReaderBase(System.IO.Abstractions.IFileSystem fileSystem)
         {
             FileSystem = fileSystem;
         }
 
-        public IFileSystem FileSystem { get; }
+        public System.IO.Abstractions.IFileSystem FileSystem { get; }
 
         public abstract TextReader CreateStreamReader(string path);
     }
@@ -51,7 +51,7 @@ namespace Pelrobex.Utils.FileSystem.Model
     /// The file system abstraction of System.IO.Abstractions, with the text readers and writers,
     /// the root path and the read-only flag that the storages of this product add.
     /// </summary>
-    public abstract class FileSystemBase : System.IO.Abstractions.FileSystemBase
+    public abstract class FileSystemBase : System.IO.Abstractions.FileSystemBase, IFileSystem
     {
         public abstract IFileSystemStreamWriter StreamWriter { get; }
 
@@ -70,5 +70,12 @@ namespace Pelrobex.Utils.FileSystem.Model
         /// File version resources exist only on local disks.
         /// </summary>
         public override IFileVersionInfoFactory FileVersionInfo => throw new NotSupportedException();
+
+#if NET
+        /// <summary>
+        /// Random access works on local file handles, which the storages do not hand out.
+        /// </summary>
+        public override IRandomAccess RandomAccess => throw new NotSupportedException();
+#endif
     }
 }

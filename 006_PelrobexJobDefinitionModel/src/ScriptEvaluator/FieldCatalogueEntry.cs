@@ -1,4 +1,3 @@
-using Pelrobex.Data.Model.Json;
 
 namespace Pelrobex.JobDefinition.Model.ScriptEvaluator;
 

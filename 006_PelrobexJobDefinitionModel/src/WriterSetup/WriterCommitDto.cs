@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Pelrobex.Data.Model.Json;
 
 namespace Pelrobex.JobDefinition.Model.WriterSetup;
 

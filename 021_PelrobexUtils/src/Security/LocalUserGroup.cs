@@ -77,7 +77,7 @@ namespace Pelrobex.Utils.Security
         /// </summary>
         private static DirectoryEntry FindUserInGroup(UserIdentity logon, DirectoryEntry grp) {
             string userLogon = (logon.Domain + "/" + logon.UserName).ToLower();
-            foreach (object member in grp.Invoke("Members", new object[0])) {
+            foreach (object member in (System.Collections.IEnumerable)grp.Invoke("Members", new object[0])) {
 				using (var mde = new DirectoryEntry(member)) {
                     if (mde.Path.ToLower().Contains(userLogon))
                         return mde;

@@ -42,5 +42,15 @@ namespace Pelrobex.Utils.Reflection.AssemblyLoader
 
             return _nonCollectibleResolver;
         }
+
+        /// <summary>
+        /// Unloads the collectible context; the next request builds a new one. The non-collectible
+        /// resolver cannot unload and is kept.
+        /// </summary>
+        public void Recycle()
+        {
+            (_collectibleResolver as AssemblyResolver)?.Unload();
+            _collectibleResolver = null;
+        }
     }
 }

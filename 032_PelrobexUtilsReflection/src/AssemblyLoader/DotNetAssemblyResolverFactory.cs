@@ -19,5 +19,12 @@ namespace Pelrobex.Utils.Reflection.AssemblyLoader
         {
             return _dotNetAssemblyResolver;
         }
+
+        /// <summary>
+        /// The default context cannot unload, so there is nothing to renew.
+        /// </summary>
+        public void Recycle()
+        {
+        }
     }
 }

@@ -6,5 +6,10 @@ namespace Pelrobex.Utils.Reflection.AssemblyLoader
     public interface IAssemblyResolverFactory
     {
         IAssemblyResolver GetAssemblyResolver(bool isCollectible);
+
+        /// <summary>
+        /// Drops the resolvers that can be renewed, so the next load picks up fresh connector files.
+        /// </summary>
+        void Recycle();
     }
 }

@@ -24,6 +24,7 @@ namespace Pelrobex.Data.Model.Integration
         public int WeekInterval { get; set; }
         public int MonthInterval { get; set; }
         public int YearInterval { get; set; }
+        public int TenantId { get; set; }
         public string JobId { get; set; }        
         public string Description { get; set; }
         public string LogonUser { get; set; }

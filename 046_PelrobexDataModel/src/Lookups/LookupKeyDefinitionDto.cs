@@ -11,7 +11,7 @@ namespace Pelrobex.Data.Model.Lookups
         /// New definitions are fixed, exact-match string keys unless set otherwise.
         /// </summary>
         public LookupKeyType LookupKeyType { get; set; } = LookupKeyType.Fixed;
-        public IntManFieldTypeEnum LookupKeyValueType { get; set; } = IntManFieldTypeEnum.ftString;
+        public IntManFieldTypeEnum LookupKeyValueType { get; set; } = IntManFieldTypeEnum.eString;
         public string KeyName { get; set; } = string.Empty;
         public VariantObject LookupValue { get; set; } = string.Empty;
         public bool HasFurtherTier { get; set; }

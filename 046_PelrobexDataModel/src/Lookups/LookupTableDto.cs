@@ -117,7 +117,7 @@ namespace Pelrobex.Data.Model.Lookups
     {
         public int Id { get; set; }
         public string Name { get; set; }
-        public DynamicFieldType FieldType { get; set; } = DynamicFieldType.NUMERIC;
+        public DynamicFieldType FieldType { get; set; } = DynamicFieldType.eNumericFld;
         public bool Enabled { get; set; }
         /// <summary>
         /// Holds a string, numeric or boolean field definition to suit FieldType; the receiver

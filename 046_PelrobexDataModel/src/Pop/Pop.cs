@@ -152,7 +152,7 @@ namespace Pelrobex.Data.Model.Pop
         /// Basic authentication by default. ClientId and AzureTenantId apply to other
         /// authentication types.
         /// </summary>
-        public PopServerAuthType ServerAuthenticationType { get; set; } = PopServerAuthType.Basic;
+        public PopServerAuthType ServerAuthenticationType { get; set; } = PopServerAuthType.POPAuth;
 
         public string ClientId { get; set; }
 

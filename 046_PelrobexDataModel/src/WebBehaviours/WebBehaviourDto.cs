@@ -12,10 +12,10 @@ namespace Pelrobex.Data.Model.WebBehaviours
         public string? BehaviourId { get; set; }
         public string? Description { get; set; }
         public string? BaseUrl { get; set; }
-        public HttpAuthenticationType AuthenticationType { get; set; } = HttpAuthenticationType.None;
+        public HttpAuthenticationType AuthenticationType { get; set; } = HttpAuthenticationType.eNone;
         public string? AuthenticationId { get; set; }
         public object? AuthenticationObject { get; set; }
-        public HttpThrottle HttpThrottleType { get; set; } = HttpThrottle.None;
+        public HttpThrottle HttpThrottleType { get; set; } = HttpThrottle.eNone;
         /// <summary>
         /// Throttle settings held as Base64-encoded JSON. Decode them before reading.
         /// </summary>
@@ -24,7 +24,7 @@ namespace Pelrobex.Data.Model.WebBehaviours
         /// The page settings are also Base64-encoded JSON, which PagingType governs.
         /// </summary>
         public string? PageSettings { get; set; } // BASE64 encoded JSON blob of page settings - so really it's the page type that is important
-        public Paging PagingType { get; set; } = Paging.None;
+        public Paging PagingType { get; set; } = Paging.eNone;
         public string? ErrorIDPath { get; set; }
         public string? ErrorMessagePath { get; set; }
         public bool Trace { get; set; }

@@ -39,6 +39,6 @@ namespace Pelrobex.Data.Model.WebserviceLookup
         /// <summary>
         /// Const, so every new lookup starts with the JSON content type.
         /// </summary>
-        private const HttpContentType CONTENT_TYPE_DEFAULT = HttpContentType.JSON;
+        private const HttpContentType CONTENT_TYPE_DEFAULT = HttpContentType.eJSON;
     }
 }

@@ -1,0 +1,9 @@
+namespace Pelrobex.Utils.Configuration
+{
+	public enum SecurityChangeResultStatus
+	{
+		Success,
+		Warning,
+		Error
+	}
+}
