@@ -1,4 +1,4 @@
-namespace Pelrobex.Data.Repository.Smtp
+namespace Pelrobex.Data.Model.Smtp
 {
     using System;
     using System.Runtime.Serialization;
