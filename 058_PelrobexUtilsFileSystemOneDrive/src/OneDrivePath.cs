@@ -142,7 +142,7 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
         public string Join(string path1, string path2) => Join(new[] { path1, path2 });
         public string Join(string path1, string path2, string path3) => Join(new[] { path1, path2, path3 });
         public string Join(string path1, string path2, string path3, string path4) => Join(new[] { path1, path2, path3, path4 });
-        public string Join(params string[] paths) => Normalize(System.IO.Path.Join(paths));
+        public string Join(params string[] paths) => Normalize(System.IO.Path.Join(paths.Select(p => p == null ? null : Normalize(p)).ToArray()));
         public string Join(params ReadOnlySpan<string> paths) => Join(paths.ToArray());
         public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2) => Join(path1.ToString(), path2.ToString());
         public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3) => Join(path1.ToString(), path2.ToString(), path3.ToString());

@@ -216,14 +216,17 @@ namespace Pelrobex.Utils.FileSystem.Aws
             // Respect writable streams requested via OpenWrite or Create.  When
             // FileAccess is FileAccess.Read we return an in-memory snapshot of
             // the remote object.  Otherwise (Write or ReadWrite) we return a
-            // writable stream that uploads when disposed.  Note that the
-            // FileMode (Create, CreateNew, Append, etc.) is largely ignored
-            // because an S3 object cannot be partially updated in this
-            // emulation; writes always overwrite the entire object.
+            // writable stream that uploads when disposed.  Apart from Append,
+            // which keeps the existing content, the FileMode (Create,
+            // CreateNew, etc.) is largely ignored because an S3 object cannot
+            // be partially updated in this emulation; writes always overwrite
+            // the entire object.
+            if (mode == System.IO.FileMode.Append)
+                return OpenAppend(path);
             if (access != System.IO.FileAccess.Read)
             {
-                // Any access other than Read gives an overwriting write stream, whatever the mode.
-                // FileMode and FileShare are not consulted here.
+                // Any access other than Read gives an overwriting write stream. FileShare is not
+                // consulted here.
                 return OpenWrite(path);
             }
 

@@ -4,8 +4,12 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Collections.Generic;
 using Amazon.S3;
+using Amazon.S3.Model;
+using Amazon.SQS;
 using Pelrobex.Utils.FileSystem.Aws;
+using Pelrobex.Utils.FileSystem.Common;
 using Xunit;
 
 namespace FileSystemCloud.Tests
@@ -51,12 +55,13 @@ namespace FileSystemCloud.Tests
 
     public class AwsFileSystemTests : IClassFixture<MotoServer>
     {
+        private readonly AwsS3Options _options;
         private readonly AwsFileSystem _fs;
         private readonly string _bucket = "t" + Guid.NewGuid().ToString("N");
 
         public AwsFileSystemTests(MotoServer server)
         {
-            var options = new AwsS3Options
+            var options = _options = new AwsS3Options
             {
                 AuthMode = AwsAuthMode.AccessKeys,
                 AccessKey = "test",
@@ -95,6 +100,35 @@ namespace FileSystemCloud.Tests
             Assert.True(_fs.File.Exists(_bucket + "/d/x.txt"));
             _fs.Directory.Delete(_bucket + "/d", true);
             Assert.False(_fs.File.Exists(_bucket + "/d/x.txt"));
+        }
+
+        [Fact]
+        public void WatcherRaisesCreatedFromBucketNotifications()
+        {
+            var sqs = AwsSqsClientBuilder.Build(_options);
+            string queueUrl = sqs.CreateQueueAsync(_bucket).GetAwaiter().GetResult().QueueUrl;
+            string queueArn = sqs.GetQueueAttributesAsync(queueUrl, new List<string> { "QueueArn" }).GetAwaiter().GetResult().QueueARN;
+            AwsS3ClientBuilder.Build(_options).PutBucketNotificationAsync(new PutBucketNotificationRequest
+            {
+                BucketName = _bucket,
+                QueueConfigurations = new List<QueueConfiguration>
+                {
+                    new QueueConfiguration { Queue = queueArn, Events = new List<EventType> { EventType.ObjectCreatedAll } }
+                }
+            }).GetAwaiter().GetResult();
+            _options.Notifications = new CloudWatchNotificationSettings { Enabled = true, QueueUrl = queueUrl, PollIntervalSeconds = 1 };
+            var fs = new AwsFileSystem(_options);
+
+            using var created = new ManualResetEventSlim();
+            string name = null;
+            using var watcher = fs.FileSystemWatcher.New(_bucket + "/in", "*.csv");
+            watcher.Created += (s, e) => { name = e.Name; created.Set(); };
+            watcher.EnableRaisingEvents = true;
+            fs.File.WriteAllText(_bucket + "/in/skip.txt", "x");
+            fs.File.WriteAllText(_bucket + "/in/new file.csv", "x");
+
+            Assert.True(created.Wait(TimeSpan.FromSeconds(20)));
+            Assert.Equal("in/new file.csv", name);
         }
 
         [Fact]

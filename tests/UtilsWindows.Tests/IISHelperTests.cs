@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using Pelrobex.Resources;
+using Pelrobex.Utils;
+using Xunit;
+
+namespace UtilsWindows.Tests
+{
+    // Admin console job AC7: recycle the IMan app pool, its 32-bit flag and idle timeout (IISManager -> IISHelper).
+    public class IISHelperTests
+    {
+        private const string CONFIG =
+            "<configuration><system.applicationHost>" +
+            "<applicationPools><add name='IManPool' state='Stopped' /></applicationPools>" +
+            "<sites><site name='Default Web Site'><application path='/IMan' applicationPool='IManPool' /></site></sites>" +
+            "</system.applicationHost></configuration>";
+
+        [Fact]
+        public void AppPoolIsFoundThroughItsApplicationAndChangesAreKept()
+        {
+            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "inetsrv", "applicationHost.config");
+            string saved = File.Exists(path) ? File.ReadAllText(path) : null;
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllText(path, CONFIG);
+            try
+            {
+                IISHelper helper = new IISHelper("IMan");
+                Assert.Equal(IISState.Stop, helper.GetIManAppPoolState());
+
+                // A recycle request on a stopped pool starts it.
+                helper.RecycleIManAppPool();
+                Assert.Equal(IISState.Start, IISHelper.GetAppPoolState("IManPool"));
+
+                helper.IManAppPoolIdleTimeOut = 12.9;
+                helper.IsIManAppPool32Bit = true;
+                Assert.Equal(12, new IISHelper("IMan").IManAppPoolIdleTimeOut);
+                Assert.True(new IISHelper("IMan").IsIManAppPool32Bit);
+                Assert.Equal(IISState.Unknown, new IISHelper("Missing").GetIManAppPoolState());
+            }
+            finally
+            {
+                if (saved == null) File.Delete(path); else File.WriteAllText(path, saved);
+            }
+        }
+    }
+}
