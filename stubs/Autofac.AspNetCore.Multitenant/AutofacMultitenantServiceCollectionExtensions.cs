@@ -8,6 +8,7 @@ using Autofac.Multitenant;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
 
 namespace Microsoft.Extensions.DependencyInjection
 {
@@ -49,16 +50,16 @@ namespace Autofac.Integration.AspNetCore.Multitenant
 
         public async Task InvokeAsync(HttpContext context)
         {
-            var requestServices = context.RequestServices;
+            var requestServices = context.Features.Get<IServiceProvidersFeature>();
             var scope = _scopeFactory.CreateScope();
             try
             {
-                context.RequestServices = scope.ServiceProvider;
+                context.Features.Set<IServiceProvidersFeature>(new ServiceProvidersFeature { RequestServices = scope.ServiceProvider });
                 await _next(context);
             }
             finally
             {
-                context.RequestServices = requestServices;
+                context.Features.Set(requestServices);
                 if (scope is IAsyncDisposable asyncScope)
                 {
                     await asyncScope.DisposeAsync();

@@ -12,7 +12,7 @@ using Pelrobex.Utils.FileSystem.Aws;
 using Pelrobex.Utils.FileSystem.Common;
 using Xunit;
 
-namespace FileSystemCloud.Tests
+namespace FileSystem.Aws.Tests
 {
     /// <summary>
     /// Starts an S3 server (moto) on 127.0.0.1 for the tests; MOTO_SERVER names its command
