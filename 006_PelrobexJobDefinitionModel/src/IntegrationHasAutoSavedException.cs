@@ -8,6 +8,12 @@ namespace Pelrobex.JobDefinition.Model;
 /// <seealso cref="System.Exception" />
 public class IntegrationHasAutoSavedException : Exception
 {
+    public IntegrationHasAutoSavedException(DateTime savedDate, DateTime autoSavedDate)
+    {
+        SavedDate = savedDate;
+        AutoSavedDate = autoSavedDate;
+    }
+
     /// <summary>
     /// Gets/sets the saved date
     /// </summary>

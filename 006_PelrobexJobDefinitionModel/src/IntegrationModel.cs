@@ -24,7 +24,9 @@ namespace Pelrobex.JobDefinition.Model
         Error,
         Cancelled,
         TimedOut,
-        ConnectionFailed
+        ConnectionFailed,
+        Unchanged,
+        NoResult
     }
 
     /// <summary>

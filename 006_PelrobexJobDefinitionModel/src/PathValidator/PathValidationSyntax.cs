@@ -6,6 +6,7 @@ namespace Pelrobex.JobDefinition.Model.PathValidator
     public enum PathValidationSyntax
     {
         JSON,
-        Xml
+        Xml,
+        None
     }
 }

@@ -12,7 +12,11 @@ namespace Pelrobex.JobDefinition.FieldMaps
         RenamableFields = 1,
         SelectableFields = 2,
         RenamableRecords = 4,
-        ReorderableFields = 16
+        ReorderableFields = 16,
+        Write = 32,
+        Refresh = 64,
+        SortToSchema = 128,
+        ProjectAssociation = 256
     }
 
     /// <summary>
