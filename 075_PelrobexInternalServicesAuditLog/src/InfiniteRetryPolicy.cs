@@ -5,7 +5,7 @@ namespace Pelrobex.InternalServices.AuditLog.Client;
 /// <summary>
 /// Retry policy that provides faster reconnection in the initial phase and steady retry thereafter.
 /// </summary>
-public class InfiniteRetryPolicy : IRetryPolicy
+public partial class InfiniteRetryPolicy : IRetryPolicy
 {
     /// <summary>
     /// Delays used first for fast reconnection; later attempts use the steady-state delay.

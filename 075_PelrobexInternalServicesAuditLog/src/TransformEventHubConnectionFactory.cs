@@ -5,7 +5,7 @@ namespace Pelrobex.InternalServices.AuditLog.Client;
 /// <summary>
 /// Factory for creating SignalR HubConnections for TransformEventHub.
 /// </summary>
-public class TransformEventHubConnectionFactory : ITransformEventHubConnectionFactory
+public partial class TransformEventHubConnectionFactory : ITransformEventHubConnectionFactory
 {
     /// <summary>
     /// Relative hub path, resolved against the base URL that the URL provider supplies without a

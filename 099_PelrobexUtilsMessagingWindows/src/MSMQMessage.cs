@@ -90,6 +90,10 @@ namespace Pelrobex.Utils.Messaging.Windows
             }
         }
         /// <summary>
+        /// Chemin de la file de réponse.
+        /// </summary>
+        public String ReplyTo => _messageInstance.ResponseQueue?.Path;
+        /// <summary>
         /// Délai réservé à la réception du message par la file.
         /// </summary>
         public TimeSpan TimeToBeReceived { get => _messageInstance.TimeToBeReceived; set => _messageInstance.TimeToBeReceived = value; }

@@ -1,0 +1,20 @@
+using System;
+using Microsoft.AspNetCore.SignalR.Client;
+
+namespace Pelrobex.InternalServices.AuditLog.Client;
+
+public partial class TransformEventHubConnectionFactory
+{
+    public TransformEventHubConnectionFactory(IAuditLogUrlProvider urlProvider)
+    {
+        _urlProvider = urlProvider ?? throw new ArgumentNullException(nameof(urlProvider));
+    }
+
+    public HubConnection Create()
+    {
+        return new HubConnectionBuilder()
+            .WithUrl(_urlProvider.BaseUrl + HUB_PATH)
+            .WithAutomaticReconnect(new InfiniteRetryPolicy())
+            .Build();
+    }
+}
