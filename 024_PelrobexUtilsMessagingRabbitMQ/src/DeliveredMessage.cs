@@ -1,5 +1,6 @@
 namespace Pelrobex.Utils.Messaging.RabbitMQ;
 
+using System;
 using Pelrobex.Utils.Messaging.Model;
 
 /// <summary>
@@ -29,4 +30,20 @@ internal class DeliveredMessage<T>(Delivery delivery, T body) : IMessage<T>
     public string? Label => Delivery.Label;
 
     public string? ReplyTo => Delivery.ReplyTo;
+
+    /// <summary>
+    /// A delivered Message is read-only, and the Broker has no Response Queue object, time to be
+    /// received or journal for it.
+    /// </summary>
+    T IMessage<T>.Body { get => Body; set => throw new NotSupportedException(); }
+
+    string? IMessage<T>.CorrelationId { get => CorrelationId; set => throw new NotSupportedException(); }
+
+    string? IMessage<T>.Label { get => Label; set => throw new NotSupportedException(); }
+
+    IMessageQueue IMessage<T>.ResponseQueue { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+
+    TimeSpan IMessage<T>.TimeToBeReceived { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
+
+    bool IMessage<T>.UseJournalQueue { get => throw new NotSupportedException(); set => throw new NotSupportedException(); }
 }

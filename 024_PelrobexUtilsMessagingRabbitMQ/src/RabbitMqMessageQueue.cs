@@ -156,6 +156,34 @@ namespace Pelrobex.Utils.Messaging.RabbitMQ
       Interlocked.Exchange(ref _consumerChannel, null)?.Dispose();
     }
 
+    // The message-system queue members. A broker queue belongs to no message system and is read from
+    // its head only, through the asynchronous members; those without a broker counterpart throw.
+    public IMessageSystem MessageSystem => null;
+
+    public Task<IMessage<T>> Peek<T>( double waitTime = uint.MaxValue )
+        => PeekAsync<T>(System.TimeSpan.FromMilliseconds(waitTime));
+
+    public void Close() => Dispose();
+
+    public void Send<T>( IMessage<T> message ) => throw new System.NotSupportedException();
+
+    public void Send<T>( T body ) => throw new System.NotSupportedException();
+
+    public Task<IMessage<T>> Receive<T>( double waitTime = uint.MaxValue ) => throw new System.NotSupportedException();
+
+    public System.Collections.Generic.List<string> GetMatchingMessageByName( string messageIdentifier ) => throw new System.NotSupportedException();
+
+    public IMessage<T> PeekById<T>( string id, System.TimeSpan timeOut ) => throw new System.NotSupportedException();
+
+    public IMessage<T> ReceiveById<T>( string id, System.TimeSpan timeOut ) => throw new System.NotSupportedException();
+
+    public IMessage<T> ReceiveById<T>( string id ) => throw new System.NotSupportedException();
+
+    public System.Collections.Generic.List<IMessage<T>> GetAllMessages<T>() => throw new System.NotSupportedException();
+
+    public Task<IMessage<T>> PollListenQueueForMessage<T>( CancellationToken ct, string messageIdentifier, ReceiveMode receiveMode )
+        => throw new System.NotSupportedException();
+
     // Pulls the next delivery, starting consumption on first use. A peek holds it unacked at the head,
     // blocking later deliveries behind it.
     private async Task<Delivery> NextDeliveryAsync( System.TimeSpan timeout, bool take, CancellationToken cancellationToken )

@@ -59,5 +59,21 @@ namespace Pelrobex.Utils.Messaging.RabbitMQ
         throw new ArgumentNullException(nameof(name));
       return _connection.DeleteExchangeAsync(name, cancellationToken);
     }
+
+    // The message-system members name MSMQ paths and options; broker queues are opened from a QueueSpec.
+    public IMessageQueue Create( string path, JsonSerializerOptions jsonSerializerOptions = null ) => throw new NotSupportedException();
+
+    public IMessageQueue Create( string path, string user, JsonSerializerOptions jsonSerializerOptions = null ) => throw new NotSupportedException();
+
+    public IMessageQueue Create( string path, bool sharedModeDenyReceive, JsonSerializerOptions jsonSerializerOptions = null ) => throw new NotSupportedException();
+
+    public IMessageQueue Create( string path, bool sharedModeDenyReceive, bool enableCache, JsonSerializerOptions jsonSerializerOptions = null )
+        => throw new NotSupportedException();
+
+    public IMessageQueue Create( JsonSerializerOptions jsonSerializerOptions = null ) => throw new NotSupportedException();
+
+    public bool Exists( string path ) => throw new NotSupportedException();
+
+    public void Delete( string path ) => throw new NotSupportedException();
   }
 }

@@ -32,7 +32,7 @@ namespace Pelrobex.Utils.Messaging.RabbitMQ
 
     // Reads the site's broker configuration. Host, port, and virtual host fall back to their defaults;
     // user and password are required and the password must be a machine-bound protected secret.
-    public static RabbitMqSettings FromConfiguration( IConfigurationProvider configurationProvider, string clientName )
+    public static RabbitMqSettings FromConfiguration( IConfigurationProvider configurationProvider, string clientName = null )
     {
       var settings = new RabbitMqSettings
       {

@@ -1137,5 +1137,233 @@ namespace Pelrobex.Resources
                 return ResourceManager.GetString("SESSION_APP_CONFIG_HTTPSCERTIFICATENAME_OPT", resourceCulture);
             }
         }
+            // Keys the code reads that the slices above lack.
+        public static string AUDIT_LOG_SUCCESS_COMPLETE {
+            get {
+                return ResourceManager.GetString("AUDIT_LOG_SUCCESS_COMPLETE", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_CHARSET_UTF {
+            get {
+                return ResourceManager.GetString("EMAIL_CHARSET_UTF", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_CONNECT_TIMEOUT {
+            get {
+                return ResourceManager.GetString("EMAIL_CONNECT_TIMEOUT", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_DEFAULT_PORT_SMTP {
+            get {
+                return ResourceManager.GetString("EMAIL_DEFAULT_PORT_SMTP", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_DEFAULT_PORT_SSL {
+            get {
+                return ResourceManager.GetString("EMAIL_DEFAULT_PORT_SSL", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_DEFAULT_PORT_TLS {
+            get {
+                return ResourceManager.GetString("EMAIL_DEFAULT_PORT_TLS", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_ATTACHMENT {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_ATTACHMENT", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_BODY {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_BODY", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_CC_ADDRESSES {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_CC_ADDRESSES", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_FROM_ADDRESS {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_FROM_ADDRESS", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_HEADER {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_HEADER", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_SUBJECT {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_SUBJECT", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_TO_ADDRESSES {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_TO_ADDRESSES", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_FIELD_UIDL {
+            get {
+                return ResourceManager.GetString("EMAIL_FIELD_UIDL", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_HTML_BODY {
+            get {
+                return ResourceManager.GetString("EMAIL_HTML_BODY", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_HTML_CLOSE {
+            get {
+                return ResourceManager.GetString("EMAIL_HTML_CLOSE", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_HTML_CL_SLASH {
+            get {
+                return ResourceManager.GetString("EMAIL_HTML_CL_SLASH", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_HTML_HEADER {
+            get {
+                return ResourceManager.GetString("EMAIL_HTML_HEADER", resourceCulture);
+            }
+        }
+
+        public static string EMAIL_HTML_OPEN {
+            get {
+                return ResourceManager.GetString("EMAIL_HTML_OPEN", resourceCulture);
+            }
+        }
+
+        public static string FTP_DEFAULT_PORT {
+            get {
+                return ResourceManager.GetString("FTP_DEFAULT_PORT", resourceCulture);
+            }
+        }
+
+        public static string FTP_DEFAULT_PORT_SSH {
+            get {
+                return ResourceManager.GetString("FTP_DEFAULT_PORT_SSH", resourceCulture);
+            }
+        }
+
+        public static string ITERATOR_MAX_NODE_DEPTH {
+            get {
+                return ResourceManager.GetString("ITERATOR_MAX_NODE_DEPTH", resourceCulture);
+            }
+        }
+
+        public static string LKUP_TABLE_SETUP_DEFINABLE_FLD_CNT {
+            get {
+                return ResourceManager.GetString("LKUP_TABLE_SETUP_DEFINABLE_FLD_CNT", resourceCulture);
+            }
+        }
+
+        public static string MSMQ_JOB_VIEW_QUEUE_NAME {
+            get {
+                return ResourceManager.GetString("MSMQ_JOB_VIEW_QUEUE_NAME", resourceCulture);
+            }
+        }
+
+        public static string MSMQ_QUEUE_NAME {
+            get {
+                return ResourceManager.GetString("MSMQ_QUEUE_NAME", resourceCulture);
+            }
+        }
+
+        public static string SESSION_APP_CONFIG_MSG_BROKER_HOST_OPT {
+            get {
+                return ResourceManager.GetString("SESSION_APP_CONFIG_MSG_BROKER_HOST_OPT", resourceCulture);
+            }
+        }
+
+        public static string SESSION_APP_CONFIG_MSG_BROKER_PORT_OPT {
+            get {
+                return ResourceManager.GetString("SESSION_APP_CONFIG_MSG_BROKER_PORT_OPT", resourceCulture);
+            }
+        }
+
+        public static string SESSION_APP_CONFIG_MSG_BROKER_PWD_OPT {
+            get {
+                return ResourceManager.GetString("SESSION_APP_CONFIG_MSG_BROKER_PWD_OPT", resourceCulture);
+            }
+        }
+
+        public static string SESSION_APP_CONFIG_MSG_BROKER_USER_OPT {
+            get {
+                return ResourceManager.GetString("SESSION_APP_CONFIG_MSG_BROKER_USER_OPT", resourceCulture);
+            }
+        }
+
+        public static string SESSION_APP_CONFIG_MSG_BROKER_VHOST_OPT {
+            get {
+                return ResourceManager.GetString("SESSION_APP_CONFIG_MSG_BROKER_VHOST_OPT", resourceCulture);
+            }
+        }
+
+        public static string TASK_EML_FOLDER_OPT {
+            get {
+                return ResourceManager.GetString("TASK_EML_FOLDER_OPT", resourceCulture);
+            }
+        }
+
+        public static string TASK_EML_MOVE_FOLDER_OPT {
+            get {
+                return ResourceManager.GetString("TASK_EML_MOVE_FOLDER_OPT", resourceCulture);
+            }
+        }
+
+        public static string TASK_EML_READ_STATE_OPT {
+            get {
+                return ResourceManager.GetString("TASK_EML_READ_STATE_OPT", resourceCulture);
+            }
+        }
+
+        public static string XML_ATTR_DB_WRITE_SQL_FLD_MAP {
+            get {
+                return ResourceManager.GetString("XML_ATTR_DB_WRITE_SQL_FLD_MAP", resourceCulture);
+            }
+        }
+
+        public static string XML_ATTR_EMAIL_IO_BATCH_SIZE {
+            get {
+                return ResourceManager.GetString("XML_ATTR_EMAIL_IO_BATCH_SIZE", resourceCulture);
+            }
+        }
+
+        public static string XML_ATTR_EMAIL_IO_FOLDER {
+            get {
+                return ResourceManager.GetString("XML_ATTR_EMAIL_IO_FOLDER", resourceCulture);
+            }
+        }
+
+        public static string XML_ATTR_EMAIL_IO_PREVIEW_WINDOW_DAYS {
+            get {
+                return ResourceManager.GetString("XML_ATTR_EMAIL_IO_PREVIEW_WINDOW_DAYS", resourceCulture);
+            }
+        }
+
+        public static string XML_JOB_DEF_VERSION_CURRENT_VAL {
+            get {
+                return ResourceManager.GetString("XML_JOB_DEF_VERSION_CURRENT_VAL", resourceCulture);
+            }
+        }
     }
 }

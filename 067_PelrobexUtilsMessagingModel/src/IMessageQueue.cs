@@ -8,7 +8,7 @@ namespace Pelrobex.Utils.Messaging.Model
     using System;
     using System.Threading;
 
-    public interface IMessageQueue : IMessageSystemEntity
+    public interface IMessageQueue : IMessageSystemEntity, IMessageSender
     {
         void Send<T>(IMessage<T> message);
         void Send<T>(T body);
@@ -41,5 +41,13 @@ namespace Pelrobex.Utils.Messaging.Model
         /// The nullable result allows a poll that ends without a message, e.g. on cancellation.
         /// </summary>
         Task<IMessage<T>?> PollListenQueueForMessage<T>(CancellationToken ct, string messageIdentifier, ReceiveMode receiveMode);
+
+        /// <summary>
+        /// Broker queues: the message taken stays unsettled until it is acknowledged. Both
+        /// return null when nothing arrives within the timeout.
+        /// </summary>
+        Task<IReceivedMessage<T>?> ReceiveAsync<T>(TimeSpan timeout, CancellationToken cancellationToken = default);
+
+        Task<IMessage<T>?> PeekAsync<T>(TimeSpan timeout, CancellationToken cancellationToken = default);
     }
 }

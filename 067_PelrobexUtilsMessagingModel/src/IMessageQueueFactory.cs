@@ -1,5 +1,7 @@
 #nullable enable
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 
 namespace Pelrobex.Utils.Messaging.Model
 {
@@ -29,5 +31,18 @@ namespace Pelrobex.Utils.Messaging.Model
         /// Exists and Delete take the same path string as Create.
         /// </summary>
         void Delete(string path);
+
+        /// <summary>
+        /// Broker queues and topics, declared on the broker before they are returned.
+        /// </summary>
+        Task<IMessageQueue> OpenQueueAsync(QueueSpec spec, JsonSerializerOptions? jsonSerializerOptions = null,
+            CancellationToken cancellationToken = default);
+
+        Task<IMessageSender> OpenTopicAsync(TopicSpec spec, JsonSerializerOptions? jsonSerializerOptions = null,
+            CancellationToken cancellationToken = default);
+
+        Task DeleteQueueAsync(string name, CancellationToken cancellationToken = default);
+
+        Task DeleteTopicAsync(string name, CancellationToken cancellationToken = default);
     }
 }

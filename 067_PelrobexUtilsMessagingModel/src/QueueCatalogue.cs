@@ -7,7 +7,7 @@ namespace Pelrobex.Utils.Messaging.Model
     public static class QueueCatalogue
     {
         /// <summary>
-        /// Transform run events, from the engine to the audit log.
+        /// Transform run events (TransformEventQueue).
         /// </summary>
         public static readonly QueueSpec TRANSFORM_EVENTS = new QueueSpec("PelrobexTransformEvents") { PersistentMessages = true };
     }

@@ -304,6 +304,44 @@ namespace Pelrobex.Utils.Messaging.Windows
                 }
             }
         }
+        #endregion
+        #region Méthodes - IMessageSender / file de courtier
+        /// <summary>
+        /// Chemin de la file.
+        /// </summary>
+        public string Name => _messageQueue.Path;
+        /// <summary>
+        /// Envoie le message dans la file.
+        /// </summary>
+        public Task SendAsync<T>(IMessage<T> message, CancellationToken cancellationToken = default)
+        {
+            Send(message);
+            return Task.CompletedTask;
+        }
+        /// <summary>
+        /// Scrute le premier message de la file.
+        /// </summary>
+        public Task<IMessage<T>?> PeekAsync<T>(TimeSpan timeout, CancellationToken cancellationToken = default) =>
+            Peek<T>(timeout.TotalMilliseconds);
+        /// <summary>
+        /// MSMQ retire le message à la réception, sans acquittement : utiliser <see cref="Receive{T}(double)"/>.
+        /// </summary>
+        public Task<IReceivedMessage<T>?> ReceiveAsync<T>(TimeSpan timeout, CancellationToken cancellationToken = default) =>
+            throw new NotSupportedException();
+        /// <summary>
+        /// Ferme la file.
+        /// </summary>
+        public void Dispose() =>
+            Close();
+        /// <summary>
+        /// Ferme la file.
+        /// </summary>
+        public ValueTask DisposeAsync()
+        {
+            Close();
+            return default;
+        }
+        #endregion
         #region Méthodes privées
         /// <summary>
         /// Méthode permettant de renvoyer un message de manière synchrone.
@@ -331,7 +369,6 @@ namespace Pelrobex.Utils.Messaging.Windows
         /// <typeparam name="T">Type du message.</typeparam>
         private void SetFormatter<T>() =>
             _messageQueue.Formatter = new JsonMessageFormatter<T>(_jsonSerializerOptions);
-        #endregion
         #endregion
     }
 }

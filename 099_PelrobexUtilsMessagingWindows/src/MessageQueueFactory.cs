@@ -2,6 +2,8 @@ using MSMQ.Messaging;
 using Pelrobex.Utils.Messaging.Model;
 using System;
 using System.Text.Json;
+using System.Threading;
+using System.Threading.Tasks;
 using MSQMMessageQueue = MSMQ.Messaging.MessageQueue;
 namespace Pelrobex.Utils.Messaging.Windows
 {
@@ -159,6 +161,29 @@ namespace Pelrobex.Utils.Messaging.Windows
                 throw new InvalidOperationException(string.Format(MessagingRsrc.DELETE_QUEUE_ERROR, path, ex.Message));
             }
         }
+        /// <summary>
+        /// Ouvre la file nommée par la spécification, créée si elle n'existe pas.
+        /// </summary>
+        public Task<IMessageQueue> OpenQueueAsync(QueueSpec spec, JsonSerializerOptions jsonSerializerOptions = null, CancellationToken cancellationToken = default) =>
+            Task.FromResult(Create(spec.Name, jsonSerializerOptions));
+        /// <summary>
+        /// MSMQ n'a pas de sujets (topics).
+        /// </summary>
+        public Task<IMessageSender> OpenTopicAsync(TopicSpec spec, JsonSerializerOptions jsonSerializerOptions = null, CancellationToken cancellationToken = default) =>
+            throw new NotSupportedException();
+        /// <summary>
+        /// Supprime la file.
+        /// </summary>
+        public Task DeleteQueueAsync(string name, CancellationToken cancellationToken = default)
+        {
+            Delete(name);
+            return Task.CompletedTask;
+        }
+        /// <summary>
+        /// MSMQ n'a pas de sujets (topics).
+        /// </summary>
+        public Task DeleteTopicAsync(string name, CancellationToken cancellationToken = default) =>
+            throw new NotSupportedException();
         #endregion
     }
 }

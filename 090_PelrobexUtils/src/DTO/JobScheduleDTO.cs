@@ -14,6 +14,7 @@ namespace Pelrobex.Utils.DTO
         /// carry no validation.
         /// </summary>
         public int Id { get; set; }
+        public int TenantId { get; set; }
         public Pelrobex.Resources.JobScheduleFrequency Frequency { get; set; }
         public int SecondInterval { get; set; }
         public int MinuteInterval { get; set; }

@@ -1,5 +1,4 @@
 using System;
-using Pelrobex.Resources.Enums;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Entities;
 

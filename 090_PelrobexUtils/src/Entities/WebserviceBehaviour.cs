@@ -20,9 +20,9 @@ namespace Pelrobex.Utils.Entities
         /// <summary>
         /// New behaviours default to no authentication, no throttling and no paging.
         /// </summary>
-        private const HttpAuthenticationType AUTH_TYPE_DEFAULT = HttpAuthenticationType.None;
-        private const HttpThrottle THROTTLE_TYPE_DEFAULT = HttpThrottle.None;
-        private const Paging PAGE_TYPE_DEFAULT = Paging.None;
+        private const HttpAuthenticationType AUTH_TYPE_DEFAULT = HttpAuthenticationType.eNone;
+        private const HttpThrottle THROTTLE_TYPE_DEFAULT = HttpThrottle.eNone;
+        private const Paging PAGE_TYPE_DEFAULT = Paging.eNone;
 
         #region Properties
 

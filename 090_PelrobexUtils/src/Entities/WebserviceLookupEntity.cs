@@ -18,9 +18,9 @@ namespace Pelrobex.Utils.Entities
         }
 
         /// <summary>
-        /// New lookups default to plain text content.
+        /// New lookups start with no content type set.
         /// </summary>
-        private const HttpContentType CONTENT_TYPE_DEFAULT = HttpContentType.TextPlain;
+        private const HttpContentType CONTENT_TYPE_DEFAULT = HttpContentType.eNone;
 
         #region Properties
 

@@ -1,6 +1,4 @@
 using Pelrobex.Utils.Entities;
-using Pelrobex.Utils.Webfarm;
-using Pelrobex.Utils.Logging;
 using FluentNHibernate.Mapping;
 
 namespace Pelrobex.Utils.Mappings

@@ -1,6 +1,5 @@
 using FluentNHibernate.Mapping;
 using Pelrobex.Utils.Entities;
-using Pelrobex.Utils.Logging;
 
 namespace Pelrobex.Utils.Mappings
 {

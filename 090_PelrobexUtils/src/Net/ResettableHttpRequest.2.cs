@@ -9,7 +9,6 @@ using System.Security.Authentication;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
-using Pelrobex.Utils.Enumerations;
 
 namespace Pelrobex.Utils.Net
 {

@@ -1,5 +1,4 @@
 using NHibernate;
-using NHibernate.Cfg;
 
 namespace Pelrobex.Utils.OM
 {
@@ -14,6 +13,6 @@ namespace Pelrobex.Utils.OM
         void CloseSession();
         IStatelessSession OpenStatelessSession();
         ISessionFactory GetSessionFactory();
-        Configuration GetConfiguration();
+        NHibernate.Cfg.Configuration GetConfiguration();
     }
 }

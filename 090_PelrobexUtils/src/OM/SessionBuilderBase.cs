@@ -45,7 +45,7 @@ namespace Pelrobex.Utils.OM
             return _sessionFactory;
         }
 
-        public Configuration GetConfiguration()
+        public NHibernate.Cfg.Configuration GetConfiguration()
         {
             return FluentConfigurator.FluentConfiguration(BuilderType).BuildConfiguration();
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using Pelrobex.Utils.Logging;
 
 namespace Pelrobex.Utils.OM
 {

@@ -2,6 +2,7 @@ using NHibernate;
 using NHibernate.Context;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using ISession = NHibernate.ISession;
 
 namespace Pelrobex.Utils.OM
 {

@@ -1,0 +1,4 @@
+namespace Syncfusion
+{
+    public class GridWindowsAssembly { }
+}

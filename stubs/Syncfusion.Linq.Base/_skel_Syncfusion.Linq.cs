@@ -1,0 +1,4 @@
+namespace Syncfusion.Linq
+{
+    public class QueryableExtensions { }
+}

@@ -1,0 +1,4 @@
+namespace Syncfusion.Collections
+{
+    public class ArrayListExt : System.Collections.ArrayList { }
+}

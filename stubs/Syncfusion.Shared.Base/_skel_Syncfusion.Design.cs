@@ -1,0 +1,5 @@
+namespace Syncfusion.Design
+{
+    public class ShouldSerializeBasedPersisterType { }
+    public class DesignerPersistance { }
+}

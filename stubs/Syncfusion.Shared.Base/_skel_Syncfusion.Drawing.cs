@@ -1,0 +1,4 @@
+namespace Syncfusion.Drawing
+{
+    public class BrushInfo { }
+}

@@ -1,0 +1,4 @@
+namespace Syncfusion.Runtime.Serialization
+{
+    public class AppStateSerializer { }
+}

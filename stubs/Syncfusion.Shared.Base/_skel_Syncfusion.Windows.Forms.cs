@@ -1,0 +1,5 @@
+namespace Syncfusion.Windows.Forms
+{
+    public class ExceptionManager { }
+    public class ImageUtil { }
+}
