@@ -1,7 +1,8 @@
 // Stand-in for Chilkat (ChilkatDnCore), which is not served: the per-object call log behind the
 // LastErrorText / LastErrorXml properties. Each call records its method name, what it did and, on
 // failure, why; the text form indents every line by two spaces and the XML form is
-// <ChilkatLog><Method><info/>...<error/></Method></ChilkatLog>.
+// <ChilkatLog><Method><info/>...<error/></Method></ChilkatLog>. Also the wildcard matching that list
+// patterns and mail filters use.
 using System;
 using System.Collections.Generic;
 using System.Linq;
