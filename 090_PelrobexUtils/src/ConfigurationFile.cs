@@ -61,6 +61,23 @@ namespace Pelrobex.Utils
 		}
 
 		/// <summary>
+		/// Creates a file from the directory of the application configuration, or else from the
+		/// embedded default, for callers that hold no ConfigurationServices.
+		/// </summary>
+		/// <param name="configFileName">File name</param>
+		/// <param name="embeddedResource">Object whose assembly embeds the default</param>
+		public static ConfigurationFile CreateConfigFile(string configFileName, object embeddedResource)
+		{
+			string configFilePath = Path.Combine(ConfigurationUtil.ConfigDirectory(), configFileName);
+			using (Stream stream = File.Exists(configFilePath)
+				? File.OpenRead(configFilePath)
+				: ResourceHelper.GetEmbeddedResource(configFileName, embeddedResource.GetType().Assembly))
+			{
+				return new ConfigurationFile(stream);
+			}
+		}
+
+		/// <summary>
 		/// Checks if a file with the specified name exists
 		/// </summary>
 		/// <param name="configFile">File to check</param>

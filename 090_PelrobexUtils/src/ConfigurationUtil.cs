@@ -20,6 +20,7 @@ namespace Pelrobex.Utils
         private const string CONFIG_ASSEMBLY = "ASSEMBLYLOAD";
 
         private const string PATH_ADDINS = "Addins";
+        private const int SVC_DATASERVICE_DEFAULT_PORT = 8996;
 
         /// <summary>
         /// Returns the default path to use for debugging purposes
@@ -114,6 +115,136 @@ namespace Pelrobex.Utils
             return doc.SelectSingleNode("/CONFIG/" + GlobalResources.XML_OPTIONS_NODE + "/" + GlobalResources.XML_OPTION_NODE + "[@" + GlobalResources.XML_OPTION_NAME_ATTR + "='" + config + "']") != null;
         }
 
+        /// <summary>
+        /// The directory add-in assemblies are loaded from: Addins beside the configuration directory.
+        /// </summary>
+        public static string AddinDirectory
+        {
+            get
+            {
+                // The trailing separator is trimmed first, or GetParent would return the config
+                // directory itself.
+                string configDir = ConfigDirectory().TrimEnd('\\', '/');
+                return Path.Combine(Directory.GetParent(configDir).FullName, PATH_ADDINS);
+            }
+        }
+
+        /// <summary>
+        /// The directory of customised forms; empty when the option is not set.
+        /// </summary>
+        public static string CustomisationDirectory
+        {
+            get { return OptionalSetting(CONFIG_CUSTOMISATION_DIR_OPT); }
+        }
+
+        /// <summary>
+        /// The welcome text of the login page; empty when the option is not set.
+        /// </summary>
+        public static string LoginText
+        {
+            get { return OptionalSetting(CONFIG_WELCOME_TEXT_OPT); }
+        }
+
+        /// <summary>
+        /// The logo of the login page; empty when the option is not set.
+        /// </summary>
+        public static string LoginLogo
+        {
+            get { return OptionalSetting(CONFIG_WELCOME_LOGO_OPT); }
+        }
+
+        /// <summary>
+        /// The product database connection string, as stored (encrypted).
+        /// </summary>
+        public static string DBConnectionStringDotNet()
+        {
+            return ConfigurationSetting(GlobalResources.SESSION_APP_CONFIG_DB_NET_OPT);
+        }
+
+        /// <summary>
+        /// The directory the data service caches into.
+        /// </summary>
+        public static string DataServiceCachePath()
+        {
+            return ConfigurationSetting(GlobalResources.SESSION_APP_CONFIG_DATA_SVC_CACHE_PATH_OPT);
+        }
+
+        public static void SetDataServiceCachePath(string path)
+        {
+            SetConfigSetting(GlobalResources.SESSION_APP_CONFIG_DATA_SVC_CACHE_PATH_OPT, path);
+        }
+
+        public static void SetDebugPath(string path)
+        {
+            SetConfigSetting(GlobalResources.SESSION_APP_CONFIG_DBG_PATH_OPT, path);
+        }
+
+        /// <summary>
+        /// The directory the engine is installed in.
+        /// </summary>
+        public static string EnginePath()
+        {
+            return GetRegistryKey(GlobalResources.RegKey_Engine_Directory);
+        }
+
+        /// <summary>
+        /// The directory job definitions are kept in: the configuration directory.
+        /// </summary>
+        public static string JobConfigPath()
+        {
+            return GetRegistryKey(GlobalResources.RegKey_Config_Path);
+        }
+
+        public static void SetJobConfigPath(string path)
+        {
+            SetConfigSetting(GlobalResources.SESSION_APP_CONFIG_JOB_PATH_OPT, path);
+        }
+
+        /// <summary>
+        /// The working directory of the engine.
+        /// </summary>
+        public static string WorkPath()
+        {
+            return ConfigurationSetting(GlobalResources.SESSION_APP_CONFIG_WRK_PATH_OPT);
+        }
+
+        public static void SetWorkPath(string path)
+        {
+            SetConfigSetting(GlobalResources.SESSION_APP_CONFIG_WRK_PATH_OPT, path);
+        }
+
+        /// <summary>
+        /// The net.tcp address of the data service. When the option is missing or empty the
+        /// default port is used and written back to the file.
+        /// </summary>
+        public static Uri IManDataServiceURI()
+        {
+            string uri;
+            try
+            {
+                uri = ConfigurationSetting(GlobalResources.SESSION_APP_CONFIG_DATA_SVC_URI_OPT);
+            }
+            catch (MissingConfigSettingException)
+            {
+                uri = string.Empty;
+            }
+
+            if (string.IsNullOrEmpty(uri))
+            {
+                uri = CreateDataServiceURI(SVC_DATASERVICE_DEFAULT_PORT);
+                SetIManDataServicePort(SVC_DATASERVICE_DEFAULT_PORT);
+            }
+            return new Uri(uri);
+        }
+
+        /// <summary>
+        /// Stores the data service address for the port: always localhost and the service's own path.
+        /// </summary>
+        public static void SetIManDataServicePort(int port)
+        {
+            SetConfigSetting(GlobalResources.SESSION_APP_CONFIG_DATA_SVC_URI_OPT, CreateDataServiceURI(port));
+        }
+
         #region Private Methods
 
         /// <summary>
@@ -137,6 +268,54 @@ namespace Pelrobex.Utils
             {
                 throw new MissingConfigSettingException(regKey, ex);
             }
+        }
+
+        /// <summary>
+        /// A setting that may be absent: empty when it is not in the file.
+        /// </summary>
+        private static string OptionalSetting(string config)
+        {
+            try
+            {
+                return HasConfigSetting(config) ? ConfigurationSetting(config) : string.Empty;
+            }
+            catch (Exception)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Writes an option, creating its element when absent, and saves the file. Every failure
+        /// is reported as MissingConfigSettingException.
+        /// </summary>
+        private static void SetConfigSetting(string config, string value)
+        {
+            XmlDocument doc = new XmlDocument();
+            try
+            {
+                string xmlFile = ApplicationConfigPath();
+                doc.Load(xmlFile);
+                XmlNode options = doc.SelectSingleNode("/" + CONFIG_FILE_XML_OUTER_NODE + "/" + GlobalResources.XML_OPTIONS_NODE);
+                XmlElement option = (XmlElement)options.SelectSingleNode(GlobalResources.XML_OPTION_NODE + "[@" + GlobalResources.XML_OPTION_NAME_ATTR + "='" + config + "']");
+                if (option == null)
+                {
+                    option = doc.CreateElement(GlobalResources.XML_OPTION_NODE);
+                    option.SetAttribute(GlobalResources.XML_OPTION_NAME_ATTR, config);
+                    options.AppendChild(option);
+                }
+                option.SetAttribute(GlobalResources.XML_OPTION_VALUE_ATTR, value);
+                doc.Save(xmlFile);
+            }
+            catch (Exception ex)
+            {
+                throw new MissingConfigSettingException(config, ex);
+            }
+        }
+
+        private static string CreateDataServiceURI(int port)
+        {
+            return string.Format(DATASERVICE_URI_FMT, port, GlobalResources.SVC_DATASERVICE_URI_REL_PATH);
         }
         #endregion
     }

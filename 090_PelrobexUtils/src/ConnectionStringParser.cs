@@ -24,7 +24,7 @@ namespace Pelrobex.Utils
         /// </summary>
         /// <param name="connectionString">String to expand</param>
         /// <returns>A dictionary collection of the broken down connection strings</returns>
-        public static Dictionary<string, string> ParseStringIntoTokens(string connectionString)
+        public static Dictionary<string, string> ParseStringIntoTokens(this string connectionString)
         {
             return ParseStringIntoTokens(connectionString, false);
         }
@@ -36,7 +36,7 @@ namespace Pelrobex.Utils
         /// <param name="connectionString">String to expand</param>
         /// <param name="unescape">Connection string is stored as an escaped string</param>
         /// <returns>A dictionary collection of the broken down connection strings</returns>
-        public static Dictionary<string, string> ParseStringIntoTokens(string connectionString, bool unescape)
+        public static Dictionary<string, string> ParseStringIntoTokens(this string connectionString, bool unescape)
         {
             var outputDict =
                 new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);

@@ -145,19 +145,19 @@ namespace Pelrobex.Utils
             {
                 switch (fieldType)
                 {
-                    case IntManFieldTypeEnum.Bit:
+                    case IntManFieldTypeEnum.eBoolean:
                         return Converter.ConvertTo<bool>(value);
 
-                    case IntManFieldTypeEnum.Date:
+                    case IntManFieldTypeEnum.eDate:
                         return Converter.ConvertTo<DateTime>(value);
 
-                    case IntManFieldTypeEnum.Float:
+                    case IntManFieldTypeEnum.eDecimal:
                         return Converter.ConvertTo<decimal>(value);
 
-                    case IntManFieldTypeEnum.Integer:
+                    case IntManFieldTypeEnum.eLongInt:
                         return Converter.ConvertTo<long>(value);
 
-                    case IntManFieldTypeEnum.Text:
+                    case IntManFieldTypeEnum.eString:
                         return Converter.ConvertTo<string>(value);
 
                     default:

@@ -16,7 +16,7 @@ namespace Pelrobex.Utils
                 throw (Exception)(Activator.CreateInstance(typeof(T), string.Format(exceptionMsg, exceptionParameters)));
         }
 
-        public static void CheckArgumentNotNull(object value, string argument)
+        public static void CheckArgumentNotNull(this object value, string argument)
         {
             if (value == null)
                 throw new ArgumentNullException(argument);

@@ -68,10 +68,10 @@ namespace Pelrobex.Utils.Entities
             SPA = false;
             SSL = false;
             TLS = false;
-            Type = EMailServerType.POP;
+            Type = EMailServerType.POP3;
             UserName = string.Empty;
             // Password authentication is the default. The OAuth fields start empty.
-            ServerAuthenticationType = PopServerAuthType.AuthTypePass;
+            ServerAuthenticationType = PopServerAuthType.POPAuth;
             ClientId = string.Empty;
             RefreshToken = string.Empty;
             AccessToken = string.Empty;

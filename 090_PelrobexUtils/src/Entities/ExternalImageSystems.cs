@@ -57,13 +57,13 @@ namespace Pelrobex.Utils.Entities
         }
 
         /// <summary>
-        /// A new record defaults to the AibQuestor system type.
+        /// A new record defaults to the Visionetix system type.
         /// </summary>
         private void Initialise()
         {
             Descrption = string.Empty;
             Settings = String.Empty;
-            SystemType = ExternalImageSystem.AibQuestor;
+            SystemType = ExternalImageSystem.Visionetix;
         }
 
         #endregion

@@ -86,7 +86,7 @@ namespace Pelrobex.Utils.Entities
         }
 
         /// <summary>
-        /// Fills the defaults. ConnectionType starts as ssFTPS while SSL, ImplicitSSL and SSH all
+        /// Fills the defaults. ConnectionType starts as Passive while SSL, ImplicitSSL and SSH all
         /// start false, so these flags do not follow from the connection type.
         /// </summary>
         private void Initialise()
@@ -106,7 +106,7 @@ namespace Pelrobex.Utils.Entities
             // Both timeouts default to 10, as the property descriptions say.
             ConnectTimeOut = 10;
             IdleTimeOut = 10;
-            ConnectionType = FTPConnectionType.ssFTPS;
+            ConnectionType = FTPConnectionType.Passive;
         }
     }
 }

@@ -78,10 +78,10 @@ namespace Pelrobex.Utils.Entities
         private void Initialise()
         {
             Description = string.Empty;
-            HttpMethod = HttpMethod.GET;
+            HttpMethod = HttpMethod.Get;
             Route = string.Empty;
             SecondRoute = string.Empty;
-            HttpThrottleType = HttpThrottle.None;
+            HttpThrottleType = HttpThrottle.eNone;
             RequestPerSecond = null;
             ErrorMessagePath = string.Empty;
             Trace = false;

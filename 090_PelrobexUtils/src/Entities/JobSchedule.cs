@@ -108,7 +108,7 @@ namespace Pelrobex.Utils.Entities
         /// </summary>
         private void Initialise()
         {
-            Frequency = JobScheduleFrequency.Days;
+            Frequency = JobScheduleFrequency.Daily;
             StartDate = DateTime.Now;
             EndDate = DateTime.Now.AddYears(10);
             LastEdit = DateTime.Now;

@@ -104,7 +104,7 @@ namespace Pelrobex.Utils.Entities
         private void Initialise()
         {
             Description = String.Empty;
-            Type = SmtpServerType.SMTP;
+            Type = SmtpServerType.Smtp;
             Host = string.Empty;
             UserName = string.Empty;
             Password = string.Empty;

@@ -202,7 +202,7 @@ namespace Pelrobex.Utils.Entities
 
             HttpRequestType = HTTP_REQUEST_TYPE;
             // A new setting posts URL form encoded content unless changed to another request type.
-            TokenRequestType = OAuthTokenRequestType.UrlFormEncoded;
+            TokenRequestType = OAuthTokenRequestType.UrlEncoded;
             TokenRequestHeaders = String.Empty;
             TokenRequestSettings = String.Empty;
 

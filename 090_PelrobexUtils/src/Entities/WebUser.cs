@@ -119,9 +119,9 @@ namespace Pelrobex.Utils.Entities
 
         private void Initialise()
         {
-            // New users default to token authentication, no throttling, and disabled.
-            HttpAuthenticationType = HttpAuthenticationType.AuthToken;
-            HttpThrottleType = HttpThrottle.None;
+            // New users default to OAuth 2.0 (bearer token) authentication, no throttling, and disabled.
+            HttpAuthenticationType = HttpAuthenticationType.eOAuth20;
+            HttpThrottleType = HttpThrottle.eNone;
             RequestPerSecond = null;
             IsEnabled = false;
             HttpListenerEndpoints = new List<HttpListenerEndpoint>();

@@ -52,7 +52,7 @@ namespace Pelrobex.Utils.Entities
             Created = DateTime.UtcNow;
             Closed = new DateTime(1990, 1, 1, 0, 0, 0).ToUniversalTime();
             LastReminder = new DateTime(1990, 1, 1, 0, 0, 0).ToUniversalTime();
-            Status = WorkflowDocumentStatus.Active;
+            Status = WorkflowDocumentStatus.Open;
         }
 
     }

@@ -23,7 +23,7 @@ namespace Pelrobex.Utils.Entities
         public WorkflowAttributeDefinition()
         {
             DefaultValue = String.Empty;
-            Type = DynamicFieldType.Text;
+            Type = DynamicFieldType.eStringFld;
             Definition = String.Empty;
             Description = String.Empty;
         }

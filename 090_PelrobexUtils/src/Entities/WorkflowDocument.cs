@@ -11,7 +11,7 @@ namespace Pelrobex.Utils.Entities
 {
     /// <summary>
     /// Document passed through a workflow with its notes and attachments. Both constructors run
-    /// Initialise, so a new instance is Active, unposted, unmatched and has empty collections.
+    /// Initialise, so a new instance is Open, unposted, unmatched and has empty collections.
     /// </summary>
     public class WorkflowDocument : CRUDDomainObject<WorkflowDocument>, IDeletableEntity
     {
@@ -174,9 +174,9 @@ namespace Pelrobex.Utils.Entities
             // Created and Updated come from two separate clock reads and may differ slightly.
             Created = DateTime.UtcNow;
             Updated = DateTime.UtcNow;
-            Status = WorkflowDocumentStatus.Active;
+            Status = WorkflowDocumentStatus.Open;
             Posted = false;
-            MatchingStatus = DocumentMatchingStatus.None;
+            MatchingStatus = DocumentMatchingStatus.Unmatched;
             
             // Make sure we init member collections everytime
             InternalNotes = new List<WorkflowNote>();

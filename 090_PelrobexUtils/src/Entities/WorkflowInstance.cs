@@ -78,12 +78,12 @@ namespace Pelrobex.Utils.Entities
         }
 
         /// <summary>
-        /// By default, details post only at the final stage, and printing, editing after print and
+        /// By default, details post immediately once the final stage is reached, and printing, editing after print and
         /// history are all off.
         /// </summary>
         private void Initialise()
         {
-            PostInterval = WorkflowInstancePost.FinalStagePost;
+            PostInterval = WorkflowInstancePost.Immediate;
             FormPrinting = false;
             FormName = string.Empty;
             AllowEditAfterPrint = false;

@@ -88,7 +88,7 @@ namespace Pelrobex.Utils.OM
             get
             {
                 var fieldCol = new List<DynamicField>();
-                for (var x = 1; x <= GlobalResources.LKUP_TABLE_SETUP_DEFINABLE_FLD_CNT; x++)
+                for (var x = 1; x <= Convert.ToInt32(GlobalResources.LKUP_TABLE_SETUP_DEFINABLE_FLD_CNT); x++)
                     fieldCol.Add(new LookupTableField(TableId, _row, x));
                 return fieldCol;
             }

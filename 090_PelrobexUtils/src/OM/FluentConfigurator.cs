@@ -60,7 +60,7 @@ namespace Pelrobex.Utils.OM
                 if (File.Exists(SerializedConfiguration))
                 {
                     //Instantiate read from file
-                    Configuration cfg = null;
+                    NHibernate.Cfg.Configuration cfg = null;
 
                     // An ArgumentException while reading is replaced by an admin-console message,
                     // without the original as inner exception. A SerializationException falls
@@ -71,7 +71,7 @@ namespace Pelrobex.Utils.OM
                         using (Stream streamFromFile = System.IO.File.OpenRead(SerializedConfiguration))
                         {
                             var deserialiser = new BinaryFormatter();
-                            cfg = deserialiser.Deserialize(streamFromFile) as Configuration;
+                            cfg = deserialiser.Deserialize(streamFromFile) as NHibernate.Cfg.Configuration;
                         }
 
                     }
@@ -88,7 +88,7 @@ namespace Pelrobex.Utils.OM
                     configurationBuilder = RebuildConfigurationInternal();
                 }
             }
-            catch(SerializationException)
+            catch(System.Runtime.Serialization.SerializationException)
             {
                 // An unreadable or incompatible cache file is rebuilt and overwritten.
                 configurationBuilder = RebuildConfigurationInternal();
@@ -106,7 +106,7 @@ namespace Pelrobex.Utils.OM
                     }
                 case SessionBuilderType.WcfContextual:
                     {
-                        return configurationBuilder.CurrentSessionContext<WcfOperationSessionContext>();
+                        return configurationBuilder.CurrentSessionContext("wcf_operation");
                     }
                 case SessionBuilderType.ThreadStatic:
                     {
