@@ -92,7 +92,7 @@ namespace Pelrobex.Log
             // If the service is running, this awaits the receive loop, which ends only on
             // cancellation or error. Otherwise it polls from a timer (first tick at once, then
             // every 15 s) and returns without waiting.
-            if (WindowsService.IsRunning(MSMQ_SVC_NAME))
+            if (MSMQUtils.IsStandIn || WindowsService.IsRunning(MSMQ_SVC_NAME))
             {
                 await MessageQueueOpen(true, string.Empty);
             }
@@ -109,14 +109,14 @@ namespace Pelrobex.Log
 
         private void _dbConnection_DbReconnectEvent(object sender, DurableDbReconnectEventArgs e)
         {
-            // Only DbReconnect releases a loop blocked after a failed insert. DbDisconnect is only
+            // Only Connected releases a loop blocked after a failed insert. Disconnected is only
             // logged.
-            if (e.EventType == DurableDbReconnectEventEnum.DbReconnect)
+            if (e.EventType == DurableDbReconnectEventEnum.Connected)
             {
                 LogErrorToEventLog("-1", LogRsrc.DB_CONNECT_RESTORE_MSG, true);
                 _dbReconnectEvent.Set();
             }
-            else if (e.EventType == DurableDbReconnectEventEnum.DbDisconnect)
+            else if (e.EventType == DurableDbReconnectEventEnum.Disconnected)
             {
                 LogErrorToEventLog("-1", LogRsrc.DB_CONNECT_LOST_EVT_MSG, false);
             }
@@ -126,7 +126,7 @@ namespace Pelrobex.Log
         {
             // Invoking the delegate starts the receive loop. The timer is disposed afterwards so
             // no further ticks arrive.
-            if (WindowsService.IsRunning(MSMQ_SVC_NAME))
+            if (MSMQUtils.IsStandIn || WindowsService.IsRunning(MSMQ_SVC_NAME))
             {
                 ((MessageQueueStartUp)state)(true, string.Empty);
                 _serviceStartupTimer.Dispose();

@@ -12,7 +12,7 @@ namespace Pelrobex.Log {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    public class LogRsrc {
+    public partial class LogRsrc {
         
         private static global::System.Resources.ResourceManager resourceMan;
         

@@ -12,13 +12,21 @@ namespace Pelrobex.Log
 
         [DllImport("kernel32.dll")]
         private static extern bool FreeLibrary(IntPtr lib);
-        
+
+        /// <summary>
+        /// Off Windows the queues are the file-backed MSMQ stand-in (stubs/MSMQ.Messaging), which
+        /// needs neither the runtime library nor the MSMQ service.
+        /// </summary>
+        public static bool IsStandIn => Environment.OSVersion.Platform != PlatformID.Win32NT;
+
         /// <summary>
         /// The service counts as installed when its runtime library can be loaded; any load failure
-        /// means false.
+        /// means false. Off Windows the stand-in is always there.
         /// </summary>
         public static bool MSMQInstalled()
         {
+            if (IsStandIn)
+                return true;
             IntPtr lib = IntPtr.Zero;
             try
             {
