@@ -191,7 +191,7 @@ namespace Pelrobex.Connectors
                 {
                     Manufacturer = ca.Manufacturer,
                     ConnectorName = ca.ConnectorName,
-                    SystemConnectorType = eSystemTypeEnum.Custom,
+                    SystemConnectorType = eSystemTypeEnum.eCustomConnector,
                     LicenseGroup = licenseGroup
                 };
                 CheckSetLicense(connector);
@@ -244,7 +244,7 @@ namespace Pelrobex.Connectors
                 {
                     Manufacturer = ca.Manufacturer,
                     ConnectorName = ca.ConnectorName,
-                    SystemConnectorType = eSystemTypeEnum.Custom,
+                    SystemConnectorType = eSystemTypeEnum.eCustomConnector,
                     PrettifiedName = extender != null ? extender.PrettifiedConnectorName(CultureInfo.CurrentCulture.Name) : String.Empty,
                     LicenseGroup = licenseGroup
                 };

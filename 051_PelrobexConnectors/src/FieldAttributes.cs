@@ -21,7 +21,7 @@ namespace Pelrobex.Connectors
         {
             this._attribs = new Dictionary<string, string>();
             // A new field is Text unless a constructor or caller sets another type.
-            this.FieldType = Resources.IntManFieldTypeEnum.Text;
+            this.FieldType = Resources.IntManFieldTypeEnum.eString;
         }
 
         /// <summary>

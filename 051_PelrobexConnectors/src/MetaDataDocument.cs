@@ -494,7 +494,7 @@ namespace Pelrobex.Connectors
                 var field = new FieldAttributes()
                 {
                     Id = GlobalResources.TFM_SYSTEM_FLD_ERROR_MSG,
-                    FieldType = IntManFieldTypeEnum.Text,
+                    FieldType = IntManFieldTypeEnum.eString,
                     Description = GlobalResources.TFM_SYSTEM_FLD_ERROR_MSG_DESCRIPTION,
                     IsWriteBack = true
                 };
@@ -507,7 +507,7 @@ namespace Pelrobex.Connectors
                 var field = new FieldAttributes()
                 {
                     Id = GlobalResources.TFM_SYSTEM_FLD_WARNING_MSG,
-                    FieldType = IntManFieldTypeEnum.Text,
+                    FieldType = IntManFieldTypeEnum.eString,
                     Description = GlobalResources.TFM_SYSTEM_FLD_WARNING_MSG_DESCRIPTION,
                     IsWriteBack = true
                 };
