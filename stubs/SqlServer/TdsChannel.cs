@@ -1,7 +1,9 @@
 // Stands in for SQL Server: the TDS packet layer of the stand-in. It reads a client's messages
 // packet by packet, cuts outgoing messages into packets of the negotiated size, and wraps the
-// TLS handshake in PRELOGIN packets when the client asks for encryption.
+// TLS handshake in PRELOGIN packets when the client asks for encryption. With MARS the packets
+// travel in the sessions of the Session Multiplex Protocol (SMP), each with its own flow control.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Security;
 using System.Security.Authentication;
@@ -23,6 +25,8 @@ namespace SqlServer
         private readonly MemoryStream _out = new MemoryStream();
         private byte _outType;
         private byte _packetId;
+        private readonly Dictionary<ushort, SmpSession> _sessions = new Dictionary<ushort, SmpSession>();
+        private SmpSession _current;
 
         public TdsChannel(Stream network)
         {
@@ -32,7 +36,11 @@ namespace SqlServer
 
         public int PacketSize { get; set; } = 4096;
 
-        /// <summary>Reads one whole message; false when the client has closed the connection.</summary>
+        /// <summary>Set once PRELOGIN agreed on MARS and the login is done: from then on, everything goes through SMP.</summary>
+        public bool Mars { get; set; }
+
+        /// <summary>Reads one whole message; false when the client has closed the connection. With
+        /// MARS, replies go to the SMP session the message came from.</summary>
         public bool Read(out byte type, out byte status, out byte[] payload)
         {
             type = 0;
@@ -42,6 +50,39 @@ namespace SqlServer
             bool first = true;
             while (true)
             {
+                if (Mars)
+                {
+                    var input = _current?.Input;
+                    if (input == null || input.Length < 8 || input.Length < ((input.GetBuffer()[2] << 8) | input.GetBuffer()[3]))
+                    {
+                        if (!ReadSmp())
+                        {
+                            return false;
+                        }
+                        continue;
+                    }
+                    var buffer = input.GetBuffer();
+                    int packetLength = (buffer[2] << 8) | buffer[3];
+                    Array.Copy(buffer, _header, 8);
+                    _current.Message.Write(buffer, 8, packetLength - 8);
+                    var rest = new MemoryStream();
+                    rest.Write(buffer, packetLength, (int)input.Length - packetLength);
+                    _current.Input = rest;
+                    if (_current.Message.Length == packetLength - 8)
+                    {
+                        _current.Type = _header[0];
+                        _current.Status = _header[1];
+                    }
+                    if ((_header[1] & StatusEndOfMessage) != 0)
+                    {
+                        type = _current.Type;
+                        status = _current.Status;
+                        payload = _current.Message.ToArray();
+                        _current.Message = new MemoryStream();
+                        return true;
+                    }
+                    continue;
+                }
                 if (!ReadExactly(_stream, _header, 8))
                 {
                     return false;
@@ -64,6 +105,84 @@ namespace SqlServer
                     payload = message.ToArray();
                     return true;
                 }
+            }
+        }
+
+        /// <summary>Reads SMP packets until a DATA packet arrives; SYN opens a session, ACK widens
+        /// its send window, FIN closes it (answered with FIN).</summary>
+        private bool ReadSmp()
+        {
+            var header = new byte[16];
+            while (true)
+            {
+                if (!ReadExactly(_stream, header, 16))
+                {
+                    return false;
+                }
+                byte flags = header[1];
+                ushort id = BitConverter.ToUInt16(header, 2);
+                int length = BitConverter.ToInt32(header, 4);
+                uint sequence = BitConverter.ToUInt32(header, 8);
+                uint window = BitConverter.ToUInt32(header, 12);
+                var data = new byte[length - 16];
+                if (!ReadExactly(_stream, data, data.Length))
+                {
+                    return false;
+                }
+                if (flags == 1)
+                {
+                    _sessions[id] = new SmpSession { Id = id, HighWaterForSend = window };
+                    continue;
+                }
+                if (!_sessions.TryGetValue(id, out var session))
+                {
+                    return false;
+                }
+                session.HighWaterForSend = window;
+                SendQueued(session);
+                if (flags == 4)
+                {
+                    SendSmp(session, 4, null, 0);
+                    _sessions.Remove(id);
+                    continue;
+                }
+                if (flags != 8)
+                {
+                    continue;
+                }
+                session.SequenceForReceive = sequence;
+                session.HighWaterForReceive = sequence + 4;
+                SendSmp(session, 2, null, 0);
+                session.Input.Write(data, 0, data.Length);
+                _current = session;
+                return true;
+            }
+        }
+
+        private void SendQueued(SmpSession session)
+        {
+            while (session.Queue.Count > 0 && session.SequenceForSend != session.HighWaterForSend)
+            {
+                var packet = session.Queue.Dequeue();
+                session.SequenceForSend++;
+                SendSmp(session, 8, packet, packet.Length);
+            }
+            _stream.Flush();
+        }
+
+        private void SendSmp(SmpSession session, byte flags, byte[] data, int count)
+        {
+            var header = new byte[16];
+            header[0] = 0x53;
+            header[1] = flags;
+            BitConverter.GetBytes(session.Id).CopyTo(header, 2);
+            BitConverter.GetBytes(16 + count).CopyTo(header, 4);
+            BitConverter.GetBytes(session.SequenceForSend).CopyTo(header, 8);
+            BitConverter.GetBytes(session.HighWaterForReceive).CopyTo(header, 12);
+            _stream.Write(header, 0, 16);
+            if (count > 0)
+            {
+                _stream.Write(data, 0, count);
             }
         }
 
@@ -109,10 +228,25 @@ namespace SqlServer
         private void SendPacket(bool last)
         {
             int length = (int)_out.Length + 8;
-            var header = new byte[] { _outType, (byte)(last ? StatusEndOfMessage : 0), (byte)(length >> 8), (byte)length, 0, 0, _packetId++, 0 };
-            _stream.Write(header, 0, 8);
-            _stream.Write(_out.GetBuffer(), 0, (int)_out.Length);
+            var packet = new byte[length];
+            packet[0] = _outType;
+            packet[1] = (byte)(last ? StatusEndOfMessage : 0);
+            packet[2] = (byte)(length >> 8);
+            packet[3] = (byte)length;
+            packet[6] = _packetId++;
+            Array.Copy(_out.GetBuffer(), 0, packet, 8, (int)_out.Length);
             _out.SetLength(0);
+            if (Mars)
+            {
+                // Packets past the client's window wait for its ACK, so that a reader the client
+                // leaves open does not stop the other sessions.
+                _current.Queue.Enqueue(packet);
+                SendQueued(_current);
+            }
+            else
+            {
+                _stream.Write(packet, 0, length);
+            }
         }
 
         /// <summary>Runs the server side of TLS; the handshake travels inside PRELOGIN packets, all
@@ -121,7 +255,9 @@ namespace SqlServer
         {
             var wrapper = new PreLoginWrapper(_network);
             var ssl = new SslStream(wrapper, true);
-            ssl.AuthenticateAsServer(Certificate.Value, false, SslProtocols.None, false);
+            // TLS 1.2 as SQL Server uses it with TDS 7.x: 1.3 would send session tickets after the handshake,
+            // which the client no longer expects inside PRELOGIN packets.
+            ssl.AuthenticateAsServer(Certificate.Value, false, SslProtocols.Tls12, false);
             wrapper.Wrapping = false;
             _stream = ssl;
         }
@@ -153,6 +289,20 @@ namespace SqlServer
             return true;
         }
 
+        private sealed class SmpSession
+        {
+            public ushort Id;
+            public uint SequenceForSend;
+            public uint HighWaterForSend;
+            public uint SequenceForReceive;
+            public uint HighWaterForReceive = 4;
+            public MemoryStream Input = new MemoryStream();
+            public MemoryStream Message = new MemoryStream();
+            public byte Type;
+            public byte Status;
+            public readonly Queue<byte[]> Queue = new Queue<byte[]>();
+        }
+
         /// <summary>Carries the TLS handshake records in PRELOGIN packets, as SqlClient expects.</summary>
         private sealed class PreLoginWrapper : Stream
         {
@@ -175,7 +325,7 @@ namespace SqlServer
                 if (_remaining == 0)
                 {
                     var header = new byte[8];
-                    if (!ReadExactly(_inner, header, 8))
+                    if (!TdsChannel.ReadExactly(_inner, header, 8))
                     {
                         return 0;
                     }
