@@ -69,11 +69,38 @@ namespace Pelrobex.Utils.Xml {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to JPath: invalid character &apos;{0}&apos; at position {1}..
+        /// </summary>
+        internal static string JPATH_INVALID_CHARACTER {
+            get {
+                return ResourceManager.GetString("JPATH_INVALID_CHARACTER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to JPathParser.Get: Expecting array as input..
         /// </summary>
         internal static string JPATH_PRED_IDX_ARG {
             get {
                 return ResourceManager.GetString("JPATH_PRED_IDX_ARG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JPath: unexpected &apos;{0}&apos; at position {1}..
+        /// </summary>
+        internal static string JPATH_UNEXPECTED_TOKEN {
+            get {
+                return ResourceManager.GetString("JPATH_UNEXPECTED_TOKEN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to JPath: the quote opened at position {0} is not closed with {1}..
+        /// </summary>
+        internal static string JPATH_UNTERMINATED_QUOTE {
+            get {
+                return ResourceManager.GetString("JPATH_UNTERMINATED_QUOTE", resourceCulture);
             }
         }
         
@@ -218,6 +245,24 @@ namespace Pelrobex.Utils.Xml {
         internal static string SYNTAX_ERROR_PARSE_EXCEPTION {
             get {
                 return ResourceManager.GetString("SYNTAX_ERROR_PARSE_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XPathParser: invalid character &apos;{0}&apos; at position {1}..
+        /// </summary>
+        internal static string XPATH_INVALID_CHARACTER {
+            get {
+                return ResourceManager.GetString("XPATH_INVALID_CHARACTER", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to XPathParser: the literal opened at position {0} is not closed with {1}..
+        /// </summary>
+        internal static string XPATH_UNTERMINATED_LITERAL {
+            get {
+                return ResourceManager.GetString("XPATH_UNTERMINATED_LITERAL", resourceCulture);
             }
         }
     }
