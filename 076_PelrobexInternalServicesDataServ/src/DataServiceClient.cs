@@ -93,7 +93,7 @@ public class DataServiceClient : IDataServiceClient
         if (GetHubConnection().State == HubConnectionState.Disconnected)
         {
             // The group name combines the tenant id, the subscriber's job id and the Json format.
-            string signalRGroup = new SignalRGroup(_tenantProvider.GetTenant().Id, dataServiceSubscriber.JobId, DataSetFormat.Json).ToString();
+            string signalRGroup = new SignalRGroup(_tenantProvider.GetTenant().Id, dataServiceSubscriber.JobId, DataSetFormat.JSON).ToString();
             // The connection has to be started before JoinJob can be invoked on it.
             await GetHubConnection().StartAsync();
             await GetHubConnection().InvokeAsync("JoinJob", signalRGroup);

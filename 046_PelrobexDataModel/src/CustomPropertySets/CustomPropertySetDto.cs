@@ -1,11 +1,46 @@
-namespace Pelrobex.Data.Model.CustomPropertySets
+namespace Pelrobex.Data.Repository.CustomPropertySets
 {
+    using System;
+    using System.Collections.Generic;
+    using System.Runtime.Serialization;
+    using Pelrobex.Data.Repository.CustomProperties;
+    
     /// <summary>
-    /// A custom property set as offered to an endpoint: its id and name.
+    /// A data-contract type holding a list of properties; each property also carries its set id.
     /// </summary>
+    [Serializable]
+    [DataContract]
     public class CustomPropertySetDto
     {
-        public int CustomPropertySetId { get; set; }
-        public string Name { get; set; }
+        /// <summary>
+        ///     Gets or sets the CustomPropertySetId.
+        /// </summary>
+        [DataMember]
+        public Int32 CustomPropertySetId
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        ///     Gets or sets the Name.
+        /// </summary>
+        [DataMember]
+        public String Name
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        ///     Gets or sets the CustomProperties.
+        /// </summary>
+        [DataMember]
+        public List<CustomPropertyDto> Properties
+        {
+            // Null unless assigned.
+            get;
+            set;
+        }
     }
 }
