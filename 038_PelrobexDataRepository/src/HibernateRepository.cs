@@ -1,4 +1,10 @@
+using System.Data;
+using System.Linq.Expressions;
+using NHibernate;
+using Restrictions = NHibernate.Criterion.Restrictions;
+using NHibernate.Linq;
 using Pelrobex.Data.Repository.OM;
+using Pelrobex.Tenancy.Model;
 
 using System.Reflection;
 

@@ -1,3 +1,5 @@
+using NHibernate;
+
 namespace Pelrobex.Data.Repository;
 
 /// <summary>

@@ -1,4 +1,5 @@
 using FluentNHibernate.Mapping;
+using NHibernate;
 using NHibernate.Type;
 using System.Threading;
 

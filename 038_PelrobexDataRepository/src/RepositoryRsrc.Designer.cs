@@ -425,4 +425,59 @@ internal class RepositoryRsrc
             return ResourceManager.GetString("SYSOPT_TYPENAME", resourceCulture);
         }
     }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The active grid must hold 672 characters, each 0 or 1.
+    /// </summary>
+    internal static string SCHEDULINGOPTIONS_INVALID_ACTIVEGRID
+    {
+        get
+        {
+            return ResourceManager.GetString("SCHEDULINGOPTIONS_INVALID_ACTIVEGRID", resourceCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The number of days to retain audit records cannot be negative.
+    /// </summary>
+    internal static string SCHEDULINGOPTIONS_INVALID_AUDITRETAINEDDAYS
+    {
+        get
+        {
+            return ResourceManager.GetString("SCHEDULINGOPTIONS_INVALID_AUDITRETAINEDDAYS", resourceCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The user options are not valid JSON.
+    /// </summary>
+    internal static string USEROPTIONS_OPTIONS_NOT_JSON
+    {
+        get
+        {
+            return ResourceManager.GetString("USEROPTIONS_OPTIONS_NOT_JSON", resourceCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The user options are required.
+    /// </summary>
+    internal static string USEROPTIONS_OPTIONS_REQUIRED
+    {
+        get
+        {
+            return ResourceManager.GetString("USEROPTIONS_OPTIONS_REQUIRED", resourceCulture);
+        }
+    }
+
+    /// <summary>
+    ///   Looks up a localized string similar to The user options are too large.
+    /// </summary>
+    internal static string USEROPTIONS_OPTIONS_TOO_LARGE
+    {
+        get
+        {
+            return ResourceManager.GetString("USEROPTIONS_OPTIONS_TOO_LARGE", resourceCulture);
+        }
+    }
 }

@@ -8,7 +8,7 @@ namespace Pelrobex.Data.Repository.BasicAuth
     /// Adds or updates one basic-auth record, given as a DTO.
     /// </summary>
     [Serializable]
-    public class AddUpdateCommand : IRequest<BasicAuthDto>, IPersistableRequest {
+    public class AddUpdateCommand : IRequest<BasicAuthDto>, IPersistableRequest, IValidatorRequest {
    
         public AddUpdateCommand(BasicAuthDto basicAuthDto) {
             BasicAuthDto = basicAuthDto;

@@ -4,6 +4,7 @@ namespace Pelrobex.Data.Repository.BasicAuth
     using System.Threading.Tasks;
     using MediatR;
     using Pelrobex.Utils.Entities;
+    using Pelrobex.Data.Model.BasicAuth;
     
     /// <summary>
     /// Named OAuth but handles basic-auth requests.

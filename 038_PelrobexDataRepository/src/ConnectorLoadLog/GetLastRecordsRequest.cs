@@ -8,7 +8,7 @@ namespace Pelrobex.Data.Repository.ConnectorLoadLog
     /// NumberOfRecords defaults to 50. The validator limits it to 1–500 and requires Assembly to be
     /// empty.
     /// </summary>
-    public class GetLastRecordsRequest : IRequest<IEnumerable<ConnectorLoadLogDto>>
+    public class GetLastRecordsRequest : IRequest<IEnumerable<ConnectorLoadLogDto>>, IValidatorRequest
     {
         public const int DEFAULT_NUMBER_OF_RECORDS = 50;
         public int NumberOfRecords { get; set; } = DEFAULT_NUMBER_OF_RECORDS;

@@ -23,7 +23,7 @@ namespace Pelrobex.Data.Repository.CustomPropertySets
         public async Task<bool> Handle(DeleteCommand request, CancellationToken cancellationToken)
         {
             // The set may only be deleted when no endpoint uses it
-            (await new CanDeleteCustomPropertySetHandler(_repository).Handle(new CanDeleteCustomPropertySetRequest(request.CustomPropertySetId), cancellationToken)).Check<CustomPropertySetHasEndpointException>(RepositoryRsrc.CUSTOM_PROP_SET_CANNOT_DELETE);
+            ExceptionExtensions.Check<CustomPropertySetHasEndpointException>(await new CanDeleteCustomPropertySetHandler(_repository).Handle(new CanDeleteCustomPropertySetRequest(request.CustomPropertySetId), cancellationToken), RepositoryRsrc.CUSTOM_PROP_SET_CANNOT_DELETE);
 
             CustomPropertySet cs = null;
             // Id 0 is never stored under identity generation, so no query is made for it.

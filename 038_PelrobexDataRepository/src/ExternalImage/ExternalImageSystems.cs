@@ -38,7 +38,7 @@ namespace Pelrobex.Data.Repository.ExternalImage
         {
             Descrption = string.Empty;
             Settings = string.Empty;
-            SystemType = ExternalImageSystem.GoogleVision;
+            SystemType = ExternalImageSystem.Visionetix;
         }
     }
 }

@@ -30,6 +30,7 @@ namespace Pelrobex.Data.Repository.FileEvents
         public virtual short WatchType { get; set; }
         public virtual string LogonUser { get; set; }
         public virtual string Password { get; set; }
+        public virtual string FileSystemId { get; set; }
         public virtual byte[] Version { get; set; }
 
         protected override IEnumerable<PropertyInfo> GetTypeSpecificSignatureProperties()
@@ -49,6 +50,7 @@ namespace Pelrobex.Data.Repository.FileEvents
             InstanceId = string.Empty;
             LogonUser = string.Empty;
             Password = string.Empty;
+            FileSystemId = string.Empty;
         }
     }
 }

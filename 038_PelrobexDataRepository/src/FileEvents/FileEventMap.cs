@@ -14,6 +14,7 @@ namespace Pelrobex.Data.Repository.FileEvents
         public const string FIELD_TYPE = "WATCHTYPE";
         public const string FIELD_LOGON_USER = "LOGONUSER";
         public const string FIELD_PASSWORD = "PASSWORD";
+        public const string FIELD_FILESYSTEM_ID = "FILESYSTEMID";
         public const string FIELD_TENANTID = "TENANTID";
         public const string FIELD_VERSION = "VERSION";
 
@@ -30,6 +31,7 @@ namespace Pelrobex.Data.Repository.FileEvents
             // LogonUser and Password are the only nullable text columns here.
             Map(x => x.LogonUser).Column(FIELD_LOGON_USER).Length(60);
             Map(x => x.Password).Column(FIELD_PASSWORD).Length(512);
+            Map(x => x.FileSystemId).Column(FIELD_FILESYSTEM_ID).Not.Nullable().Length(12).Default(string.Empty);
             // The database generates the timestamp; it is reread after every write and is never
             // set in code.
             Version(X => X.Version).Column(FIELD_VERSION).Generated.Always().UnsavedValue(null).Access.Property().CustomSqlType("timestamp");

@@ -20,7 +20,8 @@ namespace Pelrobex.Data.Repository.FileEvents
                 InstanceId = fileEvent.InstanceId?.Trim() ?? string.Empty,
                 WatchType = (Resources.WatcherChangeType) fileEvent.WatchType,
                 LogonUser = fileEvent.LogonUser?.Trim() ?? string.Empty,
-                Password = Encryption.DecryptString(fileEvent.Password, string.Empty)
+                Password = Encryption.DecryptString(fileEvent.Password, string.Empty),
+                FileSystemId = fileEvent.FileSystemId?.Trim() ?? string.Empty
             };
 
             return dto;
@@ -43,7 +44,8 @@ namespace Pelrobex.Data.Repository.FileEvents
                 InstanceId = fileEvent.InstanceId ?? string.Empty,
                 WatchType = (short)fileEvent.WatchType,
                 LogonUser = fileEvent.LogonUser ?? string.Empty,
-                Password = string.IsNullOrEmpty(fileEvent.Password) ? string.Empty : Encryption.EncryptString(fileEvent.Password)
+                Password = string.IsNullOrEmpty(fileEvent.Password) ? string.Empty : Encryption.EncryptString(fileEvent.Password),
+                FileSystemId = fileEvent.FileSystemId ?? string.Empty
             };
 
             return fileEvents;
@@ -64,6 +66,7 @@ namespace Pelrobex.Data.Repository.FileEvents
             fileEventDb.InstanceId = fileEvent.InstanceId ?? string.Empty;
             fileEventDb.WatchType = (short)fileEvent.WatchType;
             fileEventDb.LogonUser = fileEvent.LogonUser ?? string.Empty;
+            fileEventDb.FileSystemId = fileEvent.FileSystemId ?? string.Empty;
             fileEventDb.Password = string.IsNullOrEmpty(fileEvent.Password) ? string.Empty : Encryption.EncryptString(fileEvent.Password);
 
             return fileEventDb;
@@ -84,6 +87,7 @@ namespace Pelrobex.Data.Repository.FileEvents
             fileEventDb.InstanceId = fileEvent.InstanceId ?? string.Empty;
             fileEventDb.WatchType = (short)fileEvent.WatchType;
             fileEventDb.LogonUser = fileEvent.LogonUser ?? string.Empty;
+            fileEventDb.FileSystemId = fileEvent.FileSystemId ?? string.Empty;
             // Differs from Build: an empty string is encrypted too, and only null becomes empty.
             fileEventDb.Password = fileEvent.Password != null ? Encryption.EncryptString(fileEvent.Password) : string.Empty;
 

@@ -1,8 +1,6 @@
 using FluentValidation;
 using MediatR;
 using Pelrobex.Data.Model.FileSystem;
-using Pelrobex.Data.Repository.Devices;
-using Pelrobex.Data.Repository.DeviceTypes;
 using Pelrobex.Data.Repository.FileSystem;
 using Pelrobex.Resources;
 using Pelrobex.Utils.Cryptography;

@@ -1,6 +1,4 @@
 using MediatR;
-using Pelrobex.Data.Repository.Devices;
-using Pelrobex.Data.Repository.DeviceTypes;
 using Pelrobex.Data.Repository.FileSystem;
 using System;
 using System.Threading;

@@ -1,5 +1,6 @@
 using Pelrobex.Utils.Cryptography;
 using Pelrobex.Data.Model.FileSystem;
+using Pelrobex.Data.Repository.Ftp;
 
 namespace Pelrobex.Data.Repository.FileSystem
 {
@@ -38,6 +39,20 @@ namespace Pelrobex.Data.Repository.FileSystem
             };
             
             return entity;
+        }
+
+        /// <summary>
+        /// An FTP server seen as a file system; its id is "ftp:" and the server id, which the
+        /// file system factory resolves to the FTP server itself.
+        /// </summary>
+        public static FileSystemDto Build(FTPServer ftpServer)
+        {
+            return new FileSystemDto
+            {
+                Id = "ftp:" + ftpServer.FTPId,
+                Description = ftpServer.Description,
+                Type = FileSystemType.FTP
+            };
         }
 
         /// <summary>

@@ -1,10 +1,5 @@
 using FluentValidation;
 using MediatR;
-using Pelrobex.Data.Model.Connections;
-using Pelrobex.Data.Model.Locations;
-using Pelrobex.Data.Model.Manufacturers;
-using Pelrobex.Data.Model.Tasks;
-using Pelrobex.Data.Repository.Validators.Manufacturer;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -1,8 +1,4 @@
 using MediatR;
-using Pelrobex.Data.Model.Connections;
-using Pelrobex.Data.Model.Locations;
-using Pelrobex.Data.Model.Manufacturers;
-using Pelrobex.Data.Model.Tasks;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -60,7 +60,7 @@ namespace Pelrobex.Data.Repository.Ftp
             Port = 0;
             ConnectTimeOut = 10;
             IdleTimeOut = 10;
-            ConnectionType = FTPConnectionType.FTP_ONLY;
+            ConnectionType = FTPConnectionType.Passive;
         }
 
         /// <summary>

@@ -1,9 +1,4 @@
 using System;
-using Pelrobex.Data.Model.Connections;
-using Pelrobex.Data.Model.Locations;
-using Pelrobex.Data.Repository.Locations;
-using Pelrobex.Data.Repository.Policy.Deserialisers;
-using Pelrobex.Data.Repository.Tasks;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 

@@ -1,9 +1,5 @@
 using MediatR;
-using Pelrobex.Data.Model.Connections;
 using Pelrobex.Data.Model.Ftp;
-using Pelrobex.Data.Model.Locations;
-using Pelrobex.Data.Model.Manufacturers;
-using Pelrobex.Data.Model.Tasks;
 using System;
 using System.Collections.Generic;
 using System.Linq;

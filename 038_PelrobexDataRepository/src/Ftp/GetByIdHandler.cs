@@ -1,10 +1,7 @@
 using MediatR;
-using Pelrobex.Data.Repository.Devices;
-using Pelrobex.Data.Repository.DeviceTypes;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Pelrobex.Data.Repository.Locations;
 
 namespace Pelrobex.Data.Repository.Ftp
 {

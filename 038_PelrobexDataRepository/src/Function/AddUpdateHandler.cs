@@ -1,12 +1,6 @@
 using FluentValidation;
 using MediatR;
-using Pelrobex.Data.Model.Devices;
 using Pelrobex.Data.Model.Function;
-using Pelrobex.Data.Model.License;
-using Pelrobex.Data.Repository.Devices;
-using Pelrobex.Data.Repository.DeviceTypes;
-using Pelrobex.Data.Repository.Tasks;
-using Pelrobex.Data.Repository.Validators.Device;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

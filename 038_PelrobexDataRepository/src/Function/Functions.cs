@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Security;
-using Pelrobex.Data.Model.License;
 using Pelrobex.Data.Repository.OM;
 using Pelrobex.Resources;
 

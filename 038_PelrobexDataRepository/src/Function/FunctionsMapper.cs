@@ -1,4 +1,3 @@
-using Pelrobex.Data.Repository.Devices;
 using Pelrobex.Resources;
 
 namespace Pelrobex.Data.Repository.Function

@@ -1,6 +1,5 @@
 using MediatR;
 using Pelrobex.Data.Model.Function;
-using Pelrobex.Data.Repository.Devices;
 using System;
 using System.Collections.Generic;
 using System.Linq;

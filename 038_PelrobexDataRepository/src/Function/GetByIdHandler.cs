@@ -1,5 +1,4 @@
 using MediatR;
-using Pelrobex.Data.Repository.Devices;
 using System;
 using System.Data.SqlTypes;
 using System.Threading;

@@ -1,5 +1,4 @@
 using MediatR;
-using Pelrobex.Data.Repository.Devices;
 using System;
 using System.Linq;
 using System.Threading;

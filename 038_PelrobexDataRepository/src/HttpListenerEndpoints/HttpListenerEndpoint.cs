@@ -63,7 +63,7 @@ namespace Pelrobex.Data.Repository.HttpListenerEndpoints
       HttpMethod     = HttpMethod.Post;
       Route          = string.Empty;
       SecondRoute    = string.Empty;
-      HttpThrottleType = HttpThrottle.None;
+      HttpThrottleType = HttpThrottle.eNone;
       // Null means no request-per-second limit value is set.
       RequestPerSecond = null;
       ErrorMessagePath = string.Empty;

@@ -1,7 +1,6 @@
 using MediatR;
 using Pelrobex.Data.Model.HttpListenerEndpoints;
 using Pelrobex.Data.Repository.CustomProperties;
-using Pelrobex.Data.Repository.Records.HistoryItems;
 using Pelrobex.Data.Repository.WebUsers;
 using Pelrobex.Resources;
 using System;

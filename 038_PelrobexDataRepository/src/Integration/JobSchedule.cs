@@ -64,7 +64,7 @@ namespace Pelrobex.Data.Repository.Integration
 
         private void Initialise()
         {
-            Frequency = JobScheduleFrequency.Undefined;
+            Frequency = JobScheduleFrequency.Daily;
             // Defaults use local time; a new schedule runs from now until ten years later, for
             // example from this moment to the same moment ten years on.
             StartDate = System.DateTime.Now;

@@ -81,7 +81,7 @@ namespace Pelrobex.Data.Repository.Lookups
                 HasFurtherTier = false,
                 ValueBasedLookup = false,
                 LookupKeyType = command.FirstLevelIsTiered ? LookupKeyType.Tiered : LookupKeyType.Single,
-                LookupKeyValueType = Resources.IntManFieldTypeEnum.lcString,
+                LookupKeyValueType = Resources.IntManFieldTypeEnum.eString,
                 MatchType = LookupKeyMatchType.Equals
             };
 

@@ -1,7 +1,6 @@
 using FluentValidation;
 using MediatR;
 using Pelrobex.Data.Model.Lookups;
-using Pelrobex.Data.Repository.Exceptions;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -44,7 +43,7 @@ namespace Pelrobex.Data.Repository.Lookups
 					new LookupKeyQueryParameter
 					{
 						LookupKeyType = LookupKeyType.ValueCondition,
-						LookupKeyValueType = Resources.IntManFieldTypeEnum.Text,
+						LookupKeyValueType = Resources.IntManFieldTypeEnum.eString,
 						Value = i
 					});
 

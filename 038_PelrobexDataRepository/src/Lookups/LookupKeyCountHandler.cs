@@ -1,6 +1,5 @@
 using MediatR;
 using NHibernate.Criterion;
-using Pelrobex.Data.Repository.Exceptions;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

@@ -77,7 +77,7 @@ namespace Pelrobex.Data.Repository.Lookups
 		/// <value>
 		/// The type of the lookup key.
 		/// </value>
-		public virtual IntManFieldTypeEnum LookupKeyValueType { get; set; } = IntManFieldTypeEnum.Text;
+		public virtual IntManFieldTypeEnum LookupKeyValueType { get; set; } = IntManFieldTypeEnum.eString;
 
 		/// <summary>
 		/// Gets or sets the name of the lookup key.

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using NHibernate;
 using NHibernate.Criterion;
 using Pelrobex.Data.Model;
-using Pelrobex.Data.Model.Expressions;
 using Pelrobex.Data.Model.Lookups;
 using Pelrobex.Resources;
 
@@ -168,7 +167,7 @@ namespace Pelrobex.Data.Repository.Lookups
                         new LookupKeyQueryParameter
                         {
                             LookupKeyType = LookupKeyType.ExpandKey,
-                            LookupKeyValueType = IntManFieldTypeEnum.OPT_StringOption,
+                            LookupKeyValueType = IntManFieldTypeEnum.eString,
                             Value = lookupKeyDefinition.LookupValue
                         });
                 }

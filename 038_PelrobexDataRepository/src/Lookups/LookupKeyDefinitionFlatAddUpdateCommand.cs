@@ -2,7 +2,6 @@ using MediatR;
 using System;
 using System.Collections.Generic;
 using Pelrobex.Data.Model.Lookups;
-using Pelrobex.Data.Model.Validation;
 
 namespace Pelrobex.Data.Repository.Lookups
 {

@@ -124,7 +124,7 @@ namespace Pelrobex.Data.Repository.Lookups
             return new LookupKeyQueryParameter
             {
                 LookupKeyType = LookupKeyType.Numeric,
-                LookupKeyValueType = Pelrobex.Resources.IntManFieldTypeEnum.Numeric,
+                LookupKeyValueType = Pelrobex.Resources.IntManFieldTypeEnum.eDecimal,
                 Value = lookupKeyValue
             };
         

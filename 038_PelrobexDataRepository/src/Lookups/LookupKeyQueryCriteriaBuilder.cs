@@ -127,13 +127,13 @@ namespace Pelrobex.Data.Repository.Lookups
             NullableType projectionType;
             switch (fieldType)
             {
-                case IntManFieldTypeEnum.Int:
+                case IntManFieldTypeEnum.eLongInt:
                     projectionType = NHibernateUtil.Decimal;
                     break;
-                case IntManFieldTypeEnum.Decimal:
+                case IntManFieldTypeEnum.eDecimal:
                     projectionType = NHibernateUtil.Decimal;
                     break;
-                case IntManFieldTypeEnum.DateTime:
+                case IntManFieldTypeEnum.eDate:
                     projectionType = NHibernateUtil.Date;
                     break;
                 default:
@@ -146,7 +146,7 @@ namespace Pelrobex.Data.Repository.Lookups
 
         private static string CastValue(IntManFieldTypeEnum fieldType, VariantObject value)
         {
-            return fieldType == IntManFieldTypeEnum.Int
+            return fieldType == IntManFieldTypeEnum.eLongInt
                 ? Convert.ToInt32(value.Value).ToString()
                 : value.ToString();
         }

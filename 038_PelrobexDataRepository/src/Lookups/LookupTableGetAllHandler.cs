@@ -1,11 +1,6 @@
 using MediatR;
-using Pelrobex.Data.Model.Jobs;
 using Pelrobex.Data.Model.Lookups;
 using Pelrobex.Data.Repository.LookupAuthorisations;
-using Pelrobex.Data.Repository.Tasks.Logs;
-using Pelrobex.Data.Repository.Tasks.TaskLockSets;
-using Pelrobex.Data.Repository.Tasks.TaskSets;
-using Pelrobex.Integration.Model;
 using Pelrobex.Resources;
 using System;
 using System.Collections.Generic;

@@ -1,14 +1,9 @@
 using MediatR;
 using Pelrobex.Data.Repository.LookupAuthorisations;
-using Pelrobex.Data.Repository.Tasks.Logs;
-using Pelrobex.Data.Repository.Tasks.TaskLockSets;
-using Pelrobex.Data.Repository.Tasks.TaskSets;
 using Pelrobex.Data.Model.Lookups;
 using System.Threading;
 using System.Threading.Tasks;
-using Pelrobex.Data.Model.Jobs;
 using Pelrobex.Data.Repository.Integration;
-using Pelrobex.Integration.Model;
 using Pelrobex.Resources;
 using System.Linq;
 using System;

@@ -12,7 +12,7 @@ namespace Pelrobex.Data.Repository.OAuth
     /// stored one.
     /// </summary>
     [Serializable]
-    public class AddUpdateCommand : IRequest<OAuthDto>, IPersistableRequest
+    public class AddUpdateCommand : IRequest<OAuthDto>, IPersistableRequest, IValidatorRequest
     {
         public OAuthDto OAuthDto { get; }
 

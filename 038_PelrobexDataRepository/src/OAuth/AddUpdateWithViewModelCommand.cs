@@ -10,7 +10,7 @@ namespace Pelrobex.Data.Repository.OAuth
     /// Same add-or-update rule as AddUpdateCommand, but the request and reply use the view model.
     /// </summary>
     [Serializable]
-    public class AddUpdateWithViewModelCommand : IRequest<OAuthViewModelDto>, IPersistableRequest
+    public class AddUpdateWithViewModelCommand : IRequest<OAuthViewModelDto>, IPersistableRequest, IValidatorRequest
     {
         public OAuthViewModelDto OAuthViewModel { get; }
 

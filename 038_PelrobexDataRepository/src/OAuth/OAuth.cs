@@ -133,7 +133,7 @@ namespace Pelrobex.Data.Repository.OAuth
             PersistentToken = string.Empty;
             RefreshToken = string.Empty;
             HttpRequestType = HTTP_REQUEST_TYPE;
-            TokenRequestType = OAuthTokenRequestType.AccessToken;
+            TokenRequestType = OAuthTokenRequestType.UrlEncoded;
             TokenRequestHeaders = string.Empty;
             TokenRequestSettings = string.Empty;
             AuthHeaderToken = AUTH_HEADER_TOKEN;

@@ -183,7 +183,7 @@ namespace Pelrobex.Data.Repository.OAuth
                 ConsumerAsBasic = false,
                 UserAsBasic = false,
                 ResponseMimeType = oAuth.ResponseMimeType ?? MIME_TYPE_JSON,
-                IsFormUrl = oAuth.TokenRequestType == OAuthTokenRequestType.FormUrlEncoded,
+                IsFormUrl = oAuth.TokenRequestType == OAuthTokenRequestType.UrlEncoded,
                 ProxyRequestId = oAuth.ProxiedRequestId ?? string.Empty
             };
 
@@ -196,7 +196,7 @@ namespace Pelrobex.Data.Repository.OAuth
                 var decrypted = Encryption.DecryptString(oAuth.TokenRequestSettings, string.Empty);
                 if (string.IsNullOrEmpty(decrypted)) decrypted = oAuth.TokenRequestSettings;
 
-                if (oAuth.TokenRequestType == OAuthTokenRequestType.Json)
+                if (oAuth.TokenRequestType == OAuthTokenRequestType.Body)
                 {
                     // JSON body - store as raw string for round-trip fidelity
                     viewModel.BodyJson = decrypted;
@@ -322,7 +322,7 @@ namespace Pelrobex.Data.Repository.OAuth
                 ConsumerAsBasic = false,
                 UserAsBasic = false,
                 ResponseMimeType = viewModel.ResponseMimeType ?? MIME_TYPE_JSON,
-                TokenRequestType = viewModel.IsFormUrl ? OAuthTokenRequestType.FormUrlEncoded : OAuthTokenRequestType.Json,
+                TokenRequestType = viewModel.IsFormUrl ? OAuthTokenRequestType.UrlEncoded : OAuthTokenRequestType.Body,
                 RefreshId = Guid.NewGuid().ToString("N").Substring(0, 12),
                 CultureInfo = string.Empty,
                 ProxiedRequestId = viewModel.ProxyRequestId ?? string.Empty
@@ -491,7 +491,7 @@ namespace Pelrobex.Data.Repository.OAuth
             oAuthDb.ConsumerAsBasic = false;
             oAuthDb.UserAsBasic = false;
             oAuthDb.ResponseMimeType = viewModel.ResponseMimeType ?? MIME_TYPE_JSON;
-            oAuthDb.TokenRequestType = viewModel.IsFormUrl ? OAuthTokenRequestType.FormUrlEncoded : OAuthTokenRequestType.Json;
+            oAuthDb.TokenRequestType = viewModel.IsFormUrl ? OAuthTokenRequestType.UrlEncoded : OAuthTokenRequestType.Body;
             oAuthDb.PersistToken = viewModel.PersistToken;
             oAuthDb.PersistentToken = !string.IsNullOrEmpty(viewModel.PersistentToken)
                 ? Encryption.EncryptString(viewModel.PersistentToken)
@@ -649,7 +649,7 @@ namespace Pelrobex.Data.Repository.OAuth
                 ConsumerAsBasic = dto.ConsumerAsBasic,
                 UserAsBasic = dto.UserAsBasic,
                 ResponseMimeType = dto.ResponseMimeType ?? MIME_TYPE_JSON,
-                IsFormUrl = dto.TokenRequestType == OAuthTokenRequestType.FormUrlEncoded
+                IsFormUrl = dto.TokenRequestType == OAuthTokenRequestType.UrlEncoded
             };
 
             // Build form body dictionary or raw JSON body from TokenRequestSettings
@@ -657,7 +657,7 @@ namespace Pelrobex.Data.Repository.OAuth
             {
                 var rawBody = dto.TokenRequestSettings;
                 // For JSON the raw text is kept in BodyJson and Body stays empty.
-                if (dto.TokenRequestType == OAuthTokenRequestType.Json)
+                if (dto.TokenRequestType == OAuthTokenRequestType.Body)
                 {
                     viewModel.BodyJson = rawBody;
                     viewModel.Body = new Dictionary<string, string>();
@@ -761,7 +761,7 @@ namespace Pelrobex.Data.Repository.OAuth
             dto.UserAsBasic = viewModel.UserAsBasic;
             dto.TokenRequestUserAgent = viewModel.TokenRequestHeaders != null && viewModel.TokenRequestHeaders.TryGetValue("User-Agent", out var ua) ? ua : string.Empty;
             dto.ResponseMimeType = viewModel.ResponseMimeType ?? MIME_TYPE_JSON;
-            dto.TokenRequestType = viewModel.IsFormUrl ? OAuthTokenRequestType.FormUrlEncoded : OAuthTokenRequestType.Json;
+            dto.TokenRequestType = viewModel.IsFormUrl ? OAuthTokenRequestType.UrlEncoded : OAuthTokenRequestType.Body;
             // The DTO keeps request settings in plain text, so the serialised body is stored
             // without encryption.
             dto.TokenRequestSettings = SerialiseBody(viewModel);

@@ -14,7 +14,7 @@ namespace Pelrobex.Data.Repository.OM
 			var nonUniqueObjectException = ex as NonUniqueObjectException;
 			if (nonUniqueObjectException != null)
 			{
-				return new UniquenessViolationException(string.Format(Resources.RepositoryRsrc.SQL_EXCEPTION_DUP_KEY,
+				return new UniquenessViolationException(string.Format(RepositoryRsrc.SQL_EXCEPTION_DUP_KEY,
 										nonUniqueObjectException.Identifier,
 										nonUniqueObjectException.EntityName)
 					, nonUniqueObjectException);

@@ -1,6 +1,7 @@
 using NHibernate;
 using NHibernate.Context;
 using System.ServiceModel.Channels;
+using ISession = NHibernate.ISession;
 
 namespace Pelrobex.Data.Repository.OM
 {
@@ -9,7 +10,7 @@ namespace Pelrobex.Data.Repository.OM
     public class WcfContextualSessionBuilder : SessionBuilderBase 
     {
         public WcfContextualSessionBuilder() : base(null, null) { }
-        protected override SessionBuilderType BuilderType { get { return SessionBuilderType.Contextual; } }
+        protected override SessionBuilderType BuilderType { get { return SessionBuilderType.WcfContextual; } }
         public override ISession CurrentSession => GetSessionFactory().GetCurrentSession();
 
         public void CloseSession()

@@ -30,7 +30,7 @@ namespace Pelrobex.Data.Repository.Pop
         {
             // An OAuth update with no access token uses the OAuth mapper instead of the full copy,
             // keeping the stored token fields.
-            bool isOAuthUpdateWithoutCredentials = popServerDto.ServerAuthenticationType == Resources.PopServerAuthType.O365OAuth2 && popServerDto.AccessToken == null;
+            bool isOAuthUpdateWithoutCredentials = popServerDto.ServerAuthenticationType == Resources.PopServerAuthType.Office365 && popServerDto.AccessToken == null;
             // Reloads the row after the OAuth check is made, so the check depends only on the
             // incoming data.
             await _repository.RefreshObject(popServerDb);

@@ -60,9 +60,9 @@ namespace Pelrobex.Data.Repository.Pop
             SPA = false;
             SSL = false;
             TLS = false;
-            Type = EMailServerType.POP;
+            Type = EMailServerType.POP3;
             UserName = string.Empty;
-            ServerAuthenticationType = PopServerAuthType.Password;
+            ServerAuthenticationType = PopServerAuthType.POPAuth;
             ClientId = string.Empty;
             RefreshToken = string.Empty;
             AccessToken = string.Empty;

@@ -128,7 +128,7 @@ namespace Pelrobex.Data.Repository.Pop
             switch (popServer.ServerAuthenticationType)
             {
                 // Password mode blanks every OAuth field so that no stale tokens are persisted.
-                case PopServerAuthType.Password:
+                case PopServerAuthType.POPAuth:
                     return new EmailServer
                            {
                                Id = popServer.Id,
@@ -152,7 +152,7 @@ namespace Pelrobex.Data.Repository.Pop
                            };
                 // OAuth mode forces host empty, port 0 and all TLS/SSL/SPA flags false. The
                 // password is still encrypted and kept.
-                case PopServerAuthType.OAuth20:
+                case PopServerAuthType.Office365:
                     return new EmailServer
                            {
                                Id = popServer.Id,
@@ -189,7 +189,7 @@ namespace Pelrobex.Data.Repository.Pop
         {
             switch (popServer.ServerAuthenticationType)
             {
-                case PopServerAuthType.Password:
+                case PopServerAuthType.POPAuth:
                     popServerDb.Id = popServer.Id;
                     popServerDb.Description = popServer.Description;
                     popServerDb.Type = popServer.Type;
@@ -209,7 +209,7 @@ namespace Pelrobex.Data.Repository.Pop
                     popServerDb.AccessToken = string.Empty; // clear out OAuth
                     popServerDb.TokenExpiry = string.Empty; // clear out OAuth
                     break;
-                case PopServerAuthType.OAuth20:
+                case PopServerAuthType.Office365:
                     popServerDb.Id = popServer.Id;
                     popServerDb.Description = popServer.Description;
                     popServerDb.Type = popServer.Type;

@@ -27,7 +27,7 @@ namespace Pelrobex.Data.Repository.Schedules
                 JobId = request.RunNowScheduleDto.JobId,
                 StartDate = DateTime.Now,
                 EndDate = DateTime.Now.AddMinutes(1),
-                Frequency = Resources.JobScheduleFrequency.Minutes,
+                Frequency = Resources.JobScheduleFrequency.ByMinute,
                 MinuteInterval = 1
             };
             await _repository.Insert(schedule);

@@ -40,7 +40,7 @@ namespace Pelrobex.Data.Repository.Smtp
     {
       // An OData365 update with a null access token keeps the stored tokens, expiry, type, host
       // and port, and changes only the identity fields.
-      bool isOAuthUpdateWithoutCredentials = smtpServerDto.Type == SmtpServerType.OData365 && smtpServerDto.AccessToken == null;
+      bool isOAuthUpdateWithoutCredentials = smtpServerDto.Type == SmtpServerType.Office365 && smtpServerDto.AccessToken == null;
       // Reloads the entity so the mapping starts from current database values and the latest
       // version.
       await _repository.RefreshObject(smtpServerDb);

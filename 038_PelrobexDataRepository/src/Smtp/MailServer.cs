@@ -52,7 +52,7 @@ namespace Pelrobex.Data.Repository.Smtp
     private void Initialise()
     {
       Description = string.Empty;
-      Type = SmtpServerType.SMTP;
+      Type = SmtpServerType.Smtp;
       Host = string.Empty;
       UserName = string.Empty;
       Password = string.Empty;

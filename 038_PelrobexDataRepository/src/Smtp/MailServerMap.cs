@@ -1,6 +1,7 @@
 using System;
 
 using Pelrobex.Data.Model.Smtp;
+using Pelrobex.Resources;
 
 using FluentNHibernate.Mapping;
 
@@ -79,14 +80,14 @@ namespace Pelrobex.Data.Repository.Smtp
         Type = smtpServer.Type,
         Host = smtpServer.Host,
         UserName = smtpServer.UserName,
-        Password = Utils.Encryption.DecryptString(smtpServer.Password),
+        Password = Utils.Encryption.DecryptString(smtpServer.Password, string.Empty),
         SSL = smtpServer.SSL,
         TLS = smtpServer.TLS,
         Port = smtpServer.Port,
         ClientId = smtpServer.ClientId ?? string.Empty,
         AzureTenantId = smtpServer.AzureTenantId ?? string.Empty,
-        RefreshToken = (!string.IsNullOrEmpty(smtpServer.RefreshToken)) ? Utils.Encryption.DecryptString(smtpServer.RefreshToken) : string.Empty,
-        AccessToken = (!string.IsNullOrEmpty(smtpServer.AccessToken)) ? Utils.Encryption.DecryptString(smtpServer.AccessToken) : string.Empty,
+        RefreshToken = (!string.IsNullOrEmpty(smtpServer.RefreshToken)) ? Utils.Encryption.DecryptString(smtpServer.RefreshToken, string.Empty) : string.Empty,
+        AccessToken = (!string.IsNullOrEmpty(smtpServer.AccessToken)) ? Utils.Encryption.DecryptString(smtpServer.AccessToken, string.Empty) : string.Empty,
         TokenExpiry = smtpServer.TokenExpiry ?? string.Empty,
       };
     }
@@ -147,7 +148,7 @@ namespace Pelrobex.Data.Repository.Smtp
         Type = smtpServer.Type,
         Host = smtpServer.Host,
         UserName = smtpServer.UserName,
-        Password = Utils.Encryption.DecryptString(smtpServer.Password),
+        Password = Utils.Encryption.DecryptString(smtpServer.Password, string.Empty),
         Protocol = smtpServer.TLS ? SmtpServerProtocol.TLS : smtpServer.SSL ? SmtpServerProtocol.SSL : SmtpServerProtocol.Plain,
         Port = smtpServer.Port,
         ClientId = smtpServer.ClientId ?? string.Empty,
@@ -164,7 +165,7 @@ namespace Pelrobex.Data.Repository.Smtp
       switch (smtpServer.Type)
       {
         // A local server stores no connection details or credentials at all.
-        case SmtpServerType.Local:
+        case SmtpServerType.Proxied:
           return new MailServer()
           {
             EmailId = smtpServer.EmailId,
@@ -182,7 +183,7 @@ namespace Pelrobex.Data.Repository.Smtp
             AccessToken = string.Empty,
             TokenExpiry = string.Empty,
           };
-        case SmtpServerType.SMTP:
+        case SmtpServerType.Smtp:
           return new MailServer()
           {
             EmailId = smtpServer.EmailId,
@@ -202,7 +203,7 @@ namespace Pelrobex.Data.Repository.Smtp
           };
         // An OData365 server never stores SSL, TLS or a port; tokens are encrypted only when they
         // are non-empty.
-        case SmtpServerType.OData365:
+        case SmtpServerType.Office365:
           return new MailServer()
           {
             EmailId = smtpServer.EmailId,
@@ -233,7 +234,7 @@ namespace Pelrobex.Data.Repository.Smtp
     {
       switch (smtpServer.Type)
       {
-        case SmtpServerType.Local:
+        case SmtpServerType.Proxied:
           smtpServerDb.EmailId = smtpServer.EmailId;
           smtpServerDb.Description = smtpServer.Description;
           smtpServerDb.Type = smtpServer.Type;
@@ -249,7 +250,7 @@ namespace Pelrobex.Data.Repository.Smtp
           smtpServerDb.AccessToken = string.Empty;
           smtpServerDb.TokenExpiry = string.Empty;
           break;
-        case SmtpServerType.SMTP:
+        case SmtpServerType.Smtp:
           smtpServerDb.EmailId = smtpServer.EmailId;
           smtpServerDb.Description = smtpServer.Description;
           smtpServerDb.Type = smtpServer.Type;
@@ -266,7 +267,7 @@ namespace Pelrobex.Data.Repository.Smtp
           smtpServerDb.AccessToken = string.Empty;
           smtpServerDb.TokenExpiry = string.Empty;
           break;
-        case SmtpServerType.OData365:
+        case SmtpServerType.Office365:
           smtpServerDb.EmailId = smtpServer.EmailId;
           smtpServerDb.Description = smtpServer.Description;
           smtpServerDb.Type = smtpServer.Type;

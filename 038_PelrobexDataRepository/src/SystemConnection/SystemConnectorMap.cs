@@ -3,6 +3,7 @@ using System.Linq.Expressions;
 using FluentNHibernate.Mapping;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
+using Pelrobex.Utils.DTO;
 
 namespace Pelrobex.Data.Repository.SystemConnection
 {

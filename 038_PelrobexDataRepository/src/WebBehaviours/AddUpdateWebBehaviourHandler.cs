@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 namespace Pelrobex.Data.Repository.WebBehaviours
 {
     [Serializable]
-    public class AddUpdateWebBehaviourCommand : IRequest<WebBehaviourDto>, IPersistableRequest
+    public class AddUpdateWebBehaviourCommand : IRequest<WebBehaviourDto>, IPersistableRequest, IValidatorRequest
     {
         public AddUpdateWebBehaviourCommand(WebBehaviourDto webBehaviourDto)
         {
@@ -34,7 +34,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
             WebserviceBehaviour webBehaviourDb = null;
 
             if (!string.IsNullOrEmpty(request.WebBehaviourDto.BehaviourId))
-                webBehaviourDb = await _repository.Retrieve<WebserviceBehaviour>(request.WebBehaviourDto.BehaviourId, throwNoMatch: false);
+                webBehaviourDb = await _repository.Retrieve<WebserviceBehaviour>(request.WebBehaviourDto.BehaviourId, throwNoRetrieve: false);
 
             // No record found so create new WebBehaviour record
             if (webBehaviourDb == null)

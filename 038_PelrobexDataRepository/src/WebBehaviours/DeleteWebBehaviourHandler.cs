@@ -32,7 +32,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
         /// </summary>
         public async Task<bool> Handle(DeleteWebBehaviourCommand request, CancellationToken cancellationToken)
         {
-            var webBehaviour = await _repository.Retrieve<WebserviceBehaviour>(request.WebserviceBehaviourId, throwNoMatch: false);
+            var webBehaviour = await _repository.Retrieve<WebserviceBehaviour>(request.WebserviceBehaviourId, throwNoRetrieve: false);
 
             if (webBehaviour == null)
                 return false;

@@ -4,6 +4,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
     using System.Threading.Tasks;
     using MediatR;
     using Pelrobex.Utils.Entities;
+    using Pelrobex.Data.Model.WebBehaviours;
     
     /// <summary>
     /// Resolved by MediatR for GetWebBehaviourByIdRequest; the Options on the request are not read
@@ -29,7 +30,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
             WebserviceBehaviour behaviour = await _repository.Retrieve<WebserviceBehaviour>(request.WebserviceBehaviourId);
             // Whatever the repository returned, including a missing record, is handed to the
             // mapper unchanged.
-            return WebBehaviourMapper.Build(behaviour);
+            return await WebBehaviourMapper.Build(behaviour, _repository, includeAuth: false);
         }
     }
 }

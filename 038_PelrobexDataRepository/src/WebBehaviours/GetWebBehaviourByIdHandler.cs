@@ -23,7 +23,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
         /// </summary>
         public async Task<WebBehaviourDto> Handle(GetByIdWebBehaviourRequest request, CancellationToken cancellationToken)
         {
-            var webBehaviour = await _repository.Retrieve<WebserviceBehaviour>(request.WebserviceBehaviourId, throwNoMatch: false);
+            var webBehaviour = await _repository.Retrieve<WebserviceBehaviour>(request.WebserviceBehaviourId, throwNoRetrieve: false);
 
             // A missing id gives null rather than an exception.
             if (webBehaviour == null)

@@ -1,6 +1,7 @@
 namespace Pelrobex.Data.Repository.WebBehaviours
 {
     using MediatR;
+    using Pelrobex.Data.Model.WebBehaviours;
     
     /// <summary>
     ///     Defines the <see cref="GetWebBehaviourByIdRequest" />

@@ -96,19 +96,19 @@ namespace Pelrobex.Data.Repository.WebBehaviours
         {
             switch (webBehaviour.AuthenticationType)
             {
-                case HttpAuthenticationType.Anonymous:
+                case HttpAuthenticationType.eNone:
                     return null;
 
-                case HttpAuthenticationType.Basic:
+                case HttpAuthenticationType.eBasicAuthentication:
                     {
                         // throwNoMatch false lets a dangling AuthenticationId map to null instead
                         // of failing the whole read.
-                        var basicAuth = await repository.Retrieve<BasicHttpAuthEntity>(webBehaviour.AuthenticationId, throwNoMatch: false);
+                        var basicAuth = await repository.Retrieve<BasicHttpAuthEntity>(webBehaviour.AuthenticationId, throwNoRetrieve: false);
                         return basicAuth == null ? null : BasicAuthMapper.Build(basicAuth);
                     }
-                case HttpAuthenticationType.OAuth:
+                case HttpAuthenticationType.eOAuth20:
                     {
-                        var oAuth = await repository.Retrieve<OAuth.OAuth>(webBehaviour.AuthenticationId, throwNoMatch: false);
+                        var oAuth = await repository.Retrieve<OAuth.OAuth>(webBehaviour.AuthenticationId, throwNoRetrieve: false);
                         return oAuth == null ? null : OAuthMapper.Build(oAuth);
                     }
                 default:

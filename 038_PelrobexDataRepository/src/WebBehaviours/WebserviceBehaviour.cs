@@ -11,9 +11,9 @@ namespace Pelrobex.Data.Repository.WebBehaviours
     [Serializable]
     public class WebserviceBehaviour : DomainObject
     {
-        private const HttpAuthenticationType AUTH_TYPE_DEFAULT = HttpAuthenticationType.Anonymous;
-        private const HttpThrottle THROTTLE_TYPE_DEFAULT = HttpThrottle.NoThrottle;
-        private const Paging PAGE_TYPE_DEFAULT = Paging.None;
+        private const HttpAuthenticationType AUTH_TYPE_DEFAULT = HttpAuthenticationType.eNone;
+        private const HttpThrottle THROTTLE_TYPE_DEFAULT = HttpThrottle.eNone;
+        private const Paging PAGE_TYPE_DEFAULT = Paging.eNone;
 
         public WebserviceBehaviour()
         {

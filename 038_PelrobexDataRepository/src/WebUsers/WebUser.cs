@@ -67,8 +67,8 @@ namespace Pelrobex.Data.Repository.WebUsers
         /// </summary>
         private void Initialise()
         {
-            HttpAuthenticationType = HttpAuthenticationType.None;
-            HttpThrottleType = HttpThrottle.None;
+            HttpAuthenticationType = HttpAuthenticationType.eNone;
+            HttpThrottleType = HttpThrottle.eNone;
             RequestPerSecond = null;
             IsEnabled = false;
             HttpListenerEndpoints = new List<HttpListenerEndpoint>();

@@ -10,7 +10,7 @@ namespace Pelrobex.Data.Repository.WebserviceLookup
     /// Add update webservice lookup
     /// </summary>
     [Serializable]
-    public class AddUpdateWebserviceLookupCommand : IRequest<WebserviceLookupDto>, IPersistableRequest
+    public class AddUpdateWebserviceLookupCommand : IRequest<WebserviceLookupDto>, IPersistableRequest, IValidatorRequest
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="AddUpdateWebserviceLookupCommand"/> class.

@@ -11,7 +11,7 @@ namespace Pelrobex.Data.Repository.WebserviceLookup
     [Serializable]
     public class WebserviceLookupEntity : DomainObject
     {
-        private const HttpContentType CONTENT_TYPE_DEFAULT = HttpContentType.Json;
+        private const HttpContentType CONTENT_TYPE_DEFAULT = HttpContentType.eJSON;
 
         public WebserviceLookupEntity()
         {

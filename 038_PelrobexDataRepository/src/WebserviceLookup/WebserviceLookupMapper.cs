@@ -76,7 +76,7 @@ namespace Pelrobex.Data.Repository.WebserviceLookup
             if (lookupEntity == null || string.IsNullOrEmpty(lookupEntity.WebserviceBehaviourId))
                 return null;
 
-            var webBehave = await repository.Retrieve<WebBehaviours.WebserviceBehaviour>(lookupEntity.WebserviceBehaviourId, throwNoMatch:false);
+            var webBehave = await repository.Retrieve<WebBehaviours.WebserviceBehaviour>(lookupEntity.WebserviceBehaviourId, throwNoRetrieve:false);
 
             if (webBehave == null)
                 return null;

@@ -49,7 +49,7 @@ namespace Pelrobex.Data.Repository.Workflow
             // both columns non-null.
             Closed = new DateTime(1990, 1, 1, 0, 0, 0).ToUniversalTime();
             LastReminder = new DateTime(1990, 1, 1, 0, 0, 0).ToUniversalTime();
-            Status = WorkflowDocumentStatus.Authorised;
+            Status = WorkflowDocumentStatus.Open;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Pelrobex.Data.Repository.Workflow
         public WorkflowAttributeDefinition()
         {
             DefaultValue = String.Empty;
-            Type = DynamicFieldType.Text;
+            Type = DynamicFieldType.eStringFld;
             Definition = string.Empty;
             Description = string.Empty;
         }

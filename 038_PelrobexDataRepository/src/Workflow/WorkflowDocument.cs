@@ -45,8 +45,8 @@ namespace Pelrobex.Data.Repository.Workflow
         /// </summary>
         public virtual WorkflowDocument MatchingFromDocument { get; set; }
         public virtual WorkflowDocument MatchingToDocument { get; set; }
-        public virtual ParentReferencingCollection<WorkflowNote> Notes { get; protected set; }
-        public virtual ParentReferencingCollection<WorkflowDocumentAttachment> Attachments { get; protected set; }
+        public virtual Pelrobex.Utils.OM.ParentReferencingCollection<WorkflowNote> Notes { get; protected set; }
+        public virtual Pelrobex.Utils.OM.ParentReferencingCollection<WorkflowDocumentAttachment> Attachments { get; protected set; }
         public virtual byte[] Version { get; set; }
 
         /// <summary>
@@ -87,13 +87,13 @@ namespace Pelrobex.Data.Repository.Workflow
         private void SetProxiedNoteCollection()
         {
             // The wrapper is handed the Document property name; callers add notes through Notes.
-            Notes = new ParentReferencingCollection<WorkflowNote>(InternalNotes, this, 
+            Notes = new Pelrobex.Utils.OM.ParentReferencingCollection<WorkflowNote>(InternalNotes, this, 
                          nameof(WorkflowNote.Document));
         }
 
         private void SetProxiedAttachmentCollection()
         {
-            Attachments = new ParentReferencingCollection<WorkflowDocumentAttachment>(InternalAttachments, this, 
+            Attachments = new Pelrobex.Utils.OM.ParentReferencingCollection<WorkflowDocumentAttachment>(InternalAttachments, this, 
                             nameof(WorkflowDocumentAttachment.Document));
         }
 
@@ -106,9 +106,9 @@ namespace Pelrobex.Data.Repository.Workflow
         {
             Created = DateTime.UtcNow;
             Updated = DateTime.UtcNow;
-            Status = WorkflowDocumentStatus.Authorised;
+            Status = WorkflowDocumentStatus.Open;
             Posted = false;
-            MatchingStatus = DocumentMatchingStatus.New;
+            MatchingStatus = DocumentMatchingStatus.Unmatched;
 
             InternalNotes = new List<WorkflowNote>();
             InternalAttachments = new List<WorkflowDocumentAttachment>();

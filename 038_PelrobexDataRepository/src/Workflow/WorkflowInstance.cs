@@ -51,7 +51,7 @@ namespace Pelrobex.Data.Repository.Workflow
         private void Initialise()
         {
             // PostInterval defaults to ByInvitation when the caller sets nothing.
-            this.PostInterval    = WorkflowInstancePost.ByInvitation;
+            this.PostInterval    = WorkflowInstancePost.Immediate;
             this.FormPrinting    = false;
             this.FormName        = string.Empty;
             this.AllowEditAfterPrint = false;

@@ -1,4 +1,4 @@
-namespace Pelrobex.Data.Repository.BasicAuth
+namespace Pelrobex.Data.Model.BasicAuth
 {
     using System;
     using System.Collections.Generic;

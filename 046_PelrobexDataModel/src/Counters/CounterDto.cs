@@ -1,4 +1,4 @@
-namespace Pelrobex.Data.Repository.Counters
+namespace Pelrobex.Data.Model.Counters
 {
     using System;
     

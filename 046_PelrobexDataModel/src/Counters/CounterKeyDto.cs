@@ -1,4 +1,4 @@
-namespace Pelrobex.Data.Repository.Counters
+namespace Pelrobex.Data.Model.Counters
 {
     /// <summary>
     /// Per-key counter state.

@@ -1,4 +1,4 @@
-namespace Pelrobex.Data.Repository.CustomProperties
+namespace Pelrobex.Data.Model.CustomProperties
 {
     using System;
     using System.Runtime.Serialization;

@@ -1,9 +1,9 @@
-namespace Pelrobex.Data.Repository.CustomPropertySets
+namespace Pelrobex.Data.Model.CustomPropertySets
 {
     using System;
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using Pelrobex.Data.Repository.CustomProperties;
+    using Pelrobex.Data.Model.CustomProperties;
     
     /// <summary>
     /// A data-contract type holding a list of properties; each property also carries its set id.

@@ -1,8 +1,8 @@
-namespace Pelrobex.Data.Repository.EmailGrp
+namespace Pelrobex.Data.Model.EmailGrp
 {
     using System;
     using System.Runtime.Serialization;
-    using Pelrobex.Data.Repository.Smtp;
+    using Pelrobex.Data.Model.Smtp;
     
     /// <summary>
     /// Embeds the full SmtpDto, so serializing a group also writes the server's password and

@@ -1,4 +1,4 @@
-namespace Pelrobex.Data.Repository.EmailGrp
+namespace Pelrobex.Data.Model.EmailGrp
 {
     using System;
     using System.Runtime.Serialization;

@@ -127,6 +127,16 @@ namespace Pelrobex.Data.Model.Smtp
             get;
             set;
         }
+
+        /// <summary>
+        ///     Gets or sets the Azure tenant of the Office 365 app registration.
+        /// </summary>
+        [DataMember]
+        public String AzureTenantId
+        {
+            get;
+            set;
+        }
         
         /// <summary>
         ///     Gets or sets the Refresh Token.
