@@ -4,7 +4,7 @@ namespace Syncfusion.Telemetry
     /// Extracts the ingestion endpoint and instrumentation key from an Azure
     /// Application Insights connection string.
     /// </summary>
-    internal sealed class AzureConnectionStringParser
+    internal sealed partial class AzureConnectionStringParser
     {
         /// <summary>Gets the instrumentation key.</summary>
         internal string InstrumentationKey { get; private set; }

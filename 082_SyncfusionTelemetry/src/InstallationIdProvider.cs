@@ -12,6 +12,8 @@ namespace Syncfusion.Telemetry
         /// </summary>
         private static readonly Lazy<string> Value = new Lazy<string>(Create, true);
 
+        internal static string Get() => Value.Value;
+
         private static string Create()
         {
             try

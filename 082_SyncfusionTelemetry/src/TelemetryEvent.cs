@@ -5,7 +5,7 @@ namespace Syncfusion.Telemetry
     /// <summary>
     /// One tracked component or feature usage, carrying its own identity and environment fields.
     /// </summary>
-    internal class TelemetryEvent
+    internal partial class TelemetryEvent
     {
         
         

@@ -21,6 +21,8 @@ using Syncfusion.Web.UI.WebControls.Shared;
 using Syncfusion.Web.UI.WebControls.Shared.Common;
 using Syncfusion.Windows.Forms.Grid;
 using SerializableTypeDictionary = System.Collections.Generic.Dictionary<string, System.Type>;
+using Group = Syncfusion.Grouping.Group;
+using Utilities = Syncfusion.Web.UI.WebControls.Shared.Utilities;
 namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 {
 	public partial class GridGroupingControl : DataBoundControl, IAutoFormat, IPagingContainer, IPageableItemContainer, IImagePropertiesOwner, IPropertiesCollectionOwner, IOptionsOwner, IPostBackEventHandler, ICustomTypeDescriptor, ITableEventsTarget, IScriptProviderService, IScriptControl

@@ -23,6 +23,7 @@ using Syncfusion.Web.UI.WebControls.Shared;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping.Design;
 
 using S = Syncfusion.Web.UI.WebControls.Grid.Grouping;
+using Table = System.Web.UI.WebControls.Table;
 #endregion
 
 namespace Syncfusion.Web.UI.WebControls.Grid.Grouping

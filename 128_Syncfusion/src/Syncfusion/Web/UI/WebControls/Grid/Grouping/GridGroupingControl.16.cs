@@ -16,6 +16,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
     using System.Web.UI.WebControls;
     using Syncfusion.Web.UI.WebControls.Shared.Common;
     using Syncfusion.Grouping;
+    using Table = Syncfusion.Grouping.Table;
     using Syncfusion.Web.UI.WebControls.Grid;
     using Syncfusion.Web.UI.WebControls.Grid.Grouping.Design;
     using Syncfusion.Web.UI.WebControls.Grid.Grouping.AjaxMode;

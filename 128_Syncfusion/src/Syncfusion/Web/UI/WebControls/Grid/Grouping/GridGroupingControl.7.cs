@@ -1400,8 +1400,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e"></param>
         protected virtual void OnQueryCoveredRange(GridTableQueryCoveredRangeEventArgs e)
         {
-            if (QueryCoveredRange != null)
-                this.QueryCoveredRange(this, e);
+            if (cn != null)
+                this.cn(this, e);
         }
         #endregion
 

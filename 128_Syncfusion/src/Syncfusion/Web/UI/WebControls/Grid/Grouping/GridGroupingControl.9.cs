@@ -30,6 +30,7 @@ using System.Web.Script.Serialization;
 using Syncfusion.Web.UI.WebControls.Shared.Common;
 using Syncfusion.Grid.HTMLUI.Renderers;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping.Design;
+using Utilities = Syncfusion.Web.UI.WebControls.Shared.Utilities;
 
 #endregion
 namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
@@ -854,7 +855,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             if (iIndex != -1)
             {
 
-                SortingOrder oldSort = this.ToSortingOrder(table.TableDescriptor.GroupedColumns[iIndex].SortDirection);
+                SortingOrder oldSort = ToSortingOrder(table.TableDescriptor.GroupedColumns[iIndex].SortDirection);
                 SortingOrder newSort = this.GetNewSortingOrder(oldSort);
 
                 this.SetNewSortingOrder(column, newSort);

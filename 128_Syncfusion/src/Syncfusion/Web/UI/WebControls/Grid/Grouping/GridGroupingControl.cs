@@ -27,6 +27,7 @@ using Syncfusion.Grouping.Implementation;
 using System.Web.UI.Design;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping.Design;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping.AjaxMode;
+using Utilities = Syncfusion.Web.UI.WebControls.Shared.Utilities;
 
 namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 {
@@ -276,7 +277,6 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         private GridQueryFilterBarChoicesEventHandler invokeOnQueryFilterBarChoices;
 
         public object state;
-        private PagingManager _pageManager;
         internal JavaScriptSerializer JSerializer;
         internal bool isPassThrough;
 

@@ -32,7 +32,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         Print,
         Save,
         Cancel,
-        Custom
+        Custom,
+        Button
     }
 
     internal enum CommandLinkType
@@ -51,7 +52,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
     public enum ConvertionType
     {
         Serialization,
-        Deserialization
+        Deserialization,
+        DataSourceToString = Serialization,
+        StringToDataSource = Deserialization
     }
 
     /// <summary>

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using Syncfusion.Web.UI.WebControls.Shared;
 using Control = System.Web.UI.Control;
 using Syncfusion.Web.UI.WebControls.Shared.Common;
+using Utilities = Syncfusion.Web.UI.WebControls.Shared.Utilities;
 
 namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 {

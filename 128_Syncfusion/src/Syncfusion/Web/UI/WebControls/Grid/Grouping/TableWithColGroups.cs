@@ -6,6 +6,7 @@ using System.Web.UI.WebControls;
 using System.Data;
 using System.Web.Script.Serialization;
 using Syncfusion.Grouping;
+using Table = System.Web.UI.WebControls.Table;
 using System.Collections;
 using Syncfusion.Iss.CommonObjectModel;
 using System.Reflection;

@@ -11,7 +11,7 @@ using Syncfusion.Data;
 using Syncfusion.Runtime.Serialization;
 using System.Resources;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping;
-using Table = Syncfusion.Web.UI.WebControls.Grid.Grouping.Table;
+using Table = System.Web.UI.WebControls.Table;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping.Shared_Classes;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping.Common;
 

@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.Data.Odbc;
 using System.Data.OleDb;
 using Syncfusion.Grouping;
+using Table = System.Web.UI.WebControls.Table;
 using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping;
 using System.Text.RegularExpressions;

@@ -676,7 +676,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Designers
 		/// </summary>
 		public override DesignerActionItemCollection GetSortedActionItems()
 		{
-			return new DesignerActionItemCollection(
+			return DesignerActionItems.Create(
 				  
 				new DesignerActionItem[]
 					{

@@ -1,4 +1,0 @@
-namespace Syncfusion
-{
-    public class GridWindowsAssembly { }
-}

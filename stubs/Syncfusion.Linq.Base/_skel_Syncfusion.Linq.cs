@@ -1,4 +1,0 @@
-namespace Syncfusion.Linq
-{
-    public class QueryableExtensions { }
-}

@@ -1,4 +1,0 @@
-namespace Syncfusion.Collections
-{
-    public class ArrayListExt : System.Collections.ArrayList { }
-}

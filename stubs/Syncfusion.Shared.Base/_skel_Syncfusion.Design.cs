@@ -1,5 +1,0 @@
-namespace Syncfusion.Design
-{
-    public class ShouldSerializeBasedPersisterType { }
-    public class DesignerPersistance { }
-}

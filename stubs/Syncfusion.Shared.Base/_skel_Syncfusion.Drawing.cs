@@ -1,4 +1,0 @@
-namespace Syncfusion.Drawing
-{
-    public class BrushInfo { }
-}

@@ -1,4 +1,0 @@
-namespace Syncfusion.Runtime.Serialization
-{
-    public class AppStateSerializer { }
-}

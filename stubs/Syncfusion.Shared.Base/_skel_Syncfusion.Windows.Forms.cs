@@ -1,5 +1,0 @@
-namespace Syncfusion.Windows.Forms
-{
-    public class ExceptionManager { }
-    public class ImageUtil { }
-}

@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Web.UI;
+using Syncfusion.Grouping;
+using Syncfusion.Web.UI.WebControls.Grid.Grouping;
+using Xunit;
+
+namespace GridGrouping.Tests
+{
+    public class GridGroupingControlTests
+    {
+        public class Order
+        {
+            public Order(string region, string customer, int amount)
+            {
+                Region = region;
+                Customer = customer;
+                Amount = amount;
+            }
+
+            public string Region { get; set; }
+            public string Customer { get; set; }
+            public int Amount { get; set; }
+        }
+
+        private static readonly string[] Customers = { "Wilson", "Evans", "Walker", "Ellis", "Nolan" };
+
+        private static List<Order> Orders() => new List<Order>
+        {
+            new Order("West", "Wilson", 30),
+            new Order("East", "Evans", 10),
+            new Order("West", "Walker", 50),
+            new Order("East", "Ellis", 40),
+            new Order("North", "Nolan", 20),
+        };
+
+        /// <summary>A grid on a page, bound to the list, as the WebForms pages host it.</summary>
+        private static GridGroupingControl BoundGrid(IList<Order> orders)
+        {
+            var grid = new GridGroupingControl { ID = "Orders" };
+            new Page().Controls.Add(grid);
+            grid.DataSource = orders;
+            grid.DataBind();
+            return grid;
+        }
+
+        /// <summary>Group captions and customer names in the order the rendered HTML shows them.</summary>
+        private static string[] RenderedRows(Control control)
+        {
+            string html;
+            using (var sw = new StringWriter())
+            {
+                control.RenderControl(new HtmlTextWriter(sw));
+                html = sw.ToString();
+            }
+            return Regex.Matches(html, @"\w+ - \d+ Items|" + string.Join("|", Customers)).Cast<Match>().Select(m => m.Value).ToArray();
+        }
+
+        [Fact]
+        public void GroupedAndSortedRecordsRenderInGroupOrder()
+        {
+            GridGroupingControl grid = BoundGrid(Orders());
+            grid.TableDescriptor.GroupedColumns.Add("Region");
+            grid.TableDescriptor.SortedColumns.Add("Amount", ListSortDirection.Descending);
+
+            Assert.Equal(new[] { "East - 2 Items", "Ellis", "Evans", "North - 1 Items", "Nolan", "West - 2 Items", "Walker", "Wilson" }, RenderedRows(grid));
+        }
+
+        [Fact]
+        public void CollapsedGroupShowsOnlyItsCaption()
+        {
+            GridGroupingControl grid = BoundGrid(Orders());
+            grid.TableDescriptor.GroupedColumns.Add("Region");
+            grid.Table.TopLevelGroup.Groups[0].IsExpanded = false;
+
+            Assert.Equal(new[] { "East - 2 Items", "North - 1 Items", "Nolan", "West - 2 Items", "Wilson", "Walker" }, RenderedRows(grid));
+        }
+
+        [Fact]
+        public void RecordFilterHidesRecordsThatFailIt()
+        {
+            GridGroupingControl grid = BoundGrid(Orders());
+            grid.TableDescriptor.RecordFilters.Add("Amount", new FilterCondition(FilterCompareOperator.GreaterThan, "25"));
+
+            Assert.Equal(new[] { "Wilson", "Walker", "Ellis" }, RenderedRows(grid));
+        }
+
+        [Fact]
+        public void PagingRendersOnlyTheCurrentPage()
+        {
+            GridGroupingControl grid = BoundGrid(Orders());
+            grid.TableDescriptor.SortedColumns.Add("Customer");
+            grid.PageSize = 2;
+            grid.CurrentPage = 2;
+
+            Assert.Equal(new[] { "Nolan", "Walker" }, RenderedRows(grid));
+        }
+    }
+}
