@@ -11,6 +11,7 @@ using Syncfusion.Windows.Forms.Diagram;
 using Syncfusion.Web.UI.WebControls;
 using Syncfusion.Web.UI.WebControls.Shared;
 using Syncfusion.Web.UI.WebControls.Shared.Common;
+using Utilities = Syncfusion.Web.UI.WebControls.Shared.Utilities;
 
 namespace Syncfusion.Web.UI.WebControls.Diagram
 {
@@ -698,6 +699,29 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             // redrawn, because their bridges depend on each other.
             if (hostControl.Model.LineBridgingEnabled)
                 this.CheckAllLinks();
+        }
+
+        /// <summary>
+        /// Image URLs the client preloads, listed in the control definition as Images.
+        /// </summary>
+        private readonly ArrayList m_alImages = new ArrayList();
+
+        /// <summary>
+        /// Registers an image URL for the client to preload.
+        /// </summary>
+        /// <param name="sImagePath">Resolved URL of the image.</param>
+        internal void SetupImageRegistration(string sImagePath)
+        {
+            if (!m_alImages.Contains(sImagePath))
+            {
+                m_alImages.Add(sImagePath);
+            }
+            StringBuilder sbImages = new StringBuilder("[");
+            for (int i = 0; i < m_alImages.Count; i++)
+            {
+                sbImages.Append(i > 0 ? ", '" : "'").Append(EscapeSingleQuotedScriptString((string)m_alImages[i])).Append("'");
+            }
+            this.AddAncillaryDefinitionParam("Images", sbImages.Append("]").ToString());
         }
 
         /// <summary>

@@ -265,7 +265,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				// unscaled pixels.
 				gfx.PageScale           = fMagnification / 100f;
 
-				RectangleF rectDocument = Rectangle.Empty;
+				RectangleF rectDocument = System.Drawing.Rectangle.Empty;
 				rectDocument.Width = (float)DiagramUtils.NRoundToMax(MeasureUnitsConverter.Convert(view.Model.DocumentSize.Width,view.Model.MeasurementUnits,Syncfusion.Windows.Forms.Diagram.MeasureUnits.Pixel));
 				rectDocument.Height = (float)DiagramUtils.NRoundToMax(MeasureUnitsConverter.Convert(view.Model.DocumentSize.Height,view.Model.MeasurementUnits,Syncfusion.Windows.Forms.Diagram.MeasureUnits.Pixel));
 
@@ -287,7 +287,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				gfx.PageScale           =  fMagnification / 100f;
 
 				//Converting measurement unit of document. Diagram can have different size in different forms.
-				RectangleF rectDocument =  Rectangle.Empty;
+				RectangleF rectDocument =  System.Drawing.Rectangle.Empty;
 				rectDocument.Width      =  (float) DiagramUtils.NRoundToMax(MeasureUnitsConverter.Convert(view.Model.DocumentSize.Width, view.Model.MeasurementUnits, Syncfusion.Windows.Forms.Diagram.MeasureUnits.Pixel));
 				rectDocument.Height     =  (float) DiagramUtils.NRoundToMax(MeasureUnitsConverter.Convert(view.Model.DocumentSize.Height, view.Model.MeasurementUnits, Syncfusion.Windows.Forms.Diagram.MeasureUnits.Pixel));
 

@@ -39,15 +39,15 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		]
 		public virtual event Syncfusion.Web.UI.WebControls.Shared.CallbackEventHandler CallbackRefresh
 		{
-			// Handlers are stored in the field b; removing a handler that was never added leaves
+			// Handlers are stored in the field m_callbackHandler; removing a handler that was never added leaves
 			// the list unchanged.
 			add
 			{
-				b += value;
+				m_callbackHandler += value;
 			}
 			remove
 			{
-				b -= value;
+				m_callbackHandler -= value;
 			}
 		}
 
@@ -61,8 +61,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		] 
 		public event NodeDropEventHandler NodeDrop
 		{
-			add{c += value;}
-			remove{c -= value;}
+			add{m_nodeDropHandler += value;}
+			remove{m_nodeDropHandler -= value;}
 		}
 
 		/// <summary>
@@ -75,8 +75,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         ] 
 		public event NodeClickEventHandler NodeClick
 		{
-			add{d += value;}
-			remove{d -= value;}
+			add{m_nodeClickHandler += value;}
+			remove{m_nodeClickHandler -= value;}
 		}
 	
 		/// <summary>
@@ -89,8 +89,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		] 
 		public event NodeResizeEventHandler NodeResize
 		{
-			add{f += value;}
-			remove{f -= value;}
+			add{m_nodeResizeHandler += value;}
+			remove{m_nodeResizeHandler -= value;}
 		}
 
 		/// <summary>
@@ -103,8 +103,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         ] 
 		public event ToolEventHandler ToolActionCompleted
 		{
-			add{g += value;}
-			remove{g -= value;}
+			add{m_toolHandler += value;}
+			remove{m_toolHandler -= value;}
 		}
 
 		/// <summary>
@@ -117,8 +117,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         ] 
 		public event NodeUpdateEventHandler NodeUpdate
 		{
-			add{h += value;}
-			remove{h -= value;}
+			add{m_nodeUpdateHandler += value;}
+			remove{m_nodeUpdateHandler -= value;}
 		}
 
 		/// <summary>
@@ -131,8 +131,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		] 
 		public event NodeChangeTextEventHandler NodeChangeText
 		{
-			add{i += value;}
-			remove{i -= value;}
+			add{m_nodeChangeTextHandler += value;}
+			remove{m_nodeChangeTextHandler -= value;}
 		}
 
 
@@ -146,8 +146,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         ] 
 		public event NodeDoubleClickEventHandler NodeDoubleClick
 		{
-			add{j += value;}
-			remove{j -= value;}
+			add{m_nodeDoubleClickHandler += value;}
+			remove{m_nodeDoubleClickHandler -= value;}
 		}
 
 		/// <summary>
@@ -160,8 +160,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		] 
 		public event NodeDropFromPaletteEventHandler NodeDropFromPalette
 		{
-			add{k += value;}
-			remove{k -= value;}
+			add{m_nodeDropFromPaletteHandler += value;}
+			remove{m_nodeDropFromPaletteHandler -= value;}
 		}
 		
 		/// <summary>
@@ -173,8 +173,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		] 
 		public event CanvaClickEventHandler CanvaClick
 		{
-			add{l += value;}
-			remove{l -= value;}
+			add{m_canvaClickHandler += value;}
+			remove{m_canvaClickHandler -= value;}
 		}
 
 		/// <summary>
@@ -186,8 +186,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		] 
 		public event DiagramZoomEventHandler DiagramZoom
 		{
-			add{m += value;}
-			remove{m -= value;}
+			add{m_diagramZoomHandler += value;}
+			remove{m_diagramZoomHandler -= value;}
 		}
 		
 		/// <summary>
@@ -197,8 +197,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		[ Obsolete("Event for backward compatibility with old DiagramWebControl! Will be removed in next release!") ]
 		public event PostbackDescriptorsEventHandler PostbackDescriptors
 		{
-			add{n += value;}
-			remove{n -= value;}
+			add{m_postbackDescriptorsHandler += value;}
+			remove{m_postbackDescriptorsHandler -= value;}
 		}
 
         
@@ -210,8 +210,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		]
 		public event KeyEventHandler KeyDown
 		{
-			add{o += value;}
-			remove{o -= value;}
+			add{m_keyDownHandler += value;}
+			remove{m_keyDownHandler -= value;}
 		}
 
         
@@ -223,8 +223,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		]
 		public event KeyEventHandler KeyUp
 		{
-			add{p += value;}
-			remove{p -= value;}
+			add{m_keyUpHandler += value;}
+			remove{m_keyUpHandler -= value;}
 		}
 
         
@@ -236,8 +236,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		]
 		public event KeyEventHandler KeyPress
 		{
-			add{q += value;}
-			remove{q -= value;}
+			add{m_keyPressHandler += value;}
+			remove{m_keyPressHandler -= value;}
 		}
 		#endregion //EventHandler
 

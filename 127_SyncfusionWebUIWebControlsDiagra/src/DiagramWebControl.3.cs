@@ -36,11 +36,11 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         {
             add
             {
-                r += value;
+                m_plainEventHandler += value;
             }
             remove
             {
-                r -= value;
+                m_plainEventHandler -= value;
             }
         }
 
@@ -52,11 +52,11 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         {
             add
             {
-                s += value;
+                m_imageGridCellUpdatingHandler += value;
             }
             remove
             {
-                s -= value;
+                m_imageGridCellUpdatingHandler -= value;
             }
         }
 
@@ -66,7 +66,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
         protected virtual void OnCallbackRefresh(Shared.CallbackEventArgs e)
         {
-            Shared.CallbackEventHandler temp = b;
+            Shared.CallbackEventHandler temp = m_callbackHandler;
             if (temp != null)
                 temp(this, e);
         }
@@ -174,8 +174,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				m_rbRenderer.ScriptManager.SetupChangedData(newNode, View, true);
 
-				if (this.k != null)
-					this.k(this, e);
+				if (this.m_nodeDropFromPaletteHandler != null)
+					this.m_nodeDropFromPaletteHandler(this, e);
 			}
 		}
 		
@@ -218,8 +218,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				m_rbRenderer.ScriptManager.SetupChangedData(node, View);
 			}				
 
-			if( c != null)
-				c(this, e);
+			if( m_nodeDropHandler != null)
+				m_nodeDropHandler(this, e);
 		}
 
 		/// <summary>
@@ -426,8 +426,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				m_rbRenderer.ScriptManager.SetupChangedData(node, View);
 			}				
 	
-			if (d != null)
-				d(this, e);
+			if (m_nodeClickHandler != null)
+				m_nodeClickHandler(this, e);
 		}
 
 		/// <summary>
@@ -509,8 +509,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 			
 			m_rbRenderer.ScriptManager.SetupChangedData(e.Node, View);
 
-			if (f != null)
-				f(this, e);
+			if (m_nodeResizeHandler != null)
+				m_nodeResizeHandler(this, e);
 		}
 
 		/// <summary>
@@ -537,8 +537,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				}
 			}			
 				
-			if (g != null)
-				g(this, e);
+			if (m_toolHandler != null)
+				m_toolHandler(this, e);
 		}
 
 		/// <summary>
@@ -548,10 +548,10 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		protected virtual void OnItemsUpdate(NodeUpdateEventArgs e)
 		{
 			m_rbRenderer.ScriptManager.SetupLeftTopScrollPosition(e.ScrollLeft, e.ScrollTop);
-			if (h != null)
+			if (m_nodeUpdateHandler != null)
 			{
 				m_rbRenderer.ScriptManager.SetupChangedData(e.Node, View);
-				h(this, e);		
+				m_nodeUpdateHandler(this, e);		
 			}
 		}
 

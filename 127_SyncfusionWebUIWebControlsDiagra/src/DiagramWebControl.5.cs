@@ -74,9 +74,9 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
             this.m_rbRenderer.ScriptManager.SetupChangedData(e.Node, this.View);
 
-            if (i != null)
+            if (m_nodeChangeTextHandler != null)
             {
-                i(this, e);
+                m_nodeChangeTextHandler(this, e);
             }
         }
 
@@ -90,9 +90,9 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             View.SelectionList.Clear();
 
 
-            if (j != null)
+            if (m_nodeDoubleClickHandler != null)
             {
-                j(this, e);
+                m_nodeDoubleClickHandler(this, e);
             }
             if (e.Node != null)
             {
@@ -122,9 +122,9 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             }
 
 
-            if (l != null)
+            if (m_canvaClickHandler != null)
             {
-                l(this, e);
+                m_canvaClickHandler(this, e);
             }
         }
 
@@ -133,9 +133,9 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             View.Magnification = e.Zoom;
             this.m_rbRenderer.ScriptManager.SetupLeftTopScrollPosition(e.ScrollLeft, e.ScrollTop);
 
-            if (m != null)
+            if (m_diagramZoomHandler != null)
             {
-                m(this, e);
+                m_diagramZoomHandler(this, e);
             }
         }        
 
@@ -438,40 +438,40 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
         protected virtual void OnLayoutUpdated(object sender, EventArgs evtArgs)
         {
-            if (r != null)
+            if (m_plainEventHandler != null)
             {
-                r(sender, evtArgs);
+                m_plainEventHandler(sender, evtArgs);
             }
         }
 
         protected virtual void OnKeyDown(KeybEventArgs e)
         {
             this.m_rbRenderer.ScriptManager.SetupLeftTopScrollPosition(e.ScrollLeft, e.ScrollTop);
-            if (o != null)
+            if (m_keyDownHandler != null)
             {
-                o(this, e);
+                m_keyDownHandler(this, e);
             }
-            if (q != null)
+            if (m_keyPressHandler != null)
             {
-                q(this, e);
+                m_keyPressHandler(this, e);
             }
         }
 
         protected virtual void OnKeyUp(KeybEventArgs e)
         {
             this.m_rbRenderer.ScriptManager.SetupLeftTopScrollPosition(e.ScrollLeft, e.ScrollTop);
-            if (p != null)
+            if (m_keyUpHandler != null)
             {
-                p(this, e);
+                m_keyUpHandler(this, e);
             }
         }
 
         protected virtual void OnKeyPress(KeybEventArgs e)
         {
             this.m_rbRenderer.ScriptManager.SetupLeftTopScrollPosition(e.ScrollLeft, e.ScrollTop);
-            if (q != null)
+            if (m_keyPressHandler != null)
             {
-                q(this, e);
+                m_keyPressHandler(this, e);
             }
         }
 
@@ -617,9 +617,9 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                 EnsureAssociatedRenderer(false);
 
                 string popImagePath = this.m_rbRenderer.ResourceManager.GetWebResourceUrl(
-                    Common.EResourceFileType.Image, Common.EResourceScope.Common, @"Popup.png");
+                    Shared.Common.EResourceFileType.Image, Shared.Common.EResourceScope.Common, @"Popup.png");
                 string imgUploadPath = this.m_rbRenderer.ResourceManager.GetWebResourceUrl(
-                    Common.EResourceFileType.Image, Common.EResourceScope.Common, @"Upload.png");
+                    Shared.Common.EResourceFileType.Image, Shared.Common.EResourceScope.Common, @"Upload.png");
 
                 this.Controls.Add(new ChangeTextPopupControl(this.ID, this.ClientID, this.ClientObjectId,
                     popImagePath));
@@ -839,7 +839,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                 if (doc.Model != null)
                 {
                     Model = doc.Model;
-                    View = new View();
+                    View = new Syncfusion.Windows.Forms.Diagram.View();
                     View.SetViewInfo(doc.ViewInfo);
                     View.Origin = new PointF(0, 0);
                     View.Size = new SizeF((int)Model.DocumentSize.Width, (int)Model.DocumentSize.Height).ToSize();

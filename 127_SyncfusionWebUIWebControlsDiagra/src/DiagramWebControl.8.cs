@@ -66,7 +66,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 					Model.DocumentSize.SetSize(nWidth, nHeight, Model.MeasurementUnits);
 
 					Model.RenderingStyle.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;	
-					View = new View();
+					View = new Syncfusion.Windows.Forms.Diagram.View();
 					View.Model = Model;	
 					CurrentDocumentAbsolutePath = string.Empty;
 					break;
@@ -93,7 +93,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				#region NodeDrop (Non-Mandatory)
 
 				case "NodeDropEvent":
-					if ( NodeDrop != null )
+					if ( m_nodeDropHandler != null )
 					{
 						ShouldRefreshDocumentExplorer = true;
 					}
@@ -164,7 +164,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "NodeResizeEvent":
 
-					if ( NodeResize != null )
+					if ( m_nodeResizeHandler != null )
 					{
 						ShouldRefreshDocumentExplorer = true;
 					}
@@ -222,7 +222,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "LoadNodeFromGroupBarEvent":
 				{
-					if(GroupClick == null)
+					if(m_nodeDropFromPaletteHandler == null)
 					{
 						m_bNeedUpdateImageGrid = Flattened;
 						IsShortCallback = !Flattened;
@@ -289,7 +289,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				#region NodeClickEvent (end)
 
 				case "NodeClickEvent":
-					if(NodeClick == null)
+					if(m_nodeClickHandler == null)
 					{
 						m_bNeedUpdateImageGrid = Flattened;
 						IsShortCallback = !Flattened;
@@ -333,7 +333,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "NodeUpdateEvent":
 				{
-					if(NodeUpdate == null)
+					if(m_nodeUpdateHandler == null)
 					{
 						m_bNeedUpdateImageGrid = false;
 						IsShortCallback = true;
@@ -469,7 +469,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "NodeChangeTextEvent":
 				{
-					if(NodeChangeText == null)
+					if(m_nodeChangeTextHandler == null)
 					{
 						m_bNeedUpdateImageGrid = Flattened;
 						IsShortCallback = !Flattened;
@@ -498,7 +498,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "NodeDoubleClickEvent":
 				{
-					if(NodeDoubleClick == null)
+					if(m_nodeDoubleClickHandler == null)
 					{
 						m_bNeedUpdateImageGrid = Flattened;
 						IsShortCallback = !Flattened;
@@ -533,7 +533,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "CanvaClickEvent":
 				{
-					if(CanvaClick == null)
+					if(m_canvaClickHandler == null)
 					{
 						m_bNeedUpdateImageGrid = Flattened;
 						IsShortCallback = !Flattened;
@@ -825,7 +825,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "KeyDownEvent":
 				{
-					if(KeyDown != null || KeyPress != null)
+					if(m_keyDownHandler != null || m_keyPressHandler != null)
 					{
 						ShouldRefreshDocumentExplorer = true;
 					}
@@ -850,7 +850,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "KeyUpEvent":
 				{
-					if(KeyUp != null)
+					if(m_keyUpHandler != null)
 					{
 						ShouldRefreshDocumentExplorer = true;
 					}
@@ -875,7 +875,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
 				case "KeyPressEvent":
 				{
-					if(KeyPress != null)
+					if(m_keyPressHandler != null)
 					{
 						ShouldRefreshDocumentExplorer = true;
 					}
@@ -1244,7 +1244,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 				switch( arrArgs[0] )
 				{
 					case "NodeDropEvent":
-						if( NodeDrop == null )
+						if( m_nodeDropHandler == null )
 						{
 							m_bNeedUpdateImageGrid = Flattened;
 							IsShortCallback = !Flattened;
@@ -1254,7 +1254,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 						IsShortCallback = !Flattened;
 						break;
 					case "NodeResizeEvent":
-						if( NodeDrop == null )
+						if( m_nodeDropHandler == null )
 						{
 							m_bNeedUpdateImageGrid = Flattened;
 							IsShortCallback = !Flattened;

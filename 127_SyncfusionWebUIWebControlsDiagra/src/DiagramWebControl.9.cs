@@ -243,7 +243,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		private void EndRendering(HtmlTextWriter htwOutput)
 		{
 			EnsureAssociatedRenderer(false);
-			Common.RenderingContext rdcRenderingContext = m_rbRenderer.RenderingContext;
+			Shared.Common.RenderingContext rdcRenderingContext = m_rbRenderer.RenderingContext;
 			rdcRenderingContext.Output = htwOutput;
 			m_rbRenderer.Render(rdcRenderingContext);
 			// The renderer is dropped after each render, so the next BeginRendering builds a fresh
@@ -362,20 +362,20 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		/// </summary>
 		private void RaiseImageGridCellUpdatingEvent(ImageGridCellUpdatingEventArgs evtArgs)
 		{
-			if (ImageGridCellUpdating != null)
-				ImageGridCellUpdating(this, evtArgs);
+			if (m_imageGridCellUpdatingHandler != null)
+				m_imageGridCellUpdatingHandler(this, evtArgs);
 		}
 		#endregion //ImageGridCellUpdateEvent
 
 		#region RaisePostbackDescriptorsEvent
 
 		/// <summary>
-		/// Raises the AttachPostbackDescriptors event.
+		/// Raises the PostbackDescriptors event.
 		/// </summary>
 		private void RaisePostbackDescriptorsEvent()
 		{
-			if (AttachPostbackDescriptors != null)
-				AttachPostbackDescriptors(this, new System.EventArgs());			
+			if (m_postbackDescriptorsHandler != null)
+				m_postbackDescriptorsHandler(this, new System.EventArgs());			
 		}
 		#endregion RaisePostbackDescriptorsEvent
 		#endregion SHAREPOINT
@@ -827,7 +827,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 						Graphics gfx = Graphics.FromImage(bmp);
 						try
 						{
-							gfx.DrawImage(allBitmap, new Rectangle(Point.Empty, new Size((int)this.TileSize.Value, (int)this.TileSize.Value)), new RectangleF(pOrigin, new SizeF((float)this.TileSize.Value, (float)this.TileSize.Value)),GraphicsUnit.Pixel);
+							gfx.DrawImage(allBitmap, new System.Drawing.Rectangle(Point.Empty, new Size((int)this.TileSize.Value, (int)this.TileSize.Value)), new RectangleF(pOrigin, new SizeF((float)this.TileSize.Value, (float)this.TileSize.Value)),GraphicsUnit.Pixel);
 				
 						}
 						finally

@@ -11,6 +11,7 @@ using Syncfusion.Web.UI.HTML;
 using Syncfusion.Web.UI.WebControls.Diagram.CoreProperties;
 using Syncfusion.Web.UI.WebControls.Shared;
 using Syncfusion.Web.UI.WebControls.Shared.Common;
+using Utilities = Syncfusion.Web.UI.WebControls.Shared.Utilities;
 
 namespace Syncfusion.Web.UI.WebControls.Diagram
 {

@@ -17,6 +17,7 @@ using Syncfusion.Web.UI.WebControls.Tools.GroupBarControl;
 using Syncfusion.Web.UI.WebControls.Tools.Common.Designers;
 using Syncfusion.Web.UI.WebControls.Shared;
 using Syncfusion.Web.UI.WebControls.Shared.Common;
+using Utilities = Syncfusion.Web.UI.WebControls.Shared.Utilities;
 using Syncfusion.Web.UI.WebControls.Shared.Common.Designers;
 using Syncfusion.Web.UI.CSSManager;
 

@@ -19,7 +19,15 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		/// <summary>
 		/// When the event is attached with the server control itself.
 		/// </summary>
-		ControlEvent
+		ControlEvent,
+		/// <summary>
+		/// When the event is attached with the diagram's canvas DIV element.
+		/// </summary>
+		DIVElementEvent,
+		/// <summary>
+		/// When no element is named; such events are treated as canvas events.
+		/// </summary>
+		None
 	}
 	/// <summary>
 	/// This class is used for a list of mardownsbind postback events.

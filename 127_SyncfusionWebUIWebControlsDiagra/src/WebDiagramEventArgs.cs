@@ -4,6 +4,8 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using System.Net;
+using Syncfusion.Windows.Forms.Diagram;
+using EndPoint = Syncfusion.Windows.Forms.Diagram.EndPoint;
 
 namespace Syncfusion.Web.UI.WebControls.Diagram
 {

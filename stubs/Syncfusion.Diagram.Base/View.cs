@@ -353,8 +353,10 @@ namespace Syncfusion.Windows.Forms.Diagram
     /// <summary>Commands on the view's selection; the hosting control fills m_document and m_view.</summary>
     public class Controller
     {
+#pragma warning disable CS0649 // set by reflection
         private Model m_document;
         private View m_view;
+#pragma warning restore CS0649
 
         public Model Model { get { return m_document; } }
         public View View { get { return m_view; } }

@@ -29,6 +29,7 @@ namespace Syncfusion.Web.UI.WebControls.Shared.Common
         public IAutoFormat Host { get; }
         public IAutoFormat AutoFormatControl => Host;
         public string Name { get; }
+        public virtual string ControlRootCssClass => string.Empty;
     }
 
     /// <summary>Base of a control's auto-format implementation.</summary>
@@ -38,7 +39,7 @@ namespace Syncfusion.Web.UI.WebControls.Shared.Common
 
         public IAutoFormat AutoFormatControl { get; }
 
-        protected static string[] GetAutoFormats(IAutoFormat host) => host?.AutoFormats ?? new string[0];
+        public static string[] GetAutoFormats(IAutoFormat host) => host?.AutoFormats ?? new string[0];
     }
 
     public static class Utilities

@@ -141,6 +141,7 @@ namespace Syncfusion.Web.UI.WebControls.Shared
     /// <summary>The popup part of a drop-down control.</summary>
     public class PopupControlContainer : Panel
     {
+        public string ClientObjectId { get; set; } = string.Empty;
     }
 
     /// <summary>A drop-down that shows its choices in a grid of several columns.</summary>
@@ -289,20 +290,63 @@ namespace Syncfusion.Web.UI
     public enum TextAlign { Left, Center, Right, Justify }
 }
 
+namespace Syncfusion.Web.UI.CSSManager
+{
+    public enum CSSStyle
+    {
+        Width, Height, Position, Left, Top, Overflow, Display, Visibility, OverFlow, ZIndex, BackgroundColor, BackgroundImage,
+        BorderStyle, Filter, HorizontalAlign, MultimediaFile, PositioningMode, TextAlign, VerticalAlign, WrapMode
+    }
+
+    public static class CSSStyleNames
+    {
+        /// <summary>The CSS property a style sets.</summary>
+        public static string Name(CSSStyle style)
+        {
+            switch (style)
+            {
+                case CSSStyle.OverFlow: return "overflow";
+                case CSSStyle.ZIndex: return "z-index";
+                case CSSStyle.BackgroundColor: return "background-color";
+                case CSSStyle.BackgroundImage: return "background-image";
+                case CSSStyle.MultimediaFile: return "background-image";
+                case CSSStyle.BorderStyle: return "border-style";
+                case CSSStyle.HorizontalAlign: return "text-align";
+                case CSSStyle.PositioningMode: return "position";
+                case CSSStyle.TextAlign: return "text-align";
+                case CSSStyle.VerticalAlign: return "vertical-align";
+                case CSSStyle.WrapMode: return "white-space";
+                default: return style.ToString().ToLowerInvariant();
+            }
+        }
+
+        /// <summary>The value as CSS wants it: image files as url(...).</summary>
+        public static string Value(CSSStyle style, string value)
+        {
+            return (style == CSSStyle.BackgroundImage || style == CSSStyle.MultimediaFile) && value != null && !value.StartsWith("url(") ? "url(" + value + ")" : value;
+        }
+    }
+}
+
 namespace Syncfusion.Web.UI.HTML
 {
+    using Syncfusion.Web.UI.CSSManager;
     using System.Web.UI.HtmlControls;
 
-    public enum CSSStyle { Width, Height, Position, Left, Top, Overflow, Display, Visibility }
 
     /// <summary>Helpers that set alignment, style and class on HTML controls.</summary>
     public static class HtmlGenericControlEx
     {
         public static void SetAlign(WebControl control, Syncfusion.Web.UI.TextAlign align) => control.Style["text-align"] = align.ToString().ToLowerInvariant();
         public static void SetAlign(HtmlControl control, Syncfusion.Web.UI.TextAlign align) => control.Style["text-align"] = align.ToString().ToLowerInvariant();
-        public static void SetStyle(WebControl control, CSSStyle style, string value) => control.Style[style.ToString().ToLowerInvariant()] = value;
-        public static void SetStyle(HtmlControl control, CSSStyle style, string value) => control.Style[style.ToString().ToLowerInvariant()] = value;
-        public static void SetClassName(HtmlControl control, string className) => control.Attributes["class"] = className;
+        public static void SetStyle(this WebControl control, CSSStyle style, string value) => control.Style[CSSStyleNames.Name(style)] = CSSStyleNames.Value(style, value);
+        public static void SetStyle(this HtmlControl control, CSSStyle style, string value) => control.Style[CSSStyleNames.Name(style)] = CSSStyleNames.Value(style, value);
+        public static void SetClassName(this HtmlControl control, string className) => control.Attributes["class"] = className;
+        public static void SetCustomAttribute(this HtmlControl control, string name, object value) => control.Attributes[name] = value?.ToString();
+        public static void SetCustomAttribute(this WebControl control, string name, object value) => control.Attributes[name] = value?.ToString();
+        public static void SetOnClick(this HtmlControl control, string script) => control.Attributes["onclick"] = script;
+        public static void SetOnMouseOver(this HtmlControl control, string script) => control.Attributes["onmouseover"] = script;
+        public static void SetOnMouseOut(this HtmlControl control, string script) => control.Attributes["onmouseout"] = script;
         public static void SetClassName(WebControl control, string className) => control.CssClass = className;
     }
 

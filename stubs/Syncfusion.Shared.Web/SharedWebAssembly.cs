@@ -8,5 +8,8 @@ namespace Syncfusion
     {
         public static readonly Assembly Assembly = typeof(SharedWebAssembly).Assembly;
         public static readonly string Name = Assembly.GetName().Name;
+
+        /// <summary>Resolves requests for this library's name to this assembly.</summary>
+        public static Assembly AssemblyResolver(object sender, System.ResolveEventArgs e) => e.Name != null && e.Name.StartsWith(Name) ? Assembly : null;
     }
 }

@@ -11,12 +11,16 @@ using System.Web.UI.HtmlControls;
 
 namespace Syncfusion.Web.UI.WebControls.Shared.Common
 {
-    public enum EResourceScope { Startup, Component, Scripts, Shared, Window }
+    public enum EResourceScope { Startup, Component, Scripts, Shared, Window, ChartControl, Global, Common, Instance }
 
     public enum EResourceFileType { Script, Css, String, Image, CSS = Css }
 
     [Flags]
-    public enum EResourceScript { None = 0, Common = 1, Popup = 2, GridCore = 4, GridPopupEditor = 8, Callback = 16 }
+    public enum EResourceScript
+    {
+        None = 0, Common = 1, Popup = 2, GridCore = 4, GridPopupEditor = 8, Callback = 16,
+        Base64 = 32, Buffer = 64, DiagramControl = 128, WebControlsOverviewJS = 256, ConstructionJS = 512, CallbackJS = 1024
+    }
 
     public enum EResourceHtml { CommonIeStyle, CommonStyle, PrinterCommonTableCSS, PrinterCommonCSS }
 
@@ -59,6 +63,29 @@ namespace Syncfusion.Web.UI.WebControls.Shared.Common
             return page != null ? page.ClientScript.GetWebResourceUrl(AssemblyType(scope), name) : name;
         }
 
+        public string GetWebResourceUrl(EResourceFileType fileType, EResourceScope scope, string fileName) => GetResourceUrl(fileType, scope, fileName);
+
+        private readonly Dictionary<EResourceFileType, HTMLKeyValuePairsStorage> storages = new Dictionary<EResourceFileType, HTMLKeyValuePairsStorage>();
+
+        /// <summary>Sets the names of the resources of a file type (such as images to preload) with their scopes.</summary>
+        protected void SetStorageByType(EResourceFileType fileType, HTMLKeyValuePairsStorage storage) => storages[fileType] = storage;
+
+        /// <summary>Image name to URL of each image set with SetStorageByType.</summary>
+        public System.Collections.Hashtable ResolvedImageURLs
+        {
+            get
+            {
+                var result = new System.Collections.Hashtable();
+                if (storages.TryGetValue(EResourceFileType.Image, out HTMLKeyValuePairsStorage images))
+                    foreach (KeyValuePair<string, EResourceScope> image in images)
+                        result[image.Key] = GetResourceUrl(EResourceFileType.Image, image.Value, image.Key);
+                return result;
+            }
+        }
+
+        /// <summary>A script key unique to the control: its client id with a prefix.</summary>
+        public static string GenerateKeyUniqueID(string clientId) => "sf_" + clientId;
+
         public void RegisterClientScriptResource(string fileName, EResourceScope scope)
         {
             string url = GetResourceUrl(EResourceFileType.Script, scope, fileName);
@@ -81,7 +108,13 @@ namespace Syncfusion.Web.UI.WebControls.Shared.Common
 
         public void RegisterStandardCommonScriptSet() => RegisterCommonScriptSet(DefaultScriptResources);
 
-        public void RegisterStartupScript(Control control, string key, string script) => startupScripts.Add(new KeyValuePair<string, string>(key, script));
+        public void RegisterStartupScript(Control control, string key, string script)
+        {
+            if (Page != null)
+                Page.ClientScript.RegisterStartupScript(typeof(WebResourceManager), key, script, true);
+            else
+                startupScripts.Add(new KeyValuePair<string, string>(key, script));
+        }
 
         public string GetCommonHtmlWebResourceUrl(EResourceHtml resource) => GetResourceUrl(EResourceFileType.String, EResourceScope.Shared, resource + ".htm");
 

@@ -34,6 +34,7 @@ namespace Syncfusion.Web.UI.WebControls.Tools
         public ContextMenuType ContextMenu { get; set; }
         public MenuPanelLayout Layout { get; set; }
         public string ClientSideOnItemSelect { get; set; }
+        public string ClientObjectId { get; set; } = string.Empty;
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
         {
