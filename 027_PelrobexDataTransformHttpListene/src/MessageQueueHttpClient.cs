@@ -52,9 +52,9 @@ namespace Pelrobex.Data.Transform.HttpListener.Interchange
         {
             var replyQueue = _messageSystem.MessageQueueFactory.Create(_queueNameProvider.ReplyQueueName, HttpListenerContextJsonSerializerOptions.Default);
 
-            // Peek mode leaves the reply in the queue. The cast throws if the body is not a
-            // ConcreteHttpListenerContext.
-            return (ConcreteHttpListenerContext)(await replyQueue.WaitForMessageWithId(messageIdentifier, ReceiveMode.Peek, WAIT_FOR_SECONDS)).Body;
+            // Pop mode takes the reply off the queue, so the next request to the job does not
+            // read it again. The cast throws if the body is not a ConcreteHttpListenerContext.
+            return (ConcreteHttpListenerContext)(await replyQueue.WaitForMessageWithId(messageIdentifier, ReceiveMode.Pop, WAIT_FOR_SECONDS)).Body;
         }
     }
 }
