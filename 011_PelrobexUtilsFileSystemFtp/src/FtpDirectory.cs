@@ -29,6 +29,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
       }
     }
 
+    System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => _fs;
+
     /// <summary>
     /// A null or empty path yields false before the session is asked, so such a path never reaches
     /// DirectoryExists.
@@ -200,6 +202,61 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
     public void SetLastWriteTimeUtc(string path, DateTime lastWriteTimeUtc) {
       throw ReadOnly();
     }
+
+    // The enumerating forms list eagerly through the array forms above.
+    public IEnumerable<string> EnumerateDirectories(string path) => GetDirectories(path);
+    public IEnumerable<string> EnumerateDirectories(string path, string searchPattern) => GetDirectories(path, searchPattern);
+    public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => GetDirectories(path, searchPattern, searchOption);
+    public IEnumerable<string> EnumerateFiles(string path) => GetFiles(path);
+    public IEnumerable<string> EnumerateFiles(string path, string searchPattern) => GetFiles(path, searchPattern);
+    public IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => GetFiles(path, searchPattern, searchOption);
+    public IEnumerable<string> EnumerateFileSystemEntries(string path) => GetFileSystemEntries(path);
+    public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern);
+    public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, SearchOption searchOption) => GetFileSystemEntries(path, searchPattern, searchOption);
+    public string[] GetFileSystemEntries(string path) => GetFileSystemEntries(path, SEARCH_ALL, SearchOption.TopDirectoryOnly);
+    public string[] GetFileSystemEntries(string path, string searchPattern) => GetFileSystemEntries(path, searchPattern, SearchOption.TopDirectoryOnly);
+
+    /// <summary>
+    /// Files first, then directories, as FtpDirectoryInfo.GetFileSystemInfos lists them.
+    /// </summary>
+    public string[] GetFileSystemEntries(string path, string searchPattern, SearchOption searchOption) {
+      var results = new List<string>(GetFiles(path, searchPattern, searchOption));
+      results.AddRange(GetDirectories(path, searchPattern, searchOption));
+      return results.ToArray();
+    }
+
+#if NET
+    // The members that newer frameworks add; enumeration options only choose the depth.
+    private static SearchOption Depth(EnumerationOptions options) {
+      return options.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+    }
+
+    public string[] GetDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, Depth(enumerationOptions));
+    public string[] GetFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, Depth(enumerationOptions));
+    public string[] GetFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, Depth(enumerationOptions));
+    public IEnumerable<string> EnumerateDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, enumerationOptions);
+    public IEnumerable<string> EnumerateFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(path, searchPattern, enumerationOptions);
+    public IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemEntries(path, searchPattern, enumerationOptions);
+
+    public IDirectoryInfo CreateDirectory(string path, UnixFileMode unixCreateMode) {
+      throw ReadOnly();
+    }
+
+    public IDirectoryInfo CreateTempSubdirectory(string prefix = null) {
+      throw ReadOnly();
+    }
+
+    public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) {
+      throw ReadOnly();
+    }
+
+    /// <summary>
+    /// The listing reports no links, so there is never a target.
+    /// </summary>
+    public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) {
+      return null;
+    }
+#endif
 
     /// <summary>
     /// Shared by every mutating member so all rejections carry the same message.

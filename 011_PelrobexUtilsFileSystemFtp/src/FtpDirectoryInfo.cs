@@ -246,7 +246,7 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
         if (FtpPattern.Matches(entry.Name, searchPattern)) {
           // Children reuse the session and keep their listing entry, so their timestamps need no
           // lookup.
-          result.Add(new FtpDirectoryInfo(FileSystem, _session, full, entry));
+          result.Add(new FtpDirectoryInfo((IFileSystem)FileSystem, _session, full, entry));
         }
         if (searchOption == SearchOption.AllDirectories) {
           CollectDirectories(full, searchPattern, searchOption, result);
@@ -264,7 +264,7 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
         var full = FileSystem.Path.Combine(directory, entry.Name);
         if (!entry.IsDirectory) {
           if (FtpPattern.Matches(entry.Name, searchPattern)) {
-            result.Add(new FtpFileInfo(FileSystem, _session, full, entry));
+            result.Add(new FtpFileInfo((IFileSystem)FileSystem, _session, full, entry));
           }
         } else if (searchOption == SearchOption.AllDirectories) {
           CollectFiles(full, searchPattern, searchOption, result);
@@ -283,6 +283,41 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
       _entry = _session.FindEntry(_path);
       _loaded = true;
     }
+
+    // The enumerating forms list eagerly through the array forms above.
+    public override IEnumerable<IDirectoryInfo> EnumerateDirectories() => GetDirectories();
+    public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern) => GetDirectories(searchPattern);
+    public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, SearchOption searchOption) => GetDirectories(searchPattern, searchOption);
+    public override IEnumerable<IFileInfo> EnumerateFiles() => GetFiles();
+    public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern) => GetFiles(searchPattern);
+    public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, SearchOption searchOption) => GetFiles(searchPattern, searchOption);
+    public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos() => GetFileSystemInfos();
+    public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern) => GetFileSystemInfos(searchPattern);
+    public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, SearchOption searchOption) => GetFileSystemInfos(searchPattern, searchOption);
+
+#if NET
+    // The members that newer frameworks add; enumeration options only choose the depth.
+    private static SearchOption Depth(EnumerationOptions options) {
+      return options.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+    }
+
+    public override IDirectoryInfo[] GetDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, Depth(enumerationOptions));
+    public override IFileInfo[] GetFiles(string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(searchPattern, Depth(enumerationOptions));
+    public override IFileSystemInfo[] GetFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, Depth(enumerationOptions));
+    public override IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, enumerationOptions);
+    public override IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, EnumerationOptions enumerationOptions) => GetFiles(searchPattern, enumerationOptions);
+    public override IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, enumerationOptions);
+
+    /// <summary>
+    /// The listing reports no links, so a directory is never one.
+    /// </summary>
+    public override string LinkTarget => null;
+    public override IFileSystemInfo ResolveLinkTarget(bool returnFinalTarget) => null;
+
+    public override void CreateAsSymbolicLink(string pathToTarget) {
+      throw ReadOnly();
+    }
+#endif
 
     private static NotSupportedException ReadOnly() {
       return new NotSupportedException("The FTP file system is read only.");

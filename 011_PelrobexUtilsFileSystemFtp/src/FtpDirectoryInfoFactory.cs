@@ -21,6 +21,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
       }
     }
 
+    System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => _fileSystem;
+
     [Obsolete("Use `IDirectoryInfoFactory.New(string)` instead")]
     public IDirectoryInfo FromDirectoryName(string directoryName) {
       return New(directoryName);

@@ -20,6 +20,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
       }
     }
 
+    System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => _fileSystem;
+
     /// <summary>
     /// Empty rather than throwing, so callers that enumerate drives still work.
     /// </summary>

@@ -3,6 +3,9 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
   using System.Collections.Generic;
   using System.IO;
   using System.Text;
+  using System.Threading;
+  using System.Threading.Tasks;
+  using Microsoft.Win32.SafeHandles;
   using Pelrobex.Utils.FileSystem.Model;
 
   /// <summary>
@@ -24,6 +27,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
         return _fs;
       }
     }
+
+    System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => _fs;
 
     /// <summary>
     /// The whole file is downloaded into memory before the stream is returned; the stream is not
@@ -283,6 +288,99 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
     public void SetLastWriteTimeUtc(string path, DateTime lastWriteTimeUtc) {
       throw ReadOnly();
     }
+
+    public void Decrypt(string path) {
+      throw ReadOnly();
+    }
+
+    public void Encrypt(string path) {
+      throw ReadOnly();
+    }
+
+#if NET
+    // The members that newer frameworks add: reads go through the forms above, writes are refused.
+    public FileSystemStream Open(string path, FileStreamOptions options) {
+      return Open(path, options.Mode, options.Access, options.Share);
+    }
+
+    /// <summary>
+    /// The async reads download synchronously and return a finished task.
+    /// </summary>
+    public Task<byte[]> ReadAllBytesAsync(string path, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllBytes(path));
+    public Task<string[]> ReadAllLinesAsync(string path, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllLines(path));
+    public Task<string[]> ReadAllLinesAsync(string path, Encoding encoding, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllLines(path, encoding));
+    public Task<string> ReadAllTextAsync(string path, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllText(path));
+    public Task<string> ReadAllTextAsync(string path, Encoding encoding, CancellationToken cancellationToken = default) => Task.FromResult(ReadAllText(path, encoding));
+    public IAsyncEnumerable<string> ReadLinesAsync(string path, CancellationToken cancellationToken = default) => ReadLinesAsync(path, Encoding.UTF8, cancellationToken);
+
+    public async IAsyncEnumerable<string> ReadLinesAsync(
+      string path, Encoding encoding, [System.Runtime.CompilerServices.EnumeratorCancellation] CancellationToken cancellationToken = default) {
+      using (var reader = new StreamReader(OpenRead(path), encoding)) {
+        string line;
+        while ((line = await reader.ReadLineAsync(cancellationToken)) != null) {
+          yield return line;
+        }
+      }
+    }
+
+    public void AppendAllBytes(string path, byte[] bytes) => throw ReadOnly();
+    public void AppendAllBytes(string path, ReadOnlySpan<byte> bytes) => throw ReadOnly();
+    public void AppendAllText(string path, ReadOnlySpan<char> contents) => throw ReadOnly();
+    public void AppendAllText(string path, ReadOnlySpan<char> contents, Encoding encoding) => throw ReadOnly();
+    public void WriteAllBytes(string path, ReadOnlySpan<byte> bytes) => throw ReadOnly();
+    public void WriteAllText(string path, ReadOnlySpan<char> contents) => throw ReadOnly();
+    public void WriteAllText(string path, ReadOnlySpan<char> contents, Encoding encoding) => throw ReadOnly();
+    public void Move(string sourceFileName, string destFileName, bool overwrite) => throw ReadOnly();
+    public Task AppendAllBytesAsync(string path, byte[] bytes, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task AppendAllBytesAsync(string path, ReadOnlyMemory<byte> bytes, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task AppendAllLinesAsync(string path, IEnumerable<string> contents, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task AppendAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task AppendAllTextAsync(string path, string contents, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task AppendAllTextAsync(string path, string contents, Encoding encoding, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task AppendAllTextAsync(string path, ReadOnlyMemory<char> contents, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task AppendAllTextAsync(string path, ReadOnlyMemory<char> contents, Encoding encoding, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllBytesAsync(string path, byte[] bytes, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllBytesAsync(string path, ReadOnlyMemory<byte> bytes, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllLinesAsync(string path, IEnumerable<string> contents, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllLinesAsync(string path, IEnumerable<string> contents, Encoding encoding, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllTextAsync(string path, string contents, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllTextAsync(string path, string contents, Encoding encoding, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllTextAsync(string path, ReadOnlyMemory<char> contents, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public Task WriteAllTextAsync(string path, ReadOnlyMemory<char> contents, Encoding encoding, CancellationToken cancellationToken = default) => throw ReadOnly();
+    public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) => throw ReadOnly();
+    public void SetUnixFileMode(string path, UnixFileMode mode) => throw ReadOnly();
+
+    /// <summary>
+    /// The listing reports no links, so there is never a target.
+    /// </summary>
+    public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) => null;
+
+    /// <summary>
+    /// A remote file has no local handle, and the listing carries no Unix mode.
+    /// </summary>
+    public SafeFileHandle OpenHandle(string path, FileMode mode = FileMode.Open, FileAccess access = FileAccess.Read, FileShare share = FileShare.Read, FileOptions options = FileOptions.None, long preallocationSize = 0) => throw NoHandles();
+    public UnixFileMode GetUnixFileMode(string path) => throw new NotSupportedException();
+    public UnixFileMode GetUnixFileMode(SafeFileHandle fileHandle) => throw NoHandles();
+    public void SetUnixFileMode(SafeFileHandle fileHandle, UnixFileMode mode) => throw NoHandles();
+    public FileAttributes GetAttributes(SafeFileHandle fileHandle) => throw NoHandles();
+    public void SetAttributes(SafeFileHandle fileHandle, FileAttributes fileAttributes) => throw NoHandles();
+    public DateTime GetCreationTime(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetCreationTimeUtc(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastAccessTime(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastAccessTimeUtc(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastWriteTime(SafeFileHandle fileHandle) => throw NoHandles();
+    public DateTime GetLastWriteTimeUtc(SafeFileHandle fileHandle) => throw NoHandles();
+    public void SetCreationTime(SafeFileHandle fileHandle, DateTime creationTime) => throw NoHandles();
+    public void SetCreationTimeUtc(SafeFileHandle fileHandle, DateTime creationTimeUtc) => throw NoHandles();
+    public void SetLastAccessTime(SafeFileHandle fileHandle, DateTime lastAccessTime) => throw NoHandles();
+    public void SetLastAccessTimeUtc(SafeFileHandle fileHandle, DateTime lastAccessTimeUtc) => throw NoHandles();
+    public void SetLastWriteTime(SafeFileHandle fileHandle, DateTime lastWriteTime) => throw NoHandles();
+    public void SetLastWriteTimeUtc(SafeFileHandle fileHandle, DateTime lastWriteTimeUtc) => throw NoHandles();
+
+    private static NotSupportedException NoHandles() {
+      return new NotSupportedException("File handles are not supported for FTP.");
+    }
+#endif
 
     /// <summary>
     /// Shared by every mutating member so all rejections carry the same message.

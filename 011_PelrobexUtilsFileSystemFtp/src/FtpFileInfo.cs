@@ -254,6 +254,27 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
       _loaded = true;
     }
 
+#if NET
+    // The members that newer frameworks add.
+    public override FileSystemStream Open(FileStreamOptions options) {
+      return FileSystem.File.Open(_path, options);
+    }
+
+    public override void MoveTo(string destFileName, bool overwrite) {
+      throw ReadOnly();
+    }
+
+    /// <summary>
+    /// The listing reports no links, so a file is never one.
+    /// </summary>
+    public override string LinkTarget => null;
+    public override IFileSystemInfo ResolveLinkTarget(bool returnFinalTarget) => null;
+
+    public override void CreateAsSymbolicLink(string pathToTarget) {
+      throw ReadOnly();
+    }
+#endif
+
     private static NotSupportedException ReadOnly() {
       return new NotSupportedException("The FTP file system is read only.");
     }

@@ -22,6 +22,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
       }
     }
 
+    System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => _fileSystem;
+
     [Obsolete("Use `IFileInfoFactory.New(string)` instead")]
     public IFileInfo FromFileName(string fileName) {
       return New(fileName);

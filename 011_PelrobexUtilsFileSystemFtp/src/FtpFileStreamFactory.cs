@@ -32,6 +32,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp
 
         public IFileSystem FileSystem { get; }
 
+        System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => this.FileSystem;
+
         /// <summary>
         /// The obsolete Create overloads only forward to the matching New overload and add no
         /// behaviour of their own.
@@ -215,6 +217,11 @@ namespace Pelrobex.Utils.FileSystem.Ftp
             FileOptions options)
             => this.FileSystem.File.Open(
                 path, mode, access, share);
+
+#if NET
+        public FileSystemStream New(string path, FileStreamOptions options)
+            => this.FileSystem.File.Open(path, options);
+#endif
 
         /// <summary>
         /// An existing FileStream always refers to a local file, so wrapping one is refused.

@@ -23,6 +23,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp
         /// </summary>
         public IFileSystem FileSystem { get; }
 
+        System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => this.FileSystem;
+
         /// <summary>
         /// The obsolete CreateNew overloads only forward to the matching New overload.
         /// </summary>

@@ -37,6 +37,8 @@ namespace Pelrobex.Utils.FileSystem.Ftp
         /// </summary>
         public IFileSystem FileSystem => this._fs;
 
+        System.IO.Abstractions.IFileSystem IFileSystemEntity.FileSystem => this._fs;
+
         /// <inheritdoc />
         public char AltDirectorySeparatorChar => SEPARATOR;
 
@@ -254,5 +256,74 @@ namespace Pelrobex.Utils.FileSystem.Ftp
 
             return !path.Any(c => invalidChars.Contains(c));
         }
+
+#if NET
+        // The members that newer frameworks add, on the same '/' rules as the string forms above.
+        public string Combine(params ReadOnlySpan<string> paths) => this.Combine(paths.ToArray());
+
+        /// <summary>
+        /// Joins the parts with one '/' between them where neither side has one; unlike Combine,
+        /// nothing is normalised, so ("a", "b") gives "a/b".
+        /// </summary>
+        public string Join(params string[] paths)
+        {
+            var result = string.Empty;
+            foreach (var part in paths.Where(p => !string.IsNullOrEmpty(p)))
+            {
+                result = result.Length == 0 || result[result.Length - 1] == SEPARATOR || part[0] == SEPARATOR
+                    ? result + part
+                    : result + SEPARATOR + part;
+            }
+
+            return result;
+        }
+
+        public string Join(params ReadOnlySpan<string> paths) => this.Join(paths.ToArray());
+        public string Join(string path1, string path2) => this.Join(new[] { path1, path2 });
+        public string Join(string path1, string path2, string path3) => this.Join(new[] { path1, path2, path3 });
+        public string Join(string path1, string path2, string path3, string path4) => this.Join(new[] { path1, path2, path3, path4 });
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2) => this.Join(path1.ToString(), path2.ToString());
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3) => this.Join(path1.ToString(), path2.ToString(), path3.ToString());
+        public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, ReadOnlySpan<char> path4) => this.Join(path1.ToString(), path2.ToString(), path3.ToString(), path4.ToString());
+
+        public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, Span<char> destination, out int charsWritten)
+            => TryCopy(this.Join(path1, path2), destination, out charsWritten);
+
+        public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, Span<char> destination, out int charsWritten)
+            => TryCopy(this.Join(path1, path2, path3), destination, out charsWritten);
+
+        private static bool TryCopy(string value, Span<char> destination, out int charsWritten)
+        {
+            charsWritten = value.AsSpan().TryCopyTo(destination) ? value.Length : 0;
+            return charsWritten == value.Length;
+        }
+
+        public bool EndsInDirectorySeparator(string path) => !string.IsNullOrEmpty(path) && (path[path.Length - 1] == SEPARATOR || path[path.Length - 1] == '\\');
+        public bool EndsInDirectorySeparator(ReadOnlySpan<char> path) => this.EndsInDirectorySeparator(path.ToString());
+
+        /// <summary>
+        /// Drops one trailing separator, but leaves the root "/" as it is.
+        /// </summary>
+        public string TrimEndingDirectorySeparator(string path) => this.EndsInDirectorySeparator(path) && path.Length > 1 ? path.Substring(0, path.Length - 1) : path;
+        public ReadOnlySpan<char> TrimEndingDirectorySeparator(ReadOnlySpan<char> path) => this.TrimEndingDirectorySeparator(path.ToString()).AsSpan();
+
+        public string GetFullPath(string path, string basePath) => this.IsPathRooted(path) ? Normalise(path) : this.Combine(basePath, path);
+
+        /// <summary>
+        /// Both paths are normalised first, e.g. ("/a/b", "/a/b/c/d") gives "c/d".
+        /// </summary>
+        public string GetRelativePath(string relativeTo, string path)
+            => System.IO.Path.GetRelativePath(Normalise(relativeTo), Normalise(path)).Replace('\\', SEPARATOR);
+
+        public bool IsPathFullyQualified(string path) => this.IsPathRooted(path);
+        public bool IsPathFullyQualified(ReadOnlySpan<char> path) => this.IsPathRooted(path.ToString());
+        public bool IsPathRooted(ReadOnlySpan<char> path) => this.IsPathRooted(path.ToString());
+        public bool HasExtension(ReadOnlySpan<char> path) => this.HasExtension(path.ToString());
+        public ReadOnlySpan<char> GetDirectoryName(ReadOnlySpan<char> path) => this.GetDirectoryName(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetExtension(ReadOnlySpan<char> path) => this.GetExtension(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetFileName(ReadOnlySpan<char> path) => this.GetFileName(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetFileNameWithoutExtension(ReadOnlySpan<char> path) => this.GetFileNameWithoutExtension(path.ToString()).AsSpan();
+        public ReadOnlySpan<char> GetPathRoot(ReadOnlySpan<char> path) => this.GetPathRoot(path.ToString()).AsSpan();
+#endif
     }
 }

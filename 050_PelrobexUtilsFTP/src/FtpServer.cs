@@ -21,6 +21,7 @@ namespace Pelrobex.Utils.FTP
     private Ftp2 _ftpConnection;
     private FtpDto _ftpDto;
     private IFileSystem _fileSystem;
+    private string _homeDirectory;
     private readonly ITracerSlim _tracer;
 
     public FTPServer(FtpDto ftpDto, IFileSystem fileSystem,  ITracerSlim tracer)
@@ -83,6 +84,7 @@ namespace Pelrobex.Utils.FTP
       }
 
       HandleFTPResult(_ftpConnection.Connect());
+      _homeDirectory = _ftpConnection.GetCurrentRemoteDir();
     }
 
     public void Disconnect()
@@ -108,6 +110,41 @@ namespace Pelrobex.Utils.FTP
       {
         HandleFTPResult(_ftpConnection.ChangeRemoteDir(value));
       }
+    }
+
+    public string HomeDirectory { get { return _homeDirectory; } }
+
+    public List<FtpEntry> ListEntries(string pattern)
+    {
+      List<FtpEntry> entries = new List<FtpEntry>();
+
+      _ftpConnection.ListPattern = pattern;
+
+      // A failed listing reports -1 entries.
+      int count = _ftpConnection.NumFilesAndDirs;
+      HandleFTPResult(count >= 0);
+
+      for (int i = 0; i < count; i++)
+      {
+        entries.Add(new FtpEntry
+        {
+          Name = _ftpConnection.GetFilename(i),
+          IsDirectory = _ftpConnection.GetIsDirectory(i),
+          Size = _ftpConnection.GetSize64(i),
+          Modified = _ftpConnection.GetLastModifiedTime(i)
+        });
+      }
+
+      return entries;
+    }
+
+    public byte[] DownloadBytes(string remoteFile)
+    {
+      BinData binData = new BinData();
+
+      HandleFTPResult(_ftpConnection.GetFileBd(remoteFile, binData));
+
+      return binData.GetBinary();
     }
 
     public List<string> GetFileListing(string pattern)
@@ -198,7 +235,7 @@ namespace Pelrobex.Utils.FTP
     private void HandleFTPResult(bool resultCode)
     {
       string message = ChilkatErrorHandler.GenerateTextMessage(_ftpConnection.LastErrorText);
-      _tracer.WriteTrace(TraceType.Text, TraceLevel.Information, "FtpTrace", message);
+      _tracer.WriteTrace(TraceType.PlainText, TraceLevel.Trace, "FtpTrace", message);
 
       if (!resultCode)
       {

@@ -10,9 +10,15 @@ namespace Pelrobex.Utils.FTP
   {
     bool Connected { get; }
     string CurrentDirectory { get; set; }
+    /// <summary>The directory the server put the session in at login.</summary>
+    string HomeDirectory { get; }
     void Connect();
     void Disconnect();
     List<string> GetFileListing(string pattern);
+    /// <summary>Files and subdirectories of the current directory whose names match the pattern.</summary>
+    List<FtpEntry> ListEntries(string pattern);
+    /// <summary>The content of a remote file, by name relative to the current directory.</summary>
+    byte[] DownloadBytes(string remoteFile);
     void DownloadFile(string remoteFile, string localFile, bool delete);
     void UploadFile(string localFile, string remoteFile, bool overWriteExisting);
     void DeleteRemoteFile(string remoteFile);

@@ -26,6 +26,7 @@ namespace Pelrobex.Utils.FTP
 
     private string _SSHDirectory;
     private string _SSHHandle;
+    private string _homeDirectory;
     private readonly FtpDto _ftpDto;
     private readonly IFileSystem _fileSystem;
     private readonly ITracerSlim _tracer;
@@ -78,6 +79,7 @@ namespace Pelrobex.Utils.FTP
       // Resolves the starting directory to an absolute path, used as the base for relative file
       // names.
       _SSHDirectory = _sshConnection.RealPath(GlobalResources.GLOB_STR_DOT, string.Empty);
+      _homeDirectory = _SSHDirectory;
     }
 
     public void Disconnect()
@@ -106,6 +108,43 @@ namespace Pelrobex.Utils.FTP
           _SSHDirectory = value;
         }
       }
+    }
+
+    public string HomeDirectory { get { return _homeDirectory; } }
+
+    public List<FtpEntry> ListEntries(string pattern)
+    {
+      List<FtpEntry> entries = new List<FtpEntry>();
+
+      SFtpDir sftpDir = _sshConnection.ReadDir(_SSHHandle);
+      HandleFTPResult(sftpDir != null);
+
+      Wildcard filePattern = new Wildcard(pattern, RegexOptions.IgnoreCase);
+
+      for (int i = 0; i < sftpDir.NumFilesAndDirs; i++)
+      {
+        SFtpFile sftpFileInfo = sftpDir.GetFileObject(i);
+        if (filePattern.IsMatch(sftpFileInfo.Filename))
+        {
+          entries.Add(new FtpEntry
+          {
+            Name = sftpFileInfo.Filename,
+            IsDirectory = sftpFileInfo.IsDirectory,
+            Size = sftpFileInfo.Size64,
+            Modified = sftpFileInfo.LastModifiedTime
+          });
+        }
+      }
+      return entries;
+    }
+
+    public byte[] DownloadBytes(string remoteFile)
+    {
+      BinData binData = new BinData();
+
+      HandleFTPResult(_sshConnection.DownloadBd(GenerateSSHPath(_SSHDirectory, remoteFile), binData));
+
+      return binData.GetBinary();
     }
 
     public List<string> GetFileListing(string pattern)
@@ -237,7 +276,7 @@ namespace Pelrobex.Utils.FTP
     private void HandleFTPResult(bool resultCode)
     {
       string message = ChilkatErrorHandler.GenerateTextMessage(_sshConnection.LastErrorText);
-      _tracer.WriteTrace(TraceType.Text, TraceLevel.Information, "SshTrace", message);
+      _tracer.WriteTrace(TraceType.PlainText, TraceLevel.Trace, "SshTrace", message);
 
       if (!resultCode)
       {

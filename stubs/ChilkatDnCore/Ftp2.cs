@@ -11,7 +11,7 @@ using FluentFTP;
 
 namespace Chilkat
 {
-    public class Ftp2
+    public partial class Ftp2
     {
         private readonly ChilkatLog _log = new ChilkatLog();
         private FtpClient _client;

@@ -131,7 +131,7 @@ namespace Chilkat
                 if (handle == null || !_dirHandles.TryGetValue(handle, out dir)) throw new InvalidOperationException("Not a directory handle: " + handle);
                 listing = new SFtpDir(_client.ListDirectory(dir)
                     .Where(f => f.Name != "." && f.Name != "..")
-                    .Select(f => new SFtpFile(f.Name, f.IsDirectory)).ToList());
+                    .Select(f => new SFtpFile(f)).ToList());
             });
             return listing;
         }
@@ -314,7 +314,7 @@ namespace Chilkat
         }
     }
 
-    public class SFtpFile
+    public partial class SFtpFile
     {
         internal SFtpFile(string filename, bool isDirectory)
         {
