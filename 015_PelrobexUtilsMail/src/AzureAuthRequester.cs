@@ -88,7 +88,7 @@ namespace Pelrobex.Utils.Mail
                 var errorTxt = exHttp?.Response != null
                     ? JsonConvert.DeserializeObject<AzureAuthException>(exHttp?.Response?.Value).error_description
                     : $"{url} - {exHttp.WebStatus} - {exHttp.Message}";
-                throw new AzureTokenRefreshException(string.Format(Resources.MailRsrc.AZURE_ACCESS_TOKEN_ERR,
+                throw new AzureTokenRefreshException(string.Format(MailRsrc.AZURE_ACCESS_TOKEN_ERR,
                     errorTxt));
             }
         }

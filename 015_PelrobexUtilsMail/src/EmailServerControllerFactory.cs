@@ -32,21 +32,37 @@ namespace Pelrobex.Utils.Mail
         /// <returns></returns>
         public IEmailServerController CreateEmailServerController(string popServerId, ITracerSlim tracer)
         {
+            return CreateEmailServerController(popServerId, null, tracer);
+        }
+
+        /// <summary>
+        /// Create email controller for the mail server with the given Id; an IMAP controller reads
+        /// with the given settings (the defaults when null).
+        /// </summary>
+        public IEmailServerController CreateEmailServerController(string popServerId, MailReaderSettings settings, ITracerSlim tracer)
+        {
             ExceptionExtensions.Check<ArgumentNullException>(!String.IsNullOrEmpty(popServerId), MailRsrc.EMPTY_ID, nameof(popServerId));
 
             var popDto = AsyncHelpers.RunSync(async () => await GetPopServer(popServerId));
 
             ExceptionExtensions.Check<ArgumentException>(popDto != null, MailRsrc.ERROR_EMAIL_SETTINGS_NOT_FOUND, MailRsrc.POP_SERVER_NAME, popServerId);
 
-            return CreateEmailServerController(popDto, tracer);
+            return CreateEmailServerController(popDto, settings, tracer);
         }
 
         public IEmailServerController CreateEmailServerController(PopDto popDto, ITracerSlim tracer)
         {
+            return CreateEmailServerController(popDto, null, tracer);
+        }
+
+        public IEmailServerController CreateEmailServerController(PopDto popDto, MailReaderSettings settings, ITracerSlim tracer)
+        {
             ExceptionExtensions.CheckArgumentNotNull(popDto, nameof(popDto));
 
-            if (popDto.Type == EMailServerType.AUTH2)
+            if (popDto.Type == EMailServerType.POP3)
                 return new PopServer(popDto, _mediator, new AzureAuthRequester(new BaseUrlProvider{BaseUrl = AzureAuthRequester.SERVICE_BASE_URI}), _emailFactory, tracer);
+            else if (popDto.Type == EMailServerType.IMAP)
+                return new IMAPServer(popDto, settings ?? new MailReaderSettings(), _mediator, _emailFactory, tracer);
             else
                 throw new NotSupportedException(MailRsrc.EMAIL_SERVER_NOT_SUPPORTED);
         }
@@ -60,7 +76,7 @@ namespace Pelrobex.Utils.Mail
         /// <returns></returns>
         public static string OAuthRequestScope(PopServerAuthType popServerType)
         {
-            if (popServerType == PopServerAuthType.EmailAuthentication)
+            if (popServerType == PopServerAuthType.Office365)
                 return "offline_access openid https://outlook.office365.com/SMTP.Send";
                 // see:  https://outlook.office.com/.well-known/openid-configuration
             throw new NotSupportedException(MailRsrc.EMAIL_SERVER_NOT_SUPPORTED);

@@ -9,5 +9,6 @@ namespace Pelrobex.Utils.Mail
 	public interface IEmailServerControllerFactory
 	{
 		IEmailServerController CreateEmailServerController(string popServerId, ITracerSlim tracer);
+		IEmailServerController CreateEmailServerController(string popServerId, MailReaderSettings settings, ITracerSlim tracer);
 	}
 }

@@ -183,6 +183,15 @@ namespace Pelrobex.Utils.Mail {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The email read state token {0} is ill formed.
+        /// </summary>
+        internal static string READ_STATE_TOKEN_ILL_FORMED {
+            get {
+                return ResourceManager.GetString("READ_STATE_TOKEN_ILL_FORMED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Smtp Server.
         /// </summary>
         internal static string SMTP_SERVER_NAME {

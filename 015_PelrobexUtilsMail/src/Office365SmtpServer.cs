@@ -96,14 +96,14 @@ internal class Office365SmtpServer : ISmtpServer
     }
 
     /// <summary>
-    /// Traces Chilkat's LastErrorText at Warning level after every call, whether it succeeded or
+    /// Traces Chilkat's LastErrorText after every call, whether it succeeded or
     /// not. Only a failed result is passed on to HandleChilkatResult.
     /// </summary>
     private bool ActionSuccessful(bool success)
     {
         var message = ChilkatErrorHandler.GenerateTextMessage(_mailServer.LastErrorText);
 
-        _tracer.WriteTrace(TraceType.None, TraceLevel.Warning, "Office365Trace", message);
+        _tracer.WriteTrace(TraceType.PlainText, TraceLevel.Trace, "Office365Trace", message);
         if (!success)
         {
             ChilkatErrorHandler.HandleChilkatResult(success, _mailServer);

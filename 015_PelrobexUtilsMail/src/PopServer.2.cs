@@ -66,7 +66,7 @@ namespace Pelrobex.Utils.Mail
 
                 ChilkatErrorHandler.HandleChilkatResult(_mailServer.UnlockComponent("YOUR_CHILKAT_UNLOCK_CODE"), _mailServer);
 
-                if (_popDto.ServerAuthenticationType == PopServerAuthType.Direct)
+                if (_popDto.ServerAuthenticationType == PopServerAuthType.POPAuth)
                 {
                     // use the user entered settings
                     _mailServer.Pop3SPA = _popDto.SPA;
@@ -283,7 +283,7 @@ namespace Pelrobex.Utils.Mail
         {
             var message = ChilkatErrorHandler.GenerateTextMessage(_mailServer.LastErrorText);
 
-            _tracer.WriteTrace(TraceType.None, TraceLevel.Warning, "PopTrace", message);
+            _tracer.WriteTrace(TraceType.PlainText, TraceLevel.Trace, "PopTrace", message);
         }
 
         #endregion Private Methods

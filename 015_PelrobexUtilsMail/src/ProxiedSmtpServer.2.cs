@@ -2,6 +2,7 @@ using Pelrobex.Constants;
 using Pelrobex.Data.Model.OM;
 using Pelrobex.Log;
 using Pelrobex.Resources;
+using Pelrobex.Services.AuthenticationProxy.Model;
 using Pelrobex.Services.MailSend.Model;
 using Pelrobex.Utils.Net;
 using Pelrobex.Utils.Services;

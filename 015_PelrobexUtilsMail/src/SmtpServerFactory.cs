@@ -50,12 +50,12 @@ public class SmtpServerFactory : ISmtpServerFactory
 
     public ISmtpServer CreateSmtpServer(SmtpDto smtpDto, ITracerSlim tracer)
     {
-        // The Office365 case refreshes its token and opens a connection immediately. The Smtp2Go
+        // The Office365 case refreshes its token and opens a connection immediately. The Proxied
         // case ignores smtpDto and tracer. Unknown types throw NotSupportedException.
         return smtpDto.Type switch
         {
-            SmtpServerType.Direct => new SmtpServerWrapper(smtpDto, tracer),
-            SmtpServerType.Smtp2Go => new ProxiedSmtpServer(new BaseUrlProvider() { BaseUrl = ProxiedSmtpServer.SERVICE_BASE_URI }, _configurationServices),
+            SmtpServerType.Smtp => new SmtpServerWrapper(smtpDto, tracer),
+            SmtpServerType.Proxied => new ProxiedSmtpServer(new BaseUrlProvider() { BaseUrl = ProxiedSmtpServer.SERVICE_BASE_URI }, _configurationServices),
             SmtpServerType.Office365 => new Office365SmtpServer(smtpDto, _mediator, new AzureAuthRequester(new BaseUrlProvider() { BaseUrl = "https://login.microsoftonline.com" }), tracer),
             _ => throw new NotSupportedException(MailRsrc.EMAIL_SERVER_NOT_SUPPORTED)
         };

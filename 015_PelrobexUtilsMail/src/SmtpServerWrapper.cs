@@ -128,7 +128,7 @@ namespace Pelrobex.Utils.Mail
 			// Display unsuccessful action
 			string trace = ChilkatErrorHandler.GenerateTextMessage(_mailServer.LastErrorText);
 			// The last Chilkat error text is traced on every call, including successful ones.
-			_tracer.WriteTrace(TraceType.Debug, TraceLevel.Info, "SmtpTrace", trace);
+			_tracer.WriteTrace(TraceType.PlainText, TraceLevel.Trace, "SmtpTrace", trace);
 			
 			if (!success)
 			{

@@ -316,5 +316,35 @@ namespace Pelrobex.Utils.FileSystem.Imap
 		/// Ignored.
 		/// </param>
 		public void SetLastWriteTimeUtc(string path, DateTime lastWriteTimeUtc) => throw ImapFileSystem.ReadOnly();
+
+		// The enumerating forms list the folders through the array forms above; a folder holds no files.
+		public System.Collections.Generic.IEnumerable<string> EnumerateDirectories(string path) => GetDirectories(path);
+		public System.Collections.Generic.IEnumerable<string> EnumerateDirectories(string path, string searchPattern) => GetDirectories(path, searchPattern);
+		public System.Collections.Generic.IEnumerable<string> EnumerateDirectories(string path, string searchPattern, SearchOption searchOption) => GetDirectories(path, searchPattern, searchOption);
+		public System.Collections.Generic.IEnumerable<string> EnumerateFiles(string path) => GetFiles(path);
+		public System.Collections.Generic.IEnumerable<string> EnumerateFiles(string path, string searchPattern) => GetFiles(path, searchPattern);
+		public System.Collections.Generic.IEnumerable<string> EnumerateFiles(string path, string searchPattern, SearchOption searchOption) => GetFiles(path, searchPattern, searchOption);
+		public System.Collections.Generic.IEnumerable<string> EnumerateFileSystemEntries(string path) => GetDirectories(path);
+		public System.Collections.Generic.IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern) => GetDirectories(path, searchPattern);
+		public System.Collections.Generic.IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, SearchOption searchOption) => GetDirectories(path, searchPattern, searchOption);
+		public string[] GetFileSystemEntries(string path) => GetDirectories(path);
+		public string[] GetFileSystemEntries(string path, string searchPattern) => GetDirectories(path, searchPattern);
+		public string[] GetFileSystemEntries(string path, string searchPattern, SearchOption searchOption) => GetDirectories(path, searchPattern, searchOption);
+
+#if NET
+		// The members that newer frameworks add; enumeration options only choose the depth.
+		private static SearchOption Depth(EnumerationOptions options) => options.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+
+		public string[] GetDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, Depth(enumerationOptions));
+		public string[] GetFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => new string[0];
+		public string[] GetFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, enumerationOptions);
+		public System.Collections.Generic.IEnumerable<string> EnumerateDirectories(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, enumerationOptions);
+		public System.Collections.Generic.IEnumerable<string> EnumerateFiles(string path, string searchPattern, EnumerationOptions enumerationOptions) => new string[0];
+		public System.Collections.Generic.IEnumerable<string> EnumerateFileSystemEntries(string path, string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(path, searchPattern, enumerationOptions);
+		public IDirectoryInfo CreateDirectory(string path, UnixFileMode unixCreateMode) => throw ImapFileSystem.ReadOnly();
+		public IFileSystemInfo CreateSymbolicLink(string path, string pathToTarget) => throw ImapFileSystem.ReadOnly();
+		public IFileSystemInfo ResolveLinkTarget(string linkPath, bool returnFinalTarget) => throw ImapFileSystem.ReadOnly();
+		public IDirectoryInfo CreateTempSubdirectory(string prefix = null) => throw ImapFileSystem.ReadOnly();
+#endif
 	}
 }

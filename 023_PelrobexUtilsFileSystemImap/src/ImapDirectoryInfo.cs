@@ -282,5 +282,35 @@ namespace Pelrobex.Utils.FileSystem.Imap
 		/// Returns the canonical rooted path, the same value as FullName.
 		/// </summary>
 		public override string ToString() => _path;
+
+		// The enumerating forms list through the array forms above.
+		public override System.Collections.Generic.IEnumerable<IDirectoryInfo> EnumerateDirectories() => GetDirectories();
+		public override System.Collections.Generic.IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern) => GetDirectories(searchPattern);
+		public override System.Collections.Generic.IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, SearchOption searchOption) => GetDirectories(searchPattern, searchOption);
+		public override System.Collections.Generic.IEnumerable<IFileInfo> EnumerateFiles() => GetFiles();
+		public override System.Collections.Generic.IEnumerable<IFileInfo> EnumerateFiles(string searchPattern) => GetFiles(searchPattern);
+		public override System.Collections.Generic.IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, SearchOption searchOption) => GetFiles(searchPattern, searchOption);
+		public override System.Collections.Generic.IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos() => GetFileSystemInfos();
+		public override System.Collections.Generic.IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern) => GetFileSystemInfos(searchPattern);
+		public override System.Collections.Generic.IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, SearchOption searchOption) => GetFileSystemInfos(searchPattern, searchOption);
+
+#if NET
+		// The members that newer frameworks add; enumeration options only choose the depth.
+		private static SearchOption Depth(EnumerationOptions options) => options.RecurseSubdirectories ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly;
+
+		public override IDirectoryInfo[] GetDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, Depth(enumerationOptions));
+		public override IFileInfo[] GetFiles(string searchPattern, EnumerationOptions enumerationOptions) => new IFileInfo[0];
+		public override IFileSystemInfo[] GetFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, Depth(enumerationOptions));
+		public override System.Collections.Generic.IEnumerable<IDirectoryInfo> EnumerateDirectories(string searchPattern, EnumerationOptions enumerationOptions) => GetDirectories(searchPattern, enumerationOptions);
+		public override System.Collections.Generic.IEnumerable<IFileInfo> EnumerateFiles(string searchPattern, EnumerationOptions enumerationOptions) => new IFileInfo[0];
+		public override System.Collections.Generic.IEnumerable<IFileSystemInfo> EnumerateFileSystemInfos(string searchPattern, EnumerationOptions enumerationOptions) => GetFileSystemInfos(searchPattern, enumerationOptions);
+
+		/// <summary>
+		/// IMAP folders are not links.
+		/// </summary>
+		public override string LinkTarget => null;
+		public override void CreateAsSymbolicLink(string pathToTarget) => throw ImapFileSystem.ReadOnly();
+		public override IFileSystemInfo ResolveLinkTarget(bool returnFinalTarget) => null;
+#endif
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using Pelrobex.Utils.FileSystem.Model;
@@ -221,7 +222,7 @@ namespace Pelrobex.Utils.FileSystem.Imap
 		/// Joins folder paths with the <c>/</c> separator, skipping empty ones,
 		/// and normalises the result to a rooted path.
 		/// </summary>
-		private string Join(params string[] paths)
+		public string Join(params string[] paths)
 		{
 			// Empty and null parts are dropped so no double separator is produced; for example
 			// "INBOX" and "" give "INBOX", then "/INBOX". Repeated inner slashes in a part are
@@ -231,5 +232,45 @@ namespace Pelrobex.Utils.FileSystem.Imap
 			// Normalised last, so a result with no parts at all becomes the root "/".
 			return _mailboxes.PathOf(joined);
 		}
+
+#if NET
+		// The members that newer frameworks add, on the same rules as the string forms above.
+		public string Combine(params ReadOnlySpan<string> paths) => Join(paths.ToArray());
+		public string Join(params ReadOnlySpan<string> paths) => Join(paths.ToArray());
+		public string Join(string path1, string path2) => Join(new[] { path1, path2 });
+		public string Join(string path1, string path2, string path3) => Join(new[] { path1, path2, path3 });
+		public string Join(string path1, string path2, string path3, string path4) => Join(new[] { path1, path2, path3, path4 });
+		public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2) => Join(path1.ToString(), path2.ToString());
+		public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3) => Join(path1.ToString(), path2.ToString(), path3.ToString());
+		public string Join(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, ReadOnlySpan<char> path4) => Join(path1.ToString(), path2.ToString(), path3.ToString(), path4.ToString());
+		public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, Span<char> destination, out int charsWritten) => TryCopy(Join(path1, path2), destination, out charsWritten);
+		public bool TryJoin(ReadOnlySpan<char> path1, ReadOnlySpan<char> path2, ReadOnlySpan<char> path3, Span<char> destination, out int charsWritten) => TryCopy(Join(path1, path2, path3), destination, out charsWritten);
+
+		private static bool TryCopy(string value, Span<char> destination, out int charsWritten)
+		{
+			charsWritten = value.AsSpan().TryCopyTo(destination) ? value.Length : 0;
+			return charsWritten == value.Length;
+		}
+
+		public bool EndsInDirectorySeparator(string path) => !string.IsNullOrEmpty(path) && (path[path.Length - 1] == Mailboxes.SEPARATOR || path[path.Length - 1] == Mailboxes.ALTERNATE_SEPARATOR);
+		public bool EndsInDirectorySeparator(ReadOnlySpan<char> path) => EndsInDirectorySeparator(path.ToString());
+		public string TrimEndingDirectorySeparator(string path) => EndsInDirectorySeparator(path) && path.Length > 1 ? path.Substring(0, path.Length - 1) : path;
+		public ReadOnlySpan<char> TrimEndingDirectorySeparator(ReadOnlySpan<char> path) => TrimEndingDirectorySeparator(path.ToString()).AsSpan();
+
+		/// <summary>
+		/// Folders are all at the root, so the base path does not change the result.
+		/// </summary>
+		public string GetFullPath(string path, string basePath) => GetFullPath(path);
+		public string GetRelativePath(string relativeTo, string path) => _mailboxes.MailboxOf(path);
+		public bool IsPathFullyQualified(string path) => IsPathRooted(path);
+		public bool IsPathFullyQualified(ReadOnlySpan<char> path) => IsPathRooted(path.ToString());
+		public bool IsPathRooted(ReadOnlySpan<char> path) => IsPathRooted(path.ToString());
+		public bool HasExtension(ReadOnlySpan<char> path) => false;
+		public ReadOnlySpan<char> GetDirectoryName(ReadOnlySpan<char> path) => GetDirectoryName(path.ToString()).AsSpan();
+		public ReadOnlySpan<char> GetExtension(ReadOnlySpan<char> path) => ReadOnlySpan<char>.Empty;
+		public ReadOnlySpan<char> GetFileName(ReadOnlySpan<char> path) => GetFileName(path.ToString()).AsSpan();
+		public ReadOnlySpan<char> GetFileNameWithoutExtension(ReadOnlySpan<char> path) => GetFileName(path);
+		public ReadOnlySpan<char> GetPathRoot(ReadOnlySpan<char> path) => Mailboxes.ROOT.AsSpan();
+#endif
 	}
 }

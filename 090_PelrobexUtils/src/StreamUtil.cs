@@ -8,7 +8,7 @@ namespace Pelrobex.Utils
     public static class StreamUtil
     {
         /// <summary>Everything from the stream's current position to its end.</summary>
-        public static byte[] ReadAllBytes(Stream stream)
+        public static byte[] ReadAllBytes(this Stream stream)
         {
             using (MemoryStream buffer = new MemoryStream())
             {
