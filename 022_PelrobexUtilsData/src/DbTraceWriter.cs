@@ -34,7 +34,7 @@ namespace Pelrobex.Utils.Data {
 
 			// The command text is always traced. Parameters go in a second entry under the same
 			// name, and only if any exist.
-			_tracer.WriteTrace (TraceType.Sql, TraceLevel.Info, traceName, command.CommandText);
+			_tracer.WriteTrace (TraceType.PlainText, TraceLevel.Trace, traceName, command.CommandText);
 
 			foreach (var param in command.Parameters) {
 				var dbParam = param as DbParameter;
@@ -46,7 +46,7 @@ namespace Pelrobex.Utils.Data {
 			}
 
 			if (_traceBuilder.Length > 0) {
-				_tracer.WriteTrace (TraceType.Sql, TraceLevel.Info, traceName, _traceBuilder.ToString ());
+				_tracer.WriteTrace (TraceType.PlainText, TraceLevel.Trace, traceName, _traceBuilder.ToString ());
 			}
 		}
 	}

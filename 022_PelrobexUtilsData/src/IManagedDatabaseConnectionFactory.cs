@@ -2,8 +2,6 @@ using System.Data.Common;
 using System.Data.Odbc;
 using System.Data.OleDb;
 using System.Data.SqlClient;
-using Pelrobex.Logging;
-using Pelrobex.Logging.Enumerations;
 using Pelrobex.Resources;
 using Pelrobex.Utils.Model;
 

@@ -1,6 +1,4 @@
 using System;
-using Pelrobex.Logging;
-using Pelrobex.Logging.Enumerations;
 using Pelrobex.Resources;
 
 namespace Pelrobex.Utils.Data {

@@ -313,7 +313,7 @@ namespace SqlServer
             if (proc != null && proc.StartsWith("sys.", StringComparison.Ordinal)) proc = proc.Substring(4);
             if (procId == 10 || proc == "sp_executesql")
             {
-                Execute(parameters[0].Value as string ?? "", Named(parameters, 2), TdsTokens.DoneInProc);
+                Execute(parameters[0].Value as string ?? "", Named(parameters, 2, parameters[1].Value as string), TdsTokens.DoneInProc);
                 return null;
             }
             if (procId == 11 || procId == 13 || proc == "sp_prepare" || proc == "sp_prepexec")
@@ -323,7 +323,7 @@ namespace SqlServer
                 _preparedStatements[handle] = parameters[2].Value as string ?? "";
                 if (procId == 13 || proc == "sp_prepexec")
                 {
-                    Execute(_preparedStatements[handle], Named(parameters, 3), TdsTokens.DoneInProc);
+                    Execute(_preparedStatements[handle], Named(parameters, 3, parameters[1].Value as string), TdsTokens.DoneInProc);
                 }
                 return (0, parameters[0].Name, handle);
             }
@@ -348,12 +348,17 @@ namespace SqlServer
             return null;
         }
 
-        private static Dictionary<string, RpcParameter> Named(List<RpcParameter> parameters, int from)
+        /// <summary>An unnamed value (as ODBC drivers send them) takes the name declared at its position.</summary>
+        private static Dictionary<string, RpcParameter> Named(List<RpcParameter> parameters, int from, string declaration = null)
         {
             var named = new Dictionary<string, RpcParameter>(StringComparer.OrdinalIgnoreCase);
+            var declared = Regex.Matches(declaration ?? "", @"@([\w@#$]+)").Select(m => m.Groups[1].Value).ToList();
+            int position = 0;
             foreach (var p in parameters.Skip(from))
             {
-                named[p.Name.TrimStart('@')] = p;
+                string name = p.Name.TrimStart('@');
+                named[name.Length == 0 && position < declared.Count ? declared[position] : name] = p;
+                position++;
             }
             return named;
         }
