@@ -179,7 +179,14 @@ namespace Syncfusion.Web.UI.WebControls.Shared
         }
     }
 
-    /// <summary>A popup window whose content is a page shown in a frame.</summary>
+    public enum WindowScrollingMode { Auto, Disabled }
+
+    public enum WindowResizeModeType { Predefined, TopBottomLeftRight }
+
+    /// <summary>
+    /// A popup window whose content is its content controls or, without them, a page shown in a frame.
+    /// The client object named by ClientObjectId offers show() and hide(); ClientSideOnLoad runs once the page has loaded.
+    /// </summary>
     public class Window : WebControl
     {
         public Window() : base(HtmlTextWriterTag.Div) { }
@@ -189,14 +196,60 @@ namespace Syncfusion.Web.UI.WebControls.Shared
         public string Title { get; set; }
         public bool PersistDuringAsyncPostBack { get; set; }
         public string CustomCSS { get; set; }
+        public bool ShowHeader { get; set; } = true;
+        public string IconImageUrl { get; set; }
+        public WindowScrollingMode ScrollMode { get; set; }
+        public WindowResizeModeType ResizeMode { get; set; }
+        public string ClientObjectId { get; set; }
+        public string ClientSideOnLoad { get; set; }
+
+        /// <summary>The controls shown in the window.</summary>
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public ControlCollection ContentControls => Controls;
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            base.AddAttributesToRender(writer);
+            writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, ScrollMode == WindowScrollingMode.Disabled ? "hidden" : "auto");
+            if (ResizeMode == WindowResizeModeType.TopBottomLeftRight)
+                writer.AddStyleAttribute("resize", "both");
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            string script = string.Empty;
+            if (!string.IsNullOrEmpty(ClientObjectId))
+                script += "window['" + System.Web.HttpUtility.JavaScriptStringEncode(ClientObjectId) + "']={element:document.getElementById('" + ClientID + "')," +
+                          "show:function(){this.element.style.display='';},hide:function(){this.element.style.display='none';}};";
+            if (!string.IsNullOrEmpty(ClientSideOnLoad))
+                script += "window.addEventListener('load',function(){" + ClientSideOnLoad + "});";
+            if (script.Length > 0)
+                if (ScriptManager.GetCurrent(Page) != null)
+                    ScriptManager.RegisterStartupScript(this, typeof(Window), ClientID, script, true);
+                else
+                    Page.ClientScript.RegisterStartupScript(typeof(Window), ClientID, script, true);
+        }
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            if (!string.IsNullOrEmpty(Title))
+            if (ShowHeader && (!string.IsNullOrEmpty(Title) || !string.IsNullOrEmpty(IconImageUrl)))
             {
                 writer.RenderBeginTag(HtmlTextWriterTag.Div);
-                writer.WriteEncodedText(Title);
+                if (!string.IsNullOrEmpty(IconImageUrl))
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Src, ResolveUrl(IconImageUrl));
+                    writer.AddAttribute(HtmlTextWriterAttribute.Alt, string.Empty);
+                    writer.RenderBeginTag(HtmlTextWriterTag.Img);
+                    writer.RenderEndTag();
+                }
+                writer.WriteEncodedText(Title ?? string.Empty);
                 writer.RenderEndTag();
+            }
+            if (HasControls())
+            {
+                RenderChildren(writer);
+                return;
             }
             writer.AddAttribute(HtmlTextWriterAttribute.Src, Source ?? string.Empty);
             writer.RenderBeginTag(HtmlTextWriterTag.Iframe);

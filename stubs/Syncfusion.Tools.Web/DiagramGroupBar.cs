@@ -1,9 +1,14 @@
-// Stand-in for the Syncfusion web group bar that the diagram palette group bar shows its palettes in: a
-// bar of expandable items, each showing a template (a control tree) when expanded, rendered as nested divs.
+// Stand-in for the Syncfusion web group bar that the diagram palette group bar shows its palettes in and
+// the setup pages navigate with: a bar of expandable items, each showing a template (a control tree) or
+// its child items when expanded, rendered as nested divs. A child item is a link that posts back and
+// raises ItemSelect when AutoPostBackOnSelect is set; the items that code removes stay removed on
+// postback (the bar keeps which items it holds in its view state).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Syncfusion.Web.UI.WebControls.Tools.GroupBarControl;
 
 namespace Syncfusion.Web.UI.WebControls.Tools
 {
@@ -25,12 +30,17 @@ namespace Syncfusion.Web.UI.WebControls.Tools
         public GroupBarItemStateData StateDataPushed { get; } = new GroupBarItemStateData();
     }
 
+    [ParseChildren(true)]
     public class GroupBarItem
     {
         public GroupBarItem() : this(string.Empty) { }
         public GroupBarItem(string text) { Text = text; }
 
+        public string ID { get; set; }
         public string Text { get; set; }
+        /// <summary>ID of the page view of the bar's multipage that this item shows.</summary>
+        public string PageViewID { get; set; }
+        public bool HasSubNodes => Items.Count > 0;
         public bool Expanded { get; set; }
         public string Look { get; set; }
         public bool ScrollingEnabled { get; set; }
@@ -39,20 +49,37 @@ namespace Syncfusion.Web.UI.WebControls.Tools
         public string ScrollDownLook { get; set; }
         /// <summary>ID of the template shown as this item's content.</summary>
         public string TemplateID { get; set; }
-        public List<GroupBarItem> Items { get; } = new List<GroupBarItem>();
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public GroupBarItemCollection Items { get; } = new GroupBarItemCollection();
     }
+
+    public class GroupBarCommandEventArgs : EventArgs
+    {
+        public GroupBarCommandEventArgs(GroupBarItem item) { Item = item; }
+
+        public GroupBarItem Item { get; }
+    }
+
+    /// <summary>Handles the selection of an item; the result says whether the selection is accepted.</summary>
+    public delegate bool GroupBarItemSelectEventHandler(object sender, GroupBarCommandEventArgs e);
 
     /// <summary>The content shown by the items that name this template.</summary>
     public class GroupBarTemplateControl : Control, INamingContainer
     {
     }
 
-    /// <summary>A bar of expandable items; an expanded item shows its child items' templates.</summary>
-    public class GroupBar : WebControl
+    /// <summary>A bar of expandable items; an expanded item shows its child items' templates, or its child items as links.</summary>
+    public class GroupBar : WebControl, IPostBackEventHandler
     {
         public GroupBar() : base(HtmlTextWriterTag.Div) { ExpandSingleGroup = true; AutoFormat = "None"; }
 
-        public List<GroupBarItem> Items { get; } = new List<GroupBarItem>();
+        public event GroupBarItemSelectEventHandler ItemSelect;
+
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public GroupBarItemCollection Items { get; } = new GroupBarItemCollection();
+        /// <summary>ID of the multipage whose page views the items' PageViewID name.</summary>
+        public string MultiPageID { get; set; }
+        public bool AutoPostBackOnSelect { get; set; }
         public List<GroupBarTemplateControl> Templates { get; } = new List<GroupBarTemplateControl>();
         public List<GroupBarItemLook> ItemLooks { get; } = new List<GroupBarItemLook>();
         public string AutoFormat { get; set; }
@@ -75,6 +102,42 @@ namespace Syncfusion.Web.UI.WebControls.Tools
         private GroupBarItemLook FindLook(string id)
         {
             return ItemLooks.Find(l => l.ID == id);
+        }
+
+        /// <summary>Raises ItemSelect for the child item at "group:item" and shows its page view.</summary>
+        public void RaisePostBackEvent(string eventArgument)
+        {
+            string[] path = (eventArgument ?? string.Empty).Split(':');
+            if (path.Length != 2 || !int.TryParse(path[0], out int group) || !int.TryParse(path[1], out int index)
+                || group < 0 || group >= Items.Count || index < 0 || index >= Items[group].Items.Count)
+                return;
+            GroupBarItem item = Items[group].Items[index];
+            bool accepted = ItemSelect == null || ItemSelect(this, new GroupBarCommandEventArgs(item));
+            if (accepted && Common.CoreUtilities.FindControl(this, MultiPageID) is MultiPage multiPage)
+                multiPage.SelectPageView(item.PageViewID);
+        }
+
+        // An object[] of Pairs, which the view state formatter writes without binary serialization.
+        private static object SaveItems(GroupBarItemCollection items) => items.Select(i => (object)new Pair(i.ID ?? i.Text, SaveItems(i.Items))).ToArray();
+
+        /// <summary>Drops the items that were not in the bar when its state was saved.</summary>
+        private static void KeepItems(GroupBarItemCollection items, object saved)
+        {
+            Pair[] kept = (saved as object[])?.Cast<Pair>().ToArray();
+            if (kept == null)
+                return;
+            items.RemoveAll(i => !kept.Any(k => (string)k.First == (i.ID ?? i.Text)));
+            foreach (GroupBarItem item in items)
+                KeepItems(item.Items, kept.First(k => (string)k.First == (item.ID ?? item.Text)).Second);
+        }
+
+        protected override object SaveViewState() => new Pair(base.SaveViewState(), SaveItems(Items));
+
+        protected override void LoadViewState(object savedState)
+        {
+            Pair state = savedState as Pair;
+            base.LoadViewState(state?.First);
+            KeepItems(Items, state?.Second);
         }
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
@@ -101,7 +164,19 @@ namespace Syncfusion.Web.UI.WebControls.Tools
                 foreach (GroupBarItem child in item.Items)
                 {
                     GroupBarTemplateControl template = Templates.Find(t => t.ID == child.TemplateID);
-                    template?.RenderControl(writer);
+                    if (child.TemplateID != null)
+                    {
+                        template?.RenderControl(writer);
+                        continue;
+                    }
+                    writer.RenderBeginTag(HtmlTextWriterTag.Div);
+                    if (AutoPostBackOnSelect && Page != null)
+                        writer.AddAttribute(HtmlTextWriterAttribute.Href,
+                            Page.ClientScript.GetPostBackClientHyperlink(this, Items.IndexOf(item) + ":" + item.Items.IndexOf(child), true));
+                    writer.RenderBeginTag(AutoPostBackOnSelect ? HtmlTextWriterTag.A : HtmlTextWriterTag.Span);
+                    writer.WriteEncodedText(child.Text ?? string.Empty);
+                    writer.RenderEndTag();
+                    writer.RenderEndTag();
                 }
                 writer.RenderEndTag();
             }
@@ -111,6 +186,10 @@ namespace Syncfusion.Web.UI.WebControls.Tools
 
 namespace Syncfusion.Web.UI.WebControls.Tools.GroupBarControl
 {
+    public class GroupBarItemCollection : List<GroupBarItem>
+    {
+    }
+
     /// <summary>Picks the image of a group bar scroll button in the designer.</summary>
     public class GroupBarImageUrlEditor : System.Drawing.Design.UITypeEditor
     {
