@@ -39,13 +39,13 @@ namespace Pelrobex.InternalServices.ServiceDefaults
 
         private async Task RunDatabaseChecksAsync(CancellationToken stoppingToken)
         {
-            // RunUntilConnectedAsync is expected to return only after a successful check; each
+            // ExecuteAsync is expected to return only after a successful check; each
             // failed attempt is logged as a warning with its number and the delay before the next
             // one.
-            await _retry.RunUntilConnectedAsync(
-                action: _validator.RunChecksAsync,
-                onFailure: (ex, attempt, delaySeconds) => _logger.LogWarning(ex, "Database not ready (attempt {Attempt}). Retrying in {Delay}s.", attempt, delaySeconds),
-                stoppingToken: stoppingToken);
+            await _retry.ExecuteAsync(
+                action: _validator.EnsureReady,
+                onRetry: (ex, attempt, delaySeconds) => _logger.LogWarning(ex, "Database not ready (attempt {Attempt}). Retrying in {Delay}s.", attempt, delaySeconds),
+                cancellationToken: stoppingToken);
             
             // Runs only if the retry call returns normally; when it throws, readiness is never
             // marked and waiters keep waiting.

@@ -87,7 +87,7 @@ public sealed class KeyHierarchyStatusCache : IKeyHierarchyStatusSource
 			_logger.LogWarning(ex, "The secrets key hierarchy could not be checked.");
 			// A failure is reported as not initialised, which callers treat like any other locked
 			// answer until the next recheck.
-			return KeyHierarchyStatus.NotInitialised();
+			return KeyHierarchyStatus.NotInitialised(1);
 		}
 	}
 }

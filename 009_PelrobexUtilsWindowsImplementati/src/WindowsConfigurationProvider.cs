@@ -5,7 +5,6 @@ using System.Linq;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml;
 using Pelrobex.Resources;
-using Pelrobex.Utils.Helpers;
 using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Services;
 

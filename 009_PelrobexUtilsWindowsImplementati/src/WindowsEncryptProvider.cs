@@ -20,7 +20,7 @@ namespace Pelrobex.Utils.Windows.Implementation
     /// Stores the RSA key pair, the auth signing and encryption certificates and the API client
     /// secrets in the single SYSOPTS row, and encrypts and decrypts text with that key pair.
     /// </summary>
-    public class WindowsEncryptProvider : IEncryptProvider
+    public class WindowsEncryptProvider : IEncryptProvider, IAuthServerCredentials
     {
         private const string CHILKAT_UNLOCK_KEY = "<CHILKAT_UNLOCK_KEY>";
         /// <summary>

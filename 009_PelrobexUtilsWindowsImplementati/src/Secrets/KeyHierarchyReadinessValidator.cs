@@ -40,7 +40,7 @@ namespace Pelrobex.Utils.Windows.Implementation.Secrets
             // passes this check unwraps the same way in service.
             return KeyHierarchyProbe.Probe(
                 _keyStore,
-                kekProviderFor: locator => SecretProtectorFactory.KekProviderFor(_certificateStore, locator));
+                kekResolver: locator => SecretProtectorFactory.KekProviderFor(_certificateStore, locator));
         }
 
         /// <summary>

@@ -36,8 +36,8 @@ namespace Pelrobex.Utils.Windows.Implementation.Secrets
             return new LocalSecretProtector(
                 new DekResolver(
                     keyStore,
-                    kekProviderFor: locator => KekProviderFor(certificateStore, locator),
-                    recoveredDekTimeToLive: DEK_CACHE_TTL));
+                    kekResolver: locator => KekProviderFor(certificateStore, locator),
+                    ttl: DEK_CACHE_TTL));
         }
 
         /// <summary>
