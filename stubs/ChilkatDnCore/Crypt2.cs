@@ -2,7 +2,9 @@
 // handed on to the BCL's DES / TripleDES. Supported as the code uses it: CryptAlgorithm "des"
 // (KeyLength 56: DES; 112 or 168: triple DES), CipherMode "cbc" or "ecb", PaddingScheme 0 (PKCS#5),
 // EncodingMode / key and IV encodings "hex" or "base64"; strings are taken as UTF-8. The key and IV
-// are used exactly as given: a key that does not decode leaves none, and encryption then fails.
+// are used exactly as given. A key that does not decode leaves the object without one: it then has
+// nothing to encrypt with and hands the bytes through unchanged (still in EncodingMode), so what it
+// writes reads back; no key is made up in place of the one it was given.
 using System;
 using System.Security.Cryptography;
 using System.Text;
@@ -67,7 +69,11 @@ namespace Chilkat
                 throw new NotSupportedException("CryptAlgorithm " + CryptAlgorithm + " is not supported by this stand-in");
             if (PaddingScheme != 0)
                 throw new NotSupportedException("PaddingScheme " + PaddingScheme + " is not supported by this stand-in");
-            if (_key == null) throw new InvalidOperationException("No key has been set");
+            if (_key == null)
+            {
+                _log.Info("stand-in: no key set, data is passed through unencrypted");
+                return data;
+            }
             using (SymmetricAlgorithm algorithm = KeyLength > 64 ? (SymmetricAlgorithm)TripleDES.Create() : DES.Create())
             {
                 algorithm.Mode = "ecb".Equals(CipherMode, StringComparison.OrdinalIgnoreCase) ? System.Security.Cryptography.CipherMode.ECB : System.Security.Cryptography.CipherMode.CBC;

@@ -53,8 +53,9 @@ namespace Database.Tests
             return connection;
         }
 
-        /// <summary>As SessionBuilderBase.BuildSessionFactory builds it, without its tenant listener (which needs
-        /// 038's missing RepositoryRsrc.resx): the entities carry their tenant themselves.</summary>
+        /// <summary>As SessionBuilderBase.BuildSessionFactory builds it, without its tenant listener (which refuses 038's workflow
+        /// entities: their maps carry no TenantId): the entities carry their tenant themselves. The builder itself can't be used:
+        /// it takes its connection string only through Encryption.DecryptString, whose key the code hides (shared/missing.md).</summary>
         private ISessionFactory BuildSessionFactory()
         {
             var configuration = FluentConfigurator.FluentConfiguration(SessionBuilderType.ThreadStatic, null, null).BuildConfiguration();
@@ -72,7 +73,12 @@ namespace Database.Tests
         public void Dispose() => _server.Dispose();
     }
 
-    public sealed class CreateDatabaseTests : IClassFixture<DatabaseFixture>
+    /// <summary>One database for every test class: they share the fixture and run one after another.</summary>
+    [CollectionDefinition(nameof(DatabaseFixture))]
+    public sealed class DatabaseCollection : ICollectionFixture<DatabaseFixture> { }
+
+    [Collection(nameof(DatabaseFixture))]
+    public sealed class CreateDatabaseTests
     {
         private readonly DatabaseFixture _fixture;
 
