@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components;
 
 namespace Pelrobex.IManWebUI.Blazor
 {
-    public class App : ComponentBase
+    public partial class App : ComponentBase
     {
         /// <summary>
         /// Null until assigned; only this class and subclasses can reach it.

@@ -19,36 +19,36 @@ public class AuthenticatorService : IAuthenticatorService
     }
     private readonly HttpClient httpClient;
 
-    public async Task<bool> IsEnabledAsync()
+    public async Task<bool> CheckIsAuthenticatorEnabledAsync()
     {
         // GetFromJsonAsync throws HttpRequestException on a non-success status, so failures here
         // surface as exceptions.
         return await httpClient.GetFromJsonAsync<bool>("manage/authenticator/isenabled");
     }
 
-    public async Task<EnableAuthenticatorModel> GetSharedKeyAndQrCodeUriAsync()
+    public async Task<EnableAuthenticatorModel> GetAuthenticatorSetupConfigurationAsync()
     {
         return await httpClient.GetFromJsonAsync<EnableAuthenticatorModel>("manage/authenticator");
     }
 
-    public async Task<OperationResult> EnableAsync(string code)
+    public async Task<OperationResult> EnableAuthenticatorAsync(string code)
     {
         // The code goes out as a JSON string literal, not a form field; every status is passed to
         // OperationResult instead of throwing.
         return await OperationResult.FromResponseAsync(await httpClient.PostAsJsonAsync("manage/authenticator/enable", code));
     }
 
-    public async Task<OperationResult> DisableAsync(string code)
+    public async Task<OperationResult> DisableAuthenticatorAsync(string code)
     {
         return await OperationResult.FromResponseAsync(await httpClient.PostAsJsonAsync("manage/authenticator/disable", code));
     }
 
-    public async Task<OperationResult> ResetAsync(string code)
+    public async Task<OperationResult> ResetAuthenticatorAsync(string code)
     {
         return await OperationResult.FromResponseAsync(await httpClient.PostAsJsonAsync("manage/authenticator/reset", code));
     }
 
-    public async Task<string[]> GetRecoveryCodesAsync()
+    public async Task<string[]> GenerateRecoveryCodesAsync()
     {
         // A JSON null body yields null here, not an empty array.
         return await httpClient.GetFromJsonAsync<string[]>("manage/authenticator/recoverycodes");

@@ -10,13 +10,18 @@ namespace Pelrobex.IManWebUI.Blazor.Services
 	{
 		private readonly System.Net.Http.HttpClient httpClient;
 
-		public async Task<IEnumerable<UserLoginInfo>> GetExternalLogins ()
+		public ExternalLoginsService (System.Net.Http.HttpClient httpClient)
+		{
+			this.httpClient = httpClient;
+		}
+
+		public async Task<IEnumerable<UserLoginInfo>> GetExternalLoginsAsync ()
 		{
 			// Nothing is caught here, so an error status reaches the caller.
 			return await httpClient.GetFromJsonAsync<IEnumerable<UserLoginInfo>>("api/externallogins");
 		}
 
-		public async Task<OperationResult> RemoveLogin (UserLoginInfo userLoginInfo)
+		public async Task<OperationResult> RemoveExternalLoginAsync (UserLoginInfo userLoginInfo)
 		{
 			// DeleteAsync does not throw on an error status; the response is passed on whole.
 			var response = await httpClient.DeleteAsync($"api/externallogins/{userLoginInfo.LoginProvider}/{userLoginInfo.ProviderKey}");

@@ -15,6 +15,11 @@ namespace Pelrobex.IManWebUI.Blazor.Services
     {
         private readonly HttpClient httpClient;
 
+        public UsersService(HttpClient httpClient)
+        {
+            this.httpClient = httpClient;
+        }
+
         public async Task<PagedList<UserDetailsViewModel>> GetUsers(GetUsersRequest request)
         {
             var queryParameters = new Dictionary<string, string>

@@ -11,7 +11,6 @@ using Pelrobex.Data.Model.Integration;
 using Pelrobex.Data.Model.Lookups;
 using Pelrobex.IManWebUI.Blazor.Data;
 using Pelrobex.IManWebUI.Blazor.Model;
-using Pelrobex.IManWebUI.Blazor.Pages.Setup.Model;
 using Pelrobex.Resources;
 using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.DropDowns;

@@ -33,7 +33,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
-using BoundComponent = FluxorComponents.FluxorBlazorComponent<Pelrobex.IManWebUI.Blazor.Stores.ConnectorVersionState>;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 {

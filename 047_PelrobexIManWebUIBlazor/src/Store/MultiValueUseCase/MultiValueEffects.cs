@@ -16,7 +16,7 @@ namespace Pelrobex.IManWebUI.Blazor.Store.MultiValueUseCase
         private readonly IState<MultiValueState> _state;
 
         [EffectMethod]
-        public async Task HandleFetchMultiKeysAction(FetchMultiKeysAction action, IDispatcher dispatcher)
+        public async Task HandleFetchMultiKeysAction(FetchMultiValuesAction action, IDispatcher dispatcher)
         {
             // Check if data is already loaded to avoid unnecessary API calls
             if (_state.Value.MultiKeys.Any())

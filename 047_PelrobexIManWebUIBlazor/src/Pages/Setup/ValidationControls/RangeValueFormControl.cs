@@ -9,7 +9,6 @@ using Microsoft.AspNetCore.Components;
 
 using Newtonsoft.Json;
 
-using Pelrobex.IManWebUI.Blazor.Fluxor.Store.JsonInputUsageIndexState;
 using Pelrobex.IManWebUI.Blazor.Model;
 using Pelrobex.IManWebUI.Blazor.Store;
 using Pelrobex.IManWebUI.Blazor.Store.KeyLookupsState;
