@@ -6,6 +6,12 @@ using System.Runtime.Serialization;
 
 namespace Syncfusion.Windows.Forms.Grid
 {
+    /// <summary>Names of the cell types a style's CellType takes; the grid picks a cell's editor by them.</summary>
+    public static class GridCellTypeName
+    {
+        public const string ComboBox = "ComboBox";
+    }
+
     /// <summary>The bounds a preferred-size query measures against.</summary>
     public enum GridQueryBounds { Width, Height }
 

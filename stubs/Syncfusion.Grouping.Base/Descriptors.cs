@@ -75,6 +75,14 @@ namespace Syncfusion.Grouping
         public RecordFilterDescriptorCollection RecordFilters { get; }
         public RelationDescriptorCollection Relations { get; }
 
+        public bool AllowEdit { get; set; } = true;
+        public bool AllowNew { get; set; } = true;
+        public bool AllowRemove { get; set; } = true;
+
+        /// <summary>Names of fields the items lack; their values come from the QueryValue event.</summary>
+        public UnboundFieldCollection UnboundFields => unboundFields ?? (unboundFields = new UnboundFieldCollection(this));
+        private UnboundFieldCollection unboundFields;
+
         /// <summary>The properties of the bound items, read from the source list on first use.</summary>
         public FieldDescriptorCollection Fields
         {
@@ -88,6 +96,8 @@ namespace Syncfusion.Grouping
                         var fd = new FieldDescriptor(pd.Name, pd.Name, pd.IsReadOnly, pd);
                         fields.Add(fd);
                     }
+                    foreach (string name in UnboundFields)
+                        fields.Add(new FieldDescriptor(name, name, true, null) { IsUnbound = true });
                 }
                 return fields;
             }
@@ -107,7 +117,7 @@ namespace Syncfusion.Grouping
             return list.Count > 0 && list[0] != null ? TypeDescriptor.GetProperties(list[0]) : PropertyDescriptorCollection.Empty;
         }
 
-        private static Type GetItemType(IList list)
+        internal static Type GetItemType(IList list)
         {
             foreach (Type i in list.GetType().GetInterfaces())
                 if (i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>))
@@ -123,7 +133,9 @@ namespace Syncfusion.Grouping
         public event GroupEventHandler GroupExpanding;
         public event RecordEventHandler RecordCollapsed;
         public event RecordEventHandler RecordExpanded;
+        public event RecordEventHandler RecordDeleting;
         public event RecordEventHandler RecordDeleted;
+        public event FieldValueEventHandler QueryValue;
         public event RecordValueChangedEventHandler RecordValueChanged;
         public event TableListChangedEventHandler SourceListListChanged;
         public event RecordChangedEventHandler SourceListRecordChanged;
@@ -138,7 +150,17 @@ namespace Syncfusion.Grouping
         internal void RaiseGroupRemoving(GroupEventArgs e) => GroupRemoving?.Invoke(this, e);
         internal void RaiseRecordExpanded(RecordEventArgs e) => RecordExpanded?.Invoke(this, e);
         internal void RaiseRecordCollapsed(RecordEventArgs e) => RecordCollapsed?.Invoke(this, e);
+        internal void RaiseRecordDeleting(RecordEventArgs e) => RecordDeleting?.Invoke(this, e);
         internal void RaiseRecordDeleted(RecordEventArgs e) => RecordDeleted?.Invoke(this, e);
+
+        /// <summary>Asks the QueryValue handlers for an unbound field's value.</summary>
+        protected internal virtual void OnQueryValue(FieldValueEventArgs e) => QueryValue?.Invoke(this, e);
+
+        internal void OnUnboundFieldsChanged()
+        {
+            fields = null;
+            OnItemPropertiesChanged();
+        }
         internal void RaiseRecordValueChanged(RecordValueChangedEventArgs e) => RecordValueChanged?.Invoke(this, e);
         internal void RaiseSourceListListChanged(TableListChangedEventArgs e) => SourceListListChanged?.Invoke(this, e);
         internal void RaiseSourceListRecordChanged(RecordChangedEventArgs e) => SourceListRecordChanged?.Invoke(this, e);
@@ -205,6 +227,8 @@ namespace Syncfusion.Grouping
         public string Name { get; set; }
         public string MappingName { get; set; }
         public bool ReadOnly { get; set; }
+        /// <summary>True for a field of UnboundFields: records ask QueryValue for its value.</summary>
+        public bool IsUnbound { get; internal set; }
         public FieldDescriptorCollection Collection { get; internal set; }
         public Type FieldPropertyType => propertyDescriptor?.PropertyType ?? typeof(object);
 
@@ -267,6 +291,26 @@ namespace Syncfusion.Grouping
         public int IndexOf(string name) => items.FindIndex(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
         public bool Contains(string name) => IndexOf(name) >= 0;
         public IEnumerator GetEnumerator() => items.GetEnumerator();
+    }
+
+    public class UnboundFieldCollection : IEnumerable
+    {
+        private readonly List<string> names = new List<string>();
+        private readonly TableDescriptor owner;
+
+        internal UnboundFieldCollection(TableDescriptor owner) { this.owner = owner; }
+
+        public int Count => names.Count;
+
+        public void Add(string name)
+        {
+            if (names.Contains(name))
+                return;
+            names.Add(name);
+            owner.OnUnboundFieldsChanged();
+        }
+
+        public IEnumerator GetEnumerator() => names.GetEnumerator();
     }
 
     /// <summary>A field by which records are sorted or grouped, and the direction.</summary>

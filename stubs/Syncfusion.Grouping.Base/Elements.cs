@@ -92,7 +92,7 @@ namespace Syncfusion.Grouping
         public int GetRowIndex() => ParentChildTable?.DisplayElements.IndexOf(this) ?? -1;
 
         public bool IsCaption() => Kind == DisplayElementKind.Caption;
-        public bool IsRecord() => Kind == DisplayElementKind.Record;
+        public bool IsRecord() => Kind == DisplayElementKind.Record || Kind == DisplayElementKind.AddNewRecord;
         public bool IsColumnHeader() => Kind == DisplayElementKind.ColumnHeader;
         public bool IsFilterBar() => Kind == DisplayElementKind.FilterBar;
 

@@ -46,7 +46,16 @@ namespace Syncfusion.Grouping
     public enum CurrentRecordAction
     {
         None, AboutToChangePos, ChangedPos, BeginEdit, BeginEditCalled, EndEdit, EndEditCalled, CancelEdit, CancelNew,
-        EnterRecordCalled, LeaveRecordCalled, UpdatingSourceList, UpdatedSourceList, ConcurrencyViolation
+        EnterRecordCalled, LeaveRecordCalled, UpdatingSourceList, UpdatedSourceList, ConcurrencyViolation,
+
+        // Other names the site's pages give these steps. An edit or add begins:
+        StartEdit = BeginEdit, Edit = BeginEdit, Add = BeginEdit, BeginAddNew = BeginEdit, RedirectToEditing = BeginEdit,
+        // the record is about to be written (cancelling keeps the form open and writes nothing):
+        Commit = EndEdit, CommitChanges = EndEdit, RecordValidated = EndEdit, Save = EndEdit, Saved = EndEdit,
+        SaveRecord = EndEdit, SaveCurrent = EndEdit, SaveCurrentRecord = EndEdit, CellEdit = EndEdit,
+        SetCurrentCellInDataRecord = EndEdit, MoveFormEditToObscuredRecord = EndEdit,
+        // the edit is dropped:
+        DiscardChanges = CancelEdit
     }
 
     public enum RecordChangedType { Add, Edit, Delete }
@@ -141,15 +150,18 @@ namespace Syncfusion.Grouping
         public bool Cancel { get; set; }
     }
 
+    /// <summary>Asks for (or hands on) the value of an unbound field of one record.</summary>
     public class FieldValueEventArgs : EventArgs
     {
-        public FieldValueEventArgs(object field, object value)
+        public FieldValueEventArgs(Record record, FieldDescriptor field, object value)
         {
+            Record = record;
             Field = field;
             Value = value;
         }
 
-        public object Field { get; }
+        public Record Record { get; }
+        public FieldDescriptor Field { get; }
         public object Value { get; set; }
     }
 
@@ -174,7 +186,10 @@ namespace Syncfusion.Grouping
     public class ExceptionRaisedEventArgs : EventArgs
     {
         public ExceptionRaisedEventArgs(Exception exception) { Exception = exception; }
+        public ExceptionRaisedEventArgs(Table table, Exception exception) : this(exception) { Table = table; }
         public Exception Exception { get; }
+        /// <summary>The table whose data source raised the exception.</summary>
+        public Table Table { get; }
         public bool Handled { get; set; }
         public bool Cancel { get; set; }
     }
@@ -194,6 +209,8 @@ namespace Syncfusion.Grouping
         public Element Element { get; }
         public Record Record => Element as Record ?? Element?.GetRecord();
         public bool Cancelable { get; }
+        /// <summary>True unless a handler cancelled the step.</summary>
+        public bool Success => !Cancel;
     }
 
     public class QueryRecordMeetsFilterCriteriaEventArgs : EventArgs

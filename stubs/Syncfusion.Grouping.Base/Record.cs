@@ -8,7 +8,7 @@ namespace Syncfusion.Grouping
     public class Record : Element
     {
         private static int nextId;
-        private readonly object data;
+        private object data;
         private Dictionary<int, object> oldValues;
         private bool isExpanded;
 
@@ -20,7 +20,10 @@ namespace Syncfusion.Grouping
             Id = ++nextId;
         }
 
-        public override DisplayElementKind Kind => DisplayElementKind.Record;
+        public override DisplayElementKind Kind => IsAddNew ? DisplayElementKind.AddNewRecord : DisplayElementKind.Record;
+
+        /// <summary>True for the table's add-new record until its item is added to the source.</summary>
+        public bool IsAddNew { get; internal set; }
 
         public int Id { get; }
 
@@ -29,16 +32,26 @@ namespace Syncfusion.Grouping
         /// <summary>The bound item.</summary>
         public object GetData() => data;
 
+        internal void SetData(object item) => data = item;
+
         /// <summary>The item's index in the source list.</summary>
         public int GetSourceIndex() => SourceIndex;
 
         public object GetValue(string fieldName)
         {
             FieldDescriptor fd = ParentTableDescriptor?.Fields[fieldName];
-            return fd != null ? fd.GetValue(data) : new FieldDescriptor(fieldName, fieldName, false, null).GetValue(data);
+            return fd != null ? GetValue(fd) : new FieldDescriptor(fieldName, fieldName, false, null).GetValue(data);
         }
 
-        public object GetValue(FieldDescriptor field) => field.GetValue(data);
+        /// <summary>The field's value; an unbound field's value is asked of the descriptor's QueryValue handlers.</summary>
+        public object GetValue(FieldDescriptor field)
+        {
+            if (!field.IsUnbound || ParentTableDescriptor == null)
+                return field.GetValue(data);
+            var e = new FieldValueEventArgs(this, field, null);
+            ParentTableDescriptor.OnQueryValue(e);
+            return e.Value;
+        }
 
         public object GetValue(SortColumnDescriptor column) => GetValue(column.Name);
 
@@ -102,6 +115,9 @@ namespace Syncfusion.Grouping
             else
                 ParentTable.SelectedRecords.Remove(this);
         }
+
+        /// <summary>Makes this record the table's current record.</summary>
+        public void SetCurrent() => ParentTable.CurrentRecordManager.MoveTo(this);
 
         public bool BeginEdit()
         {

@@ -17,6 +17,7 @@ namespace Syncfusion.Grouping
         private bool building;
         private ChildTable topLevelGroup;
         private Element currentElement;
+        private Record addNewRecord;
         private readonly RecordsInTableCollection records = new RecordsInTableCollection();
         private readonly RecordsInTableCollection filteredRecords = new RecordsInTableCollection();
         private readonly RecordsInTableCollection unsortedRecords = new RecordsInTableCollection();
@@ -106,6 +107,45 @@ namespace Syncfusion.Grouping
 
         public Record CurrentRecord => currentElement?.GetRecord();
 
+        /// <summary>The record through which a new item is added: its BeginEdit makes the item, its EndEdit adds it to the source.</summary>
+        public Record AddNewRecord
+        {
+            get
+            {
+                if (addNewRecord == null)
+                {
+                    addNewRecord = Engine.CreateRecord(this, null, -1);
+                    addNewRecord.IsAddNew = true;
+                }
+                return addNewRecord;
+            }
+        }
+
+        /// <summary>A new item for the source list, not yet part of it (a DataView's pending row).</summary>
+        internal object CreateNewItem()
+        {
+            IList list = SourceList;
+            if (list is DataView view)
+                return view.AddNew();
+            Type itemType = list == null ? null : TableDescriptor.GetItemType(list) ?? (list.Count > 0 ? list[0]?.GetType() : null);
+            return itemType != null && itemType != typeof(object) ? Activator.CreateInstance(itemType) : null;
+        }
+
+        /// <summary>Adds the add-new record's item to the source, through the update helper when it can save it.</summary>
+        internal void AddToSource(Record record)
+        {
+            object item = record.GetData();
+            IRecordUpdateHelper helper = CurrentRecordManager.UpdateHelper;
+            if (helper != null && helper.CanSaveRecord(item))
+                helper.AddRecord(item, this);
+            else if (item is DataRowView drv)
+                drv.EndEdit();
+            else if (item != null)
+                SourceList.Add(item);
+            record.IsAddNew = false;
+            addNewRecord = null;
+        }
+
         public bool IsEditing => CurrentRecordManager.IsEditing;
 
         public void MarkDirty()
@@ -143,7 +183,9 @@ namespace Syncfusion.Grouping
         private void Build()
         {
             RememberExpandedGroups();
-            object currentItem = CurrentRecord?.GetData();
+            bool addNewCurrent = addNewRecord != null && currentElement == addNewRecord;
+            object currentItem = addNewCurrent ? null : CurrentRecord?.GetData();
+            object pendingItem = addNewRecord?.GetData();
             records.Clear();
             filteredRecords.Clear();
             unsortedRecords.Clear();
@@ -152,7 +194,8 @@ namespace Syncfusion.Grouping
             if (list != null)
             {
                 for (int i = 0; i < list.Count; i++)
-                    unsortedRecords.Add(Engine.CreateRecord(this, list[i], i));
+                    if (pendingItem == null || !Equals(list[i], pendingItem))
+                        unsortedRecords.Add(Engine.CreateRecord(this, list[i], i));
             }
 
             var sorted = new List<Record>();
@@ -173,7 +216,7 @@ namespace Syncfusion.Grouping
             topLevelGroup.CategoryKeys = new object[0];
             FillGroup(topLevelGroup, sorted, 0);
 
-            currentElement = null;
+            currentElement = addNewCurrent ? addNewRecord : null;
             if (currentItem != null)
                 foreach (Record r in records)
                     if (Equals(r.GetData(), currentItem))
@@ -355,9 +398,13 @@ namespace Syncfusion.Grouping
             Engine.EventsTarget?.OnSourceListListChangedCompleted(args);
         }
 
-        internal void DeleteRecord(Record record)
+        /// <summary>Deletes the record from the source, through the update helper when one is set.</summary>
+        public void DeleteRecord(Record record)
         {
             var e = new RecordEventArgs(record);
+            TableDescriptor.RaiseRecordDeleting(e);
+            if (e.Cancel)
+                return;
             Engine.EventsTarget?.OnRecordDeleting(e);
             if (e.Cancel)
                 return;
@@ -529,13 +576,20 @@ namespace Syncfusion.Grouping
                 table.RaiseCurrentRecordContextChange(e);
                 if (e.Cancel)
                     return false;
+                Record r = table.CurrentRecord;
+                if (r.IsAddNew && r.GetData() == null)
+                    r.SetData(table.CreateNewItem());
                 IsEditing = true;
                 table.RaiseCurrentRecordContextChange(new CurrentRecordContextChangeEventArgs(CurrentRecordAction.BeginEditCalled, table, table.CurrentElement, false));
             }
             return true;
         }
 
-        /// <summary>Ends the edit; the update helper saves the record when it can.</summary>
+        /// <summary>
+        /// Ends the edit; the update helper saves the record when it can, and an add-new record's item is added
+        /// to the source. An exception of the data source goes to the table's events target: if that cancels it,
+        /// the edit stays open.
+        /// </summary>
         public bool EndEdit()
         {
             if (!IsEditing)
@@ -545,10 +599,22 @@ namespace Syncfusion.Grouping
             table.RaiseCurrentRecordContextChange(e);
             if (e.Cancel)
                 return false;
-            if (r != null && UpdateHelper != null && UpdateHelper.CanSaveRecord(r.GetData()))
+            try
             {
-                table.RaiseCurrentRecordContextChange(new CurrentRecordContextChangeEventArgs(CurrentRecordAction.UpdatingSourceList, table, r, false));
-                UpdateHelper.SaveRecord(r.GetData(), table);
+                if (r != null && r.IsAddNew)
+                    table.AddToSource(r);
+                else if (r != null && UpdateHelper != null && UpdateHelper.CanSaveRecord(r.GetData()))
+                {
+                    table.RaiseCurrentRecordContextChange(new CurrentRecordContextChangeEventArgs(CurrentRecordAction.UpdatingSourceList, table, r, false));
+                    UpdateHelper.SaveRecord(r.GetData(), table);
+                }
+            }
+            catch (Exception ex) when (table.Engine.EventsTarget != null)
+            {
+                var raised = new ExceptionRaisedEventArgs(table, ex);
+                table.Engine.EventsTarget.OnExceptionRaised(raised);
+                if (raised.Cancel)
+                    return false;
             }
             r?.AcceptChanges();
             IsEditing = false;
@@ -564,7 +630,12 @@ namespace Syncfusion.Grouping
                 return;
             Record r = table.CurrentRecord;
             FieldDescriptorCollection fields = table.TableDescriptor.Fields;
-            if (r != null)
+            if (r != null && r.IsAddNew)
+            {
+                (r.GetData() as DataRowView)?.CancelEdit();
+                r.SetData(null);
+            }
+            else if (r != null)
             {
                 for (int i = 0; i < fields.Count; i++)
                     if (!fields[i].ReadOnly && !Equals(r.GetOldValue(i), fields[i].GetValue(r.GetData())))

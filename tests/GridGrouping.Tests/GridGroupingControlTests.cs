@@ -89,6 +89,30 @@ namespace GridGrouping.Tests
         }
 
         [Fact]
+        public void AddNewRecordEditedAndEndedJoinsTheTable()
+        {
+            var orders = new System.Data.DataTable();
+            orders.Columns.Add("Region");
+            orders.Columns.Add("Customer");
+            orders.Rows.Add("West", "Wilson");
+            var grid = new GridGroupingControl { ID = "Orders" };
+            new Page().Controls.Add(grid);
+            grid.DataSource = orders;
+            grid.DataBind();
+            // As the site's field grids do: the page keeps the rows itself, so the data source insert is skipped.
+            grid.DataSourceControlRowAdding += (s, e) => { e.Cancel = true; e.Handled = true; };
+
+            var added = grid.Table.AddNewRecord;
+            added.BeginEdit();
+            added.SetValue("Region", "North");
+            added.SetValue("Customer", "Nolan");
+            grid.Table.EndEdit();
+
+            Assert.Equal(new[] { "Wilson", "Nolan" }, orders.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Customer"]).ToArray());
+            Assert.Equal(new[] { "Wilson", "Nolan" }, RenderedRows(grid));
+        }
+
+        [Fact]
         public void PagingRendersOnlyTheCurrentPage()
         {
             GridGroupingControl grid = BoundGrid(Orders());

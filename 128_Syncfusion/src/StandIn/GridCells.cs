@@ -85,6 +85,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public GridCell(GridGroupingControl grid, GridTableCellStyleInfo style, Element rowElement, GridColumnDescriptor column,
             GridRangeInfo cellRange, GridRow row, GridTable table, ITemplate template, string cellName)
             : base(grid, style, rowElement, column, cellRange, row, table, template, cellName) { }
+
+        /// <summary>The cell's style: its value, text and cell type.</summary>
+        public GridTableCellStyleInfo StyleInfo => CellStyle;
     }
 
     /// <summary>A cell whose content comes from a template, bound to the row's record.</summary>
@@ -134,6 +137,15 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         public Record Record { get; }
         public object DataItem => Record;
+
+        /// <summary>The record the form shows.</summary>
+        public GridRecord CurrentRecord => Record as GridRecord;
+
+        /// <summary>The record the form edits, when it is one of the table's records (null while a record is added).</summary>
+        public GridRecord CurrentEditRecord => Record != null && !Record.IsAddNew ? CurrentRecord : null;
+
+        /// <summary>The record the form adds, while a new record is added (else null).</summary>
+        public GridRecord CurrentAddNewRecord => Record != null && Record.IsAddNew ? CurrentRecord : null;
         int IDataItemContainer.DataItemIndex => Record?.GetSourceIndex() ?? -1;
         int IDataItemContainer.DisplayIndex => Record?.GetRowIndex() ?? -1;
     }

@@ -23,7 +23,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             ColumnSets = new GridColumnSetDescriptorCollection();
             SummaryRows = new GridSummaryRowDescriptorCollection();
             GridRelations = new GridRelationDescriptorCollection();
-            EditFormSettings = new GridEditFormSettings();
+            editFormSettings = new EditFormSettings();
             StackedHeaderRows = new List<GridStackedHeaderDescriptor>();
             ItemPropertiesChanged += (s, e) => { if (columns != null && columns.IsDefault) columns = null; visibleColumns = null; };
         }
@@ -65,7 +65,14 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public GridSummaryRowDescriptorCollection SummaryRows { get; }
         public GridRelationDescriptorCollection GridRelations { get; }
         public GridRelationDescriptor ParentRelation { get; set; }
-        public GridEditFormSettings EditFormSettings { get; }
+        /// <summary>How records are edited (FormEditMode) and how the built-in edit form is laid out.</summary>
+        [PersistenceMode(PersistenceMode.InnerProperty)]
+        public EditFormSettings EditFormSettings
+        {
+            get => editFormSettings;
+            set => editFormSettings = value ?? new EditFormSettings();
+        }
+        private EditFormSettings editFormSettings;
         public List<GridStackedHeaderDescriptor> StackedHeaderRows { get; }
 
         public GridLocalizationStrings Localization
@@ -84,9 +91,6 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public GridGroupOptionsStyleInfo ChildGroupOptions => Engine.ChildGroupOptions;
         public GridGroupOptionsStyleInfo NestedTableGroupOptions => Engine.NestedTableGroupOptions;
 
-        public bool AllowEdit { get; set; } = true;
-        public bool AllowNew { get; set; } = true;
-        public bool AllowRemove { get; set; } = true;
         public bool AllowFilter { get; set; }
         public bool AllowColumnResize { get; set; }
         public int RowsPerRecord => 1;
@@ -101,7 +105,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public ITemplate ItemTemplate { get; set; }
         public ITemplate FormModeTemplate { get; set; }
         public ITemplate InlineFormModeTemplate { get; set; }
-        public TableEditMode FormEditMode { get; set; }
+        /// <summary>The edit mode of EditFormSettings; setting either sets both.</summary>
+        public TableEditMode FormEditMode
+        {
+            get => EditFormSettings.FormEditMode;
+            set => EditFormSettings.FormEditMode = value;
+        }
 
         /// <summary>The descriptor of the table this one is nested in through a relation; null at the top.</summary>
         public GridTableDescriptor ParentTableDescriptor => ParentRelation?.ParentTableDescriptor;
@@ -143,6 +152,13 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             visibleColumns = null;
         }
 
+        /// <summary>An unbound field's value is also asked of the grid's QueryValue handlers.</summary>
+        protected override void OnQueryValue(FieldValueEventArgs e)
+        {
+            base.OnQueryValue(e);
+            Engine.ParentControl?.RaiseQueryValue(e);
+        }
+
         GridTableCellAppearance IGridTableCellAppearanceSource.GetAppearance() => Appearance;
         bool IGridTableCellAppearanceSource.ShouldSerializeAppearance() => appearance != null && appearance.IsModified;
         GridTableCellAppearance IGridTableCellAppearanceSource.GetBaseAppearance() => null;
@@ -151,8 +167,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         void IGridTableCellAppearanceSource.RaiseAppearanceChanging(GridTableCellStyleInfoChangedEventArgs e) { }
     }
 
-    public class GridEditFormSettings
+    public class EditFormSettings
     {
+        public TableEditMode FormEditMode { get; set; }
         public int ColumnNumber { get; set; } = 1;
         public string CaptionDataField { get; set; } = string.Empty;
         public string CaptionFormatString { get; set; } = "{0}";
@@ -294,6 +311,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
     public class GridVisibleColumnDescriptor : DescriptorBase
     {
+        public GridVisibleColumnDescriptor() { }
         public GridVisibleColumnDescriptor(string name) { Name = name; }
         public string Name { get; set; }
         public override string GetName() => Name;

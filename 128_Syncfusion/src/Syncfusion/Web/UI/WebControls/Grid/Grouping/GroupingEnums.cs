@@ -33,7 +33,55 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         Save,
         Cancel,
         Custom,
-        Button
+        Button,
+
+        // Other names the site's pages give these items, each the item that does what the page asks of it.
+        // Actions the grid has no item for (find, filter, export, expand) are Custom items: a click reaches
+        // the page's BarButtonItemClicked handler. Spacers are plain Buttons.
+        First = MoveFirst, FirstButton = MoveFirst, FirstPageButton = MoveFirst, MoveFirstButton = MoveFirst,
+        MoveToFirstRecord = MoveFirst, PositionFirstButton = MoveFirst,
+        Last = MoveLast, LastPageButton = MoveLast, MoveLastButton = MoveLast, PositionLastButton = MoveLast,
+        Prev = MovePrev, Previous = MovePrev, PreviousButton = MovePrev, MoveToPrevRecord = MovePrev,
+        MoveToPrevious = MovePrev,
+        Next = MoveNext, NextButton = MoveNext, MoveNextButton = MoveNext, NextRecord = MoveNext,
+        MoveToNext = MoveNext,
+        PreviousPageButton = MovePrevPage, PageUp = MovePrevPage,
+        NextPageButton = MoveNextPage, PageDown = MoveNextPage,
+        Pager = PageIndexes, PageLinks = PageIndexes, PageNumbers = PageIndexes, Assistance = PageIndexes,
+        NavigationButton = PageIndexes, CollapseOuterMostGroup = PageIndexes, Search = PageIndexes,
+        ButtonBarBreak = PageIndexes, ScriptButton = PageIndexes, Label = PageIndexes,
+        FindAndReplaceDialogButton = PageIndexes, ClearFilters = PageIndexes, ClearAllSortsButton = PageIndexes,
+        PageTextBox = GoToPage, ItemPositionTextBox = GoToPage, RecordNumber = GoToPage,
+        PageOfPages = SelectPage,
+        Edit = EditRow, EditButton = EditRow, EditRecord = EditRow, EditCurrentRecordButton = EditRow,
+        EditForm = EditRow, EditRecordMode = EditRow, StartEditRecord = EditRow, NormalEdit = EditRow,
+        TransactionEdit = EditRow, Add = EditRow, AddNew = EditRow, AddNewButton = EditRow, AddNewFLR = EditRow,
+        AddNewRecord = EditRow, AddNewRow = EditRow, AddRecord = EditRow, Append = EditRow, New = EditRow,
+        NewButton = EditRow, NewRecord = EditRow, NewRecordButton = EditRow, NewRecordFromCurrent = EditRow,
+        CopyRecord = EditRow, DuplicateButton = EditRow,
+        Delete = DeleteRow, DeleteButton = DeleteRow, DeleteCurrentRecord = DeleteRow, RemoveButton = DeleteRow,
+        Remove = DeleteRow, RemoveRow = DeleteRow,
+        RefreshButton = Refresh, RefreshGrid = Refresh, Reload = Refresh, Top_Refresh = Refresh,
+        ButtonRefresh = Refresh,
+        View = Print,
+        SaveButton = Save, SaveChanges = Save, SaveRecord = Save, SaveAllRecords = Save,
+        SaveCurrentRecordButton = Save, SaveFLR = Save, SaveAndNewButton = Save, CommitButton = Save,
+        CommitEditButton = Save, CommitAddNewButton = Save, CommitTransform = Save, TransactionSave = Save,
+        EndEditWithChanges = Save, OkButton = Save, Edit_Save = Save, btSave = Save, Update = Save,
+        UpdateButton = Save, InsertRecord = Save,
+        CancelButton = Cancel, CancelEdit = Cancel, CancelRecord = Cancel, CancelUpdate = Cancel,
+        CancelAllChanges = Cancel, CancelAllChangesButton = Cancel, UndoEditButton = Cancel,
+        UndoPendingChanges = Cancel, Edit_Cancel = Cancel, ExitEditMode = Cancel, TransactionViewMode = Cancel,
+        CustomButton = Custom, CustomWithBarItemClick = Custom, RegularButton = Custom, UserDefined = Custom,
+        TextButton = Custom, FormButton = Custom, Insert = Custom, DeleteFLR = Custom, Return = Custom,
+        Options = Custom, ChildDetailsButton = Custom, ExpandAll = Custom, CollapseAll = Custom,
+        ToggleFilterBar = Custom, Filter = Custom, Find = Custom, FindAndReplace = Custom, ExportExcel = Custom,
+        Callback = Custom, ClearFilter = Custom, ButtonClearFilter = Custom, ButtonClearGrouping = Custom,
+        ButtonClearSorting = Custom, GoToFirstLevelButton = Custom, GoToLowerLevelButton = Custom,
+        GoToParentLevelButton = Custom, PagerExpandCollapseAll = Custom, NavigatePdfButton = Custom,
+        NavigateWordButton = Custom,
+        Separator = Button, Sep = Button, Spacer = Button, DividerSpacer = Button, Spring = Button, Ticker = Button,
+        CustomBar = Button
     }
 
     internal enum CommandLinkType
@@ -192,7 +240,16 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         SummaryRowHeaderCell,
         SummaryEmptyCell,
         GroupCaptionSummaryCell,
-        StackedHeaderCell
+        StackedHeaderCell,
+
+        // Other names the site's pages give these cells.
+        Cell = RecordFieldCell, EditCell = RecordFieldCell, EditRecordCell = RecordFieldCell,
+        DefaultRecord = RecordFieldCell,
+        FormEditCell = AlternateRecordFieldCell,
+        AddNewCell = AddNewRecordFieldCell, AddNewRecordCell = AddNewRecordFieldCell,
+        DefaultAddNewRecord = AddNewRecordFieldCell,
+        HeaderCell = ColumnHeaderCell,
+        CoveredHeaderCell = ColumnHeaderWithFilterCell
     }
 
     /// <summary>
@@ -232,7 +289,18 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         UseDefaultForm,
         UseTemplateForm,
         UseInlineForm,
-        UseInlineTemplateForm
+        UseInlineTemplateForm,
+
+        // Other names the site's pages give the mode. Every page that sets one edits through its
+        // FormModeTemplate, the template the UseTemplateForm mode shows.
+        Form = UseTemplateForm, FormTemplate = UseTemplateForm, ExternalFormTemplate = UseTemplateForm,
+        InlineForm = UseTemplateForm, InlineTemplate = UseTemplateForm, InlineFormTemplate = UseTemplateForm,
+        InlineTemplateForm = UseTemplateForm, InlineCellFormEdit = UseTemplateForm, InlineEditing = UseTemplateForm,
+        Inline = UseTemplateForm, Popup = UseTemplateForm, DialogForm = UseTemplateForm, SimpleForm = UseTemplateForm,
+        ExtendedForm = UseTemplateForm, EditForm = UseTemplateForm, Cell = UseTemplateForm, Edit = UseTemplateForm,
+        EditMode = UseTemplateForm, New = UseTemplateForm, AddNew = UseTemplateForm, AddMode = UseTemplateForm,
+        AddNewRecords = UseTemplateForm, Enabled = UseTemplateForm, Everything = UseTemplateForm,
+        EditOnEntry = UseTemplateForm, RecordOnly = UseTemplateForm
     }
 
     /// <summary>

@@ -119,6 +119,13 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
         /// <summary>
         /// No Caching
         /// </summary>
-        None
+        None,
+
+        // Other names the site's pages give these modes.
+        Disable = None, NoCache = None, NoCaching = None, NonCacheable = None, Default = None, OnDemand = None,
+        Connection = None,
+        Enable = ViewState, EnableCaching = ViewState, Rows = ViewState, AllData = ViewState, DataSource = ViewState,
+        DataSourceViewCache = ViewState,
+        ViewsInMemory = Session, AbsoluteExpiration = Session
     }
 }
