@@ -362,5 +362,104 @@ namespace Pelrobex.Connectors {
                 return ResourceManager.GetString("TFM_WRITE_META_LOADER_NOT_SUPPORTED", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connector {0} is not loaded, so its licence cannot be read..
+        /// </summary>
+        public static string CUSTOM_CONNECTOR_LIC_LOAD_INVALID_CONNECTOR {
+            get {
+                return ResourceManager.GetString("CUSTOM_CONNECTOR_LIC_LOAD_INVALID_CONNECTOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connector functions assembly could not be loaded: {0}.
+        /// </summary>
+        public static string CONNECTOR_FUN_CANNOT_LOAD {
+            get {
+                return ResourceManager.GetString("CONNECTOR_FUN_CANNOT_LOAD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A file name for the connector function stub could not be generated..
+        /// </summary>
+        public static string STUB_GENERATION_ERROR {
+            get {
+                return ResourceManager.GetString("STUB_GENERATION_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connector function {0} could not be initialised.{1}{2}.
+        /// </summary>
+        public static string CONNECTOR_FUN_INIT_ERROR {
+            get {
+                return ResourceManager.GetString("CONNECTOR_FUN_INIT_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The array parameter {1} of connector function {0} is not valid.{2}{3}.
+        /// </summary>
+        public static string CONNECTOR_FUN_PARAM_ARR_ERROR {
+            get {
+                return ResourceManager.GetString("CONNECTOR_FUN_PARAM_ARR_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The parameter {1} of connector function {0} is not valid.{2}{3}.
+        /// </summary>
+        public static string CONNECTOR_FUN_PARAM_ERROR {
+            get {
+                return ResourceManager.GetString("CONNECTOR_FUN_PARAM_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connector function {0} could not load the system connector {1}..
+        /// </summary>
+        public static string CONNECTOR_FUN_SYSTEM_CONNECTOR_LOAD_ERR {
+            get {
+                return ResourceManager.GetString("CONNECTOR_FUN_SYSTEM_CONNECTOR_LOAD_ERR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The import type {0} is not supported by the system {1}..
+        /// </summary>
+        public static string CONNECTOR_IMPORT_TYPE_NOT_SUPPORTED {
+            get {
+                return ResourceManager.GetString("CONNECTOR_IMPORT_TYPE_NOT_SUPPORTED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The connector {0} of system {1} could not be loaded..
+        /// </summary>
+        public static string PRESENTER_INVALID_CONNECTOR {
+            get {
+                return ResourceManager.GetString("PRESENTER_INVALID_CONNECTOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The system connector type {0} has no meta data presenter..
+        /// </summary>
+        public static string PRESENTER_INVALID_TYPE {
+            get {
+                return ResourceManager.GetString("PRESENTER_INVALID_TYPE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} is neither a system connector type nor a loaded connector..
+        /// </summary>
+        public static string PRESENTER_INVALID_SYSTEM_TYPE_STRING {
+            get {
+                return ResourceManager.GetString("PRESENTER_INVALID_SYSTEM_TYPE_STRING", resourceCulture);
+            }
+        }
     }
 }

@@ -40,6 +40,17 @@ namespace Pelrobex.Log
             return null;
         }
 
+        /// <summary>
+        /// Appends to the trace file of that name in the configured debug folder (ConfigurationUtil.DebugPath).
+        /// </summary>
+        public static void WriteToTrace(string fileName, string message)
+        {
+            using (var sw = new StreamWriter(new FileStream(Path.Combine(Pelrobex.Utils.ConfigurationUtil.DebugPath(), fileName), FileMode.Append, FileAccess.Write)))
+            {
+                sw.Write(String.Format(STD_TRACE_FMT, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:fff"), message));
+            }
+        }
+
         public static void WriteToTrace(string fileName, string message, ConfigurationServices configurationServices)
         {
             using (var strm = OpenTraceStream(fileName, configurationServices))

@@ -101,7 +101,7 @@ namespace Pelrobex.Utils
             return (T)Convert.ChangeType((object)value, dest);
         }
 
-        public static T ConvertTo<T>(object value)
+        public static T ConvertTo<T>(this object value)
         {
             if (value == null)
                 return default(T);

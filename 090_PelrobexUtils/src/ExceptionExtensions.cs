@@ -4,13 +4,13 @@ namespace Pelrobex.Utils
 {
     public static class ExceptionExtensions
     {
-        public static void Check<T>(bool expression, string exceptionMsg) where T : Exception
+        public static void Check<T>(this bool expression, string exceptionMsg) where T : Exception
         {
             if (!expression)
                 throw (Exception)(Activator.CreateInstance(typeof(T), exceptionMsg));
         }
 
-        public static void Check<T>(bool expression, string exceptionMsg, params object[] exceptionParameters) where T : Exception
+        public static void Check<T>(this bool expression, string exceptionMsg, params object[] exceptionParameters) where T : Exception
         {
             if (!expression)
                 throw (Exception)(Activator.CreateInstance(typeof(T), string.Format(exceptionMsg, exceptionParameters)));

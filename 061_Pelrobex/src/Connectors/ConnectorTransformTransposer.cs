@@ -15,7 +15,7 @@ namespace Pelrobex.Connectors
         {
             // Only SystemImportPull transforms are read transposes; every other type is treated as
             // a write.
-            if (tfmDef.TransformType == TransformTypes.SystemImportPull)
+            if (tfmDef.TransformType == TransformTypes.eRead)
             {
                 return TransposeRead(tfmDef, pullMetaDocument, new System.Collections.Generic.List<string>(), type);
             }
@@ -40,7 +40,7 @@ namespace Pelrobex.Connectors
             {
                 tfmDef.TransposeSystemImport(metaDataDocument[systemImportType], TranspositionOptions.TransposeCopyAll);
             }
-            tfmDef.TransformType = TransformTypes.SystemImportPush;
+            tfmDef.TransformType = TransformTypes.eWrite;
             return tfmDef;
         }
 
@@ -75,7 +75,7 @@ namespace Pelrobex.Connectors
                     });
                 });
             }
-            transformDef.TransformType = TransformTypes.SystemImportPull;
+            transformDef.TransformType = TransformTypes.eRead;
             return transformDef;
         }
 

@@ -34,7 +34,7 @@ namespace Pelrobex.Connectors
             get { return _customExtender.ConnectorSettings.SystemId; }
             // Setting the id replaces the whole settings object, so any other settings held on the
             // extender are lost.
-            set { _customExtender.ConnectorSettings = new Utils.DTO.SystemConnectorDTO(value); }
+            set { _customExtender.ConnectorSettings = SystemConnectorLookup.Get(value); }
         }
 
         public int SystemTypeId

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Pelrobex.Data.Model;
 using Pelrobex.InternalServices.MetaData.Client;
 using Pelrobex.InternalServices.MetaData.Model;
-using SystemImport = Pelrobex.InternalServices.MetaData.Model.SystemImport;
 
 namespace Pelrobex.Connectors;
 

@@ -146,19 +146,5 @@ namespace Pelrobex.Connectors
         }
     }
 
-    [Serializable]
-    public class CustomConnectorLoadException : Exception
-    {
-        public CustomConnectorLoadException(string message) : base(message)
-        {
-        }
-
-        public CustomConnectorLoadException(string message, Exception inner) : base(message, inner)
-        {
-        }
-
-        protected CustomConnectorLoadException(SerializationInfo info, StreamingContext context)
-            : base(info, context)
-        { }
-    }
+    // CustomConnectorLoadException is built in 051 (Pelrobex.Connectors).
 }

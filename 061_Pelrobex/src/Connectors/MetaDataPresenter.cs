@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Pelrobex.Utils;
 using Pelrobex.Utils.DTO;
-using Pelrobex.Utils.Models;
 using Pelrobex.Resources;
 using Pelrobex.JobDefinition;
-using Pelrobex.JobDefinition.Xml;
 
 namespace Pelrobex.Connectors
 {
@@ -48,7 +46,7 @@ namespace Pelrobex.Connectors
                 // ArgumentException naming the type. The extender comes from the assembly encoded
                 // in systemId.
                 ExceptionExtensions.Check<ArgumentException>(
-                    (connectorEssence.SystemConnectorType == eSystemTypeEnum.custom || (int)connectorEssence.SystemConnectorType == 299), string.Format(ConnectorsRsrc.PRESENTER_INVALID_TYPE, connectorEssence.SystemConnectorType));
+                    (connectorEssence.SystemConnectorType == eSystemTypeEnum.eCustomConnector || (int)connectorEssence.SystemConnectorType == 299), string.Format(ConnectorsRsrc.PRESENTER_INVALID_TYPE, connectorEssence.SystemConnectorType));
 
                 //if the extender is an ICustomMetaExtender we wrap it in another extender to populate the data
                 _extender = new CustomExtenderInterop(ConnectorFactory.GetExtender(GetAssemblyFromSystemConnector(systemId), (int)connectorEssence.SystemConnectorType == 299))
@@ -100,7 +98,7 @@ namespace Pelrobex.Connectors
                 {
                     var reader = _extender as ICustomReader;
                     if (reader != null)
-                        return reader.GetReaderOptions().ToList();
+                        return reader.GetReaderOptions(string.Empty).ToList();
                 }
 
                 return new List<ReaderOption>();
@@ -257,7 +255,7 @@ namespace Pelrobex.Connectors
         private string GetAssemblyFromSystemConnector(string systemId)
         {
             // SystemConnectorDTO parses the assembly name out of the system id.
-            var sysDto = new SystemConnectorDTO(systemId);
+            var sysDto = SystemConnectorLookup.Get(systemId);
             return sysDto.Assembly;
         }
 

@@ -34,7 +34,7 @@ namespace Pelrobex.Connectors
             //get custom connectors
             if (ConnectorFactory.GetConnector(connectorType) != null)
             {
-                return new ConnectorEssence { SystemConnectorType = eSystemTypeEnum.custom, Assembly = connectorType };
+                return new ConnectorEssence { SystemConnectorType = eSystemTypeEnum.eCustomConnector, Assembly = connectorType };
             }
             //throw new exception
             throw new CustomConnectorLoadException(string.Format(ConnectorsRsrc.PRESENTER_INVALID_SYSTEM_TYPE_STRING, connectorType));

@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Pelrobex.Connectors.Jobs;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils.Reflection;

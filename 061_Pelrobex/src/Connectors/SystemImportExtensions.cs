@@ -14,7 +14,7 @@ namespace Pelrobex.Connectors
             var systemId = tfmDef.Options.GetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT);
 
             // The system id serves as both of the first two constructor arguments.
-            var result = new SystemImport(systemId, systemId, eERPUpdateOperation.All);
+            var result = new SystemImport(systemId, systemId, eERPUpdateOperation.eAll);
 
             foreach (var opt in tfmDef.Options.PropertyNames)
             {

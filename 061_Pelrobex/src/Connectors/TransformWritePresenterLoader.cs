@@ -22,7 +22,7 @@ namespace Pelrobex.Connectors
         {
             // Only the database writer has a meta extender; every other writer type throws
             // NotSupportedException.
-            if (writerType == eOutputWriterType.dbWriter)
+            if (writerType == eOutputWriterType.eDBWriter)
             {
                 return ObjectLoader.LoadObject<ICustomMetaExtender>(DATA_TRANSFORM_NAMESPACE, "Pelrobex.Data.Transform.Db.DbWriterMetaPresenter");
             }

@@ -1,8 +1,6 @@
-using Pelrobex.Utils.Models;
 using System.Reflection;
 using Pelrobex.Resources;
 using Pelrobex.JobDefinition;
-using Pelrobex.JobDefinition.Xml;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Reflection;
 using System;
@@ -23,8 +21,8 @@ namespace Pelrobex.Connectors
             if (ObjectLoader.IsAssignable<IConnectorVersion>(type))
             {
                 var instance = ObjectLoader.LoadObject<IConnectorVersion>(type.Assembly, type.FullName);
-                VersionDesc = instance.Description();
-                VersionComment = instance.Comment();
+                VersionDesc = instance.Description(string.Empty);
+                VersionComment = instance.Comment(string.Empty);
                 ImplementsVersion = true;
 
                 return true;

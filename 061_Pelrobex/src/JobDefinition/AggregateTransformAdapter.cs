@@ -349,6 +349,7 @@ namespace Pelrobex.JobDefinition
             get { throw new NotSupportedException(); }
         }
 
+        TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
         bool ITransformTableAdapter.IsSortable
         {
             get { return false; }

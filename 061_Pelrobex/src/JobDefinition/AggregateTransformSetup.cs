@@ -20,7 +20,7 @@ namespace Pelrobex.JobDefinition
             {
                 // Type, validator and default options are applied only once, when no validator has
                 // been set yet.
-                transformDef.TransformType = TransformTypes.Aggregate;
+                transformDef.TransformType = TransformTypes.eAggregate;
                 transformDef.TransformValiditor = new AggregateTransformValidator();
                 
                 // Also set up default options

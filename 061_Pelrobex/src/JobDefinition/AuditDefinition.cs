@@ -43,7 +43,7 @@ namespace Pelrobex.JobDefinition
                 ReportGroup = tfmDef.JobDefinition.ReportGroups[0].ReportGroupId;
             // A transform with no job definition falls back to continuing on error; otherwise it
             // inherits the job-wide error action.
-            ErrorAction = tfmDef.JobDefinition != null ? tfmDef.JobDefinition.ErrorAction : eTransformErrorAction.TRANSFORM_CONTINUE;
+            ErrorAction = tfmDef.JobDefinition != null ? tfmDef.JobDefinition.ErrorAction : eTransformErrorAction.eTransformErrorActionContinue;
             // The summary list property is created here as an empty value before the list is
             // cleared, so later list operations find the property in place.
             _properties.SetProperty(GlobalResources.XML_ATTR_LOG_AUD_SUMMARY_OPT, string.Empty, true);

@@ -22,7 +22,7 @@ namespace Pelrobex.JobDefinition
             // Only the parent-child hierarchy needs key checks; record-type files, the default set
             // on initialise, skip validation here.
             var hierarchicalDataStructure = tranDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS);
-            if (hierarchicalDataStructure == eInputReaderHeirarchyType.PARENT_CHILD)
+            if (hierarchicalDataStructure == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit)
             {
                 // Errors are added to the list given through SetErrorList, so that must be called
                 // first; otherwise a null list is passed on.

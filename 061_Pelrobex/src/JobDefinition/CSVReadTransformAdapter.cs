@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using Pelrobex.Connectors.Database;
 using Pelrobex.JobDefinition.Revisioning;
 using Pelrobex.JobDefinition.TransactionProvider;
 using Pelrobex.Resources;
@@ -20,7 +19,20 @@ namespace Pelrobex.JobDefinition {
 
         protected List<string[]> _loadedData;
         private readonly TableAdapterFactory _tableAdapterFactory;
-        private readonly IInputTransactionProvider _transactionProvider;
+        protected readonly IInputTransactionProvider _transactionProvider;
+
+        public CSVReadTransformAdapter(TransformDefinition transformDefinition, TableAdapterFactory tableAdapterFactory,
+            IInputTransactionProvider transactionProvider, LoadIOControllerAdapter loadControllerAdapter)
+            : base(transformDefinition, loadControllerAdapter)
+        {
+            _tableAdapterFactory = tableAdapterFactory;
+            _transactionProvider = transactionProvider;
+            // Controller fields are numbered after this, well clear of the file's column positions.
+            CONTROLLER_FIELD_POS_START = 1000;
+            SupportedIOControllers = new[] { IOControllerType.eFileController, IOControllerType.eHttpController, IOControllerType.eEmailController, IOControllerType.eTransactionController };
+            IsSortable = true;
+            FieldSort = new TransformRecordFieldSort(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, IntManFieldTypeEnum.eLongInt);
+        }
 
         public void InitialiseField(TransformRecordField fld, bool initialisingTransform) {
 
@@ -178,7 +190,7 @@ namespace Pelrobex.JobDefinition {
                     tfmFld.SetAttribute(DATA_FIELD_NAME, matchFldName);
                     // Unmatched columns default to string type. Matched ones keep the type of the
                     // existing field.
-                    tfmFld.Type = IntManFieldTypeEnum.STRING;
+                    tfmFld.Type = IntManFieldTypeEnum.eString;
                 }
 
             }
@@ -193,7 +205,7 @@ namespace Pelrobex.JobDefinition {
                     // the field as file-mapped.
                     TransformRecordField tfmFld = parentRecordDefinition.CreateField(parentRecordDefinition.GenerateUniqueFieldName(fieldNamePrefix + parentField.Name), parentField.HashCode);
                     tfmFld.SetAttribute(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, parentField.Name);
-                    tfmFld.Type = IntManFieldTypeEnum.STRING;
+                    tfmFld.Type = IntManFieldTypeEnum.eString;
                 }
             }
             #endregion
@@ -202,7 +214,7 @@ namespace Pelrobex.JobDefinition {
         }
 
         public List<string> InputFieldKeyAttributes() {
-            if (MappingStyle == MappingStylesType.POSITION) {
+            if (MappingStyle == MappingStylesType.eByPosition) {
                 return new List<string>() { GlobalResources.XML_ATTR_CSV_READ_TRAN_POS };
             } else {
                 return new List<string>() { DATA_FIELD_NAME };
@@ -217,7 +229,7 @@ namespace Pelrobex.JobDefinition {
 
         public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles {
             get {
-                return new List<eInputReaderHeirarchyType>() { eInputReaderHeirarchyType.FLAT_DS, eInputReaderHeirarchyType.HEIRARCHICAL_DS, eInputReaderHeirarchyType.KEYED_HEIRARCHICAL_DS };
+                return new List<eInputReaderHeirarchyType>() { eInputReaderHeirarchyType.eInputReaderHeirarchyFlat, eInputReaderHeirarchyType.eInputReaderHeirarchyOrdered, eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit };
             }
         }
 
@@ -400,7 +412,7 @@ namespace Pelrobex.JobDefinition {
 
             // Position comparison is used whenever headers cannot be used for this key, even if
             // the option says heading mapping.
-            if (!UseFieldHeaders(onChangeFieldValue) || mappingStyle == MappingStylesType.POSITION) {
+            if (!UseFieldHeaders(onChangeFieldValue) || mappingStyle == MappingStylesType.eByPosition) {
                 // i.e., mapping by position
                 GenerateDifferenceListForPositionMapping(existingDefinition, revisionList, recordLen);
             } else {
@@ -607,7 +619,7 @@ namespace Pelrobex.JobDefinition {
                 string uniqueFieldName = result.GenerateUniqueFieldName(fieldName);
                 bool isControllerField = controllerFields.Contains(fieldName);
                 TransformRecordField fld = result.CreateField(uniqueFieldName);
-                fld.Type = IntManFieldTypeEnum.STRING;
+                fld.Type = IntManFieldTypeEnum.eString;
                 string fieldOnChangeVal = string.Empty;
                 // onChangeFld is 0-based and fieldPos is 1-based. Flat records pass -1, so no
                 // field gets an on-change value there.
@@ -644,7 +656,7 @@ namespace Pelrobex.JobDefinition {
                         TransformRecordField tfmFld = result.CreateField(fldName, fld.HashCode);
                         tfmFld.SetAttribute(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, fld.Name);
                         tfmFld.SetAttribute(GlobalResources.TRANSFORM_FIELD_MAP_IMPORT_FLAG_FLD, true);
-                        tfmFld.Type = IntManFieldTypeEnum.STRING;
+                        tfmFld.Type = IntManFieldTypeEnum.eString;
                     }
                 }
             }
@@ -736,7 +748,7 @@ namespace Pelrobex.JobDefinition {
 
         protected bool IsMappingByHeading {
             get {
-                return MappingStyle != MappingStylesType.POSITION;
+                return MappingStyle != MappingStylesType.eByPosition;
             }
         }
 
@@ -748,7 +760,7 @@ namespace Pelrobex.JobDefinition {
 
         protected bool IsFlatDataset {
             get {
-                return HierarchyStyle == eInputReaderHeirarchyType.FLAT_DS;
+                return HierarchyStyle == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
             }
         }
 

@@ -13,7 +13,7 @@ namespace Pelrobex.JobDefinition
         /// <summary>
         /// Defines that this setup class is for a DELIMITED input transform
         /// </summary>
-        private const eInputReaderType READER_TYPE = eInputReaderType.DELIMITED;
+        private const eInputReaderType READER_TYPE = eInputReaderType.eCSVReader;
 
         /// <summary>
         /// Default header length for reader
@@ -38,12 +38,12 @@ namespace Pelrobex.JobDefinition
         /// <summary>
         /// Default hierachical data structure for reader
         /// </summary>
-        private const eInputReaderHeirarchyType DEFAULT_HIER_TYPE = eInputReaderHeirarchyType.RECORD_TYPES;
+        private const eInputReaderHeirarchyType DEFAULT_HIER_TYPE = eInputReaderHeirarchyType.eInputReaderHeirarchyOrdered;
 
         /// <summary>
         /// Default Excel Mapping type for reader
         /// </summary>
-        private const MappingStylesType DEFAULT_MAP_STYLE = MappingStylesType.COORDINATE;
+        private const MappingStylesType DEFAULT_MAP_STYLE = MappingStylesType.eByPosition;
 
         /// <summary>
         /// Default value for ragged right field mapping
@@ -56,9 +56,9 @@ namespace Pelrobex.JobDefinition
         /// <param name="transformDef">Delimited input transform</param>
         public override void InitialiseTransform(TransformDefinition transformDef)
         {
-            // Only input transforms get delimited reader defaults; other types are left untouched,
-            // with no validator or options set.
-            if (transformDef.TransformType != TransformTypes.INPUT)
+            // Only a new (untyped) transform gets delimited reader defaults; other transforms are left
+            // untouched, with no validator or options set.
+            if (transformDef.TransformType != (TransformTypes)0)
                 return;
 
             // The base setup runs first so the options below overwrite any the base set.
@@ -80,7 +80,7 @@ namespace Pelrobex.JobDefinition
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_RAGGED, DEFAULT_RAGGED_RIGHT.ToString());
 
             // Delimited readers always read through the file processor.
-            transformDef.IOController.Type = IOControllerType.FILE_PROCESSOR;
+            transformDef.IOController.Type = IOControllerType.eFileController;
         }
     }
 }

@@ -9,6 +9,11 @@ namespace Pelrobex.JobDefinition
 {
     class CSVWriterTransformAdapter : PassThroughTableAdapter, ITransformTableAdapter
     {
+        public CSVWriterTransformAdapter(TransformDefinition transformDefinition)
+            : base(transformDefinition)
+        {
+        }
+
         void ITransformTableAdapter.InitialiseField(TransformRecordField fld, bool initialisingTransform)
         {
             // The export flag is stored as the text of the bool passed in, so fields created while
@@ -150,14 +155,15 @@ namespace Pelrobex.JobDefinition
             get;
         }
 
+        TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
         bool ITransformTableAdapter.IsSortable => false;
     }
 
     public class CSVWriterTransformSetup : WriterTransformSetup
     {
         const string DEFAULT_DELIMITER = ",";
-        const WriterQuoteString DEFAULT_QUOTE_STRING_DATA = WriterQuoteString.WBQS_String;
-        const eCSVWriterLineDelimiterType DEFAULT_LINE_DELIMITER = eCSVWriterLineDelimiterType.ECSVWLDT_NewLine;
+        const WriterQuoteString DEFAULT_QUOTE_STRING_DATA = WriterQuoteString.QuoteAndEscape;
+        const eCSVWriterLineDelimiterType DEFAULT_LINE_DELIMITER = eCSVWriterLineDelimiterType.eCRLF;
         const bool DEFAULT_WRITE_HDR = false;
 
         const string DEFAULT_COMMIT_TRAN = "";
@@ -166,12 +172,12 @@ namespace Pelrobex.JobDefinition
         {
             // Defaults are applied only to definition transforms; any other transform type is left
             // untouched.
-            if( transformDef.TransformType == TransformTypes.TFT_Definition )
+            if( transformDef.TransformType == (TransformTypes)0 )
             {
                 base.InitialiseTransform(transformDef);
 
                 // The subtype is set after the base setup so this value is the one that remains.
-                transformDef.TransformSubType = TransformSubTypes.TFST_CSV_Writer;
+                transformDef.TransformSubType = (int)eOutputWriterType.eCSVWriter;
 
                 // The false argument is passed to every option write here, and the five writes
                 // give a comma separator, quoted strings, newline line ends, no header row and an
@@ -183,7 +189,7 @@ namespace Pelrobex.JobDefinition
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT, CSVWriterTransformSetup.DEFAULT_COMMIT_TRAN, false);
 
                 // CSV output always starts out writing to a file.
-                transformDef.IOController.Type = IOControllerType.IOCT_File;
+                transformDef.IOController.Type = IOControllerType.eFileController;
             }
         }
 

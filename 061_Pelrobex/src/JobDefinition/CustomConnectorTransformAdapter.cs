@@ -400,7 +400,7 @@ namespace Pelrobex.JobDefinition
             {
                 TransformRecordDefinition transformRecDef = TransformDefinition.RecordDefById(recordId);
 
-                if (revisionPass == RevisionPass.Before)
+                if (revisionPass == RevisionPass.FirstPass)
                 {
                     // One revision can span several output records, and the field may be missing
                     // from some of them.

@@ -11,7 +11,7 @@ namespace Pelrobex.JobDefinition
     public class CustomConnectorTransformSetup : ITransformSetup
     {
         private const string EMPTY_TRAN_TYPE = "0";
-        private const eERPUpdateOperation DEFAULT_UPDATE_OP = eERPUpdateOperation.eLoadImportDefaultAttributeForLine;
+        private const eERPUpdateOperation DEFAULT_UPDATE_OP = eERPUpdateOperation.eUpdateInsert;
 
         private SystemConnectorFactory _systemConnectorFactory;
 
@@ -26,7 +26,7 @@ namespace Pelrobex.JobDefinition
 
         public void InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.eManualCreationTransform)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
                 SetupTransformProperties(transformDef);
             }
@@ -53,7 +53,7 @@ namespace Pelrobex.JobDefinition
 
         protected virtual void SetupTransformProperties(TransformDefinition transformDef)
         {
-            transformDef.TransformType = TransformTypes.eERPAccpacConnectorGeneric;
+            transformDef.TransformType = TransformTypes.eCustomConnector;
             transformDef.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, EMPTY_TRAN_TYPE, false);
             transformDef.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, string.Empty, false);
             // The update operation is stored as the enum's integer value in text.

@@ -254,8 +254,9 @@ namespace Pelrobex.JobDefinition
         }
         IOControllerType[] ITransformTableAdapter.SupportedIOControllers
         {
-            get { return new IOControllerType[] { IOControllerType.eIOControllerHierarchicalDS }; }
+            get { return new IOControllerType[] { IOControllerType.eTransactionController }; }
         }
+        TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
         bool ITransformTableAdapter.IsSortable
         {
             get { return false; }
@@ -264,7 +265,7 @@ namespace Pelrobex.JobDefinition
         {
             get
             {
-                return new List<eInputReaderHeirarchyType> { eInputReaderHeirarchyType.eInputReaderHeirarchyType_XMLSpecific };
+                return new List<eInputReaderHeirarchyType> { eInputReaderHeirarchyType.eInputReaderHeirarchyNatural };
             }
         }
 

@@ -11,14 +11,14 @@ namespace Pelrobex.JobDefinition
     {
         public void InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.eManualCreationTransform)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
                 transformDef.Options.CreateProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, true);
                 transformDef.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, string.Empty, false);
-                transformDef.TransformType = TransformTypes.eInputPrimaryTransform;
-                transformDef.TransformSubType = (int)eVfpSubType.BUILTIN_ERP_ACCPAC_CUSTOM_READER_SUBTYPE;
-                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, ((int)eInputReaderHeirarchyType.eInputReaderHeirarchyType_XMLSpecific).ToString(), false);
-                transformDef.IOController.Type = IOControllerType.eIOControllerHierarchicalDS;
+                transformDef.TransformType = TransformTypes.eRead;
+                transformDef.TransformSubType = (int)eInputReaderType.eCustomReader;
+                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, ((int)eInputReaderHeirarchyType.eInputReaderHeirarchyNatural).ToString(), false);
+                transformDef.IOController.Type = IOControllerType.eTransactionController;
             }
         }
         /// <summary>

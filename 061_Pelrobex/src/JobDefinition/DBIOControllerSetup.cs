@@ -9,7 +9,7 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         void IIOControllerSetup.InitialiseTransform(TransformDefinition transformDef)
         {
-            transformDef.IOController.Type = IOControllerType.eIOControllerDatabase;
+            transformDef.IOController.Type = IOControllerType.eDBController;
             transformDef.IOController.SetProperty(GlobalResources.XML_ATTR_DB_READ_CTL_CONNECTSTR, string.Empty);
         }
     }

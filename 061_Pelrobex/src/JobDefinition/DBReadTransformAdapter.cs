@@ -22,12 +22,12 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     internal class DBReadTransformAdapter : ReaderTransformAdapter, ITransformTableAdapter, IReadInitiator
     {
-        public IOControllerType[] SupportedIOControllers { get; } = {IOControllerType.Database};
+        public IOControllerType[] SupportedIOControllers { get; } = {IOControllerType.eDBController};
 
         public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles { get; } = new List<eInputReaderHeirarchyType>
             {
-                eInputReaderHeirarchyType.Flat,
-                eInputReaderHeirarchyType.Heirarchical,
+                eInputReaderHeirarchyType.eInputReaderHeirarchyFlat,
+                eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit,
             };
 
         /// <summary>
@@ -183,6 +183,7 @@ namespace Pelrobex.JobDefinition
 
         #region IReadInitiator
 
+        public TransformRecordFieldSort FieldSort => throw new NotSupportedException();
         public bool IsSortable { get; }
 
         /// <summary>
@@ -430,7 +431,7 @@ namespace Pelrobex.JobDefinition
                         var newFld = tfmRecordDef.CreateField(fldName, parentFld.HashCode);
                         newFld.SetAttribute(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, parentFld.Name);
                         newFld.SetAttribute(GlobalResources.TRANSFORM_FIELD_MAP_IMPORT_FLAG_FLD, true);
-                        newFld.Type = IntManFieldTypeEnum.String;
+                        newFld.Type = IntManFieldTypeEnum.eString;
                     }
                 }
             }
@@ -462,7 +463,7 @@ namespace Pelrobex.JobDefinition
             }
         }
 
-        protected bool IsFlatDataset => HierarchyStyle == eInputReaderHeirarchyType.Flat;
+        protected bool IsFlatDataset => HierarchyStyle == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
         protected eInputReaderHeirarchyType HierarchyStyle => TransformDefinition.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS);
 
@@ -546,18 +547,18 @@ namespace Pelrobex.JobDefinition
                 case "system.uint16":
                 case "system.uint32":
                 case "system.uint64":
-                    return IntManFieldTypeEnum.Integer;
+                    return IntManFieldTypeEnum.eLongInt;
                 case "system.float":
                 case "system.single":
                 case "system.double":
                 case "system.decimal":
-                    return IntManFieldTypeEnum.Double;
+                    return IntManFieldTypeEnum.eDecimal;
                 case "system.datetime":
-                    return IntManFieldTypeEnum.DateTime;
+                    return IntManFieldTypeEnum.eDate;
                 case "system.bool":
-                    return IntManFieldTypeEnum.Boolean;
+                    return IntManFieldTypeEnum.eBoolean;
                 default:
-                    return IntManFieldTypeEnum.String;
+                    return IntManFieldTypeEnum.eString;
             }
         }
 

@@ -14,18 +14,18 @@ namespace Pelrobex.JobDefinition
 
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.eManualCreationTransform)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.eInputPrimaryTransform;
+                transformDef.TransformType = TransformTypes.eRead;
                 transformDef.TransformValiditor = new DBReaderValidator();
-                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT, ((int)eInputReaderType.eInputReaderType_Database).ToString());
+                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT, ((int)eInputReaderType.eDBReader).ToString());
                 // Stored as "0", the integer form of false.
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, Convert.ToInt32(false).ToString());
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, string.Empty);
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_DB_READ_SELECT_FLDS_OPT, string.Empty);
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_DB_READ_TIMEOUT_OPT, QUERY_TIMEOUT_DEFAULT.ToString());
 
-                transformDef.IOController.Type = IOControllerType.eIOControllerDatabase;
+                transformDef.IOController.Type = IOControllerType.eDBController;
             }
         }
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef, TransformDefinition parentTransformDef)

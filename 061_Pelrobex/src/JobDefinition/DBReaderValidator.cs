@@ -13,7 +13,7 @@ namespace Pelrobex.JobDefinition
 
         public void ValidateTransform(TransformDefinition tranDef)
         {
-            if (tranDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) == eInputReaderHeirarchyType.eInputReaderHeirarchyType_Flatten)
+            if (tranDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit)
             {
                 KeyedTransformValidator.CheckKeysOnRecords(_errorList, tranDef);
             }

@@ -168,8 +168,9 @@ namespace Pelrobex.JobDefinition
         {
         }
 
-        Pelrobex.Resources.IOControllerType[] ITransformTableAdapter.SupportedIOControllers => new[] {IOControllerType.Database};
+        Pelrobex.Resources.IOControllerType[] ITransformTableAdapter.SupportedIOControllers => new[] {IOControllerType.eDBController};
 
+        TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
         bool ITransformTableAdapter.IsSortable => false;
 
         #endregion ITransformTableAdapter Members

@@ -10,21 +10,21 @@ namespace Pelrobex.JobDefinition
         public const string SQL_OPERATION_FLD_ATTRIBUTE = "sqlop";
 
         /// <summary>
-        /// Transforms of any other type are left unchanged. For a Map transform, the commit option
-        /// is set empty and the operation type defaults to Update.
+        /// Only a new (untyped) transform is set up: the commit option is set empty and the operation
+        /// type defaults to Update.
         /// </summary>
         public override void InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType != TransformTypes.Map)
+            if (transformDef.TransformType != (TransformTypes)0)
             {
                 return;
             }
 
             base.InitialiseTransform(transformDef);
-            transformDef.TransformSubType = (int)MapTransformSubTypeEnum.DBWriter;
+            transformDef.TransformSubType = (int)eOutputWriterType.eDBWriter;
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT, string.Empty, false);
-            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_DB_WRITE_OP_TYPE_OPT, ((int)eDBWriteOperationTypes.Update).ToString(), false);
-            transformDef.IOController.Type = IOControllerType.Database;
+            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_DB_WRITE_OP_TYPE_OPT, ((int)eDBWriteSqlOperation.eSQLBldrUpdate).ToString(), false);
+            transformDef.IOController.Type = IOControllerType.eDBController;
         }
 
         protected override ITransformTableAdapter GetTransformTableAdapter(TransformDefinition tfmDef)

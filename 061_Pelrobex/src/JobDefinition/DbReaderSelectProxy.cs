@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Data;
 using Pelrobex.Utils.Data;
 using Pelrobex.Log;
-using Pelrobex.JobDefinition.Xsd;
 using Pelrobex.Utils.Reflection;
 using System.Reflection;
 
@@ -26,7 +25,7 @@ namespace Pelrobex.JobDefinition
         private static MethodInfo _getSchemaMethod;
         private static MethodInfo _executeQueryMethod;
 
-        public static DataTable GetSchemaTable(IDatabase db, TransformRecordDefinition recDef, string sql, Data.Transform.Transaction transaction, ObjectLoaderProvider objectLoaderProvider)
+        public static DataTable GetSchemaTable(IDatabase db, TransformRecordDefinition recDef, string sql, Pelrobex.Data.Transform.Transaction transaction, ObjectLoaderProvider objectLoaderProvider)
         {
             CacheMethods(objectLoaderProvider);
             try
@@ -44,7 +43,7 @@ namespace Pelrobex.JobDefinition
                 throw ex.InnerException;
             }
         }
-        public static DbDataReader ExecuteQuery(IDatabase db, TransformRecordDefinition recDef, string sql, Data.Transform.Transaction transaction, ObjectLoaderProvider objectLoaderProvider)
+        public static DbDataReader ExecuteQuery(IDatabase db, TransformRecordDefinition recDef, string sql, Pelrobex.Data.Transform.Transaction transaction, ObjectLoaderProvider objectLoaderProvider)
         {
             CacheMethods(objectLoaderProvider);
             try

@@ -13,7 +13,7 @@ namespace Pelrobex.JobDefinition
       IOControllerDefinition ctrl = transformDef.IOController;
 
       // Properties are set unconditionally, so calling this resets any existing e-mail settings.
-      ctrl.Type = IOControllerType.Email;
+      ctrl.Type = IOControllerType.eEmailController;
 
       ctrl.SetProperty(GlobalResources.XML_ATTR_EMAIL_IO_HOST, string.Empty);
       ctrl.SetProperty(GlobalResources.XML_ATTR_EMAIL_IO_FROM_FILTER, string.Empty);

@@ -10,9 +10,9 @@ namespace Pelrobex.JobDefinition
     {
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.Unspecified)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.Email;
+                transformDef.TransformType = TransformTypes.eTaskEmail;
 
                 PropertyHelper optionsProp = transformDef.Options;
 
@@ -32,7 +32,7 @@ namespace Pelrobex.JobDefinition
                 optionsProp.SetProperty(GlobalResources.TASK_EML_USE_INTERAL_CSS_OPT, bool.TrueString);
                 // New e-mail tasks default to sending, one e-mail each, and no mail when there is
                 // no data.
-                optionsProp.SetProperty(GlobalResources.TASK_EML_TASKTYPE_OPT, eEmailTaskAction.Send.ToString());
+                optionsProp.SetProperty(GlobalResources.TASK_EML_TASKTYPE_OPT, eEmailTaskAction.eSendMail.ToString());
                 optionsProp.SetProperty(GlobalResources.TASK_EML_UIDL_OPT, string.Empty);
                 optionsProp.SetProperty(GlobalResources.TASK_EML_ADDRESS_FLTR_OPT, string.Empty);
                 // The subject option is set twice to the same empty value; the second call changes

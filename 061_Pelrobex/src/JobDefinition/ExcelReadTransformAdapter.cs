@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Pelrobex.Connectors.Excel;
-using Pelrobex.Data.Transform.HttpListener.Interchange.Models;
 using Pelrobex.JobDefinition.TransactionProvider;
 using Pelrobex.Resources;
 
@@ -43,7 +42,7 @@ namespace Pelrobex.JobDefinition
       // Loaded rows are replaced on every call, not appended to previous loads.
       _loadedData = new List<string[]>();
 
-      controllerAdapter.ResetController();
+      controllerAdapter.ResetController(_transactionProvider.GetTransaction());
       int bufferCnt = 0;
       while (!controllerAdapter.EOF)
       {

@@ -8,20 +8,20 @@ namespace Pelrobex.JobDefinition
   /// </summary>
   public class ExcelReaderTransformSetup : ITransformSetup
   {
-    const eInputReaderType READER_TYPE = eInputReaderType.ExcelBinaryReader;
+    const eInputReaderType READER_TYPE = eInputReaderType.eXLReader;
     const int DEFAULT_HEADER_LENGTH = 0;
     const int DEFAULT_FOOTER_LENGTH = 0;
     const int DEFAULT_ONCHANGE_POS = 0;
     const string DEFAULT_WORKSHEET_ID = "0";
-    const eInputReaderHeirarchyType DEFAULT_HIER_TYPE = eInputReaderHeirarchyType.FlatTransactions;
-    const MappingStylesType DEFAULT_MAP_STYLE = MappingStylesType.HeadingName;
+    const eInputReaderHeirarchyType DEFAULT_HIER_TYPE = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
+    const MappingStylesType DEFAULT_MAP_STYLE = MappingStylesType.eByFieldHeadingLoose;
 
     void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
     {
       // Only an unspecified transform is initialised, so an existing reader keeps its options.
-      if (transformDef.TransformType == TransformTypes.Unspecified)
+      if (transformDef.TransformType == (TransformTypes)0)
       {
-        transformDef.TransformType = TransformTypes.Input;
+        transformDef.TransformType = TransformTypes.eRead;
         // Reuses the CSV input validator, since the spreadsheet reader shares the CSV reading
         // options.
         transformDef.TransformValiditor = new CSVInputValidator();
@@ -32,7 +32,7 @@ namespace Pelrobex.JobDefinition
         transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, DEFAULT_ONCHANGE_POS.ToString());
         transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XL_WORKSHEET_ID, DEFAULT_WORKSHEET_ID);
         transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE, ((int)DEFAULT_MAP_STYLE).ToString());
-        transformDef.IOController.Type = IOControllerType.File;
+        transformDef.IOController.Type = IOControllerType.eFileController;
       }
     }
 

@@ -8,17 +8,17 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     public class FTPTaskSetup : ITransformSetup
     {
-        const eNonDataFTPTask DEFAULT_OPERATION = eNonDataFTPTask.Download_File;
+        const eNonDataFTPTask DEFAULT_OPERATION = eNonDataFTPTask.eFTPTaskDownload;
 
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
         {
             int taskOpIndx = System.Convert.ToInt32(DEFAULT_OPERATION);
             // An already typed transform is left untouched.
-            if (transformDef.TransformType != TransformTypes.Undefined)
+            if (transformDef.TransformType != (TransformTypes)0)
             {
                 return;
             }
-            transformDef.TransformType = TransformTypes.FtpTask;
+            transformDef.TransformType = TransformTypes.eTaskFTP;
             transformDef.Options.SetProperty(GlobalResources.TASK_FTP_SYSID_OPT, string.Empty);
             // The operation is stored as its integer value in string form.
             transformDef.Options.SetProperty(GlobalResources.TASK_FTP_TASKTYPE_OPT, taskOpIndx.ToString());

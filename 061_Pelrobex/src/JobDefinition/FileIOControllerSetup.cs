@@ -15,7 +15,7 @@ namespace Pelrobex.JobDefinition
     {
       IOControllerDefinition ctrl = transformDef.IOController;
 
-      ctrl.Type = IOControllerType.File;
+      ctrl.Type = IOControllerType.eFileController;
 
       ctrl.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, string.Empty);
       ctrl.SetProperty(GlobalResources.XML_ATTR_FILE_FILTER, string.Empty);
@@ -23,7 +23,7 @@ namespace Pelrobex.JobDefinition
 
       // Output steps overwrite existing files but write no byte order mark and create no missing
       // folder by default.
-      if (transformDef.TransformType == TransformTypes.Output)
+      if (transformDef.TransformType == TransformTypes.eWrite)
       {
         ctrl.SetProperty(GlobalResources.XML_ATTR_EVALUATE_FILE_NAME, bool.FalseString);
         ctrl.SetProperty(GlobalResources.XML_ATTR_OVERWRITE_EXISTING_FILE, bool.TrueString);

@@ -10,16 +10,16 @@ namespace Pelrobex.JobDefinition
     {
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.Unspecified)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.Filesystem;
+                transformDef.TransformType = TransformTypes.eTaskFileSystem;
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_TASKTYPE_OPT, string.Empty);
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_SRC_PATH_OPT, string.Empty);
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_SRC_FILE_FILTER_OPT, string.Empty);
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_PATH_OPT, string.Empty);
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_AUTO_CREATE_PATH_OPT, bool.FalseString);
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_FILE_FILTER_OPT, string.Empty);
-                transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_COMPRESS_TYPE_OPT, ((int)FileCompressionType.ZIP).ToString());
+                transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_COMPRESS_TYPE_OPT, ((int)eCompressType.Zip).ToString());
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_PASSWORD_OPT, string.Empty);
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_ADD_EXIST_FILE_OPT, bool.TrueString);
                 transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_OVERWRITE_OPT, bool.TrueString);

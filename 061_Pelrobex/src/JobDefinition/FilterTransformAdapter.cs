@@ -163,6 +163,7 @@ namespace Pelrobex.JobDefinition
 		/// </summary>
 		IOControllerType[] ITransformTableAdapter.SupportedIOControllers => throw new NotSupportedException();
 
+		TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
 		bool ITransformTableAdapter.IsSortable => false;
 
 		#endregion

@@ -18,9 +18,9 @@ namespace Pelrobex.JobDefinition
 		/// </summary>
 		void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
 		{
-			if (transformDef.TransformType == TransformTypes.TRANSFORM_TYPE_UNSPECIFIED)
+			if (transformDef.TransformType == (TransformTypes)0)
 			{
-				transformDef.TransformType = TransformTypes.TRANSFORM_TYPE_FILTER;
+				transformDef.TransformType = TransformTypes.eFilter;
 				// Verbose logging is stored as the integer text of false.
 				transformDef.Options.SetProperty(GlobalResources.XML_ATTR_TFM_MAP_VERBOSE_LOG_OPT, Convert.ToInt32(false).ToString());
 			}

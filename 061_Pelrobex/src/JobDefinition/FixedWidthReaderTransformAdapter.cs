@@ -23,6 +23,14 @@ namespace Pelrobex.JobDefinition
 		private readonly TableAdapterFactory _tableAdapterFactory;
 		private readonly IInputTransactionProvider _transactionProvider;
 
+		public FixedWidthReaderTransformAdapter(TransformDefinition transformDefinition, TableAdapterFactory tableAdapterFactory,
+			IInputTransactionProvider transactionProvider, LoadIOControllerAdapter loadControllerAdapter)
+			: base(transformDefinition, loadControllerAdapter)
+		{
+			_tableAdapterFactory = tableAdapterFactory;
+			_transactionProvider = transactionProvider;
+		}
+
 		#region		ITransformTableAdapter
 
 		void ITransformTableAdapter.InitialiseField(TransformRecordField fld, bool initialisingTransform)
@@ -161,7 +169,7 @@ namespace Pelrobex.JobDefinition
 		void ITransformTableAdapter.ChangeRecordHash(RecordRevision revision, RevisionList revisionPropagateList)
 		{ }
 
-		IOControllerType[] ITransformTableAdapter.SupportedIOControllers { get; }
+		IOControllerType[] ITransformTableAdapter.SupportedIOControllers => new[] { IOControllerType.eFileController, IOControllerType.eHttpController, IOControllerType.eEmailController, IOControllerType.eTransactionController };
 
 		bool ITransformTableAdapter.IsSortable { get { return true; } }
 		public TransformRecordFieldSort FieldSort
@@ -170,7 +178,7 @@ namespace Pelrobex.JobDefinition
 			{
 				// Fields are sorted as integers by start position, so 10 comes after 9 and not
 				// after 1.
-				return new TransformRecordFieldSort(GlobalResources.XML_ATTR_FIX_READ_TRAN_POS, IntManFieldTypeEnum.SpecInt);
+				return new TransformRecordFieldSort(GlobalResources.XML_ATTR_FIX_READ_TRAN_POS, IntManFieldTypeEnum.eLongInt);
 			}
 		}
 
@@ -179,7 +187,15 @@ namespace Pelrobex.JobDefinition
 
 		#region		IReadInitiator
 
-		public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles => new List<eInputReaderHeirarchyType>(new eInputReaderHeirarchyType[] { eInputReaderHeirarchyType.Flat, eInputReaderHeirarchyType.FixedWidth });
+		public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles => new List<eInputReaderHeirarchyType>(new eInputReaderHeirarchyType[] { eInputReaderHeirarchyType.eInputReaderHeirarchyFlat, eInputReaderHeirarchyType.eInputReaderHeirarchyOrdered });
+
+		/// <summary>
+		/// Fixed width fields are defined by position, not read from the data.
+		/// </summary>
+		public List<string> FieldNames()
+		{
+			throw new NotSupportedException();
+		}
 
 		public bool IsValidReadController()
 		{
@@ -331,7 +347,7 @@ namespace Pelrobex.JobDefinition
 			// Every hierarchical record starts with a record-type field that covers positions 1 to
 			// RecTypeFieldLength, matching the prefix read by OnChangeFieldValues.
 			TransformRecordField recTypeFld = recordDefinition.CreateField(recordDefinition.GenerateUniqueFieldName(JobDefinitionRsrc.FIX_WIDTH_REC_TYPE_FLD_NAME));
-			recTypeFld.Type = IntManFieldTypeEnum.SpecAlpha;
+			recTypeFld.Type = IntManFieldTypeEnum.eString;
 			recTypeFld.SetAttribute(GlobalResources.XML_ATTR_FIX_READ_TRAN_POS, DEF_REC_TYPE_FLD_STARTING_POS);
 			recTypeFld.SetAttribute(GlobalResources.XML_ATTR_FIX_READ_TRAN_LENGTH, RecTypeFieldLength);
 			// A blank on-change value is left unset instead of being stored empty.
@@ -373,7 +389,7 @@ namespace Pelrobex.JobDefinition
 			get
 			{
 				// Any style other than Flat counts as hierarchical.
-				return (eInputReaderHeirarchyType)TransformDefinition.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) != eInputReaderHeirarchyType.Flat;
+				return (eInputReaderHeirarchyType)TransformDefinition.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 			}
 		}
 
@@ -390,7 +406,7 @@ namespace Pelrobex.JobDefinition
 
 
 			IOControllerAdapter adapter = GetIOControllerAdapter();
-			adapter.ResetController();
+			adapter.ResetController(_transactionProvider.GetTransaction());
 
 			while (!adapter.EOF)
 			{

@@ -16,6 +16,11 @@ namespace Pelrobex.JobDefinition
 		private const int DEFAULT_LENGTH_NUMERIC = 8;
 		private const int DEFAULT_LENGTH_NON_NUMERIC = 20;
 		private const int DEFAULT_POSITION = 1;
+		public FixedWidthWriterTransformAdapter(TransformDefinition transformDefinition)
+		    : base(transformDefinition)
+		{
+		}
+
 
 		#region		ITransformTableAdapter
 
@@ -36,8 +41,8 @@ namespace Pelrobex.JobDefinition
 			if (previousFieldIndex >= 0)
 				previousField = recordDef.FieldById(previousFieldIndex);
 
-			bool typeIsNumeric = fld.Type == IntManFieldTypeEnum.SpecFloat
-									|| fld.Type == IntManFieldTypeEnum.SpecInt;
+			bool typeIsNumeric = fld.Type == IntManFieldTypeEnum.eDecimal
+									|| fld.Type == IntManFieldTypeEnum.eLongInt;
 
 			// Fields added while the transform is set up are exported; fields added later are not.
 			fld.SetAttribute(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, initialisingTransform.ToString());
@@ -187,10 +192,11 @@ namespace Pelrobex.JobDefinition
 		void ITransformTableAdapter.ChangeRecordHash(RecordRevision revision, RevisionList revisionPropagateList)
 		{ }
 
-		IOControllerType[] ITransformTableAdapter.SupportedIOControllers => new IOControllerType[] { IOControllerType.FIX_FILE, IOControllerType.FIX_PRINT};
+		IOControllerType[] ITransformTableAdapter.SupportedIOControllers => new IOControllerType[] { IOControllerType.eFileController, IOControllerType.eHttpController};
 
 		public IOControllerType[] SupportedIOControllers { get; }
 
+		TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
 		bool ITransformTableAdapter.IsSortable { get { return false; } }
 
 

@@ -10,7 +10,7 @@ namespace Pelrobex.JobDefinition
 	class FixedWidthWriterTransformSetup : WriterTransformSetup
 	{
 		private const string DEF_PAD_CHARACTER = "";
-		private const eCSVWriterLineDelimiterType DEF_LINE_DELIMITER = eCSVWriterLineDelimiterType.Crlf;
+		private const eCSVWriterLineDelimiterType DEF_LINE_DELIMITER = eCSVWriterLineDelimiterType.eCRLF;
 
 
 		#region		WriterTransformSetup
@@ -18,7 +18,7 @@ namespace Pelrobex.JobDefinition
 		public override void InitialiseTransform(TransformDefinition transformDef)
 		{
 			// TransformType and ioControllerType must be set before anything is done to the XML
-			if (transformDef.TransformType == TransformTypes.TRANSFORM_TYPE_UNSPECIFIED)
+			if (transformDef.TransformType == (TransformTypes)0)
 			{
 				base.InitialiseTransform(transformDef);
 
@@ -33,7 +33,7 @@ namespace Pelrobex.JobDefinition
 				transformDef.Options.SetProperty(GlobalResources.XML_ATTR_FIX_WRITE_LINE_DELIM_OPT, ((int)DEF_LINE_DELIMITER).ToString());
 
 				// set to file
-				transformDef.IOController.Type = IOControllerType.FIX_FILE;
+				transformDef.IOController.Type = IOControllerType.eFileController;
 
 			}
 		}

@@ -16,10 +16,10 @@ namespace Pelrobex.JobDefinition
         {
             // Only a transform that has not been set up yet is initialised; one already typed is
             // left as it is.
-            if (transformDef.TransformType != TransformTypes.INVALID)
+            if (transformDef.TransformType != (TransformTypes)0)
                 return;
 
-            transformDef.TransformType = TransformTypes.FLATTEN;
+            transformDef.TransformType = TransformTypes.eFlatten;
 
             transformDef.Options.SetProperty(Pelrobex.Resources.GlobalResources.XML_ATTR_TFM_FLAT_FLATTEN_TO_OPT, String.Empty);
             transformDef.Options.SetProperty(Pelrobex.Resources.GlobalResources.XML_ATTR_TFM_FLAT_JOIN_TYPE_OPT, DEFAULT_JOIN_TYPE.ToString());

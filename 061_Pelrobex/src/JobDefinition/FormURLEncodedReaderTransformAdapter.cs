@@ -15,13 +15,13 @@ namespace Pelrobex.JobDefinition
     {
         public IOControllerType[] SupportedIOControllers { get; } = new[]
         {
-            IOControllerType.HTTPRECEIVE,
-            IOControllerType.FTP
+            IOControllerType.eHttpListenerController,
+            IOControllerType.eHttpController
         };
 
         public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles { get; } = new List<eInputReaderHeirarchyType>
         {
-            eInputReaderHeirarchyType.NO_HEIRARCHY
+            eInputReaderHeirarchyType.eInputReaderHeirarchyFlat
         };
 
         readonly IInputTransactionProvider _transactionProvider;
@@ -193,11 +193,11 @@ namespace Pelrobex.JobDefinition
             revisionList.AddRange(
                 from fldDef in newDefinition
                 where !existingDefinition.HasField(fldDef.Name)
-                select new RecordRevision(fldDef.Name, string.Empty, RevisionType.NewField) { RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.Text, });
+                select new RecordRevision(fldDef.Name, string.Empty, RevisionType.NewField) { RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.eString, });
             revisionList.AddRange(
                 from fldDef in existingDefinition
                 where !newDefinition.HasField(fldDef.Name)
-                select new RecordRevision(fldDef.Name, string.Empty, RevisionType.DeleteField) { RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.Text, Message = string.Format(GlobalResources.READ_DIFF_DETECT_FLD_NOT_FOUND_MSG, fldDef.Name) });
+                select new RecordRevision(fldDef.Name, string.Empty, RevisionType.DeleteField) { RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.eString, Message = string.Format(GlobalResources.READ_DIFF_DETECT_FLD_NOT_FOUND_MSG, fldDef.Name) });
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace Pelrobex.JobDefinition
                 select new RecordRevision(fldName, string.Empty, RevisionType.NewField)
                 {
                     RecordId = existingDefinition.RecordId,
-                    FieldType = IntManFieldTypeEnum.Text,
+                    FieldType = IntManFieldTypeEnum.eString,
                 });
 
             return returnList;
@@ -255,7 +255,7 @@ namespace Pelrobex.JobDefinition
             foreach (var fieldName in this.FieldNames())
             {
                 var fld = tfmRecDef.CreateField(fieldName);
-                fld.Type = IntManFieldTypeEnum.Text;
+                fld.Type = IntManFieldTypeEnum.eString;
                 fld.SetAttribute(GlobalResources.TRANSFORM_FIELD_MAP_IMPORT_FLAG_FLD, true);
             }
 

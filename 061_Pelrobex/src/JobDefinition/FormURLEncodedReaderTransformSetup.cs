@@ -7,21 +7,21 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     public class FormURLEncodedReaderTransformSetup : ITransformSetup
     {
-        private const eInputReaderType READER_TYPE = eInputReaderType.READ_FORM_URL_ENCODE;
-        private const eInputReaderHeirarchyType HIERARCHY_TYPE = eInputReaderHeirarchyType.NO_HEIRARCHY;
+        private const eInputReaderType READER_TYPE = eInputReaderType.eFormURLEncodedReader;
+        private const eInputReaderHeirarchyType HIERARCHY_TYPE = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
         public void InitialiseTransform(TransformDefinition transformDef)
         {
             // A transform that already has a type is left unchanged.
-            if (transformDef.TransformType != TransformTypes.INVALID)
+            if (transformDef.TransformType != (TransformTypes)0)
                 return;
 
-            transformDef.TransformType = TransformTypes.READER;
+            transformDef.TransformType = TransformTypes.eRead;
 
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT, ((int)READER_TYPE).ToString());
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, ((int)HIERARCHY_TYPE).ToString());
 
-            transformDef.IOController.Type = IOControllerType.HTTPRECEIVE;
+            transformDef.IOController.Type = IOControllerType.eHttpListenerController;
         }
 
         public void InitialiseTransform(TransformDefinition transformDef, TransformDefinition parentTransformDef)

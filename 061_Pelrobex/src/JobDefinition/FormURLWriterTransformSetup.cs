@@ -9,9 +9,9 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     public class FormURLWriterTransformSetup : WriterTransformSetup
     {
-        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.Form_URL;
-        public const WriterRewriteType DEFAULT_REWRITE_TYPE = WriterRewriteType.Write_IfNot_Exists;
-        public const PostURLType DEFAULT_POST_TYPE = PostURLType.FormUrlPost;
+        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.eFormURLWriter;
+        public const WriterRewriteType DEFAULT_REWRITE_TYPE = WriterRewriteType.None;
+        public const PostURLType DEFAULT_POST_TYPE = PostURLType.FormUrl;
         public const string REWRITE_TYPE_OPT = "rewrite";
         public const string POST_TYPE_OPT = "posttype";
         public const string MAKE_FILE_AS_ATTACHMENT_ATTRIB = "makefileattachment";
@@ -21,7 +21,7 @@ namespace Pelrobex.JobDefinition
         {
             // Runs only on an undefined transform, so re-initialising never overwrites options the
             // user has already set.
-            if (transformDef.TransformType != TransformTypes.Undefined)
+            if (transformDef.TransformType != (TransformTypes)0)
             {
                 return;
             }
@@ -31,7 +31,7 @@ namespace Pelrobex.JobDefinition
             // type is written as its int.
             transformDef.Options.SetProperty(POST_TYPE_OPT, ((int) DEFAULT_POST_TYPE).ToString());
             transformDef.Options.SetProperty(REWRITE_TYPE_OPT, ((int) DEFAULT_REWRITE_TYPE).ToString());
-            transformDef.IOController.Type = IOControllerType.Http;
+            transformDef.IOController.Type = IOControllerType.eHttpController;
         }
 
         protected override ITransformTableAdapter GetTransformTableAdapter(TransformDefinition tfmDef)

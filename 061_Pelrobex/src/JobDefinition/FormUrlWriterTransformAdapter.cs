@@ -37,7 +37,7 @@ namespace Pelrobex.JobDefinition
             // attribute is reported invalid whatever its value.
             if (attribName == FormURLWriterTransformSetup.FORM_FIELD_TYPE_ATTRIB)
             {
-                return (TransformDefinition.Options.GetProperty<PostURLType>(FormURLWriterTransformSetup.POST_TYPE_OPT) == PostURLType.MultipartFormPost);
+                return (TransformDefinition.Options.GetProperty<PostURLType>(FormURLWriterTransformSetup.POST_TYPE_OPT) == PostURLType.MultipartFormData);
             }
             return true;
         }
@@ -214,11 +214,12 @@ namespace Pelrobex.JobDefinition
             get
             {
                 // Allocates a new array on each read, so callers can't alter a shared instance.
-                IOControllerType[] ioctrlTypes ={ IOControllerType.Http, IOControllerType.HttpListener };
+                IOControllerType[] ioctrlTypes ={ IOControllerType.eHttpController, IOControllerType.eHttpListenerController };
                 return ioctrlTypes;
             }
         }
 
+        TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
         bool ITransformTableAdapter.IsSortable
         {
             get { return false; }

@@ -7,9 +7,9 @@ namespace Pelrobex.JobDefinition
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
         {
             // Only an unset type is changed, so a definition that already has a type keeps it.
-            if (transformDef.TransformType == TransformTypes.None)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.Generate;
+                transformDef.TransformType = TransformTypes.eGenerate;
             }
         }
 

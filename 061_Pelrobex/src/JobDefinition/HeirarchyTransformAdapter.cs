@@ -392,6 +392,7 @@ namespace Pelrobex.JobDefinition
             }
         }
 
+        public TransformRecordFieldSort FieldSort => throw new NotSupportedException();
         public bool IsSortable
         {
             get { return false; }

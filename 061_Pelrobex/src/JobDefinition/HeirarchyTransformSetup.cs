@@ -14,7 +14,7 @@ namespace Pelrobex.JobDefinition
             {
                 return;
             }
-            transformDef.TransformType = TransformTypes.HeirarchyTransform;
+            transformDef.TransformType = TransformTypes.eHeirarchy;
             transformDef.TransformValiditor = new HeirarchyTransformValidator();
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_TFM_HEIR_MAKE_HEIR_TO_OPT, string.Empty);
         }

@@ -12,22 +12,22 @@ namespace Pelrobex.JobDefinition
         public const string PROP_HTTP_HDR = "httpheaders";
 
         const string BEHAVIOUR_ID = "";
-        const HttpVerb INSERT_OP = HttpVerb.HTTP_VERB_POST;
-        const HttpVerb MODIFY_OP = HttpVerb.HTTP_VERB_PUT;
+        const HttpVerb INSERT_OP = HttpVerb.ePost;
+        const HttpVerb MODIFY_OP = HttpVerb.ePut;
 
         #region IIOControllerSetup Members
 
         void IIOControllerSetup.InitialiseTransform(TransformDefinition transformDef)
         {
             IOControllerDefinition controller = transformDef.IOController;
-            controller.Type = IOControllerType.Http;
+            controller.Type = IOControllerType.eHttpController;
             controller.SetProperty(GlobalResources.WEBSERVICE_BEHAVIOUR, BEHAVIOUR_ID);
             controller.SetProperty(PROP_HTTP_HDR, string.Empty);
             controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_INSERT_URL, string.Empty);
             controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_PROXY, string.Empty);
             // Default text encoding is UTF-8, stored by its web name.
             controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_ENCODING, System.Text.Encoding.UTF8.WebName);
-            if (transformDef.TransformType == TransformTypes.Writer)
+            if (transformDef.TransformType == TransformTypes.eWrite)
             {
                 // Verbs are stored as integer strings: POST for insert and PUT for update.
                 controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_INSERT_OP, ((int)INSERT_OP).ToString());

@@ -12,7 +12,7 @@ namespace Pelrobex.JobDefinition
 
         public void InitialiseTransform(TransformDefinition transformDef)
         {
-            transformDef.IOController.Type = IOControllerType.HttpListener;
+            transformDef.IOController.Type = IOControllerType.eHttpListenerController;
         }
 
         #endregion

@@ -19,9 +19,9 @@ namespace Pelrobex.JobDefinition
     {
         private readonly IHttpListenerContextFactory _contextFactory;
 
-        public IOControllerType[] SupportedIOControllers { get; } = new IOControllerType[] { IOControllerType.HttpListener };
+        public IOControllerType[] SupportedIOControllers { get; } = new IOControllerType[] { IOControllerType.eHttpListenerController };
 
-        public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles { get; } = new List<eInputReaderHeirarchyType>() { eInputReaderHeirarchyType.Flat };
+        public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles { get; } = new List<eInputReaderHeirarchyType>() { eInputReaderHeirarchyType.eInputReaderHeirarchyFlat };
 
         /// <summary>
         /// The transaction provider is accepted but not stored, and the base receives null for its
@@ -225,14 +225,14 @@ namespace Pelrobex.JobDefinition
                 .Where( fldDef => !existingDefinition.HasField(fldDef.Name) )
                 .Select(fldDef => new RecordRevision(fldDef.Name, string.Empty, RevisionType.NewField)
                 {
-                    RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.FieldXml
+                    RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.eString
                 }));
 
             revisionList.AddRange(existingDefinition
                 .Where(fldDef => !newDefinition.HasField(fldDef.Name))
                 .Select(fldDef => new RecordRevision(fldDef.Name, string.Empty, RevisionType.DeleteField)
                 {
-                    RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.FieldXml, Message = string.Format(GlobalResources.READ_DIFF_DETECT_FLD_NOT_FOUND_MSG, fldDef.Name)
+                    RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.eString, Message = string.Format(GlobalResources.READ_DIFF_DETECT_FLD_NOT_FOUND_MSG, fldDef.Name)
                 }));
         }
 
@@ -261,7 +261,7 @@ namespace Pelrobex.JobDefinition
                 .Where(fldName => !existingDefinition.HasField(fldName))
                 .Select(fldName => new RecordRevision(fldName, string.Empty, RevisionType.NewField)
                 {
-                    RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.FieldXml
+                    RecordId = existingDefinition.RecordId, FieldType = IntManFieldTypeEnum.eString
                 }));
 
             return diffList;
@@ -306,7 +306,7 @@ namespace Pelrobex.JobDefinition
             {
                 
                 TransformRecordField fieldDef = trd.CreateField(fld);
-                fieldDef.Type = IntManFieldTypeEnum.FieldXml;
+                fieldDef.Type = IntManFieldTypeEnum.eString;
                 fieldDef.SetAttribute(GlobalResources.TRANSFORM_FIELD_MAP_IMPORT_FLAG_FLD, true);
 
             }

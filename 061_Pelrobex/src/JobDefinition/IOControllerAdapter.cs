@@ -28,8 +28,8 @@ namespace Pelrobex.JobDefinition
             // any field is assigned.
             switch (tfmDef.TransformType)
             {
-                case Resources.TransformTypes.Input:
-                case Resources.TransformTypes.Output:
+                case Resources.TransformTypes.eRead:
+                case Resources.TransformTypes.eWrite:
                     break;
                 default:
                     throw new ArgumentException(JobDefinitionRsrc.IO_CONTROLLER_ADAPTER_TFM_TYPE_ARG_EXCEPT, "type");

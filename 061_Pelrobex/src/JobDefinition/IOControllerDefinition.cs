@@ -124,19 +124,19 @@ namespace Pelrobex.JobDefinition
             switch (controllerType)
             {
 
-                case IOControllerType.File:
+                case IOControllerType.eFileController:
                     return new FileIOControllerSetup();
-                case IOControllerType.DataBase:
+                case IOControllerType.eDBController:
                     return new DBIOControllerSetup();
-                case IOControllerType.Web:
+                case IOControllerType.eHttpController:
                     return new HttpControllerSetup();
-                case IOControllerType.EMail:
+                case IOControllerType.eEmailController:
                     return new EMailIOControllerSetup();
-                case IOControllerType.Parameter:
+                case IOControllerType.eParameterController:
                     return new ParameterIOControllerSetup();
-                case IOControllerType.HttpListener:
+                case IOControllerType.eHttpListenerController:
                     return new HttpListenerIOControllerSetup();
-                case IOControllerType.Transaction:
+                case IOControllerType.eTransactionController:
                     return new TransactionIOControllerSetup();
                 default:
                     throw new NotImplementedException();

@@ -36,7 +36,7 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         public void ValidateFieldMapping(TransformDefinition parentTfmDef, TransformDefinition tfmDef, List<JobDefinitionException> errorList)
         {
-            TransformFieldMapValidator tfmFieldMapValidator = new TransformFieldMapValidator(tfmDef, errorList);
+            TransformFieldMapValidator tfmFieldMapValidator = new TransformFieldMapValidator(tfmDef, null, errorList);
             tfmFieldMapValidator.Validate();
         }
     }
@@ -62,7 +62,7 @@ namespace Pelrobex.JobDefinition
         public void ValidateFieldMapping(TransformDefinition parentTfmDef, TransformDefinition tfmDef, List<JobDefinitionException> errorList)
         {
             // Errors go to the errorList argument, not to the list stored by SetErrorList.
-            TransformFieldMapValidator tfmFieldMapValidator = new TransformFieldMapValidator(tfmDef, errorList);
+            TransformFieldMapValidator tfmFieldMapValidator = new TransformFieldMapValidator(tfmDef, null, errorList);
             tfmFieldMapValidator.Validate();
         }
     }

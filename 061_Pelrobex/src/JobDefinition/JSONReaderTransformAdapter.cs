@@ -25,6 +25,13 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         private readonly IInputTransactionProvider _transactionProvider;
 
+        public JSONReaderTransformAdapter(TransformDefinition transformDefinition, IInputTransactionProvider transactionProvider,
+            LoadIOControllerAdapter loadControllerAdapter)
+            : base(transformDefinition, loadControllerAdapter)
+        {
+            _transactionProvider = transactionProvider;
+        }
+
         /// <summary>
         /// The schema detected from the file content.
         /// Populated on the first call to DetectSchema and reused afterwards.
@@ -111,8 +118,8 @@ namespace Pelrobex.JobDefinition
 
         public IOControllerType[] SupportedIOControllers { get; } = new IOControllerType[]
         {
-            IOControllerType.File,
-            IOControllerType.HttpListener
+            IOControllerType.eFileController,
+            IOControllerType.eHttpListenerController
         };
 
         public bool IsSortable => false;
@@ -126,8 +133,8 @@ namespace Pelrobex.JobDefinition
             {
                 return new List<eInputReaderHeirarchyType>
                 {
-                    eInputReaderHeirarchyType.Flat,
-                    eInputReaderHeirarchyType.HTree
+                    eInputReaderHeirarchyType.eInputReaderHeirarchyFlat,
+                    eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit
                 };
             }
         }
@@ -402,21 +409,21 @@ namespace Pelrobex.JobDefinition
             // Unknown or missing types, including strings such as "string" or "null", default to
             // CHAR.
             if (string.IsNullOrEmpty(dataType))
-                return IntManFieldTypeEnum.CHAR;
+                return IntManFieldTypeEnum.eString;
 
             switch (dataType)
             {
                 case "boolean":
-                    return IntManFieldTypeEnum.BOOLEAN;
+                    return IntManFieldTypeEnum.eBoolean;
                 case "integer":
-                    return IntManFieldTypeEnum.INTEGER;
+                    return IntManFieldTypeEnum.eLongInt;
                 case "decimal":
                     // "decimal" maps to FLOAT, so values are not kept as an exact decimal type.
-                    return IntManFieldTypeEnum.FLOAT;
+                    return IntManFieldTypeEnum.eDecimal;
                 case "date":
-                    return IntManFieldTypeEnum.DATE;
+                    return IntManFieldTypeEnum.eDate;
                 default:
-                    return IntManFieldTypeEnum.CHAR;
+                    return IntManFieldTypeEnum.eString;
             }
         }
     }

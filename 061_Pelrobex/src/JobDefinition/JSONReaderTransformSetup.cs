@@ -10,16 +10,16 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     public class JSONReaderTransformSetup : ITransformSetup
     {
-        private const eInputReaderType READER_TYPE = eInputReaderType.JSON;
-        private const eInputReaderHeirarchyType HIERARCHY_TYPE = eInputReaderHeirarchyType.Keyed;
+        private const eInputReaderType READER_TYPE = eInputReaderType.eJSONReader;
+        private const eInputReaderHeirarchyType HIERARCHY_TYPE = eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit;
 
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
         {
             // Setup applies only to a transform of unknown type, so running it again leaves an
             // existing configuration untouched.
-            if (transformDef.TransformType == TransformTypes.Unknown)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.Reader;
+                transformDef.TransformType = TransformTypes.eRead;
                 // The CSV input validator is reused for this reader.
                 transformDef.TransformValiditor = new CSVInputValidator();
 
@@ -42,7 +42,7 @@ namespace Pelrobex.JobDefinition
                     string.Empty,
                     true);
 
-                transformDef.IOController.Type = IOControllerType.File;
+                transformDef.IOController.Type = IOControllerType.eFileController;
             }
         }
 

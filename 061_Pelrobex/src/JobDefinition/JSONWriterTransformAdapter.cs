@@ -12,6 +12,11 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     internal class JSONWriterTransformAdapter : PassThroughTableAdapter, ITransformTableAdapter
     {
+        public JSONWriterTransformAdapter(TransformDefinition transformDefinition)
+            : base(transformDefinition)
+        {
+        }
+
         // ------------------------------------------------------------------ //
         // Field management
         // ------------------------------------------------------------------ //
@@ -153,7 +158,7 @@ namespace Pelrobex.JobDefinition
 
         IOControllerType[] ITransformTableAdapter.SupportedIOControllers { get; } =
         {
-            IOControllerType.File
+            IOControllerType.eFileController
         };
 
         bool ITransformTableAdapter.IsSortable => false;

@@ -7,7 +7,7 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     public class JSONWriterTransformSetup : WriterTransformSetup
     {
-        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.JSON;
+        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.eJSONWriter;
         /// <summary>
         /// Stored through ToString, so the option holds "False".
         /// </summary>
@@ -19,12 +19,12 @@ namespace Pelrobex.JobDefinition
 
         public override void InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.Unknown)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
                 // Base writer setup runs first; the options below are then set or overwritten.
                 base.InitialiseTransform(transformDef);
 
-                transformDef.TransformSubType = (int)eOutputWriterType.JSON;
+                transformDef.TransformSubType = (int)eOutputWriterType.eJSONWriter;
 
                 transformDef.Options.SetProperty(
                     GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT,
@@ -42,7 +42,7 @@ namespace Pelrobex.JobDefinition
                     REWRITE_TYPE_OPT,
                     ((int)DEFAULT_REWRITE_TYPE).ToString());
 
-                transformDef.IOController.Type = IOControllerType.File;
+                transformDef.IOController.Type = IOControllerType.eFileController;
             }
         }
 

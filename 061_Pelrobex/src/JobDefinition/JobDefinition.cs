@@ -1,5 +1,4 @@
 using Autofac;
-using Pelrobex.JobDefinition.Resources;
 using Pelrobex.Log.Model;
 using Pelrobex.Resources;
 using Pelrobex.Tenancy.Providers;
@@ -117,6 +116,13 @@ namespace Pelrobex.JobDefinition {
         }
 
         /// <summary>
+        /// Creates a job definition from a job definition file read through the given file system.
+        /// </summary>
+        public JobDefinition(string jobDefinitionFile, IFileSystem fileSystem)
+            : this(LoadDocument(jobDefinitionFile, fileSystem)) {
+        }
+
+        /// <summary>
         /// Creates a job definition and source transforms from an existing definition
         /// </summary>
         public JobDefinition(XmlDocument jobDefNode) {
@@ -212,7 +218,7 @@ namespace Pelrobex.JobDefinition {
                 }
 
                 //default for transform error
-                return eTransformErrorAction.BAD;
+                return eTransformErrorAction.eTransformErrorActionRejectRecord;
             }
             set {
                 SetJobProperty(GlobalResources.XML_ATTR_TFM_COORD_ACTION_TFM_ERR_OPT, ((int)value).ToString());
@@ -231,7 +237,7 @@ namespace Pelrobex.JobDefinition {
                 if (!string.IsNullOrEmpty(failOption) && int.TryParse(failOption, out result) && Enum.IsDefined(typeof(eTransformFailure), result)) {
                     return (eTransformFailure)result;
                 }
-                return eTransformFailure.STOP;
+                return eTransformFailure.eTransformFailureAbort;
             }
             set {
                 SetJobProperty(GlobalResources.XML_ATTR_TFM_COORD_ACTION_TFM_FAIL_OPT, ((int)value).ToString());
@@ -340,8 +346,8 @@ namespace Pelrobex.JobDefinition {
         public string ExceptionReportGroup {
             get { return _jobProperties.GetProperty(EXCEPTION_RPT_GRP_PROPERTY); }
             set {
-                ((string.IsNullOrEmpty(value) || ReportGroups.ReportGroupById(value) != null)
-                    .Check<JobDefinitionException>(JobDefinitionRsrc.EXCEPTION_RPT_GRP_INVALID, value));
+                (string.IsNullOrEmpty(value) || ReportGroups.ReportGroupById(value) != null)
+                    .Check<JobDefinitionException>(JobDefinitionRsrc.EXCEPTION_RPT_GRP_INVALID, value);
                 // Null is stored as an empty string so the property is always present.
                 SetJobProperty(EXCEPTION_RPT_GRP_PROPERTY, value ?? string.Empty);
             }
@@ -536,6 +542,30 @@ namespace Pelrobex.JobDefinition {
             _jobDocHelper.SaveDocument(filePath);
         }
 
+        /// <summary>
+        /// Saves the document, indented and UTF-8, through the given file system.
+        /// </summary>
+        public void SaveDocument(string filePath, IFileSystem fileSystem) {
+            using (var output = fileSystem.File.Create(filePath))
+            using (XmlWriter writer = XmlWriter.Create(output, new XmlWriterSettings { Indent = true, Encoding = Encoding.UTF8 })) {
+                _jobDocument.WriteTo(writer);
+            }
+        }
+
+        /// <summary>
+        /// The secrets ("transform hash:attribute") whose stored values could not be read back when the job was
+        /// loaded, so they have to be entered again.
+        /// </summary>
+        public List<string> SecretsRequiringReEntry { get; } = new List<string>();
+
+        private static XmlDocument LoadDocument(string filePath, IFileSystem fileSystem) {
+            XmlDocument document = new XmlDocument { XmlResolver = null };
+            using (var input = fileSystem.File.OpenRead(filePath)) {
+                document.Load(input);
+            }
+            return document;
+        }
+
         public ArrayList EmailGroups() {
             ArrayList result = new ArrayList();
             foreach (TransformDefinition transformDef in this) {
@@ -720,10 +750,10 @@ namespace Pelrobex.JobDefinition {
             var tfmType = resultTransform.TransformType;
             string tfmId = string.Empty;
             switch (tfmType) {
-                case TransformTypes.INPUT_TFM:
+                case TransformTypes.eRead:
                     tfmId = ResourceEnumConverter.ConvertToString((eInputReaderType)resultTransform.TransformSubType);
                     break;
-                case TransformTypes.OUTPUT_TFM:
+                case TransformTypes.eWrite:
                     tfmId = ResourceEnumConverter.ConvertToString((eOutputWriterType)resultTransform.TransformSubType);
                     break;
                 default:
@@ -765,11 +795,11 @@ namespace Pelrobex.JobDefinition {
 
             //defaults
             //progressing from when a transform fails
-            propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_ACTION_TFM_FAIL_OPT, ((int)eTransformFailure.STOP).ToString());
+            propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_ACTION_TFM_FAIL_OPT, ((int)eTransformFailure.eTransformFailureAbort).ToString());
             //progressing from when a transform has non terminating errors
-            propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_ACTION_TFM_ERR_OPT, ((int)eTransformErrorAction.BAD).ToString());
+            propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_ACTION_TFM_ERR_OPT, ((int)eTransformErrorAction.eTransformErrorActionRejectRecord).ToString());
             propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_CONTINUE_NO_DATE_OPT, bool.TrueString);
-            propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_AUDIT_RPT_SEND_OPT, ((int)eAuditReportSend.AUTOMATIC).ToString());
+            propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_AUDIT_RPT_SEND_OPT, ((int)eJobSendAuditReport.eSendWhenData).ToString());
             propHelper.SetProperty(GlobalResources.XML_ATTR_TFM_COORD_WRITE_DEBUG_OPT, bool.TrueString);
 
             return propHelper;

@@ -29,6 +29,19 @@ namespace Pelrobex.JobDefinition
         public JobDefinitionException(string message, Exception inner) : base(message, inner) { }
 
         /// <summary>
+        ///     A validation finding of the given severity.
+        /// </summary>
+        public JobDefinitionException(string message, eValidationSeverity severity) : base(message)
+        {
+            Severity = severity;
+        }
+
+        /// <summary>
+        ///     Error, unless the exception reports a validation warning.
+        /// </summary>
+        public eValidationSeverity Severity { get; } = eValidationSeverity.eValidationSeverityError;
+
+        /// <summary>
         /// Required so the exception can be rebuilt when serialised, as the aggregate exception
         /// stores these in a list.
         /// </summary>

@@ -1,15 +1,12 @@
 using MediatR;
 using Pelrobex.Connectors.Excel;
-using Pelrobex.Data.Dto.Schedule;
 using Pelrobex.Data.Model.Integration;
 using Pelrobex.Data.Model.Monitor;
-using Pelrobex.Data.Model.Security;
 using Pelrobex.Data.Repository.Integration;
 using Pelrobex.Data.Repository.OM;
 using Pelrobex.JobDefinition.Model;
 using Pelrobex.JobDefinition.Update;
 using Pelrobex.Resources;
-using Pelrobex.Tenancy.TenantProviders;
 using Pelrobex.Utils;
 using Pelrobex.Utils.FileSystem.Model;
 using Pelrobex.Utils.Model;
@@ -87,7 +84,7 @@ namespace Pelrobex.JobDefinition
         public async Task<JobDefinition> OpenJobDefinition(string jobId)
         {
             var instance = await RetrieveIntegrationInstance(jobId, true);
-            return await OpenJobDefinition(instance, JobDefinitionOpenFileType.Open);
+            return await OpenJobDefinition(instance, JobDefinitionOpenFileType.Saved);
         }
 
         /// <summary>
@@ -101,7 +98,7 @@ namespace Pelrobex.JobDefinition
             // The autosave check must come before any file is chosen, because a plain open deletes
             // the autosave and the caller would lose the chance to restore it.
             string loadFile;
-            if (openType == JobDefinitionOpenFileType.OpenAutosave && HasAutosavedVersion(instance.IntegrationId))
+            if (openType == JobDefinitionOpenFileType.Undefined && HasAutosavedVersion(instance.IntegrationId))
             {
                 // Both timestamps go into the exception so the caller can offer the newer of the
                 // saved and autosaved versions.
@@ -110,7 +107,7 @@ namespace Pelrobex.JobDefinition
                 throw new IntegrationHasAutoSavedException(savedDate, saveDate);
             }
             loadFile = string.Empty;
-            if (openType == JobDefinitionOpenFileType.ForceOpenAutosave)
+            if (openType == JobDefinitionOpenFileType.Autosaved)
             {
                 if (!HasAutosavedVersion(instance.IntegrationId))
                 {
@@ -119,7 +116,7 @@ namespace Pelrobex.JobDefinition
                 var configFile = _fileSystem.Path.Combine(_configurationProvider.WorkPath, instance.ConfigurationFile);
                 loadFile = _fileSystem.Path.ChangeExtension(configFile, AUTOSAVE_EXTENSION);
             }
-            if (openType == JobDefinitionOpenFileType.Open || openType == JobDefinitionOpenFileType.OpenAutosave)
+            if (openType == JobDefinitionOpenFileType.Saved || openType == JobDefinitionOpenFileType.Undefined)
             {
                 var configFile = _fileSystem.Path.Combine(_configurationProvider.WorkPath, instance.ConfigurationFile);
                 loadFile = _fileSystem.Path.ChangeExtension(configFile, SAVED_EXTENSION);
@@ -217,7 +214,7 @@ namespace Pelrobex.JobDefinition
             // A new job has no record yet, so there is no autosave to remove after saving.
             var instance = await RetrieveIntegrationInstance(jobDef.JobId, false);
             var hasExistingInstance = instance != null;
-            await SaveDefinitionInternal(instance, jobDef, JobDefinitionOpenFileType.Open, integrationSecurityDtos);
+            await SaveDefinitionInternal(instance, jobDef, JobDefinitionOpenFileType.Saved, integrationSecurityDtos);
             if (hasExistingInstance)
             {
                 DeleteAutosavedVersion(instance, _configurationServices);
@@ -234,7 +231,7 @@ namespace Pelrobex.JobDefinition
             if (await IsModified(jobDef))
             {
                 var instance = await RetrieveIntegrationInstance(jobDef.JobId, false);
-                await SaveDefinitionInternal(instance, jobDef, JobDefinitionOpenFileType.ForceOpenAutosave, null);
+                await SaveDefinitionInternal(instance, jobDef, JobDefinitionOpenFileType.Autosaved, null);
             }
         }
 
@@ -273,7 +270,7 @@ namespace Pelrobex.JobDefinition
 
         public void CancelAutosavedVersion(string jobId)
         {
-            var integrationInstance = AsyncUtils.AsyncHelpers.RunSync<IntegrationInstanceDto>(async () => await RetrieveIntegrationInstance(jobId, false));
+            var integrationInstance = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync<IntegrationInstanceDto>(async () => await RetrieveIntegrationInstance(jobId, false));
             if (integrationInstance == null)
             {
                 return; // Return silently if the integration doesn't exist
@@ -285,7 +282,7 @@ namespace Pelrobex.JobDefinition
         {
             var integrationId = jobDef.JobId;
             var saveFile = string.Empty;
-            var fileExtension = saveType == JobDefinitionOpenFileType.Open ? SAVED_EXTENSION : AUTOSAVE_EXTENSION;
+            var fileExtension = saveType == JobDefinitionOpenFileType.Saved ? SAVED_EXTENSION : AUTOSAVE_EXTENSION;
             if (integrationInstance == null)
             {
                 // A new job gets a unique file name in the work folder, so an existing file with
@@ -321,7 +318,7 @@ namespace Pelrobex.JobDefinition
             jobDef.SaveDocument(saveFile);
             // Autosaves never touch the repository record; only a manual save stores name,
             // instance count and security.
-            if (saveType == JobDefinitionOpenFileType.Open)
+            if (saveType == JobDefinitionOpenFileType.Saved)
             {
                 await _mediator.Send(new AddUpdateCommand(integrationInstance));
             }
@@ -342,7 +339,7 @@ namespace Pelrobex.JobDefinition
         private void TryValidateVBScript(JobDefinition jobDef, JobDefinitionOpenFileType saveType)
         {
             // Manual saves should fail on any VBScript compile error, autosaves should pass through without failing the save
-            if (saveType != JobDefinitionOpenFileType.Open)
+            if (saveType != JobDefinitionOpenFileType.Saved)
             {
                 return;
             }
@@ -361,7 +358,7 @@ namespace Pelrobex.JobDefinition
                 // A stub build failure fails a manual save but is only traced during an autosave.
                 _stubBuilderFactory().BuildJobAssembly(jobDef, _configurationProvider.WorkPath, _fileSystem);
             }
-            catch (Exception e) when (saveType == JobDefinitionOpenFileType.ForceOpenAutosave)
+            catch (Exception e) when (saveType == JobDefinitionOpenFileType.Autosaved)
             {
                 Trace.TraceWarning("Autosave VBScript compile failed for {0}: {1}", jobDef.JobId, e.Message);
             }

@@ -1,6 +1,5 @@
 using System.Linq;
 using Pelrobex.JobDefinition.Model;
-using Pelrobex.Tenancy.TenantProviders;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Security;

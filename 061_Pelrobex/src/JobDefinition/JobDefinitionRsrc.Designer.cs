@@ -1015,5 +1015,68 @@ namespace Pelrobex.JobDefinition {
                 return ResourceManager.GetString("VER_UPT_UPDATED_JOB_DEF", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No field map schema is registered for transform type {0}, sub type {1}..
+        /// </summary>
+        internal static string EXCEPTION_FIELD_MAP_SCHEMA_NOT_REGISTERED {
+            get {
+                return ResourceManager.GetString("EXCEPTION_FIELD_MAP_SCHEMA_NOT_REGISTERED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to A field name cannot be empty..
+        /// </summary>
+        internal static string RECORD_DEF_EMPTY_FLD_NAME {
+            get {
+                return ResourceManager.GetString("RECORD_DEF_EMPTY_FLD_NAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The root record of the hierarchy cannot be given another parent..
+        /// </summary>
+        internal static string HIERARCHY_ROOT_CANNOT_REPARENT {
+            get {
+                return ResourceManager.GetString("HIERARCHY_ROOT_CANNOT_REPARENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The flatten transform {0} has no flatten record..
+        /// </summary>
+        internal static string FLAT_TFM_VALID_NO_FLATTEN_RECORD {
+            get {
+                return ResourceManager.GetString("FLAT_TFM_VALID_NO_FLATTEN_RECORD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The record {0} is nested inside the flatten record {1}..
+        /// </summary>
+        internal static string FLAT_TFM_VALID_RECORD_INSIDE_FLATTEN {
+            get {
+                return ResourceManager.GetString("FLAT_TFM_VALID_RECORD_INSIDE_FLATTEN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The flatten record {0} does not exist in transform {1}..
+        /// </summary>
+        internal static string FLAT_TFM_VALID_UNKNOWN_FLATTEN_RECORD {
+            get {
+                return ResourceManager.GetString("FLAT_TFM_VALID_UNKNOWN_FLATTEN_RECORD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The flatten record {0} does not exist in the parent transform {1}..
+        /// </summary>
+        internal static string FLAT_TFM_VALID_UNKNOWN_IN_PARENT {
+            get {
+                return ResourceManager.GetString("FLAT_TFM_VALID_UNKNOWN_IN_PARENT", resourceCulture);
+            }
+        }
     }
 }

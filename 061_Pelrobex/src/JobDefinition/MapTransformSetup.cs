@@ -15,9 +15,9 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     public void InitialiseTransform(TransformDefinition transformDef)
     {
-      if (transformDef.TransformType == Resources.TransformTypes.Unknown)
+      if (transformDef.TransformType == (Resources.TransformTypes)0)
       {
-        transformDef.TransformType = Resources.TransformTypes.Map;
+        transformDef.TransformType = Resources.TransformTypes.eMap;
         // Verbose logging is stored as the integer text of false, which is "0".
         transformDef.Options.SetProperty(Resources.GlobalResources.XML_ATTR_TFM_MAP_VERBOSE_LOG_OPT, Convert.ToInt32(false).ToString(), false);
       }

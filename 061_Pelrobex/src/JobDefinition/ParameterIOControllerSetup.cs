@@ -14,7 +14,7 @@ namespace Pelrobex.JobDefinition
     public void InitialiseTransform(TransformDefinition transformDef)
     {
       // This overwrites any controller type already set and does not check the transform type.
-      transformDef.IOController.Type = Resources.IOControllerType.HierarchicalInputParameter;
+      transformDef.IOController.Type = Resources.IOControllerType.eParameterController;
     }
   }
 }

@@ -6,8 +6,6 @@ using Pelrobex.JobDefinition.Revisioning;
 using Pelrobex.JobDefinition.TransactionProvider;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
-using Pelrobex.Utils.Extensions;
-using Pelrobex.Utils.Transform;
 
 namespace Pelrobex.JobDefinition
 {
@@ -24,13 +22,13 @@ namespace Pelrobex.JobDefinition
     /// supported IO Controller(s)
     /// </summary>
     public IOControllerType[] SupportedIOControllers { get; } =
-      {IOControllerType.HierarchicalInputParameter };
+      {IOControllerType.eParameterController };
 
     /// <summary>
     /// supported hierarchical style(s)
     /// </summary>
     public List<eInputReaderHeirarchyType> SupportedHierarchicalStyles { get; } 
-      = new List<eInputReaderHeirarchyType> { eInputReaderHeirarchyType.AllRecordsAreTopLevel};
+      = new List<eInputReaderHeirarchyType> { eInputReaderHeirarchyType.eInputReaderHeirarchyFlat};
     #endregion
 
     #region base setup
@@ -243,7 +241,7 @@ namespace Pelrobex.JobDefinition
       revisionList.AddRange( newDefinition.Where( fldDef => !existingDefinition.HasField( fldDef.Name ) ).Select( fldDef => (RecordRevision) new RecordRevision( fldDef.Name, string.Empty, RevisionType.NewField )
       {
         RecordId = existingDefinition.RecordId,
-        FieldType = IntManFieldTypeEnum.String,
+        FieldType = IntManFieldTypeEnum.eString,
       } ) 
         );
 
@@ -251,7 +249,7 @@ namespace Pelrobex.JobDefinition
       revisionList.AddRange( existingDefinition.Where( fldDef => !newDefinition.HasField( fldDef.Name ) ).Select( fldDef => (RecordRevision) new RecordRevision( 
         fldDef.Name, string.Empty, RevisionType.DeleteField )
       {
-        RecordId = existingDefinition.RecordId,FieldType = IntManFieldTypeEnum.String,  Message = string.Format( GlobalResources.READ_DIFF_DETECT_FLD_NOT_FOUND_MSG, fldDef.Name ) ,
+        RecordId = existingDefinition.RecordId,FieldType = IntManFieldTypeEnum.eString,  Message = string.Format( GlobalResources.READ_DIFF_DETECT_FLD_NOT_FOUND_MSG, fldDef.Name ) ,
       } )
       );
     }
@@ -279,7 +277,7 @@ namespace Pelrobex.JobDefinition
               fldName, string.Empty, RevisionType.NewField)
       {
         RecordId = existingDefinition.RecordId,
-        FieldType = IntManFieldTypeEnum.String
+        FieldType = IntManFieldTypeEnum.eString
       }));
       return revisionList;
 
@@ -313,7 +311,7 @@ namespace Pelrobex.JobDefinition
      foreach(var fieldName in FieldNames())
      {
           TransformRecordField field = recordDef.CreateField(fieldName);
-          field.Type = IntManFieldTypeEnum.String;
+          field.Type = IntManFieldTypeEnum.eString;
           field.SetAttribute(GlobalResources.TRANSFORM_FIELD_MAP_IMPORT_FLAG_FLD, true);
       }
       return recordDef;

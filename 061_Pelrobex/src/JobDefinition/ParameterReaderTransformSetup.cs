@@ -17,12 +17,12 @@ namespace Pelrobex.JobDefinition
     ///<summary>
     ///Default reader type.
     /// </summary>
-    private const eInputReaderType READER_TYPE = eInputReaderType.HierarchicalParameter;
+    private const eInputReaderType READER_TYPE = eInputReaderType.eParameterReader;
 
     /// <summary>
     /// default all records are top-level, hierarchy type.
     /// </summary>
-    private const eInputReaderHeirarchyType HIER_TYPE = eInputReaderHeirarchyType.AllRecordsAreTopLevel;
+    private const eInputReaderHeirarchyType HIER_TYPE = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
     #endregion Transform molds
 
@@ -30,17 +30,17 @@ namespace Pelrobex.JobDefinition
     {
       // A transform that already has a type is left as it is, so this is safe to call more than
       // once.
-      if(transformDef.TransformType != TransformTypes.Unknown)
+      if(transformDef.TransformType != (TransformTypes)0)
       {
         return;
       }
-      transformDef.TransformType = TransformTypes.Reader;
+      transformDef.TransformType = TransformTypes.eRead;
       // Enum values are stored as their integer text.
       transformDef.Options.SetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT, ((int) READER_TYPE).ToString(), false);
       transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS,((int) HIER_TYPE).ToString(), false);
 
       // force the IO Controller to HierIPC for all future processing.
-      transformDef.IOController.Type = IOControllerType.HierarchicalInputParameter;
+      transformDef.IOController.Type = IOControllerType.eParameterController;
 
       // The adapter is built without a transaction provider because here it only creates records.
       ParameterReaderTransformAdapter dbAdapter = new ParameterReaderTransformAdapter(transformDef, null);

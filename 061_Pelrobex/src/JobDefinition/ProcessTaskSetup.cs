@@ -23,11 +23,11 @@ namespace Pelrobex.JobDefinition
 
     void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
     {
-      if (transformDef.TransformType == TransformTypes.Unknown)
+      if (transformDef.TransformType == (TransformTypes)0)
       {
         // The validator is set only when the type is first set, together with the defaults.
         transformDef.TransformValiditor = new ScriptTaskValidator();
-        transformDef.TransformType = TransformTypes.Script;
+        transformDef.TransformType = TransformTypes.eTaskExecute;
 
         PropertyHelper transformOptions = transformDef.Options;
         transformOptions.SetProperty(TASK_PROCESS_COMMAND_OPT, string.Empty, false);

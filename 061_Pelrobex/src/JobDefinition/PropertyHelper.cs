@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
-using Pelrobex.Utils.Extensions;
 
 namespace Pelrobex.JobDefinition
 {
@@ -101,7 +100,7 @@ namespace Pelrobex.JobDefinition
         /// <param name="name">The property name.</param>
         /// <param name="value">The value.</param>
         /// <param name="isList">true if property is a list, otherwise false.</param>
-        public void SetProperty(string name, string value, bool isList)
+        public void SetProperty(string name, string value, bool isList = false)
         {
             // isList only matters when the option is created; an existing option keeps its kind.
             if (!HasProperty(name))

@@ -27,7 +27,7 @@ namespace Pelrobex.JobDefinition
                 transformDef.JobDefinition.BeginTransaction();
                 var newHeirarchyType = transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS);
 
-                if (oldHeirarchyType == eInputReaderHeirarchyType.eHeirMultiLevel)
+                if (oldHeirarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyNatural)
                 {
                     throw new ArgumentOutOfRangeException("oldHeirarchyType",oldHeirarchyType,JobDefinitionRsrc.READ_DIFF_DETECT_INVALID_INPUT_TYPE);
                 }
@@ -49,7 +49,7 @@ namespace Pelrobex.JobDefinition
 
                 // Flat to hierarchical: the existing record becomes the top record for the first
                 // on-change value, and each further value gets a new child record under it.
-                if (oldHeirarchyType == eInputReaderHeirarchyType.eFlatFile && newHeirarchyType != eInputReaderHeirarchyType.eFlatFile) 
+                if (oldHeirarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat && newHeirarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat) 
                 {
                     revisionList.Add(new RecordRevision(RevisionType.StructureChange));
                     var fieldValues = readInitiator.OnChangeFieldValues();
@@ -70,7 +70,7 @@ namespace Pelrobex.JobDefinition
                         addList.Add(revision);
                     }
                 }
-                else if (oldHeirarchyType != eInputReaderHeirarchyType.eFlatFile && newHeirarchyType == eInputReaderHeirarchyType.eFlatFile)
+                else if (oldHeirarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat && newHeirarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
                 {
                     revisionList.Add(new RecordRevision(RevisionType.StructureChange));
                     foreach (var lRecord in transformDef)
@@ -87,7 +87,7 @@ namespace Pelrobex.JobDefinition
                 }
                 else
                 {
-                    if (oldHeirarchyType == eInputReaderHeirarchyType.eFlatFile)
+                    if (oldHeirarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
                     {   
                             readInitiator.RecordDifferenceList(transformDef.TopRecordDefinition, readInitiator.GenerateRecordDefinition(true), revisionList);
                     }

@@ -10,9 +10,9 @@ namespace Pelrobex.JobDefinition
     {
         public virtual void InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.eDefault)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.eCSVReader;
+                transformDef.TransformType = TransformTypes.eRead;
             }
         }
 

@@ -1,11 +1,18 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using Pelrobex.Resources;
+using Pelrobex.JobDefinition.Revisioning;
 
 namespace Pelrobex.JobDefinition
 {
     partial class RedirectWriterTransformAdapter : PassThroughTableAdapter, ITransformTableAdapter
     {
+        public RedirectWriterTransformAdapter(TransformDefinition transformDefinition)
+            : base(transformDefinition)
+        {
+        }
+
         /// <summary>
         /// The export flag is stored as the text of the bool. The mapto attribute starts out as the
         /// field's own name.
@@ -159,7 +166,8 @@ namespace Pelrobex.JobDefinition
         {
         }
 
-        IOControllerType[] ITransformTableAdapter.SupportedIOControllers { get; }
+        IOControllerType[] ITransformTableAdapter.SupportedIOControllers { get; } = { IOControllerType.eHttpListenerController };
+        TransformRecordFieldSort ITransformTableAdapter.FieldSort => throw new NotSupportedException();
         bool ITransformTableAdapter.IsSortable => false;
     }
 }

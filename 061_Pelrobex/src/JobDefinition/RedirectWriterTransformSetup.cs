@@ -5,7 +5,7 @@ namespace Pelrobex.JobDefinition
 {
     public class RedirectWriterTransformSetup : WriterTransformSetup
     {
-        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.eTransformRedirect;
+        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.eRedirectWriter;
 
         public const string REDIRECT_URL_FIELD_OPT = "redirecturlfield";
         public const string STATUS_CODE_FIELD_OPT = "redirectstatuscodefield";
@@ -15,7 +15,7 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         public override void InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.eDefault)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
                 base.InitialiseTransform(transformDef);
                 transformDef.TransformSubType = (int)WRITER_TYPE;
@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition
                 // code.
                 transformDef.Options.SetProperty(REDIRECT_URL_FIELD_OPT, string.Empty, false);
                 transformDef.Options.SetProperty(STATUS_CODE_FIELD_OPT, string.Empty, false);
-                transformDef.IOController.Type = IOControllerType.eTransform;
+                transformDef.IOController.Type = IOControllerType.eHttpListenerController;
             }
         }
 

@@ -108,6 +108,14 @@ namespace Pelrobex.JobDefinition
         #endregion
 
         #region AddRecordTransformHandler Methods
+        public override void RenameRecord(RecordRevision revision)
+        {
+        }
+
+        public override void AddRecord(RecordRevision revision)
+        {
+        }
+
         public override void ChangeRecordParentId(RecordRevision revision, RevisionList revisionPropagateList)
         {
             TransformRecordDefinition recordDef = TransformDefinition.RecordDefById(revision.RecordId);

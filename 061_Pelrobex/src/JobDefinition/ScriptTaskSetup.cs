@@ -16,10 +16,10 @@ namespace Pelrobex.JobDefinition
         {
             // Only a transform with no type yet is initialised, so calling this again keeps
             // existing options.
-            if (transformDef.TransformType == TransformTypes.None)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
                 transformDef.TransformValiditor = new ScriptTaskValidator();
-                transformDef.TransformType = TransformTypes.VBScriptTask;
+                transformDef.TransformType = TransformTypes.eTaskScript;
                 transformDef.Options.SetProperty(VBSCRIPT_SCRIPT_OPT, string.Empty, true);
                 transformDef.Options.SetProperty(VBSCRIPT_TIMEOUT_OPT, DEFAULT_SCRIPT_TIMEOUT.ToString(), false);
             }

@@ -13,7 +13,7 @@ namespace Pelrobex.JobDefinition
         {
             if (transformDef.TransformValiditor == null)
             {
-                transformDef.TransformType = TransformTypes.SortTransform;
+                transformDef.TransformType = TransformTypes.eSort;
                 transformDef.TransformValiditor = new SortTransformValidator();
             }
         }

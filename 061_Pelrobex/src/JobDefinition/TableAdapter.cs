@@ -50,7 +50,7 @@ namespace Pelrobex.JobDefinition
             // as reader, writer or task steps. A reader child may only connect under a parent in
             // the transform range.
             bool oldConnectionUsesTransform = (int)parentTfmDef.TransformType >= 100;
-            bool neitherUsesTransform = (int)parentTfmDef.TransformType < 100 && TransformDefinition.TransformType != TransformTypes.Reader;
+            bool neitherUsesTransform = (int)parentTfmDef.TransformType < 100 && TransformDefinition.TransformType != TransformTypes.eRead;
             if (!(oldConnectionUsesTransform || neitherUsesTransform))
             {
                 throw new JobDefinitionAggregateException(JobDefinitionRsrc.TFM_TRY_CONNECT_CHILD_CONNECT,

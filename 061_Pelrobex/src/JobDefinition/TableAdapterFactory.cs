@@ -59,7 +59,7 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         public ITransformTableAdapter Get(TransformDefinition tfmDef)
         {
-            if (tfmDef.TransformType == TransformTypes.Reader)
+            if (tfmDef.TransformType == TransformTypes.eRead)
             {
                 return GetReaderAdapter(tfmDef);
             }
@@ -83,41 +83,41 @@ namespace Pelrobex.JobDefinition
             eInputReaderType readerType = (eInputReaderType)tfmDef.TransformSubType;
             switch (readerType)
             {
-                case eInputReaderType.CSV:
+                case eInputReaderType.eCSVReader:
                     return new CSVReadTransformAdapter(tfmDef, this, transactionProvider, _ioControllerAdapterLoader);
 
-                case eInputReaderType.Database: 
+                case eInputReaderType.eDBReader: 
                     return new DBReadTransformAdapter(tfmDef, this, transactionProvider, _ioControllerAdapterLoader, _managedDatabaseConnectionFactory, _configurationServices);
 
-                case eInputReaderType.FixedWide:                  
+                case eInputReaderType.eFixedLengthReader:                  
                     return new FixedWidthReaderTransformAdapter(tfmDef, this, transactionProvider, _ioControllerAdapterLoader);
 
-                case eInputReaderType.XML:                    
+                case eInputReaderType.eXMLReader:                    
                     return new XMLReaderTransformAdapter(tfmDef, transactionProvider, _ioControllerAdapterLoader);
 
-                case eInputReaderType.Excel:                    
+                case eInputReaderType.eXLReader:                    
                     return new ExcelReadTransformAdapter(tfmDef, this, transactionProvider, _ioControllerAdapterLoader);
 
-                case eInputReaderType.Custom:
-                case eInputReaderType.CustomConnector:
+                case eInputReaderType.eCustomReader:
+                case eInputReaderType.eAccpacReader:
                     return new CustomReaderAdapter(tfmDef, this, transactionProvider, _ioControllerAdapterLoader, _getConnector, _metaDataClient, _systemConnectorFactory);
 
-                case eInputReaderType.Json:
+                case eInputReaderType.eJSONReader:
                     return new JSONReaderTransformAdapter(tfmDef, transactionProvider, _ioControllerAdapterLoader);
 
                 // Each HTTP request reader gets its own in-memory context store and a send queue
                 // tied to this job's id, with non-blocking receive.
-                case eInputReaderType.HttpRequest:
+                case eInputReaderType.eHttpRequestReader:
                     LocalMessageQueueNameProvider messageQueueNameProvider = new();
                     InMemoryMesssageQueueHttpContextStore messsageQueueHttpContextStore = new();
                     var messageQueue = _messageSystem.MessageQueueFactory.Create(messageQueueNameProvider.SendQueueName, HttpListenerContextJsonSerializerOptions.Default);
-                    MesssageQueueHttpContextFactory messsageQueueHttpContextFactory = new(messageQueueNameProvider, ReceiveMode.NonBlocking, tfmDef.JobDefinition.JobId,
+                    MesssageQueueHttpContextFactory messsageQueueHttpContextFactory = new(messageQueueNameProvider, Pelrobex.Data.Transform.HttpListener.Interchange.ReceiveMode.Peek, tfmDef.JobDefinition.JobId,
                                                                                                   _messageSystem, messageQueue, messsageQueueHttpContextStore);
                     return new HttpRequestReaderTransformAdapter(tfmDef, messsageQueueHttpContextFactory, transactionProvider);
 
-                case eInputReaderType.Parameter:
+                case eInputReaderType.eParameterReader:
                     return new ParameterReaderTransformAdapter(tfmDef, transactionProvider);
-                case eInputReaderType.FormUrlEncoded:
+                case eInputReaderType.eFormURLEncodedReader:
                     return new FormURLEncodedReaderTransformAdapter(tfmDef, transactionProvider, _ioControllerAdapterLoader);
                 default:
                     return null;
@@ -132,50 +132,50 @@ namespace Pelrobex.JobDefinition
         {
             switch (tfmDef.TransformType)
             {
-                case TransformTypes.Translate:
+                case TransformTypes.eTranslate:
                     return new TranslateTransformAdapter(tfmDef);
 
-                case TransformTypes.Aggregate:
+                case TransformTypes.eAggregate:
                     return new AggregateTransformAdapter(tfmDef);
 
-                case TransformTypes.Filter:
+                case TransformTypes.eFilter:
                     return new FilterTransformAdapter(tfmDef);
 
-                case TransformTypes.Flatten: 
+                case TransformTypes.eFlatten: 
                     return new FlattenTransformAdapter(tfmDef);
 
-                case TransformTypes.Heirarchy:
+                case TransformTypes.eHeirarchy:
                     return new HeirarchyTransformAdapter(tfmDef); 
                 
-                case TransformTypes.Map:
+                case TransformTypes.eMap:
                     return new MapTransformAdapter(tfmDef); 
 
-                case TransformTypes.Sort:
+                case TransformTypes.eSort:
                     return new SortTransformAdapter(tfmDef);
 
-                case TransformTypes.Writer:
+                case TransformTypes.eWrite:
                     eOutputWriterType writerType = (eOutputWriterType)tfmDef.TransformSubType;
                     switch (writerType)
                     {
-                        case eOutputWriterType.CSV:
+                        case eOutputWriterType.eCSVWriter:
                             return new CSVWriterTransformAdapter(tfmDef);
 
-                        case eOutputWriterType.FixedWide:
+                        case eOutputWriterType.eFixedLengthWriter:
                             return new FixedWidthWriterTransformAdapter(tfmDef);
 
-                        case eOutputWriterType.Database:
+                        case eOutputWriterType.eDBWriter:
                             return new DBWriterTransformAdapter(tfmDef);
 
-                        case eOutputWriterType.XML:
+                        case eOutputWriterType.eXMLWriter:
                             return new XMLWriterTransformAdapter(tfmDef);
 
-                        case eOutputWriterType.Excel:
+                        case eOutputWriterType.eXLWriter:
                             return new XLWriterTransformAdapter(tfmDef);
-                        case eOutputWriterType.Json:
+                        case eOutputWriterType.eJSONWriter:
                             return new JSONWriterTransformAdapter(tfmDef);
-                        case eOutputWriterType.FormUrlEncoded:
+                        case eOutputWriterType.eFormURLWriter:
                             return new FormUrlWriterTransformAdapter(tfmDef);
-                        case eOutputWriterType.HttpRedirect:
+                        case eOutputWriterType.eRedirectWriter:
                             return new RedirectWriterTransformAdapter(tfmDef);
 
                         default:
@@ -184,32 +184,36 @@ namespace Pelrobex.JobDefinition
 
                 // These steps all share one adapter that works through the connector services, not
                 // a dedicated adapter class.
-                case TransformTypes.MetaData:
-                case TransformTypes.Condense:
-                case TransformTypes.Duplicate:
-                case TransformTypes.Normalise:
-                case TransformTypes.SplitFile:
-                case TransformTypes.Convert:
-                case TransformTypes.StoredProcedure:
-                case TransformTypes.InlineSQL:
+                case TransformTypes.eSageAccpac:
+                case TransformTypes.eSage200:
+                case TransformTypes.eSageCRM:
+                case TransformTypes.eSalesForce:
+                case TransformTypes.eCybersource:
+                case TransformTypes.eSagePay:
+                case TransformTypes.eSage50:
+                case TransformTypes.eSageX3:
+                case TransformTypes.eCustomConnector:
                     return new CustomConnectorTransformAdapter(this, tfmDef, _getConnector, _metaDataClient, _systemConnectorFactory);
 
                 // Task steps such as authentication, loop bounds, file handling and alerts all use
                 // the generic task adapter.
-                case TransformTypes.HttpAuthentication:
+                case TransformTypes.eHttpRequestRead:
                     return new TaskTransformAdapter(tfmDef);
 
-                case TransformTypes.LoopStart:
+                case TransformTypes.eTaskFTP:
                     return new TaskTransformAdapter(tfmDef);
 
-                case TransformTypes.LoopEnd: 
+                case TransformTypes.eTaskScript: 
                     return new TaskTransformAdapter(tfmDef);
 
-                case TransformTypes.FileHandler: 
+                case TransformTypes.eTaskFileSystem: 
                     return new TaskTransformAdapter(tfmDef);
 
-                case TransformTypes.Alert:
+                case TransformTypes.eTaskEmail:
                     return new TaskTransformAdapter(tfmDef); 
+
+                case TransformTypes.eTaskExecute:
+                    return new TaskTransformAdapter(tfmDef);
 
                 default:
                     return null;

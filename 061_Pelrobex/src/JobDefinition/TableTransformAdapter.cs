@@ -146,7 +146,7 @@ namespace Pelrobex.JobDefinition
                     // fills it from the plain field name. Journal transforms always take this
                     // first branch.
                     if (fldHasCorrespondingInput || (!selectableFieldList) ||
-                        (attribName != fldNameVarAttrib) || (transformDefinition.TransformType == TransformTypes.Journal))
+                        (attribName != fldNameVarAttrib) || (transformDefinition.TransformType == TransformTypes.eGenerate))
                     {
                         if (attribName == GlobalResources.XML_GENERIC_TYPE_ATTR)
                         {
@@ -394,7 +394,7 @@ namespace Pelrobex.JobDefinition
                 // throws, the table keeps its pending row states.
                 revisionPropagator.PropagateRevision(revisions, false, null);
 
-                recordDefinition.Sort(IDX_FLD_ID, IntManFieldTypeEnum.NumericAttributeType);
+                recordDefinition.Sort(IDX_FLD_ID, IntManFieldTypeEnum.eLongInt);
 
                 // Accepting changes clears deleted rows and row states, so a repeat save won't
                 // produce the same revisions again.
@@ -575,7 +575,7 @@ namespace Pelrobex.JobDefinition
         private static string FieldTypeToDescription(string value)
         {
             // A value that isn't an integer is shown as the character type.
-            IntManFieldTypeEnum enumValue = IntManFieldTypeEnum.CharAttributeType;
+            IntManFieldTypeEnum enumValue = IntManFieldTypeEnum.eString;
             Int32 valueId = 0;
             // An integer outside the enum's defined values is cast through without any check.
             if (Int32.TryParse(value, out valueId))

@@ -14,7 +14,7 @@ namespace Pelrobex.JobDefinition
         public void InitialiseTransform(TransformDefinition transformDef)
         {
             IOControllerDefinition ioController = transformDef.IOController;
-            ioController.Type = IOControllerType.Transactional;
+            ioController.Type = IOControllerType.eTransactionController;
             // The read-field option starts empty.
             ioController.Options.SetProperty(FIELD_PROPERTY, String.Empty, false);
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using Pelrobex.Connectors;
-using Pelrobex.Provider.Data;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 
@@ -168,7 +167,7 @@ namespace Pelrobex.JobDefinition
                 // Only Reader and Writer transforms carry an IOController. This same test decides
                 // whether one is created when the type is set and whether one is required when
                 // loading.
-                return (TransformType == TransformTypes.Reader || TransformType == TransformTypes.Writer);
+                return (TransformType == TransformTypes.eRead || TransformType == TransformTypes.eWrite);
             }
         }
 
@@ -331,7 +330,7 @@ namespace Pelrobex.JobDefinition
                 bool parentHasChanged = _parentId != value;
 
                 // only set the inherted values if the transform type can support a parent
-                if (TransformType != TransformTypes.Reader && string.IsNullOrEmpty(_parentId))
+                if (TransformType != TransformTypes.eRead && string.IsNullOrEmpty(_parentId))
                 {
                     _parentId = value;
                     SetInheritableValues();
@@ -346,7 +345,7 @@ namespace Pelrobex.JobDefinition
                 // When the parent really changes, the old sibling group is re-ordered first. This
                 // transform is then placed at a priority equal to the size of the new parent's
                 // sibling list.
-                if (parentHasChanged && _transformType != TransformTypes.Undefined)
+                if (parentHasChanged && _transformType != (TransformTypes)0)
                 {
                     _jobDef.RePrioritiseTransformsByParent(Priority, origParent);
                     SetPriorityInternal(_jobDef.TransformsByParent(ParentId).Count);
@@ -365,7 +364,7 @@ namespace Pelrobex.JobDefinition
         {
             get
             {
-                if (_transformType != TransformTypes.Undefined)
+                if (_transformType != (TransformTypes)0)
                 {
                     _transformType = (TransformTypes)Convert.ToInt32(GetAttribute(GlobalResources.XML_GENERIC_TYPE_ATTR));
                 }
@@ -404,11 +403,11 @@ namespace Pelrobex.JobDefinition
                 // and refuses a set.
                 switch (_transformType)
                 {
-                    case TransformTypes.Reader:
+                    case TransformTypes.eRead:
                         // int.Parse throws if the option is missing or not numeric.
                         return int.Parse(Options.GetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT));
 
-                    case TransformTypes.Writer:
+                    case TransformTypes.eWrite:
                         return int.Parse(Options.GetProperty(GlobalResources.XML_ATTR_WRITER_TYPE_OPT));
 
                     default:
@@ -419,11 +418,11 @@ namespace Pelrobex.JobDefinition
             {
                 switch (_transformType)
                 {
-                    case TransformTypes.Reader:
+                    case TransformTypes.eRead:
                         Options.SetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT, value.ToString(), false);
                         break;
 
-                    case TransformTypes.Writer:
+                    case TransformTypes.eWrite:
                         Options.SetProperty(GlobalResources.XML_ATTR_WRITER_TYPE_OPT, value.ToString(), false);
                         break;
 

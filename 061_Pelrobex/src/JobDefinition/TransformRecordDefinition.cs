@@ -486,19 +486,19 @@ namespace Pelrobex.JobDefinition
 
                 switch (sortRules.FieldAttributeType)
                 {
-                    case IntManFieldTypeEnum.Bool:
+                    case IntManFieldTypeEnum.eBoolean:
                         sorter = new SortableXSNodeAttribute<bool>(sortRules.FieldAttributeName);
                         break;
-                    case IntManFieldTypeEnum.Date:
+                    case IntManFieldTypeEnum.eDate:
                         sorter = new SortableXSNodeAttribute<DateTime>(sortRules.FieldAttributeName);
                         break;
-                    case IntManFieldTypeEnum.Currency:
+                    case IntManFieldTypeEnum.eDecimal:
                         sorter = new SortableXSNodeAttribute<decimal>(sortRules.FieldAttributeName);
                         break;
-                    case IntManFieldTypeEnum.Integer:
+                    case IntManFieldTypeEnum.eLongInt:
                         sorter = new SortableXSNodeAttribute<int>(sortRules.FieldAttributeName);
                         break;
-                    case IntManFieldTypeEnum.Text:
+                    case IntManFieldTypeEnum.eString:
                         sorter = new SortableXSNodeAttribute<string>(sortRules.FieldAttributeName);
                         break;
                 }
@@ -518,19 +518,19 @@ namespace Pelrobex.JobDefinition
             SortableXmlSorter sorter = null;
             switch (attributeType)
             {
-                case IntManFieldTypeEnum.Bool:
+                case IntManFieldTypeEnum.eBoolean:
                     sorter = new SortableXSNodeAttribute<bool>(attributeName);
                     break;
-                case IntManFieldTypeEnum.Date:
+                case IntManFieldTypeEnum.eDate:
                     sorter = new SortableXSNodeAttribute<DateTime>(attributeName);
                     break;
-                case IntManFieldTypeEnum.Currency:
+                case IntManFieldTypeEnum.eDecimal:
                     sorter = new SortableXSNodeAttribute<decimal>(attributeName);
                     break;
-                case IntManFieldTypeEnum.Integer:
+                case IntManFieldTypeEnum.eLongInt:
                     sorter = new SortableXSNodeAttribute<int>(attributeName);
                     break;
-                case IntManFieldTypeEnum.Text:
+                case IntManFieldTypeEnum.eString:
                     sorter = new SortableXSNodeAttribute<string>(attributeName);
                     break;
             }
@@ -583,6 +583,23 @@ namespace Pelrobex.JobDefinition
         private void SetAttributePrivate(string name, string value)
         {
             Attributes.SetAttribute(name, value);
+        }
+
+        /// <summary>
+        /// Puts the fields with these hash codes first, in the order given; the other fields follow in their
+        /// current order.
+        /// </summary>
+        internal void ReorderFields(List<string> hashCodes)
+        {
+            List<XmlNode> fieldNodes = _recordNode.SelectNodes(GlobalResources.XML_NODE_FLD_HDR).Cast<XmlNode>().ToList();
+            List<XmlNode> ordered = fieldNodes.OrderBy(node =>
+            {
+                int index = hashCodes.IndexOf(node.Attributes?["hashcode"]?.Value);
+                return index < 0 ? int.MaxValue : index;
+            }).ToList();
+            fieldNodes.ForEach(node => _recordNode.RemoveChild(node));
+            ordered.ForEach(node => _recordNode.AppendChild(node));
+            BuildFieldObjectModel();
         }
 
         internal void BuildFieldObjectModel()

@@ -18,7 +18,7 @@ namespace Pelrobex.JobDefinition
         {
             // Binary fields cannot be used as sort keys and are rejected when the sort is built.
             ExceptionExtensions.Check<InvalidFieldSortTypeException>(
-                attributeType != IntManFieldTypeEnum.Binary, JobDefinitionRsrc.TFM_REC_FLD_SORT_BINARY_TYPE_NOT_SUPPORTED);
+                attributeType != IntManFieldTypeEnum.eBinary, JobDefinitionRsrc.TFM_REC_FLD_SORT_BINARY_TYPE_NOT_SUPPORTED);
 
             FieldAttributeName = attribute;
             FieldAttributeType = attributeType;

@@ -20,44 +20,44 @@ namespace Pelrobex.JobDefinition
             // end, so callers must handle a null setup.
             switch (tfmType)
             {
-                case TransformTypes.INPUT_READER:
+                case TransformTypes.eRead:
 
                     // The subtype is only interpreted for readers and writers; it is cast to the
                     // reader enum here and to the writer enum below, so the same integer means
                     // different things per type.
                     switch ((eInputReaderType)subType)
                     {
-                        case eInputReaderType.CSV:
+                        case eInputReaderType.eCSVReader:
                             return new CSVReaderTransformSetup();
 
-                        case eInputReaderType.DATABASE:
+                        case eInputReaderType.eDBReader:
                             return new DBReaderTransformSetup();
 
-                        case eInputReaderType.FIXEDWIDTH:
+                        case eInputReaderType.eFixedLengthReader:
                             return new FixedWidthReaderTransformSetup();
 
-                        case eInputReaderType.XML:
+                        case eInputReaderType.eXMLReader:
                             return new XMLReaderTransformSetup();
 
-                        case eInputReaderType.XL:
+                        case eInputReaderType.eXLReader:
                             return new ExcelReaderTransformSetup();
 
                         // Both custom reader variants share one setup class, so any difference
                         // between them has to be handled inside that class.
-                        case eInputReaderType.CUSTOM:
-                        case eInputReaderType.CUSTOM_SCHEMA:
+                        case eInputReaderType.eCustomReader:
+                        case eInputReaderType.eAccpacReader:
                             return new CustomReaderSetup();
 
-                        case eInputReaderType.JSON:
+                        case eInputReaderType.eJSONReader:
                             return new JSONReaderTransformSetup();
 
-                        case eInputReaderType.HTTP_LISTENER:
+                        case eInputReaderType.eHttpRequestReader:
                             return new HttpListenerReaderTransformSetup();
 
-                        case eInputReaderType.PARAMETER:
+                        case eInputReaderType.eParameterReader:
                             return new ParameterReaderTransformSetup();
 
-                        case eInputReaderType.FORMURLENCODED:
+                        case eInputReaderType.eFormURLEncodedReader:
                             return new FormURLEncodedReaderTransformSetup();
 
                         // An unknown reader subtype returns null rather than throwing.
@@ -65,47 +65,47 @@ namespace Pelrobex.JobDefinition
                             return null;
                     }
 
-                case TransformTypes.TRANSLATE:
+                case TransformTypes.eTranslate:
                     return new TranslateTransformSetup();
 
-                case TransformTypes.AGGREGATE:
+                case TransformTypes.eAggregate:
                     return new AggregateTransformSetup();
 
-                case TransformTypes.FILTER:
+                case TransformTypes.eFilter:
                     return new FilterTransformSetup();
 
-                case TransformTypes.FLATTEN:
+                case TransformTypes.eFlatten:
                     return new FlattenTransformSetup();
 
-                case TransformTypes.HEIRARCHY:
+                case TransformTypes.eHeirarchy:
                     return new HeirarchyTransformSetup();
 
-                case TransformTypes.MAP:
+                case TransformTypes.eMap:
                     return new MapTransformSetup();
 
-                case TransformTypes.SORT:
+                case TransformTypes.eSort:
                     return new SortTransformSetup();
 
-                case TransformTypes.OUTPUT_WRITER:
+                case TransformTypes.eWrite:
                     // Writer subtypes use a separate enum from readers; a value valid for one need
                     // not match the same format in the other.
                     switch ((eOutputWriterType)subType)
                     {
-                        case eOutputWriterType.CSV:
+                        case eOutputWriterType.eCSVWriter:
                             return new CSVWriterTransformSetup();
-                        case eOutputWriterType.DATABASE:
+                        case eOutputWriterType.eDBWriter:
                             return new DBWriterTransformSetup();
-                        case eOutputWriterType.XML:
+                        case eOutputWriterType.eXMLWriter:
                             return new XMLWriterTransformSetup();
-                        case eOutputWriterType.XL:
+                        case eOutputWriterType.eXLWriter:
                             return new XLWriterTransformSetup();
-                        case eOutputWriterType.FIXEDWIDTH:
+                        case eOutputWriterType.eFixedLengthWriter:
                             return new FixedWidthWriterTransformSetup();
-                        case eOutputWriterType.JSON:
+                        case eOutputWriterType.eJSONWriter:
                             return new JSONWriterTransformSetup();
-                        case eOutputWriterType.FORMURLENCODED:
+                        case eOutputWriterType.eFormURLWriter:
                             return new FormURLWriterTransformSetup();
-                        case eOutputWriterType.REDIRECT:
+                        case eOutputWriterType.eRedirectWriter:
                             return new RedirectWriterTransformSetup();
                         // An unknown writer subtype returns null, the same as for readers.
                         default:
@@ -114,30 +114,30 @@ namespace Pelrobex.JobDefinition
 
                 // Every connector and generic reader/writer type shares one setup class, so adding
                 // a type to this list gives it the same default initialisation.
-                case TransformTypes.CONNECTOR_READER_WRITER:
-                case TransformTypes.CRM_FROM_GENERIC:
-                case TransformTypes.CRM_TO_GENERIC:
-                case TransformTypes.ERP_FROM_GENERIC:
-                case TransformTypes.ERP_TO_GENERIC:
-                case TransformTypes.PLATFORM_FROM_GENERIC:
-                case TransformTypes.PLATFORM_TO_GENERIC:
-                case TransformTypes.GENERAL_DATA_READER_WRITER:
-                case TransformTypes.DXA_READER_WRITER:
+                case TransformTypes.eSageAccpac:
+                case TransformTypes.eSage200:
+                case TransformTypes.eSageCRM:
+                case TransformTypes.eSalesForce:
+                case TransformTypes.eCybersource:
+                case TransformTypes.eSagePay:
+                case TransformTypes.eSage50:
+                case TransformTypes.eSageX3:
+                case TransformTypes.eCustomConnector:
                     return new CustomConnectorTransformSetup();
 
-                case TransformTypes.SCRIPT_TASK:
+                case TransformTypes.eTaskScript:
                     return new ScriptTaskSetup();
 
-                case TransformTypes.EMAIL_TASK:
+                case TransformTypes.eTaskEmail:
                     return new EmailTaskSetup();
 
-                case TransformTypes.PROCESS_TASK:
+                case TransformTypes.eTaskExecute:
                     return new ProcessTaskSetup();
 
-                case TransformTypes.FILE_TASK:
+                case TransformTypes.eTaskFileSystem:
                     return new FileTaskSetup();
 
-                case TransformTypes.FTP_TASK:
+                case TransformTypes.eTaskFTP:
                     return new FTPTaskSetup();
 
             }

@@ -12,19 +12,19 @@ namespace Pelrobex.JobDefinition
         {
             switch (tfmType)
             {
-                case TransformTypes.eTransformTypeReader:
+                case TransformTypes.eRead:
 
                     // subType is interpreted as a reader kind only for reader transforms.
                     switch ((eInputReaderType)subType)
                     {
-                        case eInputReaderType.eInputReaderTypeDelimited:
-                        case eInputReaderType.eInputReaderTypeMultiDelimted:
-                        case eInputReaderType.eInputReaderTypeFixedWidth:
-                        case eInputReaderType.eInputReaderTypeLogEntries:
+                        case eInputReaderType.eCSVReader:
+                        case eInputReaderType.eXLReader:
+                        case eInputReaderType.eFixedLengthReader:
+                        case eInputReaderType.eJSONReader:
                             // All text-line readers share a single validator.
                             return new CSVInputValidator();
 
-                        case eInputReaderType.eInputReaderTypeDB:
+                        case eInputReaderType.eDBReader:
                             return new DBReaderValidator();
 
                         default:
@@ -32,19 +32,19 @@ namespace Pelrobex.JobDefinition
                     }
                     break;
 
-                case TransformTypes.eTransformTypeAggregate:
+                case TransformTypes.eAggregate:
                     return new AggregateTransformValidator();
 
-                case TransformTypes.eTransformTypeFlatten:
+                case TransformTypes.eFlatten:
                     return new FlattenTransformValidator();
 
-                case TransformTypes.eTransformTypeHeirarchy:
+                case TransformTypes.eHeirarchy:
                     return new HeirarchyTransformValidator();
 
-                case TransformTypes.eTransformTypeSort:
+                case TransformTypes.eSort:
                     return new SortTransformValidator();
 
-                case TransformTypes.eTransformTypeScript:
+                case TransformTypes.eTaskScript:
                     return new ScriptTaskValidator();
 
                 default:

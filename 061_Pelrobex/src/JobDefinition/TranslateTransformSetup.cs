@@ -18,9 +18,9 @@ namespace Pelrobex.JobDefinition
         {
             // An already assigned type is kept, so re-initialising never changes an existing
             // transform's kind.
-            if (transformDef.TransformType == TransformTypes.NONE)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.TRANSLATE;
+                transformDef.TransformType = TransformTypes.eTranslate;
             }
         }
 

@@ -26,7 +26,7 @@ namespace Pelrobex.JobDefinition
             WorkflowInstanceId = 0;
             Enabled = false;
             Filter = string.Empty;
-            CaptureType = WorkflowCaptureType.WORKFLOW_CAPTURE_NONE;
+            CaptureType = (WorkflowCaptureType)0;
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Pelrobex.JobDefinition
                 // Workaround for corrupt capture directive values written originally in data
                 catch (InvalidCastException)
                 {
-                    return WorkflowCaptureType.WORKFLOW_CAPTURE_NONE;
+                    return (WorkflowCaptureType)0;
                 }
             }
             // The capture type is saved as its integer value, for example 2 rather than the member

@@ -34,17 +34,17 @@ namespace Pelrobex.JobDefinition
                 // simple.
                 switch (fld.Type)
                 {
-                    case IntManFieldTypeEnum.INT:
-                    case IntManFieldTypeEnum.DECIMAL:
-                        dynamicFieldType = DynamicFieldType.DYNAMIC_FIELD_NUMERIC;
+                    case IntManFieldTypeEnum.eLongInt:
+                    case IntManFieldTypeEnum.eDecimal:
+                        dynamicFieldType = DynamicFieldType.eNumericFld;
                         break;
 
-                    case IntManFieldTypeEnum.DATE:
-                        dynamicFieldType = DynamicFieldType.DYNAMIC_FIELD_DATETIME;
+                    case IntManFieldTypeEnum.eDate:
+                        dynamicFieldType = DynamicFieldType.eDateTime;
                         break;
 
                     default:
-                        dynamicFieldType = DynamicFieldType.DYNAMIC_FIELD_SIMPLE;
+                        dynamicFieldType = DynamicFieldType.eStringFld;
                         break;
                 }
                 fld.SetAttribute(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE, (int)dynamicFieldType);

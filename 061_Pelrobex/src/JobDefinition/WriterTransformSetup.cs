@@ -26,9 +26,9 @@ namespace Pelrobex.JobDefinition
         public virtual void InitialiseTransform(TransformDefinition transformDef)
         {
             // Our writer should always default to type WRITER
-            if (transformDef.TransformType == TransformTypes.NONE)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.OUTPUT_WRITER;
+                transformDef.TransformType = TransformTypes.eWrite;
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_FILE_NO_TRAN,
                                                  bool.FalseString, false);
                 transformDef.Options.SetProperty(WRITE_BATCH_SIZE_ATTRIBUTE, DEFAULT_BATCH_SIZE.ToString(), false);

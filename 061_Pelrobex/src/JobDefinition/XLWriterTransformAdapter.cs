@@ -181,7 +181,7 @@ namespace Pelrobex.JobDefinition
         {
             // Only these two IO controllers are offered; the setup class defaults to the file
             // system.
-            get { return new IOControllerType[] { IOControllerType.FILESYSTEM, IOControllerType.HTTP_SERVER }; }
+            get { return new IOControllerType[] { IOControllerType.eFileController, IOControllerType.eHttpController }; }
         }
 
         bool ITransformTableAdapter.IsSortable

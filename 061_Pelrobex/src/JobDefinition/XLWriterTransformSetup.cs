@@ -19,11 +19,11 @@ namespace Pelrobex.JobDefinition
         {
             // The check happens before calling base, because base sets the type to OUTPUT_WRITER
             // and then this block would be skipped.
-            if (transformDef.TransformType == TransformTypes.NONE)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
                 base.InitialiseTransform(transformDef);
                 // The subtype must match the XL writer case in TransformSetupFactory.
-                transformDef.TransformSubType = ((int)eOutputWriterType.XL);
+                transformDef.TransformSubType = ((int)eOutputWriterType.eXLWriter);
                 Dictionary<String, String> formattedOps = new Dictionary<String, String>()
                 {
                     {GlobalResources.XML_ATTR_XL_WORKSHEET_ID, String.Empty},
@@ -41,7 +41,7 @@ namespace Pelrobex.JobDefinition
                 }
                
                 // New Excel writers use the file system controller by default.
-                transformDef.IOController.Type = IOControllerType.FILESYSTEM;
+                transformDef.IOController.Type = IOControllerType.eFileController;
             }
         }
 

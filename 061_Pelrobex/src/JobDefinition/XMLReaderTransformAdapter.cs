@@ -27,6 +27,14 @@ namespace Pelrobex.JobDefinition
         private readonly TransactionProvider.IInputTransactionProvider _transactionProvider;
         private Utils.XmlHelper _loadedFile;
 
+        public XMLReaderTransformAdapter(TransformDefinition transformDefinition, TransactionProvider.IInputTransactionProvider transactionProvider,
+            LoadIOControllerAdapter loadControllerAdapter)
+            : base(transformDefinition, loadControllerAdapter)
+        {
+            _transactionProvider = transactionProvider;
+            SupportedIOControllers = new[] { IOControllerType.eFileController, IOControllerType.eHttpController, IOControllerType.eHttpListenerController, IOControllerType.eEmailController, IOControllerType.eTransactionController };
+        }
+
         #region ITransformTableAdapter
         public void InitialiseField(TransformRecordField fld, bool initialisingTransform)
         {
@@ -219,7 +227,7 @@ namespace Pelrobex.JobDefinition
                                     TransformRecordField fld = recDef.CreateField(fieldName);
                                     fld.SetAttribute(GlobalResources.XML_ATTR_XML_READ_REL_PATH, true);
                                     fld.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, xpath);
-                                    fld.Type = IntManFieldTypeEnum.FileData;
+                                    fld.Type = IntManFieldTypeEnum.eString;
                                     AddAttributesAsFields(recDef, grandChild1, fieldName, xpath);
                                 }
                             }
@@ -231,7 +239,7 @@ namespace Pelrobex.JobDefinition
                                 TransformRecordField fld = recDef.CreateField(child.LocalName);
                                 fld.SetAttribute(GlobalResources.XML_ATTR_XML_READ_REL_PATH, true);
                                 fld.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, child.Name);
-                                fld.Type = IntManFieldTypeEnum.FileData;
+                                fld.Type = IntManFieldTypeEnum.eString;
                                 AddAttributesAsFields(recDef, child, child.LocalName, child.Name);
                             }
                         }
@@ -291,7 +299,7 @@ namespace Pelrobex.JobDefinition
                     TransformRecordField fld = recDef.CreateField(fieldName);
                     fld.SetAttribute(GlobalResources.XML_ATTR_XML_READ_REL_PATH, true);
                     fld.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, $"{parentXpath}/@{att.Name}");
-                    fld.Type = IntManFieldTypeEnum.FileData;
+                    fld.Type = IntManFieldTypeEnum.eString;
                 }
             }
         }
@@ -371,7 +379,7 @@ namespace Pelrobex.JobDefinition
                 while (searchTokeniser.MoveNext())
                 {
                     Utils.StringTokeniserToken token = searchTokeniser.Current;
-                    if (token.TokenType == Utils.StringTokeniserTokenType.Other && incr)
+                    if (token.TokenType == Utils.StringTokeniserTokenType.Statement && incr)
                     {
                         path += token.Value;
                         continue;

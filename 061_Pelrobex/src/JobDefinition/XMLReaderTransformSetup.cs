@@ -12,18 +12,18 @@ namespace Pelrobex.JobDefinition
         void ITransformSetup.InitialiseTransform(TransformDefinition transformDef)
         {
 
-            if (transformDef.TransformType == TransformTypes.UNKNOWN)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
-                transformDef.TransformType = TransformTypes.XML_READER;
+                transformDef.TransformType = TransformTypes.eRead;
                 transformDef.TransformValiditor = new CSVInputValidator();
-                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT, ((int)eInputReaderType.XML).ToString(), false);
+                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT, ((int)eInputReaderType.eXMLReader).ToString(), false);
                 // Hierarchical data defaults to the stacked dataset style.
-                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, ((int)eInputReaderHeirarchyType.STACKED_DTSET).ToString(), false);
+                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, ((int)eInputReaderHeirarchyType.eInputReaderHeirarchyNatural).ToString(), false);
                 // The start path is empty by default and must be set before
                 // InitialiseTransformRecords, which rejects an empty path.
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT, string.Empty, false);
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE, string.Empty, true);
-                transformDef.IOController.Type = IOControllerType.INPUT_FILE;
+                transformDef.IOController.Type = IOControllerType.eFileController;
             }
 
         }

@@ -12,6 +12,11 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     internal class XMLWriterTransformAdapter : PassThroughTableAdapter, ITransformTableAdapter
     {
+        public XMLWriterTransformAdapter(TransformDefinition transformDefinition)
+            : base(transformDefinition)
+        {
+        }
+
         void ITransformTableAdapter.InitialiseField(TransformRecordField fld, bool initialisingTransform)
         {
             // Values are stored as "True"/"False" strings here, while the length limits are stored
@@ -151,7 +156,7 @@ namespace Pelrobex.JobDefinition
         void ITransformTableAdapter.ChangeRecordHash(RecordRevision revision, RevisionList revisionPropagateList)
         {
         }
-        IOControllerType[] ITransformTableAdapter.SupportedIOControllers { get; }
+        IOControllerType[] ITransformTableAdapter.SupportedIOControllers { get; } = { IOControllerType.eFileController, IOControllerType.eHttpController };
         bool ITransformTableAdapter.IsSortable { get { return false; } }
         public TransformRecordFieldSort FieldSort
         {

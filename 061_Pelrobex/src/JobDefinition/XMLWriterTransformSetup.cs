@@ -11,12 +11,12 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         public override void InitialiseTransform(TransformDefinition transformDef)
         {
-            if (transformDef.TransformType == TransformTypes.UNKNOWN)
+            if (transformDef.TransformType == (TransformTypes)0)
             {
                 base.InitialiseTransform(transformDef);
-                transformDef.TransformSubType = (int)TransformTypes.XML_WRITER;
+                transformDef.TransformSubType = (int)eOutputWriterType.eXMLWriter;
 
-                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_TYPE_OPT, ((int)eOutputWriterType.XML).ToString(), false);
+                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_TYPE_OPT, ((int)eOutputWriterType.eXMLWriter).ToString(), false);
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT, string.Empty, false);
                 // Unlike the reader setup, the write namespace starts as null here.
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE, null, true);
@@ -26,7 +26,7 @@ namespace Pelrobex.JobDefinition
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITE_DEFAULT_VALUE, string.Empty, false);
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITER_TEMPLATE_OPT, string.Empty, false);
 
-                transformDef.IOController.Type = IOControllerType.INPUT_FILE;
+                transformDef.IOController.Type = IOControllerType.eFileController;
 
                 // Each existing record's and field's xpath defaults to its own id or name, so
                 // output elements are named after them until changed.

@@ -141,7 +141,7 @@ namespace Pelrobex.Connectors.Function
     {
       try
       {
-        return new SystemConnectorDTO(sysConnectIdStr);
+        return SystemConnectorLookup.Get(sysConnectIdStr);
       }
       catch (Exception)
       {

@@ -44,7 +44,7 @@ namespace Pelrobex.Connectors.Function
         Title = "Connector Function Stub Assembly",
         Version = FunctionPathHelper.FunctionStubAssemblyVersion
       };
-      CodeEmitter.EmitCodeToDll(code, filePath, usings, metaData);
+      CodeEmitter.EmitCodeToDll(new Pelrobex.Utils.FileSystem.Windows.FileSystem(), code, filePath, usings, metaData);
 
       // Old stubs are deleted only after the new file is emitted, so the directory always keeps a
       // stub. Failures while deleting are ignored.
@@ -147,7 +147,7 @@ namespace Pelrobex.Connectors.Function
         {
           if(fileName != currentFunctionStub)
           {
-            Pelrobex.Utils.FileUtil.DeleteFile(fileName);
+            Pelrobex.Utils.FileUtil.DeleteFile(new Pelrobex.Utils.FileSystem.Windows.FileSystem(), fileName);
           }
         }        
       }

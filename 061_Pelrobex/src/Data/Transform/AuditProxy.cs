@@ -3,6 +3,7 @@ using System.Text.Json;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Pelrobex.Log.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using Pelrobex.Log;
 
@@ -142,7 +143,7 @@ namespace Pelrobex.Data.Transform
             {
                 logEntry.TransformId = transformId;
             }
-            logEntry.LogType = LogEntryType.Audit;
+            logEntry.LogType = LogEntryType.Error;
             WriteLogEntries(AuditEventType.eEventError, logEntry);
         }
 

@@ -19,18 +19,18 @@ public static class AuditSummaryCounterCatalog
     /// </summary>
     private static readonly Dictionary<TransformTypes, IReadOnlyList<string>> _counters = new Dictionary<TransformTypes, IReadOnlyList<string>>
     {
-        { TransformTypes.FIXED_LENGTH, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_INSERTED } },
-        { TransformTypes.FIXED_LENGTH_DIRECT, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_INSERTED } },
-        { TransformTypes.DBF, new[] { GlobalResources.AUD_LOG_EVENT_DELETED, GlobalResources.AUD_LOG_EVENT_ERRORS, GlobalResources.AUD_LOG_EVENT_PROCESSED } },
-        { TransformTypes.EXCEL, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED } },
-        { TransformTypes.EXCEL_DIRECT, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_INSERTED } },
-        { TransformTypes.JSON_FILE, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_UPDATED, GlobalResources.AUD_LOG_EVENT_ERRORS } },
-        { TransformTypes.MSACCESS_READ, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_UPDATED, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_ERRORS } },
-        { TransformTypes.MSACCESS_READ_DIRECT, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_UPDATED, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_DELETED, GlobalResources.AUD_LOG_EVENT_ERRORS, GlobalResources.AUD_LOG_EVENT_WARNING } },
-        { TransformTypes.MSACCESS_WRITE_DIRECT, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_DELETED, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_ERRORS } },
-        { TransformTypes.XML_FILE, new[] { GlobalResources.AUD_LOG_EVENT_ERRORS } },
-        { TransformTypes.XML, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED } },
-        { TransformTypes.DELIMITED, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_ERRORS, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_UPDATED } },
+        { TransformTypes.eHeirarchy, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_INSERTED } },
+        { TransformTypes.eGenerate, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_INSERTED } },
+        { TransformTypes.eFilter, new[] { GlobalResources.AUD_LOG_EVENT_DELETED, GlobalResources.AUD_LOG_EVENT_ERRORS, GlobalResources.AUD_LOG_EVENT_PROCESSED } },
+        { TransformTypes.eFlatten, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED } },
+        { TransformTypes.eNormalise, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_INSERTED } },
+        { TransformTypes.eMap, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_UPDATED, GlobalResources.AUD_LOG_EVENT_ERRORS } },
+        { TransformTypes.eAggregate, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_UPDATED, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_ERRORS } },
+        { TransformTypes.eCustomConnector, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_UPDATED, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_DELETED, GlobalResources.AUD_LOG_EVENT_ERRORS, GlobalResources.AUD_LOG_EVENT_WARNING } },
+        { TransformTypes.eTaskEmail, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_DELETED, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_ERRORS } },
+        { TransformTypes.eRead, new[] { GlobalResources.AUD_LOG_EVENT_ERRORS } },
+        { TransformTypes.eTranslate, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED } },
+        { TransformTypes.eWrite, new[] { GlobalResources.AUD_LOG_EVENT_PROCESSED, GlobalResources.AUD_LOG_EVENT_ERRORS, GlobalResources.AUD_LOG_EVENT_INSERTED, GlobalResources.AUD_LOG_EVENT_UPDATED } },
     };
 
     /// <summary>The counter names written for <paramref name="transformType"/> (may be empty for unknown types — lenient).</summary>

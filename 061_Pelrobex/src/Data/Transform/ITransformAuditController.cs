@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Pelrobex.Log;
 using Pelrobex.Log.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 
 namespace Pelrobex.Data.Transform;
 

@@ -1,5 +1,6 @@
 using Pelrobex.JobDefinition;
 using System;
+using Pelrobex.Log;
 
 namespace Pelrobex.Data.Transform
 {

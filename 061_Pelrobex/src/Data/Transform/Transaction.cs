@@ -330,9 +330,9 @@ namespace Pelrobex.Data.Transform
 
         public byte[] GetBinaryValue(string fieldName)
         {
-            ExceptionExtensions.Check<ArgumentException>(GetType(fieldName) == IntManFieldTypeEnum.MEMO_LOC,
+            ExceptionExtensions.Check<ArgumentException>(GetType(fieldName) == IntManFieldTypeEnum.eBinary,
                 TransformDataRsrc.TRANSACTION_FIELD_TYPE_NOT_CORRECT, fieldName,
-                ResourceEnumConverter.ConvertToString(IntManFieldTypeEnum.MEMO_LOC));
+                ResourceEnumConverter.ConvertToString(IntManFieldTypeEnum.eBinary));
             // A MEMO_LOC field holds the path of a temporary file, not the bytes themselves; an
             // unset field gives an empty string, so this returns null.
             string tempfilename = GetValue(fieldName) as string;
@@ -364,7 +364,11 @@ namespace Pelrobex.Data.Transform
                 throw new JobDefinitionException(string.Format(TransformDataRsrc.TRANSACTION_FIELD_OUT_OF_BOUNDS, id.ToString(), TransactionId));
         }
 
-        public void SetFieldValue(string fieldName, object value, bool overWrite)
+        /// <summary>
+        /// Without overWrite a field that already holds a value keeps it (unless it is overwritable), and a
+        /// multiple-value field gets the value appended.
+        /// </summary>
+        public void SetFieldValue(string fieldName, object value, bool overWrite = false)
         {
             SetFieldValuePrivate(GetFieldNode(fieldName, false), _recDef.FieldByName(fieldName).HashCode, value, overWrite);
         }
@@ -475,17 +479,17 @@ namespace Pelrobex.Data.Transform
             }
             switch (fld.Type)
             {
-                case IntManFieldTypeEnum.DATE:
+                case IntManFieldTypeEnum.eDate:
                     return _baseDate;
-                case IntManFieldTypeEnum.DECIMAL:
+                case IntManFieldTypeEnum.eDecimal:
                     return 0m;
-                case IntManFieldTypeEnum.STRING:
+                case IntManFieldTypeEnum.eString:
                     return string.Empty;
-                case IntManFieldTypeEnum.BOOLEAN:
+                case IntManFieldTypeEnum.eBoolean:
                     return false;
-                case IntManFieldTypeEnum.INTEGER:
+                case IntManFieldTypeEnum.eLongInt:
                     return 0;
-                case IntManFieldTypeEnum.MEMO_LOC:
+                case IntManFieldTypeEnum.eBinary:
                     return string.Empty;
                 default:
                     return null;
@@ -562,7 +566,7 @@ namespace Pelrobex.Data.Transform
         private string SetBinaryField(string fieldName, object value)
         {
             ExceptionExtensions.Check<ArgumentException>(value is Byte[], TransformDataRsrc.TRANSACTION_FIELD_TYPE_NOT_CORRECT,
-                fieldName, ResourceEnumConverter.ConvertToString(IntManFieldTypeEnum.MEMO_LOC));
+                fieldName, ResourceEnumConverter.ConvertToString(IntManFieldTypeEnum.eBinary));
             byte[] blobData = value as byte[];
             string existingTempFileName = IsFieldSet(fieldName) ? GetValue(fieldName) as string : string.Empty;
             if (blobData == null || blobData.Length == 0)
@@ -588,7 +592,7 @@ namespace Pelrobex.Data.Transform
                 TransformRecordField fld = _recDef.FieldByHash(fldHash);
                 IntManFieldTypeEnum type = fld.Type;
                 string strVal = string.Empty;
-                if (type == IntManFieldTypeEnum.MEMO_LOC) // binary
+                if (type == IntManFieldTypeEnum.eBinary) // binary
                 {
                     strVal = SetBinaryField(fld.Name, value);
                 }
@@ -606,7 +610,7 @@ namespace Pelrobex.Data.Transform
                 // For non-string types a value wrapped in double quotes loses them, e.g. "\"12\""
                 // becomes 12. A single quote character alone also matches and makes Substring
                 // throw.
-                if (type != IntManFieldTypeEnum.STRING && strVal.StartsWith("\"") && strVal.Substring(strVal.Length - 1) == "\"")
+                if (type != IntManFieldTypeEnum.eString && strVal.StartsWith("\"") && strVal.Substring(strVal.Length - 1) == "\"")
                     strVal = strVal.Substring(1, strVal.Length - 2);
 
                 #endregion

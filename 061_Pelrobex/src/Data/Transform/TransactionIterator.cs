@@ -59,7 +59,7 @@ namespace Pelrobex.Data.Transform {
             // again. That keeps the same frame on top.
             var arrayStack = new IteratorRecordState[state.StackState.Count];
             state.StackState.CopyTo(arrayStack, 0);
-            _nodeState = new Stack<IteratorRecordState>(arrayStack.Reverse());
+            _nodeState = new Stack<IteratorRecordState>(Enumerable.Reverse(arrayStack));
 
             // Pops the frame that the snapshot pushed for the current position, which makes it the
             // live position again.
@@ -698,7 +698,7 @@ namespace Pelrobex.Data.Transform {
                 iterator._nodeState.CopyTo(arrayNodeState, 0);
 
                 var stack = new Stack<IteratorRecordState>();
-                foreach( IteratorRecordState recState in arrayNodeState.Reverse()) {
+                foreach( IteratorRecordState recState in Enumerable.Reverse(arrayNodeState)) {
                     stack.Push(new IteratorRecordState(recState, true));
                 }
                 // The current position goes on top so that the restoring constructor pops it

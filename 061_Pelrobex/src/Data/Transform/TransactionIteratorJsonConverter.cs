@@ -6,7 +6,6 @@ using System.Xml;
 using Pelrobex.Data.Transform;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
-using Pelrobex.Utils.Extenstions;
 using Pelrobex.Utils.Services;
 
 namespace Pelrobex.Data.Transform
@@ -231,7 +230,7 @@ namespace Pelrobex.Data.Transform
                     }
 
                     // Handle single value based on field type
-                    if (fieldType == IntManFieldTypeEnum.Date)
+                    if (fieldType == IntManFieldTypeEnum.eDate)
                     { 
                         // DateTime.Parse uses the current culture, so the string must be in a
                         // format that culture accepts.
@@ -248,10 +247,10 @@ namespace Pelrobex.Data.Transform
                     // field holds a fraction or a value outside the long range.
                     switch (fieldType)
                     {
-                        case IntManFieldTypeEnum.Integer:
+                        case IntManFieldTypeEnum.eLongInt:
                             value = reader.GetInt64();
                             break;
-                        case IntManFieldTypeEnum.Decimal:
+                        case IntManFieldTypeEnum.eDecimal:
                             value = reader.GetDecimal();
                             break;
                         default:

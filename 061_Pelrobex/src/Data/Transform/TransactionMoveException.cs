@@ -2,7 +2,6 @@ using Pelrobex.JobDefinition;
 using Pelrobex.Log;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
-using Pelrobex.Utils.Extenstions;
 using Pelrobex.Utils.Services;
 using System;
 

@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log;
 using Pelrobex.Utils;
-using Pelrobex.Utils.Extenstions;
 using Pelrobex.Utils.Services;
 using System;
 using System.Collections;

@@ -286,7 +286,7 @@ namespace Pelrobex.Data.Transform
             while (tokeniser.MoveNext())
             {
                 booleanOp = tokeniser.Current;
-                if (booleanOp.TokenType == StringTokeniserTokenType.Delimitier)
+                if (booleanOp.TokenType == StringTokeniserTokenType.Statement)
                 {
                     tranCondition = GenerateAtomicStatement(recordId, booleanOp.Value) + " " + tranCondition;
                 }

@@ -10,6 +10,7 @@ using Pelrobex.Utils;
 using Pelrobex.Utils.Collections;
 using Pelrobex.Log;
 using Pelrobex.Log.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 
 namespace Pelrobex.Data.Transform
 {
@@ -246,6 +247,13 @@ namespace Pelrobex.Data.Transform
         }
 
         /// <summary>
+        /// Nothing is held per transform beyond the counters, so completion needs no work.
+        /// </summary>
+        public void OnComplete(string transformId)
+        {
+        }
+
+        /// <summary>
         /// Gets the event count.
         /// </summary>
         /// <param name="transformId">The transform identifier.</param>
@@ -302,7 +310,7 @@ namespace Pelrobex.Data.Transform
             logEntry.UniqueClientId = _uniqueClientId;
             logEntry.ProcessId = _jobId;
             logEntry.InstanceId = _instanceId;
-            logEntry.LogType = LogEntryType.eLogEntryError;
+            logEntry.LogType = LogEntryType.Error;
             
             WriteToMessageLog(logEntry);
         }
@@ -345,7 +353,7 @@ namespace Pelrobex.Data.Transform
         /// <param name="data">The data.</param>
         public void WriteTrace(string transformId, TraceType traceType, TraceLevel level, string traceName, string data)
         {
-            TraceEventArgs traceArgs = new TraceEventArgs()
+            Pelrobex.JobDefinition.Data.TraceEventArgs traceArgs = new Pelrobex.JobDefinition.Data.TraceEventArgs()
             {
                 TransformId = transformId,
                 TraceType = traceType,
@@ -535,7 +543,7 @@ namespace Pelrobex.Data.Transform
         {
             WriteToMessageLog(new ErrorEntry
             {
-                LogType = LogEntryType.eLogEntrySummary,
+                LogType = LogEntryType.Summary,
                 ProcessId = _jobId,
                 InstanceId = _instanceId,
                 TransformId = transformId,
@@ -660,7 +668,7 @@ namespace Pelrobex.Data.Transform
                 switch (eventType)
                 {
                     case AuditEventType.eEventError:
-                        status = ResourceEnumConverter.ConvertToString(TransactionImportStatus.eError);
+                        status = ResourceEnumConverter.ConvertToString(TransactionImportStatus.eFailed);
                         break;
                     case AuditEventType.eEventOnInsert:
                     case AuditEventType.eEventOnUpdate:

@@ -1088,7 +1088,7 @@ namespace Pelrobex.Data.Transform
 				{
 					// With a callback but no transform definition the field type passed is FTNull;
 					// the callback receives null as the current value.
-					var fldType = (_tfmDef != null) ? _tfmDef[recordId].FieldByName(fieldId).Type : IntManFieldTypeEnum.FTNull;
+					var fldType = (_tfmDef != null) ? _tfmDef[recordId].FieldByName(fieldId).Type : IntManFieldTypeEnum.eString;
 
 					fieldReplacement = new TransformTaskFieldReplacement()
 					{

@@ -27,7 +27,7 @@ namespace Pelrobex.Data.Transform
 			WorkflowProperties wfProperties = transaction.Definition.TransformDefinition.WorkflowOptions;
 
 			// Only send a transaction id from the parent if master...
-			if (wfProperties != null && wfProperties.Enabled && captureType == WorkflowCaptureType.CaptureMasterData) {
+			if (wfProperties != null && wfProperties.Enabled && captureType == WorkflowCaptureType.PreTransform) {
 				// The interchange is loaded by name on first use and reused by later posts from
 				// this instance.
 				if (_documentInterchange == null)

@@ -21,7 +21,7 @@ namespace Pelrobex.JobDefinition.Data
         public void WriteTrace(string jobId, TraceEventArgs tracerDto)
         {
             // Only events carrying the Runtime flag are written; all others are dropped.
-            if (tracerDto.Level.HasFlag(TraceLevel.Runtime))
+            if (tracerDto.Level.HasFlag(TraceLevel.Trace))
             {
                 TextTraceWriter traceWriter;
                 if(!_traceWriters.TryGetValue(tracerDto.TraceName,out traceWriter))

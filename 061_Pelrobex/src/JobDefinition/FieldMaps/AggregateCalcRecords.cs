@@ -360,7 +360,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
             // record are different objects over shared XML.
             return new TransformRecordDefinition(
                     transformDefinition.JobDefinition.XmlHelper,
-                    transformDefinition, calcRecNode);
+                    transformDefinition, calcRecNode, null);
         }
     }
 }

@@ -109,7 +109,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
         {
             // Without a kind, the column defaults to LETTER.
             return new FieldMapColumn(attribute,
-                    FieldMapColumnKind.LETTER, true, false);
+                    FieldMapColumnKind.Text, true, false);
         }
 
         /// <summary>Declares a hidden, read-only column of the given

@@ -76,7 +76,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
         {
             get;
             set;
-        } = IntManFieldTypeEnum.STRING;
+        } = IntManFieldTypeEnum.eString;
 
         /// <summary>Whether the entry is selected.</summary>
         public bool Selected

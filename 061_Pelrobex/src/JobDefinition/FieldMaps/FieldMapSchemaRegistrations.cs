@@ -68,7 +68,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
     /// </summary>
     private static FieldMapSchema MapSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.FIELDMAP)
+      return new FieldMapSchema(TransformTypes.eMap)
       {
         Capabilities = FieldMapCapabilities.Write
                      | FieldMapCapabilities.SortToSchema,
@@ -83,11 +83,11 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Current Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("New Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_IS_EVAL, FieldMapColumnKind.Boolean)
                         .WithHeader("Evaluate")
@@ -107,7 +107,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
     /// </summary>
     private static FieldMapSchema SortSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.FIELDSORT)
+      return new FieldMapSchema(TransformTypes.eSort)
       {
         Capabilities = FieldMapCapabilities.None,
         FieldIdentityAttributes = new[] { GlobalResources.XML_ATTR_FLD_NAME },
@@ -120,11 +120,11 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_TFM_SORT_SORT_KEY, FieldMapColumnKind.Index)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_TFM_SORT_SORT_KEY, FieldMapColumnKind.PositiveInteger)
                         .WithHeader("Sort Key")
                         .WithWriteWhen(IsNonZeroInteger),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_TFM_SORT_SORT_DIR, FieldMapColumnKind.Integer)
@@ -139,7 +139,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
     /// </summary>
     private static FieldMapSchema TranslateSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.TRANSLATE)
+      return new FieldMapSchema(TransformTypes.eTranslate)
       {
         Capabilities = FieldMapCapabilities.Write | FieldMapCapabilities.Refresh,
         FieldIdentityAttributes = new[] { GlobalResources.XML_ATTR_IMPORT_FLD_NAME },
@@ -153,11 +153,11 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Current Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("New Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type")
         }
       };
@@ -168,13 +168,13 @@ namespace Pelrobex.JobDefinition.FieldMaps
     /// </summary>
     private static FieldMapSchema FlattenSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.FLATTEN)
+      return new FieldMapSchema(TransformTypes.eFlatten)
       {
         Capabilities = FieldMapCapabilities.Write,
         CapabilitiesFor = (transformDefinition, recordId)
           => FieldMapCapabilities.Write
            | (FlattenFieldWalker.IsFlattenSourcedRecord(transformDefinition, recordId)
-               ? FieldMapCapabilities.Rename
+               ? FieldMapCapabilities.RenamableFields
                : FieldMapCapabilities.None),
         SeedNameFromParent = false,
         FieldIdentityAttributes = new[]
@@ -193,15 +193,15 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_IMPORT_ID_ATTR, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_IMPORT_ID_ATTR, FieldMapColumnKind.Text)
                         .WithHeader("Import Tran Id")
                         .WithWriteWhen(value => !string.IsNullOrEmpty(value)),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Import Field")
                         .WithWriteWhen(value => !string.IsNullOrEmpty(value)),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("New Name")
         }
       };
@@ -213,7 +213,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
     /// </summary>
     private static FieldMapSchema HierarchySchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.FIELDHEIRARCHY)
+      return new FieldMapSchema(TransformTypes.eHeirarchy)
       {
         Capabilities = FieldMapCapabilities.None,
         CapabilitiesFor = HierarchyCapabilities,
@@ -228,13 +228,13 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Input Field Name"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("New Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID, FieldMapColumnKind.Index)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID, FieldMapColumnKind.PositiveInteger)
                         .WithHeader("Key")
                         .WithRead(field => field.AttributeByName(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID))
                         .WithForeignDefault("0")
@@ -249,9 +249,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
     /// </summary>
     private static FieldMapSchema SystemConnectorSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.SYSTEM_CONNECT)
+      return new FieldMapSchema(TransformTypes.eCustomConnector)
       {
-        Capabilities = FieldMapCapabilities.Write | FieldMapCapabilities.Rename | FieldMapCapabilities.Refresh,
+        Capabilities = FieldMapCapabilities.Write | FieldMapCapabilities.RenamableFields | FieldMapCapabilities.Refresh,
         FieldIdentityAttributes = new[] { GlobalResources.XML_ATTR_IMPORT_FLD_NAME },
         AllowAdd = false,
         AllowDelete = false,
@@ -268,11 +268,11 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Map To Field"),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_LOG_DEF_FLD_LOGKEY, FieldMapColumnKind.Integer)
                         .WithHeader("Log Key")
@@ -318,7 +318,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
       // renamed.
       if (HierarchyFieldSource.IsParentSourced(transformDefinition, recordId))
       {
-        capabilities |= FieldMapCapabilities.Write | FieldMapCapabilities.Rename;
+        capabilities |= FieldMapCapabilities.Write | FieldMapCapabilities.RenamableFields;
       }
 
       return capabilities;
@@ -330,7 +330,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
     /// </summary>
     private static FieldMapSchema AggregateSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.FIELDAGGVALUE)
+      return new FieldMapSchema(TransformTypes.eAggregate)
       {
         Capabilities = FieldMapCapabilities.SortToSchema,
         FieldIdentityAttributes = new[] { GlobalResources.XML_ATTR_FLD_NAME },
@@ -347,9 +347,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_MULTIVALS, FieldMapColumnKind.Boolean)
                         .WithHeader("Multi-Value"),
@@ -372,9 +372,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
       var columns = new List<FieldMapColumn>
       {
         FieldMapColumn.Hidden("hashcode"),
-        FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+        FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                       .WithHeader("Field Name"),
-        FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+        FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                       .WithHeader("Type"),
         FieldMapColumn.Editable(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, FieldMapColumnKind.Boolean)
                       .WithHeader("Export")
@@ -393,19 +393,19 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema CsvReaderSchema()
     {
-      return ReaderSchema(eInputReaderType.CSVTEXTREADER);
+      return ReaderSchema(eInputReaderType.eCSVReader);
     }
 
     private static FieldMapSchema ExcelReaderSchema()
     {
-      return ReaderSchema(eInputReaderType.EXCELLREADER);
+      return ReaderSchema(eInputReaderType.eXLReader);
     }
 
     private static FieldMapSchema ReaderSchema(eInputReaderType readerType)
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.INPUT, (int)readerType)
+      return new FieldMapSchema(TransformTypes.eRead, (int)readerType)
       {
-        Capabilities = FieldMapCapabilities.Write | FieldMapCapabilities.Rename,
+        Capabilities = FieldMapCapabilities.Write | FieldMapCapabilities.RenamableFields,
         AllowAdd = false,
         AllowDelete = false,
         FieldIdentityAttributes = new[] { "datafield", GlobalResources.XML_ATTR_IMPORT_FLD_NAME },
@@ -422,11 +422,11 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID, FieldMapColumnKind.Index)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID, FieldMapColumnKind.PositiveInteger)
                         .WithHeader("Key")
                         .WithDefault("0"),
           FieldMapColumn.Hidden("datafield")
@@ -464,13 +464,13 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema JsonReaderSchema()
     {
-      return PathReaderSchema(eInputReaderType.JSON, "JSON Path",
+      return PathReaderSchema(eInputReaderType.eJSONReader, "JSON Path",
                               "datafield");
     }
 
     private static FieldMapSchema XmlReaderSchema()
     {
-      return PathReaderSchema(eInputReaderType.XML, "XPath");
+      return PathReaderSchema(eInputReaderType.eXMLReader, "XPath");
     }
 
     /// <summary>
@@ -495,7 +495,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
       // adds nothing.
       templateAttributes.AddRange(extraTemplateAttributes);
 
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.INPUT, (int)readerType)
+      return new FieldMapSchema(TransformTypes.eRead, (int)readerType)
       {
         Capabilities = FieldMapCapabilities.Write,
         AllowAdd = true,
@@ -505,14 +505,14 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_REL_PATH, FieldMapColumnKind.Boolean)
                         .WithHeader("Relative")
                         .WithDefault(bool.TrueString),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Text)
                         .WithHeader(pathHeader)
         }
       };
@@ -520,22 +520,22 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema FormUrlReaderSchema()
     {
-      return ByNameBoundReaderSchema(eInputReaderType.FORMURLENCODED, includeKeyColumn: false);
+      return ByNameBoundReaderSchema(eInputReaderType.eFormURLEncodedReader, includeKeyColumn: false);
     }
 
     private static FieldMapSchema HttpRequestReaderSchema()
     {
-      return ByNameBoundReaderSchema(eInputReaderType.HTTPREQUESTREADER, includeKeyColumn: false);
+      return ByNameBoundReaderSchema(eInputReaderType.eHttpRequestReader, includeKeyColumn: false);
     }
 
     private static FieldMapSchema DbReaderSchema()
     {
-      return ByNameBoundReaderSchema(eInputReaderType.DATABASE, includeKeyColumn: true);
+      return ByNameBoundReaderSchema(eInputReaderType.eDBReader, includeKeyColumn: true);
     }
 
     private static FieldMapSchema ParameterReaderSchema()
     {
-      return ByNameBoundReaderSchema(eInputReaderType.PARAMETER, includeKeyColumn: false);
+      return ByNameBoundReaderSchema(eInputReaderType.eParameterReader, includeKeyColumn: false);
     }
 
     /// <summary>
@@ -555,9 +555,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
       var columns = new List<FieldMapColumn>
       {
         FieldMapColumn.Hidden("hashcode"),
-        FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+        FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                       .WithHeader("Field Name"),
-        FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+        FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                       .WithHeader("Type")
       };
 
@@ -567,14 +567,14 @@ namespace Pelrobex.JobDefinition.FieldMaps
       {
         templateAttributes.Add(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
         templateAttributes.Add(GlobalResources.XML_ATTR_HEIRARCHY_FLD_ONCHANGE);
-        columns.Add(FieldMapColumn.Editable(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID, FieldMapColumnKind.Index)
+        columns.Add(FieldMapColumn.Editable(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID, FieldMapColumnKind.PositiveInteger)
                                   .WithHeader("Key")
                                   .WithDefault("0"));
       }
 
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.INPUT, (int)readerType)
+      return new FieldMapSchema(TransformTypes.eRead, (int)readerType)
       {
-        Capabilities = FieldMapCapabilities.Rename,
+        Capabilities = FieldMapCapabilities.RenamableFields,
         AllowAdd = false,
         AllowDelete = false,
         FieldIdentityAttributes = new[] { GlobalResources.XML_ATTR_FLD_NAME },
@@ -627,7 +627,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema FixedWidthReaderSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.INPUT, (int)eInputReaderType.FIXEDDATA)
+      return new FieldMapSchema(TransformTypes.eRead, (int)eInputReaderType.eFixedLengthReader)
       {
         Capabilities = FieldMapCapabilities.Write,
         AllowAdd = true,
@@ -645,13 +645,13 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_READ_TRAN_POS, FieldMapColumnKind.Index)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_READ_TRAN_POS, FieldMapColumnKind.PositiveInteger)
                         .WithHeader("Position"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_READ_TRAN_LENGTH, FieldMapColumnKind.Index)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_READ_TRAN_LENGTH, FieldMapColumnKind.PositiveInteger)
                         .WithHeader("Length")
         }
       };
@@ -659,9 +659,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema CustomReaderSchema()
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.INPUT, (int)eInputReaderType.CUSTOM)
+      return new FieldMapSchema(TransformTypes.eRead, (int)eInputReaderType.eCustomReader)
       {
-        Capabilities = FieldMapCapabilities.Rename,
+        Capabilities = FieldMapCapabilities.RenamableFields,
         AllowAdd = false,
         AllowDelete = false,
         FieldIdentityAttributes = new[] { GlobalResources.XML_ATTR_FLD_NAME },
@@ -675,9 +675,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
         Columns = new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.Editable(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type")
         },
         PostSave = RestoreParentLineage
@@ -696,7 +696,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
                                                string[] templateAttributes,
                                                FieldMapColumn[] columns)
     {
-      return new FieldMapSchema((TransformTypes)XML_TRANSFORM_TYPES.OUTPUT, (int)writerType)
+      return new FieldMapSchema(TransformTypes.eWrite, (int)writerType)
       {
         Capabilities = capabilities,
         AllowAdd = false,
@@ -709,7 +709,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema CsvWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.CSV,
+      return WriterSchema(eOutputWriterType.eCSVWriter,
         FieldMapCapabilities.SortToSchema,
         new[]
         {
@@ -720,7 +720,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
           "mapto"
         },
         WriterColumns(
-          FieldMapColumn.Editable("mapto", FieldMapColumnKind.Label)
+          FieldMapColumn.Editable("mapto", FieldMapColumnKind.Text)
                         .WithHeader("Field Heading")
                         .WithRead(MapToOrFieldName)
                         .WithDefault(field => field.Name)));
@@ -735,7 +735,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema ExcelWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.EXCEL,
+      return WriterSchema(eOutputWriterType.eXLWriter,
         FieldMapCapabilities.SortToSchema,
         new[]
         {
@@ -748,7 +748,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
     }
     private static FieldMapSchema FixedWidthWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.FIXED,
+      return WriterSchema(eOutputWriterType.eFixedLengthWriter,
         FieldMapCapabilities.SortToSchema,
         new[]
         {
@@ -767,11 +767,11 @@ namespace Pelrobex.JobDefinition.FieldMaps
                         .WithHeader("Left Justify"),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_WRITE_FLD_ALLOW_TRUNCATE, FieldMapColumnKind.Boolean)
                         .WithHeader("Allow Truncation"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_POS, FieldMapColumnKind.Index)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_POS, FieldMapColumnKind.PositiveInteger)
                         .WithHeader("Position"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_LENGTH, FieldMapColumnKind.Index)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_LENGTH, FieldMapColumnKind.PositiveInteger)
                         .WithHeader("Length"),
-          FieldMapColumn.Editable("mapto", FieldMapColumnKind.Label)
+          FieldMapColumn.Editable("mapto", FieldMapColumnKind.Text)
                         .WithHeader("Field Heading")
                         .WithRead(MapToOrFieldName)
                         .WithDefault(field => field.Name)));
@@ -779,7 +779,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema RedirectWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.REDIRECTFILE, FieldMapCapabilities.None,
+      return WriterSchema(eOutputWriterType.eRedirectWriter, FieldMapCapabilities.None,
         new[]
         {
           "hashcode",
@@ -791,9 +791,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
         {
           FieldMapColumn.Hidden("hashcode"),
           FieldMapColumn.Hidden(GlobalResources.XML_ATTR_IMPORT_FLD_NAME),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.Hidden(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type),
+          FieldMapColumn.Hidden(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_LOG_DEF_FLD_LOGKEY, FieldMapColumnKind.Integer)
                         .WithHeader("Log Key")
                         .WithRead(field => field.AttributeByName(GlobalResources.XML_ATTR_LOG_DEF_FLD_LOGKEY))
@@ -803,7 +803,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema FormUrlWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.FORMURLENCODED,
+      return WriterSchema(eOutputWriterType.eFormURLWriter,
         FieldMapCapabilities.SortToSchema,
         new[]
         {
@@ -815,9 +815,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
           "returnpath"
         },
         WriterColumns(
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Text)
                         .WithHeader("Parameter"),
-          FieldMapColumn.Editable("returnpath", FieldMapColumnKind.Label)
+          FieldMapColumn.Editable("returnpath", FieldMapColumnKind.Text)
                         .WithHeader("Response JPath")
                         .WithWriteWhen(FormUrlResponseRewriteEnabled),
           FieldMapColumn.Hidden("formfldtype", FieldMapColumnKind.Integer)
@@ -827,7 +827,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema JsonWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.JSON,
+      return WriterSchema(eOutputWriterType.eJSONWriter,
         FieldMapCapabilities.SortToSchema,
         new[]
         {
@@ -840,17 +840,17 @@ namespace Pelrobex.JobDefinition.FieldMaps
           "returnpath"
         },
         WriterColumns(
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Text)
                         .WithHeader("JPath"),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_REL_PATH, FieldMapColumnKind.Boolean)
                         .WithHeader("Relative"),
-          FieldMapColumn.Editable("returnpath", FieldMapColumnKind.Label)
+          FieldMapColumn.Editable("returnpath", FieldMapColumnKind.Text)
                         .WithHeader("Response JPath")
                         .WithWriteWhen(JsonResponseWriteEnabled),
           FieldMapColumn.Hidden("returnisrel", FieldMapColumnKind.Boolean)
                         .WithRead(ReturnPathIsRelativeOrTrue)
                         .WithWriteWhen(JsonReturnIsRelativeFalse),
-          FieldMapColumn.Hidden(GlobalResources.XML_ATTR_XML_WRITE_DEFAULT_VALUE, FieldMapColumnKind.Label)
+          FieldMapColumn.Hidden(GlobalResources.XML_ATTR_XML_WRITE_DEFAULT_VALUE, FieldMapColumnKind.Text)
                         .WithWriteWhen(value => !string.IsNullOrEmpty(value)),
           FieldMapColumn.Hidden("rewritekey", FieldMapColumnKind.Boolean)
                         .WithWriteWhen(IsTrueBoolean)));
@@ -858,7 +858,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
     private static FieldMapSchema XmlWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.XML,
+      return WriterSchema(eOutputWriterType.eXMLWriter,
         FieldMapCapabilities.SortToSchema,
         new[]
         {
@@ -879,14 +879,14 @@ namespace Pelrobex.JobDefinition.FieldMaps
           "returnpath"
         },
         WriterColumns(
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_XPATH, FieldMapColumnKind.Text)
                         .WithHeader("XPath"),
           FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_READ_REL_PATH, FieldMapColumnKind.Boolean)
                         .WithHeader("Relative"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_WRITE_ATTRIB_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_XML_WRITE_ATTRIB_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Attribute"),
           FieldMapColumn.Hidden(GlobalResources.XML_ATTR_XML_WRITE_USE_CDATA, FieldMapColumnKind.Boolean),
-          FieldMapColumn.Editable("returnpath", FieldMapColumnKind.Label)
+          FieldMapColumn.Editable("returnpath", FieldMapColumnKind.Text)
                         .WithHeader("Response XPath")
                         .WithWriteWhen(XmlResponseWriteEnabled),
           FieldMapColumn.Hidden("returnisrel", FieldMapColumnKind.Boolean)
@@ -910,7 +910,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
       // The response path is written only when the rewrite option is a JSON response and the value
       // is non-empty.
       return transformDefinition.Options.GetProperty<WriterRewriteType>("rewrite")
-               == WriterRewriteType.JsonResponse
+               == WriterRewriteType.SequentialText
           && !string.IsNullOrEmpty(value);
     }
 
@@ -919,7 +919,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
       // The hidden form field type is written only for multipart posts. The value itself is not
       // checked, so it is saved even when empty.
       return transformDefinition.Options.GetProperty<PostURLType>("posttype")
-               == PostURLType.MultiPartPost;
+               == PostURLType.MultipartFormData;
     }
 
     private static bool JsonResponseWriteEnabled(TransformDefinition transformDefinition, string value)
@@ -929,9 +929,9 @@ namespace Pelrobex.JobDefinition.FieldMaps
       // All three conditions must hold: the rewrite option is a JSON response or an HTTP response
       // body, the IO controller is a JSON stream, and the value is non-empty. Otherwise the
       // response path is not written.
-      return (rewriteType == WriterRewriteType.JsonResponse
-           || rewriteType == WriterRewriteType.HttpResponseBody)
-          && transformDefinition.IOController.Type == IOControllerType.JsonStream
+      return (rewriteType == WriterRewriteType.SequentialText
+           || rewriteType == WriterRewriteType.KeyedText)
+          && transformDefinition.IOController.Type == IOControllerType.eHttpController
           && !string.IsNullOrEmpty(value);
     }
 
@@ -966,15 +966,15 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
       // This uses the same condition set as JsonResponseWriteEnabled, and it gates both the
       // response path and its relative flag in the XML writer.
-      return (rewriteType == WriterRewriteType.JsonResponse
-           || rewriteType == WriterRewriteType.HttpResponseBody)
-          && transformDefinition.IOController.Type == IOControllerType.JsonStream
+      return (rewriteType == WriterRewriteType.SequentialText
+           || rewriteType == WriterRewriteType.KeyedText)
+          && transformDefinition.IOController.Type == IOControllerType.eHttpController
           && !string.IsNullOrEmpty(value);
     }
 
     private static FieldMapSchema DbWriterSchema()
     {
-      return WriterSchema(eOutputWriterType.DATABASE, FieldMapCapabilities.None,
+      return WriterSchema(eOutputWriterType.eDBWriter, FieldMapCapabilities.None,
         new[]
         {
           "hashcode",
@@ -984,13 +984,13 @@ namespace Pelrobex.JobDefinition.FieldMaps
         new[]
         {
           FieldMapColumn.Hidden("hashcode"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Label)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_ATTR_FLD_NAME, FieldMapColumnKind.Text)
                         .WithHeader("Field Name"),
-          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.Type)
+          FieldMapColumn.ReadOnly(GlobalResources.XML_GENERIC_TYPE_ATTR, FieldMapColumnKind.FieldType)
                         .WithHeader("Type"),
-          FieldMapColumn.Editable(GlobalResources.XML_ATTR_DB_WRITE_SQL_FLD_OP, FieldMapColumnKind.Label)
+          FieldMapColumn.Editable(GlobalResources.XML_ATTR_DB_WRITE_SQL_FLD_OP, FieldMapColumnKind.Text)
                         .WithHeader("SQL Command"),
-          FieldMapColumn.Editable("mapto", FieldMapColumnKind.Label)
+          FieldMapColumn.Editable("mapto", FieldMapColumnKind.Text)
                         .WithHeader("Column")
         });
     }

@@ -192,7 +192,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
         {
             // A rename happens only when the schema grants RecordRename for the record and the
             // document sends a non-empty id that differs from the current one.
-            if ((capabilities & FieldMapCapabilities.RecordRename) == 0) return false;
+            if ((capabilities & FieldMapCapabilities.RenamableRecords) == 0) return false;
             if (string.IsNullOrEmpty(document.RecordId) || document.RecordId == recordDefinition.RecordId) return false;
 
             string oldRecordId = recordDefinition.RecordId;
@@ -671,13 +671,13 @@ namespace Pelrobex.JobDefinition.FieldMaps
         {
             switch (kind)
             {
-                case FieldMapColumnKind.Check:
+                case FieldMapColumnKind.Boolean:
                     // A failed parse gives false or 0, so a missing attribute reads as "False" or
                     // "0" instead of null.
                     bool.TryParse(raw, out bool boolValue);
                     return boolValue.ToString();
-                case FieldMapColumnKind.Int:
-                case FieldMapColumnKind.Number:
+                case FieldMapColumnKind.Integer:
+                case FieldMapColumnKind.PositiveInteger:
                     int.TryParse(raw, out int intValue);
                     return intValue.ToString();
                 default:
@@ -693,7 +693,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
         static IntManFieldTypeEnum ParseFieldType(string raw)
         {
             if (int.TryParse(raw, out int intValue)) return (IntManFieldTypeEnum) intValue;
-            return IntManFieldTypeEnum.TEXT;
+            return IntManFieldTypeEnum.eString;
         }
 
         static string SourceRecordId(TransformRecordDefinition recordDefinition)

@@ -97,7 +97,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
          // Unlike AddRecord, nothing is saved through the field map service. The revision is
          // propagated directly and the result is built by hand with Saved set to true.
-         new RevisionPropagator(_tableAdapterFactory, transformDefinition).PropagateRevision(revision, confirmAddMissingFields:false);
+         new RevisionPropagator(_tableAdapterFactory, transformDefinition).PropagateRevision(revision, includeCurrent: false);
 
          RevisionList revisions                       = new RevisionList();
          revisions.Add(revision);
@@ -158,7 +158,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
          {
             // Propagate the added fields through the revision propagator.
             new RevisionPropagator(_tableAdapterFactory, transformDefinition)
-               .PropagateRevision(revisions, confirmAddMissingFields: false, revisionExecutor: null);
+               .PropagateRevision(revisions, includeCurrent: false);
          }
       }
 
@@ -166,12 +166,12 @@ namespace Pelrobex.JobDefinition.FieldMaps
       {
          // Only input transforms using a fixed-width reader with a hierarchy type other than
          // eHeirNone qualify.
-         if (transformDefinition.TransformType    != TransformTypes.eTfmTypeInput)                                return false;
-         if (transformDefinition.TransformSubType != (int)eInputReaderType.eRdrTypeFixedWidth)                   return false;
+         if (transformDefinition.TransformType    != TransformTypes.eRead)                                return false;
+         if (transformDefinition.TransformSubType != (int)eInputReaderType.eFixedLengthReader)                   return false;
 
          return transformDefinition.Options
                    .GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS)
-             != eInputReaderHeirarchyType.eHeirNone;
+             != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
       }
 
       private static TransformRecordField CreateRecordTypeField(TransformRecordDefinition recordDefinition,
@@ -181,7 +181,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
          // Example: with a length of 3, the field covers positions 1 to 3 and matches when that
          // text equals the record's own id.
          TransformRecordField recTypeField   = recordDefinition.CreateField(recordDefinition.GenerateUniqueFieldName(JobDefinitionRsrc.FIX_WIDTH_REC_TYPE_FLD_NAME));
-         recTypeField.Type                   = IntManFieldTypeEnum.eStringType;
+         recTypeField.Type                   = IntManFieldTypeEnum.eString;
          recTypeField.SetAttribute(GlobalResources.XML_ATTR_FIX_READ_TRAN_POS, 1);
          recTypeField.SetAttribute(GlobalResources.XML_ATTR_FIX_READ_TRAN_LENGTH, recTypeFieldLength);
          recTypeField.SetAttribute(GlobalResources.XML_ATTR_HEIRARCHY_FLD_ONCHANGE, recordDefinition.RecordId);
@@ -202,7 +202,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
          RecordRevision recordRevision   = new RecordRevision(RevisionType.DeleteRecord)
                                             { RecordId = recordId };
 
-         new RevisionPropagator(_tableAdapterFactory, transformDefinition).PropagateRevision(recordRevision, confirmAddMissingFields: true);
+         new RevisionPropagator(_tableAdapterFactory, transformDefinition).PropagateRevision(recordRevision, includeCurrent: true);
 
          // The copy-children option is repaired only after propagation, once the record is gone.
          RepointCopyChildrenAfterDelete(transformDefinition, recordId, repositionedParentId);
@@ -229,7 +229,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
          }
 
          new RevisionPropagator(_tableAdapterFactory, transformDefinition)
-             .PropagateRevision(revisions, confirmAddMissingFields: true, revisionExecutor: null);
+             .PropagateRevision(revisions, includeCurrent: true);
          return true;
       }
 
@@ -258,7 +258,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
                                                  { RecordId    = recordId,
                                                    NewParentId = newParentRecordId };
 
-         new RevisionPropagator(_tableAdapterFactory, transformDefinition).PropagateRevision(reparentRevision, confirmAddMissingFields: true);
+         new RevisionPropagator(_tableAdapterFactory, transformDefinition).PropagateRevision(reparentRevision, includeCurrent: true);
       }
 
       // Set the two hierarchy record-positioning options on the transform.
@@ -273,7 +273,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
          // re-pointed.
          transformDefinition.Options.SetProperty(GlobalResources.XML_ATTR_TFM_HEIR_MAKE_HEIR_TO_OPT,
                                                  hierarchyFromRecordId,
-                                                 updateTransformParent: false);
+                                                 isList: false);
 
          if (MakeFromHasChildren(transformDefinition))
          {
@@ -285,7 +285,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
             {
                transformDefinition.Options.SetProperty(GlobalResources.XML_ATTR_TFM_HEIR_COPY_CHILDREN_OPT,
                                                        copyChildrenToRecordId,
-                                                       updateTransformParent: false);
+                                                       isList: false);
 
                // Each child of the hierarchy-from record gets a parent change to the new destination.
                foreach (TransformRecordDefinition child in transformDefinition.ParentTransform.TransformRecordsByParent(hierarchyFromRecordId))
@@ -294,7 +294,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
                                                    { RecordId = child.RecordId, NewParentId = copyChildrenToRecordId };
 
                   new RevisionPropagator(_tableAdapterFactory, transformDefinition)
-                     .PropagateRevision(childReposition, confirmAddMissingFields: true);
+                     .PropagateRevision(childReposition, includeCurrent: true);
                   repositioned = true;
                }
             }
@@ -392,7 +392,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
 
          if (tfmDef.HasRecord(repositionedParentId))
          {
-             tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_TFM_HEIR_COPY_CHILDREN_OPT, repositionedParentId, updateTransformParent: false);
+             tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_TFM_HEIR_COPY_CHILDREN_OPT, repositionedParentId, isList: false);
          }
          else    // deleted node had no parent
          {
@@ -441,7 +441,7 @@ namespace Pelrobex.JobDefinition.FieldMaps
          if (schema.TemplateAttributes is null)       return;
 
          // A copy is passed, so later changes to the schema's list do not affect the definition.
-         transformDefinition.SetFieldAttributeTemplate(new System.Collections.Generic.List<string>(schema.TemplateAttributes));
+         transformDefinition.SetFieldAttributeTemplate(new System.Collections.Generic.List<string>(schema.TemplateAttributes), false);
       }
 
       private static TransformRecordDefinition ParentHierarchyFromRecord(TransformDefinition transformDefinition)

@@ -15,7 +15,7 @@ namespace Pelrobex.JobDefinition.Revisioning
                     // On the alter-transform pass, only the first output is handled and nothing is
                     // propagated. On other passes, each output gets a ChangeFieldHash copy under
                     // the new field name.
-                    if (revisionPass == RevisionPass.ALTER_TRANSFORM_ONLY)
+                    if (revisionPass == RevisionPass.FirstPass)
                         break;
                     RecordRevision clone = revision.MemberwiseClone();
                     clone.RecordId = outputId;

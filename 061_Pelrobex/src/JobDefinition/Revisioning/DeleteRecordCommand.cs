@@ -7,7 +7,7 @@ namespace Pelrobex.JobDefinition.Revisioning
         public override void Execute(ITransformTableAdapter transformTableAdapter, TransformDefinition transformDef, RecordRevision revision,
             RevisionPass revisionPass)
         {
-            if (revisionPass != RevisionPass.ALTER_TRANSFORM_ONLY)
+            if (revisionPass != RevisionPass.FirstPass)
                 return;
             base.Execute(transformTableAdapter, transformDef, revision, revisionPass);
 

@@ -7,7 +7,7 @@ namespace Pelrobex.JobDefinition.Revisioning
         {
             // Gates on the pass before the adapter is captured, so on other passes _adapter is not
             // set by this call.
-            if (revisionPass != RevisionPass.ALTER_TRANSFORM_ONLY)
+            if (revisionPass != RevisionPass.FirstPass)
                 return;
             base.Execute(transformTableAdapter, transformDef, revision, revisionPass);
         }

@@ -12,7 +12,7 @@ namespace Pelrobex.JobDefinition.Revisioning
         public override void Execute(ITransformTableAdapter transformTableAdapter, TransformDefinition transformDef, RecordRevision revision,
             RevisionPass revisionPass)
         {
-            if (revisionPass != RevisionPass.ALTER_TRANSFORM_ONLY)
+            if (revisionPass != RevisionPass.FirstPass)
                 return;
             TransformRecordDefinition recDef = null;
             base.Execute(transformTableAdapter, transformDef, revision, revisionPass);

@@ -1,3 +1,5 @@
+using Pelrobex.Resources;
+
 namespace Pelrobex.JobDefinition.Schema
 {
     /// <summary>
@@ -23,6 +25,9 @@ namespace Pelrobex.JobDefinition.Schema
         /// Identifies the position of the change value
         /// </summary>
         public int OnChangeFieldPosition { get; set; }
+        public eInputReaderHeirarchyType HierarchyType { get; set; }
+        public int FooterRows { get; set; }
+        public bool RaggedRight { get; set; }
 
         /// <summary>
         /// Minimum number of rows the csv schema reader will inspect before concluding the schema.

@@ -53,7 +53,7 @@ namespace Pelrobex.JobDefinition.Schema
             }
 
             eInputReaderHeirarchyType previousHierarchy = previousSnapshot.HierarchyType;
-            if (previousHierarchy == eInputReaderHeirarchyType.Naturual)
+            if (previousHierarchy == eInputReaderHeirarchyType.eInputReaderHeirarchyNatural)
             {
                 throw new ArgumentOutOfRangeException(nameof(previousSnapshot),
                     "Natural hierarchy (XML) is not supported by CsvSchemaDifferenceDetector.");
@@ -70,8 +70,8 @@ namespace Pelrobex.JobDefinition.Schema
             }
 
             // --- Branch C: flat -> hierarchy (cross-hierarchy, purely constructive) --
-            if (previousHierarchy == eInputReaderHeirarchyType.Flat &&
-                currentHierarchyType != eInputReaderHeirarchyType.Flat)
+            if (previousHierarchy == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat &&
+                currentHierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
             {
                 result.Constructive.Add(new SchemaRevision(SchemaRevisionType.StructureChange));
 
@@ -108,8 +108,8 @@ namespace Pelrobex.JobDefinition.Schema
             }
 
             // --- Branch B: hierarchy -> flat (cross-hierarchy, purely destructive) --
-            if (previousHierarchy != eInputReaderHeirarchyType.Flat &&
-                currentHierarchyType == eInputReaderHeirarchyType.Flat)
+            if (previousHierarchy != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat &&
+                currentHierarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
             {
                 result.Constructive.Add(new SchemaRevision(SchemaRevisionType.StructureChange));
 
@@ -137,7 +137,7 @@ namespace Pelrobex.JobDefinition.Schema
             }
 
             // --- Flat -> Flat: single synthetic generated tfmRow ------------------
-            if (previousHierarchy == eInputReaderHeirarchyType.Flat)
+            if (previousHierarchy == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
             {
                 // The flat reader fabricates a single record; compare it field by
                 // field against the previous snapshot's top.

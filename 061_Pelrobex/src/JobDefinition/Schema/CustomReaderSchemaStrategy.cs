@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition.Schema
             _metadataProvider = metadataProvider;
         }
 
-        public override eInputReaderType ReaderType => eInputReaderType.ReadCustom;
+        public override eInputReaderType ReaderType => eInputReaderType.eCustomReader;
 
         /// <summary>
         /// Custom detection does not require a valid controller configuration.

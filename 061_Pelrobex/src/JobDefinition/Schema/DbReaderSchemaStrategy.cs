@@ -33,7 +33,7 @@ namespace Pelrobex.JobDefinition.Schema
             _configurationServices = configurationServices;
         }
 
-        public override eInputReaderType ReaderType => eInputReaderType.ReadDatabase;
+        public override eInputReaderType ReaderType => eInputReaderType.eDBReader;
 
         public override bool IsValidSource( TransformDefinition tfmDef )
         {
@@ -110,7 +110,7 @@ namespace Pelrobex.JobDefinition.Schema
             // keyValues stays null when there is no hierarchy, so the reader gets no key records
             // and the sample query is not run a second time.
             List<string> keyValues = null;
-            if ( options.HierarchyType != eInputReaderHeirarchyType.NoHeirarchy )
+            if ( options.HierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat )
             {
                 string connectString = connection.GetUnwrappedConnectionString();
                 // This second query runs the raw select text with the unwrapped connection string,

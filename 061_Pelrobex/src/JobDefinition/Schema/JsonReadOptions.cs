@@ -16,6 +16,9 @@ namespace Pelrobex.JobDefinition.Schema
         /// scalar fields whose names act as data rather than schema, e.g.
         /// sensor snapshots). Set to 0 to disable pivot inference.
         /// </summary>
+        /// <summary>The path of the element to read from; null reads from the root.</summary>
+        public string RootPath { get; set; }
+
         public int PivotThreshold { get; set; } = 5;
         /// <summary>
         /// The defaults match SchemaField's note of up to three samples.

@@ -32,7 +32,7 @@ namespace Pelrobex.JobDefinition.Schema
             var previousType = previousSnapshot.HierarchyType;
             // Only Line and Group hierarchies can be compared; Natural is rejected before any work
             // is done.
-            if (previousType == eInputReaderHeirarchyType.Natural)
+            if (previousType == eInputReaderHeirarchyType.eInputReaderHeirarchyNatural)
                 throw new ArgumentOutOfRangeException(nameof(previousSnapshot),
                     "Natural hierarchy (XML) is not supported by JsonSchemaDifferenceDetector.");
 
@@ -53,8 +53,8 @@ namespace Pelrobex.JobDefinition.Schema
 
             // Shape is taken from the snapshot's stored hierarchy on one side and from the
             // caller's argument on the other, not from the newly detected snapshot.
-            var previousFlat = previousType == eInputReaderHeirarchyType.Line;
-            var currentFlat = currentHierarchyType == eInputReaderHeirarchyType.Line;
+            var previousFlat = previousType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
+            var currentFlat = currentHierarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
             // Shape transitions (flat <-> nested) are reported as a structure change.
             if (previousFlat && !currentFlat)

@@ -97,8 +97,8 @@ namespace Pelrobex.JobDefinition.Schema
             var snapshot = new SchemaSnapshot
             {
                 HierarchyType = topGroup.ChildGroups.Count > 0
-                    ? eInputReaderHeirarchyType.Group
-                    : eInputReaderHeirarchyType.Line
+                    ? eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit
+                    : eInputReaderHeirarchyType.eInputReaderHeirarchyFlat
             };
 
             // Records are emitted depth-first with the top record first, so index 0 is always the

@@ -20,11 +20,11 @@ namespace Pelrobex.JobDefinition.Schema
         {
             switch (dataType)
             {
-                case BOOLEAN: return IntManFieldTypeEnum.EBOOLEANTYPE;
-                case INTEGER: return IntManFieldTypeEnum.EINTEGERTYPE;
-                case DECIMAL: return IntManFieldTypeEnum.EDECIMALTYPE;
-                case DATE: return IntManFieldTypeEnum.EDATETYPE;
-                default: return IntManFieldTypeEnum.ESTRINGTYPE;
+                case BOOLEAN: return IntManFieldTypeEnum.eBoolean;
+                case INTEGER: return IntManFieldTypeEnum.eLongInt;
+                case DECIMAL: return IntManFieldTypeEnum.eDecimal;
+                case DATE: return IntManFieldTypeEnum.eDate;
+                default: return IntManFieldTypeEnum.eString;
             }
         }
 
@@ -36,10 +36,10 @@ namespace Pelrobex.JobDefinition.Schema
         {
             switch (fieldType)
             {
-                case IntManFieldTypeEnum.EBOOLEANTYPE: return BOOLEAN;
-                case IntManFieldTypeEnum.EINTEGERTYPE: return INTEGER;
-                case IntManFieldTypeEnum.EDECIMALTYPE: return DECIMAL;
-                case IntManFieldTypeEnum.EDATETYPE: return DATE;
+                case IntManFieldTypeEnum.eBoolean: return BOOLEAN;
+                case IntManFieldTypeEnum.eLongInt: return INTEGER;
+                case IntManFieldTypeEnum.eDecimal: return DECIMAL;
+                case IntManFieldTypeEnum.eDate: return DATE;
                 default: return STRING;
             }
         }

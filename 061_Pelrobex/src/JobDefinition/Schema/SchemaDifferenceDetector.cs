@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Pelrobex.Resources;
 
 namespace Pelrobex.JobDefinition.Schema
 {
@@ -28,8 +29,8 @@ namespace Pelrobex.JobDefinition.Schema
                 return results;
             }
 
-            bool prevFlat = previousSnapshot.HierarchyType == eInputReaderHeirarchyType.EFLAT;
-            bool currFlat = currentSnapshot.HierarchyType == eInputReaderHeirarchyType.EFLAT;
+            bool prevFlat = previousSnapshot.HierarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
+            bool currFlat = currentSnapshot.HierarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
             if (prevFlat && !currFlat)
             {

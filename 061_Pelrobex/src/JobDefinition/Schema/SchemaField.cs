@@ -111,6 +111,15 @@ namespace Pelrobex.JobDefinition.Schema
         /// data, length-truncated. Populated by JSON tabular-read for every
         /// scalar single / scalar multi column. Null for flat input.
         /// </summary>
+        /// <summary>
+        /// Attributes the source gives the field, copied onto the definition field as they are.
+        /// </summary>
+        public Dictionary<string, string> SourceAttributes
+        {
+            get;
+            set;
+        }
+
         public List<string> SampleValues
         {
             get;

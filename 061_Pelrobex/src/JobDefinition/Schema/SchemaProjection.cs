@@ -122,7 +122,7 @@ namespace Pelrobex.JobDefinition.Schema
 
             // A pivot can reduce the whole read to a single record; collapse the declared hierarchy accordingly.
             if (pivoted.Records.Count == 1)
-                pivoted.HierarchyType = Pelrobex.Resources.eInputReaderHeirarchyType.Single;
+                pivoted.HierarchyType = Pelrobex.Resources.eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
             return pivoted;
         }

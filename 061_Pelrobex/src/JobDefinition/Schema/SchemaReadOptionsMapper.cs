@@ -118,7 +118,7 @@ namespace Pelrobex.JobDefinition.Schema
             if (tfmDef.Options.HasProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS))
                 return tfmDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS);
 
-            return eInputReaderHeirarchyType.Single;
+            return eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
         }
 
         /// <summary>Whether a raw header-length value means the source carries a header.</summary>

@@ -33,7 +33,7 @@ namespace Pelrobex.JobDefinition.Schema
 
         public bool CanDetect(TransformDefinition tfmDef)
         {
-            if (tfmDef == null || tfmDef.TransformType != TransformTypes.dtaSource)
+            if (tfmDef == null || tfmDef.TransformType != TransformTypes.eRead)
                 return false;
 
             // The subtype is cast straight to the reader enum, and TryGet decides whether a

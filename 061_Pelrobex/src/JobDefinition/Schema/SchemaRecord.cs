@@ -44,6 +44,16 @@ namespace Pelrobex.JobDefinition.Schema
         public string JsonPath { get; set; }
 
         /// <summary>
+        /// Identifies the record across detections (its source path), independent of the record id.
+        /// </summary>
+        public string MatchKey { get; set; }
+
+        /// <summary>
+        /// Attributes the source gives the record, copied onto the definition record as they are.
+        /// </summary>
+        public Dictionary<string, string> SourceAttributes { get; set; }
+
+        /// <summary>
         /// Per-input-record counts of records emitted under this record. For
         /// record 0 this is a single-element list equal to the canonical sample
         /// count. For child records this is the in-order list of per-record

@@ -19,6 +19,10 @@ namespace Pelrobex.JobDefinition.Schema
         public string ParentId { get; set; }
         public string FieldName { get; set; }
         public string Message { get; set; }
+        /// <summary>
+        /// The match key of the record the revision is about (see <see cref="SchemaRecord.MatchKey"/>).
+        /// </summary>
+        public string MatchKey { get; set; }
 
        public SchemaRevision(SchemaRevisionType type)
         {
@@ -50,6 +54,10 @@ namespace Pelrobex.JobDefinition.Schema
         public List<SchemaRevision> Constructive { get; set; } = new List<SchemaRevision>();
         public List<SchemaRevision> Destructive { get; set; } = new List<SchemaRevision>();
         public List<SchemaRevision> NewRecords { get; set; } = new List<SchemaRevision>();
+        /// <summary>
+        /// The revisions in detection order, as the snapshot difference detector reports them.
+        /// </summary>
+        public List<SchemaRevision> Revisions { get; set; } = new List<SchemaRevision>();
     }
 
 }

@@ -61,6 +61,11 @@ namespace Pelrobex.JobDefinition.Schema
 
         public List<SchemaRecord> Records { get; set; } = new List<SchemaRecord>();
 
+        /// <summary>
+        /// The XML namespace declarations the detected schema uses.
+        /// </summary>
+        public List<string> NamespaceDeclarations { get; set; } = new List<string>();
+
         public SchemaSnapshot()
         {
         }

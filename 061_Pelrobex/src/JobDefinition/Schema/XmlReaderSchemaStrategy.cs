@@ -7,7 +7,7 @@ namespace Pelrobex.JobDefinition.Schema
     /// </summary>
     public class XmlReaderSchemaStrategy : ReaderSchemaStrategyBase
     {
-        public override eInputReaderType ReaderType => eInputReaderType.ReadXmlStructure;
+        public override eInputReaderType ReaderType => eInputReaderType.eXMLReader;
 
         public override ISchemaReader CreateReader( TransformDefinition tfmDef, SchemaSampleSource sample )
         {

@@ -82,7 +82,7 @@ namespace Pelrobex.JobDefinition.Schema
             }
 
             SchemaSnapshot snapshot = new SchemaSnapshot();
-            snapshot.HierarchyType = eInputReaderHeirarchyType.Xml;
+            snapshot.HierarchyType = eInputReaderHeirarchyType.eInputReaderHeirarchyNatural;
             // This runs after all names have been qualified, so only namespaces that actually
             // appear in the output are declared.
             snapshot.NamespaceDeclarations = BuildUsedDeclarations();

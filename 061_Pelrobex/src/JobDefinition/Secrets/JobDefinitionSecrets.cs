@@ -166,14 +166,14 @@ namespace Pelrobex.JobDefinition.Secrets
         {
             // Yields the DB connection string for a DB IO controller and the password for
             // PowerShell or call-script tasks. A transform can yield both.
-            if (transform.HasIOController && transform.IOController.Type == IOControllerType.eIOControllerTypeDB)
+            if (transform.HasIOController && transform.IOController.Type == IOControllerType.eDBController)
             {
                 yield return new SecretAttribute(
                     GlobalResources.XML_ATTR_DB_READ_CTL_CONNECTSTR, transform.IOController.Options);
             }
 
-            if (transform.TransformType == TransformTypes.eTransformTypePowerShell
-                || transform.TransformType == TransformTypes.eTransformTypeCallScript)
+            if (transform.TransformType == TransformTypes.eTaskExecute
+                || transform.TransformType == TransformTypes.eTaskScript)
             {
                 yield return new SecretAttribute(TASK_PASSWORD_OPTION, transform.Options);
             }

@@ -30,8 +30,8 @@ namespace Pelrobex.JobDefinition.TransactionProvider
             
             // Only the final statuses release the waiting call. Intermediate statuses are stored
             // but do not wake it.
-            if (transformStatus.Status == TransformStatusOptions.Success ||
-                transformStatus.Status == TransformStatusOptions.Fail)
+            if (transformStatus.Status == TransformStatusOptions.Completed ||
+                transformStatus.Status == TransformStatusOptions.Error)
             {
                 _waitHandle?.Set();
             }
@@ -67,12 +67,12 @@ namespace Pelrobex.JobDefinition.TransactionProvider
                     throw new TimeoutException("The transform did not complete within the expected time.");
                 }
 
-                if (_transformStatus != null && _transformStatus.Status == TransformStatusOptions.Success && _dataServiceResult != null)
+                if (_transformStatus != null && _transformStatus.Status == TransformStatusOptions.Completed && _dataServiceResult != null)
                 {
                     return _dataServiceResult;
                 }
                 
-                if (_transformStatus?.Status == TransformStatusOptions.Fail)
+                if (_transformStatus?.Status == TransformStatusOptions.Error)
                 {
                     throw new InputTransactionException(_transformStatus.Error);
                 }

@@ -91,8 +91,8 @@ namespace Pelrobex.JobDefinition.TransactionProvider
                 this._transformStatus = transformStatus;
             }
             if (transformStatus.Status == TransformStatusOptions.Completed
-             || transformStatus.Status == TransformStatusOptions.Unchanged
-             || transformStatus.Status == TransformStatusOptions.Errors)
+             || transformStatus.Status == TransformStatusOptions.Cancelled
+             || transformStatus.Status == TransformStatusOptions.Error)
             {
                 // TrySetResult is used because a second terminal status must not throw.
                 this._completion.TrySetResult(true);
@@ -230,7 +230,7 @@ namespace Pelrobex.JobDefinition.TransactionProvider
 
             if (!reachedTerminalStatus)
             {
-                statusOut = ValidateTransformStatus.Timeout;
+                statusOut = ValidateTransformStatus.TimedOut;
             }
             else if (status == null)
             {
@@ -244,9 +244,9 @@ namespace Pelrobex.JobDefinition.TransactionProvider
                 switch (status.Status)
                 {
                     case TransformStatusOptions.Completed:
-                        statusOut = ValidateTransformStatus.Ok;
+                        statusOut = ValidateTransformStatus.Completed;
                         break;
-                    case TransformStatusOptions.Unchanged:
+                    case TransformStatusOptions.Cancelled:
                         statusOut = ValidateTransformStatus.Unchanged;
                         break;
                     // Errors, and any other status present at build time, map to Error with the
@@ -285,7 +285,7 @@ namespace Pelrobex.JobDefinition.TransactionProvider
 
             // A data sample is projected only for Ok. Unchanged, Error and Timeout leave the
             // sample fields at their defaults.
-            if (statusOut == ValidateTransformStatus.Ok && dataSvcResult != null)
+            if (statusOut == ValidateTransformStatus.Completed && dataSvcResult != null)
             {
                 ProjectDataSample(dataSvcResult, result);
             }
@@ -299,8 +299,8 @@ namespace Pelrobex.JobDefinition.TransactionProvider
                 {
                     TransformId = string.Empty,
                     TransformHash = this._transformHash,
-                    TraceType = TransformTraceType.TraceTypeInformation,
-                    Level = TransformTraceLevel.Level0,
+                    TraceType = (int)Pelrobex.Log.TraceType.PlainText,
+                    Level = 0,
                     TraceName = "ValidateTransform.Warning",
                     Data = "More than one data payload was emitted for this transform; only the last was retained.",
                 });

@@ -67,7 +67,7 @@ namespace Pelrobex.JobDefinition.Update
 
                 // This message is added only after Process returns. If a step throws, the loop
                 // stops and nothing is returned or set on the definition.
-                messages.Add(string.Format(Pelrobex.Resources.JobDefinitionRsrc.VER_UPT_UPDATED_JOB_DEF, jobDef.JobId, updater.Version));
+                messages.Add(string.Format(JobDefinitionRsrc.VER_UPT_UPDATED_JOB_DEF, jobDef.JobId, updater.Version));
                 messages.AddRange(updater.Messages);
             }
 

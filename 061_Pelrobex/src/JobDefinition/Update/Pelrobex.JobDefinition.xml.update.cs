@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Pelrobex.Connectors;
-using Pelrobex.Data.Access;
-using Pelrobex.Data.Reader;
 using Pelrobex.Data.Repository;
 using Pelrobex.Data.Transform.HttpListener.Interchange;
 using Pelrobex.InternalServices.MetaData;
@@ -37,7 +35,7 @@ namespace Pelrobex.JobDefinition.Update
             // Need to update all the compress transforms
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.FileSystem)
+                if (tfmDef.TransformType == TransformTypes.eTaskFileSystem)
                 {	// Compress transform
                     // A new option has been added to choose between Zip and SFX. Zip is the default option.
                     tfmDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_COMPRESS_TYPE_OPT, ((int)eCompressType.Zip).ToString(), false);
@@ -73,9 +71,9 @@ namespace Pelrobex.JobDefinition.Update
             // Update Email Source transforms to be Retrieve based
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Email)
+                if (tfmDef.TransformType == TransformTypes.eTaskEmail)
                 {	// replace with Task transform and set to an Email Retrieve action
-                    tfmDef.Options.SetProperty(GlobalResources.TASK_EML_TASKTYPE_OPT, eEmailTaskAction.Retrieve.ToString(), false);
+                    tfmDef.Options.SetProperty(GlobalResources.TASK_EML_TASKTYPE_OPT, eEmailTaskAction.eRetrieveMail.ToString(), false);
                 }
             }
             // Update the job definition version to reflect the current version
@@ -100,7 +98,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Writer && tfmDef.TransformSubType == 4)
+                if (tfmDef.TransformType == TransformTypes.eWrite && tfmDef.TransformSubType == 4)
                 {	// Xml Writer..attr/eltname is applicable for XML writer tasks.
                     tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITER_TEMPLATE_OPT, string.Empty, false);
                 }
@@ -127,7 +125,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Database &&
+                if (tfmDef.TransformType == TransformTypes.eRead &&
                     tfmDef.TransformSubType != 2 && tfmDef.TransformSubType != 3)
                 {	// new property "footer length" has been added
                     tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_FILE_READ_FTRLEN, FTR_LEN.ToString(), false);
@@ -154,7 +152,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Email)
+                if (tfmDef.TransformType == TransformTypes.eTaskEmail)
                 {
                     tfmDef.Options.SetProperty(GlobalResources.TASK_EML_ATTACH_FLTR_OPT, string.Empty, false);
                 }
@@ -183,7 +181,7 @@ namespace Pelrobex.JobDefinition.Update
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
                 // in hierarchical file read, new property "rec type length" has been added.
-                if (tfmDef.TransformType == TransformTypes.Database && tfmDef.TransformSubType == 6)
+                if (tfmDef.TransformType == TransformTypes.eRead && tfmDef.TransformSubType == 6)
                 {
                     // Unlike the other steps, this call passes true as the final argument to
                     // SetProperty.
@@ -213,9 +211,9 @@ namespace Pelrobex.JobDefinition.Update
             // the rather inactivated "HttpIOControllerDefinition.OPTION_WEBSERVICE_BEHAVIOUR" option property.
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Writer || tfmDef.TransformType == TransformTypes.Database)
+                if (tfmDef.TransformType == TransformTypes.eWrite || tfmDef.TransformType == TransformTypes.eRead)
                 {
-                    if (tfmDef.IOController.Type == IOControllerType.WebService)
+                    if (tfmDef.IOController.Type == IOControllerType.eHttpController)
                     {
                         tfmDef.IOController.SetProperty(GlobalResources.WEBSERVICE_BEHAVIOUR, string.Empty);
                     }
@@ -245,7 +243,7 @@ namespace Pelrobex.JobDefinition.Update
             {
                 // The default timeout is added only when the property is absent, so a timeout that
                 // has already been set is kept.
-                if (tfmDef.TransformType == TransformTypes.Database &&
+                if (tfmDef.TransformType == TransformTypes.eRead &&
                     tfmDef.TransformSubType == 2 &&
                     !tfmDef.Options.HasProperty(GlobalResources.XML_ATTR_DB_READ_TIMEOUT_OPT))
                 {
@@ -275,7 +273,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition tfmDef in this._jobDef)
             {	// atleast the namespace in transformDef (and its children) should allow multiple namespace entries "property list".
-                if (tfmDef.TransformType == TransformTypes.Writer && tfmDef.TransformSubType == 4)
+                if (tfmDef.TransformType == TransformTypes.eWrite && tfmDef.TransformSubType == 4)
                 {
                     if (tfmDef.Options.HasProperty(GlobalResources.XML_ATTR_XML_WRITE_NAMESPACE))
                     {
@@ -349,11 +347,11 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Writer && tfmDef.TransformSubType == 4)
+                if (tfmDef.TransformType == TransformTypes.eWrite && tfmDef.TransformSubType == 4)
                 {
                     // The content type is set only for web service controllers that do not already
                     // have one.
-                    if (tfmDef.IOController.Type == IOControllerType.WebService && !tfmDef.IOController.Options.HasProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE))
+                    if (tfmDef.IOController.Type == IOControllerType.eHttpController && !tfmDef.IOController.Options.HasProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE))
                     {
                         tfmDef.IOController.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE, "0");
                     }
@@ -380,7 +378,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition tfmDef in this._jobDef)
             {	// various changes needs to be made to write tasks.
-                if (tfmDef.TransformType == TransformTypes.Writer && tfmDef.TransformSubType == 4)
+                if (tfmDef.TransformType == TransformTypes.eWrite && tfmDef.TransformSubType == 4)
                 {
                     foreach (TransformRecordDefinition recDef in tfmDef)
                     {
@@ -444,10 +442,10 @@ namespace Pelrobex.JobDefinition.Update
             foreach (TransformDefinition tfmDef in _jobDef)
             {
                 // Replace the Sage Accpac/Sage 200 and Import tasks
-                if (tfmDef.TransformType == TransformTypes.Sage50Import ||
-                    tfmDef.TransformType == TransformTypes.SageImport ||tfmDef.TransformType == TransformTypes.SageServerImport ||
-                    tfmDef.TransformType == TransformTypes.SagePay || tfmDef.TransformType == TransformTypes.SageCRM ||
-                    tfmDef.TransformType == TransformTypes.SageX3 || tfmDef.TransformType == TransformTypes.Cybersource)
+                if (tfmDef.TransformType == TransformTypes.eSage50 ||
+                    tfmDef.TransformType == TransformTypes.eSage200 ||tfmDef.TransformType == TransformTypes.eSageAccpac ||
+                    tfmDef.TransformType == TransformTypes.eSagePay || tfmDef.TransformType == TransformTypes.eSageCRM ||
+                    tfmDef.TransformType == TransformTypes.eSageX3 || tfmDef.TransformType == TransformTypes.eCybersource)
                 {
                     // Order matters here. The assembly name and the import-id options are read
                     // while TransformType still holds its legacy value; the switches in those
@@ -457,13 +455,13 @@ namespace Pelrobex.JobDefinition.Update
                     UpdateConnectId(tfmDef);
                     UpdateTransfromType(tfmDef);
                 }
-                else if (tfmDef.TransformType == TransformTypes.Database && tfmDef.TransformSubType.ConvertTo<eInputReaderType>() == eInputReaderType.SageCRMClassic)
+                else if (tfmDef.TransformType == TransformTypes.eRead && tfmDef.TransformSubType.ConvertTo<eInputReaderType>() == eInputReaderType.eSageCRMReader)
                 {
                     // Change sage CRM v1IO to SageCRM v2IO
                     tfmDef.Options.SetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT, SAGE_CRM, false);
                     // The CRM classic reader is moved onto the custom database reader, with the
                     // connector assembly named in its options.
-                    tfmDef.TransformSubType = (int)eInputReaderType.CustomDb;
+                    tfmDef.TransformSubType = (int)eInputReaderType.eCustomReader;
                 }
             }
 
@@ -479,25 +477,25 @@ namespace Pelrobex.JobDefinition.Update
             string assemblyName = string.Empty;
             switch (tfmDef.TransformType)
             {
-                case TransformTypes.SageImport:
+                case TransformTypes.eSage200:
                     assemblyName = SAGE_200;
                     break;
-                case TransformTypes.SageServerImport:
+                case TransformTypes.eSageAccpac:
                     assemblyName = SAGE_300;
                     break;
-                case TransformTypes.Sage50Import:
+                case TransformTypes.eSage50:
                     assemblyName = SAGE_50;
                     break;
-                case TransformTypes.SageCRM:
+                case TransformTypes.eSageCRM:
                     assemblyName = SAGE_CRM;
                     break;
-                case TransformTypes.SagePay:
+                case TransformTypes.eSagePay:
                     assemblyName = SAGE_PAY;
                     break;
-                case TransformTypes.SageX3:
+                case TransformTypes.eSageX3:
                     assemblyName = SAGE_X3;
                     break;
-                case TransformTypes.Cybersource:
+                case TransformTypes.eCybersource:
                     assemblyName = SAGE_CYBER;
                     break;
             }
@@ -511,10 +509,10 @@ namespace Pelrobex.JobDefinition.Update
             string prevImportId = string.Empty;
             switch (tfmDef.TransformType)
             {
-                case TransformTypes.SageServerImport:
+                case TransformTypes.eSageAccpac:
                     prevImportId = "accpacimportid";
                     break;
-                case TransformTypes.SageImport:
+                case TransformTypes.eSage200:
                     prevImportId = "sage200importid";
                     break;
                 default:
@@ -528,7 +526,7 @@ namespace Pelrobex.JobDefinition.Update
         }
         private void UpdateConnectId(TransformDefinition tfmDef)
         {
-            if (tfmDef.TransformType == TransformTypes.SageServerImport)
+            if (tfmDef.TransformType == TransformTypes.eSageAccpac)
             {
                 // The adapter is created once per SageServerImport transform and reused for every
                 // company field it renames.
@@ -564,7 +562,7 @@ namespace Pelrobex.JobDefinition.Update
         }
         private void UpdateTransfromType(TransformDefinition tfmDef)
         {
-            tfmDef.TransformType = TransformTypes.SystemConnector;
+            tfmDef.TransformType = TransformTypes.eCustomConnector;
         }
     }
 
@@ -583,7 +581,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition tfmDef in this._jobDef)
             {	// update the XLS reader transforms to break on empty cell
-                if (tfmDef.TransformType == TransformTypes.Database)
+                if (tfmDef.TransformType == TransformTypes.eRead)
                 {
                     if (tfmDef.TransformSubType == 1 ||
                         tfmDef.TransformSubType == 7)
@@ -595,7 +593,7 @@ namespace Pelrobex.JobDefinition.Update
                         }
                     }
                 }
-                else if (tfmDef.TransformType == TransformTypes.Email)
+                else if (tfmDef.TransformType == TransformTypes.eTaskEmail)
                 {	// Update Email distribution task to handle blank attachment
                     tfmDef.Options.SetProperty(GlobalResources.TASK_EML_SEND_NO_DATA_OPT, bool.TrueString, false);
                 }
@@ -634,7 +632,7 @@ namespace Pelrobex.JobDefinition.Update
             this.CheckForDuplicateFieldMaps();
             // Only Database transforms are rehashed; the duplicate check above covers every
             // transform type.
-            this._jobDef.Transforms.FindAll(i => i.TransformType == TransformTypes.Database).ForEach(i => this.HashReadTransformPropagateRevisions(i));
+            this._jobDef.Transforms.FindAll(i => i.TransformType == TransformTypes.eRead).ForEach(i => this.HashReadTransformPropagateRevisions(i));
             this._jobDef.Version = this.Version;
             this.Validate();
         }
@@ -651,7 +649,7 @@ namespace Pelrobex.JobDefinition.Update
             bool hasDupFldMaps = false;
             foreach (TransformDefinition tfmDef in this._jobDef.Transforms)
             {
-                bool isFlatten = tfmDef.TransformType == TransformTypes.Flatten;
+                bool isFlatten = tfmDef.TransformType == TransformTypes.eFlatten;
                 foreach (TransformRecordDefinition recDef in tfmDef)
                 {
                     // A field counts only when its import field name is non-empty; unmapped fields
@@ -749,7 +747,7 @@ namespace Pelrobex.JobDefinition.Update
 
             foreach (TransformDefinition tfmDef in this._jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Flatten)
+                if (tfmDef.TransformType == TransformTypes.eFlatten)
                 {
                     tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_TFM_FLAT_USE_V3_OPT, ENABLE_V3_LOGIC.ToString(), false);
                     // DEFAULT_JOIN_TYPE is never assigned, so it writes the bool default, "False".
@@ -791,7 +789,7 @@ namespace Pelrobex.JobDefinition.Update
             // update the Accpac Reader transform to allow multiple coords and sysId attributes
             foreach (TransformDefinition tfmDef in _jobDef)
             {
-                if (tfmDef.TransformType == TransformTypes.Database && tfmDef.TransformSubType.ConvertTo<eInputReaderType>() == eInputReaderType.CustomDb)
+                if (tfmDef.TransformType == TransformTypes.eRead && tfmDef.TransformSubType.ConvertTo<eInputReaderType>() == eInputReaderType.eCustomReader)
                 {
                     // The coordinate and system id setting is converted to a list so that it can
                     // hold more than one entry.

@@ -97,7 +97,7 @@ namespace Pelrobex.JobDefinition.Update
                     // non-empty e-mail group.
                     if (!string.IsNullOrEmpty(reportGroup.EmailGroup) && reportGroup.EmailGroup != emailGroup)
                     {
-                        _messages.Add(string.Format(Resources.JobDefinitionRsrc.VER_UPT_1_1_DIFFER_EMAILGROUPS, reportGroupString));
+                        _messages.Add(string.Format(JobDefinitionRsrc.VER_UPT_1_1_DIFFER_EMAILGROUPS, reportGroupString));
                     }
 
                     reportGroup.EmailGroup = emailGroup;
@@ -112,7 +112,7 @@ namespace Pelrobex.JobDefinition.Update
                     // customised subject that differs is reported.
                     if (!string.IsNullOrEmpty(reportGroup.EmailSubject) && reportGroup.EmailSubject != Resources.GlobalResources.AUD_LOG_TRANSFORM_RESULTS_DEFAULT_SUBJECT && reportGroup.EmailSubject != emailSubject)
                     {
-                        _messages.Add(string.Format(Resources.JobDefinitionRsrc.VER_UPT_1_1_DIFFER_EMAILSUBJECTS, reportGroupString));
+                        _messages.Add(string.Format(JobDefinitionRsrc.VER_UPT_1_1_DIFFER_EMAILSUBJECTS, reportGroupString));
                     }
 
                     reportGroup.EmailSubject = emailSubject;

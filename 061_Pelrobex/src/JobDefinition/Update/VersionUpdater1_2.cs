@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.Output && transformDef.TransformSubType == 4)
+                if (transformDef.TransformType == TransformTypes.eWrite && transformDef.TransformSubType == 4)
                 {
                     UpdateXMLWriterTransform(transformDef);
                 }

@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.Input && transformDef.TransformSubType == 3)
+                if (transformDef.TransformType == TransformTypes.eRead && transformDef.TransformSubType == 3)
                 {
                     transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE, string.Empty, true);
                 }

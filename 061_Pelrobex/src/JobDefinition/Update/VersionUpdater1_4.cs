@@ -26,8 +26,8 @@ namespace Pelrobex.JobDefinition.Update
             {
                 // Both branches need a File controller. Transforms of any other type or controller
                 // kind are left unchanged.
-                if ( (transformDef.TransformType == TransformTypes.Input  && transformDef.IOController.Type == IOControllerType.File) ||
-                     (transformDef.TransformType == TransformTypes.Output && transformDef.IOController.Type == IOControllerType.File) )
+                if ( (transformDef.TransformType == TransformTypes.eRead  && transformDef.IOController.Type == IOControllerType.eFileController) ||
+                     (transformDef.TransformType == TransformTypes.eWrite && transformDef.IOController.Type == IOControllerType.eFileController) )
                 {
                     SetFileIOControllerEncodingMethod(transformDef);
                 }
@@ -78,7 +78,7 @@ namespace Pelrobex.JobDefinition.Update
 
         private void SetFileIOControllerEncodingMethod(TransformDefinition tfmDef)
         {
-            if (tfmDef.TransformType == TransformTypes.Input)
+            if (tfmDef.TransformType == TransformTypes.eRead)
             {
                 // Just an auto-correct and fallback charset
                 tfmDef.IOController.SetProperty(GlobalResources.XML_ATTR_ENCODING_METHOD, GlobalResources.CHARSET_AUTO_DETECT_CHARSET_NAME);

@@ -54,7 +54,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transform in _jobDef.TransformsByParent(parentTfmId))
             {
-                if (transform.TransformType == TransformTypes.Audit || transform.TransformType == TransformTypes.Process)
+                if (transform.TransformType == TransformTypes.eTaskEmail || transform.TransformType == TransformTypes.eTaskExecute)
                 {
                     XmlNode tfmNode = transform.GetXmlNode();
                     XmlHelper xmlHelper = transform.JobDefinition.XmlHelper;

@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.Source)
+                if (transformDef.TransformType == TransformTypes.eSageAccpac)
                 {
                     // The last argument is false here; the same flag is true only in 1.3.
                     transformDef.Options.SetProperty(GlobalResources.XML_ATTR_ACCPAC_COMP_COORD_DYN_COMP_OPT, bool.FalseString, false);

@@ -25,12 +25,12 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.Input)
+                if (transformDef.TransformType == TransformTypes.eRead)
                 {
                     // The reader-type option is converted to the enum. Only CSV and Excel readers
                     // are changed.
                     eInputReaderType readerType = Converter.ConvertTo<eInputReaderType>(transformDef.Options.GetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT));
-                    if (readerType == eInputReaderType.CsvFile || readerType == eInputReaderType.ExcelFile)
+                    if (readerType == eInputReaderType.eCSVReader || readerType == eInputReaderType.eXLReader)
                     {
                         // The value is stored as the string "3". The layout comment below calls it
                         // MapDataDefined.

@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.Output)
+                if (transformDef.TransformType == TransformTypes.eWrite)
                 {
                     transformDef.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_FILE_NO_TRAN, bool.TrueString, false);
                 }

@@ -24,14 +24,14 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.TransformLibrary)
+                if (transformDef.TransformType == TransformTypes.eTaskEmail)
                 {
                     transformDef.Options.SetProperty(GlobalResources.TASK_EML_USE_INTERAL_CSS_OPT, bool.TrueString, false);
                 }
 
                 // The range check depends on the numeric order of TransformTypes. Any new type
                 // numbered between Source and 90 will also receive this option.
-                if (transformDef.TransformType >= TransformTypes.Source && (int)transformDef.TransformType <= 90)
+                if (transformDef.TransformType >= TransformTypes.eSageAccpac && (int)transformDef.TransformType <= 90)
                 {
                     transformDef.Options.SetProperty(GlobalResources.SYS_CONNECT_DYN_SYS_CONNECT_OPT, bool.FalseString, false);
                 }

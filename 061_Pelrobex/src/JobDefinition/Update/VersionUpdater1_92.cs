@@ -27,11 +27,11 @@ namespace Pelrobex.JobDefinition.Update
             // else maps to OnlyAuditReport.
             if (_jobDef.JobProperties.GetProperty<bool>(GlobalResources.XML_ATTR_TFM_COORD_AUDIT_NO_DATA_OPT))
             {
-                sendReport = eJobSendAuditReport.Always;
+                sendReport = eJobSendAuditReport.eSendAlways;
             }
             else
             {
-                sendReport = eJobSendAuditReport.OnlyAuditReport;
+                sendReport = eJobSendAuditReport.eSendWhenData;
             }
 
             _jobDef.JobProperties.DeleteProperty(GlobalResources.XML_ATTR_TFM_COORD_AUDIT_NO_DATA_OPT);

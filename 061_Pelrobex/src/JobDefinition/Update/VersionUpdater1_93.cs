@@ -23,7 +23,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.ActiveScriptLibrary)
+                if (transformDef.TransformType == TransformTypes.eTaskScript)
                 {
                     transformDef.Options.SetProperty("timeout", 60.ToString(), false);
                 }

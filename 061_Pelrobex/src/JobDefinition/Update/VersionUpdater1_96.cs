@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.Input && transformDef.TransformSubType == 8)
+                if (transformDef.TransformType == TransformTypes.eRead && transformDef.TransformSubType == 8)
                 {
                     transformDef.Options.SetProperty(GlobalResources.SAGE_CRM_SELECT_TOP_LEVEL_FIELDS, bool.TrueString, false);
                 }

@@ -28,8 +28,8 @@ namespace Pelrobex.JobDefinition.Update
             string attr = GlobalResources.XML_ATTR_WRITER_EXPORT_FLD;
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.OutputWriter &&
-                    Converter.ConvertTo<eOutputWriterType>(transformDef.TransformSubType) == eOutputWriterType.Database)
+                if (transformDef.TransformType == TransformTypes.eWrite &&
+                    Converter.ConvertTo<eOutputWriterType>(transformDef.TransformSubType) == eOutputWriterType.eDBWriter)
                 {
                     foreach (TransformRecordDefinition recordDef in transformDef)
                     {

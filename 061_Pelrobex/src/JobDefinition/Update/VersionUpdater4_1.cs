@@ -25,27 +25,27 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.OutputWriter)
+                if (transformDef.TransformType == TransformTypes.eWrite)
                 {
                     eOutputWriterType writerType =
                         Converter.ConvertTo<eOutputWriterType>(transformDef.TransformSubType);
 
-                    if (writerType == eOutputWriterType.CSV)
+                    if (writerType == eOutputWriterType.eCSVWriter)
                     {
                         // True becomes the Strings value and false becomes Never. The option keeps
                         // its name but now stores an integer as text, so later code must read it
-                        // as CSVWriteQuote.
+                        // as WriterQuoteString.
                         if (transformDef.Options.GetProperty<bool>(GlobalResources.XML_ATTR_CSV_WRITE_QUOTE_STRS))
                         {
-                            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_WRITE_QUOTE_STRS, ((int)CSVWriteQuote.Strings).ToString(), false);
+                            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_WRITE_QUOTE_STRS, ((int)WriterQuoteString.QuoteAndEscape).ToString(), false);
                         }
                         else
                         {
-                        	transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_WRITE_QUOTE_STRS, ((int)CSVWriteQuote.Never).ToString(), false);
+                        	transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_WRITE_QUOTE_STRS, ((int)WriterQuoteString.NoQuotes).ToString(), false);
                         }
                         SetMapToAttribute(transformDef);
                     }
-                    else if (writerType == eOutputWriterType.Excel)
+                    else if (writerType == eOutputWriterType.eXLWriter)
                     {
                         SetMapToAttribute(transformDef);
                     }

@@ -13,7 +13,7 @@ namespace Pelrobex.JobDefinition.Update
     /// </remarks>
     internal class VersionUpdater4_11 : IVersionUpdate
     {
-        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.WebForm;
+        private const eOutputWriterType WRITER_TYPE = eOutputWriterType.eFormURLWriter;
         private const string TEMP_FORM_FLAG = "useformurl";
 
         private readonly List<string> _messages = new List<string>();
@@ -32,9 +32,9 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.OutputWriter)
+                if (transformDef.TransformType == TransformTypes.eWrite)
                 {
-                    if (Converter.ConvertTo<eOutputWriterType>(transformDef.TransformSubType) == eOutputWriterType.Java &&
+                    if (Converter.ConvertTo<eOutputWriterType>(transformDef.TransformSubType) == eOutputWriterType.eXMLWriter &&
                         transformDef.Options.HasProperty(TEMP_FORM_FLAG))
                     {
                         // The flag only marks the conversion, so it is removed before the subtype
@@ -44,9 +44,9 @@ namespace Pelrobex.JobDefinition.Update
                     }
 
                     // The subtype is read again because the block above may have changed it.
-                    if (Converter.ConvertTo<eOutputWriterType>(transformDef.TransformSubType) == eOutputWriterType.Java)
+                    if (Converter.ConvertTo<eOutputWriterType>(transformDef.TransformSubType) == eOutputWriterType.eXMLWriter)
                     {
-                        transformDef.Options.SetProperty("rewrite", ((int)WriterRewriteType.RWFlat).ToString(), false);
+                        transformDef.Options.SetProperty("rewrite", ((int)WriterRewriteType.None).ToString(), false);
                     }
                 }
             }

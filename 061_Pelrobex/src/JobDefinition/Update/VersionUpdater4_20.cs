@@ -25,10 +25,10 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.InputReader ||
-                    transformDef.TransformType == TransformTypes.OutputWriter)
+                if (transformDef.TransformType == TransformTypes.eRead ||
+                    transformDef.TransformType == TransformTypes.eWrite)
                 {
-                    if (transformDef.IOController.Type == IOControllerType.Http)
+                    if (transformDef.IOController.Type == IOControllerType.eHttpController)
                     {
                         transformDef.Options.SetProperty("httpheaders", string.Empty, false);
                     }

@@ -23,19 +23,19 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.SourceMetaData)
+                if (transformDef.TransformType == TransformTypes.eTaskFileSystem)
                 {
                     transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_AUTO_CREATE_PATH_OPT, bool.FalseString, false);
                 }
 
                 // Only Java writers over HTTP whose rewrite option is RWFlatAndJson are narrowed
                 // to RWJson. Other rewrite values stay as they are.
-                if (transformDef.TransformType == TransformTypes.OutputWriter &&
-                    transformDef.TransformSubType == (int)eOutputWriterType.Java &&
-                    transformDef.IOController.Type == IOControllerType.Http &&
-                    transformDef.Options.GetProperty<WriterRewriteType>("rewrite") == WriterRewriteType.RWFlatAndJson)
+                if (transformDef.TransformType == TransformTypes.eWrite &&
+                    transformDef.TransformSubType == (int)eOutputWriterType.eXMLWriter &&
+                    transformDef.IOController.Type == IOControllerType.eHttpController &&
+                    transformDef.Options.GetProperty<WriterRewriteType>("rewrite") == WriterRewriteType.KeyedText)
                 {
-                    transformDef.Options.SetProperty("rewrite", ((int)WriterRewriteType.RWJson).ToString(), false);
+                    transformDef.Options.SetProperty("rewrite", ((int)WriterRewriteType.SequentialText).ToString(), false);
                 }
             }
             _jobDef.Version = this.Version;

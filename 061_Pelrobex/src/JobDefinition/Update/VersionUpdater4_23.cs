@@ -24,8 +24,8 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.InputReader &&
-                    transformDef.TransformSubType == (int)eInputReaderType.CSV)
+                if (transformDef.TransformType == TransformTypes.eRead &&
+                    transformDef.TransformSubType == (int)eInputReaderType.eCSVReader)
                 {
                     transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_RAGGED, bool.FalseString, false);
                 }

@@ -27,9 +27,9 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if ((transformDef.TransformType == TransformTypes.InputReader &&
-                     transformDef.TransformSubType == (int)eInputReaderType.Custom) ||
-                    transformDef.TransformType == TransformTypes.CustomDataTransform)
+                if ((transformDef.TransformType == TransformTypes.eRead &&
+                     transformDef.TransformSubType == (int)eInputReaderType.eCustomReader) ||
+                    transformDef.TransformType == TransformTypes.eCustomConnector)
                 {
                     string assemblyName =
                         new ConnectorAssemblyName(transformDef.Options.GetProperty<string>

@@ -42,10 +42,10 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if ((transformDef.TransformType == TransformTypes.InputReader &&
-                     transformDef.TransformSubType == (int)eInputReaderType.CSV) ||
-                    (transformDef.TransformType == TransformTypes.OutputWriter &&
-                     transformDef.TransformSubType == (int)eOutputWriterType.CSV))
+                if ((transformDef.TransformType == TransformTypes.eRead &&
+                     transformDef.TransformSubType == (int)eInputReaderType.eCSVReader) ||
+                    (transformDef.TransformType == TransformTypes.eWrite &&
+                     transformDef.TransformSubType == (int)eOutputWriterType.eCSVWriter))
                 {
                     string delimiter = transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_DELIMITER);
 

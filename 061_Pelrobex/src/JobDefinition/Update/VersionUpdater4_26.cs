@@ -24,8 +24,8 @@ namespace Pelrobex.JobDefinition.Update
         {
             foreach (TransformDefinition transformDef in _jobDef)
             {
-                if (transformDef.TransformType == TransformTypes.OutputWriter &&
-                    transformDef.IOController.Type == IOControllerType.Filesystem)
+                if (transformDef.TransformType == TransformTypes.eWrite &&
+                    transformDef.IOController.Type == IOControllerType.eFileController)
                 {
                     transformDef.IOController.Options.SetProperty("autocreatefolder", bool.FalseString, false);
                 }

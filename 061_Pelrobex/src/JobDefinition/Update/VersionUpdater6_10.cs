@@ -33,16 +33,16 @@ namespace Pelrobex.JobDefinition.Update
             // stamp every transform that goes through the local file system
             foreach (TransformDefinition transDef in _jobDef)
             {
-                if (transDef.HasIOController && transDef.IOController.Type == IOControllerType.eIOControllerTypeFile)
+                if (transDef.HasIOController && transDef.IOController.Type == IOControllerType.eFileController)
                 {
                     // File-based IO controllers get the marker on the controller's options. The
                     // script, shell and folder-watcher types get it on the transform's own options
                     // instead.
                     transDef.IOController.Options.SetProperty("filesystem", "default", false);
                 }
-                else if (transDef.TransformType == TransformTypes.eTransformTypeCallScript
-                      || transDef.TransformType == TransformTypes.eTransformTypeShellCmd
-                      || transDef.TransformType == TransformTypes.eTransformTypeFolderWatcher)
+                else if (transDef.TransformType == TransformTypes.eTaskScript
+                      || transDef.TransformType == TransformTypes.eTaskExecute
+                      || transDef.TransformType == TransformTypes.eTaskFileSystem)
                 {
                     transDef.Options.SetProperty("filesystem", "default", false);
                 }
