@@ -35,7 +35,7 @@ namespace Pelrobex.Services.YarpServices
                 // Wait until database is ready before accepting requests
                 await _databaseReadinessState.WaitUntilReadyAsync(stoppingToken);
 
-                Log.Information("Database connection successful and ready for use.");
+                Serilog.Log.Information("Database connection successful and ready for use.");
                 WriteSuccessToEventLog("Database connection successful. Yarp Service is starting.");
 
                 // Runs for the life of the service; returns only when the proxy stops or the token
