@@ -16,5 +16,14 @@ namespace Pelrobex.Log
         {
             TraceUtility.WriteToTrace(GlobalResources.AUD_LOG_ERRORS_FILE_NAME, ex.ToString(), configurationServices);
         }
+
+        /// <summary>
+        /// The same, to the errors file under ConfigurationUtil.DebugPath, for callers with no ConfigurationServices
+        /// (the COM interop classes).
+        /// </summary>
+        public static void WriteExceptionToLog(Exception ex)
+        {
+            TraceUtility.WriteToTrace(GlobalResources.AUD_LOG_ERRORS_FILE_NAME, ex.ToString());
+        }
     }
 }

@@ -168,7 +168,7 @@ namespace Pelrobex.Connectors.MetaPresenterInterop
 						{
 							recordAttributes.Add(new FieldAttributes(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD,
 								GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD,
-								IntManFieldTypeEnum.INTMAN_TYPE_LITERAL));
+								IntManFieldTypeEnum.eString));
 						}
 					}
 				}
@@ -280,9 +280,9 @@ namespace Pelrobex.Connectors.MetaPresenterInterop
 		private ICustomMetaExtender GetMetaExtender(bool isReader, string assembly)
 		{
 			var model = GetAssemblyModel(assembly);
-			Check<CustomConnectorLoadException>(model != null, string.Format(MetaPresenterInteropRsrc.CONNECTOR_NOT_LOADED, assembly));
+			ExceptionExtensions.Check<CustomConnectorLoadException>(model != null, string.Format(MetaPresenterInteropRsrc.CONNECTOR_NOT_LOADED, assembly));
 			var connector = isReader ? model.ReaderModel : model.ConnectorModel;
-			Check<CustomConnectorLoadException>(connector.ImplementsPresenter, string.Format(MetaPresenterInteropRsrc.CONNECTOR_NOT_LOADED, assembly));
+			ExceptionExtensions.Check<CustomConnectorLoadException>(connector.ImplementsPresenter, string.Format(MetaPresenterInteropRsrc.CONNECTOR_NOT_LOADED, assembly));
 
 			if (connector.MetaExtender == null)
 			{
