@@ -77,7 +77,7 @@ namespace Pelrobex.Utils.Lic
                             _license = license;
                             // The trial feature is excluded, so a running trial counts as not
                             // activated.
-                            if (_license.IsValid() && _license.CheckValid() && _license.HasNotFeature((int)SerialNumberFeatures.Trial).IsValid())
+                            if (_license.IsValid() && _license.CheckValid() && _license.HasNotFeature((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Trial).IsValid())
                             {
                                 return true;
                             }
@@ -109,7 +109,7 @@ namespace Pelrobex.Utils.Lic
         {
             get
             {
-                return IsActivated || _license.HasFeature((int)SerialNumberFeatures.Trial).HasNotExpired().IsValid();
+                return IsActivated || _license.HasFeature((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Trial).HasNotExpired().IsValid();
             }
         }
 

@@ -1,6 +1,5 @@
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
-using Pelrobex.Utils.Conformance;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -51,7 +50,7 @@ namespace Pelrobex.Utils.Lic
                 if (transformType >= 50 && transformType < 100)
                 {
                     string typeKey = transformType.ToString() +
-                                     (transformDef.TransformType == TransformTypes.CUS_CONNECT
+                                     (transformDef.TransformType == TransformTypes.eCustomConnector
                                          ? "-"  + transformDef.Options.GetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT)
                                          : string.Empty);
 

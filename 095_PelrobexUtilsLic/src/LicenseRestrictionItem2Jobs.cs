@@ -47,7 +47,7 @@ namespace Pelrobex.Utils.Lic
                 // built-in connectors of one type share a single count.
                 if (transformType >= 50 && transformType < 100)
                 {
-                    string typeKey = transformType.ToString() + (transformDef.TransformType == TransformTypes.CUS_CONNECT
+                    string typeKey = transformType.ToString() + (transformDef.TransformType == TransformTypes.eCustomConnector
                                          ? "-"  + transformDef.Options.GetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT)
                                          : string.Empty);
 

@@ -47,7 +47,7 @@ namespace Pelrobex.Utils.Lic
                 // built-in types share one count per type.
                 if (transformType >= 50 && transformType < 100)
                 {
-                    string typeKey = transformType.ToString() + (transformDef.TransformType == TransformTypes.CUS_CONNECT
+                    string typeKey = transformType.ToString() + (transformDef.TransformType == TransformTypes.eCustomConnector
                                          ? "-"  + transformDef.Options.GetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT)
                                          : string.Empty);
 

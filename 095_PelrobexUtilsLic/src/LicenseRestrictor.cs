@@ -1,6 +1,7 @@
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Resources.SerialNumber;
+using SKM.V3;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,12 +30,12 @@ namespace Pelrobex.Utils.Lic
         /// </summary>
         internal LicenseRestrictor(LicenseKey licenseKey, LicenseProvider provider)
         {
-            if (licenseKey.HasFeature                              ((int)SerialNumberFeatures.Basic1Job).IsValid())           
-            { _restrictions.Add(new LicenseRestrictionItem1Job  ((int)SerialNumberFeatures.Basic1Job)); }
-            else if (licenseKey.HasFeature                              ((int)SerialNumberFeatures.Basic2Jobs).IsValid())      
-            { _restrictions.Add(new LicenseRestrictionItem2Jobs ((int)SerialNumberFeatures.Basic2Jobs)); }
-            else if (licenseKey.HasFeature                              ((int)SerialNumberFeatures.Basic3Jobs).IsValid())      
-            { _restrictions.Add(new LicenseRestrictionItem3Jobs ((int)SerialNumberFeatures.Basic3Jobs)); }
+            if (licenseKey.HasFeature                              ((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Basic1Job).IsValid())           
+            { _restrictions.Add(new LicenseRestrictionItem1Job  ((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Basic1Job)); }
+            else if (licenseKey.HasFeature                              ((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Basic2Jobs).IsValid())      
+            { _restrictions.Add(new LicenseRestrictionItem2Jobs ((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Basic2Jobs)); }
+            else if (licenseKey.HasFeature                              ((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Basic3Jobs).IsValid())      
+            { _restrictions.Add(new LicenseRestrictionItem3Jobs ((int)Pelrobex.Resources.SerialNumber.SerialNumberFeatures.Basic3Jobs)); }
             else
             { _restrictions.Add(new LicenseRestrictionUnlimited (provider)); }
         }

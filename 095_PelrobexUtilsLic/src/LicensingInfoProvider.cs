@@ -205,7 +205,7 @@ namespace Pelrobex.Utils.Lic
             void AppendChild(XmlNode parent, string name, string value)
             {
                 XmlElement node = parent.OwnerDocument.CreateElement(name);
-                XmlHelper.SetValueToNode(node, value);
+                XmlHelper.SetValueToNode(node, value, false);
                 XmlHelper.InsertNode(node, parent);
             }
 
