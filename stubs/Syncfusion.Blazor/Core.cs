@@ -94,8 +94,8 @@ namespace Syncfusion.Blazor
     }
 
     /// <summary>
-    /// A custom data source of a grid: reads run through Read/ReadAsync, edits through Insert/Update/Remove
-    /// (and their Async forms). The synchronous forms default to the Async ones and the reverse.
+    /// A custom data source of a grid: reads run through Read/ReadAsync, edits through InsertAsync/UpdateAsync/
+    /// RemoveAsync (the grid stand-in calls only these).
     /// </summary>
     public abstract class DataAdaptor
     {
@@ -109,34 +109,19 @@ namespace Syncfusion.Blazor
             return Task.FromResult<object>(Array.Empty<object>());
         }
 
-        public virtual object Insert(DataManager dataManager, object data, string additionalParam)
+        public virtual Task<object> InsertAsync(DataManager dataManager, object data, string additionalParam = null)
         {
-            return data;
+            return Task.FromResult(data);
         }
 
-        public virtual Task<object> InsertAsync(DataManager dataManager, object data, string additionalParam)
+        public virtual Task<object> UpdateAsync(DataManager dataManager, object data, string keyField, string key = null)
         {
-            return Task.FromResult(Insert(dataManager, data, additionalParam));
+            return Task.FromResult(data);
         }
 
-        public virtual object Update(DataManager dataManager, object data, string keyField, string key)
+        public virtual Task<object> RemoveAsync(DataManager dataManager, object data, string keyField = null, string key = null)
         {
-            return data;
-        }
-
-        public virtual Task<object> UpdateAsync(DataManager dataManager, object data, string keyField, string key)
-        {
-            return Task.FromResult(Update(dataManager, data, keyField, key));
-        }
-
-        public virtual object Remove(DataManager dataManager, object data, string keyField, string key)
-        {
-            return data;
-        }
-
-        public virtual Task<object> RemoveAsync(DataManager dataManager, object data, string keyField, string key)
-        {
-            return Task.FromResult(Remove(dataManager, data, keyField, key));
+            return Task.FromResult(data);
         }
 
         public virtual async Task<object> BatchUpdateAsync(DataManager dataManager, object changed, object added, object deleted, string keyField, string key, int? dropIndex)

@@ -43,6 +43,13 @@ namespace Syncfusion.Blazor.Inputs
         public bool IsInteracted { get; set; }
     }
 
+    public class ValueChangeEventArgs<TValue>
+    {
+        public TValue Value { get; set; }
+
+        public TValue PreviousValue { get; set; }
+    }
+
     public class FocusInEventArgs
     {
         public string Value { get; set; }

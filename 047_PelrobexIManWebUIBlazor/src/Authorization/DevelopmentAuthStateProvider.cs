@@ -7,6 +7,15 @@ namespace Pelrobex.IManWebUI.Blazor.Authorization;
 public partial class DevelopmentAuthStateProvider: AuthenticationStateProvider, IAccessTokenProvider
 {
     /// <summary>
+    /// Development stub: the user is always signed in, as a development user.
+    /// </summary>
+    public override Task<AuthenticationState> GetAuthenticationStateAsync()
+    {
+        var identity = new ClaimsIdentity(new[] { new Claim(ClaimTypes.Name, "Development") }, "Development");
+        return Task.FromResult(new AuthenticationState(new ClaimsPrincipal(identity)));
+    }
+
+    /// <summary>
     /// Development stub: every request succeeds at once with a token expiring a year from local
     /// time, and no interactive sign-in happens.
     /// </summary>

@@ -8,6 +8,37 @@ public partial class FileSystemBrowseDialog : ComponentBase, IDisposable
 
     private FileSystemExplorer? _explorer;
     private bool _visible;
+
+    protected override void OnInitialized()
+    {
+        BrowseService.OnChange += OnBrowseChanged;
+        _visible = BrowseService.Visible;
+    }
+
+    private void OnBrowseChanged()
+    {
+        _visible = BrowseService.Visible;
+        InvokeAsync(StateHasChanged);
+    }
+
+    private void OnAccepted(FileSystemBrowseResult result)
+    {
+        BrowseService.Complete(result);
+    }
+
+    /// <summary>Closing the dialog without a choice ends the browse with no result.</summary>
+    private void OnVisibleChanged(bool visible)
+    {
+        if (!visible && BrowseService.Visible)
+        {
+            BrowseService.Complete(null!);
+        }
+    }
+
+    public void Dispose()
+    {
+        BrowseService.OnChange -= OnBrowseChanged;
+    }
 }
 
 /// <summary>
@@ -42,4 +73,28 @@ public class FileSystemBrowseService : IFileSystemBrowseService
     public bool Visible { get; private set; }
 
     public event Action? OnChange;
+
+    /// <summary>
+    /// Opens the browse dialog on a file system and waits for the user's choice; a browse still pending ends
+    /// with no result.
+    /// </summary>
+    public Task<FileSystemBrowseResult?> BrowseAsync(string fileSystemId, string? openAtPath)
+    {
+        _pending?.TrySetResult(null);
+        _pending = new TaskCompletionSource<FileSystemBrowseResult?>();
+        FileSystemId = fileSystemId;
+        OpenAtPath = openAtPath;
+        Visible = true;
+        OnChange?.Invoke();
+        return _pending.Task;
+    }
+
+    public void Complete(FileSystemBrowseResult result)
+    {
+        var pending = _pending;
+        _pending = null;
+        Visible = false;
+        OnChange?.Invoke();
+        pending?.TrySetResult(result);
+    }
 }

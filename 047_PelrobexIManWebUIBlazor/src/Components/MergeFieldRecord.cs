@@ -9,5 +9,15 @@ namespace Pelrobex.IManWebUI.Blazor.Components
     {
         public string RecordId { get; set; }
         public List<MergeField> Fields { get; set; }
-    }
+    
+        public MergeFieldRecord()
+        {
+        }
+
+        public MergeFieldRecord(string recordId, List<MergeField> fields)
+        {
+            RecordId = recordId;
+            Fields = fields;
+        }
+}
 }

@@ -22,6 +22,14 @@ namespace Pelrobex.IManWebUI.Blazor.Data
         private readonly IAuditLogUrlProvider _urlProvider;
         private readonly string _httpClientName;
 
+        public AuditLogReportDataManager(IHttpClientFactory httpClientFactory, IAuditLogUrlProvider urlProvider)
+        {
+            _httpClientFactory = httpClientFactory;
+            _urlProvider = urlProvider;
+            // Audit log calls go through the proxy with the signed-in session.
+            _httpClientName = "authorizedClient";
+        }
+
         /// <summary>
         /// The options are static and shared by every instance; matching property names ignores
         /// case, so either camelCase or PascalCase payloads can be read.
@@ -31,6 +39,8 @@ namespace Pelrobex.IManWebUI.Blazor.Data
             PropertyNamingPolicy = JsonNamingPolicy.CamelCase,
             PropertyNameCaseInsensitive = true
         };
+
+        private HttpClient GetHttpClient() => _httpClientFactory.CreateClient(_httpClientName);
 
         public async Task<IEnumerable<AuditLogDto>> GetByInstanceId(long instanceId, string? processId = null)
         {

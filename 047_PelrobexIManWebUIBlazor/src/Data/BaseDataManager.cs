@@ -28,13 +28,22 @@ namespace Pelrobex.IManWebUI.Blazor.Data
             _httpClientFactory = httpClientFactory;
         }
 
-        public override async Task<object> ReadAsync(DataManagerRequest dm, string additionalParam = null)
+        public override Task<object> ReadAsync(DataManagerRequest dm, string additionalParam = null)
+        {
+            return ReadWithMultiSort(dm, additionalParam);
+        }
+
+        /// <summary>
+        /// Reads every record through <see cref="BeforeProcessDataReadingAsync"/>, then searches, sorts (on every
+        /// sorted column), filters and pages them.
+        /// </summary>
+        public virtual async Task<object> ReadWithMultiSort(DataManagerRequest dm, string additionalParam)
         {
             try
             {
                 // The additional parameter is passed as the method segment, so it becomes the path
                 // suffix directly after the base path.
-                var data = await Get(additionalParam);
+                var data = await BeforeProcessDataReadingAsync(additionalParam);
                 IEnumerable<TRequest> dataSource = data;
 
                 // Sorting, Searching etc. functions are performed here
@@ -77,7 +86,86 @@ namespace Pelrobex.IManWebUI.Blazor.Data
             }
         }
 
-        public override async Task<object> InsertAsync(DataManager dataManager, object record, string additionalParam)
+        /// <summary>The records a read works on; by default every record of the method's path.</summary>
+        public virtual Task<IEnumerable<TRequest>> BeforeProcessDataReadingAsync(string method, string additionalParam = "")
+        {
+            return GetAllWithAuthorisation(method, additionalParam);
+        }
+
+        /// <summary>Every record of the method's path, read with the signed-in user's client.</summary>
+        public virtual Task<IEnumerable<TRequest>> GetAllWithAuthorisation(string method, string additionalParam)
+        {
+            return Get(method, additionalParam);
+        }
+
+        /// <summary>The records of one entry (method/id), read with the signed-in user's client.</summary>
+        protected Task<IEnumerable<TRequest>> GetEntryWithAuthorisation(string method, string id)
+        {
+            return Get(method, id);
+        }
+
+        /// <summary>One record, read from basePath/id.</summary>
+        public virtual async Task<TRequest> ReadAsync(string id)
+        {
+            var path = string.IsNullOrEmpty(id) ? _basePath : $"{_basePath}/{id}";
+            var response = await GetHttpClient().GetAsync(path);
+            if (!response.IsSuccessStatusCode)
+            {
+                var errorText = await response.Content.ReadAsStringAsync();
+                throw new ApiException("Failed to get data: " + errorText);
+            }
+            return await ProcessResponse<TRequest>(response);
+        }
+
+        // The grid's insert, update and remove run through the overridable Insert/Add, Update/UpdateBaseResource
+        // and Remove/Delete below.
+        public override Task<object> InsertAsync(DataManager dataManager, object record, string additionalParam = null)
+        {
+            return Insert(dataManager, record, additionalParam);
+        }
+
+        public virtual Task<object> Insert(DataManager dataManager, object record, string additionalParam)
+        {
+            return Add(dataManager, record, additionalParam);
+        }
+
+        public virtual Task<object> Insert(DataManager dataManager, object record, string primaryColumnName, string additionalParam)
+        {
+            return Add(dataManager, record, additionalParam);
+        }
+
+        public override Task<object> UpdateAsync(DataManager dataManager, object record, string primaryColumnName, string additionalParam = null)
+        {
+            return Update(dataManager, record, primaryColumnName, additionalParam);
+        }
+
+        public virtual Task<object> Update(DataManager dataManager, object record, string primaryColumnName, string additionalParam)
+        {
+            return Update(dataManager, record, additionalParam);
+        }
+
+        public virtual Task<object> Update(DataManager dataManager, object record, string additionalParam)
+        {
+            return UpdateBaseResource(record);
+        }
+
+        public override Task<object> RemoveAsync(DataManager dataManager, object primaryColumnValue, string primaryColumnName = null, string additionalParam = null)
+        {
+            return Remove(dataManager, primaryColumnValue, primaryColumnName, additionalParam);
+        }
+
+        public virtual Task<object> Remove(DataManager dataManager, object primaryColumnValue, string primaryColumnName, string additionalParam)
+        {
+            return Delete(_basePath, primaryColumnValue);
+        }
+
+        /// <summary>Saves a record together with the pending OAuth authorisation; by default a plain add.</summary>
+        protected virtual Task<object> PostForAuthorisation(DataManager dataManager, object record)
+        {
+            return Add(dataManager, record, null);
+        }
+
+        public virtual async Task<object> Add(DataManager dataManager, object record, string additionalParam)
         {
             try
             {
@@ -98,13 +186,13 @@ namespace Pelrobex.IManWebUI.Blazor.Data
             }
         }
 
-        public override async Task<object> UpdateAsync(DataManager dataManager, object record, string primaryColumnName, string additionalParam)
+        public virtual async Task<object> UpdateBaseResource(object record, string defaultResourcePath = null)
         {
             try
             {
                 // Updates are posted to the same endpoint as inserts, so the server must tell a
                 // new record from an existing one by its content.
-                var response = await GetHttpClient().PostAsJsonAsync(_basePath, record);
+                var response = await GetHttpClient().PostAsJsonAsync(defaultResourcePath ?? _basePath, record);
                 if (response.IsSuccessStatusCode)
                 {
                     return await ProcessResponse<TRequest>(response);
@@ -121,12 +209,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data
             }
         }
 
-        public override async Task<object> RemoveAsync(DataManager dataManager, object primaryColumnValue, string primaryColumnName, string additionalParam)
+        public virtual async Task<object> Delete(string defaultResourcePath, object primaryColumnValue)
         {
             try
             {
                 // The key value is put in the path through ToString, without URL encoding.
-                var path = $"{_basePath}/{primaryColumnValue}";
+                var path = $"{defaultResourcePath ?? _basePath}/{primaryColumnValue}";
                 var response = await GetHttpClient().DeleteAsync(path);
                 if (!response.IsSuccessStatusCode)
                 {
@@ -194,6 +282,28 @@ namespace Pelrobex.IManWebUI.Blazor.Data
             {
                 return await ProcessResponse<List<TRequest>>(response);
             }
+        }
+
+        /// <summary>One response of the method's path (basePath/method/additionalParam), read as T.</summary>
+        protected async Task<T> Get<T>(string method, string additionalParam = null)
+        {
+            var path = _basePath;
+            if (!string.IsNullOrEmpty(method))
+            {
+                path = $"{path}/{method}";
+            }
+            if (!string.IsNullOrEmpty(additionalParam))
+            {
+                path = $"{path}/{additionalParam}";
+            }
+
+            var response = await GetHttpClient().GetAsync(path);
+            if (!response.IsSuccessStatusCode)
+            {
+                var errorText = await response.Content.ReadAsStringAsync();
+                throw new ApiException("Failed to get data: " + errorText);
+            }
+            return await ProcessResponse<T>(response);
         }
 
         /// <summary>

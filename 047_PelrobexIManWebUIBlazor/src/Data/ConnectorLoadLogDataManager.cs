@@ -9,6 +9,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 /// </summary>
 public class ConnectorLoadLogDataManager : EntityPersistenceDataManager<ConnectorLoadLogDto>
 {
+
+	public ConnectorLoadLogDataManager(IHttpClientFactory httpClientFactory)
+	    : base("ConnectorLoadLog", httpClientFactory)
+	{
+	}
+
 	public const int DEFAULT_NUMBER_OF_RECORDS = 50;
 
 	public async Task<IEnumerable<ConnectorLoadLogDto>> GetConnectorLoadLogRecords(int lastRecords)

@@ -8,6 +8,11 @@ public class CustomPropertyDataManager : EntityPersistenceDataManager<CustomProp
 {
 	private const string CONTROLLER_PATH = "customproperty";
 
+	public CustomPropertyDataManager(IHttpClientFactory httpClientFactory)
+	    : base(CONTROLLER_PATH, httpClientFactory)
+	{
+	}
+
 	public async Task<CustomPropertyDto> ReadAsync(int customPropertyId)
 	{
 		var customProperty = await Get($"{customPropertyId}");

@@ -8,6 +8,11 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     {
         private const string CONTROLLER_PATH = "custompropertyset";
 
+        public CustomPropertySetDataManager(IHttpClientFactory httpClientFactory)
+            : base(CONTROLLER_PATH, httpClientFactory)
+        {
+        }
+
         public async Task<IEnumerable<CustomPropertySetDto>> GetAll()
         {
             // An empty path segment and null query target the controller root, returning every

@@ -18,6 +18,11 @@ namespace Pelrobex.IManWebUI.Blazor.Data
         // Base API controller path
         private const string CONTROLLER_PATH = "custompropertyvalue";
 
+        public CustomPropertyValueDataManager(IHttpClientFactory httpClientFactory)
+            : base(CONTROLLER_PATH, httpClientFactory)
+        {
+        }
+
         /// <summary>
         /// Gets property values for a specific webUser
         /// </summary>

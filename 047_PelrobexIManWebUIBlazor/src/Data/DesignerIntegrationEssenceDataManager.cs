@@ -1,6 +1,8 @@
 using Fluxor;
 using Pelrobex.Data.Model.Integration;
 using Pelrobex.IManWebUI.Blazor.Data;
+using Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
+using System.Net.Http;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -11,6 +13,29 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     {
         private List<IntegrationEssenceDto>? _cachedItems;
         private readonly IActionSubscriber _actionSubscriber;
+
+        /// <summary>
+        /// Reads the integration list of the design service; the cache is dropped whenever an integration is
+        /// added, deleted or saved.
+        /// </summary>
+        public DesignerIntegrationEssenceDataManager(IHttpClientFactory httpClientFactory, IActionSubscriber actionSubscriber)
+            : base("jobdefinition/integrationList", httpClientFactory)
+        {
+            _actionSubscriber = actionSubscriber;
+            _actionSubscriber.SubscribeToAction<AddIntegrationCompleteAction>(this, _ => ClearCache());
+            _actionSubscriber.SubscribeToAction<DeleteIntegrationCompleteAction>(this, _ => ClearCache());
+            _actionSubscriber.SubscribeToAction<UpdateIntegrationSecuritiesCompleteAction>(this, _ => ClearCache());
+        }
+
+        public void ClearCache()
+        {
+            _cachedItems = null;
+        }
+
+        public void Dispose()
+        {
+            _actionSubscriber.UnsubscribeFromAllActions(this);
+        }
 
         public async override Task<IEnumerable<IntegrationEssenceDto>> BeforeProcessDataReadingAsync(string method, string additionalParam = "")
         {

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using Pelrobex.Data.Model.FileSystem;
 using Pelrobex.Data.Model.Project;
 using Pelrobex.IManWebUI.Blazor.Data;
@@ -11,6 +12,11 @@ namespace Pelrobex.IManWebUI.Blazor.Data
 {
     public class FileSystemSetupDataManager : FileSystemDataManager
     {
+        public FileSystemSetupDataManager(IHttpClientFactory httpClientFactory, Fluxor.IDispatcher dispatcher)
+            : base(httpClientFactory, dispatcher)
+        {
+        }
+
         public async override Task<IEnumerable<FileSystemDto>> BeforeProcessDataReadingAsync(string method, string additionalParam = "")
         {
             var data = await base.BeforeProcessDataReadingAsync(method, additionalParam);

@@ -1,3 +1,5 @@
+using Fluxor;
+using Pelrobex.IManWebUI.Blazor.Store.SetupEntityUseCase;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.Configuration;
@@ -15,6 +17,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 /// </summary>
 public class HttpListenerEndpointDataManager : NotifyingDataManager<HttpListenerEndpointDto>
 {
+
+    public HttpListenerEndpointDataManager(IHttpClientFactory httpClientFactory, IDispatcher dispatcher)
+        : base("HttpListenerEndpoint", httpClientFactory, dispatcher, SetupEntity.HttpListenerEndpoint)
+    {
+    }
+
     public async Task<IEnumerable<HttpListenerEndpointDto>?> GetHttpListenerEndpointsWithPropertiesAndUsers()
     {
         // One call returns endpoints with their properties and permitted users already filled in.

@@ -12,6 +12,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 /// </summary>
 public class HttpListenerWebUserDataManager : EntityPersistenceDataManager<PermittedWebUserDto>
 {
+
+    public HttpListenerWebUserDataManager(IHttpClientFactory httpClientFactory)
+        : base("HttpListenerWebUser", httpClientFactory)
+    {
+    }
+
     public async Task<IEnumerable<PermittedWebUserDto>> GetDeselectedUsers(string httpListenerEndpointId)
     {
         return await Get("DeselectedUsers", httpListenerEndpointId);

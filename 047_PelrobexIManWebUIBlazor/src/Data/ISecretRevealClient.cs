@@ -5,5 +5,5 @@ public interface ISecretRevealClient
     /// <summary>
     /// The optional key narrows which secret within the field is revealed.
     /// </summary>
-    Task<string> Reveal(string area, string id, string field, string? key = null);
+    Task<string> RevealSecretAsync(string area, string id, string field, string? key = null);
 }

@@ -15,6 +15,15 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 /// </summary>
 public class IntegrationEssenceDataManager : EntityPersistenceDataManager<IntegrationEssenceDto>
 {
+
+    public IntegrationEssenceDataManager(IHttpClientFactory httpClientFactory)
+        : base("IntegrationEssence", httpClientFactory)
+    {
+    }
+
+    /// <summary>Every integration (id and description).</summary>
+    public Task<IEnumerable<IntegrationEssenceDto>> GetAllIntegrationsAsync() => Get(string.Empty);
+
     public async Task<List<IntegrationInstanceDto>> GetIntegrationInstanceList()
     {
         try

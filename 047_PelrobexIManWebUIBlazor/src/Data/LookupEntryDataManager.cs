@@ -12,6 +12,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 public class LookupEntryDataManager : EntityPersistenceDataManager<LookupEntryDto>
 {
     private readonly LookupTableContext _context;
+
+    public LookupEntryDataManager(IHttpClientFactory httpClientFactory, LookupTableContext context)
+        : base("LookupEntry", httpClientFactory)
+    {
+        _context = context;
+    }
     /// <summary>
     /// Entries are always fetched for the lookup currently selected in the shared context,
     /// regardless of any id the caller has.

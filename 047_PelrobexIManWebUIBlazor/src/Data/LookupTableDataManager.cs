@@ -13,6 +13,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 
 public class LookupTableDataManager : EntityPersistenceDataManager<LookupTableDto>
 {
+
+    public LookupTableDataManager(IHttpClientFactory httpClientFactory)
+        : base("LookupTable", httpClientFactory)
+    {
+    }
+
     /// <summary>
     /// Trims the text fields of every table the base read returns, so values padded by the server
     /// show and compare without trailing spaces.

@@ -1,3 +1,4 @@
+using System.Net.Http;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -7,6 +8,11 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 
 public class ManagedDbConnectionDataManager : DbConnectionDataManager
 {
+    public ManagedDbConnectionDataManager(IHttpClientFactory httpClientFactory, Fluxor.IDispatcher dispatcher)
+        : base(httpClientFactory, dispatcher)
+    {
+    }
+
     private const string SUMMARIES_METHOD = "summaries";
 
     /// <summary>

@@ -23,6 +23,25 @@ public partial class MetaDataDataManager(IHttpClientFactory httpClientFactory)
     // Cache for the connector factory instance to avoid repeated API calls
     private ConnectorFactoryInstance? _cachedConnectorFactoryInstance = null;
 
+    private HttpClient GetHttpClient() => _httpClientFactory.CreateClient("authorizedClient");
+
+    /// <summary>The problem details of a failed response as an ApiException; a body that is not JSON becomes the message.</summary>
+    private static ApiException ThrowException(string responseString)
+    {
+        try
+        {
+            var error = JsonSerializer.Deserialize<ErrorResponse>(responseString);
+            if (error != null && !string.IsNullOrEmpty(error.Title))
+            {
+                return new ApiException(error.Title) { Title = error.Title, Detail = error.Detail, Errors = error.Errors, Status = error.Status };
+            }
+        }
+        catch (JsonException)
+        {
+        }
+        return new ApiException(responseString);
+    }
+
     private async Task<T> Get<T>(string method, string? additionalParam = null)
     {
         // Any failure, including the exception thrown for a non-success status, is rewrapped as an

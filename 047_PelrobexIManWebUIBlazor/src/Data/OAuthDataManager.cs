@@ -14,6 +14,12 @@ public class OAuthDataManager : EntityPersistenceDataManager<OAuthViewModelDto>
 
 	private readonly OAuthAuthorisationState _authorisationState;
 
+	public OAuthDataManager(IHttpClientFactory httpClientFactory, IOAuthRegistrationHandler registrationHandler)
+	    : base("OAuth", httpClientFactory)
+	{
+	    _authorisationState = registrationHandler.OAuthAuthorisationState;
+	}
+
 	public override async Task<object> Insert(DataManager dataManager, object record, string additionalParam)
 	{
 		// While an authorisation is pending, inserts go to the authorisation post instead of a
@@ -42,6 +48,14 @@ public class OAuthDataManager : EntityPersistenceDataManager<OAuthViewModelDto>
 			request);
 
 		return response;
+	}
+
+	/// <summary>
+	/// A pending authorisation is saved through the add-or-update request that carries its id.
+	/// </summary>
+	protected override Task<object> PostForAuthorisation(DataManager dataManager, object record)
+	{
+		return Update(dataManager, record, null);
 	}
 
 	/// <summary>

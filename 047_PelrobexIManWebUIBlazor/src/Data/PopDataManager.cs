@@ -1,3 +1,5 @@
+using Fluxor;
+using Pelrobex.IManWebUI.Blazor.Store.SetupEntityUseCase;
 using System;
 using System.Threading.Tasks;
 
@@ -18,6 +20,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data
         public const string ADD_UPDATE_METHOD = "AddOrUpdateWithAuthorisation";
 
         private readonly OAuthAuthorisationState _authorisationState;
+
+        public PopDataManager(IHttpClientFactory httpClientFactory, IDispatcher dispatcher, IOAuthRegistrationHandler registrationHandler)
+          : base("Pop", httpClientFactory, dispatcher, SetupEntity.Pop)
+        {
+          _authorisationState = registrationHandler.OAuthAuthorisationState;
+        }
 
         public async override Task<object> InsertAsync(DataManager dataManager, object record, string additionalParam)
         {

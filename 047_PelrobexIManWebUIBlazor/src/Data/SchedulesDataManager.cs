@@ -18,6 +18,11 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     {
         private string _currentIntegrationId;
 
+        public SchedulesDataManager(IHttpClientFactory httpClientFactory)
+            : base("Schedules", httpClientFactory)
+        {
+        }
+
         public override async Task<object> ReadAsync(DataManagerRequest dm, string additionalParam = null)
         {
             try

@@ -9,6 +9,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 
 public class SchedulingOptionsDataManager : EntityPersistenceDataManager<SchedulingOptionsDto>
 {
+
+    public SchedulingOptionsDataManager(IHttpClientFactory httpClientFactory)
+        : base("SchedulingOptions", httpClientFactory)
+    {
+    }
+
     /// <summary>
     /// Every call reads the same single options object from the base path, whatever id is passed.
     /// </summary>

@@ -37,7 +37,7 @@ public partial class SecretRevealClient(IHttpClientFactory httpClientFactory) : 
     public async Task<string> RevealSecretAsync(string area, string id, string field, string? key = null)
     {
         // The body is read for every status because both the success path and Failure need it.
-        var response = await GetHttpClient().GetAsync(PathFor(area, id, field, key));
+        var response = await GetHttpClient().GetAsync(ServicePrefixFor(area) + PathFor(area, id, field, key));
         var body = await response.Content.ReadAsStringAsync();
 
         if (response.IsSuccessStatusCode)
@@ -95,6 +95,32 @@ public partial class SecretRevealClient(IHttpClientFactory httpClientFactory) : 
         return string.IsNullOrEmpty(key)
             ? path
             : path + "?key=" + Uri.EscapeDataString(key);
+    }
+
+    /// <summary>
+    /// The proxy prefix of the service that holds the controller: the design service for the jobs area, entity
+    /// persistence otherwise.
+    /// </summary>
+    private static string ServicePrefixFor(string area)
+    {
+        return JOB_AREA.Equals(area, StringComparison.OrdinalIgnoreCase) ? "integration/" : "entityPersistence/";
+    }
+
+    private HttpClient GetHttpClient()
+    {
+        return _httpClientFactory.CreateClient("authorizedClient");
+    }
+
+    /// <summary>
+    /// The plaintext of a reveal response: a JSON string is unquoted, any other body is the value itself.
+    /// </summary>
+    private static string ReadSecret(string body, string? mediaType)
+    {
+        if (mediaType != null && mediaType.Contains("json", StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(body))
+        {
+            return JsonSerializer.Deserialize<string>(body) ?? string.Empty;
+        }
+        return body ?? string.Empty;
     }
 
     /// <summary>

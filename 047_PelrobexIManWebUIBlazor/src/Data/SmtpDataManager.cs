@@ -1,3 +1,5 @@
+using Fluxor;
+using Pelrobex.IManWebUI.Blazor.Store.SetupEntityUseCase;
 using System.Linq.Expressions;
 using Pelrobex.Data.Model.EntityPersistence;
 using Pelrobex.Data.Model.Smtp;
@@ -21,6 +23,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     public const string ADD_UPDATE_METHOD = "AddOrUpdateWithAuthorisation";
 
     private readonly OAuthAuthorisationState _authorisationState;
+
+    public SmtpDataManager(IHttpClientFactory httpClientFactory, IDispatcher dispatcher, IOAuthRegistrationHandler registrationHandler)
+      : base("Smtp", httpClientFactory, dispatcher, SetupEntity.Smtp)
+    {
+      _authorisationState = registrationHandler.OAuthAuthorisationState;
+    }
 
     #region Inherited Functions
 

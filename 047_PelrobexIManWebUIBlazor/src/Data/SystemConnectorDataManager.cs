@@ -1,3 +1,5 @@
+using Fluxor;
+using Pelrobex.IManWebUI.Blazor.Store.SetupEntityUseCase;
 using System.Threading.Tasks;
 using Pelrobex.Data.Model.EntityPersistence;
 using Pelrobex.Data.Model.SystemConnector;
@@ -19,6 +21,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     public const string ADD_UPDATE_METHOD = "AddOrUpdateWithAuthorisation";
 
     private OAuthAuthorisationState _authorisationState;
+
+    public SystemConnectorDataManager(IHttpClientFactory httpClientFactory, IDispatcher dispatcher, IOAuthRegistrationHandler registrationHandler)
+      : base("SystemConnection", httpClientFactory, dispatcher, SetupEntity.SystemConnector)
+    {
+      _authorisationState = registrationHandler.OAuthAuthorisationState;
+    }
 
     #region Inherited Functions
 

@@ -12,6 +12,11 @@ public class SystemConnectorTransformDataManager
 
   private readonly IHttpClientFactory _httpClientFactory;
 
+  public SystemConnectorTransformDataManager(IHttpClientFactory httpClientFactory)
+  {
+    _httpClientFactory = httpClientFactory;
+  }
+
   public async Task<SystemConnectorFieldsDto> GetRequiredFields(string transformHash, string viewId)
   {
     // The named client is expected to attach authorisation to the request.

@@ -21,6 +21,11 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     private const string ADD_UPDATE_METHOD = "CreateUpdateEntryDefinition";
     private const string DELETE_METHOD = "DeleteTieredLookup";
 
+    public TieredLookupDataManager(IHttpClientFactory httpClientFactory)
+        : base(BASE_METHOD, httpClientFactory)
+    {
+    }
+
     public override async Task<object> Update(DataManager dataManager, object record, [CanBeNull] string keyField,
         [CanBeNull] string additionalParam)
     {

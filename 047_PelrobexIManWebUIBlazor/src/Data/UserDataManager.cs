@@ -7,6 +7,13 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 
 public class UserDataManager : BaseDataManager<UserDetailsViewModel>
 {
+
+    /// <summary>The users of the authorisation service.</summary>
+    public UserDataManager(IHttpClientFactory httpClientFactory)
+        : base("manage/users", httpClientFactory)
+    {
+    }
+
     public override async Task<object> Delete(string defaultResourcePath, object primaryColumnValue)
     {
         var userName = primaryColumnValue?.ToString();

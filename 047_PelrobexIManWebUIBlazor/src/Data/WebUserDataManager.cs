@@ -14,6 +14,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data;
 
 public class WebUserDataManager : EntityPersistenceDataManager<WebUserDto>
 {
+
+    public WebUserDataManager(IHttpClientFactory httpClientFactory)
+        : base("WebUser", httpClientFactory)
+    {
+    }
+
     public async Task<WebUserDto> CreateWebUser(WebUserDto webUser)
     {
         return await this.Post<WebUserDto, WebUserDto>(null, string.Empty, webUser);

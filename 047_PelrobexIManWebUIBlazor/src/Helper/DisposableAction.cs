@@ -6,4 +6,14 @@ public partial class DisposableAction: IDisposable
     /// This runs when the instance is disposed.
     /// </summary>
     private readonly Action _disposeAction;
+
+    public DisposableAction(Action disposeAction)
+    {
+        _disposeAction = disposeAction;
+    }
+
+    public void Dispose()
+    {
+        _disposeAction?.Invoke();
+    }
 }

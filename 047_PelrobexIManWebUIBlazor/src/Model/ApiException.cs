@@ -29,4 +29,18 @@ public class ApiException : Exception, ISerializable
     public int Status { get; set; }
     public string Detail { get; set; }
     public IReadOnlyDictionary<string, string[]> Errors { get; set; }
+
+    public ApiException()
+    {
+    }
+
+    public ApiException(string message)
+        : base(message)
+    {
+    }
+
+    public ApiException(string message, Exception innerException)
+        : base(message, innerException)
+    {
+    }
 }

@@ -16,6 +16,16 @@ public record ChatTranscriptEntry
     /// transcript.
     /// </summary>
     public string Content { get; init; }
+
+    public ChatTranscriptEntry()
+    {
+    }
+
+    public ChatTranscriptEntry(ChatAuthorRole role, string content)
+    {
+        Role = role;
+        Content = content;
+    }
 }
 
 /// <summary>Body for <c>POST /api/chat/message</c>.</summary>
@@ -115,6 +125,17 @@ public record ChatRatingRequest
     /// Rating value for the turn; ChatTurnRecord treats a missing rating as unrated.
     /// </summary>
     public int Rating { get; init; }
+
+    public ChatRatingRequest()
+    {
+    }
+
+    public ChatRatingRequest(string conversationId, int turnIndex, int rating)
+    {
+        ConversationId = conversationId;
+        TurnIndex = turnIndex;
+        Rating = rating;
+    }
 }
 
 /// <summary>One row in the analyst sidebar's conversation list, with first/last

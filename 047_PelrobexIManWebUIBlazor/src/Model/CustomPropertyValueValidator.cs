@@ -10,5 +10,5 @@ namespace Pelrobex.IManWebUI.Blazor.Model;
 /// </summary>
 public class CustomPropertyValueValidator : AbstractValidator<CustomPropertyValueDto>
 {
-    private const CustomPropertyConstraintType MaxLengthConstraint = CustomPropertyConstraintType.MaximumLength;
+    private const CustomPropertyConstraintType MaxLengthConstraint = CustomPropertyConstraintType.MaxLength;
 }

@@ -12,4 +12,9 @@ public class LookupValueValidator :  AbstractValidator<LookupWithEditDepth>
     /// Fluxor's IState returns the current edit state whenever the rules read it.
     /// </summary>
     private readonly IState<EditState> _editState;
+
+    public LookupValueValidator(IState<EditState> editState)
+    {
+        _editState = editState;
+    }
 }

@@ -14,7 +14,21 @@ namespace Pelrobex.IManWebUI.Blazor.Model
         public List<ReleaseNoteItem> BreakingChanges { get; set; }
         public List<ReleaseNoteItem> Enhancements { get; set; }
         public List<ReleaseNoteItem> Fixes { get; set; }
-    }
+    
+        public ReleaseNote()
+        {
+        }
+
+        public ReleaseNote(string majorVersion, string minorVersion, string date, List<ReleaseNoteItem> breakingChanges, List<ReleaseNoteItem> enhancements, List<ReleaseNoteItem> fixes)
+        {
+            MajorVersion = majorVersion;
+            MinorVersion = minorVersion;
+            Date = date;
+            BreakingChanges = breakingChanges;
+            Enhancements = enhancements;
+            Fixes = fixes;
+        }
+}
 
     public class ReleaseNoteItem
     {

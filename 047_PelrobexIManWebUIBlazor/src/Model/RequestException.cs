@@ -16,7 +16,16 @@ namespace Pelrobex.IManWebUI.Blazor.Model
             }
         }
         public RequestExceptionModel RequestExceptionModel { get; set; }
-    }
+    
+        public RequestException()
+        {
+        }
+
+        public RequestException(RequestExceptionModel requestExceptionModel)
+        {
+            RequestExceptionModel = requestExceptionModel;
+        }
+}
 
     public class RequestExceptionModel
     {

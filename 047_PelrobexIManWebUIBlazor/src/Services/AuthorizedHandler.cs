@@ -5,6 +5,11 @@ namespace Pelrobex.IManWebUI.Blazor.Services;
 public class AuthorizedHandler : DelegatingHandler
 {
     private readonly HostAuthenticationStateProvider _authenticationStateProvider;
+
+    public AuthorizedHandler(HostAuthenticationStateProvider authenticationStateProvider)
+    {
+        _authenticationStateProvider = authenticationStateProvider;
+    }
     
 
     protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)

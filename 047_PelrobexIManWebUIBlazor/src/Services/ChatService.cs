@@ -28,8 +28,19 @@ public partial class ChatService : IChatService
     };
     
     private readonly IHttpClientFactory _httpClientFactory;
+
+    public ChatService(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    /// <summary>The chat orchestrator is reached through the proxy, signed in.</summary>
+    private HttpClient ResolveClient()
+    {
+        return _httpClientFactory.CreateClient("authorizedClient");
+    }
     
-    public async Task<IReadOnlyList<ChatConversationSummary>> ListConversationsAsync(CancellationToken ct = default)
+    public async Task<IReadOnlyList<ChatConversationSummary>> GetConversationsAsync(CancellationToken ct = default)
     {
         HttpClient client = ResolveClient();
 
@@ -66,7 +77,7 @@ public partial class ChatService : IChatService
         return payload;
     }
 
-    public async Task RateAssistantMessageAsync(ChatRatingRequest request, CancellationToken ct = default)
+    public async Task RateMessageAsync(ChatRatingRequest request, CancellationToken ct = default)
     {
         HttpResponseMessage response = await ResolveClient()
             .PostAsJsonAsync($"/chat-api/Chat/{RATE_ENDPOINT}", request, ct);
@@ -74,7 +85,7 @@ public partial class ChatService : IChatService
         response.EnsureSuccessStatusCode();
     }
     
-    public async Task<ChatMessageResponse> SendAsync(ChatMessageRequest request, CancellationToken ct = default)
+    public async Task<ChatMessageResponse> SendMessageAsync(ChatMessageRequest request, CancellationToken ct = default)
     {
         HttpResponseMessage response = await ResolveClient()
             .PostAsJsonAsync($"/chat-api/Chat/{MESSAGE_ENDPOINT}", request, ct);
@@ -92,7 +103,7 @@ public partial class ChatService : IChatService
         return message;
     }
 
-    public async IAsyncEnumerable<ChatStreamUpdate> SendStreamAsync(ChatMessageRequest request,
+    public async IAsyncEnumerable<ChatStreamUpdate> SendMessageStreamingAsync(ChatMessageRequest request,
         [EnumeratorCancellation] CancellationToken ct = default)
     {
         HttpClient client = ResolveClient();

@@ -20,6 +20,11 @@ namespace Pelrobex.IManWebUI.Blazor.Services
 
 		private readonly IHttpClientFactory _httpClientFactory;
 
+		public DbWriterMetadataClient(IHttpClientFactory httpClientFactory)
+		{
+		    _httpClientFactory = httpClientFactory;
+		}
+
 		public async Task<List<DbWriterTableDto>> GetTablesAsync (string transformHash)
 		{
 			try

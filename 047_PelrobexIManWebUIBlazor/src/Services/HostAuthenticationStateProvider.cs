@@ -19,6 +19,13 @@ namespace Pelrobex.IManWebUI.Blazor.Services
         private readonly HttpClient _client;
         private readonly ILogger<HostAuthenticationStateProvider> _logger;
 
+        public HostAuthenticationStateProvider(NavigationManager navigation, HttpClient client, ILogger<HostAuthenticationStateProvider> logger)
+        {
+            _navigation = navigation;
+            _client = client;
+            _logger = logger;
+        }
+
         private DateTimeOffset _userLastCheck = DateTimeOffset.FromUnixTimeSeconds(0);
         private ClaimsPrincipal _cachedUser = new ClaimsPrincipal(new ClaimsIdentity());
 

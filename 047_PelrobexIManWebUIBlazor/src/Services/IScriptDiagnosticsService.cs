@@ -9,5 +9,5 @@ public interface IScriptDiagnosticsService
     /// <summary>
     /// Pass wholeFunction true to check the code as a complete function.
     /// </summary>
-    Task<ScriptResult> CheckAsync(string code, ScriptValidationContext context, bool wholeFunction = false);
+    Task<ScriptResult> CheckSyntaxAsync(string code, ScriptValidationContext context, bool wholeFunction = false);
 }

@@ -20,10 +20,15 @@ public partial class PathValidationService : IPathValidationService
 
     private readonly IHttpClientFactory _httpClientFactory;
 
-    public async Task<ValidationResult> ValidatePath(
+    public PathValidationService(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    public async Task<ValidationResult> ValidateAsync(
         string path,
-        bool isRelative,
         PathValidationSyntax syntax,
+        bool isRelative,
         IReadOnlyList<string> namespaces)
     {
         var request = new ValidatePathRequest
@@ -51,6 +56,9 @@ public partial class PathValidationService : IPathValidationService
             return Unavailable();
         }
     }
+
+    /// <summary>A failed check with the safe message, for an unreachable service or an unreadable answer.</summary>
+    private static ValidationResult Unavailable() => new() { IsSuccess = false, Exception = VALIDATION_UNAVAILABLE };
 
     private static string GetUri(PathValidationSyntax syntax, ValidatePathRequest request) => 
         syntax switch

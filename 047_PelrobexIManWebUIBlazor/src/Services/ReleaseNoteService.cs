@@ -14,6 +14,12 @@ public class ReleaseNoteService
 
     private readonly IHttpClientFactory _httpClientFactory;
     private readonly IJSRuntime _jsRuntime;
+
+    public ReleaseNoteService(IHttpClientFactory httpClientFactory, IJSRuntime jsRuntime)
+    {
+        _httpClientFactory = httpClientFactory;
+        _jsRuntime = jsRuntime;
+    }
     private string? _latestVersionString;
 
     public async Task<List<ReleaseNote>> GetUnacknowledgedReleaseNotes()

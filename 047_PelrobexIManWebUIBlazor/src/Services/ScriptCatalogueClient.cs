@@ -14,6 +14,13 @@ public partial class ScriptCatalogueClient : IScriptCatalogueClient
 {
     private readonly IHttpClientFactory _httpClientFactory;
 
+    public ScriptCatalogueClient(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    private HttpClient GetHttpClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     private const string FUNCTIONS_URI = "integration/scriptEvaluator/functions";
     private const string FIELDS_URI = "integration/scriptEvaluator/fields";
 

@@ -17,6 +17,13 @@ public partial class ScriptDiagnosticsService : IScriptDiagnosticsService
 
     private readonly IHttpClientFactory _httpClientFactory;
 
+    public ScriptDiagnosticsService(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    private HttpClient GetHttpClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     public async Task<ScriptResult> CheckSyntaxAsync(string code, ScriptValidationContext? context, bool wholeFunction = false)
     {
         HttpClient client = GetHttpClient();

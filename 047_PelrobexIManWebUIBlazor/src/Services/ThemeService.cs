@@ -25,7 +25,13 @@ namespace Pelrobex.IManWebUI.Blazor.Services
 		public event Action AppliedChanged;
 		public event Action PreferenceChanged;
 
-		public async Task Init()
+		public ThemeService(IJSRuntime jsRuntime, IUserOptionsService userOptionsService)
+		{
+			_jsRuntime = jsRuntime;
+			_userOptionsService = userOptionsService;
+		}
+
+		public async Task InitialiseAsync()
 		{
 			// Init runs its body once per instance; later calls return at once, so the JS
 			// subscription and its object reference are created only once.
@@ -89,6 +95,25 @@ namespace Pelrobex.IManWebUI.Blazor.Services
 			// always raised.
 			Applied = wireValue == DARK_WIRE_VALUE ? AppliedTheme.Dark : AppliedTheme.Light;
 			AppliedChanged?.Invoke();
+		}
+
+		/// <summary>The preference of a wire value (light, dark, system; any case), or null when it is none of them.</summary>
+		private static ThemePreference? TryParsePreference(string wireValue)
+		{
+			return Enum.TryParse<ThemePreference>(wireValue, true, out var preference) && Enum.IsDefined(preference)
+				? preference
+				: null;
+		}
+
+		private static string ToWireValue(ThemePreference preference)
+		{
+			return preference.ToString().ToLowerInvariant();
+		}
+
+		public void Dispose()
+		{
+			_selfReference?.Dispose();
+			_selfReference = null;
 		}
 
 		[JSInvokable]

@@ -24,6 +24,37 @@ namespace Pelrobex.IManWebUI.Blazor.Services
         private Timer _saveTimer;
         private bool _disposed;
 
+        public UserOptionsService(IHttpClientFactory httpClientFactory, ILogger<UserOptionsService> logger)
+        {
+            _httpClientFactory = httpClientFactory;
+            _logger = logger;
+            _debounceInterval = TimeSpan.FromMilliseconds(DEBOUNCE_MILLISECONDS);
+        }
+
+        /// <summary>The options are loaded once; every caller shares that one document.</summary>
+        public Task<UserOptions> GetAsync()
+        {
+            return _loadTask ??= InitAsync();
+        }
+
+        /// <summary>
+        /// Saves the document once no further change has come for the debounce interval, so a burst of changes
+        /// is sent once.
+        /// </summary>
+        public void Save()
+        {
+            if (_disposed) return;
+            _saveTimer ??= new Timer(_ => _ = SaveAsync(), null, Timeout.Infinite, Timeout.Infinite);
+            _saveTimer.Change(_debounceInterval, Timeout.InfiniteTimeSpan);
+        }
+
+        public void Dispose()
+        {
+            _disposed = true;
+            _saveTimer?.Dispose();
+            _saveTimer = null;
+        }
+
         public async Task<UserOptions> InitAsync()
         {
             _document = await FetchAsync();

@@ -22,6 +22,17 @@ public partial class RemoteDataSource : IDataManager
     private readonly IHttpClientFactory _httpClientFactory;
     private readonly NavigationManager _navigationManager;
 
+    public RemoteDataSource(IHttpClientFactory httpClientFactory, NavigationManager navigationManager)
+    {
+        _httpClientFactory = httpClientFactory;
+        _navigationManager = navigationManager;
+    }
+
+    private HttpClient GetHttpClient()
+    {
+        return _httpClientFactory.CreateClient("authorizedClient");
+    }
+
     private async Task<TResponse> Get<TResponse>(string url)
     {
         // Every route is relative to the client's base address under the entityPersistence prefix;
@@ -81,7 +92,7 @@ public partial class RemoteDataSource : IDataManager
         return await Get<List<LookupKeyDefinitionDto>>("LookupKeyDefinition/GetEntryDefinitions");
     }
 
-    public async Task<List<LookupKeyDto>> GetLookupKeys(string lookupId, string[] lookupKeyContext)
+    public async Task<List<LookupKeyDto>> GetKeys(string lookupId, string[] lookupKeyContext)
     {
         // Context values are joined with commas and inserted unescaped, so a value containing a
         // comma, ampersand or equals sign alters the query; e.g. ["a","b"] becomes
@@ -95,14 +106,14 @@ public partial class RemoteDataSource : IDataManager
         return await Get<LookupMultiKeyDto>($"LookupMultiKey/GetById?id={id}");
     }
 
-    public async Task<IEnumerable<LookupMultiKeyDto>> GetAllMultiKeys()
+    public async Task<IEnumerable<LookupMultiKeyDto>> GetMultiKeysWithHeaders()
     {
         // Deserialized as a list and returned as a sequence; callers should not rely on it staying
         // a list.
         return await Get<List<LookupMultiKeyDto>>("LookupMultiKey/GetMultiKeysWithHeaders");
     }
 
-    public async Task<LookupMultiKeyDto> AddOrUpdateLookupMultiKey(LookupMultiKeyDto lookupMultiKeyDto)
+    public async Task<LookupMultiKeyDto> AddOrUpdateMultiKeys(LookupMultiKeyDto lookupMultiKeyDto)
     {
         return await Post<LookupMultiKeyDto, LookupMultiKeyDto>("LookupMultiKey/AddOrUpdate", lookupMultiKeyDto);
     }
@@ -112,7 +123,7 @@ public partial class RemoteDataSource : IDataManager
         return await Post<GetNextKeyRequest, GetNextKeysResult>("LookupKeyDefinition/GetNextKeyDefinitions", request);
     }
 
-    public async Task<HasKeysResult> LookupHasKeys(string lookupId, string[] lookupKeyContext)
+    public async Task<HasKeysResult> HasKeys(string lookupId, string[] lookupKeyContext)
     {
         // Same comma-joined, unescaped encoding as GetLookupKeys, so both endpoints see the same
         // context for the same input.
@@ -120,7 +131,7 @@ public partial class RemoteDataSource : IDataManager
         return await Get<HasKeysResult>($"LookupKey/HasKeys?lookupId={lookupId}&lookupKeyContext={context}");
     }
 
-    public async Task<LookupKeyDefinitionDeleteFromParentResult> DeleteLookupDefinitionsFromParent(LookupKeyDefinitionDeleteFromParentDto request)
+    public async Task<LookupKeyDefinitionDeleteFromParentResult> LookupKeyDefinitionDeleteFromParent(LookupKeyDefinitionDeleteFromParentDto request)
     {
         return await Post<LookupKeyDefinitionDeleteFromParentDto, LookupKeyDefinitionDeleteFromParentResult>("LookupKeyDefinition/DeleteFromParent", request);
     }
@@ -130,17 +141,17 @@ public partial class RemoteDataSource : IDataManager
         return await Get<LookupKeyDistinctDefinitionByNameResult>($"LookupKeyDefinition/LookupKeyDistinctDefinitionByName?lookupId={lookupId}"); 
     }
 
-    public async Task<List<LookupKeyDto>> UpdateLookupKeys(UpdateLookupKeysRequest updateRequest)
+    public async Task<List<LookupKeyDto>> UpdateKeys(UpdateLookupKeysRequest updateRequest)
     {
         return await Post<UpdateLookupKeysRequest, List<LookupKeyDto>>("LookupKey/UpdateKeys", updateRequest);
     }
 
-    public async Task<UpdateLookupKeyDefinitionsResult> ChangeValueSetting(UpdateNonValueLookupKeyDefinitionsRequest updateRequest)
+    public async Task<UpdateLookupKeyDefinitionsResult> UpdateNonValueDefinitions(UpdateNonValueLookupKeyDefinitionsRequest updateRequest)
     {
         return await Post<UpdateNonValueLookupKeyDefinitionsRequest, UpdateLookupKeyDefinitionsResult>("LookupKeyDefinition/UpdateDefinitionsForNonValue", updateRequest);
     }
 
-    public async Task<UpdateLookupKeyDefinitionsResult> ChangeKeyOrder(UpdateValueLookupKeyDefinitionsRequest updateRequest)
+    public async Task<UpdateLookupKeyDefinitionsResult> UpdateValueDefinitions(UpdateValueLookupKeyDefinitionsRequest updateRequest)
     {
         return await Post<UpdateValueLookupKeyDefinitionsRequest, UpdateLookupKeyDefinitionsResult>("LookupKeyDefinition/UpdateDefinitionsForValue", updateRequest);
     }

@@ -292,7 +292,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Editor
                 if (!immediate)
                     await System.Threading.Tasks.Task.Delay(DIAGNOSTICS_DEBOUNCE_MS, cts.Token);
 
-                var result = await this.Diagnostics.CheckAsync(code, this.ValidationContext, this.WholeFunction);
+                var result = await this.Diagnostics.CheckSyntaxAsync(code, this.ValidationContext, this.WholeFunction);
                 // CheckAsync gets no token, so a superseded run can still finish here; this check
                 // drops its stale result instead of overwriting markers from a newer run.
                 if (cts.Token.IsCancellationRequested)

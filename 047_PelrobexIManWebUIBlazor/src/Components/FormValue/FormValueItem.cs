@@ -32,4 +32,14 @@ public partial class FormValueItem
 
     public string Key { get; set; }
     public string Value { get; set; }
+
+    public FormValueItem()
+    {
+    }
+
+    public FormValueItem(string key, string value)
+    {
+        Key = key;
+        Value = value;
+    }
 }

@@ -205,7 +205,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
                 var client = Services?.GetService(typeof(ISecretRevealClient)) as ISecretRevealClient
                     ?? throw new InvalidOperationException(REVEAL_UNAVAILABLE);
 
-                string? real = await client.Reveal(
+                string? real = await client.RevealSecretAsync(
                     RevealArea!,
                     RevealId!,
                     RevealField!,

@@ -1,3 +1,4 @@
+using Pelrobex.IManWebUI.Blazor.Components;
 using Fluxor;
 using Fluxor.Blazor.Web.Components;
 using Microsoft.AspNetCore.Components;
@@ -12,7 +13,7 @@ using Microsoft.JSInterop;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 {
-    public partial class Audit : FluxorComponent
+    public partial class Audit : AsyncDisposableFluxorComponent
     {
         [Inject]
         protected IDispatcher Dispatcher { get; set; } = null!;

@@ -1,3 +1,4 @@
+using Pelrobex.IManWebUI.Blazor.Components;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Fluxor;
@@ -19,7 +20,7 @@ using TabItem = Syncfusion.Blazor.Navigations.TabItem;
 namespace Pelrobex.IManWebUI.Blazor.Pages.Design;
 
 [Route("/Design")]
-public partial class Design : FluxorComponent
+public partial class Design : AsyncDisposableFluxorComponent
 {
     private const int OPTIONS_TAB_INDEX         = 0;
     private const int TFM_SETUP_TAB_INDEX       = 1;

@@ -1,3 +1,4 @@
+using Pelrobex.IManWebUI.Blazor.Components;
 using Fluxor;
 using Fluxor.Blazor.Web.Components;
 using Microsoft.AspNetCore.Components;
@@ -14,7 +15,7 @@ using Syncfusion.Blazor.Inputs;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 {
-    public partial class Options : FluxorComponent
+    public partial class Options : AsyncDisposableFluxorComponent
     {
         private const string DROPDOWN_HELPER_JS_PATH = "./js/dropdown-helper.js";
         private const string INTEGRATION_DROPDOWN_ID = "IntegrationDropDown";

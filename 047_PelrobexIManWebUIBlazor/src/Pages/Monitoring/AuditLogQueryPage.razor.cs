@@ -212,7 +212,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
                 }
 
                 // Query for audit entries using Data Manager
-                var auditEntries = (await ReportDataManager.GetByInstanceIdAsync(processId, instanceId)).ToList();
+                var auditEntries = (await ReportDataManager.GetByInstanceId(instanceId, processId)).ToList();
 
                 if (auditEntries.Count == 0)
                 {
@@ -241,7 +241,66 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
             await LoadAuditReportAsync(selectedLog.InstanceId, selectedLog.ProcessId);
         }
 
-        // IAuditLogQuerySubscriber implementation
+        // IAuditLogQuerySubscriber implementation: batches stream in and are rendered at most once per
+        // RENDER_THROTTLE_MS; the end of the run (complete or error) goes through OnAuditLogQueryComplete.
+        public void OnResultsReceived(AuditLogDto[] results)
+        {
+            if (_isCancelled || results == null) return;
+
+            var room = HARD_RESULT_LIMIT - _results.Count;
+            if (room > 0)
+            {
+                _results.AddRange(results.Take(room));
+            }
+            _statusMessage = $"Querying... {_results.Count:N0} records";
+            _gridNeedsRefresh = true;
+            _renderThrottleTimer ??= new System.Threading.Timer(_ => _ = InvokeAsync(RenderThrottledAsync), null, RENDER_THROTTLE_MS, RENDER_THROTTLE_MS);
+        }
+
+        public void OnQueryComplete(Guid queryId)
+        {
+            if (queryId != _currentQueryId) return;
+            _ = OnAuditLogQueryComplete(queryId, _results, null);
+            _ = QueryClient.UnsubscribeAsync(this);
+        }
+
+        public void OnQueryCancelled(Guid queryId)
+        {
+            if (queryId != _currentQueryId) return;
+            StopRenderThrottle();
+            _ = InvokeAsync(() =>
+            {
+                _isQuerying = false;
+                _statusMessage = $"Cancelled - {_results.Count:N0} records";
+                StateHasChanged();
+            });
+        }
+
+        public void OnQueryError(Guid queryId, string errorMessage)
+        {
+            if (queryId != _currentQueryId) return;
+            _ = OnAuditLogQueryComplete(queryId, _results, string.IsNullOrEmpty(errorMessage) ? "The query failed." : errorMessage);
+            _ = QueryClient.UnsubscribeAsync(this);
+        }
+
+        private async Task RenderThrottledAsync()
+        {
+            if (!_gridNeedsRefresh) return;
+            _gridNeedsRefresh = false;
+            StateHasChanged();
+            if (_resultsGrid != null)
+            {
+                await _resultsGrid.RefreshAsync();
+            }
+        }
+
+        private void StopRenderThrottle()
+        {
+            _renderThrottleTimer?.Dispose();
+            _renderThrottleTimer = null;
+            _gridNeedsRefresh = false;
+        }
+
         public Task OnAuditLogQueryComplete(Guid queryId, IReadOnlyList<AuditLogDto> results, string? errorMessage)
         {
             // The throttle is stopped before the final render so a late timed refresh cannot

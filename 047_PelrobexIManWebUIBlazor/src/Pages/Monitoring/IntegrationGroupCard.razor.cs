@@ -40,7 +40,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
         /// "12,345".
         /// </summary>
         private string RunCountDisplay =>
-            Feed != null ? Feed.RunCount.ToString("N0") : "0";
+            Feed != null ? Feed.TotalRunCount.ToString("N0") : "0";
         private string FailedRunCountDisplay =>
             Feed != null ? Feed.FailedRunCount.ToString("N0") : "0";
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.SignalR.Client;
 using Pelrobex.IManWebUI.Blazor.Pages.Monitoring.MonitoringManagers;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
@@ -10,26 +11,27 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
         private IMonitoringManager MonitoringManager { get; set; } = default!;
 
         /// <summary>
-        /// Any status not listed falls back to grey, the same as Disconnected.
+        /// The state of the monitoring hub connection; any state not listed falls back to grey, the same as
+        /// Disconnected.
         /// </summary>
-        private string ConnectionDotClass => MonitoringManager.ConnectionStatus switch
+        private string ConnectionDotClass => MonitoringManager.ConnectionState switch
         {
-            MonitoringConnectionStatus.Connected => "conn-dot-green",
-            MonitoringConnectionStatus.Reconnecting => "conn-dot-orange",
-            MonitoringConnectionStatus.Disconnected => "conn-dot-grey",
-            MonitoringConnectionStatus.Error => "conn-dot-red",
+            HubConnectionState.Connected => "conn-dot-green",
+            HubConnectionState.Reconnecting => "conn-dot-orange",
+            HubConnectionState.Disconnected => "conn-dot-grey",
+            HubConnectionState.Connecting => "conn-dot-orange",
             _ => "conn-dot-grey",
         };
 
         /// <summary>
         /// Unlisted statuses show "Unknown". Reconnecting ends with an ellipsis character.
         /// </summary>
-        private string ConnectionLabel => MonitoringManager.ConnectionStatus switch
+        private string ConnectionLabel => MonitoringManager.ConnectionState switch
         {
-            MonitoringConnectionStatus.Connected => "Connected",
-            MonitoringConnectionStatus.Reconnecting => "Reconnecting\u2026",
-            MonitoringConnectionStatus.Disconnected => "Disconnected",
-            MonitoringConnectionStatus.Error => "Error",
+            HubConnectionState.Connected => "Connected",
+            HubConnectionState.Reconnecting => "Reconnecting\u2026",
+            HubConnectionState.Disconnected => "Disconnected",
+            HubConnectionState.Connecting => "Connecting\u2026",
             _ => "Unknown",
         };
     }

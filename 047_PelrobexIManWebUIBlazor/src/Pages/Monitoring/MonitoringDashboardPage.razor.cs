@@ -119,7 +119,7 @@ public partial class MonitoringDashboardPage : ComponentBase,
                 return;
             }
 
-            var auditEntries = await ReportDataManager.GetByInstanceIdAsync(integrationId, numericInstanceId);
+            var auditEntries = await ReportDataManager.GetByInstanceId(numericInstanceId, integrationId);
             // Materialise once so the count check and the HTML generator work on the same list.
             var list = auditEntries.ToList();
 

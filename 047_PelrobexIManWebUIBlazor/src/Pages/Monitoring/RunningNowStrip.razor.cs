@@ -16,6 +16,25 @@ public partial class RunningNowStrip : ComponentBase, IDisposable
     [Parameter] public EventCallback<IntegrationRunViewModel> OnRunSelected { get; set; }
     [Parameter] public EventCallback<IntegrationRunViewModel> OnInstanceSelected { get; set; }
 
+    protected override void OnInitialized()
+    {
+        MonitoringManager.RunningChanged += OnRunningChanged;
+    }
+
+    private void OnRunningChanged()
+    {
+        InvokeAsync(StateHasChanged);
+    }
+
+    private Task OpenReport(IntegrationRunViewModel run) => OnRunSelected.InvokeAsync(run);
+
+    private Task OpenInstance(IntegrationRunViewModel run) => OnInstanceSelected.InvokeAsync(run);
+
+    public void Dispose()
+    {
+        MonitoringManager.RunningChanged -= OnRunningChanged;
+    }
+
     /// <summary>
     /// Each sequence number must stay the same for the same piece of markup from one render to the
     /// next, since the diff matches nodes by sequence number rather than by position.

@@ -41,7 +41,7 @@ public partial class ManageSchedules : IAsyncDisposable
     // Set by LoadBlackoutBannerAsync.
     private string _blackoutBannerMessage;
 
-    private bool IsSchedulingGloballyPaused => SchedulingOptionsService.IsSchedulingGloballyPaused;
+    private bool IsSchedulingGloballyPaused => SchedulingOptionsService.IsSchedulingPaused;
 
     /// <summary>
     /// The banner stays hidden until an integration is chosen, even when a message exists.

@@ -29,12 +29,7 @@ public partial class ScheduleEditForm : ComponentBase
     /// Rebuilt on every access from the manager's current frequencies, so the list follows whatever
     /// the manager offers.
     /// </summary>
-    private IEnumerable<EnumOption<JobScheduleFrequency>> FrequencyOptions =>
-                        ScheduleEditManager.AvailableFrequencies
-                        .ToEnumOptions(
-                            id => id,
-                            v => v.ToLabel()
-                        );
+    private IEnumerable<EnumOption<JobScheduleFrequency>> FrequencyOptions => ScheduleEditManager.FrequencyOptions;
 
     private DateTime? StartTimeValue { get; set; }
     private DateTime? EndTimeValue { get; set; }

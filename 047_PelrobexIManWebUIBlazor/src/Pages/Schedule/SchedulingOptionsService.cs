@@ -22,6 +22,21 @@ public class SchedulingOptionsService : ISchedulingOptionsService
     /// </summary>
     public string? ActiveGrid => _activeGrid;
 
+    private Task? _loadTask;
+
+    public SchedulingOptionsService(SchedulingOptionsDataManager dataManager)
+    {
+        _dataManager = dataManager;
+    }
+
+    /// <summary>
+    /// The options are loaded once; every scheduler awaits the same load.
+    /// </summary>
+    public Task LoadSchedulingOptionsAsync()
+    {
+        return _loadTask ??= LoadOptionsAsync();
+    }
+
     /// <summary>
     /// Loads scheduling options from the server and caches the results.
     /// </summary>
@@ -30,7 +45,7 @@ public class SchedulingOptionsService : ISchedulingOptionsService
         // Exceptions are caught here, so callers never see a load failure.
         try
         {
-            SchedulingOptionsDto? options = await _dataManager.GetSchedulingOptionsAsync();
+            SchedulingOptionsDto? options = await _dataManager.ReadAsync(null);
 
             // A null response from the server reads as not paused with no active grid.
             _isSchedulingPaused = options?.PauseSchedules ?? false;

@@ -17,6 +17,11 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 	public class EntityCheckRequestProcessor : IEntityCheckRequestProcessor
 	{
 		private readonly IHttpClientFactory _httpClientFactory;
+
+		public EntityCheckRequestProcessor(IHttpClientFactory httpClientFactory)
+		{
+		    _httpClientFactory = httpClientFactory;
+		}
 		
 		/// <summary>
 		/// Returns normally only when the service reports Ok; otherwise the service's message is

@@ -22,7 +22,7 @@ public partial class HttpListenerEndpointEditForm : ComponentBase
     private const int DefaultSuccessStatus = 200;
     private const string DefaultErrorPath = "/errors";
     private const HttpMethod DefaultHttpMethod = HttpMethod.Get;
-    private const HttpThrottle DefaultHttpThrottle = HttpThrottle.Timeout;
+    private const HttpThrottle DefaultHttpThrottle = HttpThrottle.eNone;
     /// <summary>
     /// This is applied both on load and on save, so a blank second route never reaches validation
     /// or OnSave.

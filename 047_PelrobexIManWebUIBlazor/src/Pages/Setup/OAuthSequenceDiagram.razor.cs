@@ -35,7 +35,7 @@ public partial class OAuthSequenceDiagram : ComponentBase, IDisposable
     public OAuthFlowType FlowType { get; set; } = OAuthFlowType.ClientCredentials;
     [Inject]
     protected IThemeService ThemeService { get; set; } = default!;
-    private DiagramPalette Palette { get; }
+    private DiagramPalette Palette => ThemeService.Applied == AppliedTheme.Dark ? DARK_PALETTE : LIGHT_PALETTE;
     private const string REDIRECT_URI = "https://auth.example/OAuthCallback";
     private SfDiagramComponent _diagram = null!;
     private DiagramObjectCollection<Node> _nodes = null!;

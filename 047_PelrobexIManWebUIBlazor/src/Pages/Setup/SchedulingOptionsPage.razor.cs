@@ -114,7 +114,7 @@ public partial class SchedulingOptionsPage: ComponentBase
         IsLoading = true;
         try
         {
-            CurrentOptions = await SchedulingOptionsDataManager.GetSchedulingOptionsAsync();
+            CurrentOptions = await SchedulingOptionsDataManager.ReadAsync(null);
             // On a load failure the fields keep their defaults and CurrentOptions may stay null,
             // which the save paths handle with fallbacks.
             ApplyLoadedOptions(CurrentOptions);

@@ -177,7 +177,7 @@ public partial class WebUserEditForm : ComponentBase, IDisposable
 
         // OAuth2-secured partners have their credentials provisioned on the server during AddOrUpdate.
         // Surface them here so the admin can capture them once.
-        if (!IsEdit && WebUser.HttpAuthenticationType == HttpAuthenticationType.Oauth2Secured)
+        if (!IsEdit && WebUser.HttpAuthenticationType == HttpAuthenticationType.eOAuth20)
         {
             if (savedWebUser.OAuth2Credentials is { } creds)
             {
@@ -239,14 +239,14 @@ public partial class WebUserEditForm : ComponentBase, IDisposable
         _editContext.OnFieldChanged += HandleFieldChanged;
         
         // Set default values
-        if (WebUser.HttpThrottleType == HttpThrottle.DontCare)
+        if (WebUser.HttpThrottleType == HttpThrottle.eNone)
         {
-            WebUser.HttpThrottleType = HttpThrottle.Throttled;
+            WebUser.HttpThrottleType = HttpThrottle.eLeakyBucket;
         }
             
-        if (WebUser.HttpAuthenticationType == HttpAuthenticationType.None)
+        if (WebUser.HttpAuthenticationType == HttpAuthenticationType.eNone)
         {
-            WebUser.HttpAuthenticationType = HttpAuthenticationType.UserNamePassword;
+            WebUser.HttpAuthenticationType = HttpAuthenticationType.eBasicAuthentication;
         }
 
         if (!IsEdit)

@@ -16,6 +16,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.AggregateUseCase
         private const string SET_DELETE_DETAILS_URL = "integration/aggregatetransform/setdeletedetails";
         private readonly IHttpClientFactory _httpClientFactory;
 
+        public AggregateEffects(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+        }
+
+        /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+        private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
         // -----------------------------------------------------------------------
         // Save helper — shared by Create, Update, Delete, and SetDeleteDetails
         // -----------------------------------------------------------------------

@@ -12,6 +12,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.ChatFeatureUseCase
         private readonly IHttpClientFactory _httpClientFactory;
         private readonly IState<ChatFeatureState> _chatFeatureState;
 
+        public ChatFeatureEffects(IHttpClientFactory httpClientFactory, IState<ChatFeatureState> chatFeatureState)
+        {
+            _httpClientFactory = httpClientFactory;
+            _chatFeatureState = chatFeatureState;
+        }
+
         [EffectMethod]
         public async Task HandleLoadChatFeatureAction(LoadChatFeatureAction action, IDispatcher dispatcher)
         {

@@ -17,6 +17,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.CustomReaderUseCase
 
         private readonly IHttpClientFactory _httpClientFactory;
 
+        public CustomReaderEffects(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+        }
+
+        /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+        private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
         /// <summary>
         /// Shared path for POST calls that return the full setup. A non-success status or any
         /// thrown exception dispatches a failure and returns null, so callers only act on a

@@ -11,6 +11,13 @@ public class EditLookupKeyDefinitionEffects
     private readonly IState<EditState> _editState;
     private readonly IState<EditLookupKeyDefinitionState> _lookupKeyDefinitionState;
 
+    public EditLookupKeyDefinitionEffects(IDataManager dataManager, IState<EditState> editState, IState<EditLookupKeyDefinitionState> lookupKeyDefinitionState)
+    {
+        _dataManager = dataManager;
+        _editState = editState;
+        _lookupKeyDefinitionState = lookupKeyDefinitionState;
+    }
+
     /// <summary>
     /// Links an ordered list into a chain, each entry's Parent pointing to a clone of the entry
     /// before it, and returns a clone of the last entry as the deepest child. For [A, B, C], C's

@@ -12,6 +12,12 @@ public class EditLookupKeyEffects
 {
 	private readonly IDataManager _dataManager;
 	private readonly NavigationManager _navigationManager;
+
+	public EditLookupKeyEffects(IDataManager dataManager, NavigationManager navigationManager)
+	{
+	    _dataManager = dataManager;
+	    _navigationManager = navigationManager;
+	}
 	private IState<EditState> _editState;
 
 	protected IState<EditState> EditState { get; set; } = null!;

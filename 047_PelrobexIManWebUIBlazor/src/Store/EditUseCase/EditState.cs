@@ -25,6 +25,17 @@ public class EditState
 	private readonly IEnumerable<LookupKeyDto> _lookupKeys;
 	private readonly List<LookupKeyBatchUpdateEntryDto> _pendingUpdates;
 
+	public EditState(bool isLoading, int addNewLookupKeyId, LookupKeyDefinitionDto entryDefinition, IEnumerable<LookupKeyDefinitionDto> keyDefinitions, IEnumerable<LookupKeyDefinitionDto>[] lookupValueDefinitions, IEnumerable<LookupKeyDto> lookupKeys, List<LookupKeyBatchUpdateEntryDto> pendingUpdates)
+	{
+	    _isLoading = isLoading;
+	    _addNewLookupKeyId = addNewLookupKeyId;
+	    _entryDefinition = entryDefinition;
+	    _keyDefinitions = keyDefinitions;
+	    _lookupValueDefinitions = lookupValueDefinitions;
+	    _lookupKeys = lookupKeys;
+	    _pendingUpdates = pendingUpdates;
+	}
+
 	internal static IEnumerable<LookupKeyDefinitionDto>[] EmptyLookupValueArray { get; }
 
 	public bool IsLoading => _isLoading;

@@ -11,6 +11,11 @@ public class LoadEmailTaskAction
     /// </summary>
     private readonly string _transformHash;
 
+    public LoadEmailTaskAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
+
     public string TransformHash => _transformHash;
 }
 
@@ -21,6 +26,12 @@ public class LoadEmailTaskSuccessAction
     /// </summary>
     private readonly string _transformHash;
     private readonly EmailTask _emailTask;
+
+    public LoadEmailTaskSuccessAction(string transformHash, EmailTask emailTask)
+    {
+        _transformHash = transformHash;
+        _emailTask = emailTask;
+    }
 
     public string TransformHash => _transformHash;
     public EmailTask EmailTask => _emailTask;
@@ -33,6 +44,12 @@ public class LoadEmailTaskFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public LoadEmailTaskFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;
@@ -48,6 +65,12 @@ public class UpdateEmailTaskAction
     private readonly string _transformHash;
     private readonly EmailTask _emailTask;
 
+    public UpdateEmailTaskAction(string transformHash, EmailTask emailTask)
+    {
+        _transformHash = transformHash;
+        _emailTask = emailTask;
+    }
+
     public string TransformHash => _transformHash;
     public EmailTask EmailTask => _emailTask;
 }
@@ -60,6 +83,12 @@ public class EmailTaskUpdatedAction
     private readonly string _transformHash;
     private readonly EmailTask _emailTask;
 
+    public EmailTaskUpdatedAction(string transformHash, EmailTask emailTask)
+    {
+        _transformHash = transformHash;
+        _emailTask = emailTask;
+    }
+
     public string TransformHash => _transformHash;
     public EmailTask EmailTask => _emailTask;
 }
@@ -71,6 +100,12 @@ public class EmailTaskSaveFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public EmailTaskSaveFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;

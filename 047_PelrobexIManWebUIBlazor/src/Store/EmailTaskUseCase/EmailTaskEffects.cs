@@ -10,6 +10,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.EmailTaskUseCase
         private const string UPDATE_EMAIL_TASK_URL = "integration/emailtask/updateemailtask";
         private readonly IHttpClientFactory _httpClientFactory;
 
+        public EmailTaskEffects(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+        }
+
+        /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+        private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
         [EffectMethod]
         public async Task HandleAsync(LoadEmailTaskAction action, IDispatcher dispatcher)
         {

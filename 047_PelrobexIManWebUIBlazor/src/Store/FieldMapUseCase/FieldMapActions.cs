@@ -10,6 +10,11 @@ public class LoadFieldMapAction
     /// </summary>
     private readonly string _transformHash;
 
+    public LoadFieldMapAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
+
     public string TransformHash => _transformHash;
 }
 
@@ -20,6 +25,12 @@ public class LoadFieldMapSuccessAction
     /// </summary>
     private readonly string _transformHash;
     private readonly FieldMapDto _fieldMap;
+
+    public LoadFieldMapSuccessAction(string transformHash, FieldMapDto fieldMap)
+    {
+        _transformHash = transformHash;
+        _fieldMap = fieldMap;
+    }
 
     public string TransformHash => _transformHash;
     public FieldMapDto FieldMap => _fieldMap;
@@ -33,6 +44,12 @@ public class LoadFieldMapFailureAction
     private readonly string _transformHash;
     private readonly string _errorMessage;
 
+    public LoadFieldMapFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
+
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;
 }
@@ -44,6 +61,12 @@ public class UpdateFieldMapAction
     /// </summary>
     private readonly string _transformHash;
     private readonly List<FieldMapRecordDto> _records;
+
+    public UpdateFieldMapAction(string transformHash, List<FieldMapRecordDto> records)
+    {
+        _transformHash = transformHash;
+        _records = records;
+    }
 
     public string TransformHash => _transformHash;
     public List<FieldMapRecordDto> Records => _records;
@@ -59,6 +82,13 @@ public class FieldMapUpdatedAction
     private readonly FieldMapDto _fieldMap;
     private readonly IReadOnlyList<string> _childTransformHashes;
 
+    public FieldMapUpdatedAction(string transformHash, FieldMapDto fieldMap, IReadOnlyList<string> childTransformHashes)
+    {
+        _transformHash = transformHash;
+        _fieldMap = fieldMap;
+        _childTransformHashes = childTransformHashes;
+    }
+
     public string TransformHash => _transformHash;
     public FieldMapDto FieldMap => _fieldMap;
     public IReadOnlyList<string> ChildTransformHashes => _childTransformHashes;
@@ -71,6 +101,12 @@ public class FieldMapSaveFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public FieldMapSaveFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;

@@ -14,6 +14,15 @@ public partial class FieldMapEffects
     private readonly IHttpClientFactory _httpClientFactory;
     private readonly IState<JobDefinitionEditorState> _state;
 
+    public FieldMapEffects(IHttpClientFactory httpClientFactory, IState<JobDefinitionEditorState> state)
+    {
+        _httpClientFactory = httpClientFactory;
+        _state = state;
+    }
+
+    /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+    private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     [EffectMethod]
     public async Task LoadFieldMap(LoadFieldMapAction action, IDispatcher dispatcher)
     {

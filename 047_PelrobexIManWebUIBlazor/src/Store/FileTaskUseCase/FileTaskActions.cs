@@ -11,6 +11,11 @@ public class LoadFileTaskAction
     /// </summary>
     private readonly string _transformHash;
 
+    public LoadFileTaskAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
+
     public string TransformHash => _transformHash;
 }
 
@@ -21,6 +26,12 @@ public class LoadFileTaskSuccessAction
     /// </summary>
     private readonly string _transformHash;
     private readonly FileTask _fileTask;
+
+    public LoadFileTaskSuccessAction(string transformHash, FileTask fileTask)
+    {
+        _transformHash = transformHash;
+        _fileTask = fileTask;
+    }
 
     public string TransformHash => _transformHash;
     public FileTask FileTask => _fileTask;
@@ -33,6 +44,12 @@ public class LoadFileTaskFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public LoadFileTaskFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;
@@ -48,6 +65,12 @@ public class UpdateFileTaskAction
     private readonly string _transformHash;
     private readonly FileTask _fileTask;
 
+    public UpdateFileTaskAction(string transformHash, FileTask fileTask)
+    {
+        _transformHash = transformHash;
+        _fileTask = fileTask;
+    }
+
     public string TransformHash => _transformHash;
     public FileTask FileTask => _fileTask;
 }
@@ -60,6 +83,12 @@ public class FileTaskUpdatedAction
     private readonly string _transformHash;
     private readonly FileTask _fileTask;
 
+    public FileTaskUpdatedAction(string transformHash, FileTask fileTask)
+    {
+        _transformHash = transformHash;
+        _fileTask = fileTask;
+    }
+
     public string TransformHash => _transformHash;
     public FileTask FileTask => _fileTask;
 }
@@ -71,6 +100,12 @@ public class FileTaskSaveFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public FileTaskSaveFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;

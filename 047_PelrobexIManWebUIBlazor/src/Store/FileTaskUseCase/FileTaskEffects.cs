@@ -11,6 +11,14 @@ public partial class FileTaskEffects
 
     private readonly IHttpClientFactory _httpClientFactory;
 
+    public FileTaskEffects(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+    private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     [EffectMethod]
     public async Task LoadFileTask(LoadFileTaskAction action, IDispatcher dispatcher)
     {

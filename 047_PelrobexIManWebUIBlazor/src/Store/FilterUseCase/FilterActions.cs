@@ -9,6 +9,11 @@ public class LoadFilterAction
     /// </summary>
     private readonly string _transformHash;
 
+    public LoadFilterAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
+
     public string TransformHash => _transformHash;
 }
 
@@ -19,6 +24,12 @@ public class LoadFilterSuccessAction
     /// </summary>
     private readonly string _transformHash;
     private readonly FilterDefinitionDto _filter;
+
+    public LoadFilterSuccessAction(string transformHash, FilterDefinitionDto filter)
+    {
+        _transformHash = transformHash;
+        _filter = filter;
+    }
 
     public string TransformHash => _transformHash;
     public FilterDefinitionDto Filter => _filter;
@@ -32,6 +43,12 @@ public class LoadFilterFailureAction
     private readonly string _transformHash;
     private readonly string _errorMessage;
 
+    public LoadFilterFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
+
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;
 }
@@ -43,6 +60,12 @@ public class UpdateFilterAction
     /// </summary>
     private readonly string _transformHash;
     private readonly FilterDefinitionDto _filter;
+
+    public UpdateFilterAction(string transformHash, FilterDefinitionDto filter)
+    {
+        _transformHash = transformHash;
+        _filter = filter;
+    }
 
     public string TransformHash => _transformHash;
     public FilterDefinitionDto Filter => _filter;
@@ -56,6 +79,12 @@ public class FilterUpdatedAction
     private readonly string _transformHash;
     private readonly FilterDefinitionDto _filter;
 
+    public FilterUpdatedAction(string transformHash, FilterDefinitionDto filter)
+    {
+        _transformHash = transformHash;
+        _filter = filter;
+    }
+
     public string TransformHash => _transformHash;
     public FilterDefinitionDto Filter => _filter;
 }
@@ -67,6 +96,12 @@ public class FilterSaveFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public FilterSaveFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;

@@ -11,6 +11,14 @@ public partial class FilterEffects
 
     private readonly IHttpClientFactory _httpClientFactory;
 
+    public FilterEffects(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+    private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     [EffectMethod]
     public async Task LoadFilter(LoadFilterAction action, IDispatcher dispatcher)
     {

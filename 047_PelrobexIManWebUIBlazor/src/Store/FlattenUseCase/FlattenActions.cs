@@ -12,6 +12,11 @@ public class LoadFlattenSetupAction
     /// </summary>
     private readonly string _transformHash;
 
+    public LoadFlattenSetupAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
+
     public string TransformHash => _transformHash;
 }
 
@@ -22,6 +27,12 @@ public class LoadFlattenSetupSuccessAction
     /// </summary>
     private readonly string _transformHash;
     private readonly FlattenSetupDto _setup;
+
+    public LoadFlattenSetupSuccessAction(string transformHash, FlattenSetupDto setup)
+    {
+        _transformHash = transformHash;
+        _setup = setup;
+    }
 
     public string TransformHash => _transformHash;
     public FlattenSetupDto Setup => _setup;
@@ -34,6 +45,12 @@ public class LoadFlattenSetupFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public LoadFlattenSetupFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;
@@ -49,6 +66,12 @@ public class ChangeFlattenToAction
     private readonly string _transformHash;
     private readonly string _flattenToRecordId;
 
+    public ChangeFlattenToAction(string transformHash, string flattenToRecordId)
+    {
+        _transformHash = transformHash;
+        _flattenToRecordId = flattenToRecordId;
+    }
+
     public string TransformHash => _transformHash;
     public string FlattenToRecordId => _flattenToRecordId;
 }
@@ -59,6 +82,11 @@ public class ChangeFlattenToSuccessAction
     /// Confirms the change with only the hash, so any updated setup must be obtained separately.
     /// </summary>
     private readonly string _transformHash;
+
+    public ChangeFlattenToSuccessAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
 
     public string TransformHash => _transformHash;
 }
@@ -71,6 +99,12 @@ public class ChangeFlattenToFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public ChangeFlattenToFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;
@@ -86,6 +120,12 @@ public class ChangeFlattenJoinTypeAction
     private readonly string _transformHash;
     private readonly bool _joinType;
 
+    public ChangeFlattenJoinTypeAction(string transformHash, bool joinType)
+    {
+        _transformHash = transformHash;
+        _joinType = joinType;
+    }
+
     public string TransformHash => _transformHash;
     public bool JoinType => _joinType;
 }
@@ -97,6 +137,11 @@ public class ChangeFlattenJoinTypeSuccessAction
     /// </summary>
     private readonly string _transformHash;
 
+    public ChangeFlattenJoinTypeSuccessAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
+
     public string TransformHash => _transformHash;
 }
 
@@ -107,6 +152,12 @@ public class ChangeFlattenJoinTypeFailureAction
     /// </summary>
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public ChangeFlattenJoinTypeFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;

@@ -17,6 +17,14 @@ public partial class FlattenEffects
 
     private readonly IHttpClientFactory _httpClientFactory;
 
+    public FlattenEffects(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+    private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     [EffectMethod]
     public async Task LoadSetup(LoadFlattenSetupAction action, IDispatcher dispatcher)
     {

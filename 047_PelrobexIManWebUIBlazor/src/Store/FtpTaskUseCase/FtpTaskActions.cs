@@ -9,6 +9,11 @@ public class LoadFtpTaskAction
 {
     private readonly string _transformHash;
 
+    public LoadFtpTaskAction(string transformHash)
+    {
+        _transformHash = transformHash;
+    }
+
     public string TransformHash => _transformHash;
 }
 
@@ -20,6 +25,12 @@ public class LoadFtpTaskSuccessAction
 {
     private readonly string _transformHash;
     private readonly FtpTask _ftpTask;
+
+    public LoadFtpTaskSuccessAction(string transformHash, FtpTask ftpTask)
+    {
+        _transformHash = transformHash;
+        _ftpTask = ftpTask;
+    }
 
     public string TransformHash => _transformHash;
     public FtpTask FtpTask => _ftpTask;
@@ -33,6 +44,12 @@ public class LoadFtpTaskFailureAction
     private readonly string _transformHash;
     private readonly string _errorMessage;
 
+    public LoadFtpTaskFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
+
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;
 }
@@ -44,6 +61,12 @@ public class UpdateFtpTaskAction
 {
     private readonly string _transformHash;
     private readonly FtpTask _ftpTask;
+
+    public UpdateFtpTaskAction(string transformHash, FtpTask ftpTask)
+    {
+        _transformHash = transformHash;
+        _ftpTask = ftpTask;
+    }
 
     public string TransformHash => _transformHash;
     public FtpTask FtpTask => _ftpTask;
@@ -57,6 +80,12 @@ public class FtpTaskUpdatedAction
     private readonly string _transformHash;
     private readonly FtpTask _ftpTask;
 
+    public FtpTaskUpdatedAction(string transformHash, FtpTask ftpTask)
+    {
+        _transformHash = transformHash;
+        _ftpTask = ftpTask;
+    }
+
     public string TransformHash => _transformHash;
     public FtpTask FtpTask => _ftpTask;
 }
@@ -68,6 +97,12 @@ public class FtpTaskSaveFailureAction
 {
     private readonly string _transformHash;
     private readonly string _errorMessage;
+
+    public FtpTaskSaveFailureAction(string transformHash, string errorMessage)
+    {
+        _transformHash = transformHash;
+        _errorMessage = errorMessage;
+    }
 
     public string TransformHash => _transformHash;
     public string ErrorMessage => _errorMessage;

@@ -19,6 +19,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.FtpTaskUseCase
 
         private readonly IHttpClientFactory _httpClientFactory;
 
+        public FtpTaskEffects(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+        }
+
+        /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+        private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
         [EffectMethod]
         public async Task HandleLoadFtpTaskAction(LoadFtpTaskAction action, IDispatcher dispatcher)
         {

@@ -23,6 +23,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.HierarchyUseCase
 
         private readonly IHttpClientFactory _httpClientFactory;
 
+        public HierarchyEffects(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+        }
+
+        /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+        private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
         [EffectMethod]
         public async Task OnLoadHierarchySetup(LoadHierarchySetupAction action, IDispatcher dispatcher)
         {

@@ -9,6 +9,15 @@ public record ChangeTabAction
     /// No range check here; an out-of-range index reaches reducers unchanged.
     /// </summary>
     public int TabIndex { get; init; }
+
+    public ChangeTabAction()
+    {
+    }
+
+    public ChangeTabAction(int tabIndex)
+    {
+        TabIndex = tabIndex;
+    }
 }
 
 public record RefreshDesignPaletteAction() {}

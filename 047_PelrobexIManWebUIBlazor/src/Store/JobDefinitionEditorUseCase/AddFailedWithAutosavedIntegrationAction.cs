@@ -8,4 +8,14 @@ public record AddFailedWithAutosavedIntegrationAction
 {
 	public bool LoadedIntegrationHasAutosaved { get; init; }
 	public bool RequestedIntegrationHasAutosaved { get; init; }
+
+	public AddFailedWithAutosavedIntegrationAction()
+	{
+	}
+
+	public AddFailedWithAutosavedIntegrationAction(bool loadedIntegrationHasAutosaved, bool requestedIntegrationHasAutosaved)
+	{
+	    LoadedIntegrationHasAutosaved = loadedIntegrationHasAutosaved;
+	    RequestedIntegrationHasAutosaved = requestedIntegrationHasAutosaved;
+	}
 }

@@ -12,4 +12,15 @@ public record AddIntegrationAction
 	/// </summary>
 	public LoadedIntegrationSaveOption LoadedIntegrationSaveOption { get; init; }
 	public JobDefinitionOpenFileType JobDefinitionOpenFile { get; init; }
+
+	public AddIntegrationAction()
+	{
+	}
+
+	public AddIntegrationAction(string newIntegrationId, LoadedIntegrationSaveOption loadedIntegrationSaveOption, JobDefinitionOpenFileType jobDefinitionOpenFile)
+	{
+	    NewIntegrationId = newIntegrationId;
+	    LoadedIntegrationSaveOption = loadedIntegrationSaveOption;
+	    JobDefinitionOpenFile = jobDefinitionOpenFile;
+	}
 }

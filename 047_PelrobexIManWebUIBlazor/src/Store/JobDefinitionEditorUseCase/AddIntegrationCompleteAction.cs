@@ -9,4 +9,14 @@ public record AddIntegrationCompleteAction
 {
 	public JobDefinitionModel JobDefinitionModel { get; init; } = null!;
 	public List<string> Messages { get; init; } = null!;
+
+	public AddIntegrationCompleteAction()
+	{
+	}
+
+	public AddIntegrationCompleteAction(JobDefinitionModel jobDefinitionModel, List<string> messages)
+	{
+	    JobDefinitionModel = jobDefinitionModel;
+	    Messages = messages;
+	}
 }

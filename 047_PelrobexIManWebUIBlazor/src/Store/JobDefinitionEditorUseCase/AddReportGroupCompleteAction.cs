@@ -8,4 +8,13 @@ public record AddReportGroupCompleteAction
 	/// The group as created, to be added to the loaded definition.
 	/// </summary>
 	public ReportGroupModel AddedReportGroupModel { get; init; } = null!;
+
+	public AddReportGroupCompleteAction()
+	{
+	}
+
+	public AddReportGroupCompleteAction(ReportGroupModel addedReportGroupModel)
+	{
+	    AddedReportGroupModel = addedReportGroupModel;
+	}
 }

@@ -6,4 +6,13 @@ public record DeleteIntegrationAction
 	/// Text the user typed to confirm the deletion.
 	/// </summary>
 	public string DeleteConfirmation { get; init; } = null!;
+
+	public DeleteIntegrationAction()
+	{
+	}
+
+	public DeleteIntegrationAction(string deleteConfirmation)
+	{
+	    DeleteConfirmation = deleteConfirmation;
+	}
 }

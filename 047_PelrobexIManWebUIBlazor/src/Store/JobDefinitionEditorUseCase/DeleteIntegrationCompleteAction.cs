@@ -6,4 +6,13 @@ public record DeleteIntegrationCompleteAction
 	/// Identifies the deleted integration so lists can drop it.
 	/// </summary>
 	public string IntegrationId { get; init; } = null!;
+
+	public DeleteIntegrationCompleteAction()
+	{
+	}
+
+	public DeleteIntegrationCompleteAction(string integrationId)
+	{
+	    IntegrationId = integrationId;
+	}
 }

@@ -6,4 +6,13 @@ public record DeleteReportGroupAction
 	/// Identifies the report group to remove from the loaded definition.
 	/// </summary>
 	public string ReportGroupId { get; init; } = null!;
+
+	public DeleteReportGroupAction()
+	{
+	}
+
+	public DeleteReportGroupAction(string reportGroupId)
+	{
+	    ReportGroupId = reportGroupId;
+	}
 }

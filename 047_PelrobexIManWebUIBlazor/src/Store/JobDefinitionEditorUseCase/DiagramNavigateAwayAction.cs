@@ -7,4 +7,14 @@ public record DiagramNavigateAwayAction
 	/// When true, pending edits are saved before moving to NavigationTarget.
 	/// </summary>
 	public bool SaveChanges { get; init; }
+
+	public DiagramNavigateAwayAction()
+	{
+	}
+
+	public DiagramNavigateAwayAction(string navigationTarget, bool saveChanges)
+	{
+	    NavigationTarget = navigationTarget;
+	    SaveChanges = saveChanges;
+	}
 }

@@ -17,6 +17,15 @@ public partial class Effects
     private readonly IState<JobDefinitionEditorState> _designerState;
     private readonly NavigationManager _navigationManager;
 
+    public Effects(IHttpClientFactory httpClientFactory, IState<JobDefinitionEditorState> designerState, NavigationManager navigationManager)
+    {
+        _httpClientFactory = httpClientFactory;
+        _designerState = designerState;
+        _navigationManager = navigationManager;
+    }
+
+    private HttpClient GetHttpClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     [EffectMethod]
     public async Task HandleAction(AddIntegrationAction action, IDispatcher dispatcher)
     {

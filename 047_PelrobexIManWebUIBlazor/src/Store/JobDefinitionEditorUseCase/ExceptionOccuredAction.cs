@@ -6,4 +6,13 @@ namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
 public record ExceptionOccuredAction
 {
 	public string ErrorMessage { get; init; } = null!;
+
+	public ExceptionOccuredAction()
+	{
+	}
+
+	public ExceptionOccuredAction(string errorMessage)
+	{
+	    ErrorMessage = errorMessage;
+	}
 }

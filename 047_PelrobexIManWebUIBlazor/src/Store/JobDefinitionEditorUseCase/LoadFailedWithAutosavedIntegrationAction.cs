@@ -8,4 +8,14 @@ public record LoadFailedWithAutosavedIntegrationAction
 {
 	public bool LoadedIntegrationHasAutosaved { get; init; }
 	public bool RequestedIntegrationHasAutosaved { get; init; }
+
+	public LoadFailedWithAutosavedIntegrationAction()
+	{
+	}
+
+	public LoadFailedWithAutosavedIntegrationAction(bool loadedIntegrationHasAutosaved, bool requestedIntegrationHasAutosaved)
+	{
+	    LoadedIntegrationHasAutosaved = loadedIntegrationHasAutosaved;
+	    RequestedIntegrationHasAutosaved = requestedIntegrationHasAutosaved;
+	}
 }

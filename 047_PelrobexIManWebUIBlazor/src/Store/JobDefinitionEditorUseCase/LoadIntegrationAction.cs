@@ -11,4 +11,15 @@ public record LoadIntegrationAction
 	/// </summary>
 	public LoadedIntegrationSaveOption LoadedIntegrationSaveOption { get; init; }
 	public JobDefinitionOpenFileType JobDefinitionOpenFile { get; init; }
+
+	public LoadIntegrationAction()
+	{
+	}
+
+	public LoadIntegrationAction(string integrationId, LoadedIntegrationSaveOption loadedIntegrationSaveOption, JobDefinitionOpenFileType jobDefinitionOpenFile)
+	{
+	    IntegrationId = integrationId;
+	    LoadedIntegrationSaveOption = loadedIntegrationSaveOption;
+	    JobDefinitionOpenFile = jobDefinitionOpenFile;
+	}
 }

@@ -9,4 +9,14 @@ public record LoadIntegrationCompleteAction
 {
 	public JobDefinitionModel JobDefinitionModel { get; init; } = null!;
 	public List<string> Messages { get; init; } = null!;
+
+	public LoadIntegrationCompleteAction()
+	{
+	}
+
+	public LoadIntegrationCompleteAction(JobDefinitionModel jobDefinitionModel, List<string> messages)
+	{
+	    JobDefinitionModel = jobDefinitionModel;
+	    Messages = messages;
+	}
 }

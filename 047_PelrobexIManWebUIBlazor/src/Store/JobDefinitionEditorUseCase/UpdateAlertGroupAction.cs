@@ -6,4 +6,13 @@ public record UpdateAlertGroupAction
 	/// Sets which alert group the loaded job notifies.
 	/// </summary>
 	public string AlertGroupId { get; init; } = null!;
+
+	public UpdateAlertGroupAction()
+	{
+	}
+
+	public UpdateAlertGroupAction(string alertGroupId)
+	{
+	    AlertGroupId = alertGroupId;
+	}
 }

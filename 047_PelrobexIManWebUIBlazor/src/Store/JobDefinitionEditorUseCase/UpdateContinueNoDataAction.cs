@@ -6,4 +6,13 @@ public record UpdateContinueNoDataAction
 	/// Whether the job carries on when its source returns no data.
 	/// </summary>
 	public bool ContinueNoData { get; init; }
+
+	public UpdateContinueNoDataAction()
+	{
+	}
+
+	public UpdateContinueNoDataAction(bool continueNoData)
+	{
+	    ContinueNoData = continueNoData;
+	}
 }

@@ -7,4 +7,14 @@ public record UpdateEmailSubjectAction
 	/// </summary>
 	public string ReportGroupId { get; init; } = null!;
 	public string EmailSubject { get; init; } = null!;
+
+	public UpdateEmailSubjectAction()
+	{
+	}
+
+	public UpdateEmailSubjectAction(string reportGroupId, string emailSubject)
+	{
+	    ReportGroupId = reportGroupId;
+	    EmailSubject = emailSubject;
+	}
 }

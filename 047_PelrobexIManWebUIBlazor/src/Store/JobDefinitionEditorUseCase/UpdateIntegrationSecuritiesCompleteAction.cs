@@ -8,4 +8,13 @@ public record UpdateIntegrationSecuritiesCompleteAction
 	/// The stored access entries after the update, replacing those held in state.
 	/// </summary>
 	public List<IntegrationSecurityDto> IntegrationSecurities { get; init; } = null!;
+
+	public UpdateIntegrationSecuritiesCompleteAction()
+	{
+	}
+
+	public UpdateIntegrationSecuritiesCompleteAction(List<IntegrationSecurityDto> integrationSecurities)
+	{
+	    IntegrationSecurities = integrationSecurities;
+	}
 }

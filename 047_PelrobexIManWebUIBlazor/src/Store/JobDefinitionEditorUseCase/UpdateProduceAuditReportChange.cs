@@ -8,4 +8,13 @@ public record UpdateProduceAuditReportChange
 	/// Sets when the job sends its audit report.
 	/// </summary>
 	public eJobSendAuditReport ProduceAuditReport { get; init; }
+
+	public UpdateProduceAuditReportChange()
+	{
+	}
+
+	public UpdateProduceAuditReportChange(eJobSendAuditReport produceAuditReport)
+	{
+	    ProduceAuditReport = produceAuditReport;
+	}
 }

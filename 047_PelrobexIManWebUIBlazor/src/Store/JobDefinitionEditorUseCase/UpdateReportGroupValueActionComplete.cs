@@ -6,4 +6,13 @@ public record UpdateReportGroupValueActionComplete
 	/// Names the report group whose email settings were just updated.
 	/// </summary>
 	public string ReportGroupId { get; init; } = null!;
+
+	public UpdateReportGroupValueActionComplete()
+	{
+	}
+
+	public UpdateReportGroupValueActionComplete(string reportGroupId)
+	{
+	    ReportGroupId = reportGroupId;
+	}
 }

@@ -8,4 +8,13 @@ public record UpdateTransformErrorActionChange
 	/// Sets what the job does when a transform reports an error.
 	/// </summary>
 	public eTransformErrorAction TransformErrorAction { get; init; }
+
+	public UpdateTransformErrorActionChange()
+	{
+	}
+
+	public UpdateTransformErrorActionChange(eTransformErrorAction transformErrorAction)
+	{
+	    TransformErrorAction = transformErrorAction;
+	}
 }

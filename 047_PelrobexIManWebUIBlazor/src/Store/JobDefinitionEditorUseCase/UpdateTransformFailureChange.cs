@@ -8,4 +8,13 @@ public record UpdateTransformFailureChange
 	/// Sets how the job handles a transform failure.
 	/// </summary>
 	public eTransformFailure TransformFailure { get; init; }
+
+	public UpdateTransformFailureChange()
+	{
+	}
+
+	public UpdateTransformFailureChange(eTransformFailure transformFailure)
+	{
+	    TransformFailure = transformFailure;
+	}
 }

@@ -6,4 +6,13 @@ public record UpdateWriteDebugDataChange
 	/// Whether the job writes debug data while running.
 	/// </summary>
 	public bool WriteDebugData { get; init; }
+
+	public UpdateWriteDebugDataChange()
+	{
+	}
+
+	public UpdateWriteDebugDataChange(bool writeDebugData)
+	{
+	    WriteDebugData = writeDebugData;
+	}
 }

@@ -17,6 +17,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.LicenseInfoUseCase
         private readonly IHttpClientFactory _httpClientFactory;
         private readonly IState<LicenseInfoState> _licenseInfoState;
 
+        public LicenseInfoEffects(IHttpClientFactory httpClientFactory, IState<LicenseInfoState> licenseInfoState)
+        {
+            _httpClientFactory = httpClientFactory;
+            _licenseInfoState = licenseInfoState;
+        }
+
         [EffectMethod]
         public async Task HandleLoadLicenseInfoAction(LoadLicenseInfoAction action, IDispatcher dispatcher)
         {

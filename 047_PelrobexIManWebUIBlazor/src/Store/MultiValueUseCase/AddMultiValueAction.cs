@@ -13,4 +13,13 @@ public record AddMultiValueAction
 public record AddMultiValueResult
 {
 	public LookupMultiKeyDto LookupMultiKey { get; init; } = null!;
+
+	public AddMultiValueResult()
+	{
+	}
+
+	public AddMultiValueResult(LookupMultiKeyDto lookupMultiKey)
+	{
+	    LookupMultiKey = lookupMultiKey;
+	}
 }

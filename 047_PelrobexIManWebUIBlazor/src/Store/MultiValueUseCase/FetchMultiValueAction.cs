@@ -16,4 +16,13 @@ public record FetchMultiValueAction
 public record FetchMultiValueResult
 {
 	public LookupMultiKeyDto LookupMultiKey { get; init; } = null!;
+
+	public FetchMultiValueResult()
+	{
+	}
+
+	public FetchMultiValueResult(LookupMultiKeyDto lookupMultiKey)
+	{
+	    LookupMultiKey = lookupMultiKey;
+	}
 }

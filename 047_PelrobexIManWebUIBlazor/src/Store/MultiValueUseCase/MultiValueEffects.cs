@@ -15,6 +15,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.MultiValueUseCase
         private readonly IDataManager _dataManager;
         private readonly IState<MultiValueState> _state;
 
+        public MultiValueEffects(IDataManager dataManager, IState<MultiValueState> state)
+        {
+            _dataManager = dataManager;
+            _state = state;
+        }
+
         [EffectMethod]
         public async Task HandleFetchMultiKeysAction(FetchMultiValuesAction action, IDispatcher dispatcher)
         {

@@ -13,4 +13,13 @@ public record UpdateMultiValueAction
 public record UpdateMultiValueResult
 {
 	public LookupMultiKeyDto LookupMultiKey { get; init; } = null!;
+
+	public UpdateMultiValueResult()
+	{
+	}
+
+	public UpdateMultiValueResult(LookupMultiKeyDto lookupMultiKey)
+	{
+	    LookupMultiKey = lookupMultiKey;
+	}
 }

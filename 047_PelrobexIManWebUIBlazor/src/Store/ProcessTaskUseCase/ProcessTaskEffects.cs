@@ -21,6 +21,14 @@ public partial class ProcessTaskEffects
    /// </summary>
    private readonly System.Net.Http.IHttpClientFactory _httpClientFactory;
 
+   public ProcessTaskEffects(System.Net.Http.IHttpClientFactory httpClientFactory)
+   {
+       _httpClientFactory = httpClientFactory;
+   }
+
+   /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+   private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
    /// <summary>
    /// HandleAsync.
    /// </summary>

@@ -20,6 +20,11 @@ public partial class ReaderReloadEffects
    /// </summary>
    private readonly System.Net.Http.IHttpClientFactory _httpClientFactory;
 
+   public ReaderReloadEffects(System.Net.Http.IHttpClientFactory httpClientFactory)
+   {
+       _httpClientFactory = httpClientFactory;
+   }
+
    /// <summary>
    /// HandleAsync.
    /// </summary>

@@ -23,6 +23,14 @@ public partial class ReaderSchemaEffects
    /// </summary>
    private readonly System.Net.Http.IHttpClientFactory _httpClientFactory;
 
+   public ReaderSchemaEffects(System.Net.Http.IHttpClientFactory httpClientFactory)
+   {
+       _httpClientFactory = httpClientFactory;
+   }
+
+   /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+   private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
    /// <summary>
    /// HandleAsync - executes the server-side detection and produces the reconciliation prompt data.
    /// </summary>

@@ -24,6 +24,14 @@ public partial class ReaderSetupEffects
 
     private readonly IHttpClientFactory _httpClientFactory;
 
+    public ReaderSetupEffects(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+    private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     /// <summary>
     /// Shared by every save effect. A non-success status or any exception dispatches
     /// ReaderSetupSaveFailureAction; a success dispatches ReaderSetupUpdatedAction with the

@@ -8,6 +8,11 @@ namespace Pelrobex.IManWebUI.Blazor.Store.ScriptTaskUseCase
 	{
 		private readonly String transformHash;
 
+		public LoadScriptTaskAction(String transformHash)
+		{
+		    this.transformHash = transformHash;
+		}
+
 		public String TransformHash => transformHash;
 	}
 }

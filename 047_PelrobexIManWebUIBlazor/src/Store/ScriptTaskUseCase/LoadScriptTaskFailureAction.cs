@@ -9,6 +9,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.ScriptTaskUseCase
 		private readonly String transformHash;
 		private readonly String errorMessage;
 
+		public LoadScriptTaskFailureAction(String transformHash, String errorMessage)
+		{
+		    this.transformHash = transformHash;
+		    this.errorMessage = errorMessage;
+		}
+
 		public String TransformHash => transformHash;
 		public String ErrorMessage => errorMessage;
 	}

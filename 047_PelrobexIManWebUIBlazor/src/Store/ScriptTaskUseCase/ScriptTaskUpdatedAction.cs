@@ -11,6 +11,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.ScriptTaskUseCase
 		private readonly String transformHash;
 		private readonly ScriptTask scriptTask;
 
+		public ScriptTaskUpdatedAction(String transformHash, ScriptTask scriptTask)
+		{
+		    this.transformHash = transformHash;
+		    this.scriptTask = scriptTask;
+		}
+
 		public String TransformHash => transformHash;
 		public ScriptTask ScriptTask => scriptTask;
 	}

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SetupEntityUseCase
 		private readonly SetupEntity entity;
 		private readonly String entityId;
 
+		public SetupEntityChangedAction(SetupEntity entity, String entityId)
+		{
+			this.entity = entity;
+			this.entityId = entityId;
+		}
+
 		public SetupEntity Entity => entity;
 		public String EntityId => entityId;
 	}

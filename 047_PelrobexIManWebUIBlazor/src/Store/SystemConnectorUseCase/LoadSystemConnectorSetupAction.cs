@@ -9,6 +9,11 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 	{
 		private readonly String transformHash;
 
+		public LoadSystemConnectorSetupAction(String transformHash)
+		{
+		    this.transformHash = transformHash;
+		}
+
 		public String TransformHash => transformHash;
 	}
 }

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 		private readonly String transformHash;
 		private readonly String importId;
 
+		public SetSystemConnectorImportAction(String transformHash, String importId)
+		{
+		    this.transformHash = transformHash;
+		    this.importId = importId;
+		}
+
 		public String TransformHash => transformHash;
 		public String ImportId => importId;
 	}

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 		private readonly String transformHash;
 		private readonly String systemId;
 
+		public SetSystemConnectorSystemAction(String transformHash, String systemId)
+		{
+		    this.transformHash = transformHash;
+		    this.systemId = systemId;
+		}
+
 		public String TransformHash => transformHash;
 		public String SystemId => systemId;
 	}

@@ -11,6 +11,13 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 		private readonly String recordHash;
 		private readonly String viewId;
 
+		public SetSystemConnectorViewAction(String transformHash, String recordHash, String viewId)
+		{
+		    this.transformHash = transformHash;
+		    this.recordHash = recordHash;
+		    this.viewId = viewId;
+		}
+
 		public String TransformHash => transformHash;
 		public String RecordHash => recordHash;
 		public String ViewId => viewId;

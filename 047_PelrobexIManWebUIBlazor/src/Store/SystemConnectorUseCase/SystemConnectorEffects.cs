@@ -21,6 +21,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 
 		private readonly IHttpClientFactory _httpClientFactory;
 
+		public SystemConnectorEffects(IHttpClientFactory httpClientFactory)
+		{
+		    _httpClientFactory = httpClientFactory;
+		}
+
+		/// <summary>The design service is called through the proxy with the signed-in session.</summary>
+		private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
 		/// <summary>
 		/// Any failure, including a non-success status, ends in a failure action rather than an
 		/// exception.

@@ -11,6 +11,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 		private readonly String transformHash;
 		private readonly SystemConnectorSetupDto setup;
 
+		public SystemConnectorSetupSavedAction(String transformHash, SystemConnectorSetupDto setup)
+		{
+		    this.transformHash = transformHash;
+		    this.setup = setup;
+		}
+
 		public String TransformHash => transformHash;
 		public SystemConnectorSetupDto Setup => setup;
 	}

@@ -12,6 +12,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 		private readonly String transformHash;
 		private readonly List<SystemConnectorOptionDto> systems;
 
+		public SystemConnectorSystemsRefreshedAction(String transformHash, List<SystemConnectorOptionDto> systems)
+		{
+		    this.transformHash = transformHash;
+		    this.systems = systems;
+		}
+
 		public String TransformHash => transformHash;
 		public List<SystemConnectorOptionDto> Systems => systems;
 	}

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase
 		private readonly String transformHash;
 		private readonly Int32 updateOperation;
 
+		public UpdateSystemConnectorOperationAction(String transformHash, Int32 updateOperation)
+		{
+		    this.transformHash = transformHash;
+		    this.updateOperation = updateOperation;
+		}
+
 		public String TransformHash => transformHash;
 		public Int32 UpdateOperation => updateOperation;
 	}

@@ -9,6 +9,11 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformFieldsUseCase
     {
         private readonly string _transformHash;
 
+        public LoadTransformFieldsAction(string transformHash)
+        {
+            _transformHash = transformHash;
+        }
+
         public string TransformHash => _transformHash;
     }
 }

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformFieldsUseCase
 		private readonly String transformHash;
 		private readonly String errorMessage;
 
+		public LoadTransformFieldsFailureAction(String transformHash, String errorMessage)
+		{
+		    this.transformHash = transformHash;
+		    this.errorMessage = errorMessage;
+		}
+
 		public String TransformHash => transformHash;
 		public String ErrorMessage => errorMessage;
 	}

@@ -11,6 +11,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformFieldsUseCase
 		private readonly String transformHash;
 		private readonly TransformFieldsDto transformFields;
 
+		public LoadTransformFieldsSuccessAction(String transformHash, TransformFieldsDto transformFields)
+		{
+		    this.transformHash = transformHash;
+		    this.transformFields = transformFields;
+		}
+
 		public String TransformHash => transformHash;
 		public TransformFieldsDto TransformFields => transformFields;
 	}

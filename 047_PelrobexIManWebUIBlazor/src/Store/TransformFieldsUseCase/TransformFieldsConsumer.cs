@@ -12,4 +12,12 @@ public sealed class TransformFieldsConsumer
     private readonly Func<string> _transformHash;
     private readonly Func<TransformFieldsEntry> _slice;
     private readonly Action<TransformFieldsDto> _onFields;
+
+    public TransformFieldsConsumer(IDispatcher dispatcher, Func<string> transformHash, Func<TransformFieldsEntry> slice, Action<TransformFieldsDto> onFields)
+    {
+        _dispatcher = dispatcher;
+        _transformHash = transformHash;
+        _slice = slice;
+        _onFields = onFields;
+    }
 }

@@ -19,6 +19,14 @@ public partial class TransformFieldsEffects
    /// </summary>
    private readonly System.Net.Http.IHttpClientFactory _httpClientFactory;
 
+   public TransformFieldsEffects(System.Net.Http.IHttpClientFactory httpClientFactory)
+   {
+       _httpClientFactory = httpClientFactory;
+   }
+
+   /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+   private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
    /// <summary>
    /// HandleAsync.
    /// </summary>

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
         private readonly string _transformHash;
         private readonly string _jobId;
 
+        public CancelPreviewAction(string transformHash, string jobId)
+        {
+            _transformHash = transformHash;
+            _jobId = jobId;
+        }
+
         public string TransformHash => _transformHash;
         public string JobId => _jobId;
     }
@@ -22,6 +28,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
         private readonly string _transformHash;
         private readonly bool _runWasLive;
 
+        public CancelPreviewResultAction(string transformHash, bool runWasLive)
+        {
+            _transformHash = transformHash;
+            _runWasLive = runWasLive;
+        }
+
         public string TransformHash => _transformHash;
         public bool RunWasLive => _runWasLive;
     }
@@ -33,6 +45,11 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
     {
         private readonly string _transformHash;
 
+        public CancelPreviewFailureAction(string transformHash)
+        {
+            _transformHash = transformHash;
+        }
+
         public string TransformHash => _transformHash;
     }
 
@@ -42,6 +59,11 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
     public class PreviewCloseBlockedAction
     {
         private readonly string _transformHash;
+
+        public PreviewCloseBlockedAction(string transformHash)
+        {
+            _transformHash = transformHash;
+        }
 
         public string TransformHash => _transformHash;
     }

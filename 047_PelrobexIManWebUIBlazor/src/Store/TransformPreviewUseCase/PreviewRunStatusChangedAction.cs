@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
         private readonly string _transformHash;
         private readonly PreviewRunStatus _status;
 
+        public PreviewRunStatusChangedAction(string transformHash, PreviewRunStatus status)
+        {
+            _transformHash = transformHash;
+            _status = status;
+        }
+
         public string TransformHash => _transformHash;
         public PreviewRunStatus Status => _status;
     }

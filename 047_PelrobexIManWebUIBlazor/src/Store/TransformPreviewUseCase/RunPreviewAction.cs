@@ -9,6 +9,11 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
     {
         private readonly string _transformHash;
 
+        public RunPreviewAction(string transformHash)
+        {
+            _transformHash = transformHash;
+        }
+
         public string TransformHash => _transformHash;
     }
 }

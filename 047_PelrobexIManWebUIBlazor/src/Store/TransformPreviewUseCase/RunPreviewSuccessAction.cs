@@ -11,6 +11,13 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
         private readonly string _jobId;
         private readonly string _transformDefinitionJson;
 
+        public RunPreviewSuccessAction(string transformHash, string jobId, string transformDefinitionJson)
+        {
+            _transformHash = transformHash;
+            _jobId = jobId;
+            _transformDefinitionJson = transformDefinitionJson;
+        }
+
         public string TransformHash => _transformHash;
         public string JobId => _jobId;
         public string TransformDefinitionJson => _transformDefinitionJson;

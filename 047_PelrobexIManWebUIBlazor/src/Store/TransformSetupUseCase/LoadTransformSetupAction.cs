@@ -9,6 +9,11 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
     {
         private readonly string _transformHash;
 
+        public LoadTransformSetupAction(string transformHash)
+        {
+            _transformHash = transformHash;
+        }
+
         public string TransformHash => _transformHash;
     }
 }

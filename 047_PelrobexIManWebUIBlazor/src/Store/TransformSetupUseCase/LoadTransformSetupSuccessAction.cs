@@ -22,6 +22,18 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
         /// </summary>
         private readonly IReadOnlyList<string> _auditCounters;
 
+        public LoadTransformSetupSuccessAction(string transformHash, AuditDefinitionDto audit, IReadOnlyList<ReportGroupModel> reportGroups, int priority, int siblingCount, string transformId, string comment, IReadOnlyList<string> auditCounters)
+        {
+            _transformHash = transformHash;
+            _audit = audit;
+            _reportGroups = reportGroups;
+            _priority = priority;
+            _siblingCount = siblingCount;
+            _transformId = transformId;
+            _comment = comment;
+            _auditCounters = auditCounters;
+        }
+
         public string TransformHash => _transformHash;
         public AuditDefinitionDto Audit => _audit;
         public IReadOnlyList<ReportGroupModel> ReportGroups => _reportGroups;

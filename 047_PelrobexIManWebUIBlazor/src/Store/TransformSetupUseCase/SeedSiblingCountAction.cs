@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
         private readonly string _transformHash;
         private readonly int _siblingCount;
 
+        public SeedSiblingCountAction(string transformHash, int siblingCount)
+        {
+            _transformHash = transformHash;
+            _siblingCount = siblingCount;
+        }
+
         public string TransformHash => _transformHash;
         public int SiblingCount => _siblingCount;
     }

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
         private readonly string _transformHash;
         private readonly string? _transformId;
 
+        public TransformIdUpdatedAction(string transformHash, string? transformId)
+        {
+            _transformHash = transformHash;
+            _transformId = transformId;
+        }
+
         public string TransformHash => _transformHash;
         public string? TransformId => _transformId;
     }

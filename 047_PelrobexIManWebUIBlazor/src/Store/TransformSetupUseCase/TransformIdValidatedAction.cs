@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
         private readonly string _transformHash;
         private readonly bool _isUnique;
 
+        public TransformIdValidatedAction(string transformHash, bool isUnique)
+        {
+            _transformHash = transformHash;
+            _isUnique = isUnique;
+        }
+
         public string TransformHash => _transformHash;
         public bool IsUnique => _isUnique;
     }

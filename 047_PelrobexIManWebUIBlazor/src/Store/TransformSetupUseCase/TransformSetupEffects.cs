@@ -17,6 +17,15 @@ public partial class TransformSetupEffects
     private readonly IHttpClientFactory _httpClientFactory;
     private readonly ITransformSignaler? _signaler;
 
+    public TransformSetupEffects(IHttpClientFactory httpClientFactory, ITransformSignaler? signaler)
+    {
+        _httpClientFactory = httpClientFactory;
+        _signaler = signaler;
+    }
+
+    /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+    private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
     [EffectMethod]
     public async Task HandleLoadTransformSetup(LoadTransformSetupAction action, IDispatcher dispatcher)
     {

@@ -11,6 +11,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
         private readonly string _transformHash;
         private readonly AuditDefinitionDto? _audit;
 
+        public UpdateAuditAction(string transformHash, AuditDefinitionDto? audit)
+        {
+            _transformHash = transformHash;
+            _audit = audit;
+        }
+
         public string TransformHash => _transformHash;
         public AuditDefinitionDto? Audit => _audit;
     }

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
         private readonly string _transformHash;
         private readonly string? _comment;
 
+        public UpdateCommentAction(string transformHash, string? comment)
+        {
+            _transformHash = transformHash;
+            _comment = comment;
+        }
+
         public string TransformHash => _transformHash;
         public string? Comment => _comment;
     }

@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformSetupUseCase
         private readonly string _transformHash;
         private readonly int _priority;
 
+        public UpdatePriorityAction(string transformHash, int priority)
+        {
+            _transformHash = transformHash;
+            _priority = priority;
+        }
+
         public string TransformHash => _transformHash;
         public int Priority => _priority;
     }

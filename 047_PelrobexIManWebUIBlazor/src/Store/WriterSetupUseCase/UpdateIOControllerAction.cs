@@ -13,6 +13,13 @@ namespace Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase
         private readonly int _controllerType;
         private readonly Dictionary<string, string> _properties;
 
+        public UpdateIOControllerAction(string transformHash, int controllerType, Dictionary<string, string> properties)
+        {
+            _transformHash = transformHash;
+            _controllerType = controllerType;
+            _properties = properties;
+        }
+
         public string TransformHash => _transformHash;
         public int ControllerType => _controllerType;
         public Dictionary<string, string> Properties => _properties;

@@ -16,6 +16,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase
         private readonly Dictionary<string, string> _attributes;
         private readonly Dictionary<string, string> _options;
 
+        public UpdateWriterRecordAction(string transformHash, string recordHash, Dictionary<string, string> attributes, Dictionary<string, string> options)
+        {
+            _transformHash = transformHash;
+            _recordHash = recordHash;
+            _attributes = attributes;
+            _options = options;
+        }
+
         public string TransformHash => _transformHash;
         public string RecordHash => _recordHash;
         public Dictionary<string, string> Attributes => _attributes;

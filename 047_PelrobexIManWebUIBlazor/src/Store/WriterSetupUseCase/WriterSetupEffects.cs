@@ -16,6 +16,14 @@ namespace Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase
         private const string UPDATE_RECORD_URL = "integration/writersetup/updaterecord";
         private readonly IHttpClientFactory _httpClientFactory;
 
+        public WriterSetupEffects(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+        }
+
+        /// <summary>The design service is called through the proxy with the signed-in session.</summary>
+        private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
+
         /// <summary>
         /// Posts a request and turns every outcome into exactly one action, so callers never see an
         /// exception.

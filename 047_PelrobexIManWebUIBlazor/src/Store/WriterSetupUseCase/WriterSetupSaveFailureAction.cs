@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase
         private readonly string _transformHash;
         private readonly string _errorMessage;
 
+        public WriterSetupSaveFailureAction(string transformHash, string errorMessage)
+        {
+            _transformHash = transformHash;
+            _errorMessage = errorMessage;
+        }
+
         public string TransformHash => _transformHash;
         public string ErrorMessage => _errorMessage;
     }

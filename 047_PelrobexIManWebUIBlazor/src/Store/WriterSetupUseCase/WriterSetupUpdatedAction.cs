@@ -11,6 +11,12 @@ namespace Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase
         private readonly string _transformHash;
         private readonly WriterSetupDto _setup;
 
+        public WriterSetupUpdatedAction(string transformHash, WriterSetupDto setup)
+        {
+            _transformHash = transformHash;
+            _setup = setup;
+        }
+
         public string TransformHash => _transformHash;
         public WriterSetupDto Setup => _setup;
     }

@@ -12,6 +12,12 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 
 public partial class Aggregate : TransformEditorBase
 {
+    /// <summary>Loads this transform's setup.</summary>
+    protected override void DispatchLoadActions()
+    {
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.AggregateUseCase.LoadAggregateAction(TransformHash));
+    }
+
     private const string DEFAULT_CALC_RECORD_DESCRIPTION = "New Calc Record";
     private const string DEFAULT_CALC_RECORD_CONDITION = "True";
     /// <summary>

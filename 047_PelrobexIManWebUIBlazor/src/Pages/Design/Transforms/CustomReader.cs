@@ -22,6 +22,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
 {
     public partial class CustomReader : ReaderEditorBase
     {
+        /// <summary>Loads this transform's setup beside the field map.</summary>
+        protected override void DispatchLoadActions()
+        {
+            base.DispatchLoadActions();
+            Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.CustomReaderUseCase.LoadCustomReaderSetupAction(TransformHash));
+        }
+
         /// <summary>
         /// Intended ceiling on entity tree nodes shown before the full tree is requested.
         /// </summary>
@@ -165,7 +172,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         /// Only the disposing path talks to JS; the base disposal always runs after, whether or not
         /// the removal succeeded.
         /// </summary>
-        protected override async ValueTask DisposeAsync(bool disposing)
+        protected override async ValueTask DisposeAsyncCore(bool disposing)
         {
             if(disposing)
             {
@@ -184,7 +191,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
                 }
             }
 
-            await base.DisposeAsync(disposing);
+            await base.DisposeAsyncCore(disposing);
         }
 
         /// <summary>

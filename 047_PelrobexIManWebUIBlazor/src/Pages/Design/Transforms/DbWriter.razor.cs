@@ -220,7 +220,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             }
         }
 
-        protected override async ValueTask DisposeAsync(bool disposing)
+        protected override async ValueTask DisposeAsyncCore(bool disposing)
         {
             // The browser copies are removed only on a disposing call. Either key may be null if
             // metadata never loaded.
@@ -238,7 +238,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             }
 
             // The base disposal still runs when the JS removal throws a disconnect.
-            await base.DisposeAsync(disposing);
+            await base.DisposeAsyncCore(disposing);
         }
     }
 }

@@ -16,6 +16,12 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// </summary>
 public partial class EmailTaskControl : TransformEditorBase
 {
+    /// <summary>Loads this transform's setup.</summary>
+    protected override void DispatchLoadActions()
+    {
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.EmailTaskUseCase.LoadEmailTaskAction(TransformHash));
+    }
+
     #region Properties
 
     /// <summary>

@@ -54,6 +54,52 @@ public abstract partial class FieldMapEditorBase : TransformEditorBase
 
     #endregion
 
+    #region Editor hooks
+
+    /// <summary>Field-map editors load the transform's field map.</summary>
+    protected override void DispatchLoadActions()
+    {
+        this.Dispatcher.Dispatch(new LoadFieldMapAction(this.TransformHash));
+    }
+
+    /// <summary>Saves the editor's pending edits; by default the field map.</summary>
+    protected virtual Task SaveEditAsync()
+    {
+        this.PersistFieldMap();
+        return Task.CompletedTask;
+    }
+
+    /// <summary>The grid columns the editor shows; by default those of the field map.</summary>
+    protected virtual List<FieldMapColumnDto> PrepareColumns(List<FieldMapColumnDto> columns) => columns;
+
+    /// <summary>Fills the form once the editor's state has loaded.</summary>
+    public virtual Task InitializeFormEditor() => Task.CompletedTask;
+
+    /// <summary>Writes the form back to the store.</summary>
+    public virtual Task SaveFormEditor() => this.SaveEditAsync();
+
+    /// <summary>
+    /// Checks the attributes of an edited row before it is committed; the message of the first fault, or
+    /// null when the row is valid.
+    /// </summary>
+    protected virtual Task<string> ValidateRecordEditAttrAsync(FieldMappingRow row) => Task.FromResult<string>(null);
+
+    /// <summary>Loads the editor's own setup, beside the field map.</summary>
+    protected virtual Task LoadSetupAsync() => Task.CompletedTask;
+
+    /// <summary>Drops the editor state that belongs to the previously loaded setup.</summary>
+    protected virtual void ResetTransientState()
+    {
+    }
+
+    /// <summary>The detail object of a new node of the record graph; none by default.</summary>
+    protected virtual object AddNodeDetail() => null;
+
+    /// <summary>Saves a newly added record graph; true when something was saved.</summary>
+    protected virtual Task<bool> SaveNewRecordGraphAsync() => Task.FromResult(false);
+
+    #endregion
+
     #region Row-reorder handler
 
     /// <summary>

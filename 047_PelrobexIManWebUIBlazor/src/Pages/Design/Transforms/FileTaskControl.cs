@@ -12,6 +12,12 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// </summary>
 public class FileTaskControl : TransformEditorBase
 {
+    /// <summary>Loads this transform's setup.</summary>
+    protected override void DispatchLoadActions()
+    {
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.FileTaskUseCase.LoadFileTaskAction(TransformHash));
+    }
+
     #region State
 
     /// <summary>

@@ -11,6 +11,13 @@ using Pelrobex.JobDefinition.Model;
 /// </summary>
 public partial class Flatten : FieldMapEditorBase
 {
+    /// <summary>Loads this transform's setup beside the field map.</summary>
+    protected override void DispatchLoadActions()
+    {
+        base.DispatchLoadActions();
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.FlattenUseCase.LoadFlattenSetupAction(TransformHash));
+    }
+
     /// <summary>
     /// The labels are fixed, and a single static list is shared by every instance of the page.
     /// </summary>

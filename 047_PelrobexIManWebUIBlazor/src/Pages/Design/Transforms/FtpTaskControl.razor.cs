@@ -13,6 +13,12 @@ using Pelrobex.JobDefinition.Model;
 /// </summary>
 public partial class FtpTaskControl : TransformEditorBase
 {
+    /// <summary>Loads this transform's setup.</summary>
+    protected override void DispatchLoadActions()
+    {
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.FtpTaskUseCase.LoadFtpTaskAction(TransformHash));
+    }
+
     // The FTP Task control being edited.
     private FtpTask _ftpTask;
     private bool _ftpTaskLoaded;

@@ -14,6 +14,13 @@ using Syncfusion.Blazor.Navigations;
 /// </summary>
 public partial class Hierarchy : FieldMapEditorBase
 {
+    /// <summary>Loads this transform's setup beside the field map.</summary>
+    protected override void DispatchLoadActions()
+    {
+        base.DispatchLoadActions();
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.HierarchyUseCase.LoadHierarchySetupAction(TransformHash));
+    }
+
     /// <summary>
     /// Keys are whole numbers from 0 to MAX_KEY_VALUE, both inclusive, and must be unique among the
     /// record's fields.

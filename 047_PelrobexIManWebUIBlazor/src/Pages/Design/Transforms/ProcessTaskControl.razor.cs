@@ -10,6 +10,12 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// </summary>
 public class ProcessTaskControl : TransformEditorBase
 {
+    /// <summary>Loads this transform's setup.</summary>
+    protected override void DispatchLoadActions()
+    {
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.ProcessTaskUseCase.LoadProcessTaskAction(TransformHash));
+    }
+
     /// <summary>
     /// The controls stay disabled until the process task has loaded, this editor is the active
     /// anchor, and the mapped fields are present.

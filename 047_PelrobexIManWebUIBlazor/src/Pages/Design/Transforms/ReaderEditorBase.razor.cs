@@ -40,7 +40,17 @@ public abstract partial class ReaderEditorBase : FieldMapEditorBase
     /// </summary>
     private bool _previewAfterAutoInit;
 
-    protected abstract void SeedReaderOptions();
+    /// <summary>Derived readers put their default options into <see cref="Options"/>; none by default.</summary>
+    protected virtual void SeedReaderOptions()
+    {
+    }
+
+    /// <summary>Readers load their setup beside the field map.</summary>
+    protected override void DispatchLoadActions()
+    {
+        base.DispatchLoadActions();
+        Dispatcher.Dispatch(new LoadReaderSetupAction(TransformHash));
+    }
 
     protected ReaderSetupEntry ReaderSetupSlot => ReaderSetupState.Value;
 

@@ -11,6 +11,12 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// </summary>
 public partial class ScriptTaskControl : TransformEditorBase
 {
+    /// <summary>Loads this transform's setup.</summary>
+    protected override void DispatchLoadActions()
+    {
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.ScriptTaskUseCase.LoadScriptTaskAction(TransformHash));
+    }
+
     /// <summary>
     /// Timeout used when the script task has none set; the unit is not shown here.
     /// </summary>

@@ -17,6 +17,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// </summary>
 public partial class SystemConnector : FieldMapEditorBase
 {
+    /// <summary>Loads this transform's setup beside the field map.</summary>
+    protected override void DispatchLoadActions()
+    {
+        base.DispatchLoadActions();
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase.LoadSystemConnectorSetupAction(TransformHash));
+    }
+
     /// <summary>
     /// Shown as the system type name until the connector's metadata has
     /// resolved it.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Fluxor.Blazor.Web.Components;
 using Syncfusion.Blazor.Navigations;
@@ -8,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// Shared base for a transform's editors: the transform parameters, the
 /// editor's state slot and debounced persistence.
 /// </summary>
-public abstract partial class TransformEditorBase : FluxorComponent
+public abstract partial class TransformEditorBase : Pelrobex.IManWebUI.Blazor.Components.AsyncDisposableFluxorComponent
 {
     protected const int PERSIST_DEBOUNCE_MS = 300;
 
@@ -44,6 +45,38 @@ public abstract partial class TransformEditorBase : FluxorComponent
     protected Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase.TransformEditorEntry? EditorSlot => this.EditorStore?.Value;
 
     protected abstract void DispatchLoadActions();
+
+    /// <summary>
+    /// Selects this transform's entry of the editor state and, whenever the editor is given another
+    /// transform, dispatches its load actions.
+    /// </summary>
+    protected override async Task OnParametersSetAsync()
+    {
+        await base.OnParametersSetAsync();
+
+        if (!this._slotSelected)
+        {
+            this.EditorStore.Select(state => state.Entries != null && this.TransformHash != null
+                ? state.Entries.GetValueOrDefault(this.TransformHash)
+                : null);
+            this._slotSelected = true;
+        }
+
+        if (!string.IsNullOrEmpty(this.TransformHash) && this.TransformHash != this._loadedHash)
+        {
+            this._loadedHash = this.TransformHash;
+            this.DispatchLoadActions();
+            await this.OnPageReadyAsync();
+        }
+    }
+
+    /// <summary>Runs once the load of a transform has been asked for.</summary>
+    protected virtual Task OnPageReadyAsync() => Task.CompletedTask;
+
+    /// <summary>Saves the edits that the debounce held back.</summary>
+    protected virtual void PersistPendingChanges()
+    {
+    }
 
     protected async Task SchedulePersistAsync()
     {

@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.WebAssembly.Authentication;
 using Microsoft.Extensions.Configuration;
 using Pelrobex.IManWebUI.Blazor.Components;
 using Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
-using Pelrobex.IManWebUI.Blazor.Constants;
 using Pelrobex.IManWebUI.Blazor.Services;
 using Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase;
 using Pelrobex.JobDefinition.Model;
@@ -60,8 +59,26 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
 
         private bool _isInitialized;
 
-        /// <summary>Derived writers implement this to populate their <see cref="Options"/>.</summary>
-        protected abstract void SeedWriterOptions();
+        /// <summary>Derived writers populate their <see cref="Options"/> here; none by default.</summary>
+        protected virtual void SeedWriterOptions()
+        {
+        }
+
+        /// <summary>Writers load their setup beside the field map.</summary>
+        protected override void DispatchLoadActions()
+        {
+            base.DispatchLoadActions();
+            Dispatcher.Dispatch(new LoadWriterSetupAction(TransformHash));
+        }
+
+        /// <summary>Options a writer adds before its options are saved; none by default.</summary>
+        protected virtual Dictionary<string, string> PreSaveOptionSeed() => new();
+
+        /// <summary>Checks the form before it is saved; true lets the save go on.</summary>
+        protected virtual Task<bool> ValidateSaveAsync() => Task.FromResult(true);
+
+        /// <summary>Saves the writer's data: its form and field map.</summary>
+        protected virtual Task SaveDataAsync() => SaveFormEditor();
 
         #endregion Members
 

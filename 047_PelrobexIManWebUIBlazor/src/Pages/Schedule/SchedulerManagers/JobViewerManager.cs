@@ -4,6 +4,8 @@ using Pelrobex.Resources;
 using System.Threading.Tasks;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Schedule.SchedulerManagers;
 
@@ -13,11 +15,12 @@ public partial class JobViewerManager : IJobViewerManager
 
     private readonly IServerTimeProvider _serverTimeProvider;
 
-    public ICollection<ErrorEntry> DetailEntries { get; }
+    /// <summary>The per-record entries of the job; every other kind is a summary entry.</summary>
+    public ICollection<ErrorEntry> DetailEntries => _errorEntries.Where(e => e.LogType == LogEntryType.Detail).ToList();
 
-    public ICollection<ErrorEntry> SummaryEntries { get; }
+    public ICollection<ErrorEntry> SummaryEntries => _errorEntries.Where(e => e.LogType != LogEntryType.Detail).ToList();
 
-    public string CurrentIntegrationId { get; }
+    public string CurrentIntegrationId => _currentJobId;
 
     List<ErrorEntry> _errorEntries;
 
@@ -25,7 +28,19 @@ public partial class JobViewerManager : IJobViewerManager
 
     private Func<Task>? _entriesChangedListener;
 
-    private async Task AddEntry(ErrorEntry entry)
+    /// <summary>Hub method by which the log service pushes each error entry of a joined job.</summary>
+    private const string RECEIVE_ERROR_ENTRIES = "ReceiveErrorEntries";
+
+    public JobViewerManager(IHubConnectionBuilderFactory hubConnectionBuilderFactory, IHttpClientFactory httpClientFactory,
+        IUrlProvider urlProvider, IServerTimeProvider serverTimeProvider)
+    {
+        _serverTimeProvider = serverTimeProvider;
+        _errorEntries = new List<ErrorEntry>();
+        _hubConnection = hubConnectionBuilderFactory.CreateLogServiceConnection(httpClientFactory, urlProvider);
+        _hubConnection.On<ErrorEntry>(RECEIVE_ERROR_ENTRIES, AddEntry);
+    }
+
+    public async Task AddEntry(ErrorEntry entry)
     {
         // Entries are dropped while no listener is subscribed, and Detail entries with a blank
         // ErrorReason are skipped, so the page only gets entries that have something to show.
@@ -36,7 +51,7 @@ public partial class JobViewerManager : IJobViewerManager
         }
     }
 
-    private async Task ClearEntries()
+    public async Task ClearEntries()
     {
         _errorEntries?.Clear();
         await NotifyStateChanged();
@@ -50,7 +65,7 @@ public partial class JobViewerManager : IJobViewerManager
         }
     }
 
-    public async Task SubscribeAsync(Func<Task> listener)
+    public async Task SetListener(Func<Task> listener)
     {
         // The listener is set before the connection starts, because AddEntry drops entries when
         // there is no listener, and a start failure would otherwise be lost.
@@ -162,6 +177,28 @@ public partial class JobViewerManager : IJobViewerManager
             var errorEntry = CreateSignalRErrorEntry($"Failed to unsubscribe from group: {ex.Message}", jobId);
             await AddEntry(errorEntry);
         }
+    }
+
+    /// <summary>Drops the listener and leaves the job being watched.</summary>
+    public async Task ClearListener()
+    {
+        _entriesChangedListener = null;
+        if (_currentJobId != null)
+        {
+            await UnlistenFromIntegrationAsync(_currentJobId);
+        }
+    }
+
+    private ErrorEntry CreateSignalRErrorEntry(string message, string? integrationId)
+    {
+        return new ErrorEntry
+        {
+            LogType = LogEntryType.Error,
+            ErrorReason = message,
+            Source = "SignalR",
+            ProcessId = integrationId ?? string.Empty,
+            ProcessDate = _serverTimeProvider.Now
+        };
     }
 
     public async ValueTask DisposeAsync()

@@ -7,7 +7,21 @@ public class ServerTimeProvider : IServerTimeProvider
 
     private TimeZoneInfo _serverTimeZone;
 
-    public DateTime Now { get; }
+    private Task _initialisation;
+
+    public ServerTimeProvider(IHttpClientFactory httpClientFactory)
+    {
+        _httpClientFactory = httpClientFactory;
+    }
+
+    /// <summary>The time in the server's time zone (UTC until the zone is known).</summary>
+    public DateTime Now => TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, _serverTimeZone ?? TimeZoneInfo.Utc);
+
+    /// <summary>The server's time zone is fetched once.</summary>
+    public Task InitializeAsync()
+    {
+        return _initialisation ??= FetchServerTimezoneAsync();
+    }
 
     private async Task FetchServerTimezoneAsync()
     {

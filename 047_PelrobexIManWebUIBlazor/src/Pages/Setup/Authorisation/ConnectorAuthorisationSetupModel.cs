@@ -27,7 +27,19 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation
         /// Scopes entered by the user
         /// </summary>
         public string UserDefinedScopes { get; set; }
-    }
+    
+        public ConnectorAuthorisationSetupModel()
+        {
+        }
+
+        public ConnectorAuthorisationSetupModel(List<ScopeSelection> scopeSelections, List<ParameterValue> parameterValues, bool allowUserDefinedScopes, string userDefinedScopes)
+        {
+            ScopeSelections = scopeSelections;
+            ParameterValues = parameterValues;
+            AllowUserDefinedScopes = allowUserDefinedScopes;
+            UserDefinedScopes = userDefinedScopes;
+        }
+}
 
     /// <summary>
     /// Represents a scope with its selection state

@@ -18,6 +18,22 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation
 
         public OAuthAuthorisationState OAuthAuthorisationState { get; }
 
+        public OAuthRegistrationHandler(IHttpClientFactory httpClientFactory)
+        {
+            _httpClientFactory = httpClientFactory;
+            OAuthAuthorisationState = new OAuthAuthorisationState();
+        }
+
+        /// <summary>
+        /// Keeps the request and its end-point as the pending registration, without any call, for
+        /// CompleteRegistrationWithParams to send once the setup dialog has its scopes and parameters.
+        /// </summary>
+        public void PrepareRegistration(object request, string registrationSubPathUri)
+        {
+            OAuthAuthorisationState.PendingRequest = request;
+            OAuthAuthorisationState.RegistrationSubPathUri = registrationSubPathUri;
+        }
+
         /// <summary>
         /// Updates the OAuthAuthorisationState's pending request with the provided
         /// scopes and parameters from the setup dialog, then sends it to BFF for registration.
@@ -25,7 +41,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation
         /// <param name="scopes">Scopes selected in setup dialog</param>
         /// <param name="additionalParameters">Parameters entered in setup dialog</param>
         /// <returns>Authorisation response from BFF containing auth URL</returns>
-        public async Task<OAuthRegistrationResponse> Register(
+        public async Task<OAuthRegistrationResponse> CompleteRegistrationWithParams(
             System.Collections.Generic.List<string> scopes,
             System.Collections.Generic.Dictionary<string, string> additionalParameters)
         {

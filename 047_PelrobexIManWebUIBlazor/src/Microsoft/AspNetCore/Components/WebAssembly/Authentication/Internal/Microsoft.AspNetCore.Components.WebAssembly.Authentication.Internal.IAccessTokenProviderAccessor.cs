@@ -10,6 +10,11 @@ namespace Microsoft.AspNetCore.Components.WebAssembly.Authentication.Internal
     internal class DevelopmentAccessTokenProviderAccessor : IAccessTokenProviderAccessor
     {
         private readonly IServiceProvider _provider;
+
+        public DevelopmentAccessTokenProviderAccessor(IServiceProvider provider)
+        {
+            _provider = provider;
+        }
         IAccessTokenProvider _tokenProvider;
         /// <summary>
         /// Get-only auto-property, so only a constructor or initializer of this class can assign
