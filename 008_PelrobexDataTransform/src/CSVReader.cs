@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace Pelrobex.Data.Transform
 {
-    [ReaderType(eInputReaderType.CSV)]
+    [ReaderType(eInputReaderType.eCSVReader)]
     public class CSVReader : IBaseReader
     {
         #region CONSTRUCTION

@@ -110,7 +110,7 @@ namespace Pelrobex.Data.Transform
     public override void ResetController()
     {
       CloseOpenConnection();
-      if (_tfmDef.TransformType == TransformTypes.Read)
+      if (_tfmDef.TransformType == TransformTypes.eRead)
       {
         _hasFetched = false;
         _eof = true;

@@ -336,7 +336,7 @@ namespace Pelrobex.Data.Transform {
                             Enabled = true,
                             JobId = _tfmDef.JobDefinition.JobId,
                             TfmHash = _tfmDef.HashCode,
-                            Type = IOControllerType.EMAIL
+                            Type = IOControllerType.eEmailController
                         }.Save();
 
                         // A monitored job is limited to one running instance.

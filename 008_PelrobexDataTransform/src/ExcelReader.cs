@@ -16,7 +16,7 @@ namespace Pelrobex.Data.Transform
     /// Reads rows from one worksheet of each workbook the IO adapter supplies. Each file is treated
     /// as a flat list of rows, so MoveChild and MoveParent always return false.
     /// </summary>
-    [ReaderType(eInputReaderType.XLReader)]
+    [ReaderType(eInputReaderType.eXLReader)]
     public class ExcelReader : IBaseReader
     {
         /// <summary>

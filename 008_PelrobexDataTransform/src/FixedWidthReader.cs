@@ -12,7 +12,7 @@ namespace Pelrobex.Data.Transform
     /// The fixed width file reader implementation.
     /// </summary>
     /// <seealso cref="Pelrobex.Connectors.IBaseReader" />
-    [ReaderType(eInputReaderType.FixedWidth)]
+    [ReaderType(eInputReaderType.eFixedLengthReader)]
     internal class FixedWidthReader : IBaseReader
     {
         /// <summary>

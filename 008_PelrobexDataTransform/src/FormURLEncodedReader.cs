@@ -9,7 +9,7 @@ using Pelrobex.Utils;
 
 namespace Pelrobex.Data.Transform
 {
-	[ReaderType(eInputReaderType.FormURLEncoded)]
+	[ReaderType(eInputReaderType.eFormURLEncodedReader)]
 	public class FormURLEncodedReader : IBaseReader
 	{
 		private readonly IOControllerAdapter _iocCtrl;

@@ -8,14 +8,7 @@ using System.Linq;
 
 namespace Pelrobex.Data.Transform
 {
-    public interface ICustomLookup
-    {
-        /// <summary>
-        /// select is passed by reference so the implementation can change the selected columns seen
-        /// by the caller.
-        /// </summary>
-        string[] Lookup(SystemConnectorDTO system, ref string[] select, string from, string where, string value, bool required);
-    }
+    // ICustomLookup: the one built is 061's (Pelrobex.JobDefinition, Data/Transform/ICustomLookup.cs)
 
     /// <summary>
     /// Resolves a transform process from the given assembly name.

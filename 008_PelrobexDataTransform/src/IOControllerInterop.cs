@@ -259,13 +259,13 @@ namespace Pelrobex.Data.Transform
         {
             switch (_transformDef.IOController.Type)
             {
-                case IOControllerType.Database:
+                case IOControllerType.eDBController:
                     return new DBIOControllerAdapter(_transformDef, _properties);
-                case IOControllerType.EMail:
+                case IOControllerType.eEmailController:
                     return new EMailIOControllerAdapter(_transformDef, _properties);
-                case IOControllerType.File:
+                case IOControllerType.eFileController:
                     return new FileIOControllerAdapter(_transformDef, _properties);
-                case IOControllerType.Http:
+                case IOControllerType.eHttpController:
                     return new HttpIOControllerAdapter(_transformDef, _properties);
                 default:
                     throw new NotImplementedException();

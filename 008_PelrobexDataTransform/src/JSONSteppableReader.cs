@@ -8,7 +8,7 @@ using System.Collections.Generic;
 
 namespace Pelrobex.Data.Transform
 {
-  [ReaderType(eInputReaderType.JSONStp)]
+  [ReaderType(eInputReaderType.eJSONReader)]
   public class JSONSteppableReader : JSONReader, ISteppableReader
   {
     public JSONSteppableReader(TransformDefinition tfmDef, IOControllerAdapter IOController, bool designerMode) :

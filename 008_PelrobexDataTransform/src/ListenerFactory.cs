@@ -15,7 +15,7 @@ namespace Pelrobex.Data.Transform
         {
             switch (controllerType)
             {
-                case IOControllerType.eEmail:
+                case IOControllerType.eEmailController:
                     return new EmailListener();
 
                 default:

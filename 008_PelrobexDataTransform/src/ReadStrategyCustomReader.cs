@@ -13,6 +13,7 @@ using Pelrobex.Utils.Services;
 using Pelrobex.Utils;
 using Pelrobex.Utils.DTO;
 using Pelrobex.Utils.Reflection;
+using ICustomMetaExtender = Pelrobex.Connectors.Runtime.ICustomMetaExtender;
 
 namespace Pelrobex.Data.Transform
 {

@@ -12,6 +12,7 @@ using Pelrobex.Utils.Collections;
 using Pelrobex.Utils.DTO;
 using Pelrobex.Utils.Reflection;
 using Pelrobex.Utils.Services;
+using ICustomMetaExtender = Pelrobex.Connectors.Runtime.ICustomMetaExtender;
 
 namespace Pelrobex.Data.Transform
 {

@@ -71,7 +71,7 @@ namespace Pelrobex.Data.Transform
 
             tfmDef.TransposeSystemImport(import, TranspositionOptions.Default);
             tfmDef.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, import.Id, false);
-            tfmDef.TransformType = TransformTypes.Reader;
+            tfmDef.TransformType = TransformTypes.eRead;
 
             return tfmDef;
         }

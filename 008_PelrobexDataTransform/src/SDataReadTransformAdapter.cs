@@ -356,7 +356,7 @@ namespace Pelrobex.Data.Transform
             get
             {
                 // This adapter only works with the DBRead controller type.
-                return new IOControllerType[] { IOControllerType.DBRead };
+                return new IOControllerType[] { IOControllerType.eDBController };
             }
         }
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using MediatR;
 using Pelrobex.Data.Model.Integration;
 using Pelrobex.Data.Repository.Integration;
+using Pelrobex.Data.Transform.IOC;
 using Pelrobex.JobDefinition;
 using Pelrobex.Utils;
 using Pelrobex.Utils.AsyncUtils;

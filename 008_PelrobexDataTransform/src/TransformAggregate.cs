@@ -30,7 +30,7 @@ namespace Pelrobex.Data.Transform
 	/// record from the matching source records, inserts it at the parent level and can delete the
 	/// detail records.
 	/// </summary>
-	[TransformType(TransformType = TransformTypes.Aggregate)]
+	[TransformType(TransformType = TransformTypes.eAggregate)]
 	internal class TransformAggregate : ITransformController, IDisposable
 	{
 		private string _tfmId;

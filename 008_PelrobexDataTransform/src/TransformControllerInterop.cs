@@ -117,7 +117,7 @@ namespace Pelrobex.Data.Transform
 
 				// Write transforms keep whitespace so the text layout of the source survives. All
 				// other types drop insignificant whitespace.
-				if (this._transformDef.TransformType == TransformTypes.Write)
+				if (this._transformDef.TransformType == TransformTypes.eWrite)
 				{
 					sourceDocument.PreserveWhitespace = true;  //XMLStyle = all
 				}
@@ -272,25 +272,25 @@ namespace Pelrobex.Data.Transform
 			// controller exists.
 			switch (this._transformDef.TransformType)
 			{
-				case TransformTypes.Read:
+				case TransformTypes.eRead:
 					return new TransformRead(GetParameters());
-				case TransformTypes.Hierarchy:
+				case TransformTypes.eHeirarchy:
 					return new TransformHierarchy();
-				case TransformTypes.Flatten:
+				case TransformTypes.eFlatten:
 					return new TransformFlatten();
-				case TransformTypes.Sort:
+				case TransformTypes.eSort:
 					return new TransformSort();
-				case TransformTypes.Translate:
+				case TransformTypes.eTranslate:
 					return new TransformTranslate();
-				case TransformTypes.Write:
+				case TransformTypes.eWrite:
 					return new TransformWrite();
-				case TransformTypes.TaskEmail:
+				case TransformTypes.eTaskEmail:
 					return new TransformTaskEmail();
-				case TransformTypes.TaskFile:
+				case TransformTypes.eTaskFileSystem:
 					return new TransformTaskFile();
-				case TransformTypes.TaskFTP:
+				case TransformTypes.eTaskFTP:
 					return new TransformTaskFTP();
-				case TransformTypes.SystemConnector:
+				case TransformTypes.eCustomConnector:
 					return new TransformSystemConnector();
 				default:
 					throw new NotImplementedException();

@@ -121,7 +121,7 @@ namespace Pelrobex.Data.Transform
 				   new TransactionFactory(tfmDef, parentFactory.Data, _configurationServices);
 
 				await RunTransformAsync(currentFactory, parentFactory?.TransformDefinition, cancellationToken);
-				var isFilter = tfmDef.TransformType == TransformTypes.Filter;
+				var isFilter = tfmDef.TransformType == TransformTypes.eFilter;
 				var dataSetEmpty = IsEmpty(currentFactory);
 				// An empty filter result ends this branch and marks the whole job as empty unless
 				// the job continues on no data.

@@ -16,7 +16,7 @@ namespace Pelrobex.Data.Transform
 	/// <summary>
 	/// Transform Filter
 	/// </summary>
-	[TransformType(TransformType = TransformTypes.Filter)]
+	[TransformType(TransformType = TransformTypes.eFilter)]
 	internal class TransformFilter : ITransformController, IDisposable
 	{
 		private const int TIMEOUT_SECONDS = 60;

@@ -12,7 +12,7 @@ using System.Xml;
 
 namespace Pelrobex.Data.Transform
 {
-	[TransformType(TransformType = TransformTypes.Flatten)]
+	[TransformType(TransformType = TransformTypes.eFlatten)]
 	internal class TransformFlatten : ITransformController
 	{
 		private class RecordMap

@@ -19,7 +19,7 @@ namespace Pelrobex.Data.Transform
 	/// with its mapped children per input record, optionally carrying existing child records across
 	/// onto a chosen record.
 	/// </summary>
-	[TransformType(TransformType = TransformTypes.MakeHierarchy)]
+	[TransformType(TransformType = TransformTypes.eHeirarchy)]
 	internal class TransformHierarchy : ITransformController
 	{
 		/// <summary>

@@ -16,7 +16,7 @@ namespace Pelrobex.Data.Transform
 	/// Map transformer - Maps data from an input definition mutating the data held in the data <see cref="Transaction"/>
 	/// into a destination (mapped) format.
 	/// </summary>
-	[TransformType(TransformType = TransformTypes.Mapper)]
+	[TransformType(TransformType = TransformTypes.eMap)]
 	public class TransformMap : ITransformController, IDisposable
 	{
 		/// <summary>

@@ -16,7 +16,7 @@ namespace Pelrobex.Data.Transform
     /// Read step that picks a read strategy from the connector type, reader kind and input
     /// structure option.
     /// </summary>
-    [TransformType(TransformType = TransformTypes.Read)]
+    [TransformType(TransformType = TransformTypes.eRead)]
     internal class TransformRead : ITransformController
     {
         private TransformDefinition _tfmDef;

@@ -9,14 +9,14 @@ using Pelrobex.JobDefinition;
 using Pelrobex.Log.Model;
 using Pelrobex.Resources;
 using Pelrobex.Utils.Services;
-using static Pelrobex.Utils.SortableXmlDocument;
+using Pelrobex.Utils.SortableXmlDocument;
 
 namespace Pelrobex.Data.Transform {
     /// <summary>
     /// Sorts sibling records in place at every level of the transaction hierarchy that has sort key
     /// fields configured.
     /// </summary>
-    [TransformType( TransformType = TransformTypes.SortTransform )]
+    [TransformType( TransformType = TransformTypes.eSort )]
     class TransformSort :ITransformController {
         private TransactionIterator             _iterator;
         private TransformDefinition             _tfmDef;

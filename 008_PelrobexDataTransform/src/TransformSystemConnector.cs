@@ -17,6 +17,7 @@ using Pelrobex.Utils.Services;
 using Pelrobex.Utils.Windows.Implementation;
 using Pelrobex.Connectors.Runtime;
 using Pelrobex.Data.Transform.Connectors;
+using ICustomMetaExtender = Pelrobex.Connectors.Runtime.ICustomMetaExtender;
 
 namespace Pelrobex.Data.Transform
 {
@@ -24,7 +25,7 @@ namespace Pelrobex.Data.Transform
         /// Sends transactions to one or more target system connectors. An unlicensed connector is
         /// logged and the run is cut down to fifteen records.
         /// </summary>
-        [TransformType( TransformType = TransformTypes.SystemConnector )]
+        [TransformType( TransformType = TransformTypes.eCustomConnector )]
         class TransformSystemConnector :ITransformController {
 #region Private
         private readonly TransformDefinition _tfmDef;

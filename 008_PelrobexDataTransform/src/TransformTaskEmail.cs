@@ -17,7 +17,7 @@ using System.Threading.Tasks;
 
 namespace Pelrobex.Data.Transform
 {
-    [TransformType(TransformType=TransformTypes.Email)]
+    [TransformType(TransformType=TransformTypes.eTaskEmail)]
     public class TransformTaskEmail : ITransformController, IDisposable
     {
         private const string DEFAULT_STRING_REPLACEMENT = "";

@@ -13,7 +13,7 @@ namespace Pelrobex.Data.Transform
     /// Runs one FTP operation over a connection opened in the constructor. The connection is closed
     /// after ProcessAsync even if it fails, so an instance is single-use.
     /// </summary>
-    [TransformType(TransformType = TransformTypes.FTP)]
+    [TransformType(TransformType = TransformTypes.eTaskFTP)]
     class TransformTaskFTP : ITransformController, IDisposable
     {
         //SFTP

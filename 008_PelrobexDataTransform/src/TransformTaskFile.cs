@@ -14,7 +14,7 @@ namespace Pelrobex.Data.Transform
     /// Runs one local file-system operation per job step, chosen by the task type option; the
     /// operation runs synchronously and an already-completed task is returned.
     /// </summary>
-    [TransformType(TransformType = TransformTypes.FileSystem)]
+    [TransformType(TransformType = TransformTypes.eTaskFileSystem)]
     class TransformTaskFile : ITransformController
     {
         #region Instance variables

@@ -16,7 +16,7 @@ namespace Pelrobex.Data.Transform
     /// <summary>
     /// Launches each generated command line as an external process, at most maxproc at a time.
     /// </summary>
-    [TransformType(TransformType = TransformTypes.Process)]
+    [TransformType(TransformType = TransformTypes.eTaskExecute)]
     class TransformTaskProcess : ITransformController
     {
         private TransformDefinition _tfmDef;

@@ -12,7 +12,7 @@ namespace Pelrobex.Data.Transform
     /// <summary>
     /// Runs user VBScript in which the job's transaction data is exposed as the TranSelect object.
     /// </summary>
-    [TransformType(TransformType = Pelrobex.Resources.TransformTypes.VbScript)]
+    [TransformType(TransformType = Pelrobex.Resources.TransformTypes.eTaskScript)]
     class TransformTaskScript : ITransformController
     {
         #region Definitions

@@ -15,7 +15,7 @@ namespace Pelrobex.Data.Transform
 	/// Translates input records into the output layout, recursing parent to child and removing each
 	/// processed input node in batches.
 	/// </summary>
-	[TransformType(TransformType = TransformTypes.TransformTranslate )]
+	[TransformType(TransformType = TransformTypes.eTranslate )]
 	class TransformTranslate : ITransformController
 	{
 		const int MAKE_TRANSLATE_BATCH_SIZE = 150000;

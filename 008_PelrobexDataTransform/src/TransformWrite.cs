@@ -15,7 +15,7 @@ namespace Pelrobex.Data.Transform
     /// Writes transactions through the configured writer, committing per record level or in
     /// batches, with error handling controlled by the audit ErrorAction.
     /// </summary>
-    [TransformType(TransformType = TransformTypes.TransformOutput)]
+    [TransformType(TransformType = TransformTypes.eWrite)]
     public class TransformWrite : ITransformController
     {
         #region variables declaration

@@ -14,7 +14,7 @@ namespace Pelrobex.Data.Transform
     /// Splits database writing into one run per target connection when the controller has connect
     /// parameter fields. Otherwise it hands the work to a single TransformWrite.
     /// </summary>
-    [TransformType(TransformType = TransformTypes.Database_Writer)]
+    [TransformType(TransformType = TransformTypes.eWrite)]
     public class TransformWriteCoordinator : ITransformController
     {
         private readonly TransformDefinition _inputDefinition;
@@ -99,7 +99,7 @@ namespace Pelrobex.Data.Transform
 
         private DbWriterTargetSelector CreateSelector()
         {
-            if (!_tfmDef.HasIOController || _tfmDef.IOController.Type != IOControllerType.Database || !IsDatabaseWriter)
+            if (!_tfmDef.HasIOController || _tfmDef.IOController.Type != IOControllerType.eDBController || !IsDatabaseWriter)
             {
                 return null;
             }

@@ -12,7 +12,7 @@ namespace Pelrobex.Data.Transform
     /// <summary>
     /// Adds entry-value listing and stepping to a given record per source document.
     /// </summary>
-    [ReaderType(eInputReaderType.XMLSteppable)]
+    [ReaderType(eInputReaderType.eXMLReader)]
     public class XmlSteppableReader : XmlReader, ISteppableReader
     {
         #region constructor

@@ -28,7 +28,7 @@ namespace Pelrobex.Data.Transform.IOC
         {
             // Only Reader transforms are accepted. Other transform types fail before any subtype
             // conversion.
-            ExceptionExtensions.Check<NotSupportedException>(transformDefinition.TransformType == TransformTypes.Reader,
+            ExceptionExtensions.Check<NotSupportedException>(transformDefinition.TransformType == TransformTypes.eRead,
                 TransformRsrc.READ_NOT_SUPPORTED, transformDefinition.TransformType);
 
             // The subtype is converted to eInputReaderType, and that value is the key into the

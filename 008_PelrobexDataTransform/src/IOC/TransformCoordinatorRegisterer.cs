@@ -52,7 +52,7 @@ namespace Pelrobex.Data.Transform.IOC
         /// default they are tied per tenant and thread. Sessions opened here get no release
         /// handler, so closing them is left to the scope's disposal.
         /// </summary>
-        public static ContainerBuilder RegisterNHibernate(this ContainerBuilder containerBuilder, SessionBuilderType sessionBuilderType = SessionBuilderType.TenantThreadStatic)
+        public static ContainerBuilder RegisterNHibernate(this ContainerBuilder containerBuilder, SessionBuilderType sessionBuilderType = SessionBuilderType.ThreadStatic)
         {
             // The tenant provider and configuration provider are resolved once, when the singleton
             // builder is first created. Their lifetimes in the container must allow that single

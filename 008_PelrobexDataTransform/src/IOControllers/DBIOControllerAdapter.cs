@@ -22,8 +22,8 @@ namespace Pelrobex.Data.Transform.IOControllers
     ///     DBIOControllerAdapter Class
     ///     Reads source rows from a database and writes output records to database tables.
     /// </summary>
-    [ReaderType(eInputReaderType.Database)]
-    [IOControllerType(IOControllerType.Database)]
+    [ReaderType(eInputReaderType.eDBReader)]
+    [IOControllerType(IOControllerType.eDBController)]
     public class DBIOControllerAdapter : IOControllerAdapter, IBaseReader, IOutputWriter, IDisposable
     {
         /// <summary>
@@ -225,7 +225,7 @@ namespace Pelrobex.Data.Transform.IOControllers
 
             // A reader is reloaded only for this transform type with a top record; otherwise the
             // controller stays closed and EOF is true.
-            if (_tfmDef.TransformType == TransformTypes.JuggernautTransform)
+            if (_tfmDef.TransformType == TransformTypes.eRead)
                 if (_tfmDef.TopRecordDefinition != null) {
                     _hasFetched = false;
 

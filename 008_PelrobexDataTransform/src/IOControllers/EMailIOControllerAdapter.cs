@@ -19,7 +19,7 @@ namespace Pelrobex.Data.Transform.IOControllers
     /// Reads one message body or attachment per fetch call from a mail server, filtered by subject,
     /// sender and attachment name. Writing and transactions are not supported.
     /// </summary>
-    [IOControllerType(IOControllerType.EMAIL)]
+    [IOControllerType(IOControllerType.eEmailController)]
     public class EMailIOControllerAdapter : IOControllerAdapter
     {
         #region constants
@@ -409,7 +409,7 @@ namespace Pelrobex.Data.Transform.IOControllers
                             Enabled = true,
                             JobId = _tfmDef.JobDefinition.JobId,
                             TfmHash = _tfmDef.HashCode,
-                            Type = IOControllerType.EMAIL
+                            Type = IOControllerType.eEmailController
                         };
                         AsyncHelpers.RunSync<MonitorDto>(async () => await _mediator.Send(new AddUpdateCommand(monitor)));
                         // Monitored jobs are limited to one concurrent instance.

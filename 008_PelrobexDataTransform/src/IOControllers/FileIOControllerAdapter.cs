@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 
 using Pelrobex.JobDefinition;
+using Pelrobex.Resources;
 using Pelrobex.Globalisation;
 using Pelrobex.Utils.FileSystem.Model;
 using Pelrobex.JobDefinition.RealFileSystem;
@@ -14,7 +15,7 @@ namespace Pelrobex.Data.Transform.IOControllers
     /// Reads every file in a configured folder that matches a file-name pattern, one file per
     /// fetch, and writes text or bytes to a generated file name.
     /// </summary>
-    [IOControllerType(IOControllerType.FILESYSTEM)]
+    [IOControllerType(IOControllerType.eFileController)]
     public class FileIOControllerAdapter : IOControllerAdapter
     {
         // IO Controller members

@@ -21,7 +21,7 @@ namespace Pelrobex.Data.Transform.IOControllers
     /// Reads or writes a web service over HTTP. The URL, headers and optional read body come from
     /// controller properties; write jobs pick insert or update per record.
     /// </summary>
-    [IOControllerType(IOControllerType.Http)]
+    [IOControllerType(IOControllerType.eHttpController)]
     public class HttpIOControllerAdapter : SteppableIOController
     {
         internal const String ACCEPT_TYPE_OPT = "accepttype";
@@ -54,7 +54,7 @@ namespace Pelrobex.Data.Transform.IOControllers
 
             // Write jobs need the insert/update verbs and URLs. Read jobs need the evaluate flag
             // and an optional request body.
-            if (tfmDef.TransformType == TransformTypes.Write)
+            if (tfmDef.TransformType == TransformTypes.eWrite)
             {
                 InsertOperation = _controller.GetProperty<HttpVerb>(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_INSERT_OP);
                 // With PATCH as the insert verb there is no separate update path, so the update

@@ -12,8 +12,8 @@ namespace Pelrobex.Data.Transform.IOControllers
     /// Reads the incoming HTTP request as a single record and writes the job output back as the
     /// response.
     /// </summary>
-    [IOControllerType(IOControllerType.HttpListener)]
-    [ReaderType(eInputReaderType.HttpListener)]
+    [IOControllerType(IOControllerType.eHttpListenerController)]
+    [ReaderType(eInputReaderType.eHttpRequestReader)]
     class HttpListenerIOController : IOControllerAdapter, IBaseReader
     {
         public const String HTTP_CONTENT_DISPOSITION_OPT = "ContentDisposition";

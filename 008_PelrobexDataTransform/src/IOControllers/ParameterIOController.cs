@@ -13,8 +13,8 @@ namespace Pelrobex.Data.Transform.IOControllers
     /// Supplies job parameters as a single-row source; Read yields true once, and EOF turns true
     /// after the first fetch or MoveNextSource.
     /// </summary>
-    [ReaderType(eInputReaderType.eParameterInput)]
-    [IOControllerType(IOControllerType.eParameterInputController)]
+    [ReaderType(eInputReaderType.eParameterReader)]
+    [IOControllerType(IOControllerType.eParameterController)]
     class ParameterIOController: IOControllerAdapter, IBaseReader
     {
         private readonly Parameters.IParameterService _parameterService;

@@ -9,7 +9,7 @@ namespace Pelrobex.Data.Transform.IOControllers
     /// Reads or writes one transaction field, named by the "readfield" property, as a single-item
     /// source or sink.
     /// </summary>
-    [IOControllerType(IOControllerType.eTransactionIOController)]
+    [IOControllerType(IOControllerType.eTransactionController)]
     class TransactionIOController: IOControllerAdapter
     {
         private Transaction _transaction;

@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace Pelrobex.Data.Transform.Listeners
 {
-    [IOControllerTypeAttribute(IOControllerType.eEmail)]
+    [IOControllerTypeAttribute(IOControllerType.eEmailController)]
     public class EmailListener : IListener
     {
         private const long POLL_INTERVAL_MS = 60000;

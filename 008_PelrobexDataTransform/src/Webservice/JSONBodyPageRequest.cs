@@ -10,6 +10,7 @@ using Pelrobex.Utils.Xml;
 using Pelrobex.Utils.Net;
 using Pelrobex.Utils.Retry;
 
+using Pelrobex.Data.Transform.Webservices;
 namespace Pelrobex.Data.Transform.Webservice
 {
     /// <summary>

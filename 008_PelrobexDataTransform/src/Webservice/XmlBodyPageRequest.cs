@@ -11,6 +11,7 @@ using Pelrobex.Utils.Retry;
 using Pelrobex.Utils.Xml;
 using System.Linq;
 
+using Pelrobex.Data.Transform.Webservices;
 namespace Pelrobex.Data.Transform.Webservice
 {
     /// <summary>

@@ -191,6 +191,17 @@ namespace Pelrobex.Connectors
         }
 
         /// <summary>
+        /// The systems set up for a connector type and, for a custom connector, its assembly: id and description, read
+        /// through the current session.
+        /// </summary>
+        public static Dictionary<string, string> GetERPSystems(ConnectorType connectorType)
+        {
+            return Pelrobex.Utils.OM.HibernateQuery.Query<Pelrobex.Utils.Entities.SystemConnector>(Pelrobex.Utils.OM.SessionBuilderFactory.CurrentBuilder)
+                .Where(s => s.ConnectorType == connectorType.SystemConnectorType && s.CustomAssembly == connectorType.Assembly)
+                .ToDictionary(s => s.Id, s => s.Descrption);
+        }
+
+        /// <summary>
         /// Retrieves the systems supported imports
         /// </summary>
         /// <returns>The imports the system permits</returns>

@@ -41,6 +41,32 @@ namespace Pelrobex.Connectors
         }
 
         /// <summary>
+        /// The custom connector add-ins that CustomConnectorFactory has loaded, writers and readers, keyed by assembly
+        /// file name with the display name in the given language.
+        /// </summary>
+        public static Dictionary<string, string> ConnectorTypes(string language)
+        {
+            Dictionary<string, string> connectors = new Dictionary<string, string>();
+            foreach (var extenders in new[] { CustomConnectorFactory.ConnectorExtenders, CustomConnectorFactory.ReaderExtenders })
+                foreach (var extender in extenders)
+                    connectors[extender.Key] = extender.Value.PrettifiedConnectorName(language);
+            return connectors;
+        }
+
+        /// <summary>
+        /// As GetEssenceFromConnectorName, for the add-ins of CustomConnectorFactory: a built-in name is its system
+        /// type; a loaded add-in is a custom connector of that assembly; any other name throws.
+        /// </summary>
+        public static ConnectorType TranslateStringToConnectorType(string connectorType)
+        {
+            if (Enum.IsDefined(typeof(eSystemTypeEnum), connectorType))
+                return new ConnectorType { SystemConnectorType = connectorType.ConvertTo<eSystemTypeEnum>() };
+            if (CustomConnectorFactory.ConnectorExtenders.ContainsKey(connectorType) || CustomConnectorFactory.ReaderExtenders.ContainsKey(connectorType))
+                return new ConnectorType { SystemConnectorType = eSystemTypeEnum.eCustomConnector, Assembly = connectorType };
+            throw new CustomConnectorLoadException(string.Format(ConnectorsRsrc.PRESENTER_INVALID_SYSTEM_TYPE_STRING, connectorType));
+        }
+
+        /// <summary>
         /// Reset the meta data presenter factory returning all presenters to their spawn position
         /// </summary>
         public static void ResetFactory()

@@ -9,7 +9,7 @@ namespace Pelrobex.Connectors
     /// Reads a system connector by id through the current session, for the callers that have no mediator.
     /// Secrets and options are stored encrypted and are decrypted here.
     /// </summary>
-    internal static class SystemConnectorLookup
+    public static class SystemConnectorLookup
     {
         public static SystemConnectorDTO Get(string systemId)
         {
