@@ -4,6 +4,19 @@ using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Xml;
 using Pelrobex.JobDefinition;
+using Pelrobex.JobDefinition.Update;
+using Autofac;
+using Autofac.Multitenant;
+using MediatR;
+using NHibernate;
+using Pelrobex.Data.Repository;
+using Pelrobex.Data.Repository.OM;
+using Pelrobex.Tenancy.Model;
+using Pelrobex.Tenancy.Providers;
+using Pelrobex.Utils.FileSystem.Windows;
+using Pelrobex.Utils.Model;
+using Pelrobex.Utils.Services;
+using Pelrobex.Utils.Windows.Implementation;
 
 namespace ConfFileUpdater
 {
@@ -44,7 +57,8 @@ namespace ConfFileUpdater
 
     private static void UpdateConfFile(string jobId)
     {
-      JobDefinition def = JobDefinitionLoader.OpenJobDefinition(jobId);
+      JobDefinitionLoader jobDefinitionLoader = CreateJobDefinitionLoader();
+      JobDefinition def = jobDefinitionLoader.OpenJobDefinition(jobId).GetAwaiter().GetResult();
       // The definition is only changed and saved when the id it carries matches the entered id.
       // Otherwise nothing is written.
       if( jobId == def.JobId)
@@ -66,7 +80,7 @@ namespace ConfFileUpdater
         }
 
         // The definition is saved once, after every transform, record and field has been stamped.
-        JobDefinitionLoader.SaveDefinition(def);
+        jobDefinitionLoader.SaveDefinition(def).GetAwaiter().GetResult();
 
         Console.WriteLine(string.Format("Job [{0}] successfully updated.", jobId));
       }
@@ -75,5 +89,39 @@ namespace ConfFileUpdater
         Console.WriteLine(string.Format("Mismatch between Config File Job Id [{0}] and DB Job Id [{1}]. Rectify then re-run. Program will exit.", jobId, def.JobId));
       }
     }// end method
+
+    /// <summary>
+    /// The loader over the repository's MediatR handlers and one session of the configured database, registered as the
+    /// engine registers them. Saving with TRANSLATEDVBSCRIPT set needs the engine's VBScript stub builder and validator,
+    /// which this tool has not.
+    /// </summary>
+    private static JobDefinitionLoader CreateJobDefinitionLoader()
+    {
+      var builder = new ContainerBuilder();
+      builder.RegisterType<WindowsConfigurationProvider>().As<IConfigurationProvider>().SingleInstance();
+      builder.Register(c => new ConfigurationServices(new FileSystem(), c.Resolve<IConfigurationProvider>()));
+      builder.RegisterType<StaticMultitenantStrategy>().As<ITenantIdentificationStrategy>().SingleInstance();
+      builder.RegisterType<TenantProvider>().As<ITenantProvider>().SingleInstance();
+      builder.Register(c => c.Resolve<ITenantProvider>().GetTenant()).As<ITenantInfo>();
+      builder.Register(c => SessionBuilderFactory.GetBuilder(SessionBuilderType.NonHttp, c.Resolve<ITenantProvider>(), c.Resolve<IConfigurationProvider>()).OpenSession())
+        .As<ISession>().SingleInstance();
+      builder.RegisterAssemblyTypes(typeof(IMediator).Assembly).AsImplementedInterfaces();
+      builder.RegisterAssemblyTypes(typeof(HibernateRepository).Assembly).AsClosedTypesOf(typeof(IRequestHandler<,>)).AsImplementedInterfaces();
+      builder.RegisterType<NHibernateQueryModelCache>();
+      builder.RegisterType<HibernateRepository>();
+      builder.RegisterType<UserRolePermissionHelper>();
+      builder.RegisterGeneric(typeof(HibernateTransactionPipeline<,>)).As(typeof(IPipelineBehavior<,>));
+      builder.Register<ServiceFactory>(ctx =>
+      {
+        var context = ctx.Resolve<IComponentContext>();
+        return t => context.Resolve(t);
+      });
+      IContainer container = builder.Build();
+
+      IMediator mediator = container.Resolve<IMediator>();
+      ConfigurationServices configurationServices = container.Resolve<ConfigurationServices>();
+      // Definitions of an earlier version are upgraded on open; steps that need connectors or metadata are not served here.
+      return new JobDefinitionLoader(mediator, () => new JobDefinitionUpdater(null, null, null, configurationServices, mediator), configurationServices, null, null);
+    }
   }
 }

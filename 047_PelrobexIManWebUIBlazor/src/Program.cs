@@ -64,6 +64,7 @@ builder.Services.AddScoped<IDataManager, RemoteDataSource>();
 builder.Services.AddScoped<ISecretRevealClient, SecretRevealClient>();
 builder.Services.AddScoped<IMonitoringManager, MonitoringManager>();
 builder.Services.AddScoped<IHubConnectionBuilderFactory, HubConnectionBuilderFactory>();
+builder.Services.AddScoped<ITransformEventHubConnectionFactory, TransformEventHubConnectionFactory>();
 builder.Services.AddScoped<IJobViewerManager, JobViewerManager>();
 builder.Services.AddScoped<IScheduleEditManager, ScheduleEditManager>();
 builder.Services.AddScoped<IServerTimeProvider, ServerTimeProvider>();

@@ -41,6 +41,18 @@ namespace Pelrobex.Utils.DBEvolution {
             }
         }
 
+        internal static string DB_CREATE_STATUS {
+            get {
+                return ResourceManager.GetString("DB_CREATE_STATUS", resourceCulture);
+            }
+        }
+
+        internal static string DB_SCHEMA_STATUS {
+            get {
+                return ResourceManager.GetString("DB_SCHEMA_STATUS", resourceCulture);
+            }
+        }
+
         internal static string FILE_IS_NOT_EMBEDDED {
             get {
                 return ResourceManager.GetString("FILE_IS_NOT_EMBEDDED", resourceCulture);

@@ -10,9 +10,9 @@ namespace Pelrobex.Utils.DBEvolution
     /// </summary>
     internal class InitialiseAuthCertificates : IDbUpdate
     {
-        private IEncryptProvider _encryptProvider;
+        private IOnPremiseKeyAdmin _encryptProvider;
         
-        public InitialiseAuthCertificates(IEncryptProvider encryptProvider)
+        public InitialiseAuthCertificates(IOnPremiseKeyAdmin encryptProvider)
         {
             _encryptProvider = encryptProvider;
         }

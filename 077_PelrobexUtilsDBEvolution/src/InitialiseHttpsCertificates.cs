@@ -10,9 +10,9 @@ namespace Pelrobex.Utils.DBEvolution
     /// </summary>
     internal class InitialiseHttpsCertificates : IDbUpdate
     {
-        private IEncryptProvider _encryptProvider;
+        private IOnPremiseKeyAdmin _encryptProvider;
         
-        public InitialiseHttpsCertificates(IEncryptProvider encryptProvider)
+        public InitialiseHttpsCertificates(IOnPremiseKeyAdmin encryptProvider)
         {
             _encryptProvider = encryptProvider;
         }

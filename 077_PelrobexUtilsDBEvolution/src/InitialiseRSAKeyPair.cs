@@ -10,9 +10,9 @@ namespace Pelrobex.Utils.DBEvolution
     /// </summary>
     internal class InitialiseRSAKeyPair : IDbUpdate
     {
-        private IEncryptProvider _encryptProvider;
+        private IOnPremiseKeyAdmin _encryptProvider;
         
-        public InitialiseRSAKeyPair(IEncryptProvider encryptProvider)
+        public InitialiseRSAKeyPair(IOnPremiseKeyAdmin encryptProvider)
         {
             _encryptProvider = encryptProvider;
         }

@@ -9,8 +9,8 @@ namespace Pelrobex.Utils.DBEvolution
     /// </summary>
     public class RegisterOpenIdDictTables : IDbUpdate
     {
-        private IEncryptProvider _encryptProvider;
-        public RegisterOpenIdDictTables(IEncryptProvider encryptProvider)
+        private IOnPremiseKeyAdmin _encryptProvider;
+        public RegisterOpenIdDictTables(IOnPremiseKeyAdmin encryptProvider)
         {
             _encryptProvider = encryptProvider;
         }

@@ -92,6 +92,8 @@ namespace Syncfusion.Blazor.Grids
         public int RowIndex { get; set; }
 
         public bool IsInteracted { get; set; }
+
+        public bool PreventRender { get; set; }
     }
 
     public class RowDeselectEventArgs<TValue> : RowSelectEventArgs<TValue>
@@ -138,6 +140,8 @@ namespace Syncfusion.Blazor.Grids
         public string MinWidth { get; set; }
 
         public string Height { get; set; }
+
+        public string MinHeight { get; set; }
 
         public bool AllowDragging { get; set; }
 
@@ -453,6 +457,9 @@ namespace Syncfusion.Blazor.Grids
             await LoadAsync();
             await InvokeAsync(StateHasChanged);
         }
+
+        /// <summary>Reloads the rows; the flag (keep the current page) changes nothing here, the stand-in has one page.</summary>
+        public Task Refresh(bool resetPage) => Refresh();
 
         public Task RefreshColumnsAsync()
         {
@@ -945,7 +952,7 @@ namespace Syncfusion.Blazor.Grids
             var record = _editing;
             builder.OpenElement(60, "div");
             builder.AddAttribute(61, "class", "e-dialog e-edit-dialog");
-            builder.AddAttribute(62, "style", $"min-width:{_editSettings?.Dialog?.MinWidth};width:{_editSettings?.Dialog?.Width}");
+            builder.AddAttribute(62, "style", $"min-width:{_editSettings?.Dialog?.MinWidth};width:{_editSettings?.Dialog?.Width};min-height:{_editSettings?.Dialog?.MinHeight}");
             if (_editSettings?.Template != null)
             {
                 builder.AddContent(63, _editSettings.Template(record));

@@ -33,6 +33,8 @@ namespace Syncfusion.Blazor.Navigations
 
         public string SuffixIcon { get; set; }
 
+        public string IconCss { get; set; }
+
         public string CssClass { get; set; }
 
         public string Align { get; set; }

@@ -84,6 +84,9 @@ namespace Pelrobex.Data.Model.Lookups
         /// Default length of 20 characters.
         /// </summary>
         public int Length { get; set; } = 20;
+        public bool CaseSensitiveFlag { get; set; }
+        public bool UppercaseFlag { get; set; }
+        public bool RightJustifyFlag { get; set; }
     }
 
     [Serializable]

@@ -119,6 +119,9 @@ namespace Pelrobex.Data.Model.Lookups
         public string Name { get; set; }
         public DynamicFieldType FieldType { get; set; } = DynamicFieldType.eNumericFld;
         public bool Enabled { get; set; }
+        public string Description { get; set; }
+        public bool IsEditableFlag { get; set; } = true;
+        public bool IsRequiredFlag { get; set; }
         /// <summary>
         /// Holds a string, numeric or boolean field definition to suit FieldType; the receiver
         /// casts it.

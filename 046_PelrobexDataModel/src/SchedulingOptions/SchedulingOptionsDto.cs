@@ -21,5 +21,23 @@ namespace Pelrobex.Data.Model.SchedulingOptions
         /// </summary>
         [DataMember]
         public bool PauseSchedules { get; set; }
+
+        /// <summary>
+        /// Whether Run Now is allowed while the active-times grid blacks the hour out
+        /// </summary>
+        [DataMember]
+        public bool AllowRunNowInBlackout { get; set; }
+
+        /// <summary>
+        /// Days of audit rows the scheduler keeps
+        /// </summary>
+        [DataMember]
+        public int AuditRetainedDays { get; set; }
+
+        /// <summary>
+        /// The serialised active-times grid; null when every hour is active
+        /// </summary>
+        [DataMember]
+        public string ActiveGrid { get; set; }
     }
 }

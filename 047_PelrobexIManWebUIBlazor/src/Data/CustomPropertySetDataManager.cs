@@ -27,7 +27,7 @@ namespace Pelrobex.IManWebUI.Blazor.Data
                 var items = await GetAll();
                 // Duplicate ids would make ToDictionary throw, and that is caught below, returning
                 // an empty map; a null name becomes an empty string.
-                return items.ToDictionary(i => i.Id.ToString(), i => i.Name ?? string.Empty);
+                return items.ToDictionary(i => i.CustomPropertySetId.ToString(), i => i.Name ?? string.Empty);
             }
             catch (Exception ex)
             {

@@ -7,12 +7,26 @@ namespace Pelrobex.IManWebUI.Blazor.Helper
 
     public static partial class AuditReportHtmlGenerator
     {
+        /// <summary>The report of one run's audit entries: the summary, then the detail table.</summary>
+        public static string GenerateHtml(IEnumerable<AuditLogDto> entries)
+        {
+            var list = entries.ToList();
+            var sb = new StringBuilder();
+            sb.AppendLine("<div class=\"audit-report\">");
+            GenerateSummary(sb, list);
+            GenerateDetailTable(sb, list);
+            sb.AppendLine("</div>");
+            return sb.ToString();
+        }
+
+        private static string HtmlEncode(string text) => System.Net.WebUtility.HtmlEncode(text ?? string.Empty);
+
         private static void GenerateSummary(StringBuilder sb, IEnumerable<AuditLogDto> entries)
         {
             // Substring(0, 10) throws ArgumentOutOfRangeException for a TransformId shorter than
             // ten characters, and a NullReferenceException for a null one, before the empty check
             // can run.
-            var processedEntries = entries.Where(entry => entry.ResultCode != "ignored").OrderBy(entry => entry.ProcessedPosition).Select(entry => entry.TransformId.Substring(0, 10)).Where(summary => !string.IsNullOrEmpty(summary)).ToList();
+            var processedEntries = entries.Where(entry => entry.ResultCode != "ignored").OrderBy(entry => entry.Id).Select(entry => entry.TransformId.Substring(0, 10)).Where(summary => !string.IsNullOrEmpty(summary)).ToList();
 
             // With no processed entries the summary block is left out entirely, with no
             // placeholder text.
@@ -31,8 +45,8 @@ namespace Pelrobex.IManWebUI.Blazor.Helper
         private static void GenerateDetailTable(StringBuilder sb, IEnumerable<AuditLogDto> entries)
         {
             // Entries with result code "ignored" are dropped and the rest ordered by
-            // ProcessedPosition, the same selection the summary uses.
-            var processedEntries = entries.Where(entry => entry.ResultCode != "ignored").OrderBy(entry => entry.ProcessedPosition).ToList();
+            // Id (the order they were logged in), the same selection the summary uses.
+            var processedEntries = entries.Where(entry => entry.ResultCode != "ignored").OrderBy(entry => entry.Id).ToList();
 
             if (!processedEntries.Any())
             {

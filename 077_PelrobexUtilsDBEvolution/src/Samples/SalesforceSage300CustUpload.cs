@@ -4,6 +4,8 @@ using System.Threading.Tasks;
 
 namespace Pelrobex.Utils.DBEvolution.Samples
 {
+    using JobDefinition = Pelrobex.JobDefinition.JobDefinition;
+
     /// <summary>
     /// Class supporting the creation of a sample Salesforce to Sage 300 customer upload
     /// </summary>

@@ -5,6 +5,8 @@ using static Pelrobex.Resources.GlobalResources;
 
 namespace Pelrobex.Utils.DBEvolution.Samples
 {
+    using JobDefinition = Pelrobex.JobDefinition.JobDefinition;
+
     /// <summary>
     /// Class supporting the creation of a sample Acumatica object export
     /// </summary>

@@ -6,6 +6,8 @@ using static Pelrobex.Resources.GlobalResources;
 
 namespace Pelrobex.Utils.DBEvolution.Samples
 {
+    using JobDefinition = Pelrobex.JobDefinition.JobDefinition;
+
     /// <summary>
     /// Class supporting the creation of a sample Acumatica order import
     /// </summary>

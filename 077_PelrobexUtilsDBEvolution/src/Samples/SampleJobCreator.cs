@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Pelrobex.Data.Model.Integration;
 using Pelrobex.Resources;
 using Pelrobex.JobDefinition;
+using Pelrobex.Utils.Model;
 
 namespace Pelrobex.Utils.DBEvolution.Samples
 {
@@ -20,12 +21,18 @@ namespace Pelrobex.Utils.DBEvolution.Samples
         protected const string INPUT_DATA = "InputData";
         protected const string OUTPUT_DATA = "OutputData";
         private readonly JobDefinitionLoader _jobDefinitionLoader;
+        private readonly IConfigurationProvider _configurationProvider;
 
         public abstract Task CreateSampleDefinition();
 
         public SampleJobCreator(JobDefinitionLoader jobDefinitionLoader)
         {
             _jobDefinitionLoader = jobDefinitionLoader;
+        }
+
+        public SampleJobCreator(JobDefinitionLoader jobDefinitionLoader, IConfigurationProvider configurationProvider) : this(jobDefinitionLoader)
+        {
+            _configurationProvider = configurationProvider;
         }
 
         /// <summary>
@@ -37,7 +44,7 @@ namespace Pelrobex.Utils.DBEvolution.Samples
             {
                 // The trailing backslash is removed first because GetParent on "C:\App\Config\"
                 // returns "C:\App\Config", not "C:\App".
-                string configDirectory = ConfigurationUtil.ConfigDirectory();
+                string configDirectory = _configurationProvider?.ConfigDirectory ?? ConfigurationUtil.ConfigDirectory();
                 if (configDirectory.EndsWith("\\"))
                     configDirectory = configDirectory.Substring(0, configDirectory.Length - 1);
                 return Directory.GetParent(configDirectory).ToString();
@@ -56,6 +63,16 @@ namespace Pelrobex.Utils.DBEvolution.Samples
                 Directory.CreateDirectory(inputPath);
             }
             return inputPath;
+        }
+
+        /// <summary>
+        /// A folder below the shared InputData folder, created with its parents when missing.
+        /// </summary>
+        protected string CreateInputDataSubDirectory(string[] subDirectories)
+        {
+            string path = Path.Combine(CreateInputDataDirectory(), Path.Combine(subDirectories));
+            Directory.CreateDirectory(path);
+            return path;
         }
 
         /// <summary>

@@ -8,6 +8,8 @@ using Pelrobex.Resources;
 
 namespace Pelrobex.Utils.DBEvolution.Samples
 {
+   using JobDefinition = Pelrobex.JobDefinition.JobDefinition;
+
    /// <summary>
    /// Exemple de fichier de traitement pour la restitution de documents à partir d'une petite application WEB.
    /// </summary>

@@ -8,6 +8,8 @@ using Pelrobex.Resources;
 
 namespace Pelrobex.Utils.DBEvolution.Samples
 {
+   using JobDefinition = Pelrobex.JobDefinition.JobDefinition;
+
    /// <summary>
    /// Exemple de fichier de traitement pour le tracking de colis depuis une petite application WEB.
    /// </summary>

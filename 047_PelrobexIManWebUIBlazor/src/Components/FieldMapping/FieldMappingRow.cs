@@ -49,6 +49,31 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
         public int LogKey { get; set; }
 
         public bool AllowMultipleValues { get; set; }
+
+        /// <summary>The value under a key, or null where the row has none.</summary>
+        public string GetValue(string key)
+        {
+            return key != null && Values.TryGetValue(key, out var value) ? value : null;
+        }
+
+        public void SetValue(string key, string value)
+        {
+            Values[key] = value;
+        }
+
+        /// <summary>A value read as a flag; missing or unparsable reads as false.</summary>
+        public bool GetBoolValue(string key)
+        {
+            return bool.TryParse(GetValue(key), out var flag) && flag;
+        }
+
+        /// <summary>A copy whose values can be edited without touching this row.</summary>
+        public FieldMappingRow Clone()
+        {
+            var copy = (FieldMappingRow)MemberwiseClone();
+            copy.Values = new Dictionary<string, string>(Values);
+            return copy;
+        }
     }
 
     public static class FieldMappingRowComparer

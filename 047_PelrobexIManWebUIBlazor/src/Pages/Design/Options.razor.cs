@@ -99,6 +99,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
         {
             if (firstRender)
             {
+                Dispatcher.Dispatch(new LoadLicenseInfoAction());
                 // StateHasChanged is called on each side of the await so the loading state
                 // actually renders while the dropdown data is fetched.
                 IsLoading = true;

@@ -177,7 +177,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
         {
             _paneSizeBinder.OnResizeStop(args);
             // Grid columns are re-measured after the pane size changes so they fit the new width.
-            if (_resultsGrid != null) await _resultsGrid.RefreshColumnsAsync();
+            if (_resultsGrid != null) await _resultsGrid.RefreshColumns();
         }
 
         // Audit Report methods
@@ -290,7 +290,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
             StateHasChanged();
             if (_resultsGrid != null)
             {
-                await _resultsGrid.RefreshAsync();
+                await _resultsGrid.Refresh();
             }
         }
 
@@ -336,7 +336,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
                     if (_resultsGrid != null)
                     {
                         // The grid is refreshed after the render so it binds to the new list.
-                        await _resultsGrid.RefreshAsync();
+                        await _resultsGrid.Refresh();
                     }
                 });
             }

@@ -52,13 +52,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
             get
             {
                 if (Feed == null) return new();
-                var runs = Feed.Runs;
+                var runs = Feed.Runs.ToList();
                 // Despite the name, this keeps only runs with TotalErrors above zero and drops
                 // runs with no errors.
                 if (_hideNoData)
                     runs = runs.Where(r => r.TotalErrors > 0).ToList();
                 if (_showErrorsOnly)
-                    runs = runs.Where(r => r.Status == IntegrationRunStatus.Error).ToList();
+                    runs = runs.Where(r => r.Status == IntegrationRunStatus.Errors).ToList();
                 return runs;
             }
         }

@@ -26,6 +26,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
         [Parameter]
         public int TotalErrors { get; set; }
 
+        private static string FormatCount(int count) => count.ToString("N0");
+
         private string DurationDisplay
         {
             get

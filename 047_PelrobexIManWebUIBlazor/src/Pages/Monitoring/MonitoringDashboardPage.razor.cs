@@ -149,4 +149,72 @@ public partial class MonitoringDashboardPage : ComponentBase,
         // Reuses the drill-down dialog's stored ids, so it relies on that dialog having set them.
         await OpenAuditReportAsync(_dialogIntegrationId, _dialogInstanceId);
     }
+
+    /// <summary>Number of columns the group cards are dealt across.</summary>
+    private const int GROUP_COLUMN_COUNT = 2;
+
+    /// <summary>Deals the groups, in order, across the columns: first to column one, second to column two, and so on.</summary>
+    private IEnumerable<List<IIntegrationGroupFeed>> GroupColumns()
+    {
+        var columns = Enumerable.Range(0, GROUP_COLUMN_COUNT).Select(_ => new List<IIntegrationGroupFeed>()).ToList();
+        var groups = MonitoringManager.Groups;
+        for (var i = 0; i < groups.Count; i++)
+        {
+            columns[i % GROUP_COLUMN_COUNT].Add(groups[i]);
+        }
+
+        return columns.Where(c => c.Count > 0);
+    }
+
+    /// <summary>The integration's description, or its id where none was loaded.</summary>
+    private string GetIntegrationDescription(string integrationId)
+    {
+        return _integrationDescriptions.TryGetValue(integrationId, out var description) ? description : integrationId;
+    }
+
+    private void OnGroupsChanged()
+    {
+        // Raised from the manager's timer thread.
+        _ = InvokeAsync(StateHasChanged);
+    }
+
+    private void CloseAuditReport()
+    {
+        _reportDialogVisible = false;
+    }
+
+    /// <summary>Opens the drill-down dialog on one run's buffered transform events.</summary>
+    private Task OpenDrillDownDialog(string integrationId, string instanceId)
+    {
+        _dialogLoading = true;
+        _dialogIntegrationId = integrationId;
+        _dialogInstanceId = instanceId;
+        _dialogDescription = GetIntegrationDescription(integrationId);
+
+        var run = MonitoringManager.Groups.FirstOrDefault(g => g.IntegrationId == integrationId)?
+            .Runs.FirstOrDefault(r => r.InstanceId == instanceId);
+        _dialogStartTime = run?.StartTime;
+        _dialogEndTime = run?.EndTime;
+        _dialogTotalErrors = run?.TotalErrors ?? 0;
+
+        var events = MonitoringManager.GetRunEvents(integrationId, instanceId)
+            .OrderBy(e => e.Timestamp)
+            .ToList();
+        _dialogViewModels = events.Select((e, i) => new TransformEventViewModel
+        {
+            TimeDisplay = e.Timestamp.ToLocalTime().ToString("HH:mm:ss"),
+            TransformId = e.TransformId,
+            Processed = e.Processed,
+            Inserted = e.Inserted,
+            Updated = e.Updated,
+            Deleted = e.Deleted,
+            Errors = e.Errors,
+            IsLatest = i == events.Count - 1,
+            RecordMetrics = e.RecordMetrics ?? []
+        }).ToList();
+
+        _dialogLoading = false;
+        _dialogVisible = true;
+        return Task.CompletedTask;
+    }
 }

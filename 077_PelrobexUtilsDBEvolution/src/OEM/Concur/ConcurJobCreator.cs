@@ -28,7 +28,7 @@ namespace Pelrobex.Utils.DBEvolution.OEM.Concur
             // read.
             switch (systemType)
             {
-                case eSystemTypeEnum.SAGE200:
+                case eSystemTypeEnum.eSage200:
                     systemCode = "50";
                     break;
                 default:

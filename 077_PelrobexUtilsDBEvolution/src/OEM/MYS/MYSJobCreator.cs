@@ -27,7 +27,7 @@ namespace Pelrobex.Utils.DBEvolution.OEM.MYS
 
             // Only SAGE200 is supported. Any other system type throws before any template is
             // loaded or saved.
-            if (systemType == eSystemTypeEnum.SAGE200)
+            if (systemType == eSystemTypeEnum.eSage200)
                 systemCode = "50";
             else
                 throw new UtilException("Invalid OEM system type, system not yet supported.");

@@ -13,6 +13,12 @@ internal readonly struct FlushWork
     /// Groups whose events changed since the last drain; their Changed event fires after the lock
     /// is released.
     /// </summary>
+    public FlushWork(IReadOnlyList<IntegrationGroupFeed> dirtyGroups, bool membershipChanged)
+    {
+        DirtyGroups = dirtyGroups;
+        MembershipChanged = membershipChanged;
+    }
+
     public IReadOnlyList<IntegrationGroupFeed> DirtyGroups { get; }
 
     public bool MembershipChanged { get; }

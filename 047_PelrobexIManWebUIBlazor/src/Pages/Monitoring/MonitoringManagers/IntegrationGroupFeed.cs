@@ -43,14 +43,46 @@ internal partial class IntegrationGroupFeed : IIntegrationGroupFeed
     /// <summary>This integration's aggregated runs.</summary>
     internal List<RunBucket> Buckets { get; }
 
+    public IntegrationGroupFeed(string integrationId)
+    {
+        IntegrationId = integrationId;
+        Buckets = new List<RunBucket>();
+    }
+
+    /// <summary>Recomputes the runs and counts from the buckets, newest run first.</summary>
+    public void Rebuild()
+    {
+        var runs = Buckets.Select(BuildRunViewModel)
+            .OrderByDescending(r => r.StartTime)
+            .ToList();
+
+        Runs = runs;
+        TotalRunCount = runs.Count;
+        AbortedErrorCount = runs.Sum(r => r.AbortedErrors);
+        RejectedErrorCount = runs.Sum(r => r.RejectedErrors);
+        FailedRunCount = runs.Count(r => r.Status == IntegrationRunStatus.Failed);
+        AllEmpty = runs.All(r => r.Status == IntegrationRunStatus.Empty);
+    }
+
+    public void RaiseChanged() => Changed?.Invoke();
+
+    private static string FormatDuration(DateTime start, DateTime? end)
+    {
+        if (end is null) return string.Empty;
+        var span = end.Value - start;
+        return span.TotalHours >= 1
+            ? span.ToString(@"h\:mm\:ss")
+            : span.ToString(@"m\:ss");
+    }
+
     /// <summary>Converts a bucket into a grid row.</summary>
     private IntegrationRunViewModel BuildRunViewModel(RunBucket bucket)
     {
         var events = bucket.Events;
         // First and last stay null when the bucket has no events; they then serve only as
         // fallbacks for the bucket's own times.
-        var first = events.Count > 0 ? events.Min(e => e.CreatedTime) : (DateTime?)null;
-        var last = events.Count > 0 ? events.Max(e => e.CreatedTime) : (DateTime?)null;
+        var first = events.Count > 0 ? events.Min(e => e.Timestamp) : (DateTime?)null;
+        var last = events.Count > 0 ? events.Max(e => e.Timestamp) : (DateTime?)null;
 
         var isRunning = bucket.IsRunning;
         // Start prefers the bucket's own start, then the earliest event, then its end. A bucket
@@ -83,7 +115,7 @@ internal partial class IntegrationGroupFeed : IIntegrationGroupFeed
             status = IntegrationRunStatus.Cancelled;
         else if (abortErrors > 0 || continueErrors > 0)
             status = IntegrationRunStatus.Errors;
-        else if (events.All(e => e.TotalProcessed == 0 && e.Deleted == 0 && e.Errors == 0 && e.Inserted == 0 && e.Updated == 0))
+        else if (events.All(e => e.Processed == 0 && e.Deleted == 0 && e.Errors == 0 && e.Inserted == 0 && e.Updated == 0))
             status = IntegrationRunStatus.Empty;
         else
             status = IntegrationRunStatus.Success;

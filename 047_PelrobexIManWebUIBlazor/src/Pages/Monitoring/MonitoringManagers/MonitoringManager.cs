@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.SignalR.Client;
+using Pelrobex.InternalServices.AuditLog.Client;
 using Pelrobex.InternalServices.AuditLog.Model;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring.MonitoringManagers;
@@ -63,6 +64,46 @@ public partial class MonitoringManager : IMonitoringManager, IAsyncDisposable
 
     /// <summary>Last sequence processed or acknowledged - sent on reconnect so the Hub can replay any missed events.</summary>
     private long _lastSequence;
+
+    public MonitoringManager(ITransformEventHubConnectionFactory hubConnectionFactory)
+        : this(hubConnectionFactory.Create(), DEFAULT_COALESCE_WINDOW_MS, DEFAULT_RECONNECT_DELAY_MS)
+    {
+    }
+
+    internal MonitoringManager(HubConnection hubConnection, int coalesceWindowMs, int reconnectDelayMs)
+    {
+        _hubConnection = hubConnection;
+        _coalesceWindowMs = coalesceWindowMs;
+        _reconnectDelayMs = reconnectDelayMs;
+        _runStore = new RunStore(MAX_RETAINED_RUNS);
+        _groups = new GroupDirectory();
+        _pending = new PendingChanges();
+        _coalesceTimer = new Timer(OnCoalesceFlush, null, Timeout.Infinite, Timeout.Infinite);
+
+        _hubConnection.On<TransformEventDto[]>(TransformEventSignalRMethods.RECEIVE_EVENTS, events =>
+        {
+            Ingest(events);
+            ScheduleFlush();
+        });
+        _hubConnection.On<long, long>(TransformEventSignalRMethods.CATCHUP_COMPLETE, HandleResumedAsync);
+        _hubConnection.Reconnected += HandleReconnectedAsync;
+        _hubConnection.Reconnecting += _ =>
+        {
+            this.ConnectionStateChanged?.Invoke();
+            return Task.CompletedTask;
+        };
+        // Closed means SignalR's own retries gave up (or the connection was stopped).
+        _hubConnection.Closed += _ =>
+        {
+            this.ConnectionStateChanged?.Invoke();
+            if (!_stopRequested)
+            {
+                StartReconnectLoop();
+            }
+
+            return Task.CompletedTask;
+        };
+    }
 
     public event Action? GroupsChanged;
     public event Action? RunningChanged;
@@ -225,7 +266,7 @@ public partial class MonitoringManager : IMonitoringManager, IAsyncDisposable
         {
             foreach (var bucket in group.Runs)
             {
-                if (bucket.Status == RunStatus.InProgress)
+                if (bucket.Status == IntegrationRunStatus.Running)
                 {
                     running.Add(bucket);
                 }
@@ -353,6 +394,37 @@ public partial class MonitoringManager : IMonitoringManager, IAsyncDisposable
         {
             StartReconnectLoop();
         }
+    }
+
+    /// <summary>Removes an evicted run from its group; a group left empty leaves the directory.</summary>
+    private void RemoveEvictedRunLocked(RunBucket evicted)
+    {
+        var group = evicted.Group;
+        group.Buckets.Remove(evicted);
+        _pending.MarkDirty(group);
+
+        if (group.Buckets.Count == 0)
+        {
+            _groups.Remove(group);
+            _pending.MarkMembershipChanged();
+        }
+    }
+
+    /// <summary>The wait before each reconnect attempt: the configured delay, every time.</summary>
+    private int NextReconnectDelayMs(int attempt)
+    {
+        return _reconnectDelayMs;
+    }
+
+    /// <summary>Starts the backstop loop unless one is already running.</summary>
+    private void StartReconnectLoop()
+    {
+        if (Interlocked.CompareExchange(ref _reconnectLoopActive, 1, 0) != 0)
+        {
+            return;
+        }
+
+        _ = RunReconnectLoopAsync();
     }
 
     public async Task StartAsync()

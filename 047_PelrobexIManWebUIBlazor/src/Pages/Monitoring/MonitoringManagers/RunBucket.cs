@@ -33,4 +33,35 @@ internal class RunBucket
     public string InstanceId => Key.InstanceId;
 
     public bool IsRunning => Outcome == RunOutcome.Running;
+
+    public RunBucket(RunKey key, IntegrationGroupFeed group)
+    {
+        Key = key;
+        Group = group;
+        Events = new List<TransformEventDto>();
+    }
+
+    /// <summary>
+    /// Adds one event: the earliest timestamp is the start, and an event that carries an outcome
+    /// ends the run with it. The oldest events are dropped beyond MAX_EVENTS_PER_RUN.
+    /// </summary>
+    public void Append(TransformEventDto evt)
+    {
+        Events.Add(evt);
+        if (Events.Count > MAX_EVENTS_PER_RUN)
+        {
+            Events.RemoveAt(0);
+        }
+
+        if (StartedUtc is null || evt.Timestamp < StartedUtc)
+        {
+            StartedUtc = evt.Timestamp;
+        }
+
+        if (evt.RunOutcome != RunOutcome.Running)
+        {
+            Outcome = evt.RunOutcome;
+            EndedUtc = evt.Timestamp;
+        }
+    }
 }
