@@ -1,5 +1,4 @@
 using Pelrobex.JobDefinition;
-using Pelrobex.Utils.CustomTypes;
 using System;
 
 namespace ConnectorAssemblyTester

@@ -128,7 +128,7 @@ namespace ConnectorAssemblyTester
 
         private void InitialiseNHibernate()
         {
-            SessionBuilderFactory.GetBuilder(SessionBuilderType.MultiDataSource);
+            SessionBuilderFactory.GetBuilder(SessionBuilderType.NonHttp);
         }
 
         private void InitialiseAddins()
@@ -142,7 +142,7 @@ namespace ConnectorAssemblyTester
                 ConnectorType connectorType = MetaPresenterFactory.TranslateStringToConnectorType(conn);
                 // Only custom connectors are listed. When there are none, the combo boxes keep
                 // their previous contents.
-                if(connectorType.SystemConnectorType == Pelrobex.Resources.eSystemTypeEnum.Custom)
+                if(connectorType.SystemConnectorType == Pelrobex.Resources.eSystemTypeEnum.eCustomConnector)
                     newConnectors.Add(conn, connectors[conn]);
             }
 
@@ -599,7 +599,7 @@ namespace ConnectorAssemblyTester
                 // Each record is linked to its parent by ParentId, which gives the child record
                 // definitions that the parse walks.
                 TransformRecordDefinition tRcrd = tfmDef.CreateTransformRecord(rcrdAttr.Id, rcrdAttr.ParentId);
-                foreach (FieldAttributes fldAttr in rcrdAttr.Fields)
+                foreach (Pelrobex.Connectors.FieldAttributes fldAttr in rcrdAttr.Fields)
                 {
                     TransformRecordField fldDef = tRcrd.CreateField(fldAttr.Id);
                     fldDef.Type = fldAttr.FieldType;
@@ -614,7 +614,7 @@ namespace ConnectorAssemblyTester
 
         private SystemConnectorDTO CreateSystemConnectorDTO()
         {
-            return new SystemConnectorDTO(SelectedSystemId);
+            return SystemConnectorLookup.Get(SelectedSystemId);
         }
         #endregion
 
@@ -665,7 +665,7 @@ namespace ConnectorAssemblyTester
         {
             try
             {
-                IConnectorExtender extender = CustomConnectorFactory.GetExtender(_loadedConnectorType.Assembly, loadReader);
+                ICustomMetaExtender extender = CustomConnectorFactory.GetExtender(_loadedConnectorType.Assembly, loadReader);
                 extenderPicBox.Image = extender.ConnectorBitmap;
             }
             catch (Exception)

@@ -202,6 +202,15 @@ namespace Pelrobex.Connectors {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Connector &apos;{0}&apos;: could not bind constructor parameter &apos;{1}&apos; - {2}.
+        /// </summary>
+        public static string CUSTOM_CONNECTOR_PARAMETER_BIND_ERROR {
+            get {
+                return ResourceManager.GetString("CUSTOM_CONNECTOR_PARAMETER_BIND_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The configuration provided to open the file doesn&apos;t seem to be inialised correctly, it is null.
         /// </summary>
         public static string CUSTOM_CONNECTOR_NULL_READER_OPTIONS {

@@ -6,6 +6,7 @@ using Pelrobex.Connectors;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.DTO;
+using Pelrobex.Data.Transform.InteropThunk;
 
 namespace Pelrobex.Data.Transform.InteropDotNetClient
 {

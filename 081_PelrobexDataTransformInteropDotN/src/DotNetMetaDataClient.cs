@@ -141,7 +141,7 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
                     {
                         if (!ra.Contains(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD))
                         {
-                            ra.Add(new FieldAttributes(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD, GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD, IntManFieldTypeEnum.PhysText));
+                            ra.Add(new FieldAttributes(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD, GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD, IntManFieldTypeEnum.eString));
                         }
                     }
                 }

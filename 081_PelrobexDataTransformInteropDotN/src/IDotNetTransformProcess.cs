@@ -8,6 +8,6 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
     /// </summary>
     public interface IDotNetTransformProcess
     {
-        void Process(TransactionIterator iterator, TransformAuditThunker auditController);
+        void Process(InteropThunk.TransactionIterator iterator, TransformAuditThunker auditController);
     }
 }

@@ -12,6 +12,6 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
     public interface IInteropDotNetClient
     {
         void Initialise(string assembly, string addinPath, string assemblyLoadPath, SysInterop systemInterop, PropertyBagInterop propertyBag);
-        void Process(TransactionIterator transactionIterator, TransformAuditThunker auditController);
+        void Process(InteropThunk.TransactionIterator transactionIterator, TransformAuditThunker auditController);
     }
 }

@@ -53,7 +53,7 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
         /// <summary>
         /// Initialise must run first; outside test mode _transformProcess is otherwise null.
         /// </summary>
-        public void Process(TransactionIterator transactionIterator, TransformAuditThunker auditController)
+        public void Process(InteropThunk.TransactionIterator transactionIterator, TransformAuditThunker auditController)
         {
             if (_runInTestMode)
             {
@@ -64,7 +64,7 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
             _transformProcess.Process(transactionIterator, auditController);
         }
 
-        private void RunIntegationTest(TransactionIterator transactionIterator, TransformAuditThunker auditController)
+        private void RunIntegationTest(InteropThunk.TransactionIterator transactionIterator, TransformAuditThunker auditController)
         {
             // Rewinds the iterator so a repeated run sees every transaction from the start.
             transactionIterator.MoveFirst();

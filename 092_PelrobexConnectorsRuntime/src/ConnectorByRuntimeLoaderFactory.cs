@@ -1,4 +1,3 @@
-using Pelrobex.Connectors.Exceptions;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Reflection;
 using Pelrobex.Utils.Services;

@@ -1,4 +1,3 @@
-using Pelrobex.Connectors.Exceptions;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
@@ -41,7 +40,7 @@ namespace Pelrobex.Connectors.Runtime
 
 
         /// <inheritdoc />
-        public ICustomMetaExtender GetExtender(ConnectorModel connectorModel)
+        public Pelrobex.Connectors.ICustomMetaExtender GetExtender(ConnectorModel connectorModel)
         {
             // Fails early if the model reports no presenter type, before any assembly load is
             // attempted.
@@ -49,12 +48,12 @@ namespace Pelrobex.Connectors.Runtime
                                                                      ConnectorsRsrc.CUSTOM_CONNECTOR_INVALID_IFACE_NOT_LOADED,
                                                                      _connectorPath, typeof(ICustomMetaExtender).Name);
 
-            ICustomMetaExtender instance = null;
+            Pelrobex.Connectors.ICustomMetaExtender instance = null;
 
             try
             {
                 var assembly = GetAssembly(_connectorPath);
-                instance = GetObject<ICustomMetaExtender>(assembly, connectorModel.PresenterTypeName);
+                instance = GetObject<Pelrobex.Connectors.ICustomMetaExtender>(assembly, connectorModel.PresenterTypeName);
             }
             catch(Exception ex)
             {
@@ -153,7 +152,7 @@ namespace Pelrobex.Connectors.Runtime
             foreach (var type in assembly.GetExportedTypes())
             {
                 // Custom Reader
-                if (ObjectLoaderProvider.IsAssignable<ICustomMetaExtender>(type) && ObjectLoaderProvider.IsAssignable(type, "ICustomReader"))
+                if (ObjectLoaderProvider.IsAssignable<Pelrobex.Connectors.ICustomMetaExtender>(type) && ObjectLoaderProvider.IsAssignable(type, "ICustomReader"))
                 {
                     assemblyConnectorModel.ReaderModel.PresenterTypeName = type.FullName;
                     // only used for connector build
@@ -161,7 +160,7 @@ namespace Pelrobex.Connectors.Runtime
                     {
                         // Building the meta extender creates an instance of the plugin type.
                         // Passing loadMetaData false skips that and records only the type name.
-                        assemblyConnectorModel.ReaderModel.MetaExtender = GetObject<ICustomMetaExtender>(assembly, type.FullName!);
+                        assemblyConnectorModel.ReaderModel.MetaExtender = GetObject<Pelrobex.Connectors.ICustomMetaExtender>(assembly, type.FullName!);
                     }
 
                     continue;
@@ -175,13 +174,13 @@ namespace Pelrobex.Connectors.Runtime
                 }
 
                 // Custom Connector
-                if (ObjectLoaderProvider.IsAssignable<ICustomMetaExtender>(type))
+                if (ObjectLoaderProvider.IsAssignable<Pelrobex.Connectors.ICustomMetaExtender>(type))
                 {
                     assemblyConnectorModel.ConnectorModel.PresenterTypeName = type.FullName;
                     // only used for connector build
                     if (loadMetaData)
                     {
-                        assemblyConnectorModel.ConnectorModel.MetaExtender = GetObject<ICustomMetaExtender>(assembly, type.FullName!);
+                        assemblyConnectorModel.ConnectorModel.MetaExtender = GetObject<Pelrobex.Connectors.ICustomMetaExtender>(assembly, type.FullName!);
                     }
 
                     continue;

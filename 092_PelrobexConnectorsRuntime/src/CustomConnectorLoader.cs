@@ -310,7 +310,7 @@ namespace Pelrobex.Connectors.Runtime
             catch (Exception loadException)
             {
                 // Log error and ignore any exceptions logging the error.
-                AsyncUtils.AsyncHelpers.RunSync(async () => { await LogLoadError(connectorFileName, loadException); });
+                Utils.AsyncUtils.AsyncHelpers.RunSync(async () => { await LogLoadError(connectorFileName, loadException); });
 
                 // Rethrow Exception
                 throw;
@@ -339,7 +339,7 @@ namespace Pelrobex.Connectors.Runtime
         /// <param name="connectorModel">The connector model.</param>
         /// <returns>ICustomMetaExtender.</returns>
         /// <exception cref="CustomConnectorLoadException"></exception>
-        public ICustomMetaExtender GetExtender(string connectorPath, ConnectorModel connectorModel)
+        public Pelrobex.Connectors.ICustomMetaExtender GetExtender(string connectorPath, ConnectorModel connectorModel)
         {
             // Fails before any loader is created if the model does not report the presenter
             // interface.

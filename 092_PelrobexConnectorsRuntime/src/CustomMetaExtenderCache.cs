@@ -15,13 +15,13 @@ namespace Pelrobex.Connectors.Runtime
         /// <summary>
         /// The Cache
         /// </summary>
-        private ICache<ICustomMetaExtender> _cache;
+        private ICache<Pelrobex.Connectors.ICustomMetaExtender> _cache;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="CustomMetaExtenderCache"/> class.
         /// </summary>
         /// <param name="cache">The cache.</param>
-        public CustomMetaExtenderCache(ICache<ICustomMetaExtender> cache)
+        public CustomMetaExtenderCache(ICache<Pelrobex.Connectors.ICustomMetaExtender> cache)
         {
             _cache = cache;
         }
@@ -31,7 +31,7 @@ namespace Pelrobex.Connectors.Runtime
         /// </summary>
         /// <param name="key">The key.</param>
         /// <param name="item">The item.</param>
-        public void Add(string key, ICustomMetaExtender item)
+        public void Add(string key, Pelrobex.Connectors.ICustomMetaExtender item)
         {
             _cache.Add(key, item);
         }
@@ -42,7 +42,7 @@ namespace Pelrobex.Connectors.Runtime
         /// <param name="key">The key.</param>
         /// <param name="result">The result.</param>
         /// <returns>System.Boolean.</returns>
-        public bool TryGetValue(string key, out ICustomMetaExtender result)
+        public bool TryGetValue(string key, out Pelrobex.Connectors.ICustomMetaExtender result)
         {
             return _cache.TryGetValue(key, out result);
         }

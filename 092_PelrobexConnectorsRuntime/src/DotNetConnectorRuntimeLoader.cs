@@ -50,7 +50,7 @@ namespace Pelrobex.Connectors.Runtime
             string dummyPublisher = string.Empty;
 
             // Create the meta extender wrapper.  No files copied. Default driver and identifiers.
-            ICustomMetaExtender customMetaExtender =
+            Pelrobex.Connectors.ICustomMetaExtender customMetaExtender =
                 _dotNetMetaDataWrapperFactory.GetMetaExtenderWrapper(_connectorPath, _addinPath, _assemblyLoadPath);
 
             // Register the connector.
@@ -98,7 +98,7 @@ namespace Pelrobex.Connectors.Runtime
         /// <param name="connectorModel">The connector model.</param>
         /// <returns>ICustomMetaExtender.</returns>
         /// <exception cref="CustomConnectorLoadException"></exception>
-        public ICustomMetaExtender GetExtender(ConnectorModel connectorModel)
+        public Pelrobex.Connectors.ICustomMetaExtender GetExtender(ConnectorModel connectorModel)
         {
             // Same interface check as CustomConnectorLoader.GetExtender, applied again here for
             // callers that use this loader directly.
@@ -109,7 +109,7 @@ namespace Pelrobex.Connectors.Runtime
             try
             {
                 // Create the meta extender wrapper.  No files copied. Default driver and identifiers.
-                ICustomMetaExtender customMetaExtender =
+                Pelrobex.Connectors.ICustomMetaExtender customMetaExtender =
                     _dotNetMetaDataWrapperFactory.GetMetaExtenderWrapper(_connectorPath, _addinPath, _assemblyLoadPath);
                 return customMetaExtender;
             }

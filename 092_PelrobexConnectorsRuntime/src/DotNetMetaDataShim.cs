@@ -14,7 +14,7 @@ namespace Pelrobex.Connectors.Runtime
     /// Adapts a COM-hosted connector to ICustomMetaExtender by forwarding every member to the
     /// shared MetaDataThunk, keyed by the connector path.
     /// </summary>
-    internal class DotNetMetaDataShim : ICustomMetaExtender
+    internal class DotNetMetaDataShim : Pelrobex.Connectors.ICustomMetaExtender
     {
         private readonly string _connectorPath;
         private readonly MetaDataThunk _metaThunker;

@@ -14,7 +14,7 @@ namespace Pelrobex.Connectors.Runtime
         /// </summary>
         private Lazy<MetaDataThunk> _thunker = new Lazy<MetaDataThunk>(() => new MetaDataThunkClass());
 
-        public ICustomMetaExtender GetMetaExtenderWrapper(string connectorPath, string addinPath, string assemblyLoadPath)
+        public Pelrobex.Connectors.ICustomMetaExtender GetMetaExtenderWrapper(string connectorPath, string addinPath, string assemblyLoadPath)
         {
             return new DotNetMetaDataShim(connectorPath, addinPath, assemblyLoadPath, _thunker.Value);
         }

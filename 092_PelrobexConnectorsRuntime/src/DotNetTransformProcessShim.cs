@@ -55,7 +55,7 @@ namespace Pelrobex.Connectors.Runtime
             _objectLoaderProvider = objectLoaderProvider;
 		}
 
-        public void Process(TransactionIterator iterator, ITransformAuditController auditController)
+        public void Process(Pelrobex.Data.Transform.TransactionIterator iterator, ITransformAuditController auditController)
         {
             var iteratorInterop = new TransactionIteratorInterop(iterator);
             var auditControllerInterop = new AuditControllerInterop(_tfmId, auditController);

@@ -28,7 +28,7 @@ namespace Pelrobex.Connectors.Runtime
             _customMetaExtenderCache = customMetaExtenderCache;
         }
 
-        public ICustomMetaExtender CreateConnectorMetaExtender(string jobId, string hashCode, bool isReader, SystemConnectorDTO systemConnector, ITenantInfo tenantInfo)
+        public Pelrobex.Connectors.ICustomMetaExtender CreateConnectorMetaExtender(string jobId, string hashCode, bool isReader, SystemConnectorDTO systemConnector, ITenantInfo tenantInfo)
         {
             var cacheKey = GenerateCacheKey(jobId, hashCode, tenantInfo);
 
@@ -63,7 +63,7 @@ namespace Pelrobex.Connectors.Runtime
             return extender;
         }
 
-        public ICustomMetaExtender CreateWriterExtender(string jobId, string hashCode, SystemConnectorDTO systemConnector, eOutputWriterType writerType, ITenantInfo tenantInfo)
+        public Pelrobex.Connectors.ICustomMetaExtender CreateWriterExtender(string jobId, string hashCode, SystemConnectorDTO systemConnector, eOutputWriterType writerType, ITenantInfo tenantInfo)
         {
             var cacheKey = GenerateCacheKey(jobId, hashCode, tenantInfo);
 
@@ -90,7 +90,7 @@ namespace Pelrobex.Connectors.Runtime
             return _customMetaExtenderCache.TryGetValue(GenerateCacheKey(jobId, hashCode, tenantInfo), out var extender);
         }
 
-        public ICustomMetaExtender GetMetaExtender(string jobId, string hashCode, ITenantInfo tenantInfo)
+        public Pelrobex.Connectors.ICustomMetaExtender GetMetaExtender(string jobId, string hashCode, ITenantInfo tenantInfo)
         {
             var cacheKey = GenerateCacheKey(jobId, hashCode, tenantInfo);
 

@@ -28,7 +28,7 @@ namespace Pelrobex.Connectors.Runtime
         public bool Accept(Type type)
         {
             // The ICustomReader check keeps reader presenters for ReaderLoader.
-            if (ObjectLoaderProvider.IsAssignable<ICustomMetaExtender>(type) && 
+            if (ObjectLoaderProvider.IsAssignable<Pelrobex.Connectors.ICustomMetaExtender>(type) && 
                 !ObjectLoaderProvider.IsAssignable(type, "ICustomReader"))
             {
                 _connectorPresenterTypeName = type.FullName;
@@ -70,7 +70,7 @@ namespace Pelrobex.Connectors.Runtime
 
             if (_implementsConnectorExtender && _implementsTransformProcess)
             {
-                var presenter = _objectLoaderProvider.LoadObject<ICustomMetaExtender>(assembly, _connectorPresenterTypeName);
+                var presenter = _objectLoaderProvider.LoadObject<Pelrobex.Connectors.ICustomMetaExtender>(assembly, _connectorPresenterTypeName);
 
                 // The authoriser is optional. Without an IConnectorAuthorise type it is passed as
                 // null.

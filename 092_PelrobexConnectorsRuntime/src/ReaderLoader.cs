@@ -30,7 +30,7 @@ namespace Pelrobex.Connectors.Runtime
 
         public bool Accept(Type type)
         {
-            if (ObjectLoaderProvider.IsAssignable<ICustomMetaExtender>(type) &&
+            if (ObjectLoaderProvider.IsAssignable<Pelrobex.Connectors.ICustomMetaExtender>(type) &&
                 ObjectLoaderProvider.IsAssignable(type, "ICustomReader"))
             {
                 _readerPresenterTypeName = type.FullName;
@@ -70,7 +70,7 @@ namespace Pelrobex.Connectors.Runtime
 
             if (_implementsReaderInterface && _implementsReaderExtender)
             {
-                var presenter = _objectLoaderProvider.LoadObject<ICustomMetaExtender>(assembly, _readerPresenterTypeName);
+                var presenter = _objectLoaderProvider.LoadObject<Pelrobex.Connectors.ICustomMetaExtender>(assembly, _readerPresenterTypeName);
 
                 var authoriser = _implementsAuthorise ? 
                                     new ConnectorAuthorise(_objectLoaderProvider.LoadObject<IConnectorAuthorise>(assembly, _connectorAuthoriseTypeName)) 
@@ -84,7 +84,7 @@ namespace Pelrobex.Connectors.Runtime
             }
         }
 
-        private List<ReaderOption> GetReaderOptions( ICustomMetaExtender extender )
+        private List<ReaderOption> GetReaderOptions( Pelrobex.Connectors.ICustomMetaExtender extender )
         {
             // GetReaderOptions is optional and found by name, so readers without it get an empty
             // list.

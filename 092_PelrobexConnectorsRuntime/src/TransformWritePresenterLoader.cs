@@ -22,12 +22,12 @@ namespace Pelrobex.Connectors.Runtime
             _managedDatabaseConnectionFactory = managedDatabaseConnectionFactory;
 		}
 
-        public ICustomMetaExtender GetMetaExtender(eOutputWriterType writerType)
+        public Pelrobex.Connectors.ICustomMetaExtender GetMetaExtender(eOutputWriterType writerType)
         {
             // Only Database is supported. The presenter is loaded by name from the
             // Pelrobex.Data.Transform assembly and given the connection factory.
-            if(writerType == eOutputWriterType.Database)
-                return _objectLoaderProvider.LoadObject<ICustomMetaExtender>(DATA_TRANSFORM_NAMESPACE, "Pelrobex.Data.Transform.Db.DbWriterMetaPresenter", _managedDatabaseConnectionFactory);
+            if(writerType == eOutputWriterType.eDBWriter)
+                return _objectLoaderProvider.LoadObject<Pelrobex.Connectors.ICustomMetaExtender>(DATA_TRANSFORM_NAMESPACE, "Pelrobex.Data.Transform.Db.DbWriterMetaPresenter", _managedDatabaseConnectionFactory);
 
             throw new NotSupportedException(ConnectorsRsrc.TFM_WRITE_META_LOADER_NOT_SUPPORTED);
         }

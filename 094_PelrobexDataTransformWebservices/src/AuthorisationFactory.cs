@@ -70,16 +70,16 @@ namespace Pelrobex.Data.Transform.Webservices
             switch (authenticationType)
             {
                 // None and unknown types add no handler; callers must accept a null result.
-                case HttpAuthenticationType.None:
+                case HttpAuthenticationType.eNone:
                 {
                     return null;
                 }
-                case HttpAuthenticationType.BasicHttpAuth:
+                case HttpAuthenticationType.eBasicAuthentication:
                 {
                     authorisation = new HttpBasicAuthentication(_mediator);
                     break;
                 }
-                case HttpAuthenticationType.OAuth2Code:
+                case HttpAuthenticationType.eOAuth20:
                 {
                     authorisation = new OAuth2Authentication(_oAuthHandlerFactory, _mediator, _authRequestUrlProvider);
                     break;

@@ -90,7 +90,7 @@ namespace Pelrobex.Data.Transform.Webservices
                 // A body starting with a scalar cannot reach here because only '{' or '[' is
                 // inferred as JSON; any parse failure falls back to the raw body.
                 JContainer jobj = (JContainer)JToken.Parse(response);
-                var tok = JSONParser.GetToken(jobj, _errorPath);
+                JToken tok = JSONParser.GetToken(jobj, _errorPath);
                 if (tok == null)
                 {
                     tok = jobj;
@@ -220,7 +220,7 @@ namespace Pelrobex.Data.Transform.Webservices
 
                 sb.Append(' ', indent);
                 sb.Append(eNode.Name);
-                var val = eNode.GetNodeValue().Trim();
+                var val = XmlHelper.GetNodeValue(eNode).Trim();
                 if (!string.IsNullOrEmpty(val))
                 {
                     sb.Append(" - " + val);

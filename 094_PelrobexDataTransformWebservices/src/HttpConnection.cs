@@ -84,7 +84,7 @@ namespace Pelrobex.Data.Transform.Webservices
 			Dictionary<string, string> requestHeaders, string transformId)
 		{
 			var request = new ResettableByteHttpRequest(PrependBaseUrl(webserviceBehaviour, url));
-			SetRequestHeaders(request, webserviceBehaviour, HttpVerb.Get, null, null, requestHeaders);
+			SetRequestHeaders(request, webserviceBehaviour, HttpVerb.eGet, null, null, requestHeaders);
 			return ExecuteRequest(request, webserviceBehaviour, transformId);
 		}
 
@@ -168,7 +168,7 @@ namespace Pelrobex.Data.Transform.Webservices
 			// before any request is built.
 			Encoding.GetEncoding(encodingMethod);
 			var request = new ResettableStringHttpRequest(PrependBaseUrl(webserviceBehaviour, url), encodingMethod);
-			SetRequestHeaders(request, webserviceBehaviour, HttpVerb.Get, contentType, acceptType, requestHeaders);
+			SetRequestHeaders(request, webserviceBehaviour, HttpVerb.eGet, contentType, acceptType, requestHeaders);
 			return ExecuteRequest(request, webserviceBehaviour, transformId);
 
 		}
@@ -371,12 +371,12 @@ namespace Pelrobex.Data.Transform.Webservices
         /// </summary>
         private static readonly Dictionary<HttpVerb, string> _httpVerbMap = new Dictionary<HttpVerb, string>()
         {
-            { HttpVerb.Get, "GET" },
-            { HttpVerb.Post, "POST" },
-            { HttpVerb.Put, "PUT" },
-            { HttpVerb.Merge, "MERGE" },
-            { HttpVerb.Patch, "PATCH" },
-            { HttpVerb.Delete, "DELETE"}
+            { HttpVerb.eGet, "GET" },
+            { HttpVerb.ePost, "POST" },
+            { HttpVerb.ePut, "PUT" },
+            { HttpVerb.eMerge, "MERGE" },
+            { HttpVerb.ePatch, "PATCH" },
+            { HttpVerb.eDelete, "DELETE"}
         };
 
         private static string _userAgent = String.Empty;

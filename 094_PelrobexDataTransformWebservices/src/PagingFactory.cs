@@ -29,7 +29,7 @@ namespace Pelrobex.Data.Transform.Webservices
             var settings =
                 JSONConverter.DeserializeObject<PagingSettings>(wsBehaviour.PageSettings ?? string.Empty);
 
-            // Paging.None gives no page handler here, but the error-code handler below can still
+            // Paging.eNone gives no page handler here, but the error-code handler below can still
             // be added.
             if (pageHandler != null)
             {
@@ -54,31 +54,31 @@ namespace Pelrobex.Data.Transform.Webservices
         }
 
         /// <summary>
-        /// Returns null only for Paging.None. An unknown value throws ArgumentException.
+        /// Returns null only for Paging.eNone. An unknown value throws ArgumentException.
         /// </summary>
         private static IPagingHandler Create(Paging pageType)
         {
             switch (pageType)
             {
-                case Paging.None:
+                case Paging.eNone:
                     return null;
 
-                case Paging.IncrementUrlParameter:
+                case Paging.eUrl:
                     return new UrlPageRequest();
 
-                case Paging.IncrementJSONBodyPath:
+                case Paging.eJSONBody:
                     return new JSONBodyPageRequest();
 
-                case Paging.IncrementXMLBodyPath:
+                case Paging.eXmlBody:
                     return new XmlBodyPageRequest();
 
-                case Paging.IncrementJSONResponsePath:
+                case Paging.eJSONResponse:
                     return new JSONResponsePageRequest();
 
-                case Paging.IncrementXMLResponsePath:
+                case Paging.eXmlResponse:
                     return new XMLResponsePageRequest();
 
-                case Paging.IncrementLinkHeader:
+                case Paging.eHeaderLink:
                     return new HeaderLinkPager();
 
                 default:

@@ -56,10 +56,10 @@ namespace Pelrobex.Data.Transform.Webservices
         {
             switch (throttleType)
             {
-                case HttpThrottle.None:
+                case HttpThrottle.eNone:
                     return new ThrottleNone();
 
-                case HttpThrottle.LeakyBucket:
+                case HttpThrottle.eLeakyBucket:
                     return new ThrottleLeakyBucket();
 
                 default:
@@ -69,8 +69,8 @@ namespace Pelrobex.Data.Transform.Webservices
 
         private bool IsMatch(HttpThrottle throttleType, IThrottleHandler handler)
         {
-            return  (throttleType == HttpThrottle.None && handler is ThrottleNone)
-                    || (throttleType == HttpThrottle.LeakyBucket && handler is ThrottleLeakyBucket);
+            return  (throttleType == HttpThrottle.eNone && handler is ThrottleNone)
+                    || (throttleType == HttpThrottle.eLeakyBucket && handler is ThrottleLeakyBucket);
         }
 
         private void DisposeObj(Object obj)

@@ -56,7 +56,7 @@ namespace Pelrobex.Data.Transform.Webservices
 
                 var response = NextHandler.OnRequest(request, transformId);
                 // A byte-array value's ToString is its type name, so binary responses are traced
-                // as Default.
+                // as PlainText.
                 WriteTrace(transformId, url, action, response.Headers, response.Value,
                     GetTraceTypeForResponse(response.Value.ToString()), RequestType.Response);
 
@@ -89,10 +89,10 @@ namespace Pelrobex.Data.Transform.Webservices
             string responseCode = null, string errorMsg = null)
         {
             var headerText = GetHeaders(headers);
-            var bodyText = GetBodyText(responseData, headers, false);
+            var bodyText = GetBodyText(responseData, headers, requestType == RequestType.Request);
             
-            // In design mode the trace is split into separate heading and body entries at Medium
-            // level. Otherwise it is one combined entry at Low level.
+            // In design mode the trace is split into separate heading and body entries at TestMode
+            // level. Otherwise it is one combined entry at Trace level.
             if (_transformAuditController.DesignMode)
             {
                 WriteDesignTrace(transformId, requestType, url, action, traceType, headerText, bodyText, _traceFileName, responseCode, errorMsg);
@@ -101,7 +101,7 @@ namespace Pelrobex.Data.Transform.Webservices
 
             var trace = BuildTraceText(requestType, action, url, headerText, bodyText, responseCode, errorMsg );
 
-            WriteToTrace(transformId, traceType, TraceLevel.Low, _traceFileName, trace);
+            WriteToTrace(transformId, traceType, TraceLevel.Trace, _traceFileName, trace);
         }
 
         /// <summary>
@@ -140,18 +140,18 @@ namespace Pelrobex.Data.Transform.Webservices
             string headerText, string bodyText, string traceFileName,  string responseCode = null, string errorMsg = null)
         {
             var prefix = requestType == RequestType.Response ? "RESPONSE" : ( requestType == RequestType.Request ? "REQUEST" : "ERROR RESPONSE");
-            _transformAuditController.WriteTrace(transformId, TraceType.Heading, TraceLevel.Medium, traceFileName, prefix);
+            _transformAuditController.WriteTrace(transformId, TraceType.Header, TraceLevel.TestMode, traceFileName, prefix);
 
-            _transformAuditController.WriteTrace(transformId, TraceType.Default, TraceLevel.Medium, traceFileName, action + " - " + url);
+            _transformAuditController.WriteTrace(transformId, TraceType.PlainText, TraceLevel.TestMode, traceFileName, action + " - " + url);
             if( !string.IsNullOrEmpty(responseCode) )
-                _transformAuditController.WriteTrace(transformId, TraceType.Default, TraceLevel.Medium, traceFileName, "Status " + responseCode);
+                _transformAuditController.WriteTrace(transformId, TraceType.PlainText, TraceLevel.TestMode, traceFileName, "Status " + responseCode);
 
             if( !string.IsNullOrEmpty(errorMsg) )
-                _transformAuditController.WriteTrace(transformId, TraceType.Default, TraceLevel.Medium, traceFileName, "Error - " + errorMsg);
+                _transformAuditController.WriteTrace(transformId, TraceType.PlainText, TraceLevel.TestMode, traceFileName, "Error - " + errorMsg);
 
-            _transformAuditController.WriteTrace(transformId, TraceType.Default, TraceLevel.Medium, traceFileName, headerText);
-            _transformAuditController.WriteTrace(transformId, TraceType.Heading, TraceLevel.Medium, traceFileName, $"{prefix} BODY");
-            _transformAuditController.WriteTrace(transformId, traceType, TraceLevel.Medium, traceFileName, bodyText);
+            _transformAuditController.WriteTrace(transformId, TraceType.PlainText, TraceLevel.TestMode, traceFileName, headerText);
+            _transformAuditController.WriteTrace(transformId, TraceType.Header, TraceLevel.TestMode, traceFileName, $"{prefix} BODY");
+            _transformAuditController.WriteTrace(transformId, traceType, TraceLevel.TestMode, traceFileName, bodyText);
         }
 
         /// <summary>
@@ -204,39 +204,39 @@ namespace Pelrobex.Data.Transform.Webservices
         private TraceType GetTraceTypeForRequest(string contentType)
         {
             if (string.IsNullOrEmpty(contentType))
-                return TraceType.Default;
+                return TraceType.PlainText;
 
             if (contentType.StartsWith("application/json"))
                 return TraceType.Json;
 
             if (contentType.StartsWith("application/xml") || contentType.StartsWith("text/xml"))
-                return TraceType.XML;
+                return TraceType.Xml;
 
             if (contentType.StartsWith("text/plain"))
-                return TraceType.Default;
+                return TraceType.PlainText;
 
             if (contentType.StartsWith("text/csv"))
                 return TraceType.Csv;
 
-            return TraceType.Default;
+            return TraceType.PlainText;
         }
 
         /// <summary>
         /// Guesses the format from the body's first characters. Leading whitespace makes it
-        /// Default.
+        /// PlainText.
         /// </summary>
         private TraceType GetTraceTypeForResponse(string response)
         {
             if (string.IsNullOrEmpty(response))
-                return TraceType.Default;
+                return TraceType.PlainText;
 
             if (response[0] == '{' || response[0] == '[')
                 return TraceType.Json;
 
             if (response.StartsWith("<?xml"))
-                return TraceType.XML;
+                return TraceType.Xml;
 
-            return TraceType.Default;
+            return TraceType.PlainText;
         }
     }
 }

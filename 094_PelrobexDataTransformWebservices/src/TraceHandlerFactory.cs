@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Concurrent;
-using Pelrobex.Log.Data;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Xml;
 using Pelrobex.Utils.Net;
-using Pelrobex.Exceptions;
 using Pelrobex.Data.Model.WebBehaviours;
 
 namespace Pelrobex.Data.Transform.Webservices

@@ -12,7 +12,7 @@ namespace Pelrobex.Data.Transform.Webservices
     [KnownType(typeof(StringResponse))]
     [KnownType(typeof(ByteResponse))]
     [Serializable]
-    public class WebserviceException<W> : Exception, ISerializable
+    public class WebserviceException<W> : Exception, ISerializable, IWebserviceException
     {
         private const string SERIALIZE_STATUS_KEY = "serializestatus";
         private const string SERIALIZE_RESPONSE_KEY = "serializeresponsestatus";
@@ -55,6 +55,8 @@ namespace Pelrobex.Data.Transform.Webservices
         public WebExceptionStatus WebStatus { get; }
 
         public IResponse<W> Response { get; }
+
+        public HttpStatusCode? ResponseStatusCode => Response?.StatusCode;
 
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
         {

@@ -6,7 +6,6 @@ using Pelrobex.JobDefinition;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Collections;
 using Pelrobex.Utils.Net;
-using Pelrobex.Utils.Web;
 using Pelrobex.Utils.Xml;
 
 namespace Pelrobex.Data.Transform.Webservices

@@ -7,7 +7,6 @@ using Pelrobex.JobDefinition;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Collections;
 using Pelrobex.Utils.Net;
-using Pelrobex.Utils.Web;
 using Pelrobex.Utils.Xml;
 
 namespace Pelrobex.Data.Transform.Webservices
@@ -204,7 +203,7 @@ namespace Pelrobex.Data.Transform.Webservices
 
                     // The body's root element must match the first step of the page path.
                     // Otherwise merging would graft a second, conflicting root.
-                    Utils.ExceptionExtensions.Check<InvalidXPathExpressionException>(body.Name == _pagingNode.Name, WebservicesRsrc.XML_BODY_PAGE_REQUEST_DIFFERENT_OUTER_NODES, _pagingSettings.PagePath, body.Name, _pagingNode.Name);
+                    Utils.ExceptionExtensions.Check<Utils.InvalidXPathExpressionException>(body.Name == _pagingNode.Name, WebservicesRsrc.XML_BODY_PAGE_REQUEST_DIFFERENT_OUTER_NODES, _pagingSettings.PagePath, body.Name, _pagingNode.Name);
                     
                     return body;
                 }

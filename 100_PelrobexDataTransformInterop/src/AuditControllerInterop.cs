@@ -93,32 +93,32 @@ namespace Pelrobex.Data.Transform.Interop
             {
                 case "ERRORS":
                 {
-                    auditEventType = AuditEventType.Errors;
+                    auditEventType = AuditEventType.eEventError;
                     break;
                 }
                 case "WARNINGS":
                 {
-                    auditEventType = AuditEventType.Warnings;
+                    auditEventType = AuditEventType.eEventWarning;
                     break;
                 }
                 case "PROCESSED":
                 {
-                    auditEventType = AuditEventType.Processed;
+                    auditEventType = AuditEventType.eEventOnProcess;
                     break;
                 }
                 case "INSERTED":
                 {
-                    auditEventType = AuditEventType.Inserted;
+                    auditEventType = AuditEventType.eEventOnInsert;
                     break;
                 }
                 case "UPDATED":
                 {
-                    auditEventType = AuditEventType.Updated;
+                    auditEventType = AuditEventType.eEventOnUpdate;
                     break;
                 }
                 case "DELETED":
                 {
-                    auditEventType = AuditEventType.Deleted;
+                    auditEventType = AuditEventType.eEventOnDelete;
                     break;
                 }
                 default:
@@ -131,8 +131,8 @@ namespace Pelrobex.Data.Transform.Interop
 
         public void WriteTrace(string transformId, string message)
         {
-            // Every trace goes to a file at debug level, whatever the caller wants.
-            _auditController.WriteTrace(_transformId, TraceType.File, TraceLevel.Debug, S300_TRACE_NAME, message);
+            // Every trace is plain text at trace level, whatever the caller wants.
+            _auditController.WriteTrace(_transformId, TraceType.PlainText, TraceLevel.Trace, S300_TRACE_NAME, message);
         }
 
         #endregion

@@ -71,6 +71,15 @@ namespace Pelrobex.JobDefinition
         public abstract byte[] WriteDataSet(byte[] data, Transaction transaction);
 
         /// <summary>
+        /// Writes text and returns the reply as bytes; controllers whose reply is binary override it.
+        /// </summary>
+        public virtual byte[] WriteDataSetReturnByte(string text, Transaction transaction)
+        {
+            var result = WriteDataSet(text, transaction);
+            return result == null ? null : System.Text.Encoding.UTF8.GetBytes(result);
+        }
+
+        /// <summary>
         /// Stream-based write: the caller passes a stream of type W and receives a result stream of
         /// type R.
         /// </summary>

@@ -36,9 +36,9 @@ namespace Pelrobex.Connectors.Runtime.Function
       {
         this.InstancingModel = instancing;
         this.Assembly = assembly;
-        // A shared-instance connector keeps one live instance, so a second connection ejects and
+        // A connector with Single instancing keeps one live instance, so a second connection ejects and
         // disposes the first; any other model keeps up to six.
-        int num = this.InstancingModel == ConnectorFunctionInstancing.SharedInstance ? 1 : 6;
+        int num = this.InstancingModel == ConnectorFunctionInstancing.Single ? 1 : 6;
         this.ConnectorInstances = new LRUCache<string, FunctionRuntime.FunctionAggregate>(num);
         // Ejection disposes the connector object, so an instance taken from the cache must not be
         // held after a later Add can push it out.

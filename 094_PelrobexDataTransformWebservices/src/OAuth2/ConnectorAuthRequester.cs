@@ -139,13 +139,13 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
         private T ExecuteGetRequest<T>(string url, string transformId)
         {
             // The same JSON content type is used for both the request and the accepted response.
-            var request = HttpConnection.CreateHttpRequest(url, AuthorisationWebserviceBehaviour, HttpVerb.GET, CONTENT_TYPE, CONTENT_TYPE, null);
+            var request = HttpConnection.CreateHttpRequest(url, AuthorisationWebserviceBehaviour, HttpVerb.eGet, CONTENT_TYPE, CONTENT_TYPE, null);
             return ExecuteHttpRequest<T>(request, transformId);
         }
 
         private T ExecutePostRequest<T>(string url, string body, string transformId)
         {
-            var request = HttpConnection.CreateHttpRequest(url, AuthorisationWebserviceBehaviour, HttpVerb.POST, CONTENT_TYPE, CONTENT_TYPE, null);
+            var request = HttpConnection.CreateHttpRequest(url, AuthorisationWebserviceBehaviour, HttpVerb.ePost, CONTENT_TYPE, CONTENT_TYPE, null);
             request.WriteContentToRequest(body);
             return ExecuteHttpRequest<T>(request, transformId);
         }
@@ -183,8 +183,8 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
         }
 
         /// <summary>
-        /// A new behaviour is built on each access. The proxy is throttled to one request per five
-        /// seconds.
+        /// A new behaviour is built on each access. The proxy behaviour is marked leaky-bucket
+        /// throttled.
         /// </summary>
         private WebBehaviourDto AuthorisationWebserviceBehaviour
         {
@@ -193,9 +193,9 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
                 return new WebBehaviourDto
                 {
                     BehaviourId = WS_BEHAVE_ID,
-                    AuthenticationType = HttpAuthenticationType.None,
+                    AuthenticationType = HttpAuthenticationType.eNone,
                     BaseUrl = _requestUrlProvider.BaseUrl,
-                    HttpThrottleType = HttpThrottle.OnePerFiveSeconds
+                    HttpThrottleType = HttpThrottle.eLeakyBucket
                 };
             }
         }

@@ -48,7 +48,7 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
                 return null;
             }
 
-            return node.ValueFromProperty()?.ToString() ?? string.Empty;
+            return JSONHelper.ValueFromProperty(node)?.ToString() ?? string.Empty;
         }
 
         #endregion
@@ -70,7 +70,7 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
                 // inspected.
                 WriteToLog(response);
 
-                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, ResourceEnumConverter.ConvertToString(HttpContentType.Json), Environment.NewLine, ex.Message));
+                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, ResourceEnumConverter.ConvertToString(HttpContentType.eJSON), Environment.NewLine, ex.Message));
             }
         }
 

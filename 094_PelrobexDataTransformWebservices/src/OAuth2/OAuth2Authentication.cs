@@ -126,6 +126,9 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
                 // a fresh request.
                 request.Reset();
                 SetToken(transformId);
+                // Reset copies the rejected token's header, and SetHeaders never overwrites one.
+                if (!string.IsNullOrEmpty(_authSettings.AuthHeaderToken))
+                    request.Headers.Remove(_authSettings.AuthHeaderToken);
                 SetHeaders(request.Headers);
                 SetSessionCookie(request);
                 return NextHandler.OnRequest(request, transformId);

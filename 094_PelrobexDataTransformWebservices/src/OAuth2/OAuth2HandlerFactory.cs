@@ -42,9 +42,9 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
                 return new DBTokenRequestHandler();
             }
 
-            // A proxied flow is used for the ConnectedAmbassador type or whenever an authorise URL
+            // A proxied flow is used for the Proxied type or whenever an authorise URL
             // is set. Otherwise the token endpoint is called directly.
-            if (authEntity.TokenRequestType == OAuthTokenRequestType.ConnectedAmbassador ||
+            if (authEntity.TokenRequestType == OAuthTokenRequestType.Proxied ||
                 !string.IsNullOrEmpty(authEntity.AuthoriseURL))
             {
                 return new ProxiedTokenRequestHandler(_connectorAuthRequester, _mediator);

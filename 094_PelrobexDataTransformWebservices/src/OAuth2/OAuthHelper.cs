@@ -214,7 +214,7 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
                 {"refresh_token", auth.RefreshToken},
                 {"random_smallint", RandomUtils.RandomInteger(0, 65535).ToString()},
                 {"random_int", RandomUtils.RandomInteger(0, int.MaxValue).ToString()},
-                {"random_base64", RandomUtils.RandomString(12, true).Base64Encode()},
+                {"random_base64", StringUtils.Base64Encode(RandomUtils.RandomString(12, true))},
                 {"random_string", RandomUtils.RandomString(12, true)},
                 {"guid", Guid.NewGuid().ToString()},
                 {"token_url", auth.TokenURL},

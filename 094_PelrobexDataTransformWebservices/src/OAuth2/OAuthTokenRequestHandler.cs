@@ -83,7 +83,7 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
         {
             try
             {
-                var request = HttpConnection.CreateHttpRequest(auth.TokenURL, _fakeBehaviour, HttpVerb.POST, body.ContentType, auth.ResponseMimeType, headers);
+                var request = HttpConnection.CreateHttpRequest(auth.TokenURL, _fakeBehaviour, HttpVerb.ePost, body.ContentType, auth.ResponseMimeType, headers);
 
                 if (!string.IsNullOrEmpty(body.Content))
                     request.WriteContentToRequest(body.Content);
@@ -106,7 +106,7 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
 
         private static WebBehaviourDto GetBehaviourDto()
         {
-            return new WebBehaviourDto() { BehaviourId = "OAuth2Behave", AuthenticationType = HttpAuthenticationType.None, BaseUrl = string.Empty, HttpThrottleType = HttpThrottle.None };
+            return new WebBehaviourDto() { BehaviourId = "OAuth2Behave", AuthenticationType = HttpAuthenticationType.eNone, BaseUrl = string.Empty, HttpThrottleType = HttpThrottle.eNone };
         }
         #endregion
 

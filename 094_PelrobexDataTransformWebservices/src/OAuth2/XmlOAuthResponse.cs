@@ -60,7 +60,7 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
             catch (Exception ex)
             {
                 WriteToLog(response);
-                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, Resources.ResourceEnumConverter.ConvertToString(HttpContentType.XML), Environment.NewLine, ex.Message));
+                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, Resources.ResourceEnumConverter.ConvertToString(HttpContentType.eXml), Environment.NewLine, ex.Message));
             }
 
             XmlHelper helper = new XmlHelper() { XmlDocument = document };
