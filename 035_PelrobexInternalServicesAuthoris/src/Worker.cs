@@ -134,7 +134,7 @@ public class Worker : IHostedService
     private static OpenIddictApplicationDescriptor AddPermissions(OpenIddictApplicationDescriptor openIddictApplicationDescriptor)
     {
         openIddictApplicationDescriptor.Permissions.Add("ept:authorization");
-        openIddictApplicationDescriptor.Permissions.Add("ept:logout");
+        openIddictApplicationDescriptor.Permissions.Add("ept:end_session");
         openIddictApplicationDescriptor.Permissions.Add("ept:token");
         openIddictApplicationDescriptor.Permissions.Add("gt:authorization_code");
         openIddictApplicationDescriptor.Permissions.Add("gt:refresh_token");

@@ -37,7 +37,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         /// columns, so two concurrent setters can overwrite each other's change.
         /// </summary>
         [HttpPost("addmfapolicy")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<bool> AddMFAPolicy(bool twoFactorEnabled)
         {
             var dbResult = GetSysOpt();
@@ -48,7 +48,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         }
             
         [HttpGet("mfapolicy")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<bool> GetMFAPolicy()
         {
             var dbResult = GetSysOpt();
@@ -57,7 +57,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         }
 
         [HttpGet("defaultpasswordlength")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<int> GetDefaultPasswordLength()
         {
             var dbResult = GetSysOpt();
@@ -69,7 +69,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         /// No range check is applied here; any int, including zero or negative, is stored as given.
         /// </summary>
         [HttpPost("updateDefaultPasswordLength")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<bool> UpdateDefaultPasswordLength(int defaultPasswordLength)
         {
             var dbResult = GetSysOpt();
@@ -80,7 +80,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         }
 
         [HttpGet("passwordexpirationdays")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<int> GetPasswordExpirationDays()
         {
             var dbResult = GetSysOpt();
@@ -89,7 +89,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         }
 
         [HttpPost("updatePasswordExpirationDays")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<bool> UpdatePasswordExpirationDays(int passwordExpirationDays)
         {
             // STRICT VALIDATION: PasswordExpirationDays ∈ [7, 999]
@@ -107,7 +107,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         }
 
         [HttpGet("passwordrotationenabled")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<bool> GetPasswordRotationEnabled()
         {
             var dbResult = GetSysOpt();
@@ -116,7 +116,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         }
 
         [HttpPost("updatePasswordRotationEnabled")]
-        [HasPermission(AuthPPermissions.GlobalAuthSettingPermissions)]
+        [HasPermission(AuthPPermissions.GlobalChange)]
         public ActionResult<bool> UpdatePasswordRotationEnabled(bool passwordRotationEnabled)
         {
             var dbResult = GetSysOpt();

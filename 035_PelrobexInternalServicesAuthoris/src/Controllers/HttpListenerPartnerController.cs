@@ -31,7 +31,7 @@ public class HttpListenerPartnerController : Controller
     }
 
     [HttpPost]
-    [HasPermission(AuthPPermissions.ApiPartnerPermissions)]
+    [HasPermission(AuthPPermissions.HttpListenerPartnerCreateUpdate)]
     public async Task<IActionResult> Create([FromBody] CreateHttpListenerPartnerRequest request)
     {
         if (!ModelState.IsValid)
@@ -72,7 +72,7 @@ public class HttpListenerPartnerController : Controller
     }
 
     [HttpPost("{clientId}/rotate-secret")]
-    [HasPermission(AuthPPermissions.ApiPartnerPermissions)]
+    [HasPermission(AuthPPermissions.HttpListenerPartnerCreateUpdate)]
     public async Task<IActionResult> RotateSecret(string clientId)
     {
         var application = await _applicationManager.FindByClientIdAsync(clientId);
@@ -93,7 +93,7 @@ public class HttpListenerPartnerController : Controller
     }
 
     [HttpDelete("{clientId}")]
-    [HasPermission(AuthPPermissions.ApiPartnerDeletePermissions)]
+    [HasPermission(AuthPPermissions.HttpListenerPartnerDelete)]
     public async Task<IActionResult> Delete(string clientId)
     {
         // Deleting an unknown ClientId still returns 204, so repeating the call gives the same

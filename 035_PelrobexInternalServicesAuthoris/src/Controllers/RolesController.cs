@@ -22,7 +22,7 @@ namespace Pelrobex.InternalServices.Authorisation.Controllers
         }
 
         [HttpGet]
-        [HasPermission(AuthPPermissions.RolesRead)]
+        [HasPermission(AuthPPermissions.RoleRead)]
         public IActionResult GetRoles()
         {
             // Read from the caller's claims. [Authorize] and the RolesRead permission are enforced
