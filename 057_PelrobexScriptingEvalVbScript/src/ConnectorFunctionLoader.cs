@@ -15,7 +15,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
         private Lazy<FunctionObjectAggregate> _connectorStub;
         private ConfigurationServices _configurationServices;
         private IMediator _mediator;
-        public FunctionLoadType LoadType { get; } = FunctionLoadType.StaticLibrary;
+        public FunctionLoadType LoadType { get; } = FunctionLoadType.AsObject;
         public ConnectorFunctionLoader(ConfigurationServices configurationServices, IMediator mediator)
         {
             this._connectorStub = new Lazy<FunctionObjectAggregate>(GetConnectorStub);

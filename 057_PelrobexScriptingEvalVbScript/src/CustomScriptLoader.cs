@@ -13,7 +13,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
         private readonly IMediator _mediator;
         private CustomScriptCollection _customFunctionCollection;
 
-        public FunctionLoadType LoadType { get; } = FunctionLoadType.UserLibrary;
+        public FunctionLoadType LoadType { get; } = FunctionLoadType.AsCode;
 
         public CustomScriptLoader(IMediator mediator)
         {

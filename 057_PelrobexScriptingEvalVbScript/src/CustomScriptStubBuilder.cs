@@ -70,7 +70,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
 				newPath,
 				excludedTypes,
 				metaData,
-				isRelease: true);
+				emitPdb: true);
 
             // Delete previous stubs only after the new file was produced.
             DeleteOldStubs(pathHelper, workPath, newPath, fileSystem);
@@ -101,7 +101,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
 
             // The bytes are compiled with the same excluded types and release setting as the
             // on-disk stub.
-            return CodeEmitter.EmitCodeToBytes(csharpCode, excludedTypes, "DynamicAssembly", isRelease: true);
+            return CodeEmitter.EmitCodeToBytes(csharpCode, excludedTypes, "DynamicAssembly", emitPdb: true);
         }
 
 		public static string GetCurrentFile(string workPath, IFileSystem fileSystem)

@@ -20,7 +20,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
 		/// <summary>
 		/// This is the only loader shown that sets a non-default load type.
 		/// </summary>
-		public FunctionLoadType LoadType { get; } = FunctionLoadType.AppDomain;
+		public FunctionLoadType LoadType { get; } = FunctionLoadType.AsObject;
 
 		public InlineFunctionLoader(
 			ITransformAuditController auditController,

@@ -32,8 +32,9 @@ namespace Pelrobex.Scripting.Eval.VbScript
                     }
                     catch (VBScriptTranslator.LegacyParser.Exceptions.VBScriptTranslationException vbEx)
                     {
+                        // The wrapping puts the Function or Sub line before the expression's first line.
                         errors.Add(new JobDefinitionException(
-                            FormatError(transform.TransformId, expr, vbEx.Message, vbEx.LineIndex, vbEx.ColumnIndex)));
+                            FormatError(transform.TransformId, expr, vbEx.Message, vbEx.LineIndex - 1, vbEx.ColumnIndex)));
                     }
                     catch (Exception ex)
                     {

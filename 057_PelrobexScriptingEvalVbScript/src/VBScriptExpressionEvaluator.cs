@@ -109,19 +109,19 @@ namespace Pelrobex.Scripting.Eval.VbScript
             var newValue = string.Empty;
             switch (fldType)
             {
-                case IntManFieldTypeEnum.STRING:
+                case IntManFieldTypeEnum.eString:
                     newValue = RandomUtils.RandomString(12, false);
                     break;
-                case IntManFieldTypeEnum.DECIMAL:
+                case IntManFieldTypeEnum.eDecimal:
                     newValue = RandomUtils.RandomDouble(1, 100, 5).ToString();
                     break;
-                case IntManFieldTypeEnum.DATE:
+                case IntManFieldTypeEnum.eDate:
                     newValue = RandomUtils.RandomDate(new DateTime(2000, 1, 1)).ToString(System.Globalization.CultureInfo.CurrentCulture);
                     break;
-                case IntManFieldTypeEnum.INTEGER:
+                case IntManFieldTypeEnum.eLongInt:
                     newValue = RandomUtils.RandomInteger(1, 1024).ToString();
                     break;
-                case IntManFieldTypeEnum.BOOLEAN:
+                case IntManFieldTypeEnum.eBoolean:
                     newValue = RandomUtils.RandomBoolean().ToString();
                     break;
             }
@@ -194,7 +194,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
                     var title = string.Empty;
                     var fldVal = string.Empty;
                     var fldName = string.Empty;
-                    var fldType = IntManFieldTypeEnum.STRING;
+                    var fldType = IntManFieldTypeEnum.eString;
                     var tmpString = resolved.Substring(start + 1);
                     var index = 0;
                     if (tmpString.StartsWith("["))
@@ -240,15 +240,15 @@ namespace Pelrobex.Scripting.Eval.VbScript
                             fldVal = replacement.Value?.ToString() ?? string.Empty;
 
                             if (replacement.Value is bool)
-                                fldType = IntManFieldTypeEnum.BOOLEAN;
+                                fldType = IntManFieldTypeEnum.eBoolean;
                             else if (replacement.Value is DateTime)
-                                fldType = IntManFieldTypeEnum.DATE;
+                                fldType = IntManFieldTypeEnum.eDate;
                             else if (replacement.Value is int)
-                                fldType = IntManFieldTypeEnum.INTEGER;
+                                fldType = IntManFieldTypeEnum.eLongInt;
                             else if (replacement.Value is decimal)
-                                fldType = IntManFieldTypeEnum.DECIMAL;
+                                fldType = IntManFieldTypeEnum.eDecimal;
                             else
-                                fldType = IntManFieldTypeEnum.STRING;
+                                fldType = IntManFieldTypeEnum.eString;
 
                             found = true;
                         }
@@ -321,9 +321,9 @@ namespace Pelrobex.Scripting.Eval.VbScript
         {
             switch (fldType)
             {
-                case IntManFieldTypeEnum.STRING:
+                case IntManFieldTypeEnum.eString:
                     return QuoteStringLiteral(fldVal);
-                case IntManFieldTypeEnum.DATE:
+                case IntManFieldTypeEnum.eDate:
                     return IsVBScriptDate(fldVal) ? "CDate(" + QuoteStringLiteral(fldVal) + ")" : QuoteStringLiteral(fldVal);
                 default:
                     return fldVal;
@@ -339,7 +339,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
             return "\"" + (value ?? string.Empty).Replace("\"", "\"\"") + "\"";
         }
 
-        private static string  MakeValidArgument(string fieldName)
+        internal static string  MakeValidArgument(string fieldName)
         {
             var sb = new System.Text.StringBuilder(fieldName);
             MultiReplace(sb, INVALID_FUN_CHAR_ARRAY, '_');

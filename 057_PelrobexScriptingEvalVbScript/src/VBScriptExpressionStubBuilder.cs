@@ -151,7 +151,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
 
             // Task transforms carry only a script body, so I/O controller and record expressions
             // are never harvested for them.
-            if (tfmDef.TransformType == TransformTypes.TaskTransform)
+            if (tfmDef.TransformType == TransformTypes.eTaskScript)
             {
                 ExtractTaskScript(tfmDef, expressions);
                 return expressions;
@@ -168,16 +168,16 @@ namespace Pelrobex.Scripting.Eval.VbScript
 
             switch (tfmDef.TransformType)
             {
-                case TransformTypes.TransformTransform:
+                case TransformTypes.eMap:
                     ExtractFieldExpressions(tfmDef, recDef, expressions);
                     break;
-                case TransformTypes.FilterTransform:
+                case TransformTypes.eFilter:
                     ExtractFilterConditions(tfmDef, recDef, expressions);
                     break;
-                // Splitters contribute both field calculations and filter conditions; method name
-                // prefixes differ ("expr" versus "filter"), so the two kinds on one record do not
-                // collide.
-                case TransformTypes.SplitterTransform:
+                // Aggregates, which split records by condition, contribute both field calculations
+                // and filter conditions; method name prefixes differ ("expr" versus "filter"), so
+                // the two kinds on one record do not collide.
+                case TransformTypes.eAggregate:
                     ExtractFieldExpressions(tfmDef, recDef, expressions);
                     ExtractFilterConditions(tfmDef, recDef, expressions);
                     break;
@@ -266,11 +266,11 @@ namespace Pelrobex.Scripting.Eval.VbScript
             IOControllerType ioType = ioDef.Type;
 
             // File I/O - evaluateFileName
-            if (ioType == IOControllerType.FileIOController)
+            if (ioType == IOControllerType.eFileController)
             {
                 // File-name evaluation is only harvested for data-retrieve transforms; other
                 // transform types with a file controller contribute nothing here.
-                if (tfmDef.TransformType != TransformTypes.DataRetrieveTransform)
+                if (tfmDef.TransformType != TransformTypes.eRead)
                     return;
                 if (!options.HasProperty(GlobalResources.XML_ATTR_EVALUATE_FILE_NAME) ||
                     !options.GetProperty<bool>(GlobalResources.XML_ATTR_EVALUATE_FILE_NAME))
@@ -291,11 +291,11 @@ namespace Pelrobex.Scripting.Eval.VbScript
             }
 
             // HTTP I/O - eval URL
-            if (ioType != IOControllerType.HttpIOController)
+            if (ioType != IOControllerType.eHttpController)
                 return;
 
             // URL evaluation is only harvested for output transforms.
-            if (tfmDef.TransformType != TransformTypes.OutputTransform)
+            if (tfmDef.TransformType != TransformTypes.eWrite)
                 return;
             if (!options.HasProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_EVALUATE) ||
                 !options.GetProperty<bool>(GlobalResources.XML_ATTR_HTTP_IO_CTL_EVALUATE))

@@ -43,7 +43,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
         {
             // The message is formatted from a resource template with the raw message, line and
             // column; Position does not take part.
-            get { return string.Format(Pelrobex.Scripting.VbScript.LegacyParser.VBScriptParserRsrc.EVAL_EXCEPTION, this._message, this.Line, this.Column); }
+            get { return string.Format(VBScriptParserRsrc.EVAL_EXCEPTION, this._message, this.Line, this.Column); }
         }
 
         public int Position { get; set; }

@@ -43,8 +43,8 @@ namespace Pelrobex.Scripting.Parse.Parser
         {
             _input = input ?? string.Empty;
             _position = 0;
-            _line = 1;
-            _column = 1;
+            _line = 0;
+            _column = 0;
 
             var states = new Stack<int>();
             var tokens = new Stack<Token>();
@@ -147,7 +147,7 @@ namespace Pelrobex.Scripting.Parse.Parser
                 if (c == '\n')
                 {
                     _line++;
-                    _column = 1;
+                    _column = 0;
                 }
                 else _column++;
             }

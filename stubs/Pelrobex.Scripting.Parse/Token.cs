@@ -46,7 +46,8 @@ namespace Pelrobex.Scripting.Parse.Model
     }
 
     /// <summary>
-    /// Where a token starts: one-based line and column, zero-based character position.
+    /// Where a token starts: zero-based line, column and character position (VBScriptParser's
+    /// callers index their per-line column offsets with them).
     /// </summary>
     public class Location
     {

@@ -121,21 +121,21 @@ namespace Pelrobex.Scripting.Eval.VbScript.Preprocess
             {
                 // Null or DBNull becomes an empty string only for string fields; other types pass
                 // the null value through.
-                return fldType == IntManFieldTypeEnum.String ? (object)"" : fldValue;
+                return fldType == IntManFieldTypeEnum.eString ? (object)"" : fldValue;
             }
 
             switch (fldType)
             {
-                case IntManFieldTypeEnum.String:
+                case IntManFieldTypeEnum.eString:
                     return fldValue.ToString();
-                case IntManFieldTypeEnum.Date:
+                case IntManFieldTypeEnum.eDate:
                     // Values that fail the type check fall back to their text rather than
                     // throwing.
                     return _functionProvider.ISDATE(fldValue) ? _functionProvider.CDATE(fldValue) : fldValue.ToString();
-                case IntManFieldTypeEnum.Integer:
-                case IntManFieldTypeEnum.Decimal:
+                case IntManFieldTypeEnum.eLongInt:
+                case IntManFieldTypeEnum.eDecimal:
                     return _functionProvider.ISNUMERIC(fldValue) ? _functionProvider.CDBL(fldValue) : fldValue.ToString();
-                case IntManFieldTypeEnum.Boolean:
+                case IntManFieldTypeEnum.eBoolean:
                     return _functionProvider.ISBOOL(fldValue) ? fldValue : fldValue.ToString();
                 default:
                     return fldValue;
@@ -203,16 +203,16 @@ namespace Pelrobex.Scripting.Eval.VbScript.Preprocess
         {
             switch (fldType)
             {
-                case IntManFieldTypeEnum.String:
+                case IntManFieldTypeEnum.eString:
                     return WrapString(fldValue);
-                case IntManFieldTypeEnum.Date:
+                case IntManFieldTypeEnum.eDate:
                     // A valid date becomes a CDate call on its text so the expression treats it as
                     // a date, not a string.
                     return _functionProvider.ISDATE(fldValue) ? $"CDate(\"{fldValue}\")" : WrapString(fldValue);
-                case IntManFieldTypeEnum.Integer:
-                case IntManFieldTypeEnum.Decimal:
+                case IntManFieldTypeEnum.eLongInt:
+                case IntManFieldTypeEnum.eDecimal:
                     return _functionProvider.ISNUMERIC(fldValue) ? fldValue : WrapString(fldValue);
-                case IntManFieldTypeEnum.Boolean:
+                case IntManFieldTypeEnum.eBoolean:
                     return _functionProvider.ISBOOL(fldValue) ? fldValue : WrapString(fldValue);
                 default:
                     return fldValue;

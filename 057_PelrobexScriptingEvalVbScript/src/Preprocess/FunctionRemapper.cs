@@ -153,7 +153,7 @@ namespace Pelrobex.Scripting.Eval.VbScript.Preprocess
                         throw CreateParseException(VBScriptParserRsrc.EVAL_EMPTY_FLD, lineNumber, foundIndex);
                     }
 
-                    var fldType = IntManFieldTypeEnum.String;
+                    var fldType = IntManFieldTypeEnum.eString;
                     var found = false;
 
                     if (replacements != null)
@@ -165,23 +165,23 @@ namespace Pelrobex.Scripting.Eval.VbScript.Preprocess
                         {
                             if (repl.Value is bool)
                             {
-                                fldType = IntManFieldTypeEnum.Boolean;
+                                fldType = IntManFieldTypeEnum.eBoolean;
                             }
                             else if (repl.Value is DateTime)
                             {
-                                fldType = IntManFieldTypeEnum.Date;
+                                fldType = IntManFieldTypeEnum.eDate;
                             }
                             else if (repl.Value is int)
                             {
-                                fldType = IntManFieldTypeEnum.Integer;
+                                fldType = IntManFieldTypeEnum.eLongInt;
                             }
                             else if (repl.Value is decimal)
                             {
-                                fldType = IntManFieldTypeEnum.Decimal;
+                                fldType = IntManFieldTypeEnum.eDecimal;
                             }
                             else
                             {
-                                fldType = IntManFieldTypeEnum.String;
+                                fldType = IntManFieldTypeEnum.eString;
                             }
 
                             found = true;

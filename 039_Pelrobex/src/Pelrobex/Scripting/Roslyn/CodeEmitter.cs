@@ -74,7 +74,7 @@ public class CodeEmitter
             using var stream        = fileSystem.FileStream.New(filePath, FileMode.Create);
             if (emitPdb)
             {
-                var emitOptions = new EmitOptions(false, DebugInformationFormat.PortablePdb);
+                var emitOptions = new EmitOptions(false, DebugInformationFormat.Embedded);
                 result = compilation.Emit(peStream: stream, win32Resources: win32Resoures, options: emitOptions);
             }
             else
@@ -140,7 +140,7 @@ public class CodeEmitter
         }
         else
         {
-            var emitOptions = new EmitOptions(false, DebugInformationFormat.PortablePdb);
+            var emitOptions = new EmitOptions(false, DebugInformationFormat.Embedded);
             result = compilation.Emit(peStream: ms, options: emitOptions);
         }
 
