@@ -302,7 +302,7 @@ namespace Pelrobex.Connectors.SageCRM
             recordfield.name = "people";
         }
 
-        private void SetPrimaryAddress(crmrecord parent, string entityId, List<crmrecord> childRecords, SageCRM.SageCRMSOAPService72.SessionHeader sessionHeader, SageCRM.SageCRMSOAPService72.WebServiceSoapPort webservice)
+        private void SetPrimaryAddress(crmrecord parent, string entityId, List<crmrecord> childRecords, SageCRMSOAPService72.SessionHeader sessionHeader, SageCRMSOAPService72.WebServiceSoapPort webservice)
         {
             // This works only when the children are addresses and the parent has nested records.
             // The first child whose isdefault flag is "Y" becomes PrimaryAddressId, the parent is

@@ -6,6 +6,7 @@ using Pelrobex.Connectors.SageCRM.Properties;
 using Pelrobex.Data.Transform;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using Pelrobex.Utils.DTO;
 
@@ -700,7 +701,7 @@ namespace Pelrobex.Connectors.SageCRM
             while (sDataIterator.MoveNext())
             {
                 // Only the first value of the id column is taken for each row.
-                childIds.Add(sDataIterator.GetValues(childIdField)[0]);
+                childIds.Add(sDataIterator.GetValues(new string[] { childIdField })[0]);
             }
 
             return childIds;

@@ -121,10 +121,9 @@ namespace Pelrobex.Connectors.SageCRM
             try
             {
                 SageCRMLookup setting = new SageCRMLookup();
-                setting.Initialise(new SystemConnectorDTO(_sageCRMsystemId));
                 // The setting name is quoted as a literal for the lookup condition, so Version
                 // becomes 'Version'.
-                return (setting.Lookup("Custom_SysParams", new string[] { "Parm_name" }, new string[] { WrapString(settingId) }, "Parm_value", true));
+                return (setting.Lookup(_sageCRMsystemId, "Custom_SysParams", new string[] { "Parm_name" }, new string[] { WrapString(settingId) }, "Parm_value", true));
             }
             catch (SageCRMImportException)
             {
