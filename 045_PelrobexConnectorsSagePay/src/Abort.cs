@@ -97,7 +97,7 @@ namespace Pelrobex.Connectors.SagePay
             RequestMessage request = _wrapper.GenerateRequest(MessageType.Post);
             // This is only a default. The TxType switch below either replaces it or throws before
             // the request is sent.
-            request.TransactionType = SagePayImportType.Payment;
+            request.TransactionType = SagePayImportType.ePurchase;
 
             // get our vendor code value
             string code;
@@ -124,9 +124,9 @@ namespace Pelrobex.Connectors.SagePay
             switch (importType)
             {
                 // valid types for this underlying transaction type
-                case SagePayImportType.Payment:
-                case SagePayImportType.Deferred:
-                case SagePayImportType.RepeatDeferred:
+                case SagePayImportType.ePurchase:
+                case SagePayImportType.eDeferred:
+                case SagePayImportType.eRepeatDeferred:
                     request.TransactionType = importType;
                     break;
                 default:
@@ -147,13 +147,13 @@ namespace Pelrobex.Connectors.SagePay
             {
                 /// log the exception to our file, this call might throw another exception and hide the 
                 // origianl issue with the entry, but we still need to log it to our file
-                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.Payment)));
+                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.ePurchase)));
 
                 // Only ABORT rethrows. Every other action swallows the logged error, so OnInsert
                 // is skipped for this record and the loop moves to the next.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                    case eTransformErrorAction.eTransformErrorActionAbort:      // bubble the exception out to the client that called us
                         // A bare throw keeps the original stack trace.
                         throw;
                 }

@@ -96,7 +96,7 @@ namespace Pelrobex.Connectors.SagePay
             // create our request structure
             RequestMessage request = _wrapper.GenerateRequest(MessageType.Post);
             // No TxType field is read, so every record is sent as Authorise.
-            request.TransactionType = SagePayImportType.Authorise;
+            request.TransactionType = SagePayImportType.eAuthorise;
 
             // get our vendor code value
             string code;
@@ -126,13 +126,13 @@ namespace Pelrobex.Connectors.SagePay
             {
                 /// log the exception to our file, this call might throw another exception and hide the 
                 // origianl issue with the entry, but we still need to log it to our file
-                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.Authorise)));
+                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.eAuthorise)));
 
                 // Anything but ABORT swallows the logged error. OnInsert is skipped for this
                 // record and the next one is processed.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                    case eTransformErrorAction.eTransformErrorActionAbort:      // bubble the exception out to the client that called us
                         throw;
                 }
             }

@@ -123,7 +123,7 @@ namespace Pelrobex.Connectors.SagePay
             switch (importType)
             {
                 // the only valid type for this underlying transaction type
-                case SagePayImportType.Authenticate:
+                case SagePayImportType.eAuthenticate:
                     {
                         request.TransactionType = importType;
 
@@ -155,13 +155,13 @@ namespace Pelrobex.Connectors.SagePay
                         {
                             /// log the exception to our file, this call might throw another exception and hide the 
                             // origianl issue with the entry, but we still need to log it to our file
-                            _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.Authenticate)));
+                            _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.eAuthenticate)));
 
                             // Anything but ABORT swallows the logged error, skips OnInsert and
                             // moves to the next record.
                             switch (_errAction)
                             {
-                                case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                                case eTransformErrorAction.eTransformErrorActionAbort:      // bubble the exception out to the client that called us
                                     throw;
                             }
                         }

@@ -107,16 +107,14 @@ namespace Pelrobex.Connectors.SagePay
             txType = transaction.GetValueNullReturn("TxType") as string;
             var importType = SagePayWrapper.ConvertTxTypeToEnum(txType);
 
-            // Only Repeat and Repeat3D are accepted, and any other TxType throws.
+            // Only Repeat is accepted, and any other TxType throws.
             switch (importType)
             {
                 // valid types for this underlying transaction type
-                case SagePayImportType.Repeat:
-                // Repeat3D is sent as a plain Repeat and logged under the Repeat name as well.
-                case SagePayImportType.Repeat3D:
+                case SagePayImportType.eRepeat:
                     {
                         // by convention we only support the 'repeat' type
-                        request.TransactionType = SagePayImportType.Repeat;
+                        request.TransactionType = SagePayImportType.eRepeat;
 
                         // get our vendor code value
                         string code;
@@ -144,13 +142,13 @@ namespace Pelrobex.Connectors.SagePay
                         {
                             /// log the exception to our file, this call might throw another exception and hide the 
                             // origianl issue with the entry, but we still need to log it to our file
-                            _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.Repeat)));
+                            _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.eRepeat)));
 
                             // Anything but ABORT swallows the logged error, skips OnInsert and
                             // moves to the next record.
                             switch (_errAction)
                             {
-                                case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                                case eTransformErrorAction.eTransformErrorActionAbort:      // bubble the exception out to the client that called us
                                     throw;
                             }
                         }

@@ -22,10 +22,10 @@ namespace Pelrobex.Connectors.SagePay {
         /// </summary>
         public virtual bool IsError {
             get {
-                return (TransactionType == SagePayImportType.Abort && Status != SagePayConstants.SAGEPAY_STATUS_OK &&
+                return (TransactionType == SagePayImportType.eAbort && Status != SagePayConstants.SAGEPAY_STATUS_OK &&
                         Status != SagePayConstants.SAGEPAY_STATUS_AUTHENTICATED &&
                         Status != SagePayConstants.SAGEPAY_STATUS_REGISTERED) ||
-                       (TransactionType != SagePayImportType.Abort && Status != SagePayConstants.SAGEPAY_STATUS_OK);
+                       (TransactionType != SagePayImportType.eAbort && Status != SagePayConstants.SAGEPAY_STATUS_OK);
             }
         }
 

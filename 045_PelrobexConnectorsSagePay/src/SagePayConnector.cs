@@ -70,35 +70,35 @@ namespace Pelrobex.Connectors.SagePay
 		{
 			switch (importType)
 			{
-				case SagePayImportType.DirectSale:
+				case SagePayImportType.ePurchase:
 					{
 						return new Purchase();
 					}
-				case SagePayImportType.Token:
+				case SagePayImportType.eToken:
 					{
 						return new Token();
 					}
-				case SagePayImportType.Release:
+				case SagePayImportType.eRelease:
 					{
 						return new Release();
 					}
-				case SagePayImportType.Authorise:
+				case SagePayImportType.eAuthorise:
 					{
 						return new Authorisation();
 					}
-				case SagePayImportType.Abort:
+				case SagePayImportType.eAbort:
 					{
 						return new Abort();
 					}
-				case SagePayImportType.Refund:
+				case SagePayImportType.eRefund:
 					{
 						return new Refund();
 					}
-				case SagePayImportType.Repeat:
+				case SagePayImportType.eRepeat:
 					{
 						return new Repeat();
 					}
-				case SagePayImportType.TransactionDetail:
+				case SagePayImportType.eTransactionDetail:
 					{
 						return new TransactionDetail();
 					}

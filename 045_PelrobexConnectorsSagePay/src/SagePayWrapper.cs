@@ -9,6 +9,7 @@ using Pelrobex.Log;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Cryptography;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 
 namespace Pelrobex.Connectors.SagePay
 {
@@ -127,29 +128,29 @@ namespace Pelrobex.Connectors.SagePay
 		{
 			switch (importType)
 			{
-				case SagePayImportType.Abort:
+				case SagePayImportType.eAbort:
 					return "ABORT";
-				case SagePayImportType.Authorise:
+				case SagePayImportType.eAuthorise:
 					return "AUTHORISE";
-				case SagePayImportType.Cancel:
+				case SagePayImportType.eCancel:
 					return "CANCEL";
-				case SagePayImportType.DirectSale:
+				case SagePayImportType.ePurchase:
 					return "PAYMENT";
-				case SagePayImportType.FormAuthenticate:
+				case SagePayImportType.eAuthenticate:
 					return "AUTHENTICATE";
-				case SagePayImportType.FormDeferred:
+				case SagePayImportType.eDeferred:
 					return "DEFERRED";
-				case SagePayImportType.Refund:
+				case SagePayImportType.eRefund:
 					return "REFUND";
-				case SagePayImportType.Release:
+				case SagePayImportType.eRelease:
 					return "RELEASE";
-				case SagePayImportType.Repeat:
+				case SagePayImportType.eRepeat:
 					return "REPEAT";
-				case SagePayImportType.FormRepeatDeferred:
+				case SagePayImportType.eRepeatDeferred:
 					return "DEFERRED";
-				case SagePayImportType.Token:
+				case SagePayImportType.eToken:
 					return "TOKEN";
-				case SagePayImportType.Void:
+				case SagePayImportType.eVoid:
 					return "VOID";
 				default:
 					return string.Empty;
@@ -166,29 +167,29 @@ namespace Pelrobex.Connectors.SagePay
 			switch (txType)
 			{
 				case "ABORT":
-					return SagePayImportType.Abort;
+					return SagePayImportType.eAbort;
 				case "AUTHORISE":
-					return SagePayImportType.Authorise;
+					return SagePayImportType.eAuthorise;
 				case "CANCEL":
-					return SagePayImportType.Cancel;
+					return SagePayImportType.eCancel;
 				case "PAYMENT":
-					return SagePayImportType.DirectSale;
+					return SagePayImportType.ePurchase;
 				case "AUTHENTICATE": //same as payment, for the purposes of importing....
-					return SagePayImportType.DirectSale;
+					return SagePayImportType.ePurchase;
 				case "DEFERRED": //same as payment, for the purposes of importing....
-					return SagePayImportType.DirectSale;
+					return SagePayImportType.ePurchase;
 				case "REFUND":
-					return SagePayImportType.Refund;
+					return SagePayImportType.eRefund;
 				case "RELEASE":
-					return SagePayImportType.Release;
+					return SagePayImportType.eRelease;
 				case "REPEAT":
-					return SagePayImportType.Repeat;
+					return SagePayImportType.eRepeat;
 				case "REPEATDEFERRED":
-					return SagePayImportType.FormRepeatDeferred;
+					return SagePayImportType.eRepeatDeferred;
 				case "TOKEN":
-					return SagePayImportType.Token;
+					return SagePayImportType.eToken;
 				case "VOID":
-					return SagePayImportType.Void;
+					return SagePayImportType.eVoid;
 				default:
 					throw new SagePayException(string.Empty, string.Empty, string.Format(SagePayRsrc.INVALID_TRANSACTION_TYPE, txType));
 			}
@@ -274,7 +275,7 @@ namespace Pelrobex.Connectors.SagePay
 
 				var conn = new ConnectorEssence
 				{
-					SystemConnectorType = eSystemTypeEnum.CRMOfflineExchange,
+					SystemConnectorType = eSystemTypeEnum.eCustomConnector,
 					Assembly = "Pelrobex.SagePay",
 				};
 
@@ -312,7 +313,7 @@ namespace Pelrobex.Connectors.SagePay
 			// transaction and object.
 			var conn = new ConnectorEssence
 			{
-				SystemConnectorType = eSystemTypeEnum.CRMOfflineExchange,
+				SystemConnectorType = eSystemTypeEnum.eCustomConnector,
 				Assembly = "Pelrobex.SagePay",
 			};
 
@@ -420,7 +421,7 @@ namespace Pelrobex.Connectors.SagePay
 		public void LogError(Transaction transaction, Exception ex, string errorMsg)
 		{
 
-			GenerateLogEntry(AuditEventType.Error, transaction, ex, errorMsg);
+			GenerateLogEntry(AuditEventType.eEventError, transaction, ex, errorMsg);
 
 		}
 
@@ -573,41 +574,41 @@ namespace Pelrobex.Connectors.SagePay
 
 			switch (importType)
 			{
-				case SagePayImportType.Abort:
+				case SagePayImportType.eAbort:
 					url = CONF_URL_ABORT;
 					break;
-				case SagePayImportType.Authorise:
+				case SagePayImportType.eAuthorise:
 					url = CONF_URL_AUTHORISE;
 					break;
-				case SagePayImportType.Cancel:
+				case SagePayImportType.eCancel:
 					url = CONF_URL_CANCEL;
 					break;
-				case SagePayImportType.DirectSale:
+				case SagePayImportType.ePurchase:
 					url = CONF_URL_PURCHASE;
 					break;
-				case SagePayImportType.Refund:
+				case SagePayImportType.eRefund:
 					url = CONF_URL_REFUND;
 					break;
-				case SagePayImportType.Release:
+				case SagePayImportType.eRelease:
 					url = CONF_URL_RELEASE;
 					break;
-				case SagePayImportType.Repeat:
+				case SagePayImportType.eRepeat:
 					url = CONF_URL_REPEAT;
 					break;
-				case SagePayImportType.Void:
+				case SagePayImportType.eVoid:
 					url = CONF_URL_VOID;
 					break;
-				case SagePayImportType.Token:
+				case SagePayImportType.eToken:
 					url = CONF_URL_TOKEN;
 					break;
-				case SagePayImportType.TransactionDetail:
+				case SagePayImportType.eTransactionDetail:
 					url = CONF_URL_TXN_DETAIL;
 					break;
 			}
 
 			// The reporting API has no simulator endpoint, so this is refused before any config
 			// lookup.
-			if (importType == SagePayImportType.TransactionDetail && connectionType == SagePayServer.Simulator)
+			if (importType == SagePayImportType.eTransactionDetail && connectionType == SagePayServer.Simulator)
 				throw new SagePayException(string.Empty, string.Empty, SagePayRsrc.SIMULATE_API_REPORTING_NOT_SUPPORTED);
 
 			// Turns the key template into a key, e.g. EndpointAddress.{0}Refund becomes
@@ -648,7 +649,8 @@ namespace Pelrobex.Connectors.SagePay
 			string confPath = Path.Combine(ConfigurationUtil.ConfigDirectory(), SAGEPAY_CONFIG_FILE);
 			if (File.Exists(confPath))
 			{
-				_confFile = new ConfigurationFile(confPath);
+				using (Stream fileStream = File.OpenRead(confPath))
+					_confFile = new ConfigurationFile(fileStream);
 			}
 			else
 			{

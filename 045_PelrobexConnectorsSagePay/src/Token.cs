@@ -99,7 +99,7 @@ namespace Pelrobex.Connectors.SagePay
             // No VendorTxCode or TxType is read or checked here. SetFields alone supplies the
             // request content, so a bad record fails only inside RunTransaction and then follows
             // the error action.
-            request.TransactionType = SagePayImportType.Token;
+            request.TransactionType = SagePayImportType.eToken;
 
             // this will now set our properties using our class properties over any fields
             _wrapper.SetFields(request, transaction);
@@ -118,13 +118,13 @@ namespace Pelrobex.Connectors.SagePay
             {
                 /// log the exception to our file, this call might throw another exception and hide the 
                 // origianl issue with the entry, but we still need to log it to our file
-                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.Token)));
+                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.eToken)));
 
                 // Anything but ABORT swallows the logged error, skips OnInsert and moves to the
                 // next record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                    case eTransformErrorAction.eTransformErrorActionAbort:      // bubble the exception out to the client that called us
                         throw;
                 }
             }

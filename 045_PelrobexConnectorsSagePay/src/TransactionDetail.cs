@@ -100,7 +100,7 @@ namespace Pelrobex.Connectors.SagePay
         {
             // create our request structure
             RequestMessage request = _wrapper.GenerateRequest(MessageType.Xml);
-            request.TransactionType = SagePayImportType.TransactionDetail;
+            request.TransactionType = SagePayImportType.eTransactionDetail;
 
             // get our vendor code value & vpstxid
             string vendorTxCode, vpsTxId;
@@ -139,13 +139,13 @@ namespace Pelrobex.Connectors.SagePay
             {
                 /// log the exception to our file, this call might throw another exception and hide the 
                 // origianl issue with the entry, but we still need to log it to our file
-                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.TransactionDetail)));
+                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.eTransactionDetail)));
 
                 // Anything but ABORT swallows the logged error, skips OnInsert and moves to the
                 // next record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ABORT:      // bubble the exception out to the client that called us
+                    case eTransformErrorAction.eTransformErrorActionAbort:      // bubble the exception out to the client that called us
                         throw;
                 }
             }

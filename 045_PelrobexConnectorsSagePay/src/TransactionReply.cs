@@ -27,11 +27,11 @@ namespace Pelrobex.Connectors.SagePay
             {
                 // an 'Authenticate' transaction may also reply with 'AUTHENTICATED' or 'REGISTERED',
                 // any other reply should be treated as an error by us
-                if (TransactionType == SagePayImportType.Authenticate && (Status != "OK" && Status != "AUTHENTICATED" && Status != "REGISTERED"))
+                if (TransactionType == SagePayImportType.eAuthenticate && (Status != "OK" && Status != "AUTHENTICATED" && Status != "REGISTERED"))
                     return true;
 
                 // every other transaction type must reply 'OK'
-                if (TransactionType != SagePayImportType.Authenticate && Status != "OK")
+                if (TransactionType != SagePayImportType.eAuthenticate && Status != "OK")
                     return true;
 
                 return false;

@@ -11,7 +11,5 @@ namespace Pelrobex.Connectors.Cybersource
         void Initialise(string transformId, TransactionIterator iterator, eERPUpdateOperation updateOperation, eTransformErrorAction errorAction, ITransformAuditController auditController);
 
         void CreateTransactions();
-
-        void Post();
     }
 }

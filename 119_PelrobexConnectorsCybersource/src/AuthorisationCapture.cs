@@ -136,7 +136,7 @@ namespace Pelrobex.Connectors.Cybersource
 				// record.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 					default:
 						break;

@@ -160,7 +160,7 @@ namespace Pelrobex.Connectors.Cybersource
 				// stops the batch; any other action moves on to the next record.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 					default:
 						break;

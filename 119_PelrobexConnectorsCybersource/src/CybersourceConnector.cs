@@ -12,7 +12,7 @@ namespace Pelrobex.Connectors.Cybersource
 	/// <summary>
 	/// This is the interface connector class for Cybersource transactions
 	/// </summary>
-	public class CybersourceConnector : ITransformProcess, IDisposable
+	public class CybersourceConnector : Connectors.ITransformProcess, IDisposable
 	{
 		/// <summary>
 		/// Key looked up in the decrypted connection string to pick the gateway server. If it is
@@ -84,11 +84,11 @@ namespace Pelrobex.Connectors.Cybersource
 			CybersourceWrapper wrapper = CreateWrapper(transformDef, tranType, system, testMode, auditController);
 			switch (tranType)
 			{
-				case CybersourceImportType.CCAuthorisation:
+				case CybersourceImportType.eCCAuthorisation:
 					return new CCAuthorisation(wrapper);
-				case CybersourceImportType.AuthorisationCapture:
+				case CybersourceImportType.eAuthorisationCapture:
 					return new AuthorisationCapture(wrapper);
-				case CybersourceImportType.PaymentSubscription:
+				case CybersourceImportType.ePaymentSubscription:
 					return new PaymentSubscription(wrapper);
 				default:
 					return null;
@@ -110,7 +110,7 @@ namespace Pelrobex.Connectors.Cybersource
 		{
 			// The stored connection string is encrypted, so it is decrypted before being split
 			// into key/value tokens.
-			Dictionary<string, string> tokens = ConnectionStringParser.ParseStringIntoTokens(Encryption.DecryptString(system.ConnectionString));
+			Dictionary<string, string> tokens = ConnectionStringParser.ParseStringIntoTokens(Encryption.DecryptString(system.ConnectionString, string.Empty));
 			// Only the server setting comes from the connection string. The user, password and
 			// system id come from the system record.
 			CybersourceServer server = GetConfigSetting<CybersourceServer>(tokens, CONNECT_STR_SERVER);

@@ -14,6 +14,7 @@ using Pelrobex.Log;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Reflection;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 
 namespace Pelrobex.Connectors.Cybersource
 {
@@ -229,7 +230,7 @@ namespace Pelrobex.Connectors.Cybersource
             {
                 List<FieldAttributes> fields = new List<FieldAttributes>();
                 ConnectorEssence ce = new ConnectorEssence();
-                ce.SystemConnectorType = eSystemTypeEnum.CYBERSOURCE_FS;
+                ce.SystemConnectorType = eSystemTypeEnum.eCustomConnector;
                 ce.Assembly = "Pelrobex.Cybersource";
                 MetaDataPresenter mdp = new MetaDataPresenter(ce, _systemId);
                 // The import type travels as its numeric value in text, the same form as the
@@ -259,7 +260,7 @@ namespace Pelrobex.Connectors.Cybersource
         public FieldAttributes GetFieldForObject(Transaction transaction, string fieldId, string objectId)
         {
             ConnectorEssence ce = new ConnectorEssence();
-            ce.SystemConnectorType = eSystemTypeEnum.CYBERSOURCE_FS;
+            ce.SystemConnectorType = eSystemTypeEnum.eCustomConnector;
             ce.Assembly = "Pelrobex.Cybersource";
             MetaDataPresenter mdp = new MetaDataPresenter(ce, _systemId);
             mdp.ImportType = ((int)_importType).ToString();
@@ -378,7 +379,7 @@ namespace Pelrobex.Connectors.Cybersource
         /// <param name="errorMsg">Error message.</param>
         public void LogError(Transaction transaction, Exception ex, string errorMsg)
         {
-            GenerateLogEntry(AuditEventType.Error, transaction, ex, errorMsg);
+            GenerateLogEntry(AuditEventType.eEventError, transaction, ex, errorMsg);
         }
 
         /// <summary>
@@ -618,7 +619,8 @@ namespace Pelrobex.Connectors.Cybersource
             string path = Path.Combine(ConfigurationUtil.ConfigDirectory(), CYBERSOURCE_CONFIG_FILE);
             if (File.Exists(path))
             {
-                _confFile = new ConfigurationFile(path);
+                using (Stream fileStream = File.OpenRead(path))
+                    _confFile = new ConfigurationFile(fileStream);
             }
             else
             {

@@ -161,7 +161,7 @@ namespace Pelrobex.Connectors.Cybersource
 				// with the next record.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 					default:
 						break;
