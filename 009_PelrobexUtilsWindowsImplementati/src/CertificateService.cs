@@ -8,6 +8,7 @@ using Org.BouncyCastle.Security;
 using Org.BouncyCastle.X509;
 using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Windows.Implementation;
+using Pelrobex.Utils.Windows.Secrets;
 using System;
 using System.IO;
 using System.Linq;
@@ -78,11 +79,10 @@ namespace Pelrobex.Utils.Windows.Implementation
         /// </summary>
         public static X509Certificate2 LoadCertificateFromWebHostingStore(string certificateName, string storeName = null, bool validOnly = false)
         {
-            using (X509Store store = new X509Store(storeName ?? WEB_HOSTING_STORE, StoreLocation.LocalMachine))
+            using (MachineCertificateStore store = MachineCertificateStore.Open(storeName ?? WEB_HOSTING_STORE, OpenFlags.ReadOnly))
             {
-                store.Open(OpenFlags.ReadOnly);
                 var candidates = String.IsNullOrEmpty(certificateName)
-                    ? store.Certificates.Cast<X509Certificate2>().Where(c => c.FriendlyName == HTTPS_FRIENDLY_NAME)
+                    ? store.Certificates.Cast<X509Certificate2>().Where(c => store.FriendlyName(c) == HTTPS_FRIENDLY_NAME)
                     : store.Certificates.Find(X509FindType.FindBySubjectName, certificateName, validOnly).Cast<X509Certificate2>();
                 return candidates.FirstOrDefault(c => c.HasPrivateKey)
                     ?? throw new InvalidOperationException($"No certificate '{certificateName ?? HTTPS_FRIENDLY_NAME}' with a private key is in the {storeName ?? WEB_HOSTING_STORE} store.");
@@ -148,15 +148,44 @@ namespace Pelrobex.Utils.Windows.Implementation
         /// </summary>
         public static bool CreateAndStoreCertificateInStore(string certificateName, CertificateType certificateType, string applicationPool)
         {
-            var certificate = new X509Certificate2(CreateCertificate(certificateName, certificateType), String.Empty,
+            byte[] pfx = CreateCertificate(certificateName, certificateType);
+            var certificate = new X509Certificate2(pfx, String.Empty,
                 X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
-            using (X509Store store = new X509Store(WEB_HOSTING_STORE, StoreLocation.LocalMachine))
+            using (MachineCertificateStore store = MachineCertificateStore.Open(WEB_HOSTING_STORE, OpenFlags.ReadWrite))
+            {
+                store.Add(certificate, pfx);
+            }
+            IISHelper.BindCertificateToSite(certificateName, certificate, applicationPool, WEB_HOSTING_STORE);
+            return true;
+        }
+
+        /// <summary>
+        /// Removes the certificate with this thumbprint from storeName (the WebHosting store when empty)
+        /// of the local machine, or of the current user when localMachine is false.
+        /// </summary>
+        public static void DeleteCertificateFromStore(string thumbprint, string storeName, bool localMachine)
+        {
+            using (X509Store store = new X509Store(String.IsNullOrEmpty(storeName) ? WEB_HOSTING_STORE : storeName,
+                       localMachine ? StoreLocation.LocalMachine : StoreLocation.CurrentUser))
+            {
+                store.Open(OpenFlags.ReadWrite);
+                store.RemoveRange(store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false));
+            }
+        }
+
+        /// <summary>
+        /// Adds the PFX's certificate with its private key to the local machine Personal store and returns it.
+        /// </summary>
+        public static X509Certificate2 ImportPfxIntoPersonalStore(byte[] pfx, string password)
+        {
+            var certificate = new X509Certificate2(pfx, password,
+                X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
+            using (X509Store store = new X509Store(StoreName.My, StoreLocation.LocalMachine))
             {
                 store.Open(OpenFlags.ReadWrite);
                 store.Add(certificate);
             }
-            IISHelper.BindCertificateToSite(certificateName, certificate, applicationPool, WEB_HOSTING_STORE);
-            return true;
+            return certificate;
         }
     }
 }

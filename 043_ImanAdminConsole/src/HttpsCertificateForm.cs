@@ -272,7 +272,7 @@ namespace ImanAdminConsole
                 CertificateService.DeleteCertificateFromStore(existing.Thumbprint, "", true);
             }
 
-            CertificateService.CreateAndStoreCertificateInStore(subjectName, CertificateType.Https, "IMan");
+            CertificateService.CreateAndStoreCertificateInStore(subjectName, CertificateType.HttpsCertificate, "IMan");
 
             MessageBox.Show(
                 $"HTTPS certificate for '{subjectName}' created and installed." + Environment.NewLine +

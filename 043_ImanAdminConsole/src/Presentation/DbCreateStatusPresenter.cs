@@ -18,7 +18,7 @@ public static class DbCreateStatusPresenter
         IManDBVersion dbVersion, bool sqlSupported, bool compatibilityLevelRaisePending, bool secretsPending = false)
     {
         // The checks run in order, so a missing database wins over every other flag.
-        if (dbVersion == IManDBVersion.EnvNotCreated)
+        if (dbVersion == IManDBVersion.NotCreated)
         {
             return new DbCreateStatusView(
                 DbCreateStatusKind.NotCreated, UpdateEnabled: false, CreateEnabled: sqlSupported, StatusColor: System.Drawing.Color.Red);
@@ -26,7 +26,7 @@ public static class DbCreateStatusPresenter
 
         // Any version other than Version67 counts as out of date; update is offered only when the
         // SQL version is supported.
-        if (dbVersion != IManDBVersion.Version67)
+        if (dbVersion != IManDBVersion.Version6_07)
         {
             return new DbCreateStatusView(
                 DbCreateStatusKind.NotCurrent, UpdateEnabled: sqlSupported, CreateEnabled: false, StatusColor: System.Drawing.Color.Orange);

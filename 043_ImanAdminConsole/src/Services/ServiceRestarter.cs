@@ -1,6 +1,5 @@
 using System.ServiceProcess;
 
-using Pelrobex.InternalServices.Client.Implementation;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Model;
 
