@@ -177,7 +177,7 @@ namespace Pelrobex.Connectors.SageX3
                 SageX3Utils.LogError(auditController, transaction, string.Empty, ex);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Stop:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }

@@ -144,7 +144,7 @@ namespace Pelrobex.Connectors.SageX3
 			}
 
 			bool exists = this.RecordExists(item);
-			if (((int)updateOp & (int)eERPUpdateOperation.UpdateRecord) == (int)eERPUpdateOperation.UpdateRecord && exists)
+			if (((int)updateOp & (int)eERPUpdateOperation.eUpdate) == (int)eERPUpdateOperation.eUpdate && exists)
 			{
 				CAdxParamKeyValue[] indexes = this.GetIndex(item);
 				result = client.modify(this._logon.CallContext, webservice, indexes, data);
@@ -152,7 +152,7 @@ namespace Pelrobex.Connectors.SageX3
 				this.ProcessMessage(result, item);
 				this._auditController.OnUpdate(this._transformId, item);
 			}
-			else if (((int)updateOp & (int)eERPUpdateOperation.InsertIfDoesntExist) == (int)eERPUpdateOperation.InsertIfDoesntExist && !exists)
+			else if (((int)updateOp & (int)eERPUpdateOperation.eInsert) == (int)eERPUpdateOperation.eInsert && !exists)
 			{
 				result = client.save(this._logon.CallContext, webservice, data);
 				WriteTrace(result);
@@ -287,8 +287,8 @@ namespace Pelrobex.Connectors.SageX3
 			this.CreatedDataRecursive(iterator, xDoc, xParamNode, true, importMeta, createObject);
 			string fullXml = XML_DECLARATION + xParamNode.OuterXml;
 
-			this._auditController.WriteTrace(this._transformId, Log.TraceType.Xml, Log.TraceLevel.Should, "SageX3Trace", "REQUEST");
-			this._auditController.WriteTrace(this._transformId, Log.TraceType.String, Log.TraceLevel.Should, "SageX3Trace", fullXml);
+			this._auditController.WriteTrace(this._transformId, Log.TraceType.Xml, Log.TraceLevel.Trace, "SageX3Trace", "REQUEST");
+			this._auditController.WriteTrace(this._transformId, Log.TraceType.PlainText, Log.TraceLevel.Trace, "SageX3Trace", fullXml);
 			return fullXml;
 		}
 
@@ -349,8 +349,8 @@ namespace Pelrobex.Connectors.SageX3
 
 			string fullXml = XML_DECLARATION + xParamNode.OuterXml;
 
-			this._auditController.WriteTrace(this._transformId, Log.TraceType.Xml, Log.TraceLevel.Should, "SageX3Trace", "REQUEST");
-			this._auditController.WriteTrace(this._transformId, Log.TraceType.String, Log.TraceLevel.Should, "SageX3Trace", fullXml);
+			this._auditController.WriteTrace(this._transformId, Log.TraceType.Xml, Log.TraceLevel.Trace, "SageX3Trace", "REQUEST");
+			this._auditController.WriteTrace(this._transformId, Log.TraceType.PlainText, Log.TraceLevel.Trace, "SageX3Trace", fullXml);
 			return fullXml;
 		}
 
@@ -616,8 +616,8 @@ namespace Pelrobex.Connectors.SageX3
 		/// </summary>
 		private void WriteTrace(CAdxResultXml result)
 		{
-			this._auditController.WriteTrace(this._transformId, Log.TraceType.Xml, Log.TraceLevel.Should, "SageX3Trace", "RESPONSE");
-			this._auditController.WriteTrace(this._transformId, Log.TraceType.String, Log.TraceLevel.Should, "SageX3Trace", result.technicalInfos.traceRequest);
+			this._auditController.WriteTrace(this._transformId, Log.TraceType.Xml, Log.TraceLevel.Trace, "SageX3Trace", "RESPONSE");
+			this._auditController.WriteTrace(this._transformId, Log.TraceType.PlainText, Log.TraceLevel.Trace, "SageX3Trace", result.technicalInfos.traceRequest);
 		}
 
 		#endregion

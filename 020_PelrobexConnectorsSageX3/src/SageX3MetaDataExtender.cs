@@ -498,10 +498,10 @@ namespace Pelrobex.Connectors.SageX3
 							? publiNode.InnerText 
 							: descNode.InnerText);
 
-                    // Object services default to retrieve, and subprograms default to create.
+                    // Object services are read, then modified or saved; subprograms only create.
                     eERPUpdateOperation erpFlag = isObjService 
-                        ? eERPUpdateOperation.eRetrieve
-						: eERPUpdateOperation.eCreate;
+                        ? eERPUpdateOperation.eUpdateInsert
+						: eERPUpdateOperation.eInsert;
 
 					SystemImport import = new SystemImport(
 						descr.ToString(), dataDesc, erpFlag);

@@ -147,6 +147,42 @@ namespace Pelrobex.Connectors.SageX3 {
             }
         }
         
+        internal static string SOAP_REQUEST_FAILED {
+            get {
+                return ResourceManager.GetString("SOAP_REQUEST_FAILED", resourceCulture);
+            }
+        }
+        
+        internal static string SOAP_RESPONSE_FAULT {
+            get {
+                return ResourceManager.GetString("SOAP_RESPONSE_FAULT", resourceCulture);
+            }
+        }
+        
+        internal static string SOAP_RESPONSE_MISSING_RETURN {
+            get {
+                return ResourceManager.GetString("SOAP_RESPONSE_MISSING_RETURN", resourceCulture);
+            }
+        }
+        
+        internal static string SOAP_RESPONSE_NOT_ENVELOPE {
+            get {
+                return ResourceManager.GetString("SOAP_RESPONSE_NOT_ENVELOPE", resourceCulture);
+            }
+        }
+        
+        internal static string SOAP_RESPONSE_NOT_XML {
+            get {
+                return ResourceManager.GetString("SOAP_RESPONSE_NOT_XML", resourceCulture);
+            }
+        }
+        
+        internal static string SOAP_RESPONSE_UNRESOLVED_REF {
+            get {
+                return ResourceManager.GetString("SOAP_RESPONSE_UNRESOLVED_REF", resourceCulture);
+            }
+        }
+        
         internal static string SageX3ImportType_SalesOrder {
             get {
                 return ResourceManager.GetString("SageX3ImportType_SalesOrder", resourceCulture);

@@ -76,13 +76,13 @@ namespace Pelrobex.Connectors.SageAccpac
 
         public int SystemTypeId
         {
-            get { return (int)eSystemTypeEnum.SageAccPac; }
+            get { return (int)eSystemTypeEnum.eSageAccpac; }
         }
 
 
          public string PrettifiedImportName
         {
-            get { return ResourceEnumConverter.ConvertToString(eSystemTypeEnum.SageAccPac); }
+            get { return ResourceEnumConverter.ConvertToString(eSystemTypeEnum.eSageAccpac); }
         }
 
         public List<SystemImport> GetPermittedImports()

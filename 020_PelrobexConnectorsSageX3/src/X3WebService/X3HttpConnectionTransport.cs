@@ -60,9 +60,9 @@ namespace Pelrobex.Connectors.SageX3.X3WebService
 			_timeoutMilliseconds = timeoutSeconds * 1000;
 			_webBehaviour = new WebBehaviourDto() {
 				BehaviourId = String.Format(BEHAVIOUR_ID_FMT, new Uri(url).Host),
-				AuthenticationType = HttpAuthenticationType.None,
-				HttpThrottleType = HttpThrottle.NoThrottling,
-				PagingType = Paging.None,
+				AuthenticationType = HttpAuthenticationType.eNone,
+				HttpThrottleType = HttpThrottle.eNone,
+				PagingType = Paging.eNone,
 				Trace = trace,
 				Headers = new Dictionary<string, string>() {
 					{ HDR_SOAP_ACTION, HDR_SOAP_ACTION_VALUE }
@@ -86,7 +86,7 @@ namespace Pelrobex.Connectors.SageX3.X3WebService
 		{
 			try
 			{
-				IResponse<string> response = _httpConnection.Write(_url, _webBehaviour, HttpVerb.Post, envelope, ENCODING_METHOD, CONTENT_TYPE, CONTENT_TYPE, null, _transformId, _timeoutMilliseconds);
+				IResponse<string> response = _httpConnection.Write(_url, _webBehaviour, HttpVerb.ePost, envelope, ENCODING_METHOD, CONTENT_TYPE, CONTENT_TYPE, null, _transformId);
 
 				return response.Value;
 			}

@@ -29,13 +29,15 @@ namespace Pelrobex.Connectors45.Sage300
             if (_accpacAssembly == null)
             {
                 string path = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFilesX86);
-                var fileName = Path.Combine(path, string.Format(SAGE_ADVANTAGE_FILE_FMT, SAGE_NEW_PATH_SUBDIR));
+                // Off Windows that folder is empty: the environment variable Windows sets for it names it.
+                if (string.IsNullOrEmpty(path)) path = Environment.GetEnvironmentVariable("CommonProgramFiles(x86)") ?? string.Empty;
+                var fileName = Path.Combine(path, string.Format(SAGE_ADVANTAGE_FILE_FMT, SAGE_NEW_PATH_SUBDIR).Replace('\\', Path.DirectorySeparatorChar));
 
                 // The newer install folder wins. The older one is used only when the newer file is
                 // absent. If the load throws, nothing is cached, so the next call searches again.
                 if (!File.Exists(fileName))
                 {
-                    fileName = Path.Combine(path, string.Format(SAGE_ADVANTAGE_FILE_FMT, SAGE_OLD_PATH_SUBDIR));
+                    fileName = Path.Combine(path, string.Format(SAGE_ADVANTAGE_FILE_FMT, SAGE_OLD_PATH_SUBDIR).Replace('\\', Path.DirectorySeparatorChar));
                 }
 
                 _accpacAssembly = Assembly.LoadFile(fileName);
