@@ -9,6 +9,7 @@ using System.Security.Principal;
 using Pelrobex.Utils.Configuration;
 using Pelrobex.Utils.Security;
 using Pelrobex.Utils.Services;
+using Pelrobex.Utils.Windows.Secrets;
 
 namespace Pelrobex.Utils.Windows.Configuration
 {
@@ -124,13 +125,12 @@ namespace Pelrobex.Utils.Windows.Configuration
 			{
 				if (_certificate == null)
 				{
-					using (X509Store store = new X509Store(_storeName, StoreLocation.LocalMachine))
+					using (MachineCertificateStore store = MachineCertificateStore.Open(_storeName, OpenFlags.ReadOnly))
 					{
-						store.Open(OpenFlags.ReadOnly);
 						string name = CertificateName;
 						_certificate = (name != null
 							? store.Certificates.Find(X509FindType.FindBySubjectName, name, false).Cast<X509Certificate2>()
-							: store.Certificates.Cast<X509Certificate2>().Where(c => c.FriendlyName == HTTPS_FRIENDLY_NAME))
+							: store.Certificates.Cast<X509Certificate2>().Where(c => store.FriendlyName(c) == HTTPS_FRIENDLY_NAME))
 							.FirstOrDefault(c => c.HasPrivateKey);
 					}
 				}

@@ -17,9 +17,8 @@ namespace Pelrobex.Utils.Windows.Secrets
                 return null;
             }
 
-            using (X509Store store = new(StoreName.My, StoreLocation.LocalMachine))
+            using (MachineCertificateStore store = MachineCertificateStore.Open(nameof(StoreName.My), OpenFlags.ReadOnly))
             {
-                store.Open(OpenFlags.ReadOnly);
                 // validOnly is false so expired or untrusted certificates are still found; when
                 // several match, only the first is returned.
                 X509Certificate2Collection matches = store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, validOnly: false);
@@ -32,20 +31,18 @@ namespace Pelrobex.Utils.Windows.Secrets
 
         public void Add(X509Certificate2 certificate)
         {
-            using (X509Store store = new(StoreName.My, StoreLocation.LocalMachine))
+            // Opening for writing on the machine store needs rights that reading does not, so
+            // Add and Remove can fail where Find succeeds.
+            using (MachineCertificateStore store = MachineCertificateStore.Open(nameof(StoreName.My), OpenFlags.ReadWrite))
             {
-                // Opening for writing on the machine store needs rights that reading does not, so
-                // Add and Remove can fail where Find succeeds.
-                store.Open(OpenFlags.ReadWrite);
                 store.Add(certificate);
             }
         }
 
         public bool Remove(string thumbprint)
         {
-            using (X509Store store = new(StoreName.My, StoreLocation.LocalMachine))
+            using (MachineCertificateStore store = MachineCertificateStore.Open(nameof(StoreName.My), OpenFlags.ReadWrite))
             {
-                store.Open(OpenFlags.ReadWrite);
                 X509Certificate2Collection matches = store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, validOnly: false);
 
                 if (matches.Count == 0)
