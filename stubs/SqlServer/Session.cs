@@ -482,14 +482,115 @@ namespace SqlServer
                 Error(105, e.Message);
                 return;
             }
-            foreach (var tokens in statements)
+            if (!Statements(statements, parameters, doneToken))
             {
-                if (!Statement(tokens, parameters, doneToken))
+                QueueDone(doneToken, TdsTokens.DoneError, 0, 0);
+            }
+        }
+
+        /// <summary>Runs statements in turn; IF cond statement [ELSE statement], where a statement
+        /// may be a BEGIN ... END block, runs the branch that the condition picks.</summary>
+        private bool Statements(List<List<Token>> statements, Dictionary<string, RpcParameter> parameters, byte doneToken)
+        {
+            for (int n = 0; n < statements.Count; n++)
+            {
+                var tokens = statements[n];
+                if (!tokens[0].Is("IF"))
                 {
-                    QueueDone(doneToken, TdsTokens.DoneError, 0, 0);
-                    return;
+                    if (!Statement(tokens, parameters, doneToken)) return false;
+                    continue;
+                }
+                int at = SqlRewriter.ConditionEnd(tokens);
+                var then = Body(statements, ref n, tokens.GetRange(at, tokens.Count - at), out var rest);
+                var otherwise = new List<List<Token>>();
+                if (rest.Count > 0 && rest[0].Is("ELSE"))
+                {
+                    otherwise = Body(statements, ref n, rest.GetRange(1, rest.Count - 1), out rest);
+                }
+                if (then == null || otherwise == null || rest.Count > 0)
+                {
+                    Error(102, "Incorrect syntax near 'IF'.");
+                    return false;
+                }
+                bool? holds = Condition(tokens.GetRange(1, at - 1), parameters);
+                if (holds == null || !Statements(holds.Value ? then : otherwise, parameters, doneToken)) return false;
+            }
+            return true;
+        }
+
+        /// <summary>The statements of one branch starting at <paramref name="head"/>: a BEGIN ...
+        /// END block (which may take in the following statements) or one statement up to ELSE.</summary>
+        private static List<List<Token>> Body(List<List<Token>> statements, ref int n, List<Token> head, out List<Token> rest)
+        {
+            bool block = head.Count > 0 && head[0].Is("BEGIN") && !(head.Count > 1 && (head[1].Is("TRAN") || head[1].Is("TRANSACTION")));
+            var body = new List<List<Token>>();
+            var part = block ? head.GetRange(1, head.Count - 1) : head;
+            int depth = block ? 1 : 0;
+            rest = new List<Token>();
+            for (int m = n; ; part = statements[++m])
+            {
+                for (int i = 0; i < part.Count; i++)
+                {
+                    bool begin = part[i].Is("BEGIN") && !(i + 1 < part.Count && (part[i + 1].Is("TRAN") || part[i + 1].Is("TRANSACTION")));
+                    if (part[i].Is("CASE") || begin) depth++;
+                    else if (part[i].Is("END")) depth--;
+                    if ((block && depth == 0) || (!block && depth == 0 && part[i].Is("ELSE")))
+                    {
+                        if (i > 0) body.Add(part.GetRange(0, i));
+                        rest = part.GetRange(i + (block ? 1 : 0), part.Count - i - (block ? 1 : 0));
+                        n = m;
+                        return body;
+                    }
+                }
+                if (part.Count > 0) body.Add(part);
+                if (!block)
+                {
+                    n = m;
+                    return body;
+                }
+                if (m + 1 == statements.Count) return null;
+            }
+        }
+
+        /// <summary>Evaluates the condition of an IF on PostgreSQL; null after an error.</summary>
+        private bool? Condition(List<Token> condition, Dictionary<string, RpcParameter> parameters)
+        {
+            var tokens = SqlRewriter.Tokenize("SELECT CASE WHEN");
+            tokens.AddRange(condition);
+            tokens.AddRange(SqlRewriter.Tokenize("THEN 1 ELSE 0 END"));
+            try
+            {
+                var s = SqlRewriter.Rewrite(tokens, this);
+                using (var command = new NpgsqlCommand(s.Sql, _pg, _tx))
+                {
+                    if (!Bind(command, s, parameters)) return null;
+                    return Convert.ToInt32(command.ExecuteScalar(), CultureInfo.InvariantCulture) == 1;
                 }
             }
+            catch (Exception e) when (e is NotSupportedException || e is FormatException || e is ArgumentException)
+            {
+                Error(102, e.Message);
+                return null;
+            }
+            catch (PostgresException e)
+            {
+                PostgresError(e);
+                return null;
+            }
+        }
+
+        private bool Bind(NpgsqlCommand command, Statement s, Dictionary<string, RpcParameter> parameters)
+        {
+            foreach (string name in s.Parameters)
+            {
+                if (parameters == null || !parameters.TryGetValue(name, out var p))
+                {
+                    Error(137, "Must declare the scalar variable \"@" + name + "\".");
+                    return false;
+                }
+                command.Parameters.Add(new NpgsqlParameter { NpgsqlDbType = p.DbType, Value = p.Value });
+            }
+            return true;
         }
 
         private bool Statement(List<Token> tokens, Dictionary<string, RpcParameter> parameters, byte doneToken)
@@ -529,7 +630,7 @@ namespace SqlServer
                         }
                         NpgsqlConnection.ClearAllPools();
                         NonQuery(s.Sql);
-                        if (s.Action == StatementAction.CreateDatabase) _server.Open(s.Argument).Dispose();
+                        if (s.Action == StatementAction.CreateDatabase) _server.Open(s.Argument, true).Dispose();
                         break;
                     case StatementAction.Silent:
                         NonQuery(s.Sql ?? IdentityResync(s.Argument));
@@ -595,15 +696,7 @@ namespace SqlServer
         {
             using (var command = new NpgsqlCommand(s.Sql, _pg, _tx))
             {
-                foreach (string name in s.Parameters)
-                {
-                    if (parameters == null || !parameters.TryGetValue(name, out var p))
-                    {
-                        Error(137, "Must declare the scalar variable \"@" + name + "\".");
-                        return false;
-                    }
-                    command.Parameters.Add(new NpgsqlParameter { NpgsqlDbType = p.DbType, Value = p.Value });
-                }
+                if (!Bind(command, s, parameters)) return false;
                 _tx?.Save("tds_statement");
                 long count;
                 try

@@ -1,6 +1,6 @@
 // Stands in for SQL Server: turns the T-SQL that this code base sends into PostgreSQL. Only the
 // constructs the code uses are rewritten: [bracketed] names, N'..' literals, @parameters, TOP,
-// DELETE/UPDATE TOP (n), table hints, ISNULL, COUNT (int as in SQL Server), SCOPE_IDENTITY()
+// DELETE/UPDATE TOP (n), table hints, IF, OUTPUT and EF Core's MERGE, ISNULL, COUNT (int as in SQL Server), SCOPE_IDENTITY()
 // and @@ globals, INFORMATION_SCHEMA, CAST/CONVERT types and the DDL of CREATE/ALTER TABLE.
 // Names fold to lower case, quoted or not, so that they stay case-insensitive as in SQL Server.
 using System;
@@ -239,6 +239,11 @@ namespace SqlServer
                 t = StorageClauses(t);
             }
 
+            if (t[0].Is("MERGE"))
+            {
+                t = Merge(t);
+            }
+            var output = Output(t);
             s.Command = t[0].Is("SELECT") ? TdsTokens.CmdSelect : t[0].Is("INSERT") ? TdsTokens.CmdInsert
                 : t[0].Is("UPDATE") ? TdsTokens.CmdUpdate : t[0].Is("DELETE") ? TdsTokens.CmdDelete : (ushort)0;
             if (t[0].Is("INSERT"))
@@ -246,14 +251,97 @@ namespace SqlServer
                 int at = t.Count > 1 && t[1].Is("INTO") ? 2 : 1;
                 string table = Render(QualifiedName(t, at, out _), null);
                 string identity = context.IdentityColumn(table);
-                if (identity != null)
+                if (identity != null && output == null)
                 {
                     t.Add(Raw("RETURNING " + Quote(identity)));
                     s.ReturnsIdentity = true;
                 }
             }
+            if (output != null)
+            {
+                t.Add(Raw("RETURNING"));
+                t.AddRange(output);
+            }
             s.Sql = Render(t, s.Parameters);
             return s;
+        }
+
+        private static readonly string[] StatementStarts = { "BEGIN", "SELECT", "INSERT", "UPDATE", "DELETE", "MERGE", "ALTER", "CREATE", "DROP", "EXEC", "EXECUTE", "SET", "PRINT", "RETURN", "DECLARE", "TRUNCATE" };
+
+        /// <summary>Where the condition of IF cond statement ends: the first statement keyword
+        /// outside parentheses.</summary>
+        public static int ConditionEnd(List<Token> t)
+        {
+            int at = FindTop(t, 1, t.Count, x => x.Kind == TokenKind.Word && StatementStarts.Contains(x.Text, StringComparer.OrdinalIgnoreCase));
+            if (at < 2) throw new FormatException("Incorrect syntax near 'IF'.");
+            return at;
+        }
+
+        /// <summary>Takes the OUTPUT INSERTED.x, DELETED.x, 1 clause out of an INSERT, UPDATE or
+        /// DELETE; it comes back as RETURNING (null when there is none).</summary>
+        private static List<Token> Output(List<Token> t)
+        {
+            int at = t[0].Is("INSERT") || t[0].Is("UPDATE") || t[0].Is("DELETE") ? FindTop(t, 1, t.Count, x => x.Is("OUTPUT")) : -1;
+            if (at < 0) return null;
+            int end = FindTop(t, at + 1, t.Count, x => x.Is("VALUES") || x.Is("SELECT") || x.Is("DEFAULT") || x.Is("WHERE") || x.Is("FROM") || x.Is("INTO"));
+            if (end < 0) end = t.Count;
+            if (end < t.Count && t[end].Is("INTO")) throw new NotSupportedException("The SQL Server stand-in does not support OUTPUT ... INTO.");
+            var output = t.GetRange(at + 1, end - at - 1);
+            t.RemoveRange(at, end - at);
+            output.RemoveAll(x => x.IsSymbol(".") || x.Is("INSERTED") || x.Is("DELETED"));
+            return output;
+        }
+
+        /// <summary>The MERGE t USING (VALUES ..) AS i (cols) ON 1=0 WHEN NOT MATCHED THEN INSERT
+        /// (cols) VALUES (i.cols) OUTPUT INSERTED.x, i._Position that inserts several rows: an
+        /// INSERT .. SELECT in the order of the rows, each returned row with its position.</summary>
+        private static List<Token> Merge(List<Token> t)
+        {
+            int at = t[1].Is("INTO") ? 2 : 1;
+            var table = QualifiedName(t, at, out int after);
+            int source = after + 1;
+            int sourceEnd = MatchParen(t, source);
+            int alias = sourceEnd + 2;
+            int columnsEnd = MatchParen(t, alias + 1);
+            int insert = FindTop(t, columnsEnd + 1, t.Count, x => x.Is("INSERT"));
+            int values = FindTop(t, insert, t.Count, x => x.Is("VALUES"));
+            int output = FindTop(t, values, t.Count, x => x.Is("OUTPUT"));
+            if (insert < 0 || values < 0 || output < 0 || !t[sourceEnd + 1].Is("AS"))
+            {
+                throw new NotSupportedException("The SQL Server stand-in supports MERGE only for EF Core's multi-row INSERT.");
+            }
+            var position = t[columnsEnd - 1];
+            var returned = Elements(t, output + 1, t.Count);
+            var result = new List<Token> { Raw("WITH") };
+            result.AddRange(t.GetRange(alias, columnsEnd - alias + 1));
+            result.Add(Raw("AS"));
+            result.AddRange(t.GetRange(source, sourceEnd - source + 1));
+            result.Add(Raw(", tds_merge AS (INSERT INTO"));
+            result.AddRange(table);
+            result.AddRange(t.GetRange(insert + 1, values - insert - 1));
+            result.Add(Raw("SELECT"));
+            var selected = t.GetRange(values + 1, output - values - 1);
+            result.AddRange(selected.GetRange(1, selected.Count - 2));
+            result.Add(Raw("FROM"));
+            result.Add(t[alias]);
+            result.Add(Raw("ORDER BY"));
+            result.Add(position);
+            result.Add(Raw("RETURNING"));
+            var inserted = returned.Where(x => x[0].Is("INSERTED")).Select(x => x[2]).ToList();
+            for (int i = 0; i < inserted.Count; i++)
+            {
+                if (i > 0) result.Add(new Token(TokenKind.Symbol, ","));
+                result.Add(inserted[i]);
+            }
+            result.Add(Raw(") SELECT"));
+            for (int i = 0; i < returned.Count; i++)
+            {
+                if (i > 0) result.Add(new Token(TokenKind.Symbol, ","));
+                if (returned[i][0].Is("INSERTED")) result.Add(returned[i][2]);
+                else result.Add(Raw("CAST(row_number() OVER () - 1 AS int) AS " + Quote(position.Text)));
+            }
+            result.Add(Raw("FROM tds_merge"));
+            return result;
         }
 
         /// <summary>Statements the session handles itself: SET options, transactions, USE and
@@ -439,6 +527,13 @@ namespace SqlServer
                         close = MatchParen(t, close + 2);
                     }
                     t.Insert(close + 1, Raw("AS int)"));
+                    t.Insert(i, Raw("CAST("));
+                    i++;
+                }
+                else if (call && t[i].Is("SERVERPROPERTY") && i + 2 < t.Count && t[i + 2].Kind == TokenKind.String && t[i + 2].Text.Equals("EngineEdition", StringComparison.OrdinalIgnoreCase))
+                {
+                    // An int property: EF Core compares it with a number.
+                    t.Insert(MatchParen(t, i + 1) + 1, Raw("AS int)"));
                     t.Insert(i, Raw("CAST("));
                     i++;
                 }

@@ -84,12 +84,13 @@ namespace SqlServer
             return new NpgsqlConnectionStringBuilder(_postgres) { Database = database, SearchPath = "dbo,public", IncludeErrorDetail = true, Enlist = false, CommandTimeout = 0 }.ConnectionString;
         }
 
-        /// <summary>Opens a connection to a database, setting the database up on first use.</summary>
-        internal NpgsqlConnection Open(string database)
+        /// <summary>Opens a connection to a database, setting the database up on first use (or
+        /// when it has just been created, perhaps after a drop under the same name).</summary>
+        internal NpgsqlConnection Open(string database, bool created = false)
         {
             var connection = new NpgsqlConnection(ConnectionString(database));
             connection.Open();
-            if (!_prepared.ContainsKey(database))
+            if (created || !_prepared.ContainsKey(database))
             {
                 using (var tx = connection.BeginTransaction())
                 using (var command = new NpgsqlCommand(SetupSql, connection, tx))
@@ -136,6 +137,8 @@ CREATE OR REPLACE VIEW sys.tables AS
   SELECT c.relname::text COLLATE sys.ci AS name, c.oid::int AS object_id, c.relnamespace::int AS schema_id, 'U'::text AS type, 'USER_TABLE'::text AS type_desc
   FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace
   WHERE c.relkind IN ('r', 'p') AND n.nspname NOT IN ('pg_catalog', 'information_schema', 'sys', 'pg_toast');
+CREATE OR REPLACE VIEW sys.objects AS SELECT name, object_id, schema_id, type, type_desc, false AS is_ms_shipped FROM sys.tables;
+CREATE OR REPLACE VIEW sys.extended_properties AS SELECT NULL::int AS class, NULL::int AS major_id, NULL::int AS minor_id, NULL::text AS name WHERE false;
 CREATE OR REPLACE VIEW sys.databases AS
   SELECT d.datname::text COLLATE sys.ci AS name, d.oid::int AS database_id,
     CASE WHEN d.datname = current_database() THEN (SELECT compatibility_level FROM sys.options LIMIT 1) ELSE 160 END AS compatibility_level

@@ -167,6 +167,41 @@ namespace SqlServer.Tests
         }
 
         [Fact]
+        public void EntityFrameworkCoreBatchesRun()
+        {
+            using (var c = _fixture.Open())
+            {
+                // EnsureCreated's checks, then SaveChanges' batches (EF Core SqlServer 10).
+                new SqlCommand("IF SERVERPROPERTY('EngineEdition') <> 5\nBEGIN\n    ALTER DATABASE [SqlServerTests] SET READ_COMMITTED_SNAPSHOT ON;\nEND;", c).ExecuteNonQuery();
+                new SqlCommand("CREATE TABLE [EfBlogs] ([Id] int NOT NULL IDENTITY, [Name] nvarchar(max) NULL, CONSTRAINT [PK_EfBlogs] PRIMARY KEY ([Id]));", c).ExecuteNonQuery();
+                Assert.Equal(1, (int)new SqlCommand("IF EXISTS (SELECT * FROM [sys].[objects] o WHERE [o].[type] = 'U' AND [o].[is_ms_shipped] = 0 AND [o].[object_id] NOT IN "
+                    + "(SELECT [ep].[major_id] FROM [sys].[extended_properties] AS [ep] WHERE [ep].[minor_id] = 0 AND [ep].[class] = 1)) SELECT 1 ELSE SELECT 0", c).ExecuteScalar());
+
+                var insert = new SqlCommand("SET IMPLICIT_TRANSACTIONS OFF;\nSET NOCOUNT ON;\nINSERT INTO [EfBlogs] ([Name])\nOUTPUT INSERTED.[Id]\nVALUES (@p0);", c);
+                insert.Parameters.AddWithValue("@p0", "a");
+                Assert.Equal(1, (int)insert.ExecuteScalar());
+                var merge = new SqlCommand("SET NOCOUNT ON;\nMERGE [EfBlogs] USING (\nVALUES (@p0, 0),\n(@p1, 1)) AS i ([Name], _Position) ON 1=0\nWHEN NOT MATCHED THEN\n"
+                    + "INSERT ([Name])\nVALUES (i.[Name])\nOUTPUT INSERTED.[Id], i._Position;", c);
+                merge.Parameters.AddWithValue("@p0", "b");
+                merge.Parameters.AddWithValue("@p1", "c");
+                using (var reader = merge.ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal((2, 0), (reader.GetInt32(0), reader.GetInt32(1)));
+                    Assert.True(reader.Read());
+                    Assert.Equal((3, 1), (reader.GetInt32(0), reader.GetInt32(1)));
+                }
+                var update = new SqlCommand("SET IMPLICIT_TRANSACTIONS OFF;\nSET NOCOUNT ON;\nUPDATE [EfBlogs] SET [Name] = @p0\nOUTPUT 1\nWHERE [Id] = @p1;\n"
+                    + "DELETE FROM [EfBlogs]\nOUTPUT 1\nWHERE [Id] = @p2;", c);
+                update.Parameters.AddWithValue("@p0", "bb");
+                update.Parameters.AddWithValue("@p1", 2);
+                update.Parameters.AddWithValue("@p2", 3);
+                Assert.Equal(1, (int)update.ExecuteScalar());
+                Assert.Equal("a|bb", (string)new SqlCommand("SELECT MIN([Name]) + '|' + MAX([Name]) FROM [EfBlogs]", c).ExecuteScalar());
+            }
+        }
+
+        [Fact]
         public void MarsRunsACommandWhileAReaderIsOpen()
         {
             using (var c = _fixture.Open())
