@@ -22,7 +22,7 @@ namespace Pelrobex.Data.Transform
                 TransformRecordDefinition rdef = transaction.Definition;
                 // Write-back only happens when the record has a field with this exact name typed
                 // as binary; otherwise the response bytes are dropped.
-                _hasWriteBackField = rdef.HasField(REPLAY_FIELD) && rdef.FieldByName(REPLAY_FIELD).Type == IntManFieldTypeEnum.ftBinary;
+                _hasWriteBackField = rdef.HasField(REPLAY_FIELD) && rdef.FieldByName(REPLAY_FIELD).Type == IntManFieldTypeEnum.eBinary;
                 _hasSet = true;
             }
 

@@ -40,7 +40,7 @@ namespace Pelrobex.Data.Transform
             // overriding the configured delimiter.
             _implementsDynamicSeparator = _ioAdapter.ControllerFields.Contains(FIELD_SEPARATOR_IO_CONTROLLER_FLD);
 
-            _strictHeadingMapping = _mappingStyle == MappingStylesType.HeadingsStrict;
+            _strictHeadingMapping = _mappingStyle == MappingStylesType.eByFieldHeadingStrict;
 
             // Position maps are built once here; the active map is reset to them and only replaced
             // per file when strict heading mapping applies.

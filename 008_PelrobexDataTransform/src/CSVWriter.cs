@@ -114,16 +114,16 @@ namespace Pelrobex.Data.Transform
             switch (_quoteStrings)
             {
                 // In this mode string values are written unquoted.
-                case WriterQuoteString.BothQuotesCaptionOnly:
+                case WriterQuoteString.NoQuotes:
                     return transaction.GetValue(cacheItem.FieldId);
 
-                case WriterQuoteString.AllQuotesCaption:
+                case WriterQuoteString.QuoteDoNotEscape:
                     object value = transaction.GetValue(cacheItem.FieldId);
                     string strings = value == null ? "" : value.ToString();
                     // Quotes are added but embedded quotes are left as they are.
                     return "\"" + strings + "\"";
 
-                case WriterQuoteString.BothQuotesCaptionEscape:
+                case WriterQuoteString.QuoteAndEscape:
                     object escapeValue = transaction.GetValue(cacheItem.FieldId);
                     string escapeString = escapeValue == null ? "" : escapeValue.ToString();
                     // Embedded quotes are doubled, so a"b is written as "a""b".
@@ -196,7 +196,7 @@ namespace Pelrobex.Data.Transform
                        .Select(fldDef => new FieldCacheItem() 
                        { 
                             FieldId =  fldDef.Name, 
-                            QuoteField = fldDef.Type == IntManFieldTypeEnum.ftString, 
+                            QuoteField = fldDef.Type == IntManFieldTypeEnum.eString, 
                             ColumnName = fldDef.AttributeByName("mapto")
                       }).ToArray() };
 
@@ -242,13 +242,13 @@ namespace Pelrobex.Data.Transform
 
         private static readonly Dictionary<eCSVWriterLineDelimiterType, string> _lineDelimiters = new Dictionary<eCSVWriterLineDelimiterType, string>()
         {
-            { eCSVWriterLineDelimiterType.CR, "\r" },
-            { eCSVWriterLineDelimiterType.CRLF, "\r\n"},
-            { eCSVWriterLineDelimiterType.FF, "\f" },
-            { eCSVWriterLineDelimiterType.LF, "\n" },
-            { eCSVWriterLineDelimiterType.NEL, "\u0085" },
-            { eCSVWriterLineDelimiterType.LS, "\u2028" },
-            { eCSVWriterLineDelimiterType.PS, "\u2029" }
+            { eCSVWriterLineDelimiterType.eCR, "\r" },
+            { eCSVWriterLineDelimiterType.eCRLF, "\r\n"},
+            { eCSVWriterLineDelimiterType.eFF, "\f" },
+            { eCSVWriterLineDelimiterType.eLF, "\n" },
+            { eCSVWriterLineDelimiterType.eNEL, "\u0085" },
+            { eCSVWriterLineDelimiterType.eLS, "\u2028" },
+            { eCSVWriterLineDelimiterType.ePS, "\u2029" }
         };
 
         private string _headers;

@@ -95,11 +95,11 @@ namespace Pelrobex.Data.Transform
 
                 // UpdateOrInsert needs the insert, update and select commands; Insert and Update
                 // each build only their own.
-                if (sqlOperation == eDBWriteSqlOperation.Insert || sqlOperation == eDBWriteSqlOperation.UpdateOrInsert)
+                if (sqlOperation == eDBWriteSqlOperation.eSQLBldrInsert || sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate)
                     statement.InsertCommand = CreateCommand(BuildInsertStatement(replacements, entityName), db); 
-                if (sqlOperation == eDBWriteSqlOperation.Update || sqlOperation == eDBWriteSqlOperation.UpdateOrInsert)
+                if (sqlOperation == eDBWriteSqlOperation.eSQLBldrUpdate || sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate)
                     statement.UpdateCommand = CreateCommand(BuildUpdateStatement(replacements, entityName, whereClause), db);
-                if (sqlOperation == eDBWriteSqlOperation.UpdateOrInsert)
+                if (sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate)
                     statement.SelectCommand = CreateCommand(BuildSelectStatement(replacements, entityName, whereClause), db);
                 // Dictionary.Add throws if two record definitions share a RecordId.
                 _dbReplacements.Add(recDef.RecordId, statement);

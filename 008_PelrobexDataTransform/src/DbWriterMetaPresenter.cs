@@ -147,7 +147,7 @@ namespace Pelrobex.Data.Transform
 					schema = (_defaultSchema == schema) ? null : schema;
 					string name = new NamespacedTable(schema, tableInfo["TABLE_NAME"].ToString(), _db).DisplayName;
 						
-					SystemImport imp = new SystemImport(name, name, eERPUpdateOperation.Read);
+					SystemImport imp = new SystemImport(name, name, eERPUpdateOperation.eUpdateInsert);
 					// Marks the import as a table so later field loading reads columns instead of
 					// procedure parameters.
 					imp.Options.Add(IS_TABLE_ATTRIB, true.ToString());
@@ -224,7 +224,7 @@ namespace Pelrobex.Data.Transform
 
 		void AddFieldToRecord(RecordAttributes recAttrib, string name, string group)
 		{
-			recAttrib.Add(new FieldAttributes(name, name, IntManFieldTypeEnum.Generic, group));
+			recAttrib.Add(new FieldAttributes(name, name, IntManFieldTypeEnum.eString, group));
 		}
 	}
 }

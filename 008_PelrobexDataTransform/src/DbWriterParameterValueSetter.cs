@@ -46,9 +46,9 @@ namespace Pelrobex.Data.Transform
 			// Dates are converted to SQL format text and binary fields are passed as raw bytes.
 			switch (transaction.GetType(fieldName))
 			{
-				case IntManFieldTypeEnum.Date:
+				case IntManFieldTypeEnum.eDate:
 					return Converter.DateToSQLFormat(transaction.GetValue<string>(fieldName));
-				case IntManFieldTypeEnum.Bin:
+				case IntManFieldTypeEnum.eBinary:
 					return transaction.GetBinaryValue(fieldName);
 				default:
 					return transaction.GetValue(fieldName);

@@ -34,7 +34,7 @@ namespace Pelrobex.Data.Transform
 			{
 				// Binary fields are refused in a where clause.
 				ExceptionExtensions.Check<DbWriterParameterException>(
-				  fieldType != IntManFieldTypeEnum.Bin, string.Format(TransformRsrc.DB_WRITE_BIN_WHERE_CLAUSE_NOT_ALLOWED, fieldName));
+				  fieldType != IntManFieldTypeEnum.eBinary, string.Format(TransformRsrc.DB_WRITE_BIN_WHERE_CLAUSE_NOT_ALLOWED, fieldName));
 
 				DbWriterParameterValueSetter valSetter = new DbWriterParameterValueSetter();
 

@@ -85,7 +85,7 @@ namespace Pelrobex.Data.Transform
             _testMode = testMode;
             _hasFooters = _footerRows > 0;
             _ioAdapter = IOController;
-            _strictHeadingMapping = _mappingStyle == MappingStylesType.StrictHeadings;
+            _strictHeadingMapping = _mappingStyle == MappingStylesType.eByFieldHeadingStrict;
 
             // Position maps must exist before the reset copies them, so GetValues works even when
             // heading mapping is off.

@@ -166,7 +166,7 @@ namespace Pelrobex.Data.Transform
                     _connector.WriteLine(whitespaceRow, whitespaceRow);
                 }
 
-                if (_eWriteHeaders == XLWriteHeadersType.Levels && cacheItem.WriteHeadersAtGroupStart)
+                if (_eWriteHeaders == XLWriteHeadersType.eAtStartOfGroup && cacheItem.WriteHeadersAtGroupStart)
                 {
                     var fieldNames = cacheItem.FieldNames;
                     _connector.WriteLine(fieldNames, fieldNames);
@@ -206,7 +206,7 @@ namespace Pelrobex.Data.Transform
         /// </summary>
         private void WriteHeaders()
         {
-            if (_eWriteHeaders == XLWriteHeadersType.Once)
+            if (_eWriteHeaders == XLWriteHeadersType.eAtStartOfFile)
             {
                 _transactionExportSequence.ForEach(recId =>
                 {
@@ -247,7 +247,7 @@ namespace Pelrobex.Data.Transform
                         FieldNames = fldIds.ToArray(),
                         TransactionId = recDef.RecordId,
                         WhiteSpaceRows = recDef.Attributes.HasAttribute(GlobalResources.XML_ATTR_XL_WRITE_RECORD_ROW_WHITESPACE) ? recDef.Attributes.AttributeByName(GlobalResources.XML_ATTR_XL_WRITE_RECORD_ROW_WHITESPACE).ConvertTo<int>() : 0,
-                        WriteHeadersAtGroupStart = (_eWriteHeaders == XLWriteHeadersType.Levels) && recDef.Attributes.AttributeByName(GlobalResources.XML_ATTR_XL_WRITE_WRITE_HEADERS_OPT).ConvertTo<bool>()
+                        WriteHeadersAtGroupStart = (_eWriteHeaders == XLWriteHeadersType.eAtStartOfGroup) && recDef.Attributes.AttributeByName(GlobalResources.XML_ATTR_XL_WRITE_WRITE_HEADERS_OPT).ConvertTo<bool>()
                     });
                 }
             }

@@ -248,7 +248,7 @@ namespace Pelrobex.Data.Transform
         {
             string message = string.Format(TransformRsrc.SPLICE_FETCH_ROW_WARNING, recordId, key, result.Message);
             // Halt throws before any audit entry is written, so a halted warning is never logged.
-            if (_tfmDef.AuditDefinition.ErrorAction == eTransformErrorAction.HaltTransform)
+            if (_tfmDef.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
                 throw new FieldSpliceException(message, result.Error);
 
             _auditController.WriteAuditLog(_tfmDef.TransformId,

@@ -73,7 +73,7 @@ namespace Pelrobex.Data.Transform
 
         private IFileSystem GetDefaultFileSystem()
         {
-            return _cache.GetOrAdd(DEFAULT_CACHE_KEY, _ => new FileSystem(_configurationProvider));
+            return _cache.GetOrAdd(DEFAULT_CACHE_KEY, _ => new FileSystem());
         }
 
         private static bool IsDefault(string fileSystemId)
@@ -143,7 +143,7 @@ namespace Pelrobex.Data.Transform
             // The FTP controller is given the shared default file system, so it shares the native
             // instance cached under DEFAULT_CACHE_KEY.
             IFTPServerControllerFactory factory = new FTPServerControllerFactory(_mediator, GetDefaultFileSystem());
-            IFTPServerController controller = factory.CreateFtpServerController(serverId, new NullTracerSlim());
+            IFtpServerController controller = factory.CreateFtpServerController(serverId, new NullTracerSlim());
             return new FtpFileSystem(controller);
         }
 

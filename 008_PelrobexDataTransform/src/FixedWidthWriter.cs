@@ -55,13 +55,13 @@ namespace Pelrobex.Data.Transform
 		/// </summary>
 		private static readonly Dictionary<eCSVWriterLineDelimiterType, string> _lineDelimiters = new Dictionary<eCSVWriterLineDelimiterType, string>
 		{
-			{eCSVWriterLineDelimiterType.MacLineFeed, "\r"},
-			{eCSVWriterLineDelimiterType.UnixLineFeed, "\n"},
-			{eCSVWriterLineDelimiterType.FormFeedType, "\u000C"},
-			{eCSVWriterLineDelimiterType.MicrosoftLineFeed, "\r\n"},
-			{eCSVWriterLineDelimiterType.NextLineType, "\u0085"},
-			{eCSVWriterLineDelimiterType.UnicodeParagraphSeperatorType, "\u2028"},
-			{eCSVWriterLineDelimiterType.UnicodeLineSeperatorType, "\u2029"},
+			{eCSVWriterLineDelimiterType.eCR, "\r"},
+			{eCSVWriterLineDelimiterType.eLF, "\n"},
+			{eCSVWriterLineDelimiterType.eFF, "\u000C"},
+			{eCSVWriterLineDelimiterType.eCRLF, "\r\n"},
+			{eCSVWriterLineDelimiterType.eNEL, "\u0085"},
+			{eCSVWriterLineDelimiterType.ePS, "\u2028"},
+			{eCSVWriterLineDelimiterType.eLS, "\u2029"},
 		};
 
 		/// <summary>

@@ -97,7 +97,7 @@ namespace Pelrobex.Data.Transform
         /// </summary>
         public void Commit(Transaction beingComitted, Pelrobex.Utils.Services.ConfigurationServices configurationServices)
         {
-            if (_postURLType == PostURLType.MutlipartFormData)
+            if (_postURLType == PostURLType.MultipartFormData)
             {
                 ProcessMultipartFormData(beingComitted);
                 return;
@@ -115,8 +115,8 @@ namespace Pelrobex.Data.Transform
                                                 // Names and values are URL-encoded only for a form
                                                 // body; for request parameters they go into the
                                                 // query string as they stand.
-                                                return String.Format(KEY_PAIR_FORMAT, (_postURLType == PostURLType.RequestParameter ? cacheItem.Parameter : System.Web.HttpUtility.UrlEncode(cacheItem.Parameter)),
-                                                                                      (_postURLType == PostURLType.RequestParameter ? beingComitted.GetValue<String>(cacheItem.FieldName) : System.Web.HttpUtility.UrlEncode(beingComitted.GetValue<String>(cacheItem.FieldName))));
+                                                return String.Format(KEY_PAIR_FORMAT, (_postURLType == PostURLType.ParameterisedUrl ? cacheItem.Parameter : System.Web.HttpUtility.UrlEncode(cacheItem.Parameter)),
+                                                                                      (_postURLType == PostURLType.ParameterisedUrl ? beingComitted.GetValue<String>(cacheItem.FieldName) : System.Web.HttpUtility.UrlEncode(beingComitted.GetValue<String>(cacheItem.FieldName))));
                                             })
                                  .ToArray();
 
@@ -124,7 +124,7 @@ namespace Pelrobex.Data.Transform
 
             // In query-parameter mode the pairs become a suffix on both the insert and the update
             // URL, and the body is sent empty. For example, a=1 and b=2 give "?a=1&b=2".
-            if (_postURLType == PostURLType.RequestParameter)
+            if (_postURLType == PostURLType.ParameterisedUrl)
             {
                 delimitedKeyPairs = "?" + delimitedKeyPairs;
 
@@ -137,11 +137,11 @@ namespace Pelrobex.Data.Transform
             // Any rewrite type not listed here sends nothing.
             switch (_rewriteType)
             {
-                case WriterRewriteType.ParseResult:
+                case WriterRewriteType.KeyedText:
                     String result = _ioController.WriteDataSet(delimitedKeyPairs, beingComitted);
                     RewriteValuesOntoTransaction(result, beingComitted, configurationServices);
                     break;
-                case WriterRewriteType.ParseResultAndReplayNoTranslate:
+                case WriterRewriteType.Binary:
                     byte[] resultBytes = _ioController.WriteDataSetReturnByte(delimitedKeyPairs, beingComitted);
                     RewriteValuesOntoTransaction(resultBytes, beingComitted);
                     break;
@@ -171,22 +171,22 @@ namespace Pelrobex.Data.Transform
 
                 if (beingComitted.IsFieldSet(cacheItem.FieldName))
                 {
-                    if (cacheItem.FieldType == FormUrlMultipartParameterType.Parameter)
+                    if (cacheItem.FieldType == FormUrlMultipartParameterType.Field)
                     {
                         parameters.Add(new KeyValuePair<String, string>(cacheItem.Parameter, beingComitted.GetValue<String>(cacheItem.FieldName)));
                     }
-                    else if (cacheItem.FieldType == FormUrlMultipartParameterType.ContentDispositionName)
+                    else if (cacheItem.FieldType == FormUrlMultipartParameterType.ContentDisposition)
                     {
                         contentDispositionNameValue = beingComitted.GetValue<String>(cacheItem.FieldName);
                     }
-                    else if (cacheItem.FieldType == FormUrlMultipartParameterType.Attachment)
+                    else if (cacheItem.FieldType == FormUrlMultipartParameterType.File)
                     {
                         fieldName = cacheItem.FieldName;
                     }
                 }
 
                 var isLastExportedField = i == _fieldCache.Count - 1;
-                var nextIsAttachmentPath = !isLastExportedField && _fieldCache[i+1].FieldType == FormUrlMultipartParameterType.AttachmentPath;
+                var nextIsAttachmentPath = !isLastExportedField && _fieldCache[i+1].FieldType == FormUrlMultipartParameterType.Boundary;
 
                 // When a group is flushed, its parameters become one URL-encoded part, added only
                 // if there are any, followed by one file part.
@@ -260,7 +260,7 @@ namespace Pelrobex.Data.Transform
                                                             { 
                                                                 FieldName = fldDef.Name, 
                                                                 Parameter = fldDef.AttributeByName(GlobalResources.XML_ATTR_XML_READ_XPATH),
-                                                                FieldType = fldDef.HasAttribute("formfldtype") ? Converter.ConvertTo<FormUrlMultipartParameterType>(fldDef.AttributeByName("formfldtype")) : FormUrlMultipartParameterType.Parameter
+                                                                FieldType = fldDef.HasAttribute("formfldtype") ? Converter.ConvertTo<FormUrlMultipartParameterType>(fldDef.AttributeByName("formfldtype")) : FormUrlMultipartParameterType.Field
                                                             };
                                             })
                               .ToList();
@@ -268,7 +268,7 @@ namespace Pelrobex.Data.Transform
 
         private void SetIOControllerOptions()
         {
-            _ioController.SetOption(Resources.GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE, ResourceEnumConverter.ConvertToString(HttpContentType.UrlFormEncoded));
+            _ioController.SetOption(Resources.GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE, ResourceEnumConverter.ConvertToString(HttpContentType.eFormURL));
         }
 
         private ByteArrayContent CreateFileContents(Transaction transaction, String fieldName, String contentDispositionNameValue, out ContentDispositionHeaderValue dispositionHeaderValue)
@@ -301,7 +301,7 @@ namespace Pelrobex.Data.Transform
             {
                 // A binary-data field supplies the content directly. Otherwise the file at the
                 // path is read.
-                if (transaction.GetType(fieldName) == IntManFieldTypeEnum.BinaryData)
+                if (transaction.GetType(fieldName) == IntManFieldTypeEnum.eBinary)
                 {
                     return transaction.GetBinaryValue(fieldName);
                 }

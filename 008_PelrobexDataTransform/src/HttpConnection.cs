@@ -37,11 +37,11 @@ namespace Pelrobex.Data.Transform
     /// </summary>
     private static readonly Dictionary<HttpVerb, string> _httpVerbMap = new Dictionary<HttpVerb, String>()
     {
-      {HttpVerb.Get, "GET"},
-      {HttpVerb.Post, "POST"},
-      {HttpVerb.Put, "PUT"},
-      {HttpVerb.Merge, "MERGE"},
-      {HttpVerb.Patch, "PATCH"},
+      {HttpVerb.eGet, "GET"},
+      {HttpVerb.ePost, "POST"},
+      {HttpVerb.ePut, "PUT"},
+      {HttpVerb.eMerge, "MERGE"},
+      {HttpVerb.ePatch, "PATCH"},
     };
     /// <summary>
     /// While this is empty, SetRequestHeaders falls back to
@@ -63,7 +63,7 @@ namespace Pelrobex.Data.Transform
     public static ResettableStringHttpRequest OpenHttpWebRequest(string url, WebserviceBehaviour webserviceBehaviour, HttpVerb method)
     {
       var req = new ResettableStringHttpRequest(PrependBaseUrl(webserviceBehaviour, url), encoding: Encoding.UTF8.WebName);
-      SetRequestHeaders(req, HttpVerb.Get, null, null, null);
+      SetRequestHeaders(req, HttpVerb.eGet, null, null, null);
       return req;
     }
 
@@ -73,7 +73,7 @@ namespace Pelrobex.Data.Transform
     public static IResponse<byte[]> Get(string url, WebserviceBehaviour webserviceBehaviour, Dictionary<string, string> requestHeaders)
     {
       var req = new ResettableByteHttpRequest(PrependBaseUrl(webserviceBehaviour, url));
-      SetRequestHeaders(req, HttpVerb.Get, null, null, requestHeaders);
+      SetRequestHeaders(req, HttpVerb.eGet, null, null, requestHeaders);
       return ExecuteRequest<byte[], byte[]>(req, webserviceBehaviour);
     }
 
@@ -149,7 +149,7 @@ namespace Pelrobex.Data.Transform
       // the request is built.
       var encoding = Encoding.GetEncoding(encodingMethod);
       var req = new ResettableStringHttpRequest(PrependBaseUrl(webserviceBehaviour, url), encoding: encodingMethod);
-      SetRequestHeaders(req, HttpVerb.Get, contentType, acceptType, requestHeaders);
+      SetRequestHeaders(req, HttpVerb.eGet, contentType, acceptType, requestHeaders);
       return ExecuteRequest<string, string>(req, webserviceBehaviour);
     }
 

@@ -16,7 +16,7 @@ namespace Pelrobex.Data.Transform
     {
       // The connector is asked to request JSON content before any data is fetched.
       IOController.SetOption("accepttype",
-        ResourceEnumConverter.ConvertToString(HttpContentType.json));
+        ResourceEnumConverter.ConvertToString(HttpContentType.eJSON));
     }
 
     public virtual List<string> GetEntryValueList()

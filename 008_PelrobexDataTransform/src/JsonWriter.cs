@@ -51,7 +51,7 @@ namespace Pelrobex.Data.Transform
 			_context = new InsertItem();
 			_ioController = ioController;
 			// Output is always sent as JSON content.
-			_ioController.SetOption(GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE, ResourceEnumConverter.ConvertToString(HttpContentType.ApplicationJson));
+			_ioController.SetOption(GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE, ResourceEnumConverter.ConvertToString(HttpContentType.eJSON));
 			_tfmDef = tfmDefinition;
 			AuditController = auditController;
 			_writeCache = wrcRecordCache;
@@ -91,20 +91,20 @@ namespace Pelrobex.Data.Transform
                 string outputData = _isEmpty ? null : (string)_outerToken.ToString();
 				switch (_rewriteType)
 				{
-					case WriterRewriteType.NoRewrite:
+					case WriterRewriteType.None:
 						_ioController.WriteDataSet(outputData, beingComitted);
 						break;
-					case WriterRewriteType.SequentialReplay:
+					case WriterRewriteType.SequentialText:
 						_textualRewriter = _textualRewriter ?? new JSONWriterSequentialReplay();
 						string toRewrite = _ioController.WriteDataSet(outputData, beingComitted);
 						RewriteValuesOntoTransaction(toRewrite, beingComitted, configurationServices);
 						break;
-					case WriterRewriteType.KeyedReplay:
+					case WriterRewriteType.KeyedText:
 						_textualRewriter = _textualRewriter ?? new JSONWriterKeyedReplay();
 						string rewritable = _ioController.WriteDataSet(outputData, beingComitted);
 						RewriteValuesOntoTransaction(rewritable, beingComitted, configurationServices);
 						break;
-					case WriterRewriteType.ConvertResultToField:
+					case WriterRewriteType.Binary:
 						byte[] byteToRewrite = _ioController.WriteDataSetReturnByte(outputData, beingComitted);
 						RewriteValuesOntoTransaction(byteToRewrite, beingComitted, configurationServices);
 						break;
@@ -125,20 +125,20 @@ namespace Pelrobex.Data.Transform
 				GenerateAndResetNonRelativeFields(); // Update the output document with non relative fields
 				switch (_rewriteType)
 				{
-					case WriterRewriteType.NoRewrite:
+					case WriterRewriteType.None:
 						_ioController.WriteDataSet(_outerToken.ToString(), beingComitted);
 						break;
-					case WriterRewriteType.SequentialReplay:
+					case WriterRewriteType.SequentialText:
 						_textualRewriter = _textualRewriter ?? new JSONWriterSequentialReplay();
 						string output = _ioController.WriteDataSet(_outerToken.ToString(), beingComitted);
 						RewriteValuesOntoTransaction(output, beingComitted, state, configurationServices);
 						break;
-					case WriterRewriteType.KeyedReplay:
+					case WriterRewriteType.KeyedText:
 						_textualRewriter = _textualRewriter ?? new JSONWriterKeyedReplay();
 						string rewrite = _ioController.WriteDataSet(_outerToken.ToString(), beingComitted);
 						RewriteValuesOntoTransaction(rewrite, beingComitted, state, configurationServices);
 						break;
-					case WriterRewriteType.ConvertResultToField:
+					case WriterRewriteType.Binary:
 						byte[] byteToRewrite = _ioController.WriteDataSetReturnByte(_outerToken.ToString(), beingComitted);
 						RewriteValuesOntoTransaction(byteToRewrite, beingComitted, configurationServices);
 						break;

@@ -32,6 +32,11 @@ namespace Pelrobex.Data.Transform
             _currentState = new StateStack{Count = _legacyReader.RecordCount, RecordId=transformDef.TopRecordDefinition.RecordId};
         }
 
+        public void Initialise(ITransformAuditController auditController)
+        {
+            //not required: legacy readers do not audit
+        }
+
         public void ConnectorFieldValues(string[] fieldIds, object[] values)
         {
             //not required

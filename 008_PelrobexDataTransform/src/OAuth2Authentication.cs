@@ -80,7 +80,7 @@ namespace Pelrobex.Data.Transform
             {
                 return new DBTokenRequestHandler();
             }
-            if (auth.TokenRequestType == OAuthTokenRequestType.Proxy)
+            if (auth.TokenRequestType == OAuthTokenRequestType.Proxied)
             {
                 return new ProxiedTokenRequestHandler();
             }

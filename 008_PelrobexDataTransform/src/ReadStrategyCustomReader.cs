@@ -81,7 +81,7 @@ namespace Pelrobex.Data.Transform
             catch (Exception ex)
             {
                 ReadStrategyCustomReaderHelper.LogException(TransformDefinition.TransformId, ex, AuditController);
-                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.Abort)
+                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
                 {
                     // Rethrowing keeps the original stack; under any other error action the next
                     // source is still read.
@@ -120,7 +120,7 @@ namespace Pelrobex.Data.Transform
                 return;
             }
             string assemblyName = new Uri(_readerType.Assembly.CodeBase).LocalPath;
-            Connector connector = _customConnectorLoader.LoadAddin(assemblyName);
+            var connector = _customConnectorLoader.LoadAddin(assemblyName);
             string licenseGroup = connector.LicenseGroup;
             if (String.IsNullOrEmpty(licenseGroup))
             {

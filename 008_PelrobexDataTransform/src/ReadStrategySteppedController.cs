@@ -428,7 +428,7 @@ namespace Pelrobex.Data.Transform
                 var exc = new SteppableReaderException(string.Format(TransformRsrc.STEPPED_READ_STEP_EXCEPTION, recordId, ex.Message), ex);
 
                 // Handle per session settings
-                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.LogErrorContinue || TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.LogErrorNoProcessing)
+                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionContinue || TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionRejectRecord)
                 {
                     LogError(exc, parentTransaction);
                     return false;

@@ -97,7 +97,7 @@ namespace Pelrobex.Data.Transform
                 ReadStrategyCustomReaderHelper.LogException(TransformDefinition.TransformId, ex, AuditController);
                 // Other errors are logged, and only fail fast stops the remaining systems; other
                 // error actions move on to the next system.
-                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eEtFailFast)
+                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
                     throw;
             }
             finally
@@ -156,8 +156,8 @@ namespace Pelrobex.Data.Transform
             catch (Exception ex)
             {
                 var ste = new SteppableReaderException(string.Format(TransformRsrc.STEPPED_READ_STEP_EXCEPTION, recordId, ex.Message), ex);
-                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eEtContinue ||
-                    TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eEtSkipTransform)
+                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionContinue ||
+                    TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionRejectRecord)
                 {
                     LogError(ste, null);
                     return false;
@@ -187,8 +187,8 @@ namespace Pelrobex.Data.Transform
             catch (Exception ex)
             {
                 var ste = new SteppableReaderException(string.Format(TransformRsrc.STEPPED_READ_STEP_EXCEPTION, recordId, ex.Message), ex);
-                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eEtContinue ||
-                    TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eEtSkipTransform)
+                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionContinue ||
+                    TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionRejectRecord)
                 {
                     LogError(ste, parentTransaction);
                     return false;
@@ -228,7 +228,7 @@ namespace Pelrobex.Data.Transform
             {
                 ReadStrategy.ExpiredLicense = !licenseService.HasFeature(connector);
                 if (ReadStrategy.ExpiredLicense)
-                    AuditController.WriteAuditLog(new ErrorEntry { TransformId = _tfmId, LogType = LogEntryType.etlERROR, ErrorReason = string.Format(TransformRsrc.READ_STRATEGY_CUSTOM_RDR_CONNECTOR_NOT_LICENSED, connector) });
+                    AuditController.WriteAuditLog(new ErrorEntry { TransformId = _tfmId, LogType = LogEntryType.Error, ErrorReason = string.Format(TransformRsrc.READ_STRATEGY_CUSTOM_RDR_CONNECTOR_NOT_LICENSED, connector) });
             }
             catch (Exception)
             {

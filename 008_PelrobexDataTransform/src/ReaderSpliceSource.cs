@@ -69,7 +69,7 @@ namespace Pelrobex.Data.Transform
             TransformDefinition tfmDef = jobDef.CreateTransform(null, new CustomConnectorTransformSetup());
             tfmDef.TransformId = transformId;
 
-            tfmDef.TransposeSystemImport(import, TranspositionOptions.Default);
+            tfmDef.TransposeSystemImport(import, TranspositionOptions.TransposeCopyAll);
             tfmDef.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, import.Id, false);
             tfmDef.TransformType = TransformTypes.eRead;
 

@@ -15,7 +15,7 @@ namespace Pelrobex.Data.Transform
         /// <summary>
         /// The data string is handed over whole as a single text fetch.
         /// </summary>
-        public ResponeReplayIOController(TransformDefinition tfmDef, string data) : base(tfmDef)
+        public ResponeReplayIOController(TransformDefinition tfmDef, string data) : base(tfmDef, tfmDef.IOController.Options, null)
         {
             _data = data;
         }

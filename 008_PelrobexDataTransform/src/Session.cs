@@ -59,7 +59,7 @@ namespace Pelrobex.Data.Transform
             {
                 _acquiredLock = _jobConcurrencyLock.AcquireLock(JobDefinition.JobId, MaxInstances);
                 // Throws when the semaphore is full or could not be acquired.
-                ExceptionExtensions.Check(_acquiredLock, $"Job with ID [{JobDefinition.JobId}] failed to acquire semaphore lock or maximum concurrent job count reached.");
+                ExceptionExtensions.Check<InvalidOperationException>(_acquiredLock, $"Job with ID [{JobDefinition.JobId}] failed to acquire semaphore lock or maximum concurrent job count reached.");
             }
         }
 
@@ -78,7 +78,7 @@ namespace Pelrobex.Data.Transform
             // second call a no-op.
             if (_acquiredLock && _jobConcurrencyLock != null && !DesignMode)
             {
-                ExceptionExtensions.Check(_jobConcurrencyLock.ReleaseLock(), $"Job with ID [{JobDefinition.JobId}] failed to gracefully release its semaphore lock.");
+                ExceptionExtensions.Check<InvalidOperationException>(_jobConcurrencyLock.ReleaseLock(), $"Job with ID [{JobDefinition.JobId}] failed to gracefully release its semaphore lock.");
                 _jobConcurrencyLock = null;
             }
         }

@@ -54,7 +54,7 @@ namespace Pelrobex.Data.Transform
 		{
 			if(SessionBuilderFactory.CurrentBuilder == null)
 			{
-				SessionBuilderFactory.GetBuilder(SessionBuilderType.DataAgent);
+				SessionBuilderFactory.GetBuilder(SessionBuilderType.NonHttp);
 			}
 
 			ThreadStaticSessionBuilder.BindSession();

@@ -11,6 +11,7 @@ using Pelrobex.Data.Transform.Audit;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log;
 using Pelrobex.Log.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using Pelrobex.Scripting.Common;
 using Pelrobex.Scripting.Eval.VbScript;
@@ -298,7 +299,7 @@ namespace Pelrobex.Data.Transform
 			catch (Exception ex)
 			{
 				HandleError(calcTransaction, ex.Source, ex.Message);
-				if (_errorAction == eTransformErrorAction.Skip || _errorAction == eTransformErrorAction.Report) return;
+				if (_errorAction == eTransformErrorAction.eTransformErrorActionRejectRecord || _errorAction == eTransformErrorAction.eTransformErrorActionContinue) return;
 				throw new AggregateTransformException($@"Error creating the aggregate transform records.{Environment.NewLine}{ex.Message}");
 			}
 		}
@@ -329,7 +330,7 @@ namespace Pelrobex.Data.Transform
 			var calcRecNodes = recDef.GetXmlNode().SelectNodes(GlobalResources.XML_NODE_TFM_AGG_CALC_REC + "/RECORD");
 			foreach (XmlNode calcRecNode in calcRecNodes)
 			{
-				var calcDef = new TransformRecordDefinition(xmlHelper, _tfmDef, calcRecNode);
+				var calcDef = new TransformRecordDefinition(xmlHelper, _tfmDef, calcRecNode, null);
 				var calcRec = new CalcRecordCacheItem
 				{
 					Name = calcDef.Attributes.AttributeByName(GlobalResources.XML_ATTR_FLD_NAME),
@@ -388,12 +389,12 @@ namespace Pelrobex.Data.Transform
 
 		private void WriteTrace(string message)
 		{
-			_auditController.WriteTrace(_tfmId, TraceType.Detail, TraceLevel.Verbose, "TransformAggregate", message);
+			_auditController.WriteTrace(_tfmId, TraceType.PlainText, TraceLevel.Trace, "TransformAggregate", message);
 		}
 
 		private void HandleError(Transaction errorTransaction, string reasonCode, string errorReason)
 		{
-			var errEntry = new List<ErrorEntry> { new ErrorEntry { ErrorReason = errorReason, LogType = LogEntryType.Warning, ResultCode = reasonCode } };
+			var errEntry = new List<ErrorEntry> { new ErrorEntry { ErrorReason = errorReason, LogType = LogEntryType.Detail, ResultCode = reasonCode } };
 			if (errorTransaction != null) _auditController.OnError(_tfmId, errEntry, errorTransaction);
 			else _auditController.WriteAuditLog(_tfmId, errEntry);
 		}

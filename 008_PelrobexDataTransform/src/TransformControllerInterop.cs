@@ -227,7 +227,7 @@ namespace Pelrobex.Data.Transform
 		{
 			// Sums error events for each record of this transform. A transform with no records
 			// gives zero.
-			return this._transformDef.TransformRecords().Sum(recDef => this._auditController.GetEventCount(this._transformDef.TransformId, recDef.RecordId, AuditEventType.Error));
+			return this._transformDef.TransformRecords().Sum(recDef => this._auditController.GetEventCount(this._transformDef.TransformId, recDef.RecordId, AuditEventType.eEventError));
 		}
 
 		/// <summary>

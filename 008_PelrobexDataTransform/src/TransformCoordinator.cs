@@ -69,16 +69,16 @@ namespace Pelrobex.Data.Transform
 		{
 			try
 			{
-				LogJobEvent(eJobEvent.Start);
+				LogJobEvent(eJobEvent.eJobEventStart);
 				foreach (var tfmDef in TransformsInPriority(_jobDef.TransformsByParent(string.Empty)))
 				{
 					await RunTransformStreamAsync(tfmDef, null, cancellationToken);
 				}
-				LogJobEvent(!_emptyDataSet ? eJobEvent.End : eJobEvent.EndEmptyData);
+				LogJobEvent(!_emptyDataSet ? eJobEvent.eJobEventSucessEnd : eJobEvent.eJobEventNoData);
 				// OnSuccess only reports when data was not empty and at least one transform of
 				// type below 100 ran.
-				if (_sendAuditReport == eJobSendAuditReport.Always ||
-				    (_sendAuditReport == eJobSendAuditReport.OnSuccess && !_emptyDataSet && _hasNonProcessedTaskTransform))
+				if (_sendAuditReport == eJobSendAuditReport.eSendAlways ||
+				    (_sendAuditReport == eJobSendAuditReport.eSendWhenData && !_emptyDataSet && _hasNonProcessedTaskTransform))
 				{
 					SendAuditReport();
 				}
@@ -90,8 +90,8 @@ namespace Pelrobex.Data.Transform
 			}
 			catch (Exception ex)
 			{
-				LogJobEvent(eJobEvent.Error, ex);
-				if (_sendAuditReport != eJobSendAuditReport.Never)
+				LogJobEvent(eJobEvent.eJobEventFailureEnd, ex);
+				if (_sendAuditReport != eJobSendAuditReport.eSendNever)
 				{
 					SendAuditReport();
 				}
@@ -165,7 +165,7 @@ namespace Pelrobex.Data.Transform
 			}
 			catch (Exception)
 			{
-				if (_jobDef.TransformFailAction == eTransformFailure.ContinueJob)
+				if (_jobDef.TransformFailAction == eTransformFailure.eTransformFailureContinue)
 				{
 					return;
 				}
@@ -189,12 +189,12 @@ namespace Pelrobex.Data.Transform
 				transformController = _controllerFactory.Get(tfmDef.TransformType, inputDefinition, factory, _session.DesignMode);
 				if (tfmDef.AuditDefinition.LogStart)
 				{
-					LogTransformEvent(tfmDef, eTransformEvent.Start);
+					LogTransformEvent(tfmDef, eTransformEvent.eTransformEventStart);
 				}
 				await transformController.ProcessAsync(cancellationToken);
 				if (tfmDef.AuditDefinition.LogEnd)
 				{
-					LogTransformEvent(tfmDef, eTransformEvent.End);
+					LogTransformEvent(tfmDef, eTransformEvent.eTransformEventEnd);
 				}
 				AddTransformSummaries(factory);
 			}
@@ -234,7 +234,7 @@ namespace Pelrobex.Data.Transform
 		public int ErrorCount()
 		{
 			// Counts warnings over every record of every transform, including ones never run.
-			return _jobDef.Transforms.SelectMany(tfmDef => tfmDef.TransformRecords()).Sum(recDef => _auditController.GetEventCount(recDef.TransformDefinition.TransformId, recDef.RecordId, AuditEventType.Warning));
+			return _jobDef.Transforms.SelectMany(tfmDef => tfmDef.TransformRecords()).Sum(recDef => _auditController.GetEventCount(recDef.TransformDefinition.TransformId, recDef.RecordId, AuditEventType.eEventWarning));
 		}
 
 		private void SendAuditReport()
@@ -248,20 +248,20 @@ namespace Pelrobex.Data.Transform
 			var errEntry = new ErrorEntry { ProcessId = _jobDef.JobId, Source = "TransformCoordinator", ResultCode = ex?.GetType().Name };
 			switch (jobEvent)
 			{
-				case eJobEvent.Start:
-					errEntry.LogType = LogEntryType.RunningInfo;
+				case eJobEvent.eJobEventStart:
+					errEntry.LogType = LogEntryType.JobStart;
 					errEntry.ErrorReason = TransformRsrc.TFM_COORD_JOB_START_EVENT_MSG;
 					break;
-				case eJobEvent.End:
-					errEntry.LogType = LogEntryType.Audit;
+				case eJobEvent.eJobEventSucessEnd:
+					errEntry.LogType = LogEntryType.JobComplete;
 					errEntry.ErrorReason = TransformRsrc.TFM_COORD_JOB_END_EVENT_MSG;
 					break;
-				case eJobEvent.Error:
-					errEntry.LogType = LogEntryType.Audit;
+				case eJobEvent.eJobEventFailureEnd:
+					errEntry.LogType = LogEntryType.JobComplete;
 					errEntry.ErrorReason = string.Format(TransformRsrc.TFM_COORD_JOB_FAILURE_MSG, _jobDef.JobId);
 					break;
-				case eJobEvent.EndEmptyData:
-					errEntry.LogType = LogEntryType.Audit;
+				case eJobEvent.eJobEventNoData:
+					errEntry.LogType = LogEntryType.JobComplete;
 					errEntry.ErrorReason = string.Format(TransformRsrc.TFM_COORD_JOB_EXIT_NO_DATA_MSG, TransformRsrc.TFM_COORD_JOB_EXIT_NO_AUDIT_MSG);
 					break;
 			}
@@ -273,10 +273,10 @@ namespace Pelrobex.Data.Transform
 			var summary = string.Empty;
 			switch (eTransformEventStart)
 			{
-				case eTransformEvent.Start:
+				case eTransformEvent.eTransformEventStart:
 					summary = string.Format(TransformRsrc.TFM_COORD_TFM_START, tfmDef.TransformId);
 					break;
-				case eTransformEvent.End:
+				case eTransformEvent.eTransformEventEnd:
 					summary = string.Format(TransformRsrc.TFM_COORD_TFM_END, tfmDef.TransformId);
 					break;
 			}
@@ -368,7 +368,7 @@ namespace Pelrobex.Data.Transform
 			// Add throws if the same transform is persisted twice in one instance.
 			_persistedData.Add(factory.TransformDefinition.TransformId, path);
 			using (var fs = _fileSystem.FileStream.New(path, FileMode.Create))
-			using (var writer = XmlWriter.Create(fs))
+			using (var writer = System.Xml.XmlWriter.Create(fs))
 			{
 				factory.Data.WriteTo(writer);
 			}

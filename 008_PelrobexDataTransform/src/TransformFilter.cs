@@ -123,10 +123,10 @@ namespace Pelrobex.Data.Transform
 				// and continue with the next record, leaving the failed one in place.
 				switch (_errorAction)
 				{
-					case eTransformErrorAction.Exception:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.Warn:
-					case eTransformErrorAction.IgnoreError:
+					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 				}
 			}
@@ -193,7 +193,7 @@ namespace Pelrobex.Data.Transform
 
 		void WriteTrace(string message)
 		{
-			_auditController.WriteTrace(_tfmId, Pelrobex.Log.TraceType.None, Pelrobex.Log.TraceLevel.Info, "TransformFilter", message);
+			_auditController.WriteTrace(_tfmId, Pelrobex.Log.TraceType.PlainText, Pelrobex.Log.TraceLevel.Trace, "TransformFilter", message);
 		}
 
 		#region IDisposable Support

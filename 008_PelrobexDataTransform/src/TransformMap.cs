@@ -5,6 +5,7 @@ using Pelrobex.JobDefinition;
 using Pelrobex.JobDefinition.Implementation;
 using Pelrobex.Log;
 using Pelrobex.Log.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using Pelrobex.Scripting.Eval.VbScript;
 using Pelrobex.Utils;
@@ -154,10 +155,10 @@ namespace Pelrobex.Data.Transform
 
 				switch (_errorAction)
 				{ 
-					case eTransformErrorAction.ErrorRaise:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.ErrorIgnore:
-					case eTransformErrorAction.ErrorContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}
@@ -188,7 +189,7 @@ namespace Pelrobex.Data.Transform
 		/// <param name="message">The message.</param>
 		private void WriteTrace(RecordCacheItem recordCacheItem, FieldCacheItem fldItem, string message)
 		{
-            _auditController.WriteTrace(_tfmId, TraceType.Debug, TraceLevel.Information, "TransformMap", message);
+            _auditController.WriteTrace(_tfmId, TraceType.PlainText, TraceLevel.Trace, "TransformMap", message);
         }
 
 		/// <summary>

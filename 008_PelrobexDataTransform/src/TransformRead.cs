@@ -121,16 +121,16 @@ namespace Pelrobex.Data.Transform
             eInputReaderHeirarchyType inputDataStructureType = _tfmDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS);
             switch (inputDataStructureType)
             {
-                case eInputReaderHeirarchyType.Flat:
+                case eInputReaderHeirarchyType.eInputReaderHeirarchyFlat:
                     return new ReadStrategyFlat(_inputDefinition, _tranFactory, reader, ioAdapter, _auditController, _designMode, _licenseService, _configurationServices);
 
-                case eInputReaderHeirarchyType.InferredHierarchical:
+                case eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit:
                     return new ReadStrategyKeyedHierarchical(_inputDefinition, _tranFactory, reader, ioAdapter, _auditController, _designMode, _licenseService, _configurationServices);
 
-                case eInputReaderHeirarchyType.NaturalHierarchical:
+                case eInputReaderHeirarchyType.eInputReaderHeirarchyNatural:
                     return new ReadStrategyNaturalHierarchical(_inputDefinition, _tranFactory, reader, ioAdapter, _auditController, _designMode, _licenseService, _configurationServices);
 
-                case eInputReaderHeirarchyType.Ordered:
+                case eInputReaderHeirarchyType.eInputReaderHeirarchyOrdered:
                     return new ReadStrategyOrdered(_inputDefinition, _tranFactory, reader, ioAdapter, _auditController, _designMode, _licenseService, _configurationServices);
 
                 default:

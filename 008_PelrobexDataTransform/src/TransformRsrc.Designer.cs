@@ -856,5 +856,233 @@ namespace Pelrobex.Data.Transform {
                 return ResourceManager.GetString("XML_WRITE_NO_ATTRIBUTE_PATH_DECLARED", resourceCulture);
             }
         }
+        
+        internal static string BASIC_AUTH_ENCRYPTED_VALUE_ERROR {
+            get {
+                return ResourceManager.GetString("BASIC_AUTH_ENCRYPTED_VALUE_ERROR", resourceCulture);
+            }
+        }
+        
+        internal static string BASIC_AUTH_NOT_BAS_HTTP_AUTH_OBJECT {
+            get {
+                return ResourceManager.GetString("BASIC_AUTH_NOT_BAS_HTTP_AUTH_OBJECT", resourceCulture);
+            }
+        }
+        
+        internal static string BASIC_AUTH_NO_AUTHENTICATION {
+            get {
+                return ResourceManager.GetString("BASIC_AUTH_NO_AUTHENTICATION", resourceCulture);
+            }
+        }
+        
+        internal static string CONTENT_TYPE_INVALID_EXCEPTION {
+            get {
+                return ResourceManager.GetString("CONTENT_TYPE_INVALID_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        internal static string DB_CONNECT_PARAM_ILLEGAL_VALUE {
+            get {
+                return ResourceManager.GetString("DB_CONNECT_PARAM_ILLEGAL_VALUE", resourceCulture);
+            }
+        }
+        
+        internal static string DB_CONNECT_PARAM_STRUCTURE_CHANGED {
+            get {
+                return ResourceManager.GetString("DB_CONNECT_PARAM_STRUCTURE_CHANGED", resourceCulture);
+            }
+        }
+        
+        internal static string DB_READ_CONNECT_PARAM_FIELD_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("DB_READ_CONNECT_PARAM_FIELD_NOT_FOUND", resourceCulture);
+            }
+        }
+        
+        internal static string DB_READ_CONNECT_PARAM_FIELD_NOT_ON_INPUT {
+            get {
+                return ResourceManager.GetString("DB_READ_CONNECT_PARAM_FIELD_NOT_ON_INPUT", resourceCulture);
+            }
+        }
+        
+        internal static string DB_READ_CONNECT_PARAM_MISSING_VALUE {
+            get {
+                return ResourceManager.GetString("DB_READ_CONNECT_PARAM_MISSING_VALUE", resourceCulture);
+            }
+        }
+        
+        internal static string DB_READ_CONNECT_PARAM_NO_INPUT {
+            get {
+                return ResourceManager.GetString("DB_READ_CONNECT_PARAM_NO_INPUT", resourceCulture);
+            }
+        }
+        
+        internal static string DB_READ_CONNECT_PARAM_UNBOUND {
+            get {
+                return ResourceManager.GetString("DB_READ_CONNECT_PARAM_UNBOUND", resourceCulture);
+            }
+        }
+        
+        internal static string DB_WRITE_DYN_TARGET_BATCH_UNSUPPORTED {
+            get {
+                return ResourceManager.GetString("DB_WRITE_DYN_TARGET_BATCH_UNSUPPORTED", resourceCulture);
+            }
+        }
+        
+        internal static string DB_WRITE_DYN_TARGET_FIELD_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("DB_WRITE_DYN_TARGET_FIELD_NOT_FOUND", resourceCulture);
+            }
+        }
+        
+        internal static string DB_WRITE_DYN_TARGET_MISSING_VALUE {
+            get {
+                return ResourceManager.GetString("DB_WRITE_DYN_TARGET_MISSING_VALUE", resourceCulture);
+            }
+        }
+        
+        internal static string DB_WRITE_DYN_TARGET_UNBOUND_PARAM {
+            get {
+                return ResourceManager.GetString("DB_WRITE_DYN_TARGET_UNBOUND_PARAM", resourceCulture);
+            }
+        }
+        
+        internal static string EXCEPTION_PAGING_TYPE_NOT_HANDLED {
+            get {
+                return ResourceManager.GetString("EXCEPTION_PAGING_TYPE_NOT_HANDLED", resourceCulture);
+            }
+        }
+        
+        internal static string FILESYSTEM_FTP_ID_MISSING {
+            get {
+                return ResourceManager.GetString("FILESYSTEM_FTP_ID_MISSING", resourceCulture);
+            }
+        }
+        
+        internal static string FILESYSTEM_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("FILESYSTEM_NOT_FOUND", resourceCulture);
+            }
+        }
+        
+        internal static string HTTP_HDR_TRANSPOSE_ERR {
+            get {
+                return ResourceManager.GetString("HTTP_HDR_TRANSPOSE_ERR", resourceCulture);
+            }
+        }
+        
+        internal static string HTTP_PAGE_BODY_CANNOT_LOAD {
+            get {
+                return ResourceManager.GetString("HTTP_PAGE_BODY_CANNOT_LOAD", resourceCulture);
+            }
+        }
+        
+        internal static string HTTP_PAGE_INCREMENT_IS_ZERO_EXCEPTION {
+            get {
+                return ResourceManager.GetString("HTTP_PAGE_INCREMENT_IS_ZERO_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        internal static string HTTP_PAGE_JSON_BODY_INVALID_PATH {
+            get {
+                return ResourceManager.GetString("HTTP_PAGE_JSON_BODY_INVALID_PATH", resourceCulture);
+            }
+        }
+        
+        internal static string HTTP_PAGE_REPONSE_NO_PATH_EXCEPTION {
+            get {
+                return ResourceManager.GetString("HTTP_PAGE_REPONSE_NO_PATH_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        internal static string HTTP_PAGE_RESPONSE_INVALID_BASE_URL_EXCEPTION {
+            get {
+                return ResourceManager.GetString("HTTP_PAGE_RESPONSE_INVALID_BASE_URL_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        internal static string HTTP_PAGE_RESPONSE_INVALID_PATH_EXCEPTION {
+            get {
+                return ResourceManager.GetString("HTTP_PAGE_RESPONSE_INVALID_PATH_EXCEPTION", resourceCulture);
+            }
+        }
+        
+        internal static string KEYED_WRITEBACK_CANNOT_FIND_TRANSACTION {
+            get {
+                return ResourceManager.GetString("KEYED_WRITEBACK_CANNOT_FIND_TRANSACTION", resourceCulture);
+            }
+        }
+        
+        internal static string OAUTH_EXCEPTION_MESSAGE {
+            get {
+                return ResourceManager.GetString("OAUTH_EXCEPTION_MESSAGE", resourceCulture);
+            }
+        }
+        
+        internal static string OAUTH_NOT_OAUTH_OBJECT {
+            get {
+                return ResourceManager.GetString("OAUTH_NOT_OAUTH_OBJECT", resourceCulture);
+            }
+        }
+        
+        internal static string OAUTH_REFRESH_EXCEPTION_MESSAGE {
+            get {
+                return ResourceManager.GetString("OAUTH_REFRESH_EXCEPTION_MESSAGE", resourceCulture);
+            }
+        }
+        
+        internal static string PATH_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("PATH_NOT_FOUND", resourceCulture);
+            }
+        }
+        
+        internal static string SPLICE_FETCH_FATAL {
+            get {
+                return ResourceManager.GetString("SPLICE_FETCH_FATAL", resourceCulture);
+            }
+        }
+        
+        internal static string SPLICE_FETCH_ROW_WARNING {
+            get {
+                return ResourceManager.GetString("SPLICE_FETCH_ROW_WARNING", resourceCulture);
+            }
+        }
+        
+        internal static string SPLICE_FILTER_FIELD_NOT_DEFINED {
+            get {
+                return ResourceManager.GetString("SPLICE_FILTER_FIELD_NOT_DEFINED", resourceCulture);
+            }
+        }
+        
+        internal static string TRACE_FILE_OAUTH {
+            get {
+                return ResourceManager.GetString("TRACE_FILE_OAUTH", resourceCulture);
+            }
+        }
+        
+        internal static string UTC_FORMAT {
+            get {
+                return ResourceManager.GetString("UTC_FORMAT", resourceCulture);
+            }
+        }
+        
+        internal static string WS_THROTTLE_SETTINGS_INVALID {
+            get {
+                return ResourceManager.GetString("WS_THROTTLE_SETTINGS_INVALID", resourceCulture);
+            }
+        }
+        
+        internal static string WS_THROTTLE_TOO_MANY_REQUEST {
+            get {
+                return ResourceManager.GetString("WS_THROTTLE_TOO_MANY_REQUEST", resourceCulture);
+            }
+        }
+        
+        internal static string XML_BODY_PAGE_REQUEST_DIFFERENT_OUTER_NODES {
+            get {
+                return ResourceManager.GetString("XML_BODY_PAGE_REQUEST_DIFFERENT_OUTER_NODES", resourceCulture);
+            }
+        }
     }
 }

@@ -101,19 +101,19 @@ namespace Pelrobex.Data.Transform {
                     // Field types not listed here add no sorter, so that key is skipped while
                     // later keys still count.
                     switch( fld.Type ) {
-                        case IntManFieldTypeEnum.Decimal:
+                        case IntManFieldTypeEnum.eDecimal:
                             sorters.Add( new SortableXSXPathValue<decimal>( sortType,xPath ) );
                             break;
-                        case IntManFieldTypeEnum.Number:
+                        case IntManFieldTypeEnum.eLongInt:
                             sorters.Add( new SortableXSXPathValue<int>( sortType,xPath ) );
                             break;
-                        case IntManFieldTypeEnum.String:
+                        case IntManFieldTypeEnum.eString:
                             sorters.Add( new SortableXSXPathValue<string>( sortType,xPath ) );
                             break;
-                        case IntManFieldTypeEnum.Date:
+                        case IntManFieldTypeEnum.eDate:
                             sorters.Add( new SortableXSXPathValue<DateTime>( sortType,xPath ) );
                             break;
-                        case IntManFieldTypeEnum.Boolean:
+                        case IntManFieldTypeEnum.eBoolean:
                             sorters.Add( new SortableXSXPathValue<bool>( sortType,xPath ) );
                             break;
                     }

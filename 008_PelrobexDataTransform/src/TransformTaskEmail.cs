@@ -84,15 +84,15 @@ namespace Pelrobex.Data.Transform
             // creates none, and ProcessAsync then does nothing.
             switch (_eActionType)
             {
-                case eEmailTaskAction.Send:
+                case eEmailTaskAction.eSendMail:
                     CreateSend();
                     break;
 
-                case eEmailTaskAction.Delete:
+                case eEmailTaskAction.eDeleteMail:
                     CreateDelete();
                     break;
 
-                case eEmailTaskAction.Retrieve:
+                case eEmailTaskAction.eRetrieveMail:
                     CreateRetrieve();
                     break;
             }
@@ -110,15 +110,15 @@ namespace Pelrobex.Data.Transform
 
             switch (_eActionType)
             {
-                case eEmailTaskAction.Send:
+                case eEmailTaskAction.eSendMail:
                     SendMail();
                     break;
 
-                case eEmailTaskAction.Delete:
+                case eEmailTaskAction.eDeleteMail:
                     DeleteMail();
                     break;
 
-                case eEmailTaskAction.Retrieve:
+                case eEmailTaskAction.eRetrieveMail:
                     RetrieveMail();
                     break;
             }
@@ -250,14 +250,14 @@ namespace Pelrobex.Data.Transform
                 // to the next record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopWithRollback:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.StopWithCommit:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         LogError(ex, tranSelector.Item);
                         break;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         LogError(ex, tranSelector.Item);
                         break;
                 }
@@ -320,14 +320,14 @@ namespace Pelrobex.Data.Transform
                 // rethrow.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopWithRollback:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.StopWithCommit:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         LogError(ex);
                         break;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         LogError(ex);
                         break;
                 }
@@ -466,14 +466,14 @@ namespace Pelrobex.Data.Transform
             {
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopWithRollback:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.StopWithCommit:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         LogError(ex);
                         break;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         LogError(ex);
                         break;
                 }
@@ -554,14 +554,14 @@ namespace Pelrobex.Data.Transform
             {
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopWithRollback:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.StopWithCommit:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         LogError(ex);
                         break;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         LogError(ex);
                         break;
                 }
@@ -640,14 +640,14 @@ namespace Pelrobex.Data.Transform
             {
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopWithRollback:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.StopWithCommit:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         LogError(ex, tranSelector.Item);
                         break;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         LogError(ex, tranSelector.Item);
                         break;
                 }

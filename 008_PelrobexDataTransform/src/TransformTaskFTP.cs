@@ -45,16 +45,16 @@ namespace Pelrobex.Data.Transform
             {
                 switch (this._tfmDef.Options.GetProperty<eNonDataFTPTask>(GlobalResources.TASK_FTP_TASKTYPE_OPT))
                 {
-                    case eNonDataFTPTask.Download:
+                    case eNonDataFTPTask.eFTPTaskDownload:
                         Download();
                         break;
-                    case eNonDataFTPTask.Upload:
+                    case eNonDataFTPTask.eFTPTaskUpload:
                         Upload();
                         break;
-                    case eNonDataFTPTask.DeleteRemoteFiles:
+                    case eNonDataFTPTask.eFTPTaskDeleteRemoteFile:
                         DeleteRemoteFile();
                         break;
-                    case eNonDataFTPTask.DeleteRemoteFolder:
+                    case eNonDataFTPTask.eFTPTaskDeleteRemoteFolder:
                         DeleteRemoteFolder();
                         break;
                     default:

@@ -47,25 +47,25 @@ namespace Pelrobex.Data.Transform
             // error.
             switch (this._tfmDef.Options.GetProperty<eNonDataFileSystemTask>(GlobalResources.TASK_FILESYS_TASKTYPE_OPT))
             {
-                case eNonDataFileSystemTask.Copy:
+                case eNonDataFileSystemTask.eFileTaskCopyFile:
                     ProcessFiles(true);
                     break;
-                case eNonDataFileSystemTask.Delete:
+                case eNonDataFileSystemTask.eFileTaskDeleteFile:
                     DeleteFiles();
                     break;
-                case eNonDataFileSystemTask.DeleteFolder:
+                case eNonDataFileSystemTask.eFileTaskDeleteFolder:
                     DeleteFolder();
                     break;
-                case eNonDataFileSystemTask.MoveFolder:
+                case eNonDataFileSystemTask.eFileTaskMoveFolder:
                     MoveFolder();
                     break;
-                case eNonDataFileSystemTask.Move:
+                case eNonDataFileSystemTask.eFileTaskMoveFile:
                     ProcessFiles(false);
                     break;
-                case eNonDataFileSystemTask.Compress:
+                case eNonDataFileSystemTask.eFileTaskZipFile:
                     CompressesFile();
                     break;
-                case eNonDataFileSystemTask.Decompress:
+                case eNonDataFileSystemTask.eFileTaskUnzipFile:
                     UncompressesFile();
                     break;
             }

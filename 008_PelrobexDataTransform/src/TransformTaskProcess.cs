@@ -158,10 +158,10 @@ namespace Pelrobex.Data.Transform
                 // Other error actions fall through, so the failure is silently dropped.
                 switch (this._tfmDef.AuditDefinition.ErrorAction)
                 {
-                    case eTransformErrorAction.RethrowException:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw new TransformTaskProcessException(errorReason);
-                    case eTransformErrorAction.LogErrorToDatabase:
-                    case eTransformErrorAction.LogErrorToFile:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         List<ErrorEntry> logErrorEntries = new List<ErrorEntry>
                         {
                             new ErrorEntry

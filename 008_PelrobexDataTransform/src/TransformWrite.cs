@@ -321,13 +321,12 @@ namespace Pelrobex.Data.Transform
                     {
                         switch ( _errAction )
                         {
-                            case eTransformErrorAction.Halt: throw;
-                            case eTransformErrorAction.ContinueLog:
-                            // ContinueNoLog still logs here, exactly like ContinueLog.
-                            case eTransformErrorAction.ContinueNoLog:
+                            case eTransformErrorAction.eTransformErrorActionAbort: throw;
+                            case eTransformErrorAction.eTransformErrorActionContinue:
+                            // A rejected record is logged as well, exactly like Continue.
+                            case eTransformErrorAction.eTransformErrorActionRejectRecord:
                                 LogException( transaction, ex );
                                 break;
-                            case eTransformErrorAction.Continue:
                             default:
                                 break;
                         }
@@ -369,12 +368,11 @@ namespace Pelrobex.Data.Transform
             {
                 switch ( _errAction )
                 {
-                    case eTransformErrorAction.Halt: throw;
-                    case eTransformErrorAction.ContinueLog:
-                    case eTransformErrorAction.ContinueNoLog:
+                    case eTransformErrorAction.eTransformErrorActionAbort: throw;
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         LogException( transactionToWrite, ex );
                         break;
-                    case eTransformErrorAction.Continue:
                     default:
                         break;
                 }
@@ -415,21 +413,21 @@ namespace Pelrobex.Data.Transform
 
             switch ( writerType )
             {
-                case eOutputWriterType.Csv:
+                case eOutputWriterType.eCSVWriter:
                     return new CSVWriter();
-                case eOutputWriterType.FixedWidth:
+                case eOutputWriterType.eFixedLengthWriter:
                     return new FixedWidthWriter();
-                case eOutputWriterType.FormURLEncoded:
+                case eOutputWriterType.eFormURLWriter:
                     return new FormURLEncodedWriter();
-                case eOutputWriterType.Xml:
+                case eOutputWriterType.eXMLWriter:
                     return new XmlWriter();
-                case eOutputWriterType.Json:
+                case eOutputWriterType.eJSONWriter:
                     return new JSONWriter();
-                case eOutputWriterType.IOController:
+                case eOutputWriterType.eDBWriter:
                     return new IOControllers.DBIOControllerAdapter( _tfmDef, _tfmDef.IOController.Options, _auditController, _managedDatabaseConnectionFactory );
-                case eOutputWriterType.Excel:
+                case eOutputWriterType.eXLWriter:
                     return new ExcelWriter<Pelrobex.Connectors.Excel.ExcelConnector>();
-                case eOutputWriterType.Redirect:
+                case eOutputWriterType.eRedirectWriter:
                     return new RedirectWriter();
                 default:
                     // An unknown writer type fails during construction, before any data is read.

@@ -123,7 +123,7 @@ namespace Pelrobex.Data.Transform
                 // Only the SQL database writer type counts. If the option is missing, the
                 // transform is not a database writer.
                 return _tfmDef.Options.HasProperty(GlobalResources.XML_ATTR_WRITER_TYPE_OPT) &&
-                    _tfmDef.Options.GetProperty<eOutputWriterType>(GlobalResources.XML_ATTR_WRITER_TYPE_OPT) == eOutputWriterType.SQLDataBase;
+                    _tfmDef.Options.GetProperty<eOutputWriterType>(GlobalResources.XML_ATTR_WRITER_TYPE_OPT) == eOutputWriterType.eDBWriter;
             }
         }
 

@@ -99,7 +99,7 @@ namespace Pelrobex.Data.Transform
             _tfmDef = tfmDef;
             _iocCtrl = IOController;
             // Requests XML content from the source.
-            _iocCtrl.SetOption("accepttype", ResourceEnumConverter.ConvertToString(HttpContentType.XML));
+            _iocCtrl.SetOption("accepttype", ResourceEnumConverter.ConvertToString(HttpContentType.eXml));
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Pelrobex.Data.Transform
 
         private const string HOLDER_ELEMENT_NAME = "HOLDER";
 
-        private Resources.HttpContentType DEFAULT_CONTENT_TYPE = Resources.HttpContentType.Xml;
+        private Resources.HttpContentType DEFAULT_CONTENT_TYPE = Resources.HttpContentType.eXml;
 
         private string _initPath;
 
@@ -133,7 +133,7 @@ namespace Pelrobex.Data.Transform
 
         private void SetContentHeaders(Pelrobex.JobDefinition.IOControllerAdapter ioController)
         {
-            var contentType = Resources.HttpContentType.None;
+            var contentType = Resources.HttpContentType.eNone;
             // An explicit content type is honoured only when the option is present and not empty;
             // otherwise XML is sent.
             if (_tfmDef.IOController.Options.HasProperty(Resources.GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE) &&
@@ -141,13 +141,13 @@ namespace Pelrobex.Data.Transform
             {
                 contentType = _tfmDef.IOController.Options.GetProperty<Resources.HttpContentType>(Pelrobex.Resources.GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE);
             }
-            if (contentType != Resources.HttpContentType.None)
+            if (contentType != Resources.HttpContentType.eNone)
             {
                 ioController.SetOption(Resources.GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE, Resources.ResourceEnumConverter.ConvertToString(contentType));
-                if (contentType == Resources.HttpContentType.Form)
+                if (contentType == Resources.HttpContentType.eFormURL)
                 {
                     // A form post still asks for XML back.
-                    ioController.SetOption("accepttype", Resources.ResourceEnumConverter.ConvertToString(Resources.HttpContentType.Xml));
+                    ioController.SetOption("accepttype", Resources.ResourceEnumConverter.ConvertToString(Resources.HttpContentType.eXml));
                 }
             }
             else
@@ -174,7 +174,7 @@ namespace Pelrobex.Data.Transform
                     case Resources.WriterRewriteType.None:
                         _ioController.WriteDataSet(_xmlHelper.XmlDocument.OuterXml, beingComitted);
                         break;
-                    case Resources.WriterRewriteType.Url:
+                    case Resources.WriterRewriteType.SequentialText:
                         {
                             // The textual rewriter is created on the first commit that needs it
                             // and reused.
@@ -210,7 +210,7 @@ namespace Pelrobex.Data.Transform
                     case Resources.WriterRewriteType.None:
                         _ioController.WriteDataSet(_xmlHelper.XmlDocument.OuterXml, beingComitted);
                         break;
-                    case Resources.WriterRewriteType.Url:
+                    case Resources.WriterRewriteType.SequentialText:
                         {
                             _textualRewriter = _textualRewriter ?? new XmlWriterSequentialReplay();
                             var result = _ioController.WriteDataSet(_xmlHelper.XmlDocument.OuterXml, beingComitted);

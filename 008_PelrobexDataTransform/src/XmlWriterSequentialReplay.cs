@@ -132,7 +132,7 @@ namespace Pelrobex.Data.Transform
             {
                 // fieldVals lines up with fieldIds by index, because GetValuesFromReader fills one
                 // slot per requested field in the same order.
-                updateTransaction.SetFieldValue(fieldIds[i], fieldVals[i], forceCoarse: true); // Join the returned data into the transaction object
+                updateTransaction.SetFieldValue(fieldIds[i], fieldVals[i], overWrite: true); // Join the returned data into the transaction object
             }
         }
 

@@ -11,6 +11,12 @@ namespace Pelrobex.Utils.FileSystem.Model
     {
         private readonly string _message;
         public string FileSystemId { get; }
+
+        public UnknownFileSystemException(string fileSystemId, string message) : base(message)
+        {
+            FileSystemId = fileSystemId;
+            _message = message;
+        }
     }
 
     public static class FileSystemFactoryConstants

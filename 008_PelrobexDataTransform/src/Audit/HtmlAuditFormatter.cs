@@ -37,9 +37,9 @@ internal class HtmlAuditFormatter : IAuditReportFormatter
     {
         var entryTypes = new List<LogEntryType>
         {
-            LogEntryType.Exception,
-            LogEntryType.TransformSuccess,
-            LogEntryType.RecordError
+            LogEntryType.Error,
+            LogEntryType.Summary,
+            LogEntryType.Detail
         };
 
         sb.AppendLine(HtmlEmailBuilder.FormatText(GlobalResources.AUD_LOG_TRANSFORM_RESULTS_DTL_HDR, "caption"));

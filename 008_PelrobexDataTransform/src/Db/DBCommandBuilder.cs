@@ -94,19 +94,19 @@ namespace Pelrobex.Data.Transform.Db
                         dbStmt.WhereReplacements = BuildWhereReplacement(recDef, whereClause);
                     }
 
-                    if (sqlOperation == eDBWriteSqlOperation.eInsert || sqlOperation == eDBWriteSqlOperation.eInsertOrUpdate)
+                    if (sqlOperation == eDBWriteSqlOperation.eSQLBldrInsert || sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate)
                     {
                         var insertStmt = BuildInsertStatement(replacements, entityName);
                         dbStmt.InsertCommand = CreateCommand(insertStmt, db);
                     }
 
-                    if (sqlOperation == eDBWriteSqlOperation.eUpdate || sqlOperation == eDBWriteSqlOperation.eInsertOrUpdate)
+                    if (sqlOperation == eDBWriteSqlOperation.eSQLBldrUpdate || sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate)
                     {
                         var updateStmt = BuildUpdateStatement(replacements, entityName, whereClause);
                         dbStmt.UpdateCommand = CreateCommand(updateStmt, db);
                     }
 
-                    if (sqlOperation == eDBWriteSqlOperation.eInsertOrUpdate)
+                    if (sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate)
                     {
                         var selectStmt = BuildSelectStatement(replacements, entityName, whereClause);
                         dbStmt.SelectCommand = CreateCommand(selectStmt, db);

@@ -30,7 +30,7 @@ namespace Pelrobex.Data.Transform.Db
                 FieldTranslationCallback fldTrans = delegate (string fieldName, IntManFieldTypeEnum fieldType, object fieldValue)
                 {
                     // unsupported field types
-                    if (fieldType == IntManFieldTypeEnum.Binary)
+                    if (fieldType == IntManFieldTypeEnum.eBinary)
                     {
                         // Binary fields cannot be compared in a where clause and are rejected
                         // while building.

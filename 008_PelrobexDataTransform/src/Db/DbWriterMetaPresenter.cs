@@ -162,7 +162,7 @@ namespace Pelrobex.Data.Transform.Db
                    
                     string t = new NamespacedTable(schema, row["TABLE_NAME"].ToString(), _db).DisplayName;
                     
-                    var impOption = new SystemImport(t, t, eERPUpdateOperation.DBTable);
+                    var impOption = new SystemImport(t, t, eERPUpdateOperation.eUpdateInsert);
                     // Marks the import as a table, so columns are read for it instead of procedure
                     // parameters.
                     impOption.Options.Add(IS_TABLE_ATTRIB, true.ToString());
@@ -241,7 +241,7 @@ namespace Pelrobex.Data.Transform.Db
         private void AddFieldToRecord(RecordAttributes recAttrib, string name, string group)
         {
             // Every column or parameter is offered as a string field.
-            recAttrib.Add(new FieldAttributes(name, name, IntManFieldTypeEnum.StringType, group));
+            recAttrib.Add(new FieldAttributes(name, name, IntManFieldTypeEnum.eString, group));
         }
     }
 }

@@ -35,7 +35,7 @@ namespace Pelrobex.Data.Transform.Db
         public void SetValue(Transaction transaction) 
         {
             // A null transaction fails here with the field name in the message.
-            transaction.CheckArgumentNotNull("transaction", TransformRsrc.DB_WRITE_VAL_SETTER_NULL_TRANSACTION, _fieldName);
+            ExceptionExtensions.CheckArgumentNotNull(transaction, "transaction", TransformRsrc.DB_WRITE_VAL_SETTER_NULL_TRANSACTION, _fieldName);
             _parameter.Value = ConvertTransactionValue(transaction, _fieldName);          
         }
 
@@ -47,8 +47,8 @@ namespace Pelrobex.Data.Transform.Db
             {
                 // Dates are converted to the SQL date format; binary fields are read through the
                 // binary accessor.
-                case IntManFieldTypeEnum.ModDate: return Converter.DateToSQLFormat(transaction.GetValue<string>(fieldName));
-                case IntManFieldTypeEnum.BinaryType: return transaction.GetBinaryValue(fieldName);
+                case IntManFieldTypeEnum.eDate: return Converter.DateToSQLFormat(transaction.GetValue<string>(fieldName));
+                case IntManFieldTypeEnum.eBinary: return transaction.GetBinaryValue(fieldName);
                 default:
                     return transaction.GetValue(fieldName);
             }

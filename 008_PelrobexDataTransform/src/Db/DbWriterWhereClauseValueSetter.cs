@@ -25,7 +25,7 @@ namespace Pelrobex.Data.Transform.Db
             FieldTranslationCallback translator = delegate(string fieldName, IntManFieldTypeEnum fieldType, object fieldValue)
             {
                 // We cannot 'param' a binary value, the variable returned would be a memory stream.
-                ExceptionExtensions.Check<DbParameterException>(fieldType != IntManFieldTypeEnum.BinaryType, string.Format(TransformRsrc.DB_WRITE_BIN_WHERE_CLAUSE_NOT_ALLOWED, fieldName));
+                ExceptionExtensions.Check<DbParameterException>(fieldType != IntManFieldTypeEnum.eBinary, string.Format(TransformRsrc.DB_WRITE_BIN_WHERE_CLAUSE_NOT_ALLOWED, fieldName));
                 DbWriterParameterValueSetter setter = new DbWriterParameterValueSetter();
                 // Each parameter is created as its field is found in the clause, so the parameter
                 // order follows the text.

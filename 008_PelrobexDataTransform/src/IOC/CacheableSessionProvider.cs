@@ -67,7 +67,7 @@ namespace Pelrobex.Data.Transform.IOC
             if (!_jobDefCache.TryGetValue(instance.IntegrationId, out JobDefinition jobDefinition))
             {
                 jobDefinition =
-                    await _jobDefinitionLoader.OpenJobDefinition(instance, JobDefinitionOpenFileType.SourceFile);
+                    await _jobDefinitionLoader.OpenJobDefinition(instance, Pelrobex.JobDefinition.JobDefinitionOpenFileType.Saved);
                 // Uses the value GetOrAdd returns, not the one just loaded, so all callers share
                 // one cached definition.
                 jobDefinition = _jobDefCache.GetOrAdd(instance.IntegrationId, jobDefinition);

@@ -35,7 +35,7 @@ namespace Pelrobex.Data.Transform.IOC
             // The instance is taken first, because the definition loader needs it to open the job.
             var instance = await _integrationInstanceProvider.GetAndIncrement(jobId);
 
-            var jobDef = await _jobDefinitionLoader.OpenJobDefinition(instance, JobDefinitionOpenFileType.SourceFile);
+            var jobDef = await _jobDefinitionLoader.OpenJobDefinition(instance, Pelrobex.JobDefinition.JobDefinitionOpenFileType.Saved);
 
             // The designMode argument is passed on to the session unchanged.
             return new Session(instance, jobDef, designMode, _licenseService, _lockProvider.GetLockHelper(), _mediator);

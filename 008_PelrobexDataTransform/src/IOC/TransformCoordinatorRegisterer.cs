@@ -135,7 +135,7 @@ namespace Pelrobex.Data.Transform.IOC
             // Register Connector load services
             containerBuilder.RegisterType<ConnectorLoadLogger>().As<IConnectorLoadLogger>();
             containerBuilder.RegisterType<NullConnectorBitmapEncoder>().As<IConnectorBitmapEncoder>().SingleInstance();
-            containerBuilder.RegisterType<CustomConnectorLoader>().As<ICustomMetaExtender>();
+            containerBuilder.RegisterType<Pelrobex.Connectors.Runtime.CustomConnectorLoader>().As<Pelrobex.Connectors.Runtime.ICustomMetaExtender>();
             containerBuilder.RegisterType<ConnectorByRuntimeLoaderFactory>().As<IConnectorByRuntimeLoaderFactory>();
             containerBuilder.RegisterType<DotNetMetaDataWrapperFactory>().As<IDotNetMetaDataWrapperFactory>();
             containerBuilder.RegisterType<ConnectorSettingsManager>().As<IConnectorSettingsManager>();
@@ -235,6 +235,7 @@ namespace Pelrobex.Data.Transform.IOC
             containerBuilder.RegisterType<CacheableSessionProvider>()
                 .As<ISessionProvider>()
                 .SingleInstance();
+            containerBuilder.RegisterType<LicenseService>().As<ILicenseService>().SingleInstance();
 
             // The web API wires in null, no-op implementations for logging, locking and audit.
             containerBuilder.RegisterType<NullLogger>().As<ILogPersister>().SingleInstance();
@@ -508,6 +509,7 @@ namespace Pelrobex.Data.Transform.IOC
 
             RegisterConfigurationServices(containerBuilder);
             RegisterHttpConnection(containerBuilder);
+            containerBuilder.RegisterType<LicenseService>().As<ILicenseService>().SingleInstance();
 
             containerBuilder.RegisterType<ParameterService>().As<IParameterService>();
             containerBuilder.RegisterType<JobDefinition.JobDefinitionLoader>().As<JobDefinition.IJobDefinitionLoader>().AsSelf();
@@ -698,6 +700,10 @@ namespace Pelrobex.Data.Transform.IOC
             containerBuilder.RegisterType<NHibernateQueryModelCache>();
             containerBuilder.RegisterType<HibernateRepository>();
             containerBuilder.RegisterType<UserRolePermissionHelper>();
+            // Request validators, for the validation pipeline of the hosts that add it (062).
+            containerBuilder.RegisterAssemblyTypes(typeof(Repository.HttpListenerEndpoints.GetAllRequest).GetTypeInfo().Assembly)
+                .AsClosedTypesOf(typeof(FluentValidation.IValidator<>))
+                .AsImplementedInterfaces();
 
             //Pipeline
             containerBuilder.RegisterGeneric(typeof(MediatR.Pipeline.RequestPostProcessorBehavior<,>)).As(typeof(MediatR.IPipelineBehavior<,>));
@@ -750,6 +756,10 @@ namespace Pelrobex.Data.Transform.IOC
 
             containerBuilder.RegisterType<HibernateRepository>();
             containerBuilder.RegisterType<UserRolePermissionHelper>();
+            // Request validators, for the validation pipeline of the hosts that add it (062).
+            containerBuilder.RegisterAssemblyTypes(typeof(Repository.HttpListenerEndpoints.GetAllRequest).GetTypeInfo().Assembly)
+                .AsClosedTypesOf(typeof(FluentValidation.IValidator<>))
+                .AsImplementedInterfaces();
 
             //Pipeline
             containerBuilder.RegisterGeneric(typeof(MediatR.Pipeline.RequestPostProcessorBehavior<,>)).As(typeof(MediatR.IPipelineBehavior<,>));
@@ -874,7 +884,7 @@ namespace Pelrobex.Data.Transform.IOC
             containerBuilder.RegisterType<MesssageQueueHttpContextFactory>().As<IHttpListenerContextFactory>().InstancePerLifetimeScope()
                 .WithParameter((pi, ctx) => pi.ParameterType.Equals(typeof(string)),
                     (pi, ctx) => ctx.Resolve<ISession>().JobDefinition.JobId)
-                .WithParameter("receiveMode", Utils.Messaging.Model.ReceiveMode.Responsive)
+                .WithParameter("receiveMode", Pelrobex.Data.Transform.HttpListener.Interchange.ReceiveMode.Pop)
                 .WithParameter((pi, ctx) => pi.ParameterType.Equals(typeof(Utils.Messaging.Model.IMessageQueue)),
                     (pi, ctx) => ctx.Resolve<Utils.Messaging.Model.IMessageSystem>().MessageQueueFactory
                         .Create(ctx.Resolve<IMessageQueueNameProvider>().SendQueueName, HttpListenerContextJsonSerializerOptions.Default));

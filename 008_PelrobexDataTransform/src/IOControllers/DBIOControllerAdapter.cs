@@ -67,6 +67,22 @@ namespace Pelrobex.Data.Transform.IOControllers
             _transformId = tfmDef.TransformId;
         }
 
+        /// <summary>
+        /// Writes to a resolved target (a dynamic target table's connection string) instead of the controller's
+        /// own connection.
+        /// </summary>
+        public DBIOControllerAdapter(
+            TransformDefinition tfmDef,
+            PropertyHelper controller,
+            ITransformAuditController auditController,
+            IManagedDatabaseConnectionFactory managedDatabaseConnectionFactory,
+            string connectionString)
+            : base(tfmDef, controller, auditController)
+        {
+            _managedDatabaseConnection = managedDatabaseConnectionFactory.GetDatabaseConnection(connectionString);
+            _transformId = tfmDef.TransformId;
+        }
+
         public DBIOControllerAdapter(
             TransformDefinition tfmDef,
             IOControllerAdapter IOController,
@@ -367,21 +383,21 @@ namespace Pelrobex.Data.Transform.IOControllers
                 {
                     var cmdData = new EntityCommand();
                     var tableName = rec.Attributes.AttributeByName(GlobalResources.XML_ATTR_DB_WRITE_TABLE);
-                    if (_sqlOperation == eDBWriteSqlOperation.Insert ||
-                        _sqlOperation == eDBWriteSqlOperation.InsertUpdate) {
+                    if (_sqlOperation == eDBWriteSqlOperation.eSQLBldrInsert ||
+                        _sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate) {
                         cmdData.InsertCmd =
                             new DbWriterInsertCommand(_database, traceWriter, rec, tableName);
                     }
 
-                    if (_sqlOperation == eDBWriteSqlOperation.Update ||
-                        _sqlOperation == eDBWriteSqlOperation.InsertUpdate) {
+                    if (_sqlOperation == eDBWriteSqlOperation.eSQLBldrUpdate ||
+                        _sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate) {
                         cmdData.UpdateCmd =
                             new DbWriterUpdateCommand(_database, traceWriter, rec, tableName);
                     }
 
                     // Upserts need a count query to choose between insert and update for each
                     // record.
-                    if (_sqlOperation == eDBWriteSqlOperation.InsertUpdate) {
+                    if (_sqlOperation == eDBWriteSqlOperation.eSQLBldrInsertUpdate) {
                         cmdData.SelectCmd =
                             new DbWriterSelectCountCommand(_database, traceWriter, rec, tableName);
                     }
@@ -417,13 +433,13 @@ namespace Pelrobex.Data.Transform.IOControllers
                 // ignored.
                 if (_cmds.TryGetValue(output.TransactionId, out cmd))
                     switch (_sqlOperation) {
-                        case eDBWriteSqlOperation.Insert:
+                        case eDBWriteSqlOperation.eSQLBldrInsert:
                             Insert(output, cmd);
                             break;
-                        case eDBWriteSqlOperation.Update:
+                        case eDBWriteSqlOperation.eSQLBldrUpdate:
                             Update(output, cmd);
                             break;
-                        case eDBWriteSqlOperation.InsertUpdate:
+                        case eDBWriteSqlOperation.eSQLBldrInsertUpdate:
                             InsertUpdate(output, cmd);
                             break;
                     }

@@ -342,7 +342,7 @@ namespace Pelrobex.Data.Transform.IOControllers
             var directoryPath = _fileSystem.Path.GetDirectoryName(filePath);
             if (_auditController.DesignMode)
             {
-                _auditController.WriteTrace(_tfmDef.TransformId, Log.TraceType.Generic, Log.TraceLevel.Low,
+                _auditController.WriteTrace(_tfmDef.TransformId, Log.TraceType.PlainText, Log.TraceLevel.Trace,
                     nameof(FileIOControllerAdapter),
                     "Create Directory : " + directoryPath);
             }
@@ -353,7 +353,7 @@ namespace Pelrobex.Data.Transform.IOControllers
 
         private void WriteTrace(string text)
         {
-            _auditController.WriteTrace(_tfmDef.TransformId, Log.TraceType.Generic, Log.TraceLevel.Low,
+            _auditController.WriteTrace(_tfmDef.TransformId, Log.TraceType.PlainText, Log.TraceLevel.Trace,
                 nameof(FileIOControllerAdapter),
                 text);
         }

@@ -59,7 +59,7 @@ namespace Pelrobex.Data.Transform.IOControllers
                 InsertOperation = _controller.GetProperty<HttpVerb>(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_INSERT_OP);
                 // With PATCH as the insert verb there is no separate update path, so the update
                 // URL, verb and field are never loaded and GetHttpOperation always returns PATCH.
-                if (InsertOperation != HttpVerb.PATCH)
+                if (InsertOperation != HttpVerb.ePatch)
                 {
                     UpdateUrl = _controller.GetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_URL);
                     UpdateOperation = _controller.GetProperty<HttpVerb>(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_UPDATE_OP);
@@ -350,11 +350,11 @@ namespace Pelrobex.Data.Transform.IOControllers
                 // Other subtypes send an empty accept type.
                 switch (_tfmDef.TransformSubType)
                 {
-                    case TransformSubType.HttpPlainText:
-                        acceptType = ResourceEnumConverter.ConvertToString(HttpContentType.ApplicationJson);
+                    case (int)eInputReaderType.eJSONReader:
+                        acceptType = ResourceEnumConverter.ConvertToString(HttpContentType.eJSON);
                         break;
-                    case TransformSubType.HttpXML:
-                        acceptType = ResourceEnumConverter.ConvertToString(HttpContentType.ApplicationXml);
+                    case (int)eInputReaderType.eXMLReader:
+                        acceptType = ResourceEnumConverter.ConvertToString(HttpContentType.eXml);
                         break;
                 }
 
@@ -522,7 +522,7 @@ namespace Pelrobex.Data.Transform.IOControllers
         /// </summary>
         private HttpVerb GetHttpOperation(Transaction transaction)
         {
-            if (InsertOperation == HttpVerb.PATCH || !transaction.HasField(UpdateField) || !transaction.IsFieldSet(UpdateField))
+            if (InsertOperation == HttpVerb.ePatch || !transaction.HasField(UpdateField) || !transaction.IsFieldSet(UpdateField))
             {
                 return InsertOperation;
             }
@@ -606,7 +606,7 @@ namespace Pelrobex.Data.Transform.IOControllers
 
         private String GetWriteUrl(Transaction transaction)
         {
-            var url = InsertOperation != HttpVerb.PATCH && transaction.HasField(UpdateField) && transaction.IsFieldSet(UpdateField) ? UpdateUrl : Url;
+            var url = InsertOperation != HttpVerb.ePatch && transaction.HasField(UpdateField) && transaction.IsFieldSet(UpdateField) ? UpdateUrl : Url;
             return GenerateUrl(url, transaction);
         }
 

@@ -19,7 +19,7 @@ namespace Pelrobex.Data.Transform.JsonParse
         public DoubleArrayIterator(JArray outerArray, string innerArrayJPath)
         {
             outerArray.CheckArgumentNotNull(nameof(outerArray));
-            (!string.IsNullOrEmpty(innerArrayJPath)).Check<System.ArgumentException>();
+            (!string.IsNullOrEmpty(innerArrayJPath)).Check<System.ArgumentException>(nameof(innerArrayJPath));
 
             _innerArrayJPath = innerArrayJPath;
             _outerIterator = outerArray.GetEnumerator();

@@ -43,7 +43,7 @@ namespace Pelrobex.Data.Transform.Lookup
             catch (Exception ex)
             {
                 throw new WebserviceLookupException(string.Format(TransformRsrc.WS_LOOKUP_COULD_NOT_PARSE, 
-                        HttpContentType.application_json.ConvertToString(), Environment.NewLine, ex.Message));
+                        HttpContentType.eJSON.ConvertToString(), Environment.NewLine, ex.Message));
             }
         }
 
@@ -199,7 +199,7 @@ namespace Pelrobex.Data.Transform.Lookup
                 string reply = pagingHandler.PageRequest(ref url, ref requestBody, ref isComplete, transposedHeaders, pageHandler).Value;
 
                 // Every content type other than JSON is parsed as XML.
-                IWebserviceResult webserviceResult = _webserviceLookupDto.ContentType != HttpContentType.application_json
+                IWebserviceResult webserviceResult = _webserviceLookupDto.ContentType != HttpContentType.eJSON
                     ? (IWebserviceResult)new XmlResult()
                     : (IWebserviceResult)new JSONResult();
 
@@ -266,7 +266,7 @@ namespace Pelrobex.Data.Transform.Lookup
             }
 
             // We don't have this lookup id, so get-or-add it.
-            var getWebserviceLookupByIdRequest = new RDR.WebserviceLookup.GetWebserviceLookupByIdRequest(lookupId, withLinks: true);
+            var getWebserviceLookupByIdRequest = new RDR.WebserviceLookup.GetWebserviceLookupByIdRequest(lookupId, options: RDR.WebserviceLookup.GetWebserviceLookupOptions.Behaviour);
             WebserviceLookupDto webserviceLookupDto = await _mediator.Send(getWebserviceLookupByIdRequest);
 
             if (webserviceLookupDto == null)
@@ -297,11 +297,11 @@ namespace Pelrobex.Data.Transform.Lookup
             catch (Exception ex)
             {
                 throw new WebserviceLookupException(string.Format(TransformRsrc.WS_LOOKUP_COULD_NOT_PARSE,
-                    HttpContentType.application_xml.ConvertToString(), Environment.NewLine, ex.Message));
+                    HttpContentType.eXml.ConvertToString(), Environment.NewLine, ex.Message));
             }
 
             _resultDocumentHelper = new XmlHelper { XmlDocument = xmlResultDocument };
-            var namespaceManager = new XmlNSManager(_resultDocumentHelper, useSchemaTargetNS: true);
+            var namespaceManager = new XmlNSManager(_resultDocumentHelper, true);
             _resultDocumentHelper.NamespaceManager = namespaceManager.XmlNamespaceManager;
         }
 

@@ -70,7 +70,7 @@ namespace Pelrobex.Data.Transform.Lookup
             // Falls back to a managed thread-static builder when none is current; only that
             // builder type needs explicit binding.
             if ((SessionBuilderFactory.CurrentBuilder ??
-                SessionBuilderFactory.GetBuilder(SessionBuilderType.ManagedThreadStatic)) is ThreadStaticSessionBuilder)
+                SessionBuilderFactory.GetBuilder(SessionBuilderType.ThreadStatic)) is ThreadStaticSessionBuilder)
             {
                 ThreadStaticSessionBuilder.BindSession();
             }

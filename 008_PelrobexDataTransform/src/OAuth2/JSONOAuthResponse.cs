@@ -45,7 +45,7 @@ namespace Pelrobex.Data.Transform.OAuth2
             catch (Exception ex)
             {
                 WriteToLog(response);
-                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, ResourceEnumConverter.ConvertToString(HttpContentType.JSON), Environment.NewLine, ex.Message));
+                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, ResourceEnumConverter.ConvertToString(HttpContentType.eJSON), Environment.NewLine, ex.Message));
             }
         }
         private void WriteToLog(string message)

@@ -100,10 +100,10 @@ namespace Pelrobex.Data.Transform.OAuth2
                     case Resources.OAuthTokenRequestType.Body:
                         AddBody(request, auth, requestSettings);
                         break;
-                    case Resources.OAuthTokenRequestType.Authorisation: 
+                    case Resources.OAuthTokenRequestType.Header: 
                         SetHeader(request, "", requestSettings);
                         break;
-                    case Resources.OAuthTokenRequestType.Url:
+                    case Resources.OAuthTokenRequestType.UrlEncoded:
                         AddUrlEncodedBody(request, requestSettings);
                         break;
                 }

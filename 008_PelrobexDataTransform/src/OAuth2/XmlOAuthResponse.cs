@@ -50,7 +50,7 @@ namespace Pelrobex.Data.Transform.OAuth2
             catch (Exception ex)
             {
                 WriteToLog(response);
-                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, ResourceEnumConverter.ConvertToString(HttpContentType.XML), Environment.NewLine, ex.Message));
+                throw new OAuthResponseException(string.Format(OAuthRsrc.OAUTH_RESPONSE_COULD_NOT_BE_PARSED, ResourceEnumConverter.ConvertToString(HttpContentType.eXml), Environment.NewLine, ex.Message));
             }
 
             var xmlHelper = new XmlHelper() { XmlDocument = doc };

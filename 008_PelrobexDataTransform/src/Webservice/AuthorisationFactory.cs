@@ -55,14 +55,14 @@ namespace Pelrobex.Data.Transform.Webservice
 			switch (authType)
 			{
 				// None and unknown types return null before anything is cached.
-				case Pelrobex.Resources.HttpAuthenticationType.None:
+				case Pelrobex.Resources.HttpAuthenticationType.eNone:
 					return null;
 
-				case Pelrobex.Resources.HttpAuthenticationType.HttpBasicAuth:
+				case Pelrobex.Resources.HttpAuthenticationType.eBasicAuthentication:
 					authorization = new HttpBasicAuthentication();
 					break;
 
-				case Pelrobex.Resources.HttpAuthenticationType.OAuth2:
+				case Pelrobex.Resources.HttpAuthenticationType.eOAuth20:
 					authorization = new OAuth2Authentication();
 					break;
 

@@ -105,7 +105,7 @@ namespace Pelrobex.Data.Transform.Webservice
 				// Any failure while parsing or walking the JSON falls to the catch, which appends
 				// the raw response instead.
 				var jObject = JToken.Parse(response) as JContainer;
-				var token = JSONParser.GetToken(jObject, this._errorPath);
+				JToken token = JSONParser.GetToken(jObject, this._errorPath);
 				if (token == null)
 				{
 					token = jObject;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Entities;
 using Pelrobex.Utils.Net;
+using Pelrobex.Data.Transform.Webservices;
 
 namespace Pelrobex.Data.Transform.Webservice
 {

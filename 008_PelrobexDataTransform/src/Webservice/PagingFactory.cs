@@ -50,19 +50,19 @@ namespace Pelrobex.Data.Transform.Webservice
         {
             switch (pageType)
             {
-                case Paging.NONE:
+                case Paging.eNone:
                     return null; 
-                case Paging.URL:
+                case Paging.eUrl:
                     return new UrlPageRequest();
-                case Paging.JSON_BODY:
+                case Paging.eJSONBody:
                     return new JSONBodyPageRequest();
-                case Paging.XML_BODY:
+                case Paging.eXmlBody:
                     return new XmlBodyPageRequest();
-                case Paging.JSON_RESPONSE:
+                case Paging.eJSONResponse:
                     return new JSONResponsePageRequest();
-                case Paging.XML_RESPONSE:
+                case Paging.eXmlResponse:
                     return new XMLResponsePageRequest();
-                case Paging.HEADER_LINK:
+                case Paging.eHeaderLink:
                     return new HeaderLinkPager();
                 // Any paging type not listed above throws ArgumentException.
                 default:

@@ -65,9 +65,9 @@ namespace Pelrobex.Data.Transform.Webservice
         {
             switch (throttleType)
             {
-                case HttpThrottle.None:
+                case HttpThrottle.eNone:
                     return new ThrottleNone();
-                case HttpThrottle.LeakyBucket:
+                case HttpThrottle.eLeakyBucket:
                     return new ThrottleLeakyBucket();
             }
             // Any throttle type not listed above throws ArgumentException.
@@ -76,8 +76,8 @@ namespace Pelrobex.Data.Transform.Webservice
 
         private bool IsMatch(HttpThrottle throttleType, IThrottleHandler handler)
         {
-            return (throttleType == HttpThrottle.None && handler is ThrottleNone)
-                || (throttleType == HttpThrottle.LeakyBucket && handler is ThrottleLeakyBucket);
+            return (throttleType == HttpThrottle.eNone && handler is ThrottleNone)
+                || (throttleType == HttpThrottle.eLeakyBucket && handler is ThrottleLeakyBucket);
         }
 
         /// <summary>

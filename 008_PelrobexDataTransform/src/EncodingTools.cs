@@ -1,0 +1,55 @@
+using System.IO;
+using System.Text;
+
+namespace Pelrobex.Globalisation
+{
+    /// <summary>
+    /// Text encodings by name, as the IO controllers' encoding options give them.
+    /// </summary>
+    public static class EncodingTools
+    {
+        static EncodingTools()
+        {
+            // Makes the Windows code pages (1252 and the like) available by name.
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
+        /// The named encoding; for the Unicode encodings, writeBom says whether a writer starts with a byte
+        /// order mark.
+        /// </summary>
+        public static Encoding GetEncoding(string name, bool writeBom)
+        {
+            Encoding encoding = string.IsNullOrEmpty(name) ? Encoding.UTF8 : Encoding.GetEncoding(name);
+            switch (encoding.CodePage)
+            {
+                case 65001:
+                    return new UTF8Encoding(writeBom);
+                case 1200:
+                    return new UnicodeEncoding(false, writeBom);
+                case 1201:
+                    return new UnicodeEncoding(true, writeBom);
+                case 12000:
+                    return new UTF32Encoding(false, writeBom);
+                default:
+                    return encoding;
+            }
+        }
+
+        /// <summary>
+        /// The text of data in the named encoding; a byte order mark at its start is skipped, and decides the
+        /// encoding.
+        /// </summary>
+        public static string DecodeString(byte[] data, string encoding)
+        {
+            if (data == null)
+            {
+                return null;
+            }
+            using (var reader = new StreamReader(new MemoryStream(data), GetEncoding(encoding, false), true))
+            {
+                return reader.ReadToEnd();
+            }
+        }
+    }
+}
