@@ -34,7 +34,7 @@ namespace Pelrobex.Data.Transform
         private readonly TransactionFactory _tranFactory;
         private readonly SystemConnectorIdSelector _sysConnectorSelector;
         private readonly bool _designMode;
-        private readonly IConnectorPoolManager<ITransformProcess> _connectorPoolManager;
+        private readonly IConnectorPoolManager<Pelrobex.Connectors.ITransformProcess> _connectorPoolManager;
         private readonly JobDefinitionLoader _jobDefinitionLoader;
         private readonly SystemConnectorFactory _systemConnectorFactory;
         private readonly ICustomMetaExtender _customConnectorLoader;
@@ -50,7 +50,7 @@ namespace Pelrobex.Data.Transform
                                                 ITransformAuditController auditController,
                                                 TransactionFactory transactionFactory,
                                                 bool designMode,
-                                                IConnectorPoolManager<ITransformProcess> connectorPoolManager,
+                                                IConnectorPoolManager<Pelrobex.Connectors.ITransformProcess> connectorPoolManager,
                                                 JobDefinitionLoader jobDefinitionLoader,
                                                 SystemConnectorFactory systemConnectorFactory,
                                                 ICustomMetaExtender customConnectorLoader,
@@ -104,7 +104,7 @@ namespace Pelrobex.Data.Transform
                                                eTransformErrorAction errAction,
                                                eERPUpdateOperation updateOperation, CancellationToken cancellationToken ) {
                         SystemConnectorDTO connectorDTO = GetSystem( systemConnectorId );
-                        ITransformProcess transformProcess = null;
+                        Pelrobex.Connectors.ITransformProcess transformProcess = null;
                         try {
                                 transformProcess = LoadCustomConnector( connectorDTO );
                                 CheckUnlicensedAndFilter( transformProcess );
@@ -118,7 +118,7 @@ namespace Pelrobex.Data.Transform
                         }
                 }
 
-                private void CheckUnlicensedAndFilter( ITransformProcess transformProcess ) {
+                private void CheckUnlicensedAndFilter( Pelrobex.Connectors.ITransformProcess transformProcess ) {
                         if( _firstIteration ) {
                                 if( LimitRecords( transformProcess ) ) {
                                         // Trimming works on a fresh iterator over all the data, so
@@ -165,7 +165,7 @@ namespace Pelrobex.Data.Transform
                         }
                 }
 
-                private ITransformProcess LoadCustomConnector( SystemConnectorDTO systemConnectorDTO ) {
+                private Pelrobex.Connectors.ITransformProcess LoadCustomConnector( SystemConnectorDTO systemConnectorDTO ) {
                         return _connectorPoolManager.LoadConnector( _tfmDef, systemConnectorDTO,  _designMode );
                 }
 

@@ -24,7 +24,7 @@ namespace Pelrobex.Data.Transform.Connectors
         /// Reads the error action and update operation from the transform before the loader is
         /// called.
         /// </summary>
-        public ITransformProcess LoadTransformProcess(string assemblyName, TransformDefinition tfmDef, SystemConnectorDTO systemConnectorDTO, bool testMode)
+        public Pelrobex.Connectors.ITransformProcess LoadTransformProcess(string assemblyName, TransformDefinition tfmDef, SystemConnectorDTO systemConnectorDTO, bool testMode)
         {
             eTransformErrorAction errorAction = tfmDef.AuditDefinition.ErrorAction;
             eERPUpdateOperation opType = tfmDef.Options.GetProperty<eERPUpdateOperation>(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT);

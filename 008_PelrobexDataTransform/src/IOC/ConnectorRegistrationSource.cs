@@ -30,7 +30,7 @@ namespace Pelrobex.Data.Transform.IOC
             new Lazy<MethodInfo>(GetConnectorTypeMethod);
 
         private static readonly Type[] _connectorTypes =
-            {typeof(IOControllerAdapter), typeof(IConnectorReader), typeof(ITransformProcess), typeof(ICustomLookup)};
+            {typeof(IOControllerAdapter), typeof(IConnectorReader), typeof(Pelrobex.Connectors.ITransformProcess), typeof(ICustomLookup)};
 
         public IEnumerable<IComponentRegistration> RegistrationsFor(
             Service service, Func<Service, IEnumerable<ServiceRegistration>> registrationAccessor)

@@ -106,8 +106,8 @@ namespace Pelrobex.Data.Transform.IOC
             // Delegate arguments are passed as resolve parameters.
             containerBuilder.RegisterGeneratedFactory<ConnectorLoadDelegate<IConnectorReader>>(
                 new TypedService(typeof(IConnectorReader)));
-            containerBuilder.RegisterGeneratedFactory<ConnectorLoadDelegate<ITransformProcess>>(
-                new TypedService(typeof(ITransformProcess)));
+            containerBuilder.RegisterGeneratedFactory<ConnectorLoadDelegate<Pelrobex.Connectors.ITransformProcess>>(
+                new TypedService(typeof(Pelrobex.Connectors.ITransformProcess)));
 
             containerBuilder.RegisterGeneratedFactory<Pelrobex.Data.Transform.Lookup.ConnectorLookupLoadDelegate>(
                 new TypedService(typeof(ICustomLookup)));
@@ -199,7 +199,7 @@ namespace Pelrobex.Data.Transform.IOC
             RegisterConnectorDelegates(containerBuilder);
 
             containerBuilder.RegisterType<ConcurrentConnectorPoolManager<IConnectorReader>>().As<IConnectorPoolManager<IConnectorReader>>().SingleInstance();
-            containerBuilder.RegisterType<ConcurrentConnectorPoolManager<ITransformProcess>>().As<IConnectorPoolManager<ITransformProcess>>().SingleInstance();
+            containerBuilder.RegisterType<ConcurrentConnectorPoolManager<Pelrobex.Connectors.ITransformProcess>>().As<IConnectorPoolManager<Pelrobex.Connectors.ITransformProcess>>().SingleInstance();
 
             return containerBuilder;
         }
@@ -213,7 +213,7 @@ namespace Pelrobex.Data.Transform.IOC
             RegisterConnectorDelegates(containerBuilder);
 
             containerBuilder.RegisterType<NoPolicyConnectorPoolManager<IConnectorReader>>().As<IConnectorPoolManager<IConnectorReader>>();
-            containerBuilder.RegisterType<NoPolicyConnectorPoolManager<ITransformProcess>>().As<IConnectorPoolManager<ITransformProcess>>();
+            containerBuilder.RegisterType<NoPolicyConnectorPoolManager<Pelrobex.Connectors.ITransformProcess>>().As<IConnectorPoolManager<Pelrobex.Connectors.ITransformProcess>>();
 
             return containerBuilder;
         }

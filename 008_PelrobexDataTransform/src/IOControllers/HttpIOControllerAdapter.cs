@@ -319,7 +319,7 @@ namespace Pelrobex.Data.Transform.IOControllers
         {
             (!String.IsNullOrEmpty(authorisationSettings.TestUrl)).Check<ArgumentNullException>("BasicHttpAuth.TestURL cannot be null");
             var httpRequest = new ResettableStringHttpRequest(authorisationSettings.TestUrl, System.Text.Encoding.UTF8.WebName);
-            HttpBasicAuthentication.Authenticate<String, String>(BasicAuthMapper.Build(authorisationSettings), httpRequest);
+            Pelrobex.Data.Transform.Webservices.HttpBasicAuthentication.Authenticate<String, String>(BasicAuthMapper.Build(authorisationSettings), httpRequest);
             httpRequest.GetResponse();
             return true;
         }
