@@ -123,6 +123,8 @@ namespace Pelrobex.Data.Transform
 
             try
             {
+                // The controller lists its sources (files, rows, requests) afresh for this read.
+                IOController?.ResetController(null);
                 if (DeferRead)
                 {
                     ReadData(transactionQueue);

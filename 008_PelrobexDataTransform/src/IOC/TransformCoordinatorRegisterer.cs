@@ -899,6 +899,59 @@ namespace Pelrobex.Data.Transform.IOC
             return containerBuilder;
         }
 
+        /// <summary>
+        /// Registers what runs a whole job in a host process (105, the scheduler): the runtime types of RegisterForWeb with
+        /// the one fixed tenant of a host, the job's session from the session provider, its audit (to the log queue), its
+        /// audit report and the coordinator, one per lifetime scope, resolved with the job id and design mode.
+        /// </summary>
+        public static ContainerBuilder RegisterTransformControllers(this ContainerBuilder containerBuilder)
+        {
+            RegisterForWeb(containerBuilder);
+            RegisterStaticMultiTenancy(containerBuilder);
+            RegisterDatabaseServices(containerBuilder);
+            RegisterMessageSystem(containerBuilder);
+
+            containerBuilder.RegisterType<NoLockProvider>().As<ILockProvider>().SingleInstance();
+            containerBuilder.RegisterType<SystemConnectorFactory>();
+            containerBuilder.RegisterType<Utils.Reflection.AssemblyLoader.AssemblyResolverFactory>().As<Utils.Reflection.AssemblyLoader.IAssemblyResolverFactory>().SingleInstance();
+            containerBuilder.RegisterType<LogQueueNameProvider>().As<ILogQueueNameProvider>().InstancePerLifetimeScope();
+            containerBuilder.RegisterType<QueueSend>().As<ILogPersister>().InstancePerLifetimeScope();
+            containerBuilder.RegisterType<JobDefinition.Data.RunTimeTraceWriter>().As<JobDefinition.Data.ITraceWriter>().SingleInstance();
+
+            // The job id and design mode given to the coordinator's resolve reach the session provider factory.
+            containerBuilder.RegisterType<SessionProviderFactory>().OnPreparing(AutofacExtensions.ForwardParameters);
+            containerBuilder.Register(c => c.Resolve<SessionProviderFactory>().GetSession().GetAwaiter().GetResult())
+                .As<ISession>()
+                .InstancePerLifetimeScope();
+
+            containerBuilder.RegisterType<TransformAuditController>().As<ITransformAuditController>()
+                .WithParameter((pi, ctx) => pi.Name == "jobId", (pi, ctx) => ctx.Resolve<ISession>().JobDefinition.JobId)
+                .WithParameter((pi, ctx) => pi.Name == "instanceId", (pi, ctx) => ctx.Resolve<ISession>().Instance)
+                .WithParameter((pi, ctx) => pi.Name == "uniqueClientId", (pi, ctx) => string.Empty)
+                .WithParameter((pi, ctx) => pi.Name == "designMode", (pi, ctx) => ctx.Resolve<ISession>().DesignMode)
+                .InstancePerLifetimeScope();
+            containerBuilder.Register(c => new Audit.AuditReportManager(c.Resolve<ISession>().JobDefinition, c.Resolve<ISession>().Instance,
+                    c.Resolve<EmailAuditPersister>(), c.Resolve<HibernateRepository>()))
+                .As<IAuditReportManager>()
+                .InstancePerLifetimeScope();
+
+            containerBuilder.RegisterType<TransformCoordinator>().AsSelf().As<ITransformCoordinator>()
+                .InstancePerLifetimeScope();
+
+            return containerBuilder;
+        }
+
+        /// <summary>
+        /// One instance number taken from the job's row per run, and the job definition opened for it.
+        /// </summary>
+        public static ContainerBuilder RegisterInstanceable(this ContainerBuilder containerBuilder)
+        {
+            containerBuilder.RegisterType<SimpleInstanceProvider>().As<IIntegrationInstanceProvider>();
+            containerBuilder.RegisterType<SimpleSessionProvider>().As<ISessionProvider>();
+
+            return containerBuilder;
+        }
+
         public static ContainerBuilder RegisterLicenseProvider(this ContainerBuilder containerBuilder)
         {
             RegisterConfigurationServices(containerBuilder);

@@ -19,7 +19,7 @@ namespace Pelrobex.Data.Transform.IOC
         /// <param name="listenerContext">The parsed name value pairs that are passed into the Data.Transform.HttpListener.</param>
         /// <returns>A transformer.</returns>
         public static TransformCoordinator ResolveTransformCoordinator(this ILifetimeScope scope, string jobId,
-            bool designMode, IHttpListenerContext<string> listenerContext = null)
+            bool designMode = false, IHttpListenerContext<string> listenerContext = null)
         {
             // Autofac wraps constructor failures in its own exceptions; unwrapping rethrows the
             // underlying cause so callers see the real error.
