@@ -296,7 +296,7 @@ namespace Pelrobex.Functions
                 string tField = _runtimeSupport.ISNULL(testField) || _runtimeSupport.ISEMPTY(testField) ? string.Empty : _vbScriptValRetriever.STR(testField);
                 bool doTest = !string.IsNullOrEmpty(tField);
                 bool validatedTest = false;
-                Pelrobex.Resources.IntManFieldTypeEnum valueType = Pelrobex.Resources.IntManFieldTypeEnum.RECORD_STR;
+                Pelrobex.Resources.IntManFieldTypeEnum valueType = Pelrobex.Resources.IntManFieldTypeEnum.eString;
                 AggregateTestOperator op = doTest ? GetOperator(testOperation, "Count") : AggregateTestOperator.Eq;
 
                 while (lookupSelector.Read())
@@ -312,7 +312,7 @@ namespace Pelrobex.Functions
                             valueType = lookupSelector.Item.Definition.FieldByName(tField).Type;
                             // Binary fields cannot be compared, so they are rejected before any
                             // conversion.
-                            ExceptionExtensions.Check<NotImplementedException>(!(valueType == IntManFieldTypeEnum.RECORD_BIN), "Binary Fields are not supported.");
+                            ExceptionExtensions.Check<NotImplementedException>(!(valueType == IntManFieldTypeEnum.eBinary), "Binary Fields are not supported.");
                             testValue = ConvertValueByFieldType(testValue, valueType, "testValue", "Count");
                             validatedTest = true;
                         }
@@ -357,7 +357,7 @@ namespace Pelrobex.Functions
             double result = 0;
             // Each value goes through script numeric conversion, so a non-numeric value makes NUM
             // fail rather than being skipped.
-            AggregateFunctionCallback callback = value => result += _vbScriptValRetriever.NUM(value); 
+            AggregateFunctionCallback callback = value => result += Convert.ToDouble(_vbScriptValRetriever.NUM(value)); 
 
             RunAggregate(field, recordId, callback, testField, testValue, testOperation, "Sum");
 
@@ -369,7 +369,7 @@ namespace Pelrobex.Functions
             double? result = null;
             AggregateFunctionCallback callback = delegate(object value)
                                                  	{
-                                                 		double num = _vbScriptValRetriever.NUM(value);
+                                                 		double num = Convert.ToDouble(_vbScriptValRetriever.NUM(value));
                                                  		result = !result.HasValue || num < result.Value ? num : result.Value;
                                                  	};
 
@@ -385,7 +385,7 @@ namespace Pelrobex.Functions
             double? result = null;
             AggregateFunctionCallback callback = delegate(object value)
                                                  	{
-                                                 		double num = _vbScriptValRetriever.NUM(value);
+                                                 		double num = Convert.ToDouble(_vbScriptValRetriever.NUM(value));
                                                  		result = !result.HasValue || num > result.Value ? num : result.Value;
                                                  	};
 
@@ -499,7 +499,7 @@ namespace Pelrobex.Functions
             string tField2 = _runtimeSupport.ISNULL(testField) || _runtimeSupport.ISEMPTY(testField) ? string.Empty : _vbScriptValRetriever.STR(testField);
             bool doTest2 = !string.IsNullOrEmpty(tField2);
             bool validatedTest2 = false;
-            Pelrobex.Resources.IntManFieldTypeEnum valueType2 = Pelrobex.Resources.IntManFieldTypeEnum.RECORD_STR;
+            Pelrobex.Resources.IntManFieldTypeEnum valueType2 = Pelrobex.Resources.IntManFieldTypeEnum.eString;
             AggregateTestOperator op2 = doTest2 ? GetOperator(testOperation, "First") : AggregateTestOperator.Eq;
 
             while (lookupSelector.Read())
@@ -511,7 +511,7 @@ namespace Pelrobex.Functions
                     if (!validatedTest2)
                     {
                         valueType2 = lookupSelector.Item.Definition.FieldByName(tField2).Type;
-                        ExceptionExtensions.Check<NotImplementedException>(!(valueType2 == IntManFieldTypeEnum.RECORD_BIN), "Binary Fields are not supported.");
+                        ExceptionExtensions.Check<NotImplementedException>(!(valueType2 == IntManFieldTypeEnum.eBinary), "Binary Fields are not supported.");
                         testValue = ConvertValueByFieldType(testValue, valueType2, "testValue", "First");
                         validatedTest2 = true;
                     }
@@ -583,7 +583,7 @@ namespace Pelrobex.Functions
             string tField2 = _runtimeSupport.ISNULL(testField) || _runtimeSupport.ISEMPTY(testField) ? string.Empty : _vbScriptValRetriever.STR(testField);
             bool doTest2 = !string.IsNullOrEmpty(tField2);
             bool validatedTest2 = false;
-            Pelrobex.Resources.IntManFieldTypeEnum valueType2 = Pelrobex.Resources.IntManFieldTypeEnum.RECORD_STR;
+            Pelrobex.Resources.IntManFieldTypeEnum valueType2 = Pelrobex.Resources.IntManFieldTypeEnum.eString;
             AggregateTestOperator op2 = doTest2 ? GetOperator(testOperation, "Last") : AggregateTestOperator.Eq;
             object result2 = null;
 
@@ -596,7 +596,7 @@ namespace Pelrobex.Functions
                     if (!validatedTest2)
                     {
                         valueType2 = lookupSelector.Item.Definition.FieldByName(tField2).Type;
-                        ExceptionExtensions.Check<NotImplementedException>(!(valueType2 == IntManFieldTypeEnum.RECORD_BIN), "Binary Fields are not supported.");
+                        ExceptionExtensions.Check<NotImplementedException>(!(valueType2 == IntManFieldTypeEnum.eBinary), "Binary Fields are not supported.");
                         testValue = ConvertValueByFieldType(testValue, valueType2, "testValue", "Last");
                         validatedTest2 = true;
                     }
@@ -776,7 +776,7 @@ namespace Pelrobex.Functions
             string tField = _runtimeSupport.ISNULL(testField) || _runtimeSupport.ISEMPTY(testField) ? string.Empty : _vbScriptValRetriever.STR(testField);
             bool doTest = !string.IsNullOrEmpty(tField);
             bool validatedTest = false;
-            Pelrobex.Resources.IntManFieldTypeEnum valueType = Pelrobex.Resources.IntManFieldTypeEnum.RECORD_STR;
+            Pelrobex.Resources.IntManFieldTypeEnum valueType = Pelrobex.Resources.IntManFieldTypeEnum.eString;
             AggregateTestOperator op = doTest ? GetOperator(testOperation, callingFunction) : AggregateTestOperator.Eq;
 
             while (lookupSelector.Read())
@@ -849,19 +849,19 @@ namespace Pelrobex.Functions
             {
                 switch (valueType)
                 {
-                    case IntManFieldTypeEnum.RECORD_STR:
+                    case IntManFieldTypeEnum.eString:
                         result = _vbScriptValRetriever.STR(value);
                         break;
-                    case IntManFieldTypeEnum.RECORD_INT:
+                    case IntManFieldTypeEnum.eLongInt:
                         result = _vbScriptValRetriever.NUM(value);
                         break;
-                    case IntManFieldTypeEnum.RECORD_FLO:
+                    case IntManFieldTypeEnum.eDecimal:
                         result = _vbScriptValRetriever.NUM(value);
                         break;
-                    case IntManFieldTypeEnum.RECORD_DAT:
+                    case IntManFieldTypeEnum.eDate:
                         result = _vbScriptValRetriever.DATE(value);
                         break;
-                    case IntManFieldTypeEnum.RECORD_BOL:
+                    case IntManFieldTypeEnum.eBoolean:
                         result = _vbScriptValRetriever.BOOL(value);
                         break;
                     default:
