@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using Pelrobex.Connectors;
 using Pelrobex.Data.Transform;
-using Pelrobex.Connectors.Resources;
-using Pelrobex.JobDefinition.Resources;
 using Pelrobex.Log;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
