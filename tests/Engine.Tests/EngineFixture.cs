@@ -95,6 +95,7 @@ namespace Engine.Tests
             using (var master = Open("master"))
                 new SqlCommand("DROP DATABASE IF EXISTS " + ProductDatabase, master).ExecuteNonQuery();
             _server.Dispose();
+            Directory.Delete(Root, true);
         }
     }
 

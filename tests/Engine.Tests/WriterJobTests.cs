@@ -1,0 +1,100 @@
+// Jobs run by IntManEng whose CSV reader's records are written by the XML, JSON and fixed width writers.
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Newtonsoft.Json.Linq;
+using Pelrobex.JobDefinition;
+using Pelrobex.Resources;
+using Xunit;
+using static Engine.Tests.ReadWriteJobTests;
+
+namespace Engine.Tests
+{
+    [Collection(nameof(EngineFixture))]
+    public sealed class WriterJobTests
+    {
+        private readonly EngineFixture _fixture;
+
+        public WriterJobTests(EngineFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>A job whose CSV reader reads two customers (Code, Name) from in.csv of its own folder and whose
+        /// writer of the given type, returned for setting up, writes the file named out.</summary>
+        private (JobDefinition Job, TransformDefinition Writer, string Folder) CustomerJob(string jobId, eOutputWriterType writerType, string output)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, jobId)).FullName;
+            File.WriteAllLines(Path.Combine(folder, "in.csv"), new[] { "C001,Acme", "C002,Brick" });
+            var job = new JobDefinition { JobId = jobId };
+            TransformDefinition reader = AddFileTransform(job, null, TransformTypes.eRead, (int)eInputReaderType.eCSVReader, folder, "in.csv");
+            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
+            AddField(record, "Code", GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "1");
+            AddField(record, "Name", GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "2");
+            TransformDefinition writer = AddFileTransform(job, reader, TransformTypes.eWrite, (int)writerType, folder, output);
+            return (job, writer, folder);
+        }
+
+        private void RunJob(JobDefinition job)
+        {
+            var (exitCode, output) = _fixture.Run(job);
+            Assert.True(exitCode == 0, output);
+        }
+
+        [Fact]
+        public void XmlWriterWritesRecordsAsElementsWithAttributes()
+        {
+            var (job, writer, folder) = CustomerJob("XMLJOB", eOutputWriterType.eXMLWriter, "out.xml");
+            writer.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT, "Customers");
+            TransformRecordDefinition record = writer.TopRecordDefinition;
+            record.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, "Customer");
+            record.FieldByName("Code").SetAttribute(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.TrueString);
+            record.FieldByName("Code").SetAttribute(GlobalResources.XML_ATTR_XML_WRITE_ATTRIB_NAME, "code");
+            record.FieldByName("Name").SetAttribute(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.TrueString);
+            record.FieldByName("Name").SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, "Name");
+
+            RunJob(job);
+
+            XElement root = XDocument.Load(Path.Combine(folder, "out.xml")).Root;
+            Assert.Equal("Customers", root.Name.LocalName);
+            Assert.Equal(new[] { "C001:Acme", "C002:Brick" },
+                root.Elements("Customer").Select(c => (string)c.Attribute("code") + ":" + (string)c.Element("Name")));
+        }
+
+        [Fact]
+        public void JsonWriterWritesRecordsAsAnArrayOfObjects()
+        {
+            var (job, writer, folder) = CustomerJob("JSONJOB", eOutputWriterType.eJSONWriter, "out.json");
+            TransformRecordDefinition record = writer.TopRecordDefinition;
+            record.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, "customers");
+            foreach (var (field, path) in new[] { ("Code", "code"), ("Name", "name") })
+            {
+                record.FieldByName(field).SetAttribute(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.TrueString);
+                record.FieldByName(field).SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, path);
+            }
+
+            RunJob(job);
+
+            var expected = JObject.Parse("{\"customers\":[{\"code\":\"C001\",\"name\":\"Acme\"},{\"code\":\"C002\",\"name\":\"Brick\"}]}");
+            JToken written = JToken.Parse(File.ReadAllText(Path.Combine(folder, "out.json")));
+            Assert.True(JToken.DeepEquals(expected, written), written.ToString());
+        }
+
+        [Fact]
+        public void FixedWidthWriterPadsEachFieldToItsWidthUnderAHeader()
+        {
+            var (job, writer, folder) = CustomerJob("FIXJOB", eOutputWriterType.eFixedLengthWriter, "out.txt");
+            TransformRecordDefinition record = writer.TopRecordDefinition;
+            // Code: columns 1-5, right justified; Name: columns 6-11, left justified (the default for text).
+            record.FieldByName("Code").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_LENGTH, 5);
+            record.FieldByName("Code").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_FLD_LEFT_JUST, false);
+            record.FieldByName("Name").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_POS, 6);
+            record.FieldByName("Name").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_LENGTH, 6);
+
+            RunJob(job);
+
+            // Headers are on by default and take the same widths; lines end in CRLF by default.
+            Assert.Equal(" CodeName  \r\n C001Acme  \r\n C002Brick \r\n", File.ReadAllText(Path.Combine(folder, "out.txt")));
+        }
+    }
+}
