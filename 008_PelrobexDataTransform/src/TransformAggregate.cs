@@ -281,8 +281,8 @@ namespace Pelrobex.Data.Transform
 						result = TransformTaskListGenerator.TransformString(fldCacheItem.Expression, calcTransaction);
 					}
 					// Fields are set in definition order, so a later expression can read an
-					// earlier computed field.
-					calcTransaction.SetFieldValue(fldCacheItem.FieldId, result);
+					// earlier computed field; the result replaces the copied or collected values.
+					calcTransaction.SetFieldValue(fldCacheItem.FieldId, result, true);
 					if (_testMode)
 					{
 						WriteTrace(string.Format("POST Evaluation - {0} - {1} - {2}", calcRecordCacheItem.Name, fldCacheItem.FieldId, calcTransaction.GetValue(fldCacheItem.FieldId)));

@@ -88,7 +88,7 @@ namespace Pelrobex.Data.Transform
 			var inputFldNames = fldIds.Select( id => recDef.FieldByName(id).AttributeByName( GlobalResources.XML_ATTR_IMPORT_FLD_NAME ) ).ToList();
 			var inputHashes = inputFldNames.Select( id => inputDefinition.FieldByName(id).HashCode ).ToList();
 
-			var processMap = new ProcessMap() { RecordId = recDef.RecordId,
+			var processMap = new ProcessMap() { RecordId = inputRecId,
 						RecordDefinition = recDef,
 						DestinationAccessId = _tranFactory.CreateAccessStrategy( recDef.RecordId, fldIds ), 
 						SourceAccessId = _inputFactory.CreateAccessStrategy( inputRecId, inputFldNames ),
@@ -121,14 +121,13 @@ namespace Pelrobex.Data.Transform
 
 				var tfmParentRec = _parentIterator.Item(); // get transaction on date transform for correct context		
 			
-				_auditController.OnProcess( _tfmId, tfmParentRec );
-			
 				// Values are read through the source access strategy and written through the
 				// destination strategy built from the same ordered field list, so position i maps
 				// input field i to output field i.
 				var values = tfmParentRec.BulkGetValueNullReturn( processMap.SourceAccessId );
 
 				var newRec = _tranFactory.CreateNewTransaction( processMap.RecordDefinition );
+				_auditController.OnProcess( _tfmId, newRec );
 				newRec.BulkSetFieldValue( processMap.DestinationAccessId, values, true );
 
 				TransactionFactory.InsertTransaction( insertContext, newRec ); // inserts new or existsing transaction into third party file
