@@ -16,8 +16,7 @@ namespace Engine.Tests
 {
     public sealed class EngineFixture : IDisposable
     {
-        // Its own database, so that runs side by side don't meet.
-        private readonly string ProductDatabase = "EngineTests" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        private const string ProductDatabase = "EngineTests";
         private readonly TdsServer _server;
 
         public EngineFixture()
@@ -91,9 +90,6 @@ namespace Engine.Tests
 
         public void Dispose()
         {
-            SqlConnection.ClearAllPools();
-            using (var master = Open("master"))
-                new SqlCommand("DROP DATABASE IF EXISTS " + ProductDatabase, master).ExecuteNonQuery();
             _server.Dispose();
             Directory.Delete(Root, true);
         }

@@ -44,7 +44,7 @@ namespace Engine.Tests
         [Fact]
         public void XmlWriterWritesRecordsAsElementsWithAttributes()
         {
-            var (job, writer, folder) = CustomerJob("XMLJOB", eOutputWriterType.eXMLWriter, "out.xml");
+            var (job, writer, folder) = CustomerJob("XMLOUT", eOutputWriterType.eXMLWriter, "out.xml");
             writer.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT, "Customers");
             TransformRecordDefinition record = writer.TopRecordDefinition;
             record.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, "Customer");
@@ -64,7 +64,7 @@ namespace Engine.Tests
         [Fact]
         public void JsonWriterWritesRecordsAsAnArrayOfObjects()
         {
-            var (job, writer, folder) = CustomerJob("JSONJOB", eOutputWriterType.eJSONWriter, "out.json");
+            var (job, writer, folder) = CustomerJob("JSONOUT", eOutputWriterType.eJSONWriter, "out.json");
             TransformRecordDefinition record = writer.TopRecordDefinition;
             record.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, "customers");
             foreach (var (field, path) in new[] { ("Code", "code"), ("Name", "name") })
@@ -83,7 +83,7 @@ namespace Engine.Tests
         [Fact]
         public void FixedWidthWriterPadsEachFieldToItsWidthUnderAHeader()
         {
-            var (job, writer, folder) = CustomerJob("FIXJOB", eOutputWriterType.eFixedLengthWriter, "out.txt");
+            var (job, writer, folder) = CustomerJob("FIXOUT", eOutputWriterType.eFixedLengthWriter, "out.txt");
             TransformRecordDefinition record = writer.TopRecordDefinition;
             // Code: columns 1-5, right justified; Name: columns 6-11, left justified (the default for text).
             record.FieldByName("Code").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_LENGTH, 5);
