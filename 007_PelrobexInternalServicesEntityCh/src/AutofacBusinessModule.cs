@@ -3,7 +3,6 @@ using Autofac.Builder;
 using Autofac.Core;
 using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.Configuration;
-using Pelrobex.Data.Transform.Connection;
 using Pelrobex.Data.Transform.IOC;
 using Pelrobex.InternalServices.ClientCore;
 using Pelrobex.Tenancy.Model;
@@ -49,7 +48,7 @@ namespace Pelrobex.InternalServices.EntityCheck
             builder.RegisterType<TenantProvider>().As<ITenantProvider>();
             builder.Register<ITenantInfo>(c => c.Resolve<ITenantProvider>().GetTenant()).As<ITenantInfo>();
 
-            builder.RegisterTransformControllers(Pelrobex.Data.Repository.OM.SessionBuilderType.Client);
+            builder.RegisterTransformControllers(Pelrobex.Data.Repository.OM.SessionBuilderType.ThreadStatic);
             builder.RegisterMediatr();
             builder.RegisterFileSystem();
             builder.RegisterConfigurationServices();

@@ -13,7 +13,6 @@ using Pelrobex.InternalServices.OAuthBff.Client;
 using Pelrobex.Tenancy.Providers;
 using Autofac.Core;
 using System.Reflection.PortableExecutable;
-using Microsoft.Extensions.Features;
 using Microsoft.AspNetCore.HttpsPolicy;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Http;

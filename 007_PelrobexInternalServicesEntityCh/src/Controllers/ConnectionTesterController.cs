@@ -91,7 +91,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("SmtpServerCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainExternalConnectionPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.SmtpServerCheck)]
         public async Task<TestResult> SmtpServerCheck([FromBody]SmtpCheckRequest smtpCheckRequest)
         {
             ISmtpServer smtpServer = null;
@@ -130,14 +130,14 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
             }
             finally
             {
-                smtpServer?.Dispose();
+                (smtpServer as IDisposable)?.Dispose();
             }
         }
 
         private async Task<SmtpDto> GetSmtpDto(SmtpCheckRequest smtpCheckRequest)
         {
             SmtpDto smtpDto = null;
-            if(smtpCheckRequest.SmtpEssence.Type == Resources.SmtpServerType.OutgoingOAuth)
+            if(smtpCheckRequest.SmtpEssence.Type == Resources.SmtpServerType.Office365)
             {
                 if(smtpCheckRequest.AuthorisationId != Guid.Empty)
                 {
@@ -171,7 +171,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
                     Entity = SmtpMapper.BuildFromEssence(checkRequest.SmtpEssence)
                 };
 
-                var response = await _mergeHandler.MergeEntities<SmtpMergeRequest, SmtpDto>(nameof(IOAuthBffControllerClient.MergeSmtpAuthentication), authMergeRequest);
+                var response = await _mergeHandler.MergeEntities<SmtpMergeRequest, SmtpDto>(ApiModel.MERGE_SMTP, authMergeRequest);
 
                 return response.Entity;
             }
@@ -182,7 +182,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("PopServerCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainEmailPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.PopServerCheck)]
         public async Task<TestResult> PopServerCheck([FromBody]PopCheckRequest popCheckRequest)
         {
             IEmailServerController popServer = null;
@@ -224,7 +224,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         private async Task<PopDto> GetPopDto(PopCheckRequest popCheckRequest)
         {
             PopDto popDto;
-            if (popCheckRequest.PopEssence.ServerAuthenticationType == PopServerAuthType.OAuth)
+            if (popCheckRequest.PopEssence.ServerAuthenticationType == PopServerAuthType.Office365)
             {
                 if (popCheckRequest.AuthorisationId != Guid.Empty)
                 {
@@ -259,7 +259,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
                     Entity = PopServerMapper.BuildFromEssence(checkRequest.PopEssence)
                 };
 
-                var response = await _mergeHandler.MergeEntities<Pop3MergeRequest, PopDto>(nameof(IOAuthBffControllerClient.MergePop3Authentication), authMergeRequest);
+                var response = await _mergeHandler.MergeEntities<Pop3MergeRequest, PopDto>(ApiModel.MERGE_POP3, authMergeRequest);
 
                 return response.Entity;
             }
@@ -283,7 +283,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("DatabaseCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainDatabasesPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.DatabaseConnectionCheck)]
         public async Task<TestResult> DatabaseCheck([FromBody]DbConnectionCheckRequest dbConnectionCheckRequest)
         {
             try
@@ -313,7 +313,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("LookupCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainDatabasesLookupPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.LookupCheck)]
         public async Task<LookupCheckResult> LookupCheck([FromBody]LookupCheckRequest lookupCheckRequest)
         {
             LookupCheckResult lookupCheckResult = await Task.Run(() =>
@@ -358,7 +358,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("CustomScriptCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainCustomVbScriptsPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.CustomScriptCheck)]
         public async Task<CustomScriptCheckResult> CustomScriptCheck(CustomScriptCheckRequest scriptCheckRequest)
         {
             VBScriptEvaluator scriptEvaluator = _vbScriptFactory.Get(VBScriptOptions.DefaultOptions);
@@ -405,7 +405,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
             }
         }
         [HttpPost("WebserviceLookupCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainWebserviceLookupPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.WebserviceLookupCheck)]
         public async Task<WebserviceRequestResult> WebserviceLookupCheck(WebserviceLookupRequest lookupRequest)
         {
             WebserviceLookup webLookup = new WebserviceLookup(_httpConnection, lookupRequest.Lookup);
@@ -444,7 +444,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("WebserviceBehaviourCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainWebserviceBehaviourPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.WebserviceBehaviourCheck)]
         public async Task<WebserviceRequestResult> WebserviceBehaviourCheck(WebBehaviourDto webserviceBehaviour)
         {
             var traceEvents = new List<TraceEvent>();
@@ -482,7 +482,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
             }
         }
         [HttpPost("FTPServerCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainFilesPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.FTPCheck)]
         public async Task<TestResult> FTPServerCheck([FromBody]FtpDto ftpDto)
         {
             TestResult ftpServerTestResult = new TestResult();
@@ -516,7 +516,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("HttpBasicAuthCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainBasicAuthenticationPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.BasicAuthCheck)]
         public async Task<TestResult> HttpBasicAuthCheck([FromBody]BasicAuthDto basicHttpAuth)
         {
             try
@@ -550,7 +550,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
             }
         }
         [HttpPost("HttpOAuthCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainOAuthAuthorisationsPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.OAuthCheck)]
         public async Task<TestResult> HttpOAuthCheck([FromBody] OAuthCheckRequest checkRequest)
         {
             string transformId = "4s2qaOauthTest" + DateTime.Now.ToString("hhmmssnnn");
@@ -584,7 +584,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
                 var webBehaviourDto = new WebBehaviourDto
                 {
                     BehaviourId = transformId,
-                    AuthenticationType = HttpAuthenticationType.OAuth2,
+                    AuthenticationType = HttpAuthenticationType.eOAuth20,
                     AuthenticationObject = oAuthDto
                 };
                 
@@ -611,7 +611,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
                     Entity = oauthDto
                 };
 
-                var response = await _mergeHandler.MergeEntities<OAuthMergeRequest, OAuthDto>(nameof(IOAuthBffControllerClient.MergeOauthAuthentication), oauthMergeRequest);
+                var response = await _mergeHandler.MergeEntities<OAuthMergeRequest, OAuthDto>(ApiModel.MERGE_OAUTH, oauthMergeRequest);
 
                 return response.Entity;
             }
@@ -622,7 +622,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("EmailGroupCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainEmailGroupsPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.EmailGroupCheck)]
         public async Task<TestResult> EmailGroupCheck([FromBody]EmailGroupDto emailGroup)
         {
             ISmtpServer smtpServer = null;
@@ -665,12 +665,12 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
             }
             finally
             {
-                smtpServer?.Dispose();
+                (smtpServer as IDisposable)?.Dispose();
             }
         }
 
         [HttpPost("SimpleEmailGroupConnectionCheck")]
-        [HasPermission(AuthPermisssion.AuthPPermissions.MaintainSimpleEmailGroupsPermission)]
+        [HasPermission(AuthPermisssion.AuthPPermissions.SimpleEmailGroupConnectionCheck)]
         public async Task<TestResult> SimpleEmailGroupConnectionCheck([FromBody]SimpleEmailGroupDto simpleEmailGroup)
         {
             var fullEmailGrp = new EmailGroupDto

@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Pelrobex.AuthPermissions.AspNetCore;
 using Pelrobex.Connectors.Runtime;
-using Pelrobex.Data.Model.Entities.Authorisation;
 using Pelrobex.Data.Repository;
 using Pelrobex.Data.Repository.SystemConnection;
 using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
@@ -35,7 +34,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         }
 
         [HttpPost("SystemConnectorCheck")]
-        [HasPermission(AuthPPermissions.ENTCHK_SYSTEMCONNECTION_CHECK)]
+        [HasPermission(AuthPPermissions.SystemConnectionCheck)]
         public async Task<TestResult> SystemConnectorCheck([FromBody]SystemConnnectorCheckRequest checkRequest)
         {
             var testResult = new TestResult();

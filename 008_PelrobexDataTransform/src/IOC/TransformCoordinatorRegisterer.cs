@@ -942,6 +942,16 @@ namespace Pelrobex.Data.Transform.IOC
         }
 
         /// <summary>
+        /// As RegisterTransformControllers, with the sessions of the given builder type (RegisterNHibernate).
+        /// </summary>
+        public static ContainerBuilder RegisterTransformControllers(this ContainerBuilder containerBuilder, SessionBuilderType sessionBuilderType)
+        {
+            RegisterNHibernate(containerBuilder, sessionBuilderType);
+
+            return RegisterTransformControllers(containerBuilder);
+        }
+
+        /// <summary>
         /// One instance number taken from the job's row per run, and the job definition opened for it.
         /// </summary>
         public static ContainerBuilder RegisterInstanceable(this ContainerBuilder containerBuilder)
