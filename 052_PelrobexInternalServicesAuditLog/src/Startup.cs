@@ -77,7 +77,7 @@ public class Startup
     {
         TransformCoordinatorRegisterer.RegisterSessionBuilder(builder);
         builder.RegisterType<WindowsConfigurationProvider>()
-            .As<IConfigurationProvider>()
+            .As<Pelrobex.Utils.Model.IConfigurationProvider>()
             .SingleInstance();
         builder.RegisterType<AuditLogQueryExecutor>()
                .As<IAuditLogQueryExecutor>()

@@ -19,8 +19,8 @@ public static class TransformEventDtoMapper
         return new TransformEventDto
         {
             Sequence = sequence,
-            EventKind = workItem.EventKind,
-            RunOutcome = workItem.RunOutcome,
+            EventKind = (Model.TransformEventKind)workItem.EventKind,
+            RunOutcome = (Model.RunOutcome)workItem.RunOutcome,
             IntegrationId = workItem.IntegrationId,
             InstanceId = workItem.InstanceId,
             TransformId = workItem.TransformId,

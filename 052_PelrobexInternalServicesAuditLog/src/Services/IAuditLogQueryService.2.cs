@@ -10,7 +10,7 @@ using Pelrobex.Data.Repository;
 
 namespace Pelrobex.InternalServices.AuditLog.Services
 {
-    public interface IAuditLogQueryService
+    public partial interface IAuditLogQueryService
     {
         /// <summary>
         /// Results arrive in batches through the callback rather than as one return value, so a

@@ -4,7 +4,7 @@ using Pelrobex.InternalServices.AuditLog.Model;
 
 namespace Pelrobex.InternalServices.AuditLog.Services
 {
-    public interface IAuditLogQueryService
+    public partial interface IAuditLogQueryService
     {
         IQueryable<Pelrobex.Data.Repository.AuditLogs.AuditLog> BuildQuery(IQueryable<Pelrobex.Data.Repository.AuditLogs.AuditLog> source, AuditLogQueryParameters parameters);
     }

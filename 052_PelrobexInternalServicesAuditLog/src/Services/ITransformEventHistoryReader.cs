@@ -12,6 +12,6 @@ public interface ITransformEventHistoryReader
     /// Returns up to <paramref name="maxEvents"/> of the most recently processed events no older
     /// than <paramref name="maxAgeDays"/> days, ordered oldest first.
     /// </summary>
-    Task<IReadOnlyList<TransformEventWorkItem>> ReadRecentEventsAsync(int maxEvents, int maxAgeDays,
+    Task<IReadOnlyList<Pelrobex.Data.Transform.TransformEventWorkItem>> ReadRecentEventsAsync(int maxEvents, int maxAgeDays,
         CancellationToken cancellationToken = default);
 }

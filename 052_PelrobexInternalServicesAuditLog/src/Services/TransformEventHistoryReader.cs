@@ -19,7 +19,7 @@ public class TransformEventHistoryReader : ITransformEventHistoryReader
     }
 
     /// <inheritdoc />
-    public async Task<IReadOnlyList<TransformEventWorkItem>> ReadRecentEventsAsync(int maxEvents, int maxAgeDays,
+    public async Task<IReadOnlyList<Pelrobex.Data.Transform.TransformEventWorkItem>> ReadRecentEventsAsync(int maxEvents, int maxAgeDays,
         CancellationToken cancellationToken = default)
     {
         // Computed once in UTC, so Timestamp is compared as UTC; a maxAgeDays of 0 keeps only
@@ -54,11 +54,11 @@ public class TransformEventHistoryReader : ITransformEventHistoryReader
         return _sessionBuilderCache.Get(0).OpenStatelessSession();
     }
 
-    private static TransformEventWorkItem MapToWorkItem(TransformEvent entity)
+    private static Pelrobex.Data.Transform.TransformEventWorkItem MapToWorkItem(TransformEvent entity)
     {
         // Stored events carry no per-record metrics or error action, so these are set to an empty
         // list and zero.
-        return new TransformEventWorkItem
+        return new Pelrobex.Data.Transform.TransformEventWorkItem
         {
             IntegrationId = entity.IntegrationId,
             InstanceId = entity.InstanceId,

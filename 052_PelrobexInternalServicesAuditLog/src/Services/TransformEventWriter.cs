@@ -20,7 +20,7 @@ namespace Pelrobex.InternalServices.AuditLog.Services
                 throw new ArgumentNullException(nameof(workItem));
 
             int tenantId = ParseTenantId(workItem.TenantId);
-            ISessionBuilder builder = _sessionBuilderCache.Get(tenantId);
+            Pelrobex.Data.Repository.OM.ISessionBuilder builder = _sessionBuilderCache.Get(tenantId);
 
             using (ISession session = builder.OpenSession())
             using (var transaction = session.BeginTransaction())
