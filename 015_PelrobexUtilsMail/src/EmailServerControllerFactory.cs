@@ -77,7 +77,7 @@ namespace Pelrobex.Utils.Mail
         public static string OAuthRequestScope(PopServerAuthType popServerType)
         {
             if (popServerType == PopServerAuthType.Office365)
-                return "offline_access openid https://outlook.office365.com/SMTP.Send";
+                return PopServer.AZURE_AD_SCOPE;
                 // see:  https://outlook.office.com/.well-known/openid-configuration
             throw new NotSupportedException(MailRsrc.EMAIL_SERVER_NOT_SUPPORTED);
         }

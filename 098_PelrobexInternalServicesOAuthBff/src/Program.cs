@@ -43,7 +43,7 @@ namespace Pelrobex.InternalServices.OAuthBff
         /// </summary>
         /// <param name="container">The root service container being built</param>
         /// <returns>New instance of MultiTenantContainer</returns>
-        private static MultitenantContainer ConfigureMultitenantContainer(IContainer container)
+        public static MultitenantContainer ConfigureMultitenantContainer(IContainer container)
         {
             ITenantIdentificationStrategy tenantIdStrategy = container.ResolveMultitenantStrategy();
             MultitenantContainer mc = new(tenantIdStrategy, container);

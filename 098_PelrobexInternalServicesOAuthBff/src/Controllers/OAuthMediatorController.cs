@@ -5,8 +5,6 @@ using Pelrobex.AuthPermissions.AspNetCore;
 using Pelrobex.Authorization.OpenIdDict.APISupport;
 using Pelrobex.Authorization.OpenIdDict.Utils;
 using Pelrobex.Data.Model;
-using Pelrobex.Data.Model.Attachment;
-using Pelrobex.Data.Model.Library;
 using Pelrobex.Data.Model.OAuth;
 using Pelrobex.Data.Model.Pop;
 using Pelrobex.Data.Model.Smtp;
@@ -15,6 +13,7 @@ using Pelrobex.Data.Transform.Webservices.OAuth2;
 using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
 using Pelrobex.InternalServices.OAuthBff.Mediators;
 using Pelrobex.InternalServices.OAuthBff.Model;
+using Pelrobex.Services.AuthenticationProxy.Model;
 using Pelrobex.Utils.Cryptography;
 using Pelrobex.Utils.DTO;
 using Pelrobex.Utils.Model;
@@ -72,7 +71,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         /// Requests a custom OAuth registration - i.e. not Gmail or AzureAd - with the AuthType Configurable.
         /// </summary>
         [HttpPost("RegisterOauthAuthentication")]
-        [HasPermissionAttribute((AuthPPermissions.AppsWrite))] 
+        [HasPermissionAttribute((AuthPPermissions.OAuthCreateUpdate))] 
         public async Task<OAuthRegistrationResponse> RegisterOauthAuthentication(OAuthRegistrationViewModelRequest request)
         {
             var osRequest = new OAuthRegistrationRequest() { Entity = OAuthMapper.ToDto(request.Entity) };
@@ -86,7 +85,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         /// Merges the result of a custom OAuth registration into the OAuth entity.
         /// </summary>
         [HttpPost("MergeOauthAuthentication")]
-        [HasPermissionAttribute((AuthPPermissions.AppsWrite))]
+        [HasPermissionAttribute((AuthPPermissions.OAuthCreateUpdate))]
         public async Task<AuthenticationMergeResponse<OAuthDto>> MergeOauthAuthentication(OAuthMergeRequest request)
         {
             // AuthenticationId must be the Id returned by the matching Register call; a different
@@ -103,7 +102,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         /// Requests OAuth authentication for an external API system connector.
         /// </summary>
         [HttpPost("RegisterConnectorAuthentication")]
-        [HasPermissionAttribute((AuthPPermissions.MkrConnectorsWrite))]
+        [HasPermissionAttribute((AuthPPermissions.SystemConnectionCreateUpdate))]
         public async Task<OAuthRegistrationResponse> RegisterConnectorAuthentication(SystemConnectorRegistrationRequest request)
         {
             // The caller's AuthType is passed through without checking; InitiateOAuthRequest wraps
@@ -116,7 +115,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         /// Merges the result of an external API system connector authentication into the connector entity.
         /// </summary>
         [HttpPost("MergeConnectorAuthentication")]
-        [HasPermissionAttribute((AuthPPermissions.MkrConnectorsWrite))]
+        [HasPermissionAttribute((AuthPPermissions.SystemConnectionCreateUpdate))]
         public async Task<AuthenticationMergeResponse<SystemConnectorDTO>> MergeConnectorAuthentication(SystemConnectorMergeRequest request)
         {
             var authenticationMergeResp = await this.MergeAuthentication<SystemConnectorRegistrationRequest, SystemConnectorDTO, SystemConnectorOAuthMediator>(request.AuthenticationId, request.Entity);
@@ -128,7 +127,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         #region Pop3
 
         [HttpPost("RegisterPop3Authentication")]
-        [HasPermissionAttribute((AuthPPermissions.UcPopsWrite))]
+        [HasPermissionAttribute((AuthPPermissions.PopServerCreateUpdate))]
         public async Task<OAuthRegistrationResponse> RegisterPop3Authentication(Pop3RegistrationRequest request)
         {
             var oAuthRegistrationResponse = await this.RegisterAuthentication<Pop3RegistrationRequest, PopDto, Pop3OAuthMediator>(request, "Azure");
@@ -136,7 +135,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         }
 
         [HttpPost("MergePop3Authentication")]
-        [HasPermissionAttribute((AuthPPermissions.UcPopsWrite))]
+        [HasPermissionAttribute((AuthPPermissions.PopServerCreateUpdate))]
         public async Task<AuthenticationMergeResponse<PopDto>> MergePop3Authentication(Pop3MergeRequest request)
         {
             var authenticationMergeResp = await this.MergeAuthentication<Pop3RegistrationRequest, PopDto, Pop3OAuthMediator>(request.AuthenticationId, request.Entity);
@@ -148,7 +147,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         #region Smtp
 
         [HttpPost("RegisterSmtpAuthentication")]
-        [HasPermissionAttribute((AuthPPermissions.UcSmtpWrite))]
+        [HasPermissionAttribute((AuthPPermissions.SmtpServerCreateUpdate))]
         public async Task<OAuthRegistrationResponse> RegisterSmtpAuthentication(SmtpRegistrationRequest request)
         {
             var oAuthRegistrationResponse = await this.RegisterAuthentication<SmtpRegistrationRequest, SmtpDto, SmtpOAuthMediator>(request, "Azure");
@@ -156,7 +155,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         }
 
         [HttpPost("MergeSmtpAuthentication")]
-        [HasPermissionAttribute((AuthPPermissions.UcSmtpWrite))]
+        [HasPermissionAttribute((AuthPPermissions.SmtpServerCreateUpdate))]
         public async Task<AuthenticationMergeResponse<SmtpDto>> MergeSmtpAuthentication(SmtpMergeRequest request)
         {
             var authenticationMergeResp = await this.MergeAuthentication<SmtpRegistrationRequest, SmtpDto, SmtpOAuthMediator>(request.AuthenticationId, request.Entity);
