@@ -25,7 +25,7 @@ public class BasicAuthController : ControllerBase
 	}
 
 	[HttpGet]
-	[HasPermission(AuthPPermissions.GetBasicAuth)]
+	[HasPermission(AuthPPermissions.BasicAuthRead)]
 	public async Task<IEnumerable<BasicAuthDto>> Get()
 	{
 		// Returns every record, unpaged.
@@ -36,7 +36,7 @@ public class BasicAuthController : ControllerBase
 
 	[HttpGet]
 	[Route("{basicAuthId}")]
-	[HasPermission(AuthPPermissions.GetBasicAuth)]
+	[HasPermission(AuthPPermissions.BasicAuthRead)]
 	public async Task<BasicAuthDto> GetById(string basicAuthId)
 	{
 		var response = await _mediator.Send(new GetBasicAuthByIdRequest(basicAuthId));
@@ -46,7 +46,7 @@ public class BasicAuthController : ControllerBase
 
 	[HttpPost]
 	[Consumes("application/json")]
-	[HasPermission(AuthPPermissions.AddUpdateBasicAuth)]
+	[HasPermission(AuthPPermissions.BasicAuthCreateUpdate)]
 	public async Task<BasicAuthDto> AddOrUpdate(BasicAuthDto basicAuth)
 	{
 		// One POST creates or updates; which of the two happens is decided by the handler from the
@@ -58,7 +58,7 @@ public class BasicAuthController : ControllerBase
 
 	[HttpDelete]
 	[Route("{basicAuthId}")]
-	[HasPermission(AuthPPermissions.DeleteBasicAuth)]
+	[HasPermission(AuthPPermissions.BasicAuthDelete)]
 	public async Task<bool> Delete(string basicAuthId)
 	{
 		// The result is the handler's boolean and is returned as the response body rather than

@@ -24,7 +24,7 @@ public class ConnectorLoadLogController : ControllerBase
 	}
 
 	[HttpGet]
-	[HasPermission(AuthPPermissions.GetConnectorLoadLog)]
+	[HasPermission(AuthPPermissions.ReadSetUp)]
 	public async Task<IEnumerable<ConnectorLoadLogDto>> Get([FromQuery] int lastRecords = 50)
 	{
 		// The query value is forwarded without validation, so zero or a negative count reaches the

@@ -23,7 +23,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 			_mediator = mediator;
 		}
 		[HttpGet]
-		[HasPermission(AuthPPermissions.GetCounters)]
+		[HasPermission(AuthPPermissions.CountersRead)]
 		public async Task<IEnumerable<CounterDto>> Get()
 		{
 			// Returns all counters, unpaged.
@@ -34,7 +34,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 
 		[HttpGet]
 		[Route("{counterId}")]
-		[HasPermission(AuthPPermissions.GetCounters)]
+		[HasPermission(AuthPPermissions.CountersRead)]
 		public async Task<CounterDto> GetById(string counterId)
 		{
 			var response = await _mediator.Send(new GetCounterByIdRequest(counterId));
@@ -44,7 +44,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 
 		[HttpPost]
 		[Consumes("application/json")]
-		[HasPermission(AuthPPermissions.AddUpdateCounters)]
+		[HasPermission(AuthPPermissions.CountersCreateUpdate)]
 		public async Task<CounterDto> AddOrUpdate(CounterDto counters)
 		{
 			// Create and update share one endpoint; the handler decides which applies.
@@ -55,7 +55,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 
 		[HttpDelete]
 		[Route("{counterId}")]
-		[HasPermission(AuthPPermissions.DeleteCounters)]
+		[HasPermission(AuthPPermissions.CountersDelete)]
 		public async Task<bool> Delete(string counterId)
 		{
 			// A false result still yields HTTP 200 with false in the body.

@@ -26,7 +26,7 @@ public class CustomPropertyController : ControllerBase
 
 	[HttpGet]
 	[Route("GetCustomPropertiesBySetId/{customPropertySetId}")]
-	[HasPermission(AuthPPermissions.GetCustomProperties)]
+	[HasPermission(AuthPPermissions.CustomPropertyRead)]
 	public async Task<IEnumerable<CustomPropertyDto>> GetCustomPropertiesBySetId(int customPropertySetId)
 	{
 		try
@@ -45,7 +45,7 @@ public class CustomPropertyController : ControllerBase
 
 	[HttpGet]
 	[Route("{customPropertyId}")]
-	[HasPermission(AuthPPermissions.GetCustomProperties)]
+	[HasPermission(AuthPPermissions.CustomPropertyRead)]
 	public async Task<CustomPropertyDto> GetCustomPropertiesById(int customPropertyId)
 	{
 		try
@@ -62,7 +62,7 @@ public class CustomPropertyController : ControllerBase
 
 	[HttpPost]
 	[Consumes("application/json")]
-	[HasPermission(AuthPPermissions.AddUpdateCustomProperties)]
+	[HasPermission(AuthPPermissions.CustomPropertyCreateUpdate)]
 	public async Task<CustomPropertyDto> AddOrUpdateCustomProperty(CustomPropertyDto customProperty)
 	{
 		try
@@ -79,7 +79,7 @@ public class CustomPropertyController : ControllerBase
 
 	[HttpDelete]
 	[Route("{customPropertyId}")]
-	[HasPermission(AuthPPermissions.DeleteCustomProperties)]
+	[HasPermission(AuthPPermissions.CustomPropertyDelete)]
 	public async Task<bool> DeleteCustomProperty(int customPropertyId)
 	{
 			// Unlike the other actions, exceptions from the delete propagate with their original

@@ -23,14 +23,14 @@ public class CustomPropertySetController : ControllerBase
     }
     [HttpGet]
     [Route("{customPropertySetId}")]
-    [HasPermission(AuthPPermissions.CustomPropertySet_Read)]
+    [HasPermission(AuthPPermissions.CustomPropertySetRead)]
     public async Task<CustomPropertySetDto> GetCustomPropertySet(int customPropertySetId)
     {
         var result = await _mediator.Send(new GetCustomPropertySetRequest(customPropertySetId));
         return result;
     }
     [HttpGet]
-    [HasPermission(AuthPPermissions.CustomPropertySet_Read)]
+    [HasPermission(AuthPPermissions.CustomPropertySetRead)]
     public async Task<List<CustomPropertySetDto>> GetCustomPropertySets()
     {
         // GetAllRequest resolves to the type in the imported CustomPropertySets repository
@@ -41,7 +41,7 @@ public class CustomPropertySetController : ControllerBase
     }
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.CustomPropertySet_Create)]
+    [HasPermission(AuthPPermissions.CustomPropertySetCreateUpdate)]
     public async Task<CustomPropertySetDto> AddOrUpdateCustomPropertySet([FromBody]CustomPropertySetDto customPropertySet)
     {
         var result = await _mediator.Send(new AddUpdateCommand(customPropertySet));
@@ -49,7 +49,7 @@ public class CustomPropertySetController : ControllerBase
     }
     [HttpGet]
     [Route("CanDelete/{customPropertySetId}")]
-    [HasPermission(AuthPPermissions.CustomPropertySet_Read)]
+    [HasPermission(AuthPPermissions.CustomPropertySetRead)]
     public async Task<bool> CanDeleteCustomPropertySet(int customPropertySetId)
     {
         var result = await _mediator.Send(new CanDeleteCustomPropertySetRequest(customPropertySetId));
@@ -57,7 +57,7 @@ public class CustomPropertySetController : ControllerBase
     }
     [HttpDelete]
     [Route("{customPropertySetId}")]
-    [HasPermission(AuthPPermissions.CustomPropertySet_Delete)]
+    [HasPermission(AuthPPermissions.CustomPropertySetDelete)]
     public async Task<bool> DeleteCustomPropertySet(int customPropertySetId)
     {
         var result = await _mediator.Send(new DeleteCommand(customPropertySetId));

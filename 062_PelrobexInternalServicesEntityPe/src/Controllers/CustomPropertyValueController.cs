@@ -22,7 +22,7 @@ public class CustomPropertyValueController : ControllerBase
     }
     [HttpGet]
     [Route("GetCustomPropertyValuesByWebUser/{webUserId}")]
-    [HasPermission(AuthPPermissions.CustomPropertyValue_Read)]
+    [HasPermission(AuthPPermissions.CustomPropertyValueRead)]
     public async Task<IEnumerable<CustomPropertyValueDto>> GetCustomPropertyValuesByWebUser(string webUserId)
     {
         // The web user id is taken as a string straight from the route and passed on unchanged.
@@ -34,7 +34,7 @@ public class CustomPropertyValueController : ControllerBase
     /// </summary>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.CustomPropertyValue_Update)]
+    [HasPermission(AuthPPermissions.CustomPropertyValueCreateUpdate)]
     public async Task<CustomPropertyValueDto> UpdateCustomPropertyValue([FromBody]CustomPropertyValueDto customPropertyValue)
     {
         var result = await _mediator.Send(new UpdatePropertyValueCommand(customPropertyValue));

@@ -20,7 +20,7 @@ public class DatabaseConnectionController : ControllerBase
         _mediator = mediator;
     }
     [HttpGet]
-    [HasPermission(AuthPPermissions.DbConnection_Read)]
+    [HasPermission(AuthPPermissions.DatabaseConnectionRead)]
     public async Task<IEnumerable<DbConnectionDto>> Get()
     {
         // Returns every connection with no paging or filtering.
@@ -29,7 +29,7 @@ public class DatabaseConnectionController : ControllerBase
     }
     [HttpGet]
     [Route("{dataServerId}")]
-    [HasPermission(AuthPPermissions.DbConnection_Read)]
+    [HasPermission(AuthPPermissions.DatabaseConnectionRead)]
     public async Task<DbConnectionDto> GetById(string dataServerId)
     {
         var result = await _mediator.Send(new GetByIdRequest(dataServerId));
@@ -41,7 +41,7 @@ public class DatabaseConnectionController : ControllerBase
     /// </summary>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.DbConnection_Create)]
+    [HasPermission(AuthPPermissions.DatabaseConnectionCreateUpdate)]
     public async Task<DbConnectionDto> AddOrUpdate([FromBody]DbConnectionDto databaseConnection)
     {
         var result = await _mediator.Send(new AddUpdateCommand(databaseConnection));
@@ -52,7 +52,7 @@ public class DatabaseConnectionController : ControllerBase
     /// </summary>
     [HttpDelete]
     [Route("{dataServerId}")]
-    [HasPermission(AuthPPermissions.DbConnection_Delete)]
+    [HasPermission(AuthPPermissions.DatabaseConnectionDelete)]
     public async Task<bool> Delete(string dataServerId)
     {
         var result = await _mediator.Send(new DeleteCommand(dataServerId));

@@ -20,7 +20,7 @@ public class EmailGroupController : ControllerBase
         _mediator = mediator;
     }
     [HttpGet]
-    [HasPermission(AuthPPermissions.EmailGroup_Read)]
+    [HasPermission(AuthPPermissions.EmailGroupRead)]
     public async Task<IEnumerable<SimpleEmailGroupDto>> Get()
     {
         var result = await _mediator.Send(new GetAllRequest());
@@ -32,7 +32,7 @@ public class EmailGroupController : ControllerBase
     /// </summary>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.EmailGroup_Create)]
+    [HasPermission(AuthPPermissions.EmailGroupCreateUpdate)]
     public async Task<SimpleEmailGroupDto> AddOrUpdate([FromBody]SimpleEmailGroupDto emailGroup)
     {
         var result = await _mediator.Send(new AddUpdateCommand(emailGroup));
@@ -40,7 +40,7 @@ public class EmailGroupController : ControllerBase
     }
     [HttpDelete]
     [Route("{emailGroupId}")]
-    [HasPermission(AuthPPermissions.EmailGroup_Delete)]
+    [HasPermission(AuthPPermissions.EmailGroupDelete)]
     public async Task<bool> Delete(string emailGroupId)
     {
         var result = await _mediator.Send(new DeleteCommand(emailGroupId));

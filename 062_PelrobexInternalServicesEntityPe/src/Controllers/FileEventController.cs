@@ -21,7 +21,7 @@ public class FileEventController : ControllerBase
         _mediator = mediator;
     }
     [HttpGet]
-    [HasPermission(AuthPPermissions.FileEvents_Read)]
+    [HasPermission(AuthPPermissions.FileEventRead)]
     public async Task<IEnumerable<FileEventsDto>> Get()
     {
         var result = await _mediator.Send(new GetAllRequest());
@@ -29,7 +29,7 @@ public class FileEventController : ControllerBase
     }
     [HttpGet]
     [Route("{fileEventId}")]
-    [HasPermission(AuthPPermissions.FileEvents_Read)]
+    [HasPermission(AuthPPermissions.FileEventRead)]
     public async Task<FileEventsDto> GetById(string fileEventId)
     {
         var result = await _mediator.Send(new GetByIdRequest(fileEventId));
@@ -37,7 +37,7 @@ public class FileEventController : ControllerBase
     }
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.FileEvents_Create)]
+    [HasPermission(AuthPPermissions.FileEventCreateUpdate)]
     public async Task<FileEventsDto> AddOrUpdate([FromBody]FileEventsDto fileEvent)
     {
         // Add and update both go through this command under the Create permission.
@@ -49,7 +49,7 @@ public class FileEventController : ControllerBase
     /// </summary>
     [HttpDelete]
     [Route("{fileEventId}")]
-    [HasPermission(AuthPPermissions.FileEvents_Delete)]
+    [HasPermission(AuthPPermissions.FileEventDelete)]
     public async Task<bool> Delete(string fileEventId)
     {
         var result = await _mediator.Send(new DeleteCommand(fileEventId));

@@ -21,7 +21,7 @@ public class FileSystemController : ControllerBase
         _mediator = mediator;
     }
     [HttpGet]
-    [HasPermission(AuthPPermissions.FileSystem_Read)]
+    [HasPermission(AuthPPermissions.FileSystemRead)]
     public async Task<IEnumerable<FileSystemDto>> Get()
     {
         var result = await _mediator.Send(new GetAllRequest());
@@ -29,7 +29,7 @@ public class FileSystemController : ControllerBase
     }
     [HttpGet]
     [Route("{fileSystemId}")]
-    [HasPermission(AuthPPermissions.FileSystem_Read)]
+    [HasPermission(AuthPPermissions.FileSystemRead)]
     public async Task<FileSystemDto> GetById(string fileSystemId)
     {
         // Uses a file-system specific request type rather than the shared GetByIdRequest name.
@@ -40,7 +40,7 @@ public class FileSystemController : ControllerBase
     [Consumes("application/json")]
     [ProducesResponseType(typeof(FileSystemDto), StatusCodes.Status200OK)]
     [ProducesResponseType(typeof(ValidationProblemDetails), StatusCodes.Status400BadRequest)]
-    [HasPermission(AuthPPermissions.FileSystem_Create)]
+    [HasPermission(AuthPPermissions.FileSystemCreateUpdate)]
     public async Task<ActionResult<FileSystemDto>> AddOrUpdate([FromBody] FileSystemDto fileSystem)
     {
         // A FluentValidation ValidationException thrown from the pipeline or handler is caught
@@ -71,7 +71,7 @@ public class FileSystemController : ControllerBase
     }
     [HttpDelete]
     [Route("{fileSystemId}")]
-    [HasPermission(AuthPPermissions.FileSystem_Delete)]
+    [HasPermission(AuthPPermissions.FileSystemDelete)]
     public async Task<bool> Delete(string fileSystemId)
     {
         var result = await _mediator.Send(new DeleteCommand(fileSystemId));

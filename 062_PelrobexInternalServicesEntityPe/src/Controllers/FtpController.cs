@@ -21,7 +21,7 @@ public class FTPController : ControllerBase
         _mediator = mediator;
     }
     [HttpGet]
-    [HasPermission(AuthPPermissions.FTP_Read)]
+    [HasPermission(AuthPPermissions.FTPRead)]
     public async Task<IEnumerable<FtpDto>> Get()
     {
         var result = await _mediator.Send(new GetAllRequest());
@@ -29,7 +29,7 @@ public class FTPController : ControllerBase
     }
     [HttpGet]
     [Route("{ftpId}")]
-    [HasPermission(AuthPPermissions.FTP_Read)]
+    [HasPermission(AuthPPermissions.FTPRead)]
     public async Task<FtpDto> GetById(string ftpId)
     {
         var result = await _mediator.Send(new GetByIdRequest(ftpId));
@@ -37,7 +37,7 @@ public class FTPController : ControllerBase
     }
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.FTP_Create)]
+    [HasPermission(AuthPPermissions.FTPCreateUpdate)]
     public async Task<FtpDto> AddOrUpdate([FromBody]FtpDto ftp)
     {
         // Add and update share this command and are guarded only by the Create permission.
@@ -46,7 +46,7 @@ public class FTPController : ControllerBase
     }
     [HttpDelete]
     [Route("{ftpId}")]
-    [HasPermission(AuthPPermissions.FTP_Delete)]
+    [HasPermission(AuthPPermissions.FTPDelete)]
     public async Task<bool> Delete(string ftpId)
     {
         // Returns the handler's bool directly; no status code mapping is done here.

@@ -21,7 +21,7 @@ public class FunctionsController : ControllerBase
         _mediator = mediator;
     }
     [HttpGet]
-    [HasPermission(AuthPPermissions.Functions_Read)]
+    [HasPermission(AuthPPermissions.FunctionsRead)]
     public async Task<IEnumerable<FunctionsDto>> Get()
     {
         var result = await _mediator.Send(new GetAllRequest());
@@ -29,7 +29,7 @@ public class FunctionsController : ControllerBase
     }
     [HttpGet]
     [Route("{functionId}")]
-    [HasPermission(AuthPPermissions.Functions_Read)]
+    [HasPermission(AuthPPermissions.FunctionsRead)]
     public async Task<FunctionsDto> GetById(int functionId)
     {
         // GetByIdRequest here is the Function repository type taking an int.
@@ -38,7 +38,7 @@ public class FunctionsController : ControllerBase
     }
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.Functions_Create)]
+    [HasPermission(AuthPPermissions.FunctionsCreateUpdate)]
     public async Task<FunctionsDto> AddOrUpdate([FromBody]FunctionsDto functions)
     {
         // Insert and update share this command under the Create permission.
@@ -47,7 +47,7 @@ public class FunctionsController : ControllerBase
     }
     [HttpDelete]
     [Route("{functionId}")]
-    [HasPermission(AuthPPermissions.Functions_Delete)]
+    [HasPermission(AuthPPermissions.FunctionsDelete)]
     public async Task<bool> Delete(int functionId)
     {
         // The bool from the handler is returned unchanged as the response body.

@@ -21,7 +21,7 @@ public class HttpListenerEndpointController : ControllerBase
     }
 
     [HttpGet]
-    [HasPermission(AuthPPermissions.HttpListenerRead)]
+    [HasPermission(AuthPPermissions.HttpListenerEndpointRead)]
     public async Task<IEnumerable<HttpListenerEndpointDto>> Get()
     {
         var response = await _mediator.Send(new GetAllRequest());
@@ -31,7 +31,7 @@ public class HttpListenerEndpointController : ControllerBase
 
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.HttpListenerWrite)]
+    [HasPermission(AuthPPermissions.HttpListenerEndpointCreateUpdate)]
     public async Task<HttpListenerEndpointDto> AddOrUpdate(HttpListenerEndpointDto endpoint)
     {
         var response = await _mediator.Send(new AddUpdateCommand(endpoint));
@@ -40,7 +40,7 @@ public class HttpListenerEndpointController : ControllerBase
 
     [HttpDelete]
     [Route("{httpListenerEndpointId}")]
-    [HasPermission(AuthPPermissions.HttpListenerDelete)]
+    [HasPermission(AuthPPermissions.HttpListenerEndpointDelete)]
     public async Task<bool> Delete(string httpListenerEndpointId)
     {
         var response = await _mediator.Send(new DeleteCommand(httpListenerEndpointId));
@@ -50,7 +50,7 @@ public class HttpListenerEndpointController : ControllerBase
     [HttpGet]
     [Route("GetCustomPropertySets")]
     [Route("GetCustomPropertySets/{httpListenerEndpointId}")]
-    [HasPermission(AuthPPermissions.HttpListenerRead)]
+    [HasPermission(AuthPPermissions.HttpListenerEndpointRead)]
     public async Task<IEnumerable<CustomPropertySetDto>> GetCustomPropertySets(string httpListenerEndpointId)
     {
         var response = await _mediator.Send(new GetCustomPropertySetsForEndpointRequest(httpListenerEndpointId));
@@ -60,7 +60,7 @@ public class HttpListenerEndpointController : ControllerBase
     [HttpPost]
     [Route("IsUniqueRoute")]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.HttpListenerRead)]
+    [HasPermission(AuthPPermissions.HttpListenerEndpointRead)]
     public async Task<bool> IsUniqueRoute(IsUniqueRouteDto isUniqueRouteDto)
     {
         var response = await _mediator.Send(new IsRouteUniqueRequest(isUniqueRouteDto));

@@ -39,7 +39,7 @@ public class HttpListenerWebUserController : ControllerBase
     [HttpPost]
     [Consumes("application/json")]
     [Route("SaveEndpointWebUsers/{httpEndpointId}")]
-    [HasPermission(AuthPPermissions.HttpListenerWebUserWrite)]
+    [HasPermission(AuthPPermissions.HttpListenerWebUserCreateUpdate)]
     public async Task<bool> SaveEndpointWebUsers(string httpEndpointId, IEnumerable<PermittedWebUserDto> selectedUsers)
     {
         var response = await _mediator.Send(new SavePermittedWebUsersCommand(httpEndpointId, selectedUsers));

@@ -28,7 +28,7 @@ public class IntegrationEssenceController : ControllerBase
 
 
     [HttpGet]
-    [HasPermission(AuthPPermissions.IntegrationRead)]
+    [HasPermission(AuthPPermissions.IntegrationEssenceRead)]
     public async Task<IEnumerable<IntegrationEssenceDto>> Get()
     {
         var maxIntegrations = _licenseProvider.License is null || !_licenseProvider.IsActivated ? MAX_INTEGRATIONS_FOR_TRIAL : _licenseProvider.Restrictor.MaxJobs;
@@ -38,7 +38,7 @@ public class IntegrationEssenceController : ControllerBase
 
     [HttpGet]
     [Route("GetIntegrationsForUserRequest/{IntegrationId}")]
-    [HasPermission(AuthPPermissions.IntegrationRead)]
+    [HasPermission(AuthPPermissions.IntegrationEssenceRead)]
     public async Task<IntegrationEssenceDto> GetIntegrationsForUserRequest(string integrationId)
     {
         var response = await _mediator.Send(new GetByIdRequest(integrationId, true));
@@ -62,7 +62,7 @@ public class IntegrationEssenceController : ControllerBase
 
 
     [HttpPost("UpdateScheduleState")]
-    [HasPermission(AuthPPermissions.IntegrationWrite)]
+    [HasPermission(AuthPPermissions.IntegrationEssenceCreateUpdate)]
     public async Task<bool> UpdateScheduleState([FromBody] IntegrationScheduleStateDto stateUpdate)
     {
         var request = new IntegrationScheduleStateRequest(stateUpdate);

@@ -39,7 +39,7 @@ public class LookupController : ControllerBase
 
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.LookupWrite)]
+    [HasPermission(AuthPPermissions.LookupCreateUpdate)]
     public async Task<LookupDto> AddOrUpdate(LookupDto lookup)
     {
         var response = await _mediator.Send(new LookupAddUpdateCommand(lookup));

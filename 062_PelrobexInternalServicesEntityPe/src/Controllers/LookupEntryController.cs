@@ -30,7 +30,7 @@ public class LookupEntryController : ControllerBase
     
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.LookupEntryWrite)]
+    [HasPermission(AuthPPermissions.LookupEntryCreateUpdate)]
     public async Task<LookupEntryDto> AddOrUpdate(LookupEntryDto entry)
     {
         var response = await _mediator.Send(new LookupEntryAddUpdateCommand(entry));

@@ -61,7 +61,7 @@ public class LookupKeyController : ControllerBase
             : lookupKeyContext.Select(i => new LookupKeyQueryParameter
             {
                 LookupKeyType = LookupKeyType.Context,
-                LookupKeyValueType = Resources.IntManFieldTypeEnum.STRING,
+                LookupKeyValueType = Resources.IntManFieldTypeEnum.eString,
                 Value = i
             }).ToList();
     }

@@ -19,7 +19,7 @@ public class LookupTableController : ControllerBase
     }
 
     [HttpGet]
-    [HasPermission(AuthPPermissions.CanViewApplicationSettings)]
+    [HasPermission(AuthPPermissions.LookupTableRead)]
     public async Task<IEnumerable<LookupTableDto>> Get()
     {
         var response = await _mediator.Send(new LookupTableGetAllRequest());
@@ -28,7 +28,7 @@ public class LookupTableController : ControllerBase
     }
 
     [HttpGet("{lookupTableId}")]
-    [HasPermission(AuthPPermissions.CanViewApplicationSettings)]
+    [HasPermission(AuthPPermissions.LookupTableRead)]
     public async Task<LookupTableDto> GetById(string lookupTableId)
     {
         var response = await _mediator.Send(new LookupTableGetByIdRequest(lookupTableId));
@@ -38,7 +38,7 @@ public class LookupTableController : ControllerBase
 
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.CanAddEditApplicationSettings)]
+    [HasPermission(AuthPPermissions.LookupTableCreateUpdate)]
     public async Task<LookupTableDto> AddOrUpdate(LookupTableDto lookupTable)
     {
         var response = await _mediator.Send(new LookupTableAddUpdateCommand(lookupTable));
@@ -47,7 +47,7 @@ public class LookupTableController : ControllerBase
     }
 
     [HttpDelete("{lookupTableId}")]
-    [HasPermission(AuthPPermissions.CanDeleteApplicationSettings)]
+    [HasPermission(AuthPPermissions.LookupTableDelete)]
     public async Task<bool> Delete(string lookupTableId)
     {
         var response =

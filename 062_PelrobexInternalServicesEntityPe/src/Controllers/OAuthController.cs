@@ -23,7 +23,7 @@ public class OAuthController : ControllerBase
     }
 
     [HttpGet]
-    [HasPermission(AuthPPermissions.CanViewEmailSettings)]
+    [HasPermission(AuthPPermissions.OAuthRead)]
     public async Task<IEnumerable<OAuthViewModelDto>> Get()
     {
         var response = await _mediator.Send(new GetAllWithViewModelRequest());
@@ -32,7 +32,7 @@ public class OAuthController : ControllerBase
     }
 
     [HttpGet("{oathId}")]
-    [HasPermission(AuthPPermissions.CanViewEmailSettings)]
+    [HasPermission(AuthPPermissions.OAuthRead)]
     public async Task<OAuthViewModelDto> GetById(string oathId)
     {
         var response = await _mediator.Send(new GetOAuthByIdWithViewModelRequest(oathId));
@@ -42,7 +42,7 @@ public class OAuthController : ControllerBase
 
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.CanAddEditEmailSettings)]
+    [HasPermission(AuthPPermissions.OAuthCreateUpdate)]
     public async Task<OAuthViewModelDto> AddOrUpdate(OAuthViewModelDto oath)
     {
         var response = await _mediator.Send(new AddUpdateWithViewModelCommand(oath));
@@ -52,7 +52,7 @@ public class OAuthController : ControllerBase
 
     [HttpPost("AddOrUpdateWithAuthorisation")]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.CanAddEditEmailSettings)]
+    [HasPermission(AuthPPermissions.OAuthCreateUpdate)]
     public async Task<OAuthViewModelDto> AddOrUpdateWithAuthorisation(OAuthAddUpdateWithAuthRequest oAuthServerUpdate)
     {
         var mergedEntity = await MergeAuthDetailsWithEntity(oAuthServerUpdate);
@@ -63,7 +63,7 @@ public class OAuthController : ControllerBase
     }
 
     [HttpDelete("{oathId}")]
-    [HasPermission(AuthPPermissions.CanDeleteEmailSettings)]
+    [HasPermission(AuthPPermissions.OAuthDelete)]
     public async Task<bool> Delete(string oathId)
     {
         var response =

@@ -1,4 +1,4 @@
-using AuthPermissions.AspNetCore;
+using Pelrobex.AuthPermissions.AspNetCore;
 using MediatR;
 using Microsoft.AspNetCore.Mvc;
 using Pelrobex.Data.Model.Pop;
@@ -23,7 +23,7 @@ public class PopController : ControllerBase
     }
 
     [HttpGet]
-    [HasPermission(AuthPPermissions.CanViewHstDownloadSettings)]
+    [HasPermission(AuthPPermissions.PopServerRead)]
     public async Task<IEnumerable<PopEssenceDto>> Get()
     {
         var response = await _mediator.Send(new GetAllRequest());
@@ -33,7 +33,7 @@ public class PopController : ControllerBase
 
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.CanAddEditHstDownloadSettings)]
+    [HasPermission(AuthPPermissions.PopServerCreateUpdate)]
     public async Task<PopEssenceDto> AddOrUpdate(PopEssenceDto popServer)
     {
         var response = await _mediator.Send(new AddUpdateCommand(PopServerMapper.BuildFromEssence(popServer)));
@@ -43,7 +43,7 @@ public class PopController : ControllerBase
 
     [HttpPost("AddOrUpdateWithAuthorisation")]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.CanAddEditHstDownloadSettings)]
+    [HasPermission(AuthPPermissions.PopServerCreateUpdate)]
     public async Task<PopEssenceDto> AddOrUpdateWithAuthorisation(PopAddUpdateWithAuthRequest popServerUpdate)
     {
         var mergedEntity = await MergeAuthDetailsWithEntity(popServerUpdate);
@@ -55,7 +55,7 @@ public class PopController : ControllerBase
     }
 
     [HttpDelete("{popServerId}")]
-    [HasPermission(AuthPPermissions.CanDeleteHstDownloadSettings)]
+    [HasPermission(AuthPPermissions.PopServerDelete)]
     public async Task<bool> Delete(string popServerId)
     {
         var response = await _mediator.Send(new DeleteCommand(popServerId));

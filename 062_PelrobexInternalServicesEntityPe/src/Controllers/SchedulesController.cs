@@ -36,10 +36,10 @@ public class SchedulesController : ControllerBase
     /// </summary>
     /// <returns></returns>
     [HttpGet]
-    [HasPermission(AuthPPermissions.ViewSchedules)]
+    [HasPermission(AuthPPermissions.SchedulesRead)]
     public async Task<IEnumerable<SchedulesDto>> Get()
     {
-        // The permission check runs before this line; a caller without ViewSchedules never reaches
+        // The permission check runs before this line; a caller without SchedulesRead never reaches
         // the mediator.
         var result = await _mediator.Send(new GetAllRequest());
         return result;
@@ -50,7 +50,7 @@ public class SchedulesController : ControllerBase
     /// </summary>
     /// <returns></returns>
     [HttpGet("{scheduleId}")]
-    [HasPermission(AuthPPermissions.ViewSchedules)]
+    [HasPermission(AuthPPermissions.SchedulesRead)]
     public async Task<SchedulesDto> GetById(int scheduleId)
     {
         // The route value must parse as an int or model binding fails before the handler is
@@ -64,7 +64,7 @@ public class SchedulesController : ControllerBase
     /// <param name="jobId">The id of the job</param>
     /// <returns>List of schedules</returns>
     [HttpGet("GetIntegrationSchedules/{jobId}")]
-    [HasPermission(AuthPPermissions.ViewSchedules)]
+    [HasPermission(AuthPPermissions.SchedulesRead)]
     public async Task<IEnumerable<SchedulesDto>> GetIntegrationSchedules(string jobId)
     {
         // The job id stays a string here, unlike the int schedule id, so it is passed to the
@@ -104,7 +104,7 @@ public class SchedulesController : ControllerBase
     /// <returns></returns>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.AddEditSchedules)]
+    [HasPermission(AuthPPermissions.SchedulesCreateUpdate)]
     public async Task<SchedulesDto> AddOrUpdate(SchedulesDto schedules)
     {
         // The same route both adds and updates; the handler decides which from the posted record.
@@ -119,7 +119,7 @@ public class SchedulesController : ControllerBase
     [HttpPost]
     [Route("RunNow")]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.AddEditSchedules)]
+    [HasPermission(AuthPPermissions.SchedulesCreateUpdate)]
     public async Task<SchedulesDto> RunNow(RunNowScheduleDto request)
     {
         // Starting a run needs the same permission as editing, not a separate run permission.
@@ -133,7 +133,7 @@ public class SchedulesController : ControllerBase
     /// <param name="scheduleId"></param>
     /// <returns></returns>
     [HttpDelete("{scheduleId}")]
-    [HasPermission(AuthPPermissions.RemoveSchedules)]
+    [HasPermission(AuthPPermissions.SchedulesDelete)]
     public async Task<bool> Delete(int scheduleId)
     {
         // The result is the handler's boolean, passed back unchanged as the response body.

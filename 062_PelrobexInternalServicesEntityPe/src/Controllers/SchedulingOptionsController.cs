@@ -36,7 +36,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpGet]
-        [HasPermission(AuthPPermissions.ViewCollectorOptions)]
+        [HasPermission(AuthPPermissions.SchedulingOptionsRead)]
         public async Task<SchedulingOptionsDto> Get()
         {
             // Viewing, editing and removing options each need their own collector-options
@@ -52,7 +52,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         /// <returns></returns>
         [HttpPost]
         [Consumes("application/json")]
-        [HasPermission(AuthPPermissions.EditCollectorOptions)]
+        [HasPermission(AuthPPermissions.SchedulingOptionsCreateUpdate)]
         public async Task<SchedulingOptionsDto> AddOrUpdate(SchedulingOptionsDto schedules)
         {
             // One route serves both add and update; the handler chooses between them.
@@ -66,7 +66,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         /// <param name="scheduleOptionId"></param>
         /// <returns></returns>
         [HttpDelete("{scheduleOptionId}")]
-        [HasPermission(AuthPPermissions.RemoveCollectorOptions)]
+        [HasPermission(AuthPPermissions.SchedulingOptionsDelete)]
         public async Task<bool> Delete(int scheduleOptionId)
         {
             // Deletion takes an int id even though the options are read back as a single object.

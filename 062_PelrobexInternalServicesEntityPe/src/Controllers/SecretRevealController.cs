@@ -27,7 +27,7 @@ public class SecretRevealController(
 
     [HttpGet]
     [Route("{area}/{id}/{field}")]
-    [HasPermission(AuthPPermissions.FileSystemAccess)]
+    [HasPermission(AuthPPermissions.FileSystemRead)]
     public async Task<ActionResult<string>> Reveal(string area, string id, string field, [FromQuery] string? key = null)
     {
         if (!SecretRevealRegistry.TryGet(area, field, out var target) || target is null)

@@ -1,5 +1,5 @@
 using MediatR;
-using AuthPermissions.AspNetCore;
+using Pelrobex.AuthPermissions.AspNetCore;
 using Microsoft.AspNetCore.Mvc;
 using Pelrobex.Data.Model.Smtp;
 using Pelrobex.Data.Repository.Smtp;
@@ -44,7 +44,7 @@ public class SmtpController : ControllerBase
     /// </summary>
     /// <returns></returns>
     [HttpGet]
-    [HasPermission(AuthPPermissions.SmtpView)]
+    [HasPermission(AuthPPermissions.SmtpServerRead)]
     public async Task<IEnumerable<SmtpEssenceDto>> Get()
     {
         var result = await _mediator.Send(new GetAllRequest());
@@ -58,13 +58,13 @@ public class SmtpController : ControllerBase
     /// <returns></returns>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.SmtpAddUpdate)]
+    [HasPermission(AuthPPermissions.SmtpServerCreateUpdate)]
     public async Task<SmtpEssenceDto> AddOrUpdate(SmtpEssenceDto smtpServer)
     {
         // The essence is built into the full record before storing, and the stored result is
         // reduced back to an essence, so callers never receive the full record.
-        var result = await _mediator.Send(new AddUpdateCommand(smtpServer.BuildFromEssence()));
-        return result.BuildToEssence();
+        var result = await _mediator.Send(new AddUpdateCommand(SmtpMapper.BuildFromEssence(smtpServer)));
+        return SmtpMapper.BuildToEssence(result);
     }
 
     /// <summary>
@@ -74,14 +74,14 @@ public class SmtpController : ControllerBase
     /// <returns></returns>
     [HttpPost("AddOrUpdateWithAuthorisation")]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.SmtpAddUpdate)]
+    [HasPermission(AuthPPermissions.SmtpServerCreateUpdate)]
     public async Task<SmtpEssenceDto> AddOrUpdateWithAuthorisation(SmtpAddUpdateWithAuthRequest smtpServerUpdate)
     {
         // The merge must finish before the save, so the stored record already holds the merged
         // sign-in details; if the merge throws, nothing is saved.
         var processedEntity = await MergeAuthDetailsWithEntity(smtpServerUpdate);
         var result = await _mediator.Send(new AddUpdateCommand(processedEntity));
-        return result.BuildToEssence();
+        return SmtpMapper.BuildToEssence(result);
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public class SmtpController : ControllerBase
     /// <param name="smtpServerId"></param>
     /// <returns></returns>
     [HttpDelete("{smtpServerId}")]
-    [HasPermission(AuthPPermissions.SmtpRemove)]
+    [HasPermission(AuthPPermissions.SmtpServerDelete)]
     public async Task<bool> Delete(string smtpServerId)
     {
         var result = await _mediator.Send(new DeleteCommand(smtpServerId));
@@ -112,7 +112,7 @@ public class SmtpController : ControllerBase
             var mergeData = new SmtpMergeRequest
             {
                 AuthenticationId = smtpServerUpdate.AuthorisationId, 
-                Entity = smtpServerUpdate.SmtpEssenceDto.BuildFromEssence()
+                Entity = SmtpMapper.BuildFromEssence(smtpServerUpdate.SmtpEssenceDto)
             };
 
             // The string names the merge operation the handler runs and must match the name it

@@ -43,7 +43,7 @@ public class SystemConnectionController : ControllerBase
     /// </summary>
     /// <returns></returns>
     [HttpGet]
-    [HasPermission(AuthPPermissions.SystemConnectorView)]
+    [HasPermission(AuthPPermissions.SystemConnectionRead)]
     public async Task<IEnumerable<SystemConnectorDTO>> Get()
     {
         var result = await _mediator.Send(new GetAllRequest());
@@ -55,7 +55,7 @@ public class SystemConnectionController : ControllerBase
     /// </summary>
     /// <returns></returns>
     [HttpGet("{systemConnectorId}")]
-    [HasPermission(AuthPPermissions.SystemConnectorView)]
+    [HasPermission(AuthPPermissions.SystemConnectionRead)]
     public async Task<SystemConnectorDTO> GetById(string systemConnectorId)
     {
         // The id is a string, so any route segment reaches the handler; an unknown id is resolved
@@ -71,7 +71,7 @@ public class SystemConnectionController : ControllerBase
     /// <returns></returns>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.SystemConnectorAddUpdate)]
+    [HasPermission(AuthPPermissions.SystemConnectionCreateUpdate)]
     public async Task<SystemConnectorDTO> AddOrUpdate(SystemConnectorDTO systemConnector)
     {
         // This path stores the connector as posted, with no merge of sign-in details.
@@ -86,7 +86,7 @@ public class SystemConnectionController : ControllerBase
     /// <returns></returns>
     [HttpPost("AddOrUpdateWithAuthorisation")]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.SystemConnectorAddUpdate)]
+    [HasPermission(AuthPPermissions.SystemConnectionCreateUpdate)]
     public async Task<SystemConnectorDTO> AddOrUpdateWithAuthorisation(SystemConnectorAddUpdateWithAuthRequest systemConnectorAddUpdateRequest)
     {
         // Merging comes first so the saved connector carries the merged details; a merge failure
@@ -103,7 +103,7 @@ public class SystemConnectionController : ControllerBase
     /// <param name="systemConnectorId"></param>
     /// <returns></returns>
     [HttpDelete("{systemConnectorId}")]
-    [HasPermission(AuthPPermissions.SystemConnectorDelete)]
+    [HasPermission(AuthPPermissions.SystemConnectionDelete)]
     public async Task<bool> Delete(string systemConnectorId)
     {
         var result = await _mediator.Send(new DeleteCommand(systemConnectorId));

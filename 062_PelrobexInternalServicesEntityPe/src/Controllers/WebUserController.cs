@@ -22,7 +22,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         }
 
         [HttpGet]
-        [HasPermission(AuthPPermissions.ReadAnyTenant)]
+        [HasPermission(AuthPPermissions.WebUserRead)]
         public async Task<IEnumerable<WebUserDto?>> Get()
         {
             var users = await _mediator.Send(new GetAllRequest());
@@ -31,7 +31,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 
         [HttpGet]
         [Route("{webUserId}")]
-        [HasPermission(AuthPPermissions.ReadAnyTenant)]
+        [HasPermission(AuthPPermissions.WebUserRead)]
         public async Task<WebUserDto?> GetById(string webUserId)
         {
             var user = await _mediator.Send(new GetByIdRequest(webUserId));
@@ -40,7 +40,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 
         [HttpGet]
         [Route("GetNewGuid")]
-        [HasPermission(AuthPPermissions.ReadAnyTenant)]
+        [HasPermission(AuthPPermissions.WebUserRead)]
         public async Task<string> GetNewGuid()
         {
             // Task.FromResult only wraps the already-computed value, so nothing here runs
@@ -56,7 +56,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         /// </summary>
         [HttpPost]
         [Consumes(@"application/json")]
-        [HasPermission(AuthPPermissions.WriteAnyTenant)]
+        [HasPermission(AuthPPermissions.WebUserCreateUpdate)]
         public async Task<WebUserDto?> AddOrUpdate(WebUserDto webUser)
         {
             var user = await _mediator.Send(new AddUpdateCommand(webUser));
@@ -68,7 +68,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         /// </summary>
         [HttpDelete]
         [Route("{webUserId}")]
-        [HasPermission(AuthPPermissions.DeleteAnyTenant)]
+        [HasPermission(AuthPPermissions.WebUserDelete)]
         public async Task<bool> Delete(string webUserId)
         {
             var success = await _mediator.Send(new DeleteCommand(webUserId));

@@ -35,7 +35,7 @@ public class WebserviceBehaviourController : ControllerBase
     /// </summary>
     /// <returns></returns>
     [HttpGet]
-    [HasPermission(AuthPPermissions.WebBehaviourView)]
+    [HasPermission(AuthPPermissions.WebserviceBehaviourRead)]
     public async Task<IEnumerable<WebBehaviourDto>> Get()
     {
         // Reading needs only WebBehaviourView; add, update and delete each need their own
@@ -50,7 +50,7 @@ public class WebserviceBehaviourController : ControllerBase
     /// <param name="webBehaviourId"></param>
     /// <returns></returns>
     [HttpGet("{webBehaviourId}")]
-    [HasPermission(AuthPPermissions.WebBehaviourView)]
+    [HasPermission(AuthPPermissions.WebserviceBehaviourRead)]
     public async Task<WebBehaviourDto> GetById(string webBehaviourId)
     {
         // A string id is passed straight through, and the handler decides what an unknown id
@@ -66,7 +66,7 @@ public class WebserviceBehaviourController : ControllerBase
     /// <returns></returns>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.WebBehaviourAddUpdate)]
+    [HasPermission(AuthPPermissions.WebserviceBehaviourCreateUpdate)]
     public async Task<WebBehaviourDto> AddOrUpdate(WebBehaviourDto webBehaviour)
     {
         // The same endpoint adds or updates; the handler decides which from the posted record.
@@ -80,7 +80,7 @@ public class WebserviceBehaviourController : ControllerBase
     /// <param name="webBehaviourId"></param>
     /// <returns></returns>
     [HttpDelete("{webBehaviourId}")]
-    [HasPermission(AuthPPermissions.WebBehaviourDelete)]
+    [HasPermission(AuthPPermissions.WebserviceBehaviourDelete)]
     public async Task<bool> Delete(string webBehaviourId)
     {
         // The handler's boolean is returned directly as the response body.

@@ -35,7 +35,7 @@ public class WebserviceLookupController : ControllerBase
     /// </summary>
     /// <returns></returns>
     [HttpGet]
-    [HasPermission(AuthPPermissions.WebLookupView)]
+    [HasPermission(AuthPPermissions.WebserviceLookupRead)]
     public async Task<IEnumerable<WebserviceLookupDto>> Get()
     {
         // The permission check happens before this call, so unauthorised callers never reach the
@@ -50,7 +50,7 @@ public class WebserviceLookupController : ControllerBase
     /// <param name="webserviceLookupId"></param>
     /// <returns></returns>
     [HttpGet("{webserviceLookupId}")]
-    [HasPermission(AuthPPermissions.WebLookupView)]
+    [HasPermission(AuthPPermissions.WebserviceLookupRead)]
     public async Task<WebserviceLookupDto> GetById(string webserviceLookupId)
     {
         // The id is a string route value, passed through with no parsing.
@@ -65,7 +65,7 @@ public class WebserviceLookupController : ControllerBase
     /// <returns></returns>
     [HttpPost]
     [Consumes("application/json")]
-    [HasPermission(AuthPPermissions.WebLookupAddUpdate)]
+    [HasPermission(AuthPPermissions.WebserviceLookupCreateUpdate)]
     public async Task<WebserviceLookupDto> AddOrUpdate(WebserviceLookupDto webserviceLookup)
     {
         // One route both adds and updates; the handler chooses which.
@@ -79,7 +79,7 @@ public class WebserviceLookupController : ControllerBase
     /// <param name="webserviceLookupd"></param>
     /// <returns></returns>
     [HttpDelete("{webserviceLookupId}")]
-    [HasPermission(AuthPPermissions.WebLookupDelete)]
+    [HasPermission(AuthPPermissions.WebserviceLookupDelete)]
     public async Task<bool> Delete([FromRoute(Name = "webserviceLookupId")] string webserviceLookupd)
     {
         // The parameter name differs from the route token, so FromRoute maps it; renaming the

@@ -45,7 +45,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Pipelines
 			// delete leaves the partner intact.
 			var deleted = await next();
 
-			if (deleted && webUserSnapshot is not null && webUserSnapshot.HttpAuthenticationType == HttpAuthenticationType.WebListener && !string.IsNullOrEmpty(webUserSnapshot.UserToken))
+			if (deleted && webUserSnapshot is not null && webUserSnapshot.HttpAuthenticationType == HttpAuthenticationType.eOAuth20 && !string.IsNullOrEmpty(webUserSnapshot.UserToken))
 			{
 				_logger.LogInformation(
 					"Cascading OpenIddict partner delete for WebUser {WebUserId} (clientId {ClientId})",

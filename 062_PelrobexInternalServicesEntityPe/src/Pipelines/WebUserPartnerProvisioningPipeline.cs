@@ -35,7 +35,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Pipelines
 			var saved = await next();
 
 			// Only WebListener-transport rows with a populated UserToken get an OpenIddict partner.
-			if (saved is null || saved.HttpAuthenticationType != HttpAuthenticationType.WebListener || string.IsNullOrEmpty(saved.UserToken))
+			if (saved is null || saved.HttpAuthenticationType != HttpAuthenticationType.eOAuth20 || string.IsNullOrEmpty(saved.UserToken))
 			{
 				// A null result is passed straight through despite the non-null return type.
 				return saved!;
