@@ -1,5 +1,5 @@
 // Stands in for SQL Server: one client connection of the stand-in. It answers PRELOGIN and
-// LOGIN7, runs SQL batches, RPCs (sp_executesql, sp_prepare/sp_prepexec/sp_execute) and
+// LOGIN7, runs SQL batches, RPCs (sp_executesql, sp_prepare/sp_prepexec/sp_execute, ODBC's sp_tables/sp_columns) and
 // transaction-manager requests against a PostgreSQL connection, and sends the results back as
 // TDS tokens, with PostgreSQL's errors under the SQL Server numbers the code tests.
 using System;
@@ -344,9 +344,46 @@ namespace SqlServer
                 _preparedStatements.Remove(Convert.ToInt32(parameters[0].Value, CultureInfo.InvariantCulture));
                 return null;
             }
+            if (proc == "sp_tables" || proc == "sp_columns")
+            {
+                // ODBC's SQLTables and SQLColumns, as FreeTDS sends them; a restriction left out or null matches all.
+                var named = Named(parameters, 0);
+                foreach (string restriction in new[] { "table_name", "table_owner", "table_type", "column_name" })
+                {
+                    named.TryGetValue(restriction, out var given);
+                    named[restriction] = new RpcParameter { Name = "@" + restriction, DbType = NpgsqlTypes.NpgsqlDbType.Text, Value = given?.Value ?? DBNull.Value };
+                }
+                Execute(proc == "sp_tables" ? TablesCatalogue : ColumnsCatalogue, named, TdsTokens.DoneInProc);
+                return null;
+            }
             Error(2812, "Could not find stored procedure '" + (name ?? procId.ToString(CultureInfo.InvariantCulture)) + "'.");
             return null;
         }
+
+        private const string Matches = "(@{0} IS NULL OR @{0} = '%' OR {1} = @{0})";
+
+        /// <summary>A table's or column's name as its CREATE statement spelled it.</summary>
+        private const string Spelled = "COALESCE((SELECT S.SPELLING FROM sys.spellings S WHERE S.NAME = T.{0}), T.{0}) AS {0}";
+
+        /// <summary>sp_tables' result: tables and views, of the types asked for (a list such as 'TABLE','VIEW').</summary>
+        private static readonly string TablesCatalogue =
+            "SELECT TABLE_CATALOG AS TABLE_QUALIFIER, TABLE_SCHEMA AS TABLE_OWNER, " + string.Format(Spelled, "TABLE_NAME") + ", T.TYPE AS TABLE_TYPE, CAST(NULL AS NVARCHAR(254)) AS REMARKS FROM " +
+            "(SELECT TABLE_CATALOG, TABLE_SCHEMA, TABLE_NAME, CASE TABLE_TYPE WHEN 'VIEW' THEN 'VIEW' ELSE 'TABLE' END AS TYPE FROM INFORMATION_SCHEMA.TABLES) T WHERE " +
+            string.Format(Matches, "table_name", "TABLE_NAME") + " AND " + string.Format(Matches, "table_owner", "TABLE_SCHEMA") +
+            " AND (@table_type IS NULL OR POSITION(T.TYPE IN @table_type) > 0) ORDER BY 4, 2, 3";
+
+        /// <summary>sp_columns' result (its 19 columns), with the ODBC type of each column's SQL Server type.</summary>
+        private static readonly string ColumnsCatalogue =
+            "SELECT TABLE_CATALOG AS TABLE_QUALIFIER, TABLE_SCHEMA AS TABLE_OWNER, " + string.Format(Spelled, "TABLE_NAME") + ", " + string.Format(Spelled, "COLUMN_NAME") + ", T.ODBC AS DATA_TYPE, DATA_TYPE AS TYPE_NAME, " +
+            "COALESCE(CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION) AS PRECISION, COALESCE(CHARACTER_MAXIMUM_LENGTH, NUMERIC_PRECISION) AS LENGTH, " +
+            "CAST(NUMERIC_SCALE AS SMALLINT) AS SCALE, CAST(10 AS SMALLINT) AS RADIX, CAST(CASE IS_NULLABLE WHEN 'YES' THEN 1 ELSE 0 END AS SMALLINT) AS NULLABLE, " +
+            "CAST(NULL AS NVARCHAR(254)) AS REMARKS, COLUMN_DEFAULT AS COLUMN_DEF, T.ODBC AS SQL_DATA_TYPE, CAST(NULL AS SMALLINT) AS SQL_DATETIME_SUB, " +
+            "CHARACTER_MAXIMUM_LENGTH * 2 AS CHAR_OCTET_LENGTH, ORDINAL_POSITION, IS_NULLABLE, CAST(0 AS SMALLINT) AS SS_DATA_TYPE " +
+            "FROM (SELECT *, CAST(CASE DATA_TYPE WHEN 'int' THEN 4 WHEN 'bigint' THEN -5 WHEN 'smallint' THEN 5 " +
+            "WHEN 'bit' THEN -7 WHEN 'nchar' THEN -8 WHEN 'datetime' THEN 11 WHEN 'datetime2' THEN 11 WHEN 'uniqueidentifier' THEN -11 WHEN 'varbinary' THEN -3 " +
+            "WHEN 'float' THEN 6 WHEN 'real' THEN 7 WHEN 'decimal' THEN 3 ELSE -9 END AS SMALLINT) AS ODBC FROM INFORMATION_SCHEMA.COLUMNS) T WHERE " +
+            string.Format(Matches, "table_name", "TABLE_NAME") + " AND " + string.Format(Matches, "table_owner", "TABLE_SCHEMA") + " AND " +
+            string.Format(Matches, "column_name", "COLUMN_NAME") + " ORDER BY 2, 3, 17";
 
         /// <summary>An unnamed value (as ODBC drivers send them) takes the name declared at its position.</summary>
         private static Dictionary<string, RpcParameter> Named(List<RpcParameter> parameters, int from, string declaration = null)
