@@ -9,7 +9,7 @@ namespace Pelrobex.JobDefinition.Model
         /// Identifies the record that the parent records are flattened into.
         /// </summary>
         public string FlattenToRecordId { get; set; }
-        public List<string> ParentRecordIds { get; set; }
+        public List<string> ParentRecordIds { get; set; } = new();
         public bool HasChildTransforms { get; set; }
         /// <summary>
         /// Despite its name this is a bool, so only two join choices can be carried.

@@ -96,7 +96,7 @@ namespace Pelrobex.JobDefinition.Model
         /// <summary>
         /// List of hierarchy records defined 
         /// </summary>
-        public List<HierarchyRecordDto> Records { get; set; }
+        public List<HierarchyRecordDto> Records { get; set; } = new();
 
         /// <summary>
         /// The Reparent targets, i.e all record mappings that can be target parents

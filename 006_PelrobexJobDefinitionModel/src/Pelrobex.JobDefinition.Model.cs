@@ -34,7 +34,7 @@ namespace Pelrobex.JobDefinition.Model
         public string CalcRecordId { get; set; }
         public string Description { get; set; }
         public string Condition { get; set; }
-        public List<FieldMapFieldDto> Fields { get; set; }
+        public List<FieldMapFieldDto> Fields { get; set; } = new();
     }
 
     public class AggregateDefinitionDto
@@ -44,13 +44,13 @@ namespace Pelrobex.JobDefinition.Model
         /// them back unchanged to address the same transform, record or field.
         /// </summary>
         public string TransformHash { get; set; }
-        public List<FieldMapColumnDto> Columns { get; set; }
+        public List<FieldMapColumnDto> Columns { get; set; } = new();
         /// <summary>
         /// Capabilities is a plain integer, and its meaning is set where it is produced and read,
         /// not in this model.
         /// </summary>
         public int Capabilities { get; set; }
-        public List<AggregateRecordDto> Records { get; set; }
+        public List<AggregateRecordDto> Records { get; set; } = new();
     }
 
     public class AggregateRecordDto
@@ -61,7 +61,7 @@ namespace Pelrobex.JobDefinition.Model
         /// Carries a per-record choice about child records to the back end, which acts on it.
         /// </summary>
         public bool DeleteChildRecords { get; set; }
-        public List<AggregateCalcRecordDto> CalcRecords { get; set; }
+        public List<AggregateCalcRecordDto> CalcRecords { get; set; } = new();
     }
 
     public class AggregateUpdateResponse
@@ -182,9 +182,9 @@ namespace Pelrobex.JobDefinition.Model
     public class FieldMapDto
     {
         public string TransformHash { get; set; }
-        public List<FieldMapColumnDto> Columns { get; set; }
+        public List<FieldMapColumnDto> Columns { get; set; } = new();
         public int Capabilities { get; set; }
-        public List<FieldMapRecordDto> Records { get; set; }
+        public List<FieldMapRecordDto> Records { get; set; } = new();
         /// <summary>
         /// Returned with the field map and passed back unchanged by the editor with later requests.
         /// </summary>
@@ -216,7 +216,7 @@ namespace Pelrobex.JobDefinition.Model
         /// still set it to null.
         /// </summary>
         public List<FieldMapFieldDto> Fields { get; set; } = new List<FieldMapFieldDto>();
-        public Dictionary<string, string> RecordAttributes { get; set; }
+        public Dictionary<string, string> RecordAttributes { get; set; } = new();
     }
 
     public class FileTask
@@ -239,7 +239,7 @@ namespace Pelrobex.JobDefinition.Model
 
     public class FilterDefinitionDto
     {
-        public List<FilterRecordCondition> Records { get; set; }
+        public List<FilterRecordCondition> Records { get; set; } = new();
     }
 
     public class FilterRecordCondition

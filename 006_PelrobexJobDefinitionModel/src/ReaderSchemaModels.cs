@@ -44,12 +44,12 @@ namespace Pelrobex.JobDefinition.Model
         public int DetectedFieldCount  { get; set; }
 
         /// <summary>Currently-unseen revisions the designer should surface.</summary>
-        public List<ReaderSchemaRevisionDto> Revisions { get; set; }
+        public List<ReaderSchemaRevisionDto> Revisions { get; set; } = new();
 
         /// <summary>
         /// Revisions that have already been acknowledged.
         /// </summary>
-        public List<ReaderSchemaRevisionDto> AcknowledgedRevisions { get; set; }
+        public List<ReaderSchemaRevisionDto> AcknowledgedRevisions { get; set; } = new();
 
         /// <summary>
         /// Lines of the step's NamespaceDeclarations property, in order.
@@ -60,7 +60,7 @@ namespace Pelrobex.JobDefinition.Model
         /// Pivot candidates for this source — per class (DefinitionRecordId +
         /// MatchKey) the highest count seen and the current pivot count.
         /// </summary>
-        public List<ReaderSchemaPivotDto>    PivotCandidates { get; set; }
+        public List<ReaderSchemaPivotDto>    PivotCandidates { get; set; } = new();
     }
 
     /// <summary>

@@ -14,5 +14,5 @@ public class SystemConnectorRecordDto
     /// <summary>
     /// May be empty when a record has no view options.
     /// </summary>
-    public List<SystemConnectorOptionDto> ViewOptions { get; set; }
+    public List<SystemConnectorOptionDto> ViewOptions { get; set; } = new();
 }

@@ -24,12 +24,12 @@ namespace Pelrobex.JobDefinition.Model
         /// Fields has no initializer and stays null when it is not filled, separately from
         /// PresenterError.
         /// </summary>
-        public List<SystemConnectorFieldDto> Fields { get; set; }
+        public List<SystemConnectorFieldDto> Fields { get; set; } = new();
 
         /// <summary>
         /// Record-level extended properties.
         /// </summary>
-        public Dictionary<string, string> RecordAttributes { get; set; }
+        public Dictionary<string, string> RecordAttributes { get; set; } = new();
 
         /// <summary>
         /// Error message when the view's record metadata couldn't
@@ -49,6 +49,6 @@ namespace Pelrobex.JobDefinition.Model
         /// <summary>
         /// Field-level extended properties.
         /// </summary>
-        public Dictionary<string, string> Attributes { get; set; }
+        public Dictionary<string, string> Attributes { get; set; } = new();
     }
 }

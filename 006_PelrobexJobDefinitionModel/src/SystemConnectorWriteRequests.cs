@@ -101,19 +101,19 @@ namespace Pelrobex.JobDefinition.Model
         public bool SystemMissing { get; set; }
 
         /// <summary>Dropdown options for the System column.</summary>
-        public System.Collections.Generic.List<SystemConnectorOptionDto> Systems { get; set; }
+        public System.Collections.Generic.List<SystemConnectorOptionDto> Systems { get; set; } = new();
 
         /// <summary>Dropdown options for the Import column.</summary>
-        public System.Collections.Generic.List<SystemConnectorOptionDto> ImportTypes { get; set; }
+        public System.Collections.Generic.List<SystemConnectorOptionDto> ImportTypes { get; set; } = new();
 
         /// <summary>UpdateOperation value/name pairs.</summary>
-        public System.Collections.Generic.List<SystemConnectorUpdateOperationDto> UpdateOperations { get; set; }
+        public System.Collections.Generic.List<SystemConnectorUpdateOperationDto> UpdateOperations { get; set; } = new();
 
         /// <summary>Per-child-record DTOs with their views list.</summary>
-        public System.Collections.Generic.List<SystemConnectorRecordDto> Records { get; set; }
+        public System.Collections.Generic.List<SystemConnectorRecordDto> Records { get; set; } = new();
 
         /// <summary>Visualisation nodes of the SystemConnector.</summary>
-        public System.Collections.Generic.List<SystemConnectorVisualisationNodeDto> VisualisationNodes { get; set; }
+        public System.Collections.Generic.List<SystemConnectorVisualisationNodeDto> VisualisationNodes { get; set; } = new();
     }
 
     /// <summary>System / Import dropdown option.</summary>

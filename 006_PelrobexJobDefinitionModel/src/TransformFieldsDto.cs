@@ -8,5 +8,5 @@ public class TransformFieldsDto
     /// <summary>
     /// Records are grouped by RecordId, with each holding its own field list.
     /// </summary>
-    public List<TransformFieldsRecordDto> Records { get; set; }
+    public List<TransformFieldsRecordDto> Records { get; set; } = new();
 }

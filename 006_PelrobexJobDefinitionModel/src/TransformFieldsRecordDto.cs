@@ -8,5 +8,5 @@ public class TransformFieldsRecordDto
     /// <summary>
     /// Field order within the list is kept as sent.
     /// </summary>
-    public List<TransformFieldDto> Fields { get; set; }
+    public List<TransformFieldDto> Fields { get; set; } = new();
 }

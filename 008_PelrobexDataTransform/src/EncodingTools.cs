@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace Pelrobex.Globalisation
@@ -34,6 +36,22 @@ namespace Pelrobex.Globalisation
                 default:
                     return encoding;
             }
+        }
+
+        /// <summary>
+        /// Every encoding the runtime knows, the Windows code pages included.
+        /// </summary>
+        public static IEnumerable<Encoding> GetAllEncodings()
+        {
+            return Encoding.GetEncodings().Select(info => info.GetEncoding());
+        }
+
+        /// <summary>
+        /// The encodings whose text can start with a byte order mark (the Unicode ones).
+        /// </summary>
+        public static IEnumerable<Encoding> EncodingsWithBOM()
+        {
+            return GetAllEncodings().Where(encoding => encoding.GetPreamble().Length > 0);
         }
 
         /// <summary>

@@ -61,6 +61,14 @@ namespace Pelrobex.Scripting.Eval.VbScript
 			
 		}
 
+		/// <summary>
+		/// Every function of the loaders, in loader order, with the loader it comes from.
+		/// </summary>
+		public IEnumerable<(IFunction Function, IFunctionLoader Loader)> AllFunctions()
+		{
+			return FunctionLoaders.SelectMany(l => l.FunctionCollection.Functions.Select(f => (f, l)));
+		}
+
 		public bool FunctionExists(string functionName)
 		{
 			return (GetFunction(functionName) != null);

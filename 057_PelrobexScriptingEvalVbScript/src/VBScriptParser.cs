@@ -126,6 +126,11 @@ namespace Pelrobex.Scripting.Eval.VbScript
 
         #endregion
 
+        /// <summary>
+        /// The functions a script may call, by loader.
+        /// </summary>
+        internal FunctionCollections FunctionCollections => _functionCollections;
+
         #region Methods
 
         /// <summary>

@@ -782,6 +782,12 @@ namespace Pelrobex.InternalServices.Authorisation.AuthPermisssion
         [Display(GroupName = "HttpListenerPartner", Description = "Can check HttpListenerPartner")]
         HttpListenerPartnerCheck = 144,
 
+        /// <summary>
+        /// "Can show the passwords of a job";
+        /// </summary>
+        [Display(GroupName = "Integration", Description = "Can show the passwords of a job")]
+        IntegrationJobShowPasswords = 145,
+
 
 
         /// <summary>

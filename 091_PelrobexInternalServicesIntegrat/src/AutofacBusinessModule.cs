@@ -10,6 +10,7 @@ using Pelrobex.InternalServices.Client;
 using Pelrobex.InternalServices.ClientCore;
 using Pelrobex.InternalServices.DataService.Client;
 using Pelrobex.InternalServices.MetaData.Client;
+using Pelrobex.InternalServices.ServiceDefaults;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Scripting.Common;
@@ -49,10 +50,16 @@ public class AutofacBusinessModule : Module
         builder.RegisterObjectLoaderProvider();
         
         builder.RegisterType<SystemConnectorFactory>();
+        // The field map, schema and table adapter services the designer's controllers take.
+        builder.RegisterType<JobDefinition.FieldMaps.FieldMapSchemaRegistry>();
+        builder.RegisterType<JobDefinition.FieldMaps.FieldMapService>();
+        builder.RegisterType<JobDefinition.Schema.SchemaReaderFactory>().As<JobDefinition.Schema.ISchemaReaderFactory>();
+        builder.RegisterType<JobDefinition.Schema.SchemaChangeApplier>();
+        builder.RegisterType<TableAdapterFactory>().As<ITableAdapterFactory>();
         builder.RegisterType<AuditProxy>().As<ITransformAuditController>();
 
         builder.Register(c =>
-                new HttpContextUserAuthorizationProvider(c.Resolve<IHttpContextAccessor>()))
+                new HttpContextUserAuthorizationProvider(c.Resolve<IHttpContextAccessor>().HttpContext.Request))
             .As<IClientAuthenticationHeaderProvider>();
 
         builder.RegisterHttpClient();

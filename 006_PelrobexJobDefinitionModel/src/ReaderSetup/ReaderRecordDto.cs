@@ -22,5 +22,5 @@ public class ReaderRecordDto
     /// </summary>
     public int Depth { get; set; }
 
-    public Dictionary<string, string> Attributes { get; set; } = null!;
+    public Dictionary<string, string> Attributes { get; set; } = new();
 }

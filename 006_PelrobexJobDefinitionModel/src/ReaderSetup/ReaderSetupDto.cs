@@ -12,14 +12,14 @@ public class ReaderSetupDto
 
     public int ReaderType { get; set; }
 
-    public Dictionary<string, string> Options { get; set; } = null!;
+    public Dictionary<string, string> Options { get; set; } = new();
 
     /// <summary>
     /// Required here, unlike the writer's optional commit section.
     /// </summary>
     public IOControllerDto IOController { get; set; } = null!;
 
-    public List<ReaderRecordDto> Records { get; set; } = null!;
+    public List<ReaderRecordDto> Records { get; set; } = new();
 
     /// <summary>
     /// Replaced as a whole by UpdateReaderOptionsRequest.

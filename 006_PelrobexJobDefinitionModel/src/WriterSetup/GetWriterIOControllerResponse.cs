@@ -23,11 +23,11 @@ public class IOControllerDto
     /// </summary>
     public int Type { get; set; }
 
-    public List<int> SupportedTypes { get; set; }
-    public Dictionary<string, string> Properties { get; set; }
+    public List<int> SupportedTypes { get; set; } = new();
+    public Dictionary<string, string> Properties { get; set; } = new();
     public string HttpListenerDescription { get; set; }
-    public List<string> TopRecordFieldIds { get; set; }
-    public List<string> ConnectionParameterNames { get; set; }
+    public List<string> TopRecordFieldIds { get; set; } = new();
+    public List<string> ConnectionParameterNames { get; set; } = new();
     /// <summary>
     /// Monitor is paired with this flag in the same way.
     /// </summary>
@@ -38,5 +38,5 @@ public class IOControllerDto
     /// </summary>
     public bool SupportsReadPosition { get; set; }
     public ReadPositionDto ReadPosition { get; set; }
-    public List<string> InputFieldIds { get; set; }
+    public List<string> InputFieldIds { get; set; } = new();
 }

@@ -19,5 +19,5 @@ public class WriterRecordDto
     /// <summary>
     /// Always sent as a full dictionary here, even when empty, so the panel can repopulate.
     /// </summary>
-    public Dictionary<string, string> Attributes { get; set; } = null!;
+    public Dictionary<string, string> Attributes { get; set; } = new();
 }

@@ -8,7 +8,7 @@ public class WriterSetupDto
 
     public int WriterType { get; set; }
 
-    public Dictionary<string, string> Options { get; set; } = null!;
+    public Dictionary<string, string> Options { get; set; } = new();
 
     public List<string> NamespaceDeclarations { get; set; } = null!;
 
@@ -20,7 +20,7 @@ public class WriterSetupDto
     public IOControllerDto IOController { get; set; } = null!;
 
     /// <summary>
-    /// Every non-null member here is assigned with null!, so the builder must set all of them.
+    /// The options and records start empty and the builder fills them; the other members it sets.
     /// </summary>
-    public List<WriterRecordDto> Records { get; set; } = null!;
+    public List<WriterRecordDto> Records { get; set; } = new();
 }

@@ -513,6 +513,8 @@ namespace Pelrobex.Data.Transform.IOC
 
             containerBuilder.RegisterType<ParameterService>().As<IParameterService>();
             containerBuilder.RegisterType<JobDefinition.JobDefinitionLoader>().As<JobDefinition.IJobDefinitionLoader>().AsSelf();
+            // File systems by id (default, FTP, IMAP, the FileSystem table's cloud stores).
+            containerBuilder.RegisterType<FileSystemFactory>().As<Utils.FileSystem.Model.IFileSystemFactory>();
             containerBuilder.RegisterType<JobDefinition.Update.JobDefinitionUpdater>();
             // Also registered as its own type, so it can be resolved directly as well as through
             // the stub builder interface.
@@ -605,6 +607,40 @@ namespace Pelrobex.Data.Transform.IOC
             return containerBuilder;
         }
 
+        /// <summary>
+        /// The message queue factory of the message system, for what sends to the queues by itself.
+        /// </summary>
+        public static ContainerBuilder RegisterMessageQueueFactory(this ContainerBuilder containerBuilder)
+        {
+            RegisterMessageSystem(containerBuilder);
+
+            containerBuilder.Register(c => c.Resolve<IMessageSystem>().MessageQueueFactory).As<IMessageQueueFactory>();
+
+            return containerBuilder;
+        }
+
+        /// <summary>
+        /// The loader of add-in assemblies (connectors, functions) from the configured folders.
+        /// </summary>
+        public static ContainerBuilder RegisterObjectLoaderProvider(this ContainerBuilder containerBuilder)
+        {
+            containerBuilder.RegisterType<Utils.Reflection.ObjectLoaderProvider>().AsSelf();
+
+            return containerBuilder;
+        }
+
+        /// <summary>
+        /// Hands the registered type the secure file system (ISecureFileSystemFactory) wherever its constructor takes
+        /// an IFileSystem.
+        /// </summary>
+        public static IRegistrationBuilder<TLimit, TActivatorData, TStyle> WithSecureFileSystem<TLimit, TActivatorData, TStyle>(
+            this IRegistrationBuilder<TLimit, TActivatorData, TStyle> registration)
+            where TActivatorData : ReflectionActivatorData
+        {
+            return registration.WithParameter((pi, ctx) => pi.ParameterType == typeof(Utils.FileSystem.Model.IFileSystem),
+                (pi, ctx) => ctx.Resolve<ISecureFileSystemFactory>().Get());
+        }
+
         public static ContainerBuilder RegisterDatabaseServices(this ContainerBuilder containerBuilder)
         {
             containerBuilder.RegisterType<Utils.Data.ManagedDatabaseConnectionFactory>().As<Utils.Data.IManagedDatabaseConnectionFactory>().SingleInstance();
@@ -615,6 +651,8 @@ namespace Pelrobex.Data.Transform.IOC
         public static ContainerBuilder RegisterFileSystem(this ContainerBuilder containerBuilder)
         {
             containerBuilder.RegisterType<Utils.FileSystem.Windows.FileSystem>().As<Utils.FileSystem.Model.IFileSystem>().SingleInstance();
+            // The secure file system is the registered one.
+            containerBuilder.RegisterType<SecureFileSystemFactory>().As<ISecureFileSystemFactory>().SingleInstance();
 
             return containerBuilder;
         }

@@ -366,6 +366,45 @@ namespace Pelrobex.Data.Transform.IOControllers
 
 
 
+        public override bool SupportsReadPosition => true;
+
+        /// <summary>
+        /// The position the job's runs have read this transform's mailbox to; null before the first run.
+        /// </summary>
+        public override Pelrobex.JobDefinition.Model.WriterSetup.ReadPositionDto ReadPosition
+        {
+            get
+            {
+                var state = CreateReadPositionStore().Load();
+                return state == null ? null : new Pelrobex.JobDefinition.Model.WriterSetup.ReadPositionDto { LastUid = state.LastUid, LastRead = state.LastRead };
+            }
+        }
+
+        /// <summary>
+        /// With no stored position the next run starts after the newest message in the mailbox.
+        /// </summary>
+        public override void DiscardReadPosition()
+        {
+            CreateReadPositionStore().Delete();
+        }
+
+        /// <summary>
+        /// A stored last UID of 0: the next run reads every message of the mailbox.
+        /// </summary>
+        public override void ResetReadPositionToStart()
+        {
+            var store = CreateReadPositionStore();
+            var state = store.Load();
+            store.Save(0, state?.UidValidity ?? 0,
+                state?.EmailServerId ?? _tfmDef.IOController.GetProperty(GlobalResources.XML_ATTR_EMAIL_IO_HOST),
+                state?.Folder ?? _tfmDef.IOController.GetProperty(GlobalResources.XML_ATTR_EMAIL_IO_FOLDER));
+        }
+
+        private ReadPositionStore CreateReadPositionStore()
+        {
+            return new ReadPositionStore(_mediator, _tfmDef.JobDefinition.JobId, _tfmDef.HashCode);
+        }
+
         private IEmailServerController CreateEmailController()
         {
             string emailAddress = _tfmDef.IOController.GetProperty(GlobalResources.XML_ATTR_EMAIL_IO_HOST);

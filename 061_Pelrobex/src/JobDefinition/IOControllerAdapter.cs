@@ -64,6 +64,15 @@ namespace Pelrobex.JobDefinition
         public abstract bool SupportsMonitor { get; }
         public abstract bool Monitor { get; set; }
 
+        /// <summary>
+        /// Whether the controller keeps a read position from one run to the next; those that keep none read
+        /// their whole source each run.
+        /// </summary>
+        public virtual bool SupportsReadPosition => false;
+        public virtual Model.WriterSetup.ReadPositionDto ReadPosition => null;
+        public virtual void DiscardReadPosition() { }
+        public virtual void ResetReadPositionToStart() { }
+
         public ITransformAuditController TransformAuditController { get; protected set; }
 
         public abstract string WriteDataSet(string text, Transaction transaction);

@@ -62,6 +62,20 @@ namespace Pelrobex.JobDefinition {
             helper.GetProperty("id");
             return new JobDefinition(document);
         }
+
+        /// <summary>
+        /// Rebuilds a definition from the text of <see cref="ToString"/>, keeping what the XML does not hold (the
+        /// monitor flag and the concurrency) from the definition it replaces.
+        /// </summary>
+        public static JobDefinition FromSnapshot(string snapshotXml, JobDefinition current) {
+            XmlDocument document = new XmlDocument();
+            document.XmlResolver = null;
+            document.LoadXml(snapshotXml);
+            JobDefinition restored = new JobDefinition(document);
+            restored.HasMonitor = current.HasMonitor;
+            restored._concurrentInstances = current._concurrentInstances;
+            return restored;
+        }
         #endregion Static Methods
 
         #region Properties

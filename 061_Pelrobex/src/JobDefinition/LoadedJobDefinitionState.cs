@@ -13,5 +13,9 @@ namespace Pelrobex.JobDefinition
         public string UserId { get; set; }
         public JobDefinition JobDefinition { get; set; }
         public List<IntegrationSecurityDto> IntegrationSecurities { get; } = new List<IntegrationSecurityDto>();
+        /// <summary>
+        /// The schema readings of the loaded definition's readers, kept while it stays loaded.
+        /// </summary>
+        public Schema.SchemaDetectionCache SchemaDetections { get; } = new Schema.SchemaDetectionCache();
     }
 }

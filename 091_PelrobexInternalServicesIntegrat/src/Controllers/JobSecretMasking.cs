@@ -54,7 +54,7 @@ namespace Pelrobex.InternalServices.Integration.Controllers
             // Only an RDBMS controller that holds the property supplies a stored value; otherwise
             // the mask is restored against an empty string.
             string stored = (controller != null 
-                             && controller.Type == IOControllerType.RDBMS 
+                             && controller.Type == IOControllerType.eDBController 
                              && controller.Options.HasProperty(GlobalResources.XML_ATTR_DB_READ_CTL_CONNECTSTR)) 
                           ? controller.GetProperty(GlobalResources.XML_ATTR_DB_READ_CTL_CONNECTSTR) 
                           : string.Empty;

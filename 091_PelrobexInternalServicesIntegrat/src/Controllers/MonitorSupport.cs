@@ -12,7 +12,7 @@ internal static class MonitorSupport
 {
 	public static bool SupportedBy(IOControllerType controllerType)
 	{
-		return controllerType == IOControllerType.IOCtlEmail;
+		return controllerType == IOControllerType.eEmailController;
 	}
 
 	/// <summary>
@@ -44,7 +44,7 @@ internal static class MonitorSupport
 		// All three checks run before the adapter is loaded, so transforms that are not email IO
 		// controllers never reach loadAdapter.
 		if (!tfmDef.HasIOController ||
-		    tfmDef.TransformType != TransformTypes.eTfmIOController ||
+		    tfmDef.TransformType != TransformTypes.eRead ||
 		    !SupportedBy(tfmDef.IOController.Type))
 		{
 			return null;

@@ -13,7 +13,7 @@ internal static class ReadStateSupport
 {
 	public static bool SupportedBy(IOControllerType controllerType)
 	{
-		return controllerType == IOControllerType.IOCtlEmail;
+		return controllerType == IOControllerType.eEmailController;
 	}
 
 	/// <summary>
@@ -51,7 +51,7 @@ internal static class ReadStateSupport
 		// Only email IO controller transforms can hold a read position; every other transform gets
 		// null, making the callers no-ops.
 		if (!tfmDef.HasIOController ||
-		    tfmDef.TransformType != TransformTypes.eTfmIOController ||
+		    tfmDef.TransformType != TransformTypes.eRead ||
 		    !SupportedBy(tfmDef.IOController.Type))
 		{
 			return null;

@@ -75,35 +75,35 @@ public static class ReaderOptionCatalog
 
 		// Each entry from WithSharedOptions puts the five shared options first, then the
 		// reader-specific ones, so the CSV list ends with delimiter and ragged.
-		options[eInputReaderType.eIReadCSV] = WithSharedOptions(
+		options[eInputReaderType.eCSVReader] = WithSharedOptions(
 			SetupOption.Text(GlobalResources.XML_ATTR_CSV_READ_DELIMITER, EscapeDelimiter, UnescapeDelimiter),
 			SetupOption.Boolean(GlobalResources.XML_ATTR_CSV_READ_RAGGED));
-		options[eInputReaderType.eIReadXLS] = WithSharedOptions(
+		options[eInputReaderType.eXLReader] = WithSharedOptions(
 			SetupOption.Text(GlobalResources.XML_ATTR_XL_WORKSHEET_ID));
-		options[eInputReaderType.eIReadXMLPluckByPath] = new List<SetupOption> {
+		options[eInputReaderType.eXMLReader] = new List<SetupOption> {
 			SetupOption.Text(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT) };
-		options[eInputReaderType.eIReadXMLPath] = new List<SetupOption> {
+		options[eInputReaderType.eXMLReader] = new List<SetupOption> {
 			SetupOption.Text(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT) };
 		// Types with empty lists still count as supported; SupportsReader tells them apart from
 		// types that have no entry at all.
-		options[eInputReaderType.eIReadJSONPath] = new List<SetupOption>();
-		options[eInputReaderType.eIReadHTTPListener] = new List<SetupOption> {
+		options[eInputReaderType.eJSONReader] = new List<SetupOption>();
+		options[eInputReaderType.eHttpRequestReader] = new List<SetupOption> {
 			SetupOption.Text("httplistener") };
 		// Fixed width repeats header and footer lengths and hierarchy settings by hand instead of
 		// using WithSharedOptions, so it has no mapping style option.
-		options[eInputReaderType.eIReadFixedWidth] = new List<SetupOption> {
+		options[eInputReaderType.eFixedLengthReader] = new List<SetupOption> {
 			SetupOption.Integer(GlobalResources.XML_ATTR_CSV_READ_HDRLEN, 0, int.MaxValue),
 			SetupOption.Integer(GlobalResources.XML_ATTR_FILE_READ_FTRLEN, 0, int.MaxValue),
 			SetupOption.Integer(GlobalResources.XML_ATTR_FIX_READ_HIER_REC_TYPE_LENGTH, 0, int.MaxValue),
 			SetupOption.Enumeration<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS),
 			SetupOption.Integer(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, 0, int.MaxValue) };
-		options[eInputReaderType.eIReadDatabase] = new List<SetupOption> {
+		options[eInputReaderType.eDBReader] = new List<SetupOption> {
 			SetupOption.Text(GlobalResources.XML_ATTR_DB_READ_SELECT_FLDS_OPT),
 			SetupOption.Integer(GlobalResources.XML_ATTR_DB_READ_TIMEOUT_OPT, 0, 999),
 			SetupOption.Enumeration<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS),
 			SetupOption.Integer(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, 0, int.MaxValue) };
-		options[eInputReaderType.eIReadSTDIN] = new List<SetupOption>();
-		options[eInputReaderType.eIReadHTML] = new List<SetupOption>();
+		options[eInputReaderType.eParameterReader] = new List<SetupOption>();
+		options[eInputReaderType.eFormURLEncodedReader] = new List<SetupOption>();
 
 		return options;
 	}
@@ -124,17 +124,17 @@ public static class ReaderOptionCatalog
 	{
 		Dictionary<eInputReaderType, List<string>> attributes = new Dictionary<eInputReaderType, List<string>>();
 
-		attributes[eInputReaderType.eIReadCSV] = new List<string>();
-		attributes[eInputReaderType.eIReadXLS] = new List<string>();
+		attributes[eInputReaderType.eCSVReader] = new List<string>();
+		attributes[eInputReaderType.eXLReader] = new List<string>();
 		// The two path readers get separate list instances, so neither entry aliases the other.
-		attributes[eInputReaderType.eIReadXMLPluckByPath] = PathReaderRecordAttributes();
-		attributes[eInputReaderType.eIReadXMLPath] = PathReaderRecordAttributes();
-		attributes[eInputReaderType.eIReadJSONPath] = new List<string>();
-		attributes[eInputReaderType.eIReadHTTPListener] = new List<string>();
-		attributes[eInputReaderType.eIReadFixedWidth] = new List<string>();
-		attributes[eInputReaderType.eIReadDatabase] = new List<string>();
-		attributes[eInputReaderType.eIReadSTDIN] = new List<string>();
-		attributes[eInputReaderType.eIReadHTML] = new List<string>();
+		attributes[eInputReaderType.eXMLReader] = PathReaderRecordAttributes();
+		attributes[eInputReaderType.eXMLReader] = PathReaderRecordAttributes();
+		attributes[eInputReaderType.eJSONReader] = new List<string>();
+		attributes[eInputReaderType.eHttpRequestReader] = new List<string>();
+		attributes[eInputReaderType.eFixedLengthReader] = new List<string>();
+		attributes[eInputReaderType.eDBReader] = new List<string>();
+		attributes[eInputReaderType.eParameterReader] = new List<string>();
+		attributes[eInputReaderType.eFormURLEncodedReader] = new List<string>();
 
 		return attributes;
 	}
@@ -151,12 +151,12 @@ public static class ReaderOptionCatalog
 	{
 		Dictionary<IOControllerType, List<SetupOption>> options = new Dictionary<IOControllerType, List<SetupOption>>();
 
-		options[IOControllerType.IOCtlFile] = new List<SetupOption> {
+		options[IOControllerType.eFileController] = new List<SetupOption> {
 			SetupOption.Text(GlobalResources.XML_ATTR_DIRECTORY_LOC),
 			SetupOption.Text(GlobalResources.XML_ATTR_FILE_FILTER),
 			SetupOption.Text(GlobalResources.XML_ATTR_ENCODING_METHOD),
 			SetupOption.Text("filesystem") };
-		options[IOControllerType.IOCtlHttp] = new List<SetupOption> {
+		options[IOControllerType.eHttpController] = new List<SetupOption> {
 			SetupOption.Text(GlobalResources.WEBSERVICE_BEHAVIOUR),
 			SetupOption.Text("httpheaders"),
 			SetupOption.Text(GlobalResources.XML_ATTR_HTTP_IO_CTL_INSERT_URL),
@@ -170,7 +170,7 @@ public static class ReaderOptionCatalog
 			SetupOption.Text(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_TEMPLATE),
 			SetupOption.Boolean(GlobalResources.XML_ATTR_HTTP_IO_CTL_EVALUATE),
 			SetupOption.Text(GlobalResources.XML_ATTR_HTTP_IO_CTL_PROXY) };
-		options[IOControllerType.IOCtlEmail] = new List<SetupOption> {
+		options[IOControllerType.eEmailController] = new List<SetupOption> {
 			SetupOption.Text(GlobalResources.XML_ATTR_EMAIL_IO_HOST),
 			SetupOption.Text(GlobalResources.XML_ATTR_ENCODING_METHOD),
 			SetupOption.Text(GlobalResources.XML_ATTR_EMAIL_IO_FROM_FILTER),
@@ -181,9 +181,9 @@ public static class ReaderOptionCatalog
 			SetupOption.Text(GlobalResources.XML_ATTR_EMAIL_IO_FOLDER),
 			SetupOption.Integer(GlobalResources.XML_ATTR_EMAIL_IO_PREVIEW_WINDOW_DAYS, 1, 365),
 			SetupOption.Integer(GlobalResources.XML_ATTR_EMAIL_IO_BATCH_SIZE, 1, 10000) };
-		options[IOControllerType.IOCtlField] = new List<SetupOption> {
+		options[IOControllerType.eTransactionController] = new List<SetupOption> {
 			SetupOption.Text("readfield") };
-		options[IOControllerType.IOCtlSQL] = new List<SetupOption> {
+		options[IOControllerType.eDBController] = new List<SetupOption> {
 			SetupOption.Text(
 				GlobalResources.XML_ATTR_DB_READ_CTL_CONNECTSTR,
 				JobSecretMasking.MaskConnectionString,

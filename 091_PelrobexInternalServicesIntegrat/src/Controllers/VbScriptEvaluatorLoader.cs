@@ -48,9 +48,7 @@ public class VbScriptEvaluatorLoader
             _expressionEvaluator = new VBScriptExpressionEvaluator(new VBScriptParser(
                 connectorFactory,
                 _mediator,
-                _configurationServices,
-                _fileSystemFactory,
-                _addinFileSystem
+                _configurationServices
             ));
         }
 

@@ -90,39 +90,39 @@ namespace Pelrobex.InternalServices.Integration.Controllers
         {
             return new Dictionary<eOutputWriterType, List<SetupOption>>
             {
-                [eOutputWriterType.CSV_FILE] = WithBaseOptions(
+                [eOutputWriterType.eCSVWriter] = WithBaseOptions(
                     SetupOption.Text(GlobalResources.XML_ATTR_CSV_WRITE_DELIMITER, EscapeDelimiter, UnescapeDelimiter),
                     SetupOption.Enumeration<WriterQuoteString>(GlobalResources.XML_ATTR_CSV_WRITE_QUOTE_STRS),
                     SetupOption.Enumeration<eCSVWriterLineDelimiterType>(GlobalResources.XML_ATTR_FIX_WRITE_LINE_DELIM_OPT),
                     SetupOption.Boolean(GlobalResources.XML_ATTR_CSV_WRITE_OUTPUT_HDR),
                     SetupOption.Text(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT)),
-                [eOutputWriterType.EXCEL_FILE] = WithBaseOptions(
+                [eOutputWriterType.eXLWriter] = WithBaseOptions(
                     SetupOption.Text(GlobalResources.XML_ATTR_XL_WORKSHEET_ID),
                     SetupOption.Text(GlobalResources.XML_ATTR_XL_WRITE_TEMPLATE_OPT),
                     SetupOption.Enumeration<ExcelVersionType>(GlobalResources.XML_ATTR_XL_WRITE_VERSION_OPT),
                     SetupOption.Integer(GlobalResources.XML_ATTR_XL_WRITE_FIRST_ROW_AT_OPT, int.MinValue, int.MaxValue),
                     SetupOption.Enumeration<XLWriteHeadersType>(GlobalResources.XML_ATTR_XL_WRITE_WRITE_HEADERS_OPT),
                     SetupOption.Text(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT)),
-                [eOutputWriterType.FIXED_LENGTH_FILE] = WithBaseOptions(
+                [eOutputWriterType.eFixedLengthWriter] = WithBaseOptions(
                     SetupOption.Boolean(GlobalResources.XML_ATTR_FIX_WRITE_OUTPUT_HDR_OPT),
                     SetupOption.Text(GlobalResources.XML_ATTR_FIX_WRITE_PAD_OPT),
                     SetupOption.Enumeration<eCSVWriterLineDelimiterType>(GlobalResources.XML_ATTR_FIX_WRITE_LINE_DELIM_OPT),
                     SetupOption.Text(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT)),
-                [eOutputWriterType.PASS_TO_SCRIPT] = WithBaseOptions(
+                [eOutputWriterType.eRedirectWriter] = WithBaseOptions(
                     SetupOption.Text("redirecturlfield"),
                     SetupOption.Text("redirectstatuscodefield")),
-                [eOutputWriterType.XML_EMAIL_WRITER] = WithBaseOptions(
+                [eOutputWriterType.eFormURLWriter] = WithBaseOptions(
                     SetupOption.Enumeration<PostURLType>("posttype"),
                     SetupOption.Enumeration<WriterRewriteType>("rewrite"),
                     SetupOption.Text("returnpath"),
                     SetupOption.Boolean("makefileattachment")),
-                [eOutputWriterType.JSON_DOCUMENT_FILE] = WithBaseOptions(
+                [eOutputWriterType.eJSONWriter] = WithBaseOptions(
                     SetupOption.Text(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT),
                     SetupOption.Boolean(GlobalResources.JSON_WRITER_OMIT_OUTER_STRUCTURE),
                     SetupOption.Enumeration<WriterRewriteType>("rewrite"),
                     SetupOption.Text("returnpath"),
                     SetupOption.Text(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT)),
-                [eOutputWriterType.XML_DOCUMENT_FILE] = WithBaseOptions(
+                [eOutputWriterType.eXMLWriter] = WithBaseOptions(
                     SetupOption.Text(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT),
                     SetupOption.Boolean(GlobalResources.XML_ATTR_XML_WRITE_OMIT_HEADER),
                     SetupOption.Text(GlobalResources.XML_ATTR_XML_WRITE_DEFAULT_VALUE_ATTRIB_NAME),
@@ -131,7 +131,7 @@ namespace Pelrobex.InternalServices.Integration.Controllers
                     SetupOption.Enumeration<WriterRewriteType>("rewrite"),
                     SetupOption.Text("returnpath"),
                     SetupOption.Text(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT)),
-                [eOutputWriterType.DB_TABLE] = WithBaseOptions(
+                [eOutputWriterType.eDBWriter] = WithBaseOptions(
                     SetupOption.Enumeration<eDBWriteSqlOperation>(GlobalResources.XML_ATTR_DB_WRITE_OP_TYPE_OPT),
                     SetupOption.Text(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT))
             };
@@ -161,26 +161,26 @@ namespace Pelrobex.InternalServices.Integration.Controllers
         {
             return new Dictionary<eOutputWriterType, List<string>>
             {
-                [eOutputWriterType.CSV_FILE] = new List<string>(),
-                [eOutputWriterType.FIXED_LENGTH_FILE] = new List<string>(),
-                [eOutputWriterType.PASS_TO_SCRIPT] = new List<string>(),
-                [eOutputWriterType.XML_EMAIL_WRITER] = new List<string> { "returnpath" },
-                [eOutputWriterType.EXCEL_FILE] = new List<string>
+                [eOutputWriterType.eCSVWriter] = new List<string>(),
+                [eOutputWriterType.eFixedLengthWriter] = new List<string>(),
+                [eOutputWriterType.eRedirectWriter] = new List<string>(),
+                [eOutputWriterType.eFormURLWriter] = new List<string> { "returnpath" },
+                [eOutputWriterType.eXLWriter] = new List<string>
                 {
                     GlobalResources.XML_ATTR_XL_WRITE_WRITE_HEADERS_OPT,
                     GlobalResources.XML_ATTR_XL_WRITE_RECORD_ROW_WHITESPACE
                 },
-                [eOutputWriterType.JSON_DOCUMENT_FILE] = new List<string>
+                [eOutputWriterType.eJSONWriter] = new List<string>
                 {
                     GlobalResources.XML_ATTR_XML_READ_XPATH,
                     "returnpath"
                 },
-                [eOutputWriterType.XML_DOCUMENT_FILE] = new List<string>
+                [eOutputWriterType.eXMLWriter] = new List<string>
                 {
                     GlobalResources.XML_ATTR_XML_READ_XPATH,
                     "returnpath"
                 },
-                [eOutputWriterType.DB_TABLE] = new List<string>
+                [eOutputWriterType.eDBWriter] = new List<string>
                 {
                     GlobalResources.XML_ATTR_DB_WRITE_TABLE,
                     GlobalResources.XML_ATTR_DB_WHERE_CLAUSE
@@ -196,7 +196,7 @@ namespace Pelrobex.InternalServices.Integration.Controllers
         {
             return new Dictionary<IOControllerType, List<SetupOption>>
             {
-                [IOControllerType.FILE_SYSTEM] = new List<SetupOption>
+                [IOControllerType.eFileController] = new List<SetupOption>
                 {
                     SetupOption.Text(GlobalResources.XML_ATTR_DIRECTORY_LOC),
                     SetupOption.Text(GlobalResources.XML_ATTR_FILE_FILTER),
@@ -208,13 +208,13 @@ namespace Pelrobex.InternalServices.Integration.Controllers
                     SetupOption.Boolean(GlobalResources.XML_ATTR_UNICODE_WRITE_BOM),
                     SetupOption.Boolean("autocreatefolder")
                 },
-                [IOControllerType.RDBMS] = new List<SetupOption>
+                [IOControllerType.eDBController] = new List<SetupOption>
                 {
                     SetupOption.Text(GlobalResources.XML_ATTR_DB_READ_CTL_CONNECTSTR, JobSecretMasking.MaskConnectionString, null),
                     SetupOption.Text("connectparamfields"),
                     SetupOption.Text("connectparamsamples")
                 },
-                [IOControllerType.HTTP_CONNECTION] = new List<SetupOption>
+                [IOControllerType.eHttpController] = new List<SetupOption>
                 {
                     SetupOption.Text(GlobalResources.WEBSERVICE_BEHAVIOUR),
                     SetupOption.Text("httpheaders"),
@@ -227,7 +227,7 @@ namespace Pelrobex.InternalServices.Integration.Controllers
                     SetupOption.Text(GlobalResources.XML_ATTR_HTTP_IO_CTL_CONTENT_TYPE),
                     SetupOption.Text(GlobalResources.XML_ATTR_HTTP_IO_CTL_PROXY)
                 },
-                [IOControllerType.EMAIL] = new List<SetupOption>
+                [IOControllerType.eEmailController] = new List<SetupOption>
                 {
                     SetupOption.Text(GlobalResources.XML_ATTR_EMAIL_IO_HOST),
                     SetupOption.Text(GlobalResources.XML_ATTR_ENCODING_METHOD),
@@ -237,11 +237,11 @@ namespace Pelrobex.InternalServices.Integration.Controllers
                     SetupOption.Boolean(GlobalResources.XML_ATTR_EMAIL_IO_DATA_AS_ATTACHMENT),
                     SetupOption.Boolean(GlobalResources.XML_ATTR_EMAIL_IO_DELETE_FROM_SERVER)
                 },
-                [IOControllerType.CLIPBOARD] = new List<SetupOption>
+                [IOControllerType.eTransactionController] = new List<SetupOption>
                 {
                     SetupOption.Text("readfield")
                 },
-                [IOControllerType.NETWORK] = new List<SetupOption>()
+                [IOControllerType.eHttpListenerController] = new List<SetupOption>()
             };
         }
 

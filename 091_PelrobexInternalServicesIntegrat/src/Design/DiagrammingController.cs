@@ -258,7 +258,7 @@ namespace Pelrobex.InternalServices.Integration.Design
 
                 _jobDef.DeleteTransformByHash(hash);
                 // Now check to see if it is a listening reader, if so, remove the association
-                bool isListenerTransform = tfmDef.TransformType == TransformTypes.Reader &&
+                bool isListenerTransform = tfmDef.TransformType == TransformTypes.eRead &&
                                            tfmDef.TransformSubType == LISTENER_SUBTYPE;
 
                 // Only a reader with subtype LISTENER_SUBTYPE triggers the disassociation. It is
@@ -292,7 +292,7 @@ namespace Pelrobex.InternalServices.Integration.Design
 
             // Short-circuiting means the ReaderTransformAdapter cast is attempted only for reader
             // transforms. Any other type yields false.
-            result.HasFields = tfmDef.TransformType == TransformTypes.Reader &&
+            result.HasFields = tfmDef.TransformType == TransformTypes.eRead &&
                 (_tableAdapterFactory.Get(tfmDef) as ReaderTransformAdapter).ParentHasFields();
 
             return await Task.FromResult(result);

@@ -10,6 +10,7 @@ using System.Linq;
 using Pelrobex.JobDefinition.Model;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Lic;
+using JobDefinitionOpenFileType = Pelrobex.Resources.JobDefinitionOpenFileType;
 
 namespace Pelrobex.InternalServices.Integration.Design;
 
@@ -91,7 +92,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
         // When the caller has not yet chosen how to open the file or what to do with the loaded
         // job, this returns early with only the autosave flags set, so the client can ask the user
         // and resend with real options. Once both options are set, this check is skipped entirely.
-        if (request.OpenFileType == JobDefinitionOpenFileType.None || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.None)
+        if (request.OpenFileType == JobDefinitionOpenFileType.Undefined || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Undefined)
         {
             // The loaded job's flag is true for either an autosaved copy or unsaved edits, while
             // the requested job's flag reflects only an autosaved copy.
@@ -107,15 +108,15 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
         //work out if we should leave the current one as is (so nothing to do), save it or discard it
         if (jobDef is not null && await _jobDefinitionLoader.IsModified(jobDef)) //only do an update if the definition actually changed
         {
-            if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.DiscardModifiedChanges)
+            if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Discard)
             {
                 _jobDefinitionLoader.CancelAutosavedVersion(jobDef.JobId);
             }
-            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.SaveChanges)
+            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Save)
             {
-                await _jobDefinitionLoader.SaveDefinition(jobDef, securities: _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
+                await _jobDefinitionLoader.SaveDefinition(jobDef, _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
             }
-            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.AutosaveChanges)
+            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.KeepAutosaved)
             {
                 await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
             }
@@ -130,7 +131,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
             var integrationInstance = await _mediator.Send(new GetByIdRequest(request.IntegrationId, true));
             try
             {
-                var definition = await _jobDefinitionLoader.OpenJobDefinition(integrationInstance, request.OpenFileType);
+                var definition = await _jobDefinitionLoader.OpenJobDefinition(integrationInstance, (Pelrobex.JobDefinition.JobDefinitionOpenFileType)request.OpenFileType);
                 return new LoadIntegrationResult
                 {
                     JobDefinitionModel = GenerateJobDefinitionModel(definition, integrationInstance),
@@ -178,7 +179,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
         // This uses the same two-phase flow as LoadIntegration. The existence and licence checks
         // above run on both phases, so a job created between the two calls is rejected on the
         // second one.
-        if (request.OpenFileType == JobDefinitionOpenFileType.None || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.None)
+        if (request.OpenFileType == JobDefinitionOpenFileType.Undefined || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Undefined)
         {
             var loadJobResult = new AddIntegrationResult
             {
@@ -192,15 +193,15 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
         // work out if we should leave the current one as is (so nothing to do), save it or discard it
         if (jobDef is not null && await _jobDefinitionLoader.IsModified(jobDef))  // only do an update if the definition actually changed
         {
-            if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.DiscardModifiedChanges)
+            if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Discard)
             {
                 _jobDefinitionLoader.CancelAutosavedVersion(jobDef.JobId);
             }
-            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.SaveChanges)
+            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Save)
             {
-                await _jobDefinitionLoader.SaveDefinition(jobDef, securities: _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
+                await _jobDefinitionLoader.SaveDefinition(jobDef, _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
             }
-            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.AutosaveChanges)
+            else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.KeepAutosaved)
             {
                 await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
             }
@@ -209,7 +210,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
 
         try
         {
-            JobDefinition jobDefinition = new()
+            JobDefinition.JobDefinition jobDefinition = new()
             {
                 JobId = request.NewIntegrationId,
             };
@@ -310,7 +311,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
             {
                 await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
             }
-            if (request.SaveType == JobDefinitionOpenFileType.Default)
+            if (request.SaveType == JobDefinitionOpenFileType.Saved)
             {
                 var securities = _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities;
                 await _jobDefinitionLoader.SaveDefinition(jobDef, securities);
@@ -342,7 +343,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
             {
                 await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
             }
-            else if (request.SaveType == JobDefinitionOpenFileType.Default)
+            else if (request.SaveType == JobDefinitionOpenFileType.Saved)
             {
                 await _jobDefinitionLoader.SaveDefinition(jobDef, _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
             }
@@ -357,7 +358,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
         }
     }
 
-    private JobDefinitionModel GenerateJobDefinitionModel(JobDefinition jobDefinition, IntegrationInstanceDto? integrationInstance = null)
+    private JobDefinitionModel GenerateJobDefinitionModel(JobDefinition.JobDefinition jobDefinition, IntegrationInstanceDto? integrationInstance = null)
     {
         var loadedJobDefinitionState = _loadedJobDefinitionManager.GetLoadedState();
         // Making this definition the loaded one replaces whatever was loaded before. The

@@ -24,13 +24,13 @@ namespace Pelrobex.InternalServices.Integration.Design
         /// <summary>
         /// The order of each array is the order its nodes appear in the palette.
         /// </summary>
-        private readonly static TransformTypes[] _transformTypes = new[] { TransformTypes.CDE, TransformTypes.MET, TransformTypes.Function, TransformTypes.Rule, TransformTypes.ComparisonMerge };
+        private readonly static TransformTypes[] _transformTypes = new[] { TransformTypes.eMap, TransformTypes.eFilter, TransformTypes.eFlatten, TransformTypes.eHeirarchy, TransformTypes.eAggregate, TransformTypes.eSort, TransformTypes.eTranslate };
 
-        private readonly static eInputReaderType[] _readerTypes = new[] { eInputReaderType.DelimitedText, eInputReaderType.DelimitedTable, eInputReaderType.LineEnumeratorText, eInputReaderType.SQLTable, eInputReaderType.ODataObject, eInputReaderType.DFProject};
+        private readonly static eInputReaderType[] _readerTypes = new[] { eInputReaderType.eCSVReader, eInputReaderType.eFixedLengthReader, eInputReaderType.eXLReader, eInputReaderType.eDBReader, eInputReaderType.eXMLReader, eInputReaderType.eJSONReader, eInputReaderType.eHttpRequestReader, eInputReaderType.eParameterReader, eInputReaderType.eFormURLEncodedReader};
 
-        private readonly static eOutputWriterType[] _writerTypes = new[] { eOutputWriterType.DelimitedText, eOutputWriterType.DelimitedTable, eOutputWriterType.SQLTable, eOutputWriterType.ODataObject, eOutputWriterType.DFProject };
+        private readonly static eOutputWriterType[] _writerTypes = new[] { eOutputWriterType.eCSVWriter, eOutputWriterType.eFixedLengthWriter, eOutputWriterType.eXLWriter, eOutputWriterType.eDBWriter, eOutputWriterType.eXMLWriter, eOutputWriterType.eJSONWriter, eOutputWriterType.eFormURLWriter, eOutputWriterType.eRedirectWriter };
 
-        private readonly static TransformTypes[] _taskTypes = new[] { TransformTypes.Update_SQL, TransformTypes.PowerShell, TransformTypes.Email, TransformTypes.HTTPPost };
+        private readonly static TransformTypes[] _taskTypes = new[] { TransformTypes.eTaskScript, TransformTypes.eTaskEmail, TransformTypes.eTaskFTP, TransformTypes.eTaskFileSystem, TransformTypes.eTaskExecute };
 
         public static PaletteModel GenerateModel(IMetaDataClient metaDataClient)
         {
@@ -111,7 +111,7 @@ namespace Pelrobex.InternalServices.Integration.Design
 
         /// <summary>
         /// Readers are always entry nodes; SubType carries the reader enum as an int so the
-        /// built-in readers can share TransformTypes.Reader.
+        /// built-in readers can share TransformTypes.eRead.
         /// </summary>
         private static List<PaletteNode> GenerateReaderNodes()
         {
@@ -122,7 +122,7 @@ namespace Pelrobex.InternalServices.Integration.Design
                 IsEntryNode = true,
                 Description = ResourceEnumConverter.ConvertToString(i),
                 FormattedType = ResourceEnumConverter.ConvertToString(i),
-                TransformType = TransformTypes.Reader,
+                TransformType = TransformTypes.eRead,
                 SubType = (int)i,
                 Url = IconUrl(i.ToString()),
                 MaxInboundConnections = 1
@@ -140,7 +140,7 @@ namespace Pelrobex.InternalServices.Integration.Design
                 Assembly = string.Empty,
                 Description = ResourceEnumConverter.ConvertToString(i),
                 FormattedType = ResourceEnumConverter.ConvertToString(i),
-                TransformType = TransformTypes.Writer,
+                TransformType = TransformTypes.eWrite,
                 SubType = (int)i,
                 Url = IconUrl(i.ToString()),
                 MaxInboundConnections = 1
@@ -149,16 +149,16 @@ namespace Pelrobex.InternalServices.Integration.Design
 
         private static List<PaletteNode> AddCustomConnectors(Pelrobex.Connectors.ConnectorFactoryInstance connectorFactory, List<PaletteNode> paletteNodes, bool isReader)
         {
-            // Reader connectors share TransformType.Reader with the built-in readers and are told
-            // apart by the ConnectorReader subtype and a non-empty Assembly.
-            TransformTypes transformType = isReader ? TransformTypes.Reader : TransformTypes.ConnectorReaderWriter;
+            // Reader connectors share TransformType.eRead with the built-in readers and are told
+            // apart by the eCustomReader subtype and a non-empty Assembly.
+            TransformTypes transformType = isReader ? TransformTypes.eRead : TransformTypes.eCustomConnector;
 
             // Connectors are sorted by PrettifiedName so their order in the palette does not
             // depend on the order the factory returns them in.
             foreach (var connector in connectorFactory.Connectors.OrderBy(i=>i.PrettifiedName).ToList())
             {
                 // A connector can support both roles; it then appears once in Readers and once in
-                // Connectors, with IDs "Reader-x" and "ConnectorReaderWriter-x", so the two never
+                // Connectors, with IDs "eRead-x" and "eCustomConnector-x", so the two never
                 // collide.
                 if ((isReader && connector.SupportsReader) || (!isReader && connector.SupportsConnector))
                 {
@@ -170,7 +170,7 @@ namespace Pelrobex.InternalServices.Integration.Design
                         FormattedType = (isReader ? "Reader - " : "Connector - " ) + connector.PrettifiedName,
                         IsEntryNode = isReader,
                         TransformType = transformType,
-                        SubType = isReader ? (int)TransformSubTypes.ConnectorReader : (int)TransformSubTypes.None,
+                        SubType = isReader ? (int)eInputReaderType.eCustomReader : 0,
                         Url = GenerateUrlForConnectorImage(connector.ShortenedAssemblyName, isReader),
                         MaxInboundConnections = 1
                     });

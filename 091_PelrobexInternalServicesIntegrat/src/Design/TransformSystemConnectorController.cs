@@ -75,7 +75,7 @@ namespace Pelrobex.InternalServices.Integration.Design
                 JobDefinition.TransformDefinition tfmDef = jobDef.TransformDefinitionByHash(request.TransformHash);
                 // Only SystemConnector transforms are accepted; other types fail before any record
                 // lookup.
-                if (tfmDef.TransformType != TransformTypes.SystemConnector)
+                if (tfmDef.TransformType != TransformTypes.eCustomConnector)
                     return Fail(request.TransformHash, "Tool only applies to SystemConnector transforms.");
 
                 TransformRecordDefinition record;
@@ -233,7 +233,7 @@ namespace Pelrobex.InternalServices.Integration.Design
                     return FailMappings(request.TransformHash, "Transform not found.");
 
                 JobDefinition.TransformDefinition tfmDef = jobDef.TransformDefinitionByHash(request.TransformHash);
-                if (tfmDef.TransformType != TransformTypes.SystemConnector)
+                if (tfmDef.TransformType != TransformTypes.eCustomConnector)
                     return FailMappings(request.TransformHash, "Tool only applies to SystemConnector transforms.");
 
                 TransformRecordDefinition record;
@@ -478,7 +478,7 @@ namespace Pelrobex.InternalServices.Integration.Design
                     return FailInit(request.TransformHash, "Transform not found.");
 
                 var tfmDef = jobDef.TransformDefinitionByHash(request.TransformHash);
-                if (tfmDef.TransformType != TransformTypes.SystemConnector)
+                if (tfmDef.TransformType != TransformTypes.eCustomConnector)
                     return FailInit(request.TransformHash, "Tool only applies to SystemConnector transforms.");
 
                 var parent = tfmDef.ParentTransform;

@@ -98,7 +98,7 @@ public class CustomReaderController : Controllers.LoadedDefinitionControllerBase
 
             var snapshot = SchemaDetectionPipeline.DetectProjected(_schemaReaderFactory, tfmDef);
             _schemaChangeApplier.Apply(tfmDef, snapshot,
-                new List<SchemaRevision> { new(SchemaRevisionType.TopChanged) });
+                new List<SchemaRevision> { new(SchemaRevisionType.StructureChange) });
             // Acknowledgement happens after Apply, in the same guarded step, so the snapshot that
             // was just applied is recorded with it.
             SchemaAcknowledgementStore.AcknowledgeAll(tfmDef, snapshot);
@@ -240,7 +240,7 @@ public class CustomReaderController : Controllers.LoadedDefinitionControllerBase
                                 chain.Exists(ancestor => ancestor.Id == record.ParentId));
             var parentId = parentLinked ? record.ParentId : tfmDef.TopRecordDefinition?.RecordId;
 
-            revisions.Add(new SchemaRevision(SchemaRevisionType.ChildAdded)
+            revisions.Add(new SchemaRevision(SchemaRevisionType.NewRecord)
             {
                 RecordId = record.Id,
                 ParentId = parentId ?? string.Empty,
@@ -267,7 +267,7 @@ public class CustomReaderController : Controllers.LoadedDefinitionControllerBase
             AddDeleteRevisions(child, revisions);
         }
 
-        revisions.Add(new SchemaRevision(SchemaRevisionType.ChildDeleted)
+        revisions.Add(new SchemaRevision(SchemaRevisionType.DeleteRecord)
         {
             RecordId = recordDefinition.RecordId,
             MatchKey = recordDefinition.RecordId
@@ -373,7 +373,7 @@ public class CustomReaderController : Controllers.LoadedDefinitionControllerBase
         // SystemType 99 = USER_DEFINED, the driving system type of custom readers.
         foreach (var system in _systemConnectorFactory.GetSystemConnectors(new ConnectorEssence
                      {
-                         SystemConnectorType = eSystemTypeEnum.USER_DEFINED,
+                         SystemConnectorType = eSystemTypeEnum.eCustomConnector,
                          Assembly = assembly
                      }))
         {
@@ -485,7 +485,7 @@ public class CustomReaderController : Controllers.LoadedDefinitionControllerBase
         // with this subtype.
         var tfmDef = ResolveTransform(transformHash, out jobDef);
 
-        if ((tfmDef.TransformType != TransformTypes.EXTRACT) ||
+        if ((tfmDef.TransformType != TransformTypes.eRead) ||
             (tfmDef.TransformSubType != 10))
         {
             throw BadRequestException($"Transform '{transformHash}' is not a custom connector reader.");

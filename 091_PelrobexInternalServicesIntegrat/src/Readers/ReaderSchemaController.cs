@@ -101,7 +101,7 @@ namespace Pelrobex.InternalServices.Integration.Readers
                 };
 
             // Applying the changes, saving the acknowledgements and merging namespaces run as one
-            // guarded unit. The auto-save after it uses the flag that RunGuarded returns.
+            // guarded unit.
             var applyResult = RunGuarded(jobDef, () =>
             {
                 var result = _schemaChangeApplier.Apply(tfmDef, detection.Projected, accepted);
@@ -110,9 +110,9 @@ namespace Pelrobex.InternalServices.Integration.Readers
                 SchemaAcknowledgementStore.Save(tfmDef, detection.Projected, DecideAcknowledgements(tfmDef, request));
                 SchemaNamespaceMerge.MergeIntoTransform(tfmDef, detection.Projected);
                 return result;
-            }, out var autoSave);
+            }, out _);
 
-            await _jobDefinitionLoader.AutoSaveDefinition(jobDef, autoSave);
+            await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 
             return new ApplyReaderSchemaResponse
             {

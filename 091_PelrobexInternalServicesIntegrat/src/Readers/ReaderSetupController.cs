@@ -73,7 +73,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
     [Route("update")]
     public async Task<ReaderSetupDto> Update([FromBody] UpdateReaderOptionsRequest request)
     {
-        var jobDef = ResolveReader(request.TransformHash, out var tfmDef);
+        var tfmDef = ResolveReader(request.TransformHash, out var jobDef);
         // The sub-type integer is cast without a range check. ResolveReader has already rejected
         // sub-types the option catalog does not support.
         var readerType = (eInputReaderType)tfmDef.TransformSubType;
@@ -81,7 +81,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
         // This check comes before any option is normalised, so the request fails before anything
         // changes.
         if (request.NamespaceDeclarations != null
-            && readerType != eInputReaderType.SchemaReader)
+            && readerType != eInputReaderType.eXMLReader)
         {
             throw BadRequestException(
                 $"Namespace declarations are not supported by reader type '{readerType}'.");
@@ -124,7 +124,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
     public async Task<ReaderSetupDto> UpdateIOController(
         [FromBody] UpdateReaderIOControllerRequest request)
     {
-        var jobDef = ResolveReader(request.TransformHash, out var tfmDef);
+        var tfmDef = ResolveReader(request.TransformHash, out var jobDef);
 
         // Checked before the cast below, because casting an undefined integer to the enum would
         // not fail.
@@ -136,7 +136,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
 
         var controllerType = (IOControllerType)request.ControllerType;
         // The supported list comes from the connector for this transform, not from the request.
-        var supported = ((ITransformConnector)_tableAdapterFactory.Get(tfmDef)).SupportedIOControllers;
+        var supported = _tableAdapterFactory.Get(tfmDef).SupportedIOControllers;
 
         if (!supported.Contains(controllerType))
         {
@@ -250,7 +250,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
     [Route("updaterecord")]
     public async Task<ReaderSetupDto> UpdateRecord([FromBody] UpdateReaderRecordRequest request)
     {
-        var jobDef = ResolveReader(request.TransformHash, out var tfmDef);
+        var tfmDef = ResolveReader(request.TransformHash, out var jobDef);
 
         // An empty hash is rejected without a lookup. Note this throws ArgumentException, not
         // BadRequestException like the other checks.
@@ -345,7 +345,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
     {
         var tfmDef = ResolveReader(transformHash, out jobDef);
 
-        if (tfmDef.TransformSubType != (int)eInputReaderType.HttpRequestReader)
+        if (tfmDef.TransformSubType != (int)eInputReaderType.eHttpRequestReader)
         {
             throw BadRequestException(
                 "Transform '" + transformHash + "' is not an HTTP request reader.");
@@ -360,7 +360,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
 
         // The transform type is checked before the sub-type, so only read transforms are cast to
         // eInputReaderType.
-        if (tfmDef.TransformType != TransformTypes.Read
+        if (tfmDef.TransformType != TransformTypes.eRead
             || !ReaderOptionCatalog.SupportsReader((eInputReaderType)tfmDef.TransformSubType))
         {
             throw BadRequestException(
@@ -388,7 +388,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
             dto.Options[item.Attribute] = item.ToClientValue(tfmDef.Options.GetProperty(item.Attribute));
         }
 
-        if (readerType == eInputReaderType.SchemaReader)
+        if (readerType == eInputReaderType.eXMLReader)
         {
             dto.NamespaceDeclarations = SchemaNamespaceMerge.Load(tfmDef);
         }
@@ -454,7 +454,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
 
         var dto = new IOControllerDto { Type = (int)controller.Type };
 
-        foreach (var supportedType in ((ITransformConnector)_tableAdapterFactory.Get(tfmDef)).SupportedIOControllers)
+        foreach (var supportedType in _tableAdapterFactory.Get(tfmDef).SupportedIOControllers)
         {
             dto.SupportedTypes.Add((int)supportedType);
         }
@@ -466,7 +466,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
 
         // A field reader takes its fields from the parent transform's top record. With no parent
         // it gets no top record field ids.
-        var topRecordDef = controller.Type == IOControllerType.FieldReader
+        var topRecordDef = controller.Type == IOControllerType.eTransactionController
             ? tfmDef.ParentTransform?.TopRecordDefinition
             : tfmDef.TopRecordDefinition;
 
@@ -477,7 +477,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
 
         // Parameter names are offered only when bindings are allowed, that is for a database
         // reader with a parent transform, matching CheckConnectionParameterBindingsPermitted.
-        if (controller.Type == IOControllerType.DatabaseReader && tfmDef.ParentTransform != null)
+        if (controller.Type == IOControllerType.eDBController && tfmDef.ParentTransform != null)
         {
             dto.ConnectionParameterNames.AddRange(ConnectionParameterNames(controller));
         }
@@ -566,7 +566,7 @@ public class ReaderSetupController : LoadedDefinitionControllerBase
     {
         // The rule applies only to a database reader with no parent transform. Everything else
         // passes.
-        if (controllerType != IOControllerType.DatabaseReader || tfmDef.ParentTransform != null)
+        if (controllerType != IOControllerType.eDBController || tfmDef.ParentTransform != null)
         {
             return;
         }

@@ -123,7 +123,7 @@ namespace Pelrobex.InternalServices.Integration.Tasks
             // already had in the definition.
             propertyHelper.SetProperty("filesystem", emailTask.FileSystemId ?? string.Empty);
 
-            if (emailTask.TaskAction == eEmailTaskAction.ReceiveFromServer)
+            if (emailTask.TaskAction == eEmailTaskAction.eRetrieveMail)
             {
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_SYSID_OPT, emailTask.PopSystemId ?? string.Empty);
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_FOLDER_OPT, emailTask.Folder ?? string.Empty);
@@ -134,30 +134,13 @@ namespace Pelrobex.InternalServices.Integration.Tasks
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_ATTACH_FLTR_OPT, emailTask.AttachmentFilter ?? string.Empty);
             }
 
-            if (emailTask.TaskAction == eEmailTaskAction.ListHeader)
+            if (emailTask.TaskAction == eEmailTaskAction.eDeleteMail)
             {
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_SYSID_OPT, emailTask.PopSystemId ?? string.Empty);
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_FOLDER_OPT, emailTask.Folder ?? string.Empty);
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_ADDRESS_FLTR_OPT, emailTask.AddressFilter ?? string.Empty);
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_SUBJECT_FLTR_OPT, emailTask.SubjectFilter ?? string.Empty);
                 propertyHelper.SetProperty(GlobalResources.TASK_EML_UIDL_OPT, emailTask.UidlFilter ?? string.Empty);
-            }
-
-            if (emailTask.TaskAction == eEmailTaskAction.UpdateFlag)
-            {
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_SYSID_OPT, emailTask.PopSystemId ?? string.Empty);
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_READ_STATE_OPT, emailTask.ReadStateField ?? string.Empty);
-            }
-
-            if (emailTask.TaskAction == eEmailTaskAction.MoveResource)
-            {
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_SYSID_OPT, emailTask.PopSystemId ?? string.Empty);
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_FOLDER_OPT, emailTask.Folder ?? string.Empty);
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_MOVE_FOLDER_OPT, emailTask.MoveFolder ?? string.Empty);
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_UIDL_OPT, emailTask.UidlFilter ?? string.Empty);
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_READ_STATE_OPT, emailTask.ReadStateField ?? string.Empty);
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_ADDRESS_FLTR_OPT, emailTask.AddressFilter ?? string.Empty);
-                propertyHelper.SetProperty(GlobalResources.TASK_EML_SUBJECT_FLTR_OPT, emailTask.SubjectFilter ?? string.Empty);
             }
 
             // The changes are made in place on the loaded definition, so it must be saved after
@@ -183,7 +166,7 @@ namespace Pelrobex.InternalServices.Integration.Tasks
             {
                 return taskAction;
             }
-            return eEmailTaskAction.Send;
+            return eEmailTaskAction.eSendMail;
         }
 
         private string GetProperty(TransformDefinition tfmDef, string propertyName)

@@ -81,8 +81,8 @@ namespace Pelrobex.InternalServices.Integration.Tasks
             tfmDef.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_FILE_FILTER_OPT, fileTask.DestinationFileFilter ?? string.Empty);
             tfmDef.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_AUTO_CREATE_PATH_OPT, fileTask.AutocreateDestinationFolder.ToString());
 
-            bool isCompress = taskAction == eNonDataFileSystemTask.Compress;
-            bool isDecompress = taskAction == eNonDataFileSystemTask.Decompress;
+            bool isCompress = taskAction == eNonDataFileSystemTask.eFileTaskZipFile;
+            bool isDecompress = taskAction == eNonDataFileSystemTask.eFileTaskUnzipFile;
 
             // A password is kept only for Compress and Decompress; any other action clears it.
             // When the client sends the masked value back, KeepPassword retains the stored
@@ -123,7 +123,7 @@ namespace Pelrobex.InternalServices.Integration.Tasks
                     return (eNonDataFileSystemTask)taskAction;
                 }
             }
-            return eNonDataFileSystemTask.CopyTo;
+            return eNonDataFileSystemTask.eFileTaskCopyFile;
         }
 
         private string GetProperty(TransformDefinition tfmDef, string propertyName)

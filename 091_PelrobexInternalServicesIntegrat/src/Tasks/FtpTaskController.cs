@@ -103,7 +103,7 @@ namespace Pelrobex.InternalServices.Integration.Tasks
             {
                 return (eNonDataFTPTask)taskAction;
             }
-            return eNonDataFTPTask.Send;
+            return eNonDataFTPTask.eFTPTaskUpload;
         }
 
         private string GetProperty(TransformDefinition tfmDef, string propertyName)

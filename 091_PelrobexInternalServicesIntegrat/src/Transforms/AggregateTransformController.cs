@@ -196,7 +196,7 @@ public class AggregateTransformController : LoadedDefinitionControllerBase
             {
                 // Every listed field is marked explicit, regardless of any selection flag on the
                 // DTO.
-                document.Entries.Add(FieldMapDtoMapper.ToEntry(dto, isExplicit: true));
+                document.Entries.Add(FieldMapDtoMapper.ToEntry(dto, selected: true));
             }
         }
 

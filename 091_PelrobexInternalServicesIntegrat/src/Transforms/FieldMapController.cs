@@ -164,7 +164,7 @@ public class FieldMapController : LoadedDefinitionControllerBase
         foreach (FieldMapFieldDto fieldDto in record.Fields ?? new List<FieldMapFieldDto>())
         {
             // Unlike calc records, explicitness here follows the client's Selected flag.
-            document.Entries.Add(FieldMapDtoMapper.ToEntry(fieldDto, isExplicit: fieldDto.Selected));
+            document.Entries.Add(FieldMapDtoMapper.ToEntry(fieldDto, selected: fieldDto.Selected));
         }
 
         foreach (KeyValuePair<string, string> attribute in record.RecordAttributes ?? new Dictionary<string, string>())

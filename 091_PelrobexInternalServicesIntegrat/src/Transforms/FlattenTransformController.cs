@@ -55,9 +55,7 @@ public class FlattenTransformController : LoadedDefinitionControllerBase
         JobDefinition.JobDefinition jobDef = _loadedJobDefinitionManager.GetLoadedState().JobDefinition;
         TransformDefinition tfmDef = GetCheckTransformByHash(jobDef, request.TransformHash);
 
-        // The change goes through the setup helper rather than a raw option write, as it may need
-        // to touch more than the option.
-        JobDefinition.FlattenTransformSetup.ChangeFlattenTo(tfmDef, request.FlattenToRecordId);
+        tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_TFM_FLAT_FLATTEN_TO_OPT, request.FlattenToRecordId);
 
         await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 
@@ -77,7 +75,7 @@ public class FlattenTransformController : LoadedDefinitionControllerBase
         // The join type is stored as text, not as a boolean value, even though GetSetup reads it
         // with GetBooleanOption.
         tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_TFM_FLAT_JOIN_TYPE_OPT,
-            request.JoinType.ToString(), isBooleanValue: false);
+            request.JoinType.ToString());
 
         await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 

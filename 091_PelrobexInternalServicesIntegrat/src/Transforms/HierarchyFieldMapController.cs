@@ -64,13 +64,11 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
         // Readers add through AddReaderRecord and other transforms through AddRecord; child
         // transforms are flagged for refresh only when the save produced at least one revision.
         var saveResult = RunGuarded(jobDef, () =>
-            tfmDef.TransformType == TransformTypes.Read
+            tfmDef.TransformType == TransformTypes.eRead
                 ? _operations.AddReaderRecord(tfmDef, request.RecordId, request.ParentRecordId)
                 : _operations.AddRecord(tfmDef, request.RecordId, request.ParentRecordId),
-            out var wasGuarded);
-        // The guard state from RunGuarded is passed on so the auto-save knows whether the change
-        // ran guarded.
-        await _jobDefinitionLoader.AutoSaveDefinition(jobDef, wasGuarded);
+            out _);
+        await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 
         return BuildSetupDto(tfmDef, saveResult.Revisions.Count > 0);
     }
@@ -87,8 +85,8 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
             IsPathReader(tfmDef)
                 ? _operations.DeleteRecordSubtree(tfmDef, request.RecordId)
                 : _operations.DeleteRecord(tfmDef, request.RecordId),
-            out var wasGuarded);
-        await _jobDefinitionLoader.AutoSaveDefinition(jobDef, wasGuarded);
+            out _);
+        await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 
         return BuildSetupDto(tfmDef, deleted);
     }
@@ -107,7 +105,7 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
 
         // Only a reader's top record is refused; on other transform types the request goes
         // straight to the operation.
-        if (tfmDef.TransformType == TransformTypes.Read &&
+        if (tfmDef.TransformType == TransformTypes.eRead &&
             tfmDef.TopRecordDefinition != null && request.RecordId == tfmDef.TopRecordDefinition.RecordId)
         {
             throw BadRequestException("The top record cannot be re-parented.");
@@ -117,14 +115,14 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
         // the new parent already in place; for non-readers only the operation changes the link.
         RunGuarded(jobDef, () =>
         {
-            if (tfmDef.TransformType == TransformTypes.Read && tfmDef.HasRecord(request.RecordId))
+            if (tfmDef.TransformType == TransformTypes.eRead && tfmDef.HasRecord(request.RecordId))
             {
                 tfmDef[request.RecordId].ParentRecordId = request.NewParentRecordId;
             }
 
             _operations.ReparentRecord(tfmDef, request.RecordId, request.NewParentRecordId);
-        }, out var wasGuarded);
-        await _jobDefinitionLoader.AutoSaveDefinition(jobDef, wasGuarded);
+        }, out _);
+        await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 
         // A reparent or rename always reports that children need refreshing, even when nothing
         // changed.
@@ -164,8 +162,8 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
         RunGuarded(jobDef, () =>
         {
             tfmDef[request.RecordId].RecordId = request.NewRecordId;
-        }, out var wasGuarded);
-        await _jobDefinitionLoader.AutoSaveDefinition(jobDef, wasGuarded);
+        }, out _);
+        await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 
         return BuildSetupDto(tfmDef, true);
     }
@@ -180,8 +178,8 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
         // are returned.
         var propagated = RunGuarded(jobDef,
             () => _operations.SetOptions(tfmDef, request.HierarchyFromRecordId, request.CopyChildrenToRecordId),
-            out var wasGuarded);
-        await _jobDefinitionLoader.AutoSaveDefinition(jobDef, wasGuarded);
+            out _);
+        await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
 
         return BuildSetupDto(tfmDef, propagated);
     }
@@ -193,7 +191,7 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
     /// </summary>
     private static bool IsPathReader(TransformDefinition tfmDef)
     {
-        return tfmDef.TransformType == TransformTypes.Read &&
+        return tfmDef.TransformType == TransformTypes.eRead &&
                (tfmDef.TransformSubType == 12 || tfmDef.TransformSubType == 3);
     }
 
@@ -203,7 +201,7 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
     /// </summary>
     private HierarchySetupDto BuildSetupDto(TransformDefinition tfmDef, bool childRefreshRequired = false)
     {
-        if (tfmDef.TransformType == TransformTypes.Read)
+        if (tfmDef.TransformType == TransformTypes.eRead)
         {
             return BuildReaderSetupDto(tfmDef, childRefreshRequired);
         }

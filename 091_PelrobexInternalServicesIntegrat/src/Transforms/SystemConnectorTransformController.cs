@@ -94,7 +94,7 @@ public class SystemConnectorTransformController : LoadedDefinitionControllerBase
         try
         {
             SaveOptions(tfmDef, tfmDef.Options.GetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT), request.ImportId);
-            new CustomConnectorTransformSetup().ResetRecordMappings(tfmDef);
+            tfmDef.DeleteAllRecords();
             EnsureRecordsInitialised(tfmDef);
             // Clears the dynamic-connector flag, since the records have just been rebuilt for the
             // new import.
@@ -491,7 +491,7 @@ public class SystemConnectorTransformController : LoadedDefinitionControllerBase
     {
         return new ConnectorEssence
         {
-            SystemConnectorType = eSystemTypeEnum.CustomConnector,
+            SystemConnectorType = eSystemTypeEnum.eCustomConnector,
             Assembly = ConnectorAssembly(tfmDef)
         };
     }
@@ -508,7 +508,7 @@ public class SystemConnectorTransformController : LoadedDefinitionControllerBase
     private TransformDefinition GetCheckConnectorTransform(JobDefinition.JobDefinition jobDef, string transformHash)
     {
         var tfmDef = GetCheckTransformByHash(jobDef, transformHash);
-        if (tfmDef.TransformType != TransformTypes.SystemConnector)
+        if (tfmDef.TransformType != TransformTypes.eCustomConnector)
         {
             throw new NotSupportedException(string.Format(Exceptions.SYSTEM_CONNECTOR_TYPE_NOT_SUPPORTED, ResourceEnumConverter.ConvertToString(tfmDef.TransformType)));
         }

@@ -59,7 +59,7 @@ namespace Pelrobex.InternalServices.Integration.Transforms
                     return Fail(request.TransformHash, "Transform not found.");
 
                 var tfmDef = jobDef.TransformDefinitionByHash(request.TransformHash);
-                if (tfmDef.TransformType != TransformTypes.Map)
+                if (tfmDef.TransformType != TransformTypes.eMap)
                     return Fail(request.TransformHash, "Tool only applies to Map transforms.");
 
                 TransformRecordDefinition targetRecord;
@@ -100,7 +100,7 @@ namespace Pelrobex.InternalServices.Integration.Transforms
                         _vbScriptEvaluatorLoader.Get().CanParseString(
                             tfmDef, targetRecord.RecordId, request.FieldId, request.FieldId, normalised);
                     }
-                    catch (Scripting.Eval.VbScript.VBScriptParseException ex)
+                    catch (Pelrobex.Scripting.Eval.VbScript.VBScriptParseException ex)
                     {
                         return Fail(request.TransformHash,
                             $"VBScript parse error at line {ex.Line}, column {ex.Column}: {ex.Message}");
@@ -149,7 +149,7 @@ namespace Pelrobex.InternalServices.Integration.Transforms
                     return Fail(request.TransformHash, "Transform not found.");
 
                 var tfmDef = jobDef.TransformDefinitionByHash(request.TransformHash);
-                if (tfmDef.TransformType != TransformTypes.Map)
+                if (tfmDef.TransformType != TransformTypes.eMap)
                     return Fail(request.TransformHash, "Tool only applies to Map transforms.");
 
                 TransformRecordDefinition targetRecord;
@@ -184,7 +184,7 @@ namespace Pelrobex.InternalServices.Integration.Transforms
                         _vbScriptEvaluatorLoader.Get().CanParseString(
                             tfmDef, targetRecord.RecordId, request.NewFieldId, request.NewFieldId, normalised);
                     }
-                    catch (Scripting.Eval.VbScript.VBScriptParseException ex)
+                    catch (Pelrobex.Scripting.Eval.VbScript.VBScriptParseException ex)
                     {
                         return Fail(request.TransformHash,
                             $"VBScript parse error at line {ex.Line}, column {ex.Column}: {ex.Message}");

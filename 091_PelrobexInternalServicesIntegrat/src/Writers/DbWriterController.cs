@@ -145,7 +145,7 @@ public class DbWriterController : LoadedDefinitionControllerBase
                                              string connectionString)
     {
         if (_metaDataClient.MetaPresenterState(jobDef.JobId, tfmDef.HashCode) ==
-            PresenterState.NotLocated)
+            PresenterState.NotLoaded)
         {
             var request = new LoadWriterPresenterRequest
             {
@@ -153,7 +153,7 @@ public class DbWriterController : LoadedDefinitionControllerBase
                 HashCode = tfmDef.HashCode,
                 ConnectorString = connectionString,
                 ConnectorId = DB_CONNECTOR_ID,
-                WriterType = eOutputWriterType.DbWriterType
+                WriterType = eOutputWriterType.eDBWriter
             };
             await _metaDataClient.LoadWriterPresenter(request);
         }

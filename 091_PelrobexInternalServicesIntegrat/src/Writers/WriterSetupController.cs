@@ -52,14 +52,14 @@ public class WriterSetupController : LoadedDefinitionControllerBase
     var writerType = (eOutputWriterType)tfmDef.TransformSubType;
 
     // Namespace declarations are only meaningful for XML writers.
-    if (request.NamespaceDeclarations != null && writerType != eOutputWriterType.XML)
+    if (request.NamespaceDeclarations != null && writerType != eOutputWriterType.eXMLWriter)
       throw BadRequestException($"Namespace declarations are not supported by writer type '{writerType}'.");
 
     // Every option is validated before any is written, so a single bad key or value fails the
     // request with 400 and leaves the options untouched.
     var normalised = NormaliseOptions(writerType, request.Options);
     foreach (var (key, value) in normalised)
-      tfmDef.Options.SetProperty(key, value, fixOnError: false);
+      tfmDef.Options.SetProperty(key, value);
 
     // A non-null list replaces the stored declarations; a null list leaves them as they are, so
     // clients must send an empty list to clear them.
@@ -132,7 +132,7 @@ public class WriterSetupController : LoadedDefinitionControllerBase
 
     var normalisedOptions = NormaliseOptions(writerType, request.Options);
     foreach (var (key, value) in normalisedOptions)
-      tfmDef.Options.SetProperty(key, value, fixOnError: false);
+      tfmDef.Options.SetProperty(key, value);
 
     var recDef = tfmDef.RecordDefByHash(request.RecordHash);
     // A null attribute value is stored as an empty string rather than removing the attribute.
@@ -141,7 +141,7 @@ public class WriterSetupController : LoadedDefinitionControllerBase
 
     // This runs after the options above are applied, so an operation switched to Insert in the
     // same request clears the where clause immediately.
-    if (writerType == eOutputWriterType.SQL && GetDbOperation(tfmDef) == eDBWriteSqlOperation.Insert)
+    if (writerType == eOutputWriterType.eDBWriter && GetDbOperation(tfmDef) == eDBWriteSqlOperation.eSQLBldrInsert)
       recDef.SetAttribute(GlobalResources.XML_ATTR_DB_WHERE_CLAUSE, string.Empty);
 
     await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
@@ -160,7 +160,7 @@ public class WriterSetupController : LoadedDefinitionControllerBase
 
     // The subtype is cast to the writer enum only after the output-transform check, since other
     // transform types reuse the subtype number for different meanings.
-    if (tfmDef.TransformType != TransformTypes.eOutput || !WriterOptionCatalog.SupportsWriter((eOutputWriterType)tfmDef.TransformSubType))
+    if (tfmDef.TransformType != TransformTypes.eWrite || !WriterOptionCatalog.SupportsWriter((eOutputWriterType)tfmDef.TransformSubType))
       throw BadRequestException($"Transform '{transformHash}' is not a supported writer transform.");
 
     return tfmDef;
@@ -185,7 +185,7 @@ public class WriterSetupController : LoadedDefinitionControllerBase
       dto.Options[option.Attribute] = option.ToClientValue(tfmDef.Options.GetProperty(option.Attribute));
 
     // XML writer namespace declarations are a list attribute rather than a scalar.
-    if (writerType == eOutputWriterType.XML && tfmDef.Options.HasProperty(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE))
+    if (writerType == eOutputWriterType.eXMLWriter && tfmDef.Options.HasProperty(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE))
       dto.NamespaceDeclarations = tfmDef.Options.GetPropertyList(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE);
 
     // Record attributes.
@@ -253,7 +253,7 @@ public class WriterSetupController : LoadedDefinitionControllerBase
     };
 
     // The writer's table adapter determines which IO controller types it supports.
-    var adapter = (ITransformConnector)_tableAdapterFactory.Get(tfmDef);
+    var adapter = _tableAdapterFactory.Get(tfmDef);
     foreach (var type in adapter.SupportedIOControllers)
       dto.SupportedTypes.Add((int)type);
 
@@ -270,11 +270,11 @@ public class WriterSetupController : LoadedDefinitionControllerBase
       dto.TopRecordFieldIds.AddRange(topRecord.FieldIds());
 
     // Database controllers surface the binding parameters detected from the connection string.
-    if (controller.Type == IOControllerType.eDatabase)
+    if (controller.Type == IOControllerType.eDBController)
       dto.ConnectionParameterNames.AddRange(ConnectionParameterNames(controller));
 
     // HTTP listener controllers surface the incoming web API subscription description.
-    if (controller.Type == IOControllerType.eHTTPListener)
+    if (controller.Type == IOControllerType.eHttpListenerController)
       dto.HttpListenerDescription = await GetHttpListenerDescription(tfmDef);
 
     return dto;
@@ -331,7 +331,7 @@ public class WriterSetupController : LoadedDefinitionControllerBase
     {
       // The search stops at the nearest ancestor of this type and includes the transform itself;
       // if the chain ends without one, the result is empty.
-      if (currentTfmDef.TransformType == TransformTypes.eScripting && currentTfmDef.TransformSubType == (int)eScriptType.HttpListener_Subcsriber_Listener)
+      if (currentTfmDef.TransformType == TransformTypes.eRead && currentTfmDef.TransformSubType == (int)eInputReaderType.eHttpRequestReader)
         return currentTfmDef.Options.GetProperty("httplistener");
 
       currentTfmDef = currentTfmDef.ParentTransform;
@@ -351,16 +351,14 @@ public class WriterSetupController : LoadedDefinitionControllerBase
     switch (writerType)
     {
       // These writers support committing with no data and a committable transaction.
-      case eOutputWriterType.CSV:
-      case eOutputWriterType.XML:
-      case eOutputWriterType.JSON:
-      case eOutputWriterType.Data:
-      case eOutputWriterType.EmailMessagePart:
+      case eOutputWriterType.eCSVWriter:
+      case eOutputWriterType.eXMLWriter:
+      case eOutputWriterType.eJSONWriter:
         commit.SupportsCommitNoData = true;
         commit.SupportsCommittableTransaction = true;
         break;
       // SQL writers support a committable transaction only.
-      case eOutputWriterType.SQL:
+      case eOutputWriterType.eDBWriter:
         commit.SupportsCommitNoData = false;
         commit.SupportsCommittableTransaction = true;
         break;

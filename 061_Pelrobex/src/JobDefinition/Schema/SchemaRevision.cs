@@ -24,6 +24,11 @@ namespace Pelrobex.JobDefinition.Schema
         /// </summary>
         public string MatchKey { get; set; }
 
+        /// <summary>
+        /// A revision that removes a field or a record, as RevisionList counts them.
+        /// </summary>
+        public bool IsDestructive => Type == SchemaRevisionType.DeleteField || Type == SchemaRevisionType.DeleteRecord;
+
        public SchemaRevision(SchemaRevisionType type)
         {
             Type = type;
