@@ -36,7 +36,7 @@ namespace Pelrobex.InternalServices.DataService
             builder.RegisterType<HttpContextAccessor>().AsImplementedInterfaces();
             builder.RegisterType<MessageSystem>().As<IMessageSystem>();
             builder.Register(c=> new HttpContextUserAuthorizationProvider(c.Resolve<IHttpContextAccessor>().HttpContext.Request)).As<IClientAuthenticationHeaderProvider>().InstancePerLifetimeScope();
-            TransformCoordinatorRegisterer.RegisterLicenseProvider(TransformCoordinatorRegisterer.RegisterTransformCordinatorPool(TransformCoordinatorRegisterer.RegisterMessageQueueHttpContextFactory(TransformCoordinatorRegisterer.RegisterInstanceable(TransformCoordinatorRegisterer.RegisterNonCacheableVBScript(TransformCoordinatorRegisterer.RegisterTransformControllers(builder, SessionBuilderType.InternalServicesLocalHttpContextScope))))));
+            TransformCoordinatorRegisterer.RegisterLicenseProvider(TransformCoordinatorRegisterer.RegisterTransformCordinatorPool(TransformCoordinatorRegisterer.RegisterMessageQueueHttpContextFactory(TransformCoordinatorRegisterer.RegisterInstanceable(TransformCoordinatorRegisterer.RegisterNonCacheableVBScript(TransformCoordinatorRegisterer.RegisterTransformControllers(builder, SessionBuilderType.ThreadStatic))))));
             builder.RegisterType<TransformProcessExecuter>().As<ITransformProcessExecuter>().InstancePerLifetimeScope();
             builder.RegisterType<TransformCoordinator>().As<ITransformCoordinator>().InstancePerLifetimeScope();
             builder.RegisterType<TransformCoordinatorFactory>().As<ITransformCoordinatorFactory>().InstancePerLifetimeScope();

@@ -35,9 +35,9 @@ namespace Pelrobex.Data.Transform.IOC
         public IEnumerable<IComponentRegistration> RegistrationsFor(
             Service service, Func<Service, IEnumerable<ServiceRegistration>> registrationAccessor)
         {
-            // Any other service gets an empty result, so Autofac falls back to its normal
+            // Any other service, a keyed one included, gets an empty result, so Autofac falls back to its normal
             // registrations.
-            if (!(service is IServiceWithType swt) || !_connectorTypes.Any(t => t.IsAssignableFrom(swt.ServiceType)))
+            if (!(service is TypedService swt) || !_connectorTypes.Any(t => t.IsAssignableFrom(swt.ServiceType)))
                 return Enumerable.Empty<IComponentRegistration>();
 
             // Each resolve gets a new instance (InstanceSharing.None), and the current lifetime

@@ -4,7 +4,6 @@ using Pelrobex.InternalServices.DataService.Extensions;
 using Pelrobex.InternalServices.DataService.Hubs;
 using Pelrobex.Tenancy.Model;
 using System.Security.Cryptography;
-using TransactionState = Pelrobex.Data.Transform.TransactionState;
 using Pelrobex.JobDefinition.Data;
 using System.Linq;
 using Pelrobex.InternalServices.DataService.Model;

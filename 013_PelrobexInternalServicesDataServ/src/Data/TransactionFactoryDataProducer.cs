@@ -19,7 +19,7 @@ namespace Pelrobex.InternalServices.DataService.Data
         private readonly IPeriodicTimer _timer;
         private readonly IHubContext<DataServiceHub> _hubContext;
         private readonly ITenantProvider _tenantProvider;
-        private static List<DataSetFormat> _dataSetFormats = new List<DataSetFormat> { DataSetFormat.NativeJson, DataSetFormat.JSON };
+        private static List<DataSetFormat> _dataSetFormats = new List<DataSetFormat> { DataSetFormat.Xml, DataSetFormat.JSON };
 
         public TransactionFactoryDataProducer(TransactionFactory transactionFactory, IHubContext<DataServiceHub> hubContext, ITenantProvider tenantProvider)
         {
@@ -46,7 +46,7 @@ namespace Pelrobex.InternalServices.DataService.Data
 
         public async SysTasks.Task SignalException(string jobId, string transformHash, Exception exception)
         {
-            await SendTransformStatusToSignalR(jobId, transformHash, TransformStatusOptions.Exception, exception.Message);
+            await SendTransformStatusToSignalR(jobId, transformHash, TransformStatusOptions.Error, exception.Message);
         }
 
         public async SysTasks.Task SignalCancelled(string jobId, string transformHash)
@@ -82,7 +82,7 @@ namespace Pelrobex.InternalServices.DataService.Data
                 {
                     // A failure that is not a cancellation sends Exception instead of Complete, so
                     // clients never see Complete for it.
-                    await SendTransformStatusToSignalR(jobId, transformHash, TransformStatusOptions.Exception, ex.Message);                   
+                    await SendTransformStatusToSignalR(jobId, transformHash, TransformStatusOptions.Error, ex.Message);                   
                 }
                 else
                 {                    
@@ -102,7 +102,7 @@ namespace Pelrobex.InternalServices.DataService.Data
             //As this is a poll we send this whatever happens.
             await SendDataToSignalR(jobId);
 
-            await SendTransformStatusToSignalR(jobId, transformHash, TransformStatusOptions.Complete);            
+            await SendTransformStatusToSignalR(jobId, transformHash, TransformStatusOptions.Completed);            
         }   
 
         private async SysTasks.Task SendTransformStatusToSignalR(string jobId, string transformHash, TransformStatusOptions transformStatusOptions, string error = "")

@@ -11,7 +11,7 @@ namespace Pelrobex.InternalServices.DataService.Data;
 public static class TransformStatusSignaller
 {
     private static readonly IReadOnlyList<DataSetFormat> _dataSetFormats =
-        new[] { DataSetFormat.NativeJson, DataSetFormat.JSON };
+        new[] { DataSetFormat.Xml, DataSetFormat.JSON };
 
     public static async Task SendStatus(
         IHubContext<DataServiceHub> hubContext,

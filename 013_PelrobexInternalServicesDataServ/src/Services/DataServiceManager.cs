@@ -2,8 +2,6 @@ using Pelrobex.InternalServices.Client;
 using Pelrobex.JobDefinition;
 using Pelrobex.Tenancy.Model;
 using Pelrobex.Utils;
-using Pelrobex.Utils.ConfigurationProvider.Exceptions;
-using Pelrobex.Utils.Interfaces;
 using Pelrobex.Utils.Services;
 using System;
 using System.Collections.Generic;

@@ -109,7 +109,9 @@ namespace Pelrobex.InternalServices.DataService.Services
                         }).InstancePerLifetimeScope();
 
                         // Add custom session providers to the builder. Scoped to the work item's job definition.
-                        builder.Register(c => AsyncHelpers.RunSync(async () => await c.Resolve<SessionProviderFactory>().GetSession()))
+                        // Opened on the resolving thread: this scope's instances are created under its lock, which
+                        // a resolve from another thread would wait on forever.
+                        builder.Register(c => c.Resolve<SessionProviderFactory>().GetSession().GetAwaiter().GetResult())
                             .As<ISession>()
                             .InstancePerLifetimeScope().OnPreparing(AutofacExtensions.ForwardParameters);
 
