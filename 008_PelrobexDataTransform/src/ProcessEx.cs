@@ -67,5 +67,19 @@ namespace Pelrobex.Utils.Security
             secure.MakeReadOnly();
             return secure;
         }
+
+        /// <summary>
+        /// A plain (already unprotected) password as a SecureString.
+        /// </summary>
+        public static SecureString ConvertFromPlain(string plain)
+        {
+            var secure = new SecureString();
+            foreach (char c in plain ?? string.Empty)
+            {
+                secure.AppendChar(c);
+            }
+            secure.MakeReadOnly();
+            return secure;
+        }
     }
 }

@@ -6,7 +6,7 @@ using System.Diagnostics;
 
 namespace Pelrobex.Utils.Windows.Implementation
 {
-    public class EventLogWriter
+    public class EventLogWriter : IEventLogWriter
     {
         private ConfigurationServices _configurationServices;
 
@@ -58,7 +58,7 @@ namespace Pelrobex.Utils.Windows.Implementation
                 this.WriteErrorToLogFile(logEntry);
             }
         }
-        public void WriteErrorToEventLog(string eventMsg, bool isInfomational)
+        public void WriteErrorToEventLog(string eventMsg, bool isInfomational = false)
         {
             ErrorEntry logEntry = new ErrorEntry();
             // Only the reason and type are set; the date, process and transform fields keep their

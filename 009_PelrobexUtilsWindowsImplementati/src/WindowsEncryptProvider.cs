@@ -20,7 +20,7 @@ namespace Pelrobex.Utils.Windows.Implementation
     /// Stores the RSA key pair, the auth signing and encryption certificates and the API client
     /// secrets in the single SYSOPTS row, and encrypts and decrypts text with that key pair.
     /// </summary>
-    public class WindowsEncryptProvider : IEncryptProvider, IAuthServerCredentials, IOnPremiseKeyAdmin
+    public class WindowsEncryptProvider : IEncryptProvider, IAuthServerCredentials, IOnPremiseKeyAdmin, IAuthProxyKeyPair
     {
         private const string CHILKAT_UNLOCK_KEY = "<CHILKAT_UNLOCK_KEY>";
         /// <summary>
@@ -213,6 +213,9 @@ namespace Pelrobex.Utils.Windows.Implementation
 
         /// <summary>Legacy RSA ciphertext is decrypted with the same server key.</summary>
         public string DecryptLegacyRsa(string cipherText) => DecryptString(cipherText);
+
+        /// <summary>The auth proxy's ciphertext is decrypted with the same server key.</summary>
+        public string Decrypt(string cipherText) => DecryptString(cipherText);
 
         public string DecryptString(string str)
         {

@@ -27,6 +27,9 @@ namespace Pelrobex.Scheduler
 			//set the IntMan executable
 			var enginePath = configurationServices.ConfigurationProvider.EnginePath;
 			processIMan.StartInfo.FileName = Path.Combine(enginePath, exeToUse);
+			// Off Windows the engine's apphost has no .exe extension.
+			if (!File.Exists(processIMan.StartInfo.FileName) && File.Exists(Path.ChangeExtension(processIMan.StartInfo.FileName, null)))
+				processIMan.StartInfo.FileName = Path.ChangeExtension(processIMan.StartInfo.FileName, null);
 			// The engine runs from its own install folder, not the service's current directory.
 			processIMan.StartInfo.WorkingDirectory = enginePath;
 

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Autofac;
 using Microsoft.Extensions.Hosting;
 using Pelrobex.Data.Model.Integration;
+using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.IOC;
 using Pelrobex.Utils.Windows.Implementation;
 using Pelrobex.Utils.Windows.Implementation.Secrets;
@@ -171,6 +172,9 @@ namespace Pelrobex.Scheduler
 
             //shared utility classes
             _fileWatchDIBuilder.RegisterType<WindowsConfigurationProvider>().As<IConfigurationProvider>().InstancePerLifetimeScope();
+            // The file systems the watchers watch (by FileEvent.FileSystemId), and the configuration services they log with.
+            _fileWatchDIBuilder.RegisterType<FileSystemFactory>().As<IFileSystemFactory>();
+            _fileWatchDIBuilder.RegisterInstance(_configurationServices);
             // RegisterSingleTenancy below registers this again; Autofac resolves the last
             // registration for IDurableDbProxy.
             _fileWatchDIBuilder.RegisterType<DurableNHibernateDbProxy>().As<IDurableDbProxy>().InstancePerLifetimeScope();

@@ -10,8 +10,7 @@ namespace Pelrobex.Scheduler
     internal static class SchedulerLogTenant
     {
         /// <summary>
-        /// Every entry written through this provider is attributed to tenant 1, not the system
-        /// tenant 0.
+        /// Every entry written through this provider is attributed to tenant 1.
         /// </summary>
         public static readonly ITenantProvider Provider = new CapturedValueTenantProvider(1);
     }

@@ -6,8 +6,8 @@ namespace Pelrobex.Scheduler
 	{
 		public bool TryIdentifyTenant(out object tenantId)
 		{
-			// Always reports tenant 0, so every scope resolves as the one tenant.
-			tenantId = 0;
+			// Always reports tenant 1, so every scope resolves as the one tenant.
+			tenantId = 1;
 			return true;
 		}
 	}

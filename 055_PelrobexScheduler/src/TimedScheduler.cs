@@ -306,7 +306,7 @@ namespace Pelrobex.Scheduler
             // Yearly falls to the default and runs as a fixed interval.
             switch (state.Frequency)
             {
-                case JobScheduleFrequency.RunNow:
+                case JobScheduleFrequency.Now:
                     LoadSchedule(state);
                     break;
                 case JobScheduleFrequency.Weekly:
@@ -415,7 +415,7 @@ namespace Pelrobex.Scheduler
 
                     return;
                 }
-                bool isRunNow = jobScheduleEntity.Frequency == JobScheduleFrequency.RunNow;
+                bool isRunNow = jobScheduleEntity.Frequency == JobScheduleFrequency.Now;
                 // A RunNow row is deleted before the active-times check, so a one-off run blocked
                 // by a blackout is consumed, not retried.
                 if (isRunNow)

@@ -17,8 +17,10 @@ namespace Pelrobex.Log
         private readonly IMessageSystem _messageSystem;
         private readonly ITenantProvider _tenantProvider;
         private readonly ILogQueueNameProvider _logQueueNameProvider;
-        private readonly IMessageQueue _logQueue;
-        private readonly IMessageQueue _logViewQueue;
+        private IMessageQueue _logQueue;
+        private IMessageQueue _logViewQueue;
+        private readonly IMessageQueueFactory _messageQueueFactory;
+        private readonly Model.IEventLogWriter _eventLogWriter;
                        
         public QueueSend(IMessageSystem messageSystem, ITenantProvider tenantProvider, ILogQueueNameProvider logQueueNameProvider)
         {
@@ -31,9 +33,35 @@ namespace Pelrobex.Log
             _logViewQueue = _messageSystem.MessageQueueFactory.Create(_logQueueNameProvider.LogViewQueueName);
         }
 
+        /// <summary>
+        /// Sends through the queues of the given factory, opened on the first write; an entry that
+        /// cannot be sent (the factory has no such queue, or its broker is unreachable) is written
+        /// to the event log instead.
+        /// </summary>
+        public QueueSend(IMessageQueueFactory messageQueueFactory, ITenantProvider tenantProvider, ILogQueueNameProvider logQueueNameProvider,
+            Model.IEventLogWriter eventLogWriter)
+        {
+            _messageQueueFactory = messageQueueFactory ?? throw new ArgumentNullException(nameof(messageQueueFactory));
+            _tenantProvider = tenantProvider;
+            _logQueueNameProvider = logQueueNameProvider;
+            _eventLogWriter = eventLogWriter;
+        }
+
         public void WriteEntry(Model.ErrorEntry logEntry)
         {
-            WriteLogEntry(logEntry);
+            if (_eventLogWriter == null)
+            {
+                WriteLogEntry(logEntry);
+                return;
+            }
+            try
+            {
+                WriteLogEntry(logEntry);
+            }
+            catch (Exception)
+            {
+                _eventLogWriter.WriteErrorToEventLog(logEntry, false);
+            }
         }
 
         void WriteLogEntry(Model.ErrorEntry logEntry)
@@ -41,7 +69,9 @@ namespace Pelrobex.Log
             // Stamps the caller's entry with the current tenant, overwriting any TenantId already
             // set.
             logEntry.TenantId = _tenantProvider.GetTenant().Id; 
-            var message = _messageSystem.MessageFactory.Create(logEntry);
+            _logQueue ??= _messageQueueFactory.Create(_logQueueNameProvider.LogQueueName);
+            _logViewQueue ??= _messageQueueFactory.Create(_logQueueNameProvider.LogViewQueueName);
+            var message = _messageSystem != null ? _messageSystem.MessageFactory.Create(logEntry) : new Message<Model.ErrorEntry>(logEntry);
             message.TimeToBeReceived = _timeToBeReceived;
             // The same message goes to both queues. The label is assigned after the view queue
             // send, so only the log queue send carries it.

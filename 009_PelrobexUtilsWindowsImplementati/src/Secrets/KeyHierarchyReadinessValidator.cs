@@ -45,11 +45,11 @@ namespace Pelrobex.Utils.Windows.Implementation.Secrets
 
         /// <summary>
         /// Deferring the read lets a changed connection string take effect without rebuilding the
-        /// validator.
+        /// validator. The configuration holds it encrypted.
         /// </summary>
         private static Func<string> ConnectionStringOf(IConfigurationProvider configurationProvider)
         {
-            return () => configurationProvider.DBConnectionStringDotNet;
+            return () => Encryption.DecryptString(configurationProvider.DBConnectionStringDotNet, string.Empty);
         }
 
     }

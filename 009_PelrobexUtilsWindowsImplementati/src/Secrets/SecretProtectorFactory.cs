@@ -21,11 +21,11 @@ namespace Pelrobex.Utils.Windows.Implementation.Secrets
         public static ISecretProtector Create(IConfigurationProvider configurationProvider)
         {
             // A null provider falls back to the Windows configuration, read lazily by the key
-            // store on each use.
+            // store on each use; it holds the connection string encrypted.
             IConfigurationProvider provider = configurationProvider ?? new WindowsConfigurationProvider();
 
             return Create(
-                new SqlSecretKeyStore(() => provider.DBConnectionStringDotNet),
+                new SqlSecretKeyStore(() => Encryption.DecryptString(provider.DBConnectionStringDotNet, string.Empty)),
                 new LocalMachineCertificateStore());
         }
 

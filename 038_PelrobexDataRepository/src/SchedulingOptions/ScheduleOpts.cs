@@ -19,6 +19,18 @@ namespace Pelrobex.Data.Repository.SchedulingOptions
 
         public virtual bool PauseSchedules { get; set; }
 
+        /// <summary>
+        /// The weekly active-times grid (672 cells of '1' active / '0' blacked out); null when every hour is active.
+        /// </summary>
+        public virtual string ActiveGrid { get; set; }
+
+        public virtual bool AllowRunNowInBlackout { get; set; }
+
+        /// <summary>
+        /// Days of audit rows the scheduler keeps; zero or less keeps them all.
+        /// </summary>
+        public virtual int AuditRetainedDays { get; set; }
+
         #endregion
 
         #region Constructors

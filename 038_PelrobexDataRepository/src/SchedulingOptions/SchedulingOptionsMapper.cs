@@ -3,7 +3,7 @@ using Pelrobex.Data.Model.SchedulingOptions;
 namespace Pelrobex.Data.Repository.SchedulingOptions
 {
     /// <summary>
-    /// Copies the two fields between the stored options row and its transfer form.
+    /// Copies the fields between the stored options row and its transfer form.
     /// </summary>
     public static class SchedulingOptionsMapper
     {
@@ -13,6 +13,9 @@ namespace Pelrobex.Data.Repository.SchedulingOptions
             {
                 Id = schedulingOption.Id,
                 PauseSchedules = schedulingOption.PauseSchedules,
+                ActiveGrid = schedulingOption.ActiveGrid,
+                AllowRunNowInBlackout = schedulingOption.AllowRunNowInBlackout,
+                AuditRetainedDays = schedulingOption.AuditRetainedDays
             };
         }
        
@@ -21,7 +24,10 @@ namespace Pelrobex.Data.Repository.SchedulingOptions
             return new ScheduleOpts
             {
                 Id = schedulingOption.Id,
-                PauseSchedules = schedulingOption.PauseSchedules
+                PauseSchedules = schedulingOption.PauseSchedules,
+                ActiveGrid = schedulingOption.ActiveGrid,
+                AllowRunNowInBlackout = schedulingOption.AllowRunNowInBlackout,
+                AuditRetainedDays = schedulingOption.AuditRetainedDays
             };
         }
 
@@ -33,6 +39,9 @@ namespace Pelrobex.Data.Repository.SchedulingOptions
         {
             schedulingOptionDb.Id = schedulingOption.Id;
             schedulingOptionDb.PauseSchedules = schedulingOption.PauseSchedules;
+            schedulingOptionDb.ActiveGrid = schedulingOption.ActiveGrid;
+            schedulingOptionDb.AllowRunNowInBlackout = schedulingOption.AllowRunNowInBlackout;
+            schedulingOptionDb.AuditRetainedDays = schedulingOption.AuditRetainedDays;
   
             return schedulingOptionDb;
         }
@@ -44,6 +53,9 @@ namespace Pelrobex.Data.Repository.SchedulingOptions
         {
             schedulingOptionDb.Id = schedulingOption.Id;
             schedulingOptionDb.PauseSchedules = schedulingOption.PauseSchedules;
+            schedulingOptionDb.ActiveGrid = schedulingOption.ActiveGrid;
+            schedulingOptionDb.AllowRunNowInBlackout = schedulingOption.AllowRunNowInBlackout;
+            schedulingOptionDb.AuditRetainedDays = schedulingOption.AuditRetainedDays;
 
             return schedulingOptionDb;
         }

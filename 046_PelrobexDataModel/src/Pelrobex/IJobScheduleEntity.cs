@@ -12,6 +12,7 @@ namespace Pelrobex
         int Id { get; }
         int TenantId { get; }
         string JobId { get; }
+        string Description { get; }
         string UniqueClientId { get; }
         string LogonUser { get; }
         string Password { get; }

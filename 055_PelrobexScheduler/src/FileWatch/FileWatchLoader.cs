@@ -190,7 +190,7 @@ namespace Pelrobex.Scheduler.FileWatch
             WriteTrace("DbConnectionChange", "Enter - " + e.EventType, _configurationServices);
             switch (e.EventType)
             {
-                case DurableDbReconnectEventEnum.Reconnect:
+                case DurableDbReconnectEventEnum.Connected:
                     _dbConnected = true;
                     if (_dbConnectionLossLogged)
                     {
@@ -198,7 +198,7 @@ namespace Pelrobex.Scheduler.FileWatch
                         LogErrorToEventLog("-1", SchedRes.DB_CONNECT_RESTORE_MSG, GetType().Name, true);
                     }
                     break;
-                case DurableDbReconnectEventEnum.ConnectionLost:
+                case DurableDbReconnectEventEnum.Disconnected:
                     WriteTrace("DbConnectionChange", "Exception - " + (e.Exception != null ? e.Exception.ToString() : "None"), _configurationServices);
                     _dbConnected = false;
                     LogDbConnectionLoss(FormatConnectionLossMessage(e.Exception));
@@ -381,7 +381,7 @@ namespace Pelrobex.Scheduler.FileWatch
         {
             var log = new Log.Model.ErrorEntry
             {
-                LogType = Resources.LogEntryType.Federates,
+                LogType = Resources.LogEntryType.NonTransformSpecific,
                 ResultCode = resultCode,
                 Source = source,
                 ErrorReason = message
@@ -489,7 +489,7 @@ namespace Pelrobex.Scheduler.FileWatch
         {
             var log = new Log.Model.ErrorEntry
             {
-                LogType = Resources.LogEntryType.Federates,
+                LogType = Resources.LogEntryType.NonTransformSpecific,
                 ProcessId = jobId,
                 TransformId = string.Empty,
                 Source = source,

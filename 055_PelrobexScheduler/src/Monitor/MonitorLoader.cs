@@ -127,14 +127,14 @@ namespace Pelrobex.Scheduler.Monitor
                         LogErrorToEventLog("-1", SchedRes.DB_CONNECT_RESTORE_MSG, GetType().Name, isInformational: true);
                     }
                     break;
-                case DurableDbReconnectEventEnum.Disconncted:
+                case DurableDbReconnectEventEnum.Disconnected:
                     WriteTrace("DbConnectionChange", "Exception - " + (e.Exception != null ? e.Exception.ToString() : "None"), _configurationServices);
                     _dbConnected = false;
                     LogDbConnectionLoss(FormatConnectionLossMessage(e.Exception));
                     break;
                 // A command failure leaves _dbConnected unchanged and is logged every time,
                 // without de-duplication.
-                case DurableDbReconnectEventEnum.CommandFail:
+                case DurableDbReconnectEventEnum.CommandFailure:
                     WriteTrace("DbConnectionChange", "Command failure - " + (e.Exception != null ? e.Exception.ToString() : "None"), _configurationServices);
                     LogErrorToEventLog("-1",
                                        string.Format(SchedRes.DB_COMMAND_FAILURE_EVT_MSG, Environment.NewLine,
@@ -298,14 +298,14 @@ namespace Pelrobex.Scheduler.Monitor
             try
             {
                 connectionAction();
-                monitorItem.LastStatus = eConnectionChangeEnum.Established;
+                monitorItem.LastStatus = eConnectionChangeEnum.eConnected;
                 return true;
             }
             catch (Exception er)
             {
-                if (monitorItem.LastStatus != eConnectionChangeEnum.Lost)
+                if (monitorItem.LastStatus != eConnectionChangeEnum.eFatality)
                 {
-                    monitorItem.LastStatus = eConnectionChangeEnum.Lost;
+                    monitorItem.LastStatus = eConnectionChangeEnum.eFatality;
                     string eventSourceMessage = string.Format(SchedRes.MONITOR_CONNECTION_EVENT_EXCEPTION, ResourceEnumConverter.ConvertToString(monitorItem.Monitor.Type),
                                                                          monitorItem.Monitor.JobId,
                                                                          Environment.NewLine,
@@ -369,10 +369,10 @@ namespace Pelrobex.Scheduler.Monitor
 
             try
             {
-                IntManProcessRunner.RunIntegrationManager(jobDefinition: job,
+                IntManProcessRunner.RunIntegrationManager(procInfo: job,
                                                           configurationServices: _configurationServices,
-                                                          tenantIdOverride: null,
-                                                          intManEngExeName: "IntManEng.exe");
+                                                          logonReader: null,
+                                                          imanProcessExecutable: "IntManEng.exe");
                 WriteTrace("RunIntegrationManager", "SUCCESS JobId - " + jobId, _configurationServices);
             }
             catch (Exception er)
@@ -439,7 +439,7 @@ namespace Pelrobex.Scheduler.Monitor
         private static void LogErrorToEventLog(string resultCode, string message, string source, bool isInformational, 
                                                ConfigurationServices configurationServices = null)
         {
-            ErrorEntry er = new ErrorEntry() { LogType = LogEntryType.SystemEvent, ResultCode = resultCode, Source = source, ErrorReason = message };
+            ErrorEntry er = new ErrorEntry() { LogType = LogEntryType.NonTransformSpecific, ResultCode = resultCode, Source = source, ErrorReason = message };
             // Without a supplied instance, a new one is built on the file system and the Windows
             // configuration provider.
             configurationServices = configurationServices == null? new ConfigurationServices(new FileSystem(),  new WindowsConfigurationProvider()) : configurationServices;
@@ -535,7 +535,7 @@ namespace Pelrobex.Scheduler.Monitor
                 public ListenMonitorAggregate(string hashID) 
                 {
                 HashID = hashID; 
-                LastStatus = eConnectionChangeEnum.NonConnection;
+                LastStatus = eConnectionChangeEnum.eDisconnected;
             }
 
             /// <summary>

@@ -623,6 +623,9 @@ create table SCHEDOPTS (
     ID INT not null,
     TENANTID INT not null,
     PAUSESCHED BIT default 0 not null,
+    ACTIVEGRID NVARCHAR(672) null,
+    RUNNOWBLACKOUT BIT default 1 not null,
+    AUDITRETAINDAYS INT default 365 not null,
     primary key (ID, TENANTID)
 );
 
