@@ -17,7 +17,7 @@ namespace Pelrobex.Services.LogServices
         {
             ErrorEntry errorEntry = new ErrorEntry()
             {
-                LogType = LogEntryType.ERROR,
+                LogType = LogEntryType.Error,
                 Source = ex.GetType().Name,
                 ErrorReason = message,
             };
@@ -25,7 +25,7 @@ namespace Pelrobex.Services.LogServices
             ConfigurationServices conifgSevices = new ConfigurationServices(new FileSystem(), new WindowsConfigurationProvider());
             EventLogWriter eventLogWriter = new EventLogWriter(conifgSevices);
 
-            eventLogWriter.WriteErrorToEventLog(errorEntry);
+            eventLogWriter.WriteErrorToEventLog(errorEntry, false);
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Pelrobex.Services.LogServices
 
 
                 builder.UseStartup<T>()
-                    .ConfigureCustomKestrel(_port, useHttps: false);
+                    .ConfigureCustomKestrel(_port, useLocalHost: false);
                 builder.UseUrls(_url);
 
                 var buildWebHostr = builder.Build(); // Build Web Host...
@@ -94,7 +94,7 @@ namespace Pelrobex.Services.LogServices
         {
             ErrorEntry errorEntry = new ErrorEntry()
             {
-                LogType = LogEntryType.ERROR,
+                LogType = LogEntryType.Error,
                 Source = "HubService",
                 ErrorReason = message,
             };
@@ -104,7 +104,7 @@ namespace Pelrobex.Services.LogServices
 
             var eventLogWriter = new Pelrobex.Utils.Windows.Implementation.EventLogWriter(configurationServices);
 
-            eventLogWriter.WriteErrorToEventLog(errorEntry, success: true);
+            eventLogWriter.WriteErrorToEventLog(errorEntry, isInfomational: true);
         }
 
     }

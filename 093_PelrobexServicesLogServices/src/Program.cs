@@ -19,6 +19,9 @@ using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Messaging.Model;
 using Pelrobex.Utils.FileSystem.Model;
 using Pelrobex.InternalServices.ServiceDefaults;
+// 088 also holds an ErrorEntry and an EventLogWriter; the host writes 049's entry through 009's writer
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
+using EventLogWriter = Pelrobex.Utils.Windows.Implementation.EventLogWriter;
 
 namespace Pelrobex.Services.LogServices
 {
@@ -60,7 +63,7 @@ namespace Pelrobex.Services.LogServices
                 // else may be set up to record it.
                 ErrorEntry errorEntry = new ErrorEntry()
                 {
-                    LogType = LogEntryType.ERROR,
+                    LogType = LogEntryType.Error,
                     Source = ex.GetType().Name,
                     ErrorReason = ex?.ToString(),
 
@@ -72,7 +75,7 @@ namespace Pelrobex.Services.LogServices
 
                 var eventLogWriter = new EventLogWriter(configurationServices);
 
-                eventLogWriter.WriteErrorToEventLog(errorEntry);
+                eventLogWriter.WriteErrorToEventLog(errorEntry, false);
             }
 
         }

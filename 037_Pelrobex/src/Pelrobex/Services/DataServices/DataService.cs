@@ -64,14 +64,14 @@ namespace Pelrobex.Services.DataServices
                 Serilog.Log.Information("Database connection successful and ready for use.");
                 WriteSuccessToEventLog("Database connection successful. Data Service is starting.");
 
-                // Only returns once the inner host ends or stoppingToken fires; the shutdown
+                // Only returns once the inner host ends or stoppingToken fires; the started
                 // callback is left null.
                 await _server.RunAsync(
                     BuildHost,
                     WebConstants.DataServicePort,
                     STOP_TIMEOUT,
                     LogBindRetry,
-                    onShutdown: null,
+                    onStarted: null,
                     stoppingToken);
             }
             catch (OperationCanceledException) when (stoppingToken.IsCancellationRequested)
@@ -113,7 +113,7 @@ namespace Pelrobex.Services.DataServices
                 .ConfigureWebHostDefaults(webBuilder =>
                 {
                     webBuilder.UseStartup<T>()
-                        .ConfigureCustomKestrel(WebConstants.DataServicePort, enableHttps: false);
+                        .ConfigureCustomKestrel(WebConstants.DataServicePort, useLocalHost: false);
                     // UseUrls supplies the address, and the port passed to ConfigureCustomKestrel
                     // must match WebConstants.DataServicePort.
                     webBuilder.UseUrls(_url)
@@ -146,7 +146,7 @@ namespace Pelrobex.Services.DataServices
         /// Builds a MultitenantContainer over an existing container; the container must be able to
         /// resolve IHttpContextAccessor.
         /// </summary>
-        public static MultitenantContainer ConfigureMultitenantContainer(IContainer container)
+        public static MultitenantContainer ConfigureMultitenantContainer(Autofac.IContainer container)
         {
             // A multitenant container is created as the root of the container hierarchy.
             var tenantStrategy = new ClaimsBasedMultitenantStrategy(container.Resolve<IHttpContextAccessor>());
@@ -160,7 +160,7 @@ namespace Pelrobex.Services.DataServices
         {
             ErrorEntry errorEntry = new ErrorEntry
             {
-                LogType = LogEntryType.ERROR,
+                LogType = LogEntryType.Error,
                 Source = ex.GetType().Name,
                 ErrorReason = message
             };
@@ -169,18 +169,18 @@ namespace Pelrobex.Services.DataServices
             IConfigurationProvider configurationProvider = new WindowsConfigurationProvider();
             ConfigurationServices configurationServices = new ConfigurationServices(fileSystem, configurationProvider);
             EventLogWriter eventLogWriter = new EventLogWriter(configurationServices);
-            eventLogWriter.WriteErrorToEventLog(errorEntry);
+            eventLogWriter.WriteErrorToEventLog(errorEntry, false);
         }
 
         /// <summary>
-        /// The entry type stays ERROR, and the isSuccess flag is what marks this entry as a success
+        /// The entry type stays Error, and the isInfomational flag is what marks this entry as a success
         /// or informational message.
         /// </summary>
         private void WriteSuccessToEventLog(string message)
         {
             ErrorEntry errorEntry = new ErrorEntry
             {
-                LogType = LogEntryType.ERROR,
+                LogType = LogEntryType.Error,
                 Source = nameof(DataService<T>),
                 ErrorReason = message
             };
@@ -189,7 +189,7 @@ namespace Pelrobex.Services.DataServices
             IConfigurationProvider configurationProvider = new WindowsConfigurationProvider();
             ConfigurationServices configurationServices = new ConfigurationServices(fileSystem, configurationProvider);
             EventLogWriter eventLogWriter = new EventLogWriter(configurationServices);
-            eventLogWriter.WriteErrorToEventLog(errorEntry, isSuccess: true);
+            eventLogWriter.WriteErrorToEventLog(errorEntry, isInfomational: true);
         }
     }
 }

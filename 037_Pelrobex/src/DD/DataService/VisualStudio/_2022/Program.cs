@@ -121,7 +121,7 @@ namespace DD.DataService.VisualStudio._2022
                 // so the null-conditional has no effect.
                 ErrorEntry errorEntry = new ErrorEntry
                 {
-                    LogType = LogEntryType.ERROR,
+                    LogType = LogEntryType.Error,
                     Source = ex.GetType().Name,
                     ErrorReason = ex?.ToString()
                 };
@@ -132,7 +132,7 @@ namespace DD.DataService.VisualStudio._2022
                 IConfigurationProvider configurationProvider = new WindowsConfigurationProvider();
                 ConfigurationServices configurationServices = new ConfigurationServices(fileSystem, configurationProvider);
                 EventLogWriter eventLogWriter = new EventLogWriter(configurationServices);
-                eventLogWriter.WriteErrorToEventLog(errorEntry);
+                eventLogWriter.WriteErrorToEventLog(errorEntry, false);
             }
             finally
             {
