@@ -82,29 +82,38 @@ public class AutofacBusinessModule : Module
 			var popClient = ctx.Resolve<IEntityPersistencePopClient>();
 			var fileSystemClient = ctx.Resolve<IEntityPersistenceFileSystemClient>();
 			var lookupClient = ctx.Resolve<IEntityPersistenceLookupClient>();
+			var oauthClient = ctx.Resolve<IEntityPersistenceOAuthClient>();
+			var countersClient = ctx.Resolve<IEntityPersistenceCountersClient>();
+			var emailGroupClient = ctx.Resolve<IEntityPersistenceEmailGroupClient>();
 			var metaDataClient = ctx.Resolve<IMetaDataClient>();
+			var jobDefinitionClient = ctx.Resolve<IJobDefinitionClient>();
+			var localFileSystem = new Pelrobex.Utils.FileSystem.Windows.FileSystem();
 
 			// The discovery tool gets a copy of the manifest's names and descriptions, so the
 			// assistant can list tools without them being bound here.
-			var entries = ChatToolManifest.Descriptors.Select(d => new ToolDescriptorEntry(d.MethodName, d.Description)).ToList();
+			var entries = ChatToolManifest.Descriptors.Select(d => new ToolDescriptorEntry(d.MethodName, d.Description, d.Mode.ToString())).ToList();
 
 			// Keyed by tool type; every class named by the manifest needs an entry here, or its
 			// tools have no instance to run on.
 			var targetInstances = new Dictionary<Type, object>
 			{
 				[typeof(BasicAuthTools)] = new BasicAuthTools(bffPersistenceClient),
-				[typeof(WebserviceBehaviourTools)] = new WebserviceBehaviourTools(persistenceClient),
-				[typeof(EntityCheckTools)] = new EntityCheckTools(entityCheckClient, persistenceClient),
-				[typeof(IntegrationTools)] = new IntegrationTools(ctx.Resolve<IJobDefinitionClient>()),
+				[typeof(WebserviceBehaviourTools)] = new WebserviceBehaviourTools(persistenceClient, bffPersistenceClient, oauthClient),
+				[typeof(EntityCheckTools)] = new EntityCheckTools(entityCheckClient, persistenceClient, dbConnectionClient, lookupClient, bffPersistenceClient, smtpClient, popClient, ftpClient, systemConnectorClient, oauthClient),
+				[typeof(IntegrationTools)] = new IntegrationTools(jobDefinitionClient, systemConnectorClient, persistenceClient, dbConnectionClient, emailGroupClient),
 				[typeof(DatabaseConnectionTools)] = new DatabaseConnectionTools(dbConnectionClient),
 				[typeof(SystemConnectorTools)] = new SystemConnectorTools(systemConnectorClient),
 				[typeof(SmtpTools)] = new SmtpTools(smtpClient),
 				[typeof(FtpTools)] = new FtpTools(ftpClient),
 				[typeof(PopTools)] = new PopTools(popClient),
 				[typeof(FileSystemTools)] = new FileSystemTools(fileSystemClient),
-				[typeof(SetupItemTools)] = new SetupItemTools(lookupClient, dbConnectionClient, systemConnectorClient, persistenceClient, bffPersistenceClient, smtpClient, ftpClient, popClient, fileSystemClient),
+				[typeof(SetupItemTools)] = new SetupItemTools(lookupClient, dbConnectionClient, systemConnectorClient, persistenceClient, bffPersistenceClient, smtpClient, ftpClient, popClient, fileSystemClient, oauthClient, countersClient, emailGroupClient),
 				[typeof(TargetMetaDataTools)] = new TargetMetaDataTools(metaDataClient, systemConnectorClient),
 				[typeof(ToolDiscoveryTools)] = new ToolDiscoveryTools(entries),
+				[typeof(MiscellaneousTools)] = new MiscellaneousTools(entityCheckClient),
+				[typeof(CsvSchemaTools)] = new CsvSchemaTools(localFileSystem),
+				[typeof(JsonSchemaTools)] = new JsonSchemaTools(localFileSystem),
+				[typeof(VBScriptFunctionTools)] = new VBScriptFunctionTools(jobDefinitionClient),
 			};
 
 			// The registry is per scope because its tool objects hold scoped clients; sharing it
@@ -224,6 +233,30 @@ public class AutofacBusinessModule : Module
 				ctx.Resolve<ApiClient>(),
 				serviceUrlBuilder.EntityPersistenceServiceUrl + "entity-api/Lookup");
 		}).As<IEntityPersistenceLookupClient>().InstancePerLifetimeScope();
+
+		builder.Register(ctx =>
+		{
+			var serviceUrlBuilder = BuildServiceUrls(ctx);
+			return new EntityPersistenceOAuthClient(
+				ctx.Resolve<ApiClient>(),
+				serviceUrlBuilder.EntityPersistenceServiceUrl + "entity-api/OAuth");
+		}).As<IEntityPersistenceOAuthClient>().InstancePerLifetimeScope();
+
+		builder.Register(ctx =>
+		{
+			var serviceUrlBuilder = BuildServiceUrls(ctx);
+			return new EntityPersistenceCountersClient(
+				ctx.Resolve<ApiClient>(),
+				serviceUrlBuilder.EntityPersistenceServiceUrl + "entity-api/Counters");
+		}).As<IEntityPersistenceCountersClient>().InstancePerLifetimeScope();
+
+		builder.Register(ctx =>
+		{
+			var serviceUrlBuilder = BuildServiceUrls(ctx);
+			return new EntityPersistenceEmailGroupClient(
+				ctx.Resolve<ApiClient>(),
+				serviceUrlBuilder.EntityPersistenceServiceUrl + "entity-api/EmailGroup");
+		}).As<IEntityPersistenceEmailGroupClient>().InstancePerLifetimeScope();
 
 		builder.Register(ctx =>
 		{

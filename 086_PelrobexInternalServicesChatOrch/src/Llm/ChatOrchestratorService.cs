@@ -83,7 +83,7 @@ namespace Pelrobex.InternalServices.ChatOrchestrator.Llm
                 foreach (ChatTranscriptEntry entry in request.Transcript)
                 {
                     // Every role other than User is replayed as Assistant.
-                    ChatRole role = entry.Role == ChatTranscriptRole.User ? ChatRole.User : ChatRole.Assistant;
+                    ChatRole role = entry.Role == ChatAuthorRole.User ? ChatRole.User : ChatRole.Assistant;
                     chatMessages.Add(new ChatMessage(role, entry.Content));
                 }
             }
@@ -174,7 +174,7 @@ namespace Pelrobex.InternalServices.ChatOrchestrator.Llm
             {
                 foreach (ChatTranscriptEntry entry in request.Transcript)
                 {
-                    ChatRole role = entry.Role == ChatTranscriptRole.User ? ChatRole.User : ChatRole.Assistant;
+                    ChatRole role = entry.Role == ChatAuthorRole.User ? ChatRole.User : ChatRole.Assistant;
                     chatMessages.Add(new ChatMessage(role, entry.Content));
                 }
             }

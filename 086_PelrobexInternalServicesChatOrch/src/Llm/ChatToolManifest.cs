@@ -119,7 +119,7 @@ public static class ChatToolManifest
             "SystemConnector's Assembly.",
             AgentMode.Plan),
 
-        new(typeof(TargetMetaDataTools), nameof(TargetMetaDataTools.GetSchema),
+        new(typeof(TargetMetaDataTools), nameof(TargetMetaDataTools.GetDestinationSchema),
             "Returns the field-level schema for a specific import type on a connector. Call GetSupportedConnectorTargets first to discover available import types, then call this with the import type's Id. Parameters: connectorName (e.g. 'Sage300'), importType — use the numeric TargetName value returned by GetSupportedConnectorTargets (e.g. '50' for O/E Orders), not connector-native table names like OEORDO. This makes real MetaData API calls and may take a moment.",
             AgentMode.Both),
 

@@ -36,5 +36,10 @@ namespace Pelrobex.InternalServices.ChatOrchestrator.Llm
         /// <c>null</c> for records written before the field existed.
         /// </summary>
         public string? Mode { get; init; }
+
+        /// <summary>
+        /// What went wrong when the turn failed; <c>null</c> for a turn that completed.
+        /// </summary>
+        public ChatTurnError? Error { get; init; }
     }
 }

@@ -65,7 +65,7 @@ public static class PriorTurnToolNotes
         var searchFrom = 0;
         foreach (var entry in transcript)
         {
-            if (entry.Role == ChatTranscriptRole.User)
+            if (entry.Role == ChatAuthorRole.User)
             {
                 messages.Add(new ChatMessage(ChatRole.User, entry.Content));
                 continue;

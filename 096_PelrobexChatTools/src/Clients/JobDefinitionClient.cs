@@ -737,7 +737,7 @@ public class JobDefinitionClient : IJobDefinitionClient
             return new ValidateTransformResult
             {
                 TransformHash = transformHash,
-                Status = ValidateTransformStatus.Failed,
+                Status = ValidateTransformStatus.ConnectionFailed,
                 Error = ex.Message
             };
         }
@@ -859,7 +859,7 @@ public class JobDefinitionClient : IJobDefinitionClient
     {
         // JSON syntax always uses the JSON route. XML uses the namespaced route only when at least
         // one namespace is given; null or empty namespaces use the plain XML route.
-        var path = syntax == PathValidator.PathValidationSyntax.Json ? VALIDATE_JSON_PATH
+        var path = syntax == PathValidator.PathValidationSyntax.JSON ? VALIDATE_JSON_PATH
             : request.Namespaces != null && request.Namespaces.Length > 0 ? VALIDATE_XML_NAMESPACED_PATH
             : VALIDATE_XML_PATH;
         return _apiClient.Post<PathValidator.ValidatePathRequest, PathValidator.ValidationResult>(

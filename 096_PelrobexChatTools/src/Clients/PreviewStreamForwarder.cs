@@ -139,8 +139,7 @@ public sealed class PreviewStreamForwarder
     {
         TransformHash = status.TransformHash,
         Status = TransformStatusOptions.Error,
-        Error = status.Error?.Trim(),
-        UpstreamTransformId = status.UpstreamTransformId
+        Error = status.Error?.Trim()
     };
 
     /// <summary>

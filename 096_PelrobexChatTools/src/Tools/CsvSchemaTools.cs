@@ -35,9 +35,10 @@ public class CsvSchemaTools
         try
         {
             SchemaRecord record;
-            using (FileSystemStream stream = _fileSystem.File.OpenRead(filePath))
+            using (System.IO.Abstractions.FileSystemStream stream = _fileSystem.File.OpenRead(filePath))
             {
-                record = new CsvSchemaReader(stream, options).DetectSchema().TopRecord;
+                // A flat CSV has one record, named as the database reader names its flat record.
+                record = new CsvSchemaReader(stream, options).GenerateFlatRecord("Record");
             }
 
             return await Task.FromResult(JsonSerializer.Serialize(new

@@ -95,6 +95,27 @@ public class DatabaseConnectionTools
         }
     }
 
+    // One saved connection, its connection string redacted as in the listing.
+    public async Task<string> GetDatabaseConnection(string dataServerId)
+    {
+        if (string.IsNullOrWhiteSpace(dataServerId))
+        {
+            return ToolError.Json("dataServerId must be non-empty.");
+        }
+
+        try
+        {
+            var dto = await _client.GetAsync(dataServerId.Trim());
+            return dto is null
+                ? ToolError.Json($"Database connection '{dataServerId.Trim()}' not found.")
+                : JsonSerializer.Serialize(ToSafeShape(dto));
+        }
+        catch (Exception ex)
+        {
+            return ToolError.Json(ex.Message);
+        }
+    }
+
     // Lists saved connections with their connection strings redacted.
     public async Task<string> ListDatabaseConnections()
     {

@@ -190,7 +190,7 @@ namespace Pelrobex.Chat.Tools.Tools
         private async Task<string> TestSmtpAsync(string id)
         {
             // The SMTP setup holds a list. Pick the first server carrying this id rather than guessing.
-            List<SmtpEssenceDto> servers = await _smtpClient.ListAsync();
+            IReadOnlyList<SmtpEssenceDto> servers = await _smtpClient.ListAsync();
             SmtpEssenceDto? server = servers.FirstOrDefault(s => string.Equals(s.EmailId, id, StringComparison.OrdinalIgnoreCase));
             if (server == null) return NotFound("SMTP server", id);
 
@@ -205,7 +205,7 @@ namespace Pelrobex.Chat.Tools.Tools
 
         private async Task<string> TestPopAsync(string id)
         {
-            List<PopEssenceDto> servers = await _popClient.ListAsync();
+            IReadOnlyList<PopEssenceDto> servers = await _popClient.ListAsync();
             PopEssenceDto? server = servers.FirstOrDefault(s => string.Equals(s.Id, id, StringComparison.OrdinalIgnoreCase));
             if (server == null) return NotFound("POP server", id);
 

@@ -24,6 +24,29 @@ namespace Pelrobex.Chat.Tools.Tools
         }
 
         /// <summary>
+        /// One file system, projected as the setup listing projects it, so no credential is returned.
+        /// </summary>
+        public async Task<string> GetFileSystem(string fileSystemId)
+        {
+            if (string.IsNullOrWhiteSpace(fileSystemId))
+            {
+                return ToolError.Json("fileSystemId must be non-empty.");
+            }
+
+            try
+            {
+                FileSystemDto dto = await _client.GetAsync(fileSystemId.Trim());
+                return dto is null
+                    ? ToolError.Json($"File system '{fileSystemId.Trim()}' not found.")
+                    : JsonSerializer.Serialize(SetupItemTools.ProjectFileSystem(dto));
+            }
+            catch (Exception ex)
+            {
+                return ToolError.Json(ex.Message);
+            }
+        }
+
+        /// <summary>
         /// Only Local file systems are created here. The id is trimmed before the policy checks,
         /// and the duplicate test is case-insensitive against existing ids.
         /// </summary>
@@ -46,7 +69,7 @@ namespace Pelrobex.Chat.Tools.Tools
 
             try
             {
-                List<FileSystemDto> existing = await _client.ListAsync();
+                IReadOnlyList<FileSystemDto> existing = await _client.ListAsync();
                 // The existence check prevents AddOrUpdate from silently overwriting an existing
                 // file system. List-then-add is not atomic.
                 if (existing.Any(f => string.Equals(f.Id, id, StringComparison.OrdinalIgnoreCase)))

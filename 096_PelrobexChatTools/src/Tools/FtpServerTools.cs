@@ -70,7 +70,7 @@ namespace Pelrobex.Chat.Tools.Tools
 
             try
             {
-                List<FtpDto> existing = await _client.ListAsync();
+                IReadOnlyList<FtpDto> existing = await _client.ListAsync();
                 // Duplicate detection ignores case, so "Box" blocks a new "box".
                 if (existing.Any(f => string.Equals(f.FTPId, id, StringComparison.OrdinalIgnoreCase)))
                 {
@@ -87,7 +87,7 @@ namespace Pelrobex.Chat.Tools.Tools
                     ImplicitSSL    = chosen.ImplicitSsl,
                     SSH            = chosen.Ssh,
                     Port           = effectivePort,
-                    ConnectionType = passive ? FTPConnectionType.Passive : FTPConnectionType.Standard,
+                    ConnectionType = passive ? FTPConnectionType.Passive : FTPConnectionType.Active,
                 });
 
                 return JsonSerializer.Serialize(new

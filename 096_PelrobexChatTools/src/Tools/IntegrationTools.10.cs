@@ -20,8 +20,7 @@ public partial class IntegrationTools
 		"Pass an empty object (\"{}\") to clear the whole mapping. " +
 		"The table is read from the writer's record attribute %Table% and must match an existing JDA Write record definition: use ListAttributeRecords(target=\"writerDefinitions\", root=<transformHash>) if the table does not match, and never invent one. " +
 		"A connection error means the connection stored on that write definition does not resolve through the DataManager - not that the definition is absent: point the definition at a real connection Definition using 'list attribute records' (target=\"writerDefinitions\", attributeName=\"%Connection%\") and 'list connections', then rerun this tool. " +
-		"The write-presenter's connection and query are re-derived from the record's table after the change (exactly what the JobDesigner update-presenters button does), and engine/runtime caches are reset by the service." +
-		DataTools.HandlebarsNotesSentence)]
+		"The write-presenter's connection and query are re-derived from the record's table after the change (exactly what the JobDesigner update-presenters button does), and engine/runtime caches are reset by the service.")]
 	public async Task<string> MapWriterColumnsAsync(string transformHash, string mappingsJson, string? recordId = null)
 	{
 		if (string.IsNullOrWhiteSpace(transformHash))
@@ -59,7 +58,7 @@ public partial class IntegrationTools
 			}
 
 			var setup = await _client.GetWriterSetupAsync(transformHash);
-			if (setup is null || setup.WriterType != (int)eOutputWriterType.eGenericDatabase)
+			if (setup is null || setup.WriterType != (int)eOutputWriterType.eDBWriter)
 			{
 				var kind = setup is null || !Enum.IsDefined(typeof(eOutputWriterType), setup.WriterType)
 					? "non-database"
@@ -264,4 +263,14 @@ public partial class IntegrationTools
 
 		return logKeys;
 	}
+
+	/// <summary>
+	/// True when a table id the connection lists names the given table: compared case-insensitively,
+	/// without the optional schema qualifier and the brackets or quotes around the name.
+	/// </summary>
+	private static bool SameTable(string listedTable, string table) =>
+		string.Equals(UnqualifiedTableName(listedTable), UnqualifiedTableName(table), StringComparison.OrdinalIgnoreCase);
+
+	private static string UnqualifiedTableName(string table) =>
+		table.Split('.').Last().Trim().Trim('[', ']', '"', '`');
 }

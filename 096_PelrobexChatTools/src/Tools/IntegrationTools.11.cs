@@ -5,7 +5,6 @@ using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Data.Model;
 using Pelrobex.InternalServices.MetaData.Model;
-using ResourceType = Pelrobex.Resources.ResourcesType;
 using Pelrobex.JobDefinition.Model;
 
 namespace Pelrobex.Chat.Tools.Tools;

@@ -44,13 +44,13 @@ namespace Pelrobex.Chat.Tools.Tools
                 int? kind = await _client.GetTransformTypeAsync(trimmedHash);
                 // A null kind does not block the call; only a known, different type is rejected.
                 // The hash has already been confirmed to exist by the check above.
-                if (kind.HasValue && kind.Value != (int)TransformTypes.Filter)
+                if (kind.HasValue && kind.Value != (int)TransformTypes.eFilter)
                 {
                     // Type numbers outside TransformTypes are shown as the bare number instead of
                     // an enum name.
                     string kindName = Enum.IsDefined(typeof(TransformTypes), kind.Value)
                         ? ((TransformTypes)kind.Value).ToString() : kind.Value.ToString();
-                    return ToolError.Json($"transformHash '{trimmedHash}' is a {kindName} (type {kind.Value}), not a Filter (type {(int)TransformTypes.Filter}). "
+                    return ToolError.Json($"transformHash '{trimmedHash}' is a {kindName} (type {kind.Value}), not a Filter (type {(int)TransformTypes.eFilter}). "
                         + "Pass the Filter transform's hash; a condition stored on another transform would be ignored at runtime.");
                 }
                 FilterDefinitionDto? filter = await _client.GetFilterAsync(trimmedHash);

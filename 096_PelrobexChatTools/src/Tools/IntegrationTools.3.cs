@@ -66,7 +66,7 @@ namespace Pelrobex.Chat.Tools.Tools
                     // Re-detected each round: hoisting one record can change what
                     // its siblings look like, so the candidates are not knowable
                     // in advance.
-                    DetectReaderSchemaResult detected = await _client.DetectReaderSchemaAsync(trimmedHash);
+                    ReaderSchemaDto detected = await _client.DetectReaderSchemaAsync(trimmedHash);
 
                     // The grain record is never hoisted, and a candidate whose current count
                     // already equals the most seen has nothing left to move, so only records below
@@ -419,7 +419,7 @@ namespace Pelrobex.Chat.Tools.Tools
 
                 // Only the chosen record is sent, together with the definition token from the read
                 // above, so other records of the field map are left as they are.
-                UpdateFieldMapResult updated = await _client.UpdateFieldMapAsync(
+                UpdateFieldMapResponse updated = await _client.UpdateFieldMapAsync(
                     trimmedHash, fieldMap.DefinitionToken, [record]);
 
                 if (updated == null)
@@ -818,7 +818,7 @@ namespace Pelrobex.Chat.Tools.Tools
             return new SettingChange(
                 model => model.Description = kept,
                 kept,
-                warning: $"description is {text.Length} characters and IMan keeps " +
+                Warning: $"description is {text.Length} characters and IMan keeps " +
                          $"{MAX_INTEGRATION_DESCRIPTION_LENGTH}, so it was shortened to '{kept}'.");
         }
 

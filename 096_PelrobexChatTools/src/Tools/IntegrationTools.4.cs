@@ -205,7 +205,7 @@ public partial class IntegrationTools
          // All matching files are read and sorted before the cut, so the first MAX_LISTED_FILES
          // are the alphabetically first, and truncated is true only when more matched.
          List<string> allFiles = _context.FileSystem.Directory.GetFiles(trimmedPath, filter).OrderBy(f => f, System.StringComparer.OrdinalIgnoreCase).ToList();
-         List<object> listed = allFiles.Take(MAX_LISTED_FILES).Select(f => (object) new { name = System.IO.Path.GetFileName(f), length = _context.FileSystem.FileInfo.FromFileName(f).Length, lastWriteTime = _context.FileSystem.File.GetLastWriteTime(f).ToString("yyyy-MM-dd HH:mm:ss") }).ToList();
+         List<object> listed = allFiles.Take(MAX_LISTED_FILES).Select(f => (object) new { name = System.IO.Path.GetFileName(f), length = _context.FileSystem.FileInfo.New(f).Length, lastWriteTime = _context.FileSystem.File.GetLastWriteTime(f).ToString("yyyy-MM-dd HH:mm:ss") }).ToList();
          return Task.FromResult(JsonSerializer.Serialize(new { path = trimmedPath, exists = true, pattern = filter, folders, files = listed, truncated = allFiles.Count > MAX_LISTED_FILES }));
       }
       catch (System.Exception exception)

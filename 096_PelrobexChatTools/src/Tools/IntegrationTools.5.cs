@@ -62,7 +62,7 @@ namespace Pelrobex.Chat.Tools.Tools
 				if (string.Equals(text, name, System.StringComparison.OrdinalIgnoreCase) ||
 					string.Equals(text, candidate.ToString(), System.StringComparison.OrdinalIgnoreCase))
 				{
-					string warning = candidate == eTransformErrorAction.Continue
+					string warning = candidate == eTransformErrorAction.eTransformErrorActionContinue
 						? "Continue is deprecated; RejectRecord rejects the bad transaction and carries on."
 						: null;
 
@@ -261,7 +261,7 @@ namespace Pelrobex.Chat.Tools.Tools
 				{
 					// The token comes from the same read as the records, so the server can tie
 					// this update to that version of the map.
-					FieldMapDto updated = await _client.UpdateFieldMapAsync(trimmedHash, map.DefinitionToken, changedRecords, default);
+					UpdateFieldMapResponse updated = await _client.UpdateFieldMapAsync(trimmedHash, map.DefinitionToken, changedRecords, default);
 
 					if (updated == null)
 					{
@@ -443,7 +443,7 @@ namespace Pelrobex.Chat.Tools.Tools
 
 				// Only the one addressed record is sent. All of its requested options were
 				// validated before this point.
-				FieldMapDto updated = await _client.UpdateFieldMapAsync(trimmedHash, map.DefinitionToken, new System.Collections.Generic.List<FieldMapRecordDto> { record }, default);
+				UpdateFieldMapResponse updated = await _client.UpdateFieldMapAsync(trimmedHash, map.DefinitionToken, new System.Collections.Generic.List<FieldMapRecordDto> { record }, default);
 
 				if (updated == null)
 				{

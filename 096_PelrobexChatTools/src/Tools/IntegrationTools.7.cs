@@ -22,7 +22,7 @@ public partial class IntegrationTools
     {
         switch (transformType)
         {
-            case TransformTypes.Reader:
+            case TransformTypes.eRead:
                 {
                     // The reader's type is reported by enum name, falling back to the bare number.
                     // Records keep their parent id so the caller can rebuild the record tree.
@@ -40,7 +40,7 @@ public partial class IntegrationTools
                         })
                     };
                 }
-            case TransformTypes.Writer:
+            case TransformTypes.eWrite:
                 {
                     // Two reads are made per writer: the setup for type, options and commit data,
                     // and the field map for which fields are exported.
@@ -68,9 +68,9 @@ public partial class IntegrationTools
                 }
             // Flatten, aggregate and filter setups are passed through unchanged, with no reshaping
             // or enum naming.
-            case TransformTypes.Flatten:
+            case TransformTypes.eFlatten:
                 return await _client.GetFlattenSetupAsync(transformHash);
-            case TransformTypes.Hierarchy:
+            case TransformTypes.eHeirarchy:
                 {
                     // Two reads are made here: the setup for the record tree, and the field map
                     // for keys and field selection.
@@ -99,9 +99,9 @@ public partial class IntegrationTools
                         })
                     };
                 }
-            case TransformTypes.Aggregate:
+            case TransformTypes.eAggregate:
                 return await _client.GetAggregateAsync(transformHash);
-            case TransformTypes.Filter:
+            case TransformTypes.eFilter:
                 return await _client.GetFilterAsync(transformHash);
             // These cases cast named constants and bare numbers to TransformTypes because the
             // values have no enum member of their own.
@@ -391,8 +391,8 @@ public partial class IntegrationTools
     private async Task<string> EnrichWithIOControllerAsync(string addResultJson, int transformType)
     {
         //Readers and writers only - the other node types carry no IO controller reported here.
-        if (transformType != (int)TransformTypes.Reader
-         && transformType != (int)TransformTypes.Writer)
+        if (transformType != (int)TransformTypes.eRead
+         && transformType != (int)TransformTypes.eWrite)
         {
             return addResultJson;
         }
@@ -430,7 +430,7 @@ public partial class IntegrationTools
         try
         {
             // The bool picks the writer-side controller; false reads the reader side.
-            controller = await _client.GetIOControllerAsync(transformType == (int)TransformTypes.Writer, transformHash);
+            controller = await _client.GetIOControllerAsync(transformType == (int)TransformTypes.eWrite, transformHash);
         }
         catch (Exception)
         {
@@ -588,9 +588,9 @@ public partial class IntegrationTools
         }
 
         // Email wins first, because 'email' only survives validation on the reader side.
-        int controllerType = email ? (int)IOControllerType.Email
-                           : normalisedSourceType == "webservice" ? (int)IOControllerType.WebService
-                           : (int)IOControllerType.File;
+        int controllerType = email ? (int)IOControllerType.eEmailController
+                           : normalisedSourceType == "webservice" ? (int)IOControllerType.eHttpController
+                           : (int)IOControllerType.eFileController;
 
         //Only the server can say which types each node supports, so ask it; an unreadable list
         //falls through to the switch.
@@ -712,7 +712,7 @@ public partial class IntegrationTools
 
         // The connection is resolved before the support check, so an unknown id is reported even
         // on an unsupporting transform.
-        string? unsupported = await UnsupportedControllerErrorAsync(transformHash, (int)IOControllerType.Database, "database", isWriter);
+        string? unsupported = await UnsupportedControllerErrorAsync(transformHash, (int)IOControllerType.eDBController, "database", isWriter);
 
         if (unsupported != null)
         {
@@ -731,11 +731,11 @@ public partial class IntegrationTools
         {
             if (isWriter)
             {
-                await _client.UpdateWriterIOControllerAsync(transformHash, (int)IOControllerType.Database, properties);
+                await _client.UpdateWriterIOControllerAsync(transformHash, (int)IOControllerType.eDBController, properties);
             }
             else
             {
-                await _client.UpdateReaderIOControllerAsync(transformHash, (int)IOControllerType.Database, properties);
+                await _client.UpdateReaderIOControllerAsync(transformHash, (int)IOControllerType.eDBController, properties);
             }
         }
         catch (Exception e)

@@ -83,7 +83,7 @@ public partial class IntegrationTools
 
             // Log keys held before the save, read from the record given by
             // recordId or, failing that, from the connector's first record;
-            // see RecordLogKeysAsync.
+            // see ReadLogKeysAsync.
             var (record, recordError) = await ConnectorRecordHashAsync(trimmedHash, recordId);
             if (recordError != null)
             {
@@ -97,11 +97,11 @@ public partial class IntegrationTools
             if (logRecord == null)
             {
                 var setup = await _client.GetSystemConnectorSetupAsync(trimmedHash);
-                // With no records, logRecord stays null and RecordLogKeysAsync receives null.
+                // With no records, logRecord stays null and ReadLogKeysAsync receives null.
                 logRecord = setup?.Records?.FirstOrDefault()?.RecordHash;
             }
 
-            var logKeys = await RecordLogKeysAsync(trimmedHash, logRecord);
+            var logKeys = await ReadLogKeysAsync(trimmedHash, logRecord);
 
             // When the save would clear mappings and confirmDestructive is
             // false, it refuses without writing and names the fields it
@@ -142,8 +142,8 @@ public partial class IntegrationTools
 
             // The save can drop the log keys the record held, so the keys
             // read before the save are set back and read back; see
-            // RestoreLogKeysAsync.
-            var (cleared, logKeysRestored) = await RestoreLogKeysAsync(trimmedHash, logRecord, logKeys);
+            // StampLogKeyAndSave.
+            var (cleared, logKeysRestored) = await StampLogKeyAndSave(logRecord, logKeys, trimmedHash);
 
             // The mappings are already saved at this point, so the error tells the operator how to
             // repair the log keys by hand instead of asking for a retry, which would save the

@@ -209,7 +209,7 @@ public partial class IntegrationTools
         var transformType = await _client.GetTransformTypeAsync(transformHash, CancellationToken.None);
         // A type that cannot be read (null) passes as an Aggregate. Only a known type that is not
         // Aggregate is refused.
-        if (transformType is null || transformType.Value == (int)Resources.TransformTypes.Aggregate)
+        if (transformType is null || transformType.Value == (int)Resources.TransformTypes.eAggregate)
         {
             return null;
         }
@@ -220,7 +220,7 @@ public partial class IntegrationTools
             ? ((Resources.TransformTypes)transformType.Value).ToString()
             : transformType.Value.ToString();
         return ToolError.Json("transformHash '" + transformHash + "' is a " + name + " (type " + transformType.Value +
-            "), not an Aggregate (type " + (int)Resources.TransformTypes.Aggregate + "). Add one with AddTransform(11, 0).");
+            "), not an Aggregate (type " + (int)Resources.TransformTypes.eAggregate + "). Add one with AddTransform(11, 0).");
     }
 
     private static Pelrobex.JobDefinition.Model.AggregateRecordDto? FindAggregateRecord(

@@ -8,6 +8,7 @@ using Pelrobex.Chat.Tools.Clients;
 using Pelrobex.Data.Model;
 using Pelrobex.JobDefinition.Model;
 using Pelrobex.Resources;
+using TransformSystemConnector = Pelrobex.JobDefinition.Model.TransformSystemConnector;
 
 namespace Pelrobex.Chat.Tools.Tools;
 
@@ -19,7 +20,7 @@ public partial class IntegrationTools
 
     private static readonly HashSet<TransformTypes> FIELD_MAP_DETAIL_KINDS = new()
     {
-        TransformTypes.FullData, TransformTypes.FileDelta, TransformTypes.SqlToSql
+        TransformTypes.eWrite, TransformTypes.eMap, (TransformTypes)SYSTEM_CONNECTOR_TRANSFORM_TYPE
     };
 
     /// <summary>
@@ -121,7 +122,8 @@ public partial class IntegrationTools
 
     // A validated proposal: Apply edits the live model, Value is echoed back to the
     // caller, and Error is populated instead when the value does not parse.
-    private sealed partial record SettingChange(Action<JobDefinitionModel> Apply, object Value, string Error, string Warning = null);
+    // Its parameter list stands in IntegrationTools.8.cs (the fuller declaration).
+    private sealed partial record SettingChange;
 
     /// <summary>
     /// Adds one field to a transform. Both the hash and the field name are trimmed, and the node
@@ -283,7 +285,7 @@ public partial class IntegrationTools
             object results = null;
             try
             {
-                TransformFieldsResultDto fieldsResult = await _client.GetTransformFieldsAsync(trimmedHash);
+                TransformFieldsDto fieldsResult = await _client.GetTransformFieldsAsync(trimmedHash);
                 // With recordId set, only the matching record is echoed, compared
                 // case-insensitively. With it null, every record on the transform is returned.
                 results = fieldsResult.Records
@@ -414,7 +416,7 @@ public partial class IntegrationTools
             return (null, null);
         }
 
-        SystemConnectorSetupResultDto setup = await _client.GetSystemConnectorSetupAsync(transformHash);
+        SystemConnectorSetupDto setup = await _client.GetSystemConnectorSetupAsync(transformHash);
         List<SystemConnectorRecordDto> records = setup?.Records ?? new List<SystemConnectorRecordDto>();
         string wanted = recordId.Trim();
         // An exact view id (RecordId) is preferred. The incoming record id is only tried when no

@@ -394,10 +394,10 @@ namespace Pelrobex.Chat.Tools.Tools
                     : field.DataType.ToString(),
 
                 // The target column a writer maps the field to.
-                ["column"] = kind == TransformTypes.WriterDataAccess ? NonEmptyValue(mapped, MAP_TO_COLUMN_KEY) : null
+                ["column"] = kind == TransformTypes.eWrite ? NonEmptyValue(mapped, MAP_TO_COLUMN_KEY) : null
             };
 
-            if (kind == TransformTypes.Calculation)
+            if (kind == TransformTypes.eMap)
             {
                 // Reads as false when the value is missing, empty or not a boolean.
                 description["eval"] = bool.TryParse(NonEmptyValue(mapped, GlobalResources.XML_ATTR_FLD_IS_EVAL), out var isEval) && isEval;

@@ -63,10 +63,10 @@ public class LookupTableTools
     /// </summary>
   private static readonly Dictionary<DynamicFieldType, FieldTypeNames> FIELD_TYPE_NAMES = new()
   {
-    [ DynamicFieldType.String ]  = new FieldTypeNames ( "string", "text" ) ,
-    [ DynamicFieldType.Number ]  = new FieldTypeNames ( "number", "numeric", "decimal", "int", "integer" ) ,
-    [ DynamicFieldType.Date ]    = new FieldTypeNames ( "date", "datetime" ) ,
-    [ DynamicFieldType.Boolean ] = new FieldTypeNames ( "boolean", "bool", "checkbox" ),
+    [ DynamicFieldType.eStringFld ]  = new FieldTypeNames ( "string", "text" ) ,
+    [ DynamicFieldType.eNumericFld ]  = new FieldTypeNames ( "number", "numeric", "decimal", "int", "integer" ) ,
+    [ DynamicFieldType.eDateTime ]    = new FieldTypeNames ( "date", "datetime" ) ,
+    [ DynamicFieldType.eCheckBox ] = new FieldTypeNames ( "boolean", "bool", "checkbox" ),
   } ;
   private readonly IEntityPersistenceLookupTableClient _tableClient ;
   private readonly IEntityPersistenceLookupEntryClient _entryClient ;
@@ -433,7 +433,7 @@ public class LookupTableTools
     /// </summary>
   private static bool TryParseFieldType ( string raw, out DynamicFieldType type )
   {
-    type = DynamicFieldType.String ;
+    type = DynamicFieldType.eStringFld ;
 
     // A missing or blank type is accepted as String rather than rejected, so { "name": "Region" }
     // alone declares a text column.
@@ -486,7 +486,7 @@ public class LookupTableTools
     {
       SetSlotProperty ( dto , slot , "Enabled" , false ) ;
       SetSlotProperty ( dto , slot , "Name" , string.Empty ) ;
-      SetSlotProperty ( dto , slot , "Type" , DynamicFieldType.String ) ;
+      SetSlotProperty ( dto , slot , "Type" , DynamicFieldType.eStringFld ) ;
       SetSlotProperty ( dto , slot , "Def" , string.Empty ) ;
     }
   }
@@ -517,7 +517,7 @@ public class LookupTableTools
 
       var name = GetSlotProperty ( dto , slot , "Name" ) as string ?? string.Empty ;
       // An unreadable type falls back to String, matching the default used in TryParseFieldType.
-      var type = GetSlotProperty ( dto , slot , "Type" ) is DynamicFieldType t ? t : DynamicFieldType.String ;
+      var type = GetSlotProperty ( dto , slot , "Type" ) is DynamicFieldType t ? t : DynamicFieldType.eStringFld ;
 
       fields.Add ( new FieldSlot ( slot , name , type ) ) ;
     }

@@ -53,7 +53,7 @@ public class MailServerTools
     internal static readonly Dictionary<string, EMailServerType> MAILBOX_TYPES =
         new(StringComparer.OrdinalIgnoreCase)
         {
-            ["imap"] = EMailServerType.IMAP, ["pop3"] = EMailServerType.POP
+            ["imap"] = EMailServerType.IMAP, ["pop3"] = EMailServerType.POP3
         };
 
     private readonly IEntityPersistenceSmtpClient _smtpClient;
@@ -120,7 +120,7 @@ public class MailServerTools
             {
                 EmailId = id,
                 Description = description ?? string.Empty,
-                Type = SmtpServerType.RealMail,
+                Type = SmtpServerType.Smtp,
                 Host = host.Trim(),
                 UserName = needsPassword ? userName.Trim() : string.Empty,
                 Password = needsPassword ? CREDENTIAL_PLACEHOLDER : string.Empty,
@@ -206,7 +206,7 @@ public class MailServerTools
                 Protocol = protocol,
                 ConnectTimeout = DEFAULT_TIMEOUT_SECONDS,
                 ReadTimeout = DEFAULT_TIMEOUT_SECONDS,
-                ServerAuthenticationType = PopServerAuthType.Login
+                ServerAuthenticationType = PopServerAuthType.POPAuth
             });
 
             return JsonSerializer.Serialize(new

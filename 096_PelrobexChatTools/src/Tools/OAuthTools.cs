@@ -530,7 +530,6 @@ public class OAuthTools
             AuthoriseURL = authorize,
             TokenURL = tokenUrl.Trim(),
             TestUrl = testUrl.Trim(),
-            UsePkce = usePkce,
             HttpRequestType = "POST",
             IsFormUrl = true,
             Body = new Dictionary<string, string>

@@ -40,11 +40,11 @@ public class PathValidationTools
         // maps to xpath.
         if (string.Equals(pathSyntax, JSON_SYNTAX, System.StringComparison.OrdinalIgnoreCase))
         {
-            validationSyntax = PathValidationSyntax.jpath;
+            validationSyntax = PathValidationSyntax.JSON;
         }
         else if (string.Equals(pathSyntax, XML_SYNTAX, System.StringComparison.OrdinalIgnoreCase))
         {
-            validationSyntax = PathValidationSyntax.xpath;
+            validationSyntax = PathValidationSyntax.Xml;
         }
         else
         {
@@ -63,7 +63,7 @@ public class PathValidationTools
         {
             // Namespaces are refused for JSON instead of being ignored, so the caller learns the
             // argument had no effect.
-            if (validationSyntax == PathValidationSyntax.jpath)
+            if (validationSyntax == PathValidationSyntax.JSON)
             {
                 return ToolError.Json("namespacesJson applies to xml paths only.");
             }

@@ -854,7 +854,7 @@ public class SetupItemTools
         {
             // Either kind of credential is named by a webservice behaviour's
             // authentication of that kind.
-            var authType = type == TYPE_BASIC_AUTH ? HttpAuthenticationType.Basic : HttpAuthenticationType.OAuth;
+            var authType = type == TYPE_BASIC_AUTH ? HttpAuthenticationType.eBasicAuthentication : HttpAuthenticationType.eOAuth20;
             var behaviours = await _webserviceClient.ListAsync(CancellationToken.None);
             dependants.AddRange(behaviours
                 .Where(b => b.AuthenticationType == authType

@@ -2,6 +2,7 @@ using System.Text.Json;
 using Pelrobex.Chat.Tools.Clients;
 
 using Pelrobex.JobDefinition.Model;
+using ScriptEvaluator = Pelrobex.JobDefinition.Model.ScriptEvaluator;
 
 namespace Pelrobex.Chat.Tools.Tools;
 

@@ -30,9 +30,9 @@ public class WebserviceBehaviourTools
     // case-insensitive token accepted in the authType argument.
     private static readonly Dictionary<string, AuthScheme> AUTH_SCHEMES = new()
     {
-        [AUTH_TYPE_NONE]  = new AuthScheme(AUTH_TYPE_NONE,   HttpAuthenticationType.None,       null,        null),
-        [AUTH_TYPE_BASIC] = new AuthScheme("basicAuth",      HttpAuthenticationType.HttpBasic,   "basicAuth", "Basic auth credential"),
-        [AUTH_TYPE_OAUTH] = new AuthScheme(AUTH_TYPE_OAUTH,  HttpAuthenticationType.OAuth,       AUTH_TYPE_OAUTH, "OAuth credential"),
+        [AUTH_TYPE_NONE]  = new AuthScheme(AUTH_TYPE_NONE,   HttpAuthenticationType.eNone,       null,        null),
+        [AUTH_TYPE_BASIC] = new AuthScheme("basicAuth",      HttpAuthenticationType.eBasicAuthentication,   "basicAuth", "Basic auth credential"),
+        [AUTH_TYPE_OAUTH] = new AuthScheme(AUTH_TYPE_OAUTH,  HttpAuthenticationType.eOAuth20,       AUTH_TYPE_OAUTH, "OAuth credential"),
     };
 
     /// <summary>How an authentication type is applied: the stored enum type and the setup-related type persisted in AuthenticationId.</summary>
@@ -136,9 +136,9 @@ public class WebserviceBehaviourTools
             Description        = description ?? string.Empty,
             BaseUrl            = baseUrl,
             TestUrl            = testUrl ?? string.Empty,
-            AuthenticationType = HttpAuthenticationType.None,
-            PagingType         = Paging.None,
-            HttpThrottleType   = HttpThrottle.None,
+            AuthenticationType = HttpAuthenticationType.eNone,
+            PagingType         = Paging.eNone,
+            HttpThrottleType   = HttpThrottle.eNone,
             Trace              = false,
         };
 
@@ -193,7 +193,7 @@ public class WebserviceBehaviourTools
                 // AUTH_SCHEMES needs its own arm here, or it is looked up as OAuth.
                 credential = scheme.AuthenticationType switch
                 {
-                    HttpAuthenticationType.HttpBasic => await _basicAuthClient.GetAsync(authId),
+                    HttpAuthenticationType.eBasicAuthentication => await _basicAuthClient.GetAsync(authId),
                     _                                => await _oauthClient.GetAsync(authId),
                 };
             }
