@@ -69,7 +69,7 @@ namespace Pelrobex.Connectors.SageAccpac
                 // The sign-in is checked on every assignment, even with an unchanged value.
                 // _systemId is stored only after CheckCompany returns without throwing.
                 _accpacInterface = new AccpacInterface();
-                 _accpacInterface.CheckCompany(new SystemConnectorDTO(value));
+                 _accpacInterface.CheckCompany(SystemConnectorLookup.Get(value));
                 _systemId = value;
             }
         }
@@ -177,7 +177,7 @@ namespace Pelrobex.Connectors.SageAccpac
         private void OpenConnection(string systemId)
         {
               _accpacInterface = new AccpacInterface ();
-              _accpacInterface.OpenSession (new SystemConnectorDTO (systemId));
+              _accpacInterface.OpenSession (SystemConnectorLookup.Get(systemId));
         }
 
         private void CloseConnection()
