@@ -161,7 +161,7 @@ namespace Pelrobex.Connectors.SageCRM
                     if (transaction.HasField(fldWithPfx) && transaction.IsFieldSet(fldWithPfx))
                     {
                         recordfield rf = SOAPTransactionHelper.CreateField(SageCRMConstants.PHONE_FIELDS[fieldNo],
-                            IntManFieldTypeEnum.String, transaction.GetValue(fldWithPfx), 0);
+                            IntManFieldTypeEnum.eString, transaction.GetValue(fldWithPfx), 0);
                         recordFields.Add(rf);
                         // The type field is added once, right after the first phone part that is
                         // set, so a record carries at most one type. When no part of a prefix is
@@ -169,7 +169,7 @@ namespace Pelrobex.Connectors.SageCRM
                         if (recordFields.Count == 1)
                         {
                             recordFields.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE,
-                                IntManFieldTypeEnum.String, phoneTypes[phoneType], 0));
+                                IntManFieldTypeEnum.eString, phoneTypes[phoneType], 0));
                         }
                     }
                 }
@@ -196,7 +196,7 @@ namespace Pelrobex.Connectors.SageCRM
                 if (transaction.HasField(fldWithPfx) && transaction.IsFieldSet(fldWithPfx))
                 {
                     recordfield rf = SOAPTransactionHelper.CreateField(SageCRMConstants.ADDRESS_FIELDS[fieldNo],
-                        IntManFieldTypeEnum.String, transaction.GetValue(fldWithPfx), 0);
+                        IntManFieldTypeEnum.eString, transaction.GetValue(fldWithPfx), 0);
                     recordFields.Add(rf);
                 }
             }
@@ -319,7 +319,7 @@ namespace Pelrobex.Connectors.SageCRM
                         //need to set the PrimaryAddressId of parent to this one
                         int newPrimaryAddressId = Converter.ConvertTo<int>(SOAPTransactionHelper.FieldByName(childRecord, "addressid").value);
                         SOAPTransactionHelper.SetValueToField(parent, "PrimaryAddressId",
-                        newPrimaryAddressId, IntManFieldTypeEnum.Integer, 0);
+                        newPrimaryAddressId, IntManFieldTypeEnum.eLongInt, 0);
                         SOAPTransactionHelper.UpdateSageCRMRecord(sessionHeader, webservice, parent.entityname,
                             parent);
                         return;
@@ -331,23 +331,23 @@ namespace Pelrobex.Connectors.SageCRM
         private void SetOrdQuotDetailFields(SageCRMSOAPService72.crmrecord record, Data.Transform.Transaction transaction, string entityPrefix)
         {
             // set defaults
-            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discount", 0m, IntManFieldTypeEnum.Decimal, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discountsum", 0m, IntManFieldTypeEnum.Decimal, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "tax", 0m, IntManFieldTypeEnum.Decimal, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "taxrate", 0m, IntManFieldTypeEnum.Decimal, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discountrate", 0m, IntManFieldTypeEnum.Decimal, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discount", 0m, IntManFieldTypeEnum.eDecimal, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discountsum", 0m, IntManFieldTypeEnum.eDecimal, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "tax", 0m, IntManFieldTypeEnum.eDecimal, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "taxrate", 0m, IntManFieldTypeEnum.eDecimal, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discountrate", 0m, IntManFieldTypeEnum.eDecimal, 0);
 
             // only insert 'i' if we're inserting
             if (!SOAPTransactionHelper.IsIdValueValid(transaction.GetValueNullReturn(
                 SOAPTransactionHelper.GetIdField(transaction, true))))
             {
-                SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "linetype", "i", IntManFieldTypeEnum.String, 40);
+                SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "linetype", "i", IntManFieldTypeEnum.eString, 40);
                 // The value is read from the field named "linetype" with no prefix, on the
                 // assumption that FieldByName resolves the short name after the prefixed default
                 // is set. If that field is missing, the read fails.
                 SOAPTransactionHelper.SetValueToField(record, entityPrefix + "linetype",
                     SOAPTransactionHelper.FieldByName(record, "linetype").value.ToLower(),
-                    IntManFieldTypeEnum.String, 40);
+                    IntManFieldTypeEnum.eString, 40);
             }
         }
 
@@ -356,9 +356,9 @@ namespace Pelrobex.Connectors.SageCRM
         {
             // set defaults
             SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discountpc", 0m,
-                IntManFieldTypeEnum.Decimal, 0);
+                IntManFieldTypeEnum.eDecimal, 0);
             SOAPTransactionHelper.SetDefaultValueToField(record, entityPrefix + "discounttype", "PC",
-                IntManFieldTypeEnum.String, 40);
+                IntManFieldTypeEnum.eString, 40);
         }
         
         private void SetNoteFields(SageCRMSOAPService72.crmrecord record, Data.Transform.Transaction transaction, SageCRMSOAPService72.crmrecord parentRecord, Data.Transform.Transaction parentTransaction)
@@ -370,14 +370,14 @@ namespace Pelrobex.Connectors.SageCRM
             if ((foreigntableid == null || !SOAPTransactionHelper.IsIdValueValid(foreigntableid.value)) && parentRecord != null)
             {
                 int tableId = GetTableId(parentRecord);
-                SOAPTransactionHelper.SetValueToField(record, "note_foreigntableid", tableId, IntManFieldTypeEnum.Integer, 0);
+                SOAPTransactionHelper.SetValueToField(record, "note_foreigntableid", tableId, IntManFieldTypeEnum.eLongInt, 0);
             }
             // Set foreignid
             recordfield foreignid = SOAPTransactionHelper.FieldByName(record, "note_foreignid");
             if ((foreignid == null || !SOAPTransactionHelper.IsIdValueValid(foreignid.value)) && parentRecord != null)
             {
                 recordfield idRecordField = GetParentIdValue(parentRecord, parentTransaction);
-                SOAPTransactionHelper.SetValueToField(record, "note_foreignid", idRecordField.value, IntManFieldTypeEnum.Integer, 0);
+                SOAPTransactionHelper.SetValueToField(record, "note_foreignid", idRecordField.value, IntManFieldTypeEnum.eLongInt, 0);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Pelrobex.Connectors.SageCRM
             {
                 int identifier = Convert.ToInt32(GetParentIdValue(parentRecord, parentTransaction).value);
                 SOAPTransactionHelper.SetValueToField(record, "comm_" + entityId,
-                    identifier, IntManFieldTypeEnum.Integer, 0);
+                    identifier, IntManFieldTypeEnum.eLongInt, 0);
             }
 
             // Set the opportunity
@@ -447,7 +447,7 @@ namespace Pelrobex.Connectors.SageCRM
                 if (oppRecordField != null && SOAPTransactionHelper.IsIdValueValid(oppRecordField.value))
                 {
                     SOAPTransactionHelper.SetValueToField(record, "comm_" + opportunityField,
-                        oppRecordField.value, IntManFieldTypeEnum.Integer, 0);
+                        oppRecordField.value, IntManFieldTypeEnum.eLongInt, 0);
                 }
             }
 
@@ -470,28 +470,28 @@ namespace Pelrobex.Connectors.SageCRM
             // default to 0. SetDefaultValueToField is used, so values the import already set are
             // kept.
             SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Forecast_CID", 
-                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.Integer, 0);
+                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.eLongInt, 0);
             SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Total_CID", 
-                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.Integer, 0);
+                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.eLongInt, 0);
             SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Currency", 
-                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.Integer, 0);
+                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.eLongInt, 0);
             SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalOrders_CID", 
-                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.Integer, 0);
+                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.eLongInt, 0);
             SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_totalQuotes_CID",
-                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.Integer, 0);
+                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.eLongInt, 0);
             SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_NoDiscAmtSum_CID", 
-                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.Integer, 0);
+                SystemSettings.Instance.BaseCurrency, IntManFieldTypeEnum.eLongInt, 0);
 
             // set defaults
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Forecast", 0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Certainty", 0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Total", 0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalOrders",0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalShipments", 0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_QuotePending", 0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalInvoices", 0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalQuotes", 0, IntManFieldTypeEnum.Integer, 0);
-            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_NoDiscAmtSum", 0, IntManFieldTypeEnum.Integer, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Forecast", 0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Certainty", 0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_Total", 0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalOrders",0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalShipments", 0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_QuotePending", 0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalInvoices", 0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_TotalQuotes", 0, IntManFieldTypeEnum.eLongInt, 0);
+            SOAPTransactionHelper.SetDefaultValueToField(record, "oppo_NoDiscAmtSum", 0, IntManFieldTypeEnum.eLongInt, 0);
         }
 
         private void SetPhoneFields(ref bool isInserting, SageCRMSOAPService72.crmrecord record, Data.Transform.Transaction transaction, SageCRMSOAPService72.crmrecord parentRecord, Data.Transform.Transaction parentTransaction)
@@ -513,7 +513,7 @@ namespace Pelrobex.Connectors.SageCRM
                 if (string.IsNullOrEmpty(assignedUserId))
                 {
                     int uid = GetLoggedOnUserId();
-                    SOAPTransactionHelper.SetValueToField(record, "assigneduserid", uid, IntManFieldTypeEnum.Integer, 0);
+                    SOAPTransactionHelper.SetValueToField(record, "assigneduserid", uid, IntManFieldTypeEnum.eLongInt, 0);
                 }
             }
         }
@@ -536,7 +536,7 @@ namespace Pelrobex.Connectors.SageCRM
                         new string[] { "case_referenceid", "case_assigneduserid" }, true);
                     referenceid = string.IsNullOrEmpty(referenceid) ? retVals[0] : referenceid;
                 }
-                SOAPTransactionHelper.SetValueToField(record, "referenceid", referenceid, IntManFieldTypeEnum.String, 0);
+                SOAPTransactionHelper.SetValueToField(record, "referenceid", referenceid, IntManFieldTypeEnum.eString, 0);
             }
         }
 
@@ -589,7 +589,7 @@ namespace Pelrobex.Connectors.SageCRM
                             }
                             else
                             {
-                                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(fieldName, IntManFieldTypeEnum.String,
+                                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(fieldName, IntManFieldTypeEnum.eString,
                                     val, 0));
                             }
                         }
@@ -664,7 +664,7 @@ namespace Pelrobex.Connectors.SageCRM
                     {
                         // The type field is named "type" for both phone and email. Its value is
                         // the suffix after the last '-' in the field type.
-                        fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.String, linkType, 0));
+                        fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.eString, linkType, 0));
                         // This uses a local copy, so the lookup in SetLinkedFields decides insert
                         // or update for this child only. The caller's flag is used later for
                         // InsertLinkRecord.
@@ -678,7 +678,7 @@ namespace Pelrobex.Connectors.SageCRM
                             // prefix, for example "plink_phoneid". InsertLinkRecord reads the
                             // reference field by name.
                             crmid crmId = (crmid)resp.result.records[0];
-                            SOAPTransactionHelper.SetValueToField(newchild, linkTableEntityPfx + linkTableFieldId, crmId.crmid1, IntManFieldTypeEnum.Integer, 0);
+                            SOAPTransactionHelper.SetValueToField(newchild, linkTableEntityPfx + linkTableFieldId, crmId.crmid1, IntManFieldTypeEnum.eLongInt, 0);
                         }
                         else
                         {
@@ -886,14 +886,14 @@ namespace Pelrobex.Connectors.SageCRM
         {
             bool insert = false;
             //In SageCRM you are no longer allowed to alter the parant id field after record creation.
-            fieldsToAdd.Add(SOAPTransactionHelper.CreateField(entityTablePrefix + parentReferenceField, IntManFieldTypeEnum.Integer, parentRecordEntityId.ToString(), 0));
+            fieldsToAdd.Add(SOAPTransactionHelper.CreateField(entityTablePrefix + parentReferenceField, IntManFieldTypeEnum.eLongInt, parentRecordEntityId.ToString(), 0));
 
             crmrecord linkEntity = SOAPTransactionHelper.CreateRecord(entityTableId, fieldsToAdd);
 
             if (SOAPTransactionHelper.IsIdValueValid(entityId))
             {
                 SOAPTransactionHelper.SetValueToField(linkEntity, entityTablePrefix + entityReferenceField,
-                    entityId.ToString(), IntManFieldTypeEnum.Integer, 0);
+                    entityId.ToString(), IntManFieldTypeEnum.eLongInt, 0);
                 entityId = Converter.ConvertTo<int>(entityId.ToString());
                 insert = false;
             }
@@ -911,7 +911,7 @@ namespace Pelrobex.Connectors.SageCRM
                 // as createdEntityId, so callers can set primary fields from it.
                 entityId = crmId.crmid1;
                 SOAPTransactionHelper.SetValueToField(linkEntity, entityTablePrefix + entityReferenceField,
-                    entityId, IntManFieldTypeEnum.Integer, 0);
+                    entityId, IntManFieldTypeEnum.eLongInt, 0);
             }
             else
             {
@@ -946,9 +946,9 @@ namespace Pelrobex.Connectors.SageCRM
                     new string[] { recordId.ToString()}, linkTableEntityPrefix + linkReferenceIdField, true));
 
                 List<recordfield> fieldsToAdd = new List<recordfield>();
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(linkReferenceIdField, IntManFieldTypeEnum.Integer,
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(linkReferenceIdField, IntManFieldTypeEnum.eLongInt,
                         linkReferenceIdFieldVal, 0));
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.String, 
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.eString, 
                     entityRecordTypeId, 0));
 
                 crmrecord linkEntity = SOAPTransactionHelper.CreateRecord(linkTableEntity, 
@@ -978,7 +978,7 @@ namespace Pelrobex.Connectors.SageCRM
         private void UpdatePrimaryReferencedEntityField(crmrecord record, int primaryEntityId, string primaryFieldId)
         {
               SOAPTransactionHelper.SetValueToField(record, primaryFieldId,
-                    primaryEntityId, IntManFieldTypeEnum.Integer, 0);
+                    primaryEntityId, IntManFieldTypeEnum.eLongInt, 0);
               SOAPTransactionHelper.UpdateSageCRMRecord(_sessionHeader, _webservice,
                   record.entityname, record);
         }
@@ -999,9 +999,9 @@ namespace Pelrobex.Connectors.SageCRM
                 int solutionId = Converter.ConvertTo<int>(
                     SOAPTransactionHelper.FieldByName(record, "solutionid").value);
                 List<recordfield> fieldsToAdd = new List<recordfield>();
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("slnk_case_caseid", IntManFieldTypeEnum.Integer, 
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("slnk_case_caseid", IntManFieldTypeEnum.eLongInt, 
                                 parentTransactionId, 0));
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("slnk_soln_solutionid", IntManFieldTypeEnum.Integer,
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("slnk_soln_solutionid", IntManFieldTypeEnum.eLongInt,
                                 solutionId, 0));
                 crmrecord solutionlink = SOAPTransactionHelper.CreateRecord("solutionlink", fieldsToAdd);
                 SOAPTransactionHelper.InsertSageCRMRecord(_sessionHeader, _webservice, "solutionlink", solutionlink);
@@ -1059,7 +1059,7 @@ namespace Pelrobex.Connectors.SageCRM
                 // If we found a linked record use it, else insert a new one!
                 if (!String.IsNullOrEmpty(foreignKey))
                 {
-                    SOAPTransactionHelper.SetValueToField(record, identifier, foreignKey, IntManFieldTypeEnum.Integer, 0);
+                    SOAPTransactionHelper.SetValueToField(record, identifier, foreignKey, IntManFieldTypeEnum.eLongInt, 0);
                     isInserting = false;
                 }
                 else
@@ -1110,7 +1110,7 @@ namespace Pelrobex.Connectors.SageCRM
                 {
                     SOAPTransactionHelper.SetValueToField(record,
                         localFieldName, queryResult,
-                        IntManFieldTypeEnum.Integer, 0);
+                        IntManFieldTypeEnum.eLongInt, 0);
                 }
             }
         }
@@ -1142,13 +1142,13 @@ namespace Pelrobex.Connectors.SageCRM
             if (SystemSettings.Instance.Version == SageCRMVersion.Version71 && isRecordInsert)
             {
                 List<recordfield> fieldsToAdd = new List<recordfield>();
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("entityid", IntManFieldTypeEnum.Integer, 
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("entityid", IntManFieldTypeEnum.eLongInt, 
                                 GetTableId(parent), 0));
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("recordid", IntManFieldTypeEnum.Integer, 
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField("recordid", IntManFieldTypeEnum.eLongInt, 
                                 parentTransactionId, 0));
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(referenceField, IntManFieldTypeEnum.Integer, 
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(referenceField, IntManFieldTypeEnum.eLongInt, 
                                 SOAPTransactionHelper.FieldByName(record, referenceField).value, 0));
-                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.String, 
+                fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.eString, 
                                 SOAPTransactionHelper.FieldByName(record, FIELD_PHONE_TYPE).value, 0));
                  
                 crmrecord linkEnt = SOAPTransactionHelper.CreateRecord(linkEntity, fieldsToAdd);
@@ -1176,13 +1176,13 @@ namespace Pelrobex.Connectors.SageCRM
             }
 
             List<recordfield> fieldsToAdd = new List<recordfield>();
-            fieldsToAdd.Add(SOAPTransactionHelper.CreateField("entityid", IntManFieldTypeEnum.Integer,
+            fieldsToAdd.Add(SOAPTransactionHelper.CreateField("entityid", IntManFieldTypeEnum.eLongInt,
                             GetTableId(parent), 0));
-            fieldsToAdd.Add(SOAPTransactionHelper.CreateField("recordid", IntManFieldTypeEnum.Integer,
+            fieldsToAdd.Add(SOAPTransactionHelper.CreateField("recordid", IntManFieldTypeEnum.eLongInt,
                             GetParentIdValue(parent, parentTransaction).value, 0));
-            fieldsToAdd.Add(SOAPTransactionHelper.CreateField(referenceField, IntManFieldTypeEnum.Integer,
+            fieldsToAdd.Add(SOAPTransactionHelper.CreateField(referenceField, IntManFieldTypeEnum.eLongInt,
                             SOAPTransactionHelper.FieldByName(record, referenceField).value, 0));
-            fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.String,
+            fieldsToAdd.Add(SOAPTransactionHelper.CreateField(FIELD_PHONE_TYPE, IntManFieldTypeEnum.eString,
                             SOAPTransactionHelper.FieldByName(record, FIELD_PHONE_TYPE).value, 0));
 
             crmrecord linkEnt = SOAPTransactionHelper.CreateRecord(linkEntity, fieldsToAdd);

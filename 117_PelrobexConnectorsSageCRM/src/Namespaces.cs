@@ -9,3 +9,6 @@ namespace Pelrobex.Utils.RTF { }
 namespace Pelrobex.Utils.XmlUtils { }
 namespace Pelrobex.Connectors.IntegrationManager.API { }
 namespace Pelrobex.Connectors.SageCRM.Properties { }
+// Named by the generated proxy files; off .NET Framework no assembly holds them.
+namespace System.Web.Services { }
+namespace System.Web.Services.Protocols { }

@@ -262,7 +262,7 @@ namespace Pelrobex.Connectors.SageCRM
                                                                            string.Format("capt_family = '{0}_{1}'", EscapeQueryValue(entityPrefix), EscapeQueryValue(dropDownRecord.fieldname)));
                     // One iterator per field is shared by language detection and population. It
                     // connects to the logon's system.
-                    SDataIterator iterator = new SDataIterator(queryGen, new SystemConnectorDTO(logon.SystemId));
+                    SDataIterator iterator = new SDataIterator(queryGen, SystemConnectorLookup.Get(logon.SystemId));
 
                     // determine the language-specific field if required
                     if (!_languageCached && !string.IsNullOrEmpty(languageHintValue))
@@ -465,7 +465,7 @@ namespace Pelrobex.Connectors.SageCRM
             try
             {
                 // resolve the connection details for the specified system
-                logon = SOAPLogonFactory.GetLogon(new SystemConnectorDTO(systemId));
+                logon = SOAPLogonFactory.GetLogon(SystemConnectorLookup.Get(systemId));
 
                 // fill the cache
                 CacheEntity(logon, entityPrefix, entityId, lanuageValueHint);

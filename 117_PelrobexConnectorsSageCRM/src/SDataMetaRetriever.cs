@@ -128,14 +128,14 @@ namespace Pelrobex.Connectors.SageCRM
 				case "email":
 				case "address":
 					return
-						eERPUpdateOperation.UpdateIfExists;
+						eERPUpdateOperation.eUpdate;
 				case "orders":
 				case "quotes":
 					return
-						eERPUpdateOperation.UpdateChildIfExists;
+						eERPUpdateOperation.eSynchroniseImplicit;
 				default:
 					return
-						eERPUpdateOperation.UpdateOrInsert;
+						eERPUpdateOperation.eUpdateInsert;
 			}
 		}
 		/// <summary>
@@ -359,22 +359,22 @@ namespace Pelrobex.Connectors.SageCRM
 		private IntManFieldTypeEnum ConvertSchemaType(XmlSchemaType type)
 		{
 			if (type == null)
-				return IntManFieldTypeEnum.text;
+				return IntManFieldTypeEnum.eString;
 
 			switch(type.TypeCode)
 			{
 				case XmlTypeCode.Boolean:
-					return IntManFieldTypeEnum.logical;
+					return IntManFieldTypeEnum.eBoolean;
 
 				case XmlTypeCode.DateTime:
 				case XmlTypeCode.Time:
 				case XmlTypeCode.Date:
-					return IntManFieldTypeEnum.date;
+					return IntManFieldTypeEnum.eDate;
 
 				case XmlTypeCode.Decimal:
 				case XmlTypeCode.Float:
 				case XmlTypeCode.Double:
-					return IntManFieldTypeEnum.number;
+					return IntManFieldTypeEnum.eDecimal;
 
 				case XmlTypeCode.Integer:
 				case XmlTypeCode.NonPositiveInteger:
@@ -389,11 +389,11 @@ namespace Pelrobex.Connectors.SageCRM
 				case XmlTypeCode.UnsignedShort:
 				case XmlTypeCode.UnsignedByte:
 				case XmlTypeCode.PositiveInteger:
-					return IntManFieldTypeEnum.integer;
+					return IntManFieldTypeEnum.eLongInt;
 
 				case XmlTypeCode.Duration:
 				default:
-					return IntManFieldTypeEnum.text;
+					return IntManFieldTypeEnum.eString;
 
 			}
 		}

@@ -227,7 +227,7 @@ namespace Pelrobex.Connectors.SageCRM
                 case "person":
                     // Added before the version check, so every person record gets the link type
                     // field whatever the version.
-                    FieldAttributes fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.Bit };
+                    FieldAttributes fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.eString };
                     record.Fields.Add(fa);
 
                     if (SystemSettings.Instance.Version == SageCRMVersion.Version70)
@@ -242,9 +242,9 @@ namespace Pelrobex.Connectors.SageCRM
 
                 case "address":
                     
-                    fa = new FieldAttributes() { Id = "addr_isdefault", Description = SageCRMRsrc.SOAP_FLD_ADDRESS_DEFAULT_ADDRESS_DESC, FieldType = IntManFieldTypeEnum.Byte };
+                    fa = new FieldAttributes() { Id = "addr_isdefault", Description = SageCRMRsrc.SOAP_FLD_ADDRESS_DEFAULT_ADDRESS_DESC, FieldType = IntManFieldTypeEnum.eLongInt };
                     record.Fields.Add(fa);
-                    fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.Bit };
+                    fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.eString };
                     record.Fields.Add(fa);
                     break;
 
@@ -254,7 +254,7 @@ namespace Pelrobex.Connectors.SageCRM
                     // Phone and email get the link type field only on version 7.1.
                     if (SystemSettings.Instance.Version == SageCRMVersion.Version71)
                     {
-                        fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.Bit };
+                        fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.eString };
                         record.Fields.Add(fa);
                     }
                     break;

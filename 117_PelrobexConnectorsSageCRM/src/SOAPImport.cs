@@ -80,11 +80,11 @@ namespace Pelrobex.Connectors.SageCRM
             _updateOp = updateOperation;
             // The operation is a flag set, so Insert, Update and SyncChild can each be on at the
             // same time.
-            _isInserting = ((_updateOp & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert);
-            _isUpdating = ((_updateOp & eERPUpdateOperation.Update) == eERPUpdateOperation.Update);
+            _isInserting = ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert);
+            _isUpdating = ((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate);
             // SyncChild also lets inserts and updates through, and it deletes stored children that
             // are missing from the source.
-            _isSyncing = ((_updateOp & eERPUpdateOperation.SyncChild) == eERPUpdateOperation.SyncChild);
+            _isSyncing = ((_updateOp & eERPUpdateOperation.eSynchroniseImplicit) == eERPUpdateOperation.eSynchroniseImplicit);
         }
 
         public void CreateTransactions()
@@ -330,13 +330,13 @@ namespace Pelrobex.Connectors.SageCRM
                 // The error is logged before the chosen action is applied.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         // Abort stops the whole import.
                         throw;
-                    case eTransformErrorAction.SkipTransformation:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         // SkipTransformation drops only this record and carries on with the rest.
                         break;
-                    case eTransformErrorAction.SkipTransactions:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         // Only skip this transaction and its children if it is a top level transaction
                         if (parent != null)
                         {
@@ -403,7 +403,7 @@ namespace Pelrobex.Connectors.SageCRM
 
             // The new id is written into the record, so children handled after the insert can take
             // it as their foreign key.
-            SOAPTransactionHelper.SetValueToField(record, idField, crmId.crmid1, IntManFieldTypeEnum.FldTypeInt, 0);
+            SOAPTransactionHelper.SetValueToField(record, idField, crmId.crmid1, IntManFieldTypeEnum.eLongInt, 0);
 
             _auditController.OnInsert(_transformId, transaction);
         }
@@ -605,7 +605,7 @@ namespace Pelrobex.Connectors.SageCRM
 
             // Need to construct a where clause for the query to restrict the return of the child records for the top entity
             SDataQueryGenerator queryGenerator = new SDataQueryGenerator(true, eName, tfmDef, topId);
-            SDataIterator sDataIterator = new SDataIterator(queryGenerator, new SystemConnectorDTO(_logon.SystemId));
+            SDataIterator sDataIterator = new SDataIterator(queryGenerator, SystemConnectorLookup.Get(_logon.SystemId));
 
             if (sDataIterator.RecordCount == 1)
             {
@@ -659,7 +659,7 @@ namespace Pelrobex.Connectors.SageCRM
 
         private ISOAPImportExtender CreateExtender()
         {
-            return new CompanyImportExtender(new SystemConnectorDTO(_logon.SystemId), _webservice, _logon.SessionHeader, _logon.UserId);
+            return new CompanyImportExtender(SystemConnectorLookup.Get(_logon.SystemId), _webservice, _logon.SessionHeader, _logon.UserId);
         }
 
         private CommitType CommitImmediately(string entityId, string parentEntityId)
@@ -696,7 +696,7 @@ namespace Pelrobex.Connectors.SageCRM
             string childIdField = SOAPTransactionHelper.GetIdField(child, true);
 
             SDataQueryGenerator queryGenerator = new SDataQueryGenerator(true, child.TransactionId, childWhere);
-            SDataIterator sDataIterator = new SDataIterator(queryGenerator, new SystemConnectorDTO(systemId));
+            SDataIterator sDataIterator = new SDataIterator(queryGenerator, SystemConnectorLookup.Get(systemId));
 
             while (sDataIterator.MoveNext())
             {
@@ -711,7 +711,7 @@ namespace Pelrobex.Connectors.SageCRM
         {
             string systemId = tfmDef.Options.GetProperty<string>(GlobalResources.SYS_CONNECT_SYSID_OPT);
             string importType = tfmDef.Options.GetProperty<string>(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT);
-            SageCRMMetaDataExtender metaDataExtender = new SageCRMMetaDataExtender { ConnectorSettings = new SystemConnectorDTO(systemId), ImportType = importType };
+            SageCRMMetaDataExtender metaDataExtender = new SageCRMMetaDataExtender { ConnectorSettings = SystemConnectorLookup.Get(systemId), ImportType = importType };
 
             // The indexer selects the import metadata for the configured import type.
             SystemImport import = metaDataExtender.MetaDataDocument[importType];

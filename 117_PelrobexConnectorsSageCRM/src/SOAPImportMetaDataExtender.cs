@@ -151,7 +151,7 @@ namespace Pelrobex.Connectors.SageCRM
                     string description = string.Format("{0} {1}", types[key], field);
                     description = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ToTitleCase(description);
 
-                    record.Fields.Add(new FieldAttributes { Id = fieldId, Description = description, FieldType = IntManFieldTypeEnum.TextField });
+                    record.Fields.Add(new FieldAttributes { Id = fieldId, Description = description, FieldType = IntManFieldTypeEnum.eString });
                 }
             }
         }

@@ -151,7 +151,7 @@ namespace Pelrobex.Connectors.SageCRM
             recordfield childSageCRMIdField = FieldByName(fields, crmFieldName);
             if (childSageCRMIdField == null)
             {
-                childSageCRMIdField = CreateField(crmFieldName, IntManFieldTypeEnum.Integer, parentSageCRMIdField.value, 0);
+                childSageCRMIdField = CreateField(crmFieldName, IntManFieldTypeEnum.eLongInt, parentSageCRMIdField.value, 0);
                 fields.Add(childSageCRMIdField);
             }
             else
@@ -427,23 +427,23 @@ namespace Pelrobex.Connectors.SageCRM
             // leaves field.type as it was.
             switch (fieldType)
             {
-                case IntManFieldTypeEnum.Integer:
+                case IntManFieldTypeEnum.eLongInt:
                     field.type = crmrecordtype.integer;
                     field.value = value.ToString();
                     break;
 
-                case IntManFieldTypeEnum.Number:
+                case IntManFieldTypeEnum.eDecimal:
                     field.type = crmrecordtype.@decimal;
                     field.value = value.ToString();
                     break;
 
-                case IntManFieldTypeEnum.DateTime:
+                case IntManFieldTypeEnum.eDate:
                     field.type = crmrecordtype.datetime;
                     // Parsing follows the current culture, and text it cannot parse throws. For
                     // example, "2005-03-16 01:03:15" becomes "2005-03-16T01:03:15Z".
                     field.value = DateTime.Parse(value.ToString()).ToString("yyyy-MM-ddTHH:mm:ssZ"); //"2005-03-16T01:03:15Z";
                     break;
-                case IntManFieldTypeEnum.TrueFalse:
+                case IntManFieldTypeEnum.eBoolean:
                     field.type = crmrecordtype.@string;
                     bool boolValue = false;
                     // Only "true" or "false" in any case parse. Anything else, including "1" or

@@ -66,7 +66,7 @@ namespace Pelrobex.Connectors.SageCRM
             // uses the first system.
             if (_iterator == null)
             {
-                _iterator = new SDataIterator(query, new SystemConnectorDTO(systemId));
+                _iterator = new SDataIterator(query, SystemConnectorLookup.Get(systemId));
             }
             else
             {
@@ -268,7 +268,7 @@ namespace Pelrobex.Connectors.SageCRM
 
             foreach (StringTokeniserToken token in tokeniser)
             {
-                if (token.TokenType == StringTokeniserTokenType.SeparatorToken) continue;
+                if (token.TokenType == StringTokeniserTokenType.Operator) continue;
                 if (offset % 2 == 0)
                 {
                     result[count] = token.Value;

@@ -154,7 +154,7 @@ namespace Pelrobex.Connectors.SageCRM
                 recordAttribs.Fields.Add(new FieldAttributes {
                     Id = GlobalResources.SAGE_200_IMPORT_STATUS_FLD,
                     Description = SageCRMRsrc.SOAP_IMPORT_SUCCESS_DESC,
-                    FieldType = IntManFieldTypeEnum.Boolean,
+                    FieldType = IntManFieldTypeEnum.eBoolean,
                     IsWriteBack = true
                 });
             }
