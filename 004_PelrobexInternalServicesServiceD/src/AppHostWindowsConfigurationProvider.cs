@@ -87,6 +87,17 @@ namespace Pelrobex.InternalServices.ServiceDefaults
         public bool IsYarpServiceTrace => throw new NotSupportedException();
 
         public bool IsAuthServiceTrace => throw new NotSupportedException();
+
+        /// <summary>
+        /// No configuration file stands behind this provider, so the file explorer only browses.
+        /// </summary>
+        public bool IsFileExplorerUploadEnabled => false;
+
+        public bool IsFileExplorerDownloadEnabled => false;
+
+        public bool IsFileExplorerDeleteEnabled => false;
+
+        public bool IsFileExplorerParentNavigationEnabled => false;
                 
 
         public string ConfigurationSetting(string config)

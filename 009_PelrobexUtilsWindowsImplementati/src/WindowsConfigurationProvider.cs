@@ -18,6 +18,10 @@ namespace Pelrobex.Utils.Windows.Implementation
         private const String CONFIG_FILE_XML_OUTER_NODE = "CONFIG";
         private const String CONFIG_ASSEMBLY = "ASSEMBLYLOAD";
         private const String PATH_ADDINS = "Addins";
+        private const String CONFIG_FILEEXPLORER_UPLOAD = "FILEEXPLORER_UPLOAD";
+        private const String CONFIG_FILEEXPLORER_DOWNLOAD = "FILEEXPLORER_DOWNLOAD";
+        private const String CONFIG_FILEEXPLORER_DELETE = "FILEEXPLORER_DELETE";
+        private const String CONFIG_FILEEXPLORER_PARENTNAV = "FILEEXPLORER_PARENTNAV";
         private const Int32 SVC_DATASERVICE_DEFAULT_PORT = 8996;
 
         private IApplicationPathProvider _applicationPathProvider;
@@ -322,6 +326,26 @@ namespace Pelrobex.Utils.Windows.Implementation
                 {
                     return false;
                 }
+            }
+        }
+
+        public bool IsFileExplorerUploadEnabled => IsOptionOn(CONFIG_FILEEXPLORER_UPLOAD);
+        public bool IsFileExplorerDownloadEnabled => IsOptionOn(CONFIG_FILEEXPLORER_DOWNLOAD);
+        public bool IsFileExplorerDeleteEnabled => IsOptionOn(CONFIG_FILEEXPLORER_DELETE);
+        public bool IsFileExplorerParentNavigationEnabled => IsOptionOn(CONFIG_FILEEXPLORER_PARENTNAV);
+
+        /// <summary>
+        /// A boolean option read as the trace switches are: a missing option is off.
+        /// </summary>
+        private bool IsOptionOn(String option)
+        {
+            try
+            {
+                return Convert.ToBoolean(this.ConfigurationSetting(option));
+            }
+            catch (MissingConfigSettingException)
+            {
+                return false;
             }
         }
 

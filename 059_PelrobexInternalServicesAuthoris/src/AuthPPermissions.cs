@@ -306,6 +306,24 @@ namespace Pelrobex.InternalServices.Authorisation.AuthPermisssion
         FileSystemCheck = 604,
 
         /// <summary>
+        /// "Can browse, open and download in the File Explorer";
+        /// </summary>
+        [Display(GroupName = "FileExplorer", Description = "Can browse, open and download in the File Explorer")]
+        FileExplorerView = 610,
+
+        /// <summary>
+        /// "Can upload, create, rename, move and copy in the File Explorer";
+        /// </summary>
+        [Display(GroupName = "FileExplorer", Description = "Can upload, create, rename, move and copy in the File Explorer")]
+        FileExplorerEdit = 611,
+
+        /// <summary>
+        /// "Can delete in the File Explorer";
+        /// </summary>
+        [Display(GroupName = "FileExplorer", Description = "Can delete in the File Explorer")]
+        FileExplorerDelete = 612,
+
+        /// <summary>
         /// "Can read FTP";
         /// </summary>
         [Display(GroupName = "FTP", Description = "Can read FTP")]

@@ -36,6 +36,8 @@ namespace Pelrobex.InternalServices.FileOperations
             builder.Register(c => c.Resolve<ITenantProvider>().GetTenant()).As<ITenantInfo>();
 
             TransformCoordinatorRegisterer.RegisterFileSystem(builder);
+            // The file systems the explorer browses, by the id the request names.
+            builder.RegisterType<Pelrobex.Data.Transform.FileSystemFactory>().As<IFileSystemFactory>();
             TransformCoordinatorRegisterer.RegisterMediatr(builder);
 
             builder.RegisterType<WindowsEncryptProvider>().As<IAuthProxyKeyPair>().SingleInstance();

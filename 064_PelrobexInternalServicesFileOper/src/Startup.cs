@@ -136,7 +136,7 @@ namespace Pelrobex.InternalServices.FileOperations
             // IHttpContextAccessor.
             services.AddTransient<IClientAuthenticationHeaderProvider>(c =>
             {
-                return new HttpContextUserAuthorizationProvider(c.GetService<IHttpContextAccessor>());
+                return new HttpContextUserAuthorizationProvider(c.GetService<IHttpContextAccessor>().HttpContext.Request);
             });
             services.AddTransient<ApiClient>();
             // This registers the strategy that Program.ConfigureMultitenantContainer resolves.

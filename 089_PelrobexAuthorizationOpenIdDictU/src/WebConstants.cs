@@ -23,5 +23,6 @@ namespace Pelrobex.Authorization.OpenIdDict.Utils
         public static readonly int LoggingServicePort = 7086;
         public static readonly int AuditLogServicePort = 7250;
         public static readonly int ChatOrchestratorServicePort = 7170;
+        public static readonly int FileOperationsServicePort = 7064;
     }
 }

@@ -39,5 +39,13 @@ namespace Pelrobex.Utils.Model {
         bool IsIntegrationServiceTrace { get; }
         bool IsYarpServiceTrace { get; }
         bool IsAuthServiceTrace { get; }
+        /// <summary>
+        /// What the file explorer lets its users do besides browsing; each is off unless the
+        /// configuration turns it on.
+        /// </summary>
+        bool IsFileExplorerUploadEnabled { get; }
+        bool IsFileExplorerDownloadEnabled { get; }
+        bool IsFileExplorerDeleteEnabled { get; }
+        bool IsFileExplorerParentNavigationEnabled { get; }
     }
 }
