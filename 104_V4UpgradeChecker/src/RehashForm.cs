@@ -6,18 +6,18 @@ using System.Windows.Forms;
 using System.Xml;
 using Autofac;
 using Pelrobex.Data.Repository.CustomProperties;
+using Pelrobex.Data.Repository.OM;
 using Pelrobex.Data.Transform.IOC;
 using Pelrobex.JobDefinition;
 using Pelrobex.JobDefinition.Update;
 using Pelrobex.Utils;
-using Pelrobex.Utils.OM;
 
 namespace V4UpgradeChecker
 {
     public partial class RehashForm : Form
     {
         private static ContainerBuilder _builder;
-        private static IContainer _container;
+        private static Autofac.IContainer _container;
 
 
         public RehashForm()
@@ -35,9 +35,11 @@ namespace V4UpgradeChecker
         private void LoadDependencies()
         {
             _builder = new ContainerBuilder();
-            _builder.RegisterNHibernate(SessionBuilderType.ProfileAllSqlSessions)
-                .RegisterTransformControllers(SessionBuilderType.ProfileAllSqlSessions)
-                .RegisterInstanceable();
+            _builder.RegisterNHibernate(SessionBuilderType.ThreadStatic)
+                .RegisterTransformControllers(SessionBuilderType.ThreadStatic)
+                .RegisterInstanceable()
+                .RegisterMetaData()
+                .RegisterObjectLoaderProvider();
             _builder.RegisterType<CustomPropertyHelper>();
             _builder.RegisterType<TableTransformAdapter>();
             _builder.RegisterType<TableAdapterFactory>();
@@ -84,7 +86,7 @@ namespace V4UpgradeChecker
                 var loader = _container.Resolve<JobDefinitionLoader>();
                 // Saving happens only after the upgrade finishes. Any earlier exception leaves the
                 // job file unchanged.
-                loader.SaveDefinition(jobDefinition);
+                loader.SaveDefinition(jobDefinition).GetAwaiter().GetResult();
 
                 MessageBox.Show("Success", string.Empty, MessageBoxButtons.OK);
                 this.Cursor = Cursors.Default;

@@ -51,7 +51,7 @@ namespace V4UpgradeChecker
         private void InitialiseNhibernate()
         {
             // The result is discarded; the call is made only for its effect.
-            SessionBuilderFactory.GetBuilder(SessionBuilderType.ApplicationDatabase);
+            SessionBuilderFactory.GetBuilder(SessionBuilderType.NonHttp);
         }
 
         private void ConfigureGrid()
@@ -309,16 +309,16 @@ namespace V4UpgradeChecker
                 // Check 1: Flag flatten transforms and database writers
                 TransformDefinition transformDefinition = new TransformDefinition(transformNode.OuterXml);
 
-                // Only ImportGeneric counts as a flatten transform, and that flag also changes the
+                // Only eFlatten counts as a flatten transform, and that flag also changes the
                 // duplicate key below.
-                bool isFlatten = (transformDefinition.TransformType == TransformTypes.ImportGeneric);
+                bool isFlatten = (transformDefinition.TransformType == TransformTypes.eFlatten);
               
                 if (isFlatten)
                 {
                     AddEntryToGrid(dt, Severity.Message, entry.JobId, Resource.HAS_FLATTEN, Resource.FLATTEN_LINK);
                 } 
-                // An Export transform is reported only when its subtype is exactly 2.
-                if (transformDefinition.TransformType == TransformTypes.Export &&
+                // An eWrite transform is reported only when its subtype is exactly 2.
+                if (transformDefinition.TransformType == TransformTypes.eWrite &&
                                                                  transformDefinition.TransformSubType == 2)
                 {
                     AddEntryToGrid(dt, Severity.Message, entry.JobId, Resource.HAS_DB_WRITER, Resource.DB_WRITE);
