@@ -200,7 +200,7 @@ class Program
         {
             // Any exception while building or running the host ends up here. It is written to the
             // Windows event log, because the Serilog logger may not be configured.
-            ErrorEntry errorEntry = new ErrorEntry() { LogType = Pelrobex.Resources.LogEntryType.EventLogError,
+            ErrorEntry errorEntry = new ErrorEntry() { LogType = Pelrobex.Resources.LogEntryType.Error,
                                                        Source = ex.GetType().Name,
                                                        ErrorReason = ex?.ToString() };
 
@@ -210,7 +210,7 @@ class Program
             // never have been built.
             ConfigurationServices configurationServices = new ConfigurationServices(new FileSystem(), new WindowsConfigurationProvider());
             EventLogWriter eventLog = new EventLogWriter(configurationServices);
-            eventLog.WriteErrorToEventLog(errorEntry);           
+            eventLog.WriteErrorToEventLog(errorEntry, false);           
         }
         finally
         {

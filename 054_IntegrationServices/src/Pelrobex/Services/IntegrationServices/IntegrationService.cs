@@ -117,8 +117,8 @@ namespace Pelrobex.Services.IntegrationServices
                             container => ConfigureMultitenantContainer(container)));
                 })
                 .UseStartup<T>()
-                .ConfigureCustomKestrel(_port, false)
-                .UseUrls(_url);
+                .ConfigureCustomKestrel(_port, false);
+            webHostBuilder.UseUrls(_url);
 
             return new WebHostHandle(webHostBuilder.Build());
         }
@@ -149,20 +149,20 @@ namespace Pelrobex.Services.IntegrationServices
 
         private void WriteToEventLog(Exception ex, string message)
         {
-            ErrorEntry errorEntry = new ErrorEntry() { LogType = Resources.LogEntryType.EventLogError,
+            ErrorEntry errorEntry = new ErrorEntry() { LogType = Resources.LogEntryType.Error,
                                                        Source = ex.GetType().Name,
                                                        ErrorReason = message };
 
             ConfigurationServices configurationServices = new ConfigurationServices(new FileSystem(), new WindowsConfigurationProvider());
             EventLogWriter eventLog = new EventLogWriter(configurationServices);
-            eventLog.WriteErrorToEventLog(errorEntry);
+            eventLog.WriteErrorToEventLog(errorEntry, false);
         }
 
         private void WriteSuccessToEventLog(string message)
         {
             // This uses the error log type with the extra flag set to true, which is how
             // informational messages such as startup notices and bind retries are written.
-            ErrorEntry entry = new ErrorEntry { LogType = Resources.LogEntryType.EventLogError, Source = "IntegrationService", ErrorReason = message };
+            ErrorEntry entry = new ErrorEntry { LogType = Resources.LogEntryType.Error, Source = "IntegrationService", ErrorReason = message };
             ConfigurationServices config = new ConfigurationServices(new FileSystem(), new WindowsConfigurationProvider());
             EventLogWriter eventWriter = new EventLogWriter(config);
             eventWriter.WriteErrorToEventLog(entry, true);
