@@ -19,6 +19,7 @@ using Pelrobex.Data.Transform.HttpListener.Throttling;
 using Pelrobex.Data.Transform.HttpListener.Transform;
 using Pelrobex.Data.Transform.IOC;
 using Pelrobex.Data.Transform.Migrations.HttpListener;
+using Pelrobex.InternalServices.ServiceDefaults;
 using Pelrobex.Reflection;
 using Pelrobex.Utils;
 using Pelrobex.Utils.FileSystem.Windows;
@@ -28,6 +29,7 @@ using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Reflection.AssemblyLoader;
 using Pelrobex.Utils.Services;
 using System;
+using IConfigurationProvider = Pelrobex.Utils.Model.IConfigurationProvider;
 
 namespace Pelrobex.Data.Transform.HttpListener
 {
@@ -77,9 +79,11 @@ namespace Pelrobex.Data.Transform.HttpListener
             builder.RegisterCacheableConnectorPool();
             builder.RegisterForWebAPI();
             builder.RegisterVBScript();
-            // The message queue context factory is registered first, and what it returns is passed
-            // in to the inline factory.
-            builder.RegisterInlineHttpContextFactory(builder.RegisterMessageQueueHttpContextFactory());
+            // The message queue context factory is registered first, and the inline factory after it
+            // is the one a job's listener reader and writer get.
+            builder.RegisterMessageQueueHttpContextFactory().RegisterInlineHttpContextFactory();
+            // The message queue factory that Program hands to the logging.
+            builder.RegisterMessageQueueFactory();
             builder.RegisterType<MessageQueueHttpClient>();
             builder.RegisterType<LocalMessageQueueNameProvider>();
             builder.RegisterTypesToIndex<ITransformController, TransformCoordinatorProcessorModeAttribute>(x => x.DesignMode);

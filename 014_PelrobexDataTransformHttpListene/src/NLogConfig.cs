@@ -3,6 +3,7 @@ using NLog.Config;
 using NLog.Targets.Wrappers;
 using Pelrobex.Data.Transform.HttpListener.Loggers;
 using Pelrobex.Log;
+using Pelrobex.Log.Model;
 using Pelrobex.Tenancy.Model;
 using Pelrobex.Utils.Messaging.Model;
 using Pelrobex.Utils.Messaging.Windows;
@@ -18,12 +19,27 @@ namespace Pelrobex.Data.Transform.HttpListener
         /// </summary>
         public static void ConfigureNLog()
         {
-            var config = new LoggingConfiguration();
             IMessageSystem messageSystem = new MessageSystem();
             ITenantProvider staticStrategyProvider = new StaticTenantProvider();
             ILogQueueNameProvider logQueueNameProvider = new LogQueueNameProvider();
 
-            HttpRequestTarget target = new HttpRequestTarget(new QueueSend(messageSystem, staticStrategyProvider, logQueueNameProvider));
+            ConfigureNLog(new QueueSend(messageSystem, staticStrategyProvider, logQueueNameProvider));
+        }
+
+        /// <summary>
+        /// As ConfigureNLog(), sending through the host's message queue factory; an entry that
+        /// cannot be sent goes to the event log writer.
+        /// </summary>
+        public static void ConfigureNLog(IMessageQueueFactory messageQueueFactory, IEventLogWriter eventLogWriter)
+        {
+            ConfigureNLog(new QueueSend(messageQueueFactory, new StaticTenantProvider(), new LogQueueNameProvider(), eventLogWriter));
+        }
+
+        private static void ConfigureNLog(ILogPersister logPersister)
+        {
+            var config = new LoggingConfiguration();
+
+            HttpRequestTarget target = new HttpRequestTarget(logPersister);
             // With Grow, the wrapper's queue expands past 10 entries instead of discarding or
             // blocking, so a burst of requests never loses log events but can use more memory.
             var asyncTarget = new AsyncTargetWrapper(target) { Name = "httpRequestTarget", QueueLimit = 10, OverflowAction = AsyncTargetWrapperOverflowAction.Grow };

@@ -1,35 +1,39 @@
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Extensions;
 using Pelrobex.Data.Repository.WebUsers;
+using Pelrobex.Data.Transform.HttpListener.Helpers;
 using Pelrobex.Data.Transform.HttpListener.Interchange;
 using Pelrobex.Data.Transform.HttpListener.Interchange.Dto;
 using Pelrobex.Data.Transform.HttpListener.Interfaces;
 using Pelrobex.Data.Transform.HttpListener.Transform;
 using Pelrobex.Resources;
+using Pelrobex.Utils;
 using Pelrobex.Utils.Collections;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 
 namespace Pelrobex.Data.Transform.HttpListener.Builders
 {
     public class ListenerContextBuilder : IListenerContextBuilder
     {
-        private readonly IHttpRequestMessageService _httpRequestMessageService;
+        private readonly IHttpRequestService _httpRequestService;
 
-        public ListenerContextBuilder(IHttpRequestMessageService httpRequestMessageService)
+        public ListenerContextBuilder(IHttpRequestService httpRequestService)
         {
-            _httpRequestMessageService = httpRequestMessageService;
+            _httpRequestService = httpRequestService;
         }
 
         /// <summary>
         /// Assembles the context passed to a transform job: endpoint summary, custom properties,
         /// request details and the caller's user id, which is null when no web user is resolved.
         /// </summary>
-        public async Task<ConcreteHttpListenerContext> BuildAsync(HttpRequestMessage request)
+        public async Task<ConcreteHttpListenerContext> BuildAsync(HttpContext httpContext)
         {
-            var listenerEndpoint = _httpRequestMessageService.GetHttpListenerEndpoint(request);
-            var endpointUser = _httpRequestMessageService.GetWebUser(request);
+            var listenerEndpoint = _httpRequestService.GetHttpListenerEndpoint(httpContext);
+            var endpointUser = _httpRequestService.GetWebUser(httpContext);
 
             var listenerEndpointDto = new HttpListenerEndpointDto {
                 JobId = listenerEndpoint.JobId,
@@ -40,12 +44,12 @@ namespace Pelrobex.Data.Transform.HttpListener.Builders
 
             var customPropertySet = BuildCustomPropertySet(listenerEndpoint, endpointUser);
 
-            var correlationId = request.GetCorrelationId();
+            var correlationId = CorrelationIdAccessor.Get(httpContext);
 
             var context = new ConcreteHttpListenerContext {
                 HttpListenerEndpoint = listenerEndpointDto,
                 CustomPropertySet = customPropertySet,
-                RequestContext = await BuildRequestContextAsync(request, correlationId).ConfigureAwait(false),
+                RequestContext = await BuildRequestContextAsync(httpContext, correlationId).ConfigureAwait(false),
                 WebUserId = endpointUser?.WebUserId
             };
 
@@ -87,33 +91,35 @@ namespace Pelrobex.Data.Transform.HttpListener.Builders
             };
         }
 
-        private async Task<RequestContext<string>> BuildRequestContextAsync(HttpRequestMessage request,
+        private async Task<RequestContext<string>> BuildRequestContextAsync(HttpContext context,
             Guid correlationId
         )
         {
+            var request = context.Request;
             var content = await BuildStringContentAsync(request)
                 .ConfigureAwait(false);
             
             // The HTTP verb string is mapped to the enum by its description, so a verb with no
             // matching description relies on the converter's own handling.
             var httpMethod = (Pelrobex.Resources.HttpMethod)ResourceEnumConverter.ConvertDescriptionToEnum(typeof(Pelrobex.Resources.HttpMethod),
-                request.Method.Method);
+                request.Method);
 
             return new RequestContext<string> {
-                IsDebug = _httpRequestMessageService.IsDesign(request),
+                IsDebug = _httpRequestService.IsDesign(context),
                 Content = content,
                 Method = httpMethod,
-                Route = request.RequestUri.AbsoluteUri,
+                Route = request.GetDisplayUrl(),
                 CorrelationId = correlationId,
                 Headers = BuildHeaders(request),
                 Parameters = BuildParameters(request)
             };
         }
 
-        private static async Task<string> BuildStringContentAsync(HttpRequestMessage request)
+        private static async Task<string> BuildStringContentAsync(HttpRequest request)
         {
             // The body is read as a string once; an empty body yields an empty string.
-            var content = await request.Content.ReadAsStringAsync()
+            using var reader = new StreamReader(request.Body);
+            var content = await reader.ReadToEndAsync()
                 .ConfigureAwait(false);
 
             return content;
@@ -125,13 +131,13 @@ namespace Pelrobex.Data.Transform.HttpListener.Builders
         /// </summary>
         private static readonly IEnumerable<string> _headersToIgnore = new[]{"authorization"};
 
-        private static IDictionary<string, IEnumerable<string>> BuildHeaders(HttpRequestMessage request)
+        private static IDictionary<string, IEnumerable<string>> BuildHeaders(HttpRequest request)
         {
             // ToDictionary would throw on duplicate keys, but request.Headers already groups
             // values under one key per name.
             return request.Headers
                 .Where(hdr => !_headersToIgnore.Contains(hdr.Key.ToLowerInvariant()))
-                .ToDictionary(h => h.Key, h => h.Value);
+                .ToDictionary(h => h.Key, h => (IEnumerable<string>)h.Value.ToArray());
         }
 
         /// <summary>
@@ -142,14 +148,14 @@ namespace Pelrobex.Data.Transform.HttpListener.Builders
 
         private static readonly IEnumerable<string> _routeParametersToIgnore = new []{"controller", "action"};
 
-        private static IDictionary<string, string> BuildParameters(HttpRequestMessage request)
+        private static IDictionary<string, string> BuildParameters(HttpRequest request)
         {
-            // ToDictionary throws when a query name repeats, so "?a=1&a=2" fails the build.
-            var queryStringParameters = request.GetQueryNameValuePairs()
+            // A repeated query name gives its values joined by commas, so "?a=1&a=2" gives "1,2".
+            var queryStringParameters = request.Query
                 .Where(p => !_queryParametersToIgnore.Contains(p.Key))
-                .ToDictionary(kv => kv.Key, kv => kv.Value);
+                .ToDictionary(kv => kv.Key, kv => kv.Value.ToString());
 
-            var routeParameters = request.GetRouteData().Values
+            var routeParameters = request.RouteValues
                 .Where(p => !_routeParametersToIgnore.Contains(p.Key))
                 .ToDictionary(kv => kv.Key, kv => kv.Value.ToString());
 

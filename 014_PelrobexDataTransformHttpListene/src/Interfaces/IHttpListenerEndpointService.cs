@@ -1,5 +1,6 @@
 using Pelrobex.Data.Model.HttpListenerEndpoints;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Pelrobex.Data.Transform.HttpListener.Interfaces
 {
@@ -10,6 +11,8 @@ namespace Pelrobex.Data.Transform.HttpListener.Interfaces
     public interface IHttpListenerEndpointService
     {
         void Rebuild();
+
+        Task RebuildAsync();
 
         IReadOnlyDictionary<string, HttpListenerEndpointDto> Endpoints { get; }
         HttpListenerEndpointDto GetEndpoint(string endpointId);

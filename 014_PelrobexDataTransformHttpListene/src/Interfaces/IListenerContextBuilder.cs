@@ -1,5 +1,5 @@
 using Pelrobex.Data.Transform.HttpListener.Interchange;
-using System.Net.Http;
+using Microsoft.AspNetCore.Http;
 using System.Threading.Tasks;
 
 namespace Pelrobex.Data.Transform.HttpListener.Interfaces
@@ -9,6 +9,6 @@ namespace Pelrobex.Data.Transform.HttpListener.Interfaces
     /// </summary>
     public interface IListenerContextBuilder
     {
-        Task<ConcreteHttpListenerContext> BuildAsync(HttpRequestMessage request);
+        Task<ConcreteHttpListenerContext> BuildAsync(HttpContext context);
     }
 }

@@ -99,9 +99,9 @@ namespace Pelrobex.Data.Transform.HttpListener.Routing
 
             foreach (var endpointDefinition in _listenerService.Endpoints.Values)
             {
-                // Both registers POST on Route and GET on SecondRoute as two separate route
+                // PostPut registers POST on Route and GET on SecondRoute as two separate route
                 // endpoints.
-                if (endpointDefinition.HttpMethod == Pelrobex.Resources.HttpMethod.Both)
+                if (endpointDefinition.HttpMethod == Pelrobex.Resources.HttpMethod.PostPut)
                 {
                     AddEndpoint(endpoints, seenRoutes, endpointDefinition.HttpListenerEndpointId, Pelrobex.Resources.HttpMethod.Post, endpointDefinition.Route);
                     AddEndpoint(endpoints, seenRoutes, endpointDefinition.HttpListenerEndpointId, Pelrobex.Resources.HttpMethod.Get, endpointDefinition.SecondRoute);

@@ -10,8 +10,9 @@ using Pelrobex.Utils.AsyncUtils;
 namespace Pelrobex.Data.Transform.HttpListener.Services
 {
     /// <summary>
-    /// Holds the endpoint map that routes are built from; it is loaded once in the constructor and
-    /// again on each Rebuild.
+    /// Holds the endpoint map that routes are built from; it is loaded at host start
+    /// (EndpointCacheInitialiser) and again on each Rebuild. Loading in the constructor would query
+    /// the database while the container is still creating this single instance.
     /// </summary>
     public class HttpListenerEndpointService : IHttpListenerEndpointService
     {
@@ -22,25 +23,26 @@ namespace Pelrobex.Data.Transform.HttpListener.Services
         {
             _mediator = mediator;
             _licenseService = licenseService;
-            Rebuild();
         }
 
         public void Rebuild()
         {
-            // Blocks on the async query, so Endpoints is filled before the constructor returns.
-            Endpoints = AsyncHelpers.RunSync(async () =>
-            {
-                var retVal = await _mediator.Send(new GetAllWithPropertiesAndUsersRequest());
-
-                // With LoadAllEndpoints false only the first returned endpoint is kept; duplicate
-                // ids make ToDictionary throw.
-                return LoadAllEndpoints
-                    ? retVal.ToList().ToDictionary(e => e.HttpListenerEndpointId)
-                    : retVal.Take(1).ToDictionary(e => e.HttpListenerEndpointId);
-            });
+            // Blocks on the async query, so Endpoints is filled when this returns.
+            AsyncHelpers.RunSync(RebuildAsync);
         }
 
-        public IReadOnlyDictionary<string, HttpListenerEndpointDto> Endpoints { get; private set; }
+        public async Task RebuildAsync()
+        {
+            var retVal = await _mediator.Send(new GetAllWithPropertiesAndUsersRequest());
+
+            // With LoadAllEndpoints false only the first returned endpoint is kept; duplicate
+            // ids make ToDictionary throw.
+            Endpoints = LoadAllEndpoints
+                ? retVal.ToList().ToDictionary(e => e.HttpListenerEndpointId)
+                : retVal.Take(1).ToDictionary(e => e.HttpListenerEndpointId);
+        }
+
+        public IReadOnlyDictionary<string, HttpListenerEndpointDto> Endpoints { get; private set; } = new Dictionary<string, HttpListenerEndpointDto>();
 
         /// <summary>
         /// Queries directly each call and does not read the cached Endpoints map.

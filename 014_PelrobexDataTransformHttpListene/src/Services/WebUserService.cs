@@ -46,7 +46,7 @@ namespace Pelrobex.Data.Transform.HttpListener.Services
         public bool Authorize(WebUser webUser, string username, string password)
         {
             // Disabled users and users not set up for Basic authentication are always rejected.
-            if (!webUser.IsEnabled || webUser.HttpAuthenticationType != Resources.HttpAuthenticationType.Basic)
+            if (!webUser.IsEnabled || webUser.HttpAuthenticationType != Resources.HttpAuthenticationType.eBasicAuthentication)
             {
                 return false;
             }
@@ -60,7 +60,7 @@ namespace Pelrobex.Data.Transform.HttpListener.Services
         public bool AuthorizeOAuth2(WebUser webUser)
         {
             // OAuth2 passes on the user's enabled flag and authentication type alone.
-            if (!webUser.IsEnabled || webUser.HttpAuthenticationType != Resources.HttpAuthenticationType.OAuth2)
+            if (!webUser.IsEnabled || webUser.HttpAuthenticationType != Resources.HttpAuthenticationType.eOAuth20)
             {
                 return false;
             }

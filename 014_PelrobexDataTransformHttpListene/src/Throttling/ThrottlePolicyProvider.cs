@@ -72,16 +72,16 @@ namespace Pelrobex.Data.Transform.HttpListener.Throttling
             {
                 // An endpoint opts in only with PerEndpoint; any other value adds no endpoint
                 // rule.
-                if (endpoint.Value.HttpThrottleType == HttpThrottle.PerEndpoint)
+                if (endpoint.Value.HttpThrottleType == HttpThrottle.eLeakyBucket)
                 {
                     AddRule(endpointRules, endpoint.Value.Route, endpoint.Value.RequestPerSecond, $"endpoint [{endpoint.Value.HttpListenerEndpointId}]");
                 }
 
                 // A null list of web users is treated as empty. The same user under several
                 // endpoints produces duplicate keys, and the first one wins.
-                foreach (var webUser in endpoint.Value.WebUsers ?? Array.Empty<Data.Model.WebUsers.WebUserDto>())
+                foreach (var webUser in endpoint.Value.WebUsers ?? new List<Data.Model.WebUsers.WebUserDto>())
                 {
-                    if (webUser.HttpThrottleType != HttpThrottle.None && webUser.IsEnabled)
+                    if (webUser.HttpThrottleType != HttpThrottle.eNone && webUser.IsEnabled)
                     {
                         // A token that is null or empty is logged and skipped by AddRule.
                         AddRule(clientRules, webUser.UserToken?.ToUpperInvariant(), webUser.RequestPerSecond, $"web user [{webUser.WebUserId}]");

@@ -1,25 +1,26 @@
-using Autofac;
 using Pelrobex.Data.Transform.HttpListener.Interchange;
-using System.Net.Http;
+using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Pelrobex.Data.Transform.HttpListener.Transform
 {
     /// <summary>
-    /// Runs one job against a request and returns the response context.
+    /// Runs one job against a request and returns the response context. Disposing it releases what
+    /// the job ran with.
     /// </summary>
-    internal interface ITransformCoordinatorProcessor
+    public interface ITransformCoordinatorProcessor : IDisposable
     {
-        Task<IHttpListenerContext<string>> Process(HttpRequestMessage request, ConcreteHttpListenerContext httpListenerContext);
+        Task<IHttpListenerContext<string>> Process(ConcreteHttpListenerContext httpListenerContext, CancellationToken cancellationToken);
     }
 
-    internal interface ITransformCoordinatorProcessorFactory
+    public interface ITransformCoordinatorProcessorFactory
     {
         /// <summary>
-        /// designMode receives the request's debug flag from HttpListenerController. Remove drops
+        /// designMode receives the request's debug flag from HttpListenerRequestHandler. Remove drops
         /// whatever the factory keeps for the given job id.
         /// </summary>
-        ITransformCoordinatorProcessor Get(ILifetimeScope scope, string jobId, bool designMode, IHttpListenerContext<string> listenerContext = null);
+        ITransformCoordinatorProcessor Get(string jobId, bool designMode, IHttpListenerContext<string> listenerContext = null);
 
         void Remove(string jobId);
     }

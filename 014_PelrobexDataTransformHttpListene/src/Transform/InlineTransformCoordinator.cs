@@ -1,5 +1,5 @@
+using Autofac;
 using Pelrobex.Data.Transform.HttpListener.Interchange;
-using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -9,19 +9,27 @@ namespace Pelrobex.Data.Transform.HttpListener.Transform
     public class InlineTransformCoordinator : ITransformCoordinatorProcessor
     {
         private ITransformCoordinator _transformCoordinator;
-        public InlineTransformCoordinator(TransformCoordinator transformCoordinator)
+        private readonly ILifetimeScope _scope;
+
+        public InlineTransformCoordinator(TransformCoordinator transformCoordinator, ILifetimeScope scope)
         {
             _transformCoordinator = transformCoordinator;
+            _scope = scope;
         }
 
         /// <summary>
-        /// Runs the transform in process without cancellation and returns the passed-in context,
-        /// which the transform is expected to have filled.
+        /// Runs the transform in process and returns the passed-in context, which the transform is
+        /// expected to have filled.
         /// </summary>
-        public async Task<IHttpListenerContext<string>> Process(HttpRequestMessage request, ConcreteHttpListenerContext httpListenerContext)
+        public async Task<IHttpListenerContext<string>> Process(ConcreteHttpListenerContext httpListenerContext, CancellationToken cancellationToken)
         {
-            await _transformCoordinator.ProcessAsync(CancellationToken.None);
+            await _transformCoordinator.ProcessAsync(cancellationToken);
             return httpListenerContext;
+        }
+
+        public void Dispose()
+        {
+            _scope.Dispose();
         }
     }
 }

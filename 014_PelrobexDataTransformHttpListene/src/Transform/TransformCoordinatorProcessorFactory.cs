@@ -1,46 +1,55 @@
-using System.Collections.Concurrent;
 using Autofac;
 using Pelrobex.Data.Transform.IOC;
 using Pelrobex.Data.Transform.HttpListener.Interchange;
-using Pelrobex.Resources;
 
 namespace Pelrobex.Data.Transform.HttpListener.Transform
 {
     /// <summary>
-    /// Hands out coordinator processors per job; non-design coordinators are cached by job id until
-    /// Remove drops them.
+    /// Hands out a coordinator processor per request, each in a lifetime scope of its own that the
+    /// processor ends when it is disposed.
     /// </summary>
     internal class TransformCoordinatorProcessorFactory : ITransformCoordinatorProcessorFactory
     {
-        private ConcurrentDictionary<string, TransformCoordinator> _coordinators = new ConcurrentDictionary<string, TransformCoordinator>();
+        private readonly ILifetimeScope _lifetimeScope;
 
-        public ITransformCoordinatorProcessor Get(ILifetimeScope scope, string jobId, bool designMode, IHttpListenerContext<string> listenerContext = null)
+        public TransformCoordinatorProcessorFactory(ILifetimeScope lifetimeScope)
         {
-            if (designMode)
-            {
-                return scope.Resolve<DesignTransformCoordinator>();
-            }
-
-            // A cached coordinator is reused for every later request on the same job, so
-            // listenerContext only shapes the first resolution.
-            if (_coordinators.TryGetValue(jobId, out var coordinator))
-            {
-                return new InlineTransformCoordinator(coordinator);
-            }
-
-            scope.Resolve<IHttpListenerContextFactory>(new NamedParameter("listenerContext", listenerContext));
-            
-            coordinator = TransformCoordinatorResolver.ResolveTransformCoordinator(scope, jobId, designMode, listenerContext);
-            // GetOrAdd keeps whichever coordinator won a concurrent race, so callers on one job
-            // always share a single instance.
-            coordinator = _coordinators.GetOrAdd(jobId, coordinator);
-
-            return new InlineTransformCoordinator(coordinator);
+            _lifetimeScope = lifetimeScope;
         }
 
+        public ITransformCoordinatorProcessor Get(string jobId, bool designMode, IHttpListenerContext<string> listenerContext = null)
+        {
+            // The request's own scope, so its listener context and job session are never those of
+            // another request.
+            ILifetimeScope scope = _lifetimeScope.BeginLifetimeScope();
+
+            try
+            {
+                if (designMode)
+                {
+                    return new DesignTransformCoordinator(scope.Resolve<MessageQueueHttpClient>(), scope);
+                }
+
+                // Resolved first, so the coordinator's readers and writers in this scope share this
+                // request's context.
+                scope.Resolve<IHttpListenerContextFactory>(new NamedParameter("listenerContext", listenerContext));
+
+                TransformCoordinator coordinator = TransformCoordinatorResolver.ResolveTransformCoordinator(scope, jobId, designMode, listenerContext);
+
+                return new InlineTransformCoordinator(coordinator, scope);
+            }
+            catch
+            {
+                scope.Dispose();
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// Coordinators are made per request, so nothing is kept for a job.
+        /// </summary>
         public void Remove(string jobId)
         {
-            _coordinators.TryRemove(jobId, out _);
         }
     }
 }
