@@ -35,6 +35,14 @@ namespace Pelrobex.Utils.OM
         /// </summary>
         private const string SERIALISED_CONFIG = "serflu.cfg";
 
+        // The cache file is written with BinaryFormatter, which serialises NHibernate's configuration on .NET Framework
+        // only (on .NET 10 System.Type is not serialisable): there the configuration is built each time.
+#if NETFRAMEWORK
+        private const bool CACHE_CONFIGURATION = true;
+#else
+        private const bool CACHE_CONFIGURATION = false;
+#endif
+
         static string SerializedConfiguration
         {
             get
@@ -57,7 +65,7 @@ namespace Pelrobex.Utils.OM
             try
             {
                 //validate we need to rebuild
-                if (File.Exists(SerializedConfiguration))
+                if (CACHE_CONFIGURATION && File.Exists(SerializedConfiguration))
                 {
                     //Instantiate read from file
                     NHibernate.Cfg.Configuration cfg = null;
@@ -154,6 +162,7 @@ namespace Pelrobex.Utils.OM
              .ExposeConfiguration(c => c.SetProperty("sql_exception_converter", typeof(SqlExceptionConverter).AssemblyQualifiedName));
 
             //Serialize the configuration
+            if (CACHE_CONFIGURATION)
             using (Stream streamInto = System.IO.File.OpenWrite(SerializedConfiguration))
             {
                 BinaryFormatter serialiser = new BinaryFormatter();
