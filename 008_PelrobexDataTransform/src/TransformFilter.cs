@@ -119,14 +119,16 @@ namespace Pelrobex.Data.Transform
 					}
 				};
 				_auditController.OnError(_tfmId, errorList, transactionItem);
-				// Exception rethrows and stops the whole run; Warn and IgnoreError log the error
-				// and continue with the next record, leaving the failed one in place.
+				// Abort rethrows and stops the whole run; RejectRecord removes the failed record;
+				// Continue goes on with the next record, leaving the failed one in place.
 				switch (_errorAction)
 				{
 					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.eTransformErrorActionContinue:
 					case eTransformErrorAction.eTransformErrorActionRejectRecord:
+						_iterator.Delete();
+						break;
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}

@@ -141,8 +141,8 @@ namespace Pelrobex.Data.Transform
 			}
 			catch (Exception ex)
 			{
-				// Every failure is audited before the error action is applied; only ErrorRaise
-				// stops the run, rethrowing the original exception.
+				// Every failure is audited before the error action is applied: Abort stops the run,
+				// rethrowing the original exception; RejectRecord removes the record from the data.
 				List<ErrorEntry> errList = new List<ErrorEntry>()
 				{
 					new ErrorEntry()
@@ -158,6 +158,8 @@ namespace Pelrobex.Data.Transform
 					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 					case eTransformErrorAction.eTransformErrorActionRejectRecord:
+						_iterator.Delete();
+						break;
 					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;

@@ -308,6 +308,16 @@ public class TranslatedCSharpEngine : IScriptEngine, IDisposable
             // Re-registering identical source is a no-op, so the per-name compiled entry survives.
             if (_functionDefs.TryGetValue(name, out string existing) && existing == statement)
                 return;
+            // A function that does not translate is refused here, as the script control refuses
+            // it, so it never joins the definitions that every later compile of this engine takes.
+            try
+            {
+                DefaultTranslator.Translate(statement, GetExternalDependencyNames(), OuterScopeBlockTranslator.OutputTypeOptions.LibraryClassWithoutExecutableMethod, false);
+            }
+            catch (VBScriptTranslationException ex)
+            {
+                throw WrapTranslationException(ex, 0);
+            }
             _functionDefs[name] = statement;
             // Evicting the per-name entry forces the next call through CompileAndCacheFunction
             // with the new body.

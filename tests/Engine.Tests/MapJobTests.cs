@@ -86,6 +86,37 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void MapRejectsTheRecordWhoseExpressionFails()
+        {
+            // The job's default error action rejects the record.
+            var (job, map, record, folder) = Build("MAPREJ", TransformTypes.eMap, "1,Acme,UK", "X2,Brick,FR", "3,Crane,UK");
+            AddEvaluatedField(record, "Next", "CInt(%Code) + 1");
+
+            Assert.Equal(new[] { "\"1\",\"Acme\",\"UK\",\"2\"", "\"3\",\"Crane\",\"UK\",\"4\"" }, RunToCsv(job, map, folder));
+        }
+
+        [Fact]
+        public void FilterRejectsTheRecordWhoseConditionFails()
+        {
+            var (job, filter, record, folder) = Build("FLTREJ", TransformTypes.eFilter, "1,Acme,UK", "X2,Brick,FR", "3,Crane,UK");
+            record.SetAttribute(GlobalResources.XML_ATTR_TFM_FLTR_CONDITION, "CInt(%Code) > 0");
+
+            Assert.Equal(new[] { "\"1\",\"Acme\",\"UK\"", "\"3\",\"Crane\",\"UK\"" }, RunToCsv(job, filter, folder));
+        }
+
+        [Fact]
+        public void MapExpressionThatDoesNotCompileLeavesALaterFilterWorking()
+        {
+            var (job, map, record, folder) = Build("MAPBADFLT", TransformTypes.eMap, "C001,Acme,UK", "C002,Brick,FR");
+            map.AuditDefinition.ErrorAction = eTransformErrorAction.eTransformErrorActionContinue;
+            AddEvaluatedField(record, "Label", "UCase(%Name");
+            TransformDefinition filter = job.CreateTransform(map, "MAPBADFLT9", TransformTypes.eFilter, 0);
+            filter["Customer"].SetAttribute(GlobalResources.XML_ATTR_TFM_FLTR_CONDITION, "%Country = \"UK\"");
+
+            Assert.Equal(new[] { "\"C001\",\"Acme\",\"UK\",\"\"" }, RunToCsv(job, filter, folder));
+        }
+
+        [Fact]
         public void SortOrdersTheRecordsByItsKeys()
         {
             var (job, sort, record, folder) = Build("MAPSRT", TransformTypes.eSort, "C001,Crane,UK", "C002,Acme,FR", "C003,Brick,UK");
