@@ -17,6 +17,7 @@ using Pelrobex.Utils.FileSystem.Windows;
 using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Services;
 using Pelrobex.Utils.Windows.Implementation;
+using Pelrobex.Scripting.Eval.VbScript;
 
 namespace ConfFileUpdater
 {
@@ -37,7 +38,7 @@ namespace ConfFileUpdater
           {
             if (dt.Rows.Count > 0)
             {
-              UpdateConfFile(jobId);
+              UpdateConfFile(jobId, dt.Rows[0][GlobalResources.SESSION_TABLE_JOBTABLE_DESC].ToString());
             }
             else
             {
@@ -55,7 +56,7 @@ namespace ConfFileUpdater
       Console.ReadLine();
     } // end main
 
-    private static void UpdateConfFile(string jobId)
+    private static void UpdateConfFile(string jobId, string description)
     {
       JobDefinitionLoader jobDefinitionLoader = CreateJobDefinitionLoader();
       JobDefinition def = jobDefinitionLoader.OpenJobDefinition(jobId).GetAwaiter().GetResult();
@@ -63,22 +64,29 @@ namespace ConfFileUpdater
       // Otherwise nothing is written.
       if( jobId == def.JobId)
       {
+        // A record's or field's hash names its data nodes in every transform that shares it (a child transform's records
+        // and fields keep their parent's hashes), so each hash gets one new value across the job, made as the engine makes
+        // hashes: an XML name that nothing else in the job uses.
+        var restamped = new System.Collections.Generic.Dictionary<string, string>();
+        Func<string, string> restamp = hash => restamped.TryGetValue(hash, out string newHash) ? newHash : restamped[hash] = def.GenerateHash();
         // Loop through all transforms
         foreach (TransformDefinition transform in def)
         {
-          transform.SetAttribute(GlobalResources.XML_GENERIC_HASHCODE_ID, transform.GetHashCode().ToString());
+          transform.SetAttribute(GlobalResources.XML_GENERIC_HASHCODE_ID, restamp(transform.HashCode));
           // Loop through all transform records
           foreach (TransformRecordDefinition record in transform)
           {
-            record.SetAttribute(GlobalResources.XML_GENERIC_HASHCODE_ID, record.GetHashCode().ToString());
+            record.SetAttribute(GlobalResources.XML_GENERIC_HASHCODE_ID, restamp(record.HashCode));
             // Loop through all transform fields
             foreach (TransformRecordField field in record)
             {
-              field.SetAttribute(GlobalResources.XML_GENERIC_HASHCODE_ID, field.GetHashCode());
+              field.SetAttribute(GlobalResources.XML_GENERIC_HASHCODE_ID, restamp(field.HashCode));
             }
           }
         }
 
+        // The loader stores the definition's name as the job's description: the stored description is kept.
+        def.JobName = description;
         // The definition is saved once, after every transform, record and field has been stamped.
         jobDefinitionLoader.SaveDefinition(def).GetAwaiter().GetResult();
 
@@ -92,8 +100,8 @@ namespace ConfFileUpdater
 
     /// <summary>
     /// The loader over the repository's MediatR handlers and one session of the configured database, registered as the
-    /// engine registers them. Saving with TRANSLATEDVBSCRIPT set needs the engine's VBScript stub builder and validator,
-    /// which this tool has not.
+    /// engine registers them, with the engine's VBScript stub builder and validator that a save with TRANSLATEDVBSCRIPT
+    /// set runs.
     /// </summary>
     private static JobDefinitionLoader CreateJobDefinitionLoader()
     {
@@ -121,7 +129,8 @@ namespace ConfFileUpdater
       IMediator mediator = container.Resolve<IMediator>();
       ConfigurationServices configurationServices = container.Resolve<ConfigurationServices>();
       // Definitions of an earlier version are upgraded on open; steps that need connectors or metadata are not served here.
-      return new JobDefinitionLoader(mediator, () => new JobDefinitionUpdater(null, null, null, configurationServices, mediator), configurationServices, null, null);
+      return new JobDefinitionLoader(mediator, () => new JobDefinitionUpdater(null, null, null, configurationServices, mediator), configurationServices,
+        () => new VBScriptExpressionStubBuilder(mediator), () => new VBScriptCompilationValidator());
     }
   }
 }

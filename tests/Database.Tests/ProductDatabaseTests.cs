@@ -205,10 +205,11 @@ namespace Database.Tests
 
             Assert.Contains("Job [REHASH] successfully updated.", RunConfFileUpdater("REHASH"));
 
-            // Every transform, record and field now carries a runtime hash code (a number) in place of the ones it was made with.
+            // Every transform, record and field now carries a new hash code, an XML name (it names the data nodes of its record or field).
             TransformDefinition transform = new Pelrobex.JobDefinition.JobDefinition(file).Transforms.Single();
             TransformRecordDefinition storedRecord = transform.RecordDefById("Customer");
-            Assert.All(new[] { transform.HashCode, storedRecord.HashCode, storedRecord.FieldByName("Code").HashCode }, hash => Assert.True(int.TryParse(hash, out _), hash));
+            Assert.NotEqual(record.HashCode, storedRecord.HashCode);
+            Assert.All(new[] { transform.HashCode, storedRecord.HashCode, storedRecord.FieldByName("Code").HashCode }, hash => System.Xml.XmlConvert.VerifyName(hash));
         }
 
         [Theory]

@@ -66,20 +66,32 @@ namespace Engine.Tests
         /// with IntManEng, returning the exit code and what it wrote.</summary>
         public (int ExitCode, string Output) Run(JobDefinition job)
         {
+            Store(job, job.JobId);
+            return Run(job.JobId);
+        }
+
+        public void Store(JobDefinition job, string description)
+        {
             job.SaveDocument(Path.Combine(WorkPath, job.JobId + ".xml"));
             using (var connection = Open())
             {
-                var insert = new SqlCommand("INSERT INTO JOBDETAIL (JOBID, JOBDESC, NEXTNO, JOBCONFIG) VALUES (@id, @id, 1, @file)", connection);
+                var insert = new SqlCommand("INSERT INTO JOBDETAIL (JOBID, JOBDESC, NEXTNO, JOBCONFIG) VALUES (@id, @desc, 1, @file)", connection);
                 insert.Parameters.AddWithValue("@id", job.JobId);
+                insert.Parameters.AddWithValue("@desc", description);
                 insert.Parameters.AddWithValue("@file", job.JobId + ".xml");
                 insert.ExecuteNonQuery();
             }
+        }
+
+        /// <summary>Runs the stored job with IntManEng's Main.</summary>
+        public (int ExitCode, string Output) Run(string jobId)
+        {
             TextWriter stdout = Console.Out;
             var output = new StringWriter();
             Console.SetOut(output);
             try
             {
-                int exitCode = (int)Assembly.Load("IntManEng").EntryPoint.Invoke(null, new object[] { new[] { job.JobId } });
+                int exitCode = (int)Assembly.Load("IntManEng").EntryPoint.Invoke(null, new object[] { new[] { jobId } });
                 return (exitCode, output.ToString());
             }
             finally
