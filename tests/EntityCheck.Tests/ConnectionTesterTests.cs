@@ -59,9 +59,9 @@ namespace EntityCheck.Tests
 
             script.Function = "Function Broken(name)\r\n  Broken = (name & \r\nEnd Function";
             CustomScriptCheckResult broken = await _fixture.Send<CustomScriptCheckResult>("POST", "/entityCheck-api/ConnectionTester/CustomScriptCheck", script);
-            // The translated VBScript engine compiles a function when it is first called, so the syntax error comes
-            // back from the call, with its position.
-            Assert.False(broken.CheckOk);
+            // The translated VBScript engine refuses a function that does not translate when it is added: a syntax error,
+            // with its position.
+            Assert.False(broken.SyntaxOk);
             Assert.Contains("Expected expression (line 2", broken.ExceptionMessage);
         }
     }
