@@ -34,6 +34,28 @@ namespace Pelrobex.Utils.Diagnostics
                 process.Start();
                 process.BeginOutputReadLine();
                 process.BeginErrorReadLine();
+#if NETFRAMEWORK
+                // .NET Framework has no WaitForExitAsync nor Kill(entireProcessTree)
+                var exited = new TaskCompletionSource<bool>();
+                process.EnableRaisingEvents = true;
+                process.Exited += (sender, e) => exited.TrySetResult(true);
+                using (cancellationToken.Register(() => exited.TrySetCanceled()))
+                {
+                    if (!process.HasExited)
+                    {
+                        try
+                        {
+                            await exited.Task;
+                        }
+                        catch (System.OperationCanceledException)
+                        {
+                            process.Kill();
+                            throw;
+                        }
+                    }
+                }
+                process.WaitForExit();
+#else
                 try
                 {
                     await process.WaitForExitAsync(cancellationToken);
@@ -43,6 +65,7 @@ namespace Pelrobex.Utils.Diagnostics
                     process.Kill(true);
                     throw;
                 }
+#endif
                 results.ExitCode = process.ExitCode;
             }
             return results;

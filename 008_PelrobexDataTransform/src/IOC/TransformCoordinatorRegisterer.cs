@@ -951,7 +951,12 @@ namespace Pelrobex.Data.Transform.IOC
 
             containerBuilder.RegisterType<NoLockProvider>().As<ILockProvider>().SingleInstance();
             containerBuilder.RegisterType<SystemConnectorFactory>();
+#if NETFRAMEWORK
+            // .NET Framework has no AssemblyLoadContext: connectors load into the default context
+            containerBuilder.RegisterType<Utils.Reflection.AssemblyLoader.DotNetAssemblyResolverFactory>().As<Utils.Reflection.AssemblyLoader.IAssemblyResolverFactory>().SingleInstance();
+#else
             containerBuilder.RegisterType<Utils.Reflection.AssemblyLoader.AssemblyResolverFactory>().As<Utils.Reflection.AssemblyLoader.IAssemblyResolverFactory>().SingleInstance();
+#endif
             containerBuilder.RegisterType<LogQueueNameProvider>().As<ILogQueueNameProvider>().InstancePerLifetimeScope();
             containerBuilder.RegisterType<QueueSend>().As<ILogPersister>().InstancePerLifetimeScope();
             containerBuilder.RegisterType<JobDefinition.Data.RunTimeTraceWriter>().As<JobDefinition.Data.ITraceWriter>().SingleInstance();
