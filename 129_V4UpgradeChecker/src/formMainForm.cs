@@ -93,6 +93,8 @@ namespace V4UpgradeChecker
             DataGridViewLinkColumn lnkColumn = new DataGridViewLinkColumn();
             lnkColumn.DataPropertyName = COLUMN_RSRC;
             lnkColumn.Name = COLUMN_RSRC;
+            // added before its link colours are set: Mono's colour setters repaint the column's grid
+            resultsGridView.Columns.Add(lnkColumn); // 5
             lnkColumn.ActiveLinkColor = Color.Red;
             lnkColumn.LinkBehavior = LinkBehavior.SystemDefault;
             lnkColumn.LinkColor = Color.Blue;
@@ -100,7 +102,6 @@ namespace V4UpgradeChecker
             lnkColumn.Width = Convert.ToInt32(resultsGridView.Width * 0.10f);
             lnkColumn.DefaultCellStyle.Alignment = DataGridViewContentAlignment.TopLeft;
             lnkColumn.Visible = false;
-            resultsGridView.Columns.Add(lnkColumn); // 5
 
             // With sorting disabled, rows stay in Id order, which matches the order the checks
             // ran.
