@@ -26,6 +26,7 @@ namespace Pelrobex.Data.Transform
 		private readonly IAuditReportManager _auditReportManager;
 		private readonly ISession _session;
 		private readonly ITransformControllerFactory _controllerFactory;
+		private readonly ITransformEventSignaller _eventSignaller;
 		private TransformCoordinatorDataPersister _coordinatorPersister;
 		private bool _emptyDataSet;
 		private bool _hasNonProcessedTaskTransform;
@@ -36,8 +37,9 @@ namespace Pelrobex.Data.Transform
 		private ConfigurationServices _configurationServices;
 
 		public TransformCoordinator(ISession session, ITransformControllerFactory controllerFactory, ITransformAuditController auditController, 
-			IAuditReportManager auditReportManager, ConfigurationServices configurationServices)
+			IAuditReportManager auditReportManager, ConfigurationServices configurationServices, ITransformEventSignaller eventSignaller)
 		{
+			_eventSignaller = eventSignaller;
 			_session = session;
 			_jobDef = _session.JobDefinition;
 			_controllerFactory = controllerFactory;
@@ -70,6 +72,7 @@ namespace Pelrobex.Data.Transform
 			try
 			{
 				LogJobEvent(eJobEvent.eJobEventStart);
+				_eventSignaller.OnRunStarted(_jobDef.JobId, _session.Instance);
 				foreach (var tfmDef in TransformsInPriority(_jobDef.TransformsByParent(string.Empty)))
 				{
 					await RunTransformStreamAsync(tfmDef, null, cancellationToken);
@@ -83,14 +86,17 @@ namespace Pelrobex.Data.Transform
 					SendAuditReport();
 				}
 				_session.LogJobSuccess();
+				_eventSignaller.OnRunEnded(_jobDef.JobId, _session.Instance, _emptyDataSet ? RunOutcome.NoData : RunOutcome.Success);
 			}
 			catch (OperationCanceledException)
 			{
+				_eventSignaller.OnRunEnded(_jobDef.JobId, _session.Instance, RunOutcome.Cancelled);
 				throw;
 			}
 			catch (Exception ex)
 			{
 				LogJobEvent(eJobEvent.eJobEventFailureEnd, ex);
+				_eventSignaller.OnRunEnded(_jobDef.JobId, _session.Instance, RunOutcome.Failed);
 				if (_sendAuditReport != eJobSendAuditReport.eSendNever)
 				{
 					SendAuditReport();
@@ -197,6 +203,7 @@ namespace Pelrobex.Data.Transform
 					LogTransformEvent(tfmDef, eTransformEvent.eTransformEventEnd);
 				}
 				AddTransformSummaries(factory);
+				SignalTransformEnd(tfmDef);
 			}
 			catch (Exception ex)
 			{
@@ -229,6 +236,25 @@ namespace Pelrobex.Data.Transform
 			{
 				((TransformAuditController)_auditController).AddTransformSummaries(factory);
 			}
+		}
+
+		/// <summary>
+		/// Signals the transform's end with its audit counters, per record and in total.
+		/// </summary>
+		private void SignalTransformEnd(TransformDefinition tfmDef)
+		{
+			var metrics = tfmDef.TransformRecords().Select(recDef => new RecordEventMetrics
+			{
+				RecordId = recDef.RecordId,
+				Processed = _auditController.GetEventCount(tfmDef.TransformId, recDef.RecordId, AuditEventType.eEventOnProcess),
+				Inserted = _auditController.GetEventCount(tfmDef.TransformId, recDef.RecordId, AuditEventType.eEventOnInsert),
+				Updated = _auditController.GetEventCount(tfmDef.TransformId, recDef.RecordId, AuditEventType.eEventOnUpdate),
+				Deleted = _auditController.GetEventCount(tfmDef.TransformId, recDef.RecordId, AuditEventType.eEventOnDelete),
+				Errors = _auditController.GetEventCount(tfmDef.TransformId, recDef.RecordId, AuditEventType.eEventError)
+			}).ToList();
+			_eventSignaller.OnTransformEnd(_jobDef.JobId, _session.Instance, tfmDef.TransformId, (short)tfmDef.TransformType,
+				(short)tfmDef.AuditDefinition.ErrorAction, metrics.Sum(m => m.Processed), metrics.Sum(m => m.Inserted),
+				metrics.Sum(m => m.Updated), metrics.Sum(m => m.Deleted), metrics.Sum(m => m.Errors), metrics);
 		}
 
 		public int ErrorCount()

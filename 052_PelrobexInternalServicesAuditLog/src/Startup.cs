@@ -174,7 +174,7 @@ public class Startup
 
         // Register the transform event queue services
         services.AddHostedService<TransformEventHostedService>();
-        services.AddSingleton<ITransformEventQueue>(new TransformEventQueue(100));
+        services.AddSingleton<ITransformEventQueue>(new TransformEventQueue(new Pelrobex.Utils.Messaging.Windows.MessageSystem().MessageQueueFactory));
         services.AddSingleton<ITransformEventCache>(new TransformEventCache(1000));
     }
 }

@@ -232,9 +232,9 @@ namespace Pelrobex.Utils.Messaging.Windows
         public void Send<T>(IMessage<T> message)
         {
             this.SetFormatter<T>();
-            // The message must be an MSMQMessage<T>. Any other implementation makes the cast yield
-            // null, and GetMessage then throws NullReferenceException.
-            MSMQMessage msmqMessage = (message as MSMQMessage<T>).GetMessage();
+            // A message of another implementation (the model's Message<T>, as the broker senders make) is copied into
+            // an MSMQ message first.
+            MSMQMessage msmqMessage = (message as MSMQMessage<T> ?? ToMSMQMessage(message)).GetMessage();
             // Set on the message itself, so its body is written as JSON for T whatever formatter
             // it had before.
             msmqMessage.Formatter = new JsonMessageFormatter<T>(_jsonSerializerOptions);
@@ -324,10 +324,26 @@ namespace Pelrobex.Utils.Messaging.Windows
         public Task<IMessage<T>?> PeekAsync<T>(TimeSpan timeout, CancellationToken cancellationToken = default) =>
             Peek<T>(timeout.TotalMilliseconds);
         /// <summary>
-        /// MSMQ retire le message à la réception, sans acquittement : utiliser <see cref="Receive{T}(double)"/>.
+        /// MSMQ retire le message à la réception : l'acquittement n'a rien à faire (<see cref="MSMQReceivedMessage{T}"/>).
         /// </summary>
-        public Task<IReceivedMessage<T>?> ReceiveAsync<T>(TimeSpan timeout, CancellationToken cancellationToken = default) =>
-            throw new NotSupportedException();
+        public async Task<IReceivedMessage<T>?> ReceiveAsync<T>(TimeSpan timeout, CancellationToken cancellationToken = default)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            IMessage<T>? message = await Receive<T>(timeout.TotalMilliseconds);
+            return message == null ? null : new MSMQReceivedMessage<T>(message);
+        }
+
+        private MSMQMessage<T> ToMSMQMessage<T>(IMessage<T> message)
+        {
+            var msmqMessage = (MSMQMessage<T>)_messageFactory.Create(message.Body, _jsonSerializerOptions);
+            if (message.Label != null)
+                msmqMessage.Label = message.Label;
+            if (message.CorrelationId != null)
+                msmqMessage.CorrelationId = message.CorrelationId;
+            if (message.TimeToBeReceived > TimeSpan.Zero)
+                msmqMessage.TimeToBeReceived = message.TimeToBeReceived;
+            return msmqMessage;
+        }
         /// <summary>
         /// Ferme la file.
         /// </summary>

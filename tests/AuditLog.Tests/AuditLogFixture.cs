@@ -1,7 +1,8 @@
 // 052 AuditLog as its Program joins it (Autofac multitenant container, Startup) on a TestServer, in the Development
 // start (anonymous: production validates tokens at the authorization server). The product database is made by 077's
 // CreateDB.sql through the SQL Server stand-in, found by the product's WindowsConfigurationProvider through the
-// registry and config.xml (DB_NET). Requests carry the DataKey claim of tenant 1, as the validated token would.
+// registry and config.xml (DB_NET). The engine (105) runs jobs of the same database in this process; the MSMQ stand-in
+// keeps the transform event queue between them under $MSMQ_QUEUE_ROOT. Requests carry the DataKey claim of tenant 1, as the validated token would.
 using System;
 using System.Data.SqlClient;
 using System.IO;
@@ -31,14 +32,20 @@ namespace AuditLog.Tests
 
         public IHost Host { get; private set; }
 
+        /// <summary>The work folder of the engine (105), which keeps the files of the jobs it runs.</summary>
+        public string WorkPath => Path.Combine(_root, "Work");
+
         public TestServer Server => Host.GetTestServer();
 
         public async Task InitializeAsync()
         {
             string config = Path.Combine(_root, "Config");
             Directory.CreateDirectory(config);
+            Directory.CreateDirectory(WorkPath);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(_root, "registry"));
+            Environment.SetEnvironmentVariable("MSMQ_QUEUE_ROOT", Path.Combine(_root, "msmq"));
             Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Config_Path, config, RegistryValueKind.String);
+            Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Engine_Directory, AppContext.BaseDirectory, RegistryValueKind.String);
 
             _server = new TdsServer(0, Environment.GetEnvironmentVariable("SQLSERVER_POSTGRES") ?? TdsServer.DefaultPostgres);
             _server.Start();
@@ -50,7 +57,9 @@ namespace AuditLog.Tests
             using (var connection = Open())
                 new SqlCommand(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "CreateDB.sql")), connection).ExecuteNonQuery();
             File.WriteAllText(Path.Combine(config, GlobalResources.Application_Config_Xml),
-                $"<CONFIG><OPTIONS><OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DB_NET_OPT}\" value=\"{Encryption.EncryptString(ConnectionString())}\" /></OPTIONS></CONFIG>");
+                $"<CONFIG><OPTIONS><OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DB_NET_OPT}\" value=\"{Encryption.EncryptString(ConnectionString())}\" />" +
+                $"<OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_WRK_PATH_OPT}\" value=\"{WorkPath}\" />" +
+                $"<OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DBG_PATH_OPT}\" value=\"{WorkPath}\" /></OPTIONS></CONFIG>");
 
             Host = await new HostBuilder()
                 .UseServiceProviderFactory(new AutofacMultitenantServiceProviderFactory(Program.ConfigureMultitenantContainer))

@@ -975,6 +975,12 @@ namespace Pelrobex.Data.Transform.IOC
 
             containerBuilder.RegisterType<TransformCoordinator>().AsSelf().As<ITransformCoordinator>()
                 .InstancePerLifetimeScope();
+            // The run's events go to the transform event queue (read by the audit log service), through the host's
+            // message queue factory where it registers one.
+            containerBuilder.Register(c => new TransformEventQueue(c.ResolveOptional<IMessageQueueFactory>() ?? c.Resolve<IMessageSystem>().MessageQueueFactory))
+                .As<ITransformEventQueue>().SingleInstance();
+            containerBuilder.Register(c => new TransformEventSignaller(c.Resolve<ITransformEventQueue>(), c.Resolve<ITenantInfo>().Id.ToString()))
+                .As<ITransformEventSignaller>().InstancePerLifetimeScope();
 
             return containerBuilder;
         }

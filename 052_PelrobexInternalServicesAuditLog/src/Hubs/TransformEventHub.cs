@@ -70,20 +70,7 @@ namespace Pelrobex.InternalServices.AuditLog.Hubs
 
         private static TransformEventDto MapToDto(TransformEventCacheEntry entry)
         {
-            return new TransformEventDto
-            {
-                Sequence = entry.Sequence,
-                IntegrationId = entry.Event.IntegrationId,
-                InstanceId = entry.Event.InstanceId,
-                TransformId = entry.Event.TransformId,
-                TransformType = entry.Event.TransformType,
-                Timestamp = entry.Event.Timestamp,
-                Processed = entry.Event.Processed,
-                Inserted = entry.Event.Inserted,
-                Updated = entry.Event.Updated,
-                Deleted = entry.Event.Deleted,
-                Errors = entry.Event.Errors
-            };
+            return TransformEventDtoMapper.ToDto(entry.Event, entry.Sequence);
         }
     }
 }

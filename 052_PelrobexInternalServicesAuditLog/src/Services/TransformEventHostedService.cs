@@ -56,20 +56,7 @@ namespace Pelrobex.InternalServices.AuditLog.Services
 
         private async Task BroadcastEventAsync(TransformEventWorkItem workItem)
         {
-            var eventDto = new TransformEventDto
-            {
-                Sequence = _cache.CurrentSequence,
-                IntegrationId = workItem.IntegrationId,
-                InstanceId = workItem.InstanceId,
-                TransformId = workItem.TransformId,
-                TransformType = workItem.TransformType,
-                Timestamp = workItem.Timestamp,
-                Processed = workItem.Processed,
-                Inserted = workItem.Inserted,
-                Updated = workItem.Updated,
-                Deleted = workItem.Deleted,
-                Errors = workItem.Errors
-            };
+            var eventDto = TransformEventDtoMapper.ToDto(workItem, _cache.CurrentSequence);
 
             TransformEventDto[] payload = new[] { eventDto };
 
