@@ -100,7 +100,9 @@ namespace ChatOrchestrator.Tests
         {
             // The model asks for two tools; function invocation runs them on the scope's tool registry and hands the
             // results back. An {"error"} result is reported as a failed call with its message.
-            IChatClient model = new ChatClientBuilder(new ToolCallingModel()).UseFunctionInvocation().Build();
+            IChatClient model = new ChatClientBuilder(new ToolCallingModel("build", "Two tools ran.",
+                new FunctionCallContent("c1", "SearchAvailableTools", new Dictionary<string, object> { ["query"] = "integration" }),
+                new FunctionCallContent("c2", "GetLookup", new Dictionary<string, object> { ["lookupId"] = " " }))).UseFunctionInvocation().Build();
             HttpClient client = _fixture.Start(builder => builder.RegisterDecorator<IChatClient>((context, parameters, provider) => model));
             JsonElement reply = await Read(await client.PostAsync("orchestrator-api/Chat/Message", ChatFixture.Json(new
             {
@@ -118,6 +120,31 @@ namespace ChatOrchestrator.Tests
             Assert.Equal("lookupId must be non-empty.", calls[1].GetProperty("errorMessage").GetString());
         }
 
+        [Fact]
+        public async Task VBScriptFunctionToolsAnswerFromTheFunctionCatalogue()
+        {
+            // Plan mode offers the VBScript function tools; they answer from the embedded catalogue of 044's built-ins and
+            // 102's functions, and name what it does not hold.
+            IChatClient model = new ChatClientBuilder(new ToolCallingModel("plan", "Functions listed.",
+                new FunctionCallContent("c1", "ListVBScriptFunctions", new Dictionary<string, object>()),
+                new FunctionCallContent("c2", "GetVBScriptFunction", new Dictionary<string, object> { ["names"] = "mid, Lookup, NoSuch" }))).UseFunctionInvocation().Build();
+            HttpClient client = _fixture.Start(builder => builder.RegisterDecorator<IChatClient>((context, parameters, provider) => model));
+            JsonElement reply = await Read(await client.PostAsync("orchestrator-api/Chat/Message", ChatFixture.Json(new
+            {
+                conversationId = "conv-functions",
+                transcript = Array.Empty<object>(),
+                userMessage = "Which functions cut a string?"
+            })));
+
+            JsonElement[] calls = reply.GetProperty("toolInvocations").EnumerateArray().ToArray();
+            Assert.All(calls, call => Assert.False(call.GetProperty("isError").GetBoolean(), call.GetProperty("resultJson").GetString()));
+            Assert.Contains("\"syntax\":\"TITLECASE(str)\"".ToLowerInvariant(), calls[0].GetProperty("resultJson").GetString().ToLowerInvariant());
+            JsonElement details = JsonDocument.Parse(calls[1].GetProperty("resultJson").GetString()).RootElement;
+            Assert.Equal(new[] { "MID(value, start, [length])", "Lookup(lookupId, returnFields, whereVals, mustReturn, [customError])" },
+                details.GetProperty("functions").EnumerateArray().Select(f => f.GetProperty("syntax").GetString()));
+            Assert.Equal("NoSuch", Assert.Single(details.GetProperty("unknown").EnumerateArray()).GetString());
+        }
+
         private static async Task<JsonElement> Read(HttpResponseMessage response)
         {
             string body = await response.Content.ReadAsStringAsync();
@@ -129,20 +156,27 @@ namespace ChatOrchestrator.Tests
         private static string Text(JsonNode node)
             => node is JsonArray blocks ? string.Concat(blocks.Select(b => (string)b["text"])) : (string)node;
 
-        /// <summary>A model that routes to build, then calls two tools, then answers once their results are back.</summary>
+        /// <summary>A model that routes to a mode, then calls tools, then answers once their results are back.</summary>
         private sealed class ToolCallingModel : IChatClient
         {
+            private readonly string _mode;
+            private readonly string _answer;
+            private readonly FunctionCallContent[] _calls;
+
+            public ToolCallingModel(string mode, string answer, params FunctionCallContent[] calls)
+            {
+                _mode = mode;
+                _answer = answer;
+                _calls = calls;
+            }
+
             public Task<ChatResponse> GetResponseAsync(IEnumerable<ChatMessage> messages, ChatOptions options = null, CancellationToken cancellationToken = default)
             {
                 if (options?.MaxOutputTokens == 10)
-                    return Task.FromResult(new ChatResponse(new ChatMessage(ChatRole.Assistant, "build")));
+                    return Task.FromResult(new ChatResponse(new ChatMessage(ChatRole.Assistant, _mode)));
                 if (!messages.SelectMany(m => m.Contents).OfType<FunctionResultContent>().Any())
-                    return Task.FromResult(new ChatResponse(new ChatMessage(ChatRole.Assistant, new List<AIContent>
-                    {
-                        new FunctionCallContent("c1", "SearchAvailableTools", new Dictionary<string, object> { ["query"] = "integration" }),
-                        new FunctionCallContent("c2", "GetLookup", new Dictionary<string, object> { ["lookupId"] = " " })
-                    })));
-                return Task.FromResult(new ChatResponse(new ChatMessage(ChatRole.Assistant, "Two tools ran.")));
+                    return Task.FromResult(new ChatResponse(new ChatMessage(ChatRole.Assistant, new List<AIContent>(_calls))));
+                return Task.FromResult(new ChatResponse(new ChatMessage(ChatRole.Assistant, _answer)));
             }
 
             public async IAsyncEnumerable<ChatResponseUpdate> GetStreamingResponseAsync(IEnumerable<ChatMessage> messages, ChatOptions options = null, [EnumeratorCancellation] CancellationToken cancellationToken = default)
