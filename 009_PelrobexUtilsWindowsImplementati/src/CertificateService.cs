@@ -165,8 +165,14 @@ namespace Pelrobex.Utils.Windows.Implementation
         /// </summary>
         public static void DeleteCertificateFromStore(string thumbprint, string storeName, bool localMachine)
         {
-            using (X509Store store = new X509Store(String.IsNullOrEmpty(storeName) ? WEB_HOSTING_STORE : storeName,
-                       localMachine ? StoreLocation.LocalMachine : StoreLocation.CurrentUser))
+            string name = String.IsNullOrEmpty(storeName) ? WEB_HOSTING_STORE : storeName;
+            if (localMachine)
+            {
+                using (MachineCertificateStore machineStore = MachineCertificateStore.Open(name, OpenFlags.ReadWrite))
+                    machineStore.RemoveRange(machineStore.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false));
+                return;
+            }
+            using (X509Store store = new X509Store(name, StoreLocation.CurrentUser))
             {
                 store.Open(OpenFlags.ReadWrite);
                 store.RemoveRange(store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false));
@@ -180,9 +186,8 @@ namespace Pelrobex.Utils.Windows.Implementation
         {
             var certificate = new X509Certificate2(pfx, password,
                 X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet | X509KeyStorageFlags.Exportable);
-            using (X509Store store = new X509Store(StoreName.My, StoreLocation.LocalMachine))
+            using (MachineCertificateStore store = MachineCertificateStore.Open(nameof(StoreName.My), OpenFlags.ReadWrite))
             {
-                store.Open(OpenFlags.ReadWrite);
                 store.Add(certificate);
             }
             return certificate;

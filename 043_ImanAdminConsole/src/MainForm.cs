@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
 using ImanAdminConsole.Presentation;
@@ -81,7 +80,7 @@ namespace ImanAdminConsole
             _idleTimeoutTextBox.KeyPress += (sender, e) => e.Handled = !NumericInput.IsAllowed(e.KeyChar);
             _databaseAdmin.StatusMessage += (sender, e) => Status(e.Message);
 
-            SqlConnectionFields fields = SqlConnectionFieldParser.Parse(ReadConnectionString());
+            SqlConnectionFields fields = ReadConnectionFields();
             _serverTextBox.Text = fields.DataSource;
             _databaseTextBox.Text = fields.InitialCatalog;
             _userTextBox.Text = fields.UserId;
@@ -115,16 +114,16 @@ namespace ImanAdminConsole
             _statusListBox.TopIndex = _statusListBox.Items.Count - 1;
         }
 
-        private string ReadConnectionString()
+        private SqlConnectionFields ReadConnectionFields()
         {
             try
             {
-                return _configurationProvider.DBConnectionStringDotNet;
+                return SqlConnectionSetting.Read(_configurationProvider);
             }
             catch (Exception error)
             {
                 Status(IManAdminRsrc.SETTINGS_NOT_LOADED + " " + error.Message);
-                return string.Empty;
+                return SqlConnectionFieldParser.Parse(string.Empty);
             }
         }
 
@@ -132,17 +131,7 @@ namespace ImanAdminConsole
         {
             SqlAuthenticationMode mode = _windowsAuthCheckBox.Checked ? SqlAuthenticationMode.Windows : SqlAuthenticationMode.SqlServer;
             SqlCredentials credentials = SqlAuthenticationPresenter.ResolveCredentials(mode, _userTextBox.Text.Trim(), _passwordTextBox.Text);
-            var builder = new SqlConnectionStringBuilder { DataSource = _serverTextBox.Text.Trim(), InitialCatalog = _databaseTextBox.Text.Trim() };
-            if (mode == SqlAuthenticationMode.Windows)
-            {
-                builder.IntegratedSecurity = true;
-            }
-            else
-            {
-                builder.UserID = credentials.UserId;
-                builder.Password = credentials.Password;
-            }
-            return builder.ConnectionString;
+            return SqlConnectionSetting.Build(mode, _serverTextBox.Text.Trim(), _databaseTextBox.Text.Trim(), credentials);
         }
 
         private async void ProbeButton_Click(object sender, EventArgs e)
@@ -186,7 +175,7 @@ namespace ImanAdminConsole
         {
             try
             {
-                _configurationProvider.DBConnectionStringDotNet = ConnectionString();
+                SqlConnectionSetting.Save(_configurationProvider, ConnectionString());
                 UseWaitCursor = true;
                 await Task.Run(() => _databaseAdmin.CreateDatabase(null));
                 Status(IManAdminRsrc.DB_CREATED_SUCCESSFULLY);
@@ -206,7 +195,8 @@ namespace ImanAdminConsole
         {
             try
             {
-                string connectionString = ConnectionString();
+                // UpdateDatabase points the configuration at this value, which its readers decrypt.
+                string connectionString = SqlConnectionSetting.Protect(ConnectionString());
                 UseWaitCursor = true;
                 await Task.Run(() => _databaseAdmin.UpdateDatabase(connectionString, null));
                 Status(IManAdminRsrc.DB_UPDATED_SUCCESSFULLY);
