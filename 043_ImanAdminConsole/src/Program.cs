@@ -12,6 +12,7 @@ using Pelrobex.JobDefinition;
 using Pelrobex.JobDefinition.Update;
 using Pelrobex.Tenancy.Model;
 using Pelrobex.Tenancy.Providers;
+using Pelrobex.Scripting.Eval.VbScript;
 using Pelrobex.Utils.FileSystem.Windows;
 using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Services;
@@ -48,7 +49,7 @@ namespace ImanAdminConsole
             }
         }
 
-        private static IContainer BuildContainer()
+        internal static IContainer BuildContainer()
         {
             var builder = new ContainerBuilder();
             builder.RegisterType<WindowsConfigurationProvider>().As<IConfigurationProvider>().SingleInstance();
@@ -73,11 +74,13 @@ namespace ImanAdminConsole
             return builder.Build();
         }
 
-        private static JobDefinitionLoader CreateJobDefinitionLoader(IContainer container)
+        internal static JobDefinitionLoader CreateJobDefinitionLoader(IContainer container)
         {
             IMediator mediator = container.Resolve<IMediator>();
             ConfigurationServices configurationServices = container.Resolve<ConfigurationServices>();
-            return new JobDefinitionLoader(mediator, () => new JobDefinitionUpdater(null, null, null, configurationServices, mediator), configurationServices, null, null);
+            // With TRANSLATEDVBSCRIPT on, a save checks the job's scripts and builds their stub, as the engine's registrations do.
+            return new JobDefinitionLoader(mediator, () => new JobDefinitionUpdater(null, null, null, configurationServices, mediator), configurationServices,
+                () => new VBScriptExpressionStubBuilder(mediator), () => new VBScriptCompilationValidator());
         }
     }
 }

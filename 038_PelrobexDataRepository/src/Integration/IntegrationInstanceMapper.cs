@@ -1,7 +1,9 @@
 using Pelrobex.Data.Model.Integration;
 using Pelrobex.Data.Repository.OM;
 using Pelrobex.Utils;
+using System;
 using System.Collections.Generic;
+using System.Data.SqlTypes;
 using System.Linq;
 
 namespace Pelrobex.Data.Repository.Integration
@@ -55,7 +57,8 @@ namespace Pelrobex.Data.Repository.Integration
         NextInstance = integrationInstanceDto.NextInstance,
         ConfigurationFile = integrationInstanceDto.ConfigurationFile,
         IsPaused = integrationInstanceDto.IsPaused,
-        LastRunDate = integrationInstanceDto.LastRunDate,
+        // A job that never ran (DateTime.MinValue in the DTO) keeps the entity's SqlDateTime.MinValue.
+        LastRunDate = integrationInstanceDto.LastRunDate < (DateTime)SqlDateTime.MinValue ? (DateTime)SqlDateTime.MinValue : integrationInstanceDto.LastRunDate,
         MaxInstances = integrationInstanceDto.MaxInstances,
       };
 
