@@ -192,13 +192,13 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.LogError(transaction, ex, (transType == TransType.sdoPI ? Sage50Rsrc.PL_INV_IMP_ERR : Sage50Rsrc.SL_INV_IMP_ERR));
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Halt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         // Halt rethrows and stops the whole import, while Log and None continue
                         // with the next record.
                         throw;
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.None:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -311,11 +311,11 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.LogError(transaction, ex, Sage50Rsrc.PL_INV_DTL_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Halt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.None:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         throw;
                 }
             }

@@ -233,11 +233,11 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.LogError(trn, ex, Sage50Rsrc.PL_PAYMENT_ERROR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Halt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.None:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -309,11 +309,11 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.LogError(trn, ex, Sage50Rsrc.PL_PAYMENT_DETAIL_ERROR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Halt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.None:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         throw;
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }

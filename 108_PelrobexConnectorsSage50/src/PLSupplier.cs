@@ -3,11 +3,8 @@ using System.ComponentModel;
 
 using interop.sage50;
 
-using Pelrobex.Components.Log;
 using Pelrobex.Data.Transform;
-using Pelrobex.Environment;
 using Pelrobex.Resources;
-using Pelrobex.System.Io.XmlResource;
 using Pelrobex.Utils;
 
 using LogType = interop.sage50.LogType;
@@ -110,7 +107,7 @@ namespace Pelrobex.Connectors.Sage50
 				{
 					// An unknown supplier is created only when UPD_NEW is set. Otherwise the entry
 					// is skipped silently, with no audit call.
-					if ((_updateOp & eERPUpdateOperation.UPD_NEW) == eERPUpdateOperation.UPD_NEW)
+					if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
 					{
 						isNew = true;
 						supplier = (PurchaseRecord)_application.CreateObject("PurchaseRecord");
@@ -129,7 +126,7 @@ namespace Pelrobex.Connectors.Sage50
 				{
 					// An existing supplier is changed only when UPD_IN_PLACE is set. Otherwise it
 					// is left as it is, with no audit call.
-					if (!((_updateOp & eERPUpdateOperation.UPD_IN_PLACE) == eERPUpdateOperation.UPD_IN_PLACE))
+					if (!((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate))
 					{
 						// We don't want to update an in-place record.
 						return;
@@ -191,11 +188,11 @@ namespace Pelrobex.Connectors.Sage50
 				// only logs the error.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.TRANSFORM_STOP:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						{
 							throw;
 						}
-					case eTransformErrorAction.TRANSFORM_SAVE:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						{
 							supplier.Update();
 
@@ -209,7 +206,7 @@ namespace Pelrobex.Connectors.Sage50
 							}
 							return;
 						}
-					case eTransformErrorAction.TRANSFORM_LOG:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						{
 							break;
 						}

@@ -1,6 +1,5 @@
 using System;
 using interop.sage50;
-using Pelrobex.Connectors.Sage50.Mapping;
 using Pelrobex.Data.Transform;
 using Pelrobex.Utils;
 using System.Linq;
@@ -231,13 +230,13 @@ namespace Pelrobex.Connectors.Sage50
 
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.Fail:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case Resources.eTransformErrorAction.Ignore:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
 
-                    case Resources.eTransformErrorAction.LogAndContinue:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }
@@ -447,11 +446,11 @@ namespace Pelrobex.Connectors.Sage50
 
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.Fail:
-                    case Resources.eTransformErrorAction.LogAndContinue:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
 
-                    case Resources.eTransformErrorAction.Ignore:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

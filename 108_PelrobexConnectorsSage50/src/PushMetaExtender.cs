@@ -178,9 +178,9 @@ namespace Pelrobex.Connectors.Sage50
                 open = true;
               }
 
-              foreach (FieldAttributes field in record.Fields)
+              foreach (Connectors.FieldAttributes fieldAttributes in record.Fields)
               {
-                var fieldId = field.Id;
+                var fieldId = fieldAttributes.Id;
                 var viewId = record.Attributes[RECORD_ATTRIB_TYPE];
                 var objectName = record.Attributes.ContainsKey(RECORD_ATTRIB_OBJECT_ID) ? record.Attributes[RECORD_ATTRIB_OBJECT_ID] : string.Empty;
 
@@ -189,7 +189,7 @@ namespace Pelrobex.Connectors.Sage50
                   // Failures are swallowed so one unreadable field does not stop the others;
                   // FieldDescriptionPrivate already falls back to a name derived from the field
                   // id.
-                  field.Description = FieldDescriptionPrivate(viewId, objectName, fieldId);
+                  fieldAttributes.Description = FieldDescriptionPrivate(viewId, objectName, fieldId);
                 }
                 catch (Exception)
                 {

@@ -123,10 +123,10 @@ namespace Pelrobex.Connectors.Sage50
             catch (Exception ex) {
                 _sageWrap.LogError(trn, ex, Sage50Rsrc.SOP_STOCK_TRANSFER_IMP_ERR);
                 switch (_errAction) {
-                    case eTransformErrorAction.eterrThrowUp:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.eterrRecordTransactionAndContinue:
-                    case eTransformErrorAction.eterrContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }

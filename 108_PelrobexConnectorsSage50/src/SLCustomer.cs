@@ -120,7 +120,7 @@ namespace Pelrobex.Connectors.Sage50
 
                 if (customer == null)
                 {
-                    if ((_updateOp & Pelrobex.Resources.eERPUpdateOperation.Insert) == Pelrobex.Resources.eERPUpdateOperation.Insert)
+                    if ((_updateOp & Pelrobex.Resources.eERPUpdateOperation.eInsert) == Pelrobex.Resources.eERPUpdateOperation.eInsert)
                     {
                         isInsert = true;
                         customer = (interop::SalesRecord)_application.CreateObject("SalesRecord");
@@ -142,7 +142,7 @@ namespace Pelrobex.Connectors.Sage50
                 }
                 else
                 {
-                    if ((_updateOp & Pelrobex.Resources.eERPUpdateOperation.Update) == Pelrobex.Resources.eERPUpdateOperation.Update)
+                    if ((_updateOp & Pelrobex.Resources.eERPUpdateOperation.eUpdate) == Pelrobex.Resources.eERPUpdateOperation.eUpdate)
                     {
                         customer.Edit();
                     }
@@ -208,13 +208,13 @@ namespace Pelrobex.Connectors.Sage50
                 // failure and records the outcome.
                 switch (_errAction)
                 {
-                    case Pelrobex.Resources.eTransformErrorAction.Stop:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case Pelrobex.Resources.eTransformErrorAction.SkipAndContinue:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
 
-                    case Pelrobex.Resources.eTransformErrorAction.SkipAndSave:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         // customer is still null here if the failure came from the lookup or from
                         // CreateObject.
                         customer.Update();

@@ -83,7 +83,7 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // A missing address is created only when adding is allowed; otherwise the
                     // record is skipped without an audit entry.
-                    if ((_updateOp & eERPUpdateOperation.eoAdd) == eERPUpdateOperation.eoAdd)
+                    if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                     {
                         isNewCustomer = true;
 
@@ -110,7 +110,7 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // An existing address is changed only when updating is allowed; otherwise the
                     // record is skipped without an audit entry.
-                    if ((_updateOp & eERPUpdateOperation.eoUpdate) != eERPUpdateOperation.eoUpdate)
+                    if ((_updateOp & eERPUpdateOperation.eUpdate) != eERPUpdateOperation.eUpdate)
                     {
                         return;
                     }
@@ -222,10 +222,10 @@ namespace Pelrobex.Connectors.Sage50
                 // next record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eterrThrowUp:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.eterrRecordTransactionAndContinue:
-                    case eTransformErrorAction.eterrContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }

@@ -2,11 +2,8 @@ using System;
 
 using interop.sage50;
 
-using Pelrobex.Components.Log;
 using Pelrobex.Data.Transform;
-using Pelrobex.Environment;
 using Pelrobex.Resources;
-using Pelrobex.System.Io.XmlResource;
 using Pelrobex.Utils;
 
 
@@ -288,13 +285,13 @@ namespace Pelrobex.Connectors.Sage50
 				// even though no invoice update has succeeded.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.TRANSFORM_STOP:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						{
 							_sageWrap.LogError(transaction, e, Sage50Rsrc.SL_INV_IMP_ERR);
 
 							throw;
 						}
-					case eTransformErrorAction.TRANSFORM_SAVE:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						{
 							_sageWrap.LogError(transaction, e, Sage50Rsrc.SL_INV_IMP_ERR_SAVED);
 							if (customer != null)
@@ -306,7 +303,7 @@ namespace Pelrobex.Connectors.Sage50
 
 							return;
 						}
-					case eTransformErrorAction.TRANSFORM_LOG:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						{
 							_sageWrap.LogError(transaction, e, Sage50Rsrc.SL_INV_IMP_ERR);
 							return;
@@ -514,15 +511,15 @@ namespace Pelrobex.Connectors.Sage50
 				// rethrow, so CreateEntry handles the failure for the whole invoice.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.TRANSFORM_STOP:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						{
 							throw;
 						}
-					case eTransformErrorAction.TRANSFORM_SAVE:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						{
 							break;
 						}
-					case eTransformErrorAction.TRANSFORM_LOG:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						{
 							throw;
 						}

@@ -166,11 +166,11 @@ namespace Pelrobex.Connectors.Sage50
                 // the next receipt; only eFail stops the import.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eFail:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.eContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.eTerminate:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         // nothing
                         break;
                 }
@@ -210,11 +210,11 @@ namespace Pelrobex.Connectors.Sage50
                 // handles under its own error action.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eFail:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.eContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.eTerminate:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         throw;
                 }
             }

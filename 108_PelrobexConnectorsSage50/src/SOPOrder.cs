@@ -190,7 +190,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(order.Header, "CARR_TAX", transaction);
 
                 // Carriage Details
-                _sageWrap.SetFieldForeignKeyObject<string>(transaction, "COURIER", order.Header, "CourierWWWData", "NAME", null, string.Empty);
+                _sageWrap.SetFieldForeignKeyObject(transaction, "COURIER", order.Header, "CourierWWWData", "NAME", null, string.Empty);
                 // If not mapped, the carriage nominal code and department come from the setup
                 // record's invoice carriage defaults.
                 _sageWrap.SetField(order.Header, "CARR_NOM_CODE", transaction, setup, "INVOICE_CARR_NOMINAL");
@@ -205,7 +205,7 @@ namespace Pelrobex.Connectors.Sage50
 
                 // GL Details
                 _sageWrap.SetTaxCodeField(order.Header, "GLOBAL_TAX_CODE", transaction);
-                _sageWrap.SetFieldForeignKeyObject<string>(transaction, "GLOBAL_NOM_CODE", order.Header, "NominalRecord", "ACCOUNT_REF", null, string.Empty);
+                _sageWrap.SetFieldForeignKeyObject(transaction, "GLOBAL_NOM_CODE", order.Header, "NominalRecord", "ACCOUNT_REF", null, string.Empty);
                 _sageWrap.SetField(order.Header, "GLOBAL_DETAILS", transaction);
                 // If not mapped, the department comes from the customer's DEPT_NUMBER.
                 _sageWrap.SetFieldForeignKeyObject(transaction, "GLOBAL_DEPT_NUMBER", order.Header, "DepartmentData", "NUMBER", custRec, "DEPT_NUMBER");
@@ -278,9 +278,9 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // Fail stops the whole import. Ignore and Log drop only this order, and the
                     // loop in CreateTransactions goes on with the next header.
-                    case eTransformErrorAction.Fail:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Ignore: case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionContinue: case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }
@@ -377,9 +377,9 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // As in CreateDetailEntry, Ignore rethrows to the header, which then skips the
                     // whole order.
-                    case eTransformErrorAction.Fail: case eTransformErrorAction.Ignore:
+                    case eTransformErrorAction.eTransformErrorActionAbort: case eTransformErrorAction.eTransformErrorActionContinue:
                         throw;
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }
@@ -435,7 +435,7 @@ namespace Pelrobex.Connectors.Sage50
                     else
                     {
                         // standard stock code row - get the stock data
-                        _sageWrap.SetFieldForeignKeyObject<string>(transaction, "STOCK_CODE", detail, "StockRecord", "STOCK_CODE", null, string.Empty);
+                        _sageWrap.SetFieldForeignKeyObject(transaction, "STOCK_CODE", detail, "StockRecord", "STOCK_CODE", null, string.Empty);
                         stockRec = _sageWrap.GetStockCodeByRef(where);
 
                         // A standard line whose stock code matches no stock record fails the line
@@ -576,9 +576,9 @@ namespace Pelrobex.Connectors.Sage50
                     // failure. Under Ignore that catch swallows it, so the whole order is skipped
                     // and never updated. Only Log drops just this line and lets the order be
                     // posted without it.
-                    case eTransformErrorAction.Fail: case eTransformErrorAction.Ignore:
+                    case eTransformErrorAction.eTransformErrorActionAbort: case eTransformErrorAction.eTransformErrorActionContinue:
                         throw;
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }

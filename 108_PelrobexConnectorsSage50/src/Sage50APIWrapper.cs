@@ -747,7 +747,7 @@ namespace Pelrobex.Connectors.Sage50
     /// <param name="errorMsg">The native error message received from the exception</param>
     public void LogError(Transaction transaction, Exception ex, string errorMsg)
     {
-      GenerateLogEntry(AuditEventType.Error, transaction, ex, errorMsg);
+      GenerateLogEntry(AuditEventType.eEventError, transaction, ex, errorMsg);
     }
 
     private bool CanFieldBeSet(Transaction transaction, string fieldName)
@@ -895,7 +895,7 @@ namespace Pelrobex.Connectors.Sage50
       }
 
       // Generate log entry
-      _auditController.OnError(_transformId, new List<Log.ErrorEntry> { new Log.ErrorEntry() { ErrorReason = reason, ResultCode = ex?.GetType().Name } }, transaction);
+      _auditController.OnError(_transformId, new List<Log.Model.ErrorEntry> { new Log.Model.ErrorEntry() { ErrorReason = reason, ResultCode = ex?.GetType().Name } }, transaction);
     }
 
     private dynamic CastValueToCorrectType(interop.sage50.Field field, dynamic value)

@@ -15,7 +15,7 @@ namespace Pelrobex.Connectors.Sage50
     /// off when disposed.
     /// </summary>
     [ComVisible(false)]
-    public class Sage50Connector : ITransformProcess, IDisposable
+    public class Sage50Connector : ITransformProcess, Pelrobex.Connectors.ITransformProcess, IDisposable
     {
         #region Member Variables
 
@@ -27,6 +27,22 @@ namespace Pelrobex.Connectors.Sage50
         private Pelrobex.Resources.eERPUpdateOperation _updateOperation;
 
         #endregion
+
+        /// <summary>
+        /// The engine's system connector transform creates the connector with these arguments and then calls
+        /// Process with the records and the audit controller.
+        /// </summary>
+        public Sage50Connector(Pelrobex.JobDefinition.TransformDefinition transformDef, Pelrobex.Utils.DTO.SystemConnectorDTO system, bool testMode, Pelrobex.Resources.eTransformErrorAction errAction, Pelrobex.Resources.eERPUpdateOperation updateOperation)
+        {
+            ((ITransformProcess)this).Initialise(transformDef, null, testMode, errAction, updateOperation, system, null);
+        }
+
+        public void Process(TransactionIterator iterator, ITransformAuditController auditController)
+        {
+            _iterator = iterator;
+            _auditController = auditController;
+            ((ITransformProcess)this).Process();
+        }
 
         #region Destructors/Finalizers
 
@@ -73,37 +89,37 @@ namespace Pelrobex.Connectors.Sage50
 
             switch (sageType)
             {
-                case Pelrobex.Resources.Sage50ImportType.Customer:
+                case Pelrobex.Resources.Sage50ImportType.eCustomer:
                     return new SLCustomer();
 
-                case Pelrobex.Resources.Sage50ImportType.CustomerAddress:
+                case Pelrobex.Resources.Sage50ImportType.eCustomerAddress:
                     return new SLCustomerAddress();
 
-                case Pelrobex.Resources.Sage50ImportType.Invoice:
+                case Pelrobex.Resources.Sage50ImportType.eSalesInvoice:
                     return new SLInvoice();
 
-                case Pelrobex.Resources.Sage50ImportType.Receipt:
+                case Pelrobex.Resources.Sage50ImportType.eSalesReceipt:
                     return new SLReceipt();
 
-                case Pelrobex.Resources.Sage50ImportType.Supplier:
+                case Pelrobex.Resources.Sage50ImportType.eSupplier:
                     return new PLSupplier();
 
-                case Pelrobex.Resources.Sage50ImportType.AuditInvoice:
+                case Pelrobex.Resources.Sage50ImportType.eAuditInvoice:
                     return new AuditInvoice();
 
-                case Pelrobex.Resources.Sage50ImportType.SOP:
+                case Pelrobex.Resources.Sage50ImportType.eSopOrder:
                     return new SOPOrder();
 
-                case Pelrobex.Resources.Sage50ImportType.Product:
+                case Pelrobex.Resources.Sage50ImportType.eStockItem:
                     return new StockItem();
 
-                case Pelrobex.Resources.Sage50ImportType.POP:
+                case Pelrobex.Resources.Sage50ImportType.ePopOrder:
                     return new POPOrder();
 
-                case Pelrobex.Resources.Sage50ImportType.StockTransfer:
+                case Pelrobex.Resources.Sage50ImportType.eStockTransfer:
                     return new SCStockTransfer();
 
-                case Pelrobex.Resources.Sage50ImportType.PaymentRun:
+                case Pelrobex.Resources.Sage50ImportType.ePLPayment:
                     return new PLPayment();
 
                 // This branch is reached only by a defined enum member that has no importer mapped

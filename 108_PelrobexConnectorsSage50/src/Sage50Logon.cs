@@ -56,14 +56,16 @@ namespace Pelrobex.Connectors.Sage50
         // Disconnect runs before the final release so the SDO session is closed while the object
         // still exists.
         _workspace.Disconnect();
-        Marshal.FinalReleaseComObject(_workspace);
+        if (Marshal.IsComObject(_workspace))
+          Marshal.FinalReleaseComObject(_workspace);
         _workspace = null;
       }
 
       // Ensure Sage50 is closed
       if (_engine != null)
       {
-        Marshal.FinalReleaseComObject(_engine);
+        if (Marshal.IsComObject(_engine))
+          Marshal.FinalReleaseComObject(_engine);
         _engine = null;
       }
     }

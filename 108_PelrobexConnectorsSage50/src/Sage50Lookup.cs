@@ -59,7 +59,7 @@ namespace Pelrobex.Connectors.Sage50
         private Sage50Logon OpenCompany(string systemId)
         {
             Sage50Logon logon = new Sage50Logon();
-            logon.Logon(new SystemConnectorDTO(systemId));
+            logon.Logon(Connectors.SystemConnectorLookup.Get(systemId));
             return logon;
         }
 

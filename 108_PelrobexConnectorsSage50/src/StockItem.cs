@@ -1,6 +1,5 @@
 using System;
 using interop.sage50;
-using Pelrobex.Connectors.Sage50.Mapping;
 using Pelrobex.Data.Transform;
 using Pelrobex.Utils;
 
@@ -102,7 +101,7 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // The update operation is tested as a bit flag, so Insert and Update can both
                     // be set at once.
-                    if ((_updateOp & Resources.eERPUpdateOperation.Insert) == Resources.eERPUpdateOperation.Insert)
+                    if ((_updateOp & Resources.eERPUpdateOperation.eInsert) == Resources.eERPUpdateOperation.eInsert)
                     {
                         insert = true;
                         si = (StockRecord)_application.CreateObject("StockRecord");
@@ -130,7 +129,7 @@ namespace Pelrobex.Connectors.Sage50
                 }
                 else
                 {
-                    if ((_updateOp & Resources.eERPUpdateOperation.Update) != Resources.eERPUpdateOperation.Update)
+                    if ((_updateOp & Resources.eERPUpdateOperation.eUpdate) != Resources.eERPUpdateOperation.eUpdate)
                     {
                         return;
                     }
@@ -223,11 +222,11 @@ namespace Pelrobex.Connectors.Sage50
 
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.Fail:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case Resources.eTransformErrorAction.Ignore:
-                    case Resources.eTransformErrorAction.LogAndContinue:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }

@@ -7,7 +7,6 @@ namespace Pelrobex.Connectors.Sage50
     using Pelrobex.JobDefinition;
     using Pelrobex.Utils;
     using Pelrobex.Utils.DTO;
-    using SageDataObject210;
 
     #endregion
 

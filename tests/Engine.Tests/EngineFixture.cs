@@ -16,7 +16,8 @@ namespace Engine.Tests
 {
     public sealed class EngineFixture : IDisposable
     {
-        private const string ProductDatabase = "EngineTests";
+        // One database per test assembly (EngineTests for Engine.Tests), so test projects that share the fixture can run at once.
+        private static readonly string ProductDatabase = typeof(EngineFixture).Assembly.GetName().Name.Replace(".", "");
         private readonly TdsServer _server;
 
         public EngineFixture()
