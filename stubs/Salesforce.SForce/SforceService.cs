@@ -2,7 +2,8 @@
 // Salesforce organisation: each sObject type is one XML file <type>.xml under the store folder
 // (environment variable SFORCE_STORE_ROOT, else <temp>/sforce), holding one <record> element per
 // record whose child elements are its fields, so what one process upserts the next one reads back
-// and describes. Login takes any credentials and hands out a fresh session id. Only the members
+// and describes. The organisation's users are <store>/users.config (<users><user name="..." password="..." /></users>):
+// login hands a fresh session id to one of them and refuses any other credentials. Only the members
 // this code base calls are here.
 using System;
 using System.Collections.Generic;
@@ -31,6 +32,18 @@ namespace Pelrobex.Connectors.Salesforce.SForce
 
         public LoginResult login(string username, string password)
         {
+            string users = Path.Combine(StoreRoot(), "users.config");
+            XmlDocument document = new XmlDocument();
+            if (File.Exists(users))
+            {
+                document.Load(users);
+            }
+            bool known = document.DocumentElement != null && document.DocumentElement.ChildNodes.OfType<XmlElement>()
+                .Any(u => SameName(u.GetAttribute("name"), username) && u.GetAttribute("password") == password);
+            if (!known)
+            {
+                throw new InvalidOperationException("INVALID_LOGIN: Invalid username, password, security token; or user locked out.");
+            }
             return new LoginResult { serverUrl = Url, sessionId = Guid.NewGuid().ToString("N") };
         }
 
