@@ -152,8 +152,8 @@ namespace Pelrobex.Connectors.Salesforce
             return false;
         }
 
-        private bool IsInsert => (_updateOperation & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert;
-        private bool IsUpdate => (_updateOperation & eERPUpdateOperation.Update) == eERPUpdateOperation.Update;
+        private bool IsInsert => (_updateOperation & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert;
+        private bool IsUpdate => (_updateOperation & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate;
         
         protected virtual void BeforeParents(DescribeSObjectResultSmall description)
         {

@@ -12,7 +12,7 @@ namespace Pelrobex.Connectors.Salesforce
     public class HierarchyDecider : AbstractTransactionHandler
     {
         public HierarchyDecider(IForceClient client, int maximumTransactions, int maximumObjects, bool hierarchichal)
-            : base(client, eERPUpdateOperation.BothInsertUpdate, maximumTransactions, maximumObjects, hierarchichal)
+            : base(client, eERPUpdateOperation.eUpdateInsert, maximumTransactions, maximumObjects, hierarchichal)
         {
            
             _descriptions = new Dictionary<string, DescribeSObjectResultSmall>();

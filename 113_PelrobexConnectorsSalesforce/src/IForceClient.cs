@@ -1,10 +1,6 @@
 using Pelrobex.Connectors.Salesforce.Model;
-using Pelrobex.Connectors.Salesforce.Model.Composite;
 using Pelrobex.Connectors.Salesforce.Model.OAuth;
-using Pelrobex.Connectors.Salesforce.Model.TreePost;
-using Pelrobex.Import;
 using Pelrobex.JobDefinition;
-using Pelrobex.Proficio.Utils;
 using Pelrobex.Resources;
 using Pelrobex.Utils.DTO;
 using System;

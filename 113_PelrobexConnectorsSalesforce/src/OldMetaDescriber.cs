@@ -74,7 +74,7 @@ namespace Pelrobex.Connectors.Salesforce
             eERPUpdateOperation operation = DetermineUpdateOperation(sObjectDescribe);
             // For a write, an object that can be neither created nor updated gets no related
             // descriptions at all.
-            if (isWrite && operation == eERPUpdateOperation.noupdate) return;
+            if (isWrite && operation == default(eERPUpdateOperation)) return;
 
             using (CancellationTokenSource cts = new CancellationTokenSource())
             {
@@ -91,10 +91,10 @@ namespace Pelrobex.Connectors.Salesforce
 
         private eERPUpdateOperation DetermineUpdateOperation(DescribeSObjectResultSmall sObjectDescribe)
         {
-            if (sObjectDescribe.createable && sObjectDescribe.updateable) return eERPUpdateOperation.both;
-            if (!sObjectDescribe.createable && sObjectDescribe.updateable) return eERPUpdateOperation.update;
-            if (sObjectDescribe.createable && !sObjectDescribe.updateable) return eERPUpdateOperation.insert;
-            return eERPUpdateOperation.noupdate;
+            if (sObjectDescribe.createable && sObjectDescribe.updateable) return eERPUpdateOperation.eUpdateInsert;
+            if (!sObjectDescribe.createable && sObjectDescribe.updateable) return eERPUpdateOperation.eUpdate;
+            if (sObjectDescribe.createable && !sObjectDescribe.updateable) return eERPUpdateOperation.eInsert;
+            return default(eERPUpdateOperation);
         }
 
         private SystemImport CreateBlankImport(DescribeSObjectResultSmall sObject, eERPUpdateOperation importType)

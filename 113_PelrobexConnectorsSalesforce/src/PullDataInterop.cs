@@ -35,6 +35,27 @@ namespace Pelrobex.Connectors.Salesforce
         }
 
         /// <summary>
+        /// The engine's reader loader creates the reader with these arguments: the import is transposed into the
+        /// definition before the base reader is built from it.
+        /// </summary>
+        public PullDataInterop(TransformDefinition transformDef, bool designMode, SystemConnectorDTO system)
+            : base(Transposed(transformDef, system), new SFIOController(transformDef, null, system, designMode), designMode)
+        {
+            _transformDef = transformDef;
+            _designMode = designMode;
+        }
+
+        public void Initialise(ITransformAuditController auditController)
+        {
+        }
+
+        private static TransformDefinition Transposed(TransformDefinition transformDef, SystemConnectorDTO system)
+        {
+            SetupTransformDefinition(transformDef, GetSystemImport(system, transformDef));
+            return transformDef;
+        }
+
+        /// <summary>
         /// The import must be transposed into the definition before the IO controller and base
         /// reader are built from it.
         /// </summary>
@@ -45,10 +66,10 @@ namespace Pelrobex.Connectors.Salesforce
             _transformDef = transformDef;
             _designMode = designMode;
             var io = new SFIOController(_transformDef, null, system, _designMode);
-            base.Initialise(_transformDef, io, _designMode);
+            base.Initialise(_transformDef, io, _designMode, GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT);
         }
 
-        private void SetupTransformDefinition(TransformDefinition transformDef, SystemImport import)
+        private static void SetupTransformDefinition(TransformDefinition transformDef, SystemImport import)
         {
             transformDef.TransformSubType = (int)eTransformSubType.reader;
             transformDef.TransposeSystemImport(import, TranspositionOptions.resultskeys);
@@ -57,7 +78,7 @@ namespace Pelrobex.Connectors.Salesforce
         }
 
         //Get SystemImport using the source sytem connector with the system from the transformDef
-        private SystemImport GetSystemImport(SystemConnectorDTO system, TransformDefinition tfmDef)
+        private static SystemImport GetSystemImport(SystemConnectorDTO system, TransformDefinition tfmDef)
         {
             // The object chosen for this transform serves as the key into the meta document.
             string importId = tfmDef.Options.GetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT);
@@ -79,7 +100,7 @@ namespace Pelrobex.Connectors.Salesforce
         /// <param name="select">List of fields to retrieve in the query</param>
         /// <param name="from">Object </param>
         /// <returns></returns>
-        public string[] Lookup(SystemConnectorDTO system, ref string[] select, string from, string where, string value, bool required)
+        public string[] Lookup(SystemConnectorDTO system, ref string[] select, string from, string where, string value, bool required, Transaction transaction)
         {
             ForceClient client = new ForceClient(system);
 

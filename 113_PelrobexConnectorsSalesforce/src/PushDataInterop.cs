@@ -28,6 +28,28 @@ namespace Pelrobex.Connectors.Salesforce
 
         private IMessageProcessor _processor = null;
 
+        /// <summary>
+        /// The engine's system connector transform creates the connector with these arguments, then hands it the
+        /// records and the audit controller in Process.
+        /// </summary>
+        public PushDataInterop(TransformDefinition transformDef, SystemConnectorDTO system, bool designMode, eTransformErrorAction errAction, eERPUpdateOperation updateOperation)
+        {
+            _transformDef = transformDef;
+            _system = system;
+            _errAction = errAction;
+            _updateOperation = updateOperation;
+        }
+
+        internal PushDataInterop()
+        {
+        }
+
+        public void Process(TransactionIterator iterator, ITransformAuditController auditController)
+        {
+            Initialise(_transformDef, iterator, false, _errAction, _updateOperation, _system, auditController);
+            Process();
+        }
+
         public void Initialise(TransformDefinition transformDef, TransactionIterator iterator, bool designMode, eTransformErrorAction errAction, eERPUpdateOperation updateOperation, SystemConnectorDTO system, ITransformAuditController auditController)
         {
             _transformDef = transformDef;
@@ -78,11 +100,11 @@ namespace Pelrobex.Connectors.Salesforce
             CheckHierarchichal();
             // Batch sizes must match the processor GetProcessor picks under the same three
             // conditions: 200 per flat insert batch, 1 per hierarchical tree, otherwise 1 or 25.
-            if (!_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.Continue)
+            if (!_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.eTransformErrorActionContinue)
             {
                 return new Messages<Dataflow.Model.BaseMessage>(_iterator, description, 200);
             }
-            else if (_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.Continue)
+            else if (_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.eTransformErrorActionContinue)
             {
                 return new Messages<Dataflow.Model.BaseMessage>(_iterator, description, 1);
             }
@@ -96,11 +118,11 @@ namespace Pelrobex.Connectors.Salesforce
         {
             // Tree processors are used only when every record is an insert and errors may
             // continue; any update or other error action falls back to composite requests.
-            if (!_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.Continue)
+            if (!_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.eTransformErrorActionContinue)
             {
                 return new TreeProcessorFlat(client, _updateOperation, _transformDef, _auditController);
             }
-            else if (_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.Continue)
+            else if (_isHierarchichal && HasNoUpdates && _errAction == eTransformErrorAction.eTransformErrorActionContinue)
             {
                 return new TreeProcessorHierarchical(client, _transformDef, _auditController, _updateOperation);
             }
@@ -162,7 +184,7 @@ namespace Pelrobex.Connectors.Salesforce
         /// </summary>
         private bool IsInsert(Transaction transaction)
         {
-            if (!((_updateOperation & eERPUpdateOperation.InsertAdd) == eERPUpdateOperation.InsertAdd))
+            if (!((_updateOperation & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert))
             {
                 return false;
             }

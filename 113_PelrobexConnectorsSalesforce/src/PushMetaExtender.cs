@@ -3,7 +3,6 @@ using System.Drawing;
 using System;
 using Pelrobex.Resources;
 using Pelrobex.Utils.DTO;
-using System.Web.Hosting;
 using System.Web;
 using Pelrobex.Utils;
 using Pelrobex.Log;

@@ -43,7 +43,7 @@ namespace Pelrobex.Connectors.Salesforce
             IEnumerable<DescribeSObjectResultSmall> retrievables = objects.Where(sob => sob.retrieveable);
             foreach (var sObject in retrievables)
             {
-                SystemImport import = CreateImport(sObject, eERPUpdateOperation.FullRefresh);
+                SystemImport import = CreateImport(sObject, default(eERPUpdateOperation));
                 results.Add(import);
             }
 
@@ -69,7 +69,7 @@ namespace Pelrobex.Connectors.Salesforce
 
             // An object that can be neither created nor updated has no write operation, so no
             // write import is offered.
-            if (isWrite && updateType == eERPUpdateOperation.FullRefresh) { return null; }
+            if (isWrite && updateType == default(eERPUpdateOperation)) { return null; }
 
             import = CreateImport(objectResult, updateType);
             import.Name = import.Id;
@@ -92,18 +92,18 @@ namespace Pelrobex.Connectors.Salesforce
         private eERPUpdateOperation DetermineUpdateOperation(DescribeSObjectResultSmall sObjectDescribe)
         {
             if (sObjectDescribe.createable && sObjectDescribe.updateable) {
-                return eERPUpdateOperation.InsertOrUpdateOrAdd;
+                return eERPUpdateOperation.eUpdateInsert;
             }
 
             if (!sObjectDescribe.createable && sObjectDescribe.updateable) {
-                return eERPUpdateOperation.UpdateOrAdd;
+                return eERPUpdateOperation.eUpdate;
             }
 
             if (sObjectDescribe.createable && !sObjectDescribe.updateable) {
-                return eERPUpdateOperation.InsertAdd;
+                return eERPUpdateOperation.eInsert;
             }
 
-            return eERPUpdateOperation.FullRefresh;
+            return default(eERPUpdateOperation);
         }
 
         private IList<RecordAttributes> CreateViewsForObject(DescribeSObjectResultSmall sObject, bool isWrite)

@@ -79,7 +79,7 @@ namespace Pelrobex.Connectors.Salesforce
 
         public override bool IsValidController() => true;
 
-        public override void ResetController()
+        public override void ResetController(Transaction transaction)
         {
             
         }

@@ -43,7 +43,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             : base(client, batchTag, updateOp, MAXIMUM_TRANSACTION_COUNT, int.MaxValue, hierarchichal)
         {
             _isHierarchichal = hierarchichal;
-            _isSynchUpdate = updateOp == eERPUpdateOperation.ERPUpdateOpSynchUpdate;
+            _isSynchUpdate = updateOp == eERPUpdateOperation.eSynchroniseImplicit;
         }
 
         public string Process(TransactionIterator.IteratorState state,

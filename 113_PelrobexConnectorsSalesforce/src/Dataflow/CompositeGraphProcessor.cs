@@ -50,7 +50,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
         private BaseMessage ProcessTranactionTree(BaseMessage message,
             TransformDefinition tfmDef, IForceClient client, ITransformAuditController auditController,
-            eTransformErrorAction errAction = eTransformErrorAction.TransformErrActionContinue)
+            eTransformErrorAction errAction = eTransformErrorAction.eTransformErrorActionContinue)
         {
             string requestBody = string.Empty;
             string response = string.Empty;

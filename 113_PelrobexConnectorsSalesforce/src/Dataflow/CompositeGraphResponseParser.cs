@@ -9,6 +9,7 @@ using Pelrobex.Data.Transform;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log;
 using Pelrobex.Log.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using TransactionIterator = Pelrobex.Data.Transform.TransactionIterator;
 
@@ -39,8 +40,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             _transformDef = transformDef;
             _auditController = auditController;
             _errAction = transformDef.AuditDefinition.ErrorAction;
-            _hasDelete = (updateOperation & eERPUpdateOperation.ERPUpdateOpDelete) ==
-                         eERPUpdateOperation.ERPUpdateOpDelete;
+            _hasDelete = (updateOperation & eERPUpdateOperation.eDelete) ==
+                         eERPUpdateOperation.eDelete;
         }
 
         internal void Process(TransactionIterator.IteratorState state,
@@ -128,7 +129,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             List<ErrorEntry> errors = GetErrors(body);
             _auditController.OnError(_transformDef.TransformId, errors, transaction);
 
-            if (_errAction == eTransformErrorAction.TransformErrActionAbort)
+            if (_errAction == eTransformErrorAction.eTransformErrorActionAbort)
             {
                 // Under abort, this is overwritten by each later failure, so the failure rethrown
                 // after the parent is the last one recorded.

@@ -59,7 +59,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             else
             {
-                Writer.WriteValue(_errorAction == eTransformErrorAction.Abort ? true : false);
+                Writer.WriteValue(_errorAction == eTransformErrorAction.eTransformErrorActionAbort ? true : false);
             }
 
             // Composite Data

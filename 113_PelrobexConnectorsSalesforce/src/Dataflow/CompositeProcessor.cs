@@ -40,7 +40,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                     tfmDef, 
                     client, 
                     auditController, 
-                    eTransformErrorAction.Continue))
+                    eTransformErrorAction.eTransformErrorActionContinue))
                 .CPUBoundStep(message => PostProcessTransactionTree(message, tfmDef, auditController))
                 .HandleCompletion(auditController, tfmDef.TransformId);
         }
@@ -59,7 +59,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             TransformDefinition tfmDef,
             IForceClient client, 
             ITransformAuditController auditController, 
-            eTransformErrorAction errAction = eTransformErrorAction.Continue)
+            eTransformErrorAction errAction = eTransformErrorAction.eTransformErrorActionContinue)
         {
             string requestBody = string.Empty;
             string response = string.Empty;

@@ -87,7 +87,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             _auditController.OnError(_transformDef.TransformId, errors, transaction);
             // The error is audited before the throw, so it is recorded even when the run stops.
             // Other error actions carry on with the next transaction.
-            if (_errAction == eTransformErrorAction.Abend)
+            if (_errAction == eTransformErrorAction.eTransformErrorActionAbort)
             {
                 throw new SalesforceException(errors.First().ErrorReason, string.Empty, string.Empty);
             }

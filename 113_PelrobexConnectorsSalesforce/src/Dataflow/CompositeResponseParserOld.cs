@@ -198,7 +198,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
             // Under Stop, the error is audited first and then thrown, so the audit log holds the
             // record before the batch ends.
-            if(_errAction == eTransformErrorAction.Stop)
+            if(_errAction == eTransformErrorAction.eTransformErrorActionAbort)
             {
                 throw new SalesforceException(errors.First().ErrorReason, "", "");
             }

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using Pelrobex.Connectors.Salesforce.Model;
 using Pelrobex.Data.Transform;
-using Pelrobex.Data.Transform.TransactionIterator;
+using static Pelrobex.Data.Transform.TransactionIterator;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log.Model;
 using Pelrobex.Resources;
@@ -69,7 +69,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             Writer.WritePropertyName("allOrNone");
             // With Halt_On_Error the whole batch is all-or-nothing on the server. Otherwise each
             // record succeeds or fails on its own.
-            Writer.WriteValue(errorAction == eTransformErrorAction.Halt_On_Error);
+            Writer.WriteValue(errorAction == eTransformErrorAction.eTransformErrorActionAbort);
 
             StartRecordArray(Writer);
 
@@ -157,7 +157,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 
                 // Both omit modes log and continue. Any other mode turns the failure into a
                 // DocumentException and stops the batch.
-                if (_errAction == eTransformErrorAction.OmitTransactionAndContinue || _errAction == eTransformErrorAction.OmitTranscationAndLog_Errors)
+                if (_errAction == eTransformErrorAction.eTransformErrorActionRejectRecord || _errAction == eTransformErrorAction.eTransformErrorActionRejectRecord)
                 {
                     
                     auditController.WriteAuditLog(item.Definition.TransformDefinition.TransformId, new ErrorEntry() { ResultCode = "DocumentException", ErrorReason = msg, LogType = LogEntryType.Error }, item);

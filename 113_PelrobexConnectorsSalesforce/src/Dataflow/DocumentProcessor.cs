@@ -29,7 +29,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             eTransformErrorAction errAction = tfmDef.AuditDefinition.ErrorAction;
             _pipeline = new Pipeline<BaseMessage>(errAction)
                 /* needs to be serial, JSON is not thread-safe */
-                .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController, eTransformErrorAction.OmitTransactionAndContinue))
+                .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController, eTransformErrorAction.eTransformErrorActionRejectRecord))
                 // we can parallelise the output to the destination
                 .CPUBoundStep(message => AsyncUtils.AsyncHelpers.RunSync(async () => await PostProcessTransactionTree(message, tfmDef, auditController)))
                 .HandleCompletion(auditController, tfmDef.TransformId);
@@ -47,7 +47,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         /// Builds the multipart payload and posts it. A SalesforceException from the post marks the
         /// message as an error and keeps the text, instead of throwing.
         /// </summary>
-        private BaseMessage ProcessTranactionTree(BaseMessage message, TransformDefinition tfmDef, IForceClient client, ITransformAuditController auditController, eTransformErrorAction errAction = eTransformErrorAction.OmitTransactionAndContinue)
+        private BaseMessage ProcessTranactionTree(BaseMessage message, TransformDefinition tfmDef, IForceClient client, ITransformAuditController auditController, eTransformErrorAction errAction = eTransformErrorAction.eTransformErrorActionRejectRecord)
         {
 
             byte[] payload = null;

@@ -1,9 +1,11 @@
 using Pelrobex.Connectors.Salesforce.Dataflow.Model;
 using Pelrobex.Data.Transform;
-using Pelrobex.Data.Transform.TransactionIterator;
+using static Pelrobex.Data.Transform.TransactionIterator;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log;
 using Pelrobex.Log.Model;
+using Pelrobex.Connectors.Salesforce.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using System;
@@ -70,7 +72,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
             // With Halt_On_Error, the first reported error stops processing. This assumes a failed
             // result carries at least one error.
-            if (_transformDef.AuditDefinition.ErrorAction == eTransformErrorAction.Halt_On_Error)
+            if (_transformDef.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
             {
                 ErrorEntry firstEntry = errors[0];
                 throw new SalesforceException(firstEntry.ErrorReason, "", "");

@@ -237,18 +237,18 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         {
             if (sObjectDescribe.createable && sObjectDescribe.updateable)
             {
-                return Pelrobex.Resources.eERPUpdateOperation.tInsertUpdate;
+                return Pelrobex.Resources.eERPUpdateOperation.eUpdateInsert;
             }
             else if (sObjectDescribe.createable == false && sObjectDescribe.updateable)
             {
-                return Pelrobex.Resources.eERPUpdateOperation.tUpdate;
+                return Pelrobex.Resources.eERPUpdateOperation.eUpdate;
             }
             else if (sObjectDescribe.createable && sObjectDescribe.updateable == false)
             {
-                return Pelrobex.Resources.eERPUpdateOperation.tInsert;
+                return Pelrobex.Resources.eERPUpdateOperation.eInsert;
             }
 
-            return Pelrobex.Resources.eERPUpdateOperation.tNoOperation;
+            return default(Pelrobex.Resources.eERPUpdateOperation);
         }
     }
 }

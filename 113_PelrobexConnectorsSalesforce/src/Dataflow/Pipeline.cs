@@ -20,14 +20,14 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         private readonly List<IDataflowBlock> _steps;
         private readonly TaskCompletionSource<bool> _globalCompletion;
 
-        internal Pipeline(eTransformErrorAction errAction = eTransformErrorAction.Stop)
+        internal Pipeline(eTransformErrorAction errAction = eTransformErrorAction.eTransformErrorActionAbort)
         {
             _errAction = errAction;
             _steps = new List<IDataflowBlock>();
             
             // Only the Stop mode gets a shared completion source; in the other modes it stays null
             // and ShouldSend never reads it.
-            if(_errAction == eTransformErrorAction.Stop)
+            if(_errAction == eTransformErrorAction.eTransformErrorActionAbort)
                 _globalCompletion = new TaskCompletionSource<bool>();
         }
 
@@ -56,7 +56,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
                 i.Completion.ContinueWith(f =>
                 {
-                    if(_errAction == eTransformErrorAction.Stop && _globalCompletion != null)
+                    if(_errAction == eTransformErrorAction.eTransformErrorActionAbort && _globalCompletion != null)
                     {
                         // Resolving the shared source when the last block finishes keeps
                         // ShouldSend true for any send that happens afterwards.
@@ -76,7 +76,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         {
             get
             {   
-                if(_errAction == eTransformErrorAction.Stop)
+                if(_errAction == eTransformErrorAction.eTransformErrorActionAbort)
                     return (!_globalCompletion.Task.IsCanceled && !_globalCompletion.Task.IsFaulted);
                 else
                     return true;
@@ -166,15 +166,15 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 {
                     switch(_errAction)
                     {
-                        case eTransformErrorAction.Stop:
+                        case eTransformErrorAction.eTransformErrorActionAbort:
                             if(attempt.Exception != null)
                             {
                                 attempt.Rethrow();
                             }
                             break;
 
-                        case eTransformErrorAction.Abort:
-                        case eTransformErrorAction.Continue:
+                        case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                        case eTransformErrorAction.eTransformErrorActionContinue:
                             break;
                     }
                 }

@@ -29,14 +29,14 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             IForceClient client,
             TransformDefinition tfmDef,
             ITransformAuditController auditController,
-            eERPUpdateOperation updateOp = eERPUpdateOperation.Update
+            eERPUpdateOperation updateOp = eERPUpdateOperation.eUpdate
             )
         {
             _client = client;
             _updateOp = updateOp;
             // Always Abend, whatever the configured error action, so any failure stops the tree.
             // Posting and parsing run as separate steps.
-            _pipeline = new Pipeline<BaseMessage>(eTransformErrorAction.Abend)
+            _pipeline = new Pipeline<BaseMessage>(eTransformErrorAction.eTransformErrorActionAbort)
                 .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController))
                 .CPUBoundStep(message => PostProcessTransactionTree(message, tfmDef, auditController))
                 .HandleCompletion(auditController, tfmDef.TransformId);

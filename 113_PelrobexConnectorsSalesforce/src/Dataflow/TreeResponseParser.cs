@@ -27,7 +27,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
         public TreeResponseParser(IForceClient client, TransformDefinition transformDef, ITransformAuditController auditController,
                                  DescribeSObjectResultSmall description, bool hierarchichal)
-                                 : base(client, eERPUpdateOperation.tInsertUpdate, MAXIMUM_TRANSACTION_COUNT, int.MaxValue, hierarchichal)
+                                 : base(client, eERPUpdateOperation.eUpdateInsert, MAXIMUM_TRANSACTION_COUNT, int.MaxValue, hierarchichal)
         {
             _transformDef = transformDef;
             _auditController = auditController;
@@ -80,12 +80,12 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         {
             // In stop mode only the first error is raised; with any other error action besides
             // logging, errors are ignored.
-            if (_transformDef.AuditDefinition.ErrorAction == eTransformErrorAction.tStop)
+            if (_transformDef.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
             {
                 ErrorEntry error = errors[0];
                 throw new SalesforceException(error.ErrorReason, "", "");
             }
-            else if (_transformDef.AuditDefinition.ErrorAction == eTransformErrorAction.tLog)
+            else if (_transformDef.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionRejectRecord)
             {
                 _auditController.OnError(_transformDef.TransformId, errors, transaction);
             }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Pelrobex.Resources;
-using Pelrobex.Data.Transform.TransactionIterator;
+using static Pelrobex.Data.Transform.TransactionIterator;
 using Pelrobex.Data.Transform;
 using Pelrobex.Connectors.Salesforce.Model;
 
