@@ -119,7 +119,11 @@ namespace Pelrobex.Data.Transform
             {
                 return;
             }
-            string assemblyName = new Uri(_readerType.Assembly.CodeBase).LocalPath;
+            // An add-in loaded from a stream has no file (its CodeBase names the runtime's core library): the loader
+            // finds it by its assembly name in the add-in folder.
+            string assemblyName = string.IsNullOrEmpty(_readerType.Assembly.Location)
+                ? _readerType.Assembly.GetName().Name
+                : new Uri(_readerType.Assembly.CodeBase).LocalPath;
             var connector = _customConnectorLoader.LoadAddin(assemblyName);
             string licenseGroup = connector.LicenseGroup;
             if (String.IsNullOrEmpty(licenseGroup))

@@ -11,7 +11,7 @@ namespace Pelrobex.Connectors.Intacct
     /// This writer commits contact records as XmlWriter does, then links each committed contact to
     /// the customer named in CUSTOMERID.
     /// </summary>
-    internal class ContactWriter : XmlWriter
+    internal class ContactWriter : Pelrobex.Data.Transform.XmlWriter
     {
         private IIntacctProcessRequester _intacctProcessRequester;
 

@@ -16,7 +16,7 @@ namespace Pelrobex.Connectors.Intacct
     /// This writer sends exchange rates and their dated entries. Parent records look up and cache
     /// the existing entries so that child entries can target an existing RECORDNO.
     /// </summary>
-    internal class ExchangeRateWriter : XmlWriter
+    internal class ExchangeRateWriter : Pelrobex.Data.Transform.XmlWriter
     {
         private IIntacctProcessRequester _intacctProcessRequester;
 
@@ -52,7 +52,7 @@ namespace Pelrobex.Connectors.Intacct
             _updateOp = tfmDef.Options.GetProperty<eERPUpdateOperation>(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT);
             // Update mode holds only when every CreateUpdate flag bit is set in the configured
             // operation.
-            _isUpdateMode = (_updateOp & eERPUpdateOperation.CreateUpdate) == eERPUpdateOperation.CreateUpdate;
+            _isUpdateMode = (_updateOp & eERPUpdateOperation.eUpdateInsert) == eERPUpdateOperation.eUpdateInsert;
             _intacctProcessRequester = intacctProcessRequester;
             _httpConnection = httpConnection;
             _systemConnectorDTO = systemConnectorDTO;

@@ -36,7 +36,7 @@ namespace Pelrobex.Connectors.Intacct
         ConnectorFunctionInstancing IConnectorFunctions.ConnectorFunctionInstancing
         {
             // The function is marked Singleton, so the lookups cache is shared across calls.
-            get { return ConnectorFunctionInstancing.Singleton; }
+            get { return ConnectorFunctionInstancing.Single; }
         }
 
         public void Initialise(SystemConnectorDTO system)
@@ -135,7 +135,7 @@ namespace Pelrobex.Connectors.Intacct
             {
                 LookupId = lookupId,
                 ReturnPath = returnPath,
-                ContentType = HttpContentType.xml,
+                ContentType = HttpContentType.eXml,
                 WebBehaviour = webserviceBehaviour,
                 CacheLookup = true
             };

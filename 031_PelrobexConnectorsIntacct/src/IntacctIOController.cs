@@ -71,7 +71,7 @@ namespace Pelrobex.Connectors.Intacct
 
             // Only write transforms carry an update operation; read transforms take their reader
             // options instead.
-            if (tfmDef.TransformType != TransformTypes.Read)
+            if (tfmDef.TransformType != TransformTypes.eRead)
             {
                 _updateOp = (eERPUpdateOperation)tfmDef.Options.GetProperty<int>(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT);
             }
@@ -223,7 +223,7 @@ namespace Pelrobex.Connectors.Intacct
 
         private static TransformDefinition Transpose(TransformDefinition tfmDef, Utils.DTO.SystemConnectorDTO systemConnectorDTO)
         {
-            return tfmDef.TransformType == TransformTypes.Read ? ReadDataTransposer.Transpose(tfmDef, systemConnectorDTO) : PushDataTransposer.Transpose(tfmDef, false);
+            return tfmDef.TransformType == TransformTypes.eRead ? ReadDataTransposer.Transpose(tfmDef, systemConnectorDTO) : PushDataTransposer.Transpose(tfmDef, false);
         }
 
         private string ConstructQueryBody(IntacctProcessRequester intactProcessRequest)

@@ -24,7 +24,7 @@ namespace Pelrobex.Connectors.Intacct
         /// A new sort object is created on each read, with the field order attribute "fieldOrder"
         /// and integer type.
         /// </summary>
-        public TransformRecordFieldSort FieldSort => new TransformRecordFieldSort("fieldOrder", IntManFieldTypeEnum.typeInteger);
+        public TransformRecordFieldSort FieldSort => new TransformRecordFieldSort("fieldOrder", IntManFieldTypeEnum.eLongInt);
 
         IOControllerType[] ITransformTableAdapter.SupportedIOControllers => throw new NotImplementedException();
 

@@ -1,5 +1,3 @@
-using Microsoft.SqlServer.Server;
-using Pelrobex.Data.Model.Dictionaries;
 using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.Webservices;
 using Pelrobex.JobDefinition;

@@ -51,7 +51,7 @@ namespace Pelrobex.Connectors.Intacct
 						Entity = objectName,
 						DocPairId = entity
 					}.ToString() : objectName;
-					var system = new SystemImport(entityToImport, entityToImport, eERPUpdateOperation.Update);
+					var system = new SystemImport(entityToImport, entityToImport, eERPUpdateOperation.eUpdate);
 					system.OrderBy(a => a.Id);
 					newMetaDocument.AddImport(system);
 				}
@@ -433,30 +433,30 @@ namespace Pelrobex.Connectors.Intacct
 			switch (propertyType)
 			{
 				case "boolean":
-					return IntManFieldTypeEnum.Boolean;
+					return IntManFieldTypeEnum.eBoolean;
 
 				case "number":
-					return IntManFieldTypeEnum.Number;
+					return IntManFieldTypeEnum.eDecimal;
 
 				case "int64":
 				case "integer":
-					return IntManFieldTypeEnum.Integer;
+					return IntManFieldTypeEnum.eLongInt;
 
 				case "string":
-					return IntManFieldTypeEnum.String;
+					return IntManFieldTypeEnum.eString;
 
 				case "text":
-					return IntManFieldTypeEnum.String;
+					return IntManFieldTypeEnum.eString;
 
 				case "date":
-					return IntManFieldTypeEnum.Date;
+					return IntManFieldTypeEnum.eDate;
 
 				case "currency":
-					return IntManFieldTypeEnum.String;
+					return IntManFieldTypeEnum.eString;
 
 				// Unknown or empty types, including "text" and "currency", map to String.
 				default:
-					return IntManFieldTypeEnum.String;
+					return IntManFieldTypeEnum.eString;
 			}
 		}
 

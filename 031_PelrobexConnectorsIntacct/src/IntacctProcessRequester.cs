@@ -38,8 +38,10 @@ namespace Pelrobex.Connectors.Intacct
             // Must stay after _system is assigned, because CreateWebBehaviourDto reads
             // _system.SystemId. BaseUrl is taken from _url, which is still the value left by any
             // earlier instance or null at this point, since _url is set on the next line.
+            // The connection string's Url (Constants.CONNECT_STR_URL), where given, names the gateway instead of the default.
+            var connectionUrl = GetFieldFromConnectionString(system, Constants.CONNECT_STR_URL);
+            _url = string.IsNullOrEmpty(connectionUrl) ? url : connectionUrl;
             _webBehaviour = CreateWebBehaviourDto(system);
-            _url = url;
             _transformId = transformId;
         }
 
@@ -182,7 +184,7 @@ namespace Pelrobex.Connectors.Intacct
                     string writeFunction = tfmDef.Options.GetProperty("writefunction");
                     // For update-or-insert, a lookup decides between the configured write function
                     // and the update function. Any other operation always uses the write function.
-                    if (updateOp == eERPUpdateOperation.ERPUpdateOperation_UPDATEORINSERT)
+                    if (updateOp == eERPUpdateOperation.eUpdateInsert)
                     {
                         var exists = CheckDataExist(tfmDef, xmlHelper, importType);
                         if (exists)
@@ -389,7 +391,7 @@ namespace Pelrobex.Connectors.Intacct
             Trace.WriteLine("Intacct Request Body length: " + (body?.Length ?? 0));
             var resp = _htttpConnection.Write(_url,
                                               WebBehaviour,
-                                              HttpVerb.POST,
+                                              HttpVerb.ePost,
                                               body,
                                               Encoding.UTF8.WebName,
                                               "application/xml",
@@ -417,8 +419,8 @@ namespace Pelrobex.Connectors.Intacct
             {
                 BaseUrl = _url,
                 BehaviourId = "Intacct_-" + _system.SystemId,
-                AuthenticationType = HttpAuthenticationType.NONE,
-                PagingType = Paging.Xml,
+                AuthenticationType = HttpAuthenticationType.eNone,
+                PagingType = Paging.eXmlBody,
                 PageSettings = JSONConverter.SerializeObject(pagingConfig),
                 Trace = TraceEnabled(systemConnector)
             };

@@ -485,5 +485,50 @@ namespace Pelrobex.Connectors.Intacct {
                 return ResourceManager.GetString("WS_LOOKUP_INVALID_QUERY_PATH", resourceCulture);
             }
         }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No Intacct payment has the number or record number {0}..
+        /// </summary>
+        internal static string APPLY_PAYMENT_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("APPLY_PAYMENT_NOT_FOUND", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The payment must be given before the receivables it is applied to..
+        /// </summary>
+        internal static string APPLY_PAYMENT_KEY_REQUIRED_FIRST {
+            get {
+                return ResourceManager.GetString("APPLY_PAYMENT_KEY_REQUIRED_FIRST", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to No open receivable {0} of customer {1} in Intacct..
+        /// </summary>
+        internal static string APPLY_RECEIVABLE_NOT_FOUND {
+            get {
+                return ResourceManager.GetString("APPLY_RECEIVABLE_NOT_FOUND", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The filter {0} could not be resolved from the incoming record.{1}{2}.
+        /// </summary>
+        internal static string FILTER_PARAM_RESOLVE_ERROR {
+            get {
+                return ResourceManager.GetString("FILTER_PARAM_RESOLVE_ERROR", resourceCulture);
+            }
+        }
+
+        /// <summary>
+        ///   Looks up a localized string similar to The filter {0} needs incoming data, and there is none..
+        /// </summary>
+        internal static string FILTER_PARAM_NO_INCOMING_DATA {
+            get {
+                return ResourceManager.GetString("FILTER_PARAM_NO_INCOMING_DATA", resourceCulture);
+            }
+        }
     }
 }

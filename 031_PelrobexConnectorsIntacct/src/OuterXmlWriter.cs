@@ -44,7 +44,7 @@ namespace Pelrobex.Connectors.Intacct
         {
             _updateOp = tfmDef.Options.GetProperty<eERPUpdateOperation>(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT);
             // Tests the Update bit, so both Update and UpdateOrInsert count as update mode.
-            _isUpdateMode = ((int)_updateOp & (int)eERPUpdateOperation.Update) == (int)eERPUpdateOperation.Update;
+            _isUpdateMode = ((int)_updateOp & (int)eERPUpdateOperation.eUpdate) == (int)eERPUpdateOperation.eUpdate;
             _intacctProcessRequester = intacctProcessRequester;
             _httpConnection = httpConnection;
             _systemConnectorDTO = systemConnectorDTO;
@@ -63,25 +63,25 @@ namespace Pelrobex.Connectors.Intacct
         {
             // Only _currentWriter is set here, so RecordCount and the forwarding calls depend on
             // it until WriteRecord assigns a writer.
-            if(!_useAdvancedUpdate || _updateOp == eERPUpdateOperation.Insert)
+            if(!_useAdvancedUpdate || _updateOp == eERPUpdateOperation.eInsert)
             {
                 _currentWriter = new IntacctXmlWriter(typeof(PushDataInterop).Assembly, _systemConnectorDTO, _httpConnection);
                 _currentWriter.InitClass(PushDataTransposer.Transpose(tfmDefinition,false), ioController, transactionExportSequence, wrcRecordCache, auditController);
             }
             
-            else if(_useAdvancedUpdate && _updateOp == eERPUpdateOperation.Update)
+            else if(_useAdvancedUpdate && _updateOp == eERPUpdateOperation.eUpdate)
             {
                 _updateWriter = new UpdateXmlWriter(typeof(PushDataInterop).Assembly, _systemConnectorDTO, _httpConnection);
                 _updateWriter.InitClass(PushDataTransposer.Transpose(tfmDefinition, true), ioController, transactionExportSequence, wrcRecordCache, auditController);
             }
-            else if(_useAdvancedUpdate && _updateOp == eERPUpdateOperation.UpdateOrInsert)
+            else if(_useAdvancedUpdate && _updateOp == eERPUpdateOperation.eUpdateInsert)
             {
                 // The transform type is switched to build the update definition from an XML copy,
                 // then set back so the insert writer gets its own transposed definition.
-                tfmDefinition.TransformType = TransformTypes.XmlWritePushNewDocument;
+                tfmDefinition.TransformType = TransformTypes.eWrite;
                 _updateWriter = new UpdateXmlWriter(typeof(PushDataInterop).Assembly,  _systemConnectorDTO, _httpConnection);
                 _updateWriter.InitClass(PushDataTransposer.Transpose(new TransformDefinition(tfmDefinition.GetXml()), true), ioController, transactionExportSequence, wrcRecordCache, auditController);
-                tfmDefinition.TransformType = TransformTypes.XmlWritePushStructured;
+                tfmDefinition.TransformType = TransformTypes.eWrite;
                 _insertWriter = new IntacctXmlWriter(typeof(PushDataInterop).Assembly, _systemConnectorDTO, _httpConnection);
                 _insertWriter.InitClass(PushDataTransposer.Transpose(tfmDefinition, false),ioController,transactionExportSequence,wrcRecordCache,auditController);
                 
@@ -121,7 +121,7 @@ namespace Pelrobex.Connectors.Intacct
                 {
                     var query = string.Empty;
                     // In pure Update mode a document that is not found is skipped.
-                    if(!CheckDataExist(_tfmDef, output, _entityDescriptor, out query) && _updateOp == eERPUpdateOperation.Update)
+                    if(!CheckDataExist(_tfmDef, output, _entityDescriptor, out query) && _updateOp == eERPUpdateOperation.eUpdate)
                         return;
 
                     // In UpdateOrInsert mode this also runs when nothing was found, with an empty

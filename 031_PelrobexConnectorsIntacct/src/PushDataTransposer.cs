@@ -38,8 +38,8 @@ namespace Pelrobex.Connectors.Intacct
 
             var entity = descriptor.Entity + (getUpdate ? UPDATE_ID_SUFFIX : string.Empty);
             var expositionImport = metaDataDoc[entity];
-            transformDef.TransformType = TransformTypes.XmlWritePushStructured;
-            transformDef.TransposeSystemImport(expositionImport, TranspositionOptions.TransposeFields | TranspositionOptions.StructureCorrection | TranspositionOptions.RemoveUnmappedFields | TranspositionOptions.MapChildFirstByOrdinal | TranspositionOptions.AddUnmapped | TranspositionOptions.SetFixValues | TranspositionOptions.TransposeSortOrder );
+            transformDef.TransformType = TransformTypes.eWrite;
+            transformDef.TransposeSystemImport(expositionImport, TranspositionOptions.TransposeCopyAll);
             SortTransFormDefinition(transformDef);
             
             return transformDef;

@@ -18,7 +18,7 @@ namespace Pelrobex.Connectors.Intacct.Lookup {
             } catch (Exception e) {
                 // The parse error is wrapped with its message, so the caller sees an
                 // IntacctException rather than an XmlException.
-                throw new IntacctException(string.Format(IntacctRsrc.WS_LOOKUP_COULD_NOT_PARSE, ResourceEnumConverter.ConvertToString(HttpContentType.XmlContent), Environment.NewLine, e.Message));
+                throw new IntacctException(string.Format(IntacctRsrc.WS_LOOKUP_COULD_NOT_PARSE, ResourceEnumConverter.ConvertToString(HttpContentType.eXml), Environment.NewLine, e.Message));
             }
 
             _resultDocumentHelper = new XmlHelper {XmlDocument = resultDocument};
