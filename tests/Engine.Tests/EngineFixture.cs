@@ -16,7 +16,9 @@ namespace Engine.Tests
 {
     public sealed class EngineFixture : IDisposable
     {
-        private const string ProductDatabase = "EngineTests";
+        // One database per test assembly (EngineTests here; other connector test projects link this fixture), so test
+        // projects that run at once do not drop each other's database.
+        private static readonly string ProductDatabase = typeof(EngineFixture).Assembly.GetName().Name.Replace(".", "");
         private readonly TdsServer _server;
 
         public EngineFixture()

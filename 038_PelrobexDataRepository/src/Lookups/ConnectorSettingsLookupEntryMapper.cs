@@ -50,7 +50,8 @@ namespace Pelrobex.Data.Repository.Lookups
                 LookupId = lookupEntryDto.TableKey.TrimEnd(),
                 LookupKey = lookupEntryDto.EntryKey.TrimEnd(),
                 LookupResult = lookupEntryDto.SimpleResult?.TrimEnd() ?? string.Empty,
-                Description = lookupEntryDto.EntryDescription?.TrimEnd() ?? string.Empty,
+                // LKUPDESC holds 60 characters (LookupEntryMap), as the table description is cut in the update handler.
+                Description = Pelrobex.Utils.StringUtils.Left(lookupEntryDto.EntryDescription?.TrimEnd() ?? string.Empty, 60),
                 Fld01 = lookupEntryDto.AdditionalResult1?.TrimEnd() ?? string.Empty,
                 Fld02 = lookupEntryDto.AdditionalResult2?.TrimEnd() ?? string.Empty,
                 Fld03 = lookupEntryDto.AdditionalResult3?.TrimEnd() ?? string.Empty,
@@ -77,7 +78,7 @@ namespace Pelrobex.Data.Repository.Lookups
             lookupEntry.LookupId = lookupEntryDto.TableKey.TrimEnd();
             lookupEntry.LookupKey = lookupEntryDto.EntryKey.TrimEnd();
             lookupEntry.LookupResult = lookupEntryDto.SimpleResult?.TrimEnd() ?? string.Empty;
-            lookupEntry.Description = lookupEntryDto.EntryDescription?.TrimEnd() ?? string.Empty;
+            lookupEntry.Description = Pelrobex.Utils.StringUtils.Left(lookupEntryDto.EntryDescription?.TrimEnd() ?? string.Empty, 60);
             lookupEntry.Fld01 = lookupEntryDto.AdditionalResult1?.TrimEnd() ?? string.Empty;
             lookupEntry.Fld02 = lookupEntryDto.AdditionalResult2?.TrimEnd() ?? string.Empty;
             lookupEntry.Fld03 = lookupEntryDto.AdditionalResult3?.TrimEnd() ?? string.Empty;
