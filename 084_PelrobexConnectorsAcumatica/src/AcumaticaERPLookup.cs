@@ -29,7 +29,7 @@ namespace Pelrobex.Connectors.Acumatica
         /// <summary>
         /// One instance per system profile, so the cache in _lookups never mixes systems.
         /// </summary>
-        ConnectorFunctionInstancing IConnectorFunctions.ConnectorFunctionInstancing => ConnectorFunctionInstancing.PerSystemProfile;
+        ConnectorFunctionInstancing IConnectorFunctions.ConnectorFunctionInstancing => ConnectorFunctionInstancing.OncePerSystemConnector;
 
         public void Initialise(SystemConnectorDTO system)
         {
@@ -184,7 +184,7 @@ namespace Pelrobex.Connectors.Acumatica
             {
                 LookupId = lookupId,
                 ReturnPath = returnPath,
-                ContentType = HttpContentType.Json,
+                ContentType = HttpContentType.eJSON,
                 WebBehaviour = webserviceBehaviour,
                 CacheLookup = false
             };

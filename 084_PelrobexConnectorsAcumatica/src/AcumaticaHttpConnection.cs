@@ -48,7 +48,7 @@ namespace Pelrobex.Connectors.Acumatica
             {
                 _requestMade = true;
                 // Sends an empty JSON object as the PUT body, and the URL is used as given.
-                return _htttpConnection.Write(url, _webbehaviourDto, HttpVerb.PUT, "{}", Encoding.UTF8.BodyName,
+                return _htttpConnection.Write(url, _webbehaviourDto, HttpVerb.ePut, "{}", Encoding.UTF8.BodyName,
                     "application/json", "application/json", new Dictionary<string, string>(), _transformId);
             }
             catch (Exception ex)
@@ -90,7 +90,7 @@ namespace Pelrobex.Connectors.Acumatica
                 // This changes the caller's behaviour object in place, so anything that shares it
                 // loses its base URL after logout.
                 webBehaviourDto.BaseUrl = null; // the correct URL is in logoutUrl
-                htttpConnection.Write(logoutUrl, webBehaviourDto, HttpVerb.DELETE, new byte[0], null, transformId);
+                htttpConnection.Write(logoutUrl, webBehaviourDto, HttpVerb.eDelete, new byte[0], null, transformId);
             }
             catch (Exception)
             {

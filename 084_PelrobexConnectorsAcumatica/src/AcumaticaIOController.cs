@@ -71,7 +71,7 @@ namespace Pelrobex.Connectors.Acumatica
                 }
                 // A sync merge runs only for entities listed as sync-capable, and it must run
                 // before the write because it changes the body that is sent.
-                if (updateOperation == eERPUpdateOperation.Sync && Constants.EntitiesSupportsSync.Contains(recordType))
+                if (updateOperation == eERPUpdateOperation.eSynchroniseImplicit && Constants.EntitiesSupportsSync.Contains(recordType))
                 {
                     var keys = Constants.KeyModel[recordType];
                     text = MergeUpdate(text, transaction, keys);
@@ -321,7 +321,7 @@ namespace Pelrobex.Connectors.Acumatica
         {
             try
             {
-                HttpConnection.Write(uri, WebserviceBehaviour, HttpVerb.PUT, fileContents, headers, transformId);
+                HttpConnection.Write(uri, WebserviceBehaviour, HttpVerb.ePut, fileContents, headers, transformId);
             }
             catch (Exception ex)
             {
@@ -339,7 +339,7 @@ namespace Pelrobex.Connectors.Acumatica
             try
             {
                 var fieldType = transaction.GetType(fieldName);
-                if (fieldType == IntManFieldTypeEnum.BinaryOrStream)
+                if (fieldType == IntManFieldTypeEnum.eBinary)
                 {
                     filePath = transaction.GetValue<string>("AttachmentFile");
                     return (transaction.GetBinaryValue(fieldName),filePath);
@@ -372,7 +372,7 @@ namespace Pelrobex.Connectors.Acumatica
                         UserAsBasic = false,
                         UserName = system.UserId,
                         Password = system.Password,
-                        TokenRequestType = OAuthTokenRequestType.Basic,
+                        TokenRequestType = OAuthTokenRequestType.UrlEncoded,
                         ResponseMimeType = "application/json",
                         ConsumerKey = ClientId(system),
                         ConsumerSecret = ClientSecret(system),
@@ -384,10 +384,10 @@ namespace Pelrobex.Connectors.Acumatica
                             "client_id=%[client_id];client_secret=%[client_secret];username=%[user_name];password=%[password];scope=api;grant_type=password"
                     },
                 Headers = new Dictionary<string, string> { { "Content-Type", "application/json" } },
-                AuthenticationType = HttpAuthenticationType.OAuth,
+                AuthenticationType = HttpAuthenticationType.eOAuth20,
                 Trace = TraceEnabled(system),
-                HttpThrottleType = HttpThrottle.None,
-                PagingType = Paging.ERP
+                HttpThrottleType = HttpThrottle.eNone,
+                PagingType = Paging.eNone
             };
         }
 
@@ -482,7 +482,7 @@ namespace Pelrobex.Connectors.Acumatica
 
         private static TransformDefinition Transpose(TransformDefinition tfmDef, SystemConnectorDTO systemConnectorDTO)
         {
-            return tfmDef.TransformType == TransformTypes.Read ? ReadDataTransposer.Transpose(tfmDef, ReadUrlGenerator.IsSteppableRequest(tfmDef), systemConnectorDTO) : PushDataTransposer.Transpose(tfmDef);
+            return tfmDef.TransformType == TransformTypes.eRead ? ReadDataTransposer.Transpose(tfmDef, ReadUrlGenerator.IsSteppableRequest(tfmDef), systemConnectorDTO) : PushDataTransposer.Transpose(tfmDef);
         }
         /// <summary>
         /// Logs out on the first dispose only; later calls do nothing.

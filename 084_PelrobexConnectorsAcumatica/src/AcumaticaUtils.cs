@@ -19,17 +19,17 @@ namespace Pelrobex.Connectors.Acumatica
             switch (propertyType)
             {
                 case "boolean":
-                    return IntManFieldTypeEnum.Bit;
+                    return IntManFieldTypeEnum.eBoolean;
                 case "number":
-                    return IntManFieldTypeEnum.Decimal;
+                    return IntManFieldTypeEnum.eDecimal;
                 // "int64" and "integer" both map to Int.
                 case "int64":
                 case "integer":
-                    return IntManFieldTypeEnum.Int;
+                    return IntManFieldTypeEnum.eLongInt;
                 case "string":
-                    return IntManFieldTypeEnum.Text;
+                    return IntManFieldTypeEnum.eString;
                 default:
-                    return IntManFieldTypeEnum.Text;
+                    return IntManFieldTypeEnum.eString;
             }
         }
     }

@@ -127,7 +127,7 @@ namespace Pelrobex.Connectors.Acumatica
                             }
                             break;
                         
-                        case CustomFieldType.UDF:
+                        case CustomFieldType.UserDefined:
                             customReference = "Document." + valueFieldName;
                             break;
                     }
@@ -136,7 +136,7 @@ namespace Pelrobex.Connectors.Acumatica
                     custField.Attributes.Add(Constants.FLD_ATTRIBUTE_CUSTOM_TYPE, fieldClass.ToString());
                     custField.Attributes.Add(Constants.FLD_ATTRIBUTE_CUSTOM_REF, customReference);
 
-                    if (_tfmType == TransformTypes.Import)
+                    if (_tfmType == TransformTypes.eCustomConnector)
                     {
                         // On import transforms these fields are flagged as not imported.
                         custField.Attributes.Add(Constants.FLD_ATTRIBUTE_IMPORT, bool.FalseString);
@@ -152,16 +152,16 @@ namespace Pelrobex.Connectors.Acumatica
             switch (propertyType)
             {
                 case "CustomBooleanField":
-                    return IntManFieldTypeEnum.Bit;
+                    return IntManFieldTypeEnum.eBoolean;
                 case "CustomDateTimeField":
-                    return IntManFieldTypeEnum.DateTime;
+                    return IntManFieldTypeEnum.eDate;
                 case "CustomDecimalField":
-                    return IntManFieldTypeEnum.Decimal;
+                    return IntManFieldTypeEnum.eDecimal;
                 case "CustomShortField":
                 case "CustomIntField":
-                    return IntManFieldTypeEnum.Int;
+                    return IntManFieldTypeEnum.eLongInt;
                 default:
-                    return IntManFieldTypeEnum.Text;
+                    return IntManFieldTypeEnum.eString;
             }
         }
 

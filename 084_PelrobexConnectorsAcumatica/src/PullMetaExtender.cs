@@ -86,7 +86,7 @@ namespace Pelrobex.Connectors.Acumatica
                 }
                 else
                 {
-                    CustomFieldSchemaMerger schemaMerger = new CustomFieldSchemaMerger(adHocSchema, TransformTypes.Lookup);
+                    CustomFieldSchemaMerger schemaMerger = new CustomFieldSchemaMerger(adHocSchema, TransformTypes.eRead);
                     schemaMerger.MergeCustomFields(systemImport);
                 }
 
@@ -175,7 +175,7 @@ namespace Pelrobex.Connectors.Acumatica
                     entityIdName = new EntityDescriptor { IsEntityInquiry = true, Entity = entityName, Type = EntityDescriptor.EntityType.Id }.ToString();
                     entityDisplayName = new EntityDescriptor { IsEntityInquiry = true, Entity = entityName, Type = EntityDescriptor.EntityType.Name }.ToString();
                 }
-                SystemImport resultImport = new SystemImport(entityIdName, entityDisplayName, eERPUpdateOperation.Realtime);
+                SystemImport resultImport = new SystemImport(entityIdName, entityDisplayName, default(eERPUpdateOperation));
                 resultImport.Options.Add("name", entityDisplayName);
                 resultImport.Options.Add("url", entityPath.Key);
                 if (isInquiry)

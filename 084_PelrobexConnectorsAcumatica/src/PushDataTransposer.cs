@@ -2,7 +2,6 @@ using System.Linq;
 
 using Pelrobex.Resources;
 using Pelrobex.JobDefinition;
-using Pelrobex.Resources.Exceptions;
 using Pelrobex.Utils;
 
 namespace Pelrobex.Connectors.Acumatica
@@ -15,18 +14,18 @@ namespace Pelrobex.Connectors.Acumatica
     {
         public static TransformDefinition Transpose(TransformDefinition transformDef)
         {
-            transformDef.TransformType = TransformTypes.Write;
+            transformDef.TransformType = TransformTypes.eWrite;
 
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT, "/Outer");
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT, transformDef.TopRecordDefinition.RecordId);
             transformDef.Options.SetProperty(GlobalResources.JSON_WRITER_OMIT_OUTER_STRUCTURE, bool.TrueString);
             // Both insert and update are sent as POST to the insert URL. The update URL is left
             // empty, and "id" identifies existing rows.
-            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_INSERT_OP, ((int)Write.PutType.Post).ToString());
+            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_INSERT_OP, ((int)HttpVerb.ePost).ToString());
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_URL, "");
-            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_UPDATE_OP, ((int)Write.PutType.Post).ToString());
+            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_URL_UPDATE_OP, ((int)HttpVerb.ePost).ToString());
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_FIELD, "id");
-            transformDef.Options.SetProperty("rewrite", ((int)Write.RewriteType.PathOverride).ToString());
+            transformDef.Options.SetProperty("rewrite", ((int)WriterRewriteType.SequentialText).ToString());
             transformDef.Options.SetProperty("returnpath", "/");
             // The insert URL is the value of the connector's transaction-type option.
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_INSERT_URL, transformDef.Options.GetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT));

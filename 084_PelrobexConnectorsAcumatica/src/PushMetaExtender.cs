@@ -80,7 +80,7 @@ namespace Pelrobex.Connectors.Acumatica
                 // Throws AcumaticaException when the live schema shows an inquiry, even if the
                 // OpenAPI check let it through.
                 Utils.ExceptionExtensions.Check<AcumaticaException>(!Inquiry.IsEntityInquiry(schemaObject, descriptor.Entity), $"Entity - {value} is generic inquiry");
-                CustomFieldSchemaMerger customMerger = new CustomFieldSchemaMerger(schemaObject, TransformTypes.ACUMATICA);
+                CustomFieldSchemaMerger customMerger = new CustomFieldSchemaMerger(schemaObject, TransformTypes.eCustomConnector);
                 customMerger.MergeCustomFields(systemImport);
                 
                 // Recorded only after a successful merge, so a failed attempt is tried again next
@@ -150,10 +150,10 @@ namespace Pelrobex.Connectors.Acumatica
                 
                 // Every import can be written with export override; sync is added only for listed
                 // entities.
-                eERPUpdateOperation updateOperation = eERPUpdateOperation.METADATA_CAN_WRITE | eERPUpdateOperation.METADATA_EXPORT_OVERRIDE;
+                eERPUpdateOperation updateOperation = eERPUpdateOperation.eInsert | eERPUpdateOperation.eUpdate;
                 if (Constants.EntitiesSupportsSync.Contains(contractName))
                 {
-                    updateOperation |= eERPUpdateOperation.METADATA_EXPORT_SYNC;
+                    updateOperation |= eERPUpdateOperation.eSynchroniseImplicit;
                 }
 
                 SystemImport import = new SystemImport(contractName, contractName, updateOperation);
@@ -277,15 +277,15 @@ namespace Pelrobex.Connectors.Acumatica
             // Add Attachments Fields for entities that has attachments. Needed to give the possibility to insert attachments
             if (Constants.EntitiesAttachments.Contains(record.Id) && String.IsNullOrEmpty(record.ParentId))
             {
-                FieldAttributes attachmentFileField = new FieldAttributes("AttachmentFile", "AttachmentFile", IntManFieldTypeEnum.STRING);
+                FieldAttributes attachmentFileField = new FieldAttributes("AttachmentFile", "AttachmentFile", IntManFieldTypeEnum.eString);
                 attachmentFileField.Attributes.Add(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.FalseString);
                 record.Fields.Add(attachmentFileField);
 
-                FieldAttributes attachmentFileOverrideField = new FieldAttributes("AttachmentFileOverride", "AttachmentFileOverride", IntManFieldTypeEnum.STRING);
+                FieldAttributes attachmentFileOverrideField = new FieldAttributes("AttachmentFileOverride", "AttachmentFileOverride", IntManFieldTypeEnum.eString);
                 attachmentFileOverrideField.Attributes.Add(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.FalseString);
                 record.Fields.Add(attachmentFileOverrideField);
 
-                FieldAttributes attachmentCommentField = new FieldAttributes("AttachmentComment", "AttachmentComment", IntManFieldTypeEnum.STRING);
+                FieldAttributes attachmentCommentField = new FieldAttributes("AttachmentComment", "AttachmentComment", IntManFieldTypeEnum.eString);
                 attachmentCommentField.Attributes.Add(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.FalseString);
                 record.Fields.Add(attachmentCommentField);
             }
@@ -296,7 +296,7 @@ namespace Pelrobex.Connectors.Acumatica
             // Add Custom UpdateComparisonField Fields for entities that sync records. Needed to give the possibility to insert the comparison field (UpdatedDateTime) in Acumatica
             if (Constants.EntitiesSupportsSync.Contains(record.Id) && String.IsNullOrEmpty(record.ParentId))
             {
-                FieldAttributes updateComparisonFields = new FieldAttributes("UpdateComparisonField", "UpdateComparisonField", IntManFieldTypeEnum.STRING);
+                FieldAttributes updateComparisonFields = new FieldAttributes("UpdateComparisonField", "UpdateComparisonField", IntManFieldTypeEnum.eString);
                 updateComparisonFields.Attributes.Add(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.FalseString);
                 record.Fields.Add(updateComparisonFields);
             }
@@ -307,7 +307,7 @@ namespace Pelrobex.Connectors.Acumatica
             // Add Branch Fields...
             if (!record.Fields.Any(f => f.Id == "SYS.Branch"))
             {
-                FieldAttributes branchField = new FieldAttributes("SYS.Branch", "SYS.Branch", IntManFieldTypeEnum.STRING);
+                FieldAttributes branchField = new FieldAttributes("SYS.Branch", "SYS.Branch", IntManFieldTypeEnum.eString);
                 branchField.Attributes.Add(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.FalseString);
                 record.Fields.Insert(0, branchField);
             }

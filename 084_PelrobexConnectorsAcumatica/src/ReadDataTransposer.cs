@@ -37,7 +37,7 @@ namespace Pelrobex.Connectors.Acumatica
                 transformDef.Options.SetProperty("INQ", bool.TrueString);
                 transformDef.Options.SetProperty("inquiryExpand", inquiryName);
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_TEMPLATE, "{}");
-                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_OP, ((int)Write.PutType.Post).ToString());
+                transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_OP, ((int)HttpVerb.ePost).ToString());
             } else if (isSteppable)
             {
                 var postQueryString = ReadUrlGenerator.GenerateUrlForSteppableRequest(transformDef);

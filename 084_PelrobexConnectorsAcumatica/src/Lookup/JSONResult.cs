@@ -23,7 +23,7 @@ namespace Pelrobex.Connectors.Acumatica.Lookup
             }
             catch (Exception e)
             {
-                throw new AcumaticaException(string.Format(AcumaticaRsrc.WS_LOOKUP_COULD_NOT_PARSE, ResourceEnumConverter.ConvertToString(HttpContentType.JSON), Environment.NewLine, e.Message));
+                throw new AcumaticaException(string.Format(AcumaticaRsrc.WS_LOOKUP_COULD_NOT_PARSE, ResourceEnumConverter.ConvertToString(HttpContentType.eJSON), Environment.NewLine, e.Message));
             }
         }
 

@@ -89,7 +89,7 @@ namespace Pelrobex.Connectors.Acumatica.Lookup
             // for both the request and the accepted response.
             PageRequestHandler<string> pageRequestHandler = (string uri, string requestBody, Dictionary<string, string> headers) =>
             {
-                return _httpConnection.Write(uri, _webserviceLookupDto.WebBehaviour, Pelrobex.Resources.HttpVerb.POST,
+                return _httpConnection.Write(uri, _webserviceLookupDto.WebBehaviour, Pelrobex.Resources.HttpVerb.ePost,
                    data,
                    System.Text.Encoding.UTF8.BodyName,
                    contentType,
@@ -129,7 +129,7 @@ namespace Pelrobex.Connectors.Acumatica.Lookup
 
                 // The page text is always parsed as JSON above, but it is wrapped as XML when the
                 // content type is not JSON.
-                IWebserviceResult lookupResult = _webserviceLookupDto.ContentType == HttpContentType.JSON ? new JSONResult() as IWebserviceResult : new XmlResult() as IWebserviceResult;
+                IWebserviceResult lookupResult = _webserviceLookupDto.ContentType == HttpContentType.eJSON ? new JSONResult() as IWebserviceResult : new XmlResult() as IWebserviceResult;
                 lookupResult.Initialise(jstr);
                 results.Add(lookupResult);
 

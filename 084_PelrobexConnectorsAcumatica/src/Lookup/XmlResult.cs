@@ -25,7 +25,7 @@ namespace Pelrobex.Connectors.Acumatica.Lookup
             }
             catch (Exception e)
             {
-                throw new AcumaticaException(string.Format(AcumaticaRsrc.WS_LOOKUP_COULD_NOT_PARSE, ResourceEnumConverter.ConvertToString(HttpContentType.XML), Environment.NewLine, e.Message));
+                throw new AcumaticaException(string.Format(AcumaticaRsrc.WS_LOOKUP_COULD_NOT_PARSE, ResourceEnumConverter.ConvertToString(HttpContentType.eXml), Environment.NewLine, e.Message));
             }
 
             _resultDocumentHelper = new XmlHelper()
