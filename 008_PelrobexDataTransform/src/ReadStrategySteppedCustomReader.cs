@@ -217,7 +217,11 @@ namespace Pelrobex.Data.Transform
             if (ReadStrategy.ExpiredLicense || _readerType.Assembly.IsDynamic)
                 return;
             
-            string path = new Uri(_readerType.Assembly.CodeBase).LocalPath;
+            // An add-in loaded from a stream has no file (its CodeBase names the runtime's core library): the loader
+            // finds it by its assembly name in the add-in folder.
+            string path = string.IsNullOrEmpty(_readerType.Assembly.Location)
+                ? _readerType.Assembly.GetName().Name
+                : new Uri(_readerType.Assembly.CodeBase).LocalPath;
             string connector = _customConnectorLoader.LoadAddin(path).LicenseGroup;
             // When the add-in gives no licence group, the connector name from the assembly name
             // option is used as the feature to check.

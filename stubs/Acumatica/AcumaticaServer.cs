@@ -4,8 +4,8 @@
 // an array of records in the API's shape ({"id": ..., "Field": {"value": ...}}). The token endpoint
 // (/identity/connect/token, the password grant) checks users.xml and issues a bearer token; /entity/auth/logout ends
 // it; PUT or POST /entity/<endpoint>/<version>/<Entity> inserts a record, or updates the one with the same id or the
-// same <Entity>ID value; GET lists an entity's records ($filter of eq/ne/gt/ge/lt/le joined by and, $top, $skip) or
-// returns one by id.
+// same <Entity>ID value; GET lists an entity's records ($filter of eq/ne/gt/ge/lt/le joined by and, $top, $skip),
+// returns one by id, or gives the entity's $adHocSchema (the fields its records hold).
 // Usage: dotnet Acumatica.dll <prefix, e.g. http://127.0.0.1:8126/> <store folder>
 using System;
 using System.Collections.Generic;
@@ -109,6 +109,15 @@ namespace Acumatica
                 JsonObject record = Upsert(entity, records, (JsonObject)JsonNode.Parse(body));
                 File.WriteAllText(TableFile(entity), records.ToJsonString());
                 reply = record.ToJsonString();
+                return 200;
+            }
+            if (path.Length > 4 && path[4] == "$adHocSchema")
+            {
+                // The entity's template: every field its records hold, empty.
+                JsonObject schema = new JsonObject { ["id"] = Guid.Empty.ToString() };
+                foreach (string field in records.SelectMany(r => ((JsonObject)r).Select(f => f.Key)).Distinct().Where(f => f != "id" && f != "rowNumber"))
+                    schema[field] = new JsonObject { ["value"] = null };
+                reply = schema.ToJsonString();
                 return 200;
             }
             if (path.Length > 4)

@@ -1,5 +1,5 @@
 // Jobs run by IntManEng against the Acumatica stand-in: a CSV reader's customers written by the Acumatica connector (the
-// system connector transform, signed in with the OAuth password grant). The connector is found in the add-in folder as
+// system connector transform, signed in with the OAuth password grant), then read back by the Acumatica reader. The connector is found in the add-in folder as
 // the engine finds it; the system's connection string names the site's entity endpoint (Url) and the OAuth client.
 using System;
 using System.Data.SqlClient;
@@ -94,15 +94,35 @@ namespace Acumatica.Tests
             return field;
         }
 
+        /// <summary>A job: the Acumatica reader of customers and a CSV writer of what it read.</summary>
+        private JobDefinition ReadJob(string jobId, string folder)
+        {
+            var job = new JobDefinition { JobId = jobId };
+            TransformDefinition reader = job.CreateTransform(null, jobId + "R", TransformTypes.eRead, (int)eInputReaderType.eCustomReader, CONNECTOR);
+            reader.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, "ACUMATICA");
+            reader.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, "Customer");
+            reader.AuditDefinition.ErrorAction = eTransformErrorAction.eTransformErrorActionAbort;
+            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
+            AddField(record, "CustomerID");
+            AddField(record, "CustomerName");
+            TransformDefinition csv = job.CreateTransform(reader, jobId + "W", TransformTypes.eWrite, (int)eOutputWriterType.eCSVWriter);
+            csv.IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, folder);
+            csv.IOController.SetProperty(GlobalResources.XML_ATTR_FILE_FILTER, "out.csv");
+            return job;
+        }
+
         [Fact]
-        public void CustomersWrittenByTheConnectorAreKeptByTheSite()
+        public void CustomersWrittenByTheConnectorAreReadBackByItsReader()
         {
             var (written, output) = _fixture.Run(WriteJob("ACWRITE", "ACUMATICA", "C001,Acme", "C002,Brick"));
             Assert.True(written == 0, output + Errors());
-
             JsonArray stored = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(_store, "Customer.json")));
-            Assert.Equal(2, stored.Count);
             Assert.Equal("Brick", (string)stored[1]["CustomerName"]["value"]);
+
+            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, "ACREAD")).FullName;
+            var (read, readOutput) = _fixture.Run(ReadJob("ACREAD", folder));
+            Assert.True(read == 0, readOutput + Errors());
+            Assert.Equal(new[] { "\"C001\",\"Acme\"", "\"C002\",\"Brick\"" }, File.ReadAllLines(Path.Combine(folder, "out.csv")));
         }
 
         [Fact]
