@@ -13,6 +13,9 @@ using Pelrobex.Data.Transform;
 using System.Text;
 using System.Net;
 using System.Security.Authentication;
+using Autofac;
+using Autofac.Integration.Web;
+using Pelrobex.Data.Transform.Webservices;
 
 namespace Pelrobex.IManWebUI.HttpHandlers.Concur
 {
@@ -40,7 +43,9 @@ namespace Pelrobex.IManWebUI.HttpHandlers.Concur
             string requestURL = GetRequestURL(entryId);
             try
             {
-                string response = HttpConnection.Get(requestURL, connector, Encoding.UTF8.WebName);
+                // the engine's HttpConnection, from the site's container (it registers the engine's types)
+                HttpConnection httpConnection = ((IContainerProviderAccessor)HttpContext.Current.ApplicationInstance).ContainerProvider.RequestLifetime.Resolve<HttpConnection>();
+                string response = httpConnection.Get(requestURL, connector.BehaviourId, Encoding.UTF8.WebName, null, null).Value;
                 imageURL = ConcurResponseParser.GetURLFromResponse(response);
             }
             catch (HttpException ex)
@@ -81,7 +86,8 @@ namespace Pelrobex.IManWebUI.HttpHandlers.Concur
 
         private SystemConnectorDTO GetSystemConnector(string connectorId)
         {
-            SystemConnectorDTO system = new SystemConnectorDTO(connectorId);
+            SystemConnector connector = HibernateQuery.Retrieve<SystemConnector>(SessionBuilderFactory.CurrentBuilder, connectorId, true);
+            SystemConnectorDTO system = new SystemConnectorDTO { SystemId = connector.Id };
             return system;
         }
 
