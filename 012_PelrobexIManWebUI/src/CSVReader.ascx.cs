@@ -1058,7 +1058,7 @@ namespace Pelrobex.IManWebUI
         {
             return _transformDef;
         }
-        void ITransformUISetup.JobDefinition(JobDefinition jobDefinition)
+        void ITransformUISetup.JobDefinition(JobDefinition.JobDefinition jobDefinition)
         {
             _jobDef = jobDefinition;
         }
@@ -1071,7 +1071,7 @@ namespace Pelrobex.IManWebUI
         #region Private members
 
         private bool _isNewTransform;
-        private JobDefinition _jobDef;
+        private JobDefinition.JobDefinition _jobDef;
         private TransformDefinition _transformDef;
         private IReadInitiator _readInitiator;
 

@@ -44,7 +44,7 @@ namespace Pelrobex.IManWebUI
         private readonly List<ITemplate> templatesList = new List<ITemplate>();
 
         private bool _isNewTransform;
-        private JobDefinition _jobDef;
+        private JobDefinition.JobDefinition _jobDef;
         private TransformDefinition _parentTransformDef;
         private TransformDefinition _transformDef;
 
@@ -711,7 +711,7 @@ namespace Pelrobex.IManWebUI
             _parentTransformDef = parentTranDef;
         }
 
-        void ITransformUISetup.JobDefinition(JobDefinition jobDefinition)
+        void ITransformUISetup.JobDefinition(JobDefinition.JobDefinition jobDefinition)
         {
             _jobDef = jobDefinition;
         }

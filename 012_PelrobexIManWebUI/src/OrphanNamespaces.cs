@@ -15,10 +15,8 @@ namespace Pelrobex.DataService.TransactionQueue { }
 namespace Pelrobex.DataService.Tree { }
 namespace Pelrobex.IManUICommon { }
 namespace Pelrobex.IManWebUI.ClientScripts { }
-namespace Pelrobex.IManWebUI.Controls.DynamicListBox { }
 namespace Pelrobex.IManWebUI.Controls.TransformHelpers { }
 namespace Pelrobex.IManWebUI.Controls.Wizard { }
-namespace Pelrobex.IManWebUI.ExceptionHandler { }
 namespace Pelrobex.IManWebUI.Factories { }
 namespace Pelrobex.IManWebUI.FileTransfer { }
 namespace Pelrobex.IManWebUI.Gridviews { }
