@@ -30,9 +30,9 @@ namespace Pelrobex.IManWebUI
 
         protected Controls.TranformModelSignalerCtl TranformModelSignaler;
         protected TransformIdControl TransformIdControl;
-        protected Controls.DescriptionControl DescriptionControl;
-        protected Controls.TransformPriority TransformPriorityControl;
-        protected Controls.IOControllerCoordinator IOControllerCoordinator;
+        protected DescriptionControl DescriptionControl;
+        protected TransformPriority TransformPriorityControl;
+        protected IOControllerCoordinator IOControllerCoordinator;
         protected TextBox TextFieldDelimiter;
         protected RequiredFieldValidator TextFieldDelimiterFldValidator;
         protected NumericTextbox FieldHeaderTextBox;

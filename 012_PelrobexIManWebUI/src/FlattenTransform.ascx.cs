@@ -25,8 +25,8 @@ using FlattenTransformSetup = Pelrobex.JobDefinition.FlattenTransformSetup;
 using Pelrobex.JobDefinition.Revisioning;
 using Pelrobex.JobDefinition;
 using Pelrobex.IManWebUI.Controls;
-using AuditControl = Pelrobex.IManWebUI.Controls.AuditControl;
-using DescriptionControl = Pelrobex.IManWebUI.Controls.DescriptionControl;
+using AuditControl = Pelrobex.IManWebUI.AuditControl;
+using DescriptionControl = Pelrobex.IManWebUI.DescriptionControl;
 
 namespace Pelrobex.IManWebUI
 {

@@ -60,3 +60,13 @@ namespace Pelrobex.Utils.Services.Platform { }
 namespace Pelrobex.Utils.UriSchemes { }
 namespace Pelrobex.Utils.Workflow { }
 namespace Pelrobex.Windows { }
+namespace Pelrobex.Services.Membership.Model { }
+namespace Pelrobex.Windows.Utils.Controls.Controls.Grid { }
+namespace Pelrobex.Data.Transform.Controls.FlatFile.Excel { }
+namespace Pelrobex.Exceptions { }
+namespace Pelrobex.DataService.Intercommunications.EndpointMapping { }
+namespace Syncfusion.Grid.Grouping { }
+namespace Syncfusion.Grid.Helpers { }
+namespace Syncfusion.Windows.Forms.Grid.Grouping { }
+namespace Syncfusion.Shared { }
+namespace Pelrobex.Resources.Logging { }

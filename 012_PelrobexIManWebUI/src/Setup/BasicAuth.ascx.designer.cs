@@ -10,6 +10,6 @@ namespace Pelrobex.IManWebUI.Setup
 
         protected global::System.Web.UI.WebControls.Label OuterExceptionLabel;
 
-        protected global::Pelrobex.IManWebUI.ExceptionHandler ExceptionDisplayHandler;
+        protected global::Pelrobex.IManWebUI.Setup.ExceptionHandler ExceptionDisplayHandler;
     }
 }

@@ -6,6 +6,6 @@ namespace Pelrobex.IManWebUI.Setup
 
         protected global::Syncfusion.Web.UI.WebControls.Grid.Grouping.GridGroupingControl ConnectorGrid;
 
-        protected global::Pelrobex.IManWebUI.ExceptionHandler ExceptionDisplayHandler;
+        protected global::Pelrobex.IManWebUI.Setup.ExceptionHandler ExceptionDisplayHandler;
     }
 }

@@ -656,6 +656,6 @@ namespace Pelrobex.IManWebUI.Setup
         
         protected global::Syncfusion.Web.UI.WebControls.Grid.Grouping.GridGroupingControl SystemConnectorsGrid;
         
-        protected global::Pelrobex.IManWebUI.ExceptionHandler ExceptionDisplayHandler;
+        protected global::Pelrobex.IManWebUI.Setup.ExceptionHandler ExceptionDisplayHandler;
     }
 }
