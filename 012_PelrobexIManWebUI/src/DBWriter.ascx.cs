@@ -2,7 +2,6 @@ using Pelrobex.Data.Model;
 using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.MetaData;
 using Pelrobex.IManWebUI.Controls;
-using Pelrobex.IManWebUI.Model;
 using Pelrobex.JobDefinition;
 using Pelrobex.JobDefinition.Revisioning;
 using Pelrobex.JobDefinition.Rules;

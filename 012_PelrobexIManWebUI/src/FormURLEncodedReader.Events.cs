@@ -11,7 +11,6 @@ using Pelrobex.IManWebUI.Resources;
 using Pelrobex.Resources;
 using Pelrobex.JobDefinition;
 using Pelrobex.JobDefinition.Revisioning;
-using Pelrobex.IManWebUI.Button;
 using Pelrobex.Utils.Xml;
 using System.Data;
 

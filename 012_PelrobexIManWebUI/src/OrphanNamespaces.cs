@@ -70,3 +70,7 @@ namespace Syncfusion.Grid.Helpers { }
 namespace Syncfusion.Windows.Forms.Grid.Grouping { }
 namespace Syncfusion.Shared { }
 namespace Pelrobex.Resources.Logging { }
+namespace Pelrobex.Workflow { }
+namespace RealUtll { }
+namespace FenlaRia { }
+namespace Microsoft.AspNet.FriendlyUrls { }

@@ -12,7 +12,7 @@ namespace Pelrobex.IManWebUI
     using System.Collections.Generic;
     using System.Drawing;
     using System.Linq;
-    using Pelrobex.IManWebUI.Resources.IManAdmin;
+    using static Pelrobex.IManWebUI.Resources.IManAdmin;
     using Pelrobex.JobDefinition;
     using Pelrobex.Resources;
 

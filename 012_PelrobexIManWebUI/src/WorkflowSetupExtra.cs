@@ -3,11 +3,7 @@ using Syncfusion.Web.UI.WebControls.Shared;
 
 namespace Pelrobex.IManWebUI
 {
-	/// <summary>
-	/// Raised when the grid starts editing a record and again after a record is saved.
-	/// </summary>
-	public delegate void WorkflowEditModeChange(
-		Object sender, WorkflowEditModeChangeEventArgs e);
+	// the WorkflowEditModeChange delegate is declared in Workflow.ascx.cs
 
 	public class WorkflowEditModeChangeEventArgs
 	{

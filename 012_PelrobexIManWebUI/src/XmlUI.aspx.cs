@@ -12,7 +12,6 @@ using Pelrobex.IManWebUI.Resources;
 using Pelrobex.JobDefinition;
 using Pelrobex.InternalServices.Client;
 using Pelrobex.Data.Transform;
-using Pelrobex.IManWebUI.Model;
 using Pelrobex.Resources;
 using Pelrobex.JobDefinition.Revisioning;
 using System.Web;

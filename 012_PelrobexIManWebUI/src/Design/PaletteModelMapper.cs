@@ -29,7 +29,7 @@ namespace Pelrobex.IManWebUI.Design
         private static eOutputWriterType[] _writerTypes;
         private static TransformTypes[] _taskTypes;
 
-        public static PaletteModel GenerateModel( IMetaDataClient metaDataClient )
+        internal static PaletteModel GenerateModel( IMetaDataClient metaDataClient )
         {
             // The connector list is fetched once and shared by the Readers and Connectors
             // palettes, so one metadata call serves both; the call blocks the request thread until

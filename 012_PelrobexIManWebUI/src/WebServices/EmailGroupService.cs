@@ -28,7 +28,7 @@ namespace Pelrobex.IManWebUI.WebServices
             return await _mediator.Send(new GetAllRequest());
         }
 
-        public async Task<IEnumerable<Data.Repository.Smtp.SmtpEssenceDto>> GetSmtpServers()
+        public async Task<IEnumerable<SmtpEssenceDto>> GetSmtpServers()
         {
             return await _mediator.Send(new Data.Repository.Smtp.GetAllEssenceRequest());
         }
