@@ -60,7 +60,6 @@ namespace Pelrobex.IManWebUI
             return AsyncHelpers.RunSync(() => Mediator.Send(new GetAllRequest()));
         }
 
-        public delegate void ControllerChange(EMailIOController sender);
         public event ControllerChange ControllerChanged;
 
         public IOControllerDefinition IOControllerDefinition

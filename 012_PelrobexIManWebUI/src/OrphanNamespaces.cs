@@ -33,7 +33,6 @@ namespace Pelrobex.JobDefinition.Diagram { }
 namespace Pelrobex.JobDefinition.EvaluationParameterAdapters { }
 namespace Pelrobex.JobDefinition.Extenders { }
 namespace Pelrobex.JobDefinition.LoadParameterAdapters { }
-namespace Pelrobex.JobDefinition.Model.UserOptions { }
 namespace Pelrobex.JobDefinition.Reader { }
 namespace Pelrobex.JobDefinition.Revisioning.Cols { }
 namespace Pelrobex.JobDefinition.Rules { }

@@ -138,6 +138,14 @@ namespace Pelrobex.IManWebUI.DynamicUI
         public abstract void SetControlValue(PlaceHolder placeholder, object value);
 
         /// <summary>
+        /// Sets up the jqGrid column that edits this field (the document edit form calls it); a control with no
+        /// editor of its own leaves the column as it is.
+        /// </summary>
+        public virtual void RenderControlForJQGrid(Control renderingCtl, Trirand.Web.UI.WebControls.JQGridColumn column)
+        {
+        }
+
+        /// <summary>
         /// Only the caption literal is added; the hidden type field is built but never placed in
         /// the placeholder.
         /// </summary>
