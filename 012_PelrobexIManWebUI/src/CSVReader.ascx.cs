@@ -30,9 +30,9 @@ namespace Pelrobex.IManWebUI
 
         protected Controls.TranformModelSignalerCtl TranformModelSignaler;
         protected TransformIdControl TransformIdControl;
-        protected Controls.DescriptionControl DescriptionControl;
-        protected Controls.TransformPriority TransformPriorityControl;
-        protected Controls.IOControllerCoordinator IOControllerCoordinator;
+        protected DescriptionControl DescriptionControl;
+        protected TransformPriority TransformPriorityControl;
+        protected IOControllerCoordinator IOControllerCoordinator;
         protected TextBox TextFieldDelimiter;
         protected RequiredFieldValidator TextFieldDelimiterFldValidator;
         protected NumericTextbox FieldHeaderTextBox;
@@ -1058,7 +1058,7 @@ namespace Pelrobex.IManWebUI
         {
             return _transformDef;
         }
-        void ITransformUISetup.JobDefinition(JobDefinition jobDefinition)
+        void ITransformUISetup.JobDefinition(JobDefinition.JobDefinition jobDefinition)
         {
             _jobDef = jobDefinition;
         }
@@ -1071,7 +1071,7 @@ namespace Pelrobex.IManWebUI
         #region Private members
 
         private bool _isNewTransform;
-        private JobDefinition _jobDef;
+        private JobDefinition.JobDefinition _jobDef;
         private TransformDefinition _transformDef;
         private IReadInitiator _readInitiator;
 
