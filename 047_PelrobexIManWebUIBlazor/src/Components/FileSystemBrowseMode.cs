@@ -6,5 +6,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 public enum FileSystemBrowseMode
 {
     Full,
+    /// <summary>The explorer's name for Full browsing.</summary>
+    Explorer = Full,
     Picker,
 }

@@ -297,6 +297,47 @@ public partial class FileSystemExplorer : ComponentBase, IAsyncDisposable
         }
     }
 
+    /// <summary>The chosen item as a folder and file name (a folder chosen gives its own path and no name).</summary>
+    private static FileSystemBrowseResult BuildResult(FileManagerDirectoryContent item)
+    {
+        if (item is null) return new FileSystemBrowseResult();
+        var filterPath = string.IsNullOrEmpty(item.FilterPath) ? FileSystemBrowseLogic.ROOT_VIRTUAL_PATH : item.FilterPath;
+        return item.IsFile
+            ? new FileSystemBrowseResult { Directory = filterPath, FileName = item.Name }
+            : new FileSystemBrowseResult { Directory = filterPath.TrimEnd('/') + "/" + item.Name + "/" };
+    }
+
+    /// <summary>The file operations service's Open address of a file (id and tree path escaped).</summary>
+    private static string BuildOpenUrl(string? fileSystemId, string? filterPath, string name)
+    {
+        var path = (string.IsNullOrEmpty(filterPath) ? FileSystemBrowseLogic.ROOT_VIRTUAL_PATH : filterPath).TrimEnd('/') + "/" + name;
+        return $"{OPEN_URL}?fileSystemId={Uri.EscapeDataString(fileSystemId ?? string.Empty)}&path={Uri.EscapeDataString(path)}";
+    }
+
+    private void BuildToolbarAndContextMenus()
+    {
+        ToolbarItems = FileSystemBrowseLogic.ToolbarItems(_affordances, Mode)
+            .Select(name => new ToolBarItemModel { Name = name }).ToList();
+        FileContextItems = FileSystemBrowseLogic.ContextItems(_affordances, Mode);
+        FolderContextItems = FileSystemBrowseLogic.ContextItems(_affordances, Mode);
+        LayoutContextItems = FileSystemBrowseLogic.LayoutItems(_affordances, Mode);
+    }
+
+    /// <summary>Loads the file system named by FileSystemId again: root, landing folder, toolbar, opening path.</summary>
+    private async Task LoadContext()
+    {
+        Loaded = false;
+        await FetchRootContext(FileSystemId);
+        await FetchInitialPath(FileSystemId);
+        BuildToolbarAndContextMenus();
+        OpeningPath = FileSystemBrowseLogic.ComputeOpeningPath(_rootPath, _backendInitialPhysicalPath, OpenAtPath, Mode);
+        _loadedFileSystemId = FileSystemId;
+        _activeFileSystemId = FileSystemId;
+        _lastSelected = null;
+        Loaded = true;
+        _renderPending = true;
+    }
+
     private sealed class FileOperationsRequest
     {
         public string? Action { get; set; }

@@ -15,8 +15,18 @@ namespace Pelrobex.IManWebUI.Blazor.Model
         public List<ReleaseNoteItem> Enhancements { get; set; }
         public List<ReleaseNoteItem> Fixes { get; set; }
     
+        /// <summary>The version the note is for and its markup (whatsnew/v{version}.html)</summary>
+        public string Version { get; set; }
+        public string Markup { get; set; }
+
         public ReleaseNote()
         {
+        }
+
+        public ReleaseNote(string version, string markup)
+        {
+            Version = version;
+            Markup = markup;
         }
 
         public ReleaseNote(string majorVersion, string minorVersion, string date, List<ReleaseNoteItem> breakingChanges, List<ReleaseNoteItem> enhancements, List<ReleaseNoteItem> fixes)

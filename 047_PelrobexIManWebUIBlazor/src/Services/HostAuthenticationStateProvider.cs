@@ -74,6 +74,16 @@ namespace Pelrobex.IManWebUI.Blazor.Services
             return new ClaimsPrincipal(identity);
         }
 
+        /// <summary>
+        /// Starts sign-in at the proxy's login endpoint, which returns to the given (or the current) page
+        /// </summary>
+        public void SignIn(string customReturnUrl = null, bool forceLoad = true)
+        {
+            var returnUrl = customReturnUrl != null ? _navigation.ToAbsoluteUri(customReturnUrl).ToString() : _navigation.Uri;
+            var encodedReturnUrl = Uri.EscapeDataString(returnUrl);
+            _navigation.NavigateTo($"{LogInPath}?returnUrl={encodedReturnUrl}", forceLoad);
+        }
+
         public override async Task<AuthenticationState> GetAuthenticationStateAsync()
         {
             var user = await GetUser(useCache: true);

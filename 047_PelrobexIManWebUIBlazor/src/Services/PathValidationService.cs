@@ -63,7 +63,7 @@ public partial class PathValidationService : IPathValidationService
     private static string GetUri(PathValidationSyntax syntax, ValidatePathRequest request) => 
         syntax switch
     {
-        PathValidationSyntax.Json => $"{VALIDATE_JSON_URI}",
+        PathValidationSyntax.JSON => $"{VALIDATE_JSON_URI}",
         PathValidationSyntax.Xml when request.Namespaces == null || request.Namespaces.Length == 0 =>
             $"{VALIDATE_XML_URI}",
         PathValidationSyntax.Xml => $"{VALIDATE_XML_NAMESPACED_URI}",

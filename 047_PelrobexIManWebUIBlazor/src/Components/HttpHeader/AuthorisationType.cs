@@ -12,4 +12,7 @@ public enum AuthorisationType
     Basic = 0,
     Bearer = 1,
     Raw = 2,
+    BasicOAuthIpcApp = 3,
+    BearerOAuthIpcApp = 4,
+    BearerSwitch = 5,
 }

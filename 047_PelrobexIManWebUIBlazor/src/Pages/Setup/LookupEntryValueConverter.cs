@@ -27,5 +27,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             var valueObject = new VariantObject(value);
             typeof(LookupKeyDto).GetProperty(propertyName).SetValue(lookupEntry, valueObject);
         }
+    
+        // Key1Min..Key6Max for a key's minimum or maximum; ResultValue for the entry's value
+        private static string GetPropertyName(int keyId, ControlValueType controlValueType) => controlValueType switch
+        {
+            ControlValueType.Minimum => $"Key{keyId}Min",
+            ControlValueType.Maximum => $"Key{keyId}Max",
+            _ => nameof(LookupKeyDto.ResultValue)
+        };
     }
 }

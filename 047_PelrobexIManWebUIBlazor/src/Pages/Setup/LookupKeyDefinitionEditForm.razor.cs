@@ -39,15 +39,15 @@ public partial class LookupKeyDefinitionEditForm : ComponentBase
     /// <summary>
     /// Multi-select keys hide the single lookup id and key value inputs.
     /// </summary>
-    protected bool ShowLookupId => LookupKeyDefinition?.KeyType != LookupKeyType.MultiSelectKey;
-    protected bool ShowKeyValue => LookupKeyDefinition?.KeyType != LookupKeyType.MultiSelectKey;
+    protected bool ShowLookupId => LookupKeyDefinition?.LookupKeyType != LookupKeyType.MultiSelectKey;
+    protected bool ShowKeyValue => LookupKeyDefinition?.LookupKeyType != LookupKeyType.MultiSelectKey;
     /// <summary>
     /// Both multi-select and multi-value keys count as multi-key, but only multi-value lookups
     /// require a value.
     /// </summary>
-    protected bool IsMultiKey => LookupKeyDefinition?.KeyType == LookupKeyType.MultiSelectKey
-                              || LookupKeyDefinition?.KeyType == LookupKeyType.MultiValueLookup;
-    protected bool RequiresValue => LookupKeyDefinition?.KeyType == LookupKeyType.MultiValueLookup;
+    protected bool IsMultiKey => LookupKeyDefinition?.LookupKeyType == LookupKeyType.MultiSelectKey
+                              || LookupKeyDefinition?.LookupKeyType == LookupKeyType.MultiValueLookup;
+    protected bool RequiresValue => LookupKeyDefinition?.LookupKeyType == LookupKeyType.MultiValueLookup;
     protected bool IsNew => DataBinding.IsNew(LookupKeyDefinition);
 
     /// <summary>
