@@ -13,6 +13,11 @@ namespace Pelrobex.IManWebUI.Blazor.Services
         private const string MODULE_PATH = "./js/transform-helpers.js";
         private readonly Lazy<Task<IJSObjectReference>> _moduleTask;
 
+        public TransformSignaler(IJSRuntime jsRuntime)
+        {
+            _moduleTask = new(() => jsRuntime.InvokeAsync<IJSObjectReference>("import", MODULE_PATH).AsTask());
+        }
+
         public async ValueTask DisposeAsync()
         {
             // If no signal was ever sent, the module was never imported, so there is nothing to

@@ -84,7 +84,7 @@ public partial class JobViewer : IAsyncDisposable
             int targetIndex = -1;
             
             // Find the index in our local collection to scroll to
-            foreach (var detailEntry in DetailEntries.OrderBy(e => e.ProcessedAt))
+            foreach (var detailEntry in DetailEntries.OrderBy(e => e.ProcessDate))
             {
                 targetIndex++;
                 if (detailEntry.TransformId == summaryEntry.TransformId)

@@ -36,6 +36,13 @@ public class EditState
 	    _pendingUpdates = pendingUpdates;
 	}
 
+	/// <summary>The store's initial state: nothing loaded, no definitions, keys or pending updates.</summary>
+	private EditState() : this(false, 0, null, Enumerable.Empty<LookupKeyDefinitionDto>(),
+		Enumerable.Range(0, MAX_KEY_DEFINITIONS).Select(_ => Enumerable.Empty<LookupKeyDefinitionDto>()).ToArray(),
+		Enumerable.Empty<LookupKeyDto>(), new List<LookupKeyBatchUpdateEntryDto>())
+	{
+	}
+
 	internal static IEnumerable<LookupKeyDefinitionDto>[] EmptyLookupValueArray { get; }
 
 	public bool IsLoading => _isLoading;

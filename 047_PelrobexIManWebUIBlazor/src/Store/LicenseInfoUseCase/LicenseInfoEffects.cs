@@ -51,7 +51,7 @@ namespace Pelrobex.IManWebUI.Blazor.Store.LicenseInfoUseCase
         /// request.
         /// </summary>
         [EffectMethod(typeof(IntegrationLogChangedAction))]
-        public async Task HandleIntegrationLogEntryAddedAction(Action action, IDispatcher dispatcher)
+        public async Task HandleIntegrationLogEntryAddedAction(IDispatcher dispatcher)
         {
             await FetchLicenseInfo(dispatcher);
         }

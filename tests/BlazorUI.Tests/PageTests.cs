@@ -1,0 +1,151 @@
+// The pages of the Blazor UI (047) rendered through its own components, Fluxor store and services, as its Program
+// registers them; the calls the pages make through the proxy's routes are answered by the test (the inner APIs
+// take the tenant only from a signed-in user, whom no test has).
+using System.Net;
+using System.Text;
+using Bunit;
+using Fluxor;
+using Microsoft.Extensions.DependencyInjection;
+using Blazor.BroadcastChannel;
+using Microsoft.AspNetCore.Components.Authorization;
+using Pelrobex.IManWebUI.Blazor;
+using Pelrobex.IManWebUI.Blazor.Components;
+using Pelrobex.IManWebUI.Blazor.Components.Editor;
+using Pelrobex.IManWebUI.Blazor.Data;
+using Pelrobex.IManWebUI.Blazor.Model;
+using Pelrobex.IManWebUI.Blazor.Pages.Monitoring.MonitoringManagers;
+using Pelrobex.IManWebUI.Blazor.Pages.Schedule;
+using Pelrobex.IManWebUI.Blazor.Pages.Schedule.SchedulerManagers;
+using Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation;
+using Pelrobex.IManWebUI.Blazor.Services;
+using Pelrobex.IManWebUI.Blazor.Store;
+using Pelrobex.InternalServices.AuditLog.Client;
+using Pelrobex.IManWebUI.Blazor.Pages.Setup;
+using Xunit;
+
+namespace BlazorUI.Tests
+{
+    public sealed class PageTests : IAsyncLifetime
+    {
+        // disposed asynchronously: some of the app's scoped services are only IAsyncDisposable
+        private readonly BunitContext _bunit = new();
+
+        public Task InitializeAsync() => Task.CompletedTask;
+
+        public async Task DisposeAsync() => await _bunit.DisposeAsync();
+
+        /// <summary>Answers each call with the test's reply for its path; the paths asked are kept.</summary>
+        private sealed class ProxyAnswers(Func<string, HttpResponseMessage> answer) : HttpMessageHandler
+        {
+            public List<string> Asked { get; } = new();
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                Asked.Add(request.RequestUri!.PathAndQuery);
+                return Task.FromResult(answer(request.RequestUri.AbsolutePath));
+            }
+        }
+
+        private ProxyAnswers Proxy(Func<string, HttpResponseMessage> answer)
+        {
+            var proxy = new ProxyAnswers(answer);
+            var baseAddress = new Uri("https://localhost/");
+            _bunit.Services.AddHttpClient("authorizedClient", client => client.BaseAddress = baseAddress).ConfigurePrimaryHttpMessageHandler(() => proxy);
+            _bunit.Services.AddHttpClient(Microsoft.Extensions.Options.Options.DefaultName, client => client.BaseAddress = baseAddress).ConfigurePrimaryHttpMessageHandler(() => proxy);
+            _bunit.Services.AddScoped(sp => sp.GetRequiredService<IHttpClientFactory>().CreateClient("authorizedClient"));
+            _bunit.Services.AddFluxor(options => options.ScanAssemblies(typeof(App).Assembly));
+            // the services 047's Program registers
+            _bunit.Services.AddAuthorizationCore();
+            _bunit.Services.AddScoped<HostAuthenticationStateProvider>();
+            _bunit.Services.AddScoped<AuthenticationStateProvider>(sp => sp.GetRequiredService<HostAuthenticationStateProvider>());
+            _bunit.Services.AddBroadcastChannel();
+            _bunit.Services.AddScoped<IUrlProvider, UrlProvider>();
+            _bunit.Services.AddScoped<IAuthenticatorService, AuthenticatorService>();
+            _bunit.Services.AddScoped<IUsersService, UsersService>();
+            _bunit.Services.AddScoped<IExternalLoginsService, ExternalLoginsService>();
+            _bunit.Services.AddScoped<IThemeService, ThemeService>();
+            _bunit.Services.AddScoped<IUserOptionsService, UserOptionsService>();
+            _bunit.Services.AddScoped<IPathValidationService, PathValidationService>();
+            _bunit.Services.AddScoped<IScriptDiagnosticsService, ScriptDiagnosticsService>();
+            _bunit.Services.AddScoped<IScriptCatalogueClient, ScriptCatalogueClient>();
+            _bunit.Services.AddScoped<IDbWriterMetadataClient, DbWriterMetadataClient>();
+            _bunit.Services.AddScoped<IChatService, ChatService>();
+            _bunit.Services.AddScoped<ITransformSignaler, TransformSignaler>();
+            _bunit.Services.AddScoped<ReleaseNoteService>();
+            _bunit.Services.AddScoped<ImanMonacoInterop>();
+            _bunit.Services.AddScoped<IFileSystemBrowseService, FileSystemBrowseService>();
+            _bunit.Services.AddScoped<IEntityCheckRequestProcessor, EntityCheckRequestProcessor>();
+            _bunit.Services.AddScoped<IOAuthRegistrationHandler, OAuthRegistrationHandler>();
+            _bunit.Services.AddScoped<ValidatorFactory>();
+            _bunit.Services.AddScoped<LookupTableContext>();
+            _bunit.Services.AddScoped<IDataManager, RemoteDataSource>();
+            _bunit.Services.AddScoped<ISecretRevealClient, SecretRevealClient>();
+            _bunit.Services.AddScoped<IMonitoringManager, MonitoringManager>();
+            _bunit.Services.AddScoped<IHubConnectionBuilderFactory, HubConnectionBuilderFactory>();
+            _bunit.Services.AddScoped<ITransformEventHubConnectionFactory, TransformEventHubConnectionFactory>();
+            _bunit.Services.AddScoped<IJobViewerManager, JobViewerManager>();
+            _bunit.Services.AddScoped<IScheduleEditManager, ScheduleEditManager>();
+            _bunit.Services.AddScoped<IServerTimeProvider, ServerTimeProvider>();
+            _bunit.Services.AddScoped<ISchedulingOptionsService, SchedulingOptionsService>();
+            _bunit.Services.AddScoped<IAuditLogQueryClient, AuditLogQueryClient>();
+            _bunit.Services.AddScoped<AuditLogReportDataManager>();
+            _bunit.Services.AddScoped<ConnectorLoadLogDataManager>();
+            _bunit.Services.AddScoped<CustomPropertyDataManager>();
+            _bunit.Services.AddScoped<CustomPropertySetDataManager>();
+            _bunit.Services.AddScoped<CustomPropertyValueDataManager>();
+            _bunit.Services.AddScoped<DesignerIntegrationEssenceDataManager>();
+            _bunit.Services.AddScoped<FileSystemSetupDataManager>();
+            _bunit.Services.AddScoped<HttpListenerEndpointDataManager>();
+            _bunit.Services.AddScoped<HttpListenerWebUserDataManager>();
+            _bunit.Services.AddScoped<IntegrationEssenceDataManager>();
+            _bunit.Services.AddScoped<LookupEntryDataManager>();
+            _bunit.Services.AddScoped<LookupTableDataManager>();
+            _bunit.Services.AddScoped<ManagedDbConnectionDataManager>();
+            _bunit.Services.AddScoped<MetaDataDataManager>();
+            _bunit.Services.AddScoped<OAuthDataManager>();
+            _bunit.Services.AddScoped<PopDataManager>();
+            _bunit.Services.AddScoped<SchedulesDataManager>();
+            _bunit.Services.AddScoped<SchedulingOptionsDataManager>();
+            _bunit.Services.AddScoped<SmtpDataManager>();
+            _bunit.Services.AddScoped<SystemConnectorDataManager>();
+            _bunit.Services.AddScoped<SystemConnectorTransformDataManager>();
+            _bunit.Services.AddScoped<TieredLookupDataManager>();
+            _bunit.Services.AddScoped<UserDataManager>();
+            _bunit.Services.AddScoped<WebUserDataManager>();
+            _bunit.JSInterop.Mode = JSRuntimeMode.Loose;
+            return proxy;
+        }
+
+        private async Task StartStore() => await _bunit.Services.GetRequiredService<IStore>().InitializeAsync();
+
+        private static HttpResponseMessage Json(string json) => new(HttpStatusCode.OK) { Content = new StringContent(json, Encoding.UTF8, "application/json") };
+
+        [Fact]
+        public async Task VersionPageShowsTheVersionsTheEntityCheckServiceReports()
+        {
+            var proxy = Proxy(path => path == "/entityCheck/Versions"
+                ? Json("{\"DbVersion\":\"7.2.0\",\"ConfigVersion\":\"7.2.1\",\"ProductUpdate\":\"U3\",\"SoftwareVersion\":\"7.2.5\",\"TwoFactorEnabled\":true}")
+                : new HttpResponseMessage(HttpStatusCode.NotFound));
+            await StartStore();
+
+            var page = _bunit.Render<VersionPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("7.2.5", page.Find("table.version-info").TextContent));
+            Assert.Contains("7.2.0", page.Markup);
+            Assert.Contains("Enabled", page.Find("table.version-info").TextContent);
+            Assert.Contains("/entityCheck/Versions", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task VersionPageReportsAnUnreachableServiceAndKeepsRendering()
+        {
+            Proxy(_ => new HttpResponseMessage(HttpStatusCode.ServiceUnavailable));
+            await StartStore();
+
+            var page = _bunit.Render<VersionPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Failed to retrieve version information", page.Find("p.error").TextContent));
+            Assert.Empty(page.FindAll("table.version-info"));
+        }
+    }
+}
