@@ -2,6 +2,8 @@
 // registers them; the calls the pages make through the proxy's routes are answered by the test (the inner APIs
 // take the tenant only from a signed-in user, whom no test has).
 using System.Net;
+using System.Net.Sockets;
+using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using System.Text;
 using Bunit;
 using Fluxor;
@@ -46,10 +48,28 @@ namespace BlazorUI.Tests
             }
         }
 
+        /// <summary>What the browser host tells the app: where it came from (a port of this machine nothing listens on).</summary>
+        private sealed class BrowserHost : IWebAssemblyHostEnvironment
+        {
+            public string Environment => "Production";
+            public string BaseAddress { get; } = "https://localhost:" + FreePort() + "/";
+
+            private static int FreePort()
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                return port;
+            }
+        }
+
         private ProxyAnswers Proxy(Func<string, HttpResponseMessage> answer)
         {
             var proxy = new ProxyAnswers(answer);
-            var baseAddress = new Uri("https://localhost/");
+            var host = new BrowserHost();
+            _bunit.Services.AddSingleton<IWebAssemblyHostEnvironment>(host);
+            var baseAddress = new Uri(host.BaseAddress);
             _bunit.Services.AddHttpClient("authorizedClient", client => client.BaseAddress = baseAddress).ConfigurePrimaryHttpMessageHandler(() => proxy);
             _bunit.Services.AddHttpClient(Microsoft.Extensions.Options.Options.DefaultName, client => client.BaseAddress = baseAddress).ConfigurePrimaryHttpMessageHandler(() => proxy);
             _bunit.Services.AddScoped(sp => sp.GetRequiredService<IHttpClientFactory>().CreateClient("authorizedClient"));
@@ -146,6 +166,18 @@ namespace BlazorUI.Tests
 
             page.WaitForAssertion(() => Assert.Contains("Failed to retrieve version information", page.Find("p.error").TextContent));
             Assert.Empty(page.FindAll("table.version-info"));
+        }
+    
+        [Fact]
+        public async Task JobViewerJoinsTheLogServiceFeedAndShowsWhyItCouldNot()
+        {
+            Proxy(_ => new HttpResponseMessage(HttpStatusCode.NotFound));
+            await StartStore();
+
+            var page = _bunit.Render<JobViewer>();
+
+            // the log service's hub (logService/hubs/errorEntries on the proxy) cannot be reached: the viewer says so
+            page.WaitForAssertion(() => Assert.Contains("Failed to start SignalR connection", page.Find("div.summary-content").TextContent));
         }
     }
 }
