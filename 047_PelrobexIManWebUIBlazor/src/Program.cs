@@ -70,6 +70,7 @@ builder.Services.AddScoped<IScheduleEditManager, ScheduleEditManager>();
 builder.Services.AddScoped<IServerTimeProvider, ServerTimeProvider>();
 builder.Services.AddScoped<ISchedulingOptionsService, SchedulingOptionsService>();
 builder.Services.AddScoped<IAuditLogQueryClient, AuditLogQueryClient>();
+builder.Services.AddScoped<IAuditLogUrlProvider, ProxyAuditLogUrlProvider>();
 
 // Grid and list data sources (Syncfusion adaptors and the managers pages call directly).
 builder.Services.AddScoped<AuditLogReportDataManager>();

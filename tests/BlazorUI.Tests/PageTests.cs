@@ -15,6 +15,7 @@ using Pelrobex.IManWebUI.Blazor.Components;
 using Pelrobex.IManWebUI.Blazor.Components.Editor;
 using Pelrobex.IManWebUI.Blazor.Data;
 using Pelrobex.IManWebUI.Blazor.Model;
+using Pelrobex.IManWebUI.Blazor.Pages.Monitoring;
 using Pelrobex.IManWebUI.Blazor.Pages.Monitoring.MonitoringManagers;
 using Pelrobex.IManWebUI.Blazor.Pages.Schedule;
 using Pelrobex.IManWebUI.Blazor.Pages.Schedule.SchedulerManagers;
@@ -108,6 +109,7 @@ namespace BlazorUI.Tests
             _bunit.Services.AddScoped<IServerTimeProvider, ServerTimeProvider>();
             _bunit.Services.AddScoped<ISchedulingOptionsService, SchedulingOptionsService>();
             _bunit.Services.AddScoped<IAuditLogQueryClient, AuditLogQueryClient>();
+            _bunit.Services.AddScoped<IAuditLogUrlProvider, ProxyAuditLogUrlProvider>();
             _bunit.Services.AddScoped<AuditLogReportDataManager>();
             _bunit.Services.AddScoped<ConnectorLoadLogDataManager>();
             _bunit.Services.AddScoped<CustomPropertyDataManager>();
@@ -178,6 +180,22 @@ namespace BlazorUI.Tests
 
             // the log service's hub (logService/hubs/errorEntries on the proxy) cannot be reached: the viewer says so
             page.WaitForAssertion(() => Assert.Contains("Failed to start SignalR connection", page.Find("div.summary-content").TextContent));
+        }
+    
+        [Fact]
+        public async Task MonitoringPageListsNoGroupsUntilTheTransformEventHubAnswers()
+        {
+            var proxy = Proxy(path => path == "/entityPersistence/IntegrationEssence"
+                ? Json("[{\"IntegrationId\":\"orders\",\"Description\":\"Orders to ledger\"}]")
+                : new HttpResponseMessage(HttpStatusCode.NotFound));
+            await StartStore();
+
+            var page = _bunit.Render<MonitoringDashboardPage>();
+
+            // the descriptions come from the integration list; the transform event hub cannot be reached here
+            page.WaitForAssertion(() => Assert.Contains("Waiting for integration events...", page.Markup));
+            Assert.Contains("/entityPersistence/IntegrationEssence", proxy.Asked);
+            Assert.DoesNotContain("Connected", page.Find("div.monitoring-connection-badge").TextContent.Replace("Disconnected", ""));
         }
     }
 }
