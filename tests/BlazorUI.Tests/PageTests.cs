@@ -21,7 +21,10 @@ using Pelrobex.IManWebUI.Blazor.Pages.Schedule;
 using Pelrobex.IManWebUI.Blazor.Pages.Schedule.SchedulerManagers;
 using Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation;
 using Pelrobex.IManWebUI.Blazor.Services;
+using Pelrobex.IManWebUI.Blazor.Shared;
 using Pelrobex.IManWebUI.Blazor.Store;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
 using Pelrobex.InternalServices.AuditLog.Client;
 using Pelrobex.IManWebUI.Blazor.Pages.Setup;
 using Xunit;
@@ -70,6 +73,8 @@ namespace BlazorUI.Tests
             var proxy = new ProxyAnswers(answer);
             var host = new BrowserHost();
             _bunit.Services.AddSingleton<IWebAssemblyHostEnvironment>(host);
+            // the host's configuration (wwwroot/appsettings.json, which the app does not ship)
+            _bunit.Services.AddSingleton<Microsoft.Extensions.Configuration.IConfiguration>(new Microsoft.Extensions.Configuration.ConfigurationBuilder().Build());
             var baseAddress = new Uri(host.BaseAddress);
             _bunit.Services.AddHttpClient("authorizedClient", client => client.BaseAddress = baseAddress).ConfigurePrimaryHttpMessageHandler(() => proxy);
             _bunit.Services.AddHttpClient(Microsoft.Extensions.Options.Options.DefaultName, client => client.BaseAddress = baseAddress).ConfigurePrimaryHttpMessageHandler(() => proxy);
@@ -196,6 +201,28 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("Waiting for integration events...", page.Markup));
             Assert.Contains("/entityPersistence/IntegrationEssence", proxy.Asked);
             Assert.DoesNotContain("Connected", page.Find("div.monitoring-connection-badge").TextContent.Replace("Disconnected", ""));
+        }
+    
+        [Fact]
+        public async Task LayoutCarriesTheNavigationAndOpensTheSetupPanelWithItsLinks()
+        {
+            Proxy(_ => new HttpResponseMessage(HttpStatusCode.NotFound));
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            await StartStore();
+
+            var layout = _bunit.Render<MainLayout>(parameters => parameters.Add(l => l.Body, (RenderFragment)(body => body.AddContent(0, "the page"))));
+
+            Assert.Contains("the page", layout.Find("article.content").TextContent);
+            Assert.Equal(new[] { "Design", "Schedule", "manage-schedules", "monitoring", "AuditLogQuery", "version" },
+                         layout.FindAll("nav.nav-menu a").Select(a => a.GetAttribute("href")));
+            Assert.Empty(layout.FindAll("div.setup-panel"));
+
+            await layout.Find("nav.nav-menu button").ClickAsync(new MouseEventArgs());
+
+            layout.WaitForAssertion(() => Assert.Contains("Lookup Tables", layout.Find("div.setup-panel").TextContent));
+            Assert.Contains("OAuth 2.0 Authentication", layout.Find("div.setup-panel").TextContent);
+            await layout.Find("button.setup-panel-close").ClickAsync(new MouseEventArgs());
+            Assert.Empty(layout.FindAll("div.setup-panel"));
         }
     }
 }
