@@ -227,6 +227,18 @@ namespace ImanAdminConsole {
             }
         }
         
+        internal static string SECRETS_BOOTSTRAP_LOCKED {
+            get {
+                return ResourceManager.GetString("SECRETS_BOOTSTRAP_LOCKED", resourceCulture);
+            }
+        }
+        
+        internal static string SECRETS_NOT_INITIALISED_DETAIL {
+            get {
+                return ResourceManager.GetString("SECRETS_NOT_INITIALISED_DETAIL", resourceCulture);
+            }
+        }
+        
         internal static string SERVICE_NOT_INSTALLED_ERROR {
             get {
                 return ResourceManager.GetString("SERVICE_NOT_INSTALLED_ERROR", resourceCulture);

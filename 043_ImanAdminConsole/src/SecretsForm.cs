@@ -69,8 +69,8 @@ namespace ImanAdminConsole
                 Apply(new SecretsView(
                     "Unavailable", Color.Gray,
                     $"The key hierarchy could not be read: {ex.Message}",
-                    recoverEnabled: false, replaceEnabled: false, reissueEnabled: false,
-                    resetEnabled: false, rekeyEnabled: false));
+                    RecoverEnabled: false, ReplaceEnabled: false, ReissueEnabled: false,
+                    ResetEnabled: false, RekeyEnabled: false));
             }
         }
 

@@ -19,17 +19,17 @@ public static class SecretsStatusPresenter
 {
     public static SecretsView Evaluate(KeyHierarchyStatus status, bool hasEscrow, bool isAdmin)
     {
-        // Any state other than Ok and Mismatch is treated as not initialised, with every operation
+        // Any state other than Ready and Locked is treated as not initialised, with every operation
         // disabled.
         switch (status.State)
         {
-            case KeyHierarchyState.Ok:
+            case KeyHierarchyState.Ready:
                 // Recover stays off when the hierarchy opens, since there is nothing to recover.
                 return new SecretsView(
                     "Ready", Color.Green, ReadyDetail(status),
                     RecoverEnabled: false, ReplaceEnabled: isAdmin, ReissueEnabled: isAdmin, ResetEnabled: isAdmin, RekeyEnabled: isAdmin);
 
-            case KeyHierarchyState.Mismatch:
+            case KeyHierarchyState.Locked:
                 // A mismatch needing re-key offers only Reset and Re-key; Recover is not offered
                 // because the missing per-column keys are created by Re-key.
                 if (status.RequiresRekey)

@@ -116,7 +116,7 @@ namespace ImanAdminConsole.Services
                     new Pelrobex.Utils.FileSystem.Windows.FileSystem()),
                 () => LegacyScriptUsage.ScanFolder(configurationProvider.WorkPath),
                 () => new SqlRekeyTarget(connectionString),
-                () => LegacySecretReaders.Create(new WindowsEncryptProvider(configurationProvider, null)));
+                () => LegacySecretReaders.Create(new WindowsEncryptProvider(configurationProvider)));
         }
 
         public string DatabaseName { get; }

@@ -29,7 +29,7 @@ namespace ImanAdminConsole.Services
             KeyHierarchyStatus status = _admin.Status();
 
             // No hierarchy: make one.
-            if (status.State == KeyHierarchyState.Uninitialized)
+            if (status.State == KeyHierarchyState.NotInitialised)
             {
                 return new SecretsBootstrapPreparation(status, _admin.Initialise(), null);
             }
