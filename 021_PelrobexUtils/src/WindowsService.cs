@@ -1,3 +1,4 @@
+using System;
 using System.ServiceProcess;
 
 namespace Pelrobex.Utils
@@ -10,6 +11,9 @@ namespace Pelrobex.Utils
 	{
 		public static bool IsRunning(string serviceName)
 		{
+			// Windows services only: off Windows the programs run as console processes, not as services
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+				return false;
 			using (ServiceController sc = new ServiceController(serviceName))
 			{
 				return sc.Status == ServiceControllerStatus.Running;
@@ -18,6 +22,11 @@ namespace Pelrobex.Utils
 
 		public static void ChangeServiceStatus(string serviceName, bool start, bool wait)
 		{
+			if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+			{
+				Console.WriteLine($"Windows only: would {(start ? "start" : "stop")} the service {serviceName}.");
+				return;
+			}
 			using (ServiceController sc = new ServiceController(serviceName))
 			{
 				if (start)

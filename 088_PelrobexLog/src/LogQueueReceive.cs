@@ -312,7 +312,27 @@ namespace Pelrobex.Log
         }
         #endregion
 
+        /// <summary>
+        /// Creates the message queue of the path unless it exists (the installer's step).
+        /// </summary>
+        public static void CreateQueue(string path)
+        {
+            if (!MSMQ.Messaging.MessageQueue.Exists(path))
+            {
+                MSMQ.Messaging.MessageQueue.Create(path, false);
+            }
+        }
 
+        /// <summary>
+        /// Deletes the message queue of the path, with the messages it holds, where it exists.
+        /// </summary>
+        public static void DeleteQueue(string path)
+        {
+            if (MSMQ.Messaging.MessageQueue.Exists(path))
+            {
+                MSMQ.Messaging.MessageQueue.Delete(path);
+            }
+        }
     }
 
 }

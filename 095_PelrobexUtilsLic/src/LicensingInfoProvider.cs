@@ -111,6 +111,19 @@ namespace Pelrobex.Utils.Lic
             }
         }
 
+        /// <summary>
+        /// Frees this machine's licence key on the licence server (the uninstaller's step); an install that holds no
+        /// key has nothing to deactivate.
+        /// </summary>
+        public static void DeactivateLicense()
+        {
+            var configurationServices = new ConfigurationServices(new Pelrobex.Utils.FileSystem.Windows.FileSystem(), new Pelrobex.Utils.Windows.Implementation.WindowsConfigurationProvider());
+            if (TryLoadLicenseKey(configurationServices, out LicenseKey _))
+            {
+                new LicenseProvider(configurationServices).DeactivateLicense();
+            }
+        }
+
         public static void DeleteLicenseKey(ConfigurationServices configurationServices)
         {
             try

@@ -132,7 +132,7 @@ namespace Pelrobex.Install
             // Path.Combine throws if TARGETDIR was not passed. This method has no catch, so that
             // failure aborts the install.
             string installDir = Path.Combine(Context.Parameters[TARGETDIR_PARAMETER_ID], INSTALL_DIR_SUBFOLDER);
-            ICompression compressionProvider = CompressionFactory.CreateCompression(CompressionFileType.Zip);
+            ICompression compressionProvider = CompressionFactory.CreateCompression(CompressionFileType.Zip, new Pelrobex.Utils.FileSystem.Windows.FileSystem());
             compressionProvider.UncompressFile(installDir,
                 DOTNET_45_INTEROP_ZIP, installDir,
                 string.Empty,
@@ -154,6 +154,12 @@ namespace Pelrobex.Install
             {
                 string installDir = Path.Combine(Context.Parameters[TARGETDIR_PARAMETER_ID], INSTALL_DIR_SUBFOLDER);
                 string regInteropExe = Path.Combine(installDir, register? DOTNET_45_REG_INTEROP_CMD: DOTNET_45_UNREG_INTEROP_CMD);
+                if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                {
+                    // COM registration is Windows only
+                    Console.WriteLine("Windows only: would run " + regInteropExe + " to " + (register ? "register" : "unregister") + " the COM interop.");
+                    return;
+                }
                 exeProcess.StartInfo.FileName = regInteropExe;
                 exeProcess.StartInfo.WorkingDirectory = installDir;
                 exeProcess.StartInfo.UseShellExecute = false;
@@ -172,7 +178,7 @@ namespace Pelrobex.Install
         {
             string installDir = Path.Combine(Context.Parameters[TARGETDIR_PARAMETER_ID], INSTALL_DIR_SUBFOLDER);
             string connectorDir = ConfigurationUtil.AddinDirectory;
-            ICompression compressionProvider = CompressionFactory.CreateCompression(CompressionFileType.Zip);
+            ICompression compressionProvider = CompressionFactory.CreateCompression(CompressionFileType.Zip, new Pelrobex.Utils.FileSystem.Windows.FileSystem());
             compressionProvider.UncompressFile(installDir,
                 DOTNET_45_CONNECTOR_ZIP, connectorDir,
                 string.Empty,
@@ -213,7 +219,7 @@ namespace Pelrobex.Install
         private void StopServices()
         {
             // The app pool is recycled before the services are stopped.
-            IISHelper.RecycleIManAppPool();
+            new IISHelper(IISHelper.IMAN_APP_POOL).RecycleIManAppPool();
 
             StopStartServices(false);
         }

@@ -35,6 +35,12 @@ namespace Pelrobex.Utils.Security
 
         public static void AddACL(string directoryPath, FileSystemRights desiredFileSystemRights, string groupOrAccountName)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                // Windows ACLs only: off Windows the folder keeps its file-system modes
+                Console.WriteLine($"Windows only: would grant {desiredFileSystemRights} on {directoryPath} to {groupOrAccountName}.");
+                return;
+            }
             var dInfo = new DirectoryInfo(directoryPath);
             DirectorySecurity dSecurity = dInfo.GetAccessControl();
             AclCanonicalizer.EnsureCanonical(dSecurity);
