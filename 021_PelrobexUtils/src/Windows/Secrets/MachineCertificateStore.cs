@@ -1,6 +1,6 @@
 // Stand-in for the local machine certificate stores (WebHosting, My) off Windows: .NET there opens
-// only Root and CertificateAuthority under LocalMachine. Windows, and Mono with its own file store,
-// keep X509Store; elsewhere a store is the folder <root>/<storeName> of password-less PFX files,
+// only Root and CertificateAuthority under LocalMachine. Windows keeps X509Store; elsewhere, for .NET and
+// Mono alike (one store for both runtimes), a store is the folder <root>/<storeName> of password-less PFX files,
 // root being $PELROBEX_CERT_STORE, else /etc/pelrobex/certs. A certificate's friendly name is the
 // friendlyName attribute of its PFX (openssl pkcs12 -name, or CertificateService.CreateCertificate).
 using System;
@@ -22,14 +22,12 @@ namespace Pelrobex.Utils.Windows.Secrets
 
         private MachineCertificateStore(string storeName)
         {
-#if NET
-            if (!OperatingSystem.IsWindows())
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
                 string root = Environment.GetEnvironmentVariable("PELROBEX_CERT_STORE") ?? "/etc/pelrobex/certs";
                 _folder = Path.Combine(root, storeName);
                 return;
             }
-#endif
             _store = new X509Store(storeName, StoreLocation.LocalMachine);
         }
 
