@@ -87,7 +87,7 @@ namespace Pelrobex.Utils.Windows.Secrets
                 _store.Add(certificate);
                 return;
             }
-            File.WriteAllBytes(Path.Combine(_folder, certificate.Thumbprint + ".pfx"), pfx ?? certificate.Export(X509ContentType.Pfx, String.Empty));
+            File.WriteAllBytes(Path.Combine(_folder, certificate.Thumbprint + ".pfx"), pfx ?? ExportWithKey(certificate));
             _certificates = null;
         }
 
@@ -113,6 +113,28 @@ namespace Pelrobex.Utils.Windows.Secrets
         public void Dispose()
         {
             _store?.Dispose();
+        }
+
+        /// <summary>
+        /// The certificate and its private key as password-less PFX bytes. Mono's export leaves the key out, so
+        /// there the PFX is written with BouncyCastle, its friendly name being the thumbprint.
+        /// </summary>
+        private static byte[] ExportWithKey(X509Certificate2 certificate)
+        {
+            byte[] exported = certificate.Export(X509ContentType.Pfx, String.Empty);
+            if (!certificate.HasPrivateKey || new X509Certificate2(exported, String.Empty).HasPrivateKey)
+                return exported;
+            using (System.Security.Cryptography.RSA rsa = certificate.GetRSAPrivateKey())
+            {
+                var store = new Pkcs12StoreBuilder().Build();
+                store.SetKeyEntry(certificate.Thumbprint, new AsymmetricKeyEntry(Org.BouncyCastle.Security.PrivateKeyFactory.CreateKey(RsaPrivateKeyCodec.ToPkcs8(rsa))),
+                    new[] { new X509CertificateEntry(new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(certificate.RawData)) });
+                using (var stream = new MemoryStream())
+                {
+                    store.Save(stream, new char[0], new Org.BouncyCastle.Security.SecureRandom());
+                    return stream.ToArray();
+                }
+            }
         }
 
         private static string ReadFriendlyName(byte[] pfx)
