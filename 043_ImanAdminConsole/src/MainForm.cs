@@ -68,7 +68,7 @@ namespace ImanAdminConsole
             panel.Controls.Add(Row(Action("Test connection", ProbeButton_Click), _sqlStatusLabel));
             panel.Controls.Add(Row(_createButton, _updateButton, Action("Create sample jobs", SampleButton_Click), _dbStatusLabel));
             panel.Controls.Add(Row(Action("Licence...", LicenseButton_Click), Action("HTTPS certificate...", HttpsButton_Click),
-                Action("Restart services", RestartButton_Click)));
+                Action("Secrets...", SecretsButton_Click), Action("Restart services", RestartButton_Click)));
             panel.Controls.Add(Row(_appPool32BitCheckBox, new Label { Text = "Idle timeout (minutes)", AutoSize = true }, _idleTimeoutTextBox,
                 Action("Save IIS settings", IisSaveButton_Click)));
             panel.Controls.Add(new Label { Text = IManAdminRsrc.STATUS_UPDATE, AutoSize = true });
@@ -228,6 +228,14 @@ namespace ImanAdminConsole
         private void LicenseButton_Click(object sender, EventArgs e)
         {
             using (var form = new LicenseInfo(_jobDefinitionLoaderFactory(), _configurationServices))
+            {
+                form.ShowDialog(this);
+            }
+        }
+
+        private void SecretsButton_Click(object sender, EventArgs e)
+        {
+            using (var form = new SecretsForm(SecretsAdmin.ForDatabase(ConnectionString(), _configurationProvider)))
             {
                 form.ShowDialog(this);
             }
