@@ -218,6 +218,19 @@ namespace Pelrobex.Connectors
         }
 
         /// <summary>
+        /// The extender's icon. GDI+ (System.Drawing) runs on Windows only under .NET: elsewhere no icon is read, and
+        /// the connector is registered without one (073 serves its unknown icon).
+        /// </summary>
+        /// <param name="extender">The meta extender</param>
+        private static System.Drawing.Bitmap ExtenderBitmap(ICustomMetaExtender extender)
+        {
+#if NET
+            if (!OperatingSystem.IsWindows()) return null;
+#endif
+            return extender.ConnectorBitmap;
+        }
+
+        /// <summary>
         /// Adds the reader or connector
         /// </summary>
         /// <param name="isReader">Whether it is a reader</param>
@@ -256,14 +269,14 @@ namespace Pelrobex.Connectors
             // The Supports flags are set only when an extender is given.
             if (!isReader && extender != null && connector.ConnectorBitMap == null)
             {
-                connector.ConnectorBitMap = extender.ConnectorBitmap;
+                connector.ConnectorBitMap = ExtenderBitmap(extender);
                 connector.SupportsConnector = true;
             }
             if (isReader && extender != null && connector.ReaderBitMap == null)
             {
                 // The reader icon also comes from ConnectorBitmap, because an extender exposes a
                 // single bitmap.
-                connector.ReaderBitMap = extender.ConnectorBitmap;
+                connector.ReaderBitMap = ExtenderBitmap(extender);
                 connector.SupportsReader = true;
             }
             ConnectorVersion version = connector.FindVersion(ca.Version);

@@ -172,8 +172,14 @@ public class CodeEmitter
 
     /// <summary>
     /// Shared by both emit methods; the compiled code sees only these netstandard 2.0 facades plus
-    /// the passed references.
+    /// the passed references. On .NET the passed assemblies are built for the running framework, so
+    /// the code is compiled against its assemblies (the trusted platform assemblies of its folder).
     /// </summary>
+#if NET
+    private static IEnumerable<MetadataReference> _standardReferences = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
+        .Where(path => Path.GetDirectoryName(path) == Path.GetDirectoryName(typeof(object).Assembly.Location))
+        .Select(path => (MetadataReference)MetadataReference.CreateFromFile(path)).ToList();
+#else
     private static IEnumerable<MetadataReference> _standardReferences = new List<MetadataReference>
                                                                         {
                                                                             NetStandard20.References.netstandard,
@@ -183,5 +189,6 @@ public class CodeEmitter
                                                                             NetStandard20.References.SystemIO,
                                                                             NetStandard20.References.SystemIOFileSystem
                                                                         };
+#endif
 
 }
