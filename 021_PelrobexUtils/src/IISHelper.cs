@@ -265,6 +265,11 @@ namespace Pelrobex.Utils
                 try
                 {
                     string iisAppPool = GetIManAppPoolId(_iisApplicationPool);
+                    // Without the application there is no pool to read the timeout of.
+                    if (String.IsNullOrEmpty(iisAppPool))
+                    {
+                        throw new InvalidOperationException(String.Format(UtilsWindowsRsrc.IIS_SITE_NOT_FOUND_FOR_APPPOOL_ERROR, _iisApplicationPool));
+                    }
                     using (var manager = new ServerManager())
                     {
                         var time = manager.ApplicationPools[iisAppPool].ProcessModel.IdleTimeout;

@@ -36,6 +36,9 @@ namespace UtilsWindows.Tests
                 Assert.Equal(12, new IISHelper("IMan").IManAppPoolIdleTimeOut);
                 Assert.True(new IISHelper("IMan").IsIManAppPool32Bit);
                 Assert.Equal(IISState.Unknown, new IISHelper("Missing").GetIManAppPoolState());
+                // The console's IIS settings on a machine without the application: it says so.
+                var missing = Assert.Throws<InvalidOperationException>(() => new IISHelper("Missing").IManAppPoolIdleTimeOut);
+                Assert.Equal("No IIS site holds the application /Missing", missing.Message);
             }
             finally
             {
