@@ -45,7 +45,7 @@ public class CodeEmitter
         // named "Tools".
         var assemblyName         = fileSystem.Path.GetFileNameWithoutExtension(filePath);
         var syntaxTree           = CSharpSyntaxTree.ParseText(code, path: filePath, encoding: Encoding.UTF8);
-        // Starts from the shared netstandard 2.0 set; Union returns a new sequence, so the static
+        // Starts from the shared standard set; Union returns a new sequence, so the static
         // list itself is not changed.
         var compilationReferences = _standardReferences;
         if (assemblyReferences != null)
@@ -171,9 +171,10 @@ public class CodeEmitter
     }
 
     /// <summary>
-    /// Shared by both emit methods; the compiled code sees only these netstandard 2.0 facades plus
-    /// the passed references. On .NET the passed assemblies are built for the running framework, so
-    /// the code is compiled against its assemblies (the trusted platform assemblies of its folder).
+    /// Shared by both emit methods; the compiled code sees only these references plus the passed
+    /// ones. On .NET the passed assemblies are built for the running framework, so the code is
+    /// compiled against its assemblies (the trusted platform assemblies of its folder); on .NET
+    /// Framework against the netstandard 2.0 facades.
     /// </summary>
 #if NET
     private static IEnumerable<MetadataReference> _standardReferences = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
