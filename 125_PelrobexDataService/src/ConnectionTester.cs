@@ -2,6 +2,9 @@ using System;
 using System.ServiceModel;
 using Pelrobex.Utils.Mail;
 using Pelrobex.Data.Repository.Smtp;
+using Pelrobex.Data.Model.Smtp;
+using Pelrobex.Data.Model.Pop;
+using Pelrobex.Data.Model.EmailGrp;
 using Pelrobex.Utils;
 using Pelrobex.Utils.FTP;
 using Pelrobex.Data.Transform.IOControllers;
@@ -11,6 +14,8 @@ using System.Security.Permissions;
 using Pelrobex.Data.Repository.EmailGrp;
 using MediatR;
 using Newtonsoft.Json.Bson;
+using Pelrobex.Log;
+using Pelrobex.Data.Model.Ftp;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -70,9 +75,9 @@ namespace Pelrobex.DataService
       {
         Tracer.WriteTrace(string.Empty, CONNECTOR_PRESENTER_SVC_PATH, "SMTPServerTest - Enter");
 
-        var _smtpServerFactory = new SmtpServerFactory(new MediatrStub());
+        var _smtpServerFactory = new SmtpServerFactory(new MediatrStub(), null);
 
-        smtpServer = _smtpServerFactory.CreateSmtpServer(smptDto);
+        smtpServer = _smtpServerFactory.CreateSmtpServer(smptDto, new NullTracerSlim());
 
         var isConnected = smtpServer.IsConnected;
 
@@ -99,11 +104,11 @@ namespace Pelrobex.DataService
       {
         Tracer.WriteTrace(string.Empty, CONNECTOR_PRESENTER_SVC_PATH, "EmailServertest - Enter");
 
-        var _emailServerControllerFactory = new EmailServerControllerFactory(new MediatrStub());
+        var _emailServerControllerFactory = new EmailServerControllerFactory(new MediatrStub(), new EmailFactory(null));
 
-        emailServerController = _emailServerControllerFactory.CreateEmailServerController(popDto);
+        emailServerController = _emailServerControllerFactory.CreateEmailServerController(popDto, new NullTracerSlim());
 
-        var canConnect = emailServerController.CanConnect;
+        var canConnect = emailServerController.Connected;
       }
       catch (Exception ex)
       {
@@ -138,7 +143,18 @@ namespace Pelrobex.DataService
       try
       {
         Tracer.WriteTrace(string.Empty, CONNECTOR_PRESENTER_SVC_PATH, "FTPServerTest - Enter");
-        var canConnect = FTPServerControllerFactory.CreateFtpServerController(ftpServer).CanConnect;
+        var ftpDto = new FtpDto
+        {
+          FTPId = ftpServer.FTPId, Description = ftpServer.Description, Address = ftpServer.Address, Port = ftpServer.Port,
+          UserName = ftpServer.UserName, Password = ftpServer.Password, SSL = ftpServer.SSL, ImplicitSSL = ftpServer.ImplicitSSL,
+          SSH = ftpServer.SSH, SSHPrivateKey = ftpServer.SSHPrivateKey, ConnectionType = ftpServer.ConnectionType,
+          ConnectTimeOut = ftpServer.ConnectTimeOut, IdleTimeOut = ftpServer.IdleTimeOut
+        };
+        using (var ftpServerController = new FTPServerControllerFactory(new MediatrStub(), null).CreateFtpServerController(ftpDto, new NullTracerSlim()))
+        {
+          ftpServerController.Connect();
+          ftpServerController.Disconnect();
+        }
       }
       catch (Exception ex)
       {
@@ -153,7 +169,10 @@ namespace Pelrobex.DataService
       try
       {
         Tracer.WriteTrace(string.Empty, CONNECTOR_PRESENTER_SVC_PATH, "HttpBasicAuthTest - Enter");
-        HttpIOControllerAdapter.CheckUrlBasicAuthentication(basicHttpAuth);
+        HttpIOControllerAdapter.CheckUrlBasicAuthentication(new Pelrobex.Data.Repository.BasicAuth.BasicHttpAuthEntity
+        {
+          BasicAuthId = basicHttpAuth.BasicAuthId, Description = basicHttpAuth.Description, TestUrl = basicHttpAuth.TestUrl, Headers = basicHttpAuth.Headers
+        });
       }
       catch (Exception ex)
       {
@@ -168,7 +187,9 @@ namespace Pelrobex.DataService
       try
       {
         Tracer.WriteTrace(string.Empty, CONNECTOR_PRESENTER_SVC_PATH, "HttpOAuthTest - Enter");
-        HttpIOControllerAdapter.CheckUrlOAuth(auth);
+        // this version's OAuth check (a request through the OAuth token flow) is 007's ConnectionTesterController.OAuthCheck;
+        // the adapter's CheckUrlOAuth that this service called stands in no part
+        throw new NotSupportedException("OAuth connection test: use the entity check service (007) ConnectionTester/OAuthCheck");
       }
       catch (Exception ex)
       {
@@ -198,9 +219,9 @@ namespace Pelrobex.DataService
 
         Tracer.WriteTrace(string.Empty, CONNECTOR_PRESENTER_SVC_PATH, "EmailGroupTest - Enter");
 
-        smtpServer = new SmtpServerFactory(_mediator).CreateSmtpServer(emailGroup.Server);
+        smtpServer = new SmtpServerFactory(_mediator, null).CreateSmtpServer(emailGroup.Server, new NullTracerSlim());
 
-        TestEmail.SendTestMail(smtpServer, emailGroup, count);
+        TestEmail.SendTestMail(smtpServer, emailGroup, count, new EmailFactory(null));
 
         if (count == 0)
         {

@@ -24,8 +24,8 @@ namespace Pelrobex.DataService
       _diBuilder = new ContainerBuilder();
 
       var transformCoordinator = TransformCoordinatorRegisterer.RegisterTransformControllers(
-        TransformCoordinatorRegisterer.RegisterNHibernate(_diBuilder, SessionBuilderType.Daemon),
-        SessionBuilderType.Daemon);
+        TransformCoordinatorRegisterer.RegisterNHibernate(_diBuilder, Pelrobex.Data.Repository.OM.SessionBuilderType.ThreadStatic),
+        Pelrobex.Data.Repository.OM.SessionBuilderType.ThreadStatic);
 
       transformCoordinator.RegisterType<ConnectionTester>();
 
@@ -36,7 +36,7 @@ namespace Pelrobex.DataService
 
     protected override void OnOpening()
     {
-      SessionBuilderFactory.GetBuilder(SessionBuilderType.ConfigurationBased);
+      SessionBuilderFactory.GetBuilder(SessionBuilderType.WcfContextual);
 
       this.Description.Behaviors.Add(new WCFServiceBehaviour<ConnectionTester>(new ConnectionTesterContainer(_diContainer)));
       this.Description.Behaviors.Add(new ExceptionMarshallingBehavior());

@@ -21,7 +21,7 @@ namespace Pelrobex.DataService
 
     protected override void OnOpening()
     {
-      SessionBuilderFactory.GetBuilder(SessionBuilderType.ConfigurationBased);
+      SessionBuilderFactory.GetBuilder(SessionBuilderType.WcfContextual);
 
       this.Description.Behaviors.Add(new WCFServiceBehaviour<ConnectorMetaPresenter>(new ConnectorMetaPresenterContainer()));
       this.Description.Behaviors.Add(new ExceptionMarshallingBehavior());

@@ -1,6 +1,9 @@
 using Pelrobex.Data.Repository.EmailGrp;
 using Pelrobex.Data.Repository.Pop;
 using Pelrobex.Data.Repository.Smtp;
+using Pelrobex.Data.Model.Smtp;
+using Pelrobex.Data.Model.Pop;
+using Pelrobex.Data.Model.EmailGrp;
 using Pelrobex.Utils.Entities;
 using System.ServiceModel;
 

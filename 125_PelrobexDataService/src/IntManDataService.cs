@@ -94,7 +94,7 @@ GetManager(jobId, jobDefinitionNode).ScheduleTransform(new JobDefinition.JobDefi
 
                 result = result ?? new DataSetResult();
 
-                result.ResultProgress = DataSetResultProgress.Errors;
+                result.ResultProgress = DataSetResultProgress.Error;
 
                 result.AddTransformException(new TransformProcessException(jobId, transformId,
                     err.Message.Replace(Environment.NewLine, "<br>")));

@@ -30,7 +30,7 @@ namespace Pelrobex.DataService
         private bool _isRunning;
         private bool _hasUpdate;
         private ContainerBuilder _builder;
-        private IContainer _container;
+        private Autofac.IContainer _container;
         private bool _disposed;
         private TransactionFactory _currentFactory;
         /// <summary>
@@ -183,9 +183,9 @@ namespace Pelrobex.DataService
             WriteToTrace("InitialiseCoordinator", string.Empty);
             _builder = new ContainerBuilder();
             TransformCoordinatorRegisterer
-                .RegisterNHibernate(_builder, SessionBuilderType.WindowsService)
+                .RegisterNHibernate(_builder, Pelrobex.Data.Repository.OM.SessionBuilderType.ThreadStatic)
                 .RegisterInstanceable()
-                .RegisterTransformControllers(SessionBuilderType.WindowsService)
+                .RegisterTransformControllers(Pelrobex.Data.Repository.OM.SessionBuilderType.ThreadStatic)
                 .RegisterNonCacheableConnectorPool()
                 .RegisterNonCacheableVBScript()
                 .RegisterMessageQueueHttpContextFactory();
@@ -214,7 +214,7 @@ namespace Pelrobex.DataService
                 using (var lifetimeScope = _container.BeginLifetimeScope())
                 {
                     _coordinator = TransformCoordinatorResolver.ResolveTransformCoordinator(lifetimeScope, _jobId, true, null);
-                    _coordinator.ExecuteTransform(_currentFactory, TransformJob.ParentTransformDefinition);
+                    _coordinator.ExecuteTransformAsync(_currentFactory, TransformJob.ParentTransformDefinition, CancellationToken.None).GetAwaiter().GetResult();
                 }
                 _resultSet = _currentFactory.Data.OuterXml;
                 _isRunning = false;
