@@ -31,7 +31,14 @@ namespace Pelrobex.DataService
     {
       get
       {
-        return new Uri(new Uri(ConfigurationUtil.IManDataServiceURI().GetComponents(UriComponents.SchemeAndServer, UriFormat.Unescaped)), CONNECTOR_PRESENTER_SVC_PATH);
+        Uri dataServiceUri = ConfigurationUtil.IManDataServiceURI();
+        // Mono's net.tcp transport gives each service host its own listening socket, so two hosts can't share the data
+        // service's port as they do on Windows: under Mono the tester takes the port after the meta presenter's.
+        if (Type.GetType("Mono.Runtime") != null)
+        {
+          return new UriBuilder(dataServiceUri.Scheme, dataServiceUri.Host, dataServiceUri.Port + 2, CONNECTOR_PRESENTER_SVC_PATH).Uri;
+        }
+        return new Uri(new Uri(dataServiceUri.GetComponents(UriComponents.SchemeAndServer, UriFormat.Unescaped)), CONNECTOR_PRESENTER_SVC_PATH);
       }
     }
 

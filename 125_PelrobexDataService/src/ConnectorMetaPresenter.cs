@@ -14,7 +14,7 @@ namespace Pelrobex.DataService
   /// <summary>
   /// Service which loads and manages connector meta presenters per job, exposing their imports, views and field descriptions.
   /// </summary>
-  public class ConnectorMetaPresenter : IConnectorMetaPresenter
+  public class ConnectorMetaPresenter : IConnectorMetaPresenter, Pelrobex.Connectors.Service.IConnectorMetaPresenter
   {
     private const string REPO_SVC_PATH = "ConnectorMetaPresenter";
 

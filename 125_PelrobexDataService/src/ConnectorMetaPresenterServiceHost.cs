@@ -16,7 +16,8 @@ namespace Pelrobex.DataService
     public ConnectorMetaPresenterServiceHost(Type serviceType, params Uri[] baseAddresses) :
         base(typeof(ConnectorMetaPresenter), new Uri[] { ServiceProxy.ServiceUri })
     {
-      AddServiceEndpoint(typeof(IConnectorMetaPresenter), new DataServiceNetTcpBinding(), this.BaseAddresses[0]);
+      // 061's contract, the fuller copy (writer presenters, settings validation), which its ServiceProxy calls
+      AddServiceEndpoint(typeof(Pelrobex.Connectors.Service.IConnectorMetaPresenter), new DataServiceNetTcpBinding(), this.BaseAddresses[0]);
     }
 
     protected override void OnOpening()
@@ -29,6 +30,13 @@ namespace Pelrobex.DataService
       foreach (OperationDescription op in this.Description.Endpoints[0].Contract.Operations)
       {
         var dataContractBehavior = op.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+
+        // Mono's contract description holds no serializer behaviour yet (Windows adds it with the description)
+        if (dataContractBehavior == null)
+        {
+          dataContractBehavior = new DataContractSerializerOperationBehavior(op);
+          op.Behaviors.Add(dataContractBehavior);
+        }
 
         dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
       }

@@ -133,8 +133,7 @@ namespace Pelrobex.Connectors.Service
             foreach (OperationDescription op in _channelFactory.Endpoint.Contract.Operations)
             {
                 var dataContractBehavior =
-                    op.Behaviors[typeof(DataContractSerializerOperationBehavior)] 
-                        as DataContractSerializerOperationBehavior;
+                    op.Behaviors.Find<DataContractSerializerOperationBehavior>();
                 if (dataContractBehavior != null)
                 {
                     dataContractBehavior.MaxItemsInObjectGraph = int.MaxValue;
