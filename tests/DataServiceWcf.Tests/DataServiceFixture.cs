@@ -30,6 +30,8 @@ namespace DataServiceWcf.Tests
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
             Environment.SetEnvironmentVariable("MSMQ_QUEUE_ROOT", Path.Combine(Root, "msmq"));
             Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Config_Path, config, RegistryValueKind.String);
+            Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Engine_Directory, AppDomain.CurrentDomain.BaseDirectory, RegistryValueKind.String);
+            Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Engine_Directory, AppDomain.CurrentDomain.BaseDirectory, RegistryValueKind.String);
 
             Execute("master", "DROP DATABASE IF EXISTS " + Database);
             Execute("master", "CREATE DATABASE " + Database);
@@ -80,6 +82,8 @@ namespace DataServiceWcf.Tests
 
         public void Execute(string database, string sql)
         {
+            // Mono's WCF client leaves an ambient transaction on the thread after a call: these statements stay out of it
+            using (new System.Transactions.TransactionScope(System.Transactions.TransactionScopeOption.Suppress))
             using (var connection = new SqlConnection(database == Database ? ConnectionString : ConnectionString.Replace(Database, database)))
             {
                 connection.Open();
