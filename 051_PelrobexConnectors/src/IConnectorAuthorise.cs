@@ -22,8 +22,11 @@ namespace Pelrobex.Connectors
         /// <summary>
         /// If the user has a valid connector license, or the administrator, then is treated as <see cref="AuthParameterState.ReadOnly"/>. Otherwise it is treated as <see cref="AuthParameterState.Hidden"/>.
         /// </summary>
-        Hidden = 2
-
+        Hidden = 2,
+        /// <summary>
+        /// The value is filled from a claim of the token response (113's Salesforce instance url).
+        /// </summary>
+        TokenClaim = 3
     }
     /// <summary>
     /// Defines the OAtuh 2.0 flow that is available for authorisation.
@@ -42,6 +45,10 @@ namespace Pelrobex.Connectors
         /// an application client ID, secret etc. This is setup at runtime within the application's 
         /// </summary>
         ThreeLeggedOAuth2ProxiedRequest = 2,
+        /// <summary>
+        /// Authorisation code flow with PKCE, redirected to a localhost listener (113's Salesforce connector).
+        /// </summary>
+        AuthorisationCodeLocalhostPKCE = 3,
     }
 
 

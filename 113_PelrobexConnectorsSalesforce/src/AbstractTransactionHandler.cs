@@ -55,7 +55,7 @@ namespace Pelrobex.Connectors.Salesforce
         protected TransactionIterator.IteratorState ProcessState(TransactionIterator.IteratorState state,
             DescribeSObjectResultSmall description,ITransformAuditController auditController)
         {
-            var iterator = new TransactionIterator(state);
+            var iterator = new TransactionIterator(state, Version6Helper.ConfigurationServices);
 
             BeforeParents(description);
             while (iterator.Read() && ContinueIteration)

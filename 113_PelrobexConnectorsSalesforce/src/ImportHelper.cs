@@ -86,7 +86,7 @@ namespace Pelrobex.Connectors.Salesforce
         public void LogError(Transaction transaction, Exception ex)
         {
             var errorMsg = this.GetErrorMessage(ex);
-            AuditController.OnError(_tfmDef.TransformId, new List<Pelrobex.Log.ErrorEntry> { new Pelrobex.Log.ErrorEntry { ErrorReason = errorMsg, ResultCode = ex.GetType().Name } }, transaction);
+            AuditController.OnError(_tfmDef.TransformId, new List<Pelrobex.Log.Model.ErrorEntry> { new Pelrobex.Log.Model.ErrorEntry { ErrorReason = errorMsg, ResultCode = ex.GetType().Name } }, transaction);
         }
 
         /// <summary>

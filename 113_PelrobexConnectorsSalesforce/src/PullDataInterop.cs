@@ -71,10 +71,8 @@ namespace Pelrobex.Connectors.Salesforce
 
         private static void SetupTransformDefinition(TransformDefinition transformDef, SystemImport import)
         {
-            transformDef.TransformSubType = (int)eTransformSubType.reader;
-            transformDef.TransposeSystemImport(import, TranspositionOptions.resultskeys);
-            transformDef.TransposeSystemImport(import, TranspositionOptions.writerdefaultio);
-            transformDef.TransposeSystemImport(import, TranspositionOptions.writerfieldoptions);
+            transformDef.TransformSubType = (int)eInputReaderType.eJSONReader;
+            transformDef.TransposeSystemImport(import, TranspositionOptions.TransposeCopyAll);
         }
 
         //Get SystemImport using the source sytem connector with the system from the transformDef

@@ -140,7 +140,7 @@ namespace Pelrobex.Connectors.Salesforce
         /// </summary>
         private void CheckForUpdates()
         {
-            TransactionIterator iterator = new TransactionIterator(this._iterator.State);
+            TransactionIterator iterator = new TransactionIterator(this._iterator.State, Version6Helper.ConfigurationServices);
 
             if (!iterator.EOF)
             {

@@ -321,26 +321,26 @@ namespace Pelrobex.Connectors.Salesforce
                 case FieldType.encryptedstring:
                 case FieldType.datacategorygroupreference:
                 case FieldType.location:
-                    return IntManFieldTypeEnum.String;
+                    return IntManFieldTypeEnum.eString;
                 case FieldType.boolean:
-                    return IntManFieldTypeEnum.Boolean;
+                    return IntManFieldTypeEnum.eBoolean;
                 case FieldType.reference:
                 case FieldType.@int:
                 case FieldType.id:
                     // Reference and id fields map to Integer.
-                    return IntManFieldTypeEnum.Integer;
+                    return IntManFieldTypeEnum.eLongInt;
                 case FieldType.currency:
                 case FieldType.@double:
                 case FieldType.percent:
-                    return IntManFieldTypeEnum.Float;
+                    return IntManFieldTypeEnum.eDecimal;
                 case FieldType.date:
                 case FieldType.datetime:
                 case FieldType.time:
-                    return IntManFieldTypeEnum.DateTime;
+                    return IntManFieldTypeEnum.eDate;
                 // Any type without its own case is treated as a string.
                 case FieldType.anyType:
                 default:
-                    return IntManFieldTypeEnum.String;
+                    return IntManFieldTypeEnum.eString;
             }
         }
         #endregion

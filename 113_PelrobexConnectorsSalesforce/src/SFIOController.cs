@@ -21,7 +21,7 @@ namespace Pelrobex.Connectors.Salesforce
         bool _designMode;
         string _nextRecordsURL;
 
-        public SFIOController(TransformDefinition tfmDef, PropertyHelper properties, SystemConnectorDTO system, bool designMode) : base(tfmDef, properties)
+        public SFIOController(TransformDefinition tfmDef, PropertyHelper properties, SystemConnectorDTO system, bool designMode) : base(tfmDef, properties, null)
         {
             _client = new ForceClient(system);
             _transformDefinition = tfmDef;

@@ -32,7 +32,7 @@ namespace Pelrobex.Connectors.Salesforce
                 _systemDTO = system;
                 var id = transaction.Definition.TransformDefinition.TransformId;
                 var logger = new AuditProxy().CreateSlimTrace(id);
-                _client = new ForceClient(_systemDTO, logger);
+                _client = new ForceClient(_systemDTO);
                 _cache = new LRUCache<string, string[]>(LRU_CACHE_SIZE);
             }
 

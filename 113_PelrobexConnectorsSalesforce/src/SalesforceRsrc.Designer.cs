@@ -96,6 +96,33 @@ namespace Pelrobex.Connectors.Salesforce {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The document could not be added.{0}{1}.
+        /// </summary>
+        internal static string DOCUMENT_CANNOT_ADD {
+            get {
+                return ResourceManager.GetString("DOCUMENT_CANNOT_ADD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The document's file name is not set..
+        /// </summary>
+        internal static string DOCUMENT_FILE_IS_NOT_SET {
+            get {
+                return ResourceManager.GetString("DOCUMENT_FILE_IS_NOT_SET", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The document file does not exist: {0}.
+        /// </summary>
+        internal static string DOCUMENT_FILE_PATH_INVALID {
+            get {
+                return ResourceManager.GetString("DOCUMENT_FILE_PATH_INVALID", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Entry discarded: .
         /// </summary>
         internal static string ENTRY_DISCARDED {

@@ -57,7 +57,7 @@ namespace Pelrobex.Connectors.Salesforce
             // Nothing is written unless the connection string enabled tracing.
             if (IsTracing)
             {
-                LogProxy.WriteToTrace("salesforce.txt", message);
+                Pelrobex.Log.TraceUtility.WriteToTrace("salesforce.txt", message);
             }
         }
 

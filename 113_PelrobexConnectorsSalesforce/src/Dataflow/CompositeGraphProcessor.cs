@@ -62,15 +62,15 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception e)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceException, TraceLevel.TraceLevelMedium,
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace,
                     "Salesforce", e.ToString());
                 throw new SalesforceException("Error creating post body.", e, requestBody);
             }
 
             try
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceSeparator, TraceLevel.TraceLevelMedium, "Salesforce", "Request");
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceComment, TraceLevel.TraceLevelMedium,
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", "Request");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace,
                     "Salesforce", requestBody);
                 message.Response = client.PostCompositeGraph(requestBody);
             }
@@ -81,7 +81,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception e)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceException, TraceLevel.TraceLevelMedium,
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace,
                     "Salesforce", e.ToString());
                 // The response variable is still empty here because it is never assigned.
                 throw new SalesforceException("Error posting to Salesforce", e, requestBody, response);
@@ -89,8 +89,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
             if (message.Response != null)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceSeparator, TraceLevel.TraceLevelMedium, "Salesforce", "Response");
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceComment, TraceLevel.TraceLevelMedium,
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", "Response");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace,
                     "Salesforce", message.Response);
             }
 
@@ -107,7 +107,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception e)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceException, TraceLevel.TraceLevelMedium,
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace,
                     "Salesforce", e.ToString());
                 throw new SalesforceException(string.Format(SalesforceRsrc.COMPOSITE_CANNOT_DESERIALISE_RESPONSE,
                     Environment.NewLine, e.Message, e), "");
@@ -131,7 +131,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception e)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.TraceException, TraceLevel.TraceLevelMedium,
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace,
                     "Salesforce", e.ToString());
                 throw new SalesforceException("Error parsing response: " + e.Message, e, "");
             }

@@ -1,3 +1,4 @@
+using Pelrobex.Log;
 using System;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
@@ -83,8 +84,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 // wrapper carries only the partial request body.
                 auditController.WriteTrace(
                     tfmDef.TransformId, 
-                    TraceType.Message, 
-                    TraceLevel.Debug, 
+                    TraceType.PlainText, 
+                    TraceLevel.Trace, 
                     "Salesforce", 
                     ex.ToString());
                 
@@ -95,8 +96,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             {     
                 auditController.WriteTrace(
                     tfmDef.TransformId, 
-                    TraceType.Message, 
-                    TraceLevel.Debug, 
+                    TraceType.PlainText, 
+                    TraceLevel.Trace, 
                     "Salesforce", 
                     $"Request: [{requestBody}]");
 
@@ -113,8 +114,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             {
                 auditController.WriteTrace(
                     tfmDef.TransformId, 
-                    TraceType.Message, 
-                    TraceLevel.Debug, 
+                    TraceType.PlainText, 
+                    TraceLevel.Trace, 
                     "Salesforce", 
                     ex.ToString());
 
@@ -127,8 +128,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             {
                 auditController.WriteTrace(
                 tfmDef.TransformId, 
-                TraceType.Message, 
-                TraceLevel.Debug, 
+                TraceType.PlainText, 
+                TraceLevel.Trace, 
                 "Salesforce", 
                 $"Response: [{message.Response}]");
             }
@@ -153,8 +154,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             {
                 auditController.WriteTrace(
                     tfmDef.TransformId, 
-                    TraceType.Message, 
-                    TraceLevel.Debug, 
+                    TraceType.PlainText, 
+                    TraceLevel.Trace, 
                     "Salesforce", 
                     ex.ToString());
 
@@ -165,8 +166,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             {                
                 CompositeResponseParser parser = new CompositeResponseParser(
                         client: _client, 
-                        tfmDef: tfmDef, 
-                        updateOp: _updateOp,
+                        transformDef: tfmDef, 
+                        updateOperation: _updateOp,
                         auditController: auditController,
                         hierarchichal: _hierarchichal);
                 
@@ -191,8 +192,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             {
                 auditController.WriteTrace(
                     tfmDef.TransformId, 
-                    TraceType.Message, 
-                    TraceLevel.Debug, 
+                    TraceType.PlainText, 
+                    TraceLevel.Trace, 
                     "Salesforce", 
                     ex.ToString());
                 

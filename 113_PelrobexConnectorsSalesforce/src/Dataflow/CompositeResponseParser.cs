@@ -7,6 +7,7 @@ using Pelrobex.Resources;
 using Pelrobex.Connectors.Salesforce.Dataflow.Model;
 using Pelrobex.Data.Transform;
 using Pelrobex.Log;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Newtonsoft.Json;
 
 namespace Pelrobex.Connectors.Salesforce.Dataflow
@@ -144,7 +145,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         /// </summary>
         private void HandleGlobalError(TransactionIterator.IteratorState state, CompositeResponse response)
         {
-            var trans = new TransactionIterator(state);
+            var trans = new TransactionIterator(state, Version6Helper.ConfigurationServices);
             var bodies = JsonConvert.DeserializeObject<List<ErrorBody>>(response.body.ToString());
             var errors = GetErrors(bodies[ 0 ]);
             while (trans.Read())

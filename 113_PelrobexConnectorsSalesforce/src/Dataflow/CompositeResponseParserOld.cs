@@ -3,6 +3,7 @@ using System.Linq;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Pelrobex.Log;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using Pelrobex.Data.Transform;
 using Pelrobex.JobDefinition;
@@ -47,7 +48,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         /// </summary>
         internal bool Process(TransactionIterator.IteratorState state, CompositeResponseRoot  responses)
         {    
-            TransactionIterator iterator = new TransactionIterator(state);
+            TransactionIterator iterator = new TransactionIterator(state, Version6Helper.ConfigurationServices);
             
             // A single response without a reference id is treated as a whole-request failure, and
             // that error is recorded for every remaining transaction.
@@ -115,8 +116,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
             _auditController.WriteTrace(
                     transaction.Definition.TransformDefinition.TransformId, 
-                    TraceType.Message, 
-                    TraceLevel.Debug, 
+                    TraceType.PlainText, 
+                    TraceLevel.Trace, 
                     "Salesforce", 
                     $"ReferenceId: {referenceId.ToString()}");
 

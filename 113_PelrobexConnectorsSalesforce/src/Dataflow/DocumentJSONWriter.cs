@@ -98,7 +98,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
 
             // The body is materialised synchronously because Process is itself synchronous.
-            var x = AsyncUtils.AsyncHelpers.RunSync(async () => await multipartFormData.ReadAsByteArrayAsync());
+            var x = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(async () => await multipartFormData.ReadAsByteArrayAsync());
             return x;
 
         }
@@ -197,7 +197,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             var filePath = transaction.GetValue<string>(FLD_FILE_NAME);
 
             var fileName = Path.GetFileName(filePath);
-            var mimeType = MimeMapping.GetMimeMapping(fileName);
+            var mimeType = Pelrobex.Utils.Net.MimeTypes.GetMimeType(fileName);
            
             var fileBytes = GetFileContents(transaction, filePath);
             var fileContent = new ByteArrayContent(fileBytes);
@@ -221,7 +221,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 // If FilePath is typed Binary, the field already holds the file bytes and the file
                 // on disk is not read.
                 var vType = transaction.GetType(FLD_FILE_NAME);
-                if (vType == IntManFieldTypeEnum.Binary)
+                if (vType == IntManFieldTypeEnum.eBinary)
                 {
                     return transaction.GetBinaryValue(FLD_FILE_NAME);
                 }

@@ -31,7 +31,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 /* needs to be serial, JSON is not thread-safe */
                 .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController, eTransformErrorAction.eTransformErrorActionRejectRecord))
                 // we can parallelise the output to the destination
-                .CPUBoundStep(message => AsyncUtils.AsyncHelpers.RunSync(async () => await PostProcessTransactionTree(message, tfmDef, auditController)))
+                .CPUBoundStep(message => Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(async () => await PostProcessTransactionTree(message, tfmDef, auditController)))
                 .HandleCompletion(auditController, tfmDef.TransformId);
         }
 
@@ -61,16 +61,16 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.General, TraceLevel.Normal, "Salesforce", ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", ex.ToString());
                 throw new SalesforceException("Error creating post body.", ex, "", "");
             }
 
             try
             {
   
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Exposed, TraceLevel.Normal, "Salesforce", "Request");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", "Request");
 
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Data, TraceLevel.Normal, "Salesforce", $"Binary data of length: {payload.Length}");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", $"Binary data of length: {payload.Length}");
 
                 message.Response = client.PostMultipart(payload, DocumentJSONWriter.BOUNDARY_NAME);
             }
@@ -83,14 +83,14 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.General, TraceLevel.Normal, "Salesforce", ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", ex.ToString());
                 throw new SalesforceException("Error posting to Salesforce", ex, "", deserialisedMessage);
             }
 
             if (message.Response != null)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Exposed, TraceLevel.Normal, "Salesforce", $"Response");
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Data, TraceLevel.Normal, "Salesforce", message.Response);
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", $"Response");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", message.Response);
             }
             return message;
         }
@@ -108,7 +108,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.General, TraceLevel.Normal, "Salesforce", ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", ex.ToString());
                 throw new SalesforceException("Error deserialising json", ex, "", "");
             }
             try
@@ -131,7 +131,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.General, TraceLevel.Normal, "Salesforce", ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, "Salesforce", ex.ToString());
                 throw new SalesforceException("Error parsing response: " + ex.Message, ex, "", "");
             }
         }

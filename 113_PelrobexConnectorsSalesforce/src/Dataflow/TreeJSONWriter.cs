@@ -77,7 +77,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             if(!_descriptions.ContainsKey(relationship.childSObject))
             {
                 // Each child object's description is fetched only once and cached by name.
-                _descriptions.Add(relationship.childSObject, Describe(relationship.childSObject));
+                _descriptions.Add(relationship.childSObject, _forceClient.Describe(relationship.childSObject));
             }
 
             _relationship = relationship;

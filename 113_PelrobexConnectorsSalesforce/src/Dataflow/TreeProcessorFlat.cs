@@ -1,3 +1,4 @@
+using Pelrobex.Log;
 using System;
 using Pelrobex.Connectors.Salesforce.Model;
 using System.Threading.Tasks;
@@ -6,7 +7,6 @@ using Pelrobex.Connectors.Salesforce.Dataflow.Model;
 using Pelrobex.JobDefinition;
 using Pelrobex.Data.Transform;
 using Newtonsoft.Json;
-using Pelrobex.Connectors.Salesforce.Datafow.Model;
 
 namespace Pelrobex.Connectors.Salesforce.Dataflow
 {
@@ -60,14 +60,14 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException($"Error creating post body. {ex.Message}", ex, body, string.Empty);
             }
 
             // processing
             try
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, $"Request: [{body}]");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, $"Request: [{body}]");
                 message.Response = client.PostTree(message.Description.name, body);
             }
             catch (SalesforceException ex)
@@ -77,10 +77,10 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException("Error posting to Salesforce", ex, body, errResponse);
             }
-            auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, $"Response: [{message.Response}]");
+            auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, $"Response: [{message.Response}]");
 
             return PostProcessTransactionTree(message, tfmDef, auditController);
         }
@@ -94,7 +94,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException("Error deserialising json", ex, string.Empty, string.Empty);
             }
 
@@ -106,7 +106,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException($"Error parsing response: {ex.Message}", ex, string.Empty, string.Empty);
             }
 

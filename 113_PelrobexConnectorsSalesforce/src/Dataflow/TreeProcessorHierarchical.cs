@@ -1,8 +1,8 @@
+using Pelrobex.Log;
 using System;
 using Pelrobex.Connectors.Salesforce.Model;
 using System.Threading.Tasks;
 using Pelrobex.Resources;
-using Pelrobex.Connectors.Salesforce.Datafow.Model;
 using Pelrobex.JobDefinition;
 using Pelrobex.Data.Transform;
 using Newtonsoft.Json;
@@ -76,27 +76,27 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException($"Error creating post body: {ex.Message}", ex, body, string.Empty);
             }
 
             // processing
             try
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, $"Request: {body}");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, $"Request: {body}");
                 message.Response = client.PostTree(message.Description.name, body);
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, $"Response: {message.Response}");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, $"Response: {message.Response}");
             }
             catch (SalesforceException ex)
             {
                 message.IsError = true;
                 message.Response = ex.Message;
                 // Write trace on error response
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, $"Response: {message.Response}");
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, $"Response: {message.Response}");
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException($"Error posting to Salesforce: {ex.Message}", ex, body, string.Empty);
             }
             return message;
@@ -111,7 +111,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException("Error deserialising json", ex, string.Empty, string.Empty);
             }
 
@@ -131,7 +131,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             catch (Exception ex)
             {
-                auditController.WriteTrace(tfmDef.TransformId, TraceType.Error, TraceLevel.Activity, TRANSFORM_NAME, ex.ToString());
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace, TRANSFORM_NAME, ex.ToString());
                 throw new SalesforceException($"Error parsing response: {ex.Message}", ex, string.Empty, string.Empty);
             }
 

@@ -1,8 +1,9 @@
-using Pelrobex.Connectors.Salesforce.Datafow.Model;
+using Pelrobex.Connectors.Salesforce.Dataflow.Model;
 using Pelrobex.Connectors.Salesforce.Model;
 using Pelrobex.Data.Transform;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using System.Collections.Generic;
 using System.Linq;
