@@ -220,7 +220,7 @@ namespace Pelrobex.Connectors.Salesforce
 
         private AuthToken GetAuthToken()
         {
-            var oauth = HibernateQuery.Retrieve<OAuth>(SessionBuilderFactory.CurrentBuilder, _system.SystemId, true);
+            var oauth = HibernateQuery.Retrieve<OAuth>(SessionBuilderFactory.CurrentBuilder ?? SessionBuilderFactory.GetBuilder(SessionBuilderType.ThreadStatic), _system.SystemId, true);
 
             var headers = new Dictionary<string, string>();
             headers.Add("ContentType", "application/x-www-form-urlencoded");

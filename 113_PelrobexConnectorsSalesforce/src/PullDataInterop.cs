@@ -71,7 +71,7 @@ namespace Pelrobex.Connectors.Salesforce
 
         private static void SetupTransformDefinition(TransformDefinition transformDef, SystemImport import)
         {
-            transformDef.TransformSubType = (int)eInputReaderType.eJSONReader;
+            transformDef.TransformSubType = (int)eInputReaderType.eCustomReader;
             transformDef.TransposeSystemImport(import, TranspositionOptions.TransposeCopyAll);
         }
 

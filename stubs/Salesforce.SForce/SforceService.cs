@@ -133,7 +133,7 @@ namespace Pelrobex.Connectors.Salesforce.SForce
         {
         }
 
-        private static bool SameName(string a, string b)
+        internal static bool SameName(string a, string b)
         {
             return String.Equals(a, b, StringComparison.OrdinalIgnoreCase);
         }
@@ -143,7 +143,7 @@ namespace Pelrobex.Connectors.Salesforce.SForce
             return new UpsertResult { success = false, created = false, errors = new[] { new Error { statusCode = code, message = message } } };
         }
 
-        private static XmlDocument Load(string type)
+        internal static XmlDocument Load(string type)
         {
             XmlDocument document = new XmlDocument();
             string path = StorePath(type);
@@ -158,13 +158,13 @@ namespace Pelrobex.Connectors.Salesforce.SForce
             return document;
         }
 
-        private static string StorePath(string type)
+        internal static string StorePath(string type)
         {
             Directory.CreateDirectory(StoreRoot());
             return Path.Combine(StoreRoot(), type + ".xml");
         }
 
-        private static string StoreRoot()
+        internal static string StoreRoot()
         {
             string root = Environment.GetEnvironmentVariable(STORE_ROOT_VARIABLE);
             return String.IsNullOrEmpty(root) ? Path.Combine(Path.GetTempPath(), "sforce") : root;

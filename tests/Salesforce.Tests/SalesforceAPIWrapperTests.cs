@@ -14,6 +14,9 @@ namespace Salesforce.Tests
     public sealed class SalesforceAPIWrapperTests : IDisposable
     {
         private readonly string _root = Path.Combine(Path.GetTempPath(), "sforce-" + Guid.NewGuid().ToString("N"));
+        // The job tests' engine keeps its registry and organisation in these; they are put back after each test.
+        private readonly string _registry = Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH");
+        private readonly string _store = Environment.GetEnvironmentVariable("SFORCE_STORE_ROOT");
 
         public SalesforceAPIWrapperTests()
         {
@@ -26,7 +29,12 @@ namespace Salesforce.Tests
             File.WriteAllText(Path.Combine(org, "users.config"), "<users><user name=\"admin@acme.test\" password=\"secret\" /></users>");
         }
 
-        public void Dispose() => Directory.Delete(_root, true);
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", _registry);
+            Environment.SetEnvironmentVariable("SFORCE_STORE_ROOT", _store);
+            Directory.Delete(_root, true);
+        }
 
         private static XmlElement[] Row(params (string Name, string Value)[] fields)
         {
