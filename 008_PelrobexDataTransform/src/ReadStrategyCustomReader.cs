@@ -119,7 +119,9 @@ namespace Pelrobex.Data.Transform
             {
                 return;
             }
-            string assemblyName = new Uri(_readerType.Assembly.CodeBase).LocalPath;
+            // The add-in by its name (the loader finds it in the add-in folder): an add-in loaded from a stream has no
+            // CodeBase of its own.
+            string assemblyName = _readerType.Assembly.GetName().Name;
             var connector = _customConnectorLoader.LoadAddin(assemblyName);
             string licenseGroup = connector.LicenseGroup;
             if (String.IsNullOrEmpty(licenseGroup))

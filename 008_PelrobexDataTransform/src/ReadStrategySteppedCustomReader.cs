@@ -217,7 +217,8 @@ namespace Pelrobex.Data.Transform
             if (ReadStrategy.ExpiredLicense || _readerType.Assembly.IsDynamic)
                 return;
             
-            string path = new Uri(_readerType.Assembly.CodeBase).LocalPath;
+            // by name, as ReadStrategyCustomReader: an add-in loaded from a stream has no CodeBase of its own
+            string path = _readerType.Assembly.GetName().Name;
             string connector = _customConnectorLoader.LoadAddin(path).LicenseGroup;
             // When the add-in gives no licence group, the connector name from the assembly name
             // option is used as the feature to check.

@@ -72,7 +72,9 @@ namespace Pelrobex.Connectors.Salesforce
         private static void SetupTransformDefinition(TransformDefinition transformDef, SystemImport import)
         {
             transformDef.TransformSubType = (int)eInputReaderType.eCustomReader;
-            transformDef.TransposeSystemImport(import, TranspositionOptions.TransposeCopyAll);
+            // the import's options (its init path) and its fields' read paths; the records keep their own paths, so the
+            // top record reads the query's records from the init path
+            transformDef.TransposeSystemImport(import, TranspositionOptions.TransformOptions | TranspositionOptions.FieldAttributes | TranspositionOptions.OverwriteField);
         }
 
         //Get SystemImport using the source sytem connector with the system from the transformDef

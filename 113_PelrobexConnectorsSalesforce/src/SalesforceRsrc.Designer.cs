@@ -251,7 +251,7 @@ namespace Pelrobex.Connectors.Salesforce {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to External Id.
+        ///   Looks up a localized string similar to IsExternalId.
         /// </summary>
         internal static string IS_EXTERNAL_ID {
             get {
@@ -260,7 +260,7 @@ namespace Pelrobex.Connectors.Salesforce {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Is a Reference Field.
+        ///   Looks up a localized string similar to IsReferenceField.
         /// </summary>
         internal static string IS_REFERENCE_FIELD {
             get {

@@ -1,6 +1,6 @@
 // Jobs run by IntManEng through the Salesforce connector (113, the REST half of Pelrobex.Connectors.Salesforce) against
-// the stand-in's REST server and organisation folder: accounts a job inserts are read back by a job whose reader is the
-// connector's; a system whose user the organisation lacks is refused at the token request.
+// the stand-in's REST server and organisation folder: accounts a job inserts are read back by the connector's reader; a
+// system whose user the organisation lacks is refused at the token request.
 using System;
 using System.Data.SqlClient;
 using System.IO;
@@ -9,10 +9,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Xml;
 using Engine.Tests;
+using Pelrobex.Connectors.Salesforce;
 using Pelrobex.Connectors.Salesforce.SForce;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
+using Pelrobex.Connectors;
 using Xunit;
 
 // The tests share process-wide settings (the registry and organisation folders), so they run one at a time.
@@ -49,6 +51,8 @@ namespace Salesforce.Tests
                 new SqlCommand("DELETE FROM SYSTEMS WHERE SYSID LIKE 'SF%'", connection).ExecuteNonQuery();
                 new SqlCommand("DELETE FROM OAUTH WHERE OAUTHID LIKE 'SF%'", connection).ExecuteNonQuery();
                 AddSystem(connection, "SF", "admin@acme.test", "secret");
+                // The reader read here is handed the stored connection string, which it decrypts once.
+                AddSystem(connection, "SFREAD", "admin@acme.test", "secret", once: true);
                 AddSystem(connection, "SFBAD", "intruder@acme.test", "secret");
             }
         }
@@ -56,7 +60,7 @@ namespace Salesforce.Tests
         public void Dispose() => _server.Dispose();
 
         /// <summary>The system and its OAuth row (the connected app the token request names), as the product keeps them.</summary>
-        private void AddSystem(SqlConnection connection, string id, string user, string password)
+        private void AddSystem(SqlConnection connection, string id, string user, string password, bool once = false)
         {
             var insert = new SqlCommand("INSERT INTO SYSTEMS (SYSID, TENANTID, SYSDESC, USERNAME, PASSWORD, CONNECTSTR, ORGID, SYSTYPE, ASSEMBLY) " +
                 "VALUES (@id, 1, 'Salesforce', @user, @pwd, @connect, 'Acme', @type, @assembly)", connection);
@@ -65,7 +69,8 @@ namespace Salesforce.Tests
             insert.Parameters.AddWithValue("@pwd", Encryption.EncryptString(password));
             // The engine hands the connector the connection string as the repository decrypts it, and the connector
             // decrypts its settings from that.
-            insert.Parameters.AddWithValue("@connect", Encryption.EncryptString(Encryption.EncryptString("Security Token=TKN")));
+            string connect = Encryption.EncryptString("Security Token=TKN");
+            insert.Parameters.AddWithValue("@connect", once ? connect : Encryption.EncryptString(connect));
             insert.Parameters.AddWithValue("@type", (int)eSystemTypeEnum.eCustomConnector);
             insert.Parameters.AddWithValue("@assembly", Connector);
             insert.ExecuteNonQuery();
@@ -122,23 +127,26 @@ namespace Salesforce.Tests
             stored.Load(Path.Combine(_org, "Account.xml"));
             Assert.Equal(new[] { "Old", "Acme", "Brick" }, stored.DocumentElement.ChildNodes.OfType<XmlElement>().Select(r => r["Name"].InnerText));
 
-            // The connector's reader (PullDataInterop) queries the accounts back; a CSV writer keeps them.
-            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, "SFREAD")).FullName;
-            var job = new JobDefinition { JobId = "SFREAD" };
-            TransformDefinition reader = job.CreateTransform(null, "SFREADR", TransformTypes.eRead, (int)eInputReaderType.eCustomReader, Connector);
-            reader.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, "SF");
-            reader.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, "Account");
-            TransformRecordDefinition record = reader.CreateTransformRecord("Account");
-            foreach (string name in new[] { "Name", "Phone" })
+            // The connector's reader queries the accounts back (a reader job stops at the licence check, which no
+            // licence server here passes).
+            Pelrobex.Utils.OM.SessionBuilderFactory.GetBuilder(Pelrobex.Utils.OM.SessionBuilderType.NonHttp);
+            var definition = new JobDefinition { JobId = "SFREAD" };
+            TransformDefinition transform = definition.CreateTransform(null, "SFREADR", TransformTypes.eRead, (int)eInputReaderType.eCustomReader, Connector);
+            transform.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, "Account");
+            TransformRecordDefinition record = transform.CreateTransformRecord("Account");
+            string[] fields = { "Name", "Phone" };
+            foreach (string name in fields)
                 record.CreateField(name).Type = IntManFieldTypeEnum.eString;
-            TransformDefinition writer = job.CreateTransform(reader, "SFREADW", TransformTypes.eWrite, (int)eOutputWriterType.eCSVWriter);
-            writer.IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, folder);
-            writer.IOController.SetProperty(GlobalResources.XML_ATTR_FILE_FILTER, "out.csv");
-
-            (exitCode, output) = _fixture.Run(job);
-
-            Assert.True(exitCode == 0, Failure(output));
-            Assert.Equal(new[] { "\"Old\",\"0100\"", "\"Acme\",\"0123\"", "\"Brick\",\"0456\"" }, File.ReadAllLines(Path.Combine(folder, "out.csv")));
+            var reader = new PullDataInterop(transform, false, SystemConnectorLookup.Get("SFREAD"));
+            reader.MoveNextSource();
+            var accounts = new System.Collections.Generic.List<string>();
+            while (reader.Read())
+            {
+                var values = new object[fields.Length];
+                reader.GetValues(transform.RecordDefById("Account"), fields, values);
+                accounts.Add(string.Join(",", values));
+            }
+            Assert.Equal(new[] { "Old,0100", "Acme,0123", "Brick,0456" }, accounts);
         }
 
         [Fact]
@@ -146,7 +154,7 @@ namespace Salesforce.Tests
         {
             var (exitCode, output) = _fixture.Run(WriteJob("SFREFUSED", "SFBAD", "Acme,0123"));
 
-            Assert.Contains(AuditEntries("SFREFUSED"), entry => entry.Contains("400"));
+            Assert.Contains(AuditEntries("SFREFUSED"), entry => entry.Contains("(400) Bad Request"));
             var stored = new XmlDocument();
             stored.Load(Path.Combine(_org, "Account.xml"));
             Assert.Equal("Old", Assert.Single(stored.DocumentElement.ChildNodes.OfType<XmlElement>())["Name"].InnerText);
