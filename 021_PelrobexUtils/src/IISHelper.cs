@@ -287,6 +287,11 @@ namespace Pelrobex.Utils
                 try
                 {
                     string iisAppPool = GetIManAppPoolId(_iisApplicationPool);
+                    // Without the application there is no pool to set the timeout of.
+                    if (String.IsNullOrEmpty(iisAppPool))
+                    {
+                        throw new InvalidOperationException(String.Format(UtilsWindowsRsrc.IIS_SITE_NOT_FOUND_FOR_APPPOOL_ERROR, _iisApplicationPool));
+                    }
                     using (var manager = new ServerManager())
                     {
                         // The cast drops fractional minutes, so 12.9 is stored as 12 minutes.
@@ -309,6 +314,11 @@ namespace Pelrobex.Utils
             try
             {
                 var iisAppPool = GetIManAppPoolId(_iisApplicationPool);
+                // Without the application there is no pool to change the identity of.
+                if (String.IsNullOrEmpty(iisAppPool))
+                {
+                    throw new InvalidOperationException(String.Format(UtilsWindowsRsrc.IIS_SITE_NOT_FOUND_FOR_APPPOOL_ERROR, _iisApplicationPool));
+                }
                 using (var manager = new ServerManager())
                 {
                     var pool = manager.ApplicationPools[iisAppPool];

@@ -39,6 +39,11 @@ namespace UtilsWindows.Tests
                 // The console's IIS settings on a machine without the application: it says so.
                 var missing = Assert.Throws<InvalidOperationException>(() => new IISHelper("Missing").IManAppPoolIdleTimeOut);
                 Assert.Equal("No IIS site holds the application /Missing", missing.Message);
+                // Saving the IIS settings there says the same, for the timeout and the pool's identity.
+                missing = Assert.Throws<InvalidOperationException>(() => new IISHelper("Missing").IManAppPoolIdleTimeOut = 5);
+                Assert.Equal("No IIS site holds the application /Missing", missing.Message);
+                missing = Assert.Throws<InvalidOperationException>(() => new IISHelper("Missing").ChangeIManAppPoolIdentity("user", "secret"));
+                Assert.Equal("No IIS site holds the application /Missing", missing.Message);
             }
             finally
             {
