@@ -8,6 +8,7 @@ using Autofac;
 using Pelrobex.Data.Repository.CustomProperties;
 using Pelrobex.Data.Repository.OM;
 using Pelrobex.Data.Transform.IOC;
+using Pelrobex.InternalServices.Client;
 using Pelrobex.JobDefinition;
 using Pelrobex.JobDefinition.Update;
 using Pelrobex.Utils;
@@ -39,7 +40,10 @@ namespace V4UpgradeChecker
                 .RegisterTransformControllers(SessionBuilderType.ThreadStatic)
                 .RegisterInstanceable()
                 .RegisterMetaData()
+                .RegisterHttpClient()
                 .RegisterObjectLoaderProvider();
+            // The metadata client's ApiClient sends no signed-in user's header from this tool (as the admin console's).
+            _builder.RegisterType<ImanAdminConsole.DummyClientAuthenticationHeaderProvider>().As<IClientAuthenticationHeaderProvider>();
             _builder.RegisterType<CustomPropertyHelper>();
             _builder.RegisterType<TableTransformAdapter>();
             _builder.RegisterType<TableAdapterFactory>();

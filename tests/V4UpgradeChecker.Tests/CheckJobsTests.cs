@@ -8,10 +8,17 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Security.Cryptography.X509Certificates;
+using System.Xml;
+using Autofac;
 using Microsoft.Win32;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
+using Pelrobex.Utils.Model;
+using Pelrobex.Utils.Windows.Implementation;
+using Pelrobex.Utils.Windows.Secrets;
+using Pelrobex.Data.Transform.IOC;
 using V4UpgradeChecker;
 using Xunit;
 
@@ -98,6 +105,48 @@ namespace V4UpgradeChecker.Tests
             Assert.Equal(new[] { "Message", "Error" }, rows.Where(row => (string)row["Job"] == "V4FLAT").Select(row => (string)row["Severity"]));
         }
 
-        public void Dispose() => Directory.Delete(_root, true);
+        private static string[] Hashes(string file)
+            => new XmlDocument { InnerXml = File.ReadAllText(file) }.SelectNodes("//*[@hashcode]").Cast<XmlNode>().Select(node => node.Attributes["hashcode"].Value).ToArray();
+
+        [Fact]
+        public void RehashRestampsTheJobUpgradesItToV4AndSavesIt()
+        {
+            AddJob("V4RH", TransformTypes.eRead, "Code", "Name");
+            string file = Path.Combine(WorkPath, "V4RH.xml");
+            string[] before = Hashes(file);
+            // The HTTPS certificate of the setup, which names the address of the engine's metadata client.
+            Environment.SetEnvironmentVariable("PELROBEX_CERT_STORE", Path.Combine(_root, "certs"));
+            byte[] pfx = CertificateService.CreateCertificate("localhost", CertificateType.HttpsCertificate);
+            using (MachineCertificateStore store = MachineCertificateStore.Open("WebHosting", OpenFlags.ReadWrite))
+                store.Add(new X509Certificate2(pfx, string.Empty, X509KeyStorageFlags.Exportable), pfx);
+
+            // The rehash form's registrations and its steps (RehashForm.Rehash), on a form that is not shown.
+            var form = (RehashForm)FormatterServices.GetUninitializedObject(typeof(RehashForm));
+            const BindingFlags Private = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
+            typeof(RehashForm).GetMethod("LoadDependencies", Private).Invoke(form, null);
+            var container = (IContainer)typeof(RehashForm).GetField("_container", Private).GetValue(null);
+            var document = new XmlDocument();
+            document.Load(file);
+            typeof(RehashForm).GetMethod("LowLevelXmlRehash", Private).Invoke(form, new object[] { document });
+            var jobDefinition = new JobDefinition(document);
+            Type updaterType = typeof(JobDefinition).Assembly.GetType("Pelrobex.JobDefinition.Update.VersionUpdater4_0");
+            object upgrade = Activator.CreateInstance(updaterType, container.Resolve<TableAdapterFactory>());
+            updaterType.GetMethod("Initialise").Invoke(upgrade, new object[] { jobDefinition });
+            updaterType.GetMethod("Process").Invoke(upgrade, null);
+            container.Resolve<JobDefinitionLoader>().SaveDefinition(jobDefinition).GetAwaiter().GetResult();
+
+            string[] after = Hashes(file);
+            Assert.Equal(before.Length, after.Length);
+            Assert.Empty(after.Intersect(before));
+            Assert.Equal(after.Length, after.Distinct().Count());
+            Assert.Equal(GlobalResources.XML_JOB_DEF_VERSION_4_0_VAL, new JobDefinition(file).Version);
+        }
+
+        public void Dispose()
+        {
+            // The rehash's sessions keep pooled connections to the test database, which the next test drops.
+            SqlConnection.ClearAllPools();
+            Directory.Delete(_root, true);
+        }
     }
 }
