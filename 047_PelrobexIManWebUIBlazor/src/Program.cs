@@ -79,6 +79,7 @@ builder.Services.AddScoped<CustomPropertyDataManager>();
 builder.Services.AddScoped<CustomPropertySetDataManager>();
 builder.Services.AddScoped<CustomPropertyValueDataManager>();
 builder.Services.AddScoped<DesignerIntegrationEssenceDataManager>();
+builder.Services.AddScoped<EmailGroupDataManager>();
 builder.Services.AddScoped<FileSystemSetupDataManager>();
 builder.Services.AddScoped<HttpListenerEndpointDataManager>();
 builder.Services.AddScoped<HttpListenerWebUserDataManager>();

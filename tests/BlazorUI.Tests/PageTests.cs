@@ -121,6 +121,7 @@ namespace BlazorUI.Tests
             _bunit.Services.AddScoped<CustomPropertySetDataManager>();
             _bunit.Services.AddScoped<CustomPropertyValueDataManager>();
             _bunit.Services.AddScoped<DesignerIntegrationEssenceDataManager>();
+            _bunit.Services.AddScoped<EmailGroupDataManager>();
             _bunit.Services.AddScoped<FileSystemSetupDataManager>();
             _bunit.Services.AddScoped<HttpListenerEndpointDataManager>();
             _bunit.Services.AddScoped<HttpListenerWebUserDataManager>();
@@ -223,6 +224,31 @@ namespace BlazorUI.Tests
             Assert.Contains("OAuth 2.0 Authentication", layout.Find("div.setup-panel").TextContent);
             await layout.Find("button.setup-panel-close").ClickAsync(new MouseEventArgs());
             Assert.Empty(layout.FindAll("div.setup-panel"));
+        }
+
+        [Fact]
+        public async Task EmailGroupsListTheGroupsAndTestTheGroupOpenedForEditing()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/EmailGroup" => Json("[{\"Id\":\"accounts\",\"Description\":\"Accounts team\",\"SmtpServerId\":\"mail1\",\"FromAddress\":\"iman@example.com\",\"ToAddress\":\"accounts@example.com\"}]"),
+                "/entityPersistence/Smtp" => Json("[{\"EmailId\":\"mail1\",\"Description\":\"Office mail\"}]"),
+                "/entitycheck/ConnectionTester/SimpleEmailGroupConnectionCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<EmailGroupPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Accounts team", page.Find("table.e-table tbody").TextContent));
+            Assert.Contains("accounts@example.com", page.Find("table.e-table tbody").TextContent);
+            Assert.Contains("/entityPersistence/EmailGroup", proxy.Asked);
+
+            // the group opened for editing is tested through the entity check service (007) on the proxy's route
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/entitycheck/ConnectionTester/SimpleEmailGroupConnectionCheck", proxy.Asked));
+            Assert.Equal("accounts", page.Find("div.e-edit-dialog input").GetAttribute("value"));
         }
     }
 }
