@@ -250,5 +250,33 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/entitycheck/ConnectionTester/SimpleEmailGroupConnectionCheck", proxy.Asked));
             Assert.Equal("accounts", page.Find("div.e-edit-dialog input").GetAttribute("value"));
         }
+
+        [Fact]
+        public async Task SmtpServersListTestAndRefuseToAuthoriseWithTheStoredMask()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/Smtp" => Json("[{\"EmailId\":\"mail1\",\"Description\":\"Office mail\",\"Type\":1,\"Host\":\"localhost\",\"Port\":2525,\"Password\":\"********\"}]"),
+                "/entitycheck/ConnectionTester/SmtpServerCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<SmtpServePage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Office mail", page.Find("table.e-table tbody").TextContent));
+            Assert.Contains("2525", page.Find("table.e-table tbody").TextContent);
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+
+            // the connection test goes to the entity check service (007) on the proxy's route; its result is shown
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains("/entitycheck/ConnectionTester/SmtpServerCheck", proxy.Asked);
+
+            // the stored secret is only a mask: authorising asks for it to be typed again
+            await Assert.ThrowsAsync<InvalidOperationException>(() => page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Authorise").ClickAsync(new MouseEventArgs()));
+            Assert.Contains("Enter the client secret again", page.Find("p.error").TextContent);
+        }
     }
 }

@@ -7,4 +7,15 @@ public static class MaskedSecretGuard
     /// </summary>
     private const string MESSAGE =
         "Enter the {0} again before authorising. The stored value is only shown masked and cannot be sent from this screen.";
+
+    public static string MessageFor(string fieldName) => string.Format(MESSAGE, fieldName);
+
+    /// <summary>Throws when the value is still the stored mask, so that only a typed secret is sent.</summary>
+    public static void RequireTyped(string value, string fieldName)
+    {
+        if (Pelrobex.Utils.Secrets.SecretMask.IsMasked(value))
+        {
+            throw new System.InvalidOperationException(MessageFor(fieldName));
+        }
+    }
 }
