@@ -1,0 +1,18 @@
+// Stand-in for Sage 200's Sage.Accounting.Common.Extensions namespace (assembly Sage.Accounting; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Accounting.Common.Extensions
+{
+    public partial class AnalysisCodeMappingCollectionFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public AnalysisCodeMappingCollectionFactory(params object[] args) : base(args) { }
+        public static AnalysisCodeMappingCollectionFactory Factory { get; } = new AnalysisCodeMappingCollectionFactory();
+        public dynamic FetchForClass(params object[] args) => Invoke("FetchForClass", args);
+    }
+
+    public partial class AnalysisCodeValue : Sage.ObjectStore.PersistentObject
+    {
+        public AnalysisCodeValue(params object[] args) : base(args) { }
+        public dynamic Value { get => GetValue("Value"); set => SetValue("Value", value); }
+    }
+}

@@ -1,0 +1,50 @@
+// Stand-in for Sage 200's Sage.Accounting.Common namespace (assembly Sage.Accounting; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Accounting.Common
+{
+    public partial class AnalysisCodeMapping : Sage.ObjectStore.PersistentObject
+    {
+        public AnalysisCodeMapping(params object[] args) : base(args) { }
+        public dynamic AnalysisCode { get => GetValue("AnalysisCode"); set => SetValue("AnalysisCode", value); }
+        public dynamic AnalysisCodeDbKey { get => GetValue("AnalysisCodeDbKey"); set => SetValue("AnalysisCodeDbKey", value); }
+        public dynamic FriendlyPropertyName { get => GetValue("FriendlyPropertyName"); set => SetValue("FriendlyPropertyName", value); }
+        public dynamic PropertyName { get => GetValue("PropertyName"); set => SetValue("PropertyName", value); }
+    }
+
+    public partial class ConcurrencyLockKey : Sage.ObjectStore.PersistentObject
+    {
+        public ConcurrencyLockKey(params object[] args) : base(args) { }
+    }
+
+    public partial class ConcurrencyLock : Sage.ObjectStore.PersistentObject
+    {
+        public ConcurrencyLock(params object[] args) : base(args) { }
+        public dynamic AddFieldValue(params object[] args) => Invoke("AddFieldValue", args);
+    }
+
+    public partial class CountryCode : Sage.ObjectStore.PersistentObject
+    {
+        public CountryCode(params object[] args) : base(args) { }
+    }
+
+    public partial interface IAnalysisCodedEntity
+    {
+        dynamic SetAnalysisValueByPropertyName(params object[] args);
+    }
+
+    public partial class NominalSpecification : Sage.ObjectStore.PersistentObject
+    {
+        public NominalSpecification(params object[] args) : base(args) { }
+    }
+
+    public partial class SYSDocumentLayoutVersions : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.Views.SYSDocumentLayoutVersion>
+    {
+        public SYSDocumentLayoutVersions(params object[] args) : base(args) { }
+    }
+
+    public partial class TaxCode : Sage.ObjectStore.PersistentObject
+    {
+        public TaxCode(params object[] args) : base(args) { }
+    }
+}

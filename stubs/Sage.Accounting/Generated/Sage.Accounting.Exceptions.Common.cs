@@ -1,0 +1,13 @@
+// Stand-in for Sage 200's Sage.Accounting.Exceptions.Common namespace (assembly Sage.Accounting; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Accounting.Exceptions.Common
+{
+    public partial class Ex10555Exception : System.Exception
+    {
+        public Ex10555Exception() { }
+        public Ex10555Exception(string message) : base(message) { }
+        public Ex10555Exception(string message, System.Exception innerException) : base(message, innerException) { }
+        public Ex10555Exception(System.Exception innerException) : base(innerException?.Message, innerException) { }
+    }
+}

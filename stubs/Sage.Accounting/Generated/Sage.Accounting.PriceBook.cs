@@ -1,0 +1,203 @@
+// Stand-in for Sage 200's Sage.Accounting.PriceBook namespace (assembly Sage.Accounting; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Accounting.PriceBook
+{
+    public partial class CustomerContact : Sage.ObjectStore.PersistentObject
+    {
+        public CustomerContact(params object[] args) : base(args) { }
+        public dynamic DefaultTelephone { get => GetValue("DefaultTelephone"); set => SetValue("DefaultTelephone", value); }
+        public dynamic DefaultFax { get => GetValue("DefaultFax"); set => SetValue("DefaultFax", value); }
+        public dynamic DefaultMobile { get => GetValue("DefaultMobile"); set => SetValue("DefaultMobile", value); }
+        public dynamic DefaultEmail { get => GetValue("DefaultEmail"); set => SetValue("DefaultEmail", value); }
+        public dynamic DefaultWebsite { get => GetValue("DefaultWebsite"); set => SetValue("DefaultWebsite", value); }
+    }
+
+    public partial class CustomerDiscountGroup : Sage.ObjectStore.PersistentObject
+    {
+        public CustomerDiscountGroup(params object[] args) : base(args) { }
+        public dynamic Customers { get => GetValue("Customers"); set => SetValue("Customers", value); }
+        public dynamic StockItemDiscounts { get => GetValue("StockItemDiscounts"); set => SetValue("StockItemDiscounts", value); }
+    }
+
+    public partial class CustomerDiscountGroups : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.CustomerDiscountGroup>
+    {
+        public CustomerDiscountGroups(params object[] args) : base(args) { }
+    }
+
+    public enum DiscountOrSurchargeTypeEnum
+    {
+        None,
+    }
+
+    public enum DiscountTypeEnum
+    {
+        StockItemUnitNetCostPriceForCurrency,
+        StockItemUnitNetSalePriceForCurrency,
+    }
+
+    public enum DocumentTypeEnum
+    {
+        Invoice,
+        SalesCreditNote,
+    }
+
+    public partial class EnumHeadOfficeStatus : Sage.ObjectStore.PersistentObject
+    {
+        public EnumHeadOfficeStatus(params object[] args) : base(args) { }
+        public static dynamic SubOffice { get; set; }
+    }
+
+    public partial class FinanceCharge : Sage.ObjectStore.PersistentObject
+    {
+        public FinanceCharge(params object[] args) : base(args) { }
+    }
+
+    public partial class FinanceCharges : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.FinanceCharge>
+    {
+        public FinanceCharges(params object[] args) : base(args) { }
+    }
+
+    public partial class OrderValueDiscount : Sage.ObjectStore.PersistentObject
+    {
+        public OrderValueDiscount(params object[] args) : base(args) { }
+    }
+
+    public partial class OrderValueDiscounts : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.OrderValueDiscount>
+    {
+        public OrderValueDiscounts(params object[] args) : base(args) { }
+    }
+
+    public partial class PersistentPriceBand : Sage.ObjectStore.PersistentObject
+    {
+        public PersistentPriceBand(params object[] args) : base(args) { }
+        public dynamic PriceBand { get => GetValue("PriceBand"); set => SetValue("PriceBand", value); }
+    }
+
+    public partial class PriceBand : Sage.Accounting.PriceBook.PersistentPriceBand
+    {
+        public PriceBand(params object[] args) : base(args) { }
+    }
+
+    public partial class PriceBands : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.PriceBand>
+    {
+        public PriceBands(params object[] args) : base(args) { }
+    }
+
+    public partial class ProductGroupDiscount : Sage.ObjectStore.PersistentObject
+    {
+        public ProductGroupDiscount(params object[] args) : base(args) { }
+        public dynamic FlatRateUsed { get => GetValue("FlatRateUsed"); set => SetValue("FlatRateUsed", value); }
+        public dynamic ProductGroup { get => GetValue("ProductGroup"); set => SetValue("ProductGroup", value); }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
+        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
+        public dynamic AddCustomerGroup(params object[] args) => Invoke("AddCustomerGroup", args);
+    }
+
+    public partial class ProductGroupDiscounts : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.ProductGroupDiscount>
+    {
+        public ProductGroupDiscounts(params object[] args) : base(args) { }
+    }
+
+    public partial class ProductGroupQtyDiscBreak : Sage.ObjectStore.PersistentObject
+    {
+        public ProductGroupQtyDiscBreak(params object[] args) : base(args) { }
+        public dynamic ProductGroupDiscount { get => GetValue("ProductGroupDiscount"); set => SetValue("ProductGroupDiscount", value); }
+        public dynamic QuantityMoreThan { get => GetValue("QuantityMoreThan"); set => SetValue("QuantityMoreThan", value); }
+        public dynamic DiscountValue { get => GetValue("DiscountValue"); set => SetValue("DiscountValue", value); }
+        public dynamic DiscountOrSurchargeType { get => GetValue("DiscountOrSurchargeType"); set => SetValue("DiscountOrSurchargeType", value); }
+    }
+
+    public partial class ProductGroupQtyDiscBreaks : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.ProductGroupQtyDiscBreak>
+    {
+        public ProductGroupQtyDiscBreaks(params object[] args) : base(args) { }
+    }
+
+    public partial class StockItemDiscount : Sage.ObjectStore.PersistentObject
+    {
+        public StockItemDiscount(params object[] args) : base(args) { }
+        public dynamic FlatRateUsed { get => GetValue("FlatRateUsed"); set => SetValue("FlatRateUsed", value); }
+        public dynamic FlatRateValue { get => GetValue("FlatRateValue"); set => SetValue("FlatRateValue", value); }
+        public dynamic DiscountType { get => GetValue("DiscountType"); set => SetValue("DiscountType", value); }
+        public dynamic Currency { get => GetValue("Currency"); set => SetValue("Currency", value); }
+        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
+        public dynamic QuantityBreaks { get => GetValue("QuantityBreaks"); set => SetValue("QuantityBreaks", value); }
+        public dynamic StockItemUnitDbKey { get => GetValue("StockItemUnitDbKey"); set => SetValue("StockItemUnitDbKey", value); }
+        public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
+        public dynamic AddCustomerGroup(params object[] args) => Invoke("AddCustomerGroup", args);
+    }
+
+    public partial class StockItemDiscounts : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.StockItemDiscount>
+    {
+        public StockItemDiscounts(params object[] args) : base(args) { }
+    }
+
+    public partial class StockItemPrice : Sage.ObjectStore.PersistentObject
+    {
+        public StockItemPrice(params object[] args) : base(args) { }
+        public dynamic UseStandard { get => GetValue("UseStandard"); set => SetValue("UseStandard", value); }
+        public dynamic PriceBand { get => GetValue("PriceBand"); set => SetValue("PriceBand", value); }
+    }
+
+    public partial class StockItemPrices : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.StockItemPrice>
+    {
+        public StockItemPrices(params object[] args) : base(args) { }
+    }
+
+    public partial class StockItemQtyDiscBreak : Sage.ObjectStore.PersistentObject
+    {
+        public StockItemQtyDiscBreak(params object[] args) : base(args) { }
+        public dynamic DiscountOrSurchargeType { get => GetValue("DiscountOrSurchargeType"); set => SetValue("DiscountOrSurchargeType", value); }
+    }
+
+    public partial class StockItemQtyDiscBreaks : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.StockItemQtyDiscBreak>
+    {
+        public StockItemQtyDiscBreaks(params object[] args) : base(args) { }
+    }
+
+    public partial class TraderAnalysisHeading : Sage.ObjectStore.PersistentObject
+    {
+        public TraderAnalysisHeading(params object[] args) : base(args) { }
+    }
+
+    public partial class TraderAnalysisHeadingsFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public TraderAnalysisHeadingsFactory(params object[] args) : base(args) { }
+        public static TraderAnalysisHeadingsFactory Factory { get; } = new TraderAnalysisHeadingsFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class TraderAnalysisHeadings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisHeading>
+    {
+        public TraderAnalysisHeadings(params object[] args) : base(args) { }
+    }
+
+    public partial class TraderAnalysisValue : Sage.ObjectStore.PersistentObject
+    {
+        public TraderAnalysisValue(params object[] args) : base(args) { }
+    }
+
+    public partial class TraderAnalysisValuesFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public TraderAnalysisValuesFactory(params object[] args) : base(args) { }
+        public static TraderAnalysisValuesFactory Factory { get; } = new TraderAnalysisValuesFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class TraderAnalysisValues : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisValue>
+    {
+        public TraderAnalysisValues(params object[] args) : base(args) { }
+    }
+
+    public partial class TraderDocumentType : Sage.ObjectStore.PersistentObject
+    {
+        public TraderDocumentType(params object[] args) : base(args) { }
+        public dynamic DocumentType { get => GetValue("DocumentType"); set => SetValue("DocumentType", value); }
+        public dynamic SYSDocumentLayoutVersionID { get => GetValue("SYSDocumentLayoutVersionID"); set => SetValue("SYSDocumentLayoutVersionID", value); }
+    }
+
+    public partial class TraderDocumentTypes : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderDocumentType>
+    {
+        public TraderDocumentTypes(params object[] args) : base(args) { }
+    }
+}

@@ -1,0 +1,43 @@
+// Stand-in for Sage 200's Sage.Accounting.PurchaseLedger namespace (assembly Sage.Accounting; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Accounting.PurchaseLedger
+{
+    public partial class StockSetting : Sage.ObjectStore.PersistentObject
+    {
+        public StockSetting(params object[] args) : base(args) { }
+        public dynamic UseMultipleLocations { get => GetValue("UseMultipleLocations"); set => SetValue("UseMultipleLocations", value); }
+        public dynamic UseSearchCategories { get => GetValue("UseSearchCategories"); set => SetValue("UseSearchCategories", value); }
+    }
+
+    public partial class Supplier : Sage.ObjectStore.PersistentObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    {
+        public Supplier(params object[] args) : base(args) { }
+        public dynamic OnHold { get => GetValue("OnHold"); set => SetValue("OnHold", value); }
+        public dynamic SupplierAccount { get => GetValue("SupplierAccount"); set => SetValue("SupplierAccount", value); }
+        public dynamic DefaultTaxCode { get => GetValue("DefaultTaxCode"); set => SetValue("DefaultTaxCode", value); }
+        public dynamic PrimaryBank { get => GetValue("PrimaryBank"); set => SetValue("PrimaryBank", value); }
+        public dynamic MainAddress { get => GetValue("MainAddress"); set => SetValue("MainAddress", value); }
+        public dynamic ValidateCountryCodes(params object[] args) => Invoke("ValidateCountryCodes", args);
+        public dynamic CreditInfo { get => GetValue("CreditInfo"); set => SetValue("CreditInfo", value); }
+        public dynamic SupplierCreditInfo { get => GetValue("SupplierCreditInfo"); set => SetValue("SupplierCreditInfo", value); }
+        public dynamic Reference { get => GetValue("Reference"); set => SetValue("Reference", value); }
+        public dynamic SupplierPaymentGroup { get => GetValue("SupplierPaymentGroup"); set => SetValue("SupplierPaymentGroup", value); }
+        public dynamic DefaultContact { get => GetValue("DefaultContact"); set => SetValue("DefaultContact", value); }
+        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
+        public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
+    }
+
+    public partial class SuppliersFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public SuppliersFactory(params object[] args) : base(args) { }
+        public static SuppliersFactory Factory { get; } = new SuppliersFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class Suppliers : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PurchaseLedger.Supplier>
+    {
+        public Suppliers(params object[] args) : base(args) { }
+    }
+}

@@ -1,0 +1,49 @@
+// Stand-in for Sage 200's Sage.Accounting.TradeLedger namespace (assembly Sage.Accounting; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Accounting.TradeLedger
+{
+    public enum CreateInstrumentTypeEnum
+    {
+        OpeningBalanceCredit,
+        OpeningBalanceInvoice,
+        PurchaseInvoice,
+        PurchaseCreditNote,
+        Payment,
+        Receipt,
+        OpeningBalanceCreditNote,
+        Invoice,
+        CreditNote,
+        SalesBankReceipt,
+        CashBookPayment,
+    }
+
+    public partial class NominalAnalysisItem : Sage.ObjectStore.PersistentObject
+    {
+        public NominalAnalysisItem(params object[] args) : base(args) { }
+        public dynamic Amount { get => GetValue("Amount"); set => SetValue("Amount", value); }
+    }
+
+    public partial class SalesModuleFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public SalesModuleFactory(params object[] args) : base(args) { }
+        public static SalesModuleFactory Factory { get; } = new SalesModuleFactory();
+        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
+    }
+
+    public partial class TaxAnalysisItem : Sage.ObjectStore.PersistentObject
+    {
+        public TaxAnalysisItem(params object[] args) : base(args) { }
+        public dynamic TaxAmount { get => GetValue("TaxAmount"); set => SetValue("TaxAmount", value); }
+        public dynamic DiscountAmount { get => GetValue("DiscountAmount"); set => SetValue("DiscountAmount", value); }
+        public dynamic TaxCode { get => GetValue("TaxCode"); set => SetValue("TaxCode", value); }
+        public dynamic Goods { get => GetValue("Goods"); set => SetValue("Goods", value); }
+    }
+
+    public partial class TradingInstrument : Sage.ObjectStore.PersistentObject
+    {
+        public TradingInstrument(params object[] args) : base(args) { }
+        public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
+        public dynamic DocumentToBaseCurrencyRate { get => GetValue("DocumentToBaseCurrencyRate"); set => SetValue("DocumentToBaseCurrencyRate", value); }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for Sage 200's Sage.Accounting namespace (assembly Sage.Accounting; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Accounting
+{
+    public partial class Application : Sage.ObjectStore.PersistentObject
+    {
+        public Application(params object[] args) : base(args) { }
+        public static dynamic AllowableWarnings { get; set; }
+        public dynamic Disconnect(params object[] args) => Invoke("Disconnect", args);
+        public dynamic Companies { get => GetValue("Companies"); set => SetValue("Companies", value); }
+        public dynamic ActiveCompany { get => GetValue("ActiveCompany"); set => SetValue("ActiveCompany", value); }
+        public static dynamic Lock(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide Application.Lock.");
+        public static dynamic RootPath { get; set; }
+        public dynamic ActiveUserName { get => GetValue("ActiveUserName"); set => SetValue("ActiveUserName", value); }
+        public dynamic ActiveUserNumber { get => GetValue("ActiveUserNumber"); set => SetValue("ActiveUserNumber", value); }
+    }
+
+    public enum BankBatchTypeEnum
+    {
+        SalesBankReceiptBatch,
+        SalesBankPaymentBatch,
+        PurchaseBankPaymentBatch,
+        PurchaseBankReceiptBatch,
+    }
+
+    public partial class Company : Sage.ObjectStore.PersistentObject
+    {
+        public Company(params object[] args) : base(args) { }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
+    }
+
+    public partial class PersistentPOPOrderReturnLine : Sage.ObjectStore.PersistentObject
+    {
+        public PersistentPOPOrderReturnLine(params object[] args) : base(args) { }
+        public dynamic POPOrderReturnLine { get => GetValue("POPOrderReturnLine"); set => SetValue("POPOrderReturnLine", value); }
+        public dynamic LineType { get => GetValue("LineType"); set => SetValue("LineType", value); }
+        public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
+    }
+
+    public partial class PersistentWarehouse : Sage.ObjectStore.PersistentObject
+    {
+        public PersistentWarehouse(params object[] args) : base(args) { }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
+    }
+
+    public partial class Reporting : Sage.ObjectStore.PersistentObject
+    {
+        public Reporting(params object[] args) : base(args) { }
+    }
+}

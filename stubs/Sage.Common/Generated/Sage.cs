@@ -1,0 +1,10 @@
+// Stand-in for Sage 200's Sage namespace (assembly Sage.Common; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage
+{
+    public partial class BinItem : Sage.ObjectStore.PersistentObject
+    {
+        public BinItem(params object[] args) : base(args) { }
+    }
+}

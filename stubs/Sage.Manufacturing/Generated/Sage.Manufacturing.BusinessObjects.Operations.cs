@@ -1,0 +1,11 @@
+// Stand-in for Sage 200's Sage.Manufacturing.BusinessObjects.Operations namespace (assembly Sage.Manufacturing; the Sage 200 SDK is a host these machines lack): the types and
+// members the Sage 200 connectors call. Business objects keep their fields in the Sage.ObjectStore property bag.
+#pragma warning disable CS0067, CS0108, CS0114
+namespace Sage.Manufacturing.BusinessObjects.Operations
+{
+    public partial class Operation : Sage.ObjectStore.PersistentObject
+    {
+        public Operation(params object[] args) : base(args) { }
+        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
+    }
+}
