@@ -201,8 +201,8 @@ namespace Pelrobex.Connectors.Sage200
 					// when the InsertOnly bit is set, and an existing one is changed only when the
 					// UpdateOnly bit is set. A record whose branch is not allowed is skipped
 					// without an audit entry.
-					if ((_updateOp & eERPUpdateOperation.InsertOnly)
-						== eERPUpdateOperation.InsertOnly)
+					if ((_updateOp & eERPUpdateOperation.eInsert)
+						== eERPUpdateOperation.eInsert)
 					{
 						isAdding = true;
 						customer = (Customer)_customers.AddNew();
@@ -232,8 +232,8 @@ namespace Pelrobex.Connectors.Sage200
 				}
 				else
 				{
-					if ((_updateOp & eERPUpdateOperation.UpdateOnly)
-						!= eERPUpdateOperation.UpdateOnly)
+					if ((_updateOp & eERPUpdateOperation.eUpdate)
+						!= eERPUpdateOperation.eUpdate)
 					{
 						return; // Don't want to process this as we said update only.
 					}
@@ -376,7 +376,7 @@ namespace Pelrobex.Connectors.Sage200
 					if (transaction.IsFieldSet("TraderCreditMemoNote"))
 					{
 						string memo = transaction.GetValue("TraderCreditMemoNote") as string;
-						customer.CreditInfo.SetTraderCreditMemoNote(memo, _sageWrap.GetActiveUser().UserName);
+						customer.CreditInfo.SetTraderCreditMemoNote(memo, _sageWrap.ActiveUserName);
 					}
 				}
 
@@ -475,10 +475,10 @@ namespace Pelrobex.Connectors.Sage200
 				// the lookup failed, that save throws out of the catch.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.FailFast:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						_sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_CUST_IMP_ERR);
 						throw;
-					case eTransformErrorAction.Report:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						_sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_CUST_IMP_ERR);
 						using (PersistentObjectTransaction t = new PersistentObjectTransaction())
 						{
@@ -494,7 +494,7 @@ namespace Pelrobex.Connectors.Sage200
 							_sageWrap.AuditController.OnUpdate(_transformId, transaction);
 						}
 						break;
-					case eTransformErrorAction.Skip:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						_sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_CUST_IMP_ERR);
 						break;
 				}

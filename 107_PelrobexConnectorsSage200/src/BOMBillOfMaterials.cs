@@ -83,11 +83,11 @@ namespace Pelrobex.Connectors.Sage200
 
             // Each flag is one bit of the update operation, so Insert and Update together allow
             // both creating new BOMs and changing existing ones.
-            if ((this._updateOperation & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+            if ((this._updateOperation & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
                 this._isUpdating = true;
-            if ((this._updateOperation & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert)
+            if ((this._updateOperation & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                 this._isInserting = true;
-            if ((this._updateOperation & eERPUpdateOperation.Delete) == eERPUpdateOperation.Delete)
+            if ((this._updateOperation & eERPUpdateOperation.eDelete) == eERPUpdateOperation.eDelete)
                 this._isDeleting = true;
         }
 
@@ -313,10 +313,10 @@ namespace Pelrobex.Connectors.Sage200
                     // Enable stops the whole import by rethrowing. Ignore, Disable and any other
                     // value swallow the error, so the next entry is processed. Child methods log
                     // and rethrow, so a child failure is logged at each level it passes through.
-                    case eTransformErrorAction.Enable:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Ignore:
-                    case eTransformErrorAction.Disable:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

@@ -269,7 +269,7 @@ namespace Pelrobex.Connectors.Sage200
                 // entry. The finally block runs either way.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Halt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }
@@ -431,8 +431,8 @@ namespace Pelrobex.Connectors.Sage200
                 // other action logs the error and continues with the next traceable record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Halt:
-                    case eTransformErrorAction.SkipAndReport:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Sage.Accounting.Stock;
 using Pelrobex.Data.Transform;
 
@@ -9,6 +10,20 @@ namespace Pelrobex.Connectors.Sage200
     /// </summary>
     internal class BatchAttributeAssistant
     {
+        public static List<string> AttributesInUse()
+        {
+            List<string> attributesInUse = new List<string>();
+            foreach (ProductGroupBatchAttribute attribute in new ProductGroupBatchAttributes())
+            {
+                if (attribute.IsInUse && !attributesInUse.Contains(attribute.Title))
+                {
+                    attributesInUse.Add(attribute.Title);
+                }
+            }
+            attributesInUse.Sort();
+            return attributesInUse;
+        }
+
         /// <summary>
         /// Set Batch Attributes from Traceable Transaction, possibly matching Field names.
         /// </summary>

@@ -275,7 +275,7 @@ namespace Pelrobex.Connectors.Sage200
                     switch (_errAction)
                     {
                         //  save batch with errors
-                        case eTransformErrorAction.Save:
+                        case eTransformErrorAction.eTransformErrorActionContinue:
                             {
                                 PostBatch(bankBatch, true);
                                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.CB_BATCH_IMP_ERR);
@@ -283,7 +283,7 @@ namespace Pelrobex.Connectors.Sage200
                             }
 
                         //  rollback the transaction and stop - we raise error again
-                        case eTransformErrorAction.RollbackStop:
+                        case eTransformErrorAction.eTransformErrorActionAbort:
                             {
                                 PostBatch(bankBatch, true);
                                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.CB_BATCH_IMP_ERR);
@@ -292,7 +292,7 @@ namespace Pelrobex.Connectors.Sage200
                             }
 
                         //  process next and save failures
-                        case eTransformErrorAction.NextSaveFailure:
+                        case eTransformErrorAction.eTransformErrorActionRejectRecord:
                             {
                                 //  post the error batch as we need to record the results - if not just delete
                                 PostBatch(bankBatch, false);

@@ -150,7 +150,7 @@ namespace Pelrobex.Connectors.Sage200
                     // The update operation is a bit set. With NEW only, existing codes are
                     // skipped. With UPDATE only, unknown codes are skipped. With NEW|UPDATE, both
                     // are processed.
-                    if ((_updateOp & eERPUpdateOperation.NEW) == eERPUpdateOperation.NEW)
+                    if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                     {
                         insert = true;
                         stockItem = new StockItem();
@@ -163,7 +163,7 @@ namespace Pelrobex.Connectors.Sage200
                 }
                 else
                 {
-                    if ((_updateOp & eERPUpdateOperation.UPDATE) != eERPUpdateOperation.UPDATE)
+                    if ((_updateOp & eERPUpdateOperation.eUpdate) != eERPUpdateOperation.eUpdate)
                     {
                         return;
                     }
@@ -418,10 +418,10 @@ namespace Pelrobex.Connectors.Sage200
                 // whole item, including the delete above for new items.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.SkipOnError:
-                    case eTransformErrorAction.AbortOnError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.DumpOnError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }
@@ -539,10 +539,10 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, e, Sage200Rsrc.IC_ITEM_LOC_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.SkipOnError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.AbortOnError:
-                    case eTransformErrorAction.DumpOnError:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }
@@ -639,10 +639,10 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, e, Sage200Rsrc.IC_ITEM_SUPPLIER_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.SkipOnError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.AbortOnError:
-                    case eTransformErrorAction.DumpOnError:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }
@@ -724,10 +724,10 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, e, Sage200Rsrc.IC_ITEM_UOM);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.SkipOnError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.AbortOnError:
-                    case eTransformErrorAction.DumpOnError:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }
@@ -810,10 +810,10 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, e, Sage200Rsrc.IC_ITEM_ALT_ITEM_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.SkipOnError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.AbortOnError:
-                    case eTransformErrorAction.DumpOnError:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }

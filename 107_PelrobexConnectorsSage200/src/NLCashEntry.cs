@@ -262,7 +262,7 @@ namespace Pelrobex.Connectors.Sage200 {
                 }
             } catch (Exception exc) {
                 _sageWrap.LogError(transaction, exc, Sage200Rsrc.NOM_CASH_IMPORT_ERR);
-                if (_errAction == eTransformErrorAction.TerminateProcess) {
+                if (_errAction == eTransformErrorAction.eTransformErrorActionAbort) {
                     throw;//move up
                 }
             } finally {

@@ -224,12 +224,12 @@ namespace Pelrobex.Connectors.Sage200
                 switch (_errAction)
                 {
                     // Discard whole Transaction
-                    case eTransformErrorAction.DISCARD_TRANSACTION:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_DISC);
                         throw;
 
                     // Save Transaction only
-                    case eTransformErrorAction.HOLD_TRANSACTION:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_HELD);
 
                         using (PersistentObjectTransaction pot = new PersistentObjectTransaction())
@@ -244,7 +244,7 @@ namespace Pelrobex.Connectors.Sage200
                         break;
 
                     // Disregard error and save whole Transaction
-                    case eTransformErrorAction.DISREGARD_ERROR:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_DISC);
                         break;
                 }
@@ -325,12 +325,12 @@ namespace Pelrobex.Connectors.Sage200
                 switch (_errAction)
                 {
                     // Allow error to propagate so that the whole transformation process is stopped
-                    case eTransformErrorAction.DISCARD_TRANSACTION:
-                    case eTransformErrorAction.DISREGARD_ERROR:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
 
                     // Ignore remaining detail transactions and reset pending header transaction to post
-                    case eTransformErrorAction.HOLD_TRANSACTION:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

@@ -151,7 +151,7 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, exception, Sage200Rsrc.PB_DISCOUNT_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }
@@ -262,7 +262,7 @@ namespace Pelrobex.Connectors.Sage200
             // the discount stays null and _isNewDiscount keeps its value from the previous record.
             if (_productGroupDiscounts.First != null)
             {
-                if ((_updateOp & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+                if ((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
                 {
                     productGroupDiscount = _productGroupDiscounts.First;
                     _isNewDiscount = false;
@@ -270,7 +270,7 @@ namespace Pelrobex.Connectors.Sage200
             }
             else
             {
-                if ((_updateOp & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert)
+                if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                 {
                     productGroupDiscount = new ProductGroupDiscount();
                     _isNewDiscount = true;
@@ -324,7 +324,7 @@ namespace Pelrobex.Connectors.Sage200
 
                 if (_productGroupQuantityDiscBreaks.First != null)
                 {
-                    if ((_updateOp & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+                    if ((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
                     {
                         productGroupQuantityDiscBreak = _productGroupQuantityDiscBreaks.First;
                         _isNewDetail = false;
@@ -332,7 +332,7 @@ namespace Pelrobex.Connectors.Sage200
                 }
                 else
                 {
-                    if ((_updateOp & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert)
+                    if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                     {
                         productGroupQuantityDiscBreak = (ProductGroupQtyDiscBreak)_productGroupQuantityDiscBreaks.AddNew();
                         _isNewDetail = true;
@@ -425,7 +425,7 @@ namespace Pelrobex.Connectors.Sage200
 
                         if (_stockItemQtyDiscBreaks.First != null)
                         {
-                            if ((_updateOp & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+                            if ((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
                             {
                                 stockItemQuantityDiscountBreak = _stockItemQtyDiscBreaks.First;
                                 _isNewDetail = false;
@@ -433,7 +433,7 @@ namespace Pelrobex.Connectors.Sage200
                         }
                         else
                         {
-                            if ((_updateOp & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert)
+                            if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                             {
                                 stockItemQuantityDiscountBreak = (StockItemQtyDiscBreak)stockItemDiscount.QuantityBreaks.AddNew();
                                 _isNewDetail = true;
@@ -490,7 +490,7 @@ namespace Pelrobex.Connectors.Sage200
 
             if (_stockItemDiscounts.First != null)
             {
-                if ((_updateOp & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+                if ((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
                 {
                     stockItemDiscount = _stockItemDiscounts.First;
                     _isNewDiscount = false;
@@ -498,7 +498,7 @@ namespace Pelrobex.Connectors.Sage200
             }
             else
             {
-                if ((_updateOp & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert)
+                if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                 {
                     stockItemDiscount = (StockItemDiscount)_stockItemDiscounts.AddNew();
                     _isNewDiscount = true;

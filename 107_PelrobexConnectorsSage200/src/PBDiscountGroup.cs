@@ -116,8 +116,8 @@ namespace Pelrobex.Connectors.Sage200
 
 			// Update and Insert are bit flags and may both be set. When neither is set, an
 			// existing group is never fetched and a missing one is never added.
-			_isUpdate = (_updateOp & eERPUpdateOperation.Update) == eERPUpdateOperation.Update;
-			_isInsert = (_updateOp & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert;
+			_isUpdate = (_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate;
+			_isInsert = (_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert;
 		}
 
 		/// <summary>
@@ -147,10 +147,10 @@ namespace Pelrobex.Connectors.Sage200
 				_sageWrap.LogError(transaction, ex, Sage200Rsrc.PB_DISCOUNT_GROUP_IMP_ERR);
 				switch (_errAction)
 				{
-					case eTransformErrorAction.StopOnError:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.ContinueOnError:
-					case eTransformErrorAction.LogOnly:
+					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 					default:
 						break;

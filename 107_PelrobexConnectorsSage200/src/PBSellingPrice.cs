@@ -176,13 +176,13 @@ namespace Pelrobex.Connectors.Sage200
 				// attempt to save the price and then audits the record.
 				switch (_errAction)
 				{
-                    case eTransformErrorAction.Break:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
 
-                    case eTransformErrorAction.Info:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						{
 							using (Sage.ObjectStore.PersistentObjectTransaction poTran = new Sage.ObjectStore.PersistentObjectTransaction())
 							{

@@ -329,9 +329,9 @@ namespace Pelrobex.Connectors.Sage200
 				// stops the whole import.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.Continue:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}
@@ -503,11 +503,11 @@ namespace Pelrobex.Connectors.Sage200
 				// logged and then skipped or aborted under the same action.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.AbortTransaction:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
-					case eTransformErrorAction.Continue:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}
@@ -722,11 +722,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.AbortTransaction:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
-					case eTransformErrorAction.Continue:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}

@@ -169,10 +169,10 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.PL_PAYMENT_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Exit:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Report:
-                    case eTransformErrorAction.Log:              
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:              
                         // Dont do anything because already logged by LogError
                         break;
                 }
@@ -442,9 +442,9 @@ namespace Pelrobex.Connectors.Sage200
 
                 switch (errAction)
                 {
-                    case eTransformErrorAction.Exit:
-                    case eTransformErrorAction.Report:
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }
@@ -545,11 +545,11 @@ namespace Pelrobex.Connectors.Sage200
                 // Log skips only this detail line, which can leave the totals underpaid.
                 switch (errAction)
                 {
-                    case eTransformErrorAction.Exit:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Report:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         throw;
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }

@@ -161,7 +161,7 @@ namespace Pelrobex.Connectors.Sage200
 
                 if (supplier == null)
                 {
-                    if ((_updateOp & eERPUpdateOperation.CREATE) == eERPUpdateOperation.CREATE)
+                    if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                     {
                         isNew = true;
                         supplier = (Supplier)_suppliers.AddNew();
@@ -189,7 +189,7 @@ namespace Pelrobex.Connectors.Sage200
                 }
                 else
                 {
-                    if (((_updateOp & eERPUpdateOperation.UPDATE) == eERPUpdateOperation.UPDATE) == false)
+                    if (((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate) == false)
                         return;
                 }
 
@@ -336,11 +336,11 @@ namespace Pelrobex.Connectors.Sage200
                 // this row, because Update was never reached.
                 switch (_errAction)
                 {
-                    case (eTransformErrorAction.CANCEL_TRANSFORM):
+                    case (eTransformErrorAction.eTransformErrorActionAbort):
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.PL_SUP_IMP_ERR);
                         throw;
 
-                    case (eTransformErrorAction.SKIP_TRANSACTION_AND_COMMIT):
+                    case (eTransformErrorAction.eTransformErrorActionContinue):
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.PL_SUP_IMP_ERR);
                         using (PersistentObjectTransaction poTran = new PersistentObjectTransaction())
                         {
@@ -353,7 +353,7 @@ namespace Pelrobex.Connectors.Sage200
                             _sageWrap.AuditController.OnUpdate(_transformId, transaction);
                         break;
 
-                    case (eTransformErrorAction.SKIP_TRANSACTION_AND_ROLLBACK):
+                    case (eTransformErrorAction.eTransformErrorActionRejectRecord):
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.PL_SUP_IMP_ERR);
                         break;
                 }

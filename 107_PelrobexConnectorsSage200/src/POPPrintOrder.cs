@@ -116,10 +116,10 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SOP_PRINT_ORD_ACK_ERR);
                 switch(_errAction)
                 {
-                    case eTransformErrorAction.Exit:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Report:
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         // Do nothing but handled by LogError
                         break;
                 }

@@ -239,9 +239,9 @@ namespace Pelrobex.Connectors.Sage200
 				// Transform rethrows and stops the run; Ignore and Report both skip this record
 				// after the error has been logged.
 				switch (this._errAction) {
-					case eTransformErrorAction.Transform: throw;
-					case eTransformErrorAction.Ignore: return;
-					case eTransformErrorAction.Report: return;
+					case eTransformErrorAction.eTransformErrorActionAbort: throw;
+					case eTransformErrorAction.eTransformErrorActionRejectRecord: return;
+					case eTransformErrorAction.eTransformErrorActionContinue: return;
 				}
 
 				return;
@@ -312,9 +312,9 @@ namespace Pelrobex.Connectors.Sage200
 				this._sageWrap.LogError(dtlTransaction, ex, Sage200Rsrc.POP_PO_INV_LINE_ERR);
 
 				switch (this._errAction) {
-					case eTransformErrorAction.Transform: throw;
-					case eTransformErrorAction.Ignore: throw;
-					case eTransformErrorAction.Report: break;
+					case eTransformErrorAction.eTransformErrorActionAbort: throw;
+					case eTransformErrorAction.eTransformErrorActionRejectRecord: throw;
+					case eTransformErrorAction.eTransformErrorActionContinue: break;
 				}
 
 			}

@@ -140,24 +140,24 @@ namespace Pelrobex.Connectors.Sage200
 
             // This is primarily to make the details of operations clearer in the following
             // code than working with flags and bitwise comparisons.
-            if ((_updateOperation & eERPUpdateOperation.SYNCH) == eERPUpdateOperation.SYNCH)
+            if ((_updateOperation & eERPUpdateOperation.eSynchroniseImplicit) == eERPUpdateOperation.eSynchroniseImplicit)
             {
                 _synchronisor = new TransactionSynchroniser(RetrieveLineId, DeleteLine);
                 _isSynching = _isUpdating = _isInserting = _isDeleting = true;
             }
             else
             {
-                if ((_updateOperation & eERPUpdateOperation.UPDATE) == eERPUpdateOperation.UPDATE)
+                if ((_updateOperation & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
                 {
                     _isUpdating = true;
                 }
 
-                if ((_updateOperation & eERPUpdateOperation.INSERT) == eERPUpdateOperation.INSERT)
+                if ((_updateOperation & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                 {
                     _isInserting = true;
                 }
 
-                if ((_updateOperation & eERPUpdateOperation.DELETE) == eERPUpdateOperation.DELETE)
+                if ((_updateOperation & eERPUpdateOperation.eDelete) == eERPUpdateOperation.eDelete)
                 {
                     _isDeleting = true;
                 }
@@ -428,7 +428,7 @@ namespace Pelrobex.Connectors.Sage200
                     // None and Abort both log and cancel a new order, but None rethrows, which
                     // stops CreateTransactions, while Abort swallows the error and moves on to the
                     // next header.
-                    case eTransformErrorAction.None:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(transaction, exc, Sage200Rsrc.POP_PO_ORDER_ERR);
 
                         // Only a newly created order is cancelled on failure; an existing order
@@ -442,7 +442,7 @@ namespace Pelrobex.Connectors.Sage200
                     // CarryOn keeps whatever was built so far by posting the order even though it
                     // failed part way, then still writes back the document number and audits it as
                     // an insert, even when the order existed before.
-                    case eTransformErrorAction.CarryOn:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                                        
                         if( purchaseOrder != null )
                         {
@@ -457,7 +457,7 @@ namespace Pelrobex.Connectors.Sage200
                             _sageWrap.AuditController.OnInsert(_transformId, transaction);
                         }
                         break;
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         _sageWrap.LogError(transaction, exc, Sage200Rsrc.POP_PO_ORDER_ERR);
 
                         if( !isUpdating && purchaseOrder != null )
@@ -697,13 +697,13 @@ namespace Pelrobex.Connectors.Sage200
 
                 switch( _errAction )
                 {
-                    case eTransformErrorAction.None:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                     // Abort rethrows at line level, unlike at header level, so the header handler
                     // decides what happens to the whole order.
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.CarryOn:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                     default:
                         break;

@@ -192,11 +192,11 @@ namespace Pelrobex.Connectors.Sage200
         // Stop rethrows and halts the run; the other actions log and move on to the next header.
         switch (_errAction)
         {
-          case Pelrobex.Resources.eTransformErrorAction.Stop:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
             throw;
 
-          case Pelrobex.Resources.eTransformErrorAction.LogAndContinue:
-          case Pelrobex.Resources.eTransformErrorAction.Ignore:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
             break;
         }
       }
@@ -281,11 +281,11 @@ namespace Pelrobex.Connectors.Sage200
         // and nothing for it is posted; only Ignore skips the line.
         switch (_errAction)
         {
-          case Pelrobex.Resources.eTransformErrorAction.Stop:
-          case Pelrobex.Resources.eTransformErrorAction.LogAndContinue:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
             throw;
 
-          case Pelrobex.Resources.eTransformErrorAction.Ignore:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
             break;
         }
       }
@@ -391,11 +391,11 @@ namespace Pelrobex.Connectors.Sage200
 
         switch (_errAction)
         {
-          case Pelrobex.Resources.eTransformErrorAction.Stop:
-          case Pelrobex.Resources.eTransformErrorAction.LogAndContinue:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
             throw;
 
-          case Pelrobex.Resources.eTransformErrorAction.Ignore:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
             break;
         }
       }

@@ -196,10 +196,10 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_RCP_DD_CONF_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.AbortOnError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.ContinueOnError:
-                    case eTransformErrorAction.LogAndContinueOnError:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -353,10 +353,10 @@ namespace Pelrobex.Connectors.Sage200
                     // At line level both AbortOnError and ContinueOnError rethrow, so the whole
                     // entry is abandoned by the handler in CreateEntry; only LogAndContinueOnError
                     // skips just this line and still posts the rest.
-                    case eTransformErrorAction.AbortOnError:
-                    case eTransformErrorAction.ContinueOnError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.LogAndContinueOnError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                     default:
                         break;
@@ -516,10 +516,10 @@ namespace Pelrobex.Connectors.Sage200
                 {
                     // Same rule as for lines: only LogAndContinueOnError lets the remaining
                     // traceable items of the line carry on.
-                    case eTransformErrorAction.AbortOnError:
-                    case eTransformErrorAction.ContinueOnError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.LogAndContinueOnError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                     default:
                         break;

@@ -258,11 +258,11 @@ namespace Pelrobex.Connectors.Sage200
                 // return.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ABORT:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_ORDER_ERR);
                         poPReturn.Cancel(true);
                         throw;
-                    case eTransformErrorAction.FORCE:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_ORDER_ERR_ATTEMPT_SAVE);
                         using (PersistentObjectTransaction dbTran = new PersistentObjectTransaction())
                         {
@@ -273,7 +273,7 @@ namespace Pelrobex.Connectors.Sage200
                             transaction.SetFieldValue("DocumentNo", poPReturn.DocumentNo, true);
                         _sageWrap.AuditController.OnInsert(_transformId, transaction);
                         break;
-                    case eTransformErrorAction.IGNORE:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_ORDER_ERR);
                         poPReturn.Cancel(false);
                         break;
@@ -379,11 +379,11 @@ namespace Pelrobex.Connectors.Sage200
                 // it.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ABORT:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.FORCE:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.IGNORE:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }

@@ -203,11 +203,11 @@ namespace Pelrobex.Connectors.Sage200
 				// next adjustment.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 
-					case eTransformErrorAction.Stop:
-					case eTransformErrorAction.Ignore:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}
@@ -389,11 +389,11 @@ namespace Pelrobex.Connectors.Sage200
 				// and is logged by CreateEntry.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
-					case eTransformErrorAction.Stop:
+					case eTransformErrorAction.eTransformErrorActionAbort:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case eTransformErrorAction.Ignore:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}
@@ -470,11 +470,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
-					case eTransformErrorAction.Stop:
+					case eTransformErrorAction.eTransformErrorActionAbort:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case eTransformErrorAction.Ignore:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}

@@ -184,10 +184,10 @@ namespace Pelrobex.Connectors.Sage200
 				_sageWrap.LogError(transaction, ex, Sage200Rsrc.SC_STK_TFR_ERR);
 				switch (_errAction)
 				{
-					case eTransformErrorAction.StopOnError:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.ContinueOnError:
-					case eTransformErrorAction.LogOnly:
+					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 					default:
 						break;
@@ -345,10 +345,10 @@ namespace Pelrobex.Connectors.Sage200
 					// Here ContinueOnError also rethrows. CreateEntry's handler then logs the
 					// whole transfer and applies the policy again; only LogOnly skips just the
 					// item.
-					case eTransformErrorAction.StopOnError:
-					case eTransformErrorAction.ContinueOnError:
+					case eTransformErrorAction.eTransformErrorActionAbort:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						throw;
-					case eTransformErrorAction.LogOnly:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 					default:
 						break;

@@ -295,11 +295,11 @@ namespace Pelrobex.Connectors.Sage200
 				// record.
 				switch (_errAction)
 				{
-                    case eTransformErrorAction.Break:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-					case eTransformErrorAction.Continue:
-					case eTransformErrorAction.Info:
+					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 				}
 			}
@@ -464,13 +464,13 @@ namespace Pelrobex.Connectors.Sage200
 				// CreateEntry then logs and skips. Only Info ignores the line.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Break:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 
-					case eTransformErrorAction.Continue:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						throw;
 
-					case eTransformErrorAction.Info:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 				}
 			}
@@ -620,13 +620,13 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-                    case eTransformErrorAction.Break:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-					case eTransformErrorAction.Continue:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						throw;
 
-					case eTransformErrorAction.Info:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 				}
 			}

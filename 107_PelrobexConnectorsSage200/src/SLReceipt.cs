@@ -231,11 +231,11 @@ namespace Pelrobex.Connectors.Sage200
                 // the next header.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_RECEIPT_IMP_ERR);
                         throw;
 
-                    case eTransformErrorAction.Save:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         // Under Save, the instrument is posted despite the error only when the
                         // exception is a BankNotFoundException. Any other error is just logged as
                         // unsaved.
@@ -266,7 +266,7 @@ namespace Pelrobex.Connectors.Sage200
 
                         break;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_RECEIPT_IMP_ERR);
                         break;
                 }
@@ -638,13 +638,13 @@ namespace Pelrobex.Connectors.Sage200
             {
                 switch (errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_ERR);
                         throw;
 
                     // Under Save, whatever allocation lines were set before the error are still
                     // validated and committed, and then the error is logged.
-                    case eTransformErrorAction.Save:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
 
                         receiptAllocation.Validate();
                         using (PersistentObjectTransaction trans = new PersistentObjectTransaction())
@@ -657,7 +657,7 @@ namespace Pelrobex.Connectors.Sage200
 
                         break;
 
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_ERR);
                         // Continue rethrows here, so the caller's handler logs it and does not
                         // record the header as inserted.
@@ -781,11 +781,11 @@ namespace Pelrobex.Connectors.Sage200
                 // run. Abort and Continue both stop the allocation.
                 switch (errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Continue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.Save:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                     default:
                         break;
                 }

@@ -127,14 +127,14 @@ namespace Pelrobex.Connectors.Sage200
 				// only when Add is allowed; otherwise the entry is silently skipped.
 				if (_addresses.First != null)
 				{
-					if ((_updateOp & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+					if ((_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
 					{
 						address = _addresses.First;
 					} // if
 				} // if
 				else
 				{
-					if ((_updateOp & eERPUpdateOperation.Add) == eERPUpdateOperation.Add)
+					if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
 					{
 						address = (CustDeliveryAddress)_addresses.AddNew();
 						isNew = true;
@@ -206,11 +206,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Abort:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 					
-					case eTransformErrorAction.Stop:
-					case eTransformErrorAction.Ignore:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 					default:
 						break;
 				}

@@ -175,9 +175,9 @@ namespace Pelrobex.Connectors.Sage200
 						}
 						else
 						{
-							List<Pelrobex.Log.ErrorEntry>	errors = new List<Pelrobex.Log.ErrorEntry>
+							List<Pelrobex.Log.Model.ErrorEntry>	errors = new List<Pelrobex.Log.Model.ErrorEntry>
 							{
-								new Pelrobex.Log.ErrorEntry
+								new Pelrobex.Log.Model.ErrorEntry
 								{
 									ErrorReason	=string.Format(Sage200Rsrc.SOP_DESPATCH_NO_ITEMS_WARNING, orderReturnNo),
 									ResultCode	="-1"
@@ -213,11 +213,11 @@ namespace Pelrobex.Connectors.Sage200
 				// only Halt stops the import.
 				switch (_errAction)
 				{
-					case FormErrorLevel.Halt:
+					case FormErrorLevel.eTransformErrorActionAbort:
 						throw;
 
-					case FormErrorLevel.Abort:
-					case FormErrorLevel.Skip:
+					case FormErrorLevel.eTransformErrorActionRejectRecord:
+					case FormErrorLevel.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -279,11 +279,11 @@ namespace Pelrobex.Connectors.Sage200
 				// the whole entry through the header handler.
 				switch (_errAction)
 				{
-					case FormErrorLevel.Halt:
-					case FormErrorLevel.Abort:
+					case FormErrorLevel.eTransformErrorActionAbort:
+					case FormErrorLevel.eTransformErrorActionRejectRecord:
 						throw;
 
-          case FormErrorLevel.Skip:
+          case FormErrorLevel.eTransformErrorActionContinue:
             break;
         }
 			}
@@ -374,11 +374,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case FormErrorLevel.Halt:
-					case FormErrorLevel.Abort:
+					case FormErrorLevel.eTransformErrorActionAbort:
+					case FormErrorLevel.eTransformErrorActionRejectRecord:
 						throw;
 
-					case FormErrorLevel.Skip:
+					case FormErrorLevel.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -415,11 +415,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case FormErrorLevel.Halt:
-					case FormErrorLevel.Abort:
+					case FormErrorLevel.eTransformErrorActionAbort:
+					case FormErrorLevel.eTransformErrorActionRejectRecord:
 						throw;
 
-					case FormErrorLevel.Skip:
+					case FormErrorLevel.eTransformErrorActionContinue:
 						break;
 				}
 			}

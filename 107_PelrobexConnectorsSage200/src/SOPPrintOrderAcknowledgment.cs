@@ -132,7 +132,7 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, exception, Sage200Rsrc.SOP_PRINT_ORD_ACK_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }

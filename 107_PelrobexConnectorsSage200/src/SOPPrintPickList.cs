@@ -149,9 +149,9 @@ namespace Pelrobex.Connectors.Sage200
 				// Transform stops the run; Ignore and Report both skip this record after logging.
 				switch (this._errAction)
 				{
-					case eTransformErrorAction.Transform: throw;
-					case eTransformErrorAction.Ignore: return;
-					case eTransformErrorAction.Report: return;
+					case eTransformErrorAction.eTransformErrorActionAbort: throw;
+					case eTransformErrorAction.eTransformErrorActionRejectRecord: return;
+					case eTransformErrorAction.eTransformErrorActionContinue: return;
 				}
 			}
 		}

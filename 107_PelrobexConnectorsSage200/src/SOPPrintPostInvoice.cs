@@ -133,11 +133,11 @@ namespace Pelrobex.Connectors.Sage200
         // Stop rethrows and ends the run; the other actions log and continue with the next record.
         switch (_errAction)
         {
-          case Pelrobex.Resources.eTransformErrorAction.Stop:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
             throw;
 
-          case Pelrobex.Resources.eTransformErrorAction.LogAndContinue:
-          case Pelrobex.Resources.eTransformErrorAction.Ignore:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
+          case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
             break;
         }
       }

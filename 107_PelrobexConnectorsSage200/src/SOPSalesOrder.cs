@@ -147,18 +147,18 @@ namespace Pelrobex.Connectors.Sage200
             this._lines = new Dictionary<int, Transaction>();
             // Synchronise implies update, insert and delete, so it sets all four flags. The later
             // checks only add flags and never clear them, so combined operations accumulate.
-            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.Synchronise) == Pelrobex.Resources.eERPUpdateOperation.Synchronise)
+            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.eSynchroniseImplicit) == Pelrobex.Resources.eERPUpdateOperation.eSynchroniseImplicit)
             {
                 this._isSynching = true;
                 this._isUpdating = true;
                 this._isInserting = true;
                 this._isDeleting = true;
             }
-            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.Update) == Pelrobex.Resources.eERPUpdateOperation.Update)
+            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.eUpdate) == Pelrobex.Resources.eERPUpdateOperation.eUpdate)
                 this._isUpdating = true;
-            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.Create) == Pelrobex.Resources.eERPUpdateOperation.Create)
+            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.eInsert) == Pelrobex.Resources.eERPUpdateOperation.eInsert)
                 this._isInserting = true;
-            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.Delete) == Pelrobex.Resources.eERPUpdateOperation.Delete)
+            if ((this._updateOperation & Pelrobex.Resources.eERPUpdateOperation.eDelete) == Pelrobex.Resources.eERPUpdateOperation.eDelete)
                 this._isDeleting = true;
         }
 
@@ -524,7 +524,7 @@ namespace Pelrobex.Connectors.Sage200
             {
                 switch (this._errAction)
                 {
-                    case eTransformErrorAction.Abandon:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         {
                             this._sageWrap.LogError(transaction, ex, Sage200Rsrc.SOP_SO_ORDER_ERR);
 
@@ -540,7 +540,7 @@ namespace Pelrobex.Connectors.Sage200
                     // LogAndSave posts the document as it stands after the failure and audits it
                     // as an insert, even for an update. If the document was never created, nothing
                     // is saved or audited.
-                    case eTransformErrorAction.LogAndSave:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         {
                             if (salesOrder != null)
                             {
@@ -560,7 +560,7 @@ namespace Pelrobex.Connectors.Sage200
                         }
                         break;
 
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         {
                             this._sageWrap.LogError(transaction, ex, Sage200Rsrc.SOP_SO_ORDER_ERR);
 
@@ -913,12 +913,12 @@ namespace Pelrobex.Connectors.Sage200
                 // skipped.
                 if ((ex is Ex20293Exception || ex is Ex20294Exception || ex is LineHasBeenPartiallyDespatchedException) && this._tranHasIgnoreCompleted && ignoreDespatchedCompleted)
                 {
-                    ErrorEntry line = new ErrorEntry();
+                    Pelrobex.Log.Model.ErrorEntry line = new Pelrobex.Log.Model.ErrorEntry();
 
                     line.ErrorReason = Sage200Rsrc.SOP_SO_ORDER_LINE_COULD_DESPATCH_COMPLETE;
                     line.ResultCode = ex.GetType().Name;
 
-                    this._sageWrap.AuditController.OnWarning(this._transformId, new List<ErrorEntry>(new ErrorEntry[] { line }), dtlTransaction);
+                    this._sageWrap.AuditController.OnWarning(this._transformId, new List<Pelrobex.Log.Model.ErrorEntry>(new Pelrobex.Log.Model.ErrorEntry[] { line }), dtlTransaction);
                 }
                 else
                 {
@@ -927,17 +927,17 @@ namespace Pelrobex.Connectors.Sage200
 
                     switch (this._errAction)
                     {
-                        case eTransformErrorAction.Abandon:
+                        case eTransformErrorAction.eTransformErrorActionAbort:
                             {
                                 throw;
                             }
                         // Abandon and Log both rethrow so the header-level handler decides what
                         // happens to the document. LogAndSave only logs and continues with the
                         // next line.
-                        case eTransformErrorAction.Log:
+                        case eTransformErrorAction.eTransformErrorActionRejectRecord:
                             throw;
 
-                        case eTransformErrorAction.LogAndSave:
+                        case eTransformErrorAction.eTransformErrorActionContinue:
                         default:
                             break;
 

@@ -522,7 +522,7 @@ namespace Pelrobex.Connectors.Sage200
         /// <param name="fieldName">The name of the field in the Sage object and in the transaction</param>
         /// <param name="transaction">The transaction object to get the value from</param>
         /// <param name="decimalPlaces">The number of decimal places to round to as a convenience</param>
-        public void SetFieldDecimal(object sageObject, string fieldName, Transaction transaction, int decimalPlaces)
+        public void SetFieldDecimal(object sageObject, string fieldName, Transaction transaction, int decimalPlaces = 2)
         {
             try
             {
@@ -549,7 +549,7 @@ namespace Pelrobex.Connectors.Sage200
         /// <summary>
         /// Sets a decimal value to the specified property on the specified object
         /// </summary>
-        public void SetFieldDecimal(object sageObject, string fieldName, object value, int decimalPlaces)
+        public void SetFieldDecimal(object sageObject, string fieldName, object value, int decimalPlaces = 2)
         {
             if (value != null)
             {
@@ -786,7 +786,7 @@ namespace Pelrobex.Connectors.Sage200
         /// </summary>
         public void LogError(Transaction transaction, Exception ex, string errorMsg)
         {
-            GenerateLogEntry(AuditEventType.Failure, transaction, ex, errorMsg);
+            GenerateLogEntry(AuditEventType.eEventError, transaction, ex, errorMsg);
         }
 
         /// <summary>
@@ -824,7 +824,7 @@ namespace Pelrobex.Connectors.Sage200
                 // those calls is suppressed without being logged.
                 if (_currentTran != null)
                 {
-                    GenerateLogEntry(AuditEventType.Warning, _currentTran, e.Exception, string.Empty);
+                    GenerateLogEntry(AuditEventType.eEventWarning, _currentTran, e.Exception, string.Empty);
                 }
                 // Suppress the error
                 e.SuppressException = true;
@@ -888,11 +888,11 @@ namespace Pelrobex.Connectors.Sage200
                 errorMsgToOut = errorMsg;
             }
 
-            var errorEntries = new List<ErrorEntry>
+            var errorEntries = new List<Pelrobex.Log.Model.ErrorEntry>
             {
-                new ErrorEntry { ErrorReason = errorMsgToOut, ResultCode = ex != null ? ex.GetType().Name : string.Empty }
+                new Pelrobex.Log.Model.ErrorEntry { ErrorReason = errorMsgToOut, ResultCode = ex != null ? ex.GetType().Name : string.Empty }
             };
-            if (eventType == AuditEventType.Warning)
+            if (eventType == AuditEventType.eEventWarning)
             {
                 _auditController.OnWarning(_transformId, errorEntries, transaction);
             }

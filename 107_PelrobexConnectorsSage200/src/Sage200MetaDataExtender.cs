@@ -49,7 +49,7 @@ namespace Pelrobex.Connectors.Sage200
         public Sage200MetaDataExtender()
         {
             // Ensures the trace writer is initialised before any Sage logon takes place.
-            TraceWriter tw = TraceWriter.Trace;
+            bool tw = TraceWriter.Trace;
 
         }
 

@@ -438,7 +438,7 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.LogError(transaction, exception, Sage200Rsrc.TIMESHEET_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eTerminateTransformIfError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }

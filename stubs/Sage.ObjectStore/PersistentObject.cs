@@ -5,6 +5,22 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Sage.Common.Data;
+
+namespace Sage.Common.Data
+{
+    public enum FilterOperator
+    {
+        IsEqualTo,
+        IsNotEqualTo,
+        IsLessThan,
+        IsLessThanOrEqualTo,
+        IsGreaterThan,
+        IsGreaterThanOrEqualTo,
+        IsLike,
+        Equal = IsEqualTo,
+    }
+}
 
 namespace Sage.ObjectStore
 {
@@ -59,6 +75,9 @@ namespace Sage.ObjectStore
             ObjectStoreFiles.Save(this);
         }
 
+        /// <summary>Update with the SDK's update flags (children are kept inside their owner here).</summary>
+        public void Update(object flags) => Update();
+
         public virtual void Delete()
         {
             ObjectStoreFiles.Delete(this);
@@ -102,7 +121,7 @@ namespace Sage.ObjectStore
     public abstract class PersistentObjectCollection : IEnumerable, IDisposable
     {
         private List<PersistentObject> _items = new List<PersistentObject>();
-        private readonly Query _query = new Query();
+        private Query _query = new Query();
 
         protected PersistentObjectCollection(params object[] args)
         {
@@ -110,13 +129,21 @@ namespace Sage.ObjectStore
 
         protected abstract Type ElementType { get; }
 
-        public Query Query => _query;
+        public Query Query
+        {
+            get => _query;
+            set => _query = value;
+        }
 
         public int Count => _items.Count;
 
         public PersistentObject this[int index] => _items[index];
 
         public PersistentObject First => _items.FirstOrDefault();
+
+        /// <summary>A stored object by its key field (code, reference or name).</summary>
+        public PersistentObject this[string key] => ObjectStoreFiles.Load(ElementType).FirstOrDefault(o =>
+            new[] { "Code", "Reference", "Name" }.Any(f => string.Equals(o[f]?.ToString(), key, StringComparison.OrdinalIgnoreCase)));
 
         public PersistentObject AddNew()
         {
@@ -132,10 +159,18 @@ namespace Sage.ObjectStore
         /// <summary>Fills the collection with the stored objects that pass every filter of the query.</summary>
         public virtual void Find()
         {
-            _items = ObjectStoreFiles.Load(ElementType).Where(o => _query.Filters.Matches(o)).ToList();
+            Find(_query);
+        }
+
+        public void Find(Query query)
+        {
+            _items = ObjectStoreFiles.Load(ElementType).Where(o => query.Filters.Matches(o)).ToList();
         }
 
         public bool IsEmpty => _items.Count == 0;
+
+        /// <summary>The collection a query fills (Query.Owner).</summary>
+        public PersistentObjectCollection Owner => this;
 
         protected object GetValue(string name, Type type = null) => null;
 
@@ -172,20 +207,11 @@ namespace Sage.ObjectStore
 
         public new T this[int index] => (T)base[index];
 
+        public new T this[string key] => (T)base[key];
+
         public new T AddNew() => (T)base.AddNew();
 
         IEnumerator<T> IEnumerable<T>.GetEnumerator() => this.Cast<T>().GetEnumerator();
-    }
-
-    public enum FilterOperator
-    {
-        IsEqualTo,
-        IsNotEqualTo,
-        IsLessThan,
-        IsLessThanOrEqualTo,
-        IsGreaterThan,
-        IsGreaterThanOrEqualTo,
-        IsLike,
     }
 
     public class Filter
@@ -245,11 +271,39 @@ namespace Sage.ObjectStore
 
     public class Filters : List<Filter>
     {
+        public object LogicalOperator { get; set; }
+
         internal bool Matches(PersistentObject item) => this.All(f => f.Matches(item));
+    }
+
+    public class Sort
+    {
+        public Sort(string fieldName, bool descending)
+        {
+            FieldName = fieldName;
+            Descending = descending;
+        }
+
+        public string FieldName { get; }
+
+        public bool Descending { get; }
     }
 
     public class Query
     {
+        public Query(params object[] args)
+        {
+        }
+
         public Filters Filters { get; } = new Filters();
+
+        public List<Sort> Sorts { get; } = new List<Sort>();
+
+        public string FilterText { get; set; }
+
+        public PersistentObjectCollection Owner { get; set; }
+
+        /// <summary>Fills the owning collection through this query.</summary>
+        public void Find() => Owner.Find(this);
     }
 }

@@ -10,10 +10,9 @@ namespace Sage.Accounting.CashBook
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BankSettlementNominalCharge : Sage.ObjectStore.PersistentObject
+    public partial class BankSettlementNominalCharge : Sage.ObjectStore.MetaDataObject
     {
         public BankSettlementNominalCharge(params object[] args) : base(args) { }
-        public dynamic Warnings { get => GetValue("Warnings"); set => SetValue("Warnings", value); }
     }
 
     public partial class BankTaxPaymentJournalInstrumentFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -23,7 +22,7 @@ namespace Sage.Accounting.CashBook
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BankTaxPaymentJournalInstrument : Sage.ObjectStore.PersistentObject
+    public partial class BankTaxPaymentJournalInstrument : Sage.ObjectStore.MetaDataObject
     {
         public BankTaxPaymentJournalInstrument(params object[] args) : base(args) { }
         public dynamic BankCurrency { get => GetValue("BankCurrency"); set => SetValue("BankCurrency", value); }
@@ -34,12 +33,12 @@ namespace Sage.Accounting.CashBook
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
-    public partial class Bank : Sage.ObjectStore.PersistentObject
+    public partial class Bank : Sage.ObjectStore.MetaDataObject
     {
         public Bank(params object[] args) : base(args) { }
     }
 
-    public partial class CashBookModule : Sage.ObjectStore.PersistentObject
+    public partial class CashBookModule : Sage.ObjectStore.MetaDataObject
     {
         public CashBookModule(params object[] args) : base(args) { }
         public static dynamic IsModuleEnabled(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide CashBookModule.IsModuleEnabled.");
@@ -52,10 +51,9 @@ namespace Sage.Accounting.CashBook
         Payment,
     }
 
-    public partial class NominalSettlementJournalInstrumentItem : Sage.ObjectStore.PersistentObject
+    public partial class NominalSettlementJournalInstrumentItem : Sage.ObjectStore.MetaDataObject
     {
         public NominalSettlementJournalInstrumentItem(params object[] args) : base(args) { }
-        public dynamic Warnings { get => GetValue("Warnings"); set => SetValue("Warnings", value); }
     }
 
     public partial class PostedPurchaseAccountEntriesFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -72,7 +70,7 @@ namespace Sage.Accounting.CashBook
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class PurchaseAllocationAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class PurchaseAllocationAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public PurchaseAllocationAdjustment(params object[] args) : base(args) { }
         public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
@@ -96,7 +94,7 @@ namespace Sage.Accounting.CashBook
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
-    public partial class PurchaseBankInstrument : Sage.ObjectStore.PersistentObject
+    public partial class PurchaseBankInstrument : Sage.ObjectStore.MetaDataObject
     {
         public PurchaseBankInstrument(params object[] args) : base(args) { }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
@@ -114,7 +112,7 @@ namespace Sage.Accounting.CashBook
         public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
     }
 
-    public partial class PurchaseBankPaymentBatchItem : Sage.ObjectStore.PersistentObject
+    public partial class PurchaseBankPaymentBatchItem : Sage.ObjectStore.MetaDataObject
     {
         public PurchaseBankPaymentBatchItem(params object[] args) : base(args) { }
         public dynamic TradeInstrument { get => GetValue("TradeInstrument"); set => SetValue("TradeInstrument", value); }
@@ -129,7 +127,7 @@ namespace Sage.Accounting.CashBook
         public dynamic Commit(params object[] args) => Invoke("Commit", args);
     }
 
-    public partial class PurchaseBankPaymentInstrument : Sage.ObjectStore.PersistentObject
+    public partial class PurchaseBankPaymentInstrument : Sage.ObjectStore.MetaDataObject
     {
         public PurchaseBankPaymentInstrument(params object[] args) : base(args) { }
     }
@@ -153,7 +151,7 @@ namespace Sage.Accounting.CashBook
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
-    public partial class SalesBankPaymentBatchItem : Sage.ObjectStore.PersistentObject
+    public partial class SalesBankPaymentBatchItem : Sage.ObjectStore.MetaDataObject
     {
         public SalesBankPaymentBatchItem(params object[] args) : base(args) { }
         public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
@@ -167,7 +165,7 @@ namespace Sage.Accounting.CashBook
         public dynamic Commit(params object[] args) => Invoke("Commit", args);
     }
 
-    public partial class SalesBankReceiptBatchItem : Sage.ObjectStore.PersistentObject
+    public partial class SalesBankReceiptBatchItem : Sage.ObjectStore.MetaDataObject
     {
         public SalesBankReceiptBatchItem(params object[] args) : base(args) { }
         public dynamic TradeInstrument { get => GetValue("TradeInstrument"); set => SetValue("TradeInstrument", value); }
@@ -182,13 +180,13 @@ namespace Sage.Accounting.CashBook
         public dynamic Commit(params object[] args) => Invoke("Commit", args);
     }
 
-    public partial class TradeBankBatch : Sage.ObjectStore.PersistentObject
+    public partial class TradeBankBatch : Sage.ObjectStore.MetaDataObject
     {
         public TradeBankBatch(params object[] args) : base(args) { }
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
     }
 
-    public partial class TradingAllocationEntryView : Sage.ObjectStore.PersistentObject
+    public partial class TradingAllocationEntryView : Sage.ObjectStore.MetaDataObject
     {
         public TradingAllocationEntryView(params object[] args) : base(args) { }
         public dynamic AllocateThisTime { get => GetValue("AllocateThisTime"); set => SetValue("AllocateThisTime", value); }
@@ -208,7 +206,7 @@ namespace Sage.Accounting.CashBook
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class UnspecifiedBankBatch : Sage.ObjectStore.PersistentObject
+    public partial class UnspecifiedBankBatch : Sage.ObjectStore.MetaDataObject
     {
         public UnspecifiedBankBatch(params object[] args) : base(args) { }
         public dynamic BatchType { get => GetValue("BatchType"); set => SetValue("BatchType", value); }

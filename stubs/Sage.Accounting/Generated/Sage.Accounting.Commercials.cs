@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Commercials
 {
-    public partial class PriceBookCustomer : Sage.ObjectStore.PersistentObject
+    public partial class PriceBookCustomer : Sage.ObjectStore.MetaDataObject
     {
         public PriceBookCustomer(params object[] args) : base(args) { }
         public dynamic CustomerDiscountGroupDbKey { get => GetValue("CustomerDiscountGroupDbKey"); set => SetValue("CustomerDiscountGroupDbKey", value); }

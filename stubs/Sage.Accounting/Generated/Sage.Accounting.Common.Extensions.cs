@@ -10,7 +10,7 @@ namespace Sage.Accounting.Common.Extensions
         public dynamic FetchForClass(params object[] args) => Invoke("FetchForClass", args);
     }
 
-    public partial class AnalysisCodeValue : Sage.ObjectStore.PersistentObject
+    public partial class AnalysisCodeValue : Sage.ObjectStore.MetaDataObject
     {
         public AnalysisCodeValue(params object[] args) : base(args) { }
         public dynamic Value { get => GetValue("Value"); set => SetValue("Value", value); }

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Common
 {
-    public partial class AnalysisCodeMapping : Sage.ObjectStore.PersistentObject
+    public partial class AnalysisCodeMapping : Sage.ObjectStore.MetaDataObject
     {
         public AnalysisCodeMapping(params object[] args) : base(args) { }
         public dynamic AnalysisCode { get => GetValue("AnalysisCode"); set => SetValue("AnalysisCode", value); }
@@ -12,18 +12,18 @@ namespace Sage.Accounting.Common
         public dynamic PropertyName { get => GetValue("PropertyName"); set => SetValue("PropertyName", value); }
     }
 
-    public partial class ConcurrencyLockKey : Sage.ObjectStore.PersistentObject
+    public partial class ConcurrencyLockKey : Sage.ObjectStore.MetaDataObject
     {
         public ConcurrencyLockKey(params object[] args) : base(args) { }
     }
 
-    public partial class ConcurrencyLock : Sage.ObjectStore.PersistentObject
+    public partial class ConcurrencyLock : Sage.ObjectStore.MetaDataObject
     {
         public ConcurrencyLock(params object[] args) : base(args) { }
         public dynamic AddFieldValue(params object[] args) => Invoke("AddFieldValue", args);
     }
 
-    public partial class CountryCode : Sage.ObjectStore.PersistentObject
+    public partial class CountryCode : Sage.ObjectStore.MetaDataObject
     {
         public CountryCode(params object[] args) : base(args) { }
     }
@@ -33,7 +33,7 @@ namespace Sage.Accounting.Common
         dynamic SetAnalysisValueByPropertyName(params object[] args);
     }
 
-    public partial class NominalSpecification : Sage.ObjectStore.PersistentObject
+    public partial class NominalSpecification : Sage.ObjectStore.MetaDataObject
     {
         public NominalSpecification(params object[] args) : base(args) { }
     }
@@ -43,7 +43,7 @@ namespace Sage.Accounting.Common
         public SYSDocumentLayoutVersions(params object[] args) : base(args) { }
     }
 
-    public partial class TaxCode : Sage.ObjectStore.PersistentObject
+    public partial class TaxCode : Sage.ObjectStore.MetaDataObject
     {
         public TaxCode(params object[] args) : base(args) { }
     }

@@ -10,7 +10,7 @@ namespace Sage.Accounting.Financials.Resources
         public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
     }
 
-    public partial class POPInvCredItem : Sage.ObjectStore.PersistentObject
+    public partial class POPInvCredItem : Sage.ObjectStore.MetaDataObject
     {
         public POPInvCredItem(params object[] args) : base(args) { }
         public dynamic POPOrderReturnLineID { get => GetValue("POPOrderReturnLineID"); set => SetValue("POPOrderReturnLineID", value); }
@@ -24,7 +24,7 @@ namespace Sage.Accounting.Financials.Resources
         public POPInvCredItems(params object[] args) : base(args) { }
     }
 
-    public partial class POPMatchInvCredCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class POPMatchInvCredCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public POPMatchInvCredCoordinator(params object[] args) : base(args) { }
         public dynamic MatchInvoices { get => GetValue("MatchInvoices"); set => SetValue("MatchInvoices", value); }
@@ -35,7 +35,7 @@ namespace Sage.Accounting.Financials.Resources
         public dynamic LockingCoordinator { get => GetValue("LockingCoordinator"); set => SetValue("LockingCoordinator", value); }
     }
 
-    public partial class POPMatchInvCredGRNLine : Sage.ObjectStore.PersistentObject
+    public partial class POPMatchInvCredGRNLine : Sage.ObjectStore.MetaDataObject
     {
         public POPMatchInvCredGRNLine(params object[] args) : base(args) { }
         public dynamic GRNNo { get => GetValue("GRNNo"); set => SetValue("GRNNo", value); }
@@ -44,25 +44,25 @@ namespace Sage.Accounting.Financials.Resources
         public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
     }
 
-    public partial class PendingPurchaseBatchEntry : Sage.ObjectStore.PersistentObject
+    public partial class PendingPurchaseBatchEntry : Sage.ObjectStore.MetaDataObject
     {
         public PendingPurchaseBatchEntry(params object[] args) : base(args) { }
         public dynamic BatchItems { get => GetValue("BatchItems"); set => SetValue("BatchItems", value); }
     }
 
-    public partial class PendingPurchaseCreditNoteBatchItem : Sage.ObjectStore.PersistentObject
+    public partial class PendingPurchaseCreditNoteBatchItem : Sage.ObjectStore.MetaDataObject
     {
         public PendingPurchaseCreditNoteBatchItem(params object[] args) : base(args) { }
         public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
     }
 
-    public partial class PendingPurchaseInvoiceBatchItem : Sage.ObjectStore.PersistentObject
+    public partial class PendingPurchaseInvoiceBatchItem : Sage.ObjectStore.MetaDataObject
     {
         public PendingPurchaseInvoiceBatchItem(params object[] args) : base(args) { }
         public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
     }
 
-    public partial class PersistentPOPSetting : Sage.ObjectStore.PersistentObject
+    public partial class PersistentPOPSetting : Sage.ObjectStore.MetaDataObject
     {
         public PersistentPOPSetting(params object[] args) : base(args) { }
         public dynamic MatchInvCredToOrdRetOnly { get => GetValue("MatchInvCredToOrdRetOnly"); set => SetValue("MatchInvCredToOrdRetOnly", value); }

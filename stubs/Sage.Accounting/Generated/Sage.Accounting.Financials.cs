@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Financials
 {
-    public partial class Currency : Sage.ObjectStore.PersistentObject
+    public partial class Currency : Sage.ObjectStore.MetaDataObject
     {
         public Currency(params object[] args) : base(args) { }
     }

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.NominalLedger
 {
-    public partial class AlternativeItem : Sage.ObjectStore.PersistentObject
+    public partial class AlternativeItem : Sage.ObjectStore.MetaDataObject
     {
         public AlternativeItem(params object[] args) : base(args) { }
         public dynamic StockItemAlternative { get => GetValue("StockItemAlternative"); set => SetValue("StockItemAlternative", value); }
@@ -21,7 +21,7 @@ namespace Sage.Accounting.NominalLedger
         NominalLedger,
     }
 
-    public partial class NominalCode : Sage.ObjectStore.PersistentObject
+    public partial class NominalCode : Sage.ObjectStore.MetaDataObject
     {
         public NominalCode(params object[] args) : base(args) { }
     }
@@ -32,10 +32,9 @@ namespace Sage.Accounting.NominalLedger
         public dynamic FindNominalCode(params object[] args) => Invoke("FindNominalCode", args);
     }
 
-    public partial class NominalJournalInstrument : Sage.ObjectStore.PersistentObject
+    public partial class NominalJournalInstrument : Sage.ObjectStore.MetaDataObject
     {
         public NominalJournalInstrument(params object[] args) : base(args) { }
-        public dynamic Warnings { get => GetValue("Warnings"); set => SetValue("Warnings", value); }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
@@ -53,7 +52,7 @@ namespace Sage.Accounting.NominalLedger
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class NominalNextJournalReferenceNumber : Sage.ObjectStore.PersistentObject
+    public partial class NominalNextJournalReferenceNumber : Sage.ObjectStore.MetaDataObject
     {
         public NominalNextJournalReferenceNumber(params object[] args) : base(args) { }
         public dynamic GetNextJournalReferenceNo(params object[] args) => Invoke("GetNextJournalReferenceNo", args);
@@ -87,16 +86,14 @@ namespace Sage.Accounting.NominalLedger
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class PendingNominalBatchEntryItem : Sage.ObjectStore.PersistentObject
+    public partial class PendingNominalBatchEntryItem : Sage.ObjectStore.MetaDataObject
     {
         public PendingNominalBatchEntryItem(params object[] args) : base(args) { }
-        public dynamic Warnings { get => GetValue("Warnings"); set => SetValue("Warnings", value); }
     }
 
-    public partial class PendingNominalBatchEntry : Sage.ObjectStore.PersistentObject
+    public partial class PendingNominalBatchEntry : Sage.ObjectStore.MetaDataObject
     {
         public PendingNominalBatchEntry(params object[] args) : base(args) { }
-        public dynamic Warnings { get => GetValue("Warnings"); set => SetValue("Warnings", value); }
         public dynamic MetaData { get => GetValue("MetaData"); set => SetValue("MetaData", value); }
         public dynamic JournalInstrument { get => GetValue("JournalInstrument"); set => SetValue("JournalInstrument", value); }
         public dynamic Post(params object[] args) => Invoke("Post", args);
@@ -111,12 +108,12 @@ namespace Sage.Accounting.NominalLedger
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
     }
 
-    public partial class PostingReference : Sage.ObjectStore.PersistentObject
+    public partial class PostingReference : Sage.ObjectStore.MetaDataObject
     {
         public PostingReference(params object[] args) : base(args) { }
     }
 
-    public partial class STKAutoGenerateSeparator : Sage.ObjectStore.PersistentObject
+    public partial class STKAutoGenerateSeparator : Sage.ObjectStore.MetaDataObject
     {
         public STKAutoGenerateSeparator(params object[] args) : base(args) { }
     }
@@ -126,7 +123,7 @@ namespace Sage.Accounting.NominalLedger
         public STKAutoGenerateSeparators(params object[] args) : base(args) { }
     }
 
-    public partial class StockItemSupplier : Sage.ObjectStore.PersistentObject
+    public partial class StockItemSupplier : Sage.ObjectStore.MetaDataObject
     {
         public StockItemSupplier(params object[] args) : base(args) { }
         public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
@@ -139,13 +136,13 @@ namespace Sage.Accounting.NominalLedger
         public StockItemSuppliers(params object[] args) : base(args) { }
     }
 
-    public partial class StockItemUnitUOMType : Sage.ObjectStore.PersistentObject
+    public partial class StockItemUnitUOMType : Sage.ObjectStore.MetaDataObject
     {
         public StockItemUnitUOMType(params object[] args) : base(args) { }
         public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
     }
 
-    public partial class StockMovementActivity : Sage.ObjectStore.PersistentObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    public partial class StockMovementActivity : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public StockMovementActivity(params object[] args) : base(args) { }
         public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
@@ -159,7 +156,7 @@ namespace Sage.Accounting.NominalLedger
         None,
     }
 
-    public partial class UpdateFlag : Sage.ObjectStore.PersistentObject
+    public partial class UpdateFlag : Sage.ObjectStore.MetaDataObject
     {
         public UpdateFlag(params object[] args) : base(args) { }
     }
@@ -168,15 +165,6 @@ namespace Sage.Accounting.NominalLedger
     {
         public UpdateFlags(params object[] args) : base(args) { }
         public static dynamic UpdateChildren { get; set; }
-    }
-
-    public partial class ValidatedEventArgs : System.EventArgs
-    {
-        public ValidatedEventArgs(params object[] args) { }
-        public dynamic Description { get; set; }
-        public dynamic Exception { get; set; }
-        public dynamic Severity { get; set; }
-        public dynamic SuppressException { get; set; }
     }
 
     public partial class WarehouseItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.WarehouseItem>

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.OrderProcessing
 {
-    public partial class ActiveLock : Sage.ObjectStore.PersistentObject
+    public partial class ActiveLock : Sage.ObjectStore.MetaDataObject
     {
         public ActiveLock(params object[] args) : base(args) { }
     }
@@ -32,7 +32,7 @@ namespace Sage.Accounting.OrderProcessing
         public dynamic RemoveLine(params object[] args) => Invoke("RemoveLine", args);
     }
 
-    public partial class POPAdditionalCharge : Sage.ObjectStore.PersistentObject
+    public partial class POPAdditionalCharge : Sage.ObjectStore.MetaDataObject
     {
         public POPAdditionalCharge(params object[] args) : base(args) { }
     }
@@ -57,7 +57,7 @@ namespace Sage.Accounting.OrderProcessing
         podatSupplierReturns,
     }
 
-    public partial class POPDocDelAddress : Sage.ObjectStore.PersistentObject
+    public partial class POPDocDelAddress : Sage.ObjectStore.MetaDataObject
     {
         public POPDocDelAddress(params object[] args) : base(args) { }
     }
@@ -68,7 +68,7 @@ namespace Sage.Accounting.OrderProcessing
         poptPurchaseReturn,
     }
 
-    public partial class POPFreeTextLine : Sage.Accounting.POP.POPOrderReturnLine, Sage.Accounting.Common.IAnalysisCodedEntity
+    public partial class POPFreeTextLine : Sage.Accounting.OrderProcessing.POPTradeLine, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public POPFreeTextLine(params object[] args) : base(args) { }
         public dynamic RemoveLine(params object[] args) => Invoke("RemoveLine", args);
@@ -77,7 +77,7 @@ namespace Sage.Accounting.OrderProcessing
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
     }
 
-    public partial class POPOrdReturnLineDelAddress : Sage.ObjectStore.PersistentObject
+    public partial class POPOrdReturnLineDelAddress : Sage.ObjectStore.MetaDataObject
     {
         public POPOrdReturnLineDelAddress(params object[] args) : base(args) { }
         public dynamic DeliveryAddressType { get => GetValue("DeliveryAddressType"); set => SetValue("DeliveryAddressType", value); }
@@ -107,7 +107,6 @@ namespace Sage.Accounting.OrderProcessing
     public partial class POPReturn : Sage.Accounting.POP.POPOrderReturn, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public POPReturn(params object[] args) : base(args) { }
-        public dynamic Validated { get => GetValue("Validated"); set => SetValue("Validated", value); }
         public dynamic Warehouse { get => GetValue("Warehouse"); set => SetValue("Warehouse", value); }
         public dynamic POPDocDelAddress { get => GetValue("POPDocDelAddress"); set => SetValue("POPDocDelAddress", value); }
         public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
@@ -125,7 +124,6 @@ namespace Sage.Accounting.OrderProcessing
         public dynamic DirectDeliveryAddress { get => GetValue("DirectDeliveryAddress"); set => SetValue("DirectDeliveryAddress", value); }
         public dynamic RemoveLine(params object[] args) => Invoke("RemoveLine", args);
         public dynamic POPOrderReturn { get => GetValue("POPOrderReturn"); set => SetValue("POPOrderReturn", value); }
-        public dynamic Validated { get => GetValue("Validated"); set => SetValue("Validated", value); }
         public dynamic SupplierPartRef { get => GetValue("SupplierPartRef"); set => SetValue("SupplierPartRef", value); }
         public dynamic BuyingUnit { get => GetValue("BuyingUnit"); set => SetValue("BuyingUnit", value); }
         public dynamic PricingUnit { get => GetValue("PricingUnit"); set => SetValue("PricingUnit", value); }
@@ -138,13 +136,13 @@ namespace Sage.Accounting.OrderProcessing
         public POPTradeLine(params object[] args) : base(args) { }
     }
 
-    public partial class RequestedDeliveryDate : Sage.ObjectStore.PersistentObject
+    public partial class RequestedDeliveryDate : Sage.ObjectStore.MetaDataObject
     {
         public RequestedDeliveryDate(params object[] args) : base(args) { }
         public dynamic Quantity { get => GetValue("Quantity"); set => SetValue("Quantity", value); }
     }
 
-    public partial class StockItemUnitView : Sage.ObjectStore.PersistentObject
+    public partial class StockItemUnitView : Sage.ObjectStore.MetaDataObject
     {
         public StockItemUnitView(params object[] args) : base(args) { }
         public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
@@ -155,7 +153,7 @@ namespace Sage.Accounting.OrderProcessing
         public StockItemUnitViews(params object[] args) : base(args) { }
     }
 
-    public partial class TemporaryDocumentNumberManager : Sage.ObjectStore.PersistentObject
+    public partial class TemporaryDocumentNumberManager : Sage.ObjectStore.MetaDataObject
     {
         public TemporaryDocumentNumberManager(params object[] args) : base(args) { }
         public static dynamic GetNextTemporaryDocumentNumber(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide TemporaryDocumentNumberManager.GetNextTemporaryDocumentNumber.");

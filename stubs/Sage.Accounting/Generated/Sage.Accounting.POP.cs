@@ -7,7 +7,7 @@ namespace Sage.Accounting.POP
     {
     }
 
-    public partial class POPDirectDeliveryCustomerReceiptReturnViewBuilder : Sage.ObjectStore.PersistentObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
+    public partial class POPDirectDeliveryCustomerReceiptReturnViewBuilder : Sage.ObjectStore.MetaDataObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
     {
         public POPDirectDeliveryCustomerReceiptReturnViewBuilder(params object[] args) : base(args) { }
         public dynamic Customer { get => GetValue("Customer"); set => SetValue("Customer", value); }
@@ -23,20 +23,20 @@ namespace Sage.Accounting.POP
         public dynamic AdjustmentGRNNo { get => GetValue("AdjustmentGRNNo"); set => SetValue("AdjustmentGRNNo", value); }
     }
 
-    public partial class POPDirectDeliverySupplierReceiptReturnViewBuilder : Sage.ObjectStore.PersistentObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
+    public partial class POPDirectDeliverySupplierReceiptReturnViewBuilder : Sage.ObjectStore.MetaDataObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
     {
         public POPDirectDeliverySupplierReceiptReturnViewBuilder(params object[] args) : base(args) { }
         public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
     }
 
-    public partial class POPLedger : Sage.ObjectStore.PersistentObject
+    public partial class POPLedger : Sage.ObjectStore.MetaDataObject
     {
         public POPLedger(params object[] args) : base(args) { }
         public static dynamic CreateNew(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide POPLedger.CreateNew.");
         public dynamic Setting { get => GetValue("Setting"); set => SetValue("Setting", value); }
     }
 
-    public partial class POPLinkedSalesOrderReceiptReturnViewbuilder : Sage.ObjectStore.PersistentObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
+    public partial class POPLinkedSalesOrderReceiptReturnViewbuilder : Sage.ObjectStore.MetaDataObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
     {
         public POPLinkedSalesOrderReceiptReturnViewbuilder(params object[] args) : base(args) { }
         public dynamic SOPOrder { get => GetValue("SOPOrder"); set => SetValue("SOPOrder", value); }
@@ -50,19 +50,18 @@ namespace Sage.Accounting.POP
         public dynamic PrintSequenceNumber { get => GetValue("PrintSequenceNumber"); set => SetValue("PrintSequenceNumber", value); }
     }
 
-    public partial class POPOrderReturnReceiptReturnViewBuilder : Sage.ObjectStore.PersistentObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
+    public partial class POPOrderReturnReceiptReturnViewBuilder : Sage.ObjectStore.MetaDataObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
     {
         public POPOrderReturnReceiptReturnViewBuilder(params object[] args) : base(args) { }
         public dynamic OrderReturnFrom { get => GetValue("OrderReturnFrom"); set => SetValue("OrderReturnFrom", value); }
         public dynamic OrderReturnTo { get => GetValue("OrderReturnTo"); set => SetValue("OrderReturnTo", value); }
     }
 
-    public partial class POPOrderReturn : Sage.ObjectStore.PersistentObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    public partial class POPOrderReturn : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public POPOrderReturn(params object[] args) : base(args) { }
         public dynamic Lines { get => GetValue("Lines"); set => SetValue("Lines", value); }
         public dynamic Cancel(params object[] args) => Invoke("Cancel", args);
-        public dynamic Validated { get => GetValue("Validated"); set => SetValue("Validated", value); }
         public dynamic RequestedDeliveryDate { get => GetValue("RequestedDeliveryDate"); set => SetValue("RequestedDeliveryDate", value); }
         public dynamic Warehouse { get => GetValue("Warehouse"); set => SetValue("Warehouse", value); }
         public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
@@ -82,7 +81,7 @@ namespace Sage.Accounting.POP
         public POPOrder(params object[] args) : base(args) { }
     }
 
-    public partial class POPPrintOrderCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class POPPrintOrderCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public POPPrintOrderCoordinator(params object[] args) : base(args) { }
         public dynamic ClearCriteria(params object[] args) => Invoke("ClearCriteria", args);
@@ -94,7 +93,7 @@ namespace Sage.Accounting.POP
         public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
     }
 
-    public partial class POPReceiptReturnAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class POPReceiptReturnAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public POPReceiptReturnAdjustment(params object[] args) : base(args) { }
         public dynamic ReceiptReturnItems { get => GetValue("ReceiptReturnItems"); set => SetValue("ReceiptReturnItems", value); }
@@ -107,7 +106,7 @@ namespace Sage.Accounting.POP
         public dynamic DiscardChanges(params object[] args) => Invoke("DiscardChanges", args);
     }
 
-    public partial class POPReceiptReturnItem : Sage.ObjectStore.PersistentObject
+    public partial class POPReceiptReturnItem : Sage.ObjectStore.MetaDataObject
     {
         public POPReceiptReturnItem(params object[] args) : base(args) { }
         public dynamic POPOrderReturnID { get => GetValue("POPOrderReturnID"); set => SetValue("POPOrderReturnID", value); }
@@ -131,7 +130,7 @@ namespace Sage.Accounting.POP
         public POPReceiptReturnItems(params object[] args) : base(args) { }
     }
 
-    public partial class POPStockItemReceiptReturnViewBuilder : Sage.ObjectStore.PersistentObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
+    public partial class POPStockItemReceiptReturnViewBuilder : Sage.ObjectStore.MetaDataObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
     {
         public POPStockItemReceiptReturnViewBuilder(params object[] args) : base(args) { }
         public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
@@ -154,7 +153,7 @@ namespace Sage.Accounting.POP
         public SOPOrderReturnLines(params object[] args) : base(args) { }
     }
 
-    public partial class TraceablePOPGoodsInAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class TraceablePOPGoodsInAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public TraceablePOPGoodsInAdjustment(params object[] args) : base(args) { }
         public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);

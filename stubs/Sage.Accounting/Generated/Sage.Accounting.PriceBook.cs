@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.PriceBook
 {
-    public partial class CustomerContact : Sage.ObjectStore.PersistentObject
+    public partial class CustomerContact : Sage.ObjectStore.MetaDataObject
     {
         public CustomerContact(params object[] args) : base(args) { }
         public dynamic DefaultTelephone { get => GetValue("DefaultTelephone"); set => SetValue("DefaultTelephone", value); }
@@ -13,7 +13,7 @@ namespace Sage.Accounting.PriceBook
         public dynamic DefaultWebsite { get => GetValue("DefaultWebsite"); set => SetValue("DefaultWebsite", value); }
     }
 
-    public partial class CustomerDiscountGroup : Sage.ObjectStore.PersistentObject
+    public partial class CustomerDiscountGroup : Sage.ObjectStore.MetaDataObject
     {
         public CustomerDiscountGroup(params object[] args) : base(args) { }
         public dynamic Customers { get => GetValue("Customers"); set => SetValue("Customers", value); }
@@ -42,13 +42,13 @@ namespace Sage.Accounting.PriceBook
         SalesCreditNote,
     }
 
-    public partial class EnumHeadOfficeStatus : Sage.ObjectStore.PersistentObject
+    public partial class EnumHeadOfficeStatus : Sage.ObjectStore.MetaDataObject
     {
         public EnumHeadOfficeStatus(params object[] args) : base(args) { }
         public static dynamic SubOffice { get; set; }
     }
 
-    public partial class FinanceCharge : Sage.ObjectStore.PersistentObject
+    public partial class FinanceCharge : Sage.ObjectStore.MetaDataObject
     {
         public FinanceCharge(params object[] args) : base(args) { }
     }
@@ -58,7 +58,7 @@ namespace Sage.Accounting.PriceBook
         public FinanceCharges(params object[] args) : base(args) { }
     }
 
-    public partial class OrderValueDiscount : Sage.ObjectStore.PersistentObject
+    public partial class OrderValueDiscount : Sage.ObjectStore.MetaDataObject
     {
         public OrderValueDiscount(params object[] args) : base(args) { }
     }
@@ -68,7 +68,7 @@ namespace Sage.Accounting.PriceBook
         public OrderValueDiscounts(params object[] args) : base(args) { }
     }
 
-    public partial class PersistentPriceBand : Sage.ObjectStore.PersistentObject
+    public partial class PersistentPriceBand : Sage.ObjectStore.MetaDataObject
     {
         public PersistentPriceBand(params object[] args) : base(args) { }
         public dynamic PriceBand { get => GetValue("PriceBand"); set => SetValue("PriceBand", value); }
@@ -84,7 +84,7 @@ namespace Sage.Accounting.PriceBook
         public PriceBands(params object[] args) : base(args) { }
     }
 
-    public partial class ProductGroupDiscount : Sage.ObjectStore.PersistentObject
+    public partial class ProductGroupDiscount : Sage.ObjectStore.MetaDataObject
     {
         public ProductGroupDiscount(params object[] args) : base(args) { }
         public dynamic FlatRateUsed { get => GetValue("FlatRateUsed"); set => SetValue("FlatRateUsed", value); }
@@ -99,7 +99,7 @@ namespace Sage.Accounting.PriceBook
         public ProductGroupDiscounts(params object[] args) : base(args) { }
     }
 
-    public partial class ProductGroupQtyDiscBreak : Sage.ObjectStore.PersistentObject
+    public partial class ProductGroupQtyDiscBreak : Sage.ObjectStore.MetaDataObject
     {
         public ProductGroupQtyDiscBreak(params object[] args) : base(args) { }
         public dynamic ProductGroupDiscount { get => GetValue("ProductGroupDiscount"); set => SetValue("ProductGroupDiscount", value); }
@@ -113,7 +113,7 @@ namespace Sage.Accounting.PriceBook
         public ProductGroupQtyDiscBreaks(params object[] args) : base(args) { }
     }
 
-    public partial class StockItemDiscount : Sage.ObjectStore.PersistentObject
+    public partial class StockItemDiscount : Sage.ObjectStore.MetaDataObject
     {
         public StockItemDiscount(params object[] args) : base(args) { }
         public dynamic FlatRateUsed { get => GetValue("FlatRateUsed"); set => SetValue("FlatRateUsed", value); }
@@ -132,7 +132,7 @@ namespace Sage.Accounting.PriceBook
         public StockItemDiscounts(params object[] args) : base(args) { }
     }
 
-    public partial class StockItemPrice : Sage.ObjectStore.PersistentObject
+    public partial class StockItemPrice : Sage.ObjectStore.MetaDataObject
     {
         public StockItemPrice(params object[] args) : base(args) { }
         public dynamic UseStandard { get => GetValue("UseStandard"); set => SetValue("UseStandard", value); }
@@ -144,7 +144,7 @@ namespace Sage.Accounting.PriceBook
         public StockItemPrices(params object[] args) : base(args) { }
     }
 
-    public partial class StockItemQtyDiscBreak : Sage.ObjectStore.PersistentObject
+    public partial class StockItemQtyDiscBreak : Sage.ObjectStore.MetaDataObject
     {
         public StockItemQtyDiscBreak(params object[] args) : base(args) { }
         public dynamic DiscountOrSurchargeType { get => GetValue("DiscountOrSurchargeType"); set => SetValue("DiscountOrSurchargeType", value); }
@@ -155,7 +155,7 @@ namespace Sage.Accounting.PriceBook
         public StockItemQtyDiscBreaks(params object[] args) : base(args) { }
     }
 
-    public partial class TraderAnalysisHeading : Sage.ObjectStore.PersistentObject
+    public partial class TraderAnalysisHeading : Sage.ObjectStore.MetaDataObject
     {
         public TraderAnalysisHeading(params object[] args) : base(args) { }
     }
@@ -172,7 +172,7 @@ namespace Sage.Accounting.PriceBook
         public TraderAnalysisHeadings(params object[] args) : base(args) { }
     }
 
-    public partial class TraderAnalysisValue : Sage.ObjectStore.PersistentObject
+    public partial class TraderAnalysisValue : Sage.ObjectStore.MetaDataObject
     {
         public TraderAnalysisValue(params object[] args) : base(args) { }
     }
@@ -189,7 +189,7 @@ namespace Sage.Accounting.PriceBook
         public TraderAnalysisValues(params object[] args) : base(args) { }
     }
 
-    public partial class TraderDocumentType : Sage.ObjectStore.PersistentObject
+    public partial class TraderDocumentType : Sage.ObjectStore.MetaDataObject
     {
         public TraderDocumentType(params object[] args) : base(args) { }
         public dynamic DocumentType { get => GetValue("DocumentType"); set => SetValue("DocumentType", value); }

@@ -3,12 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.ProjectCosting
 {
-    public partial class Integration : Sage.ObjectStore.PersistentObject
-    {
-        public Integration(params object[] args) : base(args) { }
-        public static dynamic PCProjectPurchaseInvoiceAnalysisCoordinatorFactory { get; set; }
-    }
-
     public partial class NominalCodeFactory : Sage.ObjectStore.BusinessObjectFactory
     {
         public NominalCodeFactory(params object[] args) : base(args) { }
@@ -23,7 +17,7 @@ namespace Sage.Accounting.ProjectCosting
         public dynamic FetchWithCode(params object[] args) => Invoke("FetchWithCode", args);
     }
 
-    public partial class PCCostItem : Sage.ObjectStore.PersistentObject
+    public partial class PCCostItem : Sage.ObjectStore.MetaDataObject
     {
         public PCCostItem(params object[] args) : base(args) { }
         public dynamic PCCostItemID { get => GetValue("PCCostItemID"); set => SetValue("PCCostItemID", value); }
@@ -31,7 +25,7 @@ namespace Sage.Accounting.ProjectCosting
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
     }
 
-    public partial class PCProjectCostItem : Sage.ObjectStore.PersistentObject
+    public partial class PCProjectCostItem : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectCostItem(params object[] args) : base(args) { }
         public dynamic GetProject(params object[] args) => Invoke("GetProject", args);
@@ -56,7 +50,7 @@ namespace Sage.Accounting.ProjectCosting
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class PCProjectItem : Sage.ObjectStore.PersistentObject
+    public partial class PCProjectItem : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectItem(params object[] args) : base(args) { }
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }

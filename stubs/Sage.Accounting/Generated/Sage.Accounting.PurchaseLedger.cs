@@ -3,14 +3,14 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.PurchaseLedger
 {
-    public partial class StockSetting : Sage.ObjectStore.PersistentObject
+    public partial class StockSetting : Sage.ObjectStore.MetaDataObject
     {
         public StockSetting(params object[] args) : base(args) { }
         public dynamic UseMultipleLocations { get => GetValue("UseMultipleLocations"); set => SetValue("UseMultipleLocations", value); }
         public dynamic UseSearchCategories { get => GetValue("UseSearchCategories"); set => SetValue("UseSearchCategories", value); }
     }
 
-    public partial class Supplier : Sage.ObjectStore.PersistentObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    public partial class Supplier : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public Supplier(params object[] args) : base(args) { }
         public dynamic OnHold { get => GetValue("OnHold"); set => SetValue("OnHold", value); }

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.SOP.Factories
 {
-    public partial class CashAcctInvoiceAddress : Sage.ObjectStore.PersistentObject
+    public partial class CashAcctInvoiceAddress : Sage.ObjectStore.MetaDataObject
     {
         public CashAcctInvoiceAddress(params object[] args) : base(args) { }
     }
@@ -13,7 +13,7 @@ namespace Sage.Accounting.SOP.Factories
         Cash,
     }
 
-    public partial class PersistentSOPOrderReturnLine : Sage.ObjectStore.PersistentObject
+    public partial class PersistentSOPOrderReturnLine : Sage.ObjectStore.MetaDataObject
     {
         public PersistentSOPOrderReturnLine(params object[] args) : base(args) { }
         public dynamic SOPOrderReturnLine { get => GetValue("SOPOrderReturnLine"); set => SetValue("SOPOrderReturnLine", value); }
@@ -26,7 +26,7 @@ namespace Sage.Accounting.SOP.Factories
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
     }
 
-    public partial class SOPAdditionalCharge : Sage.ObjectStore.PersistentObject
+    public partial class SOPAdditionalCharge : Sage.ObjectStore.MetaDataObject
     {
         public SOPAdditionalCharge(params object[] args) : base(args) { }
     }
@@ -36,7 +36,7 @@ namespace Sage.Accounting.SOP.Factories
         public SOPAdditionalCharges(params object[] args) : base(args) { }
     }
 
-    public partial class SOPBackToBackCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class SOPBackToBackCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public SOPBackToBackCoordinator(params object[] args) : base(args) { }
         public dynamic SOPOrdersForGeneration { get => GetValue("SOPOrdersForGeneration"); set => SetValue("SOPOrdersForGeneration", value); }
@@ -52,7 +52,7 @@ namespace Sage.Accounting.SOP.Factories
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class SOPCardProcessingAdaptor : Sage.ObjectStore.PersistentObject
+    public partial class SOPCardProcessingAdaptor : Sage.ObjectStore.MetaDataObject
     {
         public SOPCardProcessingAdaptor(params object[] args) : base(args) { }
         public dynamic CreatePayment(params object[] args) => Invoke("CreatePayment", args);
@@ -65,7 +65,7 @@ namespace Sage.Accounting.SOP.Factories
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
     }
 
-    public partial class SOPDocDelAddress : Sage.ObjectStore.PersistentObject
+    public partial class SOPDocDelAddress : Sage.ObjectStore.MetaDataObject
     {
         public SOPDocDelAddress(params object[] args) : base(args) { }
     }
@@ -87,7 +87,7 @@ namespace Sage.Accounting.SOP.Factories
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
     }
 
-    public partial class SOPLedger : Sage.ObjectStore.PersistentObject
+    public partial class SOPLedger : Sage.ObjectStore.MetaDataObject
     {
         public SOPLedger(params object[] args) : base(args) { }
         public static dynamic CreateNew(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide SOPLedger.CreateNew.");
@@ -112,6 +112,12 @@ namespace Sage.Accounting.SOP.Factories
     public partial class SOPOrderReturnLine : Sage.Accounting.SOP.Factories.PersistentSOPOrderReturnLine
     {
         public SOPOrderReturnLine(params object[] args) : base(args) { }
+        public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
+        public dynamic RemoveLine(params object[] args) => Invoke("RemoveLine", args);
+        public dynamic CancelLine(params object[] args) => Invoke("CancelLine", args);
+        public dynamic IsDirty { get => GetValue("IsDirty"); set => SetValue("IsDirty", value); }
+        public dynamic Post(params object[] args) => Invoke("Post", args);
+        public dynamic LineType { get => GetValue("LineType"); set => SetValue("LineType", value); }
     }
 
     public partial class SOPProforma : Sage.Accounting.SOP.SOPOrderReturn
@@ -146,19 +152,18 @@ namespace Sage.Accounting.SOP.Factories
         public dynamic TraceableAllocationAdjustment { get => GetValue("TraceableAllocationAdjustment"); set => SetValue("TraceableAllocationAdjustment", value); }
         public dynamic SOPOrderReturn { get => GetValue("SOPOrderReturn"); set => SetValue("SOPOrderReturn", value); }
         public dynamic Fields { get => GetValue("Fields"); set => SetValue("Fields", value); }
-        public dynamic Validated { get => GetValue("Validated"); set => SetValue("Validated", value); }
         public dynamic Post(params object[] args) => Invoke("Post", args);
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
     }
 
-    public partial class SOPUserDefaultWarehouse : Sage.ObjectStore.PersistentObject
+    public partial class SOPUserDefaultWarehouse : Sage.ObjectStore.MetaDataObject
     {
         public SOPUserDefaultWarehouse(params object[] args) : base(args) { }
         public dynamic OrderType { get => GetValue("OrderType"); set => SetValue("OrderType", value); }
         public dynamic Warehouse { get => GetValue("Warehouse"); set => SetValue("Warehouse", value); }
     }
 
-    public partial class SOPUserPermission : Sage.ObjectStore.PersistentObject
+    public partial class SOPUserPermission : Sage.ObjectStore.MetaDataObject
     {
         public SOPUserPermission(params object[] args) : base(args) { }
         public dynamic OverridePricesDiscounts { get => GetValue("OverridePricesDiscounts"); set => SetValue("OverridePricesDiscounts", value); }
@@ -179,7 +184,7 @@ namespace Sage.Accounting.SOP.Factories
         FGItem,
     }
 
-    public partial class TraceableSOPAllocationAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class TraceableSOPAllocationAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public TraceableSOPAllocationAdjustment(params object[] args) : base(args) { }
         public dynamic AdjustmentItems { get => GetValue("AdjustmentItems"); set => SetValue("AdjustmentItems", value); }

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.SOP.Views
 {
-    public partial class Field : Sage.ObjectStore.PersistentObject
+    public partial class Field : Sage.ObjectStore.MetaDataObject
     {
         public Field(params object[] args) : base(args) { }
         public dynamic Value { get => GetValue("Value"); set => SetValue("Value", value); }
@@ -11,7 +11,7 @@ namespace Sage.Accounting.SOP.Views
         public dynamic AddInTableName { get => GetValue("AddInTableName"); set => SetValue("AddInTableName", value); }
     }
 
-    public partial class SOPInvCredPreparedItem : Sage.ObjectStore.PersistentObject
+    public partial class SOPInvCredPreparedItem : Sage.ObjectStore.MetaDataObject
     {
         public SOPInvCredPreparedItem(params object[] args) : base(args) { }
         public dynamic InvoiceCreditNo { get => GetValue("InvoiceCreditNo"); set => SetValue("InvoiceCreditNo", value); }
@@ -19,7 +19,7 @@ namespace Sage.Accounting.SOP.Views
         public dynamic InvoiceCreditType { get => GetValue("InvoiceCreditType"); set => SetValue("InvoiceCreditType", value); }
     }
 
-    public partial class SOPInvoiceCredit : Sage.ObjectStore.PersistentObject
+    public partial class SOPInvoiceCredit : Sage.ObjectStore.MetaDataObject
     {
         public SOPInvoiceCredit(params object[] args) : base(args) { }
     }
@@ -29,7 +29,7 @@ namespace Sage.Accounting.SOP.Views
         public SOPInvoiceCredits(params object[] args) : base(args) { }
     }
 
-    public partial class SOPOrderItemView : Sage.ObjectStore.PersistentObject
+    public partial class SOPOrderItemView : Sage.ObjectStore.MetaDataObject
     {
         public SOPOrderItemView(params object[] args) : base(args) { }
         public dynamic SOPOrderReturn { get => GetValue("SOPOrderReturn"); set => SetValue("SOPOrderReturn", value); }
@@ -41,7 +41,7 @@ namespace Sage.Accounting.SOP.Views
         public dynamic ConsolidatedBilling { get => GetValue("ConsolidatedBilling"); set => SetValue("ConsolidatedBilling", value); }
     }
 
-    public partial class SOPOrderItem : Sage.ObjectStore.PersistentObject
+    public partial class SOPOrderItem : Sage.ObjectStore.MetaDataObject
     {
         public SOPOrderItem(params object[] args) : base(args) { }
     }
@@ -51,7 +51,7 @@ namespace Sage.Accounting.SOP.Views
         public SOPOrderItems(params object[] args) : base(args) { }
     }
 
-    public partial class SOPPostInvCredCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class SOPPostInvCredCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public SOPPostInvCredCoordinator(params object[] args) : base(args) { }
         public dynamic SelectorType { get => GetValue("SelectorType"); set => SetValue("SelectorType", value); }
@@ -69,7 +69,7 @@ namespace Sage.Accounting.SOP.Views
         SOPInvoice,
     }
 
-    public partial class SOPPrintInvCredCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class SOPPrintInvCredCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public SOPPrintInvCredCoordinator(params object[] args) : base(args) { }
         public dynamic OrderNumberTo { get => GetValue("OrderNumberTo"); set => SetValue("OrderNumberTo", value); }
@@ -90,7 +90,7 @@ namespace Sage.Accounting.SOP.Views
         public SOPReturns(params object[] args) : base(args) { }
     }
 
-    public partial class SYSDocumentLayoutVersion : Sage.ObjectStore.PersistentObject
+    public partial class SYSDocumentLayoutVersion : Sage.ObjectStore.MetaDataObject
     {
         public SYSDocumentLayoutVersion(params object[] args) : base(args) { }
         public dynamic SYSDocumentLayoutVersionID { get => GetValue("SYSDocumentLayoutVersionID"); set => SetValue("SYSDocumentLayoutVersionID", value); }

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.SOP
 {
-    public partial class SOPDespatchReceiptAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class SOPDespatchReceiptAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public SOPDespatchReceiptAdjustment(params object[] args) : base(args) { }
         public dynamic SingleCustomer { get => GetValue("SingleCustomer"); set => SetValue("SingleCustomer", value); }
@@ -13,7 +13,7 @@ namespace Sage.Accounting.SOP
         public dynamic Post(params object[] args) => Invoke("Post", args);
     }
 
-    public partial class SOPDespatchReceiptItem : Sage.ObjectStore.PersistentObject
+    public partial class SOPDespatchReceiptItem : Sage.ObjectStore.MetaDataObject
     {
         public SOPDespatchReceiptItem(params object[] args) : base(args) { }
         public dynamic SOPOrderReturnDbKey { get => GetValue("SOPOrderReturnDbKey"); set => SetValue("SOPOrderReturnDbKey", value); }
@@ -34,7 +34,7 @@ namespace Sage.Accounting.SOP
         public SOPDespatchReceiptItems(params object[] args) : base(args) { }
     }
 
-    public partial class SOPDespatchReceipt : Sage.ObjectStore.PersistentObject
+    public partial class SOPDespatchReceipt : Sage.ObjectStore.MetaDataObject
     {
         public SOPDespatchReceipt(params object[] args) : base(args) { }
         public dynamic DocumentNo { get => GetValue("DocumentNo"); set => SetValue("DocumentNo", value); }
@@ -45,7 +45,7 @@ namespace Sage.Accounting.SOP
         public SOPDespatchReceipts(params object[] args) : base(args) { }
     }
 
-    public partial class SOPOrderReturn : Sage.ObjectStore.PersistentObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    public partial class SOPOrderReturn : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public SOPOrderReturn(params object[] args) : base(args) { }
         public dynamic Lines { get => GetValue("Lines"); set => SetValue("Lines", value); }
@@ -55,7 +55,6 @@ namespace Sage.Accounting.SOP
         public dynamic CustomerType { get => GetValue("CustomerType"); set => SetValue("CustomerType", value); }
         public dynamic CashAcctInvoiceAddress { get => GetValue("CashAcctInvoiceAddress"); set => SetValue("CashAcctInvoiceAddress", value); }
         public dynamic Cancel(params object[] args) => Invoke("Cancel", args);
-        public dynamic Validated { get => GetValue("Validated"); set => SetValue("Validated", value); }
         public dynamic EntryType { get => GetValue("EntryType"); set => SetValue("EntryType", value); }
         public dynamic Warehouse { get => GetValue("Warehouse"); set => SetValue("Warehouse", value); }
         public dynamic DetermineBestDiscount(params object[] args) => Invoke("DetermineBestDiscount", args);
@@ -84,7 +83,7 @@ namespace Sage.Accounting.SOP
         public SOPOrders(params object[] args) : base(args) { }
     }
 
-    public partial class SOPPrintOrderAckCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class SOPPrintOrderAckCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public SOPPrintOrderAckCoordinator(params object[] args) : base(args) { }
         public dynamic ClearCriteria(params object[] args) => Invoke("ClearCriteria", args);

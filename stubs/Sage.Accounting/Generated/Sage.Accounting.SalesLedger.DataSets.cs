@@ -10,7 +10,7 @@ namespace Sage.Accounting.SalesLedger.DataSets
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class SalesAllocationAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class SalesAllocationAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public SalesAllocationAdjustment(params object[] args) : base(args) { }
         public dynamic Customer { get => GetValue("Customer"); set => SetValue("Customer", value); }
@@ -28,7 +28,7 @@ namespace Sage.Accounting.SalesLedger.DataSets
         public dynamic CreditEntries { get => GetValue("CreditEntries"); set => SetValue("CreditEntries", value); }
     }
 
-    public partial class SalesBankInstrument : Sage.ObjectStore.PersistentObject
+    public partial class SalesBankInstrument : Sage.ObjectStore.MetaDataObject
     {
         public SalesBankInstrument(params object[] args) : base(args) { }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
@@ -46,7 +46,7 @@ namespace Sage.Accounting.SalesLedger.DataSets
         public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
     }
 
-    public partial class SalesBankReceiptInstrument : Sage.ObjectStore.PersistentObject
+    public partial class SalesBankReceiptInstrument : Sage.ObjectStore.MetaDataObject
     {
         public SalesBankReceiptInstrument(params object[] args) : base(args) { }
     }

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.SalesLedger
 {
-    public partial class Customer : Sage.ObjectStore.PersistentObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    public partial class Customer : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public Customer(params object[] args) : base(args) { }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
@@ -36,7 +36,7 @@ namespace Sage.Accounting.SalesLedger
         public Customers(params object[] args) : base(args) { }
     }
 
-    public partial class SOPPaymentMethod : Sage.ObjectStore.PersistentObject
+    public partial class SOPPaymentMethod : Sage.ObjectStore.MetaDataObject
     {
         public SOPPaymentMethod(params object[] args) : base(args) { }
     }

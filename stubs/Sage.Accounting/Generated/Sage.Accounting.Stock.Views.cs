@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Stock.Views
 {
-    public partial class BinItemWarehouseView : Sage.ObjectStore.PersistentObject
+    public partial class BinItemWarehouseView : Sage.ObjectStore.MetaDataObject
     {
         public BinItemWarehouseView(params object[] args) : base(args) { }
         public dynamic BinItem { get => GetValue("BinItem"); set => SetValue("BinItem", value); }
@@ -21,7 +21,7 @@ namespace Sage.Accounting.Stock.Views
         public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
     }
 
-    public partial class WarehouseStockItemView : Sage.ObjectStore.PersistentObject
+    public partial class WarehouseStockItemView : Sage.ObjectStore.MetaDataObject
     {
         public WarehouseStockItemView(params object[] args) : base(args) { }
         public dynamic WarehouseItem { get => GetValue("WarehouseItem"); set => SetValue("WarehouseItem", value); }

@@ -3,11 +3,11 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Stock
 {
-    public partial interface ITraceableItems
+    public partial interface ITraceableItems : System.Collections.IEnumerable
     {
     }
 
-    public partial class LocationMovementTransfer : Sage.ObjectStore.PersistentObject
+    public partial class LocationMovementTransfer : Sage.ObjectStore.MetaDataObject
     {
         public LocationMovementTransfer(params object[] args) : base(args) { }
         public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
@@ -15,16 +15,29 @@ namespace Sage.Accounting.Stock
         public dynamic Post(params object[] args) => Invoke("Post", args);
     }
 
-    public partial class PersistentUnit : Sage.ObjectStore.PersistentObject
+    public partial class PersistentUnit : Sage.ObjectStore.MetaDataObject
     {
         public PersistentUnit(params object[] args) : base(args) { }
         public dynamic Unit { get => GetValue("Unit"); set => SetValue("Unit", value); }
     }
 
-    public partial class ProductGroup : Sage.ObjectStore.PersistentObject
+    public partial class ProductGroupBatchAttribute : Sage.ObjectStore.MetaDataObject
+    {
+        public ProductGroupBatchAttribute(params object[] args) : base(args) { }
+        public dynamic IsInUse { get => GetValue("IsInUse"); set => SetValue("IsInUse", value); }
+        public dynamic Title { get => GetValue("Title"); set => SetValue("Title", value); }
+    }
+
+    public partial class ProductGroupBatchAttributes : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.ProductGroupBatchAttribute>
+    {
+        public ProductGroupBatchAttributes(params object[] args) : base(args) { }
+    }
+
+    public partial class ProductGroup : Sage.ObjectStore.MetaDataObject
     {
         public ProductGroup(params object[] args) : base(args) { }
         public dynamic Discounts { get => GetValue("Discounts"); set => SetValue("Discounts", value); }
+        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
     }
 
     public partial class ProductGroups : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.ProductGroup>
@@ -32,13 +45,13 @@ namespace Sage.Accounting.Stock
         public ProductGroups(params object[] args) : base(args) { }
     }
 
-    public partial class STKTraceItemBatchAttributeCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class STKTraceItemBatchAttributeCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public STKTraceItemBatchAttributeCoordinator(params object[] args) : base(args) { }
         public dynamic STKTraceItemBatchAttributes { get => GetValue("STKTraceItemBatchAttributes"); set => SetValue("STKTraceItemBatchAttributes", value); }
     }
 
-    public partial class StockItemUnit : Sage.ObjectStore.PersistentObject
+    public partial class StockItemUnit : Sage.ObjectStore.MetaDataObject
     {
         public StockItemUnit(params object[] args) : base(args) { }
         public dynamic Unit { get => GetValue("Unit"); set => SetValue("Unit", value); }
@@ -51,7 +64,7 @@ namespace Sage.Accounting.Stock
         public StockItemUnits(params object[] args) : base(args) { }
     }
 
-    public partial class StockItem : Sage.ObjectStore.PersistentObject
+    public partial class StockItem : Sage.ObjectStore.MetaDataObject
     {
         public StockItem(params object[] args) : base(args) { }
         public dynamic StockItemNominalCodes { get => GetValue("StockItemNominalCodes"); set => SetValue("StockItemNominalCodes", value); }
@@ -102,7 +115,7 @@ namespace Sage.Accounting.Stock
         public TraceableAdjustmentItems(params object[] args) : base(args) { }
     }
 
-    public partial class TraceableAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class TraceableAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public TraceableAdjustment(params object[] args) : base(args) { }
         public dynamic Populate(params object[] args) => Invoke("Populate", args);
@@ -117,7 +130,7 @@ namespace Sage.Accounting.Stock
         public dynamic AdjustmentItems { get => GetValue("AdjustmentItems"); set => SetValue("AdjustmentItems", value); }
     }
 
-    public partial class TraceableSOPDespatchView : Sage.ObjectStore.PersistentObject
+    public partial class TraceableSOPDespatchView : Sage.ObjectStore.MetaDataObject
     {
         public TraceableSOPDespatchView(params object[] args) : base(args) { }
     }
@@ -127,7 +140,7 @@ namespace Sage.Accounting.Stock
         public TraceableSOPDespatchViews(params object[] args) : base(args) { }
     }
 
-    public partial class TraceableSOPGoodsOutAtDespatchAdjustment : Sage.ObjectStore.PersistentObject
+    public partial class TraceableSOPGoodsOutAtDespatchAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public TraceableSOPGoodsOutAtDespatchAdjustment(params object[] args) : base(args) { }
         public dynamic Populate(params object[] args) => Invoke("Populate", args);
@@ -163,18 +176,13 @@ namespace Sage.Accounting.Stock
         public Units(params object[] args) : base(args) { }
     }
 
-    public partial class ValidatedEventHandler : Sage.ObjectStore.PersistentObject
-    {
-        public ValidatedEventHandler(params object[] args) : base(args) { }
-    }
-
-    public partial class WarehouseItem : Sage.ObjectStore.PersistentObject
+    public partial class WarehouseItem : Sage.ObjectStore.MetaDataObject
     {
         public WarehouseItem(params object[] args) : base(args) { }
         public dynamic Warehouse { get => GetValue("Warehouse"); set => SetValue("Warehouse", value); }
     }
 
-    public partial class Warehouse : Sage.ObjectStore.PersistentObject
+    public partial class Warehouse : Sage.ObjectStore.MetaDataObject
     {
         public Warehouse(params object[] args) : base(args) { }
     }
@@ -189,7 +197,7 @@ namespace Sage.Accounting.Stock
         public WriteOffCategories(params object[] args) : base(args) { }
     }
 
-    public partial class WriteOffCategory : Sage.ObjectStore.PersistentObject
+    public partial class WriteOffCategory : Sage.ObjectStore.MetaDataObject
     {
         public WriteOffCategory(params object[] args) : base(args) { }
     }

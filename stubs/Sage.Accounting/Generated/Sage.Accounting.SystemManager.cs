@@ -3,13 +3,13 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.SystemManager
 {
-    public partial class CurrencyCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class CurrencyCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public CurrencyCoordinator(params object[] args) : base(args) { }
         public dynamic CalculateCurrencyRates(params object[] args) => Invoke("CalculateCurrencyRates", args);
     }
 
-    public partial class FactorHouse : Sage.ObjectStore.PersistentObject
+    public partial class FactorHouse : Sage.ObjectStore.MetaDataObject
     {
         public FactorHouse(params object[] args) : base(args) { }
     }
@@ -34,7 +34,7 @@ namespace Sage.Accounting.SystemManager
         public dynamic FetchByISOCode(params object[] args) => Invoke("FetchByISOCode", args);
     }
 
-    public partial class PaymentGroup : Sage.ObjectStore.PersistentObject
+    public partial class PaymentGroup : Sage.ObjectStore.MetaDataObject
     {
         public PaymentGroup(params object[] args) : base(args) { }
     }
@@ -58,13 +58,13 @@ namespace Sage.Accounting.SystemManager
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class PurchaseLedger : Sage.ObjectStore.PersistentObject
+    public partial class PurchaseLedger : Sage.ObjectStore.MetaDataObject
     {
         public PurchaseLedger(params object[] args) : base(args) { }
         public dynamic GenerateAccountReference { get => GetValue("GenerateAccountReference"); set => SetValue("GenerateAccountReference", value); }
     }
 
-    public partial class SYSCreditBureau : Sage.ObjectStore.PersistentObject
+    public partial class SYSCreditBureau : Sage.ObjectStore.MetaDataObject
     {
         public SYSCreditBureau(params object[] args) : base(args) { }
     }
@@ -81,7 +81,7 @@ namespace Sage.Accounting.SystemManager
         public SYSCreditBureaus(params object[] args) : base(args) { }
     }
 
-    public partial class SYSCreditPosition : Sage.ObjectStore.PersistentObject
+    public partial class SYSCreditPosition : Sage.ObjectStore.MetaDataObject
     {
         public SYSCreditPosition(params object[] args) : base(args) { }
     }
@@ -106,7 +106,7 @@ namespace Sage.Accounting.SystemManager
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class Salutation : Sage.ObjectStore.PersistentObject
+    public partial class Salutation : Sage.ObjectStore.MetaDataObject
     {
         public Salutation(params object[] args) : base(args) { }
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
@@ -114,12 +114,12 @@ namespace Sage.Accounting.SystemManager
         public dynamic IsDefault { get => GetValue("IsDefault"); set => SetValue("IsDefault", value); }
     }
 
-    public partial class SupplierBank : Sage.ObjectStore.PersistentObject
+    public partial class SupplierBank : Sage.ObjectStore.MetaDataObject
     {
         public SupplierBank(params object[] args) : base(args) { }
     }
 
-    public partial class SupplierContact : Sage.ObjectStore.PersistentObject
+    public partial class SupplierContact : Sage.ObjectStore.MetaDataObject
     {
         public SupplierContact(params object[] args) : base(args) { }
         public dynamic DefaultTelephone { get => GetValue("DefaultTelephone"); set => SetValue("DefaultTelephone", value); }

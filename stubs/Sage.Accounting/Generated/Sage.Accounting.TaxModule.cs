@@ -34,12 +34,12 @@ namespace Sage.Accounting.TaxModule
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class CurrencyISOCode : Sage.ObjectStore.PersistentObject
+    public partial class CurrencyISOCode : Sage.ObjectStore.MetaDataObject
     {
         public CurrencyISOCode(params object[] args) : base(args) { }
     }
 
-    public partial class CustDeliveryAddress : Sage.ObjectStore.PersistentObject
+    public partial class CustDeliveryAddress : Sage.ObjectStore.MetaDataObject
     {
         public CustDeliveryAddress(params object[] args) : base(args) { }
     }
@@ -49,7 +49,7 @@ namespace Sage.Accounting.TaxModule
         public CustDeliveryAddresses(params object[] args) : base(args) { }
     }
 
-    public partial class FinancialCurrency : Sage.ObjectStore.PersistentObject
+    public partial class FinancialCurrency : Sage.ObjectStore.MetaDataObject
     {
         public FinancialCurrency(params object[] args) : base(args) { }
         public static dynamic CoreCurrency { get; set; }
@@ -74,15 +74,9 @@ namespace Sage.Accounting.TaxModule
         public TaxCodes(params object[] args) : base(args) { }
     }
 
-    public partial class ValidationSeverity : Sage.ObjectStore.PersistentObject
+    public partial class ValidationSeverity : Sage.ObjectStore.MetaDataObject
     {
         public ValidationSeverity(params object[] args) : base(args) { }
         public static dynamic Warning { get; set; }
-    }
-
-    public partial class WarningArgs : System.EventArgs
-    {
-        public WarningArgs(params object[] args) { }
-        public dynamic ExceptionFailureIndicator { get; set; }
     }
 }

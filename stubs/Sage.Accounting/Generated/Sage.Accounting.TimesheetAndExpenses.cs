@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.TimesheetAndExpenses
 {
-    public partial class ActivityComponent : Sage.ObjectStore.PersistentObject
+    public partial class ActivityComponent : Sage.ObjectStore.MetaDataObject
     {
         public ActivityComponent(params object[] args) : base(args) { }
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
@@ -21,7 +21,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         public ActivityItem(params object[] args) : base(args) { }
     }
 
-    public partial class ChargeRateType : Sage.ObjectStore.PersistentObject
+    public partial class ChargeRateType : Sage.ObjectStore.MetaDataObject
     {
         public ChargeRateType(params object[] args) : base(args) { }
         public dynamic ChargeRateTypeID { get => GetValue("ChargeRateTypeID"); set => SetValue("ChargeRateTypeID", value); }
@@ -39,7 +39,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         public ChargeRateTypes(params object[] args) : base(args) { }
     }
 
-    public partial class ChargeRate : Sage.ObjectStore.PersistentObject
+    public partial class ChargeRate : Sage.ObjectStore.MetaDataObject
     {
         public ChargeRate(params object[] args) : base(args) { }
     }
@@ -49,7 +49,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         public ChargeRates(params object[] args) : base(args) { }
     }
 
-    public partial class CostRateType : Sage.ObjectStore.PersistentObject
+    public partial class CostRateType : Sage.ObjectStore.MetaDataObject
     {
         public CostRateType(params object[] args) : base(args) { }
         public dynamic CostRateTypeID { get => GetValue("CostRateTypeID"); set => SetValue("CostRateTypeID", value); }
@@ -67,7 +67,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         public CostRateTypes(params object[] args) : base(args) { }
     }
 
-    public partial class CostRate : Sage.ObjectStore.PersistentObject
+    public partial class CostRate : Sage.ObjectStore.MetaDataObject
     {
         public CostRate(params object[] args) : base(args) { }
     }
@@ -82,7 +82,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         ePCAll,
     }
 
-    public partial class ExceptionManager : Sage.ObjectStore.PersistentObject
+    public partial class ExceptionManager : Sage.ObjectStore.MetaDataObject
     {
         public ExceptionManager(params object[] args) : base(args) { }
         public static dynamic Throw(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide ExceptionManager.Throw.");
@@ -116,7 +116,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class Person : Sage.ObjectStore.PersistentObject
+    public partial class Person : Sage.ObjectStore.MetaDataObject
     {
         public Person(params object[] args) : base(args) { }
     }
@@ -135,7 +135,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         ePosted,
     }
 
-    public partial class TimeRecord : Sage.ObjectStore.PersistentObject
+    public partial class TimeRecord : Sage.ObjectStore.MetaDataObject
     {
         public TimeRecord(params object[] args) : base(args) { }
         public dynamic Resource { get => GetValue("Resource"); set => SetValue("Resource", value); }
@@ -158,7 +158,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class TimesheetsConfig : Sage.ObjectStore.PersistentObject
+    public partial class TimesheetsConfig : Sage.ObjectStore.MetaDataObject
     {
         public TimesheetsConfig(params object[] args) : base(args) { }
         public dynamic AllowTimesheetUserEntry { get => GetValue("AllowTimesheetUserEntry"); set => SetValue("AllowTimesheetUserEntry", value); }

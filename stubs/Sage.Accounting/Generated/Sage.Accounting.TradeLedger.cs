@@ -18,7 +18,7 @@ namespace Sage.Accounting.TradeLedger
         CashBookPayment,
     }
 
-    public partial class NominalAnalysisItem : Sage.ObjectStore.PersistentObject
+    public partial class NominalAnalysisItem : Sage.ObjectStore.MetaDataObject
     {
         public NominalAnalysisItem(params object[] args) : base(args) { }
         public dynamic Amount { get => GetValue("Amount"); set => SetValue("Amount", value); }
@@ -31,7 +31,7 @@ namespace Sage.Accounting.TradeLedger
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class TaxAnalysisItem : Sage.ObjectStore.PersistentObject
+    public partial class TaxAnalysisItem : Sage.ObjectStore.MetaDataObject
     {
         public TaxAnalysisItem(params object[] args) : base(args) { }
         public dynamic TaxAmount { get => GetValue("TaxAmount"); set => SetValue("TaxAmount", value); }
@@ -40,7 +40,7 @@ namespace Sage.Accounting.TradeLedger
         public dynamic Goods { get => GetValue("Goods"); set => SetValue("Goods", value); }
     }
 
-    public partial class TradingInstrument : Sage.ObjectStore.PersistentObject
+    public partial class TradingInstrument : Sage.ObjectStore.MetaDataObject
     {
         public TradingInstrument(params object[] args) : base(args) { }
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }

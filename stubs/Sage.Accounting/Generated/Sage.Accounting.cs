@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting
 {
-    public partial class Application : Sage.ObjectStore.PersistentObject
+    public partial class Application : Sage.ObjectStore.MetaDataObject
     {
         public Application(params object[] args) : base(args) { }
         public static dynamic AllowableWarnings { get; set; }
@@ -24,13 +24,13 @@ namespace Sage.Accounting
         PurchaseBankReceiptBatch,
     }
 
-    public partial class Company : Sage.ObjectStore.PersistentObject
+    public partial class Company : Sage.ObjectStore.MetaDataObject
     {
         public Company(params object[] args) : base(args) { }
         public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
     }
 
-    public partial class PersistentPOPOrderReturnLine : Sage.ObjectStore.PersistentObject
+    public partial class PersistentPOPOrderReturnLine : Sage.ObjectStore.MetaDataObject
     {
         public PersistentPOPOrderReturnLine(params object[] args) : base(args) { }
         public dynamic POPOrderReturnLine { get => GetValue("POPOrderReturnLine"); set => SetValue("POPOrderReturnLine", value); }
@@ -38,14 +38,9 @@ namespace Sage.Accounting
         public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
     }
 
-    public partial class PersistentWarehouse : Sage.ObjectStore.PersistentObject
+    public partial class PersistentWarehouse : Sage.ObjectStore.MetaDataObject
     {
         public PersistentWarehouse(params object[] args) : base(args) { }
         public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
-    }
-
-    public partial class Reporting : Sage.ObjectStore.PersistentObject
-    {
-        public Reporting(params object[] args) : base(args) { }
     }
 }

@@ -3,18 +3,19 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Common.Data
 {
-    public partial class DbKey : Sage.ObjectStore.PersistentObject
+    public partial class DbKey : Sage.ObjectStore.MetaDataObject
     {
         public DbKey(params object[] args) : base(args) { }
+        public static dynamic Value { get; set; }
     }
 
-    public partial class LogicalOperator : Sage.ObjectStore.PersistentObject
+    public partial class LogicalOperator : Sage.ObjectStore.MetaDataObject
     {
         public LogicalOperator(params object[] args) : base(args) { }
         public static dynamic And { get; set; }
     }
 
-    public partial class SOPPrintDespatchCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class SOPPrintDespatchCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public SOPPrintDespatchCoordinator(params object[] args) : base(args) { }
         public dynamic ClearCriteria(params object[] args) => Invoke("ClearCriteria", args);
@@ -25,13 +26,13 @@ namespace Sage.Common.Data
         public dynamic DespatchNoteItems { get => GetValue("DespatchNoteItems"); set => SetValue("DespatchNoteItems", value); }
     }
 
-    public partial class SOPPrintDespatchNoteView : Sage.ObjectStore.PersistentObject
+    public partial class SOPPrintDespatchNoteView : Sage.ObjectStore.MetaDataObject
     {
         public SOPPrintDespatchNoteView(params object[] args) : base(args) { }
         public dynamic SOPOrderReturnID { get => GetValue("SOPOrderReturnID"); set => SetValue("SOPOrderReturnID", value); }
     }
 
-    public partial class SOPPrintPickingListCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class SOPPrintPickingListCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public SOPPrintPickingListCoordinator(params object[] args) : base(args) { }
         public dynamic ClearCriteria(params object[] args) => Invoke("ClearCriteria", args);

@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage
 {
-    public partial class BinItem : Sage.ObjectStore.PersistentObject
+    public partial class BinItem : Sage.ObjectStore.MetaDataObject
     {
         public BinItem(params object[] args) : base(args) { }
     }

@@ -3,13 +3,13 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.MMS.SAA.Client
 {
-    public partial class AddOnManagerSingleton : Sage.ObjectStore.PersistentObject
+    public partial class AddOnManagerSingleton : Sage.ObjectStore.MetaDataObject
     {
         public AddOnManagerSingleton(params object[] args) : base(args) { }
         public static dynamic Instance { get; set; }
     }
 
-    public partial class LogonFlag : Sage.ObjectStore.PersistentObject
+    public partial class LogonFlag : Sage.ObjectStore.MetaDataObject
     {
         public LogonFlag(params object[] args) : base(args) { }
     }
@@ -17,10 +17,10 @@ namespace Sage.MMS.SAA.Client
     public partial class LogonFlags : Sage.ObjectStore.PersistentObjectCollection<Sage.MMS.SAA.Client.LogonFlag>
     {
         public LogonFlags(params object[] args) : base(args) { }
-        public static dynamic UnattendedMode { get; set; }
+        public dynamic UnattendedMode { get => GetValue("UnattendedMode"); set => SetValue("UnattendedMode", value); }
     }
 
-    public partial class SAAClientAPI : Sage.ObjectStore.PersistentObject
+    public partial class SAAClientAPI : Sage.ObjectStore.MetaDataObject
     {
         public SAAClientAPI(params object[] args) : base(args) { }
         public static dynamic Logon(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide SAAClientAPI.Logon.");

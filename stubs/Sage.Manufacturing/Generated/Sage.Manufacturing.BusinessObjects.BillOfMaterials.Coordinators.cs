@@ -10,17 +10,17 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class AllocationCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class AllocationCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public AllocationCoordinator(params object[] args) : base(args) { }
         public dynamic BomAllocation { get => GetValue("BomAllocation"); set => SetValue("BomAllocation", value); }
         public dynamic Options { get => GetValue("Options"); set => SetValue("Options", value); }
         public dynamic Tasks { get => GetValue("Tasks"); set => SetValue("Tasks", value); }
-        public dynamic ReservationResults { get => GetValue("ReservationResults"); set => SetValue("ReservationResults", value); }
+        public System.Collections.IEnumerable ReservationResults { get => (System.Collections.IEnumerable)GetValue("ReservationResults", typeof(System.Collections.IEnumerable)); set => SetValue("ReservationResults", value); }
         public dynamic ResetState(params object[] args) => Invoke("ResetState", args);
     }
 
-    public partial class BomAllocationStatus : Sage.ObjectStore.PersistentObject
+    public partial class BomAllocationStatus : Sage.ObjectStore.MetaDataObject
     {
         public BomAllocationStatus(params object[] args) : base(args) { }
         public static dynamic Built { get; set; }
@@ -33,7 +33,7 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BomBuildCoordinator : Sage.ObjectStore.PersistentObject
+    public partial class BomBuildCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public BomBuildCoordinator(params object[] args) : base(args) { }
         public dynamic BomAllocation { get => GetValue("BomAllocation"); set => SetValue("BomAllocation", value); }
@@ -42,16 +42,19 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public dynamic Prepare(params object[] args) => Invoke("Prepare", args);
     }
 
-    public partial class BomProcessingResultType : Sage.ObjectStore.PersistentObject
+    public partial class BomProcessingResultType : Sage.ObjectStore.MetaDataObject
     {
         public BomProcessingResultType(params object[] args) : base(args) { }
         public static dynamic UnshippedNoAssembliesOnHand { get; set; }
         public static dynamic AssembliesForWipeout { get; set; }
     }
 
-    public partial class BomProcessingResult : Sage.ObjectStore.PersistentObject
+    public partial class BomProcessingResult : Sage.ObjectStore.MetaDataObject
     {
         public BomProcessingResult(params object[] args) : base(args) { }
+        public dynamic QuantityShort { get => GetValue("QuantityShort"); set => SetValue("QuantityShort", value); }
+        public dynamic ResultType { get => GetValue("ResultType"); set => SetValue("ResultType", value); }
+        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
     }
 
     public partial class BomProcessingTaskFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -61,19 +64,19 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BomProcessingTask : Sage.ObjectStore.PersistentObject
+    public partial class BomProcessingTask : Sage.ObjectStore.MetaDataObject
     {
         public BomProcessingTask(params object[] args) : base(args) { }
         public dynamic BomRecord { get => GetValue("BomRecord"); set => SetValue("BomRecord", value); }
     }
 
-    public partial class BomShortageAction : Sage.ObjectStore.PersistentObject
+    public partial class BomShortageAction : Sage.ObjectStore.MetaDataObject
     {
         public BomShortageAction(params object[] args) : base(args) { }
         public static dynamic Stop { get; set; }
     }
 
-    public partial class BomSubassemblyStockLevelTreatment : Sage.ObjectStore.PersistentObject
+    public partial class BomSubassemblyStockLevelTreatment : Sage.ObjectStore.MetaDataObject
     {
         public BomSubassemblyStockLevelTreatment(params object[] args) : base(args) { }
         public static dynamic IgnoreAssembliesOnHand { get; set; }
@@ -92,7 +95,7 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public MseWarehouseCollection(params object[] args) : base(args) { }
     }
 
-    public partial class MseWarehouse : Sage.ObjectStore.PersistentObject
+    public partial class MseWarehouse : Sage.ObjectStore.MetaDataObject
     {
         public MseWarehouse(params object[] args) : base(args) { }
         public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }

@@ -3,12 +3,17 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials
 {
-    public partial class BomComponentLine : Sage.ObjectStore.PersistentObject
+    public partial class BomComponentLine : Sage.ObjectStore.MetaDataObject
     {
         public BomComponentLine(params object[] args) : base(args) { }
+        public dynamic SequenceNumber { get => GetValue("SequenceNumber"); set => SetValue("SequenceNumber", value); }
+        public dynamic LineType { get => GetValue("LineType"); set => SetValue("LineType", value); }
+        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
+        public dynamic StockCode { get => GetValue("StockCode"); set => SetValue("StockCode", value); }
+        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
     }
 
-    public partial class BomOperationComponent : Sage.ObjectStore.PersistentObject
+    public partial class BomOperationComponent : Sage.ObjectStore.MetaDataObject
     {
         public BomOperationComponent(params object[] args) : base(args) { }
         public dynamic BomComponentLineObject { get => GetValue("BomComponentLineObject"); set => SetValue("BomComponentLineObject", value); }
@@ -17,7 +22,7 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials
         public dynamic BomOperationLineObject { get => GetValue("BomOperationLineObject"); set => SetValue("BomOperationLineObject", value); }
     }
 
-    public partial class BomOperationLine : Sage.ObjectStore.PersistentObject
+    public partial class BomOperationLine : Sage.ObjectStore.MetaDataObject
     {
         public BomOperationLine(params object[] args) : base(args) { }
         public dynamic SequenceNumber { get => GetValue("SequenceNumber"); set => SetValue("SequenceNumber", value); }
@@ -27,14 +32,14 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
     }
 
-    public partial class BomOperationSubcontractSupplier : Sage.ObjectStore.PersistentObject
+    public partial class BomOperationSubcontractSupplier : Sage.ObjectStore.MetaDataObject
     {
         public BomOperationSubcontractSupplier(params object[] args) : base(args) { }
         public dynamic SupplierAccountRef { get => GetValue("SupplierAccountRef"); set => SetValue("SupplierAccountRef", value); }
         public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
     }
 
-    public partial class BomOperation : Sage.ObjectStore.PersistentObject
+    public partial class BomOperation : Sage.ObjectStore.MetaDataObject
     {
         public BomOperation(params object[] args) : base(args) { }
         public dynamic PopulateFromOperationsRegister(params object[] args) => Invoke("PopulateFromOperationsRegister", args);
@@ -44,7 +49,7 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials
         public dynamic BomOperationComponents { get => GetValue("BomOperationComponents"); set => SetValue("BomOperationComponents", value); }
     }
 
-    public partial class BomRecord : Sage.ObjectStore.PersistentObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    public partial class BomRecord : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public BomRecord(params object[] args) : base(args) { }
         public dynamic IsOnHold { get => GetValue("IsOnHold"); set => SetValue("IsOnHold", value); }

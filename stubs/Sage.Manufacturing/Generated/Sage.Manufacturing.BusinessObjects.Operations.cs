@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Manufacturing.BusinessObjects.Operations
 {
-    public partial class Operation : Sage.ObjectStore.PersistentObject
+    public partial class Operation : Sage.ObjectStore.MetaDataObject
     {
         public Operation(params object[] args) : base(args) { }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }

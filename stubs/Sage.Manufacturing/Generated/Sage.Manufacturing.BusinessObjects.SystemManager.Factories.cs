@@ -15,13 +15,13 @@ namespace Sage.Manufacturing.BusinessObjects.SystemManager.Factories
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BomComponentLineType : Sage.ObjectStore.PersistentObject
+    public partial class BomComponentLineType : Sage.ObjectStore.MetaDataObject
     {
         public BomComponentLineType(params object[] args) : base(args) { }
         public static dynamic Comment { get; set; }
     }
 
-    public partial class BomComponentLine : Sage.ObjectStore.PersistentObject
+    public partial class BomComponentLine : Sage.ObjectStore.MetaDataObject
     {
         public BomComponentLine(params object[] args) : base(args) { }
         public dynamic SequenceNumber { get => GetValue("SequenceNumber"); set => SetValue("SequenceNumber", value); }
@@ -57,12 +57,11 @@ namespace Sage.Manufacturing.BusinessObjects.SystemManager.Factories
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BomOperationLineType : Sage.ObjectStore.PersistentObject
+    public enum BomOperationLineType
     {
-        public BomOperationLineType(params object[] args) : base(args) { }
-        public static dynamic Operation { get; set; }
-        public static dynamic Subcontract { get; set; }
-        public static dynamic CommentLine { get; set; }
+        Operation,
+        Subcontract,
+        CommentLine,
     }
 
     public partial class BomOperationResourceFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -72,7 +71,7 @@ namespace Sage.Manufacturing.BusinessObjects.SystemManager.Factories
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BomOperationResource : Sage.ObjectStore.PersistentObject
+    public partial class BomOperationResource : Sage.ObjectStore.MetaDataObject
     {
         public BomOperationResource(params object[] args) : base(args) { }
         public dynamic SequenceNumber { get => GetValue("SequenceNumber"); set => SetValue("SequenceNumber", value); }

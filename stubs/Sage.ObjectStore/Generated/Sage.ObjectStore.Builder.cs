@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.ObjectStore.Builder
 {
-    public partial class FieldDescriptor : Sage.ObjectStore.PersistentObject
+    public partial class FieldDescriptor : Sage.ObjectStore.MetaDataObject
     {
         public FieldDescriptor(params object[] args) : base(args) { }
         public dynamic IsObject { get => GetValue("IsObject"); set => SetValue("IsObject", value); }
@@ -11,12 +11,14 @@ namespace Sage.ObjectStore.Builder
         public dynamic FriendlyName { get => GetValue("FriendlyName"); set => SetValue("FriendlyName", value); }
     }
 
-    public partial class Field : Sage.ObjectStore.PersistentObject
+    public partial class Field : Sage.ObjectStore.MetaDataObject
     {
         public Field(params object[] args) : base(args) { }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
+        public dynamic AddInTableName { get => GetValue("AddInTableName"); set => SetValue("AddInTableName", value); }
     }
 
-    public partial class MetaData : Sage.ObjectStore.PersistentObject
+    public partial class MetaData : Sage.ObjectStore.MetaDataObject
     {
         public MetaData(params object[] args) : base(args) { }
         public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }

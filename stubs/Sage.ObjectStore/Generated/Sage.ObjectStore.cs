@@ -8,19 +8,17 @@ namespace Sage.ObjectStore
         public MetaDataObjectCollection(params object[] args) : base(args) { }
     }
 
-    public partial class MetaDataObject : Sage.ObjectStore.PersistentObject
-    {
-        public MetaDataObject(params object[] args) : base(args) { }
-    }
-
-    public partial class PersistentObjectTransaction : Sage.ObjectStore.PersistentObject
+    public partial class PersistentObjectTransaction : Sage.ObjectStore.MetaDataObject
     {
         public PersistentObjectTransaction(params object[] args) : base(args) { }
         public dynamic Commit(params object[] args) => Invoke("Commit", args);
     }
 
-    public partial class Sort : Sage.ObjectStore.PersistentObject
+    public partial class ValidatedEventArgs
     {
-        public Sort(params object[] args) : base(args) { }
+        public dynamic Description { get; set; }
+        public dynamic Exception { get; set; }
+        public dynamic Severity { get; set; }
+        public dynamic SuppressException { get; set; }
     }
 }

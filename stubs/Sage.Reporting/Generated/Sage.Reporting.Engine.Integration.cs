@@ -36,13 +36,13 @@ namespace Sage.Reporting.Engine.Integration
         dynamic GetService(params object[] args);
     }
 
-    public partial class ReportingEngine : Sage.ObjectStore.PersistentObject
+    public partial class ReportingEngine : Sage.ObjectStore.MetaDataObject
     {
         public ReportingEngine(params object[] args) : base(args) { }
         public dynamic CreateInstance(params object[] args) => Invoke("CreateInstance", args);
     }
 
-    public partial class ServiceIdentifier : Sage.ObjectStore.PersistentObject
+    public partial class ServiceIdentifier : Sage.ObjectStore.MetaDataObject
     {
         public ServiceIdentifier(params object[] args) : base(args) { }
     }
