@@ -18,14 +18,6 @@ namespace Pelrobex.Connectors.Sage200
         #region Construction
 
         /// <summary>
-        /// Only locates the Sage assemblies; every field stays unset.
-        /// </summary>
-        public TransformSage200Interop()
-        {
-            AssemblyFinder.FindCore200();
-        }
-
-        /// <summary>
         /// Constructs a Sage 200 transform to the specified server and database.
         /// </summary>
         public TransformSage200Interop(
@@ -40,6 +32,15 @@ namespace Pelrobex.Connectors.Sage200
             _updateOperation = updateOperation;
             _system          = system;
             _testMode        = testMode;
+        }
+
+        // Declared after the full constructor: the engine builds a connector with its first declared one.
+        /// <summary>
+        /// Only locates the Sage assemblies; every field stays unset.
+        /// </summary>
+        public TransformSage200Interop()
+        {
+            AssemblyFinder.FindCore200();
         }
         #endregion // Construction
 

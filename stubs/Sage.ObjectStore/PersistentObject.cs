@@ -211,7 +211,13 @@ namespace Sage.ObjectStore
 
         public new T AddNew() => (T)base.AddNew();
 
-        IEnumerator<T> IEnumerable<T>.GetEnumerator() => this.Cast<T>().GetEnumerator();
+        IEnumerator<T> IEnumerable<T>.GetEnumerator()
+        {
+            foreach (object item in (IEnumerable)this)
+            {
+                yield return (T)item;
+            }
+        }
     }
 
     public class Filter

@@ -3,14 +3,19 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.PriceBook
 {
+    public partial class ContactValue : Sage.ObjectStore.MetaDataObject
+    {
+        public ContactValue(params object[] args) : base(args) { }
+    }
+
     public partial class CustomerContact : Sage.ObjectStore.MetaDataObject
     {
         public CustomerContact(params object[] args) : base(args) { }
-        public dynamic DefaultTelephone { get => GetValue("DefaultTelephone"); set => SetValue("DefaultTelephone", value); }
-        public dynamic DefaultFax { get => GetValue("DefaultFax"); set => SetValue("DefaultFax", value); }
-        public dynamic DefaultMobile { get => GetValue("DefaultMobile"); set => SetValue("DefaultMobile", value); }
-        public dynamic DefaultEmail { get => GetValue("DefaultEmail"); set => SetValue("DefaultEmail", value); }
-        public dynamic DefaultWebsite { get => GetValue("DefaultWebsite"); set => SetValue("DefaultWebsite", value); }
+        public Sage.Accounting.PriceBook.ContactValue DefaultTelephone { get => (Sage.Accounting.PriceBook.ContactValue)GetValue("DefaultTelephone", typeof(Sage.Accounting.PriceBook.ContactValue)); set => SetValue("DefaultTelephone", value); }
+        public Sage.Accounting.PriceBook.ContactValue DefaultFax { get => (Sage.Accounting.PriceBook.ContactValue)GetValue("DefaultFax", typeof(Sage.Accounting.PriceBook.ContactValue)); set => SetValue("DefaultFax", value); }
+        public Sage.Accounting.PriceBook.ContactValue DefaultMobile { get => (Sage.Accounting.PriceBook.ContactValue)GetValue("DefaultMobile", typeof(Sage.Accounting.PriceBook.ContactValue)); set => SetValue("DefaultMobile", value); }
+        public Sage.Accounting.PriceBook.ContactValue DefaultEmail { get => (Sage.Accounting.PriceBook.ContactValue)GetValue("DefaultEmail", typeof(Sage.Accounting.PriceBook.ContactValue)); set => SetValue("DefaultEmail", value); }
+        public Sage.Accounting.PriceBook.ContactValue DefaultWebsite { get => (Sage.Accounting.PriceBook.ContactValue)GetValue("DefaultWebsite", typeof(Sage.Accounting.PriceBook.ContactValue)); set => SetValue("DefaultWebsite", value); }
     }
 
     public partial class CustomerDiscountGroup : Sage.ObjectStore.MetaDataObject

@@ -37,6 +37,7 @@ namespace Sage.Accounting.TaxModule
     public partial class CurrencyISOCode : Sage.ObjectStore.MetaDataObject
     {
         public CurrencyISOCode(params object[] args) : base(args) { }
+        public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
     }
 
     public partial class CustDeliveryAddress : Sage.ObjectStore.MetaDataObject
@@ -52,7 +53,7 @@ namespace Sage.Accounting.TaxModule
     public partial class FinancialCurrency : Sage.ObjectStore.MetaDataObject
     {
         public FinancialCurrency(params object[] args) : base(args) { }
-        public static dynamic CoreCurrency { get; set; }
+        public Sage.Accounting.TaxModule.CurrencyISOCode CurrencyISOCode { get => (Sage.Accounting.TaxModule.CurrencyISOCode)GetValue("CurrencyISOCode", typeof(Sage.Accounting.TaxModule.CurrencyISOCode)); set => SetValue("CurrencyISOCode", value); }
     }
 
     public partial class TaxCodeFactory : Sage.ObjectStore.BusinessObjectFactory

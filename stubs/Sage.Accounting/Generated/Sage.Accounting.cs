@@ -7,13 +7,8 @@ namespace Sage.Accounting
     {
         public Application(params object[] args) : base(args) { }
         public static dynamic AllowableWarnings { get; set; }
-        public dynamic Disconnect(params object[] args) => Invoke("Disconnect", args);
-        public dynamic Companies { get => GetValue("Companies"); set => SetValue("Companies", value); }
-        public dynamic ActiveCompany { get => GetValue("ActiveCompany"); set => SetValue("ActiveCompany", value); }
         public static dynamic Lock(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide Application.Lock.");
         public static dynamic RootPath { get; set; }
-        public dynamic ActiveUserName { get => GetValue("ActiveUserName"); set => SetValue("ActiveUserName", value); }
-        public dynamic ActiveUserNumber { get => GetValue("ActiveUserNumber"); set => SetValue("ActiveUserNumber", value); }
     }
 
     public enum BankBatchTypeEnum
@@ -27,7 +22,6 @@ namespace Sage.Accounting
     public partial class Company : Sage.ObjectStore.MetaDataObject
     {
         public Company(params object[] args) : base(args) { }
-        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
     }
 
     public partial class PersistentPOPOrderReturnLine : Sage.ObjectStore.MetaDataObject

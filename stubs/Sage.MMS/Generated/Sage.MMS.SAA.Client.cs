@@ -6,7 +6,6 @@ namespace Sage.MMS.SAA.Client
     public partial class AddOnManagerSingleton : Sage.ObjectStore.MetaDataObject
     {
         public AddOnManagerSingleton(params object[] args) : base(args) { }
-        public static dynamic Instance { get; set; }
     }
 
     public partial class LogonFlag : Sage.ObjectStore.MetaDataObject
@@ -23,7 +22,6 @@ namespace Sage.MMS.SAA.Client
     public partial class SAAClientAPI : Sage.ObjectStore.MetaDataObject
     {
         public SAAClientAPI(params object[] args) : base(args) { }
-        public static dynamic Logon(params object[] args) => throw new System.NotSupportedException("The Sage 200 stand-in does not provide SAAClientAPI.Logon.");
     }
 
     public enum SessionSourceEnum

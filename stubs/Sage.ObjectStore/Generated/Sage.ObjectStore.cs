@@ -8,12 +8,6 @@ namespace Sage.ObjectStore
         public MetaDataObjectCollection(params object[] args) : base(args) { }
     }
 
-    public partial class PersistentObjectTransaction : Sage.ObjectStore.MetaDataObject
-    {
-        public PersistentObjectTransaction(params object[] args) : base(args) { }
-        public dynamic Commit(params object[] args) => Invoke("Commit", args);
-    }
-
     public partial class ValidatedEventArgs
     {
         public dynamic Description { get; set; }

@@ -1,0 +1,88 @@
+// Jobs run by IntManEng whose CSV reader's customers are written into Sage 200 by the Sage 200 connector (107, loaded
+// from the add-in folder as the engine loads connectors), against the Sage 200 stand-in's store.
+using System;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using Pelrobex.JobDefinition;
+using Pelrobex.Resources;
+using Sage.ObjectStore;
+using Xunit;
+
+namespace Sage200.Tests
+{
+    [Collection(nameof(Sage200Fixture))]
+    public sealed class Sage200JobTests
+    {
+        private const string Company = "Demo";
+        private readonly Sage200Fixture _fixture;
+
+        public Sage200JobTests(Sage200Fixture fixture)
+        {
+            _fixture = fixture;
+            Environment.SetEnvironmentVariable("SAGE200_STORE_ROOT", Path.Combine(fixture.Root, "sage200"));
+            Directory.CreateDirectory(Path.Combine(fixture.Root, "sage200", Company));
+            string addins = Directory.CreateDirectory(Path.Combine(fixture.Root, "Addins")).FullName;
+            foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll").Where(f => Path.GetFileName(f).StartsWith("Sage.") || Path.GetFileName(f) == "Pelrobex.Connectors.Sage200.dll"))
+            {
+                File.Copy(dll, Path.Combine(addins, Path.GetFileName(dll)), true);
+            }
+            using (SqlConnection connection = fixture.Open())
+            {
+                new SqlCommand("IF NOT EXISTS (SELECT 1 FROM SYSTEMS WHERE SYSID = 'S200') INSERT INTO SYSTEMS (SYSID, TENANTID, SYSDESC, ORGID, SYSTYPE, ASSEMBLY) VALUES ('S200', 1, 'Sage 200', '" + Company + "', " + (int)eSystemTypeEnum.eSage200 + ", 'Pelrobex.Connectors.Sage200')", connection).ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>A job whose CSV reader reads customers (Reference, Name) and whose Sage 200 transform imports them.</summary>
+        private JobDefinition CustomerJob(string jobId, eERPUpdateOperation operation, params string[] lines)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, jobId)).FullName;
+            File.WriteAllLines(Path.Combine(folder, "in.csv"), lines);
+            var job = new JobDefinition { JobId = jobId };
+            TransformDefinition reader = job.CreateTransform(null, jobId + "R", TransformTypes.eRead, (int)eInputReaderType.eCSVReader);
+            reader.IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, folder);
+            reader.IOController.SetProperty(GlobalResources.XML_ATTR_FILE_FILTER, "in.csv");
+            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
+            foreach (var (name, position) in new[] { ("Reference", "1"), ("Name", "2") })
+            {
+                TransformRecordField field = record.CreateField(name);
+                field.Type = IntManFieldTypeEnum.eString;
+                field.SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, position);
+            }
+            TransformDefinition sage = job.CreateTransform(reader, jobId + "S", TransformTypes.eCustomConnector, 0);
+            sage.Options.SetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT, "Pelrobex.Connectors.Sage200");
+            sage.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, "S200");
+            sage.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, ((int)Sage200ImportType.eSLCustomer).ToString());
+            sage.Options.SetProperty(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT, ((int)operation).ToString());
+            return job;
+        }
+
+        private string Errors()
+        {
+            string log = Path.Combine(_fixture.Root, "Debug", "errors.log");
+            return File.Exists(log) ? File.ReadAllText(log) : string.Empty;
+        }
+
+        private static string[] StoredCustomers()
+        {
+            ObjectStoreFiles.CompanyFolder = Path.Combine(ObjectStoreFiles.Root, Company);
+            var customers = new Sage.Accounting.SalesLedger.Customers();
+            customers.Find();
+            return customers.Cast<Sage.Accounting.SalesLedger.Customer>().Select(c => (string)c.Reference + ":" + (string)c.Name).OrderBy(s => s).ToArray();
+        }
+
+        [Fact]
+        public void CustomersAreWrittenAndAnUpdateFindsTheStoredAccount()
+        {
+            var (exitCode, output) = _fixture.Run(CustomerJob("S200ADD", eERPUpdateOperation.eUpdateInsert, "C001,Acme", "C002,Brick"));
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.True(StoredCustomers().Length == 2, string.Join("\n", Directory.GetFiles(_fixture.Root, "*", SearchOption.AllDirectories).Where(f => f.Contains("msmq")).Select(f => File.ReadAllText(f))));
+            Assert.Equal(new[] { "C001:Acme", "C002:Brick" }, StoredCustomers());
+
+            // The second job reads C001 back through the connector and changes it; an update-only job adds no account.
+            (exitCode, output) = _fixture.Run(CustomerJob("S200UPD", eERPUpdateOperation.eUpdate, "C001,Acme Ltd", "C009,Nobody"));
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.Equal(new[] { "C001:Acme Ltd", "C002:Brick" }, StoredCustomers());
+        }
+    }
+}
