@@ -50,6 +50,12 @@ namespace Sage200.Tests
                 field.SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, position);
             }
             TransformDefinition sage = job.CreateTransform(reader, jobId + "S", TransformTypes.eCustomConnector, 0);
+            // The connector's record takes the reader's record and field hash codes, as the designer maps them.
+            TransformRecordDefinition customer = sage.CreateTransformRecord("Customer", record);
+            foreach (string name in new[] { "Reference", "Name" })
+            {
+                customer.CreateField(name, record.FieldByName(name).HashCode).Type = IntManFieldTypeEnum.eString;
+            }
             sage.Options.SetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT, "Pelrobex.Connectors.Sage200");
             sage.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, "S200");
             sage.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, ((int)Sage200ImportType.eSLCustomer).ToString());
