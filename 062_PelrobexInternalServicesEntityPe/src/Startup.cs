@@ -1,3 +1,4 @@
+extern alias FileOps;
 using Autofac;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -94,6 +95,11 @@ namespace Pelrobex.InternalServices.EntityPersistence
             // This is called AFTER ConfigureServices so things you
             // register here OVERRIDE things registered in ConfigureServices.
             builder.RegisterModule(new AutofacBusinessModule(_configuration));
+
+            // What 064's FileSystemOpsController needs beyond this host's registrations, as 064's AutofacBusinessModule registers it.
+            builder.RegisterType<Pelrobex.Data.Transform.FileSystemFactory>().As<Utils.FileSystem.Model.IFileSystemFactory>();
+            builder.RegisterType<Utils.Services.ConfigurationServices>().AsSelf();
+            builder.RegisterType<FileOps::Pelrobex.InternalServices.FileOperations.Security.FileExplorerPathFilter>().As<FileOps::Pelrobex.InternalServices.FileOperations.Security.IFileExplorerPathFilter>().InstancePerLifetimeScope();
         }
 
         // Proper use of the different Configure methods to set up the middleware pipeline
@@ -194,7 +200,9 @@ namespace Pelrobex.InternalServices.EntityPersistence
                 // This adds the binder provider so comma-separated values can bind to array
                 // parameters.
                 options.AddCommaSeparatedArrayModelBinderProvider();
-            });
+            })
+            // The explorer's /entityPersistence/FileSystemOps calls arrive here (entity-api/FileSystemOps): 064's controller.
+            .AddApplicationPart(typeof(FileOps::Pelrobex.InternalServices.FileOperations.Controllers.FileSystemOpsController).Assembly);
 
 
         }
