@@ -229,7 +229,7 @@ namespace Pelrobex.IManWebUI {
 			if (tfmDef.TransformType == TransformTypes.Accessor) {
 				Convert.ToInt32(
 					tfmDef.Options.GetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT));
-			} else if (tfmDef.TransformType == TransformTypes.Writer) {
+			} else if (tfmDef.TransformType == TransformTypes.eWrite) {
 				Convert.ToInt32(
 					tfmDef.Options.GetProperty(GlobalResources.XML_ATTR_WRITER_TYPE_OPT));
 			} 

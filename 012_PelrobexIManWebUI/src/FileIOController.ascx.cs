@@ -176,7 +176,7 @@ namespace Pelrobex.IManWebUI
         protected bool ShowWriteControls()
         {
             // Throws if the controller has no transform definition attached.
-            return (_controller.TransformDefinition.TransformType == TransformTypes.Write);
+            return (_controller.TransformDefinition.TransformType == TransformTypes.eWrite);
         }
     }
 }

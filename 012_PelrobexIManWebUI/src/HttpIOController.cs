@@ -252,12 +252,12 @@ namespace Pelrobex.IManWebUI
 
         protected bool ShowReadControls()
         {
-            return _controller.TransformDefinition.TransformType == TransformTypes.READ;
+            return _controller.TransformDefinition.TransformType == TransformTypes.eRead;
         }
 
         protected bool ShowWriteControls()
         {
-            return _controller.TransformDefinition.TransformType == TransformTypes.WRITE;
+            return _controller.TransformDefinition.TransformType == TransformTypes.eWrite;
         }
 
         protected bool ShowContentType()
@@ -273,7 +273,7 @@ namespace Pelrobex.IManWebUI
         {
             get
             {
-                if ( _controller.TransformDefinition.TransformType == TransformTypes.READ )
+                if ( _controller.TransformDefinition.TransformType == TransformTypes.eRead )
                 {
                     switch ( (eInputReaderType)_controller.TransformDefinition.TransformSubType )
                     {

@@ -266,28 +266,28 @@ namespace Pelrobex.IManWebUI
 
             switch (transformType)
             {
-                case TransformTypes.InputReader:
+                case TransformTypes.eRead:
                     palette = OpenPalette(PALETTE_READER_FILE);
                     // TransformSubType is only meaningful together with TransformType. Here it is
                     // read as a reader kind, and in the writer branch as a writer kind. An
                     // unmapped value returns null.
                     switch ((eInputReaderType)subType)
                     {
-                        case eInputReaderType.CSVReader:
+                        case eInputReaderType.eCSVReader:
                             return palette.Nodes[PALETTE_NODE_READ_CSV] as BitmapNode;
-                        case eInputReaderType.DBReader:
+                        case eInputReaderType.eDBReader:
                             return palette.Nodes[PALETTE_NODE_READ_DB] as BitmapNode;
-                        case eInputReaderType.ExcelReader:
+                        case eInputReaderType.eXLReader:
                             return palette.Nodes[PALETTE_NODE_READ_EXCEL] as BitmapNode;
-                        case eInputReaderType.FixedWidthReader:
+                        case eInputReaderType.eFixedLengthReader:
                             return palette.Nodes[PALETTE_NODE_READ_FIX_WIDTH] as BitmapNode;
-                        case eInputReaderType.JSONReader:
+                        case eInputReaderType.eJSONReader:
                             return palette.Nodes[PALETTE_NODE_READ_JSON] as BitmapNode;
-                        case eInputReaderType.XMLReader:
+                        case eInputReaderType.eXMLReader:
                             return palette.Nodes[PALETTE_NODE_READ_XML] as BitmapNode;
-                        case eInputReaderType.SageCRMReader:
+                        case eInputReaderType.eSageCRMReader:
                             return palette.Nodes[PALETTE_NODE_READ_SAGE_CRM] as BitmapNode;
-                        case eInputReaderType.CustomConnector:
+                        case eInputReaderType.eCustomReader:
                             // Custom connector
                             string assemblyName = tfmDef.Options.GetProperty<string>(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT);
                             // The icon for a custom reader is built fresh from the assembly name
@@ -298,72 +298,72 @@ namespace Pelrobex.IManWebUI
                             return null;
                     }
 
-                case TransformTypes.OutputWriter:
+                case TransformTypes.eWrite:
                     palette = OpenPalette(PALETTE_WRITER_FILE);
 
                     switch ((eOutputWriterType)subType)
                     {
-                        case eOutputWriterType.DelimitedFile:
+                        case eOutputWriterType.eCSVWriter:
                             return palette.Nodes[PALETTE_NODE_WRITE_CSV] as BitmapNode;
-                        case eOutputWriterType.DBSingleTable:
+                        case eOutputWriterType.eDBWriter:
                             return palette.Nodes[PALETTE_NODE_WRITE_DB] as BitmapNode;
-                        case eOutputWriterType.FixedWidthFile:
+                        case eOutputWriterType.eFixedLengthWriter:
                             return palette.Nodes[PALETTE_NODE_WRITE_FIX_WIDTH] as BitmapNode;
-                        case eOutputWriterType.JSONWriter:
+                        case eOutputWriterType.eJSONWriter:
                             return palette.Nodes[PALETTE_NODE_WRITE_JSON] as BitmapNode;
-                        case eOutputWriterType.XMLWriter:
+                        case eOutputWriterType.eXMLWriter:
                             return palette.Nodes[PALETTE_NODE_WRITE_XML] as BitmapNode;
-                        case eOutputWriterType.ExcelWriter:
+                        case eOutputWriterType.eXLWriter:
                             return palette.Nodes[PALETTE_NODE_WRITE_EXCEL] as BitmapNode;
-                        case eOutputWriterType.FormURLWriter:
+                        case eOutputWriterType.eFormURLWriter:
                             return palette.Nodes[PALETTE_NODE_WRITE_FORM_URL] as BitmapNode;
                         default:
                             return null;
                     }
 
-                case TransformTypes.Translate:
+                case TransformTypes.eTranslate:
                     return palette.Nodes[PALETTE_NODE_TFM_TRANSLATE] as BitmapNode;
 
-                case TransformTypes.Aggregate:
+                case TransformTypes.eAggregate:
                     return palette.Nodes[PALETTE_NODE_TFM_AGG] as BitmapNode;
-                case TransformTypes.Filter:
+                case TransformTypes.eFilter:
                     return palette.Nodes[PALETTE_NODE_TFM_FILTER] as BitmapNode;
-                case TransformTypes.Flatten:
+                case TransformTypes.eFlatten:
                     return palette.Nodes[PALETTE_NODE_TFM_FLATTEN] as BitmapNode;
-                case TransformTypes.Generate:
+                case TransformTypes.eGenerate:
                     return palette.Nodes[PALETTE_NODE_TFM_GENERATE] as BitmapNode;
-                case TransformTypes.Hierarchy:
+                case TransformTypes.eHeirarchy:
                     return palette.Nodes[PALETTE_NODE_TFM_HEIRARCHY] as BitmapNode;
-                case TransformTypes.Map:
+                case TransformTypes.eMap:
                     return palette.Nodes[PALETTE_NODE_TFM_MAP] as BitmapNode;
-                case TransformTypes.Sort:
+                case TransformTypes.eSort:
                     return palette.Nodes[PALETTE_NODE_TFM_SORT] as BitmapNode;
-                case TransformTypes.Sage300Connector:
+                case TransformTypes.eSageAccpac:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_SAGE_300] as BitmapNode;
-                case TransformTypes.Sage200Connector:
+                case TransformTypes.eSage200:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_SAGE_200] as BitmapNode;
-                case TransformTypes.SalesforceConnector:
+                case TransformTypes.eSalesForce:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_SALESFORCE] as BitmapNode;
-                case TransformTypes.CybersourceConnector:
+                case TransformTypes.eCybersource:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_CYBERSOURCE] as BitmapNode;
-                case TransformTypes.SagePayConnector:
+                case TransformTypes.eSagePay:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_SAGEPAY] as BitmapNode;
-                case TransformTypes.Sage50Connector:
+                case TransformTypes.eSage50:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_SAGE_50] as BitmapNode;
-                case TransformTypes.SageCRMConnector:
+                case TransformTypes.eSageCRM:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_SAGE_CRM] as BitmapNode;
-                case TransformTypes.SageX3Connector:
+                case TransformTypes.eSageX3:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     return palette.Nodes[PALETTE_NODE_TFM_SAGE_X3] as BitmapNode;
 
-                case TransformTypes.CustomConnector:
+                case TransformTypes.eCustomConnector:
                     palette = OpenPalette(PALETTE_CONNECTOR_FILE);
                     string assemblyName1 = tfmDef.Options.GetProperty<string>(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT);
                     // Custom connectors take the same path with false, which selects the connector
@@ -371,19 +371,19 @@ namespace Pelrobex.IManWebUI
                     // node stored in the palette.
                     return LoadBitmapNode((BitmapNode)palette.Nodes[0], assemblyName1, false);
 
-                case TransformTypes.ScriptTask:
+                case TransformTypes.eTaskScript:
                     palette = OpenPalette(PALETTE_TASK_FILE);
                     return palette.Nodes[PALETTE_NODE_NON_DATA_SCRIPT] as BitmapNode;
-                case TransformTypes.EmailTask:
+                case TransformTypes.eTaskEmail:
                     palette = OpenPalette(PALETTE_TASK_FILE);
                     return palette.Nodes[PALETTE_NODE_NON_DATA_EMAIL] as BitmapNode;
-                case TransformTypes.ProcessTask:
+                case TransformTypes.eTaskExecute:
                     palette = OpenPalette(PALETTE_TASK_FILE);
                     return palette.Nodes[PALETTE_NODE_NON_DATA_PROCESS] as BitmapNode;
-                case TransformTypes.FileTask:
+                case TransformTypes.eTaskFileSystem:
                     palette = OpenPalette(PALETTE_TASK_FILE);
                     return palette.Nodes[PALETTE_NODE_NON_DATA_FILE] as BitmapNode;
-                case TransformTypes.FTPTask:
+                case TransformTypes.eTaskFTP:
                     palette = OpenPalette(PALETTE_TASK_FILE);
                     return palette.Nodes[PALETTE_NODE_NON_DATA_FTP] as BitmapNode;
             }
@@ -634,12 +634,12 @@ namespace Pelrobex.IManWebUI
                     // A custom reader is an InputReader with the CustomConnector sub type. The
                     // assembly name is carried in the tag so the node can be traced back to its
                     // connector.
-                    node.Tag = new NodeTag(TransformTypes.InputReader, string.Empty, (int)eInputReaderType.CustomConnector, assemblyName);
+                    node.Tag = new NodeTag(TransformTypes.eRead, string.Empty, (int)eInputReaderType.eCustomReader, assemblyName);
                 }
                 else
                 {
                     // A custom connector tag has no sub type, only the assembly name.
-                    node.Tag = new NodeTag(TransformTypes.CustomConnector, string.Empty, assemblyName);
+                    node.Tag = new NodeTag(TransformTypes.eCustomConnector, string.Empty, assemblyName);
                 }
 
                 // Licensed connectors get a blue shadow. Unlicensed ones get a grey outline and a
@@ -697,80 +697,80 @@ namespace Pelrobex.IManWebUI
             {
                 // Input Reader
                 case PALETTE_NODE_READ_CSV:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.CSVReader);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eCSVReader);
                     break;
                 case PALETTE_NODE_READ_DB:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.DBReader);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eDBReader);
                     break;
                 case PALETTE_NODE_READ_EXCEL:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.ExcelReader);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eXLReader);
                     break;
                 case PALETTE_NODE_READ_FIX_WIDTH:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.FixedWidthReader);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eFixedLengthReader);
                     break;
                 case PALETTE_NODE_READ_JSON:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.JSONReader);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eJSONReader);
                     break;
                 case PALETTE_NODE_READ_XML:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.XMLReader);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eXMLReader);
                     break;
                 case PALETTE_NODE_READ_SAGE_CRM:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.SageCRMReader);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eSageCRMReader);
                     break;
                 // This case matches only a node whose name is exactly this key. It gives that node
                 // the same type and sub type as an appended custom reader, but no assembly name.
                 case PALETTE_NODE_READ_CUSTOM_READER:
-                    AddTagToNode(node, TransformTypes.InputReader, (int)eInputReaderType.CustomConnector);
+                    AddTagToNode(node, TransformTypes.eRead, (int)eInputReaderType.eCustomReader);
                     break;
 
                 // Output Writer
                 case PALETTE_NODE_WRITE_CSV:
-                    AddTagToNode(node, TransformTypes.OutputWriter, (int)eOutputWriterType.DelimitedFile);
+                    AddTagToNode(node, TransformTypes.eWrite, (int)eOutputWriterType.eCSVWriter);
                     break;
                 case PALETTE_NODE_WRITE_DB:
-                    AddTagToNode(node, TransformTypes.OutputWriter, (int)eOutputWriterType.DBSingleTable);
+                    AddTagToNode(node, TransformTypes.eWrite, (int)eOutputWriterType.eDBWriter);
                     break;
                 case PALETTE_NODE_WRITE_FIX_WIDTH:
-                    AddTagToNode(node, TransformTypes.OutputWriter, (int)eOutputWriterType.FixedWidthFile);
+                    AddTagToNode(node, TransformTypes.eWrite, (int)eOutputWriterType.eFixedLengthWriter);
                     break;
                 case PALETTE_NODE_WRITE_FORM_URL:
-                    AddTagToNode(node, TransformTypes.OutputWriter, (int)eOutputWriterType.FormURLWriter);
+                    AddTagToNode(node, TransformTypes.eWrite, (int)eOutputWriterType.eFormURLWriter);
                     break;
                 case PALETTE_NODE_WRITE_JSON:
-                    AddTagToNode(node, TransformTypes.OutputWriter, (int)eOutputWriterType.JSONWriter);
+                    AddTagToNode(node, TransformTypes.eWrite, (int)eOutputWriterType.eJSONWriter);
                     break;
                 case PALETTE_NODE_WRITE_XML:
-                    AddTagToNode(node, TransformTypes.OutputWriter, (int)eOutputWriterType.XMLWriter);
+                    AddTagToNode(node, TransformTypes.eWrite, (int)eOutputWriterType.eXMLWriter);
                     break;
                 case PALETTE_NODE_WRITE_EXCEL:
-                    AddTagToNode(node, TransformTypes.OutputWriter, (int)eOutputWriterType.ExcelWriter);
+                    AddTagToNode(node, TransformTypes.eWrite, (int)eOutputWriterType.eXLWriter);
                     break;
 
                 // Transforms
                 case PALETTE_NODE_TFM_TRANSLATE:
                     // Transforms without variants use sub type 0.
-                    AddTagToNode(node, TransformTypes.Translate, 0);
+                    AddTagToNode(node, TransformTypes.eTranslate, 0);
                     break;
                 case PALETTE_NODE_TFM_AGG:
-                    AddTagToNode(node, TransformTypes.Aggregate, 0);
+                    AddTagToNode(node, TransformTypes.eAggregate, 0);
                     break;
                 case PALETTE_NODE_TFM_FILTER:
-                    AddTagToNode(node, TransformTypes.Filter, 0);
+                    AddTagToNode(node, TransformTypes.eFilter, 0);
                     break;
                 case PALETTE_NODE_TFM_FLATTEN:
-                    AddTagToNode(node, TransformTypes.Flatten, 0);
+                    AddTagToNode(node, TransformTypes.eFlatten, 0);
                     break;
                 case PALETTE_NODE_TFM_GENERATE:
-                    AddTagToNode(node, TransformTypes.Generate, 0);
+                    AddTagToNode(node, TransformTypes.eGenerate, 0);
                     break;
                 case PALETTE_NODE_TFM_HEIRARCHY:
-                    AddTagToNode(node, TransformTypes.Hierarchy, 0);
+                    AddTagToNode(node, TransformTypes.eHeirarchy, 0);
                     break;
                 case PALETTE_NODE_TFM_MAP:
-                    AddTagToNode(node, TransformTypes.Map, 0);
+                    AddTagToNode(node, TransformTypes.eMap, 0);
                     break;
                 case PALETTE_NODE_TFM_SORT:
-                    AddTagToNode(node, TransformTypes.Sort, 0);
+                    AddTagToNode(node, TransformTypes.eSort, 0);
                     break;
                 case PALETTE_NODE_TFM_CONNECTOR:
                     // The link tool is tagged as a Connector transform. It is fetched as a Line,
@@ -779,51 +779,51 @@ namespace Pelrobex.IManWebUI
                     break;
 
                 case PALETTE_NODE_TFM_SAGE_300:
-                    AddTagToNode(node, TransformTypes.Sage300Connector, 0);
+                    AddTagToNode(node, TransformTypes.eSageAccpac, 0);
                     break;
                 case PALETTE_NODE_TFM_SAGE_200:
-                    AddTagToNode(node, TransformTypes.Sage200Connector, 0);
+                    AddTagToNode(node, TransformTypes.eSage200, 0);
                     break;
                 case PALETTE_NODE_TFM_SALESFORCE:
-                    AddTagToNode(node, TransformTypes.SalesforceConnector, 0);
+                    AddTagToNode(node, TransformTypes.eSalesForce, 0);
                     break;
                 case PALETTE_NODE_TFM_CYBERSOURCE:
-                    AddTagToNode(node, TransformTypes.CybersourceConnector, 0);
+                    AddTagToNode(node, TransformTypes.eCybersource, 0);
                     break;
                 case PALETTE_NODE_TFM_SAGEPAY:
-                    AddTagToNode(node, TransformTypes.SagePayConnector, 0);
+                    AddTagToNode(node, TransformTypes.eSagePay, 0);
                     break;
                 case PALETTE_NODE_TFM_SAGE_50:
-                    AddTagToNode(node, TransformTypes.Sage50Connector, 0);
+                    AddTagToNode(node, TransformTypes.eSage50, 0);
                     break;
                 case PALETTE_NODE_TFM_SAGE_CRM:
-                    AddTagToNode(node, TransformTypes.SageCRMConnector, 0);
+                    AddTagToNode(node, TransformTypes.eSageCRM, 0);
                     break;
                 case PALETTE_NODE_TFM_SAGE_X3:
-                    AddTagToNode(node, TransformTypes.SageX3Connector, 0);
+                    AddTagToNode(node, TransformTypes.eSageX3, 0);
                     break;
 
                 // This case also needs an exact name match. It carries no assembly name, unlike
                 // nodes built by LoadBitmapNode.
                 case PALETTE_NODE_TFM_CUSTOM_CONNECTOR:
-                    AddTagToNode(node, TransformTypes.CustomConnector, 0);
+                    AddTagToNode(node, TransformTypes.eCustomConnector, 0);
                     break;
 
                 // Non-data
                 case PALETTE_NODE_NON_DATA_SCRIPT:
-                    AddTagToNode(node, TransformTypes.ScriptTask, 0);
+                    AddTagToNode(node, TransformTypes.eTaskScript, 0);
                     break;
                 case PALETTE_NODE_NON_DATA_EMAIL:
-                    AddTagToNode(node, TransformTypes.EmailTask, 0);
+                    AddTagToNode(node, TransformTypes.eTaskEmail, 0);
                     break;
                 case PALETTE_NODE_NON_DATA_PROCESS:
-                    AddTagToNode(node, TransformTypes.ProcessTask, 0);
+                    AddTagToNode(node, TransformTypes.eTaskExecute, 0);
                     break;
                 case PALETTE_NODE_NON_DATA_FILE:
-                    AddTagToNode(node, TransformTypes.FileTask, 0);
+                    AddTagToNode(node, TransformTypes.eTaskFileSystem, 0);
                     break;
                 case PALETTE_NODE_NON_DATA_FTP:
-                    AddTagToNode(node, TransformTypes.FTPTask, 0);
+                    AddTagToNode(node, TransformTypes.eTaskFTP, 0);
                     break;
             }
         }

@@ -979,7 +979,7 @@ namespace Pelrobex.IManWebUI
 
         private void SetSystemTypeFromTransformType()
         {
-            Pelrobex.Utils.ExceptionExtensions.Check<System.NotSupportedException>(_transformDef.TransformType == TransformTypes.CustomConnectorTransform, string.Format(Resources.Exceptions.SYSTEM_CONNECTOR_TYPE_NOT_SUPPORTED, (object)ResourceEnumConverter.ConvertToString((Enum) _transformDef.TransformType)));
+            Pelrobex.Utils.ExceptionExtensions.Check<System.NotSupportedException>(_transformDef.TransformType == TransformTypes.eCustomConnector, string.Format(Resources.Exceptions.SYSTEM_CONNECTOR_TYPE_NOT_SUPPORTED, (object)ResourceEnumConverter.ConvertToString((Enum) _transformDef.TransformType)));
             _connectorType = new ConnectorEssence
             {
                 SystemConnectorType = eSystemTypeEnum.CustomConnector,

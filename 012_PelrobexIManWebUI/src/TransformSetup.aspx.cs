@@ -130,7 +130,7 @@ namespace Pelrobex.IManWebUI
 			// renders an empty panel.
 			switch (transformDef.TransformType)
 			{
-				case TransformTypes.Input:
+				case TransformTypes.eRead:
 					int subType = 0;
 
 					// Enum.IsDefined guards the cast below so an unknown sub type number throws
@@ -141,37 +141,37 @@ namespace Pelrobex.IManWebUI
 
 						switch ((eInputReaderType)subType)
 						{
-							case eInputReaderType.CsvReader:
+							case eInputReaderType.eCSVReader:
 								uiControl = LoadControl("CSVReader.ascx");
 								break;
-							case eInputReaderType.DbReader:
+							case eInputReaderType.eDBReader:
 								uiControl = LoadControl("DBReader.ascx");
 								break;
-							case eInputReaderType.FixedWidthReader:
+							case eInputReaderType.eFixedLengthReader:
 								uiControl = LoadControl("FixedWidthReader.ascx");
 								break;
-							case eInputReaderType.JsonReader:
+							case eInputReaderType.eJSONReader:
 								uiControl = LoadControl("JSONReader.ascx");
 								break;
-							case eInputReaderType.XmlReader:
+							case eInputReaderType.eXMLReader:
 								uiControl = LoadControl("XMLReader.ascx");
 								break;
-                                                         case eInputReaderType.ExcelReader:
+                                                         case eInputReaderType.eXLReader:
                                                                uiControl = LoadControl("ExcelReader.ascx");
                                                                break;
-                                                         case eInputReaderType.SageCRMReader:
+                                                         case eInputReaderType.eSageCRMReader:
                                                                uiControl = LoadControl("SageCRMReader.ascx");
                                                                break;
-							case eInputReaderType.CustomReader:
+							case eInputReaderType.eCustomReader:
 								uiControl = LoadControl("CustomReader.ascx");
                                                                break;
-                                                         case eInputReaderType.HttpRequestReader:
+                                                         case eInputReaderType.eHttpRequestReader:
                                                                uiControl = LoadControl("HttpRequestReader.ascx");
                                                                break;
-                                                         case eInputReaderType.ParameterReader:
+                                                         case eInputReaderType.eParameterReader:
                                                                uiControl = LoadControl("ParameterReader.ascx");
                                                                break;
-                                                         case eInputReaderType.FormURLEncodedReader:
+                                                         case eInputReaderType.eFormURLEncodedReader:
                                                                uiControl = LoadControl("FormURLEncodedReader.ascx");
                                                                break;
 							default:
@@ -185,31 +185,31 @@ namespace Pelrobex.IManWebUI
 						throw new FormatException(string.Format(Exceptions.TFM_SETUP_CANNOT_PARSE_TFM_SUBTYPE, transformDef.TransformSubType));
 					}
 					break;
-				case TransformTypes.TranslateTransform:
+				case TransformTypes.eTranslate:
 					uiControl = LoadControl("TranslateTransform.ascx");
 					break;
-				case TransformTypes.AggregateTransform:
+				case TransformTypes.eAggregate:
 					uiControl = LoadControl("AggregateTransform.ascx");
 					break;
-				case TransformTypes.FilterTransform:
+				case TransformTypes.eFilter:
 					uiControl = LoadControl("FilterTransform.ascx");
 					break;
-				case TransformTypes.FlattenTransform:
+				case TransformTypes.eFlatten:
 					uiControl = LoadControl("FlattenTransform.ascx");
 					break;
-				case TransformTypes.GenerateTransform:
+				case TransformTypes.eGenerate:
 					uiControl = LoadControl("GenerateTransform.ascx");
 					break;
-				case TransformTypes.HeirarchyTransform:
+				case TransformTypes.eHeirarchy:
 					uiControl = LoadControl("HeirarchyTransform.ascx");
 					break;
-				case TransformTypes.MapTransform:
+				case TransformTypes.eMap:
 					uiControl = LoadControl("MapTransform.ascx");
 					break;
-				case TransformTypes.SortTransform:
+				case TransformTypes.eSort:
 					uiControl = LoadControl("SortTransform.ascx");
 					break;
-				case TransformTypes.Output:
+				case TransformTypes.eWrite:
 					int outputSubType = 0;
 
 					if (Enum.IsDefined(typeof(eOutputWriterType), transformDef.TransformSubType))
@@ -220,28 +220,28 @@ namespace Pelrobex.IManWebUI
 						// loads no control, whereas inputs throw.
 						switch ((eOutputWriterType)outputSubType)
 						{
-							case eOutputWriterType.CsvWriter:
+							case eOutputWriterType.eCSVWriter:
 								uiControl = LoadControl("CSVWriter.ascx");
 								break;
-							case eOutputWriterType.DbWriter:
+							case eOutputWriterType.eDBWriter:
 								uiControl = LoadControl("DBWriter.ascx");
 								break;
-							case eOutputWriterType.XMLWriter:
+							case eOutputWriterType.eXMLWriter:
 								uiControl = LoadControl("XMLWriter.ascx");
 								break;
-							case eOutputWriterType.ExcelWriter:
+							case eOutputWriterType.eXLWriter:
 								uiControl = LoadControl("ExcelWriter.ascx");
 								break;
-							case eOutputWriterType.FixedWidthWriter:
+							case eOutputWriterType.eFixedLengthWriter:
 								uiControl = LoadControl("FixedWidthWriter.ascx");
 								break;
-							case eOutputWriterType.JsonWriter:
+							case eOutputWriterType.eJSONWriter:
 								uiControl = LoadControl("JSONWriter.ascx");
 								break;
-							case eOutputWriterType.FormURLEncodedWriter:
+							case eOutputWriterType.eFormURLWriter:
 								uiControl = LoadControl("FormURLEncodedWriter.ascx");
 								break;
-                                                         case eOutputWriterType.RedirectWriter:
+                                                         case eOutputWriterType.eRedirectWriter:
                                                                uiControl = LoadControl("RedirectWriter.ascx");
                                                                break;
 						}
@@ -265,19 +265,19 @@ namespace Pelrobex.IManWebUI
                                          uiControl = LoadControl("SystemConnectorTransform.ascx");
                                          break;
 
-                                 case TransformTypes.TaskScript:
+                                 case TransformTypes.eTaskScript:
                                  	uiControl = LoadControl("TaskScript.ascx");
                                  	break;
-                                 case TransformTypes.TaskEmail:
+                                 case TransformTypes.eTaskEmail:
                                  	uiControl = LoadControl("TaskEmail.ascx");
                                  	break;
-                                 case TransformTypes.TaskProcess:
+                                 case TransformTypes.eTaskExecute:
                                  	uiControl = LoadControl("TaskProcess.ascx");
                                  	break;
-                                 case TransformTypes.TaskFile:
+                                 case TransformTypes.eTaskFileSystem:
                                  	uiControl = LoadControl("TaskFile.ascx");
                                  	break;
-                                 case TransformTypes.TaskFTP:
+                                 case TransformTypes.eTaskFTP:
                                  	uiControl = LoadControl("TaskFTP.ascx");
                                  	break;
                          }
@@ -352,7 +352,7 @@ namespace Pelrobex.IManWebUI
 
 			// True only for the five task types; it is written into the script as a lowercase
 			// JavaScript boolean.
-			bool display = (tfmType==TransformTypes.TaskEmail||tfmType==TransformTypes.TaskProcess||tfmType==TransformTypes.TaskScript||tfmType==TransformTypes.TaskFile||tfmType==TransformTypes.TaskFTP);
+			bool display = (tfmType==TransformTypes.eTaskEmail||tfmType==TransformTypes.eTaskExecute||tfmType==TransformTypes.eTaskScript||tfmType==TransformTypes.eTaskFileSystem||tfmType==TransformTypes.eTaskFTP);
 			string tfmLayoutInstStmt = "var _tfmLayout = _tfmLayout || new TransformLayoutController(" + display.ToString().ToLowerInvariant() + ");";
 			ScriptManager.RegisterStartupScript(this, typeof(TransformSetup), "tfmLayout", tfmLayoutInstStmt, true);
 		}

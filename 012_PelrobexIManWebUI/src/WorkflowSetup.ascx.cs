@@ -431,30 +431,30 @@ namespace Pelrobex.IManWebUI
 					switch (fieldDefn.Type)
 					{
 						case IntManFieldTypeEnum.TYPE_DATE:
-							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Date);
+							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eDateTime);
 							break;
 						case IntManFieldTypeEnum.TYPE_BOOL:
-							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.CheckBox);
+							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eCheckBox);
 							break;
 						case IntManFieldTypeEnum.TYPE_STR:
 							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.DropDown);
 							break;
 						case IntManFieldTypeEnum.TYPE_MONEY:
-							var moneyTb = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.NumericTextBox)) as NumericTextBoxUIControl;
+							var moneyTb = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld)) as NumericTextBoxUIControl;
 							moneyTb.DecimalPlaces = 2;
 							moneyTb.MinimumValue = -9999999;
 							moneyTb.MaximumValue = 9999999;
 							uiControl = moneyTb;
 							break;
 						case IntManFieldTypeEnum.TYPE_INT:
-							var intTb = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.NumericTextBox)) as NumericTextBoxUIControl;
+							var intTb = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld)) as NumericTextBoxUIControl;
 							intTb.DecimalPlaces = 0;
 							intTb.MinimumValue = -9999999;
 							intTb.MaximumValue = 9999999;
 							uiControl = intTb;
 							break;
 						case IntManFieldTypeEnum.TYPE_CHAR:
-							var txtBox = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.TextBox)) as TextBoxUIControl;
+							var txtBox = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eStringFld)) as TextBoxUIControl;
 							txtBox.FieldLength = 60;
 							uiControl = txtBox;
 							break;

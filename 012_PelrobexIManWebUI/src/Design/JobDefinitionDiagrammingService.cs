@@ -107,7 +107,7 @@ namespace Pelrobex.IManWebUI.Design
                 // The job is sent the DisassociateJobCommand only after a Reader of sub-type 13
                 // has been deleted. The transform is already gone from the job when the command is
                 // sent.
-                if (tfmDef.TransformType == TransformTypes.Reader
+                if (tfmDef.TransformType == TransformTypes.eRead
                         && tfmDef.TransformSubType == 13
                         && _mediator != null) {
                     await _mediator.Send(new DisassociateJobCommand(_jobDef.JobId));
@@ -118,7 +118,7 @@ namespace Pelrobex.IManWebUI.Design
         public bool ReaderParentHasFields(string nodeHash) {
             var tfmDef = _jobDef.TransformDefinitionByHash(nodeHash);
             // The adapter is fetched only for Reader transforms; any other type returns false.
-            return tfmDef.TransformType == TransformTypes.Reader
+            return tfmDef.TransformType == TransformTypes.eRead
                     && (_tableAdapterFactory.Get(tfmDef) as ReaderTransformAdapter).ParentHasFields();
         }
 

@@ -40,7 +40,7 @@ namespace Pelrobex.IManWebUI.Design
         private static eOutputWriterType[] _writerTypes =
         {
             eOutputWriterType.OLEDB,
-            eOutputWriterType.StandardXML
+            eOutputWriterType.eXMLWriter
         };
 
         /// <summary>

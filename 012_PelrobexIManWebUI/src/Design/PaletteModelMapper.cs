@@ -85,7 +85,7 @@ namespace Pelrobex.IManWebUI.Design
             return _readerTypes.Select(i => new PaletteNode
                 {
                     ID = i.ToString(), Assembly = string.Empty, IsEntryNode = true, Description = i.ConvertToString(), FormattedType = i.ConvertToString(),
-                    TransformType = TransformTypes.Reader, SubType = (int)i, SerializedImage = ReadSVGImage(i.ToString()), 
+                    TransformType = TransformTypes.eRead, SubType = (int)i, SerializedImage = ReadSVGImage(i.ToString()), 
                     MaxInboundConnections = MAX_INBOUND_CONNECTIONS
                 }).ToList();
         }
@@ -99,7 +99,7 @@ namespace Pelrobex.IManWebUI.Design
             return _writerTypes.Select(i => new PaletteNode
                 {
                     ID = i.ToString(), Assembly = string.Empty, Description = i.ConvertToString(),FormattedType = i.ConvertToString(), 
-                    TransformType = TransformTypes.Writer, SubType = (int)i, SerializedImage = ReadSVGImage(i.ToString()), 
+                    TransformType = TransformTypes.eWrite, SubType = (int)i, SerializedImage = ReadSVGImage(i.ToString()), 
                     MaxInboundConnections = MAX_INBOUND_CONNECTIONS
                 }).ToList();
         }
@@ -143,7 +143,7 @@ namespace Pelrobex.IManWebUI.Design
         {
             var transformType =
                 isReader
-                    ? TransformTypes.Reader
+                    ? TransformTypes.eRead
                     : TransformTypes.Connector;
 
             foreach(var item in connectorFactory.Connectors.OrderBy(i => i.PrettifiedName).ToList())

@@ -110,7 +110,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
         
         public override DynamicFieldType FieldType
         {
-            get { return DynamicFieldType.CheckBox; }
+            get { return DynamicFieldType.eCheckBox; }
         }
 
         public override string JQGridControlArrayId

@@ -63,7 +63,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         public override DynamicFieldType FieldType
         {
-            get { return DynamicFieldType.DateTime; }
+            get { return DynamicFieldType.eDateTime; }
         }
 
         public override string JQGridControlArrayId

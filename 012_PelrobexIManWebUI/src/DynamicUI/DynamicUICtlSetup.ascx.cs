@@ -117,19 +117,19 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
             switch (fieldSetup.FieldType)
             {
-                case DynamicFieldType.String:
+                case DynamicFieldType.eStringFld:
                     SetupTextBoxField(fieldSetup);
 
                     break;
-                case DynamicFieldType.Number:
+                case DynamicFieldType.eNumericFld:
                     SetupNumericField(fieldSetup);
 
                     break;
-                case DynamicFieldType.Boolean:
+                case DynamicFieldType.eCheckBox:
                     SetupCheckBoxField(fieldSetup);
 
                     break;
-                case DynamicFieldType.DateTime:
+                case DynamicFieldType.eDateTime:
                     SetupDateTimeField(fieldSetup);
 
                     break;
@@ -146,9 +146,9 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         private void InitialiseControls()
         {
-            InitialiseTextFieldSetup(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.String) as TextBoxUIControl);
-            InitialiseNumericFieldSetup(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Number) as NumericTextBoxUIControl);
-            InitialiseCheckBoxFieldSetup(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Boolean) as CheckBoxUIControl);
+            InitialiseTextFieldSetup(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eStringFld) as TextBoxUIControl);
+            InitialiseNumericFieldSetup(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld) as NumericTextBoxUIControl);
+            InitialiseCheckBoxFieldSetup(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eCheckBox) as CheckBoxUIControl);
         }
 
         public UIControl GetFieldSetup()
@@ -162,19 +162,19 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
             switch (selectedType)
             {
-                case DynamicFieldType.String:
+                case DynamicFieldType.eStringFld:
                     PopulateUIStringField(returnVal);
 
                     break;
-                case DynamicFieldType.Number:
+                case DynamicFieldType.eNumericFld:
                     PopulateUINumericField(returnVal);
 
                     break;
-                case DynamicFieldType.DateTime:
+                case DynamicFieldType.eDateTime:
                     PopulateDateTimeField(returnVal);
 
                     break;
-                case DynamicFieldType.Boolean:
+                case DynamicFieldType.eCheckBox:
                     PopulateChkBoxField(returnVal);
 
                     break;

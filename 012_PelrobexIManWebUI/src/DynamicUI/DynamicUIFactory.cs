@@ -14,31 +14,31 @@ namespace Pelrobex.IManWebUI.DynamicUI
         {
             switch (fieldSetup.FieldType)
             {
-                case DynamicFieldType.NumericBox:
+                case DynamicFieldType.eNumericFld:
                 {
                     return new NumericTextBoxUIControl(fieldSetup);
                 }
-                case DynamicFieldType.TextBox:
+                case DynamicFieldType.eStringFld:
                 {
                     return new TextBoxUIControl(fieldSetup);
                 }
-                case DynamicFieldType.DateTime:
+                case DynamicFieldType.eDateTime:
                 {
                     return new DateTimeUIControl(fieldSetup);
                 }
-                case DynamicFieldType.CheckBox:
+                case DynamicFieldType.eCheckBox:
                 {
                     return new CheckBoxUIControl(fieldSetup);
                 }
-                case DynamicFieldType.Lookup:
+                case DynamicFieldType.eLookup:
                 {
                     return new LookupUIControl(fieldSetup);
                 }
-                case DynamicFieldType.Label:
+                case DynamicFieldType.eLabel:
                 {
                     return new LabelUIControl(fieldSetup);
                 }
-                case DynamicFieldType.Hidden:
+                case DynamicFieldType.eHidden:
                 {
                     return new HiddenUIControl(fieldSetup);
                 }
@@ -54,31 +54,31 @@ namespace Pelrobex.IManWebUI.DynamicUI
         {
             switch (fieldType)
             {
-                case DynamicFieldType.NumericBox:
+                case DynamicFieldType.eNumericFld:
                 {
                     return new NumericTextBoxUIControl(fieldType);
                 }
-                case DynamicFieldType.TextBox:
+                case DynamicFieldType.eStringFld:
                 {
                     return new TextBoxUIControl(fieldType);
                 }
-                case DynamicFieldType.DateTime:
+                case DynamicFieldType.eDateTime:
                 {
                     return new DateTimeUIControl(fieldType);
                 }
-                case DynamicFieldType.CheckBox:
+                case DynamicFieldType.eCheckBox:
                 {
                     return new CheckBoxUIControl(fieldType);
                 }
-                case DynamicFieldType.Lookup:
+                case DynamicFieldType.eLookup:
                 {
                     return new LookupUIControl(fieldType);
                 }
-                case DynamicFieldType.Label:
+                case DynamicFieldType.eLabel:
                 {
                     return new LabelUIControl(fieldType);
                 }
-                case DynamicFieldType.Hidden:
+                case DynamicFieldType.eHidden:
                 {
                     return new HiddenUIControl(fieldType);
                 }

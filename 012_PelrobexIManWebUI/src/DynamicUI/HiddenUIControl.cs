@@ -44,7 +44,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
         
         public override DynamicFieldType FieldType
         {
-            get { return DynamicFieldType.Hidden; }
+            get { return DynamicFieldType.eHidden; }
         }
 
         public override string JQGridControlArrayId

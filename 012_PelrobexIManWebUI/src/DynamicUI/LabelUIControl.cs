@@ -51,7 +51,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         public override DynamicFieldType FieldType
         {
-            get { return DynamicFieldType.Label; }
+            get { return DynamicFieldType.eLabel; }
         }
 
         public override string JQGridControlArrayId

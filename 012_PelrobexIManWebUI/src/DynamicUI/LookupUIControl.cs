@@ -94,7 +94,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         public override DynamicFieldType FieldType
         {
-            get { return DynamicFieldType.Lookup; }
+            get { return DynamicFieldType.eLookup; }
         }
 
         public override string JQGridControlArrayId

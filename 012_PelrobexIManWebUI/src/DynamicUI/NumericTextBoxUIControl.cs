@@ -61,7 +61,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         public override DynamicFieldType FieldType
         {
-            get { return DynamicFieldType.NumericBox; }
+            get { return DynamicFieldType.eNumericFld; }
         }
 
         public override string JQGridControlArrayId

@@ -77,7 +77,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
             set => SetProperty<int>(PROP_FLD_LEN, value);
         }
 
-        public override DynamicFieldType FieldType => DynamicFieldType.StringDynamicField;
+        public override DynamicFieldType FieldType => DynamicFieldType.eStringFld;
         public override string JQGridControlArrayId => TB_INIT_ARRAY_ID;
 
         public override ControlCollection Controls

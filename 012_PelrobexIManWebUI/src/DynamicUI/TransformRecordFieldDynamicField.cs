@@ -34,7 +34,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
             // A missing type attribute means a plain text box.
             FieldType = fieldDef.Attributes.HasAttribute(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE) 
                                     ? Converter.ConvertTo<DynamicFieldType>(_fieldDef.AttributeByName(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE)) 
-                                    : DynamicFieldType.TextBox;
+                                    : DynamicFieldType.eStringFld;
         }
 
         /// <summary>

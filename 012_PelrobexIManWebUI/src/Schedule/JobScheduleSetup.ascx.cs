@@ -103,19 +103,19 @@ namespace Pelrobex.IManWebUI.Schedule
                 {
                     case JobScheduleFrequency.eJobNoSchedule:
                         return 0;
-                    case JobScheduleFrequency.eJobSecond:
+                    case JobScheduleFrequency.BySecond:
                         return JobSchedule.SecondInterval;
-                    case JobScheduleFrequency.eJobMinute:
+                    case JobScheduleFrequency.ByMinute:
                         return JobSchedule.MinuteInterval;
-                    case JobScheduleFrequency.eJobHour:
+                    case JobScheduleFrequency.Hourly:
                         return JobSchedule.HourInterval;
-                    case JobScheduleFrequency.eJobDay:
+                    case JobScheduleFrequency.Daily:
                         return JobSchedule.DayInterval;
-                    case JobScheduleFrequency.eJobWeek:
+                    case JobScheduleFrequency.Weekly:
                         return JobSchedule.WeekInterval;
-                    case JobScheduleFrequency.eJobMonth:
+                    case JobScheduleFrequency.Monthly:
                         return JobSchedule.MonthInterval;
-                    case JobScheduleFrequency.eJobYear:
+                    case JobScheduleFrequency.Yearly:
                         return JobSchedule.YearInterval;
                 }
                 return 0;
@@ -133,19 +133,19 @@ namespace Pelrobex.IManWebUI.Schedule
                 {
                     case JobScheduleFrequency.eJobNoSchedule:
                         return 0;
-                    case JobScheduleFrequency.eJobSecond:
+                    case JobScheduleFrequency.BySecond:
                         return 0;
-                    case JobScheduleFrequency.eJobMinute:
+                    case JobScheduleFrequency.ByMinute:
                         return JobSchedule.SecondInterval;
-                    case JobScheduleFrequency.eJobHour:
+                    case JobScheduleFrequency.Hourly:
                         return JobSchedule.MinuteInterval;
-                    case JobScheduleFrequency.eJobDay:
+                    case JobScheduleFrequency.Daily:
                         return 0;
-                    case JobScheduleFrequency.eJobWeek:
+                    case JobScheduleFrequency.Weekly:
                         return 0;
-                    case JobScheduleFrequency.eJobMonth:
+                    case JobScheduleFrequency.Monthly:
                         return JobSchedule.DayInterval;
-                    case JobScheduleFrequency.eJobYear:
+                    case JobScheduleFrequency.Yearly:
                         return 0;
                 }
                 return 0;
@@ -254,25 +254,25 @@ namespace Pelrobex.IManWebUI.Schedule
             {
                 case JobScheduleFrequency.eJobNoSchedule:
                     return new SelectedScheduleModel(0, 0, 0, 0, 0, 0, 0);
-                case JobScheduleFrequency.eJobSecond:
+                case JobScheduleFrequency.BySecond:
                     // The first input always holds the frequency's own unit and the second its
                     // finer unit, so the argument position changes with the case.
                     return new SelectedScheduleModel(GetNumericTBValue(FirstNumTB, freqModel.FirstMinValue), 0, 0, 0, 0, 0, 0);
-                case JobScheduleFrequency.eJobMinute:
+                case JobScheduleFrequency.ByMinute:
                     // For example, minute frequency with inputs 5 and 30 gives Minutes = 5 and
                     // Seconds = 30.
                     return new SelectedScheduleModel(GetNumericTBValue(SecondNumTB, freqModel.SecondMinValue), GetNumericTBValue(FirstNumTB, freqModel.FirstMinValue), 0, 0, 0, 0, 0);
-                case JobScheduleFrequency.eJobHour:
+                case JobScheduleFrequency.Hourly:
                     return new SelectedScheduleModel(0, GetNumericTBValue(SecondNumTB, freqModel.SecondMinValue), GetNumericTBValue(FirstNumTB, freqModel.FirstMinValue), 0, 0, 0, 0);
-                case JobScheduleFrequency.eJobDay:
+                case JobScheduleFrequency.Daily:
                     return new SelectedScheduleModel(0, 0, 0, GetNumericTBValue(FirstNumTB, freqModel.FirstMinValue), 0, 0, 0);
-                case JobScheduleFrequency.eJobWeek:
+                case JobScheduleFrequency.Weekly:
                     return new SelectedScheduleModel(0, 0, 0, 0, GetNumericTBValue(FirstNumTB, freqModel.FirstMinValue), 0, 0);
-                case JobScheduleFrequency.eJobMonth:
+                case JobScheduleFrequency.Monthly:
                     // For month frequency the months come from the first input and the days from
                     // the second.
                     return new SelectedScheduleModel(0, 0, 0, GetNumericTBValue(SecondNumTB, freqModel.SecondMinValue), 0, GetNumericTBValue(FirstNumTB, freqModel.FirstMinValue), 0);
-                case JobScheduleFrequency.eJobYear:
+                case JobScheduleFrequency.Yearly:
                     return new SelectedScheduleModel(0, 0, 0, 0, 0, 0, GetNumericTBValue(FirstNumTB, freqModel.FirstMinValue));
             }
             // Returns null for any frequency not listed above.
@@ -321,25 +321,25 @@ namespace Pelrobex.IManWebUI.Schedule
                 {JobScheduleFrequency.eJobNoSchedule, new UIModel() { FirstName = string.Empty, SecondName = string.Empty, ShowFirstControl = false, ShowSecondControl = false,
                                                                                                 FirstMinValue = 0, FirstMaxValue = 1, 
                                                                             SecondMinValue = 0, SecondMaxValue = 1}},
-                {JobScheduleFrequency.eJobSecond, new UIModel() { FirstName = "Second(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
+                {JobScheduleFrequency.BySecond, new UIModel() { FirstName = "Second(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
                                                                                                 FirstMinValue = 5, FirstMaxValue = 60, 
                                                                             SecondMinValue = 0, SecondMaxValue = 0}},
-                {JobScheduleFrequency.eJobMinute, new UIModel() { FirstName = "Minute(s)", SecondName = "Second(s)", ShowFirstControl = true, ShowSecondControl = true,
+                {JobScheduleFrequency.ByMinute, new UIModel() { FirstName = "Minute(s)", SecondName = "Second(s)", ShowFirstControl = true, ShowSecondControl = true,
                                                                                                 FirstMinValue = 1, FirstMaxValue = 60, 
                                                                             SecondMinValue = 0, SecondMaxValue = 59}},
-                {JobScheduleFrequency.eJobHour, new UIModel() { FirstName = "Hour(s)", SecondName = "Minute(s)", ShowFirstControl = true, ShowSecondControl = true,
+                {JobScheduleFrequency.Hourly, new UIModel() { FirstName = "Hour(s)", SecondName = "Minute(s)", ShowFirstControl = true, ShowSecondControl = true,
                                                                                                 FirstMinValue = 1, FirstMaxValue = 23, 
                                                                             SecondMinValue = 0, SecondMaxValue = 59}},
-                {JobScheduleFrequency.eJobDay, new UIModel() { FirstName = "Day(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
+                {JobScheduleFrequency.Daily, new UIModel() { FirstName = "Day(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
                                                                                                 FirstMinValue = 1, FirstMaxValue = 366, 
                                                                             SecondMinValue = 0, SecondMaxValue = 0}},
-                {JobScheduleFrequency.eJobWeek, new UIModel() { FirstName = "Week(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
+                {JobScheduleFrequency.Weekly, new UIModel() { FirstName = "Week(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
                                                                                                 FirstMinValue = 1, FirstMaxValue = 52, 
                                                                             SecondMinValue = 0, SecondMaxValue = 0}},
-                {JobScheduleFrequency.eJobMonth, new UIModel() { FirstName = "Month(s)", SecondName = "Day(s)", ShowFirstControl = true, ShowSecondControl = true,
+                {JobScheduleFrequency.Monthly, new UIModel() { FirstName = "Month(s)", SecondName = "Day(s)", ShowFirstControl = true, ShowSecondControl = true,
                                                                                                 FirstMinValue = 1, FirstMaxValue = 60, 
                                                                             SecondMinValue = 0, SecondMaxValue = 366}},
-                {JobScheduleFrequency.eJobYear, new UIModel() { FirstName = "Year(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
+                {JobScheduleFrequency.Yearly, new UIModel() { FirstName = "Year(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,
                                                                                                 FirstMinValue = 1, FirstMaxValue = 1, 
                                                                             SecondMinValue = 0, SecondMaxValue = 0}}
             };

@@ -272,7 +272,7 @@ namespace Pelrobex.IManWebUI.Setup
         {
            return additionalParameters.Where(i=>i.ParameterState != AuthParameterState.Hard).Select(i=> new AdditionalParamField()
             {
-                FieldType = DynamicFieldType.eTString,
+                FieldType = DynamicFieldType.eStringFld,
                 FieldDefinition = "isContextual:False|length:100|",
                 InternalFieldId = i.Id,
                 FormattedName = i.Description,

@@ -26,7 +26,7 @@ namespace Pelrobex.IManWebUI.Test
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            var instance = (CheckBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.CheckBox));
+            var instance = (CheckBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eCheckBox));
             {
                 instance.ID = CHK_CTL_ID;
                 // The control is added before its properties are set. Once it is in the tree it

@@ -55,7 +55,7 @@ namespace Pelrobex.IManWebUI.Test
 		/// </summary>
 		private void CreateSupplierLookupCtl()
 		{
-			var instance = (LookupUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Lookup));
+			var instance = (LookupUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eLookup));
 			{
 				instance.ID = SUPPLIER_CTL_ID;
 				// InternalFieldId and RecordId "Invoice" are how each contextual control is tied
@@ -74,7 +74,7 @@ namespace Pelrobex.IManWebUI.Test
 
 		private void CreateTaxLookupCtl()
 		{
-			var instance = (LookupUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Lookup));
+			var instance = (LookupUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eLookup));
 			{
 				instance.ID = TAX_CTL_ID;
 				instance.InternalFieldId = "TaxCode";
@@ -90,7 +90,7 @@ namespace Pelrobex.IManWebUI.Test
 
 		private void CreateTextFieldCtl()
 		{
-			var instance = (TextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.TextBox));
+			var instance = (TextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eStringFld));
 			{
 				instance.ID = DOCUMENT_CTL_ID;
 				instance.InternalFieldId = "Document";
@@ -105,7 +105,7 @@ namespace Pelrobex.IManWebUI.Test
 
 		private void CreateDateFieldCtl()
 		{
-			var instance = (DateTimeUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.DateTime));
+			var instance = (DateTimeUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eDateTime));
 			{
 				instance.ID = INV_DATE_CTL_ID;
 				instance.InternalFieldId = "InvoiceDate";
@@ -124,7 +124,7 @@ namespace Pelrobex.IManWebUI.Test
 		/// </summary>
 		private void CreateAmountFieldCtl()
 		{
-			var instance = (NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.NumericTextBox));
+			var instance = (NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld));
 			{
 				instance.ID = INV_TOT_CTL_ID;
 				instance.InternalFieldId = "InvoiceTotal";
@@ -140,7 +140,7 @@ namespace Pelrobex.IManWebUI.Test
 
 		private void CreateCalcTaxAmountFieldCtl()
 		{
-			var instance = (NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.NumericTextBox));
+			var instance = (NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld));
 			{
 				instance.ID = INV_TAX_TOT_CTL_ID;
 				instance.InternalFieldId = "TaxTotal";
@@ -156,7 +156,7 @@ namespace Pelrobex.IManWebUI.Test
 
 		private void CreateCalcTotalAmountFieldCtl()
 		{
-			var instance = (NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.NumericTextBox));
+			var instance = (NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld));
 			{
 				instance.ID = INV_CALC_TOT_CTL_ID;
 				instance.InternalFieldId = "CalcTotal";

@@ -22,7 +22,7 @@ namespace Pelrobex.IManWebUI.Test
 		/// </summary>
 		protected void Page_Load(object sender, EventArgs e)
 		{
-			var instance = (DateTimeUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.DateTime));
+			var instance = (DateTimeUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eDateTime));
 			{
 				instance.InternalFieldId = "TestDatePickCtl";
 				instance.ID = DP_CTL_ID;

@@ -49,7 +49,7 @@ namespace Pelrobex.IManWebUI.Test
         private void CreateDynamicCtl()
         {
             DocumentMatcherUIControl documentLookupCtl =
-                DynamicUIFactory.GenerateUIInstance(DynamicFieldType.SelectLookup) as
+                DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eLookup) as
                     DocumentMatcherUIControl;
 
             documentLookupCtl.ID = FB_CTL_ID;

@@ -44,7 +44,7 @@ namespace Pelrobex.IManWebUI.Test
 
         private void CreateDynamicCtl()
         {
-            var instance = (LookupUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Lookup));
+            var instance = (LookupUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eLookup));
             {
                 instance.ID = FB_CTL_ID;
                 instance.InternalFieldId = "DynLookupFld";

@@ -40,7 +40,7 @@ namespace Pelrobex.IManWebUI.Test
         private void CreateDynamicCtl()
         {
             var dynField = new TransformRecordFieldDynamicField(GetGroupField());
-            var ctl = (GroupUIControl)DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Group);
+            var ctl = (GroupUIControl)DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eGroup);
             ctl.ID = GRP_CTL_ID;
             ctl.InternalFieldId = "DynLookupFld";
             ctl.FormatControlType = eRuntimeFormat.eFormFormat;

@@ -26,7 +26,7 @@ namespace Pelrobex.IManWebUI.Test
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            var instance = (HiddenUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.Hidden));
+            var instance = (HiddenUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eHidden));
             {
                 instance.ID = TB_CTL_ID;
 

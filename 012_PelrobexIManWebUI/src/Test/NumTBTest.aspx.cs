@@ -43,7 +43,7 @@ namespace Pelrobex.IManWebUI.Test
 		void CreateDynamicCtl()
 		{
 			var instance = (
-				NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.NumericTextBox));
+				NumericTextBoxUIControl)(DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld));
 			{
 				instance.ID = NUM_TB_CTL_ID;
 				instance.InternalFieldId = NUM_TB_CTL_ID;

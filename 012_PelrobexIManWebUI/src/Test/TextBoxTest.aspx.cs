@@ -19,7 +19,7 @@ namespace Pelrobex.IManWebUI.Test
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            TextBoxUIControl textBox = (TextBoxUIControl)DynamicUIFactory.GenerateUIInstance(DynamicFieldType.String);
+            TextBoxUIControl textBox = (TextBoxUIControl)DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eStringFld);
             textBox.ID = TB_CTL_ID;
             textBox.InternalFieldId = "TextBoxCtl";
             textBox.FormatControlType = eRuntimeFormat.eFormFormat;
