@@ -458,7 +458,7 @@ namespace Pelrobex.IManWebUI
                 if (e.Tag is FieldMappingGridState)
                 {
                     FieldMappingGridState state = e.Tag as FieldMappingGridState;
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackOk)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         TableTransformAdapter.PropagateRevisionsCallBack(_transformDef, adapter, state.NewTable, _transformDef.RecordDefByHash(state.NewTable.TableName), null, state.RevisionList);
                         // The grid rebuilds its child controls so that the cell templates match
@@ -479,7 +479,7 @@ namespace Pelrobex.IManWebUI
                 }
                 else
                 {
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackOk)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         RevisionList revisionList = (RevisionList)e.Tag;
                         new RevisionPropagator(TableAdapterFactory, _transformDef).PropagateRevision(revisionList, true, null);

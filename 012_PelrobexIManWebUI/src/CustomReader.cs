@@ -590,7 +590,7 @@ namespace Pelrobex.IManWebUI
 
                 if (state != null)
                 {
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         var adapter = TableAdapterFactory.Get(_transformDef);
 
@@ -619,7 +619,7 @@ namespace Pelrobex.IManWebUI
                 }
                 else
                 {
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         var revisionList = (Pelrobex.JobDefinition.Revisioning.RevisionList)e.Tag;
 

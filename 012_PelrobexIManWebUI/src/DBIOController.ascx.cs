@@ -45,7 +45,7 @@ namespace Pelrobex.IManWebUI
             {
                 // Any other controller type throws NotSupportedException, so callers must check
                 // Type before assigning.
-                if (value.Type != IOControllerType.ODBC)
+                if (value.Type != IOControllerType.eDBController)
                 {
                     throw new NotSupportedException();
                 }

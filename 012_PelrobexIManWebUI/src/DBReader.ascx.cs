@@ -314,7 +314,7 @@ namespace Pelrobex.IManWebUI {
         // grid save, a RevisionList from the preview refresh.
         if (e.Tag is FieldMappingGridState) {
           FieldMappingGridState state = e.Tag as FieldMappingGridState;
-          if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackYes) {
+          if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) {
             
             // This routine causes the generation of all descendant tables
             TableTransformAdapter.PropagateRevisionsCallBack(_transformDef, adapter, state.NewTable, 
@@ -331,7 +331,7 @@ namespace Pelrobex.IManWebUI {
           }
           TriggerChildTransformUIRefresh(state.RevisionList);
         } else {          
-          if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackYes) {
+          if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) {
             // Load previously derived revision list
             RevisionList revisionList = (RevisionList)e.Tag;
             // Propagate the changes

@@ -432,12 +432,12 @@ public class DesignPage : Page
         }
         
         // Invoke the diagramming logic and offer it the palette and job definition
-        ResourceHelper.RegisterClientScript(this, "/Design/Diagrammer.js", true);
+        Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Design/Diagrammer.js", true);
         var diagramOptions = new DiagramModelOptions();
         diagramOptions.PaletteModel = PaletteModel.GenerateModel();
         diagramOptions.DiagramModel = JobDefinitionJSONTransformer.ToJSON(_jobDef);
-        ResourceHelper.RegisterClientScript(this, "/jscript/ej2.min.js", false);
-        ResourceHelper.RegisterClientScript(this, "/jscript/bootstrap.min.js", false);
+        Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/ej2.min.js", false);
+        Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/bootstrap.min.js", false);
 
         var sDiagramOptions = JSONConverter.SerializeObject(diagramOptions);
         var serialiseDiagram = "if (_diagrammer) { _diagrammer.loadModel(" + sDiagramOptions + ") } else { var _diagrammer = new DiagramMgr(" + sDiagramOptions + "); }";
@@ -1168,7 +1168,7 @@ public class DesignPage : Page
             HttpSessionHelper.RemoveSessionVariable(SESSION_VAR_ERR_LIST);
         }
 
-        ResourceHelper.RegisterClientScript(this, "/Design/UploadControl.js", true);
+        Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Design/UploadControl.js", true);
         
         var _js = "if (!_tabCtl) { _tabCtl = new tabControl(" + (_jobDef != null).ToString().ToLowerInvariant() + "); };";
         ScriptManager.RegisterStartupScript(this.Page, typeof(Page), this.ClientID + Guid.NewGuid().ToString(), _js, true);

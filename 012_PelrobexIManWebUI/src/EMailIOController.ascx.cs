@@ -73,7 +73,7 @@ namespace Pelrobex.IManWebUI
 
                 // Only email controllers are accepted; any other type throws before the field is
                 // assigned.
-                if (value.Type != IOControllerType.Email)
+                if (value.Type != IOControllerType.eEmailController)
                 {
                     throw new NotSupportedException();
                 }

@@ -16,7 +16,7 @@ namespace Pelrobex.IManWebUI
 
 		protected void Page_Load(object sender, EventArgs e)
 		{
-			ResourceHelper.RegisterClientScript( Page, "/ErrorReport.js" );
+			Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript( Page, "/ErrorReport.js" );
 		}
 
 		/// <summary>
@@ -48,7 +48,7 @@ namespace Pelrobex.IManWebUI
 				Page.Header.Controls.Add( link );
 
 				Page.ClientScript.RegisterClientScriptBlock( typeof( Page ), "Real.jScrollPane", string.Empty );
-				ResourceHelper.RegisterClientScript( this, "/jscript/jScrollPane.js" );
+				Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript( this, "/jscript/jScrollPane.js" );
 			}
 		}
 

@@ -498,7 +498,7 @@ namespace Pelrobex.IManWebUI
 
                     //Field Mapping revisions have been confirmed
                     //therefore we can now generate changes that need to be made
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackOK)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         TableTransformAdapter.PropagateRevisionsCallBack(_transformDef, tableAdapter, state.NewTable, _transformDef.RecordDefByHash(state.NewTable.TableName), null, state.RevisionList);
 
@@ -517,7 +517,7 @@ namespace Pelrobex.IManWebUI
                 }
                 else
                 {
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackOK)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         var revisionList = (RevisionList)e.Tag;
                         var propagator = new RevisionPropagator(TableAdapterFactory, _transformDef);

@@ -52,7 +52,7 @@ namespace Pelrobex.IManWebUI
             set
             {
                 
-                if (value.Type != IOControllerType.File)
+                if (value.Type != IOControllerType.eFileController)
                 {
                     throw new NotSupportedException();
                 }

@@ -296,7 +296,7 @@ namespace Pelrobex.IManWebUI
                 IOControllerCoordinator.Save();
                 eInputReaderHeirarchyType heirType = isNewHeirarchialDataSet ?
                     eInputReaderHeirarchyType.DataHeirarchy_PrintDoneRecordType :
-                    eInputReaderHeirarchyType.Flat;
+                    eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
                 // Header, footer and record-type lengths come from the numeric boxes; an empty box
                 // converts through Convert.ToInt32 and is written back as text, so the stored
@@ -489,7 +489,7 @@ namespace Pelrobex.IManWebUI
         {
             // Only confirmation deletes; a cancel leaves both the grid and the transform as they
             // were.
-            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm)
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
             {
                 // delete field from grid
                 FieldMappingGrid.Table.DeleteRecord(FieldMappingGrid.Table.CurrentRecord);
@@ -538,7 +538,7 @@ namespace Pelrobex.IManWebUI
                 {
                     FieldMappingGridState state = e.Tag as FieldMappingGridState;
 
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         // Confirming applies the pending field-map table and its revisions to the
                         // transform and clears the session copy of the grid state.
@@ -559,7 +559,7 @@ namespace Pelrobex.IManWebUI
 
                     TriggerChildTransformUIRefresh(state.RevisionList);
                 }
-                else if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm)
+                else if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {                   
                     // Applies the confirmed revisions from a preview refresh and then rebuilds the
                     // transaction controls, because record types may have been added or removed.
@@ -719,7 +719,7 @@ namespace Pelrobex.IManWebUI
             _transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, ((int)hierarchyType).ToString(), false);
             // Any heirarchical type turns on the transaction-header-on-change-position option (1);
             // a flat layout turns it off (0).
-            int tempHead = hierarchyType != eInputReaderHeirarchyType.Flat ? 1 : 0;
+            int tempHead = hierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat ? 1 : 0;
             _transformDef.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, (tempHead).ToString(), false);
         }
 
@@ -1095,7 +1095,7 @@ namespace Pelrobex.IManWebUI
         /// </summary>       
         private void BindIsHierarchy()
         {
-            HierarchicalDSChkBox.Checked = _transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) != eInputReaderHeirarchyType.Flat;
+            HierarchicalDSChkBox.Checked = _transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
             if (HierarchicalDSChkBox.Checked)
             {   

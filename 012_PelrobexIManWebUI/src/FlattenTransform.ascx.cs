@@ -295,7 +295,7 @@ namespace Pelrobex.IManWebUI
                 if (e.Tag is FieldMappingGridState)
                 {
                     var state = e.Tag as FieldMappingGridState;
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackOk)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         ITransformTableAdapter tableAdpater = TableAdapterFactory.Get(_transformDef);
 

@@ -196,7 +196,7 @@ namespace Pelrobex.IManWebUI
         {
           FieldMappingGridState state = e.Tag as FieldMappingGridState;
 
-          if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackOk)
+          if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
           {
             ITransformTableAdapter adapter = TableAdapterFactory.Get(_transformDef);
             this.TableTransformAdapter.PropagateRevisionsCallBack(_transformDef, adapter, state.NewTable, _transformDef.RecordDefByHash(state.NewTable.TableName), null, state.RevisionList);
@@ -213,7 +213,7 @@ namespace Pelrobex.IManWebUI
           }
           TriggerChildTransformUIRefresh(state.RevisionList);
         }
-        else if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackOk)
+        else if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
         {
           RevisionList revisions =  (RevisionList) e.Tag;
           RevisionPropagator revisionPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);

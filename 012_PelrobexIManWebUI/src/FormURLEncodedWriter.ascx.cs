@@ -401,7 +401,7 @@ namespace Pelrobex.IManWebUI {
 
 			// The attachment flag is only saved as true for multipart posts over an HTTP IO
 			// controller; every other combination stores false whatever the checkbox shows.
-			bool v = this.IsMultipart && (this._transformDef.IOController.Type == IOControllerType.Http) ? 
+			bool v = this.IsMultipart && (this._transformDef.IOController.Type == IOControllerType.eHttpController) ? 
 				this.MakeFileAsAttachmentChkBox.Checked : false;
 			this._transformDef.Options.SetProperty("makefileattachment", v.ToString(), false);
 		}

@@ -451,7 +451,7 @@ namespace Pelrobex.IManWebUI
                 }
 
                 TransformRecordDefinition newRecDef = _transformDef.CreateTransformRecord(trimmedTran, parentRecord);
-                RecordRevision newRevision = new RecordRevision(RevisionType.RecordAdd);
+                RecordRevision newRevision = new RecordRevision(RevisionType.NewRecord);
                 newRevision.RecordId = trimmedTran;
                 // newRecChildOfId is never assigned, so the add revision always carries an empty
                 // parent id, and the parent selection loop below matches the blank first item.
@@ -989,7 +989,7 @@ namespace Pelrobex.IManWebUI
             // The delete is sent as a revision so dependent transforms lose the record too. The
             // second argument is true here, as in the confirmed destructive change path, and false
             // when a record is added.
-            RecordRevision revision = new RecordRevision(RevisionType.RecordDelete);
+            RecordRevision revision = new RecordRevision(RevisionType.DeleteRecord);
             revision.RecordId = _transformDef.RecordDefByHash(recordHashCode).RecordId;
             RevisionList revisions = new RevisionList();
 

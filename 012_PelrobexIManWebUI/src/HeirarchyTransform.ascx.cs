@@ -381,7 +381,7 @@ namespace Pelrobex.IManWebUI {
             try {
                 if (e.Tag is FieldMappingGridState) {
                     FieldMappingGridState state = e.Tag as FieldMappingGridState;
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm) {
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) {
                         // The user accepted the destructive revisions, so they are propagated now,
                         // using the table and revision list that were held back when the save was
                         // paused.
@@ -664,7 +664,7 @@ namespace Pelrobex.IManWebUI {
         private void DeleteAndRebindControls(string recordId) {
             if (_transformDef.HasRecord(recordId)) {
                 RevisionPropagator revisionPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
-                RecordRevision rev = new RecordRevision(RevisionType.RecordRevDelete);
+                RecordRevision rev = new RecordRevision(RevisionType.DeleteRecord);
                 rev.RecordId = recordId;
                
                 RevisionList revList = new RevisionList();
@@ -742,7 +742,7 @@ namespace Pelrobex.IManWebUI {
                 recDef = _transformDef.RecordDefByHash(tableName);
             } else {
                 recDef = _transformDef.CreateTransformRecord(recordId, parentId);
-                rev = new RecordRevision(RevisionType.RecordRevInsert);
+                rev = new RecordRevision(RevisionType.NewRecord);
                 rev.RecordId = recordId;
                 rev.ParentId = parentId;
                 rev.RecordHash = recDef.HashCode;

@@ -331,7 +331,7 @@ namespace Pelrobex.IManWebUI
             {
                 // Only HTTP controller definitions can be edited here; any other type is rejected
                 // at assignment.
-                if (value.Type != IOControllerType.HTTP)
+                if (value.Type != IOControllerType.eHttpController)
                     throw new NotSupportedException();
 
                 _controller = value;

@@ -67,7 +67,7 @@ namespace Pelrobex.IManWebUI
       }
       set
       {
-        if (value.Type != IOControllerType.HttpListener)
+        if (value.Type != IOControllerType.eHttpListenerController)
         {
           throw new NotSupportedException();
         }

@@ -101,7 +101,7 @@ namespace Pelrobex.IManWebUI
 
         private void RegisterScript()
         {
-            ResourceHelper.RegisterClientScript(this, "/HttpPagingSetup.js", true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/HttpPagingSetup.js", true);
 
             // Passes the drop-down's ClientID so the client script can show or hide fields for the
             // chosen paging type.

@@ -201,7 +201,7 @@ namespace Pelrobex.IManWebUI
                 // Web Forms event handlers are synchronous, so the async save is run to completion
                 // here before the differences are generated.
                 Utils.AsyncUtils.AsyncHelpers.RunSync(SaveOptions);
-                RevisionList revisionList = ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.Flat);
+                RevisionList revisionList = ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.eInputReaderHeirarchyFlat);
                 // No differences means nothing to confirm; the controls are just refreshed.
                 if (revisionList.Count == 0)
                 {

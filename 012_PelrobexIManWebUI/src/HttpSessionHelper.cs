@@ -1,6 +1,9 @@
 using System.Web;
 using System.Web.SessionState;
+using Autofac;
+using Autofac.Integration.Web;
 using Pelrobex.JobDefinition;
+using Pelrobex.Utils.Lic;
 
 namespace Pelrobex.IManWebUI
 {
@@ -38,6 +41,41 @@ namespace Pelrobex.IManWebUI
     public static void RemoveSessionVariable(TransformDefinition tfmDef, string name)
     {
       HttpContext.Current.Session.Remove(SessionKey(tfmDef, name));
+    }
+
+    private const string DesignerManagerKey = "DesignerManager";
+
+    /// <summary>The designer manager of this session, created on first use.</summary>
+    public static DesignerManager DesignerManager
+    {
+      get
+      {
+        var manager = GetSessionVariable(DesignerManagerKey) as DesignerManager;
+        if (manager == null)
+        {
+          manager = new DesignerManager();
+          SetSessionVariable(DesignerManagerKey, manager);
+        }
+        return manager;
+      }
+    }
+
+    public static void UnloadDesignerManager()
+    {
+      (GetSessionVariable(DesignerManagerKey) as DesignerManager)?.Dispose();
+      RemoveSessionVariable(DesignerManagerKey);
+    }
+
+    /// <summary>The licence provider that Global registers in the site's container.</summary>
+    public static LicenseProvider LicenseProvider
+    {
+      get
+      {
+        var accessor = HttpContext.Current?.ApplicationInstance as IContainerProviderAccessor;
+        LicenseProvider provider = null;
+        accessor?.ContainerProvider.RequestLifetime.TryResolve(out provider);
+        return provider;
+      }
     }
 
     private static void SetSessionVariablePrivate(HttpSessionState state, string name, object value)

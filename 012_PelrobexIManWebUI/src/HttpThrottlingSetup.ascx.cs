@@ -100,7 +100,7 @@ namespace Pelrobex.IManWebUI
 
         private void RegisterScript()
         {
-            ResourceHelper.RegisterClientScript(this, "/HttpThrottlingSetup.js", true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/HttpThrottlingSetup.js", true);
 
             var onLoadScript = string.Format("var httpThrottle = new HttpThrottlingSetup('{0}');", ThottleTypeDD.ClientID);
             var key = "HttpThrottlingSetupStartup";

@@ -83,7 +83,7 @@ namespace Pelrobex.IManWebUI
 
         private void RegisterScript()
         {
-            ResourceHelper.RegisterClientScript(this, "/HttpThrottlingSetup.js", true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/HttpThrottlingSetup.js", true);
 
             // The client script locates the drop-down by its rendered ClientID, which differs from
             // the server ID inside naming containers.

@@ -168,22 +168,22 @@ namespace Pelrobex.IManWebUI
         {
             switch (TransformDefinition.IOController.Type)
             {
-                case IOControllerType.Database:
+                case IOControllerType.eDBController:
                     _IOControllerControl = LoadControl("DBIOController.ascx");
                     break;
-                case IOControllerType.File:
+                case IOControllerType.eFileController:
                     _IOControllerControl = LoadControl("FileIOController.ascx");
                     break;
-                case IOControllerType.HTTP:
+                case IOControllerType.eHttpController:
                     _IOControllerControl = LoadControl("HttpIOController.ascx");
                     break;
-                case IOControllerType.EMail:
+                case IOControllerType.eEmailController:
                     _IOControllerControl = LoadControl("EMailIOController.ascx");
                     break;
-                case IOControllerType.Transaction:
+                case IOControllerType.eTransactionController:
                     _IOControllerControl = LoadControl("TransactionIOController.ascx");
                     break;
-                case IOControllerType.HTTPListener:
+                case IOControllerType.eHttpListenerController:
                     _IOControllerControl = LoadControl("HttpListenerIOController.ascx");
                     break;
                 // For any type not listed, the field keeps its previous value, and SetControl then

@@ -478,7 +478,7 @@ namespace Pelrobex.IManWebUI {
             recordDef.Attributes.SetAttribute(GlobalResources.XML_ATTR_XML_READ_REL_PATH, true);
             recordDef.Attributes.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, string.Empty);
             // propagate the table update to any relevant tables
-            RecordRevision rRev = new RecordRevision(RevisionType.RECORD_ADDED);
+            RecordRevision rRev = new RecordRevision(RevisionType.NewRecord);
             rRev.RecordId = idValue;
             rRev.ParentId = parentId;
             RevisionPropagator revPropagator = new RevisionPropagator(this.TableAdapterFactory, _transformDef);
@@ -810,7 +810,7 @@ namespace Pelrobex.IManWebUI {
 
       private void DeleteAndRebindControls(string recordHashCode) {
          RevisionPropagator revPropagator = new RevisionPropagator(this.TableAdapterFactory, _transformDef);
-         RecordRevision rRev = new RecordRevision(RevisionType.RECORD_DELETED);
+         RecordRevision rRev = new RecordRevision(RevisionType.DeleteRecord);
          // The record id is read before propagation, because deletion removes the record from the
          // definition.
          rRev.RecordId = _transformDef.RecordDefByHash(recordHashCode).RecordId;

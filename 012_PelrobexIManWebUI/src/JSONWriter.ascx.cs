@@ -755,7 +755,7 @@ namespace Pelrobex.IManWebUI
         private void BindRewrite()
         {
             // Toggle the visibility of the rewrite drop down panel
-            ResponseRewriteDropDownPanel.Visible = _transformDef.IOController.Type == IOControllerType.XmlFile;
+            ResponseRewriteDropDownPanel.Visible = _transformDef.IOController.Type == IOControllerType.eFileController;
             ResponseRewriteUpdatePanel.Update();
 
             WriterRewriteType type = RewriteType();
@@ -804,7 +804,7 @@ namespace Pelrobex.IManWebUI
             	WriterRewriteType rewriteType = Converter.ConvertTo<WriterRewriteType>(ResponseTypeDropDown.SelectedValue);
 
             	return (rewriteType == WriterRewriteType.UpdateSelected || rewriteType == WriterRewriteType.CreateSelected) &&
-            	       _transformDef.IOController.Type == IOControllerType.XmlFile;
+            	       _transformDef.IOController.Type == IOControllerType.eFileController;
             }
         }
 

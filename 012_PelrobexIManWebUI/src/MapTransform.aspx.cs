@@ -388,7 +388,7 @@ namespace Pelrobex.IManWebUI
 
     protected void DeleteFieldCallBack_Save(object sender, SaveCallBackEventArgs e)
     {
-      if (e.CallBackType == SaveCallBackEventTypeEnum.Yes)
+      if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
       {
         // The deleted row is written back to the transform and the grid is reloaded, then
         // dependent transforms are told to refresh.

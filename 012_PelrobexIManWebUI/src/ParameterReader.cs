@@ -198,7 +198,7 @@ namespace Pelrobex.IManWebUI
 				SaveOptions();
 				// A refresh with no differences updates the controls at once; with differences
 				// that carry messages, the user must confirm before anything is propagated.
-				RevisionList rl = _readInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.FLATTENED);
+				RevisionList rl = _readInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.eInputReaderHeirarchyFlat);
 				if (rl.Count == 0)
 				{
 					UpdateTransactionControls();
@@ -313,7 +313,7 @@ namespace Pelrobex.IManWebUI
 				if (e.Tag is FieldMappingGridState)
 				{
 					FieldMappingGridState state = e.Tag as FieldMappingGridState;
-					if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackCommit)
+					if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
 					{
 						ITransformTableAdapter adapter = TableAdapterFactory.Get(_transformDef);
 						// The new table's TableName is the hash that picks the record definition
@@ -331,7 +331,7 @@ namespace Pelrobex.IManWebUI
 						FieldMappingGridEditMode = true;
 					}
 				}
-				else if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackCommit)
+				else if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
 				{
 					RevisionList rl = (RevisionList)e.Tag;
 					RevisionPropagator prop = new RevisionPropagator(TableAdapterFactory, _transformDef);

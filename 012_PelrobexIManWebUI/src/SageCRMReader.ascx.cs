@@ -378,7 +378,7 @@ namespace Pelrobex.IManWebUI
                     FieldMappingGridState state = e.Tag as FieldMappingGridState;
                     switch (e.CallBackType)
                     {
-                        case SaveCallBackEventTypeEnum.CallBackConfirm:
+                        case SaveCallBackEventTypeEnum.CallBackSave:
                             TableTransformAdapter.PropagateRevisionsCallBack(_transformDef, state.NewTable,
                                                                              _transformDef.RecordDefByHash(
                                                                                  state.NewTable.TableName), null, state.RevisionList);
@@ -398,7 +398,7 @@ namespace Pelrobex.IManWebUI
                 {
                     switch (e.CallBackType)
                     {
-                        case SaveCallBackEventTypeEnum.CallBackConfirm:
+                        case SaveCallBackEventTypeEnum.CallBackSave:
                             RevisionPropagator propagator = new RevisionPropagator(_transformDef);
                             propagator.PropagateRevision((RevisionList) e.Tag, true);
                             UpdateTransactionControls();

@@ -121,7 +121,7 @@ namespace Pelrobex.IManWebUI
         private void RegisterScript()
         {
             ScriptManagerUtils.RegisterArrayDeclaration(Page, "loadedConnectors", SortedConnectors.ToArray(), true);
-            ResourceHelper.RegisterClientScript(this, "/SystemConnectionSelector.js", true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/SystemConnectionSelector.js", true);
 
             // Concatenated into JavaScript string literals, so a saved version or ID that contains
             // a quote breaks the script.

@@ -71,7 +71,7 @@ namespace Pelrobex.IManWebUI
         /// </summary>
         protected void Page_Load(object sender, EventArgs e)
         {
-            ResourceHelper.RegisterClientScript(this, "/Controls/Embedded/jquery.validate.js", false);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Controls/Embedded/jquery.validate.js", false);
 
             if (!IsPostBack) 
             {

@@ -558,7 +558,7 @@ namespace Pelrobex.IManWebUI
          // Databinding helper for the markup; it throws if IOController is null.
          get 
          {
-            return this._transformDef.IOController.Type == IOControllerType.Web;
+            return this._transformDef.IOController.Type == IOControllerType.eHttpController;
          }
       }
 

@@ -550,7 +550,7 @@ namespace Pelrobex.IManWebUI
                 newTransform.Attributes.SetAttribute(GlobalResources.XML_ATTR_XML_READ_REL_PATH, true);
                 newTransform.Attributes.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, string.Empty);
 
-                RecordRevision recordRevision = new RecordRevision(RevisionType.RecordCreate);
+                RecordRevision recordRevision = new RecordRevision(RevisionType.NewRecord);
 
                 recordRevision.RecordId = newTransactionId;
                 recordRevision.ParentId = parentHashId;
@@ -997,7 +997,7 @@ namespace Pelrobex.IManWebUI
         {
 
             RevisionPropagator revPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
-            RecordRevision recordRevision = new RecordRevision(RevisionType.RecordDelete);
+            RecordRevision recordRevision = new RecordRevision(RevisionType.DeleteRecord);
             recordRevision.RecordId = _transformDef.RecordDefByHash(recordHashCode).RecordId;
             RevisionList revisionCollection = new RevisionList();
             revisionCollection.Add(recordRevision);

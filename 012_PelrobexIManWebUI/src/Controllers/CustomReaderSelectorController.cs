@@ -81,7 +81,7 @@ namespace Pelrobex.IManWebUI.Controllers
             {
                 ((CustomReaderAdapter)LoadReadInitiator(tfmDef)).CreateRecDef(recordAttribute);
                 var recDef = tfmDef[recordAttribute.Id];
-                var rr = new RecordRevision(RevisionType.RecordAdded) { RecordId = recordAttribute.Id, ParentId = recDef.ParentRecordId, RecordHash = recDef.HashCode };
+                var rr = new RecordRevision(RevisionType.NewRecord) { RecordId = recordAttribute.Id, ParentId = recDef.ParentRecordId, RecordHash = recDef.HashCode };
                 new RevisionPropagator(_tableAdapterFactory, tfmDef).PropagateRevision(rr, false);
             }
         }
@@ -93,7 +93,7 @@ namespace Pelrobex.IManWebUI.Controllers
             foreach (var ra in RecordAttributesFromService(tfmDef).Where(recAttrib => recAttrib.ParentId == recordAttribute.Id))
                 CascadeDelete(tfmDef, ra);
 
-            var rr = new RecordRevision(RevisionType.RecordRemoved) { RecordId = recordAttribute.Id };
+            var rr = new RecordRevision(RevisionType.DeleteRecord) { RecordId = recordAttribute.Id };
 
             _tableAdapterFactory.Get(tfmDef);
             new RevisionPropagator(_tableAdapterFactory, tfmDef).PropagateRevision(rr, true);

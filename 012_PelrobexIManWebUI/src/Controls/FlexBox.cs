@@ -341,7 +341,7 @@ namespace Pelrobex.IManWebUI.Controls {
     /// </summary>
     protected virtual void RegisterScript() {
       if (Page != null) {
-        ResourceHelper.RegisterClientScript(this, "/Controls/Embedded/Flexbox.js", false);
+        Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Controls/Embedded/Flexbox.js", false);
         // This registers the same key for every Flexbox on the page, so the init call is emitted
         // only once. Each instance adds its own options to the shared array instead.
         ScriptManager.RegisterStartupScript(this, typeof(Flexbox), "flexboxInitScript", "flexboxInit();", true);

@@ -274,7 +274,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
             if (this.Page != null)
             {
                 //Register the UI specific json script that is common to all UI control instances. Idempotent
-                ResourceHelper.RegisterClientScript(this, JS_SCRIPT_PATH, false);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, JS_SCRIPT_PATH, false);
 
                //Non-Idempotent (only one compilation per script block exists - (global observer)
                 ScriptManager.RegisterStartupScript(this, typeof(CheckBoxUIControl),

@@ -269,7 +269,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
         protected virtual void RegisterInitScript( Control registeringControl, CounterUIControlOption option, string initArray )
         {
             // Only register the external script when we really need it
-            ResourceHelper.RegisterClientScript( this, JS_SCRIPT_PATH, false );
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript( this, JS_SCRIPT_PATH, false );
 
             // Register the local script to call the external one. This ensures that once only...
             ScriptManager.RegisterStartupScript( this, typeof( CounterUIControl ), INIT_SCRIPT_ID, INIT_SCRIPT, true );

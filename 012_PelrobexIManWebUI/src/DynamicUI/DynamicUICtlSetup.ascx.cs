@@ -91,7 +91,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         protected void Page_PreRender(object sender, EventArgs e)
         {
-            ResourceHelper.RegisterClientScript(this, JS_SCRIPT_PATH, true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, JS_SCRIPT_PATH, true);
 
             // The "||" keeps one shared handler object when several setup controls are on the
             // page; each instance only adds its own drop-down through initialise.

@@ -57,10 +57,10 @@ namespace Pelrobex.IManWebUI.DynamicUI
             {
                 InitialiseDependencyDTO();
 
-                ResourceHelper.RegisterClientScript(Page, "/DynamicUI/fieldDependencyHandler.js", false);
-                ResourceHelper.RegisterClientScript(Page, "/DynamicUI/inlineTransactionProcessor.js", false);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(Page, "/DynamicUI/fieldDependencyHandler.js", false);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(Page, "/DynamicUI/inlineTransactionProcessor.js", false);
 
-                ResourceHelper.RegisterClientScript(Page, "/DynamicUI/jsFunctions.js", false);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(Page, "/DynamicUI/jsFunctions.js", false);
 
                 // Only the "contextHandler.serialiseData();" submit hook fills the hidden field
                 // that LoadPostData reads back.
@@ -82,7 +82,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
                 if (isPostEnabled)
                 {
-                    ResourceHelper.RegisterClientScript(this, "/Schedule/ViewerScript.js", true);
+                    Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Schedule/ViewerScript.js", true);
 
                     var localRes = new LocalResources
                     {

@@ -63,10 +63,10 @@ namespace Pelrobex.IManWebUI.DynamicUI
             // always declare the array on postback to ensure the collection is cleared out
             if (Page != null)
             {
-                ResourceHelper.RegisterClientScript(this, "/Controls/Embedded/TextBoxUtils.js");
-                ResourceHelper.RegisterClientScript(this, "/Controls/Embedded/jquery-2.2.4.min.js");
-                ResourceHelper.RegisterClientScript(this, "/Controls/Embedded/jquery-ui-numeric.js");
-                ResourceHelper.RegisterClientScript(this, "/DynamicUI/formGridHelper.js", false);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Controls/Embedded/TextBoxUtils.js");
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Controls/Embedded/jquery-2.2.4.min.js");
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Controls/Embedded/jquery-ui-numeric.js");
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/DynamicUI/formGridHelper.js", false);
 
                 var resolver = new System.Web.Script.Serialization.JavaScriptSerializer();
 

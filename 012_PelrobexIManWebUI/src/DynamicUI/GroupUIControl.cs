@@ -320,7 +320,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
         private void RegisterInitScript( Control registeringControl, GroupUIControlOption option, string initArray )
         {
             // Only register the external script when we really need it
-            ResourceHelper.RegisterClientScript( this, JS_SCRIPT_PATH, false );
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript( this, JS_SCRIPT_PATH, false );
 
             // Register the local script to call the external one. This ensures that once only...
             ScriptManager.RegisterStartupScript( this, typeof( GroupUIControl ), INIT_SCRIPT_ID, INIT_SCRIPT, true );

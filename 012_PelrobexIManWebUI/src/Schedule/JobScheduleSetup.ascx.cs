@@ -209,7 +209,7 @@ namespace Pelrobex.IManWebUI.Schedule
 
         private void RegisterScript()
         {
-            ResourceHelper.RegisterClientScript(this, SCRIPT_FILE, true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, SCRIPT_FILE, true);
             //register start scripts
             string script = "var scheduleSetup = new ScheduleSetup('" + FrequencyDD.ClientID + "', '" + FirstNumTB.ClientID + "', '" + SecondNumTB.ClientID + "', '" + JSONConverter.SerializeObject(GetScheduleModel()) + "');";
             // With this type and key the startup script is registered only once per page; it

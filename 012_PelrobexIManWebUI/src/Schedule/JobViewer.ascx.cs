@@ -56,7 +56,7 @@ namespace Pelrobex.IManWebUI.Schedule
 
         private void RegisterScript()
         {
-            ResourceHelper.RegisterClientScript(this, "/Schedule/ViewerScript.js");
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Schedule/ViewerScript.js");
 
             ScriptManager.RegisterStartupScript(Page, typeof(Page), "startViewerScript", 
                 "startJobScheduleViewer('" + HttpUtility.JavaScriptStringEncode(JobId) + "');", true);

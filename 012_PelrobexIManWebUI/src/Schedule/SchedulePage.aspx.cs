@@ -303,12 +303,12 @@ namespace Pelrobex.IManWebUI.Schedule
             var userDto = AsyncHelpers.RunSync(async () =>
                 await Mediator.Send(new GetByUserIdRequest(MembershipHelper.GetCurrentUserId())));
 
-            ResourceHelper.RegisterClientScript(this, "/jscript/UserOptions.js");
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/UserOptions.js");
 
             var script = (string) $"var _userOptions = _userOptions || new UserOptions('..', '{HttpUtility.JavaScriptStringEncode(userDto.Options)}');";
             ScriptManager.RegisterStartupScript(this, typeof(IntManAdmin), "userOptsStartup", script, true);
 
-            ResourceHelper.RegisterClientScript(this, "/jscript/ScreenDivider.js");
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/ScreenDivider.js");
 
             var sep = string.Format("var screenDivider = screenDivider || new ScreenDivider('{0}', {1});", "Scheduler.Separator", 60);
             ScriptManager.RegisterStartupScript(this, typeof(JobScheduleSetup), "screenDivider", sep, true);

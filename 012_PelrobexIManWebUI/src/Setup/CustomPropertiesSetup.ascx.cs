@@ -35,9 +35,9 @@ namespace Pelrobex.IManWebUI.Setup
         protected override void OnPreRender(EventArgs e)
         {
             int customPropertySetId = (int) Session["CustomPropertySetId"];
-            ResourceHelper.RegisterClientScript(this,
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
                 "/jscript/Managers/CustomPropertySetManager.js", true);
-            ResourceHelper.RegisterClientScript(this,
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
                 "/jscript/Managers/CustomPropertyManager.js", true);
 
             string script =

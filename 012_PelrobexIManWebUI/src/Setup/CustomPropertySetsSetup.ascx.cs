@@ -16,7 +16,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         protected override void OnPreRender(EventArgs e)
         {
-            ResourceHelper.RegisterClientScript(this,
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
                 "/jscript/Managers/CustomPropertySetManager.js", true);
 
             ScriptManager.RegisterStartupScript(this, typeof(CustomPropertySetsSetup),

@@ -38,7 +38,7 @@ namespace Pelrobex.IManWebUI.Setup
         }
         protected override void OnPreRender(System.EventArgs e)
         {
-            ResourceHelper.RegisterClientScript(this,
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
                 "/jscript/Managers/CustomPropertyValueManager.js", true);
 
             string script = $"new CustomPropertyValueManager().init('{Session["WebUserId"]}','{SaveRtnBtn.ClientID}');";

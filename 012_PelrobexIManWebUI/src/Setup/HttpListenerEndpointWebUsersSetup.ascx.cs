@@ -42,7 +42,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         protected void Page_PreRender(object sender, EventArgs e)
         {
-            ResourceHelper.RegisterClientScript(this,
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
                 "/jscript/Managers/HttpListenerEndpointUserManager.js", true);
 
             var script = "new HttpListenerEndpointUserManager('" + _currentEndpoint+"', '" + SaveRtnBtn.ClientID + "');";

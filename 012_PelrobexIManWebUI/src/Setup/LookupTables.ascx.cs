@@ -84,7 +84,7 @@ namespace Pelrobex.IManWebUI.Setup
         protected void Page_PreRender(object sender, EventArgs e)
         {
             /// This script will create a tabcontrol object and make sure the lookup panel is shown on a postback.
-            ResourceHelper.RegisterClientScript(this, "/Setup/LookupTables.js", true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Setup/LookupTables.js", true);
         }
 
         protected void LookupTablesGrid_RecordDeleting(object sender, Syncfusion.Grouping.RecordEventArgs e)

@@ -17,7 +17,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         private void RegisterScript()
         {
-            ResourceHelper.RegisterClientScript(this, "/Setup/OAuthAuthoriseHandler.js", true);
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Setup/OAuthAuthoriseHandler.js", true);
 
             const string code = "var oauthHandler = new OAuthAuthoriseHandler();";
             const string name = "oauthHandlerStartup";

@@ -12,7 +12,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         protected void Page_PreRender(object sender, EventArgs e)
         {
-            ResourceHelper.RegisterClientScript(this,
+            Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
                 "/jscript/Managers/PopServerManager.js", true);
 
             ScriptManager.RegisterStartupScript(this, typeof(PopServers),

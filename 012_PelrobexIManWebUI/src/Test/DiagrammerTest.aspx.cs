@@ -35,7 +35,7 @@ namespace Pelrobex.IManWebUI.Test
             {
                 // The Diagrammer script is registered first, so DiagramMgr is defined when the
                 // startup script runs.
-                ResourceHelper.RegisterClientScript(this, "/Design/Diagrammer.js", true);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Design/Diagrammer.js", true);
 
                 var paletteModelJson = JSONConverter.SerializeObject(new DiagramModelOptions
                 {
@@ -44,9 +44,9 @@ namespace Pelrobex.IManWebUI.Test
                 // The palette JSON is embedded directly as the constructor argument.
                 var customizedScript = @"var _diagrammer = new DiagramMgr(" + paletteModelJson + ");";
 
-                ResourceHelper.RegisterClientScript(this, "/jscript/ej2.min.js");
-                ResourceHelper.RegisterClientScript(this, "/jscript/bootstrap.min.js");
-                ResourceHelper.RegisterClientScript(this, "/jscript/bluebird.core.min.js");
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/ej2.min.js");
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/bootstrap.min.js");
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/bluebird.core.min.js");
                 // The GUID gives a unique key, so every render registers its script.
                 ScriptManager.RegisterStartupScript(this.Page, typeof(Page), this.ClientID + Guid.NewGuid().ToString(), customizedScript, true);
             }
