@@ -744,7 +744,7 @@ namespace Pelrobex.IManWebUI
 
         protected System.Collections.Generic.Dictionary<string, string> GetERPSystems()
         {
-            return SystemConnectorFactory.GetSystemConnectors(new Pelrobex.Connectors.ConnectorEssence { SystemConnectorType = Pelrobex.Resources.eSystemTypeEnum.eCustom, Assembly = _connectorType.Assembly });
+            return SystemConnectorFactory.GetSystemConnectors(new Pelrobex.Connectors.ConnectorEssence { SystemConnectorType = Pelrobex.Resources.eSystemTypeEnum.eCustomConnector, Assembly = _connectorType.Assembly });
         }
 
         protected string SystemTypeName()

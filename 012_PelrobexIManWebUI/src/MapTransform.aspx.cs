@@ -185,7 +185,7 @@ namespace Pelrobex.IManWebUI
               FieldName = string.Empty, 
               EvalTest = false, 
               EvalText = string.Empty, 
-              FieldType = IntManFieldTypeEnum.fieldString,
+              FieldType = IntManFieldTypeEnum.eString,
               LogKey = 0
             };
           }

@@ -440,12 +440,12 @@ namespace Pelrobex.IManWebUI
         }
         private void SetSystemTypeFromTransformType()
         {
-            _sysType = eSystemTypeEnum.SageCRMSystemType;
+            _sysType = eSystemTypeEnum.eSageCRM;
         }
         private void LoadConnector(string systemId)
         {
             ConnectorEssence connEssence = new ConnectorEssence();
-            connEssence.SystemConnectorType = eSystemTypeEnum.SageCRMConnectorType;
+            connEssence.SystemConnectorType = eSystemTypeEnum.eSageCRM;
             // The assembly name is the literal "Pelrobex.SageCRM" and the connector type is fixed
             // to SageCRMConnectorType, so this control can only ever load the Sage CRM metadata
             // presenter, whatever system id is passed in.
@@ -501,7 +501,7 @@ namespace Pelrobex.IManWebUI
         #region Gets
         protected Dictionary<string, string> GetERPSystems()
         {
-            return SystemConnectorFactory.GetSystemConnectors(eSystemTypeEnum.CRMSystemType);
+            return SystemConnectorFactory.GetSystemConnectors(eSystemTypeEnum.eSageCRM);
         }
         protected string SystemTypeName()
         {

@@ -839,7 +839,7 @@ namespace Pelrobex.IManWebUI
 
         protected string SystemTypeName()
         {
-            if (_connectorType.SystemConnectorType == eSystemTypeEnum.CustomConnector)
+            if (_connectorType.SystemConnectorType == eSystemTypeEnum.eCustomConnector)
             {
                 var csc = AsyncHelpers.RunSync(async () => await MetaDataClient.GetConnectorFactory());
                 return csc.GetConnector(_connectorType.Assembly).PrettifiedName;
@@ -982,7 +982,7 @@ namespace Pelrobex.IManWebUI
             Pelrobex.Utils.ExceptionExtensions.Check<System.NotSupportedException>(_transformDef.TransformType == TransformTypes.eCustomConnector, string.Format(Resources.Exceptions.SYSTEM_CONNECTOR_TYPE_NOT_SUPPORTED, (object)ResourceEnumConverter.ConvertToString((Enum) _transformDef.TransformType)));
             _connectorType = new ConnectorEssence
             {
-                SystemConnectorType = eSystemTypeEnum.CustomConnector,
+                SystemConnectorType = eSystemTypeEnum.eCustomConnector,
                 Assembly = _transformDef.Options.GetProperty<string>(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT)
             };
         }

@@ -99,7 +99,7 @@ namespace Pelrobex.IManWebUI
             fld.Attributes.SetAttribute("wkflowtype", (int)DefinedTransformTypes.eFormatDate);
             fld.Attributes.SetAttribute("wkflowdef", "format:dd/mm/yy|");
             fld.Attributes.SetAttribute("fmtname", "PO Date");
-            fld.Type = IntManFieldTypeEnum.eDateTime;
+            fld.Type = IntManFieldTypeEnum.eDate;
         }
 
         protected void UploadOuter_Imported(object sender, EventArgs e)

@@ -430,30 +430,30 @@ namespace Pelrobex.IManWebUI
 					UIControl uiControl = null;
 					switch (fieldDefn.Type)
 					{
-						case IntManFieldTypeEnum.TYPE_DATE:
+						case IntManFieldTypeEnum.eDate:
 							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eDateTime);
 							break;
-						case IntManFieldTypeEnum.TYPE_BOOL:
+						case IntManFieldTypeEnum.eBoolean:
 							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eCheckBox);
 							break;
-						case IntManFieldTypeEnum.TYPE_STR:
+						case IntManFieldTypeEnum.eString:
 							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.DropDown);
 							break;
-						case IntManFieldTypeEnum.TYPE_MONEY:
+						case IntManFieldTypeEnum.eDecimal:
 							var moneyTb = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld)) as NumericTextBoxUIControl;
 							moneyTb.DecimalPlaces = 2;
 							moneyTb.MinimumValue = -9999999;
 							moneyTb.MaximumValue = 9999999;
 							uiControl = moneyTb;
 							break;
-						case IntManFieldTypeEnum.TYPE_INT:
+						case IntManFieldTypeEnum.eLongInt:
 							var intTb = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld)) as NumericTextBoxUIControl;
 							intTb.DecimalPlaces = 0;
 							intTb.MinimumValue = -9999999;
 							intTb.MaximumValue = 9999999;
 							uiControl = intTb;
 							break;
-						case IntManFieldTypeEnum.TYPE_CHAR:
+						case IntManFieldTypeEnum.eString:
 							var txtBox = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eStringFld)) as TextBoxUIControl;
 							txtBox.FieldLength = 60;
 							uiControl = txtBox;

@@ -271,7 +271,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
                         // example "2024-03-05T14:30:00Z". If parsing fails, the raw text is kept.
                         var recFieldValue = Transaction.GetValue(fieldId).ToString();
 
-                        if(depField.FieldType == IntManFieldTypeEnum.DateTime)
+                        if(depField.FieldType == IntManFieldTypeEnum.eDate)
                         {
                             var dt = new DateTime();
 

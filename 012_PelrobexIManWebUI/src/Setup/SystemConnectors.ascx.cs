@@ -134,7 +134,7 @@ namespace Pelrobex.IManWebUI.Setup
                     // The stored connector type is held as text and parsed back into the enum. A
                     // null field value throws here and ends up in the empty catch.
                     var connectorType = Converter.ConvertTo<eSystemTypeEnum>(e.Record.GetValue(SystemConnectors.FIELD_CONNECTOR_TYPE).ToString());
-                    if (connectorType == eSystemTypeEnum.Custom)
+                    if (connectorType == eSystemTypeEnum.eCustomConnector)
                     {
                         var assembly = e.Record.GetValue(SystemConnectors.FIELD_CUSTOM_ASSEMBLY).ToString();
                         // Custom connectors take their display name from the loaded connector,
@@ -279,7 +279,7 @@ namespace Pelrobex.IManWebUI.Setup
                     sysCon.ConnectorType = connector.SystemConnectorType;
 
                     // Version / Assembly location might require further design consideration
-                    if (connector.SystemConnectorType == eSystemTypeEnum.Custom)
+                    if (connector.SystemConnectorType == eSystemTypeEnum.eCustomConnector)
                     {
                         var pConnector = this.GetConnector(ddlfAssemblies.SelectedAssembly);
                         // Versioned connectors use the version picked in the selector. Others
@@ -456,7 +456,7 @@ namespace Pelrobex.IManWebUI.Setup
                 // Connector versioning
                 ConnectorVersion version = null;
                 Connector httpConnector = null;
-                if (connector.SystemConnectorType == eSystemTypeEnum.Custom)
+                if (connector.SystemConnectorType == eSystemTypeEnum.eCustomConnector)
                 {
                     httpConnector = this.GetConnector(connectorCtl.SelectedAssembly);
                     // The version chosen here supplies ConnectorAuthorise for the cache built at
@@ -536,7 +536,7 @@ namespace Pelrobex.IManWebUI.Setup
                 var connectionType = Converter.ConvertTo<eSystemTypeEnum>(GetFieldValue(FIELD_CONNECTOR_TYPE, container));
                 // Custom connectors are keyed by assembly string and built-in ones by enum name.
                 // The result must match the keys of SystemConnectionSelector.Assemblies.
-                var connectionName = connectionType == eSystemTypeEnum.Custom
+                var connectionName = connectionType == eSystemTypeEnum.eCustomConnector
                                          ? GetFieldValue(FIELD_CUSTOM_ASSEMBLY, container)
                                          : connectionType.ToString();
 
