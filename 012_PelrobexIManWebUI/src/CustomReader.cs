@@ -590,7 +590,7 @@ namespace Pelrobex.IManWebUI
 
                 if (state != null)
                 {
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         var adapter = TableAdapterFactory.Get(_transformDef);
 
@@ -619,7 +619,7 @@ namespace Pelrobex.IManWebUI
                 }
                 else
                 {
-                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackConfirm)
+                    if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                     {
                         var revisionList = (Pelrobex.JobDefinition.Revisioning.RevisionList)e.Tag;
 
@@ -744,7 +744,7 @@ namespace Pelrobex.IManWebUI
 
         protected System.Collections.Generic.Dictionary<string, string> GetERPSystems()
         {
-            return SystemConnectorFactory.GetSystemConnectors(new Pelrobex.Connectors.ConnectorEssence { SystemConnectorType = Pelrobex.Resources.eSystemTypeEnum.eCustom, Assembly = _connectorType.Assembly });
+            return SystemConnectorFactory.GetSystemConnectors(new Pelrobex.Connectors.ConnectorEssence { SystemConnectorType = Pelrobex.Resources.eSystemTypeEnum.eCustomConnector, Assembly = _connectorType.Assembly });
         }
 
         protected string SystemTypeName()
