@@ -126,9 +126,9 @@ namespace Pelrobex.Connectors.SagePay
 
 		private SagePayWrapper CreateWrapper(SagePayImportType importType, SystemConnectorDTO system, string transformId, ITransformAuditController auditController)
 		{
-			// The stored connection string is decrypted and split into named tokens. Of these,
+			// The connection string (already decrypted) is split into named tokens. Of these,
 			// only server is required.
-			Dictionary<string, string> tokens = ConnectionStringParser.ParseStringIntoTokens(Encryption.DecryptString(system.ConnectionString, string.Empty)); 
+			Dictionary<string, string> tokens = ConnectionStringParser.ParseStringIntoTokens(system.ConnectionString); 
 
 			SagePayServer serverType = GetConfigSetting<SagePayServer>(tokens, "server");
 

@@ -35,8 +35,8 @@ namespace Pelrobex.Connectors.Sage50
         _workspace = (interop.sage50.WorkSpace)_engine.Workspaces.Add(system.Company);
         _workspace.UI = false;
 
-        // The stored connection string is encrypted; the decrypted data path is what Connect uses.
-        _dataPath = Utils.Encryption.DecryptString(system.ConnectionString, string.Empty);
+        // The connection string arrives decrypted and holds the data path that Connect uses.
+        _dataPath = system.ConnectionString;
         ((interop.sage50.IWorkSpace)_workspace).Connect(_dataPath, system.UserId, system.Password, GenerateUniqueWorkstationId());
       }
       catch (Exception)

@@ -205,9 +205,9 @@ namespace Pelrobex.Connectors.SageCRM
 
         private static HttpWebRequest CreateRequest(String uri, SystemConnectorDTO system)
         {
-            // The connection string is stored encrypted and holds the CRM base URL. Its host and
+            // The connection string arrives decrypted and holds the CRM base URL. Its host and
             // path become format arguments {0} and {1} of the uri template.
-            Uri crmUri = new Uri(Encryption.DecryptString(system.ConnectionString, String.Empty));
+            Uri crmUri = new Uri(system.ConnectionString);
             // the connection string must contain a path beyond the host.
             String absolutePath = crmUri.AbsolutePath;
             // AbsolutePath is at least "/". A length above 1 means there is a path segment to

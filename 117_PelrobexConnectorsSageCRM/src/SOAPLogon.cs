@@ -56,9 +56,9 @@ namespace Pelrobex.Connectors.SageCRM
         /// <param name="system"></param>
         internal void Logon(SystemConnectorDTO system)
         {
-            // The connection string holds the encrypted CRM base address. A base ending in "crm"
+            // The connection string holds the (decrypted) CRM base address. A base ending in "crm"
             // becomes "crm/eware.dll/WebServices/SOAP".
-            string uri = Encryption.DecryptString(system.ConnectionString,String.Empty);
+            string uri = system.ConnectionString;
             // ensure a trailing / to standardise
             uri = uri.EndsWith("/") ? uri : uri + "/";
             // build the string using the required sageCRM suffix

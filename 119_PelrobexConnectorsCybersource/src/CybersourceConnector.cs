@@ -108,9 +108,8 @@ namespace Pelrobex.Connectors.Cybersource
 			bool testMode,
 			ITransformAuditController auditController)
 		{
-			// The stored connection string is encrypted, so it is decrypted before being split
-			// into key/value tokens.
-			Dictionary<string, string> tokens = ConnectionStringParser.ParseStringIntoTokens(Encryption.DecryptString(system.ConnectionString, string.Empty));
+			// The connection string arrives decrypted and is split into key/value tokens.
+			Dictionary<string, string> tokens = ConnectionStringParser.ParseStringIntoTokens(system.ConnectionString);
 			// Only the server setting comes from the connection string. The user, password and
 			// system id come from the system record.
 			CybersourceServer server = GetConfigSetting<CybersourceServer>(tokens, CONNECT_STR_SERVER);

@@ -35,10 +35,8 @@ namespace Sage50.Tests
             using (SqlConnection connection = fixture.Open())
             {
                 new SqlCommand("DELETE FROM SYSTEMS WHERE SYSID LIKE 'S50%'", connection).ExecuteNonQuery();
-                // The engine hands the connector the connection string as the repository decrypts it, and the connector
-                // decrypts its data path from that; the lookup reads the stored string and decrypts it once.
-                AddSystem(connection, "S50", Encryption.EncryptString(Encryption.EncryptString(Company)));
-                AddSystem(connection, "S50LOOKUP", Encryption.EncryptString(Company));
+                // The data path is stored encrypted once; the job and the lookup both read this one system.
+                AddSystem(connection, "S50", Encryption.EncryptString(Company));
             }
         }
 
@@ -98,10 +96,10 @@ namespace Sage50.Tests
             using (var lookup = new Sage50Lookup())
             {
                 string[] fields = { "NAME", "TELEPHONE" };
-                Assert.Equal(new[] { "Acme", "0123" }, lookup.LookupReturnInterop("S50LOOKUP", "SalesRecord", "ACCOUNT_REF", "C001", ref fields, true));
+                Assert.Equal(new[] { "Acme", "0123" }, lookup.LookupReturnInterop("S50", "SalesRecord", "ACCOUNT_REF", "C001", ref fields, true));
                 // An existing account is updated in place.
-                Assert.Equal(new[] { "Brick", "0456" }, lookup.LookupReturnInterop("S50LOOKUP", "SalesRecord", "ACCOUNT_REF", "C002", ref fields, true));
-                Assert.Throws<Sage50LookupException>(() => lookup.LookupReturnInterop("S50LOOKUP", "SalesRecord", "ACCOUNT_REF", "C009", ref fields, true));
+                Assert.Equal(new[] { "Brick", "0456" }, lookup.LookupReturnInterop("S50", "SalesRecord", "ACCOUNT_REF", "C002", ref fields, true));
+                Assert.Throws<Sage50LookupException>(() => lookup.LookupReturnInterop("S50", "SalesRecord", "ACCOUNT_REF", "C009", ref fields, true));
             }
         }
 

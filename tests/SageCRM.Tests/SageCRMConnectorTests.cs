@@ -49,8 +49,8 @@ namespace SageCRM.Tests
             probe.Stop();
             _server = new CrmServer(url, crm);
 
-            // The connection string holds the CRM's base address, encrypted as the product keeps it.
-            _system = new SystemConnectorDTO { SystemId = "CRM", ConnectionString = Encryption.EncryptString(url), UserId = "admin", Password = "secret" };
+            // The connection string holds the CRM's base address, decrypted as the system repository hands it.
+            _system = new SystemConnectorDTO { SystemId = "CRM", ConnectionString = url, UserId = "admin", Password = "secret" };
         }
 
         public void Dispose()

@@ -21,7 +21,7 @@ namespace Pelrobex.Connectors
                 UserId = connector.UserId,
                 Password = Encryption.DecryptString(connector.Password, string.Empty),
                 Company = connector.CompanyId,
-                ConnectionString = connector.ConnectionString,
+                ConnectionString = Encryption.DecryptString(connector.ConnectionString, string.Empty),
                 Assembly = connector.CustomAssembly,
                 SystemType = connector.ConnectorType,
                 ConnectorVersion = connector.ConnectorVersion,
