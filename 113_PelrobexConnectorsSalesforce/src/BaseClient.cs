@@ -226,10 +226,9 @@ namespace Pelrobex.Connectors.Salesforce
             headers.Add("ContentType", "application/x-www-form-urlencoded");
 
             var content = new Dictionary<string, string>();
-            // The connection string is stored encrypted and parsed into key/value tokens; the
+            // The connection string arrives decrypted and is parsed into key/value tokens; the
             // security token must be present and non-blank.
-            var tokenString = Encryption.DecryptString(_system.ConnectionString, string.Empty);
-            var tokens = ConnectionStringParser.ParseStringIntoTokens(tokenString);
+            var tokens = ConnectionStringParser.ParseStringIntoTokens(_system.ConnectionString);
             string token = string.Empty;
             if (tokens.Keys.Contains(SalesforceRsrc.CONNECT_STR_SECURITY_TOKEN))
             {

@@ -24,8 +24,7 @@ namespace Pelrobex.Connectors.Salesforce
             if (_system == null || _system.SystemId != system.SystemId)
             {
                 _system = system;
-                var decrypted = Encryption.DecryptString(system.ConnectionString, string.Empty);
-                var tokens = ConnectionStringParser.ParseStringIntoTokens(decrypted);
+                var tokens = ConnectionStringParser.ParseStringIntoTokens(system.ConnectionString);
                 IsTracing = GetConfigSetting<bool>(tokens, SalesforceRsrc.CONNECT_STR_TRACE);
             }
         }

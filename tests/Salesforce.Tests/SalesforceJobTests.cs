@@ -51,8 +51,6 @@ namespace Salesforce.Tests
                 new SqlCommand("DELETE FROM SYSTEMS WHERE SYSID LIKE 'SF%'", connection).ExecuteNonQuery();
                 new SqlCommand("DELETE FROM OAUTH WHERE OAUTHID LIKE 'SF%'", connection).ExecuteNonQuery();
                 AddSystem(connection, "SF", "admin@acme.test", "secret");
-                // The reader read here is handed the stored connection string, which it decrypts once.
-                AddSystem(connection, "SFREAD", "admin@acme.test", "secret", once: true);
                 AddSystem(connection, "SFBAD", "intruder@acme.test", "secret");
             }
         }
@@ -60,17 +58,15 @@ namespace Salesforce.Tests
         public void Dispose() => _server.Dispose();
 
         /// <summary>The system and its OAuth row (the connected app the token request names), as the product keeps them.</summary>
-        private void AddSystem(SqlConnection connection, string id, string user, string password, bool once = false)
+        private void AddSystem(SqlConnection connection, string id, string user, string password)
         {
             var insert = new SqlCommand("INSERT INTO SYSTEMS (SYSID, TENANTID, SYSDESC, USERNAME, PASSWORD, CONNECTSTR, ORGID, SYSTYPE, ASSEMBLY) " +
                 "VALUES (@id, 1, 'Salesforce', @user, @pwd, @connect, 'Acme', @type, @assembly)", connection);
             insert.Parameters.AddWithValue("@id", id);
             insert.Parameters.AddWithValue("@user", user);
             insert.Parameters.AddWithValue("@pwd", Encryption.EncryptString(password));
-            // The engine hands the connector the connection string as the repository decrypts it, and the connector
-            // decrypts its settings from that.
-            string connect = Encryption.EncryptString("Security Token=TKN");
-            insert.Parameters.AddWithValue("@connect", once ? connect : Encryption.EncryptString(connect));
+            // Stored encrypted once; the engine and the lookup hand the connector the decrypted string.
+            insert.Parameters.AddWithValue("@connect", Encryption.EncryptString("Security Token=TKN"));
             insert.Parameters.AddWithValue("@type", (int)eSystemTypeEnum.eCustomConnector);
             insert.Parameters.AddWithValue("@assembly", Connector);
             insert.ExecuteNonQuery();
@@ -137,7 +133,7 @@ namespace Salesforce.Tests
             string[] fields = { "Name", "Phone" };
             foreach (string name in fields)
                 record.CreateField(name).Type = IntManFieldTypeEnum.eString;
-            var reader = new PullDataInterop(transform, false, SystemConnectorLookup.Get("SFREAD"));
+            var reader = new PullDataInterop(transform, false, SystemConnectorLookup.Get("SF"));
             reader.MoveNextSource();
             var accounts = new System.Collections.Generic.List<string>();
             while (reader.Read())
