@@ -29,9 +29,13 @@ namespace DataServiceWcf.Tests
             Directory.CreateDirectory(Path.Combine(Root, "Debug"));
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
             Environment.SetEnvironmentVariable("MSMQ_QUEUE_ROOT", Path.Combine(Root, "msmq"));
-            Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Config_Path, config, RegistryValueKind.String);
-            Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Engine_Directory, AppDomain.CurrentDomain.BaseDirectory, RegistryValueKind.String);
-            Registry.SetValue($@"HKEY_LOCAL_MACHINE\Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}", GlobalResources.RegKey_Engine_Directory, AppDomain.CurrentDomain.BaseDirectory, RegistryValueKind.String);
+            // Mono writes registry changes to its files lazily: flushed here, before the service process reads them.
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey($@"Software\Wow6432Node\{GlobalResources.RegKey_Pelrobex_Outer}"))
+            {
+                key.SetValue(GlobalResources.RegKey_Config_Path, config, RegistryValueKind.String);
+                key.SetValue(GlobalResources.RegKey_Engine_Directory, AppDomain.CurrentDomain.BaseDirectory, RegistryValueKind.String);
+                key.Flush();
+            }
 
             Execute("master", "DROP DATABASE IF EXISTS " + Database);
             Execute("master", "CREATE DATABASE " + Database);
@@ -48,12 +52,16 @@ namespace DataServiceWcf.Tests
                 $"<OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DATA_SVC_URI_OPT}\" value=\"net.tcp://localhost:{port}/{GlobalResources.SVC_DATASERVICE_URI_REL_PATH}/\" />" +
                 "<OPTION name=\"TRANSLATEDVBSCRIPT\" value=\"True\" /></OPTIONS></CONFIG>");
 
-            _service = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Pelrobex.DataService.exe") + "\"")
+            var start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Pelrobex.DataService.exe") + "\"")
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
-            });
+            };
+            // The service reads this run's registry and queues: handed to it explicitly, not left to inheritance.
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(Root, "registry");
+            start.EnvironmentVariables["MSMQ_QUEUE_ROOT"] = Path.Combine(Root, "msmq");
+            _service = Process.Start(start);
             Output = new System.Text.StringBuilder();
             _service.OutputDataReceived += (s, e) => { lock (Output) Output.AppendLine(e.Data); };
             _service.ErrorDataReceived += (s, e) => { lock (Output) Output.AppendLine(e.Data); };
