@@ -69,7 +69,10 @@ builder.Services.AddScoped<IJobViewerManager, JobViewerManager>();
 builder.Services.AddScoped<IScheduleEditManager, ScheduleEditManager>();
 builder.Services.AddScoped<IServerTimeProvider, ServerTimeProvider>();
 builder.Services.AddScoped<ISchedulingOptionsService, SchedulingOptionsService>();
-builder.Services.AddScoped<IAuditLogQueryClient, AuditLogQueryClient>();
+// The audit log query client calls through the proxy with the signed-in session, as the report data manager does.
+builder.Services.AddScoped<IAuditLogHubConnectionFactory, AuditLogHubConnectionFactory>();
+builder.Services.AddScoped<IAuditLogQueryClient>(sp => new AuditLogQueryClient(sp.GetRequiredService<IHttpClientFactory>(),
+    sp.GetRequiredService<IAuditLogUrlProvider>(), sp.GetRequiredService<IAuditLogHubConnectionFactory>(), new AuditLogQuerySubscribers(), "authorizedClient"));
 builder.Services.AddScoped<IAuditLogUrlProvider, ProxyAuditLogUrlProvider>();
 
 // Grid and list data sources (Syncfusion adaptors and the managers pages call directly).

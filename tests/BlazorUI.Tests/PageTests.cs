@@ -31,7 +31,7 @@ using Xunit;
 
 namespace BlazorUI.Tests
 {
-    public sealed class PageTests : IAsyncLifetime
+    public sealed partial class PageTests : IAsyncLifetime
     {
         // disposed asynchronously: some of the app's scoped services are only IAsyncDisposable
         private readonly BunitContext _bunit = new();
@@ -45,9 +45,13 @@ namespace BlazorUI.Tests
         {
             public List<string> Asked { get; } = new();
 
+            /// <summary>The bodies sent, in order.</summary>
+            public List<string> Sent { get; } = new();
+
             protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 Asked.Add(request.RequestUri!.PathAndQuery);
+                if (request.Content != null) Sent.Add(request.Content.ReadAsStringAsync(cancellationToken).Result);
                 return Task.FromResult(answer(request.RequestUri.AbsolutePath));
             }
         }
@@ -113,7 +117,9 @@ namespace BlazorUI.Tests
             _bunit.Services.AddScoped<IScheduleEditManager, ScheduleEditManager>();
             _bunit.Services.AddScoped<IServerTimeProvider, ServerTimeProvider>();
             _bunit.Services.AddScoped<ISchedulingOptionsService, SchedulingOptionsService>();
-            _bunit.Services.AddScoped<IAuditLogQueryClient, AuditLogQueryClient>();
+            _bunit.Services.AddScoped<IAuditLogHubConnectionFactory, AuditLogHubConnectionFactory>();
+            _bunit.Services.AddScoped<IAuditLogQueryClient>(sp => new AuditLogQueryClient(sp.GetRequiredService<IHttpClientFactory>(),
+                sp.GetRequiredService<IAuditLogUrlProvider>(), sp.GetRequiredService<IAuditLogHubConnectionFactory>(), new AuditLogQuerySubscribers(), "authorizedClient"));
             _bunit.Services.AddScoped<IAuditLogUrlProvider, ProxyAuditLogUrlProvider>();
             _bunit.Services.AddScoped<AuditLogReportDataManager>();
             _bunit.Services.AddScoped<ConnectorLoadLogDataManager>();

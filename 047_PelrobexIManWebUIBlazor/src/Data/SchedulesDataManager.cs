@@ -23,6 +23,9 @@ namespace Pelrobex.IManWebUI.Blazor.Data
         {
         }
 
+        /// <summary>The integration whose schedules ReadAsync reads.</summary>
+        public void SetCurrentIntegration(string integrationId) => _currentIntegrationId = integrationId;
+
         public override async Task<object> ReadAsync(DataManagerRequest dm, string additionalParam = null)
         {
             try

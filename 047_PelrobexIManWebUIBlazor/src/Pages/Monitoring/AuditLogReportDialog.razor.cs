@@ -5,7 +5,7 @@ using Syncfusion.Blazor.Popups;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
 {
-    public class AuditLogReportDialog : ComponentBase
+    public partial class AuditLogReportDialog : ComponentBase
     {
         [Parameter]
         public bool Visible { get; set; }

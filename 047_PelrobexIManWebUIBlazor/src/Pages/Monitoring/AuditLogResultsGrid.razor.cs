@@ -7,7 +7,7 @@ using Pelrobex.Data.Model.AuditLogs;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
 {
-    public class AuditLogResultsGrid : ComponentBase
+    public partial class AuditLogResultsGrid : ComponentBase
     {
         private SfGrid<AuditLogDto>? _grid;
 

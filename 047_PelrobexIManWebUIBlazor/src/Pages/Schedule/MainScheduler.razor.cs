@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Schedule
     /// Main scheduler page with split pane layout
     /// </summary>
     [Route("/Schedule")]
-    public class MainScheduler : ComponentBase
+    public partial class MainScheduler : ComponentBase
     {
 
         // ================================

@@ -14,4 +14,28 @@ public static class SchedulerActiveGrid
 
     private const char ACTIVE_CHAR = '1';
     private const char BLACKOUT_CHAR = '0';
+
+    /// <summary>
+    /// The cells as the stored string, row by row from Monday 00:00; null when every cell is active
+    /// (the options' "null when every hour is active").
+    /// </summary>
+    public static string Serialize(bool[,] cells)
+    {
+        var chars = new char[TOTAL_CELLS];
+        for (int day = 0; day < DAYS; day++)
+            for (int slot = 0; slot < SLOTS_PER_DAY; slot++)
+                chars[day * SLOTS_PER_DAY + slot] = cells[day, slot] ? ACTIVE_CHAR : BLACKOUT_CHAR;
+        return Array.IndexOf(chars, BLACKOUT_CHAR) < 0 ? null : new string(chars);
+    }
+
+    /// <summary>The cells of a stored string; an empty or malformed string reads as all active.</summary>
+    public static bool[,] Parse(string activeGrid)
+    {
+        var cells = new bool[DAYS, SLOTS_PER_DAY];
+        bool valid = activeGrid != null && activeGrid.Length == TOTAL_CELLS;
+        for (int day = 0; day < DAYS; day++)
+            for (int slot = 0; slot < SLOTS_PER_DAY; slot++)
+                cells[day, slot] = !valid || activeGrid[day * SLOTS_PER_DAY + slot] != BLACKOUT_CHAR;
+        return cells;
+    }
 }

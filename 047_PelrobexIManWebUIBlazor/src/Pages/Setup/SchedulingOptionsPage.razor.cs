@@ -136,6 +136,8 @@ public partial class SchedulingOptionsPage: ComponentBase
         PauseSchedules = dto.PauseSchedules;
         AllowRunNowInBlackout = dto.AllowRunNowInBlackout;
         AuditRetainedDays = dto.AuditRetainedDays;
+        _cells = SchedulerActiveGrid.Parse(dto.ActiveGrid);
+        _loadedGrid = SchedulerActiveGrid.Serialize(_cells);
     }
 
     private async Task<SchedulingOptionsDto?> PersistAsync(SchedulingOptionsDto dto)
