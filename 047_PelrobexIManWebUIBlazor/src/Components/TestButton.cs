@@ -92,7 +92,7 @@ public partial class TestButton : ComponentBase, IDisposable
         }
     }
 
-    private async Task EndProgress()
+    internal async Task EndProgress()
     {
         // A state still at InProgress means no outcome was recorded, so the supplied state is
         // restored; Success or Failure set above are kept.

@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Schedule
     /// TEST HARNESS - Quick test for JobViewerManager entry processing
     /// </summary>
     [Route("/job-viewer-test")]
-    public class JobViewerTest : ComponentBase
+    public partial class JobViewerTest : ComponentBase
     {
         [Inject]
         private IJobViewerManager JobViewerManager { get; set; }
@@ -74,7 +74,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Schedule
             // counter, so the third entry gets "TEST-0003", "RC-3" and InstanceId 3.
             ErrorEntry testEntry = new ErrorEntry
             {
-                LogType = LogEntryType.DETAIL,
+                LogType = LogEntryType.Detail,
                 ErrorReason = $"Test Detail Entry #{detailEntryCount}",
                 ProcessId = $"TEST-{detailEntryCount:D4}",
                 ResultCode = $"RC-{detailEntryCount}",
@@ -105,7 +105,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Schedule
 
             ErrorEntry testEntry = new ErrorEntry
             {
-                LogType = LogEntryType.SUMMARY,
+                LogType = LogEntryType.Summary,
                 ErrorReason = $"<p class=\"header\">Test Import #{summaryEntryCount}</p>" +
                               $"<p class=\"body\">10 Items Processed 9 Updated 1 Error</p>" +
                               $"<p class=\"body\">Test Item {summaryEntryCount} - Test Error</p>",

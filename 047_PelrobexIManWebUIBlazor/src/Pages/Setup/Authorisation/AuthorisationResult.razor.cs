@@ -11,7 +11,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation;
 /// </summary>
 [Layout(typeof(EmptyLayout))]
 [Route("/Setup/Authorisation/AuthorisationResult")]
-public class AuthorisationResult : ComponentBase
+public partial class AuthorisationResult : ComponentBase
 {
     private NavigationManager               _navigationManager;
     private IBroadcastChannelService        _broadcastChannelService;

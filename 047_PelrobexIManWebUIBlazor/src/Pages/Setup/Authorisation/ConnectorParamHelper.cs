@@ -42,6 +42,28 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation
         }
 
         /// <summary>
+        /// The user, password and company tokens replaced by the connector's values, then the connection-string
+        /// tokens; an empty value gives an empty string.
+        /// </summary>
+        public static string TranslateParameter(SystemConnectorDTO connector, string parameterisedValue)
+        {
+            if (string.IsNullOrEmpty(parameterisedValue))
+            {
+                return string.Empty;
+            }
+
+            string result = parameterisedValue
+                .Replace(USERNAME_PARAM, connector.UserId)
+                .Replace(PASSWORD_PARAM, connector.Password)
+                .Replace(COMPANY_PARAM, connector.Company);
+            if (result.Contains(CONNECT_STR_PFX_PARAM) && !string.IsNullOrEmpty(connector.ConnectionString))
+            {
+                result = TranslateConnectString(connector, result);
+            }
+            return result;
+        }
+
+        /// <summary>
         /// Translate parameters from the connector into their connection string values
         /// </summary>
         private static string TranslateConnectString(SystemConnectorDTO connector, string result)

@@ -44,5 +44,16 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation
         /// Additional parameter values entered by user in setup dialog
         /// </summary>
         public Dictionary<string, string> AdditionalParameters { get; set; } = new Dictionary<string, string>();
+
+        /// <summary>Forgets the last authorisation, so the next one starts afresh.</summary>
+        public void Clear()
+        {
+            AuthorisationId = Guid.Empty;
+            ConnectorAuthorise = null;
+            PendingRequest = null;
+            RegistrationSubPathUri = null;
+            Scopes = new List<string>();
+            AdditionalParameters = new Dictionary<string, string>();
+        }
     }
 }

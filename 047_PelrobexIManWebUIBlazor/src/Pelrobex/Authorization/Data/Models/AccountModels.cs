@@ -139,6 +139,14 @@ namespace Pelrobex.Authorization.Data.Models.ViewModels
         public string PhoneNumber { get; set; }
     }
 
+    /// <summary>The signed-in user's password change, as the authorisation service (035) takes it.</summary>
+    public class ChangePasswordRequest
+    {
+        public string CurrentPassword { get; set; }
+
+        public string NewPassword { get; set; }
+    }
+
     public class ChangePasswordModel
     {
         public string OldPassword { get; set; }
