@@ -195,9 +195,9 @@ public partial class LookupTablesEditForm : ComponentBase
             // Types other than String, Number and Boolean get no definition object.
             return fieldType switch
             {
-                DynamicFieldType.String => System.Text.Json.JsonSerializer.Deserialize<StringFieldDefinitionDto>(serializedDef),
-                DynamicFieldType.Number => System.Text.Json.JsonSerializer.Deserialize<NumericFieldDefinitionDto>(serializedDef),
-                DynamicFieldType.Boolean => System.Text.Json.JsonSerializer.Deserialize<BooleanFieldDefinitionDto>(serializedDef),
+                DynamicFieldType.eStringFld => System.Text.Json.JsonSerializer.Deserialize<StringFieldDefinitionDto>(serializedDef),
+                DynamicFieldType.eNumericFld => System.Text.Json.JsonSerializer.Deserialize<NumericFieldDefinitionDto>(serializedDef),
+                DynamicFieldType.eCheckBox => System.Text.Json.JsonSerializer.Deserialize<BooleanFieldDefinitionDto>(serializedDef),
                 _ => null
             };
         }
