@@ -78,3 +78,24 @@ window.Pelrobex.WindowResize = {
         resizeSubscribers.delete(id);
     }
 };
+
+// The two-factor setup page's QR code of the authenticator address, drawn as SVG into the element by the page's id
+// with js/qrcode.js (qrcode-generator), loaded on first use.
+window.Pelrobex.QrCode = {
+    async generate(elementId, text) {
+        if (!window.qrcode) {
+            await new Promise((resolve, reject) => {
+                const script = document.createElement('script');
+                script.src = 'js/qrcode.js';
+                script.onload = resolve;
+                script.onerror = reject;
+                document.head.appendChild(script);
+            });
+        }
+        const code = window.qrcode(0, 'M');
+        code.addData(text);
+        code.make();
+        const element = document.getElementById(elementId);
+        if (element) element.innerHTML = code.createSvgTag(4, 0);
+    }
+};
