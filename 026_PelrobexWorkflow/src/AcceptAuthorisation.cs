@@ -18,7 +18,7 @@ namespace Pelrobex.Workflow
       workflowDocument.UpdatedBy = Security.CurrentUser;
 
       CreateNote(workflowDocument, WorkflowRsrc.APPROVE_AUTH, comment);
-      DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.Approved);
+      DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.Matched);
 
       workflowDocument.Update();
 
@@ -50,7 +50,7 @@ namespace Pelrobex.Workflow
     {
       // Only documents whose instance posts immediately get a schedule entry here; other intervals
       // leave posting to the job's own schedule.
-      if (workflowDocument.Instance.PostInterval == WorkflowInstancePost.Immediately)
+      if (workflowDocument.Instance.PostInterval == WorkflowInstancePost.Immediate)
       {
         new JobSchedule()
         {

@@ -20,9 +20,9 @@ namespace Pelrobex.Workflow
         /// <param name="noteComment"></param>
         public void Process(WorkflowAction action, string noteComment)
         {
-            // The action is marked accepted and saved before the next request is looked up, so it
-            // no longer counts as Requested.
-            action.Status = WorkflowDocumentStatus.Accepted;
+            // The action is marked approved and saved before the next request is looked up; the
+            // routes still waiting their turn are the Pending actions PostDocument created.
+            action.Status = WorkflowDocumentStatus.Approved;
             action.Update();
             CreateNote(action.Document, WorkflowRsrc.ACCEPT_AUTH_RESPONSE, noteComment);
             action.Document.Update();
@@ -37,7 +37,7 @@ namespace Pelrobex.Workflow
         {
             var actionRequests = from t in _session.Query<WorkflowAction>()
                                  where t.Document.Id == action.Document.Id &&
-			                             t.Status == WorkflowDocumentStatus.Requested
+			                             t.Status == WorkflowDocumentStatus.Pending
                                  select t;
             if (actionRequests.Count() == 0)
             {

@@ -35,7 +35,7 @@ namespace Pelrobex.Workflow
             _action.Delete();
             // Status is read after Delete; only an action that was actively awaiting authorisation
             // triggers a notification to the current user.
-            if (_action.Status == WorkflowDocumentStatus.PendingAuthorisation)
+            if (_action.Status == WorkflowDocumentStatus.Posted)
             {
                 // current user has cancelled the active authorisation, notify the users that they can continue processing
                 NotifierFactory.WorkflowNotifier.NotifyUser(this, Security.CurrentUser);

@@ -17,7 +17,7 @@ namespace Pelrobex.Workflow
                 {
                     workflowDocument.NaturalId = transaction.GetValue(fieldId).ToString();
                 }
-                if (field.Attributes.HasAttribute(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE) && field.Attributes.AttributeByName(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE) == ((int)WorkflowFieldType.Rule).ToString())
+                if (field.Attributes.HasAttribute(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE) && field.Attributes.AttributeByName(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE) == ((int)DynamicFieldType.eRule).ToString())
                 {
                     int ruleId = transaction.GetValue<int>(fieldId);
                     workflowDocument.WorkflowRule = HibernateQuery.Retrieve<WorkflowRule>(

@@ -72,7 +72,7 @@ namespace Pelrobex.Workflow
         {
             try
             {
-                return TransactionFactory.ReconstructTransaction(transformDefinition, document);
+                return TransactionFactory.ReconstructTransaction(transformDefinition, document, WorkflowServices.ConfigurationServices);
             }
             catch (Exception)
             {

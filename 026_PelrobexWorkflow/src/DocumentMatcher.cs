@@ -6,6 +6,7 @@ using Pelrobex.Data.Transform;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
+using Pelrobex.Utils.AsyncUtils;
 using Pelrobex.Utils.Entities;
 using Pelrobex.Utils.OM;
 
@@ -47,7 +48,7 @@ namespace Pelrobex.Workflow
                                                                WorkflowInstance destinationInstance,
                                                                IDictionary<string, string> context)
         {
-            List<WorkflowDocument> docs = HibernateQuery.Query<WorkflowDocument>(SessionBuilderFactory.CurrentBuilder).Where(t => t.MatchingStatus == DocumentMatchingStatus.Open && t.Status == WorkflowDocumentStatus.InMatchingProcess && t.Instance.Id == sourceInstance.Id).ToList();
+            List<WorkflowDocument> docs = HibernateQuery.Query<WorkflowDocument>(SessionBuilderFactory.CurrentBuilder).Where(t => t.MatchingStatus == DocumentMatchingStatus.Unmatched && t.Status == WorkflowDocumentStatus.InMatchingProcess && t.Instance.Id == sourceInstance.Id).ToList();
 
             TransformDefinition sourceDef = TransformDefinitionFactory.GetDefinitionForWorkflow(sourceInstance);
 
@@ -75,16 +76,16 @@ namespace Pelrobex.Workflow
         {
             if (workflowDocument.MatchingFromDocument != null)
             {
-                workflowDocument.MatchingFromDocument.MatchingStatus = DocumentMatchingStatus.Open;
+                workflowDocument.MatchingFromDocument.MatchingStatus = DocumentMatchingStatus.Unmatched;
                 workflowDocument.MatchingFromDocument.MatchingToDocument = null;
                 workflowDocument.MatchingFromDocument = null;
-                workflowDocument.MatchingStatus = DocumentMatchingStatus.Open;
+                workflowDocument.MatchingStatus = DocumentMatchingStatus.Unmatched;
             }
         }
 
         public void MatchTransaction(WorkflowDocument destination, IDictionary<string,string> context)
         {
-            Transaction transaction = TransactionFactory.ReconstructTransaction(_destinationDef, destination.Document);
+            Transaction transaction = TransactionFactory.ReconstructTransaction(_destinationDef, destination.Document, WorkflowServices.ConfigurationServices);
             DeleteAllChildRecords(transaction);
             TransactionIterator sourceIterator = GenerateSourceIterator(_sourceDocument);
         
@@ -118,7 +119,7 @@ namespace Pelrobex.Workflow
         public bool MatchedTransactionInTolerance(WorkflowDocument destination)
         {
 
-            Transaction destination_transaction = TransactionFactory.ReconstructTransaction(_destinationDef, destination.Document);
+            Transaction destination_transaction = TransactionFactory.ReconstructTransaction(_destinationDef, destination.Document, WorkflowServices.ConfigurationServices);
             
             string destTolField = _matchDef.MatchToleranceField;
 
@@ -127,20 +128,20 @@ namespace Pelrobex.Workflow
                 IntManFieldTypeEnum srcType = _sourceDocument.GetType(_srcToleranceFieldId);
                 switch (srcType)
                 {
-                    case IntManFieldTypeEnum.Boolean:
+                    case IntManFieldTypeEnum.eBoolean:
                         bool srcBoolVal = _sourceDocument.GetValue<bool>(_srcToleranceFieldId);
                         bool destBoolVal = destination_transaction.GetValue<bool>(_matchDef.MatchToleranceField);
                         return srcBoolVal == destBoolVal;
 
-                    case IntManFieldTypeEnum.DateTime:
+                    case IntManFieldTypeEnum.eDate:
                         DateTime srcDateVal = _sourceDocument.GetValue<System.DateTime>(_srcToleranceFieldId);
                         DateTime destDateVal = destination_transaction.GetValue<System.DateTime>(_matchDef.MatchToleranceField);
                         if (_matchDef.MatchToleranceOperation == MatchOperation.Equality)
                             return destDateVal == srcDateVal;
                         return (destDateVal - srcDateVal).Days < Converter.ConvertTo<int>(_matchDef.MatchToleranceValue.ToString());
 
-                    case IntManFieldTypeEnum.Float:
-                    case IntManFieldTypeEnum.Integer:
+                    case IntManFieldTypeEnum.eDecimal:
+                    case IntManFieldTypeEnum.eLongInt:
                         decimal srcNumberVal = _sourceDocument.GetValue<decimal>(_srcToleranceFieldId);
                         decimal destNumberVal = destination_transaction.GetValue<decimal>(_matchDef.MatchToleranceField);
                         decimal tolerance = Converter.ConvertTo<decimal>(_matchDef.MatchToleranceValue.ToString());
@@ -151,11 +152,11 @@ namespace Pelrobex.Workflow
                                    (destNumberVal - srcNumberVal) >= 0;
                             return (destNumberVal/srcNumberVal*100) < (tolerance + 100);
 
-                    case IntManFieldTypeEnum.String:
+                    case IntManFieldTypeEnum.eString:
                         string srcStringVal = _sourceDocument.GetValue<string>(_srcToleranceFieldId);
                         string destStringVal = destination_transaction.GetValue<string>(_matchDef.MatchToleranceField);
                         return destStringVal == srcStringVal;
-                    case IntManFieldTypeEnum.Unknown:
+                    case IntManFieldTypeEnum.eBinary:
                         throw new NotSupportedException();
                 }
             }
@@ -171,7 +172,7 @@ namespace Pelrobex.Workflow
 
                 if (destinationTransaction == null)
                 {
-                    destinationTransaction = TransactionFactory.CreateTransaction(destinationRecDef);
+                    destinationTransaction = TransactionFactory.CreateTransaction(destinationRecDef, WorkflowServices.ConfigurationServices);
                     TransactionFactory.InsertTransaction(parentDestTran, destinationTransaction);
                 }
                 if (destinationTransaction.Definition.RecordId == _destinationDef.TopRecordDefinition.RecordId)
@@ -235,7 +236,7 @@ namespace Pelrobex.Workflow
         private void InitialiseSourceDocument(int sourceDocumentId)
         {
             IQueryable<WorkflowDocument> q = HibernateQuery.Query<WorkflowDocument>(SessionBuilderFactory.CurrentBuilder).Where(
-                t => t.Id == sourceDocumentId && t.MatchingStatus == DocumentMatchingStatus.Open);
+                t => t.Id == sourceDocumentId && t.MatchingStatus == DocumentMatchingStatus.Unmatched);
             if (q.Count() == 0)
             {
                 throw new DocumentMatchException(string.Format(WorkflowRsrc.DOCUMENT_MATCH_INVALID_SRC_DOCUMENT, @"Id", sourceDocumentId));
@@ -247,7 +248,7 @@ namespace Pelrobex.Workflow
         private void InitialiseSourceDocument(string sourceDocumentNo)
         {
             IQueryable<WorkflowDocument> q = HibernateQuery.Query<WorkflowDocument>(SessionBuilderFactory.CurrentBuilder).
-                                       Where(t => t.NaturalId == sourceDocumentNo && t.MatchingStatus == DocumentMatchingStatus.Open);
+                                       Where(t => t.NaturalId == sourceDocumentNo && t.MatchingStatus == DocumentMatchingStatus.Unmatched);
             int noResults = q.Count();
             
             if (noResults == 0) {
@@ -264,7 +265,7 @@ namespace Pelrobex.Workflow
 
         private void InitialiseSourceTransaction()
         {
-            _sourceDocument = TransactionFactory.ReconstructTransaction(_sourceDef, _sourceWkflowDocument.Document);
+            _sourceDocument = TransactionFactory.ReconstructTransaction(_sourceDef, _sourceWkflowDocument.Document, WorkflowServices.ConfigurationServices);
         }
 
         private void InitialiseSourceTransform()
@@ -272,7 +273,7 @@ namespace Pelrobex.Workflow
             // Open the Workflow instance of the source document
             _matchDef = GetMatchDefinition(_destinationDef);
             _sourceWkflowInstance = _matchDef.MatchingInstance;
-            _sourceDef = JobDefinitionLoader.OpenJobDefinition(_sourceWkflowInstance.JobId).TransformDefinitionByHash(_sourceWkflowInstance.TransformHash);
+            _sourceDef = AsyncHelpers.RunSync(() => WorkflowServices.Resolve<JobDefinitionLoader>().OpenJobDefinition(_sourceWkflowInstance.JobId)).TransformDefinitionByHash(_sourceWkflowInstance.TransformHash);
             InitialiseSourceTransaction();
 
             _srcToleranceFieldId = GetSourceToleranceField(_destinationDef.TopRecordDefinition, _matchDef.MatchToleranceField);
@@ -308,24 +309,24 @@ namespace Pelrobex.Workflow
             IntManFieldTypeEnum srcType = _sourceDocument.GetType(srcFieldId);
             switch (srcType)
             {
-                case IntManFieldTypeEnum.Boolean:
-                case IntManFieldTypeEnum.String:
+                case IntManFieldTypeEnum.eBoolean:
+                case IntManFieldTypeEnum.eString:
                     if (_matchDef.MatchToleranceOperation != MatchOperation.Equality)
                     {
                         throw new DocumentMatchException(string.Format(WorkflowRsrc.DOCUMENT_MATCH_TOL_INVALID_TOL_OP, srcFieldId));
                     }
                     break;
-                case IntManFieldTypeEnum.DateTime:
+                case IntManFieldTypeEnum.eDate:
                     if (_matchDef.MatchToleranceOperation != MatchOperation.Equality && 
                         _matchDef.MatchToleranceOperation != MatchOperation.Amount)
                     {
                         throw new DocumentMatchException(string.Format(WorkflowRsrc.DOCUMENT_MATCH_TOL_INVALID_TOL_OP, srcFieldId));
                     }
                     break;
-                case IntManFieldTypeEnum.Float:
-                case IntManFieldTypeEnum.Integer:
+                case IntManFieldTypeEnum.eDecimal:
+                case IntManFieldTypeEnum.eLongInt:
                     break;
-                case IntManFieldTypeEnum.Unknown:
+                case IntManFieldTypeEnum.eBinary:
                     throw new NotSupportedException();
                 default:
                     throw new DocumentMatchException(string.Format(WorkflowRsrc.DOCUMENT_MATCH_TOL_INVALID_TOL_OP, srcFieldId));
@@ -334,7 +335,7 @@ namespace Pelrobex.Workflow
 
         private TransactionIterator GenerateSourceIterator(Transaction headerTransaction)
         {
-            TransactionIterator result = new TransactionIterator(headerTransaction.Data.OwnerDocument, _sourceDef);
+            TransactionIterator result = new TransactionIterator(headerTransaction.Data.OwnerDocument, _sourceDef, WorkflowServices.ConfigurationServices);
             return result;
         }
 
@@ -342,14 +343,14 @@ namespace Pelrobex.Workflow
         {
             TransformRecordField field = GetMatchField(transformDefinition);
             
-            List<string> list = TextUtil.DeserializePipeDelimitedString(field.Attributes.AttributeByName(GlobalResources.XML_ATTR_WORKFLOW_FLD_DEFN));
+            Dictionary<string, string> list = TextUtil.DeserializePipeDelimitedString(field.Attributes.AttributeByName(GlobalResources.XML_ATTR_WORKFLOW_FLD_DEFN));
             
             return new DocumentMatchDefinition(list);
         }
 
         private static TransformRecordField GetMatchField(TransformDefinition transformDefinition)
         {
-            List<TransformRecordField> list = transformDefinition.TopRecordDefinition.FieldsByAttributeValue(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE, ((int)WorkflowFieldType.Match).ToString());
+            List<TransformRecordField> list = transformDefinition.TopRecordDefinition.FieldsByAttributeValue(GlobalResources.XML_ATTR_WORKFLOW_FLD_TYPE, ((int)DynamicFieldType.eDocumentMatch).ToString());
             if (list.Count != 1)
                 throw new DocumentMatchException(WorkflowRsrc.DOCUMENT_MATCH_NO_MATCH_FIELD);
             return list[0];
@@ -362,7 +363,7 @@ namespace Pelrobex.Workflow
 
         private void DeleteAllChildRecords(Transaction transaction)
         {
-            TransactionIterator destIterator = new TransactionIterator(transaction.Data.OwnerDocument, _destinationDef);
+            TransactionIterator destIterator = new TransactionIterator(transaction.Data.OwnerDocument, _destinationDef, WorkflowServices.ConfigurationServices);
             destIterator.Read();
             foreach (TransformRecordDefinition childDef in transaction.Definition.ChildrenRecords)
             {

@@ -57,7 +57,7 @@ namespace Pelrobex.Workflow
 
       try
       {
-        _workflowDocument.Status = WorkflowDocumentStatus.Properties;
+        _workflowDocument.Status = WorkflowDocumentStatus.Saved;
         new PostDocument().Process(_workflowDocument, _transaction, comment);
 
         _workflowDocumentIdStr = _workflowDocument.Id.ToString();
@@ -99,7 +99,7 @@ namespace Pelrobex.Workflow
 
     private void RaiseInlineTransactionSchedule()
     {
-      // A one-off run (Frequency None). UniqueClientId carries the document Id so replies can be
+      // A one-off run (Frequency Now). UniqueClientId carries the document Id so replies can be
       // matched back to this post.
       JobScheduleDTO jobSchedule = new JobScheduleDTO()
       {
@@ -107,7 +107,7 @@ namespace Pelrobex.Workflow
         JobId = _workflowDocument.Instance.JobId,
         StartDate = System.DateTime.Now,
         EndDate = System.DateTime.Now.AddYears(1),
-        Frequency = JobScheduleFrequency.None,
+        Frequency = JobScheduleFrequency.Now,
         LastEdit = System.DateTime.Now,
         UniqueClientId = _workflowDocumentIdStr
       };
@@ -121,19 +121,19 @@ namespace Pelrobex.Workflow
       try
       {
         Message msg = _msgQueue.EndReceive(e.AsyncResult);
-        errorEntry = new ErrorEntry((string)msg.Body);
+        errorEntry = (ErrorEntry)msg.Body;
         // Entries for other documents stay on the queue and peeking is rearmed.
         if (errorEntry.UniqueClientId == _workflowDocumentIdStr)
         {
           AddMessage(errorEntry);
           RemoveMsgFromQueue(_msgQueue, msg);
 
-          if (!_isStarted && errorEntry.LogType == LogEntryType.Progress)
+          if (!_isStarted && errorEntry.LogType == LogEntryType.JobStart)
             _isStarted = true;
 
-          // A Trace entry is final: no further peek is started, so listening stops here. Only the
+          // A JobComplete entry is final: no further peek is started, so listening stops here. Only the
           // success result code counts as success.
-          if (errorEntry.LogType == LogEntryType.Trace)
+          if (errorEntry.LogType == LogEntryType.JobComplete)
           {
             if (errorEntry.ResultCode != GlobalResources.AUDIT_LOG_SUCCESS_COMPLETE.ToString())
             {
@@ -182,7 +182,7 @@ namespace Pelrobex.Workflow
 
     private void StartTimeoutExpired(Object state)
     {
-      // Once a Progress entry has arrived the timeout does nothing; otherwise the scheduled
+      // Once a JobStart entry has arrived the timeout does nothing; otherwise the scheduled
       // message is cancelled and the post fails.
       if (!_isStarted)
       {
@@ -207,7 +207,8 @@ namespace Pelrobex.Workflow
 
     private void OpenScheduleQueue()
     {
-      _msgQueue = LogQueueReceive.OpenMessageQueue(GlobalResources.MSMQ_JOB_VIEW_QUEUE_NAME);
+      // the engine's log writer (088 QueueSend) sends every entry to this view queue too
+      _msgQueue = new MessageQueue(GlobalResources.MSMQ_JOB_VIEW_QUEUE_NAME);
       _msgQueue.PeekCompleted += new PeekCompletedEventHandler(OnPeekMessage);
       _msgQueue.BeginPeek();
     }

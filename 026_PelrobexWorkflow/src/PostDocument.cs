@@ -44,9 +44,9 @@ namespace Pelrobex.Workflow
             workflowDocument.Updated = DateTime.UtcNow;
             workflowDocument.Status = WorkflowDocumentStatus.Posted;
             DocumentFieldSetter.SetDocumentHeaderFields(workflowDocument, transaction);
-            // The document is first written as Posted; it becomes Complete below only if no
+            // The document is first written as Posted; it becomes Closed below only if no
             // authorisation is started.
-            DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.Saved);
+            DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.PendingMatch);
             CreateNote(workflowDocument, WorkflowRsrc.POST_DOCUMENT, comment);
             workflowDocument.Update();
 
@@ -63,7 +63,7 @@ namespace Pelrobex.Workflow
             }
             if (postDone)
             {
-                workflowDocument.Status = WorkflowDocumentStatus.Complete;
+                workflowDocument.Status = WorkflowDocumentStatus.Closed;
                 workflowDocument.Update();
             }
             // Returns true only when authorisation actions were created, meaning the document is
@@ -151,7 +151,7 @@ namespace Pelrobex.Workflow
             // condition on this instance.
             if (_evaluator == null)
             {
-                _evaluator = new VBScriptEvaluator(transaction.Definition.TransformDefinition);
+                _evaluator = WorkflowServices.Resolve<VBScriptEvaluator>();
             }
             bool bResult = false;
             object tempResult = _evaluator.EvaluateInlineStatement(transaction, condition);

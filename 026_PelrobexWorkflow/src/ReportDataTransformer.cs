@@ -25,7 +25,7 @@ namespace Pelrobex.Workflow
         {
             TransformDefinition tfmDef = transaction.Definition.TransformDefinition;
             DataTable result = CreateBindingTable(transaction.Definition.TransformDefinition);
-            TransactionIterator iterator = new TransactionIterator(transaction.Data.OwnerDocument, transaction.Definition.TransformDefinition);
+            TransactionIterator iterator = new TransactionIterator(transaction.Data.OwnerDocument, transaction.Definition.TransformDefinition, WorkflowServices.ConfigurationServices);
             if (!iterator.EOF) {
                 iterator.Read();
                 List<DataRow> resultRows = FlattenStructure(result, iterator,transaction.TransactionId);
@@ -84,17 +84,17 @@ namespace Pelrobex.Workflow
         {
             switch (fld.Type)
             {
-                case IntManFieldTypeEnum.Unknown:
+                case IntManFieldTypeEnum.eBinary:
                     return typeof(string);
-                case IntManFieldTypeEnum.Boolean:
+                case IntManFieldTypeEnum.eBoolean:
                     return typeof (bool);
-                case IntManFieldTypeEnum.DateTime:
+                case IntManFieldTypeEnum.eDate:
                     return typeof(DateTime);
-                case IntManFieldTypeEnum.Float:
+                case IntManFieldTypeEnum.eDecimal:
                     return typeof (decimal);
-                case IntManFieldTypeEnum.Integer:
+                case IntManFieldTypeEnum.eLongInt:
                     return typeof (int);
-                case IntManFieldTypeEnum.String:
+                case IntManFieldTypeEnum.eString:
                     return typeof (string);
                 default:
                     return null;

@@ -27,7 +27,7 @@ namespace Pelrobex.Workflow
             CreateNote(workflowDocument, WorkflowRsrc.SAVE_DOCUMENT, comment);
             // The matched document is updated before the save so both records carry the same Saved
             // state.
-            DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.Saved);
+            DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.PendingMatch);
             workflowDocument.Update();
             return true;
         }

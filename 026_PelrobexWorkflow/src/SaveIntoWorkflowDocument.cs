@@ -9,19 +9,19 @@ namespace Pelrobex.Workflow
   public class SaveIntoWorkflowDocument : WorkflowBase, IDocumentAction
   {
     /// <summary>
-    /// The document is handed to the configured admin user with AutoApproval status. The note is
+    /// The document is handed to the configured admin user with AwaitingReview status. The note is
     /// written after Update.
     /// </summary>
     public bool Process(WorkflowDocument workflowDocument, Data.Transform.Transaction transaction, string comment)
     {
       User adminUser = RetrieveAdminUser();
       workflowDocument.Updated = DateTime.UtcNow;
-      workflowDocument.Status = WorkflowDocumentStatus.AutoApproval;
+      workflowDocument.Status = WorkflowDocumentStatus.AwaitingReview;
       workflowDocument.UserId = adminUser.UserId;
       workflowDocument.UpdatedBy = adminUser.UserId;
 
       DocumentFieldSetter.SetDocumentHeaderFields(workflowDocument, transaction);
-      DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.Completed);
+      DocumentMatcher.UpdateMatchedDocument(workflowDocument, DocumentMatchingStatus.Matched);
 
       workflowDocument.Update();
 

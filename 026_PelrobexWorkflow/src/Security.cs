@@ -41,7 +41,7 @@ namespace Pelrobex.Workflow
                      && t.User.UserId == userId
                      select t;
             //calculate permissions by 'ORing' them
-            WorkflowPermission permission = WorkflowPermission.None;
+            WorkflowPermission permission = default(WorkflowPermission);
             if (perms.Count() > 0)
             {
                 foreach (WorkflowUserPermission entry in perms)

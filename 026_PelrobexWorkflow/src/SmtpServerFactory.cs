@@ -14,9 +14,9 @@ namespace Pelrobex.Workflow
     /// </summary>
     internal class SmtpServerFactory
     {
-        private static SmtpServerWrapper _serverWrapper;
+        private static ISmtpServer _serverWrapper;
 
-        public static SmtpServerWrapper SmtpServer
+        public static ISmtpServer SmtpServer
         {
             get 
             {
@@ -35,7 +35,8 @@ namespace Pelrobex.Workflow
                     {
                         throw new WorkflowException(WorkflowRsrc.OPTIONS_SMTP_SERVER_NOT_DEFINED);
                     }
-                    _serverWrapper = new SmtpServerWrapper(server);
+                    _serverWrapper = new Pelrobex.Utils.Mail.SmtpServerFactory(WorkflowServices.Resolve<MediatR.IMediator>(), WorkflowServices.ConfigurationServices)
+                        .CreateSmtpServerController(server.EmailId, new NullTracerSlim());
                 }
                 return _serverWrapper; 
             }

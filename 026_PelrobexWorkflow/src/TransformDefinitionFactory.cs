@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Pelrobex.JobDefinition;
+using Pelrobex.Utils.AsyncUtils;
 using Pelrobex.Utils.Entities;
 using Pelrobex.Utils.OM;
 using NHibernate;
@@ -44,8 +45,8 @@ namespace Pelrobex.Workflow
                         SessionBuilderFactory.CurrentBuilder)
                         .Where(t => t.JobId == jobId && t.TransformHash == tfmHash)
                         .First();
-                    _workflowDefinitions[cacheKey] = JobDefinitionLoader.OpenJobDefinition(
-                                                        instance.JobId)
+                    _workflowDefinitions[cacheKey] = AsyncHelpers.RunSync(() => WorkflowServices.Resolve<JobDefinitionLoader>().OpenJobDefinition(
+                                                        instance.JobId))
                                                         .TransformDefinitionByHash(instance.TransformHash);
                 }
             }

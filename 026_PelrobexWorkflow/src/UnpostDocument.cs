@@ -17,10 +17,10 @@ namespace Pelrobex.Workflow
     /// </summary>
     public bool Process(WorkflowDocument workflowDocument, Data.Transform.Transaction transaction, string comment)
     {
-      if (workflowDocument.Status == WorkflowDocumentStatus.Authorised)
+      if (workflowDocument.Status == WorkflowDocumentStatus.Posted)
       {
         _session.Query<WorkflowAction>()
-          .Where(t => t.Document == workflowDocument && (t.Status == WorkflowDocumentStatus.Authorised || t.Status == WorkflowDocumentStatus.AuthorisationRequested))
+          .Where(t => t.Document == workflowDocument && (t.Status == WorkflowDocumentStatus.Posted || t.Status == WorkflowDocumentStatus.Pending))
           .ToList()
           .ForEach(action => new CancelRequest().Process(action, string.Empty));
       }
@@ -30,7 +30,7 @@ namespace Pelrobex.Workflow
 
       // The status change comes after Delete and before Evict, so the in-memory object can be
       // edited again.
-      workflowDocument.Status = WorkflowDocumentStatus.Properties; // Set it to Properties so we can actually edit it again.
+      workflowDocument.Status = WorkflowDocumentStatus.Saved; // Set it to Saved so we can actually edit it again.
       workflowDocument.Evict();
 
       return false;

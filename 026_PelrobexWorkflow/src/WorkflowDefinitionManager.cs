@@ -95,10 +95,10 @@ namespace Pelrobex.Workflow
           {
             WorkflowUserPermission approverPerm = HibernateQuery
               .Query<WorkflowUserPermission>(SessionBuilderFactory.CurrentBuilder)
-              .Where(u => u.Definition == definition && (u.Permission & WorkflowPermission.Approver) == WorkflowPermission.Approver && userId == u.User.UserId)
+              .Where(u => u.Definition == definition && (u.Permission & WorkflowPermission.Approve) == WorkflowPermission.Approve && userId == u.User.UserId)
               .First();
             if (approverPerm != null)
-              Security.RemovePermissions(approverPerm, WorkflowPermission.Approver);
+              Security.RemovePermissions(approverPerm, WorkflowPermission.Approve);
           }
         }
       }

@@ -123,13 +123,13 @@ namespace Pelrobex.Workflow
                 // The XML is parsed against the instance's own definition, so it must match that
                 // workflow's layout or the call throws.
                 Transaction trans = TransactionFactory.ReconstructTransaction(
-                        TransformDefinitionFactory.GetDefinitionForWorkflow(instance), xmlData);
+                        TransformDefinitionFactory.GetDefinitionForWorkflow(instance), xmlData, WorkflowServices.ConfigurationServices);
                 WorkflowDocument document = new WorkflowDocument()
                 {
                     Document = xmlData,
                     Instance = instance,
                     Definition = instance.Definition,
-                    Status = WorkflowDocumentStatus.Accepted
+                    Status = WorkflowDocumentStatus.Approved
                 };
                 new SaveIntoWorkflowDocument().Process(document, trans, comment);
                 // Read after Process, which is expected to have assigned the id when saving.
@@ -189,7 +189,7 @@ namespace Pelrobex.Workflow
             
             foreach (WorkflowDocument document in documents)
             {
-                Transaction transaction = TransactionFactory.ReconstructTransaction(_transformDef, document.Document);
+                Transaction transaction = TransactionFactory.ReconstructTransaction(_transformDef, document.Document, WorkflowServices.ConfigurationServices);
                 SetImageFieldsToTransaction(transaction, document);
                 TransactionFactory.InsertTransaction(_data, transaction);
                 document.Posted = true;
@@ -201,14 +201,14 @@ namespace Pelrobex.Workflow
         {
             return new List<WorkflowDocument>(HibernateQuery.Query<WorkflowDocument>(SessionBuilderFactory.CurrentBuilder)
 				.Where(t => t.Posted == false &&
-							t.Status == WorkflowDocumentStatus.Accepted &&
+							t.Status == WorkflowDocumentStatus.Approved &&
 							t.Instance.Id == instanceId));
         }
         
         private List<WorkflowDocument> GetPostedDocumentsByDocumentId(int documentId)
         {
             var documents = HibernateQuery.Query<WorkflowDocument>(SessionBuilderFactory.CurrentBuilder)
-                .Where(t => t.Id == documentId && t.Posted == false && t.Status == WorkflowDocumentStatus.Accepted);
+                .Where(t => t.Id == documentId && t.Posted == false && t.Status == WorkflowDocumentStatus.Approved);
             
             // Count() runs a separate query from the list built below, so the document is queried
             // twice.
@@ -330,7 +330,7 @@ namespace Pelrobex.Workflow
             // current thread.
             if (SessionBuilderFactory.CurrentBuilder == null)
             {
-                SessionBuilderFactory.GetBuilder(SessionBuilderType.XMLBackedHibernateBuilder);
+                SessionBuilderFactory.GetBuilder(SessionBuilderType.ThreadStatic);
             }
             ThreadStaticSessionBuilder.BindSession();
         }

@@ -92,7 +92,7 @@ namespace Pelrobex.Workflow
         {
             if (_builder == null)
             {
-                _builder = SessionBuilderFactory.GetBuilder(SessionBuilderType.Basic);
+                _builder = SessionBuilderFactory.GetBuilder(SessionBuilderType.NonHttp);
             }
             return _builder.OpenSession();
         }
@@ -112,7 +112,7 @@ namespace Pelrobex.Workflow
             List<string> userIds = new List<string>();
             // The user ids are copied into a plain list so that the message query can test
             // membership with Contains.
-            users.ForEach(u => userIds.Add(u.UserId));
+            users.ToList().ForEach(u => userIds.Add(u.UserId));
 
             var workflowMessages = session
                 .Query<WorkflowPendingMessage>()
@@ -222,7 +222,7 @@ namespace Pelrobex.Workflow
             {
                 email.Body = body + GenerateIManLoginHtml();
 
-                email.Send(SmtpServerFactory.SmtpServer);
+                SmtpServerFactory.SmtpServer.SendMail(email);
             }
         }
 
@@ -243,7 +243,7 @@ namespace Pelrobex.Workflow
                 throw new ArgumentNullException("user", "User cannot be null");
             }
 
-            Email email = new Email
+            Email email = new Email(new EmailTemplateProvider(WorkflowServices.ConfigurationServices))
                               {
                                   ReplyTo = GetReplyToAddress().ToString(), 
                                   To = EmailAddress.ConstructFormattedAddress(user.UserName, user.Email), 

@@ -15,9 +15,11 @@ public enum DynamicFieldType : int
     eGroup = 8,
     eCounter = 9,
     eDocumentMatch = 10,
+    /// <summary>The field whose value names the workflow rule a document takes (026).</summary>
+    eRule = 11,
 
     /// <summary>
-    /// Set apart at 100, so the numbers 11 to 99 stay unused between the groups.
+    /// Set apart at 100, so the numbers 12 to 99 stay unused between the groups.
     /// </summary>
     eNonFormField = 100
 }
