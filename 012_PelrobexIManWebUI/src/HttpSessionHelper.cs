@@ -43,6 +43,12 @@ namespace Pelrobex.IManWebUI
       HttpContext.Current.Session.Remove(SessionKey(tfmDef, name));
     }
 
+    /// <summary>A control's value, kept under the plain key (as the control overload of SetSessionVariable keeps it).</summary>
+    public static object GetSessionVariable(System.Web.UI.Control control, string name)
+    {
+      return GetSessionVariable(name);
+    }
+
     private const string DesignerManagerKey = "DesignerManager";
 
     /// <summary>The designer manager of this session, created on first use.</summary>

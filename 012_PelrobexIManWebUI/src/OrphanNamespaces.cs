@@ -66,6 +66,7 @@ namespace Pelrobex.Exceptions { }
 namespace Pelrobex.DataService.Intercommunications.EndpointMapping { }
 namespace Syncfusion.Grid.Grouping { }
 namespace Syncfusion.Grid.Helpers { }
+namespace Syncfusion.GridHelperClasses.Web { }
 namespace Syncfusion.Windows.Forms.Grid.Grouping { }
 namespace Syncfusion.Shared { }
 namespace Pelrobex.Resources.Logging { }

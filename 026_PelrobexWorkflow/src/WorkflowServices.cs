@@ -6,17 +6,17 @@ using Pelrobex.Utils.Services;
 namespace Pelrobex.Workflow
 {
     /// <summary>
-    /// The services the workflow actions call the engine with: resolved from the site's container
+    /// The services the workflow actions (and the site's workflow pages) call the engine with: resolved from the site's container
     /// for the current request, as the site's own pages and handlers resolve them.
     /// </summary>
-    internal static class WorkflowServices
+    public static class WorkflowServices
     {
-        internal static T Resolve<T>()
+        public static T Resolve<T>()
         {
             return ((IContainerProviderAccessor)HttpContext.Current.ApplicationInstance).ContainerProvider.RequestLifetime.Resolve<T>();
         }
 
-        internal static ConfigurationServices ConfigurationServices
+        public static ConfigurationServices ConfigurationServices
         {
             get { return Resolve<ConfigurationServices>(); }
         }

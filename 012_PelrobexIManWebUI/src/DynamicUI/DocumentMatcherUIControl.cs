@@ -45,7 +45,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 		/// </summary>
 		/// <param name="fieldSetup">DynamicField entity from the database containing
 		/// configuration information for the UI control</param>
-		public DocumentMatcherUIControl(DynamicField fieldSetup)
+		public DocumentMatcherUIControl(Pelrobex.Data.Repository.OM.DynamicField fieldSetup)
 			: base(fieldSetup)
 		{
 		}
@@ -180,7 +180,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 		/// </summary>
 		public override DynamicFieldType FieldType
 		{
-			get { return DynamicFieldType.DocumentMatcher; }
+			get { return DynamicFieldType.eDocumentMatch; }
 		}
 
 		/// <summary>
@@ -379,10 +379,10 @@ namespace Pelrobex.IManWebUI.DynamicUI
 			DocumentMatchControlOption option, string initArray)
 		{
 			// Register the common flexbox libraries
-			ResourceHelper.RegisterClientScript(this, "/Controls/Embedded/Flexbox.js", false);
+			Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/Controls/Embedded/Flexbox.js", false);
 
 			// Register the libraries
-			ResourceHelper.RegisterClientScript(this, JS_SCRIPT_PATH, false);
+			Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, JS_SCRIPT_PATH, false);
 
 			// Register a startup block
 			ScriptManager.RegisterStartupScript(this, typeof (DocumentMatcherUIControl),

@@ -76,7 +76,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
                 ScriptManager.RegisterClientScriptBlock(this, typeof(FieldDependencyHandler), INIT_READONLY_FLAG, String.Format("var dependencyHandlerReadOnly = {0};", ReadOnly.ToString().ToLower()), true);
                 
                 // Inline posting is off whenever there is no workflow instance.
-                var isPostEnabled = WorkflowInstance != null && WorkflowInstance.PostInterval == WorkflowInstancePost.Inline;
+                var isPostEnabled = WorkflowInstance != null && WorkflowInstance.PostInterval == WorkflowInstancePost.InlinePost;
 
                 ScriptManager.RegisterClientScriptBlock(this, typeof(FieldDependencyHandler), INIT_INLINE_POST_FLAG, String.Format("var dependencyHandlerInlinePosting = {0};", isPostEnabled.ToString().ToLower()), true);
 

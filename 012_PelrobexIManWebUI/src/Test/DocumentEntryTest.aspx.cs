@@ -54,13 +54,13 @@ namespace Pelrobex.IManWebUI.Test
             WorkflowDefinition workflowDef = instance.Definition;
 
             //	Generate a new transformation
-            Transaction transformation = TransactionFactory.CreateTransaction(tfmDef.TopRecordDefinition, true);
+            Transaction transformation = TransactionFactory.CreateTransaction(tfmDef.TopRecordDefinition, true, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
 
             WorkflowDocument document = new WorkflowDocument
             {
                 UserId = MembershipHelper.GetCurrentUserId(),
                 Definition = workflowDef,
-                Status = WorkflowDocumentStatus.Requested,
+                Status = WorkflowDocumentStatus.Posted,
                 Document = transformation.Data.OwnerDocument
             };
 
@@ -72,14 +72,14 @@ namespace Pelrobex.IManWebUI.Test
             WorkflowDefinition workflowDef = HibernateQuery.Retrieve<WorkflowDefinition>(SessionBuilderFactory.CurrentBuilder, "SIMPLEWORKFLOWROUTE");
 
             XmlDocument transformationStruct = TransactionFactory.CreateTransactionStructure();
-            Transaction transformation = TransactionFactory.CreateTransaction(tfmDef.TopRecordDefinition);
+            Transaction transformation = TransactionFactory.CreateTransaction(tfmDef.TopRecordDefinition, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
             TransactionFactory.InsertTransaction(transformationStruct, transformation);
 
             WorkflowDocument document = new WorkflowDocument(SessionBuilderFactory.CurrentBuilder)
             {
                 NaturalId = "PO888811111",
                 Definition = workflowDef,
-                Status = WorkflowDocumentStatus.Requested,
+                Status = WorkflowDocumentStatus.Posted,
                 UpdatedBy = "TESTUSER",
                 UserId = "TESTUSER",
                 Document = transformationStruct

@@ -19,6 +19,7 @@ using Pelrobex.Membership;
 using Pelrobex.Utils.Entities;
 using Pelrobex.IManWebUI.DynamicUI;
 using Pelrobex.IManWebUI.Workflow;
+using WorkflowNote = Pelrobex.Utils.Entities.WorkflowNote;
 
 
 namespace Pelrobex.IManWebUI.Test
@@ -79,7 +80,7 @@ namespace Pelrobex.IManWebUI.Test
         
         protected void DynUIBtn_Click(object sender, EventArgs e)
         {
-            LookupUIControl documentLookupCtl =
+            UIControl documentLookupCtl =
                 DynUIPlaceholder.FindControl(FB_CTL_ID) as
                     DocumentMatcherUIControl;
 
@@ -107,7 +108,7 @@ namespace Pelrobex.IManWebUI.Test
                 {
                     NaturalId = "IN8899192",
                     Definition = HibernateQuery.Retrieve<WorkflowDefinition>(_builder, "SIMPLEWORKFLOWROUTE"),
-                    Status = WorkflowDocumentStatus.Requested,
+                    Status = WorkflowDocumentStatus.Posted,
                     UpdatedBy = "JIMBOB",
                     UserId = "JAMES",
                     Document = CreateDocument()

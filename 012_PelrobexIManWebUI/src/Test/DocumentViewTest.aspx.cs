@@ -79,7 +79,7 @@ namespace Pelrobex.IManWebUI.Test
 
         private WorkflowDocument CreateDocumentWithAttachments()
         {
-            ISessionBuilder builder = SessionBuilderFactory.GetBuilder(SessionBuilderType.PerSession);
+            ISessionBuilder builder = SessionBuilderFactory.GetBuilder(SessionBuilderType.HttpContextual);
 
             WorkflowDefinition workflowDef =
                 HibernateQuery.Retrieve<WorkflowDefinition>(builder, "SIMPLEWORKFLOWROUTE");
@@ -97,7 +97,7 @@ namespace Pelrobex.IManWebUI.Test
                     Created = createDate,
                     NaturalId = "PO888811111",
                     Definition = workflowDef,
-                    Status = WorkflowDocumentStatus.Requested,
+                    Status = WorkflowDocumentStatus.Posted,
                     Updated = updateDate,
                     UpdatedBy = "JIMBOB",
                     UserId = "JAMES",

@@ -132,7 +132,7 @@ namespace Pelrobex.IManWebUI.Test
             XmlDocument tranDoc = TransactionFactory.CreateTransactionStructure();
             // Takes the first transform with no parent, which is "Generate" in this definition.
             TransformDefinition trDef = def.TransformsByParent(string.Empty)[0];
-            Transaction topRecTran = TransactionFactory.CreateTransaction(trDef.TopRecordDefinition);
+            Transaction topRecTran = TransactionFactory.CreateTransaction(trDef.TopRecordDefinition, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
 
             SetFieldValuesToTran(topRecTran, invFields);
             TransactionFactory.InsertTransaction(tranDoc, topRecTran);
@@ -141,13 +141,13 @@ namespace Pelrobex.IManWebUI.Test
             // wrong record.
             TransformRecordDefinition detRecDef = trDef.TransformRecords()[1];
 
-            Transaction detRecTran = TransactionFactory.CreateTransaction(detRecDef);
+            Transaction detRecTran = TransactionFactory.CreateTransaction(detRecDef, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
             SetFieldValuesToTran(detRecTran, invDetFields1);
             // Detail records are inserted under the top record, not under the transaction
             // document, which makes them children of the invoice.
             TransactionFactory.InsertTransaction(topRecTran, detRecTran);
 
-            Transaction detRecTran2 = TransactionFactory.CreateTransaction(detRecDef);
+            Transaction detRecTran2 = TransactionFactory.CreateTransaction(detRecDef, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
             SetFieldValuesToTran(detRecTran2, invDetFields2);
             TransactionFactory.InsertTransaction(topRecTran, detRecTran2);
 

@@ -67,7 +67,7 @@ namespace Pelrobex.IManWebUI.Test
         /// </summary>
         private WorkflowDocument CreateDocumentWithAttachments()
         {
-            ISessionBuilder builder = SessionBuilderFactory.GetBuilder(SessionBuilderType.Wkf);
+            ISessionBuilder builder = SessionBuilderFactory.GetBuilder(SessionBuilderType.HttpContextual);
 
             #region Create doc
             DateTime crDate = new DateTime(2011, 02, 05, 12, 08, 15);
@@ -84,7 +84,7 @@ namespace Pelrobex.IManWebUI.Test
                 Created = updDate,
                 NaturalId = "PO888811111",
                 Definition = wkflowDef,
-                Status = WorkflowDocumentStatus.Completed,
+                Status = WorkflowDocumentStatus.Closed,
                 Updated = authDate,
                 UpdatedBy = "USERTWO",
                 UserId = "USERONE",

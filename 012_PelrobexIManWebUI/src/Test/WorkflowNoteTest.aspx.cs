@@ -52,7 +52,7 @@ namespace Pelrobex.IManWebUI.Test
             {
                 NaturalId = "IN8899192",
                 Definition = HibernateQuery.Retrieve<WorkflowDefinition>(_builder, "SIMPLEWORKFLOWROUTE"),
-                Status = WorkflowDocumentStatus.Completed,
+                Status = WorkflowDocumentStatus.Closed,
                 UpdatedBy = "USERTWO",
                 UserId = "USERONE",
                 Document = CreateDocument(),

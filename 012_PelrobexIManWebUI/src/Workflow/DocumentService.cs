@@ -25,9 +25,9 @@ namespace Pelrobex.IManWebUI.Workflow
             var cdoc = WorkflowDocumentHelper.CurrentWorkflowDocument;
                 
             var status = cdoc.Status;
-            if (status == WorkflowDocumentStatus.NEW ||
-                status == WorkflowDocumentStatus.SAVED ||
-                status == WorkflowDocumentStatus.DELETED)
+            if (status == WorkflowDocumentStatus.Open ||
+                status == WorkflowDocumentStatus.Saved ||
+                status == WorkflowDocumentStatus.Deleted)
             {
                 this.SetContextToDocumentHeader(context);
 
@@ -70,7 +70,7 @@ namespace Pelrobex.IManWebUI.Workflow
             var currentDoc = WorkflowDocumentHelper.CurrentWorkflowDocument;
             // Seek a pending authorisation request
             var request = HibernateQuery.Query<WorkflowAction>(SessionBuilderFactory.CurrentBuilder)
-                .Where(t => t.Document.Id == currentDoc.Id && t.Status == WorkflowDocumentStatus.REQUIRES_APPROVAL).First();
+                .Where(t => t.Document.Id == currentDoc.Id && t.Status == WorkflowDocumentStatus.Posted).First();
 
             var actor = new AcceptResponse();
             actor.Process(request, note);
@@ -81,7 +81,7 @@ namespace Pelrobex.IManWebUI.Workflow
             var currentDoc = WorkflowDocumentHelper.CurrentWorkflowDocument;
             // Seek a pending authorisation request
             var request = HibernateQuery.Query<WorkflowAction>(SessionBuilderFactory.CurrentBuilder)
-                .Where(t => t.Document.Id == currentDoc.Id && t.Status == WorkflowDocumentStatus.REQUIRES_APPROVAL).First();
+                .Where(t => t.Document.Id == currentDoc.Id && t.Status == WorkflowDocumentStatus.Posted).First();
 
             var actor = new RejectAuthorisation();
             actor.Process(request, note);

@@ -61,8 +61,8 @@ namespace Pelrobex.IManWebUI.Workflow
             {
                 var cm = this.Page.ClientScript;
 
-                ResourceHelper.RegisterClientScript(this.Page, "/Workflow/js/jquery.contextMenu.js", false);
-                ResourceHelper.RegisterClientScript(this.Page, "/Workflow/js/workflowDocAttachment.js", false);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this.Page, "/Workflow/js/jquery.contextMenu.js", false);
+                Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this.Page, "/Workflow/js/workflowDocAttachment.js", false);
 
                 var absoluteUrl = HttpContext.Current.Request.ApplicationPath.Equals("/") ? "" : HttpContext.Current.Request.ApplicationPath;
                 var hostName = HttpContext.Current.Request.ServerVariables["HTTP_HOST"];
@@ -129,9 +129,9 @@ namespace Pelrobex.IManWebUI.Workflow
             string server = string.Empty;
             string regCode = string.Empty;
 
-            if (ConfigurationFile.ConfigFileExists(VINTASOFT_LIC_FILE))
+            if (ConfigurationFile.ConfigFileExists(VINTASOFT_LIC_FILE, Pelrobex.Workflow.WorkflowServices.ConfigurationServices))
             {
-                ConfigurationFile file = new ConfigurationFile(VINTASOFT_LIC_FILE);
+                ConfigurationFile file = new ConfigurationFile(VINTASOFT_LIC_FILE, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
 
                 user = file.ConfigurationSetting(VINTASOFT_USER_CONF_SETTING);
                 server = file.ConfigurationSetting(VINTASOFT_SERVER_CONF_SETTING);

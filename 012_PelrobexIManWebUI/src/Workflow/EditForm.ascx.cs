@@ -57,10 +57,11 @@ namespace Pelrobex.IManWebUI.Workflow
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            // Only inprogress and review documents are editable; every other status makes the form
+            // Only documents in progress (Open, Saved) and awaiting review are editable; every other status makes the form
             // and grid read-only.
-            ReadOnly = WorkflowDocumentHelper.CurrentWorkflowDocument.Status != WorkflowDocumentStatus.inprogress &&
-                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status != WorkflowDocumentStatus.review;
+            ReadOnly = WorkflowDocumentHelper.CurrentWorkflowDocument.Status != WorkflowDocumentStatus.Open &&
+                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status != WorkflowDocumentStatus.Saved &&
+                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status != WorkflowDocumentStatus.AwaitingReview;
 
             FieldDependencyHandler.DataBind();
 
@@ -129,10 +130,10 @@ namespace Pelrobex.IManWebUI.Workflow
 
                 if (dynCtl != null)
                 {
-                    // Registered even for button fields, which get no grid column.
                     FormGridHelper.RegisterArray(dynCtl);
 
-                    if (dynCtl != null && dynCtl.FieldType != DynamicFieldType.BUTTON)
+                    // there is no button field type (030's DynamicFieldType), so every generated control gets a column
+                    if (dynCtl != null)
                     {
                         Type dataType = GetTypeFromIManFldType(fld);
                         JQGridColumn gridColumn = new JQGridColumn
@@ -143,10 +144,10 @@ namespace Pelrobex.IManWebUI.Workflow
                                                           Editable = true,
                                                           Sortable = false,
                                                           Searchable = false,
-                                                          TextAlign = (fld.Type == IntManFieldTypeEnum.BOOLEAN ||
-                                                                       fld.Type == IntManFieldTypeEnum.STRING
-                                                                           ? TextAlign.Left
-                                                                           : TextAlign.Right)
+                                                          TextAlign = (fld.Type == IntManFieldTypeEnum.eBoolean ||
+                                                                       fld.Type == IntManFieldTypeEnum.eString
+                                                                           ? Trirand.Web.UI.WebControls.TextAlign.Left
+                                                                           : Trirand.Web.UI.WebControls.TextAlign.Right)
                                                       };
                         BindEditControl(dynCtl, fld, gridColumn);
                         DetailGrid.Columns.Add(gridColumn);
@@ -236,7 +237,7 @@ namespace Pelrobex.IManWebUI.Workflow
         /// </summary>
         protected void DetailGrid_RowAdding(object sender, JQGridRowAddEventArgs e)
         {
-            Transaction detailTran = TransactionFactory.CreateTransaction(GetDetailDefinition());
+            Transaction detailTran = TransactionFactory.CreateTransaction(GetDetailDefinition(), Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
             SetGridFieldToTransaction(e.RowData, detailTran);
             TransactionFactory.InsertTransaction(WorkflowDocumentHelper.CurrentTransaction, detailTran);
         }
@@ -318,17 +319,17 @@ namespace Pelrobex.IManWebUI.Workflow
         {
             switch (fld.Type)
             {
-                case IntManFieldTypeEnum.BLOB:
+                case IntManFieldTypeEnum.eBinary:
                     return typeof (byte);
-                case IntManFieldTypeEnum.BOOLEAN:
+                case IntManFieldTypeEnum.eBoolean:
                     return typeof (bool);
-                case IntManFieldTypeEnum.DATE:
+                case IntManFieldTypeEnum.eDate:
                     return typeof (DateTime);
-                case IntManFieldTypeEnum.DOUBLE:
+                case IntManFieldTypeEnum.eDecimal:
                     return typeof (decimal);
-                case IntManFieldTypeEnum.INTEGER:
+                case IntManFieldTypeEnum.eLongInt:
                     return typeof (int);
-                case IntManFieldTypeEnum.STRING:
+                case IntManFieldTypeEnum.eString:
                     return typeof (string);
                 default:
                     return null;
@@ -350,7 +351,7 @@ namespace Pelrobex.IManWebUI.Workflow
         private TransactionIterator GenerateDetailIterator()
         {
             var iterator = new TransactionIterator(
-                WorkflowDocumentHelper.CurrentTransaction.Data.OwnerDocument, WorkflowDocumentHelper.CurrentTransformDefinition);
+                WorkflowDocumentHelper.CurrentTransaction.Data.OwnerDocument, WorkflowDocumentHelper.CurrentTransformDefinition, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
 
             TransformRecordDefinition detailDefinition = GetDetailDefinition();
 

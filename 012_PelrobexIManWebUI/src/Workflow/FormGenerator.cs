@@ -85,13 +85,13 @@ namespace Pelrobex.IManWebUI.Workflow
 
         private static UIControl GenerateDocumentStatusField(WorkflowDocumentStatus status)
         {
-            UIControl dynCtl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.STATIC);
+            UIControl dynCtl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eLabel);
             dynCtl.InternalFieldId = DOCUMENT_STATUS;
             dynCtl.FormattedName = "Document Status";
             dynCtl.ID = DOCUMENT_STATUS;
             dynCtl.FormatControlType = eRuntimeFormat.eTableCellFormat;
             dynCtl.IsContextual = false;
-            dynCtl.Value = status.ConvertToString();
+            dynCtl.Value = ResourceEnumConverter.ConvertToString(status);
 
             return dynCtl;
         }

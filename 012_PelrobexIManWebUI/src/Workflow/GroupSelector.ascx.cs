@@ -66,9 +66,9 @@ namespace Pelrobex.IManWebUI.Workflow
             {
                 if (this._groups == null)
                 {
-                    string userId = string.IsNullOrEmpty(this.UserId) ? Membership.GetUser().UserName : this.UserId;
+                    string userId = string.IsNullOrEmpty(this.UserId) ? System.Web.Security.Membership.GetUser().UserName : this.UserId;
                     var query = HibernateQuery.Query<WorkflowUserPermission>(SessionBuilderFactory.CurrentBuilder)
-                        .Where(t => (t.Permission & WorkflowPermission.CanSearch) == WorkflowPermission.CanSearch && t.User.UserId == userId)
+                        .Where(t => (t.Permission & WorkflowPermission.Inquiry) == WorkflowPermission.Inquiry && t.User.UserId == userId)
                         .Select(t => t.WorkflowRule);
 
                     this._groups = query.ToList();

@@ -35,7 +35,7 @@ namespace Pelrobex.IManWebUI.Workflow
 
                 switch (ies)
                 {
-                    case ExternalImageSystem.VISIONETIX:
+                    case ExternalImageSystem.Visionetix:
                     {
                         retriever = new VisionetixImageRequester(settings);
                     }

@@ -26,7 +26,7 @@ namespace Pelrobex.IManWebUI.Workflow
         {
             var postProgress = InlineTransactionManager.GetPostProgress(id);
 
-            if (postProgress.PostingProgress == InlineTransactionSuccess.JobComplete)
+            if (postProgress.PostingProgress == InlineTransactionSuccess.CompletedSuccessfully)
             {
                 //set document to reset state if the operation was a success
                 WorkflowDocumentHelper.CurrentWorkflowDocument = WorkflowDocumentHelper.GenerateNewDocument(WorkflowDocumentHelper.CurrentInstance);

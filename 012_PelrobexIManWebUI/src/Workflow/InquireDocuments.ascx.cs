@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -66,19 +67,19 @@ namespace Pelrobex.IManWebUI.Workflow
             {
                 required = new WorkflowDocumentStatus[] 
                 { 
-                    WorkflowDocumentStatus.SAVED, 
-                    WorkflowDocumentStatus.ACCEPTED, 
-                    WorkflowDocumentStatus.REQUIRES_APPROVAL,
+                    WorkflowDocumentStatus.Saved, 
+                    WorkflowDocumentStatus.Approved, 
+                    WorkflowDocumentStatus.Posted,
                 };
             }
             else
             {
                 required = new WorkflowDocumentStatus[] 
                 { 
-                    WorkflowDocumentStatus.DELETED,
-                    WorkflowDocumentStatus.SAVED, 
-                    WorkflowDocumentStatus.ACCEPTED, 
-                    WorkflowDocumentStatus.REQUIRES_APPROVAL,
+                    WorkflowDocumentStatus.Deleted,
+                    WorkflowDocumentStatus.Saved, 
+                    WorkflowDocumentStatus.Approved, 
+                    WorkflowDocumentStatus.Posted,
                 };
             }
             
@@ -101,7 +102,7 @@ namespace Pelrobex.IManWebUI.Workflow
                 var udc = DynamicUIFactory.GenerateUIInstance(new TransformRecordFieldDynamicField(topFld));
                 if (udc != null)
                 {
-                    if (udc.FieldType != DynamicFieldType.CHECK_BOX && udc.FieldType != DynamicFieldType.OPTION_SET)
+                    if (udc.FieldType != DynamicFieldType.eCheckBox && udc.FieldType != DynamicFieldType.eLookup)
                         items.Add(new ListItem(udc.FormattedName, topFld.Name));
                 }
             }
@@ -128,6 +129,25 @@ namespace Pelrobex.IManWebUI.Workflow
         }
 
         #endregion
+
+        /// <summary>
+        /// Runs the inquiry: this instance's documents in the chosen status, with the document number typed (when one
+        /// is) and the chosen field holding the value typed (026's document filter).
+        /// </summary>
+        private void QueryItemsGrid()
+        {
+            int instanceId = WorkflowDocumentHelper.CurrentInstance.Id;
+            var status = (WorkflowDocumentStatus)Enum.Parse(typeof(WorkflowDocumentStatus), DocumentStatusDD.SelectedValue);
+            string documentNumber = DocumentNumberTb.Text.Trim();
+            var documents = HibernateQuery.Query<WorkflowDocument>(SessionBuilderFactory.CurrentBuilder)
+                .Where(t => t.Instance.Id == instanceId && t.Status == status)
+                .ToList()
+                .Where(t => documentNumber.Length == 0 || t.NaturalId == documentNumber)
+                .ToList();
+            DocumentListFilter.Filter(WorkflowDocumentHelper.CurrentTransformDefinition, documents, DocumentFieldsDD.SelectedValue,
+                DocumentFieldsSearchTb.Text, o => ((WorkflowDocument)o).Document);
+            HttpSessionHelper.SetSessionVariable(CURRENT_ITEMS_GRID_DS_SESS_VAR, WorkflowDocumentHelper.DocumentTable(documents));
+        }
 
         private void BindItemsGrid()
         {

@@ -1,8 +1,13 @@
 namespace Pelrobex.IManWebUI.Workflow
 {
     using System;
+    using System.Linq;
 
     using Pelrobex.IManWebUI.Resources;
+    using Pelrobex.Membership;
+    using Pelrobex.Resources;
+    using Pelrobex.Utils.Entities;
+    using Pelrobex.Utils.OM;
 
     using Trirand.Web.UI.WebControls;
     using System.Web.UI;
@@ -26,6 +31,22 @@ namespace Pelrobex.IManWebUI.Workflow
             }
 
             this.SetHeader();            
+        }
+
+        /// <summary>
+        /// The documents of this instance that wait for the signed-in user's authorisation (the requests posted to the
+        /// user).
+        /// </summary>
+        private void QueryOutstandingItemsGrid()
+        {
+            string userId = MembershipHelper.GetCurrentUserId();
+            int instanceId = WorkflowDocumentHelper.CurrentInstance.Id;
+            var documents = HibernateQuery.Query<WorkflowAction>(SessionBuilderFactory.CurrentBuilder)
+                .Where(t => t.UserId == userId && t.Status == WorkflowDocumentStatus.Posted && t.Document.Instance.Id == instanceId)
+                .Select(t => t.Document)
+                .ToList();
+            HttpSessionHelper.SetSessionVariable(CURRENT_ITEMS_GRID_DS_SESS_VAR, WorkflowDocumentHelper.DocumentTable(documents));
+            BindOutstandingItemsGrid();
         }
 
         private void BindOutstandingItemsGrid()

@@ -21,7 +21,7 @@ namespace Pelrobex.IManWebUI.Workflow
         /// </summary>
         private readonly WorkflowPermission[] assignablePermissions = new[]
               {
-                  WorkflowPermission.Inquire,
+                  WorkflowPermission.Inquiry,
                   WorkflowPermission.Enter
               };
 
@@ -478,7 +478,7 @@ namespace Pelrobex.IManWebUI.Workflow
             var permissions = new List<WorkflowPermission>();
             if (ConvertCheckBoxField(rowData[FIELD_SECURITY_INQUIRE]))
             {
-                permissions.Add(WorkflowPermission.Inquire);
+                permissions.Add(WorkflowPermission.Inquiry);
             }
             if (ConvertCheckBoxField(rowData[FIELD_SECURITY_ENTER]))
             {
@@ -619,7 +619,7 @@ namespace Pelrobex.IManWebUI.Workflow
             // Each permission is split into one boolean column per flag so the grid can show
             // checkboxes; the names must match the FIELD_SECURITY constants.
             SecurityGrid.DataSource = from t in query 
-                                      select new {Id=t.Id, UserId=t.User.UserId, Inquire=(t.Permission & WorkflowPermission.Inquire) == WorkflowPermission.Inquire, Enter=(t.Permission & WorkflowPermission.Enter) == WorkflowPermission.Enter, Approve=(t.Permission & WorkflowPermission.Approve) == WorkflowPermission.Approve};
+                                      select new {Id=t.Id, UserId=t.User.UserId, Inquire=(t.Permission & WorkflowPermission.Inquiry) == WorkflowPermission.Inquiry, Enter=(t.Permission & WorkflowPermission.Enter) == WorkflowPermission.Enter, Approve=(t.Permission & WorkflowPermission.Approve) == WorkflowPermission.Approve};
             SecurityGrid.DataBind();
         }
 
@@ -631,7 +631,7 @@ namespace Pelrobex.IManWebUI.Workflow
         {
             var query = HibernateQuery.Query<WorkflowUserPermission>(SessionBuilderFactory.CurrentBuilder).Where(t => t.Definition == workflowDefinition && t.WorkflowRule == null);
             SecurityGrid.DataSource = from t in query
-                                      select new { Id = t.Id, UserId = t.User.UserId, Inquire = (t.Permission & WorkflowPermission.Inquire) == WorkflowPermission.Inquire, Enter = (t.Permission & WorkflowPermission.Enter) == WorkflowPermission.Enter, Approve = (t.Permission & WorkflowPermission.Approve) == WorkflowPermission.Approve };
+                                      select new { Id = t.Id, UserId = t.User.UserId, Inquire = (t.Permission & WorkflowPermission.Inquiry) == WorkflowPermission.Inquiry, Enter = (t.Permission & WorkflowPermission.Enter) == WorkflowPermission.Enter, Approve = (t.Permission & WorkflowPermission.Approve) == WorkflowPermission.Approve };
             SecurityGrid.DataBind();
         }
 

@@ -43,7 +43,7 @@ namespace Pelrobex.IManWebUI.Workflow
         {
             get
             {
-                return TransactionFactory.ReconstructTransaction(CurrentTransformDefinition, CurrentWorkflowDocument.Document);
+                return TransactionFactory.ReconstructTransaction(CurrentTransformDefinition, CurrentWorkflowDocument.Document, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
             }
             set
             {
@@ -56,7 +56,7 @@ namespace Pelrobex.IManWebUI.Workflow
             CurrentInstance = instance;
 
             TransformDefinition definition = LoadTransformDefinition(instance);
-            Transaction trx = TransactionFactory.CreateTransaction(definition.TopRecordDefinition, true);
+            Transaction trx = TransactionFactory.CreateTransaction(definition.TopRecordDefinition, true, Pelrobex.Workflow.WorkflowServices.ConfigurationServices);
 
             WorkflowDefinition wfDefinition = instance.Definition;
             
@@ -65,19 +65,39 @@ namespace Pelrobex.IManWebUI.Workflow
                            UserId = MembershipHelper.GetCurrentUserId(),
                            Definition = wfDefinition,
                            Instance = instance,
-                           Status = WorkflowDocumentStatus.New,
+                           Status = WorkflowDocumentStatus.Open,
                            Document = trx.Data.OwnerDocument
                        };
         }
 
         public static TransformDefinition LoadTransformDefinition(WorkflowInstance instance)
         {
-            JobDefinition jobDefinition = JobDefinitionLoader.OpenJobDefinition(instance.JobId);
+            JobDefinition jobDefinition = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(() => Pelrobex.Workflow.WorkflowServices.Resolve<JobDefinitionLoader>().OpenJobDefinition(instance.JobId));
             TransformDefinition definition = jobDefinition.TransformDefinitionByHash(instance.TransformHash);
 
             CurrentTransformDefinition = definition;
             
             return definition;
+        }
+
+        /// <summary>
+        /// The rows of the workflow document grids (open documents, inquiry): the columns their grids bind.
+        /// </summary>
+        public static System.Data.DataTable DocumentTable(System.Collections.Generic.IEnumerable<WorkflowDocument> documents)
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("Id", typeof(int));
+            table.Columns.Add("DocumentId", typeof(string));
+            table.Columns.Add("Status", typeof(string));
+            table.Columns.Add("Created", typeof(System.DateTime));
+            table.Columns.Add("CreatedBy", typeof(string));
+            table.Columns.Add("Group", typeof(string));
+            foreach (WorkflowDocument document in documents)
+            {
+                table.Rows.Add(document.Id, document.NaturalId, ResourceEnumConverter.ConvertToString(document.Status),
+                    document.Created, document.UserId, document.WorkflowRule?.Description);
+            }
+            return table;
         }
     }
 }

@@ -29,15 +29,16 @@ namespace Pelrobex.IManWebUI.Workflow
         }
 
         /// <summary>
-        /// Attaching and deleting documents follow the same rule as editing: only inprogress and
-        /// review allow them.
+        /// Attaching and deleting documents follow the same rule as editing: only documents in progress
+        /// (Open, Saved) and awaiting review allow them.
         /// </summary>
         public bool CanAttachDocuments
         {
             get
             {
-                return WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.inprogress ||
-                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.review;
+                return WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.Open ||
+                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.Saved ||
+                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.AwaitingReview;
             }
         }
 
@@ -45,8 +46,9 @@ namespace Pelrobex.IManWebUI.Workflow
         {
             get
             {
-                return WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.inprogress ||
-                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.review;
+                return WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.Open ||
+                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.Saved ||
+                       WorkflowDocumentHelper.CurrentWorkflowDocument.Status == WorkflowDocumentStatus.AwaitingReview;
             }
         }
 
@@ -80,25 +82,26 @@ namespace Pelrobex.IManWebUI.Workflow
 
         private void SetButtonVisibility(WorkflowDocumentStatus docStatus)
         {
-            // inprogress and review show the entry buttons; pendingreview shows only accept and
-            // reject; all other statuses hide all five buttons.
+            // documents in progress and awaiting review show the entry buttons; posted ones (awaiting
+            // authorisation) show only accept and reject; all other statuses hide all five buttons.
             switch (docStatus)
             {
-                case WorkflowDocumentStatus.inprogress:
+                case WorkflowDocumentStatus.Open:
+                case WorkflowDocumentStatus.Saved:
                     postButton.Visible = !ReadOnly;
                     saveButton.Visible = !ReadOnly;
                     clearButton.Visible = !ReadOnly;
                     rejectButton.Visible = false;
                     acceptButton.Visible = false;
                     break;
-                case WorkflowDocumentStatus.review:
+                case WorkflowDocumentStatus.AwaitingReview:
                     postButton.Visible = !ReadOnly;
                     saveButton.Visible = !ReadOnly;
                     clearButton.Visible = !ReadOnly;
                     rejectButton.Visible = false;
                     acceptButton.Visible = false;
                     break;
-                case WorkflowDocumentStatus.pendingreview:
+                case WorkflowDocumentStatus.Posted:
                     postButton.Visible = false;
                     saveButton.Visible = false;
                     clearButton.Visible = false;
@@ -113,14 +116,14 @@ namespace Pelrobex.IManWebUI.Workflow
                     acceptButton.Visible = false;
                     break;
             }
-            // Printing needs FormPrinting enabled on the instance and a checkedin document.
+            // Printing needs FormPrinting enabled on the instance and a finished (approved or closed) document.
             if (!WorkflowDocumentHelper.CurrentInstance.FormPrinting)
             {
                 printButton.Visible = false;
             }
             else
             {
-                printButton.Visible = (docStatus == WorkflowDocumentStatus.checkedin);
+                printButton.Visible = (docStatus == WorkflowDocumentStatus.Approved || docStatus == WorkflowDocumentStatus.Closed);
             }
         }
 

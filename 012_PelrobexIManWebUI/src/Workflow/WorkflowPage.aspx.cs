@@ -128,8 +128,8 @@ namespace Pelrobex.IManWebUI.Workflow
 		{
 			// On Load - rather than on PreRender as other controls may have tweaked
 			// the menu style (such as for the jqgrid)
-			ResourceHelper.RegisterClientScript(Page, "/Workflow/js/jQueryRotateCompressed22.js", true);
-			ResourceHelper.RegisterClientScript(Page, "/Workflow/js/workflowcommon.js", true);
+			Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(Page, "/Workflow/js/jQueryRotateCompressed22.js", true);
+			Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(Page, "/Workflow/js/workflowcommon.js", true);
 
 			if (!IsPostBack)
 			{
@@ -324,7 +324,7 @@ namespace Pelrobex.IManWebUI.Workflow
 			WorkflowForm ctl = LoadRightHandControl(WKFLOW_ENTRY_CONTROL, false) as WorkflowForm;
 
 			// Don't set the document to read-only if it is awaiting approval or has been approved
-			bool readOnly = (doc.Status != WorkflowDocumentStatus.Processed && doc.Status != WorkflowDocumentStatus.Reset);
+			bool readOnly = (doc.Status != WorkflowDocumentStatus.Approved && doc.Status != WorkflowDocumentStatus.Posted);
 			ctl.ReadOnly = inquiryOnly && readOnly;
 		}
 
@@ -420,7 +420,7 @@ namespace Pelrobex.IManWebUI.Workflow
 			IList<WorkflowInstance> instances = HibernateQuery.RetrieveAll<WorkflowInstance>(SessionBuilderFactory.CurrentBuilder);
 			foreach (WorkflowInstance instance in instances)
 			{
-				WorkflowPermission permission = WorkflowPermission.None;
+				WorkflowPermission permission = default(WorkflowPermission);
 				bool keepHistory = instance.KeepHistory;
 
 				if (!administrator)
@@ -431,7 +431,7 @@ namespace Pelrobex.IManWebUI.Workflow
 
 				// Administrators have all rights access for this instance or if the permission has
 				// been returned for the user
-				if (administrator || permission != WorkflowPermission.None)
+				if (administrator || permission != default(WorkflowPermission))
 				{
 					// Make a suitable menu category from the workflow instance description
 					HtmlGenericControl menuGroup = AddMenuGroup(_outerMenuDiv, instance.Id.ToString(), instance.Description);
@@ -448,8 +448,8 @@ namespace Pelrobex.IManWebUI.Workflow
 							// document to generate a blank document
 							if (administrator || (permission & menuPermission) == menuPermission)
 							{
-								if ((menuPermission != WorkflowPermission.InstanceAdmin) ||
-									(menuPermission == WorkflowPermission.InstanceAdmin && administrator))
+								if ((menuPermission != WorkflowPermission.Admin) ||
+									(menuPermission == WorkflowPermission.Admin && administrator))
 								{
 									// Create the menu item to be embedded in the div
 									CreateMenuItem(instance.Id.ToString(), menuPermission.ToString(), ResourceEnumConverter.ConvertToString(menuPermission), menuGroup);
@@ -649,7 +649,7 @@ namespace Pelrobex.IManWebUI.Workflow
 					return WorkflowUIAction.Enter;
 				case WorkflowPermission.Inquiry:
 					return WorkflowUIAction.Inquiry;
-				case WorkflowPermission.InstanceAdmin:
+				case WorkflowPermission.Admin:
 					return WorkflowUIAction.InstanceAdmin;
 			}
 			return WorkflowUIAction.Undefined;
