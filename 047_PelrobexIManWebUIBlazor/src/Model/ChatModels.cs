@@ -67,6 +67,20 @@ public record ChatMessageRequest
     /// conversation has no prior assistant turns.
     /// </summary>
     public string PreviousMode { get; init; }
+
+    public ChatMessageRequest()
+    {
+    }
+
+    public ChatMessageRequest(string conversationId, IReadOnlyList<ChatTranscriptEntry> transcript, string userMessage,
+                              string systemPromptOverride, string previousMode)
+    {
+        ConversationId = conversationId;
+        Transcript = transcript;
+        UserMessage = userMessage;
+        SystemPromptOverride = systemPromptOverride;
+        PreviousMode = previousMode;
+    }
 }
 
 /// <summary>

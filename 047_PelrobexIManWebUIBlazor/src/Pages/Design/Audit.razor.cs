@@ -43,7 +43,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 
             // Only the job definition is selected, so StateChanged is raised only when that part
             // of the editor state changes.
-            State.Select(state => state.JobDefinitionModel);
+            State.Select(state => state.Header);
 
             // This handler is removed again in DisposeAsyncCore; without that, a disposed page
             // would keep reacting to store changes.
@@ -154,7 +154,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 
         private async void OnUpdateAlertGroupAction(UpdateAlertGroupAction x)
         {
-            SelectedAlertGroupIndex = AlertReportGroups.FindIndex(rg => rg.ReportGroupId == x.AlertGroup);
+            SelectedAlertGroupIndex = AlertReportGroups.FindIndex(rg => rg.ReportGroupId == x.AlertGroupId);
 
             await Task.CompletedTask;
         }
@@ -187,7 +187,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
             await Task.CompletedTask;
         }
 
-        protected bool HasLoadedIntegration => (State.Value.JobDefinitionModel.IntegrationModel is not null);
+        protected bool HasLoadedIntegration => State.Value.HasLoadedDefinition && !State.Value.IsNewDefinition;
 
         public async Task SaveIntegration()
         {
@@ -217,7 +217,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
             // Names are compared without regard to case, so "Daily" and "daily" count as the same
             // group. An empty input is only a duplicate if a group already has an empty name.
             IsDuplicate = State.Value.JobDefinitionModel.ReportGroups.Any(x =>
-                x.ReportGroupName.Equals(value.Value, StringComparison.OrdinalIgnoreCase));
+                x.ReportGroupId.Equals(value.Value, StringComparison.OrdinalIgnoreCase));
             await Task.CompletedTask;
         }
 
@@ -293,7 +293,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
         {
             SelectedReportGroupModel =
                 State.Value.JobDefinitionModel.ReportGroups.FirstOrDefault(x =>
-                    x.ReportGroupName == State.Value.JobDefinitionModel.SelectedReportGroup);
+                    x.ReportGroupId == State.Value.SelectedReportGroup);
 
             SetReportGroupSelectedIndex();
             await SetEmailGroupIndex();

@@ -110,7 +110,7 @@ public partial class Design : AsyncDisposableFluxorComponent
     /// <summary>
     /// Exposes the chat feature state to the razor template.
     /// </summary>
-    protected bool ChatEnabled       => ChatFeatureState.Value.ChatEnabled;
+    protected bool ChatEnabled       => ChatFeatureState.Value.Enabled;
 
     /// <summary>
     /// True once an integration definition has been loaded into the store.
@@ -151,7 +151,7 @@ public partial class Design : AsyncDisposableFluxorComponent
     {
         // Selects the job definition model so that the header-typed DesignerState follows changes
         // to that part of the store.
-        DesignerState.Select(s => s.JobDefinitionModel);
+        DesignerState.Select(s => s.Header);
 
         SubscribeToAction<LoadIntegrationCompleteAction>(x => EnsureTransformTabsThenShowSetup(x));
         SubscribeToAction<AddIntegrationCompleteAction>(async _ => await CloseTransformTabs());
@@ -270,7 +270,7 @@ public partial class Design : AsyncDisposableFluxorComponent
         if (args.ClosedBy == "Escape" || args.ClosedBy == "Close Icon")
         {
             _navigationTarget = string.Empty;
-            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Unknown;
+            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Undefined;
         }
         ShowNavigationPrompt = false;
         await Task.CompletedTask;
@@ -369,7 +369,8 @@ public partial class Design : AsyncDisposableFluxorComponent
     /// <summary>
     /// Creates or focuses a per-transform editor tab for the given Transform.
     /// </summary>
-    protected async Task OnModelSelected(string transformHash, string transformId, int tfmType, int tfmSubType, int siblingCount, int windowHeight)
+    [JSInvokable]
+    public async Task OnModelSelected(string transformHash, string transformId, int tfmType, int tfmSubType, int siblingCount, int windowHeight)
     {
         // Only one tab is created per transform hash; selecting a transform that is already open
         // only focuses its tab.
@@ -407,7 +408,8 @@ public partial class Design : AsyncDisposableFluxorComponent
     /// <summary>
     /// Updates the header text on an existing per-transform tab when the user renames a Transform in the modal.
     /// </summary>
-    protected async Task OnTransformRenamed(string transformHash, string transformId)
+    [JSInvokable]
+    public async Task OnTransformRenamed(string transformHash, string transformId)
     {
         var item = _tabControl.GetTabItemById(transformHash);
         if (item != null)
@@ -464,7 +466,8 @@ public partial class Design : AsyncDisposableFluxorComponent
     /// <summary>
     /// Informs the store that a Transform's model has changed so its child Transforms can be refreshed.
     /// </summary>
-    protected async Task OnUpstreamModelChanged(string changedTransformHash, string[] childTransformHashes)
+    [JSInvokable]
+    public async Task OnUpstreamModelChanged(string changedTransformHash, string[] childTransformHashes)
     {
         Dispatcher.Dispatch(new UpstreamModelChangedAction(changedTransformHash, childTransformHashes));
         await Task.CompletedTask;
@@ -515,7 +518,7 @@ public partial class Design : AsyncDisposableFluxorComponent
     {
         ShowNavigationPrompt = false;
         _navigationTarget = string.Empty;
-        ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Unknown;
+        ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Undefined;
         await Task.CompletedTask;
     }
 
@@ -532,9 +535,9 @@ public partial class Design : AsyncDisposableFluxorComponent
         // With no save choice, the target is navigated to directly, and the field is cleared
         // first. Because the target then equals an empty _navigationTarget, the location-changing
         // handler treats this navigation as new.
-        if (ConfirmNavigateSaveType == LoadedIntegrationSaveOption.Unknown)
+        if (ConfirmNavigateSaveType == LoadedIntegrationSaveOption.Undefined)
         {
-            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Unknown;
+            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Undefined;
             var temp                = _navigationTarget;
             _navigationTarget       = string.Empty;
             NavigationManager.NavigateTo(temp, forceLoad:false, replace: false);
@@ -546,7 +549,7 @@ public partial class Design : AsyncDisposableFluxorComponent
             // navigating.
             Dispatcher.Dispatch(new DiagramNavigateAwayAction(_navigationTarget, 
                                                               ConfirmNavigateSaveType == LoadedIntegrationSaveOption.Save));
-            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Unknown;
+            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Undefined;
         }
     }
 
@@ -570,7 +573,7 @@ public partial class Design : AsyncDisposableFluxorComponent
             locationChangingContext.TargetLocation == _navigationTarget)
         {
             _navigationTarget       = string.Empty;
-            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Unknown;
+            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Undefined;
             await Task.CompletedTask;
             return;
         }
@@ -582,7 +585,7 @@ public partial class Design : AsyncDisposableFluxorComponent
         if (!authState.User.Identity.IsAuthenticated)
         {
             _navigationTarget       = string.Empty;
-            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Unknown;
+            ConfirmNavigateSaveType = LoadedIntegrationSaveOption.Undefined;
             await Task.CompletedTask;
             return;
         }

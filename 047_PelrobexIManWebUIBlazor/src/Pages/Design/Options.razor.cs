@@ -72,14 +72,14 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
         protected string ConfirmCurrentIntegrationSaveOptionString { get; set; } = string.Empty;
         protected bool ShowMessages { get; set; } = false;
         protected List<string> IntegrationMessages { get; set; } = default!;
-        protected bool HasLoadedIntegration { get => State.Value.JobDefinition?.IntegrationId != null; }
+        protected bool HasLoadedIntegration { get => State.Value.JobDefinitionModel?.IntegrationId != null; }
         /// <summary>
         /// Deleting requires the typed confirmation to match the selected ID exactly, including
         /// case.
         /// </summary>
         protected bool CanConfirmDelete { get => _selectedIntegrationId == _deleteConfirmationValue; }
         protected bool CanLoad { get; set; } = false;
-        protected bool IsSelectedIntegrationLoaded { get => State.Value.JobDefinition?.IntegrationId == _selectedIntegrationId; }
+        protected bool IsSelectedIntegrationLoaded { get => State.Value.JobDefinitionModel?.IntegrationId == _selectedIntegrationId; }
         protected string LoadButtonTitle
         {
             get
@@ -139,7 +139,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 
             // IsLoading is cleared later by AddComplete or AddFailedWithAutosaved when the store
             // answers, not by this method.
-            Dispatcher.Dispatch(new AddIntegrationAction(_integrationIdTextBox!.Value, LoadedIntegrationSaveOption.LoadedIntegrationSaveOptionAsIs, JobDefinitionOpenFileType.JobDefinitionOpenFileTypeDefinition));
+            Dispatcher.Dispatch(new AddIntegrationAction(_integrationIdTextBox!.Value, LoadedIntegrationSaveOption.Undefined, JobDefinitionOpenFileType.Saved));
         }
 
         private async void AddComplete(AddIntegrationCompleteAction action)
@@ -278,7 +278,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 
             // The selected ID is assumed to be set here, since loading is only enabled once a
             // selection exists.
-            Dispatcher.Dispatch(new LoadIntegrationAction(_selectedIntegrationId!, LoadedIntegrationSaveOption.LoadedIntegrationSaveOptionAsIs, JobDefinitionOpenFileType.JobDefinitionOpenFileTypeDefinition));
+            Dispatcher.Dispatch(new LoadIntegrationAction(_selectedIntegrationId!, LoadedIntegrationSaveOption.Undefined, JobDefinitionOpenFileType.Saved));
         }
 
         private async void LoadComplete(LoadIntegrationCompleteAction action)

@@ -61,7 +61,7 @@ public partial class Effects
         // Runs after AutoSave has finished, so the report group added by the reducer is looked up
         // in the current editor state by its new UUID; the null-forgiving operator assumes it was
         // found.
-        var addedReportGroup = _designerState.Value.JobDefinitionModel.ReportGroups.Find(x => x.ReportGroupUuid.Equals(action.NewReportGroupUuid));
+        var addedReportGroup = _designerState.Value.JobDefinitionModel.ReportGroups.Find(x => x.HashCode == action.NewReportGroupUuid);
 
         dispatcher.Dispatch(new AddReportGroupCompleteAction(addedReportGroup!));
     }
@@ -78,7 +78,7 @@ public partial class Effects
         var request = new CloseIntegrationRequest
         {
             JobDefinitionModel = _designerState.Value.JobDefinitionModel,
-            SaveType = diagramNavigateAway.SaveChanges ? JobDefinitionOpenFileType.Saved : JobDefinitionOpenFileType.NotSaved
+            SaveType = diagramNavigateAway.SaveChanges ? JobDefinitionOpenFileType.Saved : JobDefinitionOpenFileType.Undefined
         };
         // Navigation happens only after the close request succeeds; a server error throws here and
         // the user stays on the page.

@@ -46,7 +46,15 @@ namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase
             JobDefinitionModel = JobDefinitionModel,
             HasLoadedDiagram = HasLoadedDiagram,
             IsLoadingIntegration = IsLoadingIntegration,
+            IsSaving = IsSaving,
+            SelectedReportGroup = SelectedReportGroup,
         };
+
+        /// <summary>True from a save request until the service has answered it.</summary>
+        public bool IsSaving { get; init; }
+
+        /// <summary>The report group id the audit tab has selected.</summary>
+        public string SelectedReportGroup { get; init; }
 
         /// <summary>
         /// Keyed by transform hash; a transform with no entry has no cached editor state, and
@@ -72,6 +80,16 @@ namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase
         /// Mirrors JobDefinitionEditorState.IsLoaded and must stay in step with it.
         /// </summary>
         public bool IsLoaded => JobDefinitionModel != null;
+        public bool IsSaving { get; init; }
+        public string SelectedReportGroup { get; init; }
+
+        /// <summary>A definition (or the empty one that carries the palette) is in the store.</summary>
+        public bool HasLoadedDefinition => IsLoaded;
+        /// <summary>The definition has no integration id yet: nothing has been opened or added.</summary>
+        public bool IsNewDefinition => string.IsNullOrEmpty(JobDefinitionModel?.IntegrationId);
+        public bool IsLoading => IsLoadingIntegration;
+        /// <summary>No save is outstanding.</summary>
+        public bool IsIdle => !IsSaving;
     }
 
     /// <summary>

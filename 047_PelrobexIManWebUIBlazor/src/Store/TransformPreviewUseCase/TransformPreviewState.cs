@@ -16,6 +16,13 @@ namespace Pelrobex.IManWebUI.Blazor.Store.TransformPreviewUseCase
             new Dictionary<string, PreviewRunEntry>();
 
         public IReadOnlyDictionary<string, PreviewRunEntry> Runs { get => _runs; init => _runs = value; }
+
+        /// <summary>The transform's run, or the idle entry when it has none.</summary>
+        public PreviewRunEntry EntryFor(string transformHash) =>
+            _runs.TryGetValue(transformHash, out var entry) ? entry : PreviewRunEntry.Empty;
+
+        /// <summary>True while a preview of the transform is requested, running or cancelling.</summary>
+        public bool IsActive(string transformHash) => EntryFor(transformHash).Phase != PreviewRunPhase.Idle;
     }
 
     public record PreviewRunEntry

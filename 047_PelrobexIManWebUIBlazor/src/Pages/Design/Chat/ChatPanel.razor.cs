@@ -9,6 +9,7 @@ using Fluxor;
 using Pelrobex.IManWebUI.Blazor.Model;
 using Pelrobex.IManWebUI.Blazor.Services;
 using Pelrobex.IManWebUI.Blazor.Store;
+using JobDefinitionEditorUseCase = Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
 using Pelrobex.JobDefinition.Model;
 
 /// <summary>
