@@ -27,6 +27,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Pelrobex.InternalServices.AuditLog.Client;
 using Pelrobex.IManWebUI.Blazor.Pages.Setup;
+using Pelrobex.IManWebUI.Blazor.Pages.Design;
 using Xunit;
 
 namespace BlazorUI.Tests
@@ -277,6 +278,76 @@ namespace BlazorUI.Tests
             // the stored secret is only a mask: authorising asks for it to be typed again
             await Assert.ThrowsAsync<InvalidOperationException>(() => page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Authorise").ClickAsync(new MouseEventArgs()));
             Assert.Contains("Enter the client secret again", page.Find("p.error").TextContent);
+        }
+        /// <summary>The integration the job definition service has loaded: a reader feeding a writer, and a palette.</summary>
+        private const string LOADED_INTEGRATION = "{\"IntegrationId\":\"orders\",\"Description\":\"Orders to ledger\",\"ReportGroups\":[]," +
+            "\"DiagramModel\":{\"PaletteModel\":{\"Palettes\":[{\"ID\":\"readers\",\"Description\":\"Readers\",\"Nodes\":[{\"ID\":\"csv\",\"Description\":\"CSV reader\",\"TransformType\":1}]}]}," +
+            "\"Model\":{\"EntryTfms\":[{\"HashCode\":\"h1\",\"TransformId\":\"ReadOrders\",\"TransformType\":1,\"X\":20,\"Y\":20," +
+            "\"Children\":[{\"HashCode\":\"h2\",\"TransformId\":\"WriteLedger\",\"TransformType\":2,\"X\":240,\"Y\":20}]}]}}}";
+
+        private async Task<(IRenderedComponent<Design> Page, ProxyAnswers Proxy, BunitJSModuleInterop Diagrammer)> RenderDesign(Func<string, HttpResponseMessage?> answer)
+        {
+            var proxy = Proxy(path => answer(path) ?? path switch
+            {
+                "/integration/jobdefinition/getLoadedIntegration" => Json(LOADED_INTEGRATION),
+                "/integration/features/chat-enabled" => Json("{\"enabled\":true}"),
+                "/integration/jobdefinition/integrationList" => Json("[{\"IntegrationId\":\"orders\",\"Description\":\"Orders to ledger\"}]"),
+                "/entityPersistence/EmailGroup" => Json("[{\"Id\":\"accounts\",\"Description\":\"Accounts team\"}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            var diagrammer = _bunit.JSInterop.SetupModule("./js/diagrammer.js");
+            foreach (var module in new[] { "./js/tab-manager.js", "./js/dropdown-helper.js", "./js/chat-panel.js" })
+                _bunit.JSInterop.SetupModule(module).Mode = JSRuntimeMode.Loose;
+            diagrammer.Mode = JSRuntimeMode.Loose;
+            await StartStore();
+            return (_bunit.Render<Design>(), proxy, diagrammer);
+        }
+
+        [Fact]
+        public async Task DesignOpensTheLoadedIntegrationDrawsItsTransformsAndOpensAnEditorTab()
+        {
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, diagrammer) = await RenderDesign(_ => null);
+
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            Assert.Contains("/integration/jobdefinition/getLoadedIntegration", proxy.Asked);
+            // chat is enabled by the service: the panel is on the page
+            page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("div.chat-panel")));
+
+            // Transform Setup hands the diagram (palette and the transform tree) to the diagrammer
+            await page.Find("button#transformsetup").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Single(diagrammer.Invocations["createSetDiagrammer"]));
+            var diagram = diagrammer.Invocations["createSetDiagrammer"].Single();
+            var json = (string)diagram.Arguments[1]!;
+            Assert.Contains("\"transformId\":\"ReadOrders\"", json);
+            Assert.Contains("\"transformId\":\"WriteLedger\"", json);
+            Assert.Contains("CSV reader", json);
+
+            // a transform picked in the diagram opens its editor tab, once
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 0, 1, 800));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 0, 1, 800));
+            page.WaitForAssertion(() => Assert.Single(page.FindAll("button#h2")));
+            Assert.Contains("eWrite", page.Find("div.transform-setup[data-transform=h2]").TextContent);
+
+            // Save posts the loaded definition to the job definition service
+            await page.Find("div.design-toolbar button").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/jobdefinition/saveIntegration", proxy.Asked));
+        }
+
+        [Fact]
+        public async Task AddingAnIntegrationIsRefusedWhileTheLicenceCannotBeRead()
+        {
+            // the licence details are not answered: the licence check stays in force and nothing may be added
+            var (page, proxy, _) = await RenderDesign(_ => null);
+            page.WaitForAssertion(() => Assert.Contains("The licence details could not be loaded.", page.Find("div.design-options-licence").TextContent));
+
+            var newRow = page.FindAll("div.design-options-row")[1];
+            newRow.QuerySelector("input")!.Input("invoices");
+            page.FindAll("div.design-options-row")[1].QuerySelector("input")!.Change("invoices");
+
+            var add = page.FindAll("div.design-options-row")[1].QuerySelectorAll("button").Single(b => b.TextContent == "Add");
+            Assert.True(add.HasAttribute("disabled"));
+            Assert.DoesNotContain("/integration/jobdefinition/addIntegration", proxy.Asked);
         }
     }
 }
