@@ -283,7 +283,8 @@ namespace BlazorUI.Tests
         private const string LOADED_INTEGRATION = "{\"IntegrationId\":\"orders\",\"Description\":\"Orders to ledger\",\"ReportGroups\":[]," +
             "\"DiagramModel\":{\"PaletteModel\":{\"Palettes\":[{\"ID\":\"readers\",\"Description\":\"Readers\",\"Nodes\":[{\"ID\":\"csv\",\"Description\":\"CSV reader\",\"TransformType\":1}]}]}," +
             "\"Model\":{\"EntryTfms\":[{\"HashCode\":\"h1\",\"TransformId\":\"ReadOrders\",\"TransformType\":1,\"X\":20,\"Y\":20," +
-            "\"Children\":[{\"HashCode\":\"h2\",\"TransformId\":\"WriteLedger\",\"TransformType\":2,\"X\":240,\"Y\":20}]}]}}}";
+            "\"Children\":[{\"HashCode\":\"h2\",\"TransformId\":\"WriteLedger\",\"TransformType\":2,\"X\":240,\"Y\":20}," +
+            "{\"HashCode\":\"h3\",\"TransformId\":\"PaidOnly\",\"TransformType\":13,\"X\":240,\"Y\":90}]}]}}}";
 
         private async Task<(IRenderedComponent<Design> Page, ProxyAnswers Proxy, BunitJSModuleInterop Diagrammer)> RenderDesign(Func<string, HttpResponseMessage?> answer)
         {
@@ -293,6 +294,8 @@ namespace BlazorUI.Tests
                 "/integration/features/chat-enabled" => Json("{\"enabled\":true}"),
                 "/integration/jobdefinition/integrationList" => Json("[{\"IntegrationId\":\"orders\",\"Description\":\"Orders to ledger\"}]"),
                 "/entityPersistence/EmailGroup" => Json("[{\"Id\":\"accounts\",\"Description\":\"Accounts team\"}]"),
+                "/integration/filtertransform/getfilter" => Json("{\"Records\":[{\"RecordHash\":\"r1\",\"RecordId\":\"Order\",\"Condition\":\"[Amount] > 0\"}]}"),
+                "/integration/filtertransform/updatefilter" => Json("{}"),
                 _ => new HttpResponseMessage(HttpStatusCode.NotFound)
             });
             var diagrammer = _bunit.JSInterop.SetupModule("./js/diagrammer.js");
@@ -328,6 +331,17 @@ namespace BlazorUI.Tests
             await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 0, 1, 800));
             page.WaitForAssertion(() => Assert.Single(page.FindAll("button#h2")));
             Assert.Contains("eWrite", page.Find("div.transform-setup[data-transform=h2]").TextContent);
+
+            // the filter's editor loads its record conditions and saves an edited one
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h3", "PaidOnly", 13, 0, 2, 800));
+            page.WaitForAssertion(() => Assert.Contains("Order", page.Find("div.transform-setup[data-transform=h3] ul.filter-records").TextContent));
+            Assert.Contains("/integration/filtertransform/getfilter?transformHash=h3", proxy.Asked);
+            await page.Find("div.transform-setup[data-transform=h3] ul.filter-records li").ClickAsync(new MouseEventArgs());
+            Assert.Equal("[Amount] > 0", page.Find("textarea.filter-condition").GetAttribute("value"));
+            page.Find("textarea.filter-condition").Input("[Amount] > 100");
+            await page.Find("button.filter-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/filtertransform/updatefilter", proxy.Asked));
+            Assert.Equal("[Amount] > 100", page.Find("textarea.filter-condition").GetAttribute("value"));
 
             // Save posts the loaded definition to the job definition service
             await page.Find("div.design-toolbar button").ClickAsync(new MouseEventArgs());

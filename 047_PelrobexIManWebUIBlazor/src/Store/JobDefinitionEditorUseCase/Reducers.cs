@@ -124,6 +124,19 @@ public static class Reducers
         Change(state, m => m.ReportGroups = m.ReportGroups?.Where(g => g.ReportGroupId != action.ReportGroupId).ToList())
             with { SelectedReportGroup = null };
 
+    /// <summary>The state with one transform's editor entry replaced (an empty entry when it has none yet).</summary>
+    public static JobDefinitionEditorState WithEntry(JobDefinitionEditorState state, string transformHash,
+                                                     System.Func<TransformEditorEntry, TransformEditorEntry> change)
+    {
+        if (transformHash == null)
+            return state;
+        var entries = state.Entries == null
+            ? new Dictionary<string, TransformEditorEntry>()
+            : new Dictionary<string, TransformEditorEntry>(state.Entries);
+        entries[transformHash] = change(entries.GetValueOrDefault(transformHash) ?? TransformEditorEntry.Empty);
+        return state with { Entries = entries };
+    }
+
     private static JobDefinitionEditorState Opened(JobDefinitionEditorState state, JobDefinitionModel model) =>
         state with
         {

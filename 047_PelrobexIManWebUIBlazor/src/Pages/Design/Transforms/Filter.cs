@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Editor for the filter transform.
 /// </summary>
-public class Filter : TransformEditorBase
+public partial class Filter : TransformEditorBase
 {
     /// <summary>Loads this transform's setup.</summary>
     protected override void DispatchLoadActions()
@@ -31,7 +31,7 @@ public class Filter : TransformEditorBase
     /// </summary>
     protected FilterRecordCondition? SelectedRecord => this._selectedRecordHash is null
         ? null
-        : this._records?.FirstOrDefault(c => c.ItemId == this._selectedRecordHash);
+        : this._records?.FirstOrDefault(c => c.RecordHash == this._selectedRecordHash);
 
     #endregion
 }
