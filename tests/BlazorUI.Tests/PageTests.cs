@@ -296,6 +296,8 @@ namespace BlazorUI.Tests
                 "/entityPersistence/EmailGroup" => Json("[{\"Id\":\"accounts\",\"Description\":\"Accounts team\"}]"),
                 "/integration/filtertransform/getfilter" => Json("{\"Records\":[{\"RecordHash\":\"r1\",\"RecordId\":\"Order\",\"Condition\":\"[Amount] > 0\"}]}"),
                 "/integration/filtertransform/updatefilter" => Json("{}"),
+                "/integration/scripttask/getscripttask" => Json("{\"Script\":\"echo paid\",\"Timeout\":30}"),
+                "/integration/scripttask/updatescripttask" => Json("{}"),
                 _ => new HttpResponseMessage(HttpStatusCode.NotFound)
             });
             var diagrammer = _bunit.JSInterop.SetupModule("./js/diagrammer.js");
@@ -342,6 +344,13 @@ namespace BlazorUI.Tests
             await page.Find("button.filter-save").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains("/integration/filtertransform/updatefilter", proxy.Asked));
             Assert.Equal("[Amount] > 100", page.Find("textarea.filter-condition").GetAttribute("value"));
+
+            // a script task's editor shows its script and saves it
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h4", "Notify", 103, 0, 1, 800));
+            page.WaitForAssertion(() => Assert.Equal("echo paid", page.Find("textarea.script-task-script").GetAttribute("value")));
+            Assert.Equal("30", page.Find("input.script-task-timeout").GetAttribute("value"));
+            await page.Find("button.script-task-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/scripttask/updatescripttask", proxy.Asked));
 
             // Save posts the loaded definition to the job definition service
             await page.Find("div.design-toolbar button").ClickAsync(new MouseEventArgs());
