@@ -27,6 +27,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Pelrobex.InternalServices.AuditLog.Client;
 using Pelrobex.IManWebUI.Blazor.Pages.Setup;
+using Pelrobex.IManWebUI.Blazor.Pages.Design;
 using Xunit;
 
 namespace BlazorUI.Tests
@@ -283,6 +284,99 @@ namespace BlazorUI.Tests
             // the stored secret is only a mask: authorising asks for it to be typed again
             await Assert.ThrowsAsync<InvalidOperationException>(() => page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Authorise").ClickAsync(new MouseEventArgs()));
             Assert.Contains("Enter the client secret again", page.Find("p.error").TextContent);
+        }
+        /// <summary>The integration the job definition service has loaded: a reader feeding a writer, and a palette.</summary>
+        private const string LOADED_INTEGRATION = "{\"IntegrationId\":\"orders\",\"Description\":\"Orders to ledger\",\"ReportGroups\":[]," +
+            "\"DiagramModel\":{\"PaletteModel\":{\"Palettes\":[{\"ID\":\"readers\",\"Description\":\"Readers\",\"Nodes\":[{\"ID\":\"csv\",\"Description\":\"CSV reader\",\"TransformType\":1}]}]}," +
+            "\"Model\":{\"EntryTfms\":[{\"HashCode\":\"h1\",\"TransformId\":\"ReadOrders\",\"TransformType\":1,\"X\":20,\"Y\":20," +
+            "\"Children\":[{\"HashCode\":\"h2\",\"TransformId\":\"WriteLedger\",\"TransformType\":2,\"X\":240,\"Y\":20}," +
+            "{\"HashCode\":\"h3\",\"TransformId\":\"PaidOnly\",\"TransformType\":13,\"X\":240,\"Y\":90}]}]}}}";
+
+        private async Task<(IRenderedComponent<Design> Page, ProxyAnswers Proxy, BunitJSModuleInterop Diagrammer)> RenderDesign(Func<string, HttpResponseMessage?> answer)
+        {
+            var proxy = Proxy(path => answer(path) ?? path switch
+            {
+                "/integration/jobdefinition/getLoadedIntegration" => Json(LOADED_INTEGRATION),
+                "/integration/features/chat-enabled" => Json("{\"enabled\":true}"),
+                "/integration/jobdefinition/integrationList" => Json("[{\"IntegrationId\":\"orders\",\"Description\":\"Orders to ledger\"}]"),
+                "/entityPersistence/EmailGroup" => Json("[{\"Id\":\"accounts\",\"Description\":\"Accounts team\"}]"),
+                "/integration/filtertransform/getfilter" => Json("{\"Records\":[{\"RecordHash\":\"r1\",\"RecordId\":\"Order\",\"Condition\":\"[Amount] > 0\"}]}"),
+                "/integration/filtertransform/updatefilter" => Json("{}"),
+                "/integration/scripttask/getscripttask" => Json("{\"Script\":\"echo paid\",\"Timeout\":30}"),
+                "/integration/scripttask/updatescripttask" => Json("{}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            var diagrammer = _bunit.JSInterop.SetupModule("./js/diagrammer.js");
+            foreach (var module in new[] { "./js/tab-manager.js", "./js/dropdown-helper.js", "./js/chat-panel.js" })
+                _bunit.JSInterop.SetupModule(module).Mode = JSRuntimeMode.Loose;
+            diagrammer.Mode = JSRuntimeMode.Loose;
+            await StartStore();
+            return (_bunit.Render<Design>(), proxy, diagrammer);
+        }
+
+        [Fact]
+        public async Task DesignOpensTheLoadedIntegrationDrawsItsTransformsAndOpensAnEditorTab()
+        {
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, diagrammer) = await RenderDesign(_ => null);
+
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            Assert.Contains("/integration/jobdefinition/getLoadedIntegration", proxy.Asked);
+            // chat is enabled by the service: the panel is on the page
+            page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("div.chat-panel")));
+
+            // Transform Setup hands the diagram (palette and the transform tree) to the diagrammer
+            await page.Find("button#transformsetup").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Single(diagrammer.Invocations["createSetDiagrammer"]));
+            var diagram = diagrammer.Invocations["createSetDiagrammer"].Single();
+            var json = (string)diagram.Arguments[1]!;
+            Assert.Contains("\"transformId\":\"ReadOrders\"", json);
+            Assert.Contains("\"transformId\":\"WriteLedger\"", json);
+            Assert.Contains("CSV reader", json);
+
+            // a transform picked in the diagram opens its editor tab, once
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 0, 1, 800));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 0, 1, 800));
+            page.WaitForAssertion(() => Assert.Single(page.FindAll("button#h2")));
+            Assert.Contains("eWrite", page.Find("div.transform-setup[data-transform=h2]").TextContent);
+
+            // the filter's editor loads its record conditions and saves an edited one
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h3", "PaidOnly", 13, 0, 2, 800));
+            page.WaitForAssertion(() => Assert.Contains("Order", page.Find("div.transform-setup[data-transform=h3] ul.filter-records").TextContent));
+            Assert.Contains("/integration/filtertransform/getfilter?transformHash=h3", proxy.Asked);
+            await page.Find("div.transform-setup[data-transform=h3] ul.filter-records li").ClickAsync(new MouseEventArgs());
+            Assert.Equal("[Amount] > 0", page.Find("textarea.filter-condition").GetAttribute("value"));
+            page.Find("textarea.filter-condition").Input("[Amount] > 100");
+            await page.Find("button.filter-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/filtertransform/updatefilter", proxy.Asked));
+            Assert.Equal("[Amount] > 100", page.Find("textarea.filter-condition").GetAttribute("value"));
+
+            // a script task's editor shows its script and saves it
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h4", "Notify", 103, 0, 1, 800));
+            page.WaitForAssertion(() => Assert.Equal("echo paid", page.Find("textarea.script-task-script").GetAttribute("value")));
+            Assert.Equal("30", page.Find("input.script-task-timeout").GetAttribute("value"));
+            await page.Find("button.script-task-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/scripttask/updatescripttask", proxy.Asked));
+
+            // Save posts the loaded definition to the job definition service
+            await page.Find("div.design-toolbar button").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/jobdefinition/saveIntegration", proxy.Asked));
+        }
+
+        [Fact]
+        public async Task AddingAnIntegrationIsRefusedWhileTheLicenceCannotBeRead()
+        {
+            // the licence details are not answered: the licence check stays in force and nothing may be added
+            var (page, proxy, _) = await RenderDesign(_ => null);
+            page.WaitForAssertion(() => Assert.Contains("The licence details could not be loaded.", page.Find("div.design-options-licence").TextContent));
+
+            var newRow = page.FindAll("div.design-options-row")[1];
+            newRow.QuerySelector("input")!.Input("invoices");
+            page.FindAll("div.design-options-row")[1].QuerySelector("input")!.Change("invoices");
+
+            var add = page.FindAll("div.design-options-row")[1].QuerySelectorAll("button").Single(b => b.TextContent == "Add");
+            Assert.True(add.HasAttribute("disabled"));
+            Assert.DoesNotContain("/integration/jobdefinition/addIntegration", proxy.Asked);
         }
     }
 }
