@@ -692,6 +692,28 @@ namespace Pelrobex.IManWebUI
             FieldMappingGridEditMode = true;
         }
 
+        /// <summary>
+        /// Sends the client layout script that disables the first and third tabs and the field-map
+        /// buttons while the screen is in edit mode; the second tab always stays enabled.
+        /// </summary>
+        private void SetControlStatus(bool fieldGridEdit, bool editMode)
+        {
+            TransformLayoutModel model = new TransformLayoutModel();
+            model.TabsEnabled = new bool[] { !editMode, true, !editMode };
+            model.Controls = new List<CtlEnable>
+            {
+                new CtlEnable { Id = FldMapRefreshBtn.ClientID, Enabled = !editMode },
+                new CtlEnable { Id = FldMapSaveBtn.ClientID, Enabled = !editMode },
+                new CtlEnable { Id = FldMapCloseBtn.ClientID, Enabled = !editMode },
+                // While one editor is open the other one cannot be started.
+                new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !editMode },
+                new CtlEnable { Id = AddNewCalcRecButton.ClientID, Enabled = !(editMode && fieldGridEdit) },
+                new CtlEnable { Id = EditCalcRecButton.ClientID, Enabled = !(editMode && fieldGridEdit) }
+            };
+            string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
+            ScriptManager.RegisterStartupScript(Page, typeof(Page), ClientID + Guid.NewGuid().ToString(), script, true);
+        }
+
         private void CommitPendingChanges()
         {
             SaveTransformId();

@@ -444,6 +444,28 @@ namespace Pelrobex.IManWebUI
             _transformDef.Options.SetProperty(Pelrobex.Resources.GlobalResources.XML_ATTR_FIX_WRITE_LINE_DELIM_OPT, ((int)Converter.ConvertTo<Pelrobex.Resources.eCSVWriterLineDelimiterType>(this.LineDelimiterDropDown.SelectedValue)).ToString(), false);
         }
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            SavePriority();
+            AuditControl.Save();
+            SaveOptions();
+            IOControllerCoordinator.Save();
+            SaveChanges();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = this.TransformIdControl.TransformId;         

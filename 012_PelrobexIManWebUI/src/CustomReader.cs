@@ -871,6 +871,26 @@ namespace Pelrobex.IManWebUI
             }
         }
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            SaveSystems();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (_transformDef.TopRecordDefinition != null) LoadMappingGrid(_transformDef.TopRecordDefinition.HashCode);
+        }
+
         private void SaveTransformId()
         {
 

@@ -542,6 +542,28 @@ namespace Pelrobex.IManWebUI
             _transformDef.RecordDefByHash(HeirarchyFieldDropDownValue).Attributes.SetAttribute(GlobalResources.XML_ATTR_DB_WHERE_CLAUSE, whereClause);
         }
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            SavePriority();
+            AuditControl.Save();
+            SaveOptions();
+            IOControllerCoordinator.Save();
+            SaveChanges();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = this.TransformIdControl.TransformId;

@@ -534,6 +534,26 @@ namespace Pelrobex.IManWebUI
             }
         }
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record stored as the flatten target.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            TransformRecordDefinition transRecDef = _transformDef.RecordDefById(_transformDef.Options.GetProperty(GlobalResources.XML_ATTR_TFM_FLAT_FLATTEN_TO_OPT));
+            if (transRecDef != null) LoadMappingGrid(transRecDef.HashCode);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = this.TransformIdControl.TransformId;

@@ -689,6 +689,14 @@ namespace Pelrobex.IManWebUI {
             SetRemoveControlStatus();
         }
 
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record chosen in the transaction list.
+        /// </summary>
+        private void InitialiseFieldGrid() {
+            if (TransactionIdDropDown.SelectedItem != null) UpdateMappingGrid();
+        }
+
         private void SaveTransformId() {
             _transformDef.TransformId = TransformIdControl.TransformId;
         }

@@ -804,6 +804,25 @@ namespace Pelrobex.IManWebUI {
          _transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT,  JSONInitPathTextBox.Text, false);
       }
 
+      /// <summary>
+      /// Copies the screen's pending edits into the transform definition without committing them.
+      /// </summary>
+      private void CommitPendingChanges() {
+         SaveTransformId();
+         AuditControl.Save();
+         TransformPriorityControl.Save();
+         IOControllerCoordinator.Save();
+         SaveTransactionId();
+      }
+
+      /// <summary>
+      /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+      /// the record the screen shows.
+      /// </summary>
+      private void InitialiseFieldGrid() {
+         if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+      }
+
       private void SaveTransformId() {
          _transformDef.TransformId = this.TransformIdControl.TransformId;
       }

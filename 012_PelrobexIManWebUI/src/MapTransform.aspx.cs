@@ -655,6 +655,34 @@ namespace Pelrobex.IManWebUI
 			return null;
 		}
 
+    /// <summary>
+    /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+    /// the record the screen shows.
+    /// </summary>
+    private void InitialiseFieldGrid()
+    {
+      if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+    }
+
+    /// <summary>
+    /// Sends the client layout script that disables the first and third tabs and the field-map
+    /// buttons while the screen is in edit mode; the second tab always stays enabled.
+    /// </summary>
+    private void SetControlStatus(bool gridEditMode)
+    {
+      TransformLayoutModel model = new TransformLayoutModel();
+      model.TabsEnabled = new bool[] { !gridEditMode, true, !gridEditMode };
+      model.Controls = new List<CtlEnable>
+      {
+        new CtlEnable { Id = FldMapRefreshBtn.ClientID, Enabled = !gridEditMode },
+        new CtlEnable { Id = FldMapSaveBtn.ClientID, Enabled = !gridEditMode },
+        new CtlEnable { Id = FldMapCloseBtn.ClientID, Enabled = !gridEditMode },
+        new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !gridEditMode }
+      };
+      string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
+      ScriptManager.RegisterStartupScript(Page, typeof(Page), ClientID + Guid.NewGuid().ToString(), script, true);
+    }
+
     private void SaveTransformId()
     {
       _transformDef.TransformId = TransformIdControl.TransformId;

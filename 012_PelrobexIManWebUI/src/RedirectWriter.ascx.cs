@@ -267,6 +267,15 @@ namespace Pelrobex.IManWebUI
         }
 
 
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (TransactionIdentifierDropDown.SelectedItem != null) LoadMappingGrid(TransactionIdentifierDropDown.SelectedValue);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = TransformIdControl.TransformId;

@@ -602,6 +602,25 @@ namespace Pelrobex.IManWebUI
                 }
             }
         }
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = TransformIdControl.TransformId;

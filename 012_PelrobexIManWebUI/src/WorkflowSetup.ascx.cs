@@ -237,6 +237,14 @@ namespace Pelrobex.IManWebUI
 			SetControlStatus(e.WorkflowEditModeChange == WorkflowEditModeChangeEnum.Editing);
 		}
 
+		/// <summary>
+		/// While the grid is edited the record choice is locked, as on the transform screens.
+		/// </summary>
+		private void SetControlStatus(bool gridEditMode)
+		{
+			TransactionIdentifierDropDown.Enabled = !gridEditMode;
+		}
+
 		private void BindTransactionIdentifiers()
 		{
 			var listCollection = new ListItemCollection();

@@ -895,6 +895,37 @@ namespace Pelrobex.IManWebUI
       /// <summary>
       /// Saves the Transform ID control state.
       /// </summary>
+      /// <summary>
+      /// Copies the screen's pending edits into the transform definition without committing them.
+      /// </summary>
+      /// <summary>
+      /// Sends the client layout script that disables the first and third tabs and the field-map
+      /// buttons while the screen is in edit mode; the second tab always stays enabled.
+      /// </summary>
+      private void SetControlStatus(bool gridEditMode)
+      {
+         TransformLayoutModel model = new TransformLayoutModel();
+         model.TabsEnabled = new bool[] { !gridEditMode, true, !gridEditMode };
+         model.Controls = new List<CtlEnable>
+         {
+            new CtlEnable { Id = FldMapRefreshBtn.ClientID, Enabled = !gridEditMode },
+            new CtlEnable { Id = FldMapSaveBtn.ClientID, Enabled = !gridEditMode },
+            new CtlEnable { Id = FldMapCloseBtn.ClientID, Enabled = !gridEditMode },
+            new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !gridEditMode }
+         };
+         string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
+         ScriptManager.RegisterStartupScript(Page, typeof(Page), ClientID + Guid.NewGuid().ToString(), script, true);
+      }
+
+      private void CommitPendingChanges()
+      {
+         SaveTransformId();
+         AuditControl.Save();
+         TransformPriorityControl.Save();
+         SaveOptions();
+         IOControllerCoordinator.Save();
+      }
+
       private void SaveTransformId()
       {
          this._transformDef.TransformId = this.TransformIdControl.TransformId;
