@@ -698,7 +698,7 @@ namespace Pelrobex.IManWebUI
         private bool PresenterLoaded()
         {
             return MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode)
-                   == Pelrobex.InternalServices.MetaData.Client.PresenterState.Loaded;
+                   == Pelrobex.InternalServices.MetaData.Client.PresenterState.PresenterLoaded;
         }
 
         private bool CanRefresh()

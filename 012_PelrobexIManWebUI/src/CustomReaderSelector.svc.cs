@@ -49,7 +49,7 @@ namespace Pelrobex.IManWebUI
             var recordAttrib = _metaPresenter.Views(tfmDef.JobDefinition.JobId, tfmDef.HashCode).FirstOrDefault(recAttrib => recAttrib.Id == jsoItem.Value);
             // Throws ArgumentException when the record id is not among the transform's views; the
             // message names the attempted add or delete.
-            ExceptionExtensions.Check<ArgumentException>(recordAttrib != null, string.Format(Exceptions.CUSTOM_RDR_INVALID_RECORD_ID, jsoItem.Checked ? Exceptions.CUSTOM_RDR_INVALID_RECORD_ADD_MSG : Exceptions.CUSTOM_RDR_INVALID_RECORD_DELETE_MSG, jsoItem.Value));
+            ExceptionExtensions.Check<ArgumentException>(recordAttrib != null, string.Format(Resources.Exceptions.CUSTOM_RDR_INVALID_RECORD_ID, jsoItem.Checked ? Resources.Exceptions.CUSTOM_RDR_INVALID_RECORD_ADD_MSG : Resources.Exceptions.CUSTOM_RDR_INVALID_RECORD_DELETE_MSG, jsoItem.Value));
 
             if (jsoItem.Checked)
                 CascadeAdd(tfmDef, recordAttrib);

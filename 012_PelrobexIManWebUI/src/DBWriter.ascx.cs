@@ -536,7 +536,7 @@ namespace Pelrobex.IManWebUI
             string whereClause = string.Empty;
             // An INSERT always stores an empty where clause, so a clause left over from an earlier
             // operation does not stay on the record.
-            if (SQLUpdateOperation() != eDBWriteSqlOperation.INSERT)
+            if (SQLUpdateOperation() != eDBWriteSqlOperation.eSQLBldrInsert)
                 whereClause = WhereClauseTextBox.Text;
 
             _transformDef.RecordDefByHash(HeirarchyFieldDropDownValue).Attributes.SetAttribute(GlobalResources.XML_ATTR_DB_WHERE_CLAUSE, whereClause);
@@ -662,10 +662,10 @@ namespace Pelrobex.IManWebUI
             eDBWriteSqlOperation sqlOp = SQLUpdateOperation();
 
             // Hide or show the where clause control as required
-            this.WhereClausePanel.Visible = (sqlOp != eDBWriteSqlOperation.INSERT);
+            this.WhereClausePanel.Visible = (sqlOp != eDBWriteSqlOperation.eSQLBldrInsert);
             // The where clause is rebound only when the panel is visible; for INSERT the panel is
             // hidden.
-            if (sqlOp != eDBWriteSqlOperation.INSERT)
+            if (sqlOp != eDBWriteSqlOperation.eSQLBldrInsert)
                 this.WhereClauseTextBox.DataBind();
 
             this.WhereClauseUpdatePanel.Update();
@@ -862,7 +862,7 @@ namespace Pelrobex.IManWebUI
         {
             get
             {
-                return this.MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == Pelrobex.InternalServices.MetaData.Client.PresenterState.Loaded;
+                return this.MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == Pelrobex.InternalServices.MetaData.Client.PresenterState.PresenterLoaded;
             }
         }
 

@@ -141,7 +141,7 @@ namespace Pelrobex.IManWebUI
                     }
                     else
                     {
-                        throw new Exception(String.Format(Exceptions.DATABASE_CONNECTOR_INVALID_ID, _databaseConnection.ManagedConnectionId));
+                        throw new Exception(String.Format(Resources.Exceptions.DATABASE_CONNECTOR_INVALID_ID, _databaseConnection.ManagedConnectionId));
                     }
                 }
                 else

@@ -314,7 +314,7 @@ public class DesignPage : Page
         {
             // Cancel skips saving but still goes on to the pending action, so declining to save
             // discards the changes. Any other callback type skips the save in the same way.
-            if (e.CallBackType == CallBackType.Save)
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
             {
                 CheckJobDefinitionValid();
                 SaveJob();
@@ -465,7 +465,7 @@ public class DesignPage : Page
             if (AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.JobExists(newJobId)))
             {
                 ResetControls(false);
-                throw new Exception(Exceptions.DESIGN_PAGE_DUPLICATE_JOB_NAME);
+                throw new Exception(Resources.Exceptions.DESIGN_PAGE_DUPLICATE_JOB_NAME);
             }
 
             _jobDef = new JobDefinition { JobId = newJobId };
@@ -818,14 +818,14 @@ public class DesignPage : Page
         // For the auto-save prompt, Save opens the draft and Cancel opens the last saved version.
         if (callbackState.Event == SaveCallbackEvent.SessionOpen)
         {
-            if (e.CallBackType == CallBackType.Save) //Edit
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) //Edit
             {
                 LoadJob(AutoSaver.GetOpenedJobDefinition(callbackState.NewJobId));
             }
         }
         else
         {
-            var saveVersion = e.CallBackType == CallBackType.Save //Open Auto Save Version
+            var saveVersion = e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave //Open Auto Save Version
                 ? JobDefinitionOpenFileType.AutoSavedFile
                 : JobDefinitionOpenFileType.PelrobexFile;  //Open Saved Version
             var integrationInstance = RetrieveIntegrationInstance(callbackState.NewJobId);
@@ -1187,7 +1187,7 @@ public class DesignPage : Page
     {
         if (_jobDef == null)
         {
-            throw new Exception(string.Format(Exceptions.DESIGN_PAGE_COULD_NOT_SAVE_NULL_JOB_DEF, Environment.NewLine));
+            throw new Exception(string.Format(Resources.Exceptions.DESIGN_PAGE_COULD_NOT_SAVE_NULL_JOB_DEF, Environment.NewLine));
         }
     }
     #endregion

@@ -75,7 +75,7 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
-                if (e.CallBackType == SaveCallBackType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     RevisionPropagator propagator = new RevisionPropagator(TableAdapterFactory, TransformDefinition);
                     propagator.PropagateRevision((RevisionList)e.Tag, true);

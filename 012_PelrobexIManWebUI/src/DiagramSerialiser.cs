@@ -96,7 +96,7 @@ namespace Pelrobex.IManWebUI {
 					// A node with no tag cannot be matched to a step, so saving stops rather than
 					// quietly dropping its position.
 					if (node.Tag == null) {
-						throw new Exception(Exceptions.DIAG_SER_INVALID_HASH);
+						throw new Exception(Resources.Exceptions.DIAG_SER_INVALID_HASH);
 					}
 
 					string tfmHash = (node.Tag as NodeTag).NodeHashCode;
@@ -170,7 +170,7 @@ namespace Pelrobex.IManWebUI {
 							AddMessageToExceptionList(
 								exceptionList,
 								string.Format(
-									Exceptions.DIAG_SER_PARENT_CHILD_TFM_MISMATCH_WARN,
+									Resources.Exceptions.DIAG_SER_PARENT_CHILD_TFM_MISMATCH_WARN,
 									parID,
 									tfmDef.TransformId));
 						}
@@ -179,7 +179,7 @@ namespace Pelrobex.IManWebUI {
 			}
 			catch (ArgumentException) {
 				AddMessageToExceptionList(exceptionList,
-					Exceptions.DIAG_SER_DUP_TFM_HASH_ID);
+					Resources.Exceptions.DIAG_SER_DUP_TFM_HASH_ID);
 			}
 			catch (Exception ex) {
 				AddMessageToExceptionList(exceptionList,
@@ -275,7 +275,7 @@ namespace Pelrobex.IManWebUI {
 			// The general warning header goes in only once, ahead of the first message, so the
 			// list is either empty or starts with it.
 			if (exceptionList.Count == 0) {
-				exceptionList.Add(new DiagramSerializerException(Exceptions.DIAG_SER_WARNING_MSG));
+				exceptionList.Add(new DiagramSerializerException(Resources.Exceptions.DIAG_SER_WARNING_MSG));
 			}
 
 			exceptionList.Add(new DiagramSerializerException(message));

@@ -992,7 +992,7 @@ namespace Pelrobex.IManWebUI
                 decimal decHeaderValue;
 				// On a failed parse TryParse sets the output to 0, so the text box shows 0.
 				if (!decimal.TryParse(headerValue, out decHeaderValue))				
-					err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HDRLEN, headerValue, typeof(int).Name)));					
+					err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HDRLEN, headerValue, typeof(int).Name)));					
                 FieldHeaderTextBox.Value = decHeaderValue;
                 
                 
@@ -1000,17 +1000,17 @@ namespace Pelrobex.IManWebUI
                 
                 decimal decFooterValue;
 				if (!decimal.TryParse(footerValue, out decFooterValue))
-                    err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_FILE_READ_FTRLEN, footerValue, typeof(int).Name))); 
+                    err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_FILE_READ_FTRLEN, footerValue, typeof(int).Name))); 
                 FooterTextBox.Value = decFooterValue;
 
 
                 try { BindMappingStyle(); }
-                catch (Exception) { err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE), typeof(MappingStylesType).Name))); }
+                catch (Exception) { err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE), typeof(MappingStylesType).Name))); }
 
                 //Bind to hierarchical styles drop down
                 eInputReaderHeirarchyType hierarchyType = 0;
                 try { BindHierarchicalStyle(); hierarchyType = this.HierarchicalType; }
-                catch (Exception) { err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS), typeof(eInputReaderHeirarchyType).Name))); ; }
+                catch (Exception) { err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS), typeof(eInputReaderHeirarchyType).Name))); ; }
 
                 ParentIdentifierPanel.Visible = (hierarchyType != eInputReaderHeirarchyType.SingleRecord);
 
@@ -1048,7 +1048,7 @@ namespace Pelrobex.IManWebUI
 						// On a failed parse TryParse sets fieldPos to 0, which leaves the field
 						// selection unchanged.
 						if(!int.TryParse(jos, out fieldPos))
-                            err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, jos, typeof(int).Name))); 
+                            err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, jos, typeof(int).Name))); 
                         PopulateFieldListForHeirarchy(ReadInitiator.FieldNames(), fieldPos);
                         
                         string parentId = transDef.ParentRecordId;
@@ -1069,14 +1069,14 @@ namespace Pelrobex.IManWebUI
 
                 if (err.Count > 0)
                 {
-                    err.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+                    err.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                     HandleErrorList(err);
                 }
 
             }
             catch (Exception ex)
             {
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
             }
         }
 

@@ -449,7 +449,7 @@ namespace Pelrobex.IManWebUI
             // Stored as "True" only when the global option is WriteHeaderAtGroupOrRecordStart and
             // the box is checked. Under any other header type a checked box is saved as "False".
             tranDef.SetAttribute(GlobalResources.XML_ATTR_XL_WRITE_WRITE_HEADERS_OPT,
-                                    ((GetWriteHeaderType() == XLWriteHeadersType.WriteHeaderAtGroupOrRecordStart) && WriteHeaderAtGroupStartChkBox.Checked).ToString());
+                                    ((GetWriteHeaderType() == XLWriteHeadersType.eAtStartOfGroup) && WriteHeaderAtGroupStartChkBox.Checked).ToString());
             // The decimal is stored as its string form, for example 2 becomes "2".
             tranDef.SetAttribute(GlobalResources.XML_ATTR_XL_WRITE_RECORD_ROW_WHITESPACE,
                                     RowsWhitespaceNumTextBox.Value.ToString());
@@ -585,7 +585,7 @@ namespace Pelrobex.IManWebUI
 
             // When the panel is hidden, the checkbox and whitespace box keep whatever values they
             // had before.
-            if (this.GetWriteHeaderType() == XLWriteHeadersType.WriteHeaderAtGroupOrRecordStart)
+            if (this.GetWriteHeaderType() == XLWriteHeadersType.eAtStartOfGroup)
             {
                 WriteHeadersPanel.Visible = true;
 

@@ -665,7 +665,7 @@ namespace Pelrobex.IManWebUI
             }
             catch (Exception e)
             {
-                HandleSingleError(string.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine,
+                HandleSingleError(string.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine,
                     e.Message));
             }
         }

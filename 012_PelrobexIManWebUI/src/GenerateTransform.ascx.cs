@@ -273,7 +273,7 @@ namespace Pelrobex.IManWebUI
 
         protected void DeleteFieldCallBack_Save(object sender, SaveCallBackEventArgs e)
         {
-            if (e.CallBackType == SaveCallBackType.Yes)
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
             {
                 // The confirmation prompt is a separate post back, so this deletes whatever record
                 // is current in the grid when the confirmation arrives. The table is then written
@@ -407,7 +407,7 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
-                if (e.CallBackType == SaveCallBackType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     // The revisions come from Tag, set by RefreshPreviewButton_Click, so they
                     // apply the exact differences the user confirmed to the later transforms.
@@ -577,7 +577,7 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
-                if (e.CallBackType == SaveCallBackType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     DeleteAndRebindControls(e.Tag as string);
                 }
@@ -1096,7 +1096,7 @@ namespace Pelrobex.IManWebUI
 
                 if (errs.Count > 0)
                 {
-                    errs.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+                    errs.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                     HandleErrorList(errs);
                 }
             }
@@ -1104,7 +1104,7 @@ namespace Pelrobex.IManWebUI
             {
                 // Any bind failure is reported as an invalid definition with the cause appended,
                 // and the page still renders.
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION,
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION,
                                                 Environment.NewLine, ex.Message));
             }
         }

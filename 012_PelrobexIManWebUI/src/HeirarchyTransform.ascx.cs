@@ -835,7 +835,7 @@ namespace Pelrobex.IManWebUI {
                     HeirarchyFieldDropDownValue = TransactionIdentifierDropDown.SelectedItem.Text;
                 } 
             } catch (Exception ex) {
-                HandleSingleError(string.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+                HandleSingleError(string.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
             }
         }
 

@@ -34,10 +34,10 @@ namespace Pelrobex.IManWebUI
             // selection untouched.
             switch (_authType)
             {
-                case HttpAuthenticationType.OAuth:
+                case HttpAuthenticationType.eOAuth20:
                     SetSelectedIndex();
                     break;
-                case HttpAuthenticationType.Basic:
+                case HttpAuthenticationType.eBasicAuthentication:
                     SetSelectedIndex();
                     break;
             }

@@ -304,8 +304,8 @@ namespace Pelrobex.IManWebUI
         protected Dictionary<int, string> ContentTypes()
         {
             var entries = new List<HttpContentType>();
-            entries.Add(HttpContentType.APPLICATION_JSON);
-            entries.Add(HttpContentType.APPLICATION_XML);
+            entries.Add(HttpContentType.eJSON);
+            entries.Add(HttpContentType.eXml);
             entries.Add(HttpContentType.TEXT_XML);
 
             Dictionary<int, string> result = new Dictionary<int, string>();
@@ -386,7 +386,7 @@ namespace Pelrobex.IManWebUI
                 var httpVerb = Pelrobex.Utils.Converter.ConvertTo<HttpVerb>(ReadPostOperationDD.SelectedValue);
                 _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_OP     , ((int)httpVerb).ToString());
                 // A GET request carries no body, so the template is stored only for other verbs.
-                _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_TEMPLATE, (httpVerb == HttpVerb.GET) ? string.Empty : PostTemplateTextBox.Text);
+                _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_TEMPLATE, (httpVerb == HttpVerb.eGet) ? string.Empty : PostTemplateTextBox.Text);
             }
         }
 #endregion

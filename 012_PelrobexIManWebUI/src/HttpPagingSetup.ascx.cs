@@ -46,7 +46,7 @@ namespace Pelrobex.IManWebUI
                 // increment and paths are reset to zero or empty.
                 switch (PagingType)
                 {
-                    case Paging.NoPaging:
+                    case Paging.eNone:
                     case Paging.Found:
                         int endOfRequest;
                         // Non-numeric or blank status code text is stored as 0.

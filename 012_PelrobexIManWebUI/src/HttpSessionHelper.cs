@@ -23,6 +23,18 @@ namespace Pelrobex.IManWebUI
       SetSessionVariablePrivate(HttpContext.Current.Session, SessionKey(tfmDef, name), value);
     }
 
+    /// <summary>Page-held values (the job being designed) are kept under the plain key.</summary>
+    public static void SetSessionVariable(System.Web.UI.Control control, string name, object value)
+    {
+      SetSessionVariable(name, value);
+    }
+
+    /// <summary>The job definition being designed in this session.</summary>
+    public static Pelrobex.JobDefinition.JobDefinition JobDefinition
+    {
+      get { return GetSessionVariable(Resources.IManAdmin.SESS_VAR_JOB_DEFINITION) as Pelrobex.JobDefinition.JobDefinition; }
+    }
+
     public static object GetSessionVariable(string name)
     {
       return GetSessionVariablePrivate(HttpContext.Current.Session, name);

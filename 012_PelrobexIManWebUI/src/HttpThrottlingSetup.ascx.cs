@@ -35,7 +35,7 @@ namespace Pelrobex.IManWebUI
                     // Maintain shows default leaky-bucket values, since it has no saved settings.
                     SetLeakyBucketSettings(new ThrottleLeakyBucketSettings());
                     break;
-                case HttpThrottle.LeakyBucket:
+                case HttpThrottle.eLeakyBucket:
                     // This assumes the saved settings deserialize to an object; a null result
                     // makes SetLeakyBucketSettings throw.
                     SetLeakyBucketSettings(_throttleSettings.DeserializeObject<ThrottleLeakyBucketSettings>());
@@ -59,7 +59,7 @@ namespace Pelrobex.IManWebUI
                 {
                     case HttpThrottle.Maintain:
                         return string.Empty;
-                    case HttpThrottle.LeakyBucket:
+                    case HttpThrottle.eLeakyBucket:
                         return new ThrottleLeakyBucketSettings { HttpCode = (int)HttpStatusCodeTextBox.Value, RequestsPerSecond = (int)ReqestsPerSecondTextBox.Value }.SerializeObject();
                 }
                 return null;

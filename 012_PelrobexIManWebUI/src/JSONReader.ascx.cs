@@ -341,7 +341,7 @@ namespace Pelrobex.IManWebUI {
       protected void DeleteFieldCallBack_Save(object sender, SaveCallBackEventArgs e) {
          // The delete prompt is raised from the button bar; the current record is removed only
          // when the user confirms.
-         if (e.CallBackType == SaveCallBackType.SaveChanges) {
+         if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) {
             FieldMappingGrid.Table.DeleteRecord(FieldMappingGrid.Table.CurrentRecord);
             // The grid is saved back to the definition and then rebuilt for the record being
             // edited, because its data source is a generated table.
@@ -440,7 +440,7 @@ namespace Pelrobex.IManWebUI {
          try {
             // The adapter is fetched from the factory before anything is propagated.
             this.TableAdapterFactory.Get(_transformDef);
-            if (e.CallBackType == SaveCallBackType.SaveChanges) {
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) {
                RevisionList rList = (RevisionList)e.Tag;
                RevisionPropagator revPropagator = new RevisionPropagator(this.TableAdapterFactory, _transformDef);
                // Confirmed destructive revisions are propagated to the dependent steps.
@@ -913,13 +913,13 @@ namespace Pelrobex.IManWebUI {
             }//if (_transformDef.TransformRecordCount() > 0) {
             this.SetRemoveControlStatus();
             if (errList.Count > 0) {
-               errList.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+               errList.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                HandleErrorList(errList);
             }
          } catch (Exception ex) {
             // Any binding failure is reported as an invalid definition together with the
             // underlying message.
-            HandleSingleError(string.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+            HandleSingleError(string.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
          }
       }
 

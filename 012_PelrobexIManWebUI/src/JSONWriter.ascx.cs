@@ -874,7 +874,7 @@ namespace Pelrobex.IManWebUI
             }
             catch (Exception ex)
             {
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
             }
         }
 

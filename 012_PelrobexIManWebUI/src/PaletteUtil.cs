@@ -463,7 +463,7 @@ namespace Pelrobex.IManWebUI
                 switch (paletteFile)
                 {
                     case PALETTE_TRANSFORM_FILE:
-                        palette.Name = IManAdmin.DESIGN_TFM_PALETTE_NAME;
+                        palette.Name = Resources.IManAdmin.DESIGN_TFM_PALETTE_NAME;
                         // The Generate node is tagged and then removed, so the transform palette
                         // never offers it.
                         palette.RemoveChild(palette.Nodes[PALETTE_NODE_TFM_GENERATE]);
@@ -657,7 +657,7 @@ namespace Pelrobex.IManWebUI
             {
                 // Pass temporary state
                 node = new BitmapNode(new Bitmap(ResourceHelper.GetEmbeddedResource(UNKWNOWN_TRANSFORM_BITMAP_RSRC, typeof(PaletteUtil).Assembly)));
-                node.Name = IManAdmin.TRANSFORM_UNKNOWN_NAME;
+                node.Name = Resources.IManAdmin.TRANSFORM_UNKNOWN_NAME;
                 // This tag form marks the node as a placeholder for a connector that is not
                 // loaded.
                 node.Tag = new NodeTag(true);

@@ -735,13 +735,13 @@ namespace Pelrobex.IManWebUI
                 if(errs.Count > 0)
                 {
                     // A heading message is placed first, ahead of the individual bind errors.
-                    errs.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+                    errs.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                     HandleErrorList(errs);
                 }
             }
             catch (Exception ex)
             {
-                HandleSingleError(string.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+                HandleSingleError(string.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
             }
         }
         #endregion

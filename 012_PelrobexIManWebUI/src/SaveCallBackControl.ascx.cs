@@ -185,7 +185,7 @@ namespace Pelrobex.IManWebUI
             _messages = messages.Select(msg => msg.Replace("\r", "<br />")).ToList();
         }
 
-        public void ShowSave(object control)
+        public void ShowSave(object control = null)
         {
             if (control != null)
             {
@@ -277,6 +277,26 @@ namespace Pelrobex.IManWebUI
                 // Keeps the old initial value when no new value was stored.
                 ViewState[CTL_INIT_VAL_VIEWSTATE_VAR] = val;
             }
+        }
+
+        /// <summary>
+        /// The value stored before is kept as the initial value, and the control's value now
+        /// becomes the new value, so a cancel can put the control back.
+        /// </summary>
+        private void SetViewStateValue(object control)
+        {
+            SwapNewOldValues();
+            ViewState[CTL_NEW_VAL_VIEWSTATE_VAR] = control is TextBox textBox ? (object)textBox.Text
+                : control is DropDownList dropDown ? dropDown.SelectedValue
+                : ((GridGroupingControl)control).DataSource;
+        }
+
+        /// <summary>
+        /// A cancelled change puts the drop-down back on the value it had before the change.
+        /// </summary>
+        public void RevertChangeCallback(DropDownList control, SaveCallBackEventArgs e)
+        {
+            ControlHelperFunctions.SetDropDownSelectedItem(control, e.OldValue as string);
         }
 
         private object GetViewState(string viewStateId)

@@ -952,7 +952,7 @@ namespace Pelrobex.IManWebUI
             }
             _fieldNames.Add(viewId, fieldList);
 
-            if (MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == PresenterState.Loaded)
+            if (MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == PresenterState.PresenterLoaded)
             {
                 var fieldDescriptor = GetRecordAttributeForView(viewId);
                 if (fieldDescriptor != null)
@@ -1003,7 +1003,7 @@ namespace Pelrobex.IManWebUI
         {
             var presenterState = MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode);
             // A disabled presenter also counts as loaded, so callers skip reloading it.
-            return presenterState == PresenterState.Loaded ||
+            return presenterState == PresenterState.PresenterLoaded ||
                    presenterState == PresenterState.Disabled;
         }
 
@@ -1019,7 +1019,7 @@ namespace Pelrobex.IManWebUI
 
                 if (!Enum.IsDefined(typeof(eERPUpdateOperation), op))
                 {
-                    return eERPUpdateOperation.InsertRecord;
+                    return eERPUpdateOperation.eInsert;
                 }
             }
 

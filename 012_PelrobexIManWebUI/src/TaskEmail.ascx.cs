@@ -283,7 +283,7 @@ namespace Pelrobex.IManWebUI
 
             // Retrieve and delete overwrite the system ID written above with their own server
             // list, so these blocks must stay after the common settings.
-            if (EmailActionDD.SelectedItem.Value == eEmailTaskAction.RetrieveEmail.ToString())
+            if (EmailActionDD.SelectedItem.Value == eEmailTaskAction.eRetrieveMail.ToString())
             {
                 options.SetProperty(GlobalResources.TASK_EML_SYSID_OPT, RetEmailServer.SelectedValue);
                 options.SetProperty(GlobalResources.TASK_EML_ADDRESS_FLTR_OPT, FromFilterTB.Text);
@@ -292,7 +292,7 @@ namespace Pelrobex.IManWebUI
                 options.SetProperty(GlobalResources.TASK_EML_DEL_SVR_OPT, DeleteFromServerCB.Checked.ToString());
                 options.SetProperty(GlobalResources.TASK_EML_ATTACH_FLTR_OPT, AttachmentFilterTB.Text);
             }
-            if (EmailActionDD.SelectedItem.Value == eEmailTaskAction.DeleteEmail.ToString())
+            if (EmailActionDD.SelectedItem.Value == eEmailTaskAction.eDeleteMail.ToString())
             {
                 options.SetProperty(GlobalResources.TASK_EML_SYSID_OPT, DelEmailServer.SelectedValue);
                 options.SetProperty(GlobalResources.TASK_EML_ADDRESS_FLTR_OPT, DelFromFilterTB.Text);

@@ -158,17 +158,17 @@ namespace Pelrobex.IManWebUI
 
             // A password is stored, encrypted, only for zip and unzip; every other task type
             // clears it.
-            string passwordVal = (taskType == eNonDataFileSystemTask.Unzip || taskType == eNonDataFileSystemTask.Zip)
+            string passwordVal = (taskType == eNonDataFileSystemTask.eFileTaskUnzipFile || taskType == eNonDataFileSystemTask.eFileTaskZipFile)
                 ? Encryption.EncryptString(PasswordTextBox.Text)
                 : string.Empty;
             _transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_PASSWORD_OPT, passwordVal, false);
 
             //Novelty - Add existing only exist for zip
-            bool addExistingVal = taskType == eNonDataFileSystemTask.Zip ? AddExistingOverwriteChkBox.Checked : true; // Default to true for all other types
+            bool addExistingVal = taskType == eNonDataFileSystemTask.eFileTaskZipFile ? AddExistingOverwriteChkBox.Checked : true; // Default to true for all other types
             _transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_ADD_EXIST_FILE_OPT, addExistingVal.ToString(), false);
 
             //Novelty - Overwrite only exist during UNZIP
-            bool overwriteVal = taskType == eNonDataFileSystemTask.Unzip ? AddExistingOverwriteChkBox.Checked : true; // Default to true for all other types
+            bool overwriteVal = taskType == eNonDataFileSystemTask.eFileTaskUnzipFile ? AddExistingOverwriteChkBox.Checked : true; // Default to true for all other types
             _transformDef.Options.SetProperty(GlobalResources.TASK_FILESYS_CMPRSS_OVERWRITE_OPT, overwriteVal.ToString(), false);
         }
 

@@ -987,7 +987,7 @@ namespace Pelrobex.IManWebUI
          {
             // Setup errors are reported instead of thrown, so the page still renders with whatever
             // controls were bound.
-            this.HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, System.Environment.NewLine, ex.Message));
+            this.HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, System.Environment.NewLine, ex.Message));
          }
       }
 

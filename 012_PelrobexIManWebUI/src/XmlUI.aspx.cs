@@ -352,7 +352,7 @@ namespace Pelrobex.IManWebUI
         /// </summary>
         protected void DeleteFieldCallBack_Save(object sender, SaveCallBackEventArgs e)
         {
-            if (e.CallBackType == SaveCallBackEventArgs.SaveCallBackResultType.Yes)
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
             {
                 (FieldMappingGrid.Table as Table).DeleteRecord((FieldMappingGrid.Table as Table).CurrentRecord);
                 this.SaveGridToTransform();
@@ -474,7 +474,7 @@ namespace Pelrobex.IManWebUI
             try
             {
                 ITransformTableAdapter tAdapter = TableAdapterFactory.Get(_transformDef);
-                if (e.CallBackType == SaveCallBackEventArgs.SaveCallBackResultType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     RevisionPropagator revPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
                     revPropagator.PropagateRevision((RevisionList)e.Tag, true);
@@ -496,7 +496,7 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
-                if (e.CallBackType == SaveCallBackEventArgs.SaveCallBackResultType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     RevisionList revList = (RevisionList)e.Tag;
                     _transformDef.DeleteAllRecords();
@@ -1119,13 +1119,13 @@ namespace Pelrobex.IManWebUI
 
                 if (exceptionList.Count > 0)
                 {
-                    exceptionList.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+                    exceptionList.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                     HandleErrorList(exceptionList);
                 }
             }
             catch (Exception ex)
             {
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, System.Environment.NewLine, ex.Message));
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, System.Environment.NewLine, ex.Message));
             }
         }
 
