@@ -55,6 +55,27 @@ namespace Pelrobex.Globalisation
         }
 
         /// <summary>
+        /// The names of up to max encodings that data may be in, likeliest first: the one its byte order mark
+        /// names, UTF-8 when the bytes are valid UTF-8, then the Windows Western code page.
+        /// </summary>
+        public static string[] DetectInputCodepages(byte[] data, int max)
+        {
+            var found = EncodingsWithBOM().OrderByDescending(encoding => encoding.GetPreamble().Length)
+                .Where(encoding => data.Take(encoding.GetPreamble().Length).SequenceEqual(encoding.GetPreamble()))
+                .Take(1).ToList();
+            try
+            {
+                new UTF8Encoding(false, true).GetString(data);
+                found.Add(Encoding.UTF8);
+            }
+            catch (DecoderFallbackException)
+            {
+            }
+            found.Add(Encoding.GetEncoding(1252));
+            return found.Select(encoding => encoding.WebName).Distinct().Take(max).ToArray();
+        }
+
+        /// <summary>
         /// The text of data in the named encoding; a byte order mark at its start is skipped, and decides the
         /// encoding.
         /// </summary>

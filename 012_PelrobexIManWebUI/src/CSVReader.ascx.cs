@@ -300,7 +300,7 @@ namespace Pelrobex.IManWebUI
                     DisplayHeirarchyFields();
                 } else
                 {
-                    heirarchicalType = eInputReaderHeirarchyType.None;
+                    heirarchicalType = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
                 }
                 ShowKeyColumn(heirarchicalType);
                //Save all other UI settings
@@ -636,7 +636,7 @@ namespace Pelrobex.IManWebUI
         {
             get
             {
-                return HierarchicalType != eInputReaderHeirarchyType.None;
+                return HierarchicalType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
             }
         }
         private eInputReaderHeirarchyType HierarchicalType
@@ -656,7 +656,7 @@ namespace Pelrobex.IManWebUI
             return new List<KeyValuePair<Enum, string>> {
                 new KeyValuePair<Enum,string>(MappingStylesType.NameHeader, ResourceEnumConverter.ConvertToString(MappingStylesType.NameHeader) ),
                 new KeyValuePair<Enum,string>(MappingStylesType.GroupHeaderNameHeader, ResourceEnumConverter.ConvertToString(MappingStylesType.GroupHeaderNameHeader)),
-                new KeyValuePair<Enum,string>(MappingStylesType.NoHeader, ResourceEnumConverter.ConvertToString(MappingStylesType.NoHeader)) 
+                new KeyValuePair<Enum,string>(MappingStylesType.eByPosition, ResourceEnumConverter.ConvertToString(MappingStylesType.eByPosition)) 
             };
         }
         protected Dictionary<eInputReaderHeirarchyType, string> HierarchicalStyles
@@ -671,7 +671,7 @@ namespace Pelrobex.IManWebUI
         {
             get
             {
-                return Converter.ConvertTo<MappingStylesType>(MappingStyleDropDown.SelectedValue) != MappingStylesType.NoHeader;
+                return Converter.ConvertTo<MappingStylesType>(MappingStyleDropDown.SelectedValue) != MappingStylesType.eByPosition;
             }
         }
 
@@ -721,7 +721,7 @@ namespace Pelrobex.IManWebUI
 
         private void SaveChanges()
         {
-            bool heirarchicalData = HierarchicalType == eInputReaderHeirarchyType.HeirarchicalByKeyOnFirstColumn;
+            bool heirarchicalData = HierarchicalType == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit;
 
             // Outside edit mode the grid shows read-only cells with no input controls, so there is
             // nothing to copy back into the records.
@@ -909,7 +909,7 @@ namespace Pelrobex.IManWebUI
                 }
                 // If the hierarchy option cannot be bound, it counts as None and the hierarchy
                 // controls stay hidden.
-                eInputReaderHeirarchyType heirarchicalType = eInputReaderHeirarchyType.None;
+                eInputReaderHeirarchyType heirarchicalType = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
                 try
                 {
                     BindHierarchicalStyle();
@@ -920,7 +920,7 @@ namespace Pelrobex.IManWebUI
                     errors.Add(new FormatException(string.Format(Pelrobex.IManWebUI.Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS), typeof(eInputReaderHeirarchyType).Name)));
                 }
                 RaggedRightChkBox.Checked = _transformDef.Options.GetProperty<bool>(GlobalResources.XML_ATTR_CSV_READ_RAGGED);
-                ParentIdentifierPanel.Visible = heirarchicalType != eInputReaderHeirarchyType.None;
+                ParentIdentifierPanel.Visible = heirarchicalType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
                 //Coordinator driven 
                 IOControllerCoordinator.TransformDefinition = _transformDef;
@@ -937,7 +937,7 @@ namespace Pelrobex.IManWebUI
                     // the first item, the same record loaded into the grid above.
                     HeirarchyFieldDropDownValue = TransactionIdentifierDropDown.SelectedItem.Value;
                     SetParentDataSource();
-                    if (heirarchicalType != eInputReaderHeirarchyType.None)
+                    if (heirarchicalType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
                     {
                         // If parsing fails, TryParse sets onChangePos to 0, and
                         // PopulateFieldListForHeirarchy then leaves the selection alone.
@@ -1003,7 +1003,7 @@ namespace Pelrobex.IManWebUI
         /// </summary>
         private void ShowKeyColumn(eInputReaderHeirarchyType hierarchyType)
         {
-            if (hierarchyType == eInputReaderHeirarchyType.HeirarchicalByKeyOnFirstColumn)
+            if (hierarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit)
             {
                 FieldMappingGrid.TableDescriptor.VisibleColumns.Add(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
             }

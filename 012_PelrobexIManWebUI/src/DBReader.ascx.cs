@@ -195,7 +195,7 @@ namespace Pelrobex.IManWebUI {
         // populate field combo depending on upon heirarchical selection being changed
         eInputReaderHeirarchyType heirType;
         if (heirarchicalData) {
-          heirType = eInputReaderHeirarchyType.eOneChangeRecord;
+          heirType = eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit;
           FieldMappingGrid.TableDescriptor.VisibleColumns.Add(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
           // Switching from flat to hierarchical resets the change field to the first column;
           // keeping the type but having no listed fields restores the stored position instead.
@@ -208,7 +208,7 @@ namespace Pelrobex.IManWebUI {
 
           DisplayHeirarchyFields();
         } else {
-          heirType = eInputReaderHeirarchyType.eAllOnSameLevel;
+          heirType = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
           FieldMappingGrid.TableDescriptor.VisibleColumns.Remove(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
         }
 

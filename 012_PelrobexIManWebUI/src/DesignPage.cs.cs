@@ -35,6 +35,7 @@ using MediatR;
 namespace Pelrobex.IManWebUI;
 
 using JobDefinition = Pelrobex.JobDefinition.JobDefinition;
+using JobDefinitionOpenFileType = Pelrobex.JobDefinition.JobDefinitionOpenFileType;
 
 public class DesignPage : Page
 {
@@ -109,6 +110,11 @@ public class DesignPage : Page
     public JobDefinitionUpdater? JobDefinitionUpdater { get; set; }
 
     public ControlQueueSender? ControlQueueSender { get; set; }
+
+    /// <summary>The designer sessions' open jobs (the auto-saver's store), per tenant.</summary>
+    public InMemoryJobDefinitionStore? JobDefinitionStore { get; set; }
+
+    public Pelrobex.Tenancy.Model.ITenantProvider? TenantProvider { get; set; }
 
     protected void AddNewJobButton_Click(object sender, EventArgs e)
     {
@@ -205,7 +211,7 @@ public class DesignPage : Page
             // A job already open in another session's designer takes priority over the auto-saved
             // check below. The user is asked whether to open that open copy;
             // OpenAutoSaveCallBackSave handles the answer.
-            if (AutoSaver.IsJobDefinitionOpen(jobId))
+            if (JobDefinitionStore!.IsJobDefinitionOpen(TenantProvider!, jobId))
             {
                 // The differed question gets asked when the job is selected and autosaved data exists...
                 // If it Only gets asked when the user selects edit then the logic for toggling the tabs and panels needs to occur in the javascript (messy)...
@@ -230,10 +236,10 @@ public class DesignPage : Page
                 var integrationInstance = RetrieveIntegrationInstance(jobId);
                 // NoAutoSave makes the loader throw AutoSavedException when a newer auto-saved
                 // draft exists, so the catch below can ask which version to open.
-                var jobDefinition = AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.PelrobexFileNoAutoSave));
+                var jobDefinition = AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.Undefined));
                 LoadJob(jobDefinition);
             } 
-            catch (AutoSavedException ex)
+            catch (Pelrobex.JobDefinition.Model.IntegrationHasAutoSavedException ex)
             {
                 var saveMsg = string.Format(SF.DESIGN_PAGE_INTEGRATION_HAS_AUTOSAVED_VERSION, ex.AutoSavedDate, ex.SavedDate);
 
@@ -334,7 +340,7 @@ public class DesignPage : Page
                     var integrationInstance = RetrieveIntegrationInstance(args.NewJobId);
                     // Uses PelrobexFile, not PelrobexFileNoAutoSave, so this path never raises the
                     // auto-saved prompt that EditButton shows.
-                    LoadJob(AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.PelrobexFile)));
+                    LoadJob(AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.Saved)));
                     break;
                 case SaveCallbackEvent.NewJob:
                     AddNewJob(args.NewJobId);
@@ -493,7 +499,7 @@ public class DesignPage : Page
         if (HttpSessionHelper.LicenseProvider != null)
         {
             if (HttpSessionHelper.LicenseProvider.Restrictor != null 
-                && HttpSessionHelper.LicenseProvider.License.IsActivated)
+                && HttpSessionHelper.LicenseProvider.IsActivated)
             {
                 HttpSessionHelper.LicenseProvider.Restrictor.ValidateJob(_jobDef);
             }
@@ -506,13 +512,13 @@ public class DesignPage : Page
         SetPageTitle(_jobDef);
         var sqlModel = RetrieveIntegrationInstance(_jobDef.JobId);
             
-        AddUpdateCommand c = new AddUpdateCommand(sqlModel);
+        Pelrobex.Data.Repository.Integration.AddUpdateCommand c = new Pelrobex.Data.Repository.Integration.AddUpdateCommand(sqlModel);
         ControlQueueSender.Send(c);
     }
 
     private IntegrationInstanceDto RetrieveIntegrationInstance(string? jobId)
     {
-        return AsyncHelpers.RunSync(async () => await Mediator!.Send(new GetByIdRequest(jobId!, true), CancellationToken.None));
+        return AsyncHelpers.RunSync(async () => await Mediator!.Send(new Pelrobex.Data.Repository.Integration.GetByIdRequest(jobId!, true), CancellationToken.None));
     }
 
     protected void BindJobIdDD()
@@ -521,7 +527,7 @@ public class DesignPage : Page
         // when no job is open.
         Dictionary<string, string> dict = new Dictionary<string, string>() { { string.Empty, string.Empty } };
 
-        var integrations = AsyncHelpers.RunSync(async () => await Mediator!.Send(new GetAllRequest(), CancellationToken.None));
+        var integrations = AsyncHelpers.RunSync(async () => await Mediator!.Send(new Pelrobex.Data.Repository.Integration.GetAllRequest(), CancellationToken.None));
                     
         dict.AddRange(integrations
             .Take(SetLicenseGetMaximumLicenseJobCount())
@@ -586,11 +592,11 @@ public class DesignPage : Page
     private int SetLicenseGetMaximumLicenseJobCount()
     {
         var maxLicenseJobs = int.MaxValue;
-        var canAddJob = HttpSessionHelper.LicenseProvider?.Restrictor is {  } && HttpSessionHelper.LicenseProvider.License.IsActivated;
+        var canAddJob = HttpSessionHelper.LicenseProvider?.Restrictor is {  } && HttpSessionHelper.LicenseProvider.IsActivated;
         if (canAddJob)
         {
             maxLicenseJobs = HttpSessionHelper.LicenseProvider.Restrictor.MaxJobs;
-            var jobCount = AsyncHelpers.RunSync(async () => await new JobDefinitionLoader(Mediator!, JobDefinitionUpdater!).JobCount());
+            var jobCount = AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.JobCount());
             AddNewJobButton.Enabled = maxLicenseJobs > jobCount;
         }
         else
@@ -820,14 +826,14 @@ public class DesignPage : Page
         {
             if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) //Edit
             {
-                LoadJob(AutoSaver.GetOpenedJobDefinition(callbackState.NewJobId));
+                LoadJob(JobDefinitionStore!.GetAndRemoveOpenedJobDefinition(TenantProvider!, callbackState.NewJobId));
             }
         }
         else
         {
             var saveVersion = e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave //Open Auto Save Version
-                ? JobDefinitionOpenFileType.AutoSavedFile
-                : JobDefinitionOpenFileType.PelrobexFile;  //Open Saved Version
+                ? JobDefinitionOpenFileType.Autosaved
+                : JobDefinitionOpenFileType.Saved;  //Open Saved Version
             var integrationInstance = RetrieveIntegrationInstance(callbackState.NewJobId);
             LoadJob(AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, saveVersion)));
         }

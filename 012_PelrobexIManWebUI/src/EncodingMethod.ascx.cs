@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Web;
 using System.Web.Security;
@@ -46,7 +47,7 @@ namespace Pelrobex.IManWebUI
             // Publishes the web names of BOM-capable encodings as a client array so script can
             // enable the BOM checkbox only for those; two encodings give "'a', 'b'" with no
             // trailing comma.
-            var encodings = EncodingTools.EncodingsWithBOM();
+            var encodings = EncodingTools.EncodingsWithBOM().ToArray();
             var lastEncodingIndex = encodings.GetUpperBound(0);
             var encodingsclientArray = string.Empty;
             for (int index = 0; index <= lastEncodingIndex; ++index)
@@ -97,9 +98,9 @@ namespace Pelrobex.IManWebUI
         public bool GetWritePreamble()
         {
             string encodingMethod = GetEncodingMethod();
-            for (int loop = 0; loop <= EncodingTools.EncodingsWithBOM().GetUpperBound(0); ++loop)
+            for (int loop = 0; loop <= EncodingTools.EncodingsWithBOM().ToArray().GetUpperBound(0); ++loop)
             {
-                if (EncodingTools.EncodingsWithBOM()[loop].WebName == encodingMethod)
+                if (EncodingTools.EncodingsWithBOM().ToArray()[loop].WebName == encodingMethod)
                 {
                     return WriteBOMChkBox.Checked;
                 }
@@ -130,7 +131,7 @@ namespace Pelrobex.IManWebUI
             if (_encodingMethods == null)
             {
                 _encodingMethods = new ListItemCollection();
-                Encoding[] encodings = EncodingTools.GetAllEncodings();
+                Encoding[] encodings = EncodingTools.GetAllEncodings().ToArray();
                 for (int loop = 0; loop <= encodings.GetUpperBound(0); ++loop)
                 {
                     Encoding encoding = encodings[loop];

@@ -307,7 +307,7 @@ namespace Pelrobex.IManWebUI
                 }
                 else
                 {
-                    heirarchyType = eInputReaderHeirarchyType.SingleRecord;
+                    heirarchyType = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
                 }
 
                 //Save settings
@@ -707,7 +707,7 @@ namespace Pelrobex.IManWebUI
         private bool HeirarchicalDataSet
         {
             // Every type other than SingleRecord counts as hierarchical.
-            get { return HierarchicalType != eInputReaderHeirarchyType.SingleRecord; }
+            get { return HierarchicalType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat; }
         }
 
         /// <summary>
@@ -806,7 +806,7 @@ namespace Pelrobex.IManWebUI
         {
             // The key column is read back only for the Heirarchical type, matching the column
             // ShowKeyColumn makes visible.
-            bool importHeirarchyRow = (HierarchicalType == eInputReaderHeirarchyType.Heirarchical);
+            bool importHeirarchyRow = (HierarchicalType == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit);
 
 
             //If in Edit mode get all field mappings in grid and Cancel Edit mode to write back
@@ -1012,7 +1012,7 @@ namespace Pelrobex.IManWebUI
                 try { BindHierarchicalStyle(); hierarchyType = this.HierarchicalType; }
                 catch (Exception) { err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS), typeof(eInputReaderHeirarchyType).Name))); ; }
 
-                ParentIdentifierPanel.Visible = (hierarchyType != eInputReaderHeirarchyType.SingleRecord);
+                ParentIdentifierPanel.Visible = (hierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat);
 
 
                 //Bind Controls that are data bound based on transform record
@@ -1041,7 +1041,7 @@ namespace Pelrobex.IManWebUI
                     SetParentDataSource();
 
                     //Heirarchy Initialisation
-                    if (hierarchyType != eInputReaderHeirarchyType.SingleRecord)
+                    if (hierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
                     {
                         int fieldPos = -1;
                         var jos = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS);
@@ -1125,7 +1125,7 @@ namespace Pelrobex.IManWebUI
         /// <param name="hierarchyType">The settings on how to determine heirarchical type.</param>
         private void ShowKeyColumn(eInputReaderHeirarchyType hierarchyType)
         {
-            if (hierarchyType == eInputReaderHeirarchyType.Heirarchical)
+            if (hierarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit)
             {
                 FieldMappingGrid.TableDescriptor.VisibleColumns.Add(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
             }

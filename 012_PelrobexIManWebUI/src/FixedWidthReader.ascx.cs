@@ -295,7 +295,7 @@ namespace Pelrobex.IManWebUI
                 eInputReaderHeirarchyType oldHeirarchyType = (eInputReaderHeirarchyType)_transformDef.Options.GetProperty<int>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS);
                 IOControllerCoordinator.Save();
                 eInputReaderHeirarchyType heirType = isNewHeirarchialDataSet ?
-                    eInputReaderHeirarchyType.DataHeirarchy_PrintDoneRecordType :
+                    eInputReaderHeirarchyType.eInputReaderHeirarchyOrdered :
                     eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
                 // Header, footer and record-type lengths come from the numeric boxes; an empty box

@@ -97,7 +97,7 @@ namespace Pelrobex.IManWebUI
       CommitPendingChanges();
       try
       {
-        RevisionList revisions = this.ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.childOfTopLevel);
+        RevisionList revisions = this.ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.eInputReaderHeirarchyFlat);
 
         if (revisions.Count == 0)
         {
