@@ -66,7 +66,7 @@ namespace Pelrobex.IManWebUI
             {
                 // Each option becomes a memo text box whose control id is the option id; Save
                 // finds the control again by that id.
-                TextBoxUIControl textControl = new TextBoxUIControl(DynamicFieldType.Memo) {ID = option.Id, FieldLength = 200, FormattedName = option.Label};
+                TextBoxUIControl textControl = new TextBoxUIControl(DynamicFieldType.eStringFld) {ID = option.Id, FieldLength = 200, FormattedName = option.Label};
 
                 textControl.FormatControlType = eRuntimeFormat.eFormFormat;
 
@@ -135,7 +135,7 @@ namespace Pelrobex.IManWebUI
 
             // Validation is awaited synchronously; if the call throws, nothing below runs and no
             // option is saved.
-            AsyncUtils.AsyncHelpers.RunSync(async () => await MetaDataClient.ValidateReaderOptions(request));
+            Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(async () => await MetaDataClient.ValidateReaderOptions(request));
 
             // Save the values
             i = 0;

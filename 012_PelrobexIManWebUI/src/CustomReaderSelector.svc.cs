@@ -74,7 +74,7 @@ namespace Pelrobex.IManWebUI
 
             // The revision carries the parent id and hash read back from the newly created record
             // definition.
-            var revision = new RecordRevision(RevisionType.DefinitionAdded) { RecordId = recordAttribute.Id, ParentId = recordDefinition.ParentRecordId, RecordHash = recordDefinition.HashCode };
+            var revision = new RecordRevision(RevisionType.NewRecord) { RecordId = recordAttribute.Id, ParentId = recordDefinition.ParentRecordId, RecordHash = recordDefinition.HashCode };
             var propagator = new RevisionPropagator(_tableAdapterFactory, tfmDef);
 
             //propagate the changes to the transform since we are adding a new record
@@ -90,7 +90,7 @@ namespace Pelrobex.IManWebUI
 
             // Unlike add, delete does not check that the record is present before propagating the
             // revision.
-            var revision = new RecordRevision(RevisionType.DefinitionDeleted) { RecordId = recordAttribute.Id };
+            var revision = new RecordRevision(RevisionType.DeleteRecord) { RecordId = recordAttribute.Id };
 
             var tableAdapter = _tableAdapterFactory.Get(tfmDef);
 

@@ -527,7 +527,7 @@ public class DesignPage : Page
         // when no job is open.
         Dictionary<string, string> dict = new Dictionary<string, string>() { { string.Empty, string.Empty } };
 
-        var integrations = AsyncHelpers.RunSync(async () => await Mediator!.Send(new Pelrobex.Data.Repository.Integration.GetAllRequest(), CancellationToken.None));
+        var integrations = AsyncHelpers.RunSync(async () => await Mediator!.Send(new Pelrobex.Data.Repository.Integration.GetAllRequest(int.MaxValue), CancellationToken.None));
                     
         dict.AddRange(integrations
             .Take(SetLicenseGetMaximumLicenseJobCount())
@@ -957,7 +957,7 @@ public class DesignPage : Page
         AsyncHelpers.RunSync(async () =>
         {
             var emailGroups = await Mediator!.Send(new EmailGroup.GetAllRequest(), CancellationToken.None);
-            foreach (EmailGroup.SimpleEmailGroupDto grp in emailGroups)
+            foreach (SimpleEmailGroupDto grp in emailGroups)
             {
                 result.Add(new ListItem(grp.Description, grp.Id));
             }

@@ -1,3 +1,5 @@
+using Autofac;
+using Autofac.Integration.Web;
 using Pelrobex.Connectors.Service;
 using Pelrobex.DataService.Client;
 using Pelrobex.DataService.Model;
@@ -34,8 +36,11 @@ namespace Pelrobex.IManWebUI
             {
                 // The evaluator is built once, with the culture of the current user at first
                 // access; a later culture change does not rebuild it.
+                // The parser's mediator and settings come from the site's container, as the pages' own do.
+                var scope = ((IContainerProviderAccessor)HttpContext.Current.ApplicationInstance).ContainerProvider.RequestLifetime;
                 return _expressionEvaluator ?? (_expressionEvaluator =
-                    new VBScriptExpressionEvaluator(new VBScriptParser(MetaPresenterService.GetLoadedInstance(MembershipHelper.CurrentUserCulture().Name))));
+                    new VBScriptExpressionEvaluator(new VBScriptParser(MetaPresenterService.GetLoadedInstance(MembershipHelper.CurrentUserCulture().Name),
+                        scope.Resolve<MediatR.IMediator>(), scope.Resolve<Pelrobex.Utils.Services.ConfigurationServices>())));
             }
         }
         #region "Dispose"

@@ -1101,7 +1101,7 @@ namespace Pelrobex.IManWebUI
 
             MappingStylesType mappingStyle = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE).ConvertTo<MappingStylesType>();
 
-            MappingStyleDropDown.SetDropDownSelectedItem(mappingStyle.ToString());
+            ControlHelperFunctions.SetDropDownSelectedItem(MappingStyleDropDown, mappingStyle.ToString());
         }
 
         private void BindHierarchicalStyle()
@@ -1112,7 +1112,7 @@ namespace Pelrobex.IManWebUI
                 _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS)
                     .ConvertTo<eInputReaderHeirarchyType>();
 
-            HeirarchicalTypeDropDown.SetDropDownSelectedItem(heirarchyType.ToString());
+            ControlHelperFunctions.SetDropDownSelectedItem(HeirarchicalTypeDropDown, heirarchyType.ToString());
         }
 
         #endregion

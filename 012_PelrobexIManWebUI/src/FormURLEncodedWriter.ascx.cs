@@ -227,7 +227,7 @@ namespace Pelrobex.IManWebUI {
 					// Any custom button whose tooltip is not the move-up text is treated as move
 					// down.
 					GridRecordMoveDirection dir = (e.ButtonBarItem.Tooltip == FLD_MAP_GRID_BTN_MOVE_UP) ?
-						GridRecordMoveDirection.UP : GridRecordMoveDirection.DOWN;
+						GridRecordMoveDirection.Up : GridRecordMoveDirection.Down;
 
 					GridUtils.MoveRecordPosition(this.FieldMappingGrid, dir);
 				}
@@ -335,7 +335,7 @@ namespace Pelrobex.IManWebUI {
 			// A missing, DBNull or empty attribute falls back to TEXT, so records created before
 			// the attribute existed still load.
 			if ((value == null) || (value is System.DBNull) || ((value as String) == "")) {
-				return FormUrlMultipartParameterType.TEXT;
+				return FormUrlMultipartParameterType.Field;
 			}
 			return (Pelrobex.Resources.FormUrlMultipartParameterType)Utils.Converter.ConvertTo<Pelrobex.Resources.FormUrlMultipartParameterType>(value);
 		}
@@ -425,7 +425,7 @@ namespace Pelrobex.IManWebUI {
 				new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !gridEditMode }
 			};
 			string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
-			ScriptManager.RegisterStartupScript(Page, typeof(Page), ClientID + Guid.NewGuid().ToString(), script, true);
+			System.Web.UI.ScriptManager.RegisterStartupScript(Page, typeof(System.Web.UI.Page), ClientID + Guid.NewGuid().ToString(), script, true);
 		}
 
 		private void CommitPendingChanges() {
@@ -488,7 +488,7 @@ namespace Pelrobex.IManWebUI {
 
 		protected bool IsMultipart {
 			get {
-				return this.FormPostURLType() == Pelrobex.Resources.PostURLType.MULTIPART;
+				return this.FormPostURLType() == Pelrobex.Resources.PostURLType.MultipartFormData;
 			}
 		}
 

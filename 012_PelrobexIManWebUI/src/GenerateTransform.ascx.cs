@@ -41,6 +41,10 @@ namespace Pelrobex.IManWebUI
         IReadInitiator _readInitiator;
         TransformDefinition _transformDef;
 
+        // Injected, as on the other transform editors.
+        public TableTransformAdapter TableTransformAdapter { get; set; }
+        public TableAdapterFactory TableAdapterFactory { get; set; }
+
         #endregion
 
         #region Properties
@@ -162,7 +166,7 @@ namespace Pelrobex.IManWebUI
         {
 
             if (_readInitiator == null)
-                _readInitiator = _transformDef.ReadInitiator;
+                _readInitiator = (IReadInitiator)TableAdapterFactory.Get(_transformDef);
 
             try
             {
@@ -411,7 +415,7 @@ namespace Pelrobex.IManWebUI
                 {
                     // The revisions come from Tag, set by RefreshPreviewButton_Click, so they
                     // apply the exact differences the user confirmed to the later transforms.
-                    new RevisionPropagator(_transformDef).PropagateRevision((RevisionList)e.Tag, true);
+                    new RevisionPropagator(TableAdapterFactory, _transformDef).PropagateRevision((RevisionList)e.Tag, true);
                 }
             }
             catch (Exception ex)
@@ -456,7 +460,7 @@ namespace Pelrobex.IManWebUI
                 // newRecChildOfId is never assigned, so the add revision always carries an empty
                 // parent id, and the parent selection loop below matches the blank first item.
                 newRevision.ParentId = newRecChildOfId;
-                new RevisionPropagator(_transformDef).PropagateRevision(newRevision, false);
+                new RevisionPropagator(TableAdapterFactory, _transformDef).PropagateRevision(newRevision, false);
 
                 // get a reference to our anon dictionary that contains our
                 // transform indentifiers that are bound to our controls
@@ -611,7 +615,7 @@ namespace Pelrobex.IManWebUI
             _jobDef.Validator.RecordsAreNonCyclical();
 
             this.PreviewGridControl.ErrorReport = this.ErrorReport;
-            this.PreviewGridControl.JobDefinition = _jobDef;
+            this.PreviewGridControl.TransformDefinition = _transformDef;
             this.PreviewGridControl.Refresh(_transformDef.TransformId);
         }
 
@@ -650,7 +654,7 @@ namespace Pelrobex.IManWebUI
                     // need to transfer changes to the model ( transform ) and then we 
                     // need to re-establish the mapping grid, with the new transform context,
                     // using the heirarchy element -in case of change, this occurs from this user action
-                    TableTransformAdapter.SaveFieldMapTableToTransform(_transformDef, mapTable, true);
+                    TableTransformAdapter.SaveFieldMapTableToTransform(_transformDef, TableAdapterFactory.Get(_transformDef), mapTable, true);
                 }
             }
         }
@@ -777,7 +781,7 @@ namespace Pelrobex.IManWebUI
 
 
             currentHash = transRecordDef.HashCode;
-            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, transRecordDef, currentHash);
+            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, TableAdapterFactory.Get(_transformDef), transRecordDef, currentHash);
         }
 
         /// <summary>
@@ -798,7 +802,7 @@ namespace Pelrobex.IManWebUI
 
         private void LoadMappingGrid(string hashId)
         {
-            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, hashId);
+            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, TableAdapterFactory.Get(_transformDef), hashId);
         }
 
         #endregion
@@ -1005,7 +1009,7 @@ namespace Pelrobex.IManWebUI
         private void DeleteAndRebindControls(string recordHashCode)
         {
             // layer 1 controls
-            RevisionPropagator revd = new RevisionPropagator(_transformDef);
+            RevisionPropagator revd = new RevisionPropagator(TableAdapterFactory, _transformDef);
             // The delete is sent as a revision so dependent transforms lose the record too. The
             // second argument is true here, as in the confirmed destructive change path, and false
             // when a record is added.

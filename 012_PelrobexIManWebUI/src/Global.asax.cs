@@ -166,7 +166,7 @@ namespace Pelrobex.IManWebUI
             builder.RegisterType<InMemoryJobDefinitionAutoSaver>().AutoActivate().SingleInstance();
             builder.RegisterType<InMemoryLoadedJobDefinitionManager>().As<ILoadedJobDefinitionManager>();
 
-            builder.RegisterType<UserProvider>().As<IUserProvider>().InstancePerLifetimeScope();
+            builder.RegisterType<UserProvider>().As<Pelrobex.Data.Repository.IUserProvider>().InstancePerLifetimeScope();
 
 
             // Populate runs after the Autofac registrations, so the OpenIddict services from
@@ -210,7 +210,7 @@ namespace Pelrobex.IManWebUI
             GlobalConfiguration.Configure(config =>
             {
                 config.MapHttpAttributeRoutes();
-                config.Routes.MapHttpRoute("DefaultApi", "api/{controller}/{id}", new { id = RouteParameter.Optional });
+                config.Routes.MapHttpRoute("DefaultApi", "api/{controller}/{id}", new { id = System.Web.Http.RouteParameter.Optional });
                 config.DependencyResolver = new AutofacWebApiDependencyResolver(container);
             });
 

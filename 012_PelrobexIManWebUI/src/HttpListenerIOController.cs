@@ -97,7 +97,7 @@ namespace Pelrobex.IManWebUI
 
       do
       {
-        if (transformDef.TransformType == TransformTypes.System && transformDef.TransformSubType == (int)SystemTransformTypes.HttpListener)
+        if (transformDef.TransformType == TransformTypes.eRead && transformDef.TransformSubType == (int)eInputReaderType.eHttpRequestReader)
         {
           return transformDef.Options.GetProperty("httplistener");
         }

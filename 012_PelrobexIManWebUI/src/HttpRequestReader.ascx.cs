@@ -444,13 +444,13 @@ namespace Pelrobex.IManWebUI
 
             // Only unassigned endpoints are offered, plus the one this transform already holds, so
             // an endpoint is not shown to a second job.
-            result.AddRange(
+            Pelrobex.Utils.DictionaryExtensions.AddRange(result,
                 endpoints.Where(
                     endpoint =>
                         string.IsNullOrEmpty(endpoint.JobId) ||
                         endpoint.HttpListenerEndpointId == currentAssociatedEndpoint)
-                    .ToDictionary(endpoint => endpoint.HttpListenerEndpointId, endpoint => endpoint.Description)
-            );
+                    .ToDictionary(endpoint => endpoint.HttpListenerEndpointId, endpoint => endpoint.Description),
+                Pelrobex.Utils.DictionaryExtensions.DuplicateItemHandling.Stop);
 
             EndpointDD.DataSource = result;
             EndpointDD.SelectedIndex = await GetHttpEndpointIndex(result);

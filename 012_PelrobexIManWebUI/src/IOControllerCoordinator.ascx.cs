@@ -162,7 +162,7 @@ namespace Pelrobex.IManWebUI
         protected void ReadOrWrite()
         {
             // Source transforms are labelled "Data Source" and all other transform types "Target".
-            ReadOrWriteLabel.Text = TransformDefinition.TransformType.Equals(TransformTypes.source) ? "Data Source" : "Target";
+            ReadOrWriteLabel.Text = TransformDefinition.TransformType.Equals(TransformTypes.eRead) ? "Data Source" : "Target";
         }
         private void LoadIOControllerControl()
         {

@@ -747,7 +747,7 @@ namespace Pelrobex.IManWebUI
                 new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !gridEditMode }
             };
             string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
-            ScriptManager.RegisterStartupScript(Page, typeof(Page), ClientID + Guid.NewGuid().ToString(), script, true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(Page, typeof(System.Web.UI.Page), ClientID + Guid.NewGuid().ToString(), script, true);
         }
 
         private void CommitPendingChanges()

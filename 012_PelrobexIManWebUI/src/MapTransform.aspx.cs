@@ -333,7 +333,7 @@ namespace Pelrobex.IManWebUI
 				// Delete and move are ignored while a row is being edited.
 				if (!FieldMappingGridEditMode)
 				{
-          Record fieldMapRecord = ((Table) FieldMappingGrid.Table).CurrentRecord;
+          Record fieldMapRecord = ((Syncfusion.Grouping.Table) FieldMappingGrid.Table).CurrentRecord;
 				  if (fieldMapRecord!=null)
 				  {
 				    if (e.ButtonBarItem.Tooltip == FLD_MAP_GRID_BTN_DLT_FLD)

@@ -39,6 +39,11 @@ namespace Pelrobex.IManWebUI
         private IReadInitiator _readInitiator;
         private eSystemTypeEnum _sysType;
         private TransformDefinition _transformDef;
+
+        // Injected, as on the other transform editors.
+        public TableTransformAdapter TableTransformAdapter { get; set; }
+        public TableAdapterFactory TableAdapterFactory { get; set; }
+        public Pelrobex.Connectors.SystemConnectorFactory SystemConnectorFactory { get; set; }
         #endregion
 
         #region Properties
@@ -210,7 +215,7 @@ namespace Pelrobex.IManWebUI
                         if (_readInitiator == null)
                         {
                             //Used when instantiating reader as part of a standard Set up
-                            _readInitiator = _transformDef.ReadInitiator;
+                            _readInitiator = (IReadInitiator)TableAdapterFactory.Get(_transformDef);
                         }
                         SetReaderSettings(curSelection, IdToUse, FilterTextBox.Text);
                         if (_readInitiator.IsValidReadController())
@@ -379,7 +384,7 @@ namespace Pelrobex.IManWebUI
                     switch (e.CallBackType)
                     {
                         case SaveCallBackEventTypeEnum.CallBackSave:
-                            TableTransformAdapter.PropagateRevisionsCallBack(_transformDef, state.NewTable,
+                            TableTransformAdapter.PropagateRevisionsCallBack(_transformDef, TableAdapterFactory.Get(_transformDef), state.NewTable,
                                                                              _transformDef.RecordDefByHash(
                                                                                  state.NewTable.TableName), null, state.RevisionList);
                             FieldMappingGrid.ReCreateChildControls = true;
@@ -399,7 +404,7 @@ namespace Pelrobex.IManWebUI
                     switch (e.CallBackType)
                     {
                         case SaveCallBackEventTypeEnum.CallBackSave:
-                            RevisionPropagator propagator = new RevisionPropagator(_transformDef);
+                            RevisionPropagator propagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
                             propagator.PropagateRevision((RevisionList) e.Tag, true);
                             UpdateTransactionControls();
                             break;
@@ -425,7 +430,7 @@ namespace Pelrobex.IManWebUI
             _jobDef.Validator.RecordsAreNonCyclical();
 
             PreviewGridControl.ErrorReport = ErrorReport;
-            PreviewGridControl.JobDefinition = _jobDef;
+            PreviewGridControl.TransformDefinition = _transformDef;
             PreviewGridControl.Refresh(_transformDef.TransformId);
         }
         #region Souce Handlers
@@ -459,20 +464,20 @@ namespace Pelrobex.IManWebUI
             if (_readInitiator == null)
             {
                 //Used when instantiating reader as part of a standard Set up
-                _readInitiator = _transformDef.ReadInitiator;
+                _readInitiator = (IReadInitiator)TableAdapterFactory.Get(_transformDef);
             }
             SetTransactionIdentifiers();
             // This assumes the transform holds at least one record and the identifier drop-down
             // has at least one item; with no records, the indexing here fails.
             ParentIdTextBox.Text = _transformDef[0].ParentRecordId;
             HeirarchyFieldDropDownValue = TransactionIdentifierDropDown.Items[0].Value;
-            FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, _transformDef[0].HashCode);
+            FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, TableAdapterFactory.Get(_transformDef), _transformDef[0].HashCode);
 
             DisplayResults();
         }
         private void LoadMappingGrid(string hashId)
         {
-            FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, hashId);
+            FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, TableAdapterFactory.Get(_transformDef), hashId);
         }
 
         private void SetIOControllerSettings(string connectString)
@@ -488,7 +493,7 @@ namespace Pelrobex.IManWebUI
             // translation built from an earlier filter is never kept alongside the new one.
             _transformDef.Options.SetProperty(GlobalResources.SAGE_CRM_TRANSLATED_FILTER, string.Empty, false);
             string connectionString =
-                Encryption.DecryptString(new SystemConnectorDTO(systemId).ConnectionString, string.Empty);
+                SystemConnectorFactory.GetSystemConnector(systemId).ConnectionString; // the repository hands it decrypted
             // The stored connection string must be an absolute URI, otherwise the Uri constructor
             // throws here and Refresh reports it through HandleSingleError.
             Uri theUri = new Uri(connectionString);
@@ -631,7 +636,7 @@ namespace Pelrobex.IManWebUI
             // A null NewTable is treated as nothing to save, and edit mode ends.
             if (state.NewTable != null)
             {
-                RevisionList revList = TableTransformAdapter.SaveFieldMapTableToTransform(_transformDef,
+                RevisionList revList = TableTransformAdapter.SaveFieldMapTableToTransform(_transformDef, TableAdapterFactory.Get(_transformDef),
                                                                                           state.NewTable,
                                                                                           false);
                 // Even destructive revisions go through without confirmation when none of them has
@@ -672,7 +677,7 @@ namespace Pelrobex.IManWebUI
                 ArrayList errs = new ArrayList();
                 if (_readInitiator == null)
                 {
-                    _readInitiator = _transformDef.ReadInitiator;
+                    _readInitiator = (IReadInitiator)TableAdapterFactory.Get(_transformDef);
                 }
                 FilterTextBox.Text =
                     _transformDef.Options.GetProperty(GlobalResources.SAGE_CRM_QUERY_FILTER);

@@ -31,7 +31,7 @@ namespace Pelrobex.IManWebUI
             }
             set
             {
-                if (value.Type != IOControllerType.OFMT_TXN)
+                if (value.Type != IOControllerType.eTransactionController)
                 {
                     throw new NotSupportedException();
                 }

@@ -254,14 +254,15 @@ namespace Pelrobex.IManWebUI
 					break;
 
                                  // All of these connector types share one generic editor control.
-                                 case TransformTypes.AW_GetUser:
-                                 case TransformTypes.AW_GetUserList:
-                                 case TransformTypes.AW_GetRole:
-                                 case TransformTypes.AW_GetRoleList:
-                                 case TransformTypes.AW_CreateRole:
-                                 case TransformTypes.AW_DeleteRole:
-                                 case TransformTypes.AW_UpdateRole:
-                                 case TransformTypes.MetadataConnector:
+                                 case TransformTypes.eSageAccpac:
+                                 case TransformTypes.eSage200:
+                                 case TransformTypes.eSageCRM:
+                                 case TransformTypes.eSalesForce:
+                                 case TransformTypes.eCybersource:
+                                 case TransformTypes.eSagePay:
+                                 case TransformTypes.eSage50:
+                                 case TransformTypes.eSageX3:
+                                 case TransformTypes.eCustomConnector:
                                          uiControl = LoadControl("SystemConnectorTransform.ascx");
                                          break;
 

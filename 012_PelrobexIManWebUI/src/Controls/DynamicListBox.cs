@@ -9,6 +9,9 @@ namespace Pelrobex.IManWebUI.Controls
     /// </summary>
     public class DynamicListBox : ListBox
     {
+        /// <summary>Whether a value holding HTML markup may become an item.</summary>
+        public bool AllowHtmlValues { get; set; }
+
         protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
             string[] values = postCollection.GetValues(postDataKey);
@@ -16,7 +19,7 @@ namespace Pelrobex.IManWebUI.Controls
             {
                 foreach (string value in values)
                 {
-                    if (Items.FindByValue(value) == null)
+                    if (Items.FindByValue(value) == null && (AllowHtmlValues || value == System.Web.HttpUtility.HtmlEncode(value)))
                         Items.Add(new ListItem(value, value));
                 }
             }
