@@ -8,7 +8,7 @@ using Pelrobex.Utils;
 
 namespace Pelrobex.IManWebUI
 {
-	public partial class ErrorReport : UserControl
+	public partial class ErrorReport : UserControl, IErrorReport
 	{
 		private readonly List<string> _messages = new List<string>();
 

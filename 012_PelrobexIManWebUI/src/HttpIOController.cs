@@ -306,11 +306,11 @@ namespace Pelrobex.IManWebUI
             var entries = new List<HttpContentType>();
             entries.Add(HttpContentType.eJSON);
             entries.Add(HttpContentType.eXml);
-            entries.Add(HttpContentType.TEXT_XML);
+            entries.Add(HttpContentType.eSOAPXml);
 
             Dictionary<int, string> result = new Dictionary<int, string>();
 
-            entries.ForEach(i => result.Add((int)i, i.ConvertToString()));
+            entries.ForEach(i => result.Add((int)i, ResourceEnumConverter.ConvertToString(i)));
 
             return result;
         }

@@ -357,7 +357,7 @@ namespace Pelrobex.IManWebUI
                 {
                     RevisionList revisionList = (RevisionList)e.Tag;
                     RevisionPropagator revisionPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
-                    revisionPropagator.PropagateRevision(revisionList);
+                    revisionPropagator.PropagateRevision(revisionList, true);
                     UpdateTransactionControls();
                     TriggerChildTransformUIRefresh(revisionList);
                 }

@@ -14,6 +14,14 @@ using System.Web.UI.WebControls;
 namespace Pelrobex.IManWebUI
 {
     /// <summary>
+    /// Where a preview's errors go: the page's save-callback dialog or its error report control.
+    /// </summary>
+    public interface IErrorReport
+    {
+        void AddError(string message);
+    }
+
+    /// <summary>
     /// Shows a transform's preview. Refresh asks the data service to run the transform once per
     /// request, and PreRender writes the client-side Preview object.
     /// </summary>
@@ -21,7 +29,7 @@ namespace Pelrobex.IManWebUI
     {
         private bool _hasRefreshed = false;
 
-        public SaveCallBackControl ErrorReport { get; set; }
+        public IErrorReport ErrorReport { get; set; }
 
         public TransformDefinition TransformDefinition { get; set; }
         public IDataServiceClient DataServiceClient { get; set; }

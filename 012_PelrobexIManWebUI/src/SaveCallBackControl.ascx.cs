@@ -10,7 +10,7 @@ using Syncfusion.Web.UI.WebControls.Grid.Grouping;
 
 namespace Pelrobex.IManWebUI
 {
-    public partial class SaveCallBackControl : UserControl
+    public partial class SaveCallBackControl : UserControl, IErrorReport
     {
         #region Variables
 

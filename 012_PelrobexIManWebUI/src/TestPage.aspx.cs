@@ -96,7 +96,7 @@ namespace Pelrobex.IManWebUI
             transform.TransformId = "NEWTFM";
             TransformRecordField fld = transform.CreateTransformRecord("NEWREC").CreateField("NEWDATEFLD");
             // The transform type is stored as its integer value.
-            fld.Attributes.SetAttribute("wkflowtype", (int)DefinedTransformTypes.eFormatDate);
+            fld.Attributes.SetAttribute("wkflowtype", (int)DynamicFieldType.eDateTime);
             fld.Attributes.SetAttribute("wkflowdef", "format:dd/mm/yy|");
             fld.Attributes.SetAttribute("fmtname", "PO Date");
             fld.Type = IntManFieldTypeEnum.eDate;

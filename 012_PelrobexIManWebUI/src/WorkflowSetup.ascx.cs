@@ -66,6 +66,9 @@ namespace Pelrobex.IManWebUI
 
 		private TransformDefinition _tfmDef;
 
+		// Injected, as on the transform editors.
+		public TableAdapterFactory TableAdapterFactory { get; set; }
+
 		public TransformDefinition TransformDefinition
 		{
 			get { return _tfmDef; }
@@ -264,12 +267,12 @@ namespace Pelrobex.IManWebUI
 		/// </summary>
 		private void LoadMappingGrid(string hashCode)
 		{
-			var fieldMappingTable = TableTransformAdapter.GenerateTable(TransformDefinition, hashCode);
+			var fieldMappingTable = TableTransformAdapter.GenerateTable(TransformDefinition, TableAdapterFactory.Get(TransformDefinition), hashCode);
 
 			if (_tfmDef.SupportsWorkflow)
 			{
 				var recordDefinition = TransformDefinition.RecordDefByHash(hashCode);
-				var isChildRecordPath = recordDefinition.TransformDefinition.TableAdapter.RequiresParentRecordFieldList(recordDefinition.RecordId);
+				var isChildRecordPath = TableAdapterFactory.Get(recordDefinition.TransformDefinition).RequiresParentRecordFieldList(recordDefinition.RecordId);
 
 				fieldMappingTable.Columns.Add(FIELD_FMT_NAME);
 
@@ -443,9 +446,6 @@ namespace Pelrobex.IManWebUI
 							break;
 						case IntManFieldTypeEnum.eBoolean:
 							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eCheckBox);
-							break;
-						case IntManFieldTypeEnum.eString:
-							uiControl = DynamicUIFactory.GenerateUIInstance(DynamicFieldType.DropDown);
 							break;
 						case IntManFieldTypeEnum.eDecimal:
 							var moneyTb = (DynamicUIFactory.GenerateUIInstance(DynamicFieldType.eNumericFld)) as NumericTextBoxUIControl;

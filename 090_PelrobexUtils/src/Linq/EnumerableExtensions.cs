@@ -14,6 +14,21 @@ namespace Pelrobex.Utils.Linq
             return source.GroupBy(keySelector).Where(group => group.Count() > 1).Select(group => group.First());
         }
 
+        /// <summary>
+        /// Each element followed by what childSelector gives for it, recursively (depth first).
+        /// </summary>
+        public static IEnumerable<T> RecursiveSelect<T>(this IEnumerable<T> source, Func<T, IEnumerable<T>> childSelector)
+        {
+            foreach (T item in source)
+            {
+                yield return item;
+                foreach (T child in childSelector(item).RecursiveSelect(childSelector))
+                {
+                    yield return child;
+                }
+            }
+        }
+
         public static string Join(this IEnumerable<string> values, string separator)
         {
             return string.Join(separator, values);
