@@ -1065,11 +1065,11 @@ namespace Pelrobex.IManWebUI
 
             var map = new System.Collections.Generic.Dictionary<string, string[]>();
 
-            var presenterActive = MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == Pelrobex.InternalServices.MetaData.Client.PresenterState.Active;
+            var presenterActive = MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) != Pelrobex.InternalServices.MetaData.Client.PresenterState.NotLoaded;
 
             var importType = _transformDef.Options.GetProperty<string>(Pelrobex.Resources.GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT);
 
-            // Record attributes are only fetched when the presenter is active; otherwise the map
+            // Record attributes are only fetched when a presenter is loaded; otherwise the map
             // stays empty.
             var recordAttributes = presenterActive ?
                 Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(

@@ -841,7 +841,7 @@ namespace Pelrobex.IManWebUI
                 HashCode = _transformDef.HashCode,
                 ConnectorString = connectionString,
                 ConnectorId = "DbConnector",
-                WriterType = eOutputWriterType.RecordsetSeriesWriter
+                WriterType = eOutputWriterType.eDBWriter
             };
 
             AsyncHelpers.RunSync(async () =>

@@ -262,7 +262,7 @@ namespace Pelrobex.IManWebUI
 
         protected bool ShowContentType()
         {
-            return _controller.TransformDefinition.TransformSubType == (int)eOutputWriterType.HTTP;
+            return _controller.TransformDefinition.TransformSubType == (int)eOutputWriterType.eXMLWriter;
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace Pelrobex.IManWebUI
 
                 // With no insert verb the update field, URL and verb are blanked so stale update
                 // settings are not kept.
-                if (Pelrobex.Utils.Converter.ConvertTo<HttpVerb>(InsertOperationDD.SelectedValue) == HttpVerb.NONE)
+                if (Pelrobex.Utils.Converter.ConvertTo<HttpVerb>(InsertOperationDD.SelectedValue) == HttpVerb.ePatch)
                 {
                     _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_FIELD  , string.Empty                  );
                     _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_URL    , string.Empty                  );

@@ -47,7 +47,7 @@ namespace Pelrobex.IManWebUI
                 switch (PagingType)
                 {
                     case Paging.eNone:
-                    case Paging.Found:
+                    case Paging.eHeaderLink:
                         int endOfRequest;
                         // Non-numeric or blank status code text is stored as 0.
                         return new PagingSettings { PageStart = 0, PageIncrement = 0, PagePath = string.Empty, PageIncrementPath = string.Empty,

@@ -31,7 +31,7 @@ namespace Pelrobex.IManWebUI
             // are.
             switch (_throttleType)
             {
-                case HttpThrottle.Maintain:
+                case HttpThrottle.eNone:
                     // Maintain shows default leaky-bucket values, since it has no saved settings.
                     SetLeakyBucketSettings(new ThrottleLeakyBucketSettings());
                     break;
@@ -57,7 +57,7 @@ namespace Pelrobex.IManWebUI
                 // and any other type gives null.
                 switch (ThrottleType)
                 {
-                    case HttpThrottle.Maintain:
+                    case HttpThrottle.eNone:
                         return string.Empty;
                     case HttpThrottle.eLeakyBucket:
                         return new ThrottleLeakyBucketSettings { HttpCode = (int)HttpStatusCodeTextBox.Value, RequestsPerSecond = (int)ReqestsPerSecondTextBox.Value }.SerializeObject();

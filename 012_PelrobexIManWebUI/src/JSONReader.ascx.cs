@@ -194,7 +194,7 @@ namespace Pelrobex.IManWebUI {
       /// The steppable path box and its attribute apply only when the transform's IO controller is
       /// of the steppable JSON type.
       /// </summary>
-      protected bool SteppableIOController => _transformDef.IOController.Type == IOControllerType.SteppableJSON;
+      protected bool SteppableIOController => _transformDef.IOController.Type == IOControllerType.eHttpController;
 
       #endregion member vars etc
       #region Page Behaviour

@@ -1002,9 +1002,9 @@ namespace Pelrobex.IManWebUI
         private bool PresenterLoaded()
         {
             var presenterState = MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode);
-            // A disabled presenter also counts as loaded, so callers skip reloading it.
+            // A presenter whose import is set also counts as loaded, so callers skip reloading it.
             return presenterState == PresenterState.PresenterLoaded ||
-                   presenterState == PresenterState.Disabled;
+                   presenterState == PresenterState.ImportSet;
         }
 
         protected eERPUpdateOperation UpdateOperation()

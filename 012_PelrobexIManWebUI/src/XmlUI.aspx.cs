@@ -145,7 +145,7 @@ namespace Pelrobex.IManWebUI
 
         protected bool SteppableIOController
         {
-            get { return _transformDef.IOController.Type == IOControllerType.Steppable; }
+            get { return _transformDef.IOController.Type == IOControllerType.eHttpController; }
         }
 
         public Pelrobex.Data.Transform.IOC.IOControllerFactory IOControllerFactory { get; set; }
