@@ -654,8 +654,8 @@ namespace Pelrobex.IManWebUI
         protected List<KeyValuePair<Enum, string>> MappingStyles()
         {
             return new List<KeyValuePair<Enum, string>> {
-                new KeyValuePair<Enum,string>(MappingStylesType.NameHeader, ResourceEnumConverter.ConvertToString(MappingStylesType.NameHeader) ),
-                new KeyValuePair<Enum,string>(MappingStylesType.GroupHeaderNameHeader, ResourceEnumConverter.ConvertToString(MappingStylesType.GroupHeaderNameHeader)),
+                new KeyValuePair<Enum,string>(MappingStylesType.eByFieldHeadingLoose, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingLoose) ),
+                new KeyValuePair<Enum,string>(MappingStylesType.eByFieldHeadingStrict, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingStrict)),
                 new KeyValuePair<Enum,string>(MappingStylesType.eByPosition, ResourceEnumConverter.ConvertToString(MappingStylesType.eByPosition)) 
             };
         }

@@ -323,7 +323,7 @@ namespace Pelrobex.IManWebUI
                 return false;
 
             // quickly check here for a difference list which may specify deleted or renamed nodes
-            var revisionList = ReadInitiator.GenerateDifferenceList(Pelrobex.Resources.eInputReaderHeirarchyType.Child);
+            var revisionList = ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<Pelrobex.Resources.eInputReaderHeirarchyType>(Pelrobex.Resources.GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
 
             if (revisionList.Count == 0)
                 return false;
@@ -431,7 +431,7 @@ namespace Pelrobex.IManWebUI
                                 // are deleted and the difference list rebuilds them from the
                                 // connector.
                                 _transformDef.DeleteAllRecords();
-                                ReadInitiator.GenerateDifferenceList(Pelrobex.Resources.eInputReaderHeirarchyType.Child);
+                                ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<Pelrobex.Resources.eInputReaderHeirarchyType>(Pelrobex.Resources.GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
                                 UpdateTransactionControls(canRefresh);
                             }
 

@@ -75,10 +75,10 @@ namespace Pelrobex.IManWebUI
                 DatabaseConnectionSelector.DataBind();
             }
 
-            // Only materialise transforms react to connection changes, so the transform list can
+            // Only writer transforms react to connection changes, so the transform list can
             // follow the tables of the new source; the handler is attached on every request
             // because events are not kept across postbacks.
-            if (_controller.TransformDefinition.TransformType == TransformTypes.Materialise)
+            if (_controller.TransformDefinition.TransformType == TransformTypes.eWrite)
             {
                 DatabaseConnectionSelector.ConnectionChanged += DatabaseConnectionSelector_ConnectionChanged;
                 DatabaseConnectionSelector.RegisterAsyncChange = true;
@@ -107,7 +107,7 @@ namespace Pelrobex.IManWebUI
 
         protected bool ShowWriteControls()
         {
-            return this._controller.TransformDefinition.TransformType == TransformTypes.Materialise;
+            return this._controller.TransformDefinition.TransformType == TransformTypes.eWrite;
         }
 
         #endregion

@@ -212,7 +212,7 @@ namespace Pelrobex.IManWebUI {
 
 		void ConnectNodes(Node parent, Node child, Model diagramModel) {
 			var line = new Line(_paletteUtil.GetConnectorFromPalette()) {
-				Tag = new NodeTag(TransformTypes.NotAssigned, 
+				Tag = new NodeTag(default(TransformTypes), 
 					GenerateUniqueNodeTag(diagramModel))
 			};
 			// The line is sent to the back so it draws beneath the step pictures it joins.
@@ -226,7 +226,7 @@ namespace Pelrobex.IManWebUI {
 		}
 
 		Node CreateNodeType(TransformDefinition tfmDef) {
-			if (tfmDef.TransformType == TransformTypes.Accessor) {
+			if (tfmDef.TransformType == TransformTypes.eRead) {
 				Convert.ToInt32(
 					tfmDef.Options.GetProperty(GlobalResources.XML_ATTR_READER_TYPE_OPT));
 			} else if (tfmDef.TransformType == TransformTypes.eWrite) {

@@ -725,9 +725,9 @@ namespace Pelrobex.IManWebUI
         {
             var list = new List<KeyValuePair<Enum, String>> {
                                                   new KeyValuePair<Enum,String>(
-                                                      MappingStylesType.Primary, ResourceEnumConverter.ConvertToString(MappingStylesType.Primary)),
+                                                      MappingStylesType.eByFieldHeadingLoose, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingLoose)),
                                                   new KeyValuePair<Enum,String>(
-                                                      MappingStylesType.Staging, ResourceEnumConverter.ConvertToString(MappingStylesType.Staging))
+                                                      MappingStylesType.eByFieldHeadingStrict, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingStrict))
             };
             return list;
         }

@@ -455,13 +455,13 @@ namespace Pelrobex.IManWebUI {
 		}
 
 		/// <summary>
-		/// Both return path panels are shown only for REWRITE_BODY, while the text boxes are
-		/// rebound for any type other than EMPTY, so hidden boxes still hold the stored path.
+		/// Both return path panels are shown only for KeyedText (the body rewrite), while the text boxes are
+		/// rebound for any type other than None, so hidden boxes still hold the stored path.
 		/// </summary>
 		private void BindRewrite() {
 			WriterRewriteType rewriteType = RewriteType();
 			this.InitPathReturnUpdatePanel.Visible = ResponseWriteEnabled;
-			if (rewriteType != WriterRewriteType.EMPTY) {
+			if (rewriteType != WriterRewriteType.None) {
 				InitPathReturnTextBox.DataBind();
 			}
 			// Explicit Update calls are needed because these panels are refreshed from a dropdown
@@ -469,7 +469,7 @@ namespace Pelrobex.IManWebUI {
 			this.InitPathReturnUpdatePanel.Update();
 
 			this.RecordPathReturnUpdatePanel.Visible = ResponseWriteEnabled;
-			if (rewriteType != WriterRewriteType.EMPTY) {
+			if (rewriteType != WriterRewriteType.None) {
 				RecordPathReturnTextBox.DataBind();
 			}
 			this.RecordPathReturnUpdatePanel.Update();
@@ -482,7 +482,7 @@ namespace Pelrobex.IManWebUI {
 
 		protected bool ResponseWriteEnabled {
 			get {
-				return this.RewriteType() == Pelrobex.Resources.WriterRewriteType.REWRITE_BODY;
+				return this.RewriteType() == Pelrobex.Resources.WriterRewriteType.KeyedText;
 			}
 		}
 

@@ -183,7 +183,7 @@ namespace Pelrobex.IManWebUI
                 {
 
                     // need to make sure the initiator is set
-                    RevisionList revisions = _readInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.ModelHeirarchy);
+                    RevisionList revisions = _readInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
 
                     List<string> messages = new List<string>();
 

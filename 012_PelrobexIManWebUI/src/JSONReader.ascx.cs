@@ -275,7 +275,7 @@ namespace Pelrobex.IManWebUI {
          CommitPendingChanges();
          try {
             if (this.ReadInitiator.IsValidReadController()) {
-               RevisionList rList = this.ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.INPUT_READER_HEIRARCHY);
+               RevisionList rList = this.ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
                List<string> messages = new List<string>();
                // With no differences the preview is shown at once; otherwise nothing is displayed
                // here.

@@ -773,9 +773,9 @@ namespace Pelrobex.IManWebUI
                     AddTagToNode(node, TransformTypes.eSort, 0);
                     break;
                 case PALETTE_NODE_TFM_CONNECTOR:
-                    // The link tool is tagged as a Connector transform. It is fetched as a Line,
+                    // The link tool is a line between steps, not a transform: its tag has no transform type. It is fetched as a Line,
                     // not a bitmap.
-                    AddTagToNode(node, TransformTypes.Connector, 0);
+                    AddTagToNode(node, default(TransformTypes), 0);
                     break;
 
                 case PALETTE_NODE_TFM_SAGE_300:

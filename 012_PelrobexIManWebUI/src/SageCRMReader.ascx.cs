@@ -227,7 +227,7 @@ namespace Pelrobex.IManWebUI
                             {
                                 _transformDef.DeleteAllRecords();
                             }
-                            RevisionList revisionList = _readInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.HeirarchyOverride);
+                            RevisionList revisionList = _readInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
                             List<string> msgList = new List<string>();
                             // An empty revision list means the reader changes nothing, so the
                             // preview is refreshed and the transaction controls and mapping grid

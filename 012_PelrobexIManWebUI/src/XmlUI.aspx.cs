@@ -266,7 +266,7 @@ namespace Pelrobex.IManWebUI
                 {
                     RevisionList revisionList;
 
-                    revisionList = this.ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.FieldName);
+                    revisionList = this.ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
 
                     List<string> messageList = new List<string>();
                     if (revisionList.Count == 0)
