@@ -614,8 +614,9 @@ namespace Pelrobex.IManWebUI
         {
             var parentRecIds = _transformDef.RecordIdList();
             var parentRecordCount = parentRecIds.Count;
-            var isPushConnector = (_transformDef.TransformType & TransformTypes.PushConnectorTransform) ==
-                                   TransformTypes.PushConnectorTransform;
+            // Connector transforms (030's eSageAccpac..eCustomConnector, as 061 ranges them) push into their system.
+            var isPushConnector = _transformDef.TransformType >= TransformTypes.eSageAccpac &&
+                                  _transformDef.TransformType <= TransformTypes.eCustomConnector;
 
             // Push connector transforms cannot build identifiers without parent records.
             if ((parentRecordCount == 0) && (isPushConnector))
