@@ -831,7 +831,7 @@ namespace Pelrobex.IManWebUI
             SystemConnectorDTO connectDto = (SystemConnectorDTO)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SystemConnectorDTO));
             connectDto.GetType().GetProperty("SystemId").SetValue(connectDto, "DbConnector", System.Reflection.BindingFlags.NonPublic, null, null, null);
             connectDto.GetType().GetProperty("ConnectionString").SetValue(connectDto, Pelrobex.Utils.Encryption.DecryptString(connectionString, string.Empty), System.Reflection.BindingFlags.NonPublic, null, null, null);
-            connectDto.GetType().GetProperty("SystemType").SetValue(connectDto, eSystemTypeEnum.UNSTRUCTURED_SYSTEM, System.Reflection.BindingFlags.NonPublic, null, null, null);
+            connectDto.GetType().GetProperty("SystemType").SetValue(connectDto, default(eSystemTypeEnum), System.Reflection.BindingFlags.NonPublic, null, null, null);
             
             // The presenter request is given the connection string as stored, not the decrypted
             // one.

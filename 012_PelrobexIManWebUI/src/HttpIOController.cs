@@ -288,7 +288,7 @@ namespace Pelrobex.IManWebUI
                     {
                         case eOutputWriterType.CAPTURE:
                         case eOutputWriterType.HTTP:
-                        case eOutputWriterType.QUEUE:
+                        case eOutputWriterType.eMSMQWriter:
                             return true;
                     }
                 }

@@ -84,7 +84,7 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
-        /// Builds job "TEST" with one each-record transform whose single field is a date-time,
+        /// Builds job "TEST" with one generate transform (as the harness's other workflow jobs) whose single field is a date-time,
         /// marked for date formatting with the pattern "format:dd/mm/yy|".
         /// </summary>
         private void InitialiseJob()
@@ -92,7 +92,7 @@ namespace Pelrobex.IManWebUI
             _jobDef = new JobDefinition.JobDefinition();
             _jobDef.JobId = "TEST";
             TransformDefinition transform = _jobDef.CreateTransform();
-            transform.TransformType = TransformTypes.eEachRecord;
+            transform.TransformType = TransformTypes.eGenerate;
             transform.TransformId = "NEWTFM";
             TransformRecordField fld = transform.CreateTransformRecord("NEWREC").CreateField("NEWDATEFLD");
             // The transform type is stored as its integer value.
