@@ -881,9 +881,6 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
-        /// Saves the transform id
-        /// </summary>
-        /// <summary>
         /// Copies the screen's pending edits into the transform definition without committing them.
         /// </summary>
         private void CommitPendingChanges()
@@ -902,6 +899,9 @@ namespace Pelrobex.IManWebUI
             if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
         }
 
+        /// <summary>
+        /// Saves the transform id
+        /// </summary>
         private void SaveTransformId()
         {
             _transformDef.TransformId = TransformIdControl.TransformId;

@@ -542,6 +542,7 @@ namespace Pelrobex.IManWebUI
             SaveTransformId();
             AuditControl.Save();
             TransformPriorityControl.Save();
+            SaveOptions();
         }
 
         /// <summary>

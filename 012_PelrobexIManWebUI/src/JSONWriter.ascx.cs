@@ -726,9 +726,6 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
-        /// Copy the transform id from the control to the definition
-        /// </summary>
-        /// <summary>
         /// Copies the screen's pending edits into the transform definition without committing them.
         /// </summary>
         /// <summary>
@@ -755,9 +752,13 @@ namespace Pelrobex.IManWebUI
             SaveTransformId();
             AuditControl.Save();
             TransformPriorityControl.Save();
+            SaveOptions();
             IOControllerCoordinator.Save();
         }
 
+        /// <summary>
+        /// Copy the transform id from the control to the definition
+        /// </summary>
         private void SaveTransformId()
         {
             _transformDef.TransformId = TransformIdControl.TransformId;

@@ -893,9 +893,6 @@ namespace Pelrobex.IManWebUI
       }
 
       /// <summary>
-      /// Saves the Transform ID control state.
-      /// </summary>
-      /// <summary>
       /// Copies the screen's pending edits into the transform definition without committing them.
       /// </summary>
       /// <summary>
@@ -926,6 +923,9 @@ namespace Pelrobex.IManWebUI
          IOControllerCoordinator.Save();
       }
 
+      /// <summary>
+      /// Saves the Transform ID control state.
+      /// </summary>
       private void SaveTransformId()
       {
          this._transformDef.TransformId = this.TransformIdControl.TransformId;
