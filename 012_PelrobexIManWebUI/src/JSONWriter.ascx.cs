@@ -794,9 +794,9 @@ namespace Pelrobex.IManWebUI
             // Fill in init path
             InitPathReturnUpdatePanel.Visible = ResponseWriteEnabled;
 
-            // For RewriteAll the return path boxes are not rebound, so they keep their current
+            // For a binary rewrite (no return paths) the return path boxes are not rebound, so they keep their current
             // text.
-            if (type != WriterRewriteType.RewriteAll)
+            if (type != WriterRewriteType.Binary)
             {
                 InitPathReturnTextBox.DataBind();
             }
@@ -810,7 +810,7 @@ namespace Pelrobex.IManWebUI
             // Toggle the visibility of the record  path response values
             ReturnRecordPathPanel.Visible = ResponseWriteEnabled;
 
-            if (type != WriterRewriteType.RewriteAll)
+            if (type != WriterRewriteType.Binary)
             {
                 RecordPathReturnTextBox.DataBind();
             }
@@ -825,7 +825,7 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
-        /// True only for UpdateSelected or CreateSelected with the XmlFile IO controller; in every
+        /// True only for the text rewrites (sequential or keyed, which read the return paths) with the file IO controller; in every
         /// other case the return paths are saved as empty.
         /// </summary>
         protected bool ResponseWriteEnabled
@@ -834,7 +834,7 @@ namespace Pelrobex.IManWebUI
             {
             	WriterRewriteType rewriteType = Converter.ConvertTo<WriterRewriteType>(ResponseTypeDropDown.SelectedValue);
 
-            	return (rewriteType == WriterRewriteType.UpdateSelected || rewriteType == WriterRewriteType.CreateSelected) &&
+            	return (rewriteType == WriterRewriteType.SequentialText || rewriteType == WriterRewriteType.KeyedText) &&
             	       _transformDef.IOController.Type == IOControllerType.eFileController;
             }
         }
