@@ -323,7 +323,7 @@ namespace Pelrobex.IManWebUI
                 return false;
 
             // quickly check here for a difference list which may specify deleted or renamed nodes
-            var revisionList = ReadInitiator.GenerateDifferenceList(Pelrobex.Resources.eInputReaderHeirarchyType.Child);
+            var revisionList = ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<Pelrobex.Resources.eInputReaderHeirarchyType>(Pelrobex.Resources.GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
 
             if (revisionList.Count == 0)
                 return false;
@@ -431,7 +431,7 @@ namespace Pelrobex.IManWebUI
                                 // are deleted and the difference list rebuilds them from the
                                 // connector.
                                 _transformDef.DeleteAllRecords();
-                                ReadInitiator.GenerateDifferenceList(Pelrobex.Resources.eInputReaderHeirarchyType.Child);
+                                ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<Pelrobex.Resources.eInputReaderHeirarchyType>(Pelrobex.Resources.GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
                                 UpdateTransactionControls(canRefresh);
                             }
 
@@ -698,7 +698,7 @@ namespace Pelrobex.IManWebUI
         private bool PresenterLoaded()
         {
             return MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode)
-                   == Pelrobex.InternalServices.MetaData.Client.PresenterState.Loaded;
+                   == Pelrobex.InternalServices.MetaData.Client.PresenterState.PresenterLoaded;
         }
 
         private bool CanRefresh()
@@ -869,6 +869,26 @@ namespace Pelrobex.IManWebUI
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            SaveSystems();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (_transformDef.TopRecordDefinition != null) LoadMappingGrid(_transformDef.TopRecordDefinition.HashCode);
         }
 
         private void SaveTransformId()
@@ -1045,11 +1065,11 @@ namespace Pelrobex.IManWebUI
 
             var map = new System.Collections.Generic.Dictionary<string, string[]>();
 
-            var presenterActive = MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == Pelrobex.InternalServices.MetaData.Client.PresenterState.Active;
+            var presenterActive = MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) != Pelrobex.InternalServices.MetaData.Client.PresenterState.NotLoaded;
 
             var importType = _transformDef.Options.GetProperty<string>(Pelrobex.Resources.GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT);
 
-            // Record attributes are only fetched when the presenter is active; otherwise the map
+            // Record attributes are only fetched when a presenter is loaded; otherwise the map
             // stays empty.
             var recordAttributes = presenterActive ?
                 Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(

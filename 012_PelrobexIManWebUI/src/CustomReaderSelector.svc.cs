@@ -49,7 +49,7 @@ namespace Pelrobex.IManWebUI
             var recordAttrib = _metaPresenter.Views(tfmDef.JobDefinition.JobId, tfmDef.HashCode).FirstOrDefault(recAttrib => recAttrib.Id == jsoItem.Value);
             // Throws ArgumentException when the record id is not among the transform's views; the
             // message names the attempted add or delete.
-            ExceptionExtensions.Check<ArgumentException>(recordAttrib != null, string.Format(Exceptions.CUSTOM_RDR_INVALID_RECORD_ID, jsoItem.Checked ? Exceptions.CUSTOM_RDR_INVALID_RECORD_ADD_MSG : Exceptions.CUSTOM_RDR_INVALID_RECORD_DELETE_MSG, jsoItem.Value));
+            ExceptionExtensions.Check<ArgumentException>(recordAttrib != null, string.Format(Resources.Exceptions.CUSTOM_RDR_INVALID_RECORD_ID, jsoItem.Checked ? Resources.Exceptions.CUSTOM_RDR_INVALID_RECORD_ADD_MSG : Resources.Exceptions.CUSTOM_RDR_INVALID_RECORD_DELETE_MSG, jsoItem.Value));
 
             if (jsoItem.Checked)
                 CascadeAdd(tfmDef, recordAttrib);
@@ -74,7 +74,7 @@ namespace Pelrobex.IManWebUI
 
             // The revision carries the parent id and hash read back from the newly created record
             // definition.
-            var revision = new RecordRevision(RevisionType.DefinitionAdded) { RecordId = recordAttribute.Id, ParentId = recordDefinition.ParentRecordId, RecordHash = recordDefinition.HashCode };
+            var revision = new RecordRevision(RevisionType.NewRecord) { RecordId = recordAttribute.Id, ParentId = recordDefinition.ParentRecordId, RecordHash = recordDefinition.HashCode };
             var propagator = new RevisionPropagator(_tableAdapterFactory, tfmDef);
 
             //propagate the changes to the transform since we are adding a new record
@@ -90,7 +90,7 @@ namespace Pelrobex.IManWebUI
 
             // Unlike add, delete does not check that the record is present before propagating the
             // revision.
-            var revision = new RecordRevision(RevisionType.DefinitionDeleted) { RecordId = recordAttribute.Id };
+            var revision = new RecordRevision(RevisionType.DeleteRecord) { RecordId = recordAttribute.Id };
 
             var tableAdapter = _tableAdapterFactory.Get(tfmDef);
 

@@ -195,7 +195,7 @@ namespace Pelrobex.IManWebUI {
         // populate field combo depending on upon heirarchical selection being changed
         eInputReaderHeirarchyType heirType;
         if (heirarchicalData) {
-          heirType = eInputReaderHeirarchyType.eOneChangeRecord;
+          heirType = eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit;
           FieldMappingGrid.TableDescriptor.VisibleColumns.Add(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
           // Switching from flat to hierarchical resets the change field to the first column;
           // keeping the type but having no listed fields restores the stored position instead.
@@ -208,7 +208,7 @@ namespace Pelrobex.IManWebUI {
 
           DisplayHeirarchyFields();
         } else {
-          heirType = eInputReaderHeirarchyType.eAllOnSameLevel;
+          heirType = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
           FieldMappingGrid.TableDescriptor.VisibleColumns.Remove(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
         }
 
@@ -534,6 +534,24 @@ namespace Pelrobex.IManWebUI {
           }
         }
       }
+    }
+
+    /// <summary>
+    /// Copies the screen's pending edits into the transform definition without committing them.
+    /// </summary>
+    private void CommitPendingChanges() {
+      SaveTransformId();
+      AuditControl.Save();
+      TransformPriorityControl.Save();
+      SaveQueryTimeout();
+    }
+
+    /// <summary>
+    /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+    /// the record the screen shows.
+    /// </summary>
+    private void InitialiseFieldGrid() {
+      if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
     }
 
     void SaveTransformId() {

@@ -536,10 +536,32 @@ namespace Pelrobex.IManWebUI
             string whereClause = string.Empty;
             // An INSERT always stores an empty where clause, so a clause left over from an earlier
             // operation does not stay on the record.
-            if (SQLUpdateOperation() != eDBWriteSqlOperation.INSERT)
+            if (SQLUpdateOperation() != eDBWriteSqlOperation.eSQLBldrInsert)
                 whereClause = WhereClauseTextBox.Text;
 
             _transformDef.RecordDefByHash(HeirarchyFieldDropDownValue).Attributes.SetAttribute(GlobalResources.XML_ATTR_DB_WHERE_CLAUSE, whereClause);
+        }
+
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            SavePriority();
+            AuditControl.Save();
+            SaveOptions();
+            IOControllerCoordinator.Save();
+            SaveChanges();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
         }
 
         private void SaveTransformId()
@@ -640,10 +662,10 @@ namespace Pelrobex.IManWebUI
             eDBWriteSqlOperation sqlOp = SQLUpdateOperation();
 
             // Hide or show the where clause control as required
-            this.WhereClausePanel.Visible = (sqlOp != eDBWriteSqlOperation.INSERT);
+            this.WhereClausePanel.Visible = (sqlOp != eDBWriteSqlOperation.eSQLBldrInsert);
             // The where clause is rebound only when the panel is visible; for INSERT the panel is
             // hidden.
-            if (sqlOp != eDBWriteSqlOperation.INSERT)
+            if (sqlOp != eDBWriteSqlOperation.eSQLBldrInsert)
                 this.WhereClauseTextBox.DataBind();
 
             this.WhereClauseUpdatePanel.Update();
@@ -809,7 +831,7 @@ namespace Pelrobex.IManWebUI
             SystemConnectorDTO connectDto = (SystemConnectorDTO)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(SystemConnectorDTO));
             connectDto.GetType().GetProperty("SystemId").SetValue(connectDto, "DbConnector", System.Reflection.BindingFlags.NonPublic, null, null, null);
             connectDto.GetType().GetProperty("ConnectionString").SetValue(connectDto, Pelrobex.Utils.Encryption.DecryptString(connectionString, string.Empty), System.Reflection.BindingFlags.NonPublic, null, null, null);
-            connectDto.GetType().GetProperty("SystemType").SetValue(connectDto, eSystemTypeEnum.UNSTRUCTURED_SYSTEM, System.Reflection.BindingFlags.NonPublic, null, null, null);
+            connectDto.GetType().GetProperty("SystemType").SetValue(connectDto, default(eSystemTypeEnum), System.Reflection.BindingFlags.NonPublic, null, null, null);
             
             // The presenter request is given the connection string as stored, not the decrypted
             // one.
@@ -819,7 +841,7 @@ namespace Pelrobex.IManWebUI
                 HashCode = _transformDef.HashCode,
                 ConnectorString = connectionString,
                 ConnectorId = "DbConnector",
-                WriterType = eOutputWriterType.RecordsetSeriesWriter
+                WriterType = eOutputWriterType.eDBWriter
             };
 
             AsyncHelpers.RunSync(async () =>
@@ -840,7 +862,7 @@ namespace Pelrobex.IManWebUI
         {
             get
             {
-                return this.MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == Pelrobex.InternalServices.MetaData.Client.PresenterState.Loaded;
+                return this.MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == Pelrobex.InternalServices.MetaData.Client.PresenterState.PresenterLoaded;
             }
         }
 

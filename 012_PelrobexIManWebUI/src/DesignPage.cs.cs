@@ -35,6 +35,7 @@ using MediatR;
 namespace Pelrobex.IManWebUI;
 
 using JobDefinition = Pelrobex.JobDefinition.JobDefinition;
+using JobDefinitionOpenFileType = Pelrobex.JobDefinition.JobDefinitionOpenFileType;
 
 public class DesignPage : Page
 {
@@ -109,6 +110,11 @@ public class DesignPage : Page
     public JobDefinitionUpdater? JobDefinitionUpdater { get; set; }
 
     public ControlQueueSender? ControlQueueSender { get; set; }
+
+    /// <summary>The designer sessions' open jobs (the auto-saver's store), per tenant.</summary>
+    public InMemoryJobDefinitionStore? JobDefinitionStore { get; set; }
+
+    public Pelrobex.Tenancy.Model.ITenantProvider? TenantProvider { get; set; }
 
     protected void AddNewJobButton_Click(object sender, EventArgs e)
     {
@@ -205,7 +211,7 @@ public class DesignPage : Page
             // A job already open in another session's designer takes priority over the auto-saved
             // check below. The user is asked whether to open that open copy;
             // OpenAutoSaveCallBackSave handles the answer.
-            if (AutoSaver.IsJobDefinitionOpen(jobId))
+            if (JobDefinitionStore!.IsJobDefinitionOpen(TenantProvider!, jobId))
             {
                 // The differed question gets asked when the job is selected and autosaved data exists...
                 // If it Only gets asked when the user selects edit then the logic for toggling the tabs and panels needs to occur in the javascript (messy)...
@@ -230,10 +236,10 @@ public class DesignPage : Page
                 var integrationInstance = RetrieveIntegrationInstance(jobId);
                 // NoAutoSave makes the loader throw AutoSavedException when a newer auto-saved
                 // draft exists, so the catch below can ask which version to open.
-                var jobDefinition = AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.PelrobexFileNoAutoSave));
+                var jobDefinition = AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.Undefined));
                 LoadJob(jobDefinition);
             } 
-            catch (AutoSavedException ex)
+            catch (Pelrobex.JobDefinition.Model.IntegrationHasAutoSavedException ex)
             {
                 var saveMsg = string.Format(SF.DESIGN_PAGE_INTEGRATION_HAS_AUTOSAVED_VERSION, ex.AutoSavedDate, ex.SavedDate);
 
@@ -314,7 +320,7 @@ public class DesignPage : Page
         {
             // Cancel skips saving but still goes on to the pending action, so declining to save
             // discards the changes. Any other callback type skips the save in the same way.
-            if (e.CallBackType == CallBackType.Save)
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
             {
                 CheckJobDefinitionValid();
                 SaveJob();
@@ -334,7 +340,7 @@ public class DesignPage : Page
                     var integrationInstance = RetrieveIntegrationInstance(args.NewJobId);
                     // Uses PelrobexFile, not PelrobexFileNoAutoSave, so this path never raises the
                     // auto-saved prompt that EditButton shows.
-                    LoadJob(AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.PelrobexFile)));
+                    LoadJob(AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, JobDefinitionOpenFileType.Saved)));
                     break;
                 case SaveCallbackEvent.NewJob:
                     AddNewJob(args.NewJobId);
@@ -465,7 +471,7 @@ public class DesignPage : Page
             if (AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.JobExists(newJobId)))
             {
                 ResetControls(false);
-                throw new Exception(Exceptions.DESIGN_PAGE_DUPLICATE_JOB_NAME);
+                throw new Exception(Resources.Exceptions.DESIGN_PAGE_DUPLICATE_JOB_NAME);
             }
 
             _jobDef = new JobDefinition { JobId = newJobId };
@@ -493,7 +499,7 @@ public class DesignPage : Page
         if (HttpSessionHelper.LicenseProvider != null)
         {
             if (HttpSessionHelper.LicenseProvider.Restrictor != null 
-                && HttpSessionHelper.LicenseProvider.License.IsActivated)
+                && HttpSessionHelper.LicenseProvider.IsActivated)
             {
                 HttpSessionHelper.LicenseProvider.Restrictor.ValidateJob(_jobDef);
             }
@@ -506,13 +512,13 @@ public class DesignPage : Page
         SetPageTitle(_jobDef);
         var sqlModel = RetrieveIntegrationInstance(_jobDef.JobId);
             
-        AddUpdateCommand c = new AddUpdateCommand(sqlModel);
+        Pelrobex.Data.Repository.Integration.AddUpdateCommand c = new Pelrobex.Data.Repository.Integration.AddUpdateCommand(sqlModel);
         ControlQueueSender.Send(c);
     }
 
     private IntegrationInstanceDto RetrieveIntegrationInstance(string? jobId)
     {
-        return AsyncHelpers.RunSync(async () => await Mediator!.Send(new GetByIdRequest(jobId!, true), CancellationToken.None));
+        return AsyncHelpers.RunSync(async () => await Mediator!.Send(new Pelrobex.Data.Repository.Integration.GetByIdRequest(jobId!, true), CancellationToken.None));
     }
 
     protected void BindJobIdDD()
@@ -521,7 +527,7 @@ public class DesignPage : Page
         // when no job is open.
         Dictionary<string, string> dict = new Dictionary<string, string>() { { string.Empty, string.Empty } };
 
-        var integrations = AsyncHelpers.RunSync(async () => await Mediator!.Send(new GetAllRequest(), CancellationToken.None));
+        var integrations = AsyncHelpers.RunSync(async () => await Mediator!.Send(new Pelrobex.Data.Repository.Integration.GetAllRequest(int.MaxValue), CancellationToken.None));
                     
         dict.AddRange(integrations
             .Take(SetLicenseGetMaximumLicenseJobCount())
@@ -586,11 +592,11 @@ public class DesignPage : Page
     private int SetLicenseGetMaximumLicenseJobCount()
     {
         var maxLicenseJobs = int.MaxValue;
-        var canAddJob = HttpSessionHelper.LicenseProvider?.Restrictor is {  } && HttpSessionHelper.LicenseProvider.License.IsActivated;
+        var canAddJob = HttpSessionHelper.LicenseProvider?.Restrictor is {  } && HttpSessionHelper.LicenseProvider.IsActivated;
         if (canAddJob)
         {
             maxLicenseJobs = HttpSessionHelper.LicenseProvider.Restrictor.MaxJobs;
-            var jobCount = AsyncHelpers.RunSync(async () => await new JobDefinitionLoader(Mediator!, JobDefinitionUpdater!).JobCount());
+            var jobCount = AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.JobCount());
             AddNewJobButton.Enabled = maxLicenseJobs > jobCount;
         }
         else
@@ -818,16 +824,16 @@ public class DesignPage : Page
         // For the auto-save prompt, Save opens the draft and Cancel opens the last saved version.
         if (callbackState.Event == SaveCallbackEvent.SessionOpen)
         {
-            if (e.CallBackType == CallBackType.Save) //Edit
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) //Edit
             {
-                LoadJob(AutoSaver.GetOpenedJobDefinition(callbackState.NewJobId));
+                LoadJob(JobDefinitionStore!.GetAndRemoveOpenedJobDefinition(TenantProvider!, callbackState.NewJobId));
             }
         }
         else
         {
-            var saveVersion = e.CallBackType == CallBackType.Save //Open Auto Save Version
-                ? JobDefinitionOpenFileType.AutoSavedFile
-                : JobDefinitionOpenFileType.PelrobexFile;  //Open Saved Version
+            var saveVersion = e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave //Open Auto Save Version
+                ? JobDefinitionOpenFileType.Autosaved
+                : JobDefinitionOpenFileType.Saved;  //Open Saved Version
             var integrationInstance = RetrieveIntegrationInstance(callbackState.NewJobId);
             LoadJob(AsyncHelpers.RunSync(async () => await JobDefinitionLoader!.OpenJobDefinition(integrationInstance, saveVersion)));
         }
@@ -951,7 +957,7 @@ public class DesignPage : Page
         AsyncHelpers.RunSync(async () =>
         {
             var emailGroups = await Mediator!.Send(new EmailGroup.GetAllRequest(), CancellationToken.None);
-            foreach (EmailGroup.SimpleEmailGroupDto grp in emailGroups)
+            foreach (SimpleEmailGroupDto grp in emailGroups)
             {
                 result.Add(new ListItem(grp.Description, grp.Id));
             }
@@ -1187,7 +1193,7 @@ public class DesignPage : Page
     {
         if (_jobDef == null)
         {
-            throw new Exception(string.Format(Exceptions.DESIGN_PAGE_COULD_NOT_SAVE_NULL_JOB_DEF, Environment.NewLine));
+            throw new Exception(string.Format(Resources.Exceptions.DESIGN_PAGE_COULD_NOT_SAVE_NULL_JOB_DEF, Environment.NewLine));
         }
     }
     #endregion

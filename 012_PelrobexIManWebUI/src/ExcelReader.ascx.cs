@@ -307,7 +307,7 @@ namespace Pelrobex.IManWebUI
                 }
                 else
                 {
-                    heirarchyType = eInputReaderHeirarchyType.SingleRecord;
+                    heirarchyType = eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
                 }
 
                 //Save settings
@@ -707,7 +707,7 @@ namespace Pelrobex.IManWebUI
         private bool HeirarchicalDataSet
         {
             // Every type other than SingleRecord counts as hierarchical.
-            get { return HierarchicalType != eInputReaderHeirarchyType.SingleRecord; }
+            get { return HierarchicalType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat; }
         }
 
         /// <summary>
@@ -725,9 +725,9 @@ namespace Pelrobex.IManWebUI
         {
             var list = new List<KeyValuePair<Enum, String>> {
                                                   new KeyValuePair<Enum,String>(
-                                                      MappingStylesType.Primary, ResourceEnumConverter.ConvertToString(MappingStylesType.Primary)),
+                                                      MappingStylesType.eByFieldHeadingLoose, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingLoose)),
                                                   new KeyValuePair<Enum,String>(
-                                                      MappingStylesType.Staging, ResourceEnumConverter.ConvertToString(MappingStylesType.Staging))
+                                                      MappingStylesType.eByFieldHeadingStrict, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingStrict))
             };
             return list;
         }
@@ -806,7 +806,7 @@ namespace Pelrobex.IManWebUI
         {
             // The key column is read back only for the Heirarchical type, matching the column
             // ShowKeyColumn makes visible.
-            bool importHeirarchyRow = (HierarchicalType == eInputReaderHeirarchyType.Heirarchical);
+            bool importHeirarchyRow = (HierarchicalType == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit);
 
 
             //If in Edit mode get all field mappings in grid and Cancel Edit mode to write back
@@ -900,6 +900,26 @@ namespace Pelrobex.IManWebUI
 
         #endregion
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            IOControllerCoordinator.Save();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = TransformIdControl.TransformId;
@@ -972,7 +992,7 @@ namespace Pelrobex.IManWebUI
                 decimal decHeaderValue;
 				// On a failed parse TryParse sets the output to 0, so the text box shows 0.
 				if (!decimal.TryParse(headerValue, out decHeaderValue))				
-					err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HDRLEN, headerValue, typeof(int).Name)));					
+					err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HDRLEN, headerValue, typeof(int).Name)));					
                 FieldHeaderTextBox.Value = decHeaderValue;
                 
                 
@@ -980,19 +1000,19 @@ namespace Pelrobex.IManWebUI
                 
                 decimal decFooterValue;
 				if (!decimal.TryParse(footerValue, out decFooterValue))
-                    err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_FILE_READ_FTRLEN, footerValue, typeof(int).Name))); 
+                    err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_FILE_READ_FTRLEN, footerValue, typeof(int).Name))); 
                 FooterTextBox.Value = decFooterValue;
 
 
                 try { BindMappingStyle(); }
-                catch (Exception) { err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE), typeof(MappingStylesType).Name))); }
+                catch (Exception) { err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE), typeof(MappingStylesType).Name))); }
 
                 //Bind to hierarchical styles drop down
                 eInputReaderHeirarchyType hierarchyType = 0;
                 try { BindHierarchicalStyle(); hierarchyType = this.HierarchicalType; }
-                catch (Exception) { err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS), typeof(eInputReaderHeirarchyType).Name))); ; }
+                catch (Exception) { err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS, _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS), typeof(eInputReaderHeirarchyType).Name))); ; }
 
-                ParentIdentifierPanel.Visible = (hierarchyType != eInputReaderHeirarchyType.SingleRecord);
+                ParentIdentifierPanel.Visible = (hierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat);
 
 
                 //Bind Controls that are data bound based on transform record
@@ -1021,14 +1041,14 @@ namespace Pelrobex.IManWebUI
                     SetParentDataSource();
 
                     //Heirarchy Initialisation
-                    if (hierarchyType != eInputReaderHeirarchyType.SingleRecord)
+                    if (hierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
                     {
                         int fieldPos = -1;
                         var jos = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS);
 						// On a failed parse TryParse sets fieldPos to 0, which leaves the field
 						// selection unchanged.
 						if(!int.TryParse(jos, out fieldPos))
-                            err.Add(new FormatException(String.Format(Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, jos, typeof(int).Name))); 
+                            err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, jos, typeof(int).Name))); 
                         PopulateFieldListForHeirarchy(ReadInitiator.FieldNames(), fieldPos);
                         
                         string parentId = transDef.ParentRecordId;
@@ -1049,14 +1069,14 @@ namespace Pelrobex.IManWebUI
 
                 if (err.Count > 0)
                 {
-                    err.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+                    err.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                     HandleErrorList(err);
                 }
 
             }
             catch (Exception ex)
             {
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
             }
         }
 
@@ -1081,7 +1101,7 @@ namespace Pelrobex.IManWebUI
 
             MappingStylesType mappingStyle = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE).ConvertTo<MappingStylesType>();
 
-            MappingStyleDropDown.SetDropDownSelectedItem(mappingStyle.ToString());
+            ControlHelperFunctions.SetDropDownSelectedItem(MappingStyleDropDown, mappingStyle.ToString());
         }
 
         private void BindHierarchicalStyle()
@@ -1092,7 +1112,7 @@ namespace Pelrobex.IManWebUI
                 _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS)
                     .ConvertTo<eInputReaderHeirarchyType>();
 
-            HeirarchicalTypeDropDown.SetDropDownSelectedItem(heirarchyType.ToString());
+            ControlHelperFunctions.SetDropDownSelectedItem(HeirarchicalTypeDropDown, heirarchyType.ToString());
         }
 
         #endregion
@@ -1105,7 +1125,7 @@ namespace Pelrobex.IManWebUI
         /// <param name="hierarchyType">The settings on how to determine heirarchical type.</param>
         private void ShowKeyColumn(eInputReaderHeirarchyType hierarchyType)
         {
-            if (hierarchyType == eInputReaderHeirarchyType.Heirarchical)
+            if (hierarchyType == eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit)
             {
                 FieldMappingGrid.TableDescriptor.VisibleColumns.Add(GlobalResources.XML_ATTR_HEIRARCHY_FLD_KEY_ID);
             }

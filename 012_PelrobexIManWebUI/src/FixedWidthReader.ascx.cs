@@ -295,7 +295,7 @@ namespace Pelrobex.IManWebUI
                 eInputReaderHeirarchyType oldHeirarchyType = (eInputReaderHeirarchyType)_transformDef.Options.GetProperty<int>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS);
                 IOControllerCoordinator.Save();
                 eInputReaderHeirarchyType heirType = isNewHeirarchialDataSet ?
-                    eInputReaderHeirarchyType.DataHeirarchy_PrintDoneRecordType :
+                    eInputReaderHeirarchyType.eInputReaderHeirarchyOrdered :
                     eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 
                 // Header, footer and record-type lengths come from the numeric boxes; an empty box
@@ -878,6 +878,25 @@ namespace Pelrobex.IManWebUI
             }
 
             TriggerChildTransformUIRefresh();
+        }
+
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
         }
 
         /// <summary>

@@ -534,6 +534,27 @@ namespace Pelrobex.IManWebUI
             }
         }
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            SaveOptions();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record stored as the flatten target.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            TransformRecordDefinition transRecDef = _transformDef.RecordDefById(_transformDef.Options.GetProperty(GlobalResources.XML_ATTR_TFM_FLAT_FLATTEN_TO_OPT));
+            if (transRecDef != null) LoadMappingGrid(transRecDef.HashCode);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = this.TransformIdControl.TransformId;
@@ -645,7 +666,7 @@ namespace Pelrobex.IManWebUI
             }
             catch (Exception e)
             {
-                HandleSingleError(string.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine,
+                HandleSingleError(string.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine,
                     e.Message));
             }
         }

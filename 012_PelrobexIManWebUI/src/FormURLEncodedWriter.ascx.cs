@@ -227,7 +227,7 @@ namespace Pelrobex.IManWebUI {
 					// Any custom button whose tooltip is not the move-up text is treated as move
 					// down.
 					GridRecordMoveDirection dir = (e.ButtonBarItem.Tooltip == FLD_MAP_GRID_BTN_MOVE_UP) ?
-						GridRecordMoveDirection.UP : GridRecordMoveDirection.DOWN;
+						GridRecordMoveDirection.Up : GridRecordMoveDirection.Down;
 
 					GridUtils.MoveRecordPosition(this.FieldMappingGrid, dir);
 				}
@@ -335,7 +335,7 @@ namespace Pelrobex.IManWebUI {
 			// A missing, DBNull or empty attribute falls back to TEXT, so records created before
 			// the attribute existed still load.
 			if ((value == null) || (value is System.DBNull) || ((value as String) == "")) {
-				return FormUrlMultipartParameterType.TEXT;
+				return FormUrlMultipartParameterType.Field;
 			}
 			return (Pelrobex.Resources.FormUrlMultipartParameterType)Utils.Converter.ConvertTo<Pelrobex.Resources.FormUrlMultipartParameterType>(value);
 		}
@@ -406,6 +406,36 @@ namespace Pelrobex.IManWebUI {
 			this._transformDef.Options.SetProperty("makefileattachment", v.ToString(), false);
 		}
 
+		/// <summary>
+		/// Copies the screen's pending edits into the transform definition without committing them.
+		/// </summary>
+		/// <summary>
+		/// Sends the client layout script that disables the first and third tabs and the field-map
+		/// buttons while the screen is in edit mode; the second tab always stays enabled.
+		/// </summary>
+		private void SetControlStatus(bool gridEditMode)
+		{
+			TransformLayoutModel model = new TransformLayoutModel();
+			model.TabsEnabled = new bool[] { !gridEditMode, true, !gridEditMode };
+			model.Controls = new List<CtlEnable>
+			{
+				new CtlEnable { Id = FldMapRefreshBtn.ClientID, Enabled = !gridEditMode },
+				new CtlEnable { Id = FldMapSaveBtn.ClientID, Enabled = !gridEditMode },
+				new CtlEnable { Id = FldMapCloseBtn.ClientID, Enabled = !gridEditMode },
+				new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !gridEditMode }
+			};
+			string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
+			System.Web.UI.ScriptManager.RegisterStartupScript(Page, typeof(System.Web.UI.Page), ClientID + Guid.NewGuid().ToString(), script, true);
+		}
+
+		private void CommitPendingChanges() {
+			SaveTransformId();
+			AuditControl.Save();
+			TransformPriorityControl.Save();
+			SaveOptions();
+			IOControllerCoordinator.Save();
+		}
+
 		private void SaveTransformId() {
 			this._transformDef.TransformId = this.TransformIdControl.TransformId;
 		}
@@ -425,13 +455,13 @@ namespace Pelrobex.IManWebUI {
 		}
 
 		/// <summary>
-		/// Both return path panels are shown only for REWRITE_BODY, while the text boxes are
-		/// rebound for any type other than EMPTY, so hidden boxes still hold the stored path.
+		/// Both return path panels are shown only for KeyedText (the body rewrite), while the text boxes are
+		/// rebound for any type other than None, so hidden boxes still hold the stored path.
 		/// </summary>
 		private void BindRewrite() {
 			WriterRewriteType rewriteType = RewriteType();
 			this.InitPathReturnUpdatePanel.Visible = ResponseWriteEnabled;
-			if (rewriteType != WriterRewriteType.EMPTY) {
+			if (rewriteType != WriterRewriteType.None) {
 				InitPathReturnTextBox.DataBind();
 			}
 			// Explicit Update calls are needed because these panels are refreshed from a dropdown
@@ -439,7 +469,7 @@ namespace Pelrobex.IManWebUI {
 			this.InitPathReturnUpdatePanel.Update();
 
 			this.RecordPathReturnUpdatePanel.Visible = ResponseWriteEnabled;
-			if (rewriteType != WriterRewriteType.EMPTY) {
+			if (rewriteType != WriterRewriteType.None) {
 				RecordPathReturnTextBox.DataBind();
 			}
 			this.RecordPathReturnUpdatePanel.Update();
@@ -452,13 +482,13 @@ namespace Pelrobex.IManWebUI {
 
 		protected bool ResponseWriteEnabled {
 			get {
-				return this.RewriteType() == Pelrobex.Resources.WriterRewriteType.REWRITE_BODY;
+				return this.RewriteType() == Pelrobex.Resources.WriterRewriteType.KeyedText;
 			}
 		}
 
 		protected bool IsMultipart {
 			get {
-				return this.FormPostURLType() == Pelrobex.Resources.PostURLType.MULTIPART;
+				return this.FormPostURLType() == Pelrobex.Resources.PostURLType.MultipartFormData;
 			}
 		}
 

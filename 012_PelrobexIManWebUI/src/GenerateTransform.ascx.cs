@@ -41,6 +41,10 @@ namespace Pelrobex.IManWebUI
         IReadInitiator _readInitiator;
         TransformDefinition _transformDef;
 
+        // Injected, as on the other transform editors.
+        public TableTransformAdapter TableTransformAdapter { get; set; }
+        public TableAdapterFactory TableAdapterFactory { get; set; }
+
         #endregion
 
         #region Properties
@@ -162,7 +166,7 @@ namespace Pelrobex.IManWebUI
         {
 
             if (_readInitiator == null)
-                _readInitiator = _transformDef.ReadInitiator;
+                _readInitiator = (IReadInitiator)TableAdapterFactory.Get(_transformDef);
 
             try
             {
@@ -179,7 +183,7 @@ namespace Pelrobex.IManWebUI
                 {
 
                     // need to make sure the initiator is set
-                    RevisionList revisions = _readInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.ModelHeirarchy);
+                    RevisionList revisions = _readInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
 
                     List<string> messages = new List<string>();
 
@@ -273,7 +277,7 @@ namespace Pelrobex.IManWebUI
 
         protected void DeleteFieldCallBack_Save(object sender, SaveCallBackEventArgs e)
         {
-            if (e.CallBackType == SaveCallBackType.Yes)
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
             {
                 // The confirmation prompt is a separate post back, so this deletes whatever record
                 // is current in the grid when the confirmation arrives. The table is then written
@@ -407,11 +411,11 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
-                if (e.CallBackType == SaveCallBackType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     // The revisions come from Tag, set by RefreshPreviewButton_Click, so they
                     // apply the exact differences the user confirmed to the later transforms.
-                    new RevisionPropagator(_transformDef).PropagateRevision((RevisionList)e.Tag, true);
+                    new RevisionPropagator(TableAdapterFactory, _transformDef).PropagateRevision((RevisionList)e.Tag, true);
                 }
             }
             catch (Exception ex)
@@ -456,7 +460,7 @@ namespace Pelrobex.IManWebUI
                 // newRecChildOfId is never assigned, so the add revision always carries an empty
                 // parent id, and the parent selection loop below matches the blank first item.
                 newRevision.ParentId = newRecChildOfId;
-                new RevisionPropagator(_transformDef).PropagateRevision(newRevision, false);
+                new RevisionPropagator(TableAdapterFactory, _transformDef).PropagateRevision(newRevision, false);
 
                 // get a reference to our anon dictionary that contains our
                 // transform indentifiers that are bound to our controls
@@ -577,7 +581,7 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
-                if (e.CallBackType == SaveCallBackType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     DeleteAndRebindControls(e.Tag as string);
                 }
@@ -611,7 +615,7 @@ namespace Pelrobex.IManWebUI
             _jobDef.Validator.RecordsAreNonCyclical();
 
             this.PreviewGridControl.ErrorReport = this.ErrorReport;
-            this.PreviewGridControl.JobDefinition = _jobDef;
+            this.PreviewGridControl.TransformDefinition = _transformDef;
             this.PreviewGridControl.Refresh(_transformDef.TransformId);
         }
 
@@ -650,7 +654,7 @@ namespace Pelrobex.IManWebUI
                     // need to transfer changes to the model ( transform ) and then we 
                     // need to re-establish the mapping grid, with the new transform context,
                     // using the heirarchy element -in case of change, this occurs from this user action
-                    TableTransformAdapter.SaveFieldMapTableToTransform(_transformDef, mapTable, true);
+                    TableTransformAdapter.SaveFieldMapTableToTransform(_transformDef, TableAdapterFactory.Get(_transformDef), mapTable, true);
                 }
             }
         }
@@ -777,7 +781,7 @@ namespace Pelrobex.IManWebUI
 
 
             currentHash = transRecordDef.HashCode;
-            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, transRecordDef, currentHash);
+            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, TableAdapterFactory.Get(_transformDef), transRecordDef, currentHash);
         }
 
         /// <summary>
@@ -798,7 +802,7 @@ namespace Pelrobex.IManWebUI
 
         private void LoadMappingGrid(string hashId)
         {
-            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, hashId);
+            this.FieldMappingGrid.DataSource = TableTransformAdapter.GenerateTable(_transformDef, TableAdapterFactory.Get(_transformDef), hashId);
         }
 
         #endregion
@@ -971,6 +975,26 @@ namespace Pelrobex.IManWebUI
         private void SaveOptions()
         {}
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            SaveTransactionId();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = TransformIdControl.TransformId;
@@ -985,7 +1009,7 @@ namespace Pelrobex.IManWebUI
         private void DeleteAndRebindControls(string recordHashCode)
         {
             // layer 1 controls
-            RevisionPropagator revd = new RevisionPropagator(_transformDef);
+            RevisionPropagator revd = new RevisionPropagator(TableAdapterFactory, _transformDef);
             // The delete is sent as a revision so dependent transforms lose the record too. The
             // second argument is true here, as in the confirmed destructive change path, and false
             // when a record is added.
@@ -1076,7 +1100,7 @@ namespace Pelrobex.IManWebUI
 
                 if (errs.Count > 0)
                 {
-                    errs.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+                    errs.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                     HandleErrorList(errs);
                 }
             }
@@ -1084,7 +1108,7 @@ namespace Pelrobex.IManWebUI
             {
                 // Any bind failure is reported as an invalid definition with the cause appended,
                 // and the page still renders.
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION,
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION,
                                                 Environment.NewLine, ex.Message));
             }
         }

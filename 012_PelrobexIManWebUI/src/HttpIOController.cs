@@ -262,7 +262,7 @@ namespace Pelrobex.IManWebUI
 
         protected bool ShowContentType()
         {
-            return _controller.TransformDefinition.TransformSubType == (int)eOutputWriterType.HTTP;
+            return _controller.TransformDefinition.TransformSubType == (int)eOutputWriterType.eXMLWriter;
         }
 
         /// <summary>
@@ -288,7 +288,7 @@ namespace Pelrobex.IManWebUI
                     {
                         case eOutputWriterType.CAPTURE:
                         case eOutputWriterType.HTTP:
-                        case eOutputWriterType.QUEUE:
+                        case eOutputWriterType.eMSMQWriter:
                             return true;
                     }
                 }
@@ -304,13 +304,13 @@ namespace Pelrobex.IManWebUI
         protected Dictionary<int, string> ContentTypes()
         {
             var entries = new List<HttpContentType>();
-            entries.Add(HttpContentType.APPLICATION_JSON);
-            entries.Add(HttpContentType.APPLICATION_XML);
-            entries.Add(HttpContentType.TEXT_XML);
+            entries.Add(HttpContentType.eJSON);
+            entries.Add(HttpContentType.eXml);
+            entries.Add(HttpContentType.eSOAPXml);
 
             Dictionary<int, string> result = new Dictionary<int, string>();
 
-            entries.ForEach(i => result.Add((int)i, i.ConvertToString()));
+            entries.ForEach(i => result.Add((int)i, ResourceEnumConverter.ConvertToString(i)));
 
             return result;
         }
@@ -366,7 +366,7 @@ namespace Pelrobex.IManWebUI
 
                 // With no insert verb the update field, URL and verb are blanked so stale update
                 // settings are not kept.
-                if (Pelrobex.Utils.Converter.ConvertTo<HttpVerb>(InsertOperationDD.SelectedValue) == HttpVerb.NONE)
+                if (Pelrobex.Utils.Converter.ConvertTo<HttpVerb>(InsertOperationDD.SelectedValue) == HttpVerb.ePatch)
                 {
                     _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_FIELD  , string.Empty                  );
                     _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_URL    , string.Empty                  );
@@ -386,7 +386,7 @@ namespace Pelrobex.IManWebUI
                 var httpVerb = Pelrobex.Utils.Converter.ConvertTo<HttpVerb>(ReadPostOperationDD.SelectedValue);
                 _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_OP     , ((int)httpVerb).ToString());
                 // A GET request carries no body, so the template is stored only for other verbs.
-                _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_TEMPLATE, (httpVerb == HttpVerb.GET) ? string.Empty : PostTemplateTextBox.Text);
+                _controller.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_READ_POST_TEMPLATE, (httpVerb == HttpVerb.eGet) ? string.Empty : PostTemplateTextBox.Text);
             }
         }
 #endregion

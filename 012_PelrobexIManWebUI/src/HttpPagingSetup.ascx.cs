@@ -46,8 +46,8 @@ namespace Pelrobex.IManWebUI
                 // increment and paths are reset to zero or empty.
                 switch (PagingType)
                 {
-                    case Paging.NoPaging:
-                    case Paging.Found:
+                    case Paging.eNone:
+                    case Paging.eHeaderLink:
                         int endOfRequest;
                         // Non-numeric or blank status code text is stored as 0.
                         return new PagingSettings { PageStart = 0, PageIncrement = 0, PagePath = string.Empty, PageIncrementPath = string.Empty,

@@ -357,7 +357,7 @@ namespace Pelrobex.IManWebUI
                 {
                     RevisionList revisionList = (RevisionList)e.Tag;
                     RevisionPropagator revisionPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
-                    revisionPropagator.PropagateRevision(revisionList);
+                    revisionPropagator.PropagateRevision(revisionList, true);
                     UpdateTransactionControls();
                     TriggerChildTransformUIRefresh(revisionList);
                 }
@@ -444,13 +444,13 @@ namespace Pelrobex.IManWebUI
 
             // Only unassigned endpoints are offered, plus the one this transform already holds, so
             // an endpoint is not shown to a second job.
-            result.AddRange(
+            Pelrobex.Utils.DictionaryExtensions.AddRange(result,
                 endpoints.Where(
                     endpoint =>
                         string.IsNullOrEmpty(endpoint.JobId) ||
                         endpoint.HttpListenerEndpointId == currentAssociatedEndpoint)
-                    .ToDictionary(endpoint => endpoint.HttpListenerEndpointId, endpoint => endpoint.Description)
-            );
+                    .ToDictionary(endpoint => endpoint.HttpListenerEndpointId, endpoint => endpoint.Description),
+                Pelrobex.Utils.DictionaryExtensions.DuplicateItemHandling.Stop);
 
             EndpointDD.DataSource = result;
             EndpointDD.SelectedIndex = await GetHttpEndpointIndex(result);
@@ -576,6 +576,26 @@ namespace Pelrobex.IManWebUI
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            SaveTransactionId();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (_transformDef.TopRecordDefinition != null) LoadMappingGrid(_transformDef.TopRecordDefinition.HashCode);
         }
 
         private void SaveTransformId()

@@ -31,11 +31,11 @@ namespace Pelrobex.IManWebUI
             // are.
             switch (_throttleType)
             {
-                case HttpThrottle.Maintain:
+                case HttpThrottle.eNone:
                     // Maintain shows default leaky-bucket values, since it has no saved settings.
                     SetLeakyBucketSettings(new ThrottleLeakyBucketSettings());
                     break;
-                case HttpThrottle.LeakyBucket:
+                case HttpThrottle.eLeakyBucket:
                     // This assumes the saved settings deserialize to an object; a null result
                     // makes SetLeakyBucketSettings throw.
                     SetLeakyBucketSettings(_throttleSettings.DeserializeObject<ThrottleLeakyBucketSettings>());
@@ -57,9 +57,9 @@ namespace Pelrobex.IManWebUI
                 // and any other type gives null.
                 switch (ThrottleType)
                 {
-                    case HttpThrottle.Maintain:
+                    case HttpThrottle.eNone:
                         return string.Empty;
-                    case HttpThrottle.LeakyBucket:
+                    case HttpThrottle.eLeakyBucket:
                         return new ThrottleLeakyBucketSettings { HttpCode = (int)HttpStatusCodeTextBox.Value, RequestsPerSecond = (int)ReqestsPerSecondTextBox.Value }.SerializeObject();
                 }
                 return null;

@@ -194,7 +194,7 @@ namespace Pelrobex.IManWebUI {
       /// The steppable path box and its attribute apply only when the transform's IO controller is
       /// of the steppable JSON type.
       /// </summary>
-      protected bool SteppableIOController => _transformDef.IOController.Type == IOControllerType.SteppableJSON;
+      protected bool SteppableIOController => _transformDef.IOController.Type == IOControllerType.eHttpController;
 
       #endregion member vars etc
       #region Page Behaviour
@@ -275,7 +275,7 @@ namespace Pelrobex.IManWebUI {
          CommitPendingChanges();
          try {
             if (this.ReadInitiator.IsValidReadController()) {
-               RevisionList rList = this.ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.INPUT_READER_HEIRARCHY);
+               RevisionList rList = this.ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
                List<string> messages = new List<string>();
                // With no differences the preview is shown at once; otherwise nothing is displayed
                // here.
@@ -341,7 +341,7 @@ namespace Pelrobex.IManWebUI {
       protected void DeleteFieldCallBack_Save(object sender, SaveCallBackEventArgs e) {
          // The delete prompt is raised from the button bar; the current record is removed only
          // when the user confirms.
-         if (e.CallBackType == SaveCallBackType.SaveChanges) {
+         if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) {
             FieldMappingGrid.Table.DeleteRecord(FieldMappingGrid.Table.CurrentRecord);
             // The grid is saved back to the definition and then rebuilt for the record being
             // edited, because its data source is a generated table.
@@ -440,7 +440,7 @@ namespace Pelrobex.IManWebUI {
          try {
             // The adapter is fetched from the factory before anything is propagated.
             this.TableAdapterFactory.Get(_transformDef);
-            if (e.CallBackType == SaveCallBackType.SaveChanges) {
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave) {
                RevisionList rList = (RevisionList)e.Tag;
                RevisionPropagator revPropagator = new RevisionPropagator(this.TableAdapterFactory, _transformDef);
                // Confirmed destructive revisions are propagated to the dependent steps.
@@ -804,6 +804,25 @@ namespace Pelrobex.IManWebUI {
          _transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT,  JSONInitPathTextBox.Text, false);
       }
 
+      /// <summary>
+      /// Copies the screen's pending edits into the transform definition without committing them.
+      /// </summary>
+      private void CommitPendingChanges() {
+         SaveTransformId();
+         AuditControl.Save();
+         TransformPriorityControl.Save();
+         IOControllerCoordinator.Save();
+         SaveTransactionId();
+      }
+
+      /// <summary>
+      /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+      /// the record the screen shows.
+      /// </summary>
+      private void InitialiseFieldGrid() {
+         if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+      }
+
       private void SaveTransformId() {
          _transformDef.TransformId = this.TransformIdControl.TransformId;
       }
@@ -894,13 +913,13 @@ namespace Pelrobex.IManWebUI {
             }//if (_transformDef.TransformRecordCount() > 0) {
             this.SetRemoveControlStatus();
             if (errList.Count > 0) {
-               errList.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+               errList.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                HandleErrorList(errList);
             }
          } catch (Exception ex) {
             // Any binding failure is reported as an invalid definition together with the
             // underlying message.
-            HandleSingleError(string.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+            HandleSingleError(string.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
          }
       }
 

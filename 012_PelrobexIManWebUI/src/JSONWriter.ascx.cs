@@ -726,6 +726,37 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        /// <summary>
+        /// Sends the client layout script that disables the first and third tabs and the field-map
+        /// buttons while the screen is in edit mode; the second tab always stays enabled.
+        /// </summary>
+        private void SetControlStatus(bool gridEditMode)
+        {
+            TransformLayoutModel model = new TransformLayoutModel();
+            model.TabsEnabled = new bool[] { !gridEditMode, true, !gridEditMode };
+            model.Controls = new List<CtlEnable>
+            {
+                new CtlEnable { Id = FldMapRefreshBtn.ClientID, Enabled = !gridEditMode },
+                new CtlEnable { Id = FldMapSaveBtn.ClientID, Enabled = !gridEditMode },
+                new CtlEnable { Id = FldMapCloseBtn.ClientID, Enabled = !gridEditMode },
+                new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !gridEditMode }
+            };
+            string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
+            System.Web.UI.ScriptManager.RegisterStartupScript(Page, typeof(System.Web.UI.Page), ClientID + Guid.NewGuid().ToString(), script, true);
+        }
+
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            SaveOptions();
+            IOControllerCoordinator.Save();
+        }
+
+        /// <summary>
         /// Copy the transform id from the control to the definition
         /// </summary>
         private void SaveTransformId()
@@ -763,9 +794,9 @@ namespace Pelrobex.IManWebUI
             // Fill in init path
             InitPathReturnUpdatePanel.Visible = ResponseWriteEnabled;
 
-            // For RewriteAll the return path boxes are not rebound, so they keep their current
+            // For a binary rewrite (no return paths) the return path boxes are not rebound, so they keep their current
             // text.
-            if (type != WriterRewriteType.RewriteAll)
+            if (type != WriterRewriteType.Binary)
             {
                 InitPathReturnTextBox.DataBind();
             }
@@ -779,7 +810,7 @@ namespace Pelrobex.IManWebUI
             // Toggle the visibility of the record  path response values
             ReturnRecordPathPanel.Visible = ResponseWriteEnabled;
 
-            if (type != WriterRewriteType.RewriteAll)
+            if (type != WriterRewriteType.Binary)
             {
                 RecordPathReturnTextBox.DataBind();
             }
@@ -794,7 +825,7 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
-        /// True only for UpdateSelected or CreateSelected with the XmlFile IO controller; in every
+        /// True only for the text rewrites (sequential or keyed, which read the return paths) with the file IO controller; in every
         /// other case the return paths are saved as empty.
         /// </summary>
         protected bool ResponseWriteEnabled
@@ -803,7 +834,7 @@ namespace Pelrobex.IManWebUI
             {
             	WriterRewriteType rewriteType = Converter.ConvertTo<WriterRewriteType>(ResponseTypeDropDown.SelectedValue);
 
-            	return (rewriteType == WriterRewriteType.UpdateSelected || rewriteType == WriterRewriteType.CreateSelected) &&
+            	return (rewriteType == WriterRewriteType.SequentialText || rewriteType == WriterRewriteType.KeyedText) &&
             	       _transformDef.IOController.Type == IOControllerType.eFileController;
             }
         }
@@ -844,7 +875,7 @@ namespace Pelrobex.IManWebUI
             }
             catch (Exception ex)
             {
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, Environment.NewLine, ex.Message));
             }
         }
 

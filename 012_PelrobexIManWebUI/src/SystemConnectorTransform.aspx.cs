@@ -614,8 +614,9 @@ namespace Pelrobex.IManWebUI
         {
             var parentRecIds = _transformDef.RecordIdList();
             var parentRecordCount = parentRecIds.Count;
-            var isPushConnector = (_transformDef.TransformType & TransformTypes.PushConnectorTransform) ==
-                                   TransformTypes.PushConnectorTransform;
+            // Connector transforms (030's eSageAccpac..eCustomConnector, as 061 ranges them) push into their system.
+            var isPushConnector = _transformDef.TransformType >= TransformTypes.eSageAccpac &&
+                                  _transformDef.TransformType <= TransformTypes.eCustomConnector;
 
             // Push connector transforms cannot build identifiers without parent records.
             if ((parentRecordCount == 0) && (isPushConnector))
@@ -952,7 +953,7 @@ namespace Pelrobex.IManWebUI
             }
             _fieldNames.Add(viewId, fieldList);
 
-            if (MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == PresenterState.Loaded)
+            if (MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode) == PresenterState.PresenterLoaded)
             {
                 var fieldDescriptor = GetRecordAttributeForView(viewId);
                 if (fieldDescriptor != null)
@@ -1002,9 +1003,9 @@ namespace Pelrobex.IManWebUI
         private bool PresenterLoaded()
         {
             var presenterState = MetaDataClient.MetaPresenterState(_jobDef.JobId, _transformDef.HashCode);
-            // A disabled presenter also counts as loaded, so callers skip reloading it.
-            return presenterState == PresenterState.Loaded ||
-                   presenterState == PresenterState.Disabled;
+            // A presenter whose import is set also counts as loaded, so callers skip reloading it.
+            return presenterState == PresenterState.PresenterLoaded ||
+                   presenterState == PresenterState.ImportSet;
         }
 
         protected eERPUpdateOperation UpdateOperation()
@@ -1019,7 +1020,7 @@ namespace Pelrobex.IManWebUI
 
                 if (!Enum.IsDefined(typeof(eERPUpdateOperation), op))
                 {
-                    return eERPUpdateOperation.InsertRecord;
+                    return eERPUpdateOperation.eInsert;
                 }
             }
 
@@ -1269,6 +1270,45 @@ namespace Pelrobex.IManWebUI
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        /// <summary>
+        /// Sends the client layout script that disables the first and third tabs and the field-map
+        /// buttons while the screen is in edit mode; the second tab always stays enabled.
+        /// </summary>
+        private void SetControlStatus(bool gridEditMode)
+        {
+            TransformLayoutModel model = new TransformLayoutModel();
+            model.TabsEnabled = new bool[] { !gridEditMode, true, !gridEditMode };
+            model.Controls = new List<CtlEnable>
+            {
+                new CtlEnable { Id = FldMapRefreshBtn.ClientID, Enabled = !gridEditMode },
+                new CtlEnable { Id = FldMapSaveBtn.ClientID, Enabled = !gridEditMode },
+                new CtlEnable { Id = FldMapCloseBtn.ClientID, Enabled = !gridEditMode },
+                new CtlEnable { Id = TransactionIdentifierDropDown.ClientID, Enabled = !gridEditMode }
+            };
+            string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + Utils.Xml.JSONConverter.SerializeObject(model) + "); };";
+            ScriptManager.RegisterStartupScript(Page, typeof(Page), ClientID + Guid.NewGuid().ToString(), script, true);
+        }
+
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            SaveUpdateOperation();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
         }
 
         private void SaveTransformId()

@@ -84,7 +84,7 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
-        /// Builds job "TEST" with one each-record transform whose single field is a date-time,
+        /// Builds job "TEST" with one generate transform (as the harness's other workflow jobs) whose single field is a date-time,
         /// marked for date formatting with the pattern "format:dd/mm/yy|".
         /// </summary>
         private void InitialiseJob()
@@ -92,11 +92,11 @@ namespace Pelrobex.IManWebUI
             _jobDef = new JobDefinition.JobDefinition();
             _jobDef.JobId = "TEST";
             TransformDefinition transform = _jobDef.CreateTransform();
-            transform.TransformType = TransformTypes.eEachRecord;
+            transform.TransformType = TransformTypes.eGenerate;
             transform.TransformId = "NEWTFM";
             TransformRecordField fld = transform.CreateTransformRecord("NEWREC").CreateField("NEWDATEFLD");
             // The transform type is stored as its integer value.
-            fld.Attributes.SetAttribute("wkflowtype", (int)DefinedTransformTypes.eFormatDate);
+            fld.Attributes.SetAttribute("wkflowtype", (int)DynamicFieldType.eDateTime);
             fld.Attributes.SetAttribute("wkflowdef", "format:dd/mm/yy|");
             fld.Attributes.SetAttribute("fmtname", "PO Date");
             fld.Type = IntManFieldTypeEnum.eDate;

@@ -145,7 +145,7 @@ namespace Pelrobex.IManWebUI
 
         protected bool SteppableIOController
         {
-            get { return _transformDef.IOController.Type == IOControllerType.Steppable; }
+            get { return _transformDef.IOController.Type == IOControllerType.eHttpController; }
         }
 
         public Pelrobex.Data.Transform.IOC.IOControllerFactory IOControllerFactory { get; set; }
@@ -266,7 +266,7 @@ namespace Pelrobex.IManWebUI
                 {
                     RevisionList revisionList;
 
-                    revisionList = this.ReadInitiator.GenerateDifferenceList(eInputReaderHeirarchyType.FieldName);
+                    revisionList = this.ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
 
                     List<string> messageList = new List<string>();
                     if (revisionList.Count == 0)
@@ -352,7 +352,7 @@ namespace Pelrobex.IManWebUI
         /// </summary>
         protected void DeleteFieldCallBack_Save(object sender, SaveCallBackEventArgs e)
         {
-            if (e.CallBackType == SaveCallBackEventArgs.SaveCallBackResultType.Yes)
+            if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
             {
                 (FieldMappingGrid.Table as Table).DeleteRecord((FieldMappingGrid.Table as Table).CurrentRecord);
                 this.SaveGridToTransform();
@@ -474,7 +474,7 @@ namespace Pelrobex.IManWebUI
             try
             {
                 ITransformTableAdapter tAdapter = TableAdapterFactory.Get(_transformDef);
-                if (e.CallBackType == SaveCallBackEventArgs.SaveCallBackResultType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     RevisionPropagator revPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
                     revPropagator.PropagateRevision((RevisionList)e.Tag, true);
@@ -496,7 +496,7 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
-                if (e.CallBackType == SaveCallBackEventArgs.SaveCallBackResultType.Yes)
+                if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackSave)
                 {
                     RevisionList revList = (RevisionList)e.Tag;
                     _transformDef.DeleteAllRecords();
@@ -983,6 +983,27 @@ namespace Pelrobex.IManWebUI
             _transformDef.Options.SetPropertyList(GlobalResources.XML_ATTR_XML_READ_SELECT_NAMESPACE_OPT, XmlNamespaceDeclarer.Namespaces, true);
         }
 
+        /// <summary>
+        /// Copies the screen's pending edits into the transform definition without committing them.
+        /// </summary>
+        private void CommitPendingChanges()
+        {
+            SaveTransformId();
+            AuditControl.Save();
+            TransformPriorityControl.Save();
+            IOControllerCoordinator.Save();
+            SaveTransactionId();
+        }
+
+        /// <summary>
+        /// The grid keeps no rows between requests: it is loaded again, before postback events, for
+        /// the record the screen shows.
+        /// </summary>
+        private void InitialiseFieldGrid()
+        {
+            if (HeirarchyFieldDropDownValue != string.Empty) LoadMappingGrid(HeirarchyFieldDropDownValue);
+        }
+
         private void SaveTransformId()
         {
             _transformDef.TransformId = TransformIdControl.TransformId;
@@ -1098,13 +1119,13 @@ namespace Pelrobex.IManWebUI
 
                 if (exceptionList.Count > 0)
                 {
-                    exceptionList.Insert(0, new Exception(Exceptions.TRANSFORM_BIND_MSG));
+                    exceptionList.Insert(0, new Exception(Resources.Exceptions.TRANSFORM_BIND_MSG));
                     HandleErrorList(exceptionList);
                 }
             }
             catch (Exception ex)
             {
-                HandleSingleError(String.Format(Exceptions.TFM_SETUP_INVALID_DEFINITION, System.Environment.NewLine, ex.Message));
+                HandleSingleError(String.Format(Resources.Exceptions.TFM_SETUP_INVALID_DEFINITION, System.Environment.NewLine, ex.Message));
             }
         }
 
