@@ -7,5 +7,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Model
     {
         public string Name { get; set; }
         public string Value { get; set; }
+        public string DefaultValue { get; set; }
+        public bool IsSensitive { get; set; }
     }
 }

@@ -121,8 +121,10 @@ namespace BlazorUI.Tests
             _bunit.Services.AddScoped<CustomPropertySetDataManager>();
             _bunit.Services.AddScoped<CustomPropertyValueDataManager>();
             _bunit.Services.AddScoped<DesignerIntegrationEssenceDataManager>();
+            _bunit.Services.AddScoped<DbConnectionDataManager>();
             _bunit.Services.AddScoped<EmailGroupDataManager>();
             _bunit.Services.AddScoped<FileSystemSetupDataManager>();
+            _bunit.Services.AddScoped<FtpDataManager>();
             _bunit.Services.AddScoped<HttpListenerEndpointDataManager>();
             _bunit.Services.AddScoped<HttpListenerWebUserDataManager>();
             _bunit.Services.AddScoped<IntegrationEssenceDataManager>();
@@ -277,6 +279,129 @@ namespace BlazorUI.Tests
             // the stored secret is only a mask: authorising asks for it to be typed again
             await Assert.ThrowsAsync<InvalidOperationException>(() => page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Authorise").ClickAsync(new MouseEventArgs()));
             Assert.Contains("Enter the client secret again", page.Find("p.error").TextContent);
+        }
+    
+
+        [Fact]
+        public async Task SetupRouterShowsThePagesThePanelLinksName()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/Pop" => Json("[{\"Id\":\"inbox\",\"Description\":\"Orders inbox\",\"Type\":2,\"Host\":\"localhost\",\"Port\":1143}]"),
+                "/entityPersistence/Smtp" => Json("[{\"EmailId\":\"mail1\",\"Description\":\"Office mail\"}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            _bunit.AddAuthorization().SetAuthorized("admin").SetRoles("Admin");
+            await StartStore();
+
+            var layout = _bunit.Render<MainLayout>(parameters => parameters.Add(l => l.Body, (RenderFragment)(body => body.AddContent(0, "the page"))));
+
+            // each /Setup/{PageType} link of the setup panel opens the page the router's map names
+            await layout.Find("nav.nav-menu button").ClickAsync(new MouseEventArgs());
+            await layout.FindAll("a.setup-panel-link").Single(a => a.GetAttribute("href") == "/Setup/Pop").ClickAsync(new MouseEventArgs());
+            layout.WaitForAssertion(() => Assert.Contains("Orders inbox", layout.Find("div.setup-popup table.e-table tbody").TextContent));
+
+            await layout.Find("nav.nav-menu button").ClickAsync(new MouseEventArgs());
+            await layout.FindAll("a.setup-panel-link").Single(a => a.GetAttribute("href") == "/Setup/Smtp").ClickAsync(new MouseEventArgs());
+            layout.WaitForAssertion(() => Assert.Contains("Office mail", layout.Find("div.setup-popup table.e-table tbody").TextContent));
+            Assert.Contains("/entityPersistence/Smtp", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task SetupRouterRefusesAnUnknownPageAndAUserWithoutTheRole()
+        {
+            Proxy(_ => new HttpResponseMessage(HttpStatusCode.NotFound));
+            var user = _bunit.AddAuthorization().SetAuthorized("clerk").SetRoles("NonAdmin");
+            await StartStore();
+
+            var branding = _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, "Branding"));
+            Assert.Contains("Unknown page type: 'Branding'", branding.Find("p.error").TextContent);
+
+            var ftp = _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, "FTP"));
+            Assert.Contains("Required role(s): Admin", ftp.Find("p.error").TextContent);
+            Assert.Empty(ftp.FindAll("table.e-table"));
+        }
+
+        [Fact]
+        public async Task FtpServersListTestAndWarnOfAnEncryptedKeyWithoutItsPassword()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/FTP" => Json("[{\"FTPId\":\"drop\",\"Description\":\"Supplier drop\",\"Address\":\"localhost\",\"Port\":2222,\"SSH\":true,\"SSHPrivateKey\":\"-----BEGIN RSA PRIVATE KEY-----\\nProc-Type: 4,ENCRYPTED\\nDEK-Info: AES-128-CBC,00\\n-----END RSA PRIVATE KEY-----\",\"SSHKeyPassword\":\"\",\"ConnectionType\":1}]"),
+                "/entitycheck/ConnectionTester/FTPServerCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<FTPPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Supplier drop", page.Find("table.e-table tbody").TextContent));
+            Assert.Contains("/entityPersistence/FTP", proxy.Asked);
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+
+            // an SFTP server whose key is encrypted asks for the key's password until one is given
+            Assert.Contains("enter its password", page.Find("div.e-edit-dialog p.warning").TextContent);
+            await page.FindAll("div.e-edit-dialog input[type=password]")[1].ChangeAsync(new ChangeEventArgs { Value = "secret" });
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains("/entitycheck/ConnectionTester/FTPServerCheck", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task PopServersListTestAndAskToAuthoriseAgainWhenTheAppRegistrationChanges()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/Pop" => Json("[{\"Id\":\"inbox\",\"Description\":\"Orders inbox\",\"Type\":2,\"Host\":\"localhost\",\"Port\":1143,\"ServerAuthenticationType\":2,\"ClientId\":\"app1\",\"AzureTenantId\":\"t1\"}]"),
+                "/entitycheck/ConnectionTester/PopServerCheck" => Json("{\"Ok\":false,\"ExceptionMessage\":\"Login refused\"}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<PopServePage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Orders inbox", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            Assert.Contains("IMAP.AccessAsUser.All", page.Find("div.e-edit-dialog p.help").TextContent);
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            // another app registration needs a new authorisation
+            await page.Find("div.e-edit-dialog input[placeholder='Client Id']").ChangeAsync(new ChangeEventArgs { Value = "app2" });
+            Assert.Contains("authorise again", page.Find("div.e-edit-dialog p.warning").TextContent);
+
+            // a refused test shows the server's answer, then raises it to the page's error handling
+            _ = page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            var refused = Assert.Throws<Exception>(() => page.WaitForAssertion(() => Assert.Contains("Login refused", page.Find("p.test-result").TextContent)));
+            Assert.Equal("Login refused", refused.Message);
+            Assert.Contains("Login refused", page.Find("p.test-result").TextContent);
+            Assert.Contains("/entitycheck/ConnectionTester/PopServerCheck", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task DatabaseConnectionsListAndTestTheConnectionString()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/DatabaseConnection" => Json("[{\"Id\":\"ledger\",\"Description\":\"Ledger database\",\"ConnectionString\":\"Server=localhost;Database=ledger\"}]"),
+                "/entitycheck/ConnectionTester/DatabaseCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<DatabaseConnectionPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Ledger database", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            Assert.Contains(page.FindAll("div.e-edit-dialog input"), input => input.GetAttribute("value") == "Server=localhost;Database=ledger");
+
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains("/entitycheck/ConnectionTester/DatabaseCheck", proxy.Asked);
         }
     }
 }

@@ -18,6 +18,8 @@ namespace Pelrobex.IManWebUI.Blazor.Utils
         /// </summary>
         public string Name { get; set; }
         public string Value { get; set; }
+        public string DefaultValue { get; set; }
+        public bool IsSensitive { get; set; }
     }
     /// <summary>
     /// Lightweight description of one %[Record.Field] token found in an expando

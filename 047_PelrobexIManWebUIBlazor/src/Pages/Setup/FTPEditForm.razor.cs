@@ -18,10 +18,10 @@ public partial class FTPEditForm : ComponentBase
     protected FTPServerType FTPServerType { get; set; }
     protected FTPConnectionType FTPConnectionType { get; set; }
     /// <summary>
-    /// True only for SFTP when the private key is known to be encrypted and no key password has
+    /// True only for SFTP (the SSH server type) when the private key is known to be encrypted and no key password has
     /// been entered; a null encryption flag counts as not encrypted.
     /// </summary>
-    protected bool ShowSSHKeyPasswordWarning => FTPConnectionType == FTPConnectionType.SFTP && (SSHPrivateKeyIsEncrypted.GetValueOrDefault() && string.IsNullOrEmpty(FTP.SSHKeyPassword));
+    protected bool ShowSSHKeyPasswordWarning => FTPServerType == FTPServerType.SSH && (SSHPrivateKeyIsEncrypted.GetValueOrDefault() && string.IsNullOrEmpty(FTP.SSHKeyPassword));
 
     private async Task OnTest(FtpDto ftp)
     {

@@ -18,11 +18,15 @@ public partial class GenericSetupPage : ComponentBase
     [Inject] protected AuthenticationStateProvider AuthStateProvider { get; set; }
 
     // The valid page type -> component type map.
+    // "smtp" is SmtpServePage; the setup panel's other /Setup/{PageType} links name the pages below. BrandingPage
+    // stands nowhere in the part, so "branding" is left out.
     private static readonly Dictionary<string, Type> PageTypeMap = new Dictionary<string, Type>
     {
         { "ftp", typeof(FTPPage) },
-        { "smtp", typeof(SMTPPage) },
-        { "branding", typeof(BrandingPage) },
+        { "smtp", typeof(SmtpServePage) },
+        { "pop", typeof(PopServePage) },
+        { "emailgroups", typeof(EmailGroupPage) },
+        { "databaseconnections", typeof(DatabaseConnectionPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>
@@ -38,7 +42,8 @@ public partial class GenericSetupPage : ComponentBase
     private Exception CurrentException { get; set; }
     private bool IsAuthorized { get; set; }
 
-    protected override async Task OnInitializedAsync()
+    // Runs on every PageType: the setup panel's popup keeps this component when another /Setup link is opened.
+    protected override async Task OnParametersSetAsync()
     {
         CurrentException = null;
         IsAuthorized = false;
@@ -81,7 +86,8 @@ public partial class GenericSetupPage : ComponentBase
         PageComponent = resolvedPage;
         PageParameters = new Dictionary<string, object>
         {
-            { nameof(FTPPage.pageRoute), PageType }
+            { nameof(FTPPage.pageRoute), PageType },
+            { nameof(FTPPage.OnError), EventCallback.Factory.Create<Exception>(this, OnGridException) }
         };
     }
 

@@ -9,7 +9,7 @@ using Pelrobex.Utils;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
-public class PopServePage : ComponentBase
+public partial class PopServePage : ComponentBase
 {
     [Inject]
     protected NavigationManager NavigationManager { get; set; }

@@ -21,7 +21,7 @@ using Syncfusion.Blazor.DropDowns;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
-public class PopServerEditForm : ComponentBase
+public partial class PopServerEditForm : ComponentBase
 {
     const string IMAP_SCOPE = "IMAP.AccessAsUser.All";
     const string POP_SCOPE = "POP.AccessAsUser.All";
@@ -46,8 +46,8 @@ public class PopServerEditForm : ComponentBase
     /// Empty when the protocol carries no Azure credentials; otherwise IMAP asks for the IMAP scope
     /// and any other protocol for the POP scope.
     /// </summary>
-    protected string RequiredScope => PopMailStore.HasAzureCredentials(Pop.MailboxProtocol)
-        ? (Pop.MailboxProtocol == EMailServerType.IMAP ? IMAP_SCOPE : POP_SCOPE)
+    protected string RequiredScope => PopMailStore.HasAzureCredentials(Pop.Type)
+        ? (Pop.Type == EMailServerType.IMAP ? IMAP_SCOPE : POP_SCOPE)
         : string.Empty;
 
     protected string MailboxProtocolHelp => MAILBOX_PROTOCOL_HELP;
@@ -82,7 +82,7 @@ public class PopServerEditForm : ComponentBase
         get
         {
             const string userNameLabel = "Username";
-            return PopServerAuthType == PopServerAuthType.BasicAuthUser
+            return PopServerAuthType == PopServerAuthType.POPAuth
                 ? $"{userNameLabel}*"
                 : userNameLabel;
         }
@@ -93,7 +93,7 @@ public class PopServerEditForm : ComponentBase
         get
         {
             const string passwordLabel = "Password";
-            return PopServerAuthType == PopServerAuthType.BasicAuthUser
+            return PopServerAuthType == PopServerAuthType.POPAuth
                 ? $"{passwordLabel}*"
                 : passwordLabel;
         }
