@@ -403,5 +403,41 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
             Assert.Contains("/entitycheck/ConnectionTester/DatabaseCheck", proxy.Asked);
         }
+
+        [Fact]
+        public async Task WebUsersRegenerateAPartnersSecretThroughTheAuthorizationServerRoute()
+        {
+            int rotations = 0;
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/WebUser" => Json("[{\"WebUserId\":\"acme\",\"UserToken\":\"5F1C\",\"HttpAuthenticationType\":3,\"HttpThrottleType\":2,\"IsEnabled\":true}]"),
+                "/manage/HttpListenerPartner/5F1C/rotate-secret" => ++rotations == 1
+                    ? Json("{\"clientId\":\"5F1C\",\"clientSecret\":\"s3cret-2\"}")
+                    : new HttpResponseMessage(HttpStatusCode.NotFound),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<WebUserPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("acme", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+
+            // the partner's new secret comes from the authorization server (035) and is shown once
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate secret").ClickAsync(new MouseEventArgs());
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("s3cret-2", page.Find("pre").TextContent));
+            Assert.Contains("/manage/HttpListenerPartner/5F1C/rotate-secret", proxy.Asked);
+            await page.FindAll("button").Single(b => b.TextContent == "Done").ClickAsync(new MouseEventArgs());
+            Assert.Empty(page.FindAll("div.e-edit-dialog"));
+
+            // a partner the server does not know is told how to provision one
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate secret").ClickAsync(new MouseEventArgs());
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("OAuth2 partner record not found", page.Find("div.form-error").TextContent));
+        }
     }
 }

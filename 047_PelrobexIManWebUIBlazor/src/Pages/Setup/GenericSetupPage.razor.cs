@@ -27,6 +27,7 @@ public partial class GenericSetupPage : ComponentBase
         { "pop", typeof(PopServePage) },
         { "emailgroups", typeof(EmailGroupPage) },
         { "databaseconnections", typeof(DatabaseConnectionPage) },
+        { "webuserspage", typeof(WebUserPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>

@@ -162,8 +162,8 @@ public partial class WebUserEditForm : ComponentBase, IDisposable
         WebUserDto savedWebUser;
         try
         {
-            // Use DataManager.AddOrUpdate to save the web user
-            savedWebUser = await DataManager.AddOrUpdate(WebUser);
+            // The web user controller's POST is its add-or-update
+            savedWebUser = await DataManager.CreateWebUser(WebUser);
         }
         catch (Exception ex)
         {
