@@ -439,5 +439,43 @@ namespace BlazorUI.Tests
             await page.FindAll("button").Single(b => b.TextContent == "Regenerate").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains("OAuth2 partner record not found", page.Find("div.form-error").TextContent));
         }
+
+        [Fact]
+        public async Task ApiEndpointsRefuseAnEmptyIdAndRouteThenSaveTheNewEndpoint()
+        {
+            bool saving = false;
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/HttpListenerEndpoint" => saving
+                    ? Json("{\"HttpListenerEndpointId\":\"orders\",\"Route\":\"/orders\",\"HttpMethod\":2}")
+                    : Json("[{\"HttpListenerEndpointId\":\"stock\",\"Description\":\"Stock levels\",\"HttpMethod\":1,\"Route\":\"/stock\"}]"),
+                "/entityPersistence/HttpListenerEndpoint/GetCustomPropertySets/" => Json("[]"),
+                "/entityPersistence/HttpListenerEndpoint/IsUniqueRoute" => Json("true"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<HttpListenerEndpointPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Stock levels", page.Find("table.e-table tbody").TextContent));
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Add").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/entityPersistence/HttpListenerEndpoint/GetCustomPropertySets/", proxy.Asked));
+
+            // the form names each empty field it cannot save without, and a route that does not start with '/'
+            await page.FindAll("div.e-edit-dialog form button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
+            Assert.Contains("must not be empty", page.Find("ul.validation-errors").TextContent);
+            Assert.Equal(2, page.FindAll("ul.validation-errors li").Count(li => li.TextContent.Contains("must not be empty")));
+            await page.Find("div.e-edit-dialog input[placeholder='Id']").ChangeAsync(new ChangeEventArgs { Value = "orders" });
+            await page.Find("div.e-edit-dialog input[placeholder='Route']").ChangeAsync(new ChangeEventArgs { Value = "orders" });
+            await page.FindAll("div.e-edit-dialog form button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
+            Assert.Equal("'Route' must start with '/'.", page.Find("ul.validation-errors li").TextContent);
+
+            // a valid endpoint is checked for a unique route, then saved through the endpoint controller
+            await page.Find("div.e-edit-dialog input[placeholder='Route']").ChangeAsync(new ChangeEventArgs { Value = "/orders" });
+            saving = true;
+            await page.FindAll("div.e-edit-dialog form button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Empty(page.FindAll("div.e-edit-dialog")));
+            Assert.Contains("/entityPersistence/HttpListenerEndpoint/IsUniqueRoute", proxy.Asked);
+        }
     }
 }

@@ -45,7 +45,7 @@ public class HttpListenerEndpointValidator : AbstractValidator<HttpListenerEndpo
     public HttpListenerEndpointValidator()
     {
         RuleFor(endpoint => endpoint.HttpListenerEndpointId).NotEmpty();
-        RuleFor(endpoint => endpoint.Route).NotEmpty().Must(route => route.StartsWith("/")).WithMessage("'{PropertyName}' must start with '/'.");
+        RuleFor(endpoint => endpoint.Route).Cascade(CascadeMode.Stop).NotEmpty().Must(route => route.StartsWith("/")).WithMessage("'{PropertyName}' must start with '/'.");
     }
 }
 

@@ -28,6 +28,7 @@ public partial class GenericSetupPage : ComponentBase
         { "emailgroups", typeof(EmailGroupPage) },
         { "databaseconnections", typeof(DatabaseConnectionPage) },
         { "webuserspage", typeof(WebUserPage) },
+        { "httplistenerendpointpage", typeof(HttpListenerEndpointPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>

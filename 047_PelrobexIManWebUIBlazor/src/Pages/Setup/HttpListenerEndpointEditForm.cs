@@ -67,12 +67,11 @@ public partial class HttpListenerEndpointEditForm : ComponentBase
     private bool ShowSecondRoute => IsNew;
 
     /// <summary>
-    /// The requests-per-second field matters only for the two throttling modes that rate-limit;
-    /// Timeout and any other mode hide it.
+    /// The requests-per-second field matters only for the leaky-bucket throttle, the one mode that rate-limits;
+    /// no throttle hides it.
     /// </summary>
     private bool ShowRequestPerSecond =>
-        Endpoint.ThrottleType == HttpThrottle.Throttle ||
-        Endpoint.ThrottleType == HttpThrottle.QueueThenThrottle;
+        Endpoint.HttpThrottleType == HttpThrottle.eLeakyBucket;
 
     private bool HasValidationErrors { get; set; }
 
@@ -110,7 +109,7 @@ public partial class HttpListenerEndpointEditForm : ComponentBase
 
     private async Task LoadCustomPropertySets()
     {
-        CustomPropertySets = await DataManager.GetCustomPropertySetsForEndpoint(Endpoint.HttpListenerEndpointId);
+        CustomPropertySets = await DataManager.GetCustomPropertySets(Endpoint.HttpListenerEndpointId);
 
         if (CustomPropertySets.Any())
         {
@@ -135,15 +134,15 @@ public partial class HttpListenerEndpointEditForm : ComponentBase
     #region Default Value Methods
 
     /// <summary>
-    /// The ??= operator only fills nulls, so values the caller already supplied win. The error path
+    /// Only unset values (null, or 0 for the enums and the timeout) are filled, so values the caller already supplied win. The error path
     /// treats an empty string the same as null.
     /// </summary>
     private void ApplyDefaultValues()
     {
-        Endpoint.Timeout ??= DefaultTimeout;
-        Endpoint.ThrottleType ??= DefaultHttpThrottle;
-        Endpoint.HttpMethod ??= DefaultHttpMethod;
-        Endpoint.SuccessStatus ??= DefaultSuccessStatus;
+        if (Endpoint.RequestTimeout == 0) Endpoint.RequestTimeout = DefaultTimeout;
+        if (Endpoint.HttpThrottleType == 0) Endpoint.HttpThrottleType = DefaultHttpThrottle;
+        if (Endpoint.HttpMethod == 0) Endpoint.HttpMethod = DefaultHttpMethod;
+        Endpoint.ResultHttpStatusCode ??= DefaultSuccessStatus;
         Endpoint.ErrorMessagePath = string.IsNullOrEmpty(Endpoint.ErrorMessagePath)
             ? DefaultErrorPath
             : Endpoint.ErrorMessagePath;
@@ -154,12 +153,12 @@ public partial class HttpListenerEndpointEditForm : ComponentBase
     #region Validation Methods
 
     /// <summary>
-    /// An empty route, or a method of NotDefined, skips the server call because there is no route
+    /// An empty route, or a method that is none of the enum's values, skips the server call because there is no route
     /// and method pair to compare yet.
     /// </summary>
     private async Task<bool> IsRouteUnique(string route)
     {
-        if (string.IsNullOrEmpty(route) || Endpoint.HttpMethod == HttpMethod.NotDefined)
+        if (string.IsNullOrEmpty(route) || !Enum.IsDefined(Endpoint.HttpMethod))
         {
             return true;
         }
@@ -175,7 +174,7 @@ public partial class HttpListenerEndpointEditForm : ComponentBase
 
         try
         {
-            return await DataManager.IsRouteUnique(request);
+            return await DataManager.IsUniqueRoute(request);
         }
         catch
         {

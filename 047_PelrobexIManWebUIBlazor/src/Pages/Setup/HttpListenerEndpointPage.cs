@@ -7,7 +7,7 @@ using Action = Syncfusion.Blazor.Grids.Action;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
-public class HttpListenerEndpointPage : ComponentBase
+public partial class HttpListenerEndpointPage : ComponentBase
 {
     #region Dependency Injection
     [Inject]
