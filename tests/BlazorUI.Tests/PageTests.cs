@@ -128,8 +128,10 @@ namespace BlazorUI.Tests
             _bunit.Services.AddScoped<CustomPropertySetDataManager>();
             _bunit.Services.AddScoped<CustomPropertyValueDataManager>();
             _bunit.Services.AddScoped<DesignerIntegrationEssenceDataManager>();
+            _bunit.Services.AddScoped<DbConnectionDataManager>();
             _bunit.Services.AddScoped<EmailGroupDataManager>();
             _bunit.Services.AddScoped<FileSystemSetupDataManager>();
+            _bunit.Services.AddScoped<FtpDataManager>();
             _bunit.Services.AddScoped<HttpListenerEndpointDataManager>();
             _bunit.Services.AddScoped<HttpListenerWebUserDataManager>();
             _bunit.Services.AddScoped<IntegrationEssenceDataManager>();
@@ -377,6 +379,202 @@ namespace BlazorUI.Tests
             var add = page.FindAll("div.design-options-row")[1].QuerySelectorAll("button").Single(b => b.TextContent == "Add");
             Assert.True(add.HasAttribute("disabled"));
             Assert.DoesNotContain("/integration/jobdefinition/addIntegration", proxy.Asked);
+    
+
+        [Fact]
+        public async Task SetupRouterShowsThePagesThePanelLinksName()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/Pop" => Json("[{\"Id\":\"inbox\",\"Description\":\"Orders inbox\",\"Type\":2,\"Host\":\"localhost\",\"Port\":1143}]"),
+                "/entityPersistence/Smtp" => Json("[{\"EmailId\":\"mail1\",\"Description\":\"Office mail\"}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            _bunit.AddAuthorization().SetAuthorized("admin").SetRoles("Admin");
+            await StartStore();
+
+            var layout = _bunit.Render<MainLayout>(parameters => parameters.Add(l => l.Body, (RenderFragment)(body => body.AddContent(0, "the page"))));
+
+            // each /Setup/{PageType} link of the setup panel opens the page the router's map names
+            await layout.Find("nav.nav-menu button").ClickAsync(new MouseEventArgs());
+            await layout.FindAll("a.setup-panel-link").Single(a => a.GetAttribute("href") == "/Setup/Pop").ClickAsync(new MouseEventArgs());
+            layout.WaitForAssertion(() => Assert.Contains("Orders inbox", layout.Find("div.setup-popup table.e-table tbody").TextContent));
+
+            await layout.Find("nav.nav-menu button").ClickAsync(new MouseEventArgs());
+            await layout.FindAll("a.setup-panel-link").Single(a => a.GetAttribute("href") == "/Setup/Smtp").ClickAsync(new MouseEventArgs());
+            layout.WaitForAssertion(() => Assert.Contains("Office mail", layout.Find("div.setup-popup table.e-table tbody").TextContent));
+            Assert.Contains("/entityPersistence/Smtp", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task SetupRouterRefusesAnUnknownPageAndAUserWithoutTheRole()
+        {
+            Proxy(_ => new HttpResponseMessage(HttpStatusCode.NotFound));
+            var user = _bunit.AddAuthorization().SetAuthorized("clerk").SetRoles("NonAdmin");
+            await StartStore();
+
+            var branding = _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, "Branding"));
+            Assert.Contains("Unknown page type: 'Branding'", branding.Find("p.error").TextContent);
+
+            var ftp = _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, "FTP"));
+            Assert.Contains("Required role(s): Admin", ftp.Find("p.error").TextContent);
+            Assert.Empty(ftp.FindAll("table.e-table"));
+        }
+
+        [Fact]
+        public async Task FtpServersListTestAndWarnOfAnEncryptedKeyWithoutItsPassword()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/FTP" => Json("[{\"FTPId\":\"drop\",\"Description\":\"Supplier drop\",\"Address\":\"localhost\",\"Port\":2222,\"SSH\":true,\"SSHPrivateKey\":\"-----BEGIN RSA PRIVATE KEY-----\\nProc-Type: 4,ENCRYPTED\\nDEK-Info: AES-128-CBC,00\\n-----END RSA PRIVATE KEY-----\",\"SSHKeyPassword\":\"\",\"ConnectionType\":1}]"),
+                "/entitycheck/ConnectionTester/FTPServerCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<FTPPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Supplier drop", page.Find("table.e-table tbody").TextContent));
+            Assert.Contains("/entityPersistence/FTP", proxy.Asked);
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+
+            // an SFTP server whose key is encrypted asks for the key's password until one is given
+            Assert.Contains("enter its password", page.Find("div.e-edit-dialog p.warning").TextContent);
+            await page.FindAll("div.e-edit-dialog input[type=password]")[1].ChangeAsync(new ChangeEventArgs { Value = "secret" });
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains("/entitycheck/ConnectionTester/FTPServerCheck", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task PopServersListTestAndAskToAuthoriseAgainWhenTheAppRegistrationChanges()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/Pop" => Json("[{\"Id\":\"inbox\",\"Description\":\"Orders inbox\",\"Type\":2,\"Host\":\"localhost\",\"Port\":1143,\"ServerAuthenticationType\":2,\"ClientId\":\"app1\",\"AzureTenantId\":\"t1\"}]"),
+                "/entitycheck/ConnectionTester/PopServerCheck" => Json("{\"Ok\":false,\"ExceptionMessage\":\"Login refused\"}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<PopServePage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Orders inbox", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            Assert.Contains("IMAP.AccessAsUser.All", page.Find("div.e-edit-dialog p.help").TextContent);
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            // another app registration needs a new authorisation
+            await page.Find("div.e-edit-dialog input[placeholder='Client Id']").ChangeAsync(new ChangeEventArgs { Value = "app2" });
+            Assert.Contains("authorise again", page.Find("div.e-edit-dialog p.warning").TextContent);
+
+            // a refused test shows the server's answer, then raises it to the page's error handling
+            _ = page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            var refused = Assert.Throws<Exception>(() => page.WaitForAssertion(() => Assert.Contains("Login refused", page.Find("p.test-result").TextContent)));
+            Assert.Equal("Login refused", refused.Message);
+            Assert.Contains("Login refused", page.Find("p.test-result").TextContent);
+            Assert.Contains("/entitycheck/ConnectionTester/PopServerCheck", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task DatabaseConnectionsListAndTestTheConnectionString()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/DatabaseConnection" => Json("[{\"Id\":\"ledger\",\"Description\":\"Ledger database\",\"ConnectionString\":\"Server=localhost;Database=ledger\"}]"),
+                "/entitycheck/ConnectionTester/DatabaseCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<DatabaseConnectionPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Ledger database", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            Assert.Contains(page.FindAll("div.e-edit-dialog input"), input => input.GetAttribute("value") == "Server=localhost;Database=ledger");
+
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains("/entitycheck/ConnectionTester/DatabaseCheck", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task WebUsersRegenerateAPartnersSecretThroughTheAuthorizationServerRoute()
+        {
+            int rotations = 0;
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/WebUser" => Json("[{\"WebUserId\":\"acme\",\"UserToken\":\"5F1C\",\"HttpAuthenticationType\":3,\"HttpThrottleType\":2,\"IsEnabled\":true}]"),
+                "/manage/HttpListenerPartner/5F1C/rotate-secret" => ++rotations == 1
+                    ? Json("{\"clientId\":\"5F1C\",\"clientSecret\":\"s3cret-2\"}")
+                    : new HttpResponseMessage(HttpStatusCode.NotFound),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<WebUserPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("acme", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+
+            // the partner's new secret comes from the authorization server (035) and is shown once
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate secret").ClickAsync(new MouseEventArgs());
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("s3cret-2", page.Find("pre").TextContent));
+            Assert.Contains("/manage/HttpListenerPartner/5F1C/rotate-secret", proxy.Asked);
+            await page.FindAll("button").Single(b => b.TextContent == "Done").ClickAsync(new MouseEventArgs());
+            Assert.Empty(page.FindAll("div.e-edit-dialog"));
+
+            // a partner the server does not know is told how to provision one
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate secret").ClickAsync(new MouseEventArgs());
+            await page.FindAll("button").Single(b => b.TextContent == "Regenerate").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("OAuth2 partner record not found", page.Find("div.form-error").TextContent));
+        }
+
+        [Fact]
+        public async Task ApiEndpointsRefuseAnEmptyIdAndRouteThenSaveTheNewEndpoint()
+        {
+            bool saving = false;
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/HttpListenerEndpoint" => saving
+                    ? Json("{\"HttpListenerEndpointId\":\"orders\",\"Route\":\"/orders\",\"HttpMethod\":2}")
+                    : Json("[{\"HttpListenerEndpointId\":\"stock\",\"Description\":\"Stock levels\",\"HttpMethod\":1,\"Route\":\"/stock\"}]"),
+                "/entityPersistence/HttpListenerEndpoint/GetCustomPropertySets/" => Json("[]"),
+                "/entityPersistence/HttpListenerEndpoint/IsUniqueRoute" => Json("true"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<HttpListenerEndpointPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Stock levels", page.Find("table.e-table tbody").TextContent));
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Add").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/entityPersistence/HttpListenerEndpoint/GetCustomPropertySets/", proxy.Asked));
+
+            // the form names each empty field it cannot save without, and a route that does not start with '/'
+            await page.FindAll("div.e-edit-dialog form button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
+            Assert.Contains("must not be empty", page.Find("ul.validation-errors").TextContent);
+            Assert.Equal(2, page.FindAll("ul.validation-errors li").Count(li => li.TextContent.Contains("must not be empty")));
+            await page.Find("div.e-edit-dialog input[placeholder='Id']").ChangeAsync(new ChangeEventArgs { Value = "orders" });
+            await page.Find("div.e-edit-dialog input[placeholder='Route']").ChangeAsync(new ChangeEventArgs { Value = "orders" });
+            await page.FindAll("div.e-edit-dialog form button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
+            Assert.Equal("'Route' must start with '/'.", page.Find("ul.validation-errors li").TextContent);
+
+            // a valid endpoint is checked for a unique route, then saved through the endpoint controller
+            await page.Find("div.e-edit-dialog input[placeholder='Route']").ChangeAsync(new ChangeEventArgs { Value = "/orders" });
+            saving = true;
+            await page.FindAll("div.e-edit-dialog form button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Empty(page.FindAll("div.e-edit-dialog")));
+            Assert.Contains("/entityPersistence/HttpListenerEndpoint/IsUniqueRoute", proxy.Asked);
         }
     }
 }
