@@ -379,7 +379,8 @@ namespace BlazorUI.Tests
             var add = page.FindAll("div.design-options-row")[1].QuerySelectorAll("button").Single(b => b.TextContent == "Add");
             Assert.True(add.HasAttribute("disabled"));
             Assert.DoesNotContain("/integration/jobdefinition/addIntegration", proxy.Asked);
-    
+        }
+
 
         [Fact]
         public async Task SetupRouterShowsThePagesThePanelLinksName()

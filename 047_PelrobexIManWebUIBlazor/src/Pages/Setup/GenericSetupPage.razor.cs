@@ -29,6 +29,8 @@ public partial class GenericSetupPage : ComponentBase
         { "databaseconnections", typeof(DatabaseConnectionPage) },
         { "webuserspage", typeof(WebUserPage) },
         { "httplistenerendpointpage", typeof(HttpListenerEndpointPage) },
+        { "lookuptablespage", typeof(LookupTablesPage) },
+        { "usermaintenancepage", typeof(UserMaintenancePage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>
