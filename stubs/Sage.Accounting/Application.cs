@@ -53,7 +53,9 @@ namespace Sage.Accounting
     {
         public Sage.Accounting.SalesLedger.Customers Customers => new Sage.Accounting.SalesLedger.Customers();
 
-        public dynamic Ledger { get; set; }
+        /// <summary>The sales ledger's settings: the stored ones, or a new company's.</summary>
+        public Sage.Accounting.SalesLedger.SalesLedger Ledger => ObjectStoreFiles.Load(typeof(Sage.Accounting.SalesLedger.SalesLedger))
+            .Cast<Sage.Accounting.SalesLedger.SalesLedger>().FirstOrDefault() ?? new Sage.Accounting.SalesLedger.SalesLedger();
     }
 }
 
@@ -75,5 +77,34 @@ namespace Sage.Accounting.SalesLedger
         public void ValidateCountryCodes()
         {
         }
+
+        /// <summary>With the ledger's GenerateAccountReference set, a new account without a reference gets one made from
+        /// its name (letters and digits, at most eight) that no stored customer has.</summary>
+        public override void Update()
+        {
+            if (string.IsNullOrEmpty(Reference as string) && new CompanySalesModule().Ledger.GenerateAccountReference)
+            {
+                var stored = new HashSet<string>(ObjectStoreFiles.Load(GetType()).Select(c => c["Reference"] as string), StringComparer.OrdinalIgnoreCase);
+                string stem = new string(((string)Name ?? "").Where(char.IsLetterOrDigit).Take(8).ToArray()).ToUpperInvariant();
+                string reference = stem;
+                for (int n = 1; reference.Length == 0 || stored.Contains(reference); n++)
+                {
+                    reference = stem.Substring(0, Math.Min(stem.Length, 8 - n.ToString().Length)) + n;
+                }
+                Reference = reference;
+            }
+            base.Update();
+        }
+    }
+
+    /// <summary>The sales ledger's settings (kept in the store like any business object).</summary>
+    public partial class SalesLedger : MetaDataObject
+    {
+        public SalesLedger(params object[] args) : base(args) { }
+
+        public bool GenerateAccountReference { get => (bool)GetValue("GenerateAccountReference", typeof(bool)); set => SetValue("GenerateAccountReference", value); }
+
+        /// <summary>The finance charges of the company (the stored ones, found through the collection's query).</summary>
+        public Sage.Accounting.PriceBook.FinanceCharges OrganisationFinanceCharges => new Sage.Accounting.PriceBook.FinanceCharges();
     }
 }

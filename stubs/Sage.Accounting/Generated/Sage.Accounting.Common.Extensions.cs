@@ -7,7 +7,10 @@ namespace Sage.Accounting.Common.Extensions
     {
         public AnalysisCodeMappingCollectionFactory(params object[] args) : base(args) { }
         public static AnalysisCodeMappingCollectionFactory Factory { get; } = new AnalysisCodeMappingCollectionFactory();
-        public dynamic FetchForClass(params object[] args) => Invoke("FetchForClass", args);
+        /// <summary>The stored analysis-code mappings of a business-object class (their ClassName field).</summary>
+        public System.Collections.Generic.List<Sage.Accounting.Common.AnalysisCodeMapping> FetchForClass(string className)
+            => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.OfType<Sage.Accounting.Common.AnalysisCodeMapping>(
+                Sage.ObjectStore.ObjectStoreFiles.Load(typeof(Sage.Accounting.Common.AnalysisCodeMapping))), m => m["ClassName"] as string == className));
     }
 
     public partial class AnalysisCodeValue : Sage.ObjectStore.MetaDataObject

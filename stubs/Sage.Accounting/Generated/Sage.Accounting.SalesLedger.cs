@@ -48,7 +48,7 @@ namespace Sage.Accounting.SalesLedger
     {
         public Customer(params object[] args) : base(args) { }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
-        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
+        public string Name { get => (string)GetValue("Name"); set => SetValue("Name", value); }
         public Sage.Accounting.SalesLedger.CustomerAddress MainAddress { get => (Sage.Accounting.SalesLedger.CustomerAddress)GetValue("MainAddress", typeof(Sage.Accounting.SalesLedger.CustomerAddress)); set => SetValue("MainAddress", value); }
         public Sage.Accounting.SalesLedger.CustomerAccount CustomerAccount { get => (Sage.Accounting.SalesLedger.CustomerAccount)GetValue("CustomerAccount", typeof(Sage.Accounting.SalesLedger.CustomerAccount)); set => SetValue("CustomerAccount", value); }
         public Sage.Accounting.SalesLedger.CustomerCreditTerms CreditInfo { get => (Sage.Accounting.SalesLedger.CustomerCreditTerms)GetValue("CreditInfo", typeof(Sage.Accounting.SalesLedger.CustomerCreditTerms)); set => SetValue("CreditInfo", value); }
@@ -57,7 +57,7 @@ namespace Sage.Accounting.SalesLedger
         public Sage.Accounting.SalesLedger.CustomerStatementSettings CustomerStatementSettings { get => (Sage.Accounting.SalesLedger.CustomerStatementSettings)GetValue("CustomerStatementSettings", typeof(Sage.Accounting.SalesLedger.CustomerStatementSettings)); set => SetValue("CustomerStatementSettings", value); }
         public Sage.Accounting.SalesLedger.CustomerDocumentTerms CustomerDocumentTerms { get => (Sage.Accounting.SalesLedger.CustomerDocumentTerms)GetValue("CustomerDocumentTerms", typeof(Sage.Accounting.SalesLedger.CustomerDocumentTerms)); set => SetValue("CustomerDocumentTerms", value); }
         public dynamic OfficeType { get => GetValue("OfficeType"); set => SetValue("OfficeType", value); }
-        public dynamic Reference { get => GetValue("Reference"); set => SetValue("Reference", value); }
+        public string Reference { get => (string)GetValue("Reference"); set => SetValue("Reference", value); }
         public Sage.Accounting.PriceBook.CustomerContact DefaultContact { get => (Sage.Accounting.PriceBook.CustomerContact)GetValue("DefaultContact", typeof(Sage.Accounting.PriceBook.CustomerContact)); set => SetValue("DefaultContact", value); }
         public dynamic DocumentTypes { get => GetValue("DocumentTypes"); set => SetValue("DocumentTypes", value); }
         public dynamic DefaultTaxCode { get => GetValue("DefaultTaxCode"); set => SetValue("DefaultTaxCode", value); }
