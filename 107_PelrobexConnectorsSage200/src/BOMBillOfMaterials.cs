@@ -310,7 +310,7 @@ namespace Pelrobex.Connectors.Sage200
                 // Handle the error
                 switch (this._errAction)
                 {
-                    // Enable stops the whole import by rethrowing. Ignore, Disable and any other
+                    // Abort stops the whole import by rethrowing. RejectRecord, Continue and any other
                     // value swallow the error, so the next entry is processed. Child methods log
                     // and rethrow, so a child failure is logged at each level it passes through.
                     case eTransformErrorAction.eTransformErrorActionAbort:

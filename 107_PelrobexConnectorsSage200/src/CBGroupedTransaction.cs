@@ -270,12 +270,12 @@ namespace Pelrobex.Connectors.Sage200
             {
                 try
                 {
-                    // Save and RollbackStop both post as an error batch. NextSaveFailure posts
-                    // normally and audits the record as inserted.
+                    // RejectRecord and Abort both post as an error batch (the failed items left out).
+                    // Continue posts the failures too, on hold, and audits the record as inserted.
                     switch (_errAction)
                     {
                         //  save batch with errors
-                        case eTransformErrorAction.eTransformErrorActionContinue:
+                        case eTransformErrorAction.eTransformErrorActionRejectRecord:
                             {
                                 PostBatch(bankBatch, true);
                                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.CB_BATCH_IMP_ERR);
@@ -292,7 +292,7 @@ namespace Pelrobex.Connectors.Sage200
                             }
 
                         //  process next and save failures
-                        case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                        case eTransformErrorAction.eTransformErrorActionContinue:
                             {
                                 //  post the error batch as we need to record the results - if not just delete
                                 PostBatch(bankBatch, false);

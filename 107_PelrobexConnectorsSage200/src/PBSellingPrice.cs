@@ -172,17 +172,17 @@ namespace Pelrobex.Connectors.Sage200
 			{
 				_sageWrap.LogError(transaction, exc, Sage200Rsrc.PB_SELL_PRICE_IMP_ERR);
 
-				// Break stops the import and Continue skips the record. Info makes a second
+				// Abort stops the import and RejectRecord skips the record. Continue makes a second
 				// attempt to save the price and then audits the record.
 				switch (_errAction)
 				{
                     case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
 
-                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
 						{
 							using (Sage.ObjectStore.PersistentObjectTransaction poTran = new Sage.ObjectStore.PersistentObjectTransaction())
 							{

@@ -291,7 +291,7 @@ namespace Pelrobex.Connectors.Sage200
 			{
 				_sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_INV_IMP_ERR);
 
-				// Break stops the whole import. Continue and Info log the error and skip this
+				// Abort stops the whole import. RejectRecord and Continue log the error and skip this
 				// record.
 				switch (_errAction)
 				{
@@ -460,17 +460,17 @@ namespace Pelrobex.Connectors.Sage200
 			{
 				_sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_INV_DTL_IMP_ERR);
 
-				// Continue rethrows as well, so a failed line fails the whole invoice, which
-				// CreateEntry then logs and skips. Only Info ignores the line.
+				// RejectRecord rethrows as well, so a failed line fails the whole invoice, which
+				// CreateEntry then logs and skips. Only Continue ignores the line.
 				switch (_errAction)
 				{
 					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 
-					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case eTransformErrorAction.eTransformErrorActionRejectRecord:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -623,10 +623,10 @@ namespace Pelrobex.Connectors.Sage200
                     case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case eTransformErrorAction.eTransformErrorActionRejectRecord:
+					case eTransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}

@@ -33,35 +33,42 @@ namespace Sage200.Tests
             }
         }
 
-        /// <summary>A job whose CSV reader reads customers (Reference, Name) and whose Sage 200 transform imports them.</summary>
-        private JobDefinition CustomerJob(string jobId, eERPUpdateOperation operation, params string[] lines)
+        /// <summary>A job whose CSV reader reads one record type and whose Sage 200 transform imports it.</summary>
+        private JobDefinition Job(string jobId, string recordId, Sage200ImportType importType, eERPUpdateOperation operation, string[] fields, params string[] lines)
         {
             string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, jobId)).FullName;
             File.WriteAllLines(Path.Combine(folder, "in.csv"), lines);
-            var job = new JobDefinition { JobId = jobId };
+            var job = new JobDefinition { JobId = jobId, ErrorAction = eTransformErrorAction.eTransformErrorActionRejectRecord };
             TransformDefinition reader = job.CreateTransform(null, jobId + "R", TransformTypes.eRead, (int)eInputReaderType.eCSVReader);
             reader.IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, folder);
             reader.IOController.SetProperty(GlobalResources.XML_ATTR_FILE_FILTER, "in.csv");
-            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
-            foreach (var (name, position) in new[] { ("Reference", "1"), ("Name", "2") })
+            TransformRecordDefinition record = reader.CreateTransformRecord(recordId);
+            for (int i = 0; i < fields.Length; i++)
             {
-                TransformRecordField field = record.CreateField(name);
+                TransformRecordField field = record.CreateField(fields[i]);
                 field.Type = IntManFieldTypeEnum.eString;
-                field.SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, position);
+                field.SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, (i + 1).ToString());
             }
             TransformDefinition sage = job.CreateTransform(reader, jobId + "S", TransformTypes.eCustomConnector, 0);
             // The connector's record takes the reader's record and field hash codes, as the designer maps them.
-            TransformRecordDefinition customer = sage.CreateTransformRecord("Customer", record);
-            foreach (string name in new[] { "Reference", "Name" })
+            TransformRecordDefinition target = sage.CreateTransformRecord(recordId, record);
+            foreach (string name in fields)
             {
-                customer.CreateField(name, record.FieldByName(name).HashCode).Type = IntManFieldTypeEnum.eString;
+                target.CreateField(name, record.FieldByName(name).HashCode).Type = IntManFieldTypeEnum.eString;
             }
             sage.Options.SetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT, "Pelrobex.Connectors.Sage200");
             sage.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, "S200");
-            sage.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, ((int)Sage200ImportType.eSLCustomer).ToString());
+            sage.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, ((int)importType).ToString());
             sage.Options.SetProperty(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT, ((int)operation).ToString());
             return job;
         }
+
+        private JobDefinition CustomerJob(string jobId, eERPUpdateOperation operation, params string[] lines)
+            => Job(jobId, "Customer", Sage200ImportType.eSLCustomer, operation, new[] { "Reference", "Name" }, lines);
+
+        private string[] AuditEntries(string jobId)
+            => Directory.GetFiles(Path.Combine(_fixture.Root, "msmq", "private$", "pelrobexlogqueue")).Select(File.ReadAllText)
+                .Where(entry => entry.Contains("\"ProcessId\":\"" + jobId + "\"")).ToArray();
 
         private string Errors()
         {
@@ -82,13 +89,21 @@ namespace Sage200.Tests
         {
             var (exitCode, output) = _fixture.Run(CustomerJob("S200ADD", eERPUpdateOperation.eUpdateInsert, "C001,Acme", "C002,Brick"));
             Assert.True(exitCode == 0, output + Errors());
-            Assert.True(StoredCustomers().Length == 2, string.Join("\n", Directory.GetFiles(_fixture.Root, "*", SearchOption.AllDirectories).Where(f => f.Contains("msmq")).Select(f => File.ReadAllText(f))));
             Assert.Equal(new[] { "C001:Acme", "C002:Brick" }, StoredCustomers());
 
             // The second job reads C001 back through the connector and changes it; an update-only job adds no account.
             (exitCode, output) = _fixture.Run(CustomerJob("S200UPD", eERPUpdateOperation.eUpdate, "C001,Acme Ltd", "C009,Nobody"));
             Assert.True(exitCode == 0, output + Errors());
             Assert.Equal(new[] { "C001:Acme Ltd", "C002:Brick" }, StoredCustomers());
+        }
+
+        [Fact]
+        public void AReceiptForACustomerTheLedgerLacksIsReportedThroughTheErrorPath()
+        {
+            var (exitCode, output) = _fixture.Run(Job("S200RCPT", "SLReceipt", Sage200ImportType.eSLReceipt, eERPUpdateOperation.eUpdateInsert, new[] { "Customer" }, "C404"));
+
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.Contains(AuditEntries("S200RCPT"), entry => entry.Contains("Customer [C404] does not exist in the Sales Ledger") && entry.Contains("\"ResultCode\":\"CustomerNotFoundException\""));
         }
     }
 }
