@@ -84,9 +84,9 @@ namespace Pelrobex.Connectors45.Sage200
 
             // The update operation is a flag set, so insert, update and delete can be enabled
             // together; each check is independent.
-            if ((_updateOperation & eERPUpdateOperation.Update) == eERPUpdateOperation.Update) _isUpdating = true;
-            if ((_updateOperation & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert) _isInserting = true;
-            if ((_updateOperation & eERPUpdateOperation.Delete) == eERPUpdateOperation.Delete) _isDeleting = true;
+            if ((_updateOperation & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate) _isUpdating = true;
+            if ((_updateOperation & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert) _isInserting = true;
+            if ((_updateOperation & eERPUpdateOperation.eDelete) == eERPUpdateOperation.eDelete) _isDeleting = true;
         }
 
         // Interface method
@@ -301,13 +301,13 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     // Rethrowing ends the read loop in CreateTransactions, so later bills are not
                     // processed. The Continue options move on to the next bill.
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         {
                             // Throw exception
                             throw;
                         }
-                    case eTransformErrorAction.Continue:
-                    case eTransformErrorAction.ContinueNoDisplay:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         // Ignore
                         break;
                 }

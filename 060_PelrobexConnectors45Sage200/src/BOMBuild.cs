@@ -106,6 +106,10 @@ namespace Pelrobex.Connectors45.Sage200
         /// <summary>
         /// Create transactions
         /// </summary>
+        void ISage200Import.Post()
+        {
+        }
+
         void ISage200Import.CreateTransactions()
 		{
 			string transId = string.Empty;
@@ -276,7 +280,7 @@ namespace Pelrobex.Connectors45.Sage200
 				// action logs the error and goes on to the next record.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.StopOnError:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 				}
 			}
@@ -490,8 +494,8 @@ namespace Pelrobex.Connectors45.Sage200
                 // a failed traceable line.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopOnError:
-                    case eTransformErrorAction.SkipAndReportError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }

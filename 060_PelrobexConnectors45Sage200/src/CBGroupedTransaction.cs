@@ -284,17 +284,17 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     switch (_errAction)
                     {
-                        case eTransformErrorAction.ESkip:
+                        case eTransformErrorAction.eTransformErrorActionRejectRecord:
                             // bankBatch is null if the failure came before SpecifiedBatch was
                             // read. PostBatch then matches no type and does nothing.
                             PostBatch(bankBatch, true);
                             _sageWrap.LogError(transaction, ex, Sage200Rsrc.CB_BATCH_IMP_ERR);
                             break;
-                        case eTransformErrorAction.EAbort:
+                        case eTransformErrorAction.eTransformErrorActionAbort:
                             PostBatch(bankBatch, true);
                             _sageWrap.LogError(transaction, ex, Sage200Rsrc.CB_BATCH_IMP_ERR);
                             throw;
-                        case eTransformErrorAction.ESaveAndSkip:
+                        case eTransformErrorAction.eTransformErrorActionContinue:
                             // Commits whatever items were built before the failure, then audits
                             // the batch as inserted.
                             PostBatch(bankBatch, false);

@@ -173,8 +173,8 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     // Bit test, so an operation value that holds both INSERT and UPDATE allows
                     // both paths.
-                    if ((_updateOp & Resources.eERPUpdateOperation.INSERT)
-                                == Resources.eERPUpdateOperation.INSERT)
+                    if ((_updateOp & Resources.eERPUpdateOperation.eInsert)
+                                == Resources.eERPUpdateOperation.eInsert)
                     {
                         isNew = true;
                         stockItem = new StockItem();
@@ -191,8 +191,8 @@ namespace Pelrobex.Connectors45.Sage200
                 }
                 else
                 {
-                    if ((_updateOp & Resources.eERPUpdateOperation.UPDATE)
-                                == Resources.eERPUpdateOperation.UPDATE)
+                    if ((_updateOp & Resources.eERPUpdateOperation.eUpdate)
+                                == Resources.eERPUpdateOperation.eUpdate)
                     {
                         //found a matching record for update
                         stockItem = _stockItems.First;
@@ -461,10 +461,10 @@ namespace Pelrobex.Connectors45.Sage200
                 // whole item.
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.StopProcess:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case Resources.eTransformErrorAction.StopTransaction:
-                    case Resources.eTransformErrorAction.ContinueProcess:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -575,10 +575,10 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.IC_ITEM_LOC_ERR);
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.StopProcess:
-                    case Resources.eTransformErrorAction.StopTransaction:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case Resources.eTransformErrorAction.ContinueProcess:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -667,10 +667,10 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.IC_ITEM_SUPPLIER_ERR);
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.StopProcess:
-                    case Resources.eTransformErrorAction.StopTransaction:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case Resources.eTransformErrorAction.ContinueProcess:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -750,10 +750,10 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.IC_ITEM_UOM);
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.StopProcess:
-                    case Resources.eTransformErrorAction.StopTransaction:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case Resources.eTransformErrorAction.ContinueProcess:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -826,10 +826,10 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.IC_ITEM_ALT_ITEM_ERR);
                 switch (_errAction)
                 {
-                    case Resources.eTransformErrorAction.StopProcess:
-                    case Resources.eTransformErrorAction.StopTransaction:
+                    case Resources.eTransformErrorAction.eTransformErrorActionAbort:
+                    case Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case Resources.eTransformErrorAction.ContinueProcess:
+                    case Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

@@ -329,7 +329,7 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_CASH_IMPORT_ERR);
                 // Under any other error action, the failed entry is logged and skipped and the
                 // import carries on with the next record.
-                if (_errAction == eTransformErrorAction.Halt) { throw; }
+                if (_errAction == eTransformErrorAction.eTransformErrorActionAbort) { throw; }
             }
             finally
             {

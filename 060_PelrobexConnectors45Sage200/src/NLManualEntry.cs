@@ -44,6 +44,10 @@ namespace Pelrobex.Connectors45.Sage200
             get { return false; }
         }
 
+        void ISage200Import.Post()
+        {
+        }
+
         void ISage200Import.CreateTransactions()
         {
             Transaction transaction;
@@ -153,11 +157,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // detail rethrows and lands here, so that whole journal is logged a second time,
                 // never updated, and the next header is processed.
                 switch (_errAction) {
-                    case Pelrobex.Resources.eTransformErrorAction.eterABORT:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case Pelrobex.Resources.eTransformErrorAction.eterCONTINUE:
-                    case Pelrobex.Resources.eTransformErrorAction.eterROLLBACK:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         // ignore the error.!
                         break;
                 }
@@ -229,10 +233,10 @@ namespace Pelrobex.Connectors45.Sage200
                 // Under CONTINUE a failed line stays attached to the journal with whatever fields
                 // were set before the error, and the journal is still validated and updated.
                 switch (_errAction) {
-                    case Pelrobex.Resources.eTransformErrorAction.eterABORT:
-                    case Pelrobex.Resources.eTransformErrorAction.eterROLLBACK:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case Pelrobex.Resources.eTransformErrorAction.eterCONTINUE:
+                    case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

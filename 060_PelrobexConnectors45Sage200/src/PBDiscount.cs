@@ -164,10 +164,10 @@ namespace Pelrobex.Connectors45.Sage200
 				// both swallow the error here, so the loop moves on to the next entry.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.QUIT_TRANSFORM:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case eTransformErrorAction.CONTINUE_IMPORT:
-					case eTransformErrorAction.STOP_IMPORT:
+					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 				}
 			}
@@ -291,7 +291,7 @@ namespace Pelrobex.Connectors45.Sage200
 			{
 				// ADD and UPDATE are flags. An existing structure is taken only with UPDATE and a
 				// new one is made only with ADD. Otherwise the result stays null.
-				if ( (_updateOp & eERPUpdateOperation.UPDATE) == eERPUpdateOperation.UPDATE )
+				if ( (_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate )
 				{
 					result = _productGroupDiscounts.First;
 					_isNewDiscount = false;
@@ -299,7 +299,7 @@ namespace Pelrobex.Connectors45.Sage200
 			}
 			else
 			{
-				if ( (_updateOp & eERPUpdateOperation.ADD) == eERPUpdateOperation.ADD )
+				if ( (_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert )
 				{
 					result = new ProductGroupDiscount();
 					_isNewDiscount = true;
@@ -356,7 +356,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 				if ( _productGroupQuantityDiscBreaks.First != null )
 				{
-					if ( (_updateOp & eERPUpdateOperation.UPDATE) == eERPUpdateOperation.UPDATE )
+					if ( (_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate )
 					{
 						result = _productGroupQuantityDiscBreaks.First;
 						_isNewDetail = false;
@@ -364,7 +364,7 @@ namespace Pelrobex.Connectors45.Sage200
 				}
 				else
 				{
-					if ( (_updateOp & eERPUpdateOperation.ADD) == eERPUpdateOperation.ADD )
+					if ( (_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert )
 					{
 						result = (ProductGroupQtyDiscBreak) 
 							_productGroupQuantityDiscBreaks.AddNew();
@@ -465,7 +465,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 							if ( _stockItemQtyDiscBreaks.First != null )
 							{
-								if ( (_updateOp & eERPUpdateOperation.UPDATE) == eERPUpdateOperation.UPDATE )
+								if ( (_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate )
 								{
 									stockItemQtyDiscBreak = _stockItemQtyDiscBreaks.First;
 									newDetailEntry = false;
@@ -473,7 +473,7 @@ namespace Pelrobex.Connectors45.Sage200
 							}
 							else
 							{
-								if ( (_updateOp & eERPUpdateOperation.ADD) == eERPUpdateOperation.ADD )
+								if ( (_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert )
 								{
 									stockItemQtyDiscBreak = (StockItemQtyDiscBreak) 
 										stockItemDiscount.QuantityBreaks.AddNew();
@@ -532,7 +532,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 			if (_stockItemDiscounts.First != null)
 			{
-				if ( (_updateOp & eERPUpdateOperation.UPDATE) == eERPUpdateOperation.UPDATE )
+				if ( (_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate )
 				{
 					result = _stockItemDiscounts.First;
 					_isNewDiscount = false;
@@ -540,7 +540,7 @@ namespace Pelrobex.Connectors45.Sage200
 			}
 			else
 			{
-				if ( (_updateOp & eERPUpdateOperation.ADD) == eERPUpdateOperation.ADD )
+				if ( (_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert )
 				{
 					result = (StockItemDiscount) _stockItemDiscounts.AddNew();
 					_isNewDiscount = true;

@@ -114,8 +114,8 @@ namespace Pelrobex.Connectors45.Sage200
             _stockItemUnits = new StockItemUnits();
 
             //determine the operation to be performed
-            _isUpdate = (_updateOp & eERPUpdateOperation.eERPUpdateOperationUpdate) == eERPUpdateOperation.eERPUpdateOperationUpdate;
-            _isInsert = (_updateOp & eERPUpdateOperation.eERPUpdateOperationInsert) == eERPUpdateOperation.eERPUpdateOperationInsert;
+            _isUpdate = (_updateOp & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate;
+            _isInsert = (_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert;
         }
         /// <summary>
         /// Imports one top-level record. It finds or creates the group, applies the customer and

@@ -188,7 +188,7 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Fail:    throw;
+                    case eTransformErrorAction.eTransformErrorActionAbort:    throw;
                 }
             }
             finally 

@@ -47,11 +47,11 @@ namespace Pelrobex.Connectors45.Sage200
             _application = wrapper.Application;
             // The operation is a flag set, so any mix of insert, update and delete may be enabled
             // together.
-            if ((_updateOperation & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+            if ((_updateOperation & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
                 _isUpdating = true;
-            if ((_updateOperation & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert)
+            if ((_updateOperation & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                 _isInserting = true;
-            if ((_updateOperation & eERPUpdateOperation.Delete) == eERPUpdateOperation.Delete)
+            if ((_updateOperation & eERPUpdateOperation.eDelete) == eERPUpdateOperation.eDelete)
                 _isDeleting = true;
         }
 
@@ -181,7 +181,7 @@ namespace Pelrobex.Connectors45.Sage200
                 // next record, leaving any unsaved changes for this project unsaved.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.CancelTransfer:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }

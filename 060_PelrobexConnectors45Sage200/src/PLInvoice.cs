@@ -346,14 +346,14 @@ namespace Pelrobex.Connectors45.Sage200
                 // move on to the next header, so this document is not posted.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.FailImmediately:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.CancelAndContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         //can't just ignore as we have to action all fields, ignore this transaction only
                         break;
 
-                    case eTransformErrorAction.ContinueAndLog:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
             }
@@ -524,17 +524,17 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.FailImmediately:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.CancelAndContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         //can't just ignore as we have to action all fields, ignore this transaction only
                         break;
 
                     // Rethrowing here fails the whole document in CreateEntry, where
                     // ContinueAndLog then skips to the next header. CancelAndContinue instead
                     // keeps the document and drops only this row.
-                    case eTransformErrorAction.ContinueAndLog:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //ignored transactions are not followed up so continuing will probably
                         //result in more exceptions unless the transaction hierarchy is invalidated
                         throw;
@@ -636,16 +636,16 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.FailImmediately:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.CancelAndContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         //can't just ignore as we have to action all fields, ignore this transaction only
                         break;
 
                     // A failed project row under ContinueAndLog abandons the whole document rather
                     // than posting it without the row.
-                    case eTransformErrorAction.ContinueAndLog:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //ignored transactions are not followed up so continuing will probably
                         //result in more exceptions unless the transaction hierarchy is invalidated
                         throw;
@@ -829,16 +829,16 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.FailImmediately:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.CancelAndContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         //can't just ignore as we have to action all fields, ignore this transaction only
                         break;
 
                     // As in the other detail handlers, ContinueAndLog abandons the whole document,
                     // while CancelAndContinue keeps it without this tax row.
-                    case eTransformErrorAction.ContinueAndLog:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //ignored transactions are not followed up so continuing will probably
                         //result in more exceptions unless the transaction hierarchy is invalidated
                         throw;

@@ -138,10 +138,10 @@ namespace Pelrobex.Connectors45.Sage200
 				// StopTransformationOnError rethrows. Both continue actions log the error and move
 				// on to the next row.
 				switch (_errAction) {
-					case Pelrobex.Resources.eTransformErrorAction.eStopTransformationOnError:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case Pelrobex.Resources.eTransformErrorAction.eContinueNotifyUser:
-					case Pelrobex.Resources.eTransformErrorAction.eContinueAndIgnoreErrors:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
 						// Continue!
 						break;
 				}
@@ -323,10 +323,10 @@ namespace Pelrobex.Connectors45.Sage200
 			catch (Exception e) {
 				sageWrap.LogError(transaction, e, Sage200Rsrc.PL_PAYMENT_IMP_ALLOC_ERR);
 				switch (errAction) {
-					case Pelrobex.Resources.eTransformErrorAction.eStopTransformationOnError:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
-					case Pelrobex.Resources.eTransformErrorAction.eContinueNotifyUser:
-					case Pelrobex.Resources.eTransformErrorAction.eContinueAndIgnoreErrors:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
 						// Every listed error action rethrows here. CreateEntry's handler then
 						// decides whether the import stops or moves on to the next row.
 						throw;
@@ -400,10 +400,10 @@ namespace Pelrobex.Connectors45.Sage200
 				// Only ContinueAndIgnoreErrors skips a bad detail row. NotifyUser rethrows and
 				// abandons the whole allocation.
 				switch (errAction) {
-					case Pelrobex.Resources.eTransformErrorAction.eStopTransformationOnError:
-					case Pelrobex.Resources.eTransformErrorAction.eContinueNotifyUser:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
-					case Pelrobex.Resources.eTransformErrorAction.eContinueAndIgnoreErrors:
+					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
 						// Continue!
 						break;
 				}

@@ -142,7 +142,7 @@ namespace Pelrobex.Connectors45.Sage200
                 // loop go on with the next transaction.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopAndReportError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                     default:
                         break;

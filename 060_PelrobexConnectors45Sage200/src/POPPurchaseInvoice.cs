@@ -315,7 +315,7 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_INV_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ThrowError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
                 }
@@ -385,8 +385,8 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(dtlTransaction, ex, Sage200Rsrc.POP_PO_INV_LINE_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ThrowErrorDeleteParent:
-                    case eTransformErrorAction.ThrowError:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }
@@ -512,9 +512,9 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.PL_INV_DTL_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ThrowError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.ThrowErrorDeleteParent:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }
@@ -634,9 +634,9 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.PL_INV_TAX_DTL_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ThrowError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.ThrowErrorDeleteParent:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }

@@ -92,8 +92,8 @@ namespace Pelrobex.Connectors45.Sage200
 
             // Synchronise implies update, insert and delete. The flags are tested bitwise, so
             // combined operations, such as update together with insert, enable each part.
-            if ((_updateOperation & eERPUpdateOperation.euOpSynchronise) ==
-                eERPUpdateOperation.euOpSynchronise)
+            if ((_updateOperation & eERPUpdateOperation.eSynchroniseImplicit) ==
+                eERPUpdateOperation.eSynchroniseImplicit)
             {
                 // RetrieveLineId and DeleteLine are the callbacks the synchroniser uses to
                 // identify existing lines and to remove the ones not supplied.
@@ -106,20 +106,20 @@ namespace Pelrobex.Connectors45.Sage200
                 _isDeleting = true;
             }
 
-            if ((_updateOperation & eERPUpdateOperation.euOpUpdate) ==
-                eERPUpdateOperation.euOpUpdate)
+            if ((_updateOperation & eERPUpdateOperation.eUpdate) ==
+                eERPUpdateOperation.eUpdate)
             {
                 _isUpdating = true;
             }
 
-            if ((_updateOperation & eERPUpdateOperation.euOpInsert) ==
-                eERPUpdateOperation.euOpInsert)
+            if ((_updateOperation & eERPUpdateOperation.eInsert) ==
+                eERPUpdateOperation.eInsert)
             {
                 _isInserting = true;
             }
 
-            if ((_updateOperation & eERPUpdateOperation.euOpDelete) ==
-                eERPUpdateOperation.euOpDelete)
+            if ((_updateOperation & eERPUpdateOperation.eDelete) ==
+                eERPUpdateOperation.eDelete)
             {
                 _isDeleting = true;
             }
@@ -464,7 +464,7 @@ namespace Pelrobex.Connectors45.Sage200
                 // header. An order found by DocumentNo is never cancelled here.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eAbort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         _sageWrap.LogError(
                             transaction,
                             ex,
@@ -477,7 +477,7 @@ namespace Pelrobex.Connectors45.Sage200
                     // Only acts when an order object exists. If the failure came before the order
                     // was created, for example from an invalid document type, nothing is logged or
                     // audited in this mode.
-                    case eTransformErrorAction.eLogUpdate:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         if (purchaseOrder != null)
                         {
                             _sageWrap.LogError(
@@ -496,7 +496,7 @@ namespace Pelrobex.Connectors45.Sage200
                             _sageWrap.AuditController.OnInsert(_transformId, transaction);
                         }
                         break;
-                    case eTransformErrorAction.eRollBack:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(
                             transaction,
                             ex,
@@ -787,11 +787,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // processed. The other actions rethrow to CreateEntry's error handling.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eAbort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.eLogUpdate:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.eRollBack:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }

@@ -204,11 +204,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // error and move on to the next receipt.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformErrorAbort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.TransformErrorContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.TransformErrorIgnore:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                     default:
                         break;
@@ -317,11 +317,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // receipt posted.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformErrorAbort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.TransformErrorContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.TransformErrorIgnore:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                     default:
                         break;
@@ -357,11 +357,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // other lines proceed.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformErrorAbort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.TransformErrorContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.TransformErrorIgnore:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                     default:
                         break;
@@ -474,11 +474,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // line and, through it, the receipt. Only Ignore skips just this record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformErrorAbort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.TransformErrorContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.TransformErrorIgnore:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                     default:
                         break;

@@ -208,10 +208,10 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_RCP_DD_CONF_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopTransaction:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.StopTransform:
-                    case eTransformErrorAction.StopConnector:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -370,10 +370,10 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(dtlTransaction, ex, Sage200Rsrc.POP_PO_RCP_DD_CONF_LINE_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.StopTransaction:
-                    case eTransformErrorAction.StopTransform:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.StopConnector:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }
@@ -547,10 +547,10 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     // StopConnector logs the error and skips this traceable record. The other
                     // values rethrow into UpdateDetailEntry.
-                    case eTransformErrorAction.StopTransaction:
-                    case eTransformErrorAction.StopTransform:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.StopConnector:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

@@ -257,7 +257,7 @@ namespace Pelrobex.Connectors45.Sage200
                 // Reached for any other exception, from header fields, lines, Confirm or Post.
                 switch (_errAction)
                 {                    
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         _sageWrap.LogError(transaction, projEx, Sage200Rsrc.POP_PO_ORDER_ERR);
                         // Cancels before rethrowing so the partly built return is discarded. The
                         // finally block still releases the lock.
@@ -266,7 +266,7 @@ namespace Pelrobex.Connectors45.Sage200
 
                     // Posts the return with whatever lines were added. If this post throws, the
                     // exception leaves CreateEntry.
-                    case eTransformErrorAction.Save:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         _sageWrap.LogError(transaction, projEx, Sage200Rsrc.POP_PO_ORDER_ERR_ATTEMPT_SAVE);
                         using (PersistentObjectTransaction poTran = new PersistentObjectTransaction())
                         {
@@ -282,7 +282,7 @@ namespace Pelrobex.Connectors45.Sage200
                         _sageWrap.AuditController.OnInsert(ref _transformId, ref transaction);                        
                         break;
 
-                    case eTransformErrorAction.Skip:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(transaction, projEx, Sage200Rsrc.POP_PO_ORDER_ERR);
                         // Cancels only this return. The loop goes on with the next header.
                         purchaseReturn.Cancel(false);
@@ -380,13 +380,13 @@ namespace Pelrobex.Connectors45.Sage200
                 // return.
                 switch (_errAction)
                 {                    
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.Save:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
 
-                    case eTransformErrorAction.Skip:                        
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:                        
                         throw;
                 }
             }

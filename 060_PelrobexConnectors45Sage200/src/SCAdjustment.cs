@@ -89,6 +89,10 @@ namespace Pelrobex.Connectors45.Sage200
         /// <summary>
         /// SC Adjustments Entry:.
         /// </summary>
+        void ISage200Import.Post()
+        {
+        }
+
         void ISage200Import.CreateTransactions()
         {
             string transactionId = string.Empty;
@@ -226,9 +230,9 @@ namespace Pelrobex.Connectors45.Sage200
                 // the error, drops this adjustment and moves on to the next record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ThrowException:
-                    case eTransformErrorAction.Default:
-                    case eTransformErrorAction.LogAndHalt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                     default:
                         // Carry on
@@ -409,8 +413,8 @@ namespace Pelrobex.Connectors45.Sage200
                 // and skipped, and the rest of the adjustment continues.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ThrowException:
-                    case eTransformErrorAction.LogAndHalt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                     default:
                         // Carry on
@@ -491,8 +495,8 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(traceableTransaction, ex, Sage200Rsrc.TRACE_ITEM_ERROR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.ThrowException:
-                    case eTransformErrorAction.LogAndHalt:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                     default:
                         // Carry on

@@ -195,11 +195,11 @@ namespace Pelrobex.Connectors45.Sage200
 				// the transfer is logged and not posted, and the loop moves on to the next record.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Stop:
+					case eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
 
-					case eTransformErrorAction.Skip:
-					case eTransformErrorAction.Continue:
+					case eTransformErrorAction.eTransformErrorActionContinue:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						break;
 				}
 			}
@@ -361,8 +361,8 @@ namespace Pelrobex.Connectors45.Sage200
 				// fails. With Skip, only this traceable line is dropped and Confirm still runs.
 				switch (_errAction)
 				{
-					case eTransformErrorAction.Stop:
-					case eTransformErrorAction.Continue:
+					case eTransformErrorAction.eTransformErrorActionAbort:
+					case eTransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 				}
 			}

@@ -1,6 +1,8 @@
 using System;
 using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.InteropThunk;
+using Transaction = Pelrobex.Data.Transform.InteropThunk.Transaction;
+using TransactionIterator = Pelrobex.Data.Transform.InteropThunk.TransactionIterator;
 using Pelrobex.Resources;
 using Sage.Accounting;
 using Sage.Accounting.Common;
@@ -195,7 +197,7 @@ namespace Pelrobex.Connectors45.Sage200
                     // The update operation is a set of flags. A missing customer is created only
                     // when the insert flag is set; otherwise the entry is skipped with no insert
                     // or update audit.
-                    if ((_updateOp & eERPUpdateOperation.erpuInsertOnly) == eERPUpdateOperation.erpuInsertOnly)
+                    if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                     {
                         insert      = true;
                         customer    = (Customer)_customers.AddNew();
@@ -224,7 +226,7 @@ namespace Pelrobex.Connectors45.Sage200
                         return;
                     }
                 }
-                else if ((_updateOp & eERPUpdateOperation.erpuUpdateOnly) != eERPUpdateOperation.erpuUpdateOnly)
+                else if ((_updateOp & eERPUpdateOperation.eUpdate) != eERPUpdateOperation.eUpdate)
                 {
                     return;
                 }
@@ -447,12 +449,12 @@ namespace Pelrobex.Connectors45.Sage200
                 // there is no insert or update audit.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eTFE_ABORT:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         _sageWrap.LogError(transaction, e, Sage200Rsrc.SL_CUST_IMP_ERR);
                         // A bare throw keeps the original stack trace, and the finally block still
                         // runs before the exception leaves.
                         throw;
-                    case eTransformErrorAction.eTFE_CONTINUE_WITH_FLAGS:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         _sageWrap.LogError(transaction, e, Sage200Rsrc.SL_CUST_IMP_ERR);
                         using (PersistentObjectTransaction t = new PersistentObjectTransaction())
                         {
@@ -468,7 +470,7 @@ namespace Pelrobex.Connectors45.Sage200
                             _sageWrap.AuditController.OnUpdate(_transformId, transaction);
                         }
                         break;
-                    case eTransformErrorAction.eTFE_CONTINUE_NO_FLAGS:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(transaction, e, Sage200Rsrc.SL_CUST_IMP_ERR);
                         break;
                 }

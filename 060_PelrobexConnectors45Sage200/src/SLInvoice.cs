@@ -306,7 +306,7 @@ namespace Pelrobex.Connectors45.Sage200
                 // on to the next document.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformThrowError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                     default:
                         break;
@@ -447,11 +447,11 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_INV_DTL_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformThrowError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.TransformContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.TransformStop:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }
@@ -543,11 +543,11 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_INV_PROJ_DTL_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformThrowError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.TransformContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.TransformStop:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }
@@ -705,11 +705,11 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_INV_TAX_DTL_IMP_ERR);
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.TransformThrowError:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.TransformContinue:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.TransformStop:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }

@@ -157,10 +157,10 @@ namespace Pelrobex.Connectors45.Sage200
                     // error and move on to the next record.
                     switch (_errAction)
                     {
-                        case eTransformErrorAction.Abort:
+                        case eTransformErrorAction.eTransformErrorActionAbort:
                             _sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ERR);
                             throw;
-                        case eTransformErrorAction.Ignore:
+                        case eTransformErrorAction.eTransformErrorActionContinue:
                             // Only a missing bank takes this path. The instrument is saved again,
                             // its URN is written back, the log marks it as saved and the record
                             // counts as inserted. Every other error is only logged.
@@ -185,7 +185,7 @@ namespace Pelrobex.Connectors45.Sage200
                             }
 
                             break;
-                        case eTransformErrorAction.Email:
+                        case eTransformErrorAction.eTransformErrorActionRejectRecord:
                             _sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ERR);
                             break;
                     }
@@ -439,10 +439,10 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 switch (errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_ERR);
                         throw;
-                    case eTransformErrorAction.Ignore:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         // Under Ignore the allocation is still validated and committed with
                         // whatever lines were set, and the log records it as saved. Email rethrows
                         // to the caller, which logs it under its own policy.
@@ -456,7 +456,7 @@ namespace Pelrobex.Connectors45.Sage200
 
                         sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_ERR_SAVED);
                         break;
-                    case eTransformErrorAction.Email:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_ERR);
                         throw;
                 }
@@ -541,10 +541,10 @@ namespace Pelrobex.Connectors45.Sage200
                 sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_DTL_ERR);
                 switch (errAction)
                 {
-                    case eTransformErrorAction.Ignore:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
-                    case eTransformErrorAction.Abort:
-                    case eTransformErrorAction.Email:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
                 }
             }

@@ -127,7 +127,7 @@ namespace Pelrobex.Connectors45.Sage200
                 else
                 {
                     // No record found
-                    if ((_updateOp & eERPUpdateOperation.eAdd) == eERPUpdateOperation.eAdd)
+                    if ((_updateOp & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
                     {
                         // Add a new one
                         deliveryAddress = (CustDeliveryAddress)_addresses.AddNew();
@@ -202,7 +202,7 @@ namespace Pelrobex.Connectors45.Sage200
                 // error and moves on to the next record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eFailJob:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }

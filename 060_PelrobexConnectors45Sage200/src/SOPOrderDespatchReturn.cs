@@ -262,10 +262,9 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Stop:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.Continue:
-                    case eTransformErrorAction.NoChecking:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
 
                         break;
                 }
@@ -333,14 +332,13 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Stop:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                     // StopWithoutPost rethrows to CreateEntry. Its catch has no case for
                     // StopWithoutPost, so the error is logged, Post is skipped for the whole
                     // entry, and the next header is processed.
-                    case eTransformErrorAction.StopWithoutPost:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.Continue:
-                    case eTransformErrorAction.NoChecking:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
 
                         break;
                 }
@@ -451,11 +449,10 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Stop:
-                    case eTransformErrorAction.StopWithoutPost:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.Continue:
-                    case eTransformErrorAction.NoChecking:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
 
                         break;
                 }
@@ -493,11 +490,10 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Stop:
-                    case eTransformErrorAction.StopWithoutPost:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;
-                    case eTransformErrorAction.Continue:
-                    case eTransformErrorAction.NoChecking:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
 
                         break;
                 }

@@ -136,11 +136,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // next record.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
 
-                    case eTransformErrorAction.Skip:
-                    case eTransformErrorAction.Log:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

@@ -153,11 +153,11 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.eErrAction_Abort:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.eErrAction_Item_Ignore:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
-                    case eTransformErrorAction.eErrAction_Item_Ignore_LogError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         break;
                 }
             }

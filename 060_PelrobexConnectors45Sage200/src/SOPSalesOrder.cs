@@ -129,22 +129,22 @@ namespace Pelrobex.Connectors45.Sage200
             _lines = new Dictionary<int, Transaction>();
             // The flags add up. Synchronise turns on all four modes, while for example Insert
             // combined with Update enables both without enabling delete.
-            if ((_updateOperation & eERPUpdateOperation.Synchronise) == eERPUpdateOperation.Synchronise)
+            if ((_updateOperation & eERPUpdateOperation.eSynchroniseImplicit) == eERPUpdateOperation.eSynchroniseImplicit)
             {
                 _isSynching = true;
                 _isUpdating = true;
                 _isInserting = true;
                 _isDeleting = true;
             }
-            if ((_updateOperation & eERPUpdateOperation.Update) == eERPUpdateOperation.Update)
+            if ((_updateOperation & eERPUpdateOperation.eUpdate) == eERPUpdateOperation.eUpdate)
             {
                 _isUpdating = true;
             }
-            if ((_updateOperation & eERPUpdateOperation.Insert) == eERPUpdateOperation.Insert)
+            if ((_updateOperation & eERPUpdateOperation.eInsert) == eERPUpdateOperation.eInsert)
             {
                 _isInserting = true;
             }
-            if ((_updateOperation & eERPUpdateOperation.Delete) == eERPUpdateOperation.Delete)
+            if ((_updateOperation & eERPUpdateOperation.eDelete) == eERPUpdateOperation.eDelete)
             {
                 _isDeleting = true;
             }
@@ -355,8 +355,8 @@ namespace Pelrobex.Connectors45.Sage200
                 // built before the failure and writes the document number back.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.RaiseError: _sageWrap.LogError(transaction, e, Sage200Rsrc.SOP_SO_ORDER_ERR); if (updatingDeleting == false && salesOrder != null) { CancelOrder(salesOrder); } throw;
-                    case eTransformErrorAction.AttemptSave:
+                    case eTransformErrorAction.eTransformErrorActionAbort: _sageWrap.LogError(transaction, e, Sage200Rsrc.SOP_SO_ORDER_ERR); if (updatingDeleting == false && salesOrder != null) { CancelOrder(salesOrder); } throw;
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         if (salesOrder != null)
                         {
                             _sageWrap.LogError(transaction, e, Sage200Rsrc.SOP_SO_ORDER_ERR_ATTEMPT_SAVE);
@@ -365,7 +365,7 @@ namespace Pelrobex.Connectors45.Sage200
                             _sageWrap.AuditController.OnInsert(ref _transformId, ref transaction);
                         }
                         break;
-                    case eTransformErrorAction.IgnoreAndContinue: _sageWrap.LogError(transaction, e, Sage200Rsrc.SOP_SO_ORDER_ERR); if (updatingDeleting == false && salesOrder != null) { CancelOrder(salesOrder); } break;
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord: _sageWrap.LogError(transaction, e, Sage200Rsrc.SOP_SO_ORDER_ERR); if (updatingDeleting == false && salesOrder != null) { CancelOrder(salesOrder); } break;
                 }
             }
             finally
@@ -697,9 +697,9 @@ namespace Pelrobex.Connectors45.Sage200
                 // on with the next one.
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.RaiseError: throw;
-                    case eTransformErrorAction.AttemptSave: break;
-                    case eTransformErrorAction.IgnoreAndContinue: throw;
+                    case eTransformErrorAction.eTransformErrorActionAbort: throw;
+                    case eTransformErrorAction.eTransformErrorActionContinue: break;
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord: throw;
                 }
             }
         }

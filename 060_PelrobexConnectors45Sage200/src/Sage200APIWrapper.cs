@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Threading;
 using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.InteropThunk;
+using Transaction = Pelrobex.Data.Transform.InteropThunk.Transaction;
+using TransactionIterator = Pelrobex.Data.Transform.InteropThunk.TransactionIterator;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Reflection;
 using Sage.Accounting.Common;

@@ -398,7 +398,7 @@ namespace Pelrobex.Connectors45.Sage200
 
                 switch (_errAction)
                 {
-                    case eTransformErrorAction.Fail:
+                    case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                 }
             }

@@ -139,13 +139,13 @@ namespace Sage.Accounting.CashBook
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class SalesBankBatchItemPaymentInstrument : Sage.Accounting.SalesLedger.DataSets.SalesBankInstrument
+    public partial class SalesBankBatchItemPaymentInstrument : Sage.Accounting.SalesLedger.SalesBankInstrument
     {
         public SalesBankBatchItemPaymentInstrument(params object[] args) : base(args) { }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
-    public partial class SalesBankBatchItemReceiptInstrument : Sage.Accounting.SalesLedger.DataSets.SalesBankInstrument
+    public partial class SalesBankBatchItemReceiptInstrument : Sage.Accounting.SalesLedger.SalesBankInstrument
     {
         public SalesBankBatchItemReceiptInstrument(params object[] args) : base(args) { }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }

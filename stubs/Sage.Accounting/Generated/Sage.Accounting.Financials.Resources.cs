@@ -3,36 +3,11 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Financials.Resources
 {
-    public partial class POPInvCredItemView : Sage.Accounting.Financials.Resources.POPInvCredItem
+    public partial class POPInvCredItemView : Sage.Accounting.POP.POPInvCredItem
     {
         public POPInvCredItemView(params object[] args) : base(args) { }
         public dynamic DocumentNo { get => GetValue("DocumentNo"); set => SetValue("DocumentNo", value); }
         public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
-    }
-
-    public partial class POPInvCredItem : Sage.ObjectStore.MetaDataObject
-    {
-        public POPInvCredItem(params object[] args) : base(args) { }
-        public dynamic POPOrderReturnLineID { get => GetValue("POPOrderReturnLineID"); set => SetValue("POPOrderReturnLineID", value); }
-        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
-        public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
-        public dynamic GRNLines { get => GetValue("GRNLines"); set => SetValue("GRNLines", value); }
-    }
-
-    public partial class POPInvCredItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Financials.Resources.POPInvCredItem>
-    {
-        public POPInvCredItems(params object[] args) : base(args) { }
-    }
-
-    public partial class POPMatchInvCredCoordinator : Sage.ObjectStore.MetaDataObject
-    {
-        public POPMatchInvCredCoordinator(params object[] args) : base(args) { }
-        public dynamic MatchInvoices { get => GetValue("MatchInvoices"); set => SetValue("MatchInvoices", value); }
-        public dynamic PopulateInvCredItems(params object[] args) => Invoke("PopulateInvCredItems", args);
-        public dynamic InvCredItems { get => GetValue("InvCredItems"); set => SetValue("InvCredItems", value); }
-        public dynamic Post(params object[] args) => Invoke("Post", args);
-        public dynamic InvoiceCreditNo { get => GetValue("InvoiceCreditNo"); set => SetValue("InvoiceCreditNo", value); }
-        public dynamic LockingCoordinator { get => GetValue("LockingCoordinator"); set => SetValue("LockingCoordinator", value); }
     }
 
     public partial class POPMatchInvCredGRNLine : Sage.ObjectStore.MetaDataObject
@@ -56,25 +31,19 @@ namespace Sage.Accounting.Financials.Resources
         public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
     }
 
-    public partial class PendingPurchaseInvoiceBatchItem : Sage.ObjectStore.MetaDataObject
-    {
-        public PendingPurchaseInvoiceBatchItem(params object[] args) : base(args) { }
-        public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
-    }
-
     public partial class PersistentPOPSetting : Sage.ObjectStore.MetaDataObject
     {
         public PersistentPOPSetting(params object[] args) : base(args) { }
         public dynamic MatchInvCredToOrdRetOnly { get => GetValue("MatchInvCredToOrdRetOnly"); set => SetValue("MatchInvCredToOrdRetOnly", value); }
     }
 
-    public partial class PurchaseCreditNoteInstrument : Sage.Accounting.Financials.PurchaseNotificationInstrument
+    public partial class PurchaseCreditNoteInstrument : Sage.Accounting.PurchaseLedger.PurchaseNotificationInstrument
     {
         public PurchaseCreditNoteInstrument(params object[] args) : base(args) { }
         public dynamic InstrumentNo { get => GetValue("InstrumentNo"); set => SetValue("InstrumentNo", value); }
     }
 
-    public partial class PurchaseInvoiceInstrument : Sage.Accounting.Financials.PurchaseNotificationInstrument
+    public partial class PurchaseInvoiceInstrument : Sage.Accounting.PurchaseLedger.PurchaseNotificationInstrument
     {
         public PurchaseInvoiceInstrument(params object[] args) : base(args) { }
         public dynamic InstrumentNo { get => GetValue("InstrumentNo"); set => SetValue("InstrumentNo", value); }

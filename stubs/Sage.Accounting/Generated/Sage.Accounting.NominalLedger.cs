@@ -142,15 +142,6 @@ namespace Sage.Accounting.NominalLedger
         public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
     }
 
-    public partial class StockMovementActivity : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
-    {
-        public StockMovementActivity(params object[] args) : base(args) { }
-        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
-        public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
-        public dynamic Quantity { get => GetValue("Quantity"); set => SetValue("Quantity", value); }
-        public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
-    }
-
     public enum TaxTypeEnum
     {
         None,

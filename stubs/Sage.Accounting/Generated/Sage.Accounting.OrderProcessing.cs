@@ -66,6 +66,8 @@ namespace Sage.Accounting.OrderProcessing
     {
         poptPurchaseOrder,
         poptPurchaseReturn,
+        ptPurchaseOrder = poptPurchaseOrder,
+        ptPurchaseReturn = poptPurchaseReturn,
     }
 
     public partial class POPFreeTextLine : Sage.Accounting.OrderProcessing.POPTradeLine, Sage.Accounting.Common.IAnalysisCodedEntity
@@ -92,11 +94,6 @@ namespace Sage.Accounting.OrderProcessing
         public dynamic PostCode { get => GetValue("PostCode"); set => SetValue("PostCode", value); }
         public dynamic Country { get => GetValue("Country"); set => SetValue("Country", value); }
         public dynamic Contact { get => GetValue("Contact"); set => SetValue("Contact", value); }
-    }
-
-    public partial class POPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrderReturnLine>
-    {
-        public POPOrderReturnLines(params object[] args) : base(args) { }
     }
 
     public partial class POPOrders : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrder>

@@ -148,16 +148,52 @@ namespace Sage.Accounting.POP
         public dynamic POPOrderReturnLine { get => GetValue("POPOrderReturnLine"); set => SetValue("POPOrderReturnLine", value); }
     }
 
-    public partial class SOPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.Factories.SOPOrderReturnLine>
-    {
-        public SOPOrderReturnLines(params object[] args) : base(args) { }
-    }
-
     public partial class TraceablePOPGoodsInAdjustment : Sage.ObjectStore.MetaDataObject
     {
         public TraceablePOPGoodsInAdjustment(params object[] args) : base(args) { }
         public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
         public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
         public dynamic Populate(params object[] args) => Invoke("Populate", args);
+    }
+
+    public partial class POPInvCredItem : Sage.ObjectStore.MetaDataObject
+    {
+        public POPInvCredItem(params object[] args) : base(args) { }
+        public dynamic POPOrderReturnLineID { get => GetValue("POPOrderReturnLineID"); set => SetValue("POPOrderReturnLineID", value); }
+        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
+        public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
+        public dynamic GRNLines { get => GetValue("GRNLines"); set => SetValue("GRNLines", value); }
+    }
+
+    public partial class POPInvCredItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPInvCredItem>
+    {
+        public POPInvCredItems(params object[] args) : base(args) { }
+    }
+
+    public partial class POPMatchInvCredCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public POPMatchInvCredCoordinator(params object[] args) : base(args) { }
+        public dynamic MatchInvoices { get => GetValue("MatchInvoices"); set => SetValue("MatchInvoices", value); }
+        public dynamic PopulateInvCredItems(params object[] args) => Invoke("PopulateInvCredItems", args);
+        public dynamic InvCredItems { get => GetValue("InvCredItems"); set => SetValue("InvCredItems", value); }
+        public dynamic Post(params object[] args) => Invoke("Post", args);
+        public dynamic InvoiceCreditNo { get => GetValue("InvoiceCreditNo"); set => SetValue("InvoiceCreditNo", value); }
+        public dynamic LockingCoordinator { get => GetValue("LockingCoordinator"); set => SetValue("LockingCoordinator", value); }
+    }
+
+    public partial class PendingPurchaseInvoiceBatchItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PendingPurchaseInvoiceBatchItem(params object[] args) : base(args) { }
+        public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
+    }
+
+    public partial class POPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrderReturnLine>
+    {
+        public POPOrderReturnLines(params object[] args) : base(args) { }
+    }
+
+    public partial class POPOrderLineCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public POPOrderLineCoordinator(params object[] args) : base(args) { }
     }
 }

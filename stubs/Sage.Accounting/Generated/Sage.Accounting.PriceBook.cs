@@ -172,11 +172,6 @@ namespace Sage.Accounting.PriceBook
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class TraderAnalysisHeadings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisHeading>
-    {
-        public TraderAnalysisHeadings(params object[] args) : base(args) { }
-    }
-
     public partial class TraderAnalysisValue : Sage.ObjectStore.MetaDataObject
     {
         public TraderAnalysisValue(params object[] args) : base(args) { }
@@ -187,11 +182,6 @@ namespace Sage.Accounting.PriceBook
         public TraderAnalysisValuesFactory(params object[] args) : base(args) { }
         public static TraderAnalysisValuesFactory Factory { get; } = new TraderAnalysisValuesFactory();
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
-    }
-
-    public partial class TraderAnalysisValues : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisValue>
-    {
-        public TraderAnalysisValues(params object[] args) : base(args) { }
     }
 
     public partial class TraderDocumentType : Sage.ObjectStore.MetaDataObject

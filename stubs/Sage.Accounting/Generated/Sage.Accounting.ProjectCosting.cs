@@ -63,13 +63,43 @@ namespace Sage.Accounting.ProjectCosting
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
     }
 
-    public partial class StockDiscoveryGoodsInMovementActivity : Sage.Accounting.NominalLedger.StockMovementActivity
+    public partial class StockDiscoveryGoodsInMovementActivity : Sage.Accounting.Stock.StockMovementActivity
     {
         public StockDiscoveryGoodsInMovementActivity(params object[] args) : base(args) { }
     }
 
-    public partial class StockWriteOffMovementActivity : Sage.Accounting.NominalLedger.StockMovementActivity
+    public partial class StockWriteOffMovementActivity : Sage.Accounting.Stock.StockMovementActivity
     {
         public StockWriteOffMovementActivity(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectTree : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectTree(params object[] args) : base(args) { }
+    }
+
+    public partial class ProjectHierarchyTreeCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public ProjectHierarchyTreeCoordinator(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectItemInfoView : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectItemInfoView(params object[] args) : base(args) { }
+    }
+
+    public partial class PCAnalysisFieldSelection : Sage.ObjectStore.MetaDataObject
+    {
+        public PCAnalysisFieldSelection(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectItemAdjustmentCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectItemAdjustmentCoordinator(params object[] args) : base(args) { }
+    }
+
+    public partial class PCAnalysisFieldSelections : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCAnalysisFieldSelection>
+    {
+        public PCAnalysisFieldSelections(params object[] args) : base(args) { }
     }
 }

@@ -40,4 +40,22 @@ namespace Sage.Accounting.PurchaseLedger
     {
         public Suppliers(params object[] args) : base(args) { }
     }
+
+    public partial class PurchaseNotificationInstrument : Sage.Accounting.TradeLedger.TradingInstrument
+    {
+        public PurchaseNotificationInstrument(params object[] args) : base(args) { }
+        public dynamic SuppressExceedsCreditLimitException { get => GetValue("SuppressExceedsCreditLimitException"); set => SetValue("SuppressExceedsCreditLimitException", value); }
+        public dynamic SuppressDiscountLessThanNetValueException { get => GetValue("SuppressDiscountLessThanNetValueException"); set => SetValue("SuppressDiscountLessThanNetValueException", value); }
+        public dynamic ValidateReference(params object[] args) => Invoke("ValidateReference", args);
+        public dynamic InstrumentNo { get => GetValue("InstrumentNo"); set => SetValue("InstrumentNo", value); }
+        public dynamic InstrumentDate { get => GetValue("InstrumentDate"); set => SetValue("InstrumentDate", value); }
+        public dynamic TaxAnalysisItems { get => GetValue("TaxAnalysisItems"); set => SetValue("TaxAnalysisItems", value); }
+        public dynamic DiscountValue { get => GetValue("DiscountValue"); set => SetValue("DiscountValue", value); }
+        public dynamic TaxValue { get => GetValue("TaxValue"); set => SetValue("TaxValue", value); }
+        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+        public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
+        public dynamic NominalAnalysisItems { get => GetValue("NominalAnalysisItems"); set => SetValue("NominalAnalysisItems", value); }
+        public dynamic NetValue { get => GetValue("NetValue"); set => SetValue("NetValue", value); }
+        public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
+    }
 }

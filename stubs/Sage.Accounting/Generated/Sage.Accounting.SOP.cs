@@ -92,4 +92,14 @@ namespace Sage.Accounting.SOP
         public dynamic OrderAckItems { get => GetValue("OrderAckItems"); set => SetValue("OrderAckItems", value); }
         public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
     }
+
+    public partial class SOPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.Factories.SOPOrderReturnLine>
+    {
+        public SOPOrderReturnLines(params object[] args) : base(args) { }
+    }
+
+    public partial class CustDeliveryAddresses : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.TaxModule.CustDeliveryAddress>
+    {
+        public CustDeliveryAddresses(params object[] args) : base(args) { }
+    }
 }

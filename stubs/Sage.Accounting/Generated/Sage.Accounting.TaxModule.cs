@@ -45,11 +45,6 @@ namespace Sage.Accounting.TaxModule
         public CustDeliveryAddress(params object[] args) : base(args) { }
     }
 
-    public partial class CustDeliveryAddresses : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.TaxModule.CustDeliveryAddress>
-    {
-        public CustDeliveryAddresses(params object[] args) : base(args) { }
-    }
-
     public partial class FinancialCurrency : Sage.ObjectStore.MetaDataObject
     {
         public FinancialCurrency(params object[] args) : base(args) { }

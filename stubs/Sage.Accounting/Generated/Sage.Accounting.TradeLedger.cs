@@ -46,4 +46,19 @@ namespace Sage.Accounting.TradeLedger
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
         public dynamic DocumentToBaseCurrencyRate { get => GetValue("DocumentToBaseCurrencyRate"); set => SetValue("DocumentToBaseCurrencyRate", value); }
     }
+
+    public partial class TraderAnalysisHeadings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisHeading>
+    {
+        public TraderAnalysisHeadings(params object[] args) : base(args) { }
+    }
+
+    public partial class TraderAnalysisValues : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisValue>
+    {
+        public TraderAnalysisValues(params object[] args) : base(args) { }
+    }
+
+    public partial class PostedTradingAccountEntry : Sage.ObjectStore.MetaDataObject
+    {
+        public PostedTradingAccountEntry(params object[] args) : base(args) { }
+    }
 }

@@ -5,4 +5,8 @@ namespace Sage.Common.DataAccess
 {
     // the connectors name this namespace in a using and call none of its types
     internal static class NamespaceMarker { }
+
+    public partial interface IProgressManager
+    {
+    }
 }

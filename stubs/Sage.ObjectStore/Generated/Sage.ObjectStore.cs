@@ -15,4 +15,8 @@ namespace Sage.ObjectStore
         public dynamic Severity { get; set; }
         public dynamic SuppressException { get; set; }
     }
+
+    public partial interface IMetaDataObject
+    {
+    }
 }
