@@ -29,6 +29,7 @@ namespace Sage.Utils { }
 namespace Sage.Accounting.VAT { }
 namespace Sage.Manufacturing.BusinessObjects.WorkOrders { }
 namespace Sage.Utils.Engine.Reporting { }
+namespace Sage.Common.Utilities { }
 namespace Sage.Utils.Diagnostics { }
 namespace Sage.Accounting.Exceptions.Common.Objects.Views { }
 namespace Sage.Accounting.Exceptions.TSE.Objects { }

@@ -162,9 +162,9 @@ namespace Pelrobex.Connectors45.Sage200
                 supplier = _sageWrap.GetSupplierByRef(transaction.GetValueNullReturn("Reference") as string);
                 if (supplier == null)
                 {
-                    // A supplier is created only when the InsertOnly bit is set. Otherwise an
+                    // A supplier is created only when the eInsert bit is set. Otherwise an
                     // unknown reference is skipped with no audit entry and no error.
-                    if ((_updateOp & InsertOnly) == InsertOnly)
+                    if ((_updateOp & eInsert) == eInsert)
                     {
                         isNew = true;
                         supplier = _suppliers.AddNew() as Supplier;
@@ -192,7 +192,7 @@ namespace Pelrobex.Connectors45.Sage200
                         return;
                     }
                 }
-                else if ((_updateOp & UpdateOnly) != UpdateOnly)
+                else if ((_updateOp & eUpdate) != eUpdate)
                 {
                     return;
                 }
@@ -319,17 +319,17 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception ex)
             {
-                // The error policy decides the outcome. THROW_AND_ABORT logs and rethrows, which
-                // ends the CreateTransactions loop. CONTINUE_COMMIT_ERROR logs, then saves and
-                // audits whatever fields were set before the failure. CONTINUE_NO_COMMIT logs and
+                // The error policy decides the outcome. eTransformErrorActionAbort logs and rethrows, which
+                // ends the CreateTransactions loop. eTransformErrorActionContinue logs, then saves and
+                // audits whatever fields were set before the failure. eTransformErrorActionRejectRecord logs and
                 // leaves the supplier unsaved.
                 Console.WriteLine(ex.Message);
                 switch (_errAction)
                 {
-                    case THROW_AND_ABORT:
+                    case eTransformErrorActionAbort:
                         _sageWrap.LogError(transaction, ex, PL_SUP_IMP_ERR);
                         throw;
-                    case CONTINUE_COMMIT_ERROR:
+                    case eTransformErrorActionContinue:
                         _sageWrap.LogError(transaction, ex, PL_SUP_IMP_ERR);
                         using (var transaction1 = new Sage.ObjectStore.PersistentObjectTransaction())
                         {
@@ -345,7 +345,7 @@ namespace Pelrobex.Connectors45.Sage200
                             _sageWrap.AuditController.OnUpdate(ref _transformId, ref transaction);
                         }
                         break;
-                    case CONTINUE_NO_COMMIT:
+                    case eTransformErrorActionRejectRecord:
                         _sageWrap.LogError(transaction, ex, PL_SUP_IMP_ERR);
                         break;
                 }

@@ -98,7 +98,7 @@ namespace Sage.Accounting.SalesLedger
     }
 
     /// <summary>The sales ledger's settings (kept in the store like any business object).</summary>
-    public partial class SalesLedger : MetaDataObject
+    public partial class SalesLedger : Sage.Accounting.TradeLedger.TradeLedger
     {
         public SalesLedger(params object[] args) : base(args) { }
 

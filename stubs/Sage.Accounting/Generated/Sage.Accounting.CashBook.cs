@@ -56,13 +56,6 @@ namespace Sage.Accounting.CashBook
         public NominalSettlementJournalInstrumentItem(params object[] args) : base(args) { }
     }
 
-    public partial class PostedPurchaseAccountEntriesFactory : Sage.ObjectStore.BusinessObjectFactory
-    {
-        public PostedPurchaseAccountEntriesFactory(params object[] args) : base(args) { }
-        public static PostedPurchaseAccountEntriesFactory Factory { get; } = new PostedPurchaseAccountEntriesFactory();
-        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
-    }
-
     public partial class PurchaseAllocationAdjustmentFactory : Sage.ObjectStore.BusinessObjectFactory
     {
         public PurchaseAllocationAdjustmentFactory(params object[] args) : base(args) { }
@@ -86,12 +79,6 @@ namespace Sage.Accounting.CashBook
         public dynamic Allocate(params object[] args) => Invoke("Allocate", args);
         public dynamic DebitEntries { get => GetValue("DebitEntries"); set => SetValue("DebitEntries", value); }
         public dynamic CreditEntries { get => GetValue("CreditEntries"); set => SetValue("CreditEntries", value); }
-    }
-
-    public partial class PurchaseBankBatchItemPaymentInstrument : Sage.Accounting.CashBook.PurchaseBankInstrument
-    {
-        public PurchaseBankBatchItemPaymentInstrument(params object[] args) : base(args) { }
-        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
     public partial class PurchaseBankInstrument : Sage.ObjectStore.MetaDataObject
@@ -130,25 +117,6 @@ namespace Sage.Accounting.CashBook
     public partial class PurchaseBankPaymentInstrument : Sage.ObjectStore.MetaDataObject
     {
         public PurchaseBankPaymentInstrument(params object[] args) : base(args) { }
-    }
-
-    public partial class PurchaseModuleFactory : Sage.ObjectStore.BusinessObjectFactory
-    {
-        public PurchaseModuleFactory(params object[] args) : base(args) { }
-        public static PurchaseModuleFactory Factory { get; } = new PurchaseModuleFactory();
-        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
-    }
-
-    public partial class SalesBankBatchItemPaymentInstrument : Sage.Accounting.SalesLedger.SalesBankInstrument
-    {
-        public SalesBankBatchItemPaymentInstrument(params object[] args) : base(args) { }
-        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
-    }
-
-    public partial class SalesBankBatchItemReceiptInstrument : Sage.Accounting.SalesLedger.SalesBankInstrument
-    {
-        public SalesBankBatchItemReceiptInstrument(params object[] args) : base(args) { }
-        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
     public partial class SalesBankPaymentBatchItem : Sage.ObjectStore.MetaDataObject

@@ -47,4 +47,19 @@ namespace Sage.Accounting.Common
     {
         public TaxCode(params object[] args) : base(args) { }
     }
+
+    public partial class AnalysisCodeMappingCollection : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Common.AnalysisCodeMapping>
+    {
+        public AnalysisCodeMappingCollection(params object[] args) : base(args) { }
+    }
+
+    public partial class Instrument : Sage.ObjectStore.MetaDataObject
+    {
+        public Instrument(params object[] args) : base(args) { }
+    }
+
+    public partial class Module : Sage.ObjectStore.MetaDataObject
+    {
+        public Module(params object[] args) : base(args) { }
+    }
 }

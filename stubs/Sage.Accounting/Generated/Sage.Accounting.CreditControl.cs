@@ -3,15 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.CreditControl
 {
-    public partial class SalesOpeningBalanceInstrument : Sage.Accounting.TradeLedger.TradingInstrument
-    {
-        public SalesOpeningBalanceInstrument(params object[] args) : base(args) { }
-        public dynamic SuppressExceedsCreditLimitException { get => GetValue("SuppressExceedsCreditLimitException"); set => SetValue("SuppressExceedsCreditLimitException", value); }
-        public dynamic SuppressDiscountLessThanNetValueException { get => GetValue("SuppressDiscountLessThanNetValueException"); set => SetValue("SuppressDiscountLessThanNetValueException", value); }
-        public dynamic ValidateReference(params object[] args) => Invoke("ValidateReference", args);
-        public dynamic InstrumentNo { get => GetValue("InstrumentNo"); set => SetValue("InstrumentNo", value); }
-        public dynamic InstrumentDate { get => GetValue("InstrumentDate"); set => SetValue("InstrumentDate", value); }
-        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
-        public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
-    }
+    // the connectors name this namespace in a using and call none of its types
+    internal static class NamespaceMarker { }
 }

@@ -3,19 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Exceptions.Commercials
 {
-    public partial class CustomerAlreadyBelongsToPriceGroupException : System.Exception
-    {
-        public CustomerAlreadyBelongsToPriceGroupException() { }
-        public CustomerAlreadyBelongsToPriceGroupException(string message) : base(message) { }
-        public CustomerAlreadyBelongsToPriceGroupException(string message, System.Exception innerException) : base(message, innerException) { }
-        public CustomerAlreadyBelongsToPriceGroupException(System.Exception innerException) : base(innerException?.Message, innerException) { }
-    }
-
-    public partial class Ex20233Exception : System.Exception
-    {
-        public Ex20233Exception() { }
-        public Ex20233Exception(string message) : base(message) { }
-        public Ex20233Exception(string message, System.Exception innerException) : base(message, innerException) { }
-        public Ex20233Exception(System.Exception innerException) : base(innerException?.Message, innerException) { }
-    }
+    // the connectors name this namespace in a using and call none of its types
+    internal static class NamespaceMarker { }
 }

@@ -3,11 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Exceptions.Common
 {
-    public partial class Ex10555Exception : System.Exception
-    {
-        public Ex10555Exception() { }
-        public Ex10555Exception(string message) : base(message) { }
-        public Ex10555Exception(string message, System.Exception innerException) : base(message, innerException) { }
-        public Ex10555Exception(System.Exception innerException) : base(innerException?.Message, innerException) { }
-    }
+    // the connectors name this namespace in a using and call none of its types
+    internal static class NamespaceMarker { }
 }

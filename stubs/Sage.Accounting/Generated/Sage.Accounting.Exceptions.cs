@@ -426,4 +426,44 @@ namespace Sage.Accounting.Exceptions
         public SupplierNotFoundException(string message, System.Exception innerException) : base(message, innerException) { }
         public SupplierNotFoundException(System.Exception innerException) : base(innerException?.Message, innerException) { }
     }
+
+    public partial class Ex10555Exception : System.Exception
+    {
+        public Ex10555Exception() { }
+        public Ex10555Exception(string message) : base(message) { }
+        public Ex10555Exception(string message, System.Exception innerException) : base(message, innerException) { }
+        public Ex10555Exception(System.Exception innerException) : base(innerException?.Message, innerException) { }
+    }
+
+    public partial class CustomerAlreadyBelongsToPriceGroupException : System.Exception
+    {
+        public CustomerAlreadyBelongsToPriceGroupException() { }
+        public CustomerAlreadyBelongsToPriceGroupException(string message) : base(message) { }
+        public CustomerAlreadyBelongsToPriceGroupException(string message, System.Exception innerException) : base(message, innerException) { }
+        public CustomerAlreadyBelongsToPriceGroupException(System.Exception innerException) : base(innerException?.Message, innerException) { }
+    }
+
+    public partial class Ex20233Exception : System.Exception
+    {
+        public Ex20233Exception() { }
+        public Ex20233Exception(string message) : base(message) { }
+        public Ex20233Exception(string message, System.Exception innerException) : base(message, innerException) { }
+        public Ex20233Exception(System.Exception innerException) : base(innerException?.Message, innerException) { }
+    }
+
+    public partial class Ex20869Exception : System.Exception
+    {
+        public Ex20869Exception() { }
+        public Ex20869Exception(string message) : base(message) { }
+        public Ex20869Exception(string message, System.Exception innerException) : base(message, innerException) { }
+        public Ex20869Exception(System.Exception innerException) : base(innerException?.Message, innerException) { }
+    }
+
+    public partial class IdenticalCreditDebitCodesException : System.Exception
+    {
+        public IdenticalCreditDebitCodesException() { }
+        public IdenticalCreditDebitCodesException(string message) : base(message) { }
+        public IdenticalCreditDebitCodesException(string message, System.Exception innerException) : base(message, innerException) { }
+        public IdenticalCreditDebitCodesException(System.Exception innerException) : base(innerException?.Message, innerException) { }
+    }
 }

@@ -10,27 +10,6 @@ namespace Sage.Accounting.Financials.Resources
         public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
     }
 
-    public partial class POPMatchInvCredGRNLine : Sage.ObjectStore.MetaDataObject
-    {
-        public POPMatchInvCredGRNLine(params object[] args) : base(args) { }
-        public dynamic GRNNo { get => GetValue("GRNNo"); set => SetValue("GRNNo", value); }
-        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
-        public dynamic ReceiptReturnQuantity { get => GetValue("ReceiptReturnQuantity"); set => SetValue("ReceiptReturnQuantity", value); }
-        public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
-    }
-
-    public partial class PendingPurchaseBatchEntry : Sage.ObjectStore.MetaDataObject
-    {
-        public PendingPurchaseBatchEntry(params object[] args) : base(args) { }
-        public dynamic BatchItems { get => GetValue("BatchItems"); set => SetValue("BatchItems", value); }
-    }
-
-    public partial class PendingPurchaseCreditNoteBatchItem : Sage.ObjectStore.MetaDataObject
-    {
-        public PendingPurchaseCreditNoteBatchItem(params object[] args) : base(args) { }
-        public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
-    }
-
     public partial class PersistentPOPSetting : Sage.ObjectStore.MetaDataObject
     {
         public PersistentPOPSetting(params object[] args) : base(args) { }

@@ -162,4 +162,23 @@ namespace Sage.Accounting.NominalLedger
     {
         public WarehouseItems(params object[] args) : base(args) { }
     }
+
+    public partial class NominalCodeFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public NominalCodeFactory(params object[] args) : base(args) { }
+        public static NominalCodeFactory Factory { get; } = new NominalCodeFactory();
+        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
+    }
+
+    public partial class NominalJournalInstrumentItem : Sage.ObjectStore.MetaDataObject
+    {
+        public NominalJournalInstrumentItem(params object[] args) : base(args) { }
+    }
+
+    public partial class NominalManualJournalInstrumentFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public NominalManualJournalInstrumentFactory(params object[] args) : base(args) { }
+        public static NominalManualJournalInstrumentFactory Factory { get; } = new NominalManualJournalInstrumentFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
 }

@@ -145,11 +145,6 @@ namespace Sage.Accounting.OrderProcessing
         public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
     }
 
-    public partial class StockItemUnitViews : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.OrderProcessing.StockItemUnitView>
-    {
-        public StockItemUnitViews(params object[] args) : base(args) { }
-    }
-
     public partial class TemporaryDocumentNumberManager : Sage.ObjectStore.MetaDataObject
     {
         public TemporaryDocumentNumberManager(params object[] args) : base(args) { }

@@ -148,14 +148,6 @@ namespace Sage.Accounting.POP
         public dynamic POPOrderReturnLine { get => GetValue("POPOrderReturnLine"); set => SetValue("POPOrderReturnLine", value); }
     }
 
-    public partial class TraceablePOPGoodsInAdjustment : Sage.ObjectStore.MetaDataObject
-    {
-        public TraceablePOPGoodsInAdjustment(params object[] args) : base(args) { }
-        public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
-        public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
-        public dynamic Populate(params object[] args) => Invoke("Populate", args);
-    }
-
     public partial class POPInvCredItem : Sage.ObjectStore.MetaDataObject
     {
         public POPInvCredItem(params object[] args) : base(args) { }
@@ -195,5 +187,43 @@ namespace Sage.Accounting.POP
     public partial class POPOrderLineCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public POPOrderLineCoordinator(params object[] args) : base(args) { }
+    }
+
+    public partial class POPMatchInvCredGRNLine : Sage.ObjectStore.MetaDataObject
+    {
+        public POPMatchInvCredGRNLine(params object[] args) : base(args) { }
+        public dynamic GRNNo { get => GetValue("GRNNo"); set => SetValue("GRNNo", value); }
+        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
+        public dynamic ReceiptReturnQuantity { get => GetValue("ReceiptReturnQuantity"); set => SetValue("ReceiptReturnQuantity", value); }
+        public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
+    }
+
+    public partial class PendingPurchaseBatchEntry : Sage.ObjectStore.MetaDataObject
+    {
+        public PendingPurchaseBatchEntry(params object[] args) : base(args) { }
+        public dynamic BatchItems { get => GetValue("BatchItems"); set => SetValue("BatchItems", value); }
+    }
+
+    public partial class PendingPurchaseCreditNoteBatchItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PendingPurchaseCreditNoteBatchItem(params object[] args) : base(args) { }
+        public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
+    }
+
+    public partial class POPOrderLineCoordinatorFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public POPOrderLineCoordinatorFactory(params object[] args) : base(args) { }
+        public static POPOrderLineCoordinatorFactory Factory { get; } = new POPOrderLineCoordinatorFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class POPPrintOrderItem : Sage.ObjectStore.MetaDataObject
+    {
+        public POPPrintOrderItem(params object[] args) : base(args) { }
+    }
+
+    public partial class POPPrintOrderReturnItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPPrintOrderItem>
+    {
+        public POPPrintOrderReturnItems(params object[] args) : base(args) { }
     }
 }

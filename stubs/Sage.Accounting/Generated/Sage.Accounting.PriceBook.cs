@@ -195,4 +195,22 @@ namespace Sage.Accounting.PriceBook
     {
         public TraderDocumentTypes(params object[] args) : base(args) { }
     }
+
+    public partial class PriceBookCustomer : Sage.ObjectStore.MetaDataObject
+    {
+        public PriceBookCustomer(params object[] args) : base(args) { }
+        public dynamic CustomerDiscountGroupDbKey { get => GetValue("CustomerDiscountGroupDbKey"); set => SetValue("CustomerDiscountGroupDbKey", value); }
+        public dynamic DeleteCustomerDiscountGroup(params object[] args) => Invoke("DeleteCustomerDiscountGroup", args);
+        public dynamic CustomerDiscountGroup { get => GetValue("CustomerDiscountGroup"); set => SetValue("CustomerDiscountGroup", value); }
+    }
+
+    public partial class PriceBookCustomers : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.PriceBookCustomer>
+    {
+        public PriceBookCustomers(params object[] args) : base(args) { }
+    }
+
+    public partial class CustomerItemDiscount : Sage.ObjectStore.MetaDataObject
+    {
+        public CustomerItemDiscount(params object[] args) : base(args) { }
+    }
 }

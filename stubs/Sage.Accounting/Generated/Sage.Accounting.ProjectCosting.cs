@@ -3,13 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.ProjectCosting
 {
-    public partial class NominalCodeFactory : Sage.ObjectStore.BusinessObjectFactory
-    {
-        public NominalCodeFactory(params object[] args) : base(args) { }
-        public static NominalCodeFactory Factory { get; } = new NominalCodeFactory();
-        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
-    }
-
     public partial class PCCostItemFactory : Sage.ObjectStore.BusinessObjectFactory
     {
         public PCCostItemFactory(params object[] args) : base(args) { }
@@ -63,16 +56,6 @@ namespace Sage.Accounting.ProjectCosting
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
     }
 
-    public partial class StockDiscoveryGoodsInMovementActivity : Sage.Accounting.Stock.StockMovementActivity
-    {
-        public StockDiscoveryGoodsInMovementActivity(params object[] args) : base(args) { }
-    }
-
-    public partial class StockWriteOffMovementActivity : Sage.Accounting.Stock.StockMovementActivity
-    {
-        public StockWriteOffMovementActivity(params object[] args) : base(args) { }
-    }
-
     public partial class PCProjectTree : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectTree(params object[] args) : base(args) { }
@@ -101,5 +84,214 @@ namespace Sage.Accounting.ProjectCosting
     public partial class PCAnalysisFieldSelections : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCAnalysisFieldSelection>
     {
         public PCAnalysisFieldSelections(params object[] args) : base(args) { }
+    }
+
+    public partial class BillingContract : Sage.ObjectStore.MetaDataObject
+    {
+        public BillingContract(params object[] args) : base(args) { }
+    }
+
+    public partial class PCAnalysisField : Sage.ObjectStore.MetaDataObject
+    {
+        public PCAnalysisField(params object[] args) : base(args) { }
+    }
+
+    public partial class PCAnalysisFieldValue : Sage.ObjectStore.MetaDataObject
+    {
+        public PCAnalysisFieldValue(params object[] args) : base(args) { }
+    }
+
+    public partial class PCCostGroup : Sage.ObjectStore.MetaDataObject
+    {
+        public PCCostGroup(params object[] args) : base(args) { }
+    }
+
+    public partial class PCCostRevenueSummaryView : Sage.ObjectStore.MetaDataObject
+    {
+        public PCCostRevenueSummaryView(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectAdjustmentItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectAdjustmentItem(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectLevel : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectLevel(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectPurchaseAnalysisCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectPurchaseAnalysisCoordinator(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectRevenueAnalysisItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectRevenueAnalysisItem(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectSalesAnalysisCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public PCProjectSalesAnalysisCoordinator(params object[] args) : base(args) { }
+    }
+
+    public partial class PriceModifier : Sage.ObjectStore.MetaDataObject
+    {
+        public PriceModifier(params object[] args) : base(args) { }
+    }
+
+    public partial class BillingContractFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public BillingContractFactory(params object[] args) : base(args) { }
+        public static BillingContractFactory Factory { get; } = new BillingContractFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCAnalysisFieldValuesFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCAnalysisFieldValuesFactory(params object[] args) : base(args) { }
+        public static PCAnalysisFieldValuesFactory Factory { get; } = new PCAnalysisFieldValuesFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCAnalysisFieldsFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCAnalysisFieldsFactory(params object[] args) : base(args) { }
+        public static PCAnalysisFieldsFactory Factory { get; } = new PCAnalysisFieldsFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCCostGroupFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCCostGroupFactory(params object[] args) : base(args) { }
+        public static PCCostGroupFactory Factory { get; } = new PCCostGroupFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectCostAdjustmentFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectCostAdjustmentFactory(params object[] args) : base(args) { }
+        public static PCProjectCostAdjustmentFactory Factory { get; } = new PCProjectCostAdjustmentFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectCostGroupFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectCostGroupFactory(params object[] args) : base(args) { }
+        public static PCProjectCostGroupFactory Factory { get; } = new PCProjectCostGroupFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectCostItemFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectCostItemFactory(params object[] args) : base(args) { }
+        public static PCProjectCostItemFactory Factory { get; } = new PCProjectCostItemFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectLevelsFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectLevelsFactory(params object[] args) : base(args) { }
+        public static PCProjectLevelsFactory Factory { get; } = new PCProjectLevelsFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectPurchaseCreditNoteAnalysisCoordinatorFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectPurchaseCreditNoteAnalysisCoordinatorFactory(params object[] args) : base(args) { }
+        public static PCProjectPurchaseCreditNoteAnalysisCoordinatorFactory Factory { get; } = new PCProjectPurchaseCreditNoteAnalysisCoordinatorFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectRevenueAdjustmentFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectRevenueAdjustmentFactory(params object[] args) : base(args) { }
+        public static PCProjectRevenueAdjustmentFactory Factory { get; } = new PCProjectRevenueAdjustmentFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectSalesCreditNoteAnalysisCoordinatorFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectSalesCreditNoteAnalysisCoordinatorFactory(params object[] args) : base(args) { }
+        public static PCProjectSalesCreditNoteAnalysisCoordinatorFactory Factory { get; } = new PCProjectSalesCreditNoteAnalysisCoordinatorFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectSalesInvoiceAnalysisCoordinatorFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectSalesInvoiceAnalysisCoordinatorFactory(params object[] args) : base(args) { }
+        public static PCProjectSalesInvoiceAnalysisCoordinatorFactory Factory { get; } = new PCProjectSalesInvoiceAnalysisCoordinatorFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCProjectTreeFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCProjectTreeFactory(params object[] args) : base(args) { }
+        public static PCProjectTreeFactory Factory { get; } = new PCProjectTreeFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCSettingFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCSettingFactory(params object[] args) : base(args) { }
+        public static PCSettingFactory Factory { get; } = new PCSettingFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCTimeMaterialsPriceRulesFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCTimeMaterialsPriceRulesFactory(params object[] args) : base(args) { }
+        public static PCTimeMaterialsPriceRulesFactory Factory { get; } = new PCTimeMaterialsPriceRulesFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PCUnitOfMeasuresFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PCUnitOfMeasuresFactory(params object[] args) : base(args) { }
+        public static PCUnitOfMeasuresFactory Factory { get; } = new PCUnitOfMeasuresFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class ProjectHierarchyTreeCoordinatorFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public ProjectHierarchyTreeCoordinatorFactory(params object[] args) : base(args) { }
+        public static ProjectHierarchyTreeCoordinatorFactory Factory { get; } = new ProjectHierarchyTreeCoordinatorFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public enum CostRevenueAnalysisEnum
+    {
+    }
+
+    public enum PCAnalysisFieldTypeEnum
+    {
+    }
+
+    public enum PCProjectItemTypeEnum
+    {
+    }
+
+    public enum ProjectEnquiryGroupingEnum
+    {
+    }
+
+    public partial class PCAnalysisFieldValues : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCAnalysisFieldValue>
+    {
+        public PCAnalysisFieldValues(params object[] args) : base(args) { }
+    }
+
+    public partial class PCCostRevenueSummaryViews : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCCostRevenueSummaryView>
+    {
+        public PCCostRevenueSummaryViews(params object[] args) : base(args) { }
+    }
+
+    public partial class PCProjectLevels : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCProjectLevel>
+    {
+        public PCProjectLevels(params object[] args) : base(args) { }
+    }
+
+    public partial interface IPCAnalysisFieldCollection
+    {
     }
 }

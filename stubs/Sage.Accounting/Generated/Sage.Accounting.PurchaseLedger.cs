@@ -3,13 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.PurchaseLedger
 {
-    public partial class StockSetting : Sage.ObjectStore.MetaDataObject
-    {
-        public StockSetting(params object[] args) : base(args) { }
-        public dynamic UseMultipleLocations { get => GetValue("UseMultipleLocations"); set => SetValue("UseMultipleLocations", value); }
-        public dynamic UseSearchCategories { get => GetValue("UseSearchCategories"); set => SetValue("UseSearchCategories", value); }
-    }
-
     public partial class Supplier : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public Supplier(params object[] args) : base(args) { }
@@ -57,5 +50,42 @@ namespace Sage.Accounting.PurchaseLedger
         public dynamic NominalAnalysisItems { get => GetValue("NominalAnalysisItems"); set => SetValue("NominalAnalysisItems", value); }
         public dynamic NetValue { get => GetValue("NetValue"); set => SetValue("NetValue", value); }
         public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
+    }
+
+    public partial class PostedPurchaseAccountEntriesFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PostedPurchaseAccountEntriesFactory(params object[] args) : base(args) { }
+        public static PostedPurchaseAccountEntriesFactory Factory { get; } = new PostedPurchaseAccountEntriesFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class PurchaseBankBatchItemPaymentInstrument : Sage.Accounting.CashBook.PurchaseBankInstrument
+    {
+        public PurchaseBankBatchItemPaymentInstrument(params object[] args) : base(args) { }
+        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+    }
+
+    public partial class PurchaseModuleFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public PurchaseModuleFactory(params object[] args) : base(args) { }
+        public static PurchaseModuleFactory Factory { get; } = new PurchaseModuleFactory();
+        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
+    }
+
+    public partial class PurchaseOpeningBalanceInstrument : Sage.Accounting.TradeLedger.TradingInstrument
+    {
+        public PurchaseOpeningBalanceInstrument(params object[] args) : base(args) { }
+        public dynamic SuppressExceedsCreditLimitException { get => GetValue("SuppressExceedsCreditLimitException"); set => SetValue("SuppressExceedsCreditLimitException", value); }
+        public dynamic SuppressDiscountLessThanNetValueException { get => GetValue("SuppressDiscountLessThanNetValueException"); set => SetValue("SuppressDiscountLessThanNetValueException", value); }
+        public dynamic ValidateReference(params object[] args) => Invoke("ValidateReference", args);
+        public dynamic InstrumentNo { get => GetValue("InstrumentNo"); set => SetValue("InstrumentNo", value); }
+        public dynamic InstrumentDate { get => GetValue("InstrumentDate"); set => SetValue("InstrumentDate", value); }
+        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+        public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
+    }
+
+    public partial class PostedPurchaseAccountEntries : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.TradeLedger.PostedTradingAccountEntry>
+    {
+        public PostedPurchaseAccountEntries(params object[] args) : base(args) { }
     }
 }

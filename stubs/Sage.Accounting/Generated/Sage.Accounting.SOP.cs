@@ -98,8 +98,30 @@ namespace Sage.Accounting.SOP
         public SOPOrderReturnLines(params object[] args) : base(args) { }
     }
 
-    public partial class CustDeliveryAddresses : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.TaxModule.CustDeliveryAddress>
+    public partial class CustDeliveryAddresses : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.CustDeliveryAddress>
     {
         public CustDeliveryAddresses(params object[] args) : base(args) { }
+    }
+
+    public partial class SOPPaymentMethods : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SalesLedger.SOPPaymentMethod>
+    {
+        public SOPPaymentMethods(params object[] args) : base(args) { }
+    }
+
+    public partial class CustDeliveryAddress : Sage.ObjectStore.MetaDataObject
+    {
+        public CustDeliveryAddress(params object[] args) : base(args) { }
+    }
+
+    public partial class SOPPrintPickingListCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public SOPPrintPickingListCoordinator(params object[] args) : base(args) { }
+        public dynamic ClearCriteria(params object[] args) => Invoke("ClearCriteria", args);
+        public dynamic PrintOnlyPrevUnprinted { get => GetValue("PrintOnlyPrevUnprinted"); set => SetValue("PrintOnlyPrevUnprinted", value); }
+        public dynamic OrderNumberFrom { get => GetValue("OrderNumberFrom"); set => SetValue("OrderNumberFrom", value); }
+        public dynamic OrderNumberTo { get => GetValue("OrderNumberTo"); set => SetValue("OrderNumberTo", value); }
+        public dynamic PrintPickingLists(params object[] args) => Invoke("PrintPickingLists", args);
+        public dynamic PickingListItems { get => GetValue("PickingListItems"); set => SetValue("PickingListItems", value); }
+        public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
     }
 }

@@ -3,11 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.SalesLedger.DataSets
 {
-    public partial class SalesAllocationAdjustmentFactory : Sage.ObjectStore.BusinessObjectFactory
-    {
-        public SalesAllocationAdjustmentFactory(params object[] args) : base(args) { }
-        public static SalesAllocationAdjustmentFactory Factory { get; } = new SalesAllocationAdjustmentFactory();
-        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
-    }
-
+    // the connectors name this namespace in a using and call none of its types
+    internal static class NamespaceMarker { }
 }

@@ -81,11 +81,6 @@ namespace Sage.Accounting.SalesLedger
         public SOPPaymentMethod(params object[] args) : base(args) { }
     }
 
-    public partial class SOPPaymentMethods : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SalesLedger.SOPPaymentMethod>
-    {
-        public SOPPaymentMethods(params object[] args) : base(args) { }
-    }
-
     public partial class SalesNotificationInstrument : Sage.Accounting.TradeLedger.TradingInstrument
     {
         public SalesNotificationInstrument(params object[] args) : base(args) { }
@@ -142,5 +137,43 @@ namespace Sage.Accounting.SalesLedger
         public dynamic Allocate(params object[] args) => Invoke("Allocate", args);
         public dynamic DebitEntries { get => GetValue("DebitEntries"); set => SetValue("DebitEntries", value); }
         public dynamic CreditEntries { get => GetValue("CreditEntries"); set => SetValue("CreditEntries", value); }
+    }
+
+    public partial class SalesBankBatchItemPaymentInstrument : Sage.Accounting.SalesLedger.SalesBankInstrument
+    {
+        public SalesBankBatchItemPaymentInstrument(params object[] args) : base(args) { }
+        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+    }
+
+    public partial class SalesBankBatchItemReceiptInstrument : Sage.Accounting.SalesLedger.SalesBankInstrument
+    {
+        public SalesBankBatchItemReceiptInstrument(params object[] args) : base(args) { }
+        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+    }
+
+    public partial class SalesAllocationAdjustmentFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public SalesAllocationAdjustmentFactory(params object[] args) : base(args) { }
+        public static SalesAllocationAdjustmentFactory Factory { get; } = new SalesAllocationAdjustmentFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class SalesOpeningBalanceInstrument : Sage.Accounting.TradeLedger.TradingInstrument
+    {
+        public SalesOpeningBalanceInstrument(params object[] args) : base(args) { }
+        public dynamic SuppressExceedsCreditLimitException { get => GetValue("SuppressExceedsCreditLimitException"); set => SetValue("SuppressExceedsCreditLimitException", value); }
+        public dynamic SuppressDiscountLessThanNetValueException { get => GetValue("SuppressDiscountLessThanNetValueException"); set => SetValue("SuppressDiscountLessThanNetValueException", value); }
+        public dynamic ValidateReference(params object[] args) => Invoke("ValidateReference", args);
+        public dynamic InstrumentNo { get => GetValue("InstrumentNo"); set => SetValue("InstrumentNo", value); }
+        public dynamic InstrumentDate { get => GetValue("InstrumentDate"); set => SetValue("InstrumentDate", value); }
+        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+        public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
+    }
+
+    public partial class SalesLedgerFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public SalesLedgerFactory(params object[] args) : base(args) { }
+        public static SalesLedgerFactory Factory { get; } = new SalesLedgerFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 }

@@ -14,13 +14,6 @@ namespace Sage.Accounting.Stock.Views
         public BinItemWarehouseViews(params object[] args) : base(args) { }
     }
 
-    public partial class TraceableGoodsInAdjustment : Sage.Accounting.Stock.TraceableAdjustment
-    {
-        public TraceableGoodsInAdjustment(params object[] args) : base(args) { }
-        public dynamic AdjustmentItems { get => GetValue("AdjustmentItems"); set => SetValue("AdjustmentItems", value); }
-        public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
-    }
-
     public partial class WarehouseStockItemView : Sage.ObjectStore.MetaDataObject
     {
         public WarehouseStockItemView(params object[] args) : base(args) { }
@@ -30,5 +23,10 @@ namespace Sage.Accounting.Stock.Views
     public partial class WarehouseStockItemViews : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.Views.WarehouseStockItemView>
     {
         public WarehouseStockItemViews(params object[] args) : base(args) { }
+    }
+
+    public partial class StockItemUnitViews : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.OrderProcessing.StockItemUnitView>
+    {
+        public StockItemUnitViews(params object[] args) : base(args) { }
     }
 }

@@ -91,7 +91,7 @@ namespace Sage.Accounting.Stock
         public StockItems(params object[] args) : base(args) { }
     }
 
-    public partial class StockSettings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PurchaseLedger.StockSetting>
+    public partial class StockSettings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.StockSetting>
     {
         public StockSettings(params object[] args) : base(args) { }
     }
@@ -209,5 +209,56 @@ namespace Sage.Accounting.Stock
         public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
         public dynamic Quantity { get => GetValue("Quantity"); set => SetValue("Quantity", value); }
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
+    }
+
+    public partial class BinItem : Sage.ObjectStore.MetaDataObject
+    {
+        public BinItem(params object[] args) : base(args) { }
+    }
+
+    public partial class TraceableGoodsInAdjustment : Sage.Accounting.Stock.TraceableAdjustment
+    {
+        public TraceableGoodsInAdjustment(params object[] args) : base(args) { }
+        public dynamic AdjustmentItems { get => GetValue("AdjustmentItems"); set => SetValue("AdjustmentItems", value); }
+        public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
+    }
+
+    public partial class TraceablePOPGoodsInAdjustment : Sage.ObjectStore.MetaDataObject
+    {
+        public TraceablePOPGoodsInAdjustment(params object[] args) : base(args) { }
+        public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
+        public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
+        public dynamic Populate(params object[] args) => Invoke("Populate", args);
+    }
+
+    public partial class StockDiscoveryGoodsInMovementActivity : Sage.Accounting.Stock.StockMovementActivity
+    {
+        public StockDiscoveryGoodsInMovementActivity(params object[] args) : base(args) { }
+    }
+
+    public partial class StockSetting : Sage.ObjectStore.MetaDataObject
+    {
+        public StockSetting(params object[] args) : base(args) { }
+        public dynamic UseMultipleLocations { get => GetValue("UseMultipleLocations"); set => SetValue("UseMultipleLocations", value); }
+        public dynamic UseSearchCategories { get => GetValue("UseSearchCategories"); set => SetValue("UseSearchCategories", value); }
+    }
+
+    public partial class StockWriteOffMovementActivity : Sage.Accounting.Stock.StockMovementActivity
+    {
+        public StockWriteOffMovementActivity(params object[] args) : base(args) { }
+    }
+
+    public partial class STKTraceItemBatchAttribute : Sage.ObjectStore.MetaDataObject
+    {
+        public STKTraceItemBatchAttribute(params object[] args) : base(args) { }
+    }
+
+    public partial class TraceableItem : Sage.ObjectStore.MetaDataObject
+    {
+        public TraceableItem(params object[] args) : base(args) { }
+    }
+
+    public enum StockItemTraceableType
+    {
     }
 }

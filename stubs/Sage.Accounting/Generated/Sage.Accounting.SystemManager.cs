@@ -58,7 +58,7 @@ namespace Sage.Accounting.SystemManager
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
-    public partial class PurchaseLedger : Sage.ObjectStore.MetaDataObject
+    public partial class PurchaseLedger : Sage.Accounting.TradeLedger.TradeLedger
     {
         public PurchaseLedger(params object[] args) : base(args) { }
         public dynamic GenerateAccountReference { get => GetValue("GenerateAccountReference"); set => SetValue("GenerateAccountReference", value); }

@@ -40,11 +40,6 @@ namespace Sage.Accounting.TaxModule
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
     }
 
-    public partial class CustDeliveryAddress : Sage.ObjectStore.MetaDataObject
-    {
-        public CustDeliveryAddress(params object[] args) : base(args) { }
-    }
-
     public partial class FinancialCurrency : Sage.ObjectStore.MetaDataObject
     {
         public FinancialCurrency(params object[] args) : base(args) { }

@@ -3,21 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.TradeLedger
 {
-    public enum CreateInstrumentTypeEnum
-    {
-        OpeningBalanceCredit,
-        OpeningBalanceInvoice,
-        PurchaseInvoice,
-        PurchaseCreditNote,
-        Payment,
-        Receipt,
-        OpeningBalanceCreditNote,
-        Invoice,
-        CreditNote,
-        SalesBankReceipt,
-        CashBookPayment,
-    }
-
     public partial class NominalAnalysisItem : Sage.ObjectStore.MetaDataObject
     {
         public NominalAnalysisItem(params object[] args) : base(args) { }
@@ -60,5 +45,14 @@ namespace Sage.Accounting.TradeLedger
     public partial class PostedTradingAccountEntry : Sage.ObjectStore.MetaDataObject
     {
         public PostedTradingAccountEntry(params object[] args) : base(args) { }
+    }
+
+    public enum TradingAccountEntryTypeEnum
+    {
+    }
+
+    public partial class TradeLedger : Sage.ObjectStore.MetaDataObject
+    {
+        public TradeLedger(params object[] args) : base(args) { }
     }
 }

@@ -37,4 +37,34 @@ namespace Sage.Accounting
         public PersistentWarehouse(params object[] args) : base(args) { }
         public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
     }
+
+    public enum CreateInstrumentTypeEnum
+    {
+        OpeningBalanceCredit,
+        OpeningBalanceInvoice,
+        PurchaseInvoice,
+        PurchaseCreditNote,
+        Payment,
+        Receipt,
+        OpeningBalanceCreditNote,
+        Invoice,
+        CreditNote,
+        SalesBankReceipt,
+        CashBookPayment,
+    }
+
+    public partial class PersistentPLPostedSupplierTrans : Sage.ObjectStore.MetaDataObject
+    {
+        public PersistentPLPostedSupplierTrans(params object[] args) : base(args) { }
+    }
+
+    public partial class PersistentPCProjectRootStatusVws : Sage.ObjectStore.MetaDataObject
+    {
+        public PersistentPCProjectRootStatusVws(params object[] args) : base(args) { }
+    }
+
+    public partial class PersistentStockItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PersistentStockItem(params object[] args) : base(args) { }
+    }
 }

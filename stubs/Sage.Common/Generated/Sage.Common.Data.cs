@@ -32,15 +32,4 @@ namespace Sage.Common.Data
         public dynamic SOPOrderReturnID { get => GetValue("SOPOrderReturnID"); set => SetValue("SOPOrderReturnID", value); }
     }
 
-    public partial class SOPPrintPickingListCoordinator : Sage.ObjectStore.MetaDataObject
-    {
-        public SOPPrintPickingListCoordinator(params object[] args) : base(args) { }
-        public dynamic ClearCriteria(params object[] args) => Invoke("ClearCriteria", args);
-        public dynamic PrintOnlyPrevUnprinted { get => GetValue("PrintOnlyPrevUnprinted"); set => SetValue("PrintOnlyPrevUnprinted", value); }
-        public dynamic OrderNumberFrom { get => GetValue("OrderNumberFrom"); set => SetValue("OrderNumberFrom", value); }
-        public dynamic OrderNumberTo { get => GetValue("OrderNumberTo"); set => SetValue("OrderNumberTo", value); }
-        public dynamic PrintPickingLists(params object[] args) => Invoke("PrintPickingLists", args);
-        public dynamic PickingListItems { get => GetValue("PickingListItems"); set => SetValue("PickingListItems", value); }
-        public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
-    }
 }

@@ -9,4 +9,19 @@ namespace Sage.Common.DataAccess
     public partial interface IProgressManager
     {
     }
+
+    public partial class PersistableBusinessObject : Sage.ObjectStore.MetaDataObject
+    {
+        public PersistableBusinessObject(params object[] args) : base(args) { }
+    }
+
+    public partial class ProgressData : Sage.ObjectStore.MetaDataObject
+    {
+        public ProgressData(params object[] args) : base(args) { }
+    }
+
+    public partial class PersistentSYSProgressData : Sage.ObjectStore.MetaDataObject
+    {
+        public PersistentSYSProgressData(params object[] args) : base(args) { }
+    }
 }

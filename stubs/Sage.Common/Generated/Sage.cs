@@ -3,8 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage
 {
-    public partial class BinItem : Sage.ObjectStore.MetaDataObject
-    {
-        public BinItem(params object[] args) : base(args) { }
-    }
+    // the connectors name this namespace in a using and call none of its types
+    internal static class NamespaceMarker { }
 }

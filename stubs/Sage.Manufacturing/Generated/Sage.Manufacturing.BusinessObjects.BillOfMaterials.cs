@@ -56,4 +56,9 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials
         public dynamic BuildPackageSelector { get => GetValue("BuildPackageSelector"); set => SetValue("BuildPackageSelector", value); }
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
     }
+
+    public partial class BomAllocationFinishedItem : Sage.ObjectStore.MetaDataObject
+    {
+        public BomAllocationFinishedItem(params object[] args) : base(args) { }
+    }
 }
