@@ -153,8 +153,8 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    case eTransformErrorAction.eTransformErrorActionSkip:
-                    case eTransformErrorAction.eTransformErrorActionError:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         //Do what is done in the finally block.
                         break;
                 }

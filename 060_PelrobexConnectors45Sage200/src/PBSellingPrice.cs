@@ -169,7 +169,7 @@ namespace Pelrobex.Connectors45.Sage200
                         throw;
                     // Error retries the save once in a new transaction and audits it. A failure
                     // here is not caught and leaves this method.
-                    case eTransformErrorAction.eTransformErrorActionError:
+                    case eTransformErrorAction.eTransformErrorActionContinue:
                         //last ditch effort at saving the record.
                         using (var pt = new PersistentObjectTransaction())
                         {
@@ -189,7 +189,7 @@ namespace Pelrobex.Connectors45.Sage200
                         }
                         break;
                     // Skip only logs, so the record is left unsaved.
-                    case eTransformErrorAction.eTransformErrorActionSkip:
+                    case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //Do what is done in the finally block.
                         break;
                 }

@@ -45,6 +45,9 @@ namespace Pelrobex.Connectors45.Sage200
         /// </summary>
         private const char NOMINAL_ACCOUNT_SEGMENT_SPLIT_CHAR = '-';
 
+        /// <summary>Decimal places of monetary amounts (SetFieldDecimal's default).</summary>
+        public const int DP_ACCOUNTS_MONETARY_QTY = 2;
+
         private readonly PropertyAccessorCache          _accessorCache;
         private readonly AnalysisCodeHelper             _analysisHelper;
         private readonly Application                    _application;
@@ -474,7 +477,7 @@ namespace Pelrobex.Connectors45.Sage200
                     // without an audit entry.
                     if (_currentTran != null)
                     {
-                         GenerateLogEntry(AuditEventType.Warning, _currentTran, e.Exception, string.Empty);
+                         GenerateLogEntry(AuditEventType.eEventWarning, _currentTran, e.Exception, string.Empty);
                     }
 
                     e.SuppressException = true;
@@ -822,7 +825,7 @@ namespace Pelrobex.Connectors45.Sage200
 
         public void LogError(Transaction transaction, Exception ex, string errorMsg)
         {
-            GenerateLogEntry(AuditEventType.Error, transaction, ex, errorMsg);
+            GenerateLogEntry(AuditEventType.eEventError, transaction, ex, errorMsg);
         }
         
         /// <summary>
@@ -933,7 +936,7 @@ namespace Pelrobex.Connectors45.Sage200
             _auditController.WriteTrace(_transformId, string.Format("{0} - {1} - {2} - {3}", "GenerateLogEntry", eventType, entry.get_ResultCode(), entry.get_ErrorReason()));
             
             //A warning is reported as a warning, anything else as an error.
-            if (eventType == AuditEventType.Warning)
+            if (eventType == AuditEventType.eEventWarning)
             {
                 // Only Warning goes to OnWarning. Every other event type is reported through
                 // OnError.

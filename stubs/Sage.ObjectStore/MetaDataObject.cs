@@ -42,5 +42,6 @@ namespace Sage.Common.DataAccess
         protected BusinessObject(params object[] args) : base(args)
         {
         }
+        public dynamic Copy(params object[] args) => Invoke("Copy", args);
     }
 }

@@ -49,6 +49,9 @@ namespace Sage.Accounting.CashBook
         ReceiptTax,
         PaymentTax,
         Payment,
+        BankReceipt,
+        MiscellaneousPayment,
+        MiscellaneousReceipt,
     }
 
     public partial class NominalSettlementJournalInstrumentItem : Sage.ObjectStore.MetaDataObject
@@ -123,6 +126,7 @@ namespace Sage.Accounting.CashBook
     {
         public SalesBankPaymentBatchItem(params object[] args) : base(args) { }
         public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
+        public dynamic TradeInstrument { get => GetValue("TradeInstrument"); set => SetValue("TradeInstrument", value); }
     }
 
     public partial class SalesBankPaymentBatch : Sage.Accounting.CashBook.TradeBankBatch
@@ -152,6 +156,7 @@ namespace Sage.Accounting.CashBook
     {
         public TradeBankBatch(params object[] args) : base(args) { }
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
+        public dynamic CreateBatchItem(params object[] args) => Invoke("CreateBatchItem", args);
     }
 
     public partial class TradingAllocationEntryView : Sage.ObjectStore.MetaDataObject

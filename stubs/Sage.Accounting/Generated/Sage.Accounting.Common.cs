@@ -61,5 +61,6 @@ namespace Sage.Accounting.Common
     public partial class Module : Sage.ObjectStore.MetaDataObject
     {
         public Module(params object[] args) : base(args) { }
+        public dynamic CreateInstrument(params object[] args) => Invoke("CreateInstrument", args);
     }
 }

@@ -36,6 +36,7 @@ namespace Sage.Accounting.NominalLedger
     {
         public NominalJournalInstrument(params object[] args) : base(args) { }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+        public dynamic CreateNewInstrumentItem(params object[] args) => Invoke("CreateNewInstrumentItem", args);
     }
 
     public partial class NominalModuleFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -64,6 +65,10 @@ namespace Sage.Accounting.NominalLedger
         NominalRevenueType,
         NominalAccruedReceiptType,
         NominalIssuesType,
+        Issues,
+        Receipts,
+        Sales,
+        Stock,
     }
 
     public partial class PendingNominalBatchEntriesFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -156,6 +161,7 @@ namespace Sage.Accounting.NominalLedger
     {
         public UpdateFlags(params object[] args) : base(args) { }
         public static dynamic UpdateChildren { get; set; }
+        public static dynamic SkipTimestampUpdate => InvokeStatic(typeof(UpdateFlags), "SkipTimestampUpdate", new object[0]);
     }
 
     public partial class WarehouseItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.WarehouseItem>

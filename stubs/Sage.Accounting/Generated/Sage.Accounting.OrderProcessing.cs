@@ -22,6 +22,15 @@ namespace Sage.Accounting.OrderProcessing
         FreeText,
         AdditionalCharge,
         CommentLine,
+        AdditionalCharges,
+        Comment,
+        FreeTextItem,
+        Item,
+        StandardItem,
+        ltAdditionalChargeLine,
+        ltCommentLine,
+        ltFreeTextLine,
+        ltStandardItemLine,
     }
 
     public partial class POPAdditionalChargeLine : Sage.Accounting.POP.POPOrderReturnLine
@@ -55,6 +64,9 @@ namespace Sage.Accounting.OrderProcessing
         podatAdhoc,
         podatCustomerReturns,
         podatSupplierReturns,
+        ptCustomer,
+        ptOther,
+        ptSupplier,
     }
 
     public partial class POPDocDelAddress : Sage.ObjectStore.MetaDataObject
@@ -154,5 +166,7 @@ namespace Sage.Accounting.OrderProcessing
     public enum UnitTypeEnum
     {
         EnumUnitTypeTrading,
+        Pricing,
+        utPurchase,
     }
 }

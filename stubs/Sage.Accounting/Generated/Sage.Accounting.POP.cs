@@ -48,6 +48,7 @@ namespace Sage.Accounting.POP
         public dynamic ValidateRequestedDeliveryDates(params object[] args) => Invoke("ValidateRequestedDeliveryDates", args);
         public dynamic RequestedDeliveryDates { get => GetValue("RequestedDeliveryDates"); set => SetValue("RequestedDeliveryDates", value); }
         public dynamic PrintSequenceNumber { get => GetValue("PrintSequenceNumber"); set => SetValue("PrintSequenceNumber", value); }
+        public dynamic Post(params object[] args) => Invoke("Post", args);
     }
 
     public partial class POPOrderReturnReceiptReturnViewBuilder : Sage.ObjectStore.MetaDataObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
@@ -69,6 +70,7 @@ namespace Sage.Accounting.POP
         public dynamic DocumentNo { get => GetValue("DocumentNo"); set => SetValue("DocumentNo", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
+        public dynamic POPDocDelAddress { get => GetValue("POPDocDelAddress"); set => SetValue("POPDocDelAddress", value); }
     }
 
     public partial class POPOrderReturns : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrderReturn>
@@ -91,6 +93,7 @@ namespace Sage.Accounting.POP
         public dynamic Populate(params object[] args) => Invoke("Populate", args);
         public dynamic OrderReturnItems { get => GetValue("OrderReturnItems"); set => SetValue("OrderReturnItems", value); }
         public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
+        public dynamic PrintOrderReturnItems { get => GetValue("PrintOrderReturnItems"); set => SetValue("PrintOrderReturnItems", value); }
     }
 
     public partial class POPReceiptReturnAdjustment : Sage.ObjectStore.MetaDataObject
@@ -155,6 +158,8 @@ namespace Sage.Accounting.POP
         public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
         public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
         public dynamic GRNLines { get => GetValue("GRNLines"); set => SetValue("GRNLines", value); }
+        public dynamic DocumentNo { get => GetValue("DocumentNo"); set => SetValue("DocumentNo", value); }
+        public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
     }
 
     public partial class POPInvCredItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPInvCredItem>
@@ -171,6 +176,9 @@ namespace Sage.Accounting.POP
         public dynamic Post(params object[] args) => Invoke("Post", args);
         public dynamic InvoiceCreditNo { get => GetValue("InvoiceCreditNo"); set => SetValue("InvoiceCreditNo", value); }
         public dynamic LockingCoordinator { get => GetValue("LockingCoordinator"); set => SetValue("LockingCoordinator", value); }
+        public dynamic ConfirmedGoodsValue { get => GetValue("ConfirmedGoodsValue"); set => SetValue("ConfirmedGoodsValue", value); }
+        public dynamic ConfirmedTaxValue { get => GetValue("ConfirmedTaxValue"); set => SetValue("ConfirmedTaxValue", value); }
+        public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
     }
 
     public partial class PendingPurchaseInvoiceBatchItem : Sage.ObjectStore.MetaDataObject
@@ -187,6 +195,8 @@ namespace Sage.Accounting.POP
     public partial class POPOrderLineCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public POPOrderLineCoordinator(params object[] args) : base(args) { }
+        public dynamic Project { get => GetValue("Project"); set => SetValue("Project", value); }
+        public dynamic ProjectCostItem { get => GetValue("ProjectCostItem"); set => SetValue("ProjectCostItem", value); }
     }
 
     public partial class POPMatchInvCredGRNLine : Sage.ObjectStore.MetaDataObject
@@ -202,6 +212,8 @@ namespace Sage.Accounting.POP
     {
         public PendingPurchaseBatchEntry(params object[] args) : base(args) { }
         public dynamic BatchItems { get => GetValue("BatchItems"); set => SetValue("BatchItems", value); }
+        public dynamic ActualPostedAccountEntry { get => GetValue("ActualPostedAccountEntry"); set => SetValue("ActualPostedAccountEntry", value); }
+        public dynamic Commit(params object[] args) => Invoke("Commit", args);
     }
 
     public partial class PendingPurchaseCreditNoteBatchItem : Sage.ObjectStore.MetaDataObject
@@ -220,6 +232,7 @@ namespace Sage.Accounting.POP
     public partial class POPPrintOrderItem : Sage.ObjectStore.MetaDataObject
     {
         public POPPrintOrderItem(params object[] args) : base(args) { }
+        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
     }
 
     public partial class POPPrintOrderReturnItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPPrintOrderItem>

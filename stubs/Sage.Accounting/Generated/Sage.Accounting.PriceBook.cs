@@ -23,6 +23,8 @@ namespace Sage.Accounting.PriceBook
         public CustomerDiscountGroup(params object[] args) : base(args) { }
         public dynamic Customers { get => GetValue("Customers"); set => SetValue("Customers", value); }
         public dynamic StockItemDiscounts { get => GetValue("StockItemDiscounts"); set => SetValue("StockItemDiscounts", value); }
+        public dynamic Description { get => GetValue("Description"); set => SetValue("Description", value); }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
     }
 
     public partial class CustomerDiscountGroups : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.CustomerDiscountGroup>
@@ -39,18 +41,22 @@ namespace Sage.Accounting.PriceBook
     {
         StockItemUnitNetCostPriceForCurrency,
         StockItemUnitNetSalePriceForCurrency,
+        BY_DISCOUNT_VALUE,
+        BY_PERCENTAGE_MARGIN,
     }
 
     public enum DocumentTypeEnum
     {
         Invoice,
         SalesCreditNote,
+        Credit,
     }
 
     public partial class EnumHeadOfficeStatus : Sage.ObjectStore.MetaDataObject
     {
         public EnumHeadOfficeStatus(params object[] args) : base(args) { }
         public static dynamic SubOffice { get; set; }
+        public static dynamic HeadOffice => InvokeStatic(typeof(EnumHeadOfficeStatus), "HeadOffice", new object[0]);
     }
 
     public partial class FinanceCharge : Sage.ObjectStore.MetaDataObject
@@ -97,6 +103,7 @@ namespace Sage.Accounting.PriceBook
         public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
         public dynamic AddCustomerGroup(params object[] args) => Invoke("AddCustomerGroup", args);
+        public dynamic FlatRateValue { get => GetValue("FlatRateValue"); set => SetValue("FlatRateValue", value); }
     }
 
     public partial class ProductGroupDiscounts : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.ProductGroupDiscount>
@@ -130,6 +137,8 @@ namespace Sage.Accounting.PriceBook
         public dynamic StockItemUnitDbKey { get => GetValue("StockItemUnitDbKey"); set => SetValue("StockItemUnitDbKey", value); }
         public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
         public dynamic AddCustomerGroup(params object[] args) => Invoke("AddCustomerGroup", args);
+        public static dynamic Name => InvokeStatic(typeof(StockItemDiscount), "Name", new object[0]);
+        public static dynamic StockItem => InvokeStatic(typeof(StockItemDiscount), "StockItem", new object[0]);
     }
 
     public partial class StockItemDiscounts : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.StockItemDiscount>
@@ -212,5 +221,6 @@ namespace Sage.Accounting.PriceBook
     public partial class CustomerItemDiscount : Sage.ObjectStore.MetaDataObject
     {
         public CustomerItemDiscount(params object[] args) : base(args) { }
+        public static dynamic CustomerDiscountGroup => InvokeStatic(typeof(CustomerItemDiscount), "CustomerDiscountGroup", new object[0]);
     }
 }

@@ -22,6 +22,9 @@ namespace Sage.Accounting.ProjectCosting
     {
         public PCProjectCostItem(params object[] args) : base(args) { }
         public dynamic GetProject(params object[] args) => Invoke("GetProject", args);
+        public dynamic AnalysisFieldSelections { get => GetValue("AnalysisFieldSelections"); set => SetValue("AnalysisFieldSelections", value); }
+        public dynamic DefaultExpenseNominalCode { get => GetValue("DefaultExpenseNominalCode"); set => SetValue("DefaultExpenseNominalCode", value); }
+        public dynamic DefaultRevenueNominalCode { get => GetValue("DefaultRevenueNominalCode"); set => SetValue("DefaultRevenueNominalCode", value); }
     }
 
     public partial class PCProjectCostItemsFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -41,12 +44,16 @@ namespace Sage.Accounting.ProjectCosting
         public PCProjectFactory(params object[] args) : base(args) { }
         public static PCProjectFactory Factory { get; } = new PCProjectFactory();
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
     public partial class PCProjectItem : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectItem(params object[] args) : base(args) { }
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
+        public dynamic AnalysisFieldSelections { get => GetValue("AnalysisFieldSelections"); set => SetValue("AnalysisFieldSelections", value); }
+        public dynamic BillingContracts { get => GetValue("BillingContracts"); set => SetValue("BillingContracts", value); }
+        public dynamic ParentProject { get => GetValue("ParentProject"); set => SetValue("ParentProject", value); }
     }
 
     public partial class PCProject : Sage.Accounting.ProjectCosting.PCProjectItem
@@ -59,26 +66,44 @@ namespace Sage.Accounting.ProjectCosting
     public partial class PCProjectTree : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectTree(params object[] args) : base(args) { }
+        public dynamic AddNode(params object[] args) => Invoke("AddNode", args);
+        public dynamic GetImmediateChildren(params object[] args) => Invoke("GetImmediateChildren", args);
+        public dynamic RootProjectItemUniqueIdentity { get => GetValue("RootProjectItemUniqueIdentity"); set => SetValue("RootProjectItemUniqueIdentity", value); }
     }
 
     public partial class ProjectHierarchyTreeCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public ProjectHierarchyTreeCoordinator(params object[] args) : base(args) { }
+        public dynamic PCProjectTree { get => GetValue("PCProjectTree"); set => SetValue("PCProjectTree", value); }
+        public dynamic UpdateExcludingAttachments(params object[] args) => Invoke("UpdateExcludingAttachments", args);
     }
 
     public partial class PCProjectItemInfoView : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectItemInfoView(params object[] args) : base(args) { }
+        public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
+        public dynamic PCProjectItem { get => GetValue("PCProjectItem"); set => SetValue("PCProjectItem", value); }
+        public dynamic PCProjectItemType { get => GetValue("PCProjectItemType"); set => SetValue("PCProjectItemType", value); }
     }
 
     public partial class PCAnalysisFieldSelection : Sage.ObjectStore.MetaDataObject
     {
         public PCAnalysisFieldSelection(params object[] args) : base(args) { }
+        public dynamic AnalysisField { get => GetValue("AnalysisField"); set => SetValue("AnalysisField", value); }
+        public dynamic AnalysisFieldName { get => GetValue("AnalysisFieldName"); set => SetValue("AnalysisFieldName", value); }
+        public dynamic AnalysisFieldType { get => GetValue("AnalysisFieldType"); set => SetValue("AnalysisFieldType", value); }
+        public dynamic AnalysisFieldValue { get => GetValue("AnalysisFieldValue"); set => SetValue("AnalysisFieldValue", value); }
+        public dynamic SelectionMustAlwaysBeMade { get => GetValue("SelectionMustAlwaysBeMade"); set => SetValue("SelectionMustAlwaysBeMade", value); }
     }
 
     public partial class PCProjectItemAdjustmentCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectItemAdjustmentCoordinator(params object[] args) : base(args) { }
+        public dynamic JournalNumber { get => GetValue("JournalNumber"); set => SetValue("JournalNumber", value); }
+        public dynamic Post(params object[] args) => Invoke("Post", args);
+        public dynamic ProjectAdjustmentItems { get => GetValue("ProjectAdjustmentItems"); set => SetValue("ProjectAdjustmentItems", value); }
+        public dynamic TotalGoodsValue { get => GetValue("TotalGoodsValue"); set => SetValue("TotalGoodsValue", value); }
+        public dynamic UseJournalNumber { get => GetValue("UseJournalNumber"); set => SetValue("UseJournalNumber", value); }
     }
 
     public partial class PCAnalysisFieldSelections : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCAnalysisFieldSelection>
@@ -89,16 +114,21 @@ namespace Sage.Accounting.ProjectCosting
     public partial class BillingContract : Sage.ObjectStore.MetaDataObject
     {
         public BillingContract(params object[] args) : base(args) { }
+        public dynamic Customer { get => GetValue("Customer"); set => SetValue("Customer", value); }
+        public dynamic Project { get => GetValue("Project"); set => SetValue("Project", value); }
+        public dynamic UnitOfMeasure { get => GetValue("UnitOfMeasure"); set => SetValue("UnitOfMeasure", value); }
     }
 
     public partial class PCAnalysisField : Sage.ObjectStore.MetaDataObject
     {
         public PCAnalysisField(params object[] args) : base(args) { }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
     }
 
     public partial class PCAnalysisFieldValue : Sage.ObjectStore.MetaDataObject
     {
         public PCAnalysisFieldValue(params object[] args) : base(args) { }
+        public dynamic ValueAsText { get => GetValue("ValueAsText"); set => SetValue("ValueAsText", value); }
     }
 
     public partial class PCCostGroup : Sage.ObjectStore.MetaDataObject
@@ -109,6 +139,7 @@ namespace Sage.Accounting.ProjectCosting
     public partial class PCCostRevenueSummaryView : Sage.ObjectStore.MetaDataObject
     {
         public PCCostRevenueSummaryView(params object[] args) : base(args) { }
+        public dynamic PCProjectItemID { get => GetValue("PCProjectItemID"); set => SetValue("PCProjectItemID", value); }
     }
 
     public partial class PCProjectAdjustmentItem : Sage.ObjectStore.MetaDataObject
@@ -124,21 +155,33 @@ namespace Sage.Accounting.ProjectCosting
     public partial class PCProjectPurchaseAnalysisCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectPurchaseAnalysisCoordinator(params object[] args) : base(args) { }
+        public dynamic ProjectAnalysisItems { get => GetValue("ProjectAnalysisItems"); set => SetValue("ProjectAnalysisItems", value); }
+        public dynamic TransactionAnalysisHeading { get => GetValue("TransactionAnalysisHeading"); set => SetValue("TransactionAnalysisHeading", value); }
+        public dynamic UseDetails { get => GetValue("UseDetails"); set => SetValue("UseDetails", value); }
     }
 
     public partial class PCProjectRevenueAnalysisItem : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectRevenueAnalysisItem(params object[] args) : base(args) { }
+        public dynamic GoodsValue { get => GetValue("GoodsValue"); set => SetValue("GoodsValue", value); }
+        public dynamic NominalSpecification { get => GetValue("NominalSpecification"); set => SetValue("NominalSpecification", value); }
+        public dynamic Project { get => GetValue("Project"); set => SetValue("Project", value); }
+        public dynamic ProjectCostItem { get => GetValue("ProjectCostItem"); set => SetValue("ProjectCostItem", value); }
     }
 
     public partial class PCProjectSalesAnalysisCoordinator : Sage.ObjectStore.MetaDataObject
     {
         public PCProjectSalesAnalysisCoordinator(params object[] args) : base(args) { }
+        public dynamic ProjectAnalysisItems { get => GetValue("ProjectAnalysisItems"); set => SetValue("ProjectAnalysisItems", value); }
+        public dynamic TransactionAnalysisHeading { get => GetValue("TransactionAnalysisHeading"); set => SetValue("TransactionAnalysisHeading", value); }
+        public dynamic UseDetails { get => GetValue("UseDetails"); set => SetValue("UseDetails", value); }
     }
 
     public partial class PriceModifier : Sage.ObjectStore.MetaDataObject
     {
         public PriceModifier(params object[] args) : base(args) { }
+        public dynamic PriceModifierID { get => GetValue("PriceModifierID"); set => SetValue("PriceModifierID", value); }
+        public dynamic RuleName { get => GetValue("RuleName"); set => SetValue("RuleName", value); }
     }
 
     public partial class BillingContractFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -153,6 +196,7 @@ namespace Sage.Accounting.ProjectCosting
         public PCAnalysisFieldValuesFactory(params object[] args) : base(args) { }
         public static PCAnalysisFieldValuesFactory Factory { get; } = new PCAnalysisFieldValuesFactory();
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+        public dynamic FetchWithAnalysisFieldID(params object[] args) => Invoke("FetchWithAnalysisFieldID", args);
     }
 
     public partial class PCAnalysisFieldsFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -167,6 +211,7 @@ namespace Sage.Accounting.ProjectCosting
         public PCCostGroupFactory(params object[] args) : base(args) { }
         public static PCCostGroupFactory Factory { get; } = new PCCostGroupFactory();
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+        public dynamic FetchWithCode(params object[] args) => Invoke("FetchWithCode", args);
     }
 
     public partial class PCProjectCostAdjustmentFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -188,6 +233,7 @@ namespace Sage.Accounting.ProjectCosting
         public PCProjectCostItemFactory(params object[] args) : base(args) { }
         public static PCProjectCostItemFactory Factory { get; } = new PCProjectCostItemFactory();
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
     public partial class PCProjectLevelsFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -237,6 +283,7 @@ namespace Sage.Accounting.ProjectCosting
         public PCSettingFactory(params object[] args) : base(args) { }
         public static PCSettingFactory Factory { get; } = new PCSettingFactory();
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
     public partial class PCTimeMaterialsPriceRulesFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -262,18 +309,29 @@ namespace Sage.Accounting.ProjectCosting
 
     public enum CostRevenueAnalysisEnum
     {
+        CostsRevenuesNotBilled,
     }
 
     public enum PCAnalysisFieldTypeEnum
     {
+        CustomerAccount,
+        Date,
+        Numeric,
+        StockItem,
+        SupplierAccount,
+        Text,
+        YesNo,
     }
 
     public enum PCProjectItemTypeEnum
     {
+        CostGroup,
+        CostItem,
     }
 
     public enum ProjectEnquiryGroupingEnum
     {
+        Project,
     }
 
     public partial class PCAnalysisFieldValues : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCAnalysisFieldValue>
@@ -284,6 +342,7 @@ namespace Sage.Accounting.ProjectCosting
     public partial class PCCostRevenueSummaryViews : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCCostRevenueSummaryView>
     {
         public PCCostRevenueSummaryViews(params object[] args) : base(args) { }
+        public static dynamic CreateNew(params object[] args) => InvokeStatic(typeof(PCCostRevenueSummaryViews), "CreateNew", args);
     }
 
     public partial class PCProjectLevels : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.ProjectCosting.PCProjectLevel>

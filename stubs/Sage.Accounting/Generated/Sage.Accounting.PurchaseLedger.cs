@@ -50,6 +50,8 @@ namespace Sage.Accounting.PurchaseLedger
         public dynamic NominalAnalysisItems { get => GetValue("NominalAnalysisItems"); set => SetValue("NominalAnalysisItems", value); }
         public dynamic NetValue { get => GetValue("NetValue"); set => SetValue("NetValue", value); }
         public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
+        public dynamic ActualPostedAccountEntry { get => GetValue("ActualPostedAccountEntry"); set => SetValue("ActualPostedAccountEntry", value); }
+        public dynamic EntryType { get => GetValue("EntryType"); set => SetValue("EntryType", value); }
     }
 
     public partial class PostedPurchaseAccountEntriesFactory : Sage.ObjectStore.BusinessObjectFactory

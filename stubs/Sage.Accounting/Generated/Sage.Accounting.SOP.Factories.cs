@@ -11,6 +11,7 @@ namespace Sage.Accounting.SOP.Factories
     public enum CustomerAccountTypeEnum
     {
         Cash,
+        Standard,
     }
 
     public partial class PersistentSOPOrderReturnLine : Sage.ObjectStore.MetaDataObject
@@ -76,6 +77,7 @@ namespace Sage.Accounting.SOP.Factories
         Return,
         Quote,
         Proforma,
+        CreditReturn,
     }
 
     public partial class SOPFreeTextLine : Sage.Accounting.SOP.Factories.SOPOrderReturnLine, Sage.Accounting.Common.IAnalysisCodedEntity
@@ -102,11 +104,13 @@ namespace Sage.Accounting.SOP.Factories
     public enum SOPOrderFulfilmentMethodEnum
     {
         Backorder,
+        DropShipping,
     }
 
     public enum SOPOrderPaymentTypeEnum
     {
         Immediate,
+        OnlineCardPayment,
     }
 
     public partial class SOPOrderReturnLine : Sage.Accounting.SOP.Factories.PersistentSOPOrderReturnLine
@@ -189,5 +193,6 @@ namespace Sage.Accounting.SOP.Factories
         public TraceableSOPAllocationAdjustment(params object[] args) : base(args) { }
         public dynamic AdjustmentItems { get => GetValue("AdjustmentItems"); set => SetValue("AdjustmentItems", value); }
         public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
+        public dynamic Refresh(params object[] args) => Invoke("Refresh", args);
     }
 }

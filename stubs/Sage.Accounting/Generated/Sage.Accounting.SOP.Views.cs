@@ -44,6 +44,8 @@ namespace Sage.Accounting.SOP.Views
     public partial class SOPOrderItem : Sage.ObjectStore.MetaDataObject
     {
         public SOPOrderItem(params object[] args) : base(args) { }
+        public dynamic AccountReference { get => GetValue("AccountReference"); set => SetValue("AccountReference", value); }
+        public dynamic ConsolidatedBilling { get => GetValue("ConsolidatedBilling"); set => SetValue("ConsolidatedBilling", value); }
     }
 
     public partial class SOPOrderItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.Views.SOPOrderItem>
@@ -67,6 +69,10 @@ namespace Sage.Accounting.SOP.Views
         SOPReturn,
         SOPCreditNote,
         SOPInvoice,
+        NonRegularCreditNote,
+        Order,
+        Returns,
+        SOPInvoiceFull,
     }
 
     public partial class SOPPrintInvCredCoordinator : Sage.ObjectStore.MetaDataObject

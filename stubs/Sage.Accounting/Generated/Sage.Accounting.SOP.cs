@@ -27,6 +27,7 @@ namespace Sage.Accounting.SOP
         public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
         public dynamic SOPOrderReturnLineDbKey { get => GetValue("SOPOrderReturnLineDbKey"); set => SetValue("SOPOrderReturnLineDbKey", value); }
         public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
+        public dynamic DiscardChanges(params object[] args) => Invoke("DiscardChanges", args);
     }
 
     public partial class SOPDespatchReceiptItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.SOPDespatchReceiptItem>

@@ -96,6 +96,8 @@ namespace Sage.Accounting.SalesLedger
         public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
         public dynamic NominalAnalysisItems { get => GetValue("NominalAnalysisItems"); set => SetValue("NominalAnalysisItems", value); }
         public dynamic NetValue { get => GetValue("NetValue"); set => SetValue("NetValue", value); }
+        public dynamic Customer { get => GetValue("Customer"); set => SetValue("Customer", value); }
+        public dynamic EntryType { get => GetValue("EntryType"); set => SetValue("EntryType", value); }
     }
 
     public partial class SalesBankInstrument : Sage.ObjectStore.MetaDataObject
@@ -175,5 +177,6 @@ namespace Sage.Accounting.SalesLedger
         public SalesLedgerFactory(params object[] args) : base(args) { }
         public static SalesLedgerFactory Factory { get; } = new SalesLedgerFactory();
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 }

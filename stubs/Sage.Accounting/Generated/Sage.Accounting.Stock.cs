@@ -38,6 +38,7 @@ namespace Sage.Accounting.Stock
         public ProductGroup(params object[] args) : base(args) { }
         public dynamic Discounts { get => GetValue("Discounts"); set => SetValue("Discounts", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
+        public static dynamic Code => InvokeStatic(typeof(ProductGroup), "Code", new object[0]);
     }
 
     public partial class ProductGroups : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.ProductGroup>
@@ -84,6 +85,8 @@ namespace Sage.Accounting.Stock
         public dynamic Item { get => GetValue("Item"); set => SetValue("Item", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
         public dynamic ItemType { get => GetValue("ItemType"); set => SetValue("ItemType", value); }
+        public dynamic CostPriceDecimalPlaces { get => GetValue("CostPriceDecimalPlaces"); set => SetValue("CostPriceDecimalPlaces", value); }
+        public dynamic QuantityDecimalPlaces { get => GetValue("QuantityDecimalPlaces"); set => SetValue("QuantityDecimalPlaces", value); }
     }
 
     public partial class StockItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.StockItem>
@@ -163,6 +166,11 @@ namespace Sage.Accounting.Stock
         TraceableTypeSerial,
         TraceableTypeBatch,
         None,
+        BatchNumber,
+        NonTraceable,
+        SerialNumber,
+        TraceableBatch,
+        TraceableSerial,
     }
 
     public partial class Unit : Sage.Accounting.Stock.PersistentUnit
@@ -209,6 +217,7 @@ namespace Sage.Accounting.Stock
         public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
         public dynamic Quantity { get => GetValue("Quantity"); set => SetValue("Quantity", value); }
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
+        public dynamic DiscardChanges(params object[] args) => Invoke("DiscardChanges", args);
     }
 
     public partial class BinItem : Sage.ObjectStore.MetaDataObject
@@ -241,6 +250,7 @@ namespace Sage.Accounting.Stock
         public StockSetting(params object[] args) : base(args) { }
         public dynamic UseMultipleLocations { get => GetValue("UseMultipleLocations"); set => SetValue("UseMultipleLocations", value); }
         public dynamic UseSearchCategories { get => GetValue("UseSearchCategories"); set => SetValue("UseSearchCategories", value); }
+        public dynamic AllocateIndividualItems { get => GetValue("AllocateIndividualItems"); set => SetValue("AllocateIndividualItems", value); }
     }
 
     public partial class StockWriteOffMovementActivity : Sage.Accounting.Stock.StockMovementActivity
@@ -251,14 +261,20 @@ namespace Sage.Accounting.Stock
     public partial class STKTraceItemBatchAttribute : Sage.ObjectStore.MetaDataObject
     {
         public STKTraceItemBatchAttribute(params object[] args) : base(args) { }
+        public dynamic Title { get => GetValue("Title"); set => SetValue("Title", value); }
+        public dynamic Value { get => GetValue("Value"); set => SetValue("Value", value); }
     }
 
     public partial class TraceableItem : Sage.ObjectStore.MetaDataObject
     {
         public TraceableItem(params object[] args) : base(args) { }
+        public dynamic DetailTracking { get => GetValue("DetailTracking"); set => SetValue("DetailTracking", value); }
+        public dynamic IdentificationNo { get => GetValue("IdentificationNo"); set => SetValue("IdentificationNo", value); }
+        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
     }
 
     public enum StockItemTraceableType
     {
+        None,
     }
 }

@@ -69,5 +69,6 @@ namespace Sage.Accounting.TaxModule
     {
         public ValidationSeverity(params object[] args) : base(args) { }
         public static dynamic Warning { get; set; }
+        public static dynamic Exception => InvokeStatic(typeof(ValidationSeverity), "Exception", new object[0]);
     }
 }

@@ -80,6 +80,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
     public enum CostRevenueTypeEnum
     {
         ePCAll,
+        Cost,
     }
 
     public partial class ExceptionManager : Sage.ObjectStore.MetaDataObject
@@ -95,6 +96,7 @@ namespace Sage.Accounting.TimesheetAndExpenses
     public enum PCIntegrationOptionTypeEnum
     {
         ePCSalesLedger,
+        Timesheets,
     }
 
     public partial class PCProjectsFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -133,6 +135,9 @@ namespace Sage.Accounting.TimesheetAndExpenses
         ePending,
         eConfirmed,
         ePosted,
+        Authorised,
+        Posted,
+        Submitted,
     }
 
     public partial class TimeRecord : Sage.ObjectStore.MetaDataObject

@@ -30,6 +30,15 @@ namespace Sage.Accounting.TradeLedger
         public TradingInstrument(params object[] args) : base(args) { }
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
         public dynamic DocumentToBaseCurrencyRate { get => GetValue("DocumentToBaseCurrencyRate"); set => SetValue("DocumentToBaseCurrencyRate", value); }
+        public dynamic DiscountValue { get => GetValue("DiscountValue"); set => SetValue("DiscountValue", value); }
+        public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
+        public dynamic NetValue { get => GetValue("NetValue"); set => SetValue("NetValue", value); }
+        public dynamic NominalAnalysisItems { get => GetValue("NominalAnalysisItems"); set => SetValue("NominalAnalysisItems", value); }
+        public dynamic SuppressDiscountLessThanNetValueException { get => GetValue("SuppressDiscountLessThanNetValueException"); set => SetValue("SuppressDiscountLessThanNetValueException", value); }
+        public dynamic SuppressExceedsCreditLimitException { get => GetValue("SuppressExceedsCreditLimitException"); set => SetValue("SuppressExceedsCreditLimitException", value); }
+        public dynamic SuppressInvCredAccountOnHoldException { get => GetValue("SuppressInvCredAccountOnHoldException"); set => SetValue("SuppressInvCredAccountOnHoldException", value); }
+        public dynamic TaxAnalysisItems { get => GetValue("TaxAnalysisItems"); set => SetValue("TaxAnalysisItems", value); }
+        public dynamic TaxValue { get => GetValue("TaxValue"); set => SetValue("TaxValue", value); }
     }
 
     public partial class TraderAnalysisHeadings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisHeading>
@@ -45,14 +54,18 @@ namespace Sage.Accounting.TradeLedger
     public partial class PostedTradingAccountEntry : Sage.ObjectStore.MetaDataObject
     {
         public PostedTradingAccountEntry(params object[] args) : base(args) { }
+        public dynamic PLPostedSupplierTran { get => GetValue("PLPostedSupplierTran"); set => SetValue("PLPostedSupplierTran", value); }
     }
 
     public enum TradingAccountEntryTypeEnum
     {
+        Invoice,
+        TradingAccountEntryTypeInvoice,
     }
 
     public partial class TradeLedger : Sage.ObjectStore.MetaDataObject
     {
         public TradeLedger(params object[] args) : base(args) { }
+        public dynamic GenerateAccountReference { get => GetValue("GenerateAccountReference"); set => SetValue("GenerateAccountReference", value); }
     }
 }

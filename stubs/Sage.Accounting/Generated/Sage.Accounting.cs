@@ -17,6 +17,10 @@ namespace Sage.Accounting
         SalesBankPaymentBatch,
         PurchaseBankPaymentBatch,
         PurchaseBankReceiptBatch,
+        PurchasePayment,
+        PurchaseRefund,
+        Sales,
+        SalesPayment,
     }
 
     public partial class Company : Sage.ObjectStore.MetaDataObject
@@ -51,20 +55,34 @@ namespace Sage.Accounting
         CreditNote,
         SalesBankReceipt,
         CashBookPayment,
+        CreditNoteOpeningBalance,
+        InvoiceOpeningBalance,
+        OpenBalanceCreditNote,
+        OpenBalanceInvoice,
+        PaymentInstrument,
+        ReceiptInstrument,
+        SalesPayment,
+        SalesReceipt,
+        Undefined,
     }
 
     public partial class PersistentPLPostedSupplierTrans : Sage.ObjectStore.MetaDataObject
     {
         public PersistentPLPostedSupplierTrans(params object[] args) : base(args) { }
+        public dynamic First { get => GetValue("First"); set => SetValue("First", value); }
     }
 
     public partial class PersistentPCProjectRootStatusVws : Sage.ObjectStore.MetaDataObject
     {
         public PersistentPCProjectRootStatusVws(params object[] args) : base(args) { }
+        public dynamic Find(params object[] args) => Invoke("Find", args);
+        public dynamic First { get => GetValue("First"); set => SetValue("First", value); }
+        public dynamic IsEmpty { get => GetValue("IsEmpty"); set => SetValue("IsEmpty", value); }
     }
 
     public partial class PersistentStockItem : Sage.ObjectStore.MetaDataObject
     {
         public PersistentStockItem(params object[] args) : base(args) { }
+        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
     }
 }

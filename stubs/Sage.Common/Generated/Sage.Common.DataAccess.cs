@@ -8,6 +8,7 @@ namespace Sage.Common.DataAccess
 
     public partial interface IProgressManager
     {
+        dynamic GetProgress { get; set; }
     }
 
     public partial class PersistableBusinessObject : Sage.ObjectStore.MetaDataObject
@@ -18,6 +19,7 @@ namespace Sage.Common.DataAccess
     public partial class ProgressData : Sage.ObjectStore.MetaDataObject
     {
         public ProgressData(params object[] args) : base(args) { }
+        public dynamic IsFinished { get => GetValue("IsFinished"); set => SetValue("IsFinished", value); }
     }
 
     public partial class PersistentSYSProgressData : Sage.ObjectStore.MetaDataObject

@@ -27,5 +27,6 @@ namespace Sage.MMS.SAA.Client
     public enum SessionSourceEnum
     {
         Shell,
+        SAAController,
     }
 }

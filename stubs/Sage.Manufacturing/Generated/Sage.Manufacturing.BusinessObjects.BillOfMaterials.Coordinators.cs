@@ -18,6 +18,8 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public dynamic Tasks { get => GetValue("Tasks"); set => SetValue("Tasks", value); }
         public System.Collections.IEnumerable ReservationResults { get => (System.Collections.IEnumerable)GetValue("ReservationResults", typeof(System.Collections.IEnumerable)); set => SetValue("ReservationResults", value); }
         public dynamic ResetState(params object[] args) => Invoke("ResetState", args);
+        public dynamic Allocate(params object[] args) => Invoke("Allocate", args);
+        public dynamic Reserve(params object[] args) => Invoke("Reserve", args);
     }
 
     public partial class BomAllocationStatus : Sage.ObjectStore.MetaDataObject
@@ -40,6 +42,8 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public dynamic BuildNumber { get => GetValue("BuildNumber"); set => SetValue("BuildNumber", value); }
         public dynamic BomBuildFinishedItems { get => GetValue("BomBuildFinishedItems"); set => SetValue("BomBuildFinishedItems", value); }
         public dynamic Prepare(params object[] args) => Invoke("Prepare", args);
+        public dynamic Build(params object[] args) => Invoke("Build", args);
+        public dynamic RecordBuiltItemsMode { get => GetValue("RecordBuiltItemsMode"); set => SetValue("RecordBuiltItemsMode", value); }
     }
 
     public partial class BomProcessingResultType : Sage.ObjectStore.MetaDataObject
@@ -47,6 +51,8 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public BomProcessingResultType(params object[] args) : base(args) { }
         public static dynamic UnshippedNoAssembliesOnHand { get; set; }
         public static dynamic AssembliesForWipeout { get; set; }
+        public static dynamic Subassembly => InvokeStatic(typeof(BomProcessingResultType), "Subassembly", new object[0]);
+        public static dynamic Unit => InvokeStatic(typeof(BomProcessingResultType), "Unit", new object[0]);
     }
 
     public partial class BomProcessingResult : Sage.ObjectStore.MetaDataObject
@@ -74,6 +80,7 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
     {
         public BomShortageAction(params object[] args) : base(args) { }
         public static dynamic Stop { get; set; }
+        public static dynamic Cancel => InvokeStatic(typeof(BomShortageAction), "Cancel", new object[0]);
     }
 
     public partial class BomSubassemblyStockLevelTreatment : Sage.ObjectStore.MetaDataObject
@@ -81,6 +88,7 @@ namespace Sage.Manufacturing.BusinessObjects.BillOfMaterials.Coordinators
         public BomSubassemblyStockLevelTreatment(params object[] args) : base(args) { }
         public static dynamic IgnoreAssembliesOnHand { get; set; }
         public static dynamic ConsumeAssembliesOnHand { get; set; }
+        public static dynamic KeepStockParentQuantity => InvokeStatic(typeof(BomSubassemblyStockLevelTreatment), "KeepStockParentQuantity", new object[0]);
     }
 
     public partial class MseWarehouseCollectionFactory : Sage.ObjectStore.BusinessObjectFactory

@@ -62,6 +62,7 @@ namespace Sage.Manufacturing.BusinessObjects.SystemManager.Factories
         Operation,
         Subcontract,
         CommentLine,
+        Comment,
     }
 
     public partial class BomOperationResourceFactory : Sage.ObjectStore.BusinessObjectFactory

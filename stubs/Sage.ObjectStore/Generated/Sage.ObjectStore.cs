@@ -18,5 +18,6 @@ namespace Sage.ObjectStore
 
     public partial interface IMetaDataObject
     {
+        dynamic Fields { get; set; }
     }
 }

@@ -7,6 +7,8 @@ namespace Sage.Reporting.Engine.Integration
     {
         DialogSuppression,
         AutoGenerateKey,
+        DefaultedCriteriaReadOnly,
+        ReportInPreviewMode,
     }
 
     public enum ExportType
