@@ -574,7 +574,7 @@ namespace Pelrobex.Connectors45.Sage200
             }
         }
 
-        public void SetFieldDecimal(object sageObject, string fieldName, Transaction transaction, int decimalPlaces)
+        public void SetFieldDecimal(object sageObject, string fieldName, Transaction transaction, int decimalPlaces = DP_ACCOUNTS_MONETARY_QTY)
         {
             try
             {
@@ -661,7 +661,7 @@ namespace Pelrobex.Connectors45.Sage200
         /// throwErrorOnNullValue is true. If a value is present, the first matching record is
         /// assigned, and no match throws.
         /// </summary>
-        public void SetFieldForeignKeyObject(Transaction transaction, string localFieldId, object localObject, PersistentObjectCollection foreignReference, string foreignQueryField, bool throwErrorOnNullValue)
+        public void SetFieldForeignKeyObject(Transaction transaction, string localFieldId, object localObject, PersistentObjectCollection foreignReference, string foreignQueryField, bool throwErrorOnNullValue = false)
         {
             if (transaction.IsFieldSet(localFieldId))
             {

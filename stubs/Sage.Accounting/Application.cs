@@ -26,9 +26,9 @@ namespace Sage.Accounting
             }
         }
 
-        public string ActiveUserName => Environment.UserName;
+        public static string ActiveUserName => Environment.UserName;
 
-        public int ActiveUserNumber => 1;
+        public static int ActiveUserNumber => 1;
 
         public void Disconnect()
         {

@@ -3,16 +3,22 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Common.Factories
 {
-    // the connectors name this namespace in a using and call none of its types
-    internal static class NamespaceMarker { }
-
     public partial class AnalysisCodeMappingCollectionFactory : Sage.ObjectStore.BusinessObjectFactory
     {
         public AnalysisCodeMappingCollectionFactory(params object[] args) : base(args) { }
         public static AnalysisCodeMappingCollectionFactory Factory { get; } = new AnalysisCodeMappingCollectionFactory();
         /// <summary>The stored analysis-code mappings of a business-object class (their ClassName field).</summary>
-        public System.Collections.Generic.List<Sage.Accounting.Common.AnalysisCodeMapping> FetchForClass(string className)
-            => System.Linq.Enumerable.ToList(System.Linq.Enumerable.Where(System.Linq.Enumerable.OfType<Sage.Accounting.Common.AnalysisCodeMapping>(
-                Sage.ObjectStore.ObjectStoreFiles.Load(typeof(Sage.Accounting.Common.AnalysisCodeMapping))), m => m["ClassName"] as string == className));
+        public Sage.Accounting.Common.AnalysisCodeMappingCollection FetchForClass(string className)
+        {
+            var mappings = new Sage.Accounting.Common.AnalysisCodeMappingCollection();
+            foreach (Sage.ObjectStore.PersistentObject mapping in Sage.ObjectStore.ObjectStoreFiles.Load(typeof(Sage.Accounting.Common.AnalysisCodeMapping)))
+            {
+                if (mapping["ClassName"] as string == className)
+                {
+                    mappings.Add(mapping);
+                }
+            }
+            return mappings;
+        }
     }
 }
