@@ -10,11 +10,14 @@ namespace Sage.ObjectStore
     {
     }
 
-    public abstract class MetaDataObject : PersistentObject
+    public abstract class MetaDataObject : PersistentObject, IMetaDataObject
     {
         protected MetaDataObject(params object[] args) : base(args)
         {
         }
+
+        /// <summary>The object's extender fields (IMetaDataObject), kept in its bag.</summary>
+        public dynamic Fields { get => GetValue("Fields"); set => SetValue("Fields", value); }
 
         public event ValidatedEventHandler Validated;
 

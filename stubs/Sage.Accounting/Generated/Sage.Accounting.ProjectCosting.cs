@@ -350,7 +350,7 @@ namespace Sage.Accounting.ProjectCosting
         public PCProjectLevels(params object[] args) : base(args) { }
     }
 
-    public partial interface IPCAnalysisFieldCollection
+    public partial interface IPCAnalysisFieldCollection : System.Collections.IEnumerable
     {
     }
 }

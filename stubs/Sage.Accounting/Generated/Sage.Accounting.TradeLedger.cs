@@ -25,7 +25,7 @@ namespace Sage.Accounting.TradeLedger
         public dynamic Goods { get => GetValue("Goods"); set => SetValue("Goods", value); }
     }
 
-    public partial class TradingInstrument : Sage.ObjectStore.MetaDataObject
+    public partial class TradingInstrument : Sage.Accounting.Common.Instrument
     {
         public TradingInstrument(params object[] args) : base(args) { }
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }

@@ -14,6 +14,7 @@ namespace Sage.Common.DataAccess
     public partial class PersistableBusinessObject : Sage.ObjectStore.MetaDataObject
     {
         public PersistableBusinessObject(params object[] args) : base(args) { }
+        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
     }
 
     public partial class ProgressData : Sage.ObjectStore.MetaDataObject
@@ -22,7 +23,7 @@ namespace Sage.Common.DataAccess
         public dynamic IsFinished { get => GetValue("IsFinished"); set => SetValue("IsFinished", value); }
     }
 
-    public partial class PersistentSYSProgressData : Sage.ObjectStore.MetaDataObject
+    public partial class PersistentSYSProgressData : Sage.Common.DataAccess.ProgressData
     {
         public PersistentSYSProgressData(params object[] args) : base(args) { }
     }
