@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Threading;
 using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.InteropThunk;
+using Transaction = Pelrobex.Data.Transform.InteropThunk.Transaction;
+using TransactionIterator = Pelrobex.Data.Transform.InteropThunk.TransactionIterator;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Reflection;
 using Sage.Accounting.Common;
@@ -42,6 +44,9 @@ namespace Pelrobex.Connectors45.Sage200
         /// optional.
         /// </summary>
         private const char NOMINAL_ACCOUNT_SEGMENT_SPLIT_CHAR = '-';
+
+        /// <summary>Decimal places of monetary amounts (SetFieldDecimal's default).</summary>
+        public const int DP_ACCOUNTS_MONETARY_QTY = 2;
 
         private readonly PropertyAccessorCache          _accessorCache;
         private readonly AnalysisCodeHelper             _analysisHelper;
@@ -472,7 +477,7 @@ namespace Pelrobex.Connectors45.Sage200
                     // without an audit entry.
                     if (_currentTran != null)
                     {
-                         GenerateLogEntry(AuditEventType.Warning, _currentTran, e.Exception, string.Empty);
+                         GenerateLogEntry(AuditEventType.eEventWarning, _currentTran, e.Exception, string.Empty);
                     }
 
                     e.SuppressException = true;
@@ -569,7 +574,7 @@ namespace Pelrobex.Connectors45.Sage200
             }
         }
 
-        public void SetFieldDecimal(object sageObject, string fieldName, Transaction transaction, int decimalPlaces)
+        public void SetFieldDecimal(object sageObject, string fieldName, Transaction transaction, int decimalPlaces = DP_ACCOUNTS_MONETARY_QTY)
         {
             try
             {
@@ -656,7 +661,7 @@ namespace Pelrobex.Connectors45.Sage200
         /// throwErrorOnNullValue is true. If a value is present, the first matching record is
         /// assigned, and no match throws.
         /// </summary>
-        public void SetFieldForeignKeyObject(Transaction transaction, string localFieldId, object localObject, PersistentObjectCollection foreignReference, string foreignQueryField, bool throwErrorOnNullValue)
+        public void SetFieldForeignKeyObject(Transaction transaction, string localFieldId, object localObject, PersistentObjectCollection foreignReference, string foreignQueryField, bool throwErrorOnNullValue = false)
         {
             if (transaction.IsFieldSet(localFieldId))
             {
@@ -820,7 +825,7 @@ namespace Pelrobex.Connectors45.Sage200
 
         public void LogError(Transaction transaction, Exception ex, string errorMsg)
         {
-            GenerateLogEntry(AuditEventType.Error, transaction, ex, errorMsg);
+            GenerateLogEntry(AuditEventType.eEventError, transaction, ex, errorMsg);
         }
         
         /// <summary>
@@ -931,7 +936,7 @@ namespace Pelrobex.Connectors45.Sage200
             _auditController.WriteTrace(_transformId, string.Format("{0} - {1} - {2} - {3}", "GenerateLogEntry", eventType, entry.get_ResultCode(), entry.get_ErrorReason()));
             
             //A warning is reported as a warning, anything else as an error.
-            if (eventType == AuditEventType.Warning)
+            if (eventType == AuditEventType.eEventWarning)
             {
                 // Only Warning goes to OnWarning. Every other event type is reported through
                 // OnError.

@@ -49,18 +49,14 @@ namespace Sage.Accounting.CashBook
         ReceiptTax,
         PaymentTax,
         Payment,
+        BankReceipt,
+        MiscellaneousPayment,
+        MiscellaneousReceipt,
     }
 
     public partial class NominalSettlementJournalInstrumentItem : Sage.ObjectStore.MetaDataObject
     {
         public NominalSettlementJournalInstrumentItem(params object[] args) : base(args) { }
-    }
-
-    public partial class PostedPurchaseAccountEntriesFactory : Sage.ObjectStore.BusinessObjectFactory
-    {
-        public PostedPurchaseAccountEntriesFactory(params object[] args) : base(args) { }
-        public static PostedPurchaseAccountEntriesFactory Factory { get; } = new PostedPurchaseAccountEntriesFactory();
-        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
     public partial class PurchaseAllocationAdjustmentFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -86,12 +82,6 @@ namespace Sage.Accounting.CashBook
         public dynamic Allocate(params object[] args) => Invoke("Allocate", args);
         public dynamic DebitEntries { get => GetValue("DebitEntries"); set => SetValue("DebitEntries", value); }
         public dynamic CreditEntries { get => GetValue("CreditEntries"); set => SetValue("CreditEntries", value); }
-    }
-
-    public partial class PurchaseBankBatchItemPaymentInstrument : Sage.Accounting.CashBook.PurchaseBankInstrument
-    {
-        public PurchaseBankBatchItemPaymentInstrument(params object[] args) : base(args) { }
-        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
     }
 
     public partial class PurchaseBankInstrument : Sage.ObjectStore.MetaDataObject
@@ -132,29 +122,11 @@ namespace Sage.Accounting.CashBook
         public PurchaseBankPaymentInstrument(params object[] args) : base(args) { }
     }
 
-    public partial class PurchaseModuleFactory : Sage.ObjectStore.BusinessObjectFactory
-    {
-        public PurchaseModuleFactory(params object[] args) : base(args) { }
-        public static PurchaseModuleFactory Factory { get; } = new PurchaseModuleFactory();
-        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
-    }
-
-    public partial class SalesBankBatchItemPaymentInstrument : Sage.Accounting.SalesLedger.DataSets.SalesBankInstrument
-    {
-        public SalesBankBatchItemPaymentInstrument(params object[] args) : base(args) { }
-        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
-    }
-
-    public partial class SalesBankBatchItemReceiptInstrument : Sage.Accounting.SalesLedger.DataSets.SalesBankInstrument
-    {
-        public SalesBankBatchItemReceiptInstrument(params object[] args) : base(args) { }
-        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
-    }
-
     public partial class SalesBankPaymentBatchItem : Sage.ObjectStore.MetaDataObject
     {
         public SalesBankPaymentBatchItem(params object[] args) : base(args) { }
         public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
+        public dynamic TradeInstrument { get => GetValue("TradeInstrument"); set => SetValue("TradeInstrument", value); }
     }
 
     public partial class SalesBankPaymentBatch : Sage.Accounting.CashBook.TradeBankBatch
@@ -184,6 +156,7 @@ namespace Sage.Accounting.CashBook
     {
         public TradeBankBatch(params object[] args) : base(args) { }
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
+        public dynamic CreateBatchItem(params object[] args) => Invoke("CreateBatchItem", args);
     }
 
     public partial class TradingAllocationEntryView : Sage.ObjectStore.MetaDataObject

@@ -3,13 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.Common.Extensions
 {
-    public partial class AnalysisCodeMappingCollectionFactory : Sage.ObjectStore.BusinessObjectFactory
-    {
-        public AnalysisCodeMappingCollectionFactory(params object[] args) : base(args) { }
-        public static AnalysisCodeMappingCollectionFactory Factory { get; } = new AnalysisCodeMappingCollectionFactory();
-        public dynamic FetchForClass(params object[] args) => Invoke("FetchForClass", args);
-    }
-
     public partial class AnalysisCodeValue : Sage.ObjectStore.MetaDataObject
     {
         public AnalysisCodeValue(params object[] args) : base(args) { }

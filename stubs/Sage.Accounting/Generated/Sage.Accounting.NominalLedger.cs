@@ -36,6 +36,7 @@ namespace Sage.Accounting.NominalLedger
     {
         public NominalJournalInstrument(params object[] args) : base(args) { }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+        public dynamic CreateNewInstrumentItem(params object[] args) => Invoke("CreateNewInstrumentItem", args);
     }
 
     public partial class NominalModuleFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -64,6 +65,10 @@ namespace Sage.Accounting.NominalLedger
         NominalRevenueType,
         NominalAccruedReceiptType,
         NominalIssuesType,
+        Issues,
+        Receipts,
+        Sales,
+        Stock,
     }
 
     public partial class PendingNominalBatchEntriesFactory : Sage.ObjectStore.BusinessObjectFactory
@@ -142,15 +147,6 @@ namespace Sage.Accounting.NominalLedger
         public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
     }
 
-    public partial class StockMovementActivity : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
-    {
-        public StockMovementActivity(params object[] args) : base(args) { }
-        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
-        public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
-        public dynamic Quantity { get => GetValue("Quantity"); set => SetValue("Quantity", value); }
-        public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
-    }
-
     public enum TaxTypeEnum
     {
         None,
@@ -165,10 +161,30 @@ namespace Sage.Accounting.NominalLedger
     {
         public UpdateFlags(params object[] args) : base(args) { }
         public static dynamic UpdateChildren { get; set; }
+        public static dynamic SkipTimestampUpdate => InvokeStatic(typeof(UpdateFlags), "SkipTimestampUpdate", new object[0]);
     }
 
     public partial class WarehouseItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.WarehouseItem>
     {
         public WarehouseItems(params object[] args) : base(args) { }
+    }
+
+    public partial class NominalCodeFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public NominalCodeFactory(params object[] args) : base(args) { }
+        public static NominalCodeFactory Factory { get; } = new NominalCodeFactory();
+        public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
+    }
+
+    public partial class NominalJournalInstrumentItem : Sage.ObjectStore.MetaDataObject
+    {
+        public NominalJournalInstrumentItem(params object[] args) : base(args) { }
+    }
+
+    public partial class NominalManualJournalInstrumentFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public NominalManualJournalInstrumentFactory(params object[] args) : base(args) { }
+        public static NominalManualJournalInstrumentFactory Factory { get; } = new NominalManualJournalInstrumentFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 }

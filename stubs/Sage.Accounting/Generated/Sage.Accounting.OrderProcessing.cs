@@ -22,6 +22,15 @@ namespace Sage.Accounting.OrderProcessing
         FreeText,
         AdditionalCharge,
         CommentLine,
+        AdditionalCharges,
+        Comment,
+        FreeTextItem,
+        Item,
+        StandardItem,
+        ltAdditionalChargeLine,
+        ltCommentLine,
+        ltFreeTextLine,
+        ltStandardItemLine,
     }
 
     public partial class POPAdditionalChargeLine : Sage.Accounting.POP.POPOrderReturnLine
@@ -55,6 +64,9 @@ namespace Sage.Accounting.OrderProcessing
         podatAdhoc,
         podatCustomerReturns,
         podatSupplierReturns,
+        ptCustomer,
+        ptOther,
+        ptSupplier,
     }
 
     public partial class POPDocDelAddress : Sage.ObjectStore.MetaDataObject
@@ -66,6 +78,8 @@ namespace Sage.Accounting.OrderProcessing
     {
         poptPurchaseOrder,
         poptPurchaseReturn,
+        ptPurchaseOrder = poptPurchaseOrder,
+        ptPurchaseReturn = poptPurchaseReturn,
     }
 
     public partial class POPFreeTextLine : Sage.Accounting.OrderProcessing.POPTradeLine, Sage.Accounting.Common.IAnalysisCodedEntity
@@ -92,11 +106,6 @@ namespace Sage.Accounting.OrderProcessing
         public dynamic PostCode { get => GetValue("PostCode"); set => SetValue("PostCode", value); }
         public dynamic Country { get => GetValue("Country"); set => SetValue("Country", value); }
         public dynamic Contact { get => GetValue("Contact"); set => SetValue("Contact", value); }
-    }
-
-    public partial class POPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrderReturnLine>
-    {
-        public POPOrderReturnLines(params object[] args) : base(args) { }
     }
 
     public partial class POPOrders : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrder>
@@ -148,11 +157,6 @@ namespace Sage.Accounting.OrderProcessing
         public dynamic StockItemUnit { get => GetValue("StockItemUnit"); set => SetValue("StockItemUnit", value); }
     }
 
-    public partial class StockItemUnitViews : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.OrderProcessing.StockItemUnitView>
-    {
-        public StockItemUnitViews(params object[] args) : base(args) { }
-    }
-
     public partial class TemporaryDocumentNumberManager : Sage.ObjectStore.MetaDataObject
     {
         public TemporaryDocumentNumberManager(params object[] args) : base(args) { }
@@ -162,5 +166,7 @@ namespace Sage.Accounting.OrderProcessing
     public enum UnitTypeEnum
     {
         EnumUnitTypeTrading,
+        Pricing,
+        utPurchase,
     }
 }

@@ -48,6 +48,7 @@ namespace Sage.Accounting.POP
         public dynamic ValidateRequestedDeliveryDates(params object[] args) => Invoke("ValidateRequestedDeliveryDates", args);
         public dynamic RequestedDeliveryDates { get => GetValue("RequestedDeliveryDates"); set => SetValue("RequestedDeliveryDates", value); }
         public dynamic PrintSequenceNumber { get => GetValue("PrintSequenceNumber"); set => SetValue("PrintSequenceNumber", value); }
+        public dynamic Post(params object[] args) => Invoke("Post", args);
     }
 
     public partial class POPOrderReturnReceiptReturnViewBuilder : Sage.ObjectStore.MetaDataObject, Sage.Accounting.POP.IPOPReceiptReturnViewBuilder
@@ -69,6 +70,7 @@ namespace Sage.Accounting.POP
         public dynamic DocumentNo { get => GetValue("DocumentNo"); set => SetValue("DocumentNo", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
         public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
+        public dynamic POPDocDelAddress { get => GetValue("POPDocDelAddress"); set => SetValue("POPDocDelAddress", value); }
     }
 
     public partial class POPOrderReturns : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrderReturn>
@@ -91,6 +93,7 @@ namespace Sage.Accounting.POP
         public dynamic Populate(params object[] args) => Invoke("Populate", args);
         public dynamic OrderReturnItems { get => GetValue("OrderReturnItems"); set => SetValue("OrderReturnItems", value); }
         public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
+        public dynamic PrintOrderReturnItems { get => GetValue("PrintOrderReturnItems"); set => SetValue("PrintOrderReturnItems", value); }
     }
 
     public partial class POPReceiptReturnAdjustment : Sage.ObjectStore.MetaDataObject
@@ -148,16 +151,92 @@ namespace Sage.Accounting.POP
         public dynamic POPOrderReturnLine { get => GetValue("POPOrderReturnLine"); set => SetValue("POPOrderReturnLine", value); }
     }
 
-    public partial class SOPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.Factories.SOPOrderReturnLine>
+    public partial class POPInvCredItem : Sage.ObjectStore.MetaDataObject
     {
-        public SOPOrderReturnLines(params object[] args) : base(args) { }
+        public POPInvCredItem(params object[] args) : base(args) { }
+        public dynamic POPOrderReturnLineID { get => GetValue("POPOrderReturnLineID"); set => SetValue("POPOrderReturnLineID", value); }
+        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
+        public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
+        public dynamic GRNLines { get => GetValue("GRNLines"); set => SetValue("GRNLines", value); }
+        public dynamic DocumentNo { get => GetValue("DocumentNo"); set => SetValue("DocumentNo", value); }
+        public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
     }
 
-    public partial class TraceablePOPGoodsInAdjustment : Sage.ObjectStore.MetaDataObject
+    public partial class POPInvCredItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPInvCredItem>
     {
-        public TraceablePOPGoodsInAdjustment(params object[] args) : base(args) { }
-        public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
-        public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
-        public dynamic Populate(params object[] args) => Invoke("Populate", args);
+        public POPInvCredItems(params object[] args) : base(args) { }
+    }
+
+    public partial class POPMatchInvCredCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public POPMatchInvCredCoordinator(params object[] args) : base(args) { }
+        public dynamic MatchInvoices { get => GetValue("MatchInvoices"); set => SetValue("MatchInvoices", value); }
+        public dynamic PopulateInvCredItems(params object[] args) => Invoke("PopulateInvCredItems", args);
+        public dynamic InvCredItems { get => GetValue("InvCredItems"); set => SetValue("InvCredItems", value); }
+        public dynamic Post(params object[] args) => Invoke("Post", args);
+        public dynamic InvoiceCreditNo { get => GetValue("InvoiceCreditNo"); set => SetValue("InvoiceCreditNo", value); }
+        public dynamic LockingCoordinator { get => GetValue("LockingCoordinator"); set => SetValue("LockingCoordinator", value); }
+        public dynamic ConfirmedGoodsValue { get => GetValue("ConfirmedGoodsValue"); set => SetValue("ConfirmedGoodsValue", value); }
+        public dynamic ConfirmedTaxValue { get => GetValue("ConfirmedTaxValue"); set => SetValue("ConfirmedTaxValue", value); }
+        public dynamic Supplier { get => GetValue("Supplier"); set => SetValue("Supplier", value); }
+    }
+
+    public partial class PendingPurchaseInvoiceBatchItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PendingPurchaseInvoiceBatchItem(params object[] args) : base(args) { }
+        public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
+    }
+
+    public partial class POPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPOrderReturnLine>
+    {
+        public POPOrderReturnLines(params object[] args) : base(args) { }
+    }
+
+    public partial class POPOrderLineCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public POPOrderLineCoordinator(params object[] args) : base(args) { }
+        public dynamic Project { get => GetValue("Project"); set => SetValue("Project", value); }
+        public dynamic ProjectCostItem { get => GetValue("ProjectCostItem"); set => SetValue("ProjectCostItem", value); }
+    }
+
+    public partial class POPMatchInvCredGRNLine : Sage.ObjectStore.MetaDataObject
+    {
+        public POPMatchInvCredGRNLine(params object[] args) : base(args) { }
+        public dynamic GRNNo { get => GetValue("GRNNo"); set => SetValue("GRNNo", value); }
+        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
+        public dynamic ReceiptReturnQuantity { get => GetValue("ReceiptReturnQuantity"); set => SetValue("ReceiptReturnQuantity", value); }
+        public dynamic LineUnitQuantity { get => GetValue("LineUnitQuantity"); set => SetValue("LineUnitQuantity", value); }
+    }
+
+    public partial class PendingPurchaseBatchEntry : Sage.ObjectStore.MetaDataObject
+    {
+        public PendingPurchaseBatchEntry(params object[] args) : base(args) { }
+        public dynamic BatchItems { get => GetValue("BatchItems"); set => SetValue("BatchItems", value); }
+        public dynamic ActualPostedAccountEntry { get => GetValue("ActualPostedAccountEntry"); set => SetValue("ActualPostedAccountEntry", value); }
+        public dynamic Commit(params object[] args) => Invoke("Commit", args);
+    }
+
+    public partial class PendingPurchaseCreditNoteBatchItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PendingPurchaseCreditNoteBatchItem(params object[] args) : base(args) { }
+        public dynamic Instrument { get => GetValue("Instrument"); set => SetValue("Instrument", value); }
+    }
+
+    public partial class POPOrderLineCoordinatorFactory : Sage.ObjectStore.BusinessObjectFactory
+    {
+        public POPOrderLineCoordinatorFactory(params object[] args) : base(args) { }
+        public static POPOrderLineCoordinatorFactory Factory { get; } = new POPOrderLineCoordinatorFactory();
+        public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
+    }
+
+    public partial class POPPrintOrderItem : Sage.ObjectStore.MetaDataObject
+    {
+        public POPPrintOrderItem(params object[] args) : base(args) { }
+        public dynamic IsSelected { get => GetValue("IsSelected"); set => SetValue("IsSelected", value); }
+    }
+
+    public partial class POPPrintOrderReturnItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.POP.POPPrintOrderItem>
+    {
+        public POPPrintOrderReturnItems(params object[] args) : base(args) { }
     }
 }

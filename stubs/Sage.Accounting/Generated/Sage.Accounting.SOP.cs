@@ -27,6 +27,7 @@ namespace Sage.Accounting.SOP
         public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
         public dynamic SOPOrderReturnLineDbKey { get => GetValue("SOPOrderReturnLineDbKey"); set => SetValue("SOPOrderReturnLineDbKey", value); }
         public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
+        public dynamic DiscardChanges(params object[] args) => Invoke("DiscardChanges", args);
     }
 
     public partial class SOPDespatchReceiptItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.SOPDespatchReceiptItem>
@@ -90,6 +91,38 @@ namespace Sage.Accounting.SOP
         public dynamic SingleOrderNumber { get => GetValue("SingleOrderNumber"); set => SetValue("SingleOrderNumber", value); }
         public dynamic PopulateOrderAcks(params object[] args) => Invoke("PopulateOrderAcks", args);
         public dynamic OrderAckItems { get => GetValue("OrderAckItems"); set => SetValue("OrderAckItems", value); }
+        public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
+    }
+
+    public partial class SOPOrderReturnLines : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.Factories.SOPOrderReturnLine>
+    {
+        public SOPOrderReturnLines(params object[] args) : base(args) { }
+    }
+
+    public partial class CustDeliveryAddresses : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SOP.CustDeliveryAddress>
+    {
+        public CustDeliveryAddresses(params object[] args) : base(args) { }
+    }
+
+    public partial class SOPPaymentMethods : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.SalesLedger.SOPPaymentMethod>
+    {
+        public SOPPaymentMethods(params object[] args) : base(args) { }
+    }
+
+    public partial class CustDeliveryAddress : Sage.ObjectStore.MetaDataObject
+    {
+        public CustDeliveryAddress(params object[] args) : base(args) { }
+    }
+
+    public partial class SOPPrintPickingListCoordinator : Sage.ObjectStore.MetaDataObject
+    {
+        public SOPPrintPickingListCoordinator(params object[] args) : base(args) { }
+        public dynamic ClearCriteria(params object[] args) => Invoke("ClearCriteria", args);
+        public dynamic PrintOnlyPrevUnprinted { get => GetValue("PrintOnlyPrevUnprinted"); set => SetValue("PrintOnlyPrevUnprinted", value); }
+        public dynamic OrderNumberFrom { get => GetValue("OrderNumberFrom"); set => SetValue("OrderNumberFrom", value); }
+        public dynamic OrderNumberTo { get => GetValue("OrderNumberTo"); set => SetValue("OrderNumberTo", value); }
+        public dynamic PrintPickingLists(params object[] args) => Invoke("PrintPickingLists", args);
+        public dynamic PickingListItems { get => GetValue("PickingListItems"); set => SetValue("PickingListItems", value); }
         public dynamic UpdatePrintStatus(params object[] args) => Invoke("UpdatePrintStatus", args);
     }
 }

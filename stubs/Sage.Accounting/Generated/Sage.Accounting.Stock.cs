@@ -38,6 +38,7 @@ namespace Sage.Accounting.Stock
         public ProductGroup(params object[] args) : base(args) { }
         public dynamic Discounts { get => GetValue("Discounts"); set => SetValue("Discounts", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
+        public static dynamic Code => InvokeStatic(typeof(ProductGroup), "Code", new object[0]);
     }
 
     public partial class ProductGroups : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.ProductGroup>
@@ -84,6 +85,8 @@ namespace Sage.Accounting.Stock
         public dynamic Item { get => GetValue("Item"); set => SetValue("Item", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
         public dynamic ItemType { get => GetValue("ItemType"); set => SetValue("ItemType", value); }
+        public dynamic CostPriceDecimalPlaces { get => GetValue("CostPriceDecimalPlaces"); set => SetValue("CostPriceDecimalPlaces", value); }
+        public dynamic QuantityDecimalPlaces { get => GetValue("QuantityDecimalPlaces"); set => SetValue("QuantityDecimalPlaces", value); }
     }
 
     public partial class StockItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.StockItem>
@@ -91,7 +94,7 @@ namespace Sage.Accounting.Stock
         public StockItems(params object[] args) : base(args) { }
     }
 
-    public partial class StockSettings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PurchaseLedger.StockSetting>
+    public partial class StockSettings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.StockSetting>
     {
         public StockSettings(params object[] args) : base(args) { }
     }
@@ -163,6 +166,11 @@ namespace Sage.Accounting.Stock
         TraceableTypeSerial,
         TraceableTypeBatch,
         None,
+        BatchNumber,
+        NonTraceable,
+        SerialNumber,
+        TraceableBatch,
+        TraceableSerial,
     }
 
     public partial class Unit : Sage.Accounting.Stock.PersistentUnit
@@ -200,5 +208,73 @@ namespace Sage.Accounting.Stock
     public partial class WriteOffCategory : Sage.ObjectStore.MetaDataObject
     {
         public WriteOffCategory(params object[] args) : base(args) { }
+    }
+
+    public partial class StockMovementActivity : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
+    {
+        public StockMovementActivity(params object[] args) : base(args) { }
+        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
+        public dynamic TraceableAdjustment { get => GetValue("TraceableAdjustment"); set => SetValue("TraceableAdjustment", value); }
+        public dynamic Quantity { get => GetValue("Quantity"); set => SetValue("Quantity", value); }
+        public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
+        public dynamic DiscardChanges(params object[] args) => Invoke("DiscardChanges", args);
+    }
+
+    public partial class BinItem : Sage.ObjectStore.MetaDataObject
+    {
+        public BinItem(params object[] args) : base(args) { }
+    }
+
+    public partial class TraceableGoodsInAdjustment : Sage.Accounting.Stock.TraceableAdjustment
+    {
+        public TraceableGoodsInAdjustment(params object[] args) : base(args) { }
+        public dynamic AdjustmentItems { get => GetValue("AdjustmentItems"); set => SetValue("AdjustmentItems", value); }
+        public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
+    }
+
+    public partial class TraceablePOPGoodsInAdjustment : Sage.ObjectStore.MetaDataObject
+    {
+        public TraceablePOPGoodsInAdjustment(params object[] args) : base(args) { }
+        public dynamic AutoGenerateNumbers(params object[] args) => Invoke("AutoGenerateNumbers", args);
+        public dynamic Confirm(params object[] args) => Invoke("Confirm", args);
+        public dynamic Populate(params object[] args) => Invoke("Populate", args);
+    }
+
+    public partial class StockDiscoveryGoodsInMovementActivity : Sage.Accounting.Stock.StockMovementActivity
+    {
+        public StockDiscoveryGoodsInMovementActivity(params object[] args) : base(args) { }
+    }
+
+    public partial class StockSetting : Sage.ObjectStore.MetaDataObject
+    {
+        public StockSetting(params object[] args) : base(args) { }
+        public dynamic UseMultipleLocations { get => GetValue("UseMultipleLocations"); set => SetValue("UseMultipleLocations", value); }
+        public dynamic UseSearchCategories { get => GetValue("UseSearchCategories"); set => SetValue("UseSearchCategories", value); }
+        public dynamic AllocateIndividualItems { get => GetValue("AllocateIndividualItems"); set => SetValue("AllocateIndividualItems", value); }
+    }
+
+    public partial class StockWriteOffMovementActivity : Sage.Accounting.Stock.StockMovementActivity
+    {
+        public StockWriteOffMovementActivity(params object[] args) : base(args) { }
+    }
+
+    public partial class STKTraceItemBatchAttribute : Sage.ObjectStore.MetaDataObject
+    {
+        public STKTraceItemBatchAttribute(params object[] args) : base(args) { }
+        public dynamic Title { get => GetValue("Title"); set => SetValue("Title", value); }
+        public dynamic Value { get => GetValue("Value"); set => SetValue("Value", value); }
+    }
+
+    public partial class TraceableItem : Sage.ObjectStore.MetaDataObject
+    {
+        public TraceableItem(params object[] args) : base(args) { }
+        public dynamic DetailTracking { get => GetValue("DetailTracking"); set => SetValue("DetailTracking", value); }
+        public dynamic IdentificationNo { get => GetValue("IdentificationNo"); set => SetValue("IdentificationNo", value); }
+        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
+    }
+
+    public enum StockItemTraceableType
+    {
+        None,
     }
 }

@@ -40,16 +40,6 @@ namespace Sage.Accounting.TaxModule
         public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
     }
 
-    public partial class CustDeliveryAddress : Sage.ObjectStore.MetaDataObject
-    {
-        public CustDeliveryAddress(params object[] args) : base(args) { }
-    }
-
-    public partial class CustDeliveryAddresses : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.TaxModule.CustDeliveryAddress>
-    {
-        public CustDeliveryAddresses(params object[] args) : base(args) { }
-    }
-
     public partial class FinancialCurrency : Sage.ObjectStore.MetaDataObject
     {
         public FinancialCurrency(params object[] args) : base(args) { }
@@ -79,5 +69,6 @@ namespace Sage.Accounting.TaxModule
     {
         public ValidationSeverity(params object[] args) : base(args) { }
         public static dynamic Warning { get; set; }
+        public static dynamic Exception => InvokeStatic(typeof(ValidationSeverity), "Exception", new object[0]);
     }
 }

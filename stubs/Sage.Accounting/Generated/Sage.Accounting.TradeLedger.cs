@@ -3,21 +3,6 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Accounting.TradeLedger
 {
-    public enum CreateInstrumentTypeEnum
-    {
-        OpeningBalanceCredit,
-        OpeningBalanceInvoice,
-        PurchaseInvoice,
-        PurchaseCreditNote,
-        Payment,
-        Receipt,
-        OpeningBalanceCreditNote,
-        Invoice,
-        CreditNote,
-        SalesBankReceipt,
-        CashBookPayment,
-    }
-
     public partial class NominalAnalysisItem : Sage.ObjectStore.MetaDataObject
     {
         public NominalAnalysisItem(params object[] args) : base(args) { }
@@ -40,10 +25,47 @@ namespace Sage.Accounting.TradeLedger
         public dynamic Goods { get => GetValue("Goods"); set => SetValue("Goods", value); }
     }
 
-    public partial class TradingInstrument : Sage.ObjectStore.MetaDataObject
+    public partial class TradingInstrument : Sage.Accounting.Common.Instrument
     {
         public TradingInstrument(params object[] args) : base(args) { }
         public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
         public dynamic DocumentToBaseCurrencyRate { get => GetValue("DocumentToBaseCurrencyRate"); set => SetValue("DocumentToBaseCurrencyRate", value); }
+        public dynamic DiscountValue { get => GetValue("DiscountValue"); set => SetValue("DiscountValue", value); }
+        public dynamic GrossValue { get => GetValue("GrossValue"); set => SetValue("GrossValue", value); }
+        public dynamic NetValue { get => GetValue("NetValue"); set => SetValue("NetValue", value); }
+        public dynamic NominalAnalysisItems { get => GetValue("NominalAnalysisItems"); set => SetValue("NominalAnalysisItems", value); }
+        public dynamic SuppressDiscountLessThanNetValueException { get => GetValue("SuppressDiscountLessThanNetValueException"); set => SetValue("SuppressDiscountLessThanNetValueException", value); }
+        public dynamic SuppressExceedsCreditLimitException { get => GetValue("SuppressExceedsCreditLimitException"); set => SetValue("SuppressExceedsCreditLimitException", value); }
+        public dynamic SuppressInvCredAccountOnHoldException { get => GetValue("SuppressInvCredAccountOnHoldException"); set => SetValue("SuppressInvCredAccountOnHoldException", value); }
+        public dynamic TaxAnalysisItems { get => GetValue("TaxAnalysisItems"); set => SetValue("TaxAnalysisItems", value); }
+        public dynamic TaxValue { get => GetValue("TaxValue"); set => SetValue("TaxValue", value); }
+    }
+
+    public partial class TraderAnalysisHeadings : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisHeading>
+    {
+        public TraderAnalysisHeadings(params object[] args) : base(args) { }
+    }
+
+    public partial class TraderAnalysisValues : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.PriceBook.TraderAnalysisValue>
+    {
+        public TraderAnalysisValues(params object[] args) : base(args) { }
+    }
+
+    public partial class PostedTradingAccountEntry : Sage.ObjectStore.MetaDataObject
+    {
+        public PostedTradingAccountEntry(params object[] args) : base(args) { }
+        public dynamic PLPostedSupplierTran { get => GetValue("PLPostedSupplierTran"); set => SetValue("PLPostedSupplierTran", value); }
+    }
+
+    public enum TradingAccountEntryTypeEnum
+    {
+        Invoice,
+        TradingAccountEntryTypeInvoice,
+    }
+
+    public partial class TradeLedger : Sage.ObjectStore.MetaDataObject
+    {
+        public TradeLedger(params object[] args) : base(args) { }
+        public dynamic GenerateAccountReference { get => GetValue("GenerateAccountReference"); set => SetValue("GenerateAccountReference", value); }
     }
 }

@@ -15,4 +15,9 @@ namespace Sage.ObjectStore
         public dynamic Severity { get; set; }
         public dynamic SuppressException { get; set; }
     }
+
+    public partial interface IMetaDataObject
+    {
+        dynamic Fields { get; set; }
+    }
 }
