@@ -42,6 +42,9 @@ namespace Syncfusion.Blazor.DropDowns
         public TItem PreviousItemData { get; set; }
 
         public bool IsInteracted { get; set; }
+
+        /// <summary>Set by a handler to keep the previous value.</summary>
+        public bool Cancel { get; set; }
     }
 
     public class SelectEventArgs<TItem>
@@ -303,14 +306,21 @@ namespace Syncfusion.Blazor.DropDowns
             await ValueChanged.InvokeAsync(Value);
             if (Events is IDropDownListEvents<TValue, TItem> changed)
             {
-                await changed.ValueChange.InvokeAsync(new ChangeEventArgs<TValue, TItem>
+                var change = new ChangeEventArgs<TValue, TItem>
                 {
                     Value = Value,
                     PreviousValue = previous,
                     ItemData = item,
                     PreviousItemData = previousItem,
                     IsInteracted = true
-                });
+                };
+                await changed.ValueChange.InvokeAsync(change);
+                if (change.Cancel)
+                {
+                    Value = previous;
+                    await ValueChanged.InvokeAsync(Value);
+                    StateHasChanged();
+                }
             }
         }
     }

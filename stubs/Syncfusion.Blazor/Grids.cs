@@ -546,6 +546,8 @@ namespace Syncfusion.Blazor.Grids
             return Task.FromResult(selected == null ? new List<TValue>() : new List<TValue> { selected });
         }
 
+        public Task SelectRowAsync(int index, bool? isToggle, bool preventFocus) => SelectRowAsync(index, isToggle ?? false);
+
         public async Task SelectRowAsync(int index, bool isToggle = false)
         {
             _selectedIndex = index;

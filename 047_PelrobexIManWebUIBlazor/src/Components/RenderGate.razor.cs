@@ -6,7 +6,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 /// Suppresses a subtree's re-render until the supplied <see cref="Signature"/> changes.
 /// The signature must capture every field the gated content actually renders from.
 /// </summary>
-public sealed class RenderGate : ComponentBase
+public sealed partial class RenderGate : ComponentBase
 {
     /// <summary>
     /// Holds the signature of the last render; a render is only allowed when the incoming Signature

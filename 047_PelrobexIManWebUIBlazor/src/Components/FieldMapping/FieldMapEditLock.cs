@@ -10,4 +10,15 @@ public sealed class FieldMapEditLock
 	public event Action? Changed;
 
 	public bool IsLocked => _locked;
+
+	public bool Locked => _locked;
+
+	/// <summary>Takes or releases the lock, telling the listeners when it changes.</summary>
+	public void SetLocked(bool locked)
+	{
+		if (_locked == locked)
+			return;
+		_locked = locked;
+		Changed?.Invoke();
+	}
 }

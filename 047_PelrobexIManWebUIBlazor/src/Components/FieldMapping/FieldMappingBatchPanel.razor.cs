@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 
 namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
 
-public class FieldMappingBatchPanel : ComponentBase
+public partial class FieldMappingBatchPanel : ComponentBase
 {
 	/// <summary>
 	/// Seed state is never assigned here; RemovedFieldNames needs _seedSelectedKeys set beforehand
@@ -67,7 +67,7 @@ public class FieldMappingBatchPanel : ComponentBase
 		await SaveAsync();
 	}
 
-	private async Task SaveAsync()
+	public async Task SaveAsync()
 	{
 		// Validation runs before the removal check so no confirmation is shown for rows that would
 		// be rejected anyway.
@@ -131,4 +131,33 @@ public class FieldMappingBatchPanel : ComponentBase
 		return null;
 	}
 
+	/// <summary>Width of the Multi-Value column while it holds the multi-value control.</summary>
+	public const string MULTI_VALUE_WIDTH = "130";
+
+	/// <summary>Whether a working row differs from the rows the batch began with.</summary>
+	public bool Dirty => _seededFrom != null && (_seededFrom.Count != Rows.Count
+		|| Rows.Any(r => _seededFrom.FirstOrDefault(s => s.RowKey == r.RowKey) is not { } seed || !FieldMappingRowComparer.RowEquivalent(r, seed)));
+
+	/// <summary>Each new row list is a new batch: its rows as they are now are the baseline.</summary>
+	protected override void OnParametersSet()
+	{
+		if (Rows != null && !ReferenceEquals(_lastRows, Rows))
+		{
+			_lastRows = Rows;
+			Reset();
+		}
+	}
+
+	private IReadOnlyList<FieldMappingRow>? _lastRows;
+
+	/// <summary>Forgets the batch's edits and errors: the rows as they are now are the baseline.</summary>
+	public void Reset()
+	{
+		_seededFrom = (Rows ?? []).Select(r => r.Clone()).ToList();
+		_seedSelectedKeys = _seededFrom.Where(r => r.Selected).Select(r => r.RowKey).ToHashSet();
+		_removals = new();
+		_showRemoveConfirm = false;
+		_removalConfirmed = false;
+		Error = null;
+	}
 }

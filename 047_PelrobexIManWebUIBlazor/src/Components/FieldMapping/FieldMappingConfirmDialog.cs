@@ -5,7 +5,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
     /// <summary>
     /// Shared Yes/No confirmation used by the field mapping screens.
     /// </summary>
-    public class FieldMappingConfirmDialog : ComponentBase
+    public partial class FieldMappingConfirmDialog : ComponentBase
     {
         [Parameter]
         public string Header { get; set; }

@@ -150,7 +150,7 @@ public partial class FieldMappingGrid : FluxorComponent, IHandleEvent
 
     /// <summary>What the current target supports.</summary>
     [Parameter]
-    public FieldMapCapabilities Capabilities { get; set; } = FieldMapCapabilities.Unlimited;
+    public FieldMapCapabilities Capabilities { get; set; } = FieldMapCapabilities.RenamableFields | FieldMapCapabilities.SelectableFields | FieldMapCapabilities.ReorderableFields;
 
     [Parameter] public EventCallback<FieldMappingRow> RowChanged { get; set; }
     [Parameter] public EventCallback<FieldMappingRow> RowDeleted { get; set; }
@@ -314,7 +314,7 @@ public partial class FieldMappingGrid : FluxorComponent, IHandleEvent
     /// <summary>
     /// Whether the Field column renames as a dropdown.
     /// </summary>
-    protected bool RenamableEnabled => Capabilities.AllowRename;
+    protected bool RenamableEnabled => Capabilities.HasFlag(FieldMapCapabilities.RenamableFields);
 
     /// <summary>
     /// The find strip's match counter text.
@@ -422,11 +422,11 @@ public partial class FieldMappingGrid : FluxorComponent, IHandleEvent
 
     private static readonly Dictionary<IntManFieldTypeEnum, string> FIELD_TYPE_NAMES = new()
     {
-        [IntManFieldTypeEnum.STRING] = FieldTypeNames.STRING,
-        [IntManFieldTypeEnum.INT] = FieldTypeNames.INT,
-        [IntManFieldTypeEnum.FLOAT] = FieldTypeNames.FLOAT,
-        [IntManFieldTypeEnum.BOOL] = FieldTypeNames.BOOL,
-        [IntManFieldTypeEnum.DATETIME] = FieldTypeNames.DATETIME,
+        [IntManFieldTypeEnum.eString] = FieldTypeNames.STRING,
+        [IntManFieldTypeEnum.eLongInt] = FieldTypeNames.INT,
+        [IntManFieldTypeEnum.eDecimal] = FieldTypeNames.FLOAT,
+        [IntManFieldTypeEnum.eBoolean] = FieldTypeNames.BOOL,
+        [IntManFieldTypeEnum.eDate] = FieldTypeNames.DATETIME,
     };
 
     /// <summary>
@@ -434,7 +434,7 @@ public partial class FieldMappingGrid : FluxorComponent, IHandleEvent
     /// </summary>
     public static readonly List<EnumOption<IntManFieldTypeEnum>> FieldTypeOptions =
         Enum.GetValues<IntManFieldTypeEnum>()
-            .Where(v => v != IntManFieldTypeEnum.UNDEFINED)
+            .Where(FIELD_TYPE_NAMES.ContainsKey)
             .Select(v => new EnumOption<IntManFieldTypeEnum>(v, FIELD_TYPE_NAMES[v]))
             .ToList();
 
@@ -445,7 +445,7 @@ public partial class FieldMappingGrid : FluxorComponent, IHandleEvent
     public const string FIELD_TYPE_DATASOURCE_KEY = "fieldMappingFieldTypes";
 
     private static readonly List<FieldTypeItem> FIELD_TYPE_ITEMS = FieldTypeOptions
-        .Select(o => new FieldTypeItem { Id = o.Value.ToString(), Text = o.Label })
+        .Select(o => new FieldTypeItem { Id = o.Key.ToString(), Text = o.Value })
         .ToList();
 
     public sealed class FieldTypeItem
