@@ -61,6 +61,13 @@ namespace Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase
         /// evicting its key is how its editors are forced to reload.
         /// </summary>
         public IReadOnlyDictionary<string, TransformEditorEntry> Entries { get; init; }
+
+        /// <summary>A transform's editor entry, with an empty field map entry where it has none yet.</summary>
+        public TransformEditorEntry ForTransform(string transformHash)
+        {
+            TransformEditorEntry entry = (transformHash == null ? null : Entries?.GetValueOrDefault(transformHash)) ?? TransformEditorEntry.Empty;
+            return entry.FieldMap == null ? entry with { FieldMap = FieldMapEntry.Empty } : entry;
+        }
     }
 
     /// <summary>

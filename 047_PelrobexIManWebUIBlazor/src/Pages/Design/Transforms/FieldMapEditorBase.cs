@@ -21,9 +21,9 @@ public abstract partial class FieldMapEditorBase : TransformEditorBase
     #region Fluxor projections
 
     /// <summary>
-    /// This component's entry in <see cref="FieldMapState"/>.
+    /// This transform's field map entry in the editor state.
     /// </summary>
-    protected FieldMapEntry? FieldMapSlot => this.State.Value.Entries.GetValueOrDefault(this.InstanceKey);
+    protected FieldMapEntry? FieldMapSlot => this.EditorSlot?.FieldMap;
 
     /// <summary>
     /// The field map being edited. Persist with <see cref="PersistFieldMap"/> after edits.
@@ -33,12 +33,12 @@ public abstract partial class FieldMapEditorBase : TransformEditorBase
     protected List<RecordOption> Records { get; set; } = [];
     protected List<FieldMappingRow>? GridRows { get; private set; }
     protected List<FieldMapColumnDto> Columns { get; private set; } = [];
-    protected FieldMapCapabilities Capabilities { get; set; } = null!;
+    protected FieldMapCapabilities Capabilities { get; set; }
 
     /// <summary>
     /// Default capability flags for derived editors.
     /// </summary>
-    protected virtual FieldMapCapabilities DefaultCapabilities => new() { CanAddRows = true, CanRemoveRows = true, CanReorderRows = true, CanEditColumnsPerRow = false };
+    protected virtual FieldMapCapabilities DefaultCapabilities => FieldMapCapabilities.RenamableFields | FieldMapCapabilities.SelectableFields | FieldMapCapabilities.ReorderableFields;
 
     /// <summary>
     /// Whether rows that have no matching field may be added when a batch is saved.
@@ -50,7 +50,7 @@ public abstract partial class FieldMapEditorBase : TransformEditorBase
     /// <summary>
     /// The currently selected record's mapping DTO.
     /// </summary>
-    protected virtual FieldMapRecordDto? SelectedRecord => this.FieldMap?.GetRecord(this.SelectedRecordId ?? string.Empty);
+    protected virtual FieldMapRecordDto? SelectedRecord => this.FieldMap?.Records?.FirstOrDefault(r => r.RecordId == this.SelectedRecordId);
 
     #endregion
 
@@ -117,12 +117,8 @@ public abstract partial class FieldMapEditorBase : TransformEditorBase
         List<FieldMapFieldDto> reordered = new(source.Count);
         foreach (FieldMappingRow row in ordered)
         {
-            // A row tagged through ForeignData wins; otherwise the name and Position must match
-            // exactly, case-sensitive.
-            FieldMapFieldDto? match = source.FirstOrDefault(f =>
-                (f.ForeignData is FieldMappingRow stamped && ReferenceEquals(stamped, row)) ||
-                (string.Equals(f.Name, row.FieldName, StringComparison.Ordinal)
-                    && string.Equals(f.Start, row.Properties.GetValueOrDefault("Position"), StringComparison.Ordinal)));
+            // The row's field hash names its field, exactly, case-sensitive.
+            FieldMapFieldDto? match = source.FirstOrDefault(f => string.Equals(f.FieldHash, row.FieldHash, StringComparison.Ordinal));
 
             // Each field is added at most once, even when two rows match it. For example,
             // duplicate name and Position pairs all resolve to the first match.
@@ -158,11 +154,8 @@ public abstract partial class FieldMapEditorBase : TransformEditorBase
 
         foreach (FieldMappingRow row in rows)
         {
-            // Matches only by name and Position, unlike reorder, which also checks the ForeignData
-            // tag; the first duplicate wins.
-            FieldMapFieldDto? match = existing.FirstOrDefault(f =>
-                string.Equals(f.Name, row.FieldName, StringComparison.Ordinal) &&
-                string.Equals(f.Start, row.Properties.GetValueOrDefault("Position"), StringComparison.Ordinal));
+            // Matched by the row's field hash; the first duplicate wins.
+            FieldMapFieldDto? match = existing.FirstOrDefault(f => string.Equals(f.FieldHash, row.FieldHash, StringComparison.Ordinal));
 
             // When additions are not allowed, rows with no matching field are dropped and are not
             // saved.
@@ -198,7 +191,7 @@ public abstract partial class FieldMapEditorBase : TransformEditorBase
         // Unsaved grid edits count as pending even when the map equals the stored entry.
         if (this.BatchGrid?.BatchDirty == true) return true;
         // False when there is no stored snapshot; != is whatever equality FieldMapDto defines.
-        return this.FieldMapSlot?.Current is { } snap && this.FieldMap != snap;
+        return this.FieldMapSlot?.FieldMap is { } snap && this.FieldMap != snap;
     }
 
     /// <summary>

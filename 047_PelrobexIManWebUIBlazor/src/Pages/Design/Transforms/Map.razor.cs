@@ -8,16 +8,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// One read or write mapping with a data-driven record model.
 /// </summary>
-public class Map : FieldMapEditorBase
+public partial class Map : FieldMapEditorBase
 {
     /// <summary>
     /// A fresh capabilities object is built on every read, so changes to one instance do not carry
     /// over.
     /// </summary>
-    protected override FieldMapCapabilities DefaultCapabilities => new()
-    {
-        EntityMutatesIdentityFields = Pelrobex.JobDefinition.Transformers.IWriterParametersV2.JsonOutputMarkerName,
-    };
+    protected override FieldMapCapabilities DefaultCapabilities => FieldMapCapabilities.RenamableFields | FieldMapCapabilities.SelectableFields;
 
     /// <summary>
     /// Row additions are not offered.
