@@ -163,7 +163,6 @@ public partial class FieldMappingGrid
         builder.AddComponentParameter(1, "DataSource", (IEnumerable<FieldMappingRow>)ViewRows);
         builder.AddComponentParameter(2, "Toolbar", (object)ToolbarItems);
         builder.AddComponentParameter(3, "AllowRowDragAndDrop", ReorderColumnPresent && !ReorderColumnInactive);
-        builder.AddComponentReferenceCapture(4, grid => _grid = (SfGrid<FieldMappingRow>)grid);
         builder.AddAttribute(5, "ChildContent", (RenderFragment)(inner =>
         {
             inner.OpenComponent<GridEvents<FieldMappingRow>>(0);
@@ -175,6 +174,7 @@ public partial class FieldMappingGrid
             inner.AddAttribute(5, "ChildContent", (RenderFragment)RenderGridColumns);
             inner.CloseComponent();
         }));
+        builder.AddComponentReferenceCapture(6, grid => _grid = (SfGrid<FieldMappingRow>)grid);
         builder.CloseComponent();
 
         if (_editRow != null)
@@ -226,7 +226,7 @@ public partial class FieldMappingGrid
         builder.OpenElement(43, "button");
         builder.AddAttribute(44, "type", "button");
         builder.AddAttribute(45, "class", "e-btn e-primary field-mapping-edit-save");
-        builder.AddAttribute(46, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveEditAsync));
+        builder.AddAttribute(46, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveEditFormAsync));
         builder.AddContent(47, "Save");
         builder.CloseElement();
         builder.OpenElement(48, "button");
@@ -346,7 +346,15 @@ public partial class FieldMappingGrid
             _rows[index] = row;
         else
             _rows.Add(row);
-        _editRow = null;
+    }
+
+    /// <summary>The form's Save: the form closes once the row has passed the checks and taken its place.</summary>
+    private async Task SaveEditFormAsync()
+    {
+        FieldMappingRow? row = _editRow;
+        await SaveEditAsync();
+        if (row != null && _rows.Contains(row))
+            _editRow = null;
     }
 
     private void RequestDelete(FieldMappingRow row)

@@ -20,9 +20,9 @@ public abstract partial class FieldMapEditorBase
     private FieldMapDto? _takenFieldMap;
 
     /// <summary>Takes the field map each time the store holds a new one.</summary>
-    protected override void OnParametersSet()
+    protected override async Task OnParametersSetAsync()
     {
-        base.OnParametersSet();
+        await base.OnParametersSetAsync();
         this.TakeFieldMap();
     }
 
