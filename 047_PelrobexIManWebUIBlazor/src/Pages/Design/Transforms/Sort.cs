@@ -22,7 +22,7 @@ public partial class Sort : FieldMapEditorBase
     private const string DIRECTION_ASCENDING_LABEL = "Ascending";
     private const string DIRECTION_DESCENDING_LABEL = "Descending";
 
-    protected override FieldMapCapabilities DefaultCapabilities => FieldMapCapabilities.SortDefaults;
+    protected override FieldMapCapabilities DefaultCapabilities => FieldMapCapabilities.None;
 
     /// <summary>
     /// Flushes pending batch edits; when nothing was flushed, persists the field map directly.
