@@ -72,5 +72,25 @@ namespace BlazorUI.Tests
             await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains("/integration/fieldmap/update", proxy.Asked));
         }
+
+        [Fact]
+        public async Task SortEditorRefusesASortKeyAnotherFieldHolds()
+        {
+            string key = Pelrobex.Resources.GlobalResources.XML_ATTR_TFM_SORT_SORT_KEY;
+            string sortMap = "{\"TransformHash\":\"h6\",\"Columns\":[{\"Key\":\"" + key + "\",\"Header\":\"Sort Key\",\"Kind\":\"PositiveInteger\",\"Visible\":true}]," +
+                "\"Records\":[{\"RecordId\":\"Order\",\"Fields\":[{\"FieldHash\":\"f1\",\"FieldName\":\"Amount\",\"Values\":{\"" + key + "\":\"1\"}}," +
+                "{\"FieldHash\":\"f2\",\"FieldName\":\"Customer\",\"Values\":{}}]}]}";
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, _) = await RenderDesign(path => path == "/integration/fieldmap/get" ? Json(sortMap) : null);
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h6", "SortOrders", 12, 0, 1, 800));
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.sort-editor tr.e-row").Count));
+
+            await page.FindAll("div.sort-editor tr.e-row")[1].DoubleClickAsync(new MouseEventArgs());
+            page.Find("input.field-mapping-edit-value").Change("1");
+            await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
+            Assert.Contains("Sort key 1 is already assigned to field 'Amount'.", page.Find("div.field-mapping-edit-error").TextContent);
+            Assert.DoesNotContain("/integration/fieldmap/update", proxy.Asked);
+        }
     }
 }
