@@ -77,6 +77,7 @@ builder.Services.AddScoped<IAuditLogUrlProvider, ProxyAuditLogUrlProvider>();
 
 // Grid and list data sources (Syncfusion adaptors and the managers pages call directly).
 builder.Services.AddScoped<AuditLogReportDataManager>();
+builder.Services.AddScoped<BasicAuthDataManager>();
 builder.Services.AddScoped<ConnectorLoadLogDataManager>();
 builder.Services.AddScoped<CustomPropertyDataManager>();
 builder.Services.AddScoped<CustomPropertySetDataManager>();

@@ -53,4 +53,24 @@ public class HttpHeaderConfiguration
         // whitespace disables it.
         get { return !string.IsNullOrWhiteSpace(RevealId); }
     }
+
+    /// <summary>
+    /// Whether the signed-in user may reveal stored header values (the reveal route checks again).
+    /// </summary>
+    public bool IsAdmin { get; set; }
+
+    /// <summary>
+    /// Whether the header grid offers one button that reveals every masked header.
+    /// </summary>
+    public bool ShowRevealAll { get; set; }
+
+    /// <summary>
+    /// The entity field a header's reveal asks for: the dictionary field that holds the headers.
+    /// </summary>
+    public string RevealFieldFor(string headerName) => DictionaryField;
+
+    /// <summary>
+    /// The entry of that field a header's reveal asks for: the header itself.
+    /// </summary>
+    public string RevealKeyFor(string headerName) => headerName;
 }

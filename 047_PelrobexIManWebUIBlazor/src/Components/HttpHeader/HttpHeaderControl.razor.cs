@@ -248,7 +248,7 @@ public partial class HttpHeaderControl : ComponentBase
                          ?? throw new InvalidOperationException(REVEAL_UNAVAILABLE);
             // Any failure, including a missing client, ends in the catch, and the message is shown
             // in the dialog.
-            var revealed = await client.Reveal(Configuration.RevealArea, Configuration.RevealId, RevealField, RevealKey);
+            var revealed = await client.RevealSecretAsync(Configuration.RevealArea, Configuration.RevealId, RevealField, RevealKey);
             var plain = FieldValueOf(revealed);
 
             // Snapshot the mask so it can be put back when the value is hidden again.

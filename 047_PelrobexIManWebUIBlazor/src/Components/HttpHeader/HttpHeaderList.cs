@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Pelrobex.IManWebUI.Blazor.Components.HttpHeader;
 
@@ -33,6 +34,10 @@ public class HttpHeaderList : List<HttpHeaderItem>
         }
         return result;
     }
+
+    // Header names are matched ignoring case, as the header editor updates them.
+    public bool ContainsName(string headerName) =>
+        this.Any(h => string.Equals(h.HeaderName, headerName, System.StringComparison.OrdinalIgnoreCase));
 
     public static implicit operator HttpHeaderList(Dictionary<string, string> items)
     {

@@ -67,6 +67,9 @@ public partial class HttpHeadersControl : ComponentBase
     protected bool ShowRevealAll =>
         Configuration is {ShowRevealAll: true} && Configuration.CanReveal && HasMaskedRows;
 
+    // A row that names a header; a row left without a name is not sent.
+    private static bool IsPresentRow(HttpHeaderItem row) => !string.IsNullOrWhiteSpace(row.HeaderName);
+
     private async Task AddRowAsync()
     {
         // A new entry starts with empty name and value; the dialog fills them in before
@@ -75,7 +78,7 @@ public partial class HttpHeadersControl : ComponentBase
         IsAdd = true;
 
         HttpHeaderControl.Item = CurrentEditItem;
-        await HttpHeaderControl.ShowAsync(IsAdd);
+        await HttpHeaderControl.Show(IsAdd);
     }
 
     private async Task EditRowAsync(HttpHeaderItem args)
@@ -85,7 +88,7 @@ public partial class HttpHeadersControl : ComponentBase
         IsAdd = false;
 
         HttpHeaderControl.Item = CurrentEditItem;
-        await HttpHeaderControl.ShowAsync(IsAdd);
+        await HttpHeaderControl.Show(IsAdd);
     }
 
     private async Task DropDownOnConfirmAsync(bool ok)
@@ -194,7 +197,7 @@ public partial class HttpHeadersControl : ComponentBase
                     throw new InvalidOperationException(REVEAL_UNAVAILABLE);
                 }
 
-                clear[row.HeaderName] = await client.Reveal(
+                clear[row.HeaderName] = await client.RevealSecretAsync(
                     Configuration.RevealArea,
                     Configuration.RevealId,
                     Configuration.RevealFieldFor(row.HeaderName),

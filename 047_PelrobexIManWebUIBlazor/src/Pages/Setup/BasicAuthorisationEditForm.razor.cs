@@ -28,7 +28,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
 		protected HttpHeaderList HttpHeaderList { get; set; }
 
-		protected HttpHeaderConfiguration HeaderConfiguration { get; }
+		protected HttpHeaderConfiguration HeaderConfiguration { get; } = new() { RevealArea = REVEAL_AREA, DictionaryField = HEADERS_FIELD, ShowRevealAll = true };
 
 		public MaterialisedRequest RequestMaterialisation { get; }
 		private IReadOnlyDictionary<string, string> _revealedHeaders;

@@ -29,6 +29,7 @@ public partial class GenericSetupPage : ComponentBase
         { "databaseconnections", typeof(DatabaseConnectionPage) },
         { "webuserspage", typeof(WebUserPage) },
         { "httplistenerendpointpage", typeof(HttpListenerEndpointPage) },
+        { "basicauthorisation", typeof(BasicAuthorisationPage) },
         { "lookuptablespage", typeof(LookupTablesPage) },
         { "usermaintenancepage", typeof(UserMaintenancePage) },
     };
