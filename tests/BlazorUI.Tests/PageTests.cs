@@ -123,6 +123,7 @@ namespace BlazorUI.Tests
                 sp.GetRequiredService<IAuditLogUrlProvider>(), sp.GetRequiredService<IAuditLogHubConnectionFactory>(), new AuditLogQuerySubscribers(), "authorizedClient"));
             _bunit.Services.AddScoped<IAuditLogUrlProvider, ProxyAuditLogUrlProvider>();
             _bunit.Services.AddScoped<AuditLogReportDataManager>();
+            _bunit.Services.AddScoped<BasicAuthDataManager>();
             _bunit.Services.AddScoped<ConnectorLoadLogDataManager>();
             _bunit.Services.AddScoped<CustomPropertyDataManager>();
             _bunit.Services.AddScoped<CustomPropertySetDataManager>();
@@ -576,6 +577,45 @@ namespace BlazorUI.Tests
             await page.FindAll("div.e-edit-dialog form button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Empty(page.FindAll("div.e-edit-dialog")));
             Assert.Contains("/entityPersistence/HttpListenerEndpoint/IsUniqueRoute", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task BasicAuthorisationsListRefuseAnEmptyOrRepeatedHeaderAndTestWithTheRevealedValue()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/BasicAuth" => Json("[{\"BasicAuthId\":\"partner\",\"Description\":\"Partner API\",\"TestUrl\":\"http://localhost/ping\",\"Headers\":{\"Authorization\":\"********wQ==\"}}]"),
+                "/entityPersistence/SecretReveal/BasicAuth/partner/Headers" => Json("\"Basic dXNlcjpwdw==\""),
+                "/entitycheck/ConnectionTester/HttpBasicAuthCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            _bunit.AddAuthorization().SetAuthorized("admin").SetRoles("Admin");
+            await StartStore();
+
+            // the setup panel's link names the page "BasicAuthorisation"
+            var page = _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, "BasicAuthorisation"));
+
+            page.WaitForAssertion(() => Assert.Contains("Partner API", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            Assert.Contains("Authorization", page.Find("table.headers tbody").TextContent);
+
+            // a header needs a name, and one that is there already is edited, not added again
+            await page.FindAll("button").Single(b => b.TextContent == "Add header").ClickAsync(new MouseEventArgs());
+            await page.Find("div.http-headers ~ div button.ok").ClickAsync(new MouseEventArgs());
+            Assert.Contains("must not be empty", page.Find("div.validation-message").TextContent);
+            await page.Find("input[list=known-headers]").ChangeAsync(new ChangeEventArgs { Value = "authorization" });
+            await page.Find("div.http-headers ~ div button.ok").ClickAsync(new MouseEventArgs());
+            Assert.Contains("already exists", page.Find("p.name-error").TextContent);
+            await page.Find("div.http-headers ~ div button.cancel").ClickAsync(new MouseEventArgs());
+
+            // the stored value is asked of the reveal route, and the test is sent with it
+            await page.FindAll("button").Single(b => b.TextContent == "Reveal all").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Basic dXNlcjpwdw==", page.Find("table.headers tbody").TextContent));
+            Assert.Contains("/entityPersistence/SecretReveal/BasicAuth/partner/Headers?key=Authorization", proxy.Asked);
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains(proxy.Sent, body => body.Contains("http://localhost/ping") && body.Contains("Basic dXNlcjpwdw=="));
         }
     }
 }
