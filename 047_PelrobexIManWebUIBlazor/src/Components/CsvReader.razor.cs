@@ -10,8 +10,8 @@ public partial class CsvReader : ReaderEditorBase
 	/// </summary>
 	private static readonly eInputReaderHeirarchyType[] SUPPORTED_HIERARCHY_STYLES =
 	{
-		eInputReaderHeirarchyType.NoHierarchy,
-		eInputReaderHeirarchyType.SimpleParentChild
+		eInputReaderHeirarchyType.eInputReaderHeirarchyFlat,
+		eInputReaderHeirarchyType.eInputReaderHeirarchyImplicit
 	};
 
 	/// <summary>

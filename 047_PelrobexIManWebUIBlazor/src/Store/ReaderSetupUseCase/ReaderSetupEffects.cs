@@ -32,6 +32,10 @@ public partial class ReaderSetupEffects
     /// <summary>The design service is called through the proxy with the signed-in session.</summary>
     private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
 
+    /// <summary>The reader's setup: options, IO controller and records.</summary>
+    private static async Task<ReaderSetupDto> FetchSetupAsync(HttpClient client, string transformHash)
+        => await client.GetFromJsonAsync<ReaderSetupDto>($"{GET_SETUP_URL}?transformHash={Uri.EscapeDataString(transformHash)}");
+
     /// <summary>
     /// Shared by every save effect. A non-success status or any exception dispatches
     /// ReaderSetupSaveFailureAction; a success dispatches ReaderSetupUpdatedAction with the

@@ -123,8 +123,8 @@ public abstract partial class ReaderEditorBase : FieldMapEditorBase
     /// refer to the same transform hash; this guards against showing another transform's setup.
     /// </summary>
     protected bool SetupEnabled => HasSelectedTransform
-        && ReaderSetupSlot.TransformHash == TransformHash
         && ReaderSetupSlot.Setup is not null
+        && ReaderSetupSlot.Setup.TransformHash == TransformHash
         && LoadedTransformHash == TransformHash
         && Status == EditingStatus.Editing;
 
@@ -161,7 +161,7 @@ public abstract partial class ReaderEditorBase : FieldMapEditorBase
     /// A genuinely empty setup: no records and no child relationships.
     /// </summary>
     private bool DefinitionIsEmpty =>
-        Setup?.Records.Count == 0 && Setup.ChildRelationships.Count == 0;
+        Setup?.Records.Count == 0;
 
     protected override async Task SaveEditAsync()
     {

@@ -106,7 +106,7 @@ public partial class ReaderHierarchySection
         ? null
         : (this.Busy
             ? "Hierarchy edits are disabled while a save is in flight."
-            : ((this.Setup?.Root == null) || (this.Setup.Root.RecordId == RecordIdExtension.ROOT_RECORD_ID)
+            : (string.IsNullOrEmpty(this.Setup?.HierarchyFromRecordId)
                 ? "Create the hierarchy root with Add Child Record before dragging."
                 : (this.Enabled
                     ? "Hierarchy edits are disabled on the Read-Only tab."

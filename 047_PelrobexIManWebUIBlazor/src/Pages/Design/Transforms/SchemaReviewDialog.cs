@@ -49,14 +49,13 @@ public partial class SchemaReviewDialog : ComponentBase
     [Parameter] public bool Enabled { get; set; }
     [Parameter] public EventCallback<SchemaApplyRequest> ApplyRequested { get; set; }
 
-    private bool IsBusy => Entry.Status is ReaderSchemaStatus.Refreshing
-                                        or ReaderSchemaStatus.Applying;
+    private bool IsBusy => Entry.Operation is ReaderSchemaOperation.Detecting
+                                        or ReaderSchemaOperation.Applying;
 
-    private bool ShowError => Entry.Status == ReaderSchemaStatus.Error
-                              && !string.IsNullOrWhiteSpace(Entry.ErrorMessage);
+    private bool ShowError => !string.IsNullOrWhiteSpace(Entry.ErrorMessage);
 
-    private List<ReaderSchemaRevisionDto> PromptRevisions => Entry.UnresolvedRevisions ?? [];
-    private List<ReaderSchemaRevisionDto> AcknowledgedRevisions => Entry.AcknowledgedRevisions ?? [];
+    private List<ReaderSchemaRevisionDto> PromptRevisions => Entry.Schema?.Revisions ?? [];
+    private List<ReaderSchemaRevisionDto> AcknowledgedRevisions => Entry.Schema?.AcknowledgedRevisions ?? [];
     private bool HasRows => PromptRevisions.Count > 0 || AcknowledgedRevisions.Count > 0;
 
     private IEnumerable<ReaderSchemaRevisionDto> VisibleRevisions

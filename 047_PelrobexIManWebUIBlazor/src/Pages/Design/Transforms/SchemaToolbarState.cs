@@ -27,6 +27,18 @@ public sealed class SchemaToolbarState
     public const string NOT_DETECTED_TOOLTIP = "Refresh to detect the source schema and compare it with this definition.";
     public const string NO_CHANGES_TOOLTIP = "No schema changes detected.";
 
+    /// <summary>Labels the toolbar's two items; refresh is offered until a schema is detected.</summary>
+    public SchemaToolbarState(Syncfusion.Blazor.Navigations.ItemModel refreshItem, Syncfusion.Blazor.Navigations.ItemModel reviewItem)
+    {
+        refreshItem.Text = REFRESH_TEXT;
+        refreshItem.TooltipText = REFRESH_TOOLTIP;
+        reviewItem.Text = REVIEW_TEXT;
+        reviewItem.TooltipText = NOT_DETECTED_TOOLTIP;
+        RefreshEnabled = true;
+        ReviewText = REVIEW_TEXT;
+        ReviewTooltip = NOT_DETECTED_TOOLTIP;
+    }
+
     public bool RefreshEnabled { get; }
 
     public bool ReviewEnabled { get; }
