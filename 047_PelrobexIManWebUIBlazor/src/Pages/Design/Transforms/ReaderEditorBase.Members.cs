@@ -1,7 +1,3 @@
-using Fluxor;
-using Microsoft.AspNetCore.Components;
-using Pelrobex.IManWebUI.Blazor.Store.HierarchyUseCase;
-using Pelrobex.IManWebUI.Blazor.Store.ReaderSchemaUseCase;
 using Pelrobex.IManWebUI.Blazor.Store.ReaderSetupUseCase;
 using Pelrobex.JobDefinition.Model.ReaderSetup;
 using Syncfusion.Blazor.Navigations;
@@ -11,7 +7,7 @@ using System.Threading.Tasks;
 namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 
 /// <summary>
-/// The rest of ReaderEditorBase (was missing): the reader stores, the setup taken from its store,
+/// The rest of ReaderEditorBase (was missing): the setup taken from its store,
 /// the editing status and an option's save.
 /// </summary>
 public abstract partial class ReaderEditorBase
@@ -21,10 +17,6 @@ public abstract partial class ReaderEditorBase
     {
         ["schema_busy"] = "Working on the schema…",
     };
-
-    [Inject] private IState<ReaderSetupEntry> ReaderSetupState { get; set; } = default!;
-    [Inject] private IState<ReaderSchemaEntry> ReaderSchemaState { get; set; } = default!;
-    [Inject] private IState<HierarchyEntry> HierarchyState { get; set; } = default!;
 
     protected enum EditingStatus
     {

@@ -52,7 +52,7 @@ public abstract partial class ReaderEditorBase : FieldMapEditorBase
         Dispatcher.Dispatch(new LoadReaderSetupAction(TransformHash));
     }
 
-    protected ReaderSetupEntry ReaderSetupSlot => ReaderSetupState.Value;
+    protected ReaderSetupEntry ReaderSetupSlot => EditorSlot?.ReaderSetup ?? ReaderSetupEntry.Empty;
 
     /// <summary>
     /// Toolbar items are held as fields so SchemaToolbarState and the item list share the same
@@ -76,14 +76,14 @@ public abstract partial class ReaderEditorBase : FieldMapEditorBase
     private ReaderSchemaEntry _schemaToolbarSource;
     private bool _schemaToolbarEnabled;
 
-    protected ReaderSchemaEntry ReaderSchemaSlot => ReaderSchemaState.Value;
+    protected ReaderSchemaEntry ReaderSchemaSlot => EditorSlot?.ReaderSchema ?? ReaderSchemaEntry.Empty;
 
     protected ReaderHierarchySection HierarchySection
     {
         get => hierarchySection;
         set => hierarchySection = value;
     }
-    protected HierarchyEntry HierarchySlot => HierarchyState.Value;
+    protected HierarchyEntry HierarchySlot => EditorSlot?.Hierarchy ?? HierarchyEntry.Empty;
     protected bool HierarchyBusy => HierarchySlot.IsBusy;
     protected SchemaReviewDialog SchemaDialog
     {
