@@ -1,4 +1,5 @@
 using System;
+using Pelrobex.Data.Transform.InteropThunk;
 
 using Sage.Accounting.NominalLedger;
 using Sage.Accounting.Stock;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Pelrobex.Data.Transform.InteropThunk;
 using Sage.Accounting;
 using Sage.Accounting.Stock;
+using Sage.Accounting.Exceptions;
 using Sage.Accounting.PurchaseLedger;
 using Sage.ObjectStore;
 using Pelrobex.Resources;

@@ -226,7 +226,7 @@ namespace Pelrobex.Connectors45.Sage200
                     {
                         Transaction t = _iterator.Item;
                         PCProjectItemTypeEnum itemType = Converter.ConvertTo<PCProjectItemTypeEnum>(t.GetFieldValues("PCProjectItemTypeID"));
-                        string itemId = t.GetFieldValues("Code");
+                        string itemId = (string)t.GetFieldValues("Code");
                         PCProjectItemInfoView initialChildItem = null;
                         // Matching always searches the immediate children of the root, whatever
                         // the current depth, so a nested group or item is only reused when a
@@ -381,7 +381,7 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 // dummy / transient field
                 // get all the billing contracts , Project fields
-                string customerCode = transaction.GetFieldValues("Customer");
+                string customerCode = (string)transaction.GetFieldValues("Customer");
                 // The coordinator is saved before the contract is looked up. Without this, a
                 // project that is still new would have no stored ParentProject for the contract to
                 // reference.
@@ -437,7 +437,7 @@ namespace Pelrobex.Connectors45.Sage200
 
         private void AddAnalysisField(Transaction transaction, PCAnalysisFieldSelection pcAnalysisFieldSelection, string transactionFldName)
         {
-            string valueToSetOn = transaction.GetFieldValues(transactionFldName);
+            string valueToSetOn = (string)transaction.GetFieldValues(transactionFldName);
             try
             {
                 // When a selection must always be made, the value has to match the text of an

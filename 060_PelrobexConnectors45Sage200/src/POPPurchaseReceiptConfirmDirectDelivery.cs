@@ -2,6 +2,7 @@ using Pelrobex.Connectors;
 using Pelrobex.Connectors45;
 using Pelrobex.Resources;
 using System;
+using Pelrobex.Data.Transform.InteropThunk;
 using System.Data;
 using System.Diagnostics;
 
@@ -506,7 +507,7 @@ namespace Pelrobex.Connectors45.Sage200
             }
 
             Sage.Accounting.POP.POPOrderReturnLine matchingOrderLine = null;
-            foreach (Sage.Accounting.SOP.SOPOrderReturnLine orderLine in sopOrderReturnLines)
+            foreach (Sage.Accounting.SOP.Factories.SOPOrderReturnLine orderLine in sopOrderReturnLines)
             {
                 if (matchById == true)
                 {

@@ -143,9 +143,9 @@ namespace Pelrobex.Connectors45.Sage200
                     return;
                 }
 
-                Sage.Accounting.SystemManager.CountryCode countryCode = null;
-                Sage.Accounting.SystemManager.CountryCode addressCountryCode = null;
-                Sage.Accounting.TaxModule.TaxCode tc = null;
+                CountryCode countryCode = null;
+                CountryCode addressCountryCode = null;
+                TaxCode tc = null;
 
                 // A lookup field counts only if the job has it and this record sets it. Otherwise
                 // null is written to the address field below.

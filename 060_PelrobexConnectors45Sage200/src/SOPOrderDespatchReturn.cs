@@ -227,10 +227,9 @@ namespace Pelrobex.Connectors45.Sage200
                             var logCollection = _sageWrap.AuditController.CreateCollection();
                             var logEntryInterop = logCollection.CreateNewLogEntry();
 
-                            logEntryInterop.set_ErrorReason(
-                                string.Format(Sage200Rsrc.SOP_DESPATCH_NO_ITEMS_WARNING, customerReference)
-                            );
-                            logEntryInterop.set_ResultCode("-1");
+                            logEntryInterop.ErrorReason =
+                                string.Format(Sage200Rsrc.SOP_DESPATCH_NO_ITEMS_WARNING, customerReference);
+                            logEntryInterop.ResultCode = "-1";
 
                             _sageWrap.AuditController.OnWarning(_transformId, logCollection, transaction);
                         }

@@ -596,7 +596,7 @@ namespace Pelrobex.Connectors45.Sage200
             }
         }
 
-        public void SetFieldDecimal(object sageObject, string fieldName, object value, int decimalPlaces)
+        public void SetFieldDecimal(object sageObject, string fieldName, object value, int decimalPlaces = DP_ACCOUNTS_MONETARY_QTY)
         {
             if (value != null)
             {
@@ -927,13 +927,13 @@ namespace Pelrobex.Connectors45.Sage200
 
             var entries = this._auditController.CreateCollection();
             LogEntryInterop entry = entries.CreateNewLogEntry();
-            entry.set_ErrorReason(errorReason);
+            entry.ErrorReason = errorReason;
             // The result code is the exception type name, such as "Ex10010Exception", or empty
             // when no exception was passed.
-            entry.set_ResultCode(ex != null ? ex.GetType().Name : string.Empty);
+            entry.ResultCode = ex != null ? ex.GetType().Name : string.Empty;
             entries.Add(entry);
 
-            _auditController.WriteTrace(_transformId, string.Format("{0} - {1} - {2} - {3}", "GenerateLogEntry", eventType, entry.get_ResultCode(), entry.get_ErrorReason()));
+            _auditController.WriteTrace(_transformId, string.Format("{0} - {1} - {2} - {3}", "GenerateLogEntry", eventType, entry.ResultCode, entry.ErrorReason));
             
             //A warning is reported as a warning, anything else as an error.
             if (eventType == AuditEventType.eEventWarning)

@@ -226,6 +226,10 @@ namespace Sage.ObjectStore
         {
         }
 
+        public Filter(System.Type type, string fieldName, FilterOperator filterOperator, object value) : this(fieldName, filterOperator, value)
+        {
+        }
+
         public Filter(string fieldName, FilterOperator filterOperator, object value)
         {
             FieldName = fieldName;

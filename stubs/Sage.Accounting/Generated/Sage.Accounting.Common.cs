@@ -8,7 +8,7 @@ namespace Sage.Accounting.Common
         public AnalysisCodeMapping(params object[] args) : base(args) { }
         public dynamic AnalysisCode { get => GetValue("AnalysisCode"); set => SetValue("AnalysisCode", value); }
         public dynamic AnalysisCodeDbKey { get => GetValue("AnalysisCodeDbKey"); set => SetValue("AnalysisCodeDbKey", value); }
-        public dynamic FriendlyPropertyName { get => GetValue("FriendlyPropertyName"); set => SetValue("FriendlyPropertyName", value); }
+        public string FriendlyPropertyName { get => (string)GetValue("FriendlyPropertyName"); set => SetValue("FriendlyPropertyName", value); }
         public dynamic PropertyName { get => GetValue("PropertyName"); set => SetValue("PropertyName", value); }
     }
 
@@ -56,6 +56,8 @@ namespace Sage.Accounting.Common
     public partial class Instrument : Sage.ObjectStore.MetaDataObject
     {
         public Instrument(params object[] args) : base(args) { }
+        public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }
+        public dynamic CurrencyCoordinator { get => GetValue("CurrencyCoordinator"); set => SetValue("CurrencyCoordinator", value); }
     }
 
     public partial class Module : Sage.ObjectStore.MetaDataObject

@@ -38,7 +38,7 @@ namespace Sage.Accounting.Stock
         public ProductGroup(params object[] args) : base(args) { }
         public dynamic Discounts { get => GetValue("Discounts"); set => SetValue("Discounts", value); }
         public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
-        public static dynamic Code => InvokeStatic(typeof(ProductGroup), "Code", new object[0]);
+        public dynamic Code { get => GetValue("Code"); set => SetValue("Code", value); }
     }
 
     public partial class ProductGroups : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.Stock.ProductGroup>
@@ -65,9 +65,10 @@ namespace Sage.Accounting.Stock
         public StockItemUnits(params object[] args) : base(args) { }
     }
 
-    public partial class StockItem : Sage.ObjectStore.MetaDataObject
+    public partial class StockItem : Sage.ObjectStore.MetaDataObject, Sage.Accounting.Common.IAnalysisCodedEntity
     {
         public StockItem(params object[] args) : base(args) { }
+        public dynamic SetAnalysisValueByPropertyName(params object[] args) => Invoke("SetAnalysisValueByPropertyName", args);
         public dynamic StockItemNominalCodes { get => GetValue("StockItemNominalCodes"); set => SetValue("StockItemNominalCodes", value); }
         public dynamic BaseUnitOfMeasure { get => GetValue("BaseUnitOfMeasure"); set => SetValue("BaseUnitOfMeasure", value); }
         public dynamic ProductGroup { get => GetValue("ProductGroup"); set => SetValue("ProductGroup", value); }
@@ -265,7 +266,13 @@ namespace Sage.Accounting.Stock
         public dynamic Value { get => GetValue("Value"); set => SetValue("Value", value); }
     }
 
-    public partial class TraceableItem : Sage.ObjectStore.MetaDataObject
+    public partial class PersistentTraceableItem : Sage.ObjectStore.MetaDataObject
+    {
+        public PersistentTraceableItem(params object[] args) : base(args) { }
+        public dynamic TraceableItem { get => GetValue("TraceableItem"); set => SetValue("TraceableItem", value); }
+    }
+
+    public partial class TraceableItem : Sage.Accounting.Stock.PersistentTraceableItem
     {
         public TraceableItem(params object[] args) : base(args) { }
         public dynamic DetailTracking { get => GetValue("DetailTracking"); set => SetValue("DetailTracking", value); }

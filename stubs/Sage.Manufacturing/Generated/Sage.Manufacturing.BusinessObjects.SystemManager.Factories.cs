@@ -3,7 +3,7 @@
 #pragma warning disable CS0067, CS0108, CS0114
 namespace Sage.Manufacturing.BusinessObjects.SystemManager.Factories
 {
-    public partial class BomComponentLineCollection : Sage.ObjectStore.PersistentObjectCollection<Sage.Manufacturing.BusinessObjects.SystemManager.Factories.BomComponentLine>
+    public partial class BomComponentLineCollection : Sage.ObjectStore.PersistentObjectCollection<Sage.Manufacturing.BusinessObjects.BillOfMaterials.BomComponentLine>
     {
         public BomComponentLineCollection(params object[] args) : base(args) { }
     }
@@ -15,20 +15,9 @@ namespace Sage.Manufacturing.BusinessObjects.SystemManager.Factories
         public dynamic CreateNew(params object[] args) => Invoke("CreateNew", args);
     }
 
-    public partial class BomComponentLineType : Sage.ObjectStore.MetaDataObject
+    public enum BomComponentLineType
     {
-        public BomComponentLineType(params object[] args) : base(args) { }
-        public static dynamic Comment { get; set; }
-    }
-
-    public partial class BomComponentLine : Sage.ObjectStore.MetaDataObject
-    {
-        public BomComponentLine(params object[] args) : base(args) { }
-        public dynamic SequenceNumber { get => GetValue("SequenceNumber"); set => SetValue("SequenceNumber", value); }
-        public dynamic LineType { get => GetValue("LineType"); set => SetValue("LineType", value); }
-        public dynamic StockItem { get => GetValue("StockItem"); set => SetValue("StockItem", value); }
-        public dynamic StockCode { get => GetValue("StockCode"); set => SetValue("StockCode", value); }
-        public dynamic PrimaryKey { get => GetValue("PrimaryKey"); set => SetValue("PrimaryKey", value); }
+        Comment,
     }
 
     public partial class BomOperationComponentFactory : Sage.ObjectStore.BusinessObjectFactory
