@@ -1,6 +1,10 @@
 // Stand-in for Sage 200's Sage.ObjectStore.MetaDataObject and Sage.Common.DataAccess.BusinessObject (the Sage 200 SDK
-// is a host these machines lack): the business objects' validation and warning events.
+// is a host these machines lack): the business objects' validation and warning events, and their fields as the SDK
+// lists them (Sage.ObjectStore.Fields of Sage.ObjectStore.Builder.Field) over the object's stored values.
 using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace Sage.ObjectStore
 {
@@ -16,8 +20,8 @@ namespace Sage.ObjectStore
         {
         }
 
-        /// <summary>The object's extender fields (IMetaDataObject), kept in its bag.</summary>
-        public dynamic Fields { get => GetValue("Fields"); set => SetValue("Fields", value); }
+        /// <summary>The object's fields (IMetaDataObject): one a stored value, read and written through the object.</summary>
+        public Fields Fields => new Fields(this);
 
         public event ValidatedEventHandler Validated;
 
@@ -28,6 +32,46 @@ namespace Sage.ObjectStore
             Validated?.Invoke(this, new ValidatedEventArgs());
             return true;
         }
+    }
+}
+
+namespace Sage.ObjectStore
+{
+    public class Fields : IEnumerable<Builder.Field>
+    {
+        private readonly PersistentObject _owner;
+
+        internal Fields(PersistentObject owner)
+        {
+            _owner = owner;
+        }
+
+        private List<Builder.Field> Items => _owner.Values.Keys.Select(name => this[name]).ToList();
+
+        public int Count => _owner.Values.Count;
+
+        public Builder.Field this[int index] => Items[index];
+
+        public Builder.Field this[string name] => new Builder.Field { Name = name, Owner = _owner };
+
+        public IEnumerator<Builder.Field> GetEnumerator() => Items.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    }
+}
+
+namespace Sage.ObjectStore.Builder
+{
+    public partial class Field
+    {
+        internal PersistentObject Owner { get; set; }
+
+        /// <summary>An add-in (extender) field is one the object's class does not declare.</summary>
+        public bool IsAddInField => Owner.GetType().GetProperty(Name) == null;
+
+        public Type Type => Value?.GetType() ?? typeof(object);
+
+        public object Value { get => Owner[Name]; set => Owner[Name] = value; }
     }
 }
 

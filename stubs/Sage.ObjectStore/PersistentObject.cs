@@ -156,6 +156,8 @@ namespace Sage.ObjectStore
 
         public void Remove(PersistentObject item) => _items.Remove(item);
 
+        public void Clear() => _items.Clear();
+
         /// <summary>Fills the collection with the stored objects that pass every filter of the query.</summary>
         public virtual void Find()
         {

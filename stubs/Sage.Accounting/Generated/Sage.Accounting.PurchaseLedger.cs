@@ -42,7 +42,7 @@ namespace Sage.Accounting.PurchaseLedger
         public dynamic ValidateReference(params object[] args) => Invoke("ValidateReference", args);
         public dynamic InstrumentNo { get => GetValue("InstrumentNo"); set => SetValue("InstrumentNo", value); }
         public dynamic InstrumentDate { get => GetValue("InstrumentDate"); set => SetValue("InstrumentDate", value); }
-        public dynamic TaxAnalysisItems { get => GetValue("TaxAnalysisItems"); set => SetValue("TaxAnalysisItems", value); }
+        public Sage.Accounting.TradeLedger.TaxAnalysisItems TaxAnalysisItems { get => (Sage.Accounting.TradeLedger.TaxAnalysisItems)GetValue("TaxAnalysisItems", typeof(Sage.Accounting.TradeLedger.TaxAnalysisItems)); set => SetValue("TaxAnalysisItems", value); }
         public dynamic DiscountValue { get => GetValue("DiscountValue"); set => SetValue("DiscountValue", value); }
         public dynamic TaxValue { get => GetValue("TaxValue"); set => SetValue("TaxValue", value); }
         public dynamic PostingReference { get => GetValue("PostingReference"); set => SetValue("PostingReference", value); }

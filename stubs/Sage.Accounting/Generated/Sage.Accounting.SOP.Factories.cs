@@ -116,6 +116,7 @@ namespace Sage.Accounting.SOP.Factories
     public partial class SOPOrderReturnLine : Sage.Accounting.SOP.Factories.PersistentSOPOrderReturnLine
     {
         public SOPOrderReturnLine(params object[] args) : base(args) { }
+        public dynamic POPOrderReturnLine { get => GetValue("POPOrderReturnLine"); set => SetValue("POPOrderReturnLine", value); }
         public dynamic ItemCode { get => GetValue("ItemCode"); set => SetValue("ItemCode", value); }
         public dynamic RemoveLine(params object[] args) => Invoke("RemoveLine", args);
         public dynamic CancelLine(params object[] args) => Invoke("CancelLine", args);

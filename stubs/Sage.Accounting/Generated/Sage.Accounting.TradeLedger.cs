@@ -16,11 +16,16 @@ namespace Sage.Accounting.TradeLedger
         public dynamic Fetch(params object[] args) => Invoke("Fetch", args);
     }
 
+    public partial class TaxAnalysisItems : Sage.ObjectStore.PersistentObjectCollection<Sage.Accounting.TradeLedger.TaxAnalysisItem>
+    {
+        public TaxAnalysisItems(params object[] args) : base(args) { }
+    }
+
     public partial class TaxAnalysisItem : Sage.ObjectStore.MetaDataObject
     {
         public TaxAnalysisItem(params object[] args) : base(args) { }
         public dynamic TaxAmount { get => GetValue("TaxAmount"); set => SetValue("TaxAmount", value); }
-        public dynamic DiscountAmount { get => GetValue("DiscountAmount"); set => SetValue("DiscountAmount", value); }
+        public decimal DiscountAmount { get => (decimal)GetValue("DiscountAmount", typeof(decimal)); set => SetValue("DiscountAmount", value); }
         public dynamic TaxCode { get => GetValue("TaxCode"); set => SetValue("TaxCode", value); }
         public dynamic Goods { get => GetValue("Goods"); set => SetValue("Goods", value); }
     }

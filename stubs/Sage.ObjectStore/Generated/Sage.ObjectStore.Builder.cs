@@ -14,7 +14,7 @@ namespace Sage.ObjectStore.Builder
     public partial class Field : Sage.ObjectStore.MetaDataObject
     {
         public Field(params object[] args) : base(args) { }
-        public dynamic Name { get => GetValue("Name"); set => SetValue("Name", value); }
+        public string Name { get => (string)GetValue("Name"); set => SetValue("Name", value); }
         public dynamic AddInTableName { get => GetValue("AddInTableName"); set => SetValue("AddInTableName", value); }
     }
 

@@ -18,6 +18,6 @@ namespace Sage.ObjectStore
 
     public partial interface IMetaDataObject
     {
-        dynamic Fields { get; set; }
+        Sage.ObjectStore.Fields Fields { get; }
     }
 }
