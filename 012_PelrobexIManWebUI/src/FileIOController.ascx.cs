@@ -8,7 +8,6 @@ using Pelrobex.Data.Transform;
 using System.Data.OleDb;
 using Pelrobex.Data.Transform.Controls.FlatFile.Excel;
 using Pelrobex.Resources;
-using Pelrobex.Exceptions;
 using Pelrobex.Utils.IO;
 using Pelrobex.Utils;
 using Pelrobex.Log;

@@ -23,6 +23,12 @@ namespace Pelrobex.IManWebUI
       SetSessionVariablePrivate(HttpContext.Current.Session, SessionKey(tfmDef, name), value);
     }
 
+    /// <summary>The control's overload keeps the value under the plain name, so the getters read it back.</summary>
+    public static void SetSessionVariable(System.Web.UI.Control control, string name, object value)
+    {
+      SetSessionVariablePrivate(HttpContext.Current.Session, name, value);
+    }
+
     public static object GetSessionVariable(string name)
     {
       return GetSessionVariablePrivate(HttpContext.Current.Session, name);
@@ -41,6 +47,12 @@ namespace Pelrobex.IManWebUI
     public static void RemoveSessionVariable(TransformDefinition tfmDef, string name)
     {
       HttpContext.Current.Session.Remove(SessionKey(tfmDef, name));
+    }
+
+    /// <summary>The job being designed, kept under the key its setters use.</summary>
+    public static Pelrobex.JobDefinition.JobDefinition JobDefinition
+    {
+      get { return GetSessionVariable(Resources.IManAdmin.SESS_VAR_JOB_DEFINITION) as Pelrobex.JobDefinition.JobDefinition; }
     }
 
     private const string DesignerManagerKey = "DesignerManager";

@@ -62,7 +62,6 @@ namespace Pelrobex.Windows { }
 namespace Pelrobex.Services.Membership.Model { }
 namespace Pelrobex.Windows.Utils.Controls.Controls.Grid { }
 namespace Pelrobex.Data.Transform.Controls.FlatFile.Excel { }
-namespace Pelrobex.Exceptions { }
 namespace Pelrobex.DataService.Intercommunications.EndpointMapping { }
 namespace Syncfusion.Grid.Grouping { }
 namespace Syncfusion.Grid.Helpers { }

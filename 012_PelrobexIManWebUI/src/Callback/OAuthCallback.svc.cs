@@ -3,6 +3,7 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using MediatR;
 using Pelrobex.Data.Repository.OAuth;
+using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.Webservices;
 using Pelrobex.Data.Transform.Webservices.OAuth2;
 using Pelrobex.Utils.AsyncUtils;
@@ -19,11 +20,18 @@ namespace Pelrobex.IManWebUI.Callback
     {
         private readonly HttpConnection _httpConnection;
         private readonly IMediator _mediator;
+        private readonly Pelrobex.Utils.Services.ConfigurationServices _configurationServices;
+        private readonly ITransformAuditController _auditController;
+        private readonly IConnectorAuthRequestUrlProvider _authRequestUrlProvider;
 
-        public OAuthCallback(HttpConnection httpConnection, IMediator mediator)
+        public OAuthCallback(HttpConnection httpConnection, IMediator mediator, Pelrobex.Utils.Services.ConfigurationServices configurationServices,
+            ITransformAuditController auditController, IConnectorAuthRequestUrlProvider authRequestUrlProvider)
         {
             _httpConnection = httpConnection;
             _mediator = mediator;
+            _configurationServices = configurationServices;
+            _auditController = auditController;
+            _authRequestUrlProvider = authRequestUrlProvider;
         }
 
         /// <summary>
@@ -43,7 +51,7 @@ namespace Pelrobex.IManWebUI.Callback
             //Request the token from the respective Directory org
             //Update the token stored in the ClientAuthentication object
             authObject.TokenRequestSettings = string.Format(authObject.TokenRequestSettings, code);
-            new OAuthTokenRequestHandler(_mediator).GetToken(authObject);
+            new OAuthTokenRequestHandler(_mediator, _configurationServices, _auditController, _authRequestUrlProvider).GetToken(authObject, null);
         }
 
         /// <summary>

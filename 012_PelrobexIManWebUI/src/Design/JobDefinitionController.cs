@@ -13,6 +13,8 @@ using Pelrobex.JobDefinition.Model;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Lic;
+using Pelrobex.InternalServices.Integration.Design;
+using JobDefinitionOpenFileType = Pelrobex.Resources.JobDefinitionOpenFileType;
 
 namespace Pelrobex.IManWebUI.Design
 {
@@ -101,7 +103,7 @@ namespace Pelrobex.IManWebUI.Design
       // First pass of a two-step prompt: with ReadOnly or a "No" answer, the call returns only the
       // autosave flags and loads nothing when either integration has unsaved or autosaved work, so
       // the client can ask again with a concrete save option.
-      if (request.OpenFileType == JobDefinitionOpenFileType.ReadOnly || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.No)
+      if (request.OpenFileType == JobDefinitionOpenFileType.Undefined || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Undefined)
       {
         var result = new LoadIntegrationResult()
         {
@@ -119,17 +121,17 @@ namespace Pelrobex.IManWebUI.Design
       // modified; otherwise it is replaced later by GenerateJobDefinitionModel.
       if (jobDef != null && await _jobDefinitionLoader.IsModified(jobDef))
       {
-        if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Cancel)
+        if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Discard)
         {
           // Cancel discards the autosaved copy of the current integration, so its unsaved edits
           // are lost before the requested one is opened.
           _jobDefinitionLoader.CancelAutosavedVersion(jobDef.JobId);
         }
-        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Yes)
+        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Save)
         {
           await _jobDefinitionLoader.SaveDefinition(jobDef, _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
         }
-        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.AutoSaveAndLoadNew)
+        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.KeepAutosaved)
         {
           await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
         }
@@ -145,7 +147,7 @@ namespace Pelrobex.IManWebUI.Design
 
         try
         {
-          var openedJobDefinition = await _jobDefinitionLoader.OpenJobDefinition(integrationInstance, request.OpenFileType);
+          var openedJobDefinition = await _jobDefinitionLoader.OpenJobDefinition(integrationInstance, (Pelrobex.JobDefinition.JobDefinitionOpenFileType)request.OpenFileType);
           return new LoadIntegrationResult()
           {
             JobDefinitionModel = GenerateJobDefinitionModel(openedJobDefinition, integrationInstance),
@@ -191,7 +193,7 @@ namespace Pelrobex.IManWebUI.Design
 
       var jobDef = _loadedJobDefinitionManager.GetLoadedState().JobDefinition;
       // Same two-step save prompt as LoadIntegration, keyed on the new id's autosave.
-      if (request.OpenFileType == JobDefinitionOpenFileType.ReadOnly || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.No)
+      if (request.OpenFileType == JobDefinitionOpenFileType.Undefined || request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Undefined)
       {
         var result = new AddIntegrationResult()
         {
@@ -206,15 +208,15 @@ namespace Pelrobex.IManWebUI.Design
 
       if (jobDef != null && await _jobDefinitionLoader.IsModified(jobDef))
       {
-        if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Cancel)
+        if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Discard)
         {
           _jobDefinitionLoader.CancelAutosavedVersion(jobDef.JobId);
         }
-        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Yes)
+        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.Save)
         {
           await _jobDefinitionLoader.SaveDefinition(jobDef, _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
         }
-        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.AutoSaveAndLoadNew)
+        else if (request.LoadedIntegrationSaveOption == LoadedIntegrationSaveOption.KeepAutosaved)
         {
           await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
         }
@@ -324,11 +326,11 @@ namespace Pelrobex.IManWebUI.Design
         // Merges the client model into the loaded definition. Any other SaveType only merges and
         // persists nothing, though Success is still reported.
         jobDef = JobDefinitionModelMapper.Build(request.JobDefinitionModel, jobDef);
-        if (request.SaveType == JobDefinitionOpenFileType.Autoload)
+        if (request.SaveType == JobDefinitionOpenFileType.Autosaved)
         {
           await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
         }
-        if (request.SaveType == JobDefinitionOpenFileType.Normal)
+        if (request.SaveType == JobDefinitionOpenFileType.Saved)
         {
           var securities = _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities;
           await _jobDefinitionLoader.SaveDefinition(jobDef, securities);
@@ -357,11 +359,11 @@ namespace Pelrobex.IManWebUI.Design
         // Unlike SaveIntegration, any SaveType other than Autoload or Normal closes the
         // integration without persisting, so the merged edits are dropped when the state is
         // cleared.
-        if (request.SaveType == JobDefinitionOpenFileType.Autoload)
+        if (request.SaveType == JobDefinitionOpenFileType.Autosaved)
         {
           await _jobDefinitionLoader.AutoSaveDefinition(jobDef);
         }
-        else if (request.SaveType == JobDefinitionOpenFileType.Normal)
+        else if (request.SaveType == JobDefinitionOpenFileType.Saved)
         {
           await _jobDefinitionLoader.SaveDefinition(jobDef, _loadedJobDefinitionManager.GetLoadedState().IntegrationSecurities);
         }

@@ -29,7 +29,7 @@ namespace Pelrobex.IManWebUI.Design
         private static eOutputWriterType[] _writerTypes;
         private static TransformTypes[] _taskTypes;
 
-        internal static PaletteModel GenerateModel( IMetaDataClient metaDataClient )
+        internal static Pelrobex.JobDefinition.Model.PaletteModel GenerateModel( IMetaDataClient metaDataClient )
         {
             // The connector list is fetched once and shared by the Readers and Connectors
             // palettes, so one metadata call serves both; the call blocks the request thread until
@@ -39,15 +39,15 @@ namespace Pelrobex.IManWebUI.Design
             // Palettes are returned in this order: Transforms, Readers, Connectors, Writers,
             // Tasks. Readers start from the built-in reader nodes and append server connectors;
             // Connectors start from an empty list.
-            return new PaletteModel
+            return new Pelrobex.JobDefinition.Model.PaletteModel
             {
-                Palettes = new List<Palette>
+                Palettes = new List<Pelrobex.JobDefinition.Model.Palette>
                 {
-                    new Palette { ID = "Transforms", Description = "Transforms",Nodes = GenerateNodes(_transformTypes,false) },
-                    new Palette { ID = "Readers", Description = "Readers", Nodes = AddCustomConnectors(serverConnectors, GenerateReaderNodes(), true ) },
-                    new Palette { ID = "Connectors", Description = "Connectors", Nodes = AddCustomConnectors(serverConnectors, new List<PaletteNode>(), false) },
-                    new Palette { ID = "Writers", Description = "Writers", Nodes = GenerateWriterNodes() },
-                    new Palette{ID = "Tasks", Description = "Tasks", Nodes = GenerateNodes(_taskTypes,true)}
+                    new Pelrobex.JobDefinition.Model.Palette { ID = "Transforms", Description = "Transforms",Nodes = GenerateNodes(_transformTypes,false) },
+                    new Pelrobex.JobDefinition.Model.Palette { ID = "Readers", Description = "Readers", Nodes = AddCustomConnectors(serverConnectors, GenerateReaderNodes(), true ) },
+                    new Pelrobex.JobDefinition.Model.Palette { ID = "Connectors", Description = "Connectors", Nodes = AddCustomConnectors(serverConnectors, new List<Pelrobex.JobDefinition.Model.PaletteNode>(), false) },
+                    new Pelrobex.JobDefinition.Model.Palette { ID = "Writers", Description = "Writers", Nodes = GenerateWriterNodes() },
+                    new Pelrobex.JobDefinition.Model.Palette{ID = "Tasks", Description = "Tasks", Nodes = GenerateNodes(_taskTypes,true)}
                 },
                 UnknownSymbolSVG = UnknownIcon()
             };
@@ -66,12 +66,12 @@ namespace Pelrobex.IManWebUI.Design
         /// Builds one node per transform type, using the enum name as ID and as icon resource name.
         /// Only the Tasks palette passes true for areEntryNodes.
         /// </summary>
-        private static  List<PaletteNode> GenerateNodes(TransformTypes[] types, bool areEntryNodes)
+        private static  List<Pelrobex.JobDefinition.Model.PaletteNode> GenerateNodes(TransformTypes[] types, bool areEntryNodes)
         {
             return types.Select( i => 
-                new PaletteNode
+                new Pelrobex.JobDefinition.Model.PaletteNode
                 {
-                    ID = i.ToString(), IsEntryNode = areEntryNodes, Assembly = string.Empty, Description = i.ConvertToString(), FormattedType = i.ConvertToString(), 
+                    ID = i.ToString(), IsEntryNode = areEntryNodes, Assembly = string.Empty, Description = ResourceEnumConverter.ConvertToString(i), FormattedType = ResourceEnumConverter.ConvertToString(i), 
                     TransformType = i, SerializedImage = ReadSVGImage(i.ToString()), MaxInboundConnections = MAX_INBOUND_CONNECTIONS
                 }).ToList();
         }
@@ -80,11 +80,11 @@ namespace Pelrobex.IManWebUI.Design
         /// Reader nodes are all entry nodes with TransformType Reader; SubType carries the reader
         /// enum's numeric value so nodes sharing that TransformType stay distinguishable.
         /// </summary>
-        private static List<PaletteNode> GenerateReaderNodes()
+        private static List<Pelrobex.JobDefinition.Model.PaletteNode> GenerateReaderNodes()
         {
-            return _readerTypes.Select(i => new PaletteNode
+            return _readerTypes.Select(i => new Pelrobex.JobDefinition.Model.PaletteNode
                 {
-                    ID = i.ToString(), Assembly = string.Empty, IsEntryNode = true, Description = i.ConvertToString(), FormattedType = i.ConvertToString(),
+                    ID = i.ToString(), Assembly = string.Empty, IsEntryNode = true, Description = ResourceEnumConverter.ConvertToString(i), FormattedType = ResourceEnumConverter.ConvertToString(i),
                     TransformType = TransformTypes.eRead, SubType = (int)i, SerializedImage = ReadSVGImage(i.ToString()), 
                     MaxInboundConnections = MAX_INBOUND_CONNECTIONS
                 }).ToList();
@@ -94,11 +94,11 @@ namespace Pelrobex.IManWebUI.Design
         /// Writer nodes mirror reader nodes but leave IsEntryNode unset, so writers cannot start a
         /// flow.
         /// </summary>
-        private static List<PaletteNode> GenerateWriterNodes()
+        private static List<Pelrobex.JobDefinition.Model.PaletteNode> GenerateWriterNodes()
         {
-            return _writerTypes.Select(i => new PaletteNode
+            return _writerTypes.Select(i => new Pelrobex.JobDefinition.Model.PaletteNode
                 {
-                    ID = i.ToString(), Assembly = string.Empty, Description = i.ConvertToString(),FormattedType = i.ConvertToString(), 
+                    ID = i.ToString(), Assembly = string.Empty, Description = ResourceEnumConverter.ConvertToString(i),FormattedType = ResourceEnumConverter.ConvertToString(i), 
                     TransformType = TransformTypes.eWrite, SubType = (int)i, SerializedImage = ReadSVGImage(i.ToString()), 
                     MaxInboundConnections = MAX_INBOUND_CONNECTIONS
                 }).ToList();
@@ -139,12 +139,12 @@ namespace Pelrobex.IManWebUI.Design
         /// Appends to and returns the same list it is given. Connectors are sorted by prettified
         /// name, and only those supporting the requested role are added.
         /// </summary>
-        private static List<PaletteNode> AddCustomConnectors(ConnectorFactoryInstance connectorFactory, List<PaletteNode> paletteNodes, bool isReader )
+        private static List<Pelrobex.JobDefinition.Model.PaletteNode> AddCustomConnectors(ConnectorFactoryInstance connectorFactory, List<Pelrobex.JobDefinition.Model.PaletteNode> paletteNodes, bool isReader )
         {
             var transformType =
                 isReader
                     ? TransformTypes.eRead
-                    : TransformTypes.Connector;
+                    : TransformTypes.eCustomConnector;
 
             foreach(var item in connectorFactory.Connectors.OrderBy(i => i.PrettifiedName).ToList())
             {
@@ -153,7 +153,7 @@ namespace Pelrobex.IManWebUI.Design
                 // distinct.
                 if( ((isReader && item.SupportsReader) || (!isReader && item.SupportsConnector) ))
                 {
-                    paletteNodes.Add( new PaletteNode
+                    paletteNodes.Add( new Pelrobex.JobDefinition.Model.PaletteNode
                     {
                         ID = $@"{transformType}-{item.ShortenedAssemblyName}", Assembly = item.ShortenedAssemblyName,
                         Description = item.PrettifiedName, FormattedType = ((isReader) ? "Reader - " : "Connector - ") + item.PrettifiedName, 

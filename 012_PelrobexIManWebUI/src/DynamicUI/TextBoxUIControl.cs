@@ -1,4 +1,4 @@
-using Pelrobex.Data.Repository.OM;
+using Pelrobex.Utils.OM;
 using Pelrobex.IManWebUI.Controls;
 using Pelrobex.Resources;
 using System.Web.UI;

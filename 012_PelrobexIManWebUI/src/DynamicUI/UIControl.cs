@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Pelrobex.Data.Repository.OM;
+using Pelrobex.Utils.OM;
 using Pelrobex.IManWebUI.Controls;
 using Pelrobex.IManWebUI.Resources;
 using Pelrobex.Resources;

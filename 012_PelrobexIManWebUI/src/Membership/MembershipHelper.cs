@@ -7,7 +7,7 @@ using Pelrobex.Utils.OM;
 
 namespace Pelrobex.Membership
 {
-    public static class MembershipHelper
+    public static partial class MembershipHelper
     {
         /// <summary>The name the request's user signed in with (the user's UserId).</summary>
         public static string GetCurrentUserId()

@@ -353,7 +353,7 @@ namespace Pelrobex.IManWebUI.Schedule
                 .Take(MaximuumLicenseJobCount())
                 .Where(i =>
                     user.IsAdmin ||
-                    roleProvider.IsUserInRole(user.UserName, eSecurityRoles.IMANUser.ToString(), i.IntegrationId));
+                    roleProvider.IsUserInRole(user.UserName, eSecurityRoles.eScheduleJob.ToString(), i.IntegrationId));
         }
 
         private int MaximuumLicenseJobCount()

@@ -82,7 +82,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         private AuthorisationResult GetAuthentication()
         {
-            return ConnectorAuthRequester.GetResult(ConnectorAuthorisationModel.Instance.RequestId.ToString());
+            return ConnectorAuthRequester.GetResult(ConnectorAuthorisationModel.Instance.RequestId.ToString(), null);
         }
     }
 }

@@ -116,17 +116,18 @@ namespace Pelrobex.IManWebUI.Setup
         }
 
         public ConnectorAuthRequester ConnectorAuthRequester { get; set; }
+        public Pelrobex.Utils.Services.ConfigurationServices ConfigurationServices { get; set; }
 
         protected void AuthoriseBtn_Click(object sender, EventArgs e)
         {
             var authoriseId     = ConnectorAuthorisationModel.Instance.ConnectorAuthorise.AuthoriseId;
             var authorisationId = ConnectorAuthorisationModel.Instance.SystemConnector.AuthorisationId;
-            var initiateResult  = ConnectorAuthRequester.Initialise(authoriseId, authorisationId, ResultPage);
+            var initiateResult  = ConnectorAuthRequester.Initialise(authoriseId, authorisationId, ResultPage, null);
 
             ConnectorAuthorisationModel.Instance.RequestId = initiateResult.RequestId;
             var scopes                                     = GetScopeList();
             var additionalParameters                       = AdditionalParameterUrl(ConnectorAuthorisationModel.Instance.ConnectorAuthorise);
-            var authoriseUrl                               = ConnectorAuthRequester.AuthoriseUrl(initiateResult.RequestId.ToString(), scopes, additionalParameters);
+            var authoriseUrl                               = ConnectorAuthRequester.AuthoriseUrl(initiateResult.RequestId.ToString(), scopes, additionalParameters, ConfigurationServices);
             Response.Redirect(authoriseUrl);
         }
 

@@ -360,7 +360,7 @@ namespace Pelrobex.IManWebUI.Setup
                     for (int idx = 0; idx <= sljrows.GetUpperBound(0); idx++)
                     {
                         string sljId = sljrows[idx].Field<string>("JOBID").Trim();                        
-                        inrole = provider.IsUserInRole(username, eSecurityRoles.LookupManage.ToString(), sljId);
+                        inrole = provider.IsUserInRole(username, eSecurityRoles.eMaintainLookups.ToString(), sljId);
                         if (inrole)
                             break;
                     }

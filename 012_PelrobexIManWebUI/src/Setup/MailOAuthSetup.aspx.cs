@@ -37,10 +37,11 @@ namespace Pelrobex.IManWebUI.Setup
         }
 
         public ConnectorAuthRequester ConnectorAuthRequester { get; set; }
+        public Pelrobex.Utils.Services.ConfigurationServices ConfigurationServices { get; set; }
 
         private void InitiateAuthorisation()
         {
-            InitiateRequestResult requestResult = ConnectorAuthRequester.Initialise("Azure", string.Empty, ResultPage);
+            InitiateRequestResult requestResult = ConnectorAuthRequester.Initialise("Azure", string.Empty, ResultPage, null);
 
             MailOAuthModel.Instance.RequestId = requestResult.RequestId;
 
@@ -50,7 +51,7 @@ namespace Pelrobex.IManWebUI.Setup
                 "&client_secret=" + viewStateModel.ClientSecret +
                 "&tennant_id=" + viewStateModel.TennantId;
 
-            string authoriseUrl = ConnectorAuthRequester.AuthoriseUrl(requestResult.RequestId.ToString(), viewStateModel.Scope, authParams);
+            string authoriseUrl = ConnectorAuthRequester.AuthoriseUrl(requestResult.RequestId.ToString(), viewStateModel.Scope, authParams, ConfigurationServices);
 
             Response.Redirect(authoriseUrl);
         }

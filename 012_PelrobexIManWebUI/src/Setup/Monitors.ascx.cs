@@ -103,7 +103,7 @@ namespace Pelrobex.IManWebUI.Setup
 
                               // An autosaved version of the job definition takes precedence over
                               // the original.
-                              JobDefinitionOpenFileType openFileType = this.JobDefinitionLoader.HasAutosavedVersion(jobId) ? JobDefinitionOpenFileType.AutoSave : JobDefinitionOpenFileType.Original;
+                              Pelrobex.JobDefinition.JobDefinitionOpenFileType openFileType = this.JobDefinitionLoader.HasAutosavedVersion(jobId) ? Pelrobex.JobDefinition.JobDefinitionOpenFileType.Autosaved : Pelrobex.JobDefinition.JobDefinitionOpenFileType.Saved;
                               JobDefinition.JobDefinition definition = await this.JobDefinitionLoader.OpenJobDefinition(integrationInstance, openFileType);
                               // If the transform with this hash is no longer in the definition,
                               // the cell shows an empty string.

@@ -30,7 +30,7 @@ namespace Pelrobex.IManWebUI.Setup
                     string oauthParams = OAuthHelper.ParameteriseOAuth(OAuthAuthorisationModel.Instance.OAuth)
                                          + "&" + userAuth;
 
-                    AuthorisationResult authorisationResult = ConnectorAuthRequester.OAuthExchange(OAuthAuthorisationModel.Instance.RequestId.ToString(), oauthParams);
+                    AuthorisationResult authorisationResult = ConnectorAuthRequester.OAuthExchange(OAuthAuthorisationModel.Instance.RequestId.ToString(), oauthParams, null);
 
                     var oAuthDto = OAuthAuthorisationModel.Instance.OAuth;
 
@@ -72,7 +72,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         private AuthorisationResult GetAuthentication()
         {
-            AuthorisationResult authResult = this.ConnectorAuthRequester.GetResult(ConnectorAuthorisationModel.Instance.RequestId.ToString());
+            AuthorisationResult authResult = this.ConnectorAuthRequester.GetResult(ConnectorAuthorisationModel.Instance.RequestId.ToString(), null);
             return authResult;
         }
     }

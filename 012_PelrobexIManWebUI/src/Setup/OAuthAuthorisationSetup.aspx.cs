@@ -41,18 +41,19 @@ namespace Pelrobex.IManWebUI.Setup
         }
 
         public ConnectorAuthRequester ConnectorAuthRequester { get; set; }
+        public Pelrobex.Utils.Services.ConfigurationServices ConfigurationServices { get; set; }
 
         private void InitiateAuthorisation()
         {
             string apiId = Guid.NewGuid().ToString();
 
-            InitiateRequestResult requestResult = ConnectorAuthRequester.Initialise("Configurable", apiId, ResultPage);
+            InitiateRequestResult requestResult = ConnectorAuthRequester.Initialise("Configurable", apiId, ResultPage, null);
 
             OAuthAuthorisationModel.Instance.RequestId = requestResult.RequestId;
 
             string viewStateModel = OAuthHelper.ParameteriseOAuth(OAuthAuthorisationModel.Instance.OAuth);
 
-            string authoriseUrl = ConnectorAuthRequester.AuthoriseUrl(requestResult.RequestId.ToString(), string.Empty, viewStateModel);
+            string authoriseUrl = ConnectorAuthRequester.AuthoriseUrl(requestResult.RequestId.ToString(), string.Empty, viewStateModel, ConfigurationServices);
             
             Response.Redirect(authoriseUrl);
         }

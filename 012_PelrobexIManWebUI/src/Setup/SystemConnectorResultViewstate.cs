@@ -3,13 +3,7 @@ using Pelrobex.Data.Repository.SystemConnectors;
 
 namespace Pelrobex.IManWebUI.Setup
 {
-    [Serializable]
-    public class SystemConnectorAuthViewstateModel
-    {
-        public Guid RequestId { get; set; }
-
-        public SystemConnectorDto SystemConnector { get; set; }
-    }
+    // SystemConnectorAuthViewstateModel: the fuller copy (with ConnectorAuthorise) is built, in ConnectorAuthorisationSetup.aspx.cs
     public class ConnectorAuthorisationModel
     {
         private const string VIEWSTATE_VAR_SYS_AUTH_ID = "SystemConnectorAuthorisation";

@@ -1,0 +1,47 @@
+// The rest of the missing MembershipHelper, for the site's pages only (026 builds MembershipHelper.cs alone): the
+// authentication mode, the user's culture, the users a job's permissions list and the password change.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Web.Configuration;
+using System.Web.Security;
+using Pelrobex.Utils.Entities;
+using Pelrobex.Utils.OM;
+
+namespace Pelrobex.Membership
+{
+    public static partial class MembershipHelper
+    {
+        /// <summary>True when the site signs users in with forms (its own users); otherwise Windows users.</summary>
+        public static bool IsFormsAuthentication()
+        {
+            var section = WebConfigurationManager.GetSection("system.web/authentication") as AuthenticationSection;
+            return section != null && section.Mode == AuthenticationMode.Forms;
+        }
+
+        /// <summary>The signed-in user's language, else the request's culture.</summary>
+        public static CultureInfo CurrentUserCulture()
+        {
+            string language = GetCurrentUserId() == null ? null : GetHibernateUser()?.Language;
+            return string.IsNullOrWhiteSpace(language) ? CultureInfo.CurrentUICulture : CultureInfo.GetCultureInfo(language.Trim());
+        }
+
+        /// <summary>The stored users that are no admins (admins hold every permission already).</summary>
+        public static MembershipUserCollection GetNonAdminUsers()
+        {
+            var users = new MembershipUserCollection();
+            foreach (User user in HibernateQuery.Query<User>(SessionBuilderFactory.CurrentBuilder).Where(u => !u.IsAdmin).OrderBy(u => u.UserId))
+                users.Add(new PelrobexMembershipUser(System.Web.Security.Membership.Provider.Name, user));
+            return users;
+        }
+
+        /// <summary>Sets a user's password once the new one is confirmed; the provider checks the old one.</summary>
+        public static void ChangePassword(PelrobexMembershipUser user, string oldPassword, string newPassword, string confirmPassword)
+        {
+            if (string.IsNullOrEmpty(newPassword) || newPassword != confirmPassword)
+                throw new ArgumentException("The new password and its confirmation do not match.");
+            if (!user.ChangePassword(oldPassword, newPassword))
+                throw new MembershipPasswordException("The password of " + user.UserName + " was not changed.");
+        }
+    }
+}

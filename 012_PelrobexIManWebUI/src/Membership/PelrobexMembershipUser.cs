@@ -1,0 +1,23 @@
+// Missing class (named by the site's pages, declared nowhere): the membership user the site's provider hands out,
+// a stored user record (USERS) with its admin flag.
+using System;
+using System.Web.Security;
+using Pelrobex.Utils.Entities;
+
+namespace Pelrobex.Membership
+{
+    public class PelrobexMembershipUser : MembershipUser
+    {
+        public PelrobexMembershipUser(string providerName, User user)
+            : base(providerName, user.UserId, user.PkId, user.Email, user.PasswordQuestion, user.UserName,
+                user.IsApproved ?? true, user.LockedOut ?? false, user.Created ?? DateTime.MinValue,
+                user.LastLogin ?? DateTime.MinValue, user.LastActivity ?? DateTime.MinValue,
+                user.LastPasswordChanged ?? DateTime.MinValue, user.LastLockout ?? DateTime.MinValue)
+        {
+            IsAdmin = user.IsAdmin;
+        }
+
+        /// <summary>A global admin holds every permission.</summary>
+        public bool IsAdmin { get; set; }
+    }
+}
