@@ -22,5 +22,7 @@ namespace Pelrobex.JobDefinition.Model
         /// The unknown symbol URL.
         /// </value>
         public string UnknownSymbolUrl { get; set; }
+        /// <summary>The unknown-node icon as SVG text (the WebForms designer embeds its icons).</summary>
+        public string UnknownSymbolSVG { get; set; }
     }
 }

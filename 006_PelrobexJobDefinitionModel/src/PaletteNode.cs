@@ -18,6 +18,8 @@ namespace Pelrobex.JobDefinition.Model
         public bool IsEntryNode { get; set; }
         public string Assembly { get; set; }
         public string Url { get; set; }
+        /// <summary>The node's icon as SVG text (the WebForms designer embeds its icons).</summary>
+        public string SerializedImage { get; set; }
         /// <summary>
         /// Caps how many connections can lead into a node of this type.
         /// </summary>

@@ -23,10 +23,16 @@ namespace Pelrobex.IManWebUI
       SetSessionVariablePrivate(HttpContext.Current.Session, SessionKey(tfmDef, name), value);
     }
 
-    /// <summary>The control's overload keeps the value under the plain name, so the getters read it back.</summary>
+    /// <summary>Page-held values (the job being designed) are kept under the plain key.</summary>
     public static void SetSessionVariable(System.Web.UI.Control control, string name, object value)
     {
-      SetSessionVariablePrivate(HttpContext.Current.Session, name, value);
+      SetSessionVariable(name, value);
+    }
+
+    /// <summary>The job definition being designed in this session.</summary>
+    public static Pelrobex.JobDefinition.JobDefinition JobDefinition
+    {
+      get { return GetSessionVariable(Resources.IManAdmin.SESS_VAR_JOB_DEFINITION) as Pelrobex.JobDefinition.JobDefinition; }
     }
 
     public static object GetSessionVariable(string name)
@@ -47,12 +53,6 @@ namespace Pelrobex.IManWebUI
     public static void RemoveSessionVariable(TransformDefinition tfmDef, string name)
     {
       HttpContext.Current.Session.Remove(SessionKey(tfmDef, name));
-    }
-
-    /// <summary>The job being designed, kept under the key its setters use.</summary>
-    public static Pelrobex.JobDefinition.JobDefinition JobDefinition
-    {
-      get { return GetSessionVariable(Resources.IManAdmin.SESS_VAR_JOB_DEFINITION) as Pelrobex.JobDefinition.JobDefinition; }
     }
 
     private const string DesignerManagerKey = "DesignerManager";

@@ -55,6 +55,31 @@ namespace Pelrobex.IManWebUI
             get { return true; }
         }
 
+        /// <summary>
+        /// Carries out a menu event that a page held back (Cancel) until its own prompt was answered.
+        /// </summary>
+        public void InvokeEventCallback(MasterPageEventArgs e)
+        {
+            switch (e?.EventType)
+            {
+                case MasterPageEventEnum.UserSetupClicked:
+                    RedirectUserSetup();
+                    break;
+                case MasterPageEventEnum.Logout:
+                    Session.Abandon();
+                    System.Web.Security.FormsAuthentication.SignOut();
+                    System.Web.Security.FormsAuthentication.RedirectToLoginPage();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// This master's layout has no tab strip (see its markup), so there is no tab to select.
+        /// </summary>
+        public void SetSelectedPageIndex(int index)
+        {
+        }
+
         private void RedirectUserSetup()
         {
             Response.Redirect("~/UserProfile");

@@ -86,8 +86,13 @@ namespace Syncfusion.Web.UI.WebControls.Shared
         }
     }
 
+    /// <summary>A text box with a drop-down calendar: the date text box below.</summary>
+    public class DropDownCalendarControl : DateTimeTextBox
+    {
+    }
+
     /// <summary>A text box holding a date.</summary>
-    public class DropDownCalendarControl : TextBox
+    public class DateTimeTextBox : TextBox
     {
         private DateTime value = DateTime.Today;
 

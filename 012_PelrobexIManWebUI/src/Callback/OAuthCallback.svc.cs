@@ -3,7 +3,6 @@ using System.ServiceModel;
 using System.ServiceModel.Activation;
 using MediatR;
 using Pelrobex.Data.Repository.OAuth;
-using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.Webservices;
 using Pelrobex.Data.Transform.Webservices.OAuth2;
 using Pelrobex.Utils.AsyncUtils;
@@ -21,11 +20,11 @@ namespace Pelrobex.IManWebUI.Callback
         private readonly HttpConnection _httpConnection;
         private readonly IMediator _mediator;
         private readonly Pelrobex.Utils.Services.ConfigurationServices _configurationServices;
-        private readonly ITransformAuditController _auditController;
+        private readonly Pelrobex.Data.Transform.ITransformAuditController _auditController;
         private readonly IConnectorAuthRequestUrlProvider _authRequestUrlProvider;
 
         public OAuthCallback(HttpConnection httpConnection, IMediator mediator, Pelrobex.Utils.Services.ConfigurationServices configurationServices,
-            ITransformAuditController auditController, IConnectorAuthRequestUrlProvider authRequestUrlProvider)
+            Pelrobex.Data.Transform.ITransformAuditController auditController, IConnectorAuthRequestUrlProvider authRequestUrlProvider)
         {
             _httpConnection = httpConnection;
             _mediator = mediator;

@@ -154,7 +154,7 @@ namespace Pelrobex.IManWebUI.Controls {
       get {
         object v = ViewState["Enabled"];
         // This is enabled unless view state holds a value that converts to false.
-        return (v == null) || Converter.ConvertTo<bool>(v.ToString());
+        return (v == null) || Pelrobex.Utils.Converter.ConvertTo<bool>(v.ToString());
       }
       set {
         ViewState["Enabled"] = value;
@@ -268,7 +268,7 @@ namespace Pelrobex.IManWebUI.Controls {
     public virtual bool AllowEditableValues {
       get {
         object v = ViewState["AllowEditableValues"];
-        return (v != null) && Converter.ConvertTo<bool>(v.ToString());
+        return (v != null) && Pelrobex.Utils.Converter.ConvertTo<bool>(v.ToString());
       }
       set {
         ViewState["AllowEditableValues"] = value;
@@ -282,7 +282,7 @@ namespace Pelrobex.IManWebUI.Controls {
     public virtual bool SelectBehaviour {
       get {
         object v = ViewState["SelectBehaviour"];
-        return (v != null) && Converter.ConvertTo<bool>(v.ToString());
+        return (v != null) && Pelrobex.Utils.Converter.ConvertTo<bool>(v.ToString());
       }
       set {
         ViewState["SelectBehaviour"] = value;
@@ -296,7 +296,7 @@ namespace Pelrobex.IManWebUI.Controls {
     public virtual bool HideDataField {
       get {
         object v = ViewState["HideDataField"];
-        return (v != null) && Converter.ConvertTo<bool>(v.ToString());
+        return (v != null) && Pelrobex.Utils.Converter.ConvertTo<bool>(v.ToString());
       }
       set {
         ViewState["HideDataField"] = value;

@@ -71,7 +71,7 @@ namespace Pelrobex.IManWebUI.Design
 
                 // The link is made from the child's side: nodeHashTwo is the child and nodeHashOne
                 // the parent.
-                _tableAdapterFactory.Get(child).TryConnectParent(parent, _tableAdapterFactory);
+                _tableAdapterFactory.Get(child).TryConnectParent(parent, _tableAdapterFactory, false);
 
                 return JSONConverter.SerializeObject(new ConnectNodesResponse() { IsOK = true });
             } catch (Exception ex) {

@@ -23,24 +23,38 @@ namespace Pelrobex.IManWebUI.Design
 
         private static TransformTypes[] _transformTypes =
         {
-            TransformTypes.transform,
-            TransformTypes.mapping,
-            TransformTypes.join,
-            TransformTypes.split,
-            TransformTypes.limit,
-            TransformTypes.actions
+            TransformTypes.eMap,
+            TransformTypes.eFilter,
+            TransformTypes.eFlatten,
+            TransformTypes.eHeirarchy,
+            TransformTypes.eAggregate,
+            TransformTypes.eSort,
+            TransformTypes.eTranslate
         };
 
         private static eInputReaderType[] _readerTypes =
         {
-            eInputReaderType.OLEDB,
-            eInputReaderType.XML
+            eInputReaderType.eCSVReader,
+            eInputReaderType.eFixedLengthReader,
+            eInputReaderType.eXLReader,
+            eInputReaderType.eDBReader,
+            eInputReaderType.eXMLReader,
+            eInputReaderType.eJSONReader,
+            eInputReaderType.eHttpRequestReader,
+            eInputReaderType.eParameterReader,
+            eInputReaderType.eFormURLEncodedReader
         };
 
         private static eOutputWriterType[] _writerTypes =
         {
-            eOutputWriterType.OLEDB,
-            eOutputWriterType.eXMLWriter
+            eOutputWriterType.eCSVWriter,
+            eOutputWriterType.eFixedLengthWriter,
+            eOutputWriterType.eXLWriter,
+            eOutputWriterType.eDBWriter,
+            eOutputWriterType.eXMLWriter,
+            eOutputWriterType.eJSONWriter,
+            eOutputWriterType.eFormURLWriter,
+            eOutputWriterType.eRedirectWriter
         };
 
         /// <summary>
@@ -48,8 +62,11 @@ namespace Pelrobex.IManWebUI.Design
         /// </summary>
         private static TransformTypes[] _taskTypes =
         {
-            TransformTypes.ExecuteJob,
-            TransformTypes.Notify
+            TransformTypes.eTaskScript,
+            TransformTypes.eTaskEmail,
+            TransformTypes.eTaskFTP,
+            TransformTypes.eTaskFileSystem,
+            TransformTypes.eTaskExecute
         };
 
         public List<Palette> Palettes { get; set; }
@@ -107,8 +124,8 @@ namespace Pelrobex.IManWebUI.Design
         }
 
         /// <summary>
-        /// The enum name is both the node ID and the icon resource name, e.g. TransformTypes.join
-        /// loads "join.svg".
+        /// The enum name is both the node ID and the icon resource name, e.g. TransformTypes.eMap
+        /// loads "eMap.svg".
         /// </summary>
         private static List<PaletteNode> GenerateNodes(TransformTypes[] types, bool areEntryNodes)
         {
@@ -118,8 +135,8 @@ namespace Pelrobex.IManWebUI.Design
                     ID = i.ToString(),
                     IsEntryNode = areEntryNodes,
                     Assembly = String.Empty,
-                    Description = i.ConvertToString(),
-                    FormattedType = i.ConvertToString(),
+                    Description = ResourceEnumConverter.ConvertToString(i),
+                    FormattedType = ResourceEnumConverter.ConvertToString(i),
                     TransformType = i,
                     SerializedImage = ReadSVGImage(i.ToString()),
                     MaxInboundConnections = MAX_INBOUND_CONNECTIONS
@@ -128,7 +145,7 @@ namespace Pelrobex.IManWebUI.Design
         }
 
         /// <summary>
-        /// Every reader is an entry node. Its TransformType is always reading, and SubType keeps
+        /// Every reader is an entry node. Its TransformType is always eRead, and SubType keeps
         /// the eInputReaderType value as an int.
         /// </summary>
         private static List<PaletteNode> GenerateReaderNodes()
@@ -139,9 +156,9 @@ namespace Pelrobex.IManWebUI.Design
                     ID = i.ToString(),
                     Assembly = String.Empty,
                     IsEntryNode = true,
-                    Description = i.ConvertToString(),
-                    FormattedType = i.ConvertToString(),
-                    TransformType = TransformTypes.reading,
+                    Description = ResourceEnumConverter.ConvertToString(i),
+                    FormattedType = ResourceEnumConverter.ConvertToString(i),
+                    TransformType = TransformTypes.eRead,
                     SubType = (int)i,
                     SerializedImage = ReadSVGImage(i.ToString()),
                     MaxInboundConnections = MAX_INBOUND_CONNECTIONS
@@ -160,9 +177,9 @@ namespace Pelrobex.IManWebUI.Design
                 {
                     ID = i.ToString(),
                     Assembly = String.Empty,
-                    Description = i.ConvertToString(),
-                    FormattedType = i.ConvertToString(),
-                    TransformType = TransformTypes.writing,
+                    Description = ResourceEnumConverter.ConvertToString(i),
+                    FormattedType = ResourceEnumConverter.ConvertToString(i),
+                    TransformType = TransformTypes.eWrite,
                     SubType = (int)i,
                     SerializedImage = ReadSVGImage(i.ToString()),
                     MaxInboundConnections = MAX_INBOUND_CONNECTIONS
@@ -197,7 +214,7 @@ namespace Pelrobex.IManWebUI.Design
 
         private static List<PaletteNode> AddCustomConnectors(List<PaletteNode> paletteNodes, bool isReader)
         {
-            TransformTypes type = isReader ? TransformTypes.reading : TransformTypes.connector;
+            TransformTypes type = isReader ? TransformTypes.eRead : TransformTypes.eCustomConnector;
 
             // Connectors come from the current user's culture and are sorted by PrettifiedName, so
             // custom nodes always appear alphabetically after any nodes already in the list.
@@ -210,7 +227,7 @@ namespace Pelrobex.IManWebUI.Design
                 // the Readers and the Connectors palettes.
                 if (isReader && connector.SupportsReader || !isReader && connector.SupportsConnector)
                 {
-                    // The ID joins type and assembly, e.g. "reading-MyConnector" or
+                    // The ID joins type and assembly, e.g. "eRead-MyConnector" or
                     // "connector-MyConnector". Custom nodes carry an image Url instead of
                     // SerializedImage, and SubType is a fixed value rather than an enum cast.
                     paletteNodes.Add(new PaletteNode

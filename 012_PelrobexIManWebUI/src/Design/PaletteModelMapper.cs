@@ -21,13 +21,12 @@ namespace Pelrobex.IManWebUI.Design
 
         /// <summary>
         /// These type arrays are read by the palette builders below; GenerateNodes and the reader
-        /// and writer builders enumerate them directly, so each must be assigned before
-        /// GenerateModel runs.
+        /// and writer builders enumerate them directly. The order of each is the order its nodes appear.
         /// </summary>
-        private static TransformTypes[] _transformTypes;
-        private static eInputReaderType[] _readerTypes;
-        private static eOutputWriterType[] _writerTypes;
-        private static TransformTypes[] _taskTypes;
+        private static TransformTypes[] _transformTypes = { TransformTypes.eMap, TransformTypes.eFilter, TransformTypes.eFlatten, TransformTypes.eHeirarchy, TransformTypes.eAggregate, TransformTypes.eSort, TransformTypes.eTranslate };
+        private static eInputReaderType[] _readerTypes = { eInputReaderType.eCSVReader, eInputReaderType.eFixedLengthReader, eInputReaderType.eXLReader, eInputReaderType.eDBReader, eInputReaderType.eXMLReader, eInputReaderType.eJSONReader, eInputReaderType.eHttpRequestReader, eInputReaderType.eParameterReader, eInputReaderType.eFormURLEncodedReader };
+        private static eOutputWriterType[] _writerTypes = { eOutputWriterType.eCSVWriter, eOutputWriterType.eFixedLengthWriter, eOutputWriterType.eXLWriter, eOutputWriterType.eDBWriter, eOutputWriterType.eXMLWriter, eOutputWriterType.eJSONWriter, eOutputWriterType.eFormURLWriter, eOutputWriterType.eRedirectWriter };
+        private static TransformTypes[] _taskTypes = { TransformTypes.eTaskScript, TransformTypes.eTaskEmail, TransformTypes.eTaskFTP, TransformTypes.eTaskFileSystem, TransformTypes.eTaskExecute };
 
         internal static Pelrobex.JobDefinition.Model.PaletteModel GenerateModel( IMetaDataClient metaDataClient )
         {

@@ -141,7 +141,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
                 DataBind();
             }
 
-            (FldTypeDropDown).SetDropDownSelectedItem(FieldType.ToString());
+            ControlHelperFunctions.SetDropDownSelectedItem(FldTypeDropDown, FieldType.ToString());
         }
 
         private void InitialiseControls()

@@ -14,6 +14,13 @@ namespace Pelrobex.IManWebUI.DynamicUI
     [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
     public class DynamicUIService : IDynamicUIService
     {
+        private readonly Pelrobex.Functions.Lookup.ILookupFactory _lookupFactory;
+
+        public DynamicUIService(Pelrobex.Functions.Lookup.ILookupFactory lookupFactory)
+        {
+            _lookupFactory = lookupFactory;
+        }
+
         #region IDynamicUIService Members
 
         /// <summary>
@@ -37,10 +44,10 @@ namespace Pelrobex.IManWebUI.DynamicUI
         public string[] GetFields(string lookupId)
         {
             //After construction all the fields should be ready for use!
-            Pelrobex.Functions.Lookup.LookupDataReader lookupReader = new Pelrobex.Functions.Lookup.LookupDataReader(
-                Pelrobex.Utils.OM.HibernateQuery.Retrieve<Utils.Entities.Lookup>(Pelrobex.Utils.OM.SessionBuilderFactory.CurrentBuilder, lookupId) );
-
-            return lookupReader.GetLookupFields().ToArray();
+            using (Pelrobex.Functions.Lookup.ILookup lookupReader = _lookupFactory.GetLookupReader(lookupId))
+            {
+                return lookupReader.GetLookupFields().ToArray();
+            }
            
         }
 

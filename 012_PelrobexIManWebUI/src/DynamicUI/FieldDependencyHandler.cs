@@ -76,7 +76,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
                 ScriptManager.RegisterClientScriptBlock(this, typeof(FieldDependencyHandler), INIT_READONLY_FLAG, String.Format("var dependencyHandlerReadOnly = {0};", ReadOnly.ToString().ToLower()), true);
                 
                 // Inline posting is off whenever there is no workflow instance.
-                var isPostEnabled = WorkflowInstance != null && WorkflowInstance.PostInterval == WorkflowInstancePost.Inline;
+                var isPostEnabled = WorkflowInstance != null && WorkflowInstance.PostInterval == WorkflowInstancePost.InlinePost;
 
                 ScriptManager.RegisterClientScriptBlock(this, typeof(FieldDependencyHandler), INIT_INLINE_POST_FLAG, String.Format("var dependencyHandlerInlinePosting = {0};", isPostEnabled.ToString().ToLower()), true);
 
@@ -86,11 +86,11 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
                     var localRes = new LocalResources
                     {
-                        ProcDateRsrc = Resources.GlobalResources.AUD_LOG_ENTRY_PROC_DATE, 
-                        ProcIdRsrc = Resources.GlobalResources.AUD_LOG_ENTRY_PROC_ID, 
-                        ResultCodeRsrc = Resources.GlobalResources.AUD_LOG_ENTRY_RESULT, 
-                        ResultRsnRsrc = Resources.GlobalResources.AUD_LOG_ENTRY_REASON, 
-                        ResultSrcRsrc = Resources.GlobalResources.AUD_LOG_ENTRY_SOURCE
+                        ProcDateRsrc = GlobalResources.AUD_LOG_ENTRY_PROC_DATE, 
+                        ProcIdRsrc = GlobalResources.AUD_LOG_ENTRY_PROC_ID, 
+                        ResultCodeRsrc = GlobalResources.AUD_LOG_ENTRY_RESULT, 
+                        ResultRsnRsrc = GlobalResources.AUD_LOG_ENTRY_REASON, 
+                        ResultSrcRsrc = GlobalResources.AUD_LOG_ENTRY_SOURCE
                     };
 
                     // Resource captions are passed to the viewer script only when inline posting

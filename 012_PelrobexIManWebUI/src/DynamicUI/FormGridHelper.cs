@@ -70,7 +70,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
                 var resolver = new System.Web.Script.Serialization.JavaScriptSerializer();
 
-                ScriptManagerUtils.RegisterArrayDeclaration(this, GRID_CTL_ARRAY_ID_ARRAY,
+                ScriptManager.RegisterArrayDeclaration(this, GRID_CTL_ARRAY_ID_ARRAY,
                     resolver.Serialize(_arrayNames));
 
                 ScriptManager.RegisterStartupScript(this, typeof(FormGridHelper), "purgeJQGridControlArrayScript",

@@ -117,7 +117,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
         {
             _fieldSetup = fieldSetup;
 
-            _properties = fieldSetup.FieldDefinition.DeserializePipeDelimitedString();
+            _properties = TextUtil.DeserializePipeDelimitedString(fieldSetup.FieldDefinition);
             IsContextual = false;
             InternalFieldId = fieldSetup.InternalFieldId;
             FormattedName = fieldSetup.FormattedName;

@@ -1,7 +1,6 @@
 // The rest of the missing MembershipHelper, for the site's pages only (026 builds MembershipHelper.cs alone): the
-// authentication mode, the user's culture, the users a job's permissions list and the password change.
+// authentication mode, the users a job's permissions list and the password change.
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Web.Configuration;
 using System.Web.Security;
@@ -17,13 +16,6 @@ namespace Pelrobex.Membership
         {
             var section = WebConfigurationManager.GetSection("system.web/authentication") as AuthenticationSection;
             return section != null && section.Mode == AuthenticationMode.Forms;
-        }
-
-        /// <summary>The signed-in user's language, else the request's culture.</summary>
-        public static CultureInfo CurrentUserCulture()
-        {
-            string language = GetCurrentUserId() == null ? null : GetHibernateUser()?.Language;
-            return string.IsNullOrWhiteSpace(language) ? CultureInfo.CurrentUICulture : CultureInfo.GetCultureInfo(language.Trim());
         }
 
         /// <summary>The stored users that are no admins (admins hold every permission already).</summary>

@@ -22,5 +22,12 @@ namespace Pelrobex.Membership
             string userId = GetCurrentUserId();
             return HibernateQuery.Query<User>(SessionBuilderFactory.CurrentBuilder).FirstOrDefault(u => u.UserId == userId);
         }
+
+        /// <summary>The signed-in user's language, else the request's culture.</summary>
+        public static System.Globalization.CultureInfo CurrentUserCulture()
+        {
+            string language = GetHibernateUser()?.Language;
+            return string.IsNullOrEmpty(language) ? System.Globalization.CultureInfo.CurrentUICulture : System.Globalization.CultureInfo.GetCultureInfo(language);
+        }
     }
 }

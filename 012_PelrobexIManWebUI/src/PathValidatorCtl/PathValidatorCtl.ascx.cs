@@ -46,7 +46,7 @@ namespace Pelrobex.IManWebUI.PathValidatorCtl
 		{
 			var pathValidatorController = new PathValidatorController();
 
-			ValidationResult validationResult = null;
+			Pelrobex.JobDefinition.Model.PathValidator.ValidationResult validationResult = null;
 
 			var pathValdidationRequest = new ValidatePathRequest()
 			{
@@ -55,12 +55,12 @@ namespace Pelrobex.IManWebUI.PathValidatorCtl
 
 			switch (PathSyntax)
 			{
-				case PathValidationSyntax.JsonPath:
+				case PathValidationSyntax.JSON:
 					// ServerValidate is synchronous, so the thread blocks until the async
 					// controller call completes.
 					validationResult = AsyncHelpers.RunSync(() => pathValidatorController.ValidateJSONPath(pathValdidationRequest));
 					break;
-				case PathValidationSyntax.XPath:
+				case PathValidationSyntax.Xml:
 					if (XmlNamespaceControl == null)
 					{
 						// validate no namespace xml xpath

@@ -45,7 +45,7 @@ namespace Pelrobex.IManWebUI.PreviewGrid
             var previewResults = HttpSessionHelper   
                         .DesignerManager
                         .DataServiceProxy
-                        .GetTransformResults(HttpSessionHelper.JobDefinition.JobId, transformId, DataSetFormat.InMemory);
+                        .GetTransformResults(HttpSessionHelper.JobDefinition.JobId, transformId, DataSetFormat.JSON);
 
             var serialized = jsSerializer.Serialize(previewResults);
             
@@ -60,7 +60,7 @@ namespace Pelrobex.IManWebUI.PreviewGrid
         /// </summary>
         private DataSetResult CreateDataSetResultError(Exception restartException)
         {
-            var dataSetResult = new DataSetResult { ResultProgress = DataSetResultProgress.TransformError };
+            var dataSetResult = new DataSetResult { ResultProgress = DataSetResultProgress.Error };
             dataSetResult.AddTransformException(new TransformProcessException(restartException.Message));
 
             if (restartException.InnerException != null)

@@ -33,7 +33,7 @@ namespace Pelrobex.IManWebUI.Schedule
                 if (!string.IsNullOrEmpty(jobId))
                 {
                     jobId = jobId.Trim();
-                    using (MessageQueue mq = LogQueueReceive.OpenMessageQueue(LogRsrc.MSMQ_JOB_VIEW_QUEUE_NAME))
+                    using (MessageQueue mq = new MessageQueue(GlobalResources.MSMQ_JOB_VIEW_QUEUE_NAME))
                     {
                         // Works on a snapshot of the queue; each matching message is then removed
                         // by id, so an entry is returned to one caller only once.
@@ -56,7 +56,7 @@ namespace Pelrobex.IManWebUI.Schedule
             {
                 // Any failure becomes one error entry appended after the entries already
                 // collected, which are still returned.
-                ErrorEntry entry = new ErrorEntry() { LogType = LogEntryType.eError, ErrorReason = ex.Message };
+                ErrorEntry entry = new ErrorEntry() { LogType = LogEntryType.Error, ErrorReason = ex.Message };
                 entries.Add(entry);
             }
             return entries.ToArray();

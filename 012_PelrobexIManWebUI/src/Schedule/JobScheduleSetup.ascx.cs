@@ -101,7 +101,7 @@ namespace Pelrobex.IManWebUI.Schedule
             {
                 switch (Frequency)
                 {
-                    case JobScheduleFrequency.eJobNoSchedule:
+                    case JobScheduleFrequency.Now:
                         return 0;
                     case JobScheduleFrequency.BySecond:
                         return JobSchedule.SecondInterval;
@@ -131,7 +131,7 @@ namespace Pelrobex.IManWebUI.Schedule
             {
                 switch (Frequency)
                 {
-                    case JobScheduleFrequency.eJobNoSchedule:
+                    case JobScheduleFrequency.Now:
                         return 0;
                     case JobScheduleFrequency.BySecond:
                         return 0;
@@ -252,7 +252,7 @@ namespace Pelrobex.IManWebUI.Schedule
             UIModel freqModel = GetScheduleModel()[freq];
             switch (freq)
             {
-                case JobScheduleFrequency.eJobNoSchedule:
+                case JobScheduleFrequency.Now:
                     return new SelectedScheduleModel(0, 0, 0, 0, 0, 0, 0);
                 case JobScheduleFrequency.BySecond:
                     // The first input always holds the frequency's own unit and the second its
@@ -318,7 +318,7 @@ namespace Pelrobex.IManWebUI.Schedule
         {
             return new Dictionary<JobScheduleFrequency, UIModel>()
             {
-                {JobScheduleFrequency.eJobNoSchedule, new UIModel() { FirstName = string.Empty, SecondName = string.Empty, ShowFirstControl = false, ShowSecondControl = false,
+                {JobScheduleFrequency.Now, new UIModel() { FirstName = string.Empty, SecondName = string.Empty, ShowFirstControl = false, ShowSecondControl = false,
                                                                                                 FirstMinValue = 0, FirstMaxValue = 1, 
                                                                             SecondMinValue = 0, SecondMaxValue = 1}},
                 {JobScheduleFrequency.BySecond, new UIModel() { FirstName = "Second(s)", SecondName = string.Empty, ShowFirstControl = true, ShowSecondControl = false,

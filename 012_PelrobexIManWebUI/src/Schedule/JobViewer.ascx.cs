@@ -69,7 +69,7 @@ namespace Pelrobex.IManWebUI.Schedule
                 ResultRsnRsrc = GlobalResources.AUD_LOG_ENTRY_REASON,
                 ResultSrcRsrc = GlobalResources.AUD_LOG_ENTRY_SOURCE
             };
-            ScriptManagerUtils.RegisterArrayDeclaration(this, "localRes", localResources);
+            ScriptManagerUtils.RegisterArrayDeclaration(this, "localRes", localResources, false);
         }
     }
 

@@ -202,7 +202,7 @@ namespace Pelrobex.IManWebUI.Schedule
 
                     JobSchedulesGrid.Table.EndEdit();
 
-                    if (jobSchedule.Frequency == JobScheduleFrequency.None)
+                    if (jobSchedule.Frequency == JobScheduleFrequency.Now)
                         JobViewer.ClearJobResults();
 
                     //  indicate that we handled this event, no more processing needed
@@ -245,7 +245,7 @@ namespace Pelrobex.IManWebUI.Schedule
                         record.GetValue(FIELD_ID));
                     var frequency = Converter.ConvertTo<JobScheduleFrequency>(record.GetValue(FIELD_FREQUENCY));
 
-                    if (jobSchedule == null || frequency == JobScheduleFrequency.None)
+                    if (jobSchedule == null || frequency == JobScheduleFrequency.Now)
                         jobSchedule = new JobSchedule();
 
                     jobSchedule.Description = record.GetValue(FIELD_DESC).ToString();
@@ -359,7 +359,7 @@ namespace Pelrobex.IManWebUI.Schedule
         private int MaximuumLicenseJobCount()
         {
             if (HttpSessionHelper.LicenseProvider == null || HttpSessionHelper.LicenseProvider.Restrictor == null ||
-                !HttpSessionHelper.LicenseProvider.License.IsActivated)
+                !HttpSessionHelper.LicenseProvider.IsActivated)
                 return int.MaxValue;
             return HttpSessionHelper.LicenseProvider.Restrictor.MaxJobs;
         }

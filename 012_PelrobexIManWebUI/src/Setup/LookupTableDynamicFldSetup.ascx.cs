@@ -208,7 +208,7 @@ namespace Pelrobex.IManWebUI.Setup
             List<DynamicField> recordDynamicFields = new List<DynamicField>();
             // Field ids run from 1 to LKUP_TABLE_SETUP_DEFINABLE_FLD_CNT inclusive; a count of 3
             // yields fields 1, 2 and 3.
-            for (int i = 1; i <= GlobalResources.LKUP_TABLE_SETUP_DEFINABLE_FLD_CNT; i++)
+            for (int i = 1; i <= Convert.ToInt32(GlobalResources.LKUP_TABLE_SETUP_DEFINABLE_FLD_CNT); i++)
             {
                 recordDynamicFields.Add(new GridRecordDynamicField(LookupId, record, i));
             }

@@ -7,6 +7,7 @@ using System.Reflection;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
+using Pelrobex.Utils.DBEvolution;
 
 namespace Pelrobex.IManWebUI.Setup
 {
@@ -38,7 +39,7 @@ namespace Pelrobex.IManWebUI.Setup
         {
             get
             {
-                IManDBVersion dbVer = new PelrobexDataUtils().IntegrationManagerDatabase().DetermineIManDBVersion();
+                IManDBVersion dbVer = IManDatabaseUtils.DetermineIManDBVersion(new PelrobexDataUtils().IntegrationManagerDatabase());
                 // The detected database version is used as a key into the version table to get its
                 // display text.
                 return (string)IManDatabaseUtils.DBVersions[dbVer];

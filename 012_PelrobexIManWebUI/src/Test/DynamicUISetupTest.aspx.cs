@@ -72,7 +72,7 @@ namespace Pelrobex.IManWebUI.Test
         {
             string selectedField = FieldListDropDown.SelectedValue;
 
-			IField field = GetTopRecordDef().FieldByName(selectedField);
+			Pelrobex.JobDefinition.TransformRecordField field = GetTopRecordDef().FieldByName(selectedField);
 			TransformRecordFieldDynamicField instance = 
 				new TransformRecordFieldDynamicField(field);
 

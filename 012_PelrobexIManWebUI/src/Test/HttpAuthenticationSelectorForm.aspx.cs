@@ -29,7 +29,7 @@ namespace Pelrobex.IManWebUI.Test
         {
             get
             {
-                return HttpAuthenticationType.Basic;
+                return HttpAuthenticationType.eBasicAuthentication;
             }
         }
 	}

@@ -10,6 +10,9 @@ using Pelrobex.Scripting.Eval.VbScript;
 
 namespace Pelrobex.IManWebUI.VBScriptEvaluator
 {
+    // the Web API's result (Line and Column), not the script-evaluator service's own ScriptResult in Pelrobex.IManWebUI
+    using ScriptResult = Pelrobex.JobDefinition.Model.ScriptEvaluator.ScriptResult;
+
     [RoutePrefix("api/scriptEvaluator")]
     public class ScriptEvaluatorController : ApiController
     {

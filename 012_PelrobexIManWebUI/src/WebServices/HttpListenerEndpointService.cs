@@ -45,12 +45,12 @@ namespace Pelrobex.IManWebUI.WebServices
                 bool isEnabled = await IsCustomPropertySetIdDdEnabled(endpoint);
                 if (!isEnabled)
                 {
-                    CustomPropertySets.CustomPropertySetDto result = await _mediator.Send(
+                    CustomPropertySetDto result = await _mediator.Send(
                         new CustomPropertySets.GetByIdRequest(endpoint.CustomPropertySetId.Value, false)).ConfigureAwait(false);
                     return new List<KeyValuePair<int, string>> {new KeyValuePair<int, string>(result.CustomPropertySetId, result.Name)};
                 }
             }
-            IList<CustomPropertySets.CustomPropertySetDto> propertySets =
+            IList<CustomPropertySetDto> propertySets =
                 await _mediator.Send(new CustomPropertySets.GetAllRequest()).ConfigureAwait(false);
 
             return propertySets.Select(s => new KeyValuePair<int, string>(s.CustomPropertySetId, s.Name)).ToList();

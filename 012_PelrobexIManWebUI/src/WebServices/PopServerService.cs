@@ -24,7 +24,7 @@ namespace Pelrobex.IManWebUI.WebServices
             _mediator = mediator;
         }
 
-        public async Task<IEnumerable<PopDto>> GetPopServers()
+        public async Task<IEnumerable<PopEssenceDto>> GetPopServers()
         {
             return await _mediator.Send(new GetAllRequest());
         }
@@ -75,7 +75,7 @@ namespace Pelrobex.IManWebUI.WebServices
                 Description = popServer.Description,
                 ClientId = popServer.ClientId,
                 ClientSecret = popServer.Password,  // when OAuth2 this field is forced to contain the clientSecret
-                TennantId = popServer.TennantId,
+                TennantId = popServer.AzureTenantId,
                 Scope = scope,
                 Status = MailOAuthStatus.InProgress
             };

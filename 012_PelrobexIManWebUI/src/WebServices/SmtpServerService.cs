@@ -24,7 +24,7 @@ namespace Pelrobex.IManWebUI.WebServices
             _mediator = mediator;
         }
 
-        public async Task<IEnumerable<SmtpDto>> GetSmtpServers()
+        public async Task<IEnumerable<SmtpEssenceDto>> GetSmtpServers()
         {
             return await _mediator.Send(new GetAllRequest());
         }

@@ -17,7 +17,7 @@ internal interface IPopServerService
     [WebInvoke(Method = "POST",
        BodyStyle = WebMessageBodyStyle.Wrapped,
        ResponseFormat = WebMessageFormat.Json)]
-    Task<IEnumerable<PopDto>> GetPopServers();
+    Task<IEnumerable<PopEssenceDto>> GetPopServers();
 
     [OperationContract]
     [WebInvoke(Method = "POST",

@@ -16,7 +16,7 @@ namespace Pelrobex.IManWebUI.WebServices.Interfaces
         [WebInvoke(Method = "POST",
            BodyStyle = WebMessageBodyStyle.Wrapped,
            ResponseFormat = WebMessageFormat.Json)]
-        Task<IEnumerable<SmtpDto>> GetSmtpServers();
+        Task<IEnumerable<SmtpEssenceDto>> GetSmtpServers();
 
         [OperationContract]
         [WebInvoke(Method = "POST",
