@@ -9,6 +9,15 @@ namespace Pelrobex.IManWebUI.DynamicUI
 	[ServiceBehavior(IncludeExceptionDetailInFaults = true)]
 	public class CounterControlService : ICounterControlService
 	{
+		private readonly MediatR.IMediator _mediator;
+		private readonly Pelrobex.Scripting.Eval.VbScript.VBScriptEvaluator _scriptEvaluator;
+
+		public CounterControlService(MediatR.IMediator mediator, Pelrobex.Scripting.Eval.VbScript.VBScriptEvaluator scriptEvaluator)
+		{
+			_mediator = mediator;
+			_scriptEvaluator = scriptEvaluator;
+		}
+
 		/// <summary>
 		/// Retrieves the next sequence without raising the counter. Since the service isn't really
 		/// in-process, there is no concern of running out of resources in using a secondary hibernate
@@ -21,12 +30,13 @@ namespace Pelrobex.IManWebUI.DynamicUI
 		public string NextSequence(string counterId)
 		{
 			// Create and return the Sequence - but don't raise the counter
-			CounterGenerator generator = new CounterGenerator(counterId)
+			var counter = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(() => _mediator.Send(new Pelrobex.Data.Repository.Counters.GetCounterByIdRequest(counterId)));
+			CounterGenerator generator = new CounterGenerator(counter, _mediator, _scriptEvaluator)
 			{
 				Transaction = WorkflowDocumentHelper.CurrentTransaction
 			};
 
-			return generator.GetNextSequence(false);
+			return Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(() => generator.GetNextSequence(false));
 		}
 	}
 }

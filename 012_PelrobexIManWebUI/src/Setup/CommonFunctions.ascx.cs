@@ -61,10 +61,10 @@ namespace Pelrobex.IManWebUI.Setup
 
             CustomScript fun = new CustomScript 
             {
-                HashCode = hashcode, 
+                Id = FunctionId(hashcode), 
                 Code = script
             };
-            // The function is saved directly through the collection, keyed by its hash code.
+            // The function is saved directly through the collection, keyed by its id.
             functionCollections.Value.Save(fun);
 
             // don't allow the base class to update as a way of takeing control of the update
@@ -79,7 +79,7 @@ namespace Pelrobex.IManWebUI.Setup
             
             CustomScript fun = new CustomScript 
             {
-                HashCode = hashcode, 
+                Id = FunctionId(hashcode), 
                 Code = script
             };
             functionCollections.Value.Save(fun);
@@ -91,11 +91,11 @@ namespace Pelrobex.IManWebUI.Setup
 
         protected void Table_RecordDeleting(object sender, RecordEventArgs e)
         {
-            // Functions are deleted by hash code only; no body is needed to identify them.
+            // Functions are deleted by id only; no body is needed to identify them.
             string hashCode = e.Record.GetValue(GlobalResources.XML_GENERIC_HASHCODE_ID) as string;
 
-            CustomScript file = new CustomScript { HashCode = hashCode };
-            CustomScriptCollection customScriptCollection = new CustomScriptCollection();
+            CustomScript file = new CustomScript { Id = FunctionId(hashCode) };
+            CustomScriptCollection customScriptCollection = new CustomScriptCollection(Mediator);
             customScriptCollection.Delete(file);
         }
 
@@ -150,21 +150,22 @@ namespace Pelrobex.IManWebUI.Setup
         /// </summary>
         protected string GenerateNewFunctionHash()
         {
-            return functionCollections.Value.GenerateHashCode();
+            // A new function has no id yet: the repository inserts a function whose id is 0.
+            return "0";
         }
 
         /// <summary>
         /// Create the function collection
         /// </summary>
-        private static FunctionCollections CreateFunctionCollection()
+        private FunctionCollections CreateFunctionCollection()
         {
             // Created on first use via Lazy, so the loaders and session lookups run only when a
             // save or hash is needed.
             return new FunctionCollections(
-                new CustomScriptLoader(),
-                new InlineFunctionLoader(new AuditProxy(), null, null, null, null),
+                new CustomScriptLoader(Mediator),
+                new InlineFunctionLoader(new AuditProxy(), null, null, Mediator, null, ConfigurationServices, ManagedDatabaseConnectionFactory),
                 new StandardFunctionLoader(),
-                new ConnectorFunctionDesignTimeLoader(HttpSessionHelper.DesignerManager.MetaPresenterService.GetLoadedInstance(MembershipHelper.CurrentUserCulture().Name)),
+                new ConnectorFunctionDesignTimeLoader(HttpSessionHelper.DesignerManager.MetaPresenterService.GetLoadedInstance(MembershipHelper.CurrentUserCulture().Name), ConfigurationServices, Mediator),
                 true
             );
         }
@@ -180,10 +181,10 @@ namespace Pelrobex.IManWebUI.Setup
 
                 // The grid's table has columns for hash code, name and body; the name is read from
                 // each script's code.
-                foreach (CustomScript fun in new CustomScriptCollection().Functions)
+                foreach (CustomScript fun in new CustomScriptCollection(Mediator).Functions)
                 {
                     DataRow row = functions.NewRow();
-                    row[GlobalResources.XML_GENERIC_HASHCODE_ID] = fun.HashCode;
+                    row[GlobalResources.XML_GENERIC_HASHCODE_ID] = fun.Id;
                     row[COMMON_FUN_TABLE_NAME] = fun.Name;
                     row[COMMON_FUN_TABLE_BODY] = fun.Code;
                     functions.Rows.Add(row);
@@ -264,6 +265,21 @@ namespace Pelrobex.IManWebUI.Setup
         {
         }
 
-        private readonly System.Lazy<FunctionCollections> functionCollections = new System.Lazy<FunctionCollections>(CreateFunctionCollection);
+        private readonly System.Lazy<FunctionCollections> functionCollections;
+
+        public CommonFunctions()
+        {
+            functionCollections = new System.Lazy<FunctionCollections>(CreateFunctionCollection);
+        }
+
+        public MediatR.IMediator Mediator { get; set; }
+        public Pelrobex.Utils.Services.ConfigurationServices ConfigurationServices { get; set; }
+        public Pelrobex.Utils.Data.IManagedDatabaseConnectionFactory ManagedDatabaseConnectionFactory { get; set; }
+
+        /// <summary>The grid keeps a function's id as its key text; an empty key is a new function (0).</summary>
+        private static int FunctionId(string key)
+        {
+            return int.TryParse(key, out int id) ? id : 0;
+        }
     }
 }

@@ -187,7 +187,7 @@ namespace Pelrobex.IManWebUI.Setup
         if (e.Field.MappingName == FIELD_TYPE)
         {
           // Every row shows the SMTP type, whatever the record holds.
-          e.Value = ResourceEnumConverter.ConvertToString(EMailServerType.SMTP);
+          e.Value = ResourceEnumConverter.ConvertToString(SmtpServerType.Smtp);
         }
       }
       catch (Exception)
