@@ -204,9 +204,9 @@ namespace Pelrobex.IManWebUI.Setup
 
            
             // deal with hard coded values - additional parameters where the value is taken from the vendor instance of imaneworks instead of from a UI box.
-            foreach (var paramter in additonalPrams.Where(i => i.ParameterState == AuthParameterState.Hard).ToList())
+            foreach (var paramter in additonalPrams.Where(i => i.ParameterState == AuthParameterState.TokenClaim).ToList())
             {
-                var paramValue = ConnectorParamHelper.TranslateParamater(ConnectorAuthorisationModel.Instance.SystemConnector, paramter.Value);
+                var paramValue = ConnectorParamHelper.TranslateParamater(ParamConnector(ConnectorAuthorisationModel.Instance.SystemConnector), paramter.Value);
                 AddParameter(paramBuilder, paramter, paramValue);
             }
            
@@ -255,7 +255,7 @@ namespace Pelrobex.IManWebUI.Setup
                             uiControl.FormatControlType = eRuntimeFormat.eFormFormat;
                             uiControl.GenerateControl(ph);
 
-                            uiControl.SetControlValue(ph, ConnectorParamHelper.TranslateParamater(ConnectorAuthorisationModel.Instance.SystemConnector, fld.Value));
+                            uiControl.SetControlValue(ph, ConnectorParamHelper.TranslateParamater(ParamConnector(ConnectorAuthorisationModel.Instance.SystemConnector), fld.Value));
                         }
                         else
                         {
@@ -269,9 +269,19 @@ namespace Pelrobex.IManWebUI.Setup
             }
         }
 
+        /// <summary>The cached connector's settings in the form ConnectorParamHelper reads them.</summary>
+        private static Pelrobex.Data.Repository.SystemConnection.SystemConnector ParamConnector(SystemConnector connector)
+        {
+            return new Pelrobex.Data.Repository.SystemConnection.SystemConnector
+            {
+                Id = connector.Id, UserId = connector.UserId, Password = connector.Password,
+                ConnectionString = connector.ConnectionString, CompanyId = connector.CompanyId
+            };
+        }
+
         private List<AdditionalParamField> GenerateDynamicFields(List<ConnectorAuthParameter> additionalParameters)
         {
-           return additionalParameters.Where(i=>i.ParameterState != AuthParameterState.Hard).Select(i=> new AdditionalParamField()
+           return additionalParameters.Where(i=>i.ParameterState != AuthParameterState.TokenClaim).Select(i=> new AdditionalParamField()
             {
                 FieldType = DynamicFieldType.eStringFld,
                 FieldDefinition = "isContextual:False|length:100|",

@@ -27,6 +27,8 @@ namespace Pelrobex.IManWebUI.Setup
     /// </remarks>
     public partial class OAuths : UserControl, IErrorReport
     {
+        public MediatR.IMediator Mediator { get; set; }
+
         #region ERROR CONSTANTS
 
         /// <summary>
@@ -482,7 +484,7 @@ namespace Pelrobex.IManWebUI.Setup
             auth.Refresh();                                                                                     //Refresh the object from db
             // The built model is stored for the separate page that runs authorisation in a new
             // window; only its most recent value is kept.
-            OAuthAuthorisationModel.Instance = new OAuthViewstateModel { OAuth = Data.Repository.OAuth.OAuthMapper.Build(auth) }; //Get the settings encapsulation
+            OAuthAuthorisationModel.Instance = new OAuthViewstateModel { OAuth = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(() => Mediator.Send(new Data.Repository.OAuth.GetOAuthByIdRequest(auth.OAuthId))) }; //Get the settings encapsulation
         }
 
         #endregion
