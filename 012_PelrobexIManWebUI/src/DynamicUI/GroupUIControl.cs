@@ -135,13 +135,13 @@ namespace Pelrobex.IManWebUI.DynamicUI
                 WorkflowDefinition definition = WorkflowDocumentHelper.CurrentInstance.Definition;
 
                 List<WorkflowRule> rules = null;
-                // With rule-based security only rules the user holds the Post permission bit for
+                // With rule-based security only rules the user holds the Enter permission bit for
                 // on this definition are offered.
                 if( definition.RuleBasedSecurity )
                 {
                     // User is with limited permissions
                     rules = HibernateQuery.Query<WorkflowUserPermission>( SessionBuilderFactory.CurrentBuilder )
-                                            .Where( t=>(( int )(t.Permission & WorkflowPermission.Post) == (int)WorkflowPermission.Post)
+                                            .Where( t=>(( int )(t.Permission & WorkflowPermission.Enter) == (int)WorkflowPermission.Enter)
                                                     && t.User.UserId == UserId
                                                     && t.Definition.Id == definition.Id
                                                     && t.WorkflowRule != null )

@@ -76,7 +76,10 @@ namespace Pelrobex.Membership
             user.UserName = membershipUser.Comment;
             user.IsApproved = membershipUser.IsApproved;
             if (membershipUser is PelrobexMembershipUser pelrobexUser)
+            {
                 user.IsAdmin = pelrobexUser.IsAdmin;
+                user.Language = pelrobexUser.Language;
+            }
             user.Update();
         }
 

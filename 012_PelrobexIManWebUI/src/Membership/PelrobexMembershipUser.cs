@@ -1,5 +1,5 @@
 // Missing class (named by the site's pages, declared nowhere): the membership user the site's provider hands out,
-// a stored user record (USERS) with its admin flag.
+// a stored user record (USERS) with its admin flag and language.
 using System;
 using System.Web.Security;
 using Pelrobex.Utils.Entities;
@@ -15,9 +15,13 @@ namespace Pelrobex.Membership
                 user.LastPasswordChanged ?? DateTime.MinValue, user.LastLockout ?? DateTime.MinValue)
         {
             IsAdmin = user.IsAdmin;
+            Language = user.Language;
         }
 
         /// <summary>A global admin holds every permission.</summary>
         public bool IsAdmin { get; set; }
+
+        /// <summary>The user's culture name (the site's culture for this user).</summary>
+        public string Language { get; set; }
     }
 }
