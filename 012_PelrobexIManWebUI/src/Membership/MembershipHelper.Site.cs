@@ -30,9 +30,10 @@ namespace Pelrobex.Membership
         /// <summary>Sets a user's password once the new one is confirmed; the provider checks the old one.</summary>
         public static void ChangePassword(PelrobexMembershipUser user, string oldPassword, string newPassword, string confirmPassword)
         {
-            if (string.IsNullOrEmpty(newPassword) || newPassword != confirmPassword)
+            if (newPassword != confirmPassword)
                 throw new ArgumentException("The new password and its confirmation do not match.");
-            if (!user.ChangePassword(oldPassword, newPassword))
+            // The provider itself, since MembershipUser.ChangePassword refuses the empty old password of an administrator's reset.
+            if (!System.Web.Security.Membership.Providers[user.ProviderName].ChangePassword(user.UserName, oldPassword, newPassword))
                 throw new MembershipPasswordException("The password of " + user.UserName + " was not changed.");
         }
     }
