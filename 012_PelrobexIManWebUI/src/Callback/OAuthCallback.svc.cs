@@ -19,11 +19,18 @@ namespace Pelrobex.IManWebUI.Callback
     {
         private readonly HttpConnection _httpConnection;
         private readonly IMediator _mediator;
+        private readonly Pelrobex.Utils.Services.ConfigurationServices _configurationServices;
+        private readonly Pelrobex.Data.Transform.ITransformAuditController _auditController;
+        private readonly IConnectorAuthRequestUrlProvider _authRequestUrlProvider;
 
-        public OAuthCallback(HttpConnection httpConnection, IMediator mediator)
+        public OAuthCallback(HttpConnection httpConnection, IMediator mediator, Pelrobex.Utils.Services.ConfigurationServices configurationServices,
+            Pelrobex.Data.Transform.ITransformAuditController auditController, IConnectorAuthRequestUrlProvider authRequestUrlProvider)
         {
             _httpConnection = httpConnection;
             _mediator = mediator;
+            _configurationServices = configurationServices;
+            _auditController = auditController;
+            _authRequestUrlProvider = authRequestUrlProvider;
         }
 
         /// <summary>
@@ -43,7 +50,7 @@ namespace Pelrobex.IManWebUI.Callback
             //Request the token from the respective Directory org
             //Update the token stored in the ClientAuthentication object
             authObject.TokenRequestSettings = string.Format(authObject.TokenRequestSettings, code);
-            new OAuthTokenRequestHandler(_mediator).GetToken(authObject);
+            new OAuthTokenRequestHandler(_mediator, _configurationServices, _auditController, _authRequestUrlProvider).GetToken(authObject, null);
         }
 
         /// <summary>

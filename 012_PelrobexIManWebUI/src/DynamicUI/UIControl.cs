@@ -4,7 +4,7 @@ using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using Pelrobex.Data.Repository.OM;
+using Pelrobex.Utils.OM;
 using Pelrobex.IManWebUI.Controls;
 using Pelrobex.IManWebUI.Resources;
 using Pelrobex.Resources;
@@ -117,7 +117,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
         {
             _fieldSetup = fieldSetup;
 
-            _properties = fieldSetup.FieldDefinition.DeserializePipeDelimitedString();
+            _properties = TextUtil.DeserializePipeDelimitedString(fieldSetup.FieldDefinition);
             IsContextual = false;
             InternalFieldId = fieldSetup.InternalFieldId;
             FormattedName = fieldSetup.FormattedName;

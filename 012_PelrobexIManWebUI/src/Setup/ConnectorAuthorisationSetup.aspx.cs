@@ -116,17 +116,18 @@ namespace Pelrobex.IManWebUI.Setup
         }
 
         public ConnectorAuthRequester ConnectorAuthRequester { get; set; }
+        public Pelrobex.Utils.Services.ConfigurationServices ConfigurationServices { get; set; }
 
         protected void AuthoriseBtn_Click(object sender, EventArgs e)
         {
             var authoriseId     = ConnectorAuthorisationModel.Instance.ConnectorAuthorise.AuthoriseId;
             var authorisationId = ConnectorAuthorisationModel.Instance.SystemConnector.AuthorisationId;
-            var initiateResult  = ConnectorAuthRequester.Initialise(authoriseId, authorisationId, ResultPage);
+            var initiateResult  = ConnectorAuthRequester.Initialise(authoriseId, authorisationId, ResultPage, null);
 
             ConnectorAuthorisationModel.Instance.RequestId = initiateResult.RequestId;
             var scopes                                     = GetScopeList();
             var additionalParameters                       = AdditionalParameterUrl(ConnectorAuthorisationModel.Instance.ConnectorAuthorise);
-            var authoriseUrl                               = ConnectorAuthRequester.AuthoriseUrl(initiateResult.RequestId.ToString(), scopes, additionalParameters);
+            var authoriseUrl                               = ConnectorAuthRequester.AuthoriseUrl(initiateResult.RequestId.ToString(), scopes, additionalParameters, ConfigurationServices);
             Response.Redirect(authoriseUrl);
         }
 
@@ -203,9 +204,9 @@ namespace Pelrobex.IManWebUI.Setup
 
            
             // deal with hard coded values - additional parameters where the value is taken from the vendor instance of imaneworks instead of from a UI box.
-            foreach (var paramter in additonalPrams.Where(i => i.ParameterState == AuthParameterState.Hard).ToList())
+            foreach (var paramter in additonalPrams.Where(i => i.ParameterState == AuthParameterState.TokenClaim).ToList())
             {
-                var paramValue = ConnectorParamHelper.TranslateParamater(ConnectorAuthorisationModel.Instance.SystemConnector, paramter.Value);
+                var paramValue = ConnectorParamHelper.TranslateParamater(ParamConnector(ConnectorAuthorisationModel.Instance.SystemConnector), paramter.Value);
                 AddParameter(paramBuilder, paramter, paramValue);
             }
            
@@ -254,7 +255,7 @@ namespace Pelrobex.IManWebUI.Setup
                             uiControl.FormatControlType = eRuntimeFormat.eFormFormat;
                             uiControl.GenerateControl(ph);
 
-                            uiControl.SetControlValue(ph, ConnectorParamHelper.TranslateParamater(ConnectorAuthorisationModel.Instance.SystemConnector, fld.Value));
+                            uiControl.SetControlValue(ph, ConnectorParamHelper.TranslateParamater(ParamConnector(ConnectorAuthorisationModel.Instance.SystemConnector), fld.Value));
                         }
                         else
                         {
@@ -268,9 +269,19 @@ namespace Pelrobex.IManWebUI.Setup
             }
         }
 
+        /// <summary>The cached connector's settings in the form ConnectorParamHelper reads them.</summary>
+        private static Pelrobex.Data.Repository.SystemConnection.SystemConnector ParamConnector(SystemConnector connector)
+        {
+            return new Pelrobex.Data.Repository.SystemConnection.SystemConnector
+            {
+                Id = connector.Id, UserId = connector.UserId, Password = connector.Password,
+                ConnectionString = connector.ConnectionString, CompanyId = connector.CompanyId
+            };
+        }
+
         private List<AdditionalParamField> GenerateDynamicFields(List<ConnectorAuthParameter> additionalParameters)
         {
-           return additionalParameters.Where(i=>i.ParameterState != AuthParameterState.Hard).Select(i=> new AdditionalParamField()
+           return additionalParameters.Where(i=>i.ParameterState != AuthParameterState.TokenClaim).Select(i=> new AdditionalParamField()
             {
                 FieldType = DynamicFieldType.eStringFld,
                 FieldDefinition = "isContextual:False|length:100|",
