@@ -266,28 +266,17 @@ namespace Pelrobex.IManWebUI
         }
 
         /// <summary>
-        /// Read transforms show advanced controls for CAPTURE and HTTP readers; every other
-        /// transform type is treated as a writer, where CAPTURE, HTTP and QUEUE qualify.
+        /// Write transforms show advanced controls for the queue writer. (The capture and plain
+        /// HTTP readers and writers that also qualified have no type in 030's enums.)
         /// </summary>
         protected bool ShowAdvancedControls
         {
             get
             {
-                if ( _controller.TransformDefinition.TransformType == TransformTypes.eRead )
-                {
-                    switch ( (eInputReaderType)_controller.TransformDefinition.TransformSubType )
-                    {
-                        case eInputReaderType.CAPTURE:
-                        case eInputReaderType.HTTP:
-                            return true;
-                    }
-                }
-                else
+                if ( _controller.TransformDefinition.TransformType != TransformTypes.eRead )
                 {
                     switch ( (eOutputWriterType)_controller.TransformDefinition.TransformSubType )
                     {
-                        case eOutputWriterType.CAPTURE:
-                        case eOutputWriterType.HTTP:
                         case eOutputWriterType.eMSMQWriter:
                             return true;
                     }

@@ -299,6 +299,11 @@ namespace Pelrobex.IManWebUI
             ControlHelperFunctions.SetDropDownSelectedItem(control, e.OldValue as string);
         }
 
+        public void RevertChangeCallback(TextBox control, SaveCallBackEventArgs e)
+        {
+            control.Text = e.OldValue as string;
+        }
+
         private object GetViewState(string viewStateId)
         {
             return ViewState[viewStateId];

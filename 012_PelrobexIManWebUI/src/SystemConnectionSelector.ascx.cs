@@ -107,6 +107,9 @@ namespace Pelrobex.IManWebUI
             return TableFormatting ? "</td></tr>" : "</p>";
         }
 
+        /// <summary>The drop-down's keys (each connector's assembly name), in its order.</summary>
+        public IEnumerable<string> Assemblies => SortedConnectors.Select(c => c.ShortenedAssemblyName);
+
         protected IList<Connector> SystemTypes()
         {
             return SortedConnectors;

@@ -45,7 +45,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 		/// </summary>
 		/// <param name="fieldSetup">DynamicField entity from the database containing
 		/// configuration information for the UI control</param>
-		public DocumentMatcherUIControl(Pelrobex.Data.Repository.OM.DynamicField fieldSetup)
+		public DocumentMatcherUIControl(DynamicField fieldSetup)
 			: base(fieldSetup)
 		{
 		}

@@ -535,7 +535,7 @@ namespace Pelrobex.IManWebUI.Setup
             {
                 var connectionType = Converter.ConvertTo<eSystemTypeEnum>(GetFieldValue(FIELD_CONNECTOR_TYPE, container));
                 // Custom connectors are keyed by assembly string and built-in ones by enum name.
-                // The result must match the keys of SystemConnectionSelector.Assemblies.
+                // The result must match the keys of the form's SystemConnectionSelector.
                 var connectionName = connectionType == eSystemTypeEnum.eCustomConnector
                                          ? GetFieldValue(FIELD_CUSTOM_ASSEMBLY, container)
                                          : connectionType.ToString();
@@ -544,7 +544,7 @@ namespace Pelrobex.IManWebUI.Setup
                 var index = 0;
                 // The position among the keys becomes the list index. For example, a match at the
                 // third key returns 2.
-                foreach (var key in SystemConnectionSelector.Assemblies.Keys)
+                foreach (var key in ((SystemConnectionSelector)container.FindControl(CTL_SYS_SELECTOR)).Assemblies)
                 {
                     if (key == connectionName)
                     {

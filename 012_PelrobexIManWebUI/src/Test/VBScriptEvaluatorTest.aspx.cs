@@ -29,7 +29,7 @@ namespace Pelrobex.IManWebUI.Test
             this._jobDef = new JobDefinition();
             this._jobDef.JobId = "JOBID";
             this._transformDef = this._jobDef.CreateTransform();
-            this._transformDef.TransformType = TransformTypes.Expression;
+            this._transformDef.TransformType = TransformTypes.eMap;
 
             SaveSessionVars();
             this.DataBind();
