@@ -1,0 +1,27 @@
+#!/usr/bin/env bash
+# Builds 012 (net48), assembles the WebForms site's folder and starts it under Mono's xsp4.
+#   012_PelrobexIManWebUI/run-xsp4.sh [port]     (default 8090; site folder: $SITE_DIR, default /tmp/pelrobex-iman)
+# The database is the SQL Server stand-in (stubs/SqlServer/start.sh); the site reads config.xml through Mono's
+# registry as the README's setup writes it. SITE_NO_DB=1 skips starting the stand-in (a test starts its own).
+# Debian's xsp4 (4.2) stops at start on Mono 6.8 (mono/mono#18500), so the site is served by stubs/Xsp4Host, which
+# runs the folder on Mono's ASP.NET runtime as xsp4 does; with a working xsp4, XSP=xsp4 uses it instead.
+set -euo pipefail
+here="$(cd "$(dirname "$0")" && pwd)"
+root="$(dirname "$here")"
+port="${1:-8090}"
+site="${SITE_DIR:-/tmp/pelrobex-iman}"
+
+if [ -z "${SITE_NO_BUILD:-}" ]; then
+  dotnet build "$here/Pelrobex.IManWebUI.csproj" -m:3 -nologo -v q -clp:ErrorsOnly
+  dotnet build "$root/stubs/Xsp4Host/Xsp4Host.csproj" -nologo -v q -clp:ErrorsOnly
+fi
+[ -n "${SITE_NO_DB:-}" ] || bash "$root/stubs/SqlServer/start.sh"
+
+mkdir -p "$site/bin"
+cp "$here"/bin/Debug/net48/*.dll "$root/stubs/Xsp4Host/bin/Debug/net48/Xsp4Host.exe" "$site/bin/"
+cp "$here"/site/web.config "$here"/site/Global.asax "$site/"
+cp -r "$here"/site/markup/. "$site/" 2>/dev/null || true
+
+export ASPNETCORE_ENVIRONMENT="${ASPNETCORE_ENVIRONMENT:-Development}" MONO_IOMAP=all
+[ "${XSP:-}" = xsp4 ] && exec xsp4 --port "$port" --root "$site" --nonstop
+exec mono "$site/bin/Xsp4Host.exe" --port "$port" --root "$site"

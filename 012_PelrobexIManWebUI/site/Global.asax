@@ -1,0 +1,1 @@
+<%@ Application Inherits="Pelrobex.IManWebUI.Global" Language="C#" %>
