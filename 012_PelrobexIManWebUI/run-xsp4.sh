@@ -18,7 +18,7 @@ fi
 [ -n "${SITE_NO_DB:-}" ] || bash "$root/stubs/SqlServer/start.sh"
 
 mkdir -p "$site/bin"
-cp "$here"/bin/Debug/net48/*.dll "$root/stubs/Xsp4Host/bin/Debug/net48/Xsp4Host.exe" "$site/bin/"
+cp "$here"/bin/Debug/net48/*.dll "$here"/bin/Debug/net48/*.exe "$root/stubs/Xsp4Host/bin/Debug/net48/Xsp4Host.exe" "$site/bin/"
 cp "$here"/site/web.config "$here"/site/Global.asax "$site/"
 cp -r "$here"/site/markup/. "$site/" 2>/dev/null || true
 

@@ -199,11 +199,8 @@ namespace Pelrobex.IManWebUI
 
             base.Application_Start();
 
-            //Use our local copy instead
-            ScriptManager.ScriptResourceMapping.AddDefinition("jquery", new ScriptResourceDefinition
-            {
-                Path = "/js/jquery-3.6.1.min.js"
-            });
+            // Mono's System.Web.Extensions has no ScriptResourceMapping: there the mapping is skipped.
+            try { MapLocalJQuery(); } catch (TypeLoadException) { }
 
             
 
@@ -216,6 +213,15 @@ namespace Pelrobex.IManWebUI
 
             GlobalConfiguration.Configuration.Formatters.JsonFormatter.SerializerSettings.ContractResolver = new CamelCasePropertyNamesContractResolver();
             RouteConfig.RegisterRoutes(System.Web.Routing.RouteTable.Routes);
+        }
+
+        static void MapLocalJQuery()
+        {
+            //Use our local copy instead
+            ScriptManager.ScriptResourceMapping.AddDefinition("jquery", new ScriptResourceDefinition
+            {
+                Path = "/js/jquery-3.6.1.min.js"
+            });
         }
 
         /// <summary>

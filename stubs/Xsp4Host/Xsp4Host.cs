@@ -163,7 +163,9 @@ namespace Xsp4Host
             }
         }
 
-        public override void FlushResponse(bool finalFlush) { }
+        // Mono's runtime ends a request with a final flush, EndOfRequest or CloseConnection (after an error).
+        public override void FlushResponse(bool finalFlush) { if (finalFlush) EndOfRequest(); }
+        public override void CloseConnection() => EndOfRequest();
 
         public override void EndOfRequest()
         {
