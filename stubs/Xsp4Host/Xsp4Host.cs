@@ -23,7 +23,8 @@ namespace Xsp4Host
                 else if (args[i] == "--root") root = Path.GetFullPath(args[i + 1]);
             }
 
-            var host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", root);
+            _root = root;
+            _host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", root);
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
@@ -33,7 +34,7 @@ namespace Xsp4Host
                 HttpListenerContext context = listener.GetContext();
                 try
                 {
-                    Serve(host, context);
+                    Serve(context);
                 }
                 catch (Exception ex)
                 {
@@ -43,7 +44,10 @@ namespace Xsp4Host
             }
         }
 
-        static void Serve(Host host, HttpListenerContext context)
+        static string _root;
+        static Host _host;
+
+        static void Serve(HttpListenerContext context)
         {
             var request = context.Request;
             var headers = new List<string>();
@@ -62,8 +66,19 @@ namespace Xsp4Host
 
             string path = request.Url.AbsolutePath;
             string query = request.Url.Query.TrimStart('?');
-            Reply reply = host.Process(request.HttpMethod, path, query, headers.ToArray(), body,
-                                       request.RemoteEndPoint.Address.ToString(), request.RemoteEndPoint.Port, request.LocalEndPoint.Port);
+            Reply reply;
+            try
+            {
+                reply = _host.Process(request.HttpMethod, path, query, headers.ToArray(), body,
+                                      request.RemoteEndPoint.Address.ToString(), request.RemoteEndPoint.Port, request.LocalEndPoint.Port);
+            }
+            catch (AppDomainUnloadedException)
+            {
+                // the runtime restarted the application (web.config or bin changed): a new domain takes the request
+                _host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", _root);
+                reply = _host.Process(request.HttpMethod, path, query, headers.ToArray(), body,
+                                      request.RemoteEndPoint.Address.ToString(), request.RemoteEndPoint.Port, request.LocalEndPoint.Port);
+            }
 
             var response = context.Response;
             response.StatusCode = reply.Status;
@@ -123,6 +138,8 @@ namespace Xsp4Host
 
         public override string GetHttpVerbName() => _verb;
         public override string GetUriPath() => _path;
+        public override string GetFilePath() => _path;
+        public override string GetPathInfo() => "";
         public override string GetQueryString() => _query;
         public override string GetRawUrl() => string.IsNullOrEmpty(_query) ? _path : _path + "?" + _query;
         public override string GetRemoteAddress() => _remoteAddress;
