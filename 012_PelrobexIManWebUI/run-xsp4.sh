@@ -14,12 +14,14 @@ site="${SITE_DIR:-/tmp/pelrobex-iman}"
 if [ -z "${SITE_NO_BUILD:-}" ]; then
   dotnet build "$here/Pelrobex.IManWebUI.csproj" -m:3 -nologo -v q -clp:ErrorsOnly
   dotnet build "$root/stubs/Xsp4Host/Xsp4Host.csproj" -nologo -v q -clp:ErrorsOnly
+  dotnet build "$root/070_ASP/App_Web_IManWebUI.csproj" -m:3 -nologo -v q -clp:ErrorsOnly
 fi
 [ -n "${SITE_NO_DB:-}" ] || bash "$root/stubs/SqlServer/start.sh"
 
 mkdir -p "$site/bin"
 cp "$here"/bin/Debug/net48/*.dll "$here"/bin/Debug/net48/*.exe "$root/stubs/Xsp4Host/bin/Debug/net48/Xsp4Host.exe" "$site/bin/"
-cp "$here"/site/web.config "$here"/site/Global.asax "$site/"
+cp "$root"/070_ASP/bin/Debug/net48/App_Web_IManWebUI.dll "$root"/070_ASP/precompiled/*.compiled "$site/bin/"
+cp "$root"/070_ASP/precompiled/PrecompiledApp.config "$here"/site/web.config "$here"/site/Global.asax "$site/"
 cp -r "$here"/site/markup/. "$site/" 2>/dev/null || true
 
 export ASPNETCORE_ENVIRONMENT="${ASPNETCORE_ENVIRONMENT:-Development}" MONO_IOMAP=all
