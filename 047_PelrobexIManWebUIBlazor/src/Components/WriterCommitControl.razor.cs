@@ -82,7 +82,7 @@ public partial class WriterCommitControl : ComponentBase
 
         if (options.TryGetValue(OPTION_FILE_NO_TRAN, out var ft))
         {
-            _commitNoData = Pelrobex.Utils.Utilities.ValidateAsBool(ft ?? string.Empty);
+            _commitNoData = bool.TryParse(ft, out var noData) && noData;
         }
 
         // A negative, blank or non-numeric batch size is ignored and the value stays 0. For

@@ -14,5 +14,8 @@ namespace Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase
         public WriterSetupDto Setup { get; init; } = new();
         public bool IsLoading { get; init; } = false;
         public string? ErrorMessage { get; init; }
+
+        /// <summary>A transform's setup has come back from the service.</summary>
+        public bool DataLoaded => !IsLoading && Setup?.TransformHash != null;
     }
 }

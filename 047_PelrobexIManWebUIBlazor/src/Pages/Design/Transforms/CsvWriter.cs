@@ -24,7 +24,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Typed overrides editor for CSV output files
 /// </summary>
-public class CsvWriter : WriterEditorBase
+public partial class CsvWriter : WriterEditorBase
 {
     // Override keys understood by the server's CsvWriter
     private const string OPTION_DELIMITER = "delimiter";

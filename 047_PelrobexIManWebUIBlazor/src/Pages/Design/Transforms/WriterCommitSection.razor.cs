@@ -52,13 +52,12 @@ public partial class WriterCommitSection
     public EventCallback<Dictionary<string, string>> OptionsChanged { get; set; }
 
     /// <summary>
-    /// Null Commit or a null action list counts as unsupported, since only a true comparison
-    /// passes.
+    /// A null Commit counts as unsupported, since only a true comparison passes.
     /// </summary>
-    private bool SupportsCommitNoData => this.Commit?.CommitActions?.Contains(CommitActionDto.CommitNoData) == true;
+    private bool SupportsCommitNoData => this.Commit?.SupportsCommitNoData == true;
 
     /// <summary>
-    /// Same rule as above: any null along the chain means CommittableTransaction is not offered.
+    /// Same rule as above: a null Commit means CommittableTransaction is not offered.
     /// </summary>
-    private bool SupportsCommittableTransaction => this.Commit?.CommitApplyAt?.Contains(CommitApplyAtDto.CommittableTransaction) == true;
+    private bool SupportsCommittableTransaction => this.Commit?.SupportsCommittableTransaction == true;
 }

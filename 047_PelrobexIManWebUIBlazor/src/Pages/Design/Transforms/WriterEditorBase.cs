@@ -21,7 +21,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
     /// Shared save/persist machinery for the writer editors. Persisting is via field mappings plus one
     /// target-specific options map.
     /// </summary>
-    public abstract class WriterEditorBase : FieldMapEditorBase
+    public abstract partial class WriterEditorBase : FieldMapEditorBase
     {
         #region Members
 
@@ -88,7 +88,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         /// Null until the store holds an entry for this transform; InitializeFormEditor waits for
         /// DataLoaded on it before doing anything.
         /// </summary>
-        protected WriterSetupEntry? WriterSetupSlot => WriterSetupState.Value.GetTransform(TransformHash);
+        protected WriterSetupEntry? WriterSetupSlot => EditorSlot?.WriterSetup;
 
         protected WriterSetupDto? Setup { get { return _setup; } private set { _setup = value; } }
         protected Dictionary<string, string>? Options { get { return _options; } private set { _options = value; } }
@@ -100,9 +100,9 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         protected WriterRecordDto? SelectedWriterRecord => Setup?.Records.FirstOrDefault(x => x.RecordHash == SelectedRecordHash);
 
         /// <summary>
-        /// Setup stays disabled until the designer has at least one transform.
+        /// Setup stays disabled until this transform's setup has been taken into the editor.
         /// </summary>
-        protected bool SetupEnabled => FlatFileDesigner.Value.Transforms.Any();
+        protected bool SetupEnabled => Setup != null && Setup.TransformHash == TransformHash;
 
         protected List<MergeFieldRecord> MergeFieldRecords { get { return _mergeFieldRecords; } private set { _mergeFieldRecords = value; } }
 
@@ -248,26 +248,21 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
 
             // Pending batch edits are flushed before the setup is replaced, so edits to the
             // previous state are not lost.
-            await FlushBatchEditsAsync().ConfigureAwait(false);
-            // The field-map state belongs to another transform, so the map has to be regenerated
-            // for this one.
-            if (FieldMapState.Value.TransformHash != TransformHash)
-            {
-                _isMapGenerated = false;
-            }
+            await FlushBatchEditsAsync();
 
             _isInitialized = true;
             // Edits go to a deep copy so they never mutate store state directly; changes reach the
             // store only through dispatched actions.
-            Setup = WriterSetupSlot.Setup!.Value.JsonClone()!;
+            Setup = WriterSetupSlot.Setup.JsonClone()!;
 
-            _mergeFields = MergeFieldsState.Value.GetTransform(TransformHash);
+            _mergeFields = EditorSlot?.TransformFields?.TransformFields;
             _mergeFieldRecords.Clear();
             if (_mergeFields != null)
             {
-                foreach (MergeFieldRecordDto record in _mergeFields.Records)
+                foreach (TransformFieldsRecordDto record in _mergeFields.Records)
                 {
-                    _mergeFieldRecords.Add(new MergeFieldRecord(record.Guid, record.Description));
+                    _mergeFieldRecords.Add(new MergeFieldRecord(record.RecordId, record.Fields
+                        .Select(f => new MergeField { Name = f.Name, DataType = ((Pelrobex.Resources.IntManFieldTypeEnum)f.DataType).ToString() }).ToList()));
                 }
             }
 
@@ -275,29 +270,10 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             // Selection starts at the first record, and the generated map is keyed from it.
             SelectedRecordHash = TopRecordId;
 
-            if (!_isMapGenerated && SelectedRecordHash.Length > 0)
-            {
-                GenerateFieldMap();
-                _isMapGenerated = true;
-                // The upsert is kept back and not dispatched here; the combined dispatch below
-                // sends the active map.
-                _pendingUpsert = MapUpsertAction();
-            }
-
-            // Options are seeded after the map exists, so derived writers can see the fields.
+            // The field map is the service's (loaded beside the setup), so none is generated here.
+            // Options are seeded from the setup's, so derived writers can read them.
+            Options = new Dictionary<string, string>(Setup.Options ?? new Dictionary<string, string>());
             SeedWriterOptions();
-
-            // Persisted paths are checked before the status map is built, so the dispatched status
-            // includes the validation results.
-            await ValidatePersistedPathsAsync(CancellationToken.None).ConfigureAwait(false);
-
-            FieldMapUpsertAction? statusUpsert = BuildStatusUpsert(BuildStatusMap());
-            FieldMapUpsertAction map = BuildActiveMapUpsert();
-            // Status and map are sent in one action when there is a status, so the store never
-            // holds a map without its status.
-            Dispatcher.Dispatch(statusUpsert != null ? new UpdateWriterSetupRecordWithStatusAction(map, statusUpsert) : new UpdateWriterSetupRecordAction(map));
-            // Runs after the dispatch, so the callback observes the updated store.
-            map.OnApply?.Invoke();
             RebuildGridRows();
 
             OnFormInitialized();
@@ -307,9 +283,9 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         {
             // Order matters: batch edits go into the options before the pending persist flushes,
             // and only then is the final map dispatched.
-            await FlushBatchEditsAsync().ConfigureAwait(false);
-            await FlushBeforePersistAsync().ConfigureAwait(false);
-            Dispatcher.Dispatch(new UpdateWriterSetupRecordAction(ActiveMapUpsert()));
+            await FlushBatchEditsAsync();
+            await FlushBeforePersistAsync();
+            PersistFieldMap();
         }
     }
 }

@@ -1,0 +1,86 @@
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using Bunit;
+using Xunit;
+
+namespace BlazorUI.Tests
+{
+    public sealed partial class PageTests
+    {
+        /// <summary>A CSV writer's field map: one record with two fields.</summary>
+        private const string WRITER_FIELD_MAP = "{\"TransformHash\":\"h2\",\"Capabilities\":3,\"DefinitionToken\":\"t2\"," +
+            "\"Columns\":[{\"Key\":\"fldname\",\"Header\":\"Field Name\",\"Kind\":\"Text\",\"Visible\":true}]," +
+            "\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\",\"Fields\":[" +
+            "{\"FieldHash\":\"f1\",\"FieldName\":\"Account\",\"Values\":{\"fldname\":\"Account\"}}," +
+            "{\"FieldHash\":\"f2\",\"FieldName\":\"Amount\",\"Values\":{\"fldname\":\"Amount\"}}]}]}";
+
+        /// <summary>The CSV writer's setup: its options and a commit that offers one transaction and commit no data.</summary>
+        private const string WRITER_SETUP = "{\"TransformHash\":\"h2\",\"WriterType\":1,\"Options\":{\"delimiter\":\",\",\"quotestrings\":\"2\"," +
+            "\"newline\":\"1\",\"writeheaders\":\"True\",\"committran\":\"\",\"filenotran\":\"False\",\"batchsize\":\"0\"}," +
+            "\"Commit\":{\"SupportsCommitNoData\":true,\"SupportsCommittableTransaction\":true,\"CommittableTransactionIds\":[\"ReadOrders\"]}," +
+            "\"IOController\":{\"Type\":1,\"Properties\":{}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
+
+        /// <summary>Opens the CSV writer h2 from /Design; its updates answered by <paramref name="update"/>.</summary>
+        private async Task<(IRenderedComponent<Pelrobex.IManWebUI.Blazor.Pages.Design.Design> Page, ProxyAnswers Proxy)> OpenCsvWriter(System.Func<HttpResponseMessage> update)
+        {
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, _) = await RenderDesign(path => path switch
+            {
+                "/integration/fieldmap/get" => Json(WRITER_FIELD_MAP),
+                "/integration/writersetup/getsetup" => Json(WRITER_SETUP),
+                "/integration/writersetup/update" => update(),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 1, 1, 800));
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.csv-writer tr.e-row").Count));
+            Assert.Contains("/integration/writersetup/getsetup?transformHash=h2", proxy.Asked);
+            page.WaitForAssertion(() => Assert.Equal(",", page.Find("div.csv-writer input[name=delimiter]").GetAttribute("value")));
+            return (page, proxy);
+        }
+
+        [Fact]
+        public async Task CsvWriterEditorLoadsItsOptionsAndFieldsAndSavesAChangedDelimiter()
+        {
+            var (page, proxy) = await OpenCsvWriter(() => Json(WRITER_SETUP.Replace("\"delimiter\":\",\"", "\"delimiter\":\";\"")));
+            Assert.Contains("Amount", page.FindAll("div.csv-writer tr.e-row")[1].TextContent);
+            Assert.Equal("2", page.Find("div.csv-writer select[name=quotestrings] option[selected]").GetAttribute("value"));
+
+            page.Find("div.csv-writer input[name=delimiter]").Change(";");
+
+            page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/update", proxy.Asked));
+            var sent = proxy.Sent[^1];
+            Assert.Contains("\"transformHash\":\"h2\"", sent);
+            Assert.Contains("\"delimiter\":\";\"", sent);
+            Assert.Contains("\"quotestrings\":\"2\"", sent);
+            Assert.Contains("\"namespaceDeclarations\":null", sent);
+        }
+
+        [Fact]
+        public async Task WriterCommitTakesABatchSizeOnlyWithATransactionAndShowsARefusedSave()
+        {
+            // The first save is refused by the service; later ones are taken.
+            int updates = 0;
+            var (page, proxy) = await OpenCsvWriter(() => ++updates == 1
+                ? new HttpResponseMessage(HttpStatusCode.BadRequest) { Content = new StringContent("Option 'batchsize' must be between 0 and 99.") }
+                : Json(WRITER_SETUP));
+            Assert.True(page.Find("div.csv-writer input[name=batchsize]").HasAttribute("disabled"));
+
+            page.Find("div.csv-writer select[name=committran]").Change("ReadOrders");
+            page.WaitForAssertion(() => Assert.False(page.Find("div.csv-writer input[name=batchsize]").HasAttribute("disabled")));
+            page.Find("div.csv-writer input[name=batchsize]").Change("500");
+            page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/update", proxy.Asked));
+            var sent = proxy.Sent[^1];
+            Assert.Contains("\"committran\":\"ReadOrders\"", sent);
+            Assert.Contains("\"batchsize\":\"500\"", sent);
+            page.WaitForAssertion(() => Assert.Contains("must be between 0 and 99", page.Find("div.csv-writer p.error").TextContent));
+
+            // "(none)" takes the transaction off: saved as an empty committran, and the batch size is no longer editable.
+            page.Find("div.csv-writer select[name=committran]").Change("[none]");
+            page.WaitForAssertion(() => Assert.True(page.Find("div.csv-writer input[name=batchsize]").HasAttribute("disabled")));
+            page.WaitForAssertion(() => Assert.Contains("\"committran\":\"\"", proxy.Sent[^1]));
+            Assert.Empty(page.FindAll("div.csv-writer p.error"));
+        }
+    }
+}
