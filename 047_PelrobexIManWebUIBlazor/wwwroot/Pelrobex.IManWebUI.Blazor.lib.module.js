@@ -99,3 +99,12 @@ window.Pelrobex.QrCode = {
         if (element) element.innerHTML = code.createSvgTag(4, 0);
     }
 };
+
+// The field selects' data sources (lists an editor keeps in the browser under its own key, e.g. a DB writer's tables
+// and columns): set and removed by key.
+const fieldSelectDataSources = new Map();
+
+window.Pelrobex.Ej2FieldSelect = Object.assign(window.Pelrobex.Ej2FieldSelect || {}, {
+    setDataSource(key, items) { fieldSelectDataSources.set(key, items || []); },
+    removeDataSource(key) { fieldSelectDataSources.delete(key); }
+});

@@ -25,7 +25,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
     /// Editor for a database writer task. It loads the source's tables and the current table's
     /// columns and pushes both lists to the browser under keys unique to this editor.
     /// </summary>
-    public class DbWriter : WriterEditorBase
+    public partial class DbWriter : WriterEditorBase
     {
         private const string OPTION_OP_TYPE = "optype";
         private const string OPTION_COMMIT_TRAN = "committran";
@@ -102,34 +102,25 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
 
         private string? ColumnsKey => _metadataKey is null ? null : $"{_metadataKey}{KEY_SEPARATOR}columns";
 
-        protected override FieldMapCapabilities DefaultCapabilities
-            => FieldMapCapabilities.HasMergeValue
-             | FieldMapCapabilities.HasTransformMerge
-             | FieldMapCapabilities.HasPzip
-             | FieldMapCapabilities.HasSplit
-             | FieldMapCapabilities.AlwaysHas;
+        /// <summary>As the DB writer's field map schema: none.</summary>
+        protected override FieldMapCapabilities DefaultCapabilities => FieldMapCapabilities.None;
 
         protected override bool FoldPendingOptionsIntoRecordUpdates => true;
 
         /// <summary>
-        /// Operation value 1 is treated as insert.
+        /// The insert operation (which has no where clause).
         /// </summary>
-        private bool IsInsertOperation => _sqlOperation == 1;
+        private bool IsInsertOperation => _sqlOperation == (int)Pelrobex.Resources.eDBWriteSqlOperation.eSQLBldrInsert;
 
-        private string RecordTable => Task.Options.GetValueOrDefault(ATTR_TABLE, "");
+        private string RecordTable => SelectedWriterRecord?.Attributes.GetValueOrDefault(ATTR_TABLE, "") ?? "";
 
-        private string RecordWhereClause => Task.Options.GetValueOrDefault(ATTR_WHERE_CLAUSE, "");
-
-        private List<MergeFieldRecord> WhereClauseRecords
-            => string.IsNullOrWhiteSpace(RecordWhereClause)
-                ? new List<MergeFieldRecord>()
-                : SchemaNameResolver.SplitToMergeFields(RecordWhereClause);
+        private string RecordWhereClause => SelectedWriterRecord?.Attributes.GetValueOrDefault(ATTR_WHERE_CLAUSE, "") ?? "";
 
         /// <summary>
         /// No warning shows until the table list has loaded, so a pending fetch does not flag every
         /// table as missing.
         /// </summary>
-        private bool ShowTableWarning => _tables is not null && !_tables.Any(p => p.name.Equals(RecordTable));
+        private bool ShowTableWarning => _tables is not null && !_tables.Any(p => p.Id.Equals(RecordTable));
 
         /// <summary>
         /// Clears the cache and asks the server for a fresh table and column list.

@@ -15,7 +15,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Design-time editor for a JSON writer transform.
 /// </summary>
-public class JsonWriter : WriterEditorBase
+public partial class JsonWriter : WriterEditorBase
 {
     /// <summary>
     /// Option keys read and written through the writer's options; renaming one breaks
@@ -52,12 +52,12 @@ public class JsonWriter : WriterEditorBase
     /// True for an HTTP (web service) outcome controller.
     /// </summary>
     private bool ControllerIsHttp =>
-        string.Equals(Setup?.IOController?.Type, "http", System.StringComparison.OrdinalIgnoreCase);
+        Setup?.IOController?.Type == (int)Pelrobex.Resources.IOControllerType.eHttpController;
 
     /// <summary>
-    /// True when the writer's definition has keyed text enabled.
+    /// True when the writer rewrites keyed text.
     /// </summary>
-    private bool IsKeyedText => Setup?.DefinitionModel is IWriterParametersV2 { IsKeyedTextEnabled: true };
+    private bool IsKeyedText => _rewrite == (int)Pelrobex.Resources.WriterRewriteType.KeyedText;
 
     /// <summary>
     /// A rewrite mode other than <c>0</c> enables the return path, which is
@@ -87,8 +87,9 @@ public class JsonWriter : WriterEditorBase
         {
             var result = await PathValidator.ValidateAsync(
                 xpath,
-                PathValidationSyntax.XPath,
-                row.GetBoolValue(VALUE_IS_RELATIVE));
+                PathValidationSyntax.JSON,
+                row.GetBoolValue(VALUE_IS_RELATIVE),
+                null);
 
             if (!result.IsSuccess)
             {
@@ -117,8 +118,9 @@ public class JsonWriter : WriterEditorBase
 
         var returnResult = await PathValidator.ValidateAsync(
             returnPath,
-            PathValidationSyntax.XPath,
-            row.GetBoolValue(VALUE_RETURN_IS_RELATIVE));
+            PathValidationSyntax.JSON,
+            row.GetBoolValue(VALUE_RETURN_IS_RELATIVE),
+            null);
 
         if (returnResult.IsSuccess)
         {

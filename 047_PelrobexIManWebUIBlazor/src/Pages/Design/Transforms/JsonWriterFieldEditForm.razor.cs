@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// The <see cref="JsonWriter"/> field-mapping row edit form.
 /// </summary>
-public class JsonWriterFieldEditForm : FieldMappingEditFormBase
+public partial class JsonWriterFieldEditForm : FieldMappingEditFormBase
 {
     /// <summary>
     /// Row value keys; xpath, isrelative, returnpath and returnisrel must match the keys JsonWriter
@@ -35,21 +35,21 @@ public class JsonWriterFieldEditForm : FieldMappingEditFormBase
     /// </summary>
     [Parameter] public bool ResponseWriteEnabled { get; set; }
 
-    private bool Export => GetBoolValue(VALUE_EXPORT);
+    private bool Export => Row.GetBoolValue(VALUE_EXPORT);
 
-    private bool IsRelative => GetBoolValue(VALUE_IS_RELATIVE);
+    private bool IsRelative => Row.GetBoolValue(VALUE_IS_RELATIVE);
 
-    private string JPath => GetValue(VALUE_XPATH);
+    private string JPath => Row.GetValue(VALUE_XPATH);
 
-    private string DefaultValue => GetValue(VALUE_DEFAULT_VALUE);
+    private string DefaultValue => Row.GetValue(VALUE_DEFAULT_VALUE);
 
-    private bool RewriteKey => GetBoolValue(VALUE_REWRITE_KEY);
+    private bool RewriteKey => Row.GetBoolValue(VALUE_REWRITE_KEY);
 
     /// <summary>
     /// Shown and edited only when ResponseWriteEnabled is true; the value stays on the row either
     /// way.
     /// </summary>
-    private string ReturnPath => GetValue(VALUE_RETURN_PATH);
+    private string ReturnPath => Row.GetValue(VALUE_RETURN_PATH);
 
-    private bool ReturnIsRelative => GetBoolValue(VALUE_RETURN_IS_RELATIVE);
+    private bool ReturnIsRelative => Row.GetBoolValue(VALUE_RETURN_IS_RELATIVE);
 }

@@ -28,6 +28,14 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             }
         }
 
+        /// <summary>The commit section's description and help; the section's own where null.</summary>
+        protected virtual string? CommitDescription => null;
+
+        protected virtual string? CommitHelp => null;
+
+        /// <summary>The writer's own field edit form in the grid; the grid's where null.</summary>
+        protected virtual Microsoft.AspNetCore.Components.RenderFragment<Pelrobex.IManWebUI.Blazor.Components.FieldMapping.FieldMappingRow>? EditFormTemplate => null;
+
         /// <summary>Runs before the form takes the setup; nothing by default.</summary>
         protected virtual void OnFormInitializing()
         {
