@@ -15,7 +15,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Editor for the Excel writer transform.
 /// </summary>
-public class ExcelWriter : WriterEditorBase
+public partial class ExcelWriter : WriterEditorBase
 {
     #region Constants
 
@@ -43,9 +43,9 @@ public class ExcelWriter : WriterEditorBase
     private List<KeyValuePair<int, string>> _writeHeadersItems = null!;
 
     /// <summary>
-    /// Hidden when there is no mapping or when the hierarchy is one-to-one.
+    /// Hidden when there is no setup or when the writer has one record only (no hierarchy).
     /// </summary>
-    private bool ShowGroupHeaderOption => this._mappedFields is not null && this._mappedFields.HierarchyType is not eInputWriterHeirarchyType.ONE_TO_ONE;
+    private bool ShowGroupHeaderOption => this.Setup is not null && this.Setup.Records.Count > 1;
 
     /// <summary>
     /// Needs a positive _writeHeaders and a non-one-to-one hierarchy; both must hold.
@@ -56,9 +56,9 @@ public class ExcelWriter : WriterEditorBase
     /// Blank, unparsable or values below 1 all give 1; for example "0" or "-3" gives 1 and "4"
     /// gives 4.
     /// </summary>
-    private int RecordRowSpacing => string.IsNullOrWhiteSpace(this._mappedFields?.GetAttributeValue(ATTR_ROW_SPACING))
+    private int RecordRowSpacing => string.IsNullOrWhiteSpace(this.SelectedWriterRecord?.Attributes.GetValueOrDefault(ATTR_ROW_SPACING))
         ? 1
-        : int.TryParse(this._mappedFields!.GetAttributeValue(ATTR_ROW_SPACING), out int parsed) ? Math.Max(1, parsed) : 1;
+        : int.TryParse(this.SelectedWriterRecord!.Attributes.GetValueOrDefault(ATTR_ROW_SPACING), out int parsed) ? Math.Max(1, parsed) : 1;
 
     #endregion
 
@@ -76,14 +76,12 @@ public class ExcelWriter : WriterEditorBase
     #region Group-header rebuild helpers
 
     /// <summary>
-    /// Dispatches the group-header checkbox state, then marks the editor dirty and rehydrates.
+    /// Saves the group-header checkbox state on the selected record.
     /// </summary>
     /// <param name="enabled">Whether the checkbox is ticked.</param>
     private void PushGroupHeaderAttributeChange(bool enabled)
     {
-        // The action is sent before the rehydrate so the rebuild reads the new header state.
-        this.Dispatcher.Dispatch(new SetWriterGroupHeaderAction(enabled));
-        base.MarkDirtyAndRehydrate();
+        this.PersistWriterRecordAttributes(new Dictionary<string, string> { [ATTR_WRITE_HEADERS] = enabled.ToString() });
     }
 
     #endregion

@@ -13,6 +13,9 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
     /// </summary>
     public abstract partial class WriterEditorBase
     {
+        /// <summary>Why the writer's check refused the last save; null when it did not.</summary>
+        protected string? _formError;
+
         /// <summary>The setup or the field map is still on its way.</summary>
         protected bool IsLoading => WriterSetupSlot == null || WriterSetupSlot.IsLoading || FieldMapSlot == null || FieldMapSlot.IsLoading;
 
@@ -68,6 +71,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             foreach (KeyValuePair<string, string> kvp in PreSaveOptionSeed())
                 options[kvp.Key] = kvp.Value;
             return options;
+        }
+
+        /// <summary>A changed option: kept in the form (read back by the writer) and saved with the others.</summary>
+        protected void OnOptionChanged(string key, string? value)
+        {
+            OnCommitOptionsChanged(new Dictionary<string, string> { [key] = value ?? string.Empty });
+            SeedWriterOptions();
         }
 
         /// <summary>Saves the options once the debounce has passed.</summary>

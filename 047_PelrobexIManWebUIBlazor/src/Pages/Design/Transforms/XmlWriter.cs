@@ -48,7 +48,7 @@ public partial class XmlWriter : WriterEditorBase
 
     #region Properties
 
-    private bool ControllerIsHttp => Setup?.IOController?.Type == TransformType.HttpIOController;
+    private bool ControllerIsHttp => Setup?.IOController?.Type == (int)Pelrobex.Resources.IOControllerType.eHttpController;
     /// <summary>
     /// True only when the controller has "keyedtext" set to "true" in any case; a missing key
     /// counts as false.
@@ -76,12 +76,12 @@ public partial class XmlWriter : WriterEditorBase
             return null;
         }
 
-        foreach (FieldMapRecordDto record in _fieldMap)
+        foreach (FieldMapRecordDto record in FieldMap?.Records ?? new List<FieldMapRecordDto>())
         {
             foreach (FieldMapFieldDto field in record.Fields)
             {
                 // The row is built only for validation, with an empty key; nothing is shown.
-                FieldMappingRow row = new(string.Empty, field.Values);
+                FieldMappingRow row = new() { RowKey = string.Empty, Values = field.Values };
                 string? message = await ValidateRowAsync(row);
                 if (message != null)
                 {
@@ -114,7 +114,7 @@ public partial class XmlWriter : WriterEditorBase
         if (rowXPath.Length > 0)
         {
             // The namespace bindings are passed along so that prefixed paths can be resolved.
-            Pelrobex.JobDefinition.Model.PathValidator.ValidationResult result = await PathValidator!.ValidateAsync(rowXPath, PathValidationSyntax.Path, row.GetBoolValue(VALUE_IS_RELATIVE), _namespaceDeclarations);
+            Pelrobex.JobDefinition.Model.PathValidator.ValidationResult result = await PathValidator!.ValidateAsync(rowXPath, PathValidationSyntax.Xml, row.GetBoolValue(VALUE_IS_RELATIVE), _namespaceDeclarations);
             if (!result.IsSuccess)
             {
                 // A failure with no message means the service could not be reached, not that the
@@ -146,7 +146,7 @@ public partial class XmlWriter : WriterEditorBase
             return null;
         }
 
-        Pelrobex.JobDefinition.Model.PathValidator.ValidationResult result = await PathValidator!.ValidateAsync(returnPath, PathValidationSyntax.Path, row.GetBoolValue(VALUE_RETURN_IS_RELATIVE), _namespaceDeclarations);
+        Pelrobex.JobDefinition.Model.PathValidator.ValidationResult result = await PathValidator!.ValidateAsync(returnPath, PathValidationSyntax.Xml, row.GetBoolValue(VALUE_RETURN_IS_RELATIVE), _namespaceDeclarations);
         if (result.IsSuccess)
         {
             return null;

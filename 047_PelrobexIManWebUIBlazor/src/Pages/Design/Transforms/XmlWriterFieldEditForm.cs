@@ -42,12 +42,12 @@ public partial class XmlWriterFieldEditForm : FieldMappingEditFormBase
     /// Field values are read fresh from the current row on each access; nothing is cached in the
     /// form.
     /// </summary>
-    private bool Export => GetBoolFieldValue(VALUE_EXPORT);
-    private bool IsRelative => GetBoolFieldValue(VALUE_IS_RELATIVE);
-    private string XPath => GetFieldValue(VALUE_XPATH);
-    private string AttributeName => GetFieldValue(VALUE_ATTRIB_NAME);
-    private bool UseCData => GetBoolFieldValue(VALUE_USE_CDATA);
-    private bool RewriteKey => GetBoolFieldValue(VALUE_REWRITE_KEY);
-    private string ReturnPath => GetFieldValue(VALUE_RETURN_PATH);
-    private bool ReturnIsRelative => GetBoolFieldValue(VALUE_RETURN_IS_RELATIVE);
+    private bool Export => Row.GetBoolValue(VALUE_EXPORT);
+    private bool IsRelative => Row.GetBoolValue(VALUE_IS_RELATIVE);
+    private string XPath => Row.GetValue(VALUE_XPATH);
+    private string AttributeName => Row.GetValue(VALUE_ATTRIB_NAME);
+    private bool UseCData => Row.GetBoolValue(VALUE_USE_CDATA);
+    private bool RewriteKey => Row.GetBoolValue(VALUE_REWRITE_KEY);
+    private string ReturnPath => Row.GetValue(VALUE_RETURN_PATH);
+    private bool ReturnIsRelative => Row.GetBoolValue(VALUE_RETURN_IS_RELATIVE);
 }
