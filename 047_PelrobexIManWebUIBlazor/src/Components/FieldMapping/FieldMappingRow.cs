@@ -50,10 +50,10 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
 
         public bool AllowMultipleValues { get; set; }
 
-        /// <summary>The value under a key, or null where the row has none.</summary>
+        /// <summary>The value under a key, or an empty string where the row has none (its callers check the length).</summary>
         public string GetValue(string key)
         {
-            return key != null && Values.TryGetValue(key, out var value) ? value : null;
+            return key != null && Values.TryGetValue(key, out var value) ? value ?? string.Empty : string.Empty;
         }
 
         public void SetValue(string key, string value)

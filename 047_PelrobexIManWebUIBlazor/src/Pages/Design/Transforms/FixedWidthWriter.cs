@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Typed overrides editor for fixed-width output files
 /// </summary>
-public class FixedWidthWriter : WriterEditorBase
+public partial class FixedWidthWriter : WriterEditorBase
 {
     // Override keys understood by the server's FixedWidthWriter
     private const string OPTION_PAD_CHAR = "padchar";

@@ -26,29 +26,29 @@ public partial class FixedWidthWriterFieldEditForm : ComponentBase
     /// A null row or a type missing from the descriptions leaves the description at the dictionary
     /// default instead of throwing.
     /// </summary>
-    private string TypeDescription => IDataWriter.Descriptions.GetValueOrDefault(Row?.Type ?? 0);
+    private string TypeDescription => EnumFormatHelper.GetEnumOptions<Pelrobex.Resources.IntManFieldTypeEnum>().FirstOrDefault(o => o.Key == Row?.FieldType)?.Value;
 
     /// <summary>
     /// Flags are read from the row's options on every render, so the form always reflects the
     /// current options without its own copy.
     /// </summary>
-    private bool Export => ParseOptionsBool(Row?.Options, VALUE_EXPORT);
+    private bool Export => Row?.GetBoolValue(VALUE_EXPORT) == true;
 
-    private bool LeftJustify => ParseOptionsBool(Row?.Options, VALUE_LEFT_JUSTIFY);
+    private bool LeftJustify => Row?.GetBoolValue(VALUE_LEFT_JUSTIFY) == true;
 
-    private bool AllowTruncate => ParseOptionsBool(Row?.Options, VALUE_ALLOW_TRUNCATE);
+    private bool AllowTruncate => Row?.GetBoolValue(VALUE_ALLOW_TRUNCATE) == true;
 
     /// <summary>
     /// Position and length are parsed from the same option text as the flags; the form keeps no
     /// separate numeric state.
     /// </summary>
-    private int Position => ParseOptionsInt(Row?.Options, VALUE_POSITION);
+    private int Position => int.TryParse(Row?.GetValue(VALUE_POSITION), out int value) ? value : 0;
 
-    private int Length => ParseOptionsInt(Row?.Options, VALUE_LENGTH);
+    private int Length => int.TryParse(Row?.GetValue(VALUE_LENGTH), out int value) ? value : 0;
 
     /// <summary>
     /// An unmapped field shows as an empty string rather than null, so the bound text never sees
     /// null.
     /// </summary>
-    private string MapTo => Row?.MapTo ?? string.Empty;
+    private string MapTo => Row?.GetValue(VALUE_MAP_TO) ?? string.Empty;
 }

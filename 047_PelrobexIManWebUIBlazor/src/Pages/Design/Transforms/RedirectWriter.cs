@@ -25,7 +25,7 @@ public partial class RedirectWriter : WriterEditorBase
     /// </summary>
     private const int LOG_KEY_MIN = 0;
     private const int LOG_KEY_MAX = 99;
-    protected override FieldMapCapabilities DefaultCapabilities => FieldMapCapabilities.RedirectWriterDefaults;
+    protected override FieldMapCapabilities DefaultCapabilities => FieldMapCapabilities.None;
     /// <summary>
     /// Shown in the field lists when no field is chosen, so an empty choice still has a visible
     /// entry.
@@ -51,11 +51,9 @@ public partial class RedirectWriterFieldEditForm : ComponentBase
     {
         get
         {
-            if (Row?.Value == null) return default;
-            // Reads the log key from a comma-separated list of key=value pairs, for example
-            // "a=1,logkey=7" gives 7. A null Value or no logkey pair gives null, and only the
-            // first logkey pair is used.
-            return Row.Value.Split(',').Select(s => s.Split('=')).FirstOrDefault(p => p[0] == VALUE_LOG_KEY)?[1].ToInt();
+            if (Row == null) return default;
+            // Reads the log key from the row's values; a row with none (or not a number) gives null.
+            return int.TryParse(Row.GetValue(VALUE_LOG_KEY), out int logKey) ? logKey : null;
         }
     }
     
