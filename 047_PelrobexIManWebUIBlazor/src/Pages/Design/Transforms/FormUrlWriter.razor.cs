@@ -42,10 +42,9 @@ public partial class FormUrlWriter : WriterEditorBase
     [Inject] private IPathValidationService PathValidator { get; set; }
 
     /// <summary>
-    /// True when the field map's writer capabilities include Response Write.
+    /// True when the writer rewrites the response as sequential text (Response Write), as its field map schema.
     /// </summary>
-    private bool ResponseWriteEnabled => FieldMap != null &&
-        (FieldMap.DataWriterCapabilities & FieldMapRecordCapabilities.ResponseWrite) != 0;
+    private bool ResponseWriteEnabled => _rewrite == (int)Pelrobex.Resources.WriterRewriteType.SequentialText;
 
     /// <summary>
     /// True only for the Multipart Post Type option.
@@ -53,22 +52,19 @@ public partial class FormUrlWriter : WriterEditorBase
     private bool IsMultipart => _postType == 2;
 
     /// <summary>
-    /// True when the host controller's endpoint is an HTTP listener.
+    /// True when the writer's controller is an HTTP listener.
     /// </summary>
     private bool ControllerIsHttpListener =>
-        JobDefinition.JobController?.EndPoint?.EndPointType ==
-        Pelrobex.JobDefinition.PropertyParsers.EndPointProperties.KEY_HTTP_LISTENER_ENDPOINT;
+        Setup?.IOController?.Type == (int)Pelrobex.Resources.IOControllerType.eHttpListenerController;
 
     protected override async Task OnInitializedAsync()
     {
         await base.OnInitializedAsync();
 
-        // The dropdown items come from the setup's allowed values, and the initial selections are
-        // picked from the field map's default options against the same values.
-        _postTypeItems = BuildNumericItems(MapSetup.PostTypeValues);
-        _rewriteItems = BuildNumericItems(MapSetup.RewriteValues);
-        (_postType, _) = PickSingleValue(FieldMap.DefaultOptions, MapSetup.PostTypeValues);
-        (_rewrite, _) = PickSingleValue(FieldMap.DefaultOptions, MapSetup.RewriteValues);
+        // The dropdown items are the post types and rewrite modes; the selections are read from
+        // the writer's options once its setup has loaded.
+        _postTypeItems = EnumItems<Pelrobex.Resources.PostURLType>();
+        _rewriteItems = EnumItems<Pelrobex.Resources.WriterRewriteType>();
     }
 
     /// <summary>
@@ -76,8 +72,8 @@ public partial class FormUrlWriter : WriterEditorBase
     /// </summary>
     protected override Dictionary<string, string> PreSaveOptionSeed() => new()
     {
-        [MapSetup.PostTypeKey] = _postType.ToValue(),
-        [MapSetup.RewriteKey] = _rewrite.ToValue()
+        [OPTION_POST_TYPE] = _postType.ToString(),
+        [OPTION_REWRITE] = _rewrite.ToString()
     };
 
     /// <summary>
@@ -86,13 +82,11 @@ public partial class FormUrlWriter : WriterEditorBase
     /// </summary>
     protected override Task<bool> ValidateSaveAsync()
     {
-        // The check applies only on an HTTP listener controller, with no return path, and only
-        // when at least one Response Write record was newly added; existing records are not
-        // blocked.
+        // The check applies only on an HTTP listener controller, with no return path, while the
+        // writer writes the response.
         if (ControllerIsHttpListener &&
             _returnPath.Length == 0 &&
-            FieldMap.Records.Any(r => (r.Capabilities & FieldMapRecordCapabilities.ResponseWrite) != 0 &&
-                                       r.Origin == DataFormat.NewRecordOrigin))
+            ResponseWriteEnabled)
         {
             // The message is shown through the form error and the save is refused.
             _formError = "A response channel is required: this controller's endpoint is an HTTP " +
@@ -103,12 +97,11 @@ public partial class FormUrlWriter : WriterEditorBase
     }
 
     /// <summary>
-    /// True when a return path is set and it is not an always-respond path.
+    /// True when a return path is set.
     /// </summary>
-    private bool MakeFileAsAttachmentVisible =>
-        _returnPath.Length > 0 && !Pelrobex.JobDefinition.PropertyParsers.ResponseDirectivePathProperties.IsAlwaysRespond(_returnPath);
+    private bool MakeFileAsAttachmentVisible => _returnPath.Length > 0;
 
-    private string RecordReturnPath => FromRecordMarker(FieldMap.ReadRecordOption(ATTR_RETURN_PATH));
+    private string RecordReturnPath => SelectedWriterRecord?.Attributes.GetValueOrDefault(ATTR_RETURN_PATH) ?? string.Empty;
 
     /// <summary>
     /// Validates a row's return path through the path validation service. Returns null when Response
