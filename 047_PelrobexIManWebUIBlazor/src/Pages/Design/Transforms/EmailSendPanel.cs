@@ -41,12 +41,7 @@ public class EmailSendPanel : EmailPanelBase
     /// Built fresh on every read from the task, so changes to the returned object are lost; edits
     /// go back only through HandleBodyChanged.
     /// </summary>
-    private EmailBodyValue BodyValue => new()
-    {
-        EditorType = EmailBodyEditorKind.TinyMce,
-        Body = this.EmailTask.Body,
-        UseInternalStylesheet = this.EmailTask.UseInternalStylesheet,
-    };
+    private EmailBodyValue BodyValue => new(this.EmailTask.Body, this.EmailTask.UseInternalStylesheet);
 
     private async Task HandleAttachmentsChanged(List<string> attachments)
     {
