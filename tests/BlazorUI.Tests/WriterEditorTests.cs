@@ -19,7 +19,7 @@ namespace BlazorUI.Tests
         private const string WRITER_SETUP = "{\"TransformHash\":\"h2\",\"WriterType\":1,\"Options\":{\"delimiter\":\",\",\"quotestrings\":\"2\"," +
             "\"newline\":\"1\",\"writeheaders\":\"True\",\"committran\":\"\",\"filenotran\":\"False\",\"batchsize\":\"0\"}," +
             "\"Commit\":{\"SupportsCommitNoData\":true,\"SupportsCommittableTransaction\":true,\"CommittableTransactionIds\":[\"ReadOrders\"]}," +
-            "\"IOController\":{\"Type\":1,\"Properties\":{}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
+            "\"IOController\":{\"Type\":1,\"SupportedTypes\":[1,4],\"Properties\":{\"filename\":\"ledger.csv\"}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
 
         /// <summary>Opens the CSV writer h2 from /Design; its updates answered by <paramref name="update"/>.</summary>
         private async Task<(IRenderedComponent<Pelrobex.IManWebUI.Blazor.Pages.Design.Design> Page, ProxyAnswers Proxy)> OpenCsvWriter(System.Func<HttpResponseMessage> update)
@@ -30,6 +30,7 @@ namespace BlazorUI.Tests
                 "/integration/fieldmap/get" => Json(WRITER_FIELD_MAP),
                 "/integration/writersetup/getsetup" => Json(WRITER_SETUP),
                 "/integration/writersetup/update" => update(),
+                "/integration/writersetup/updateiocontroller" => Json(WRITER_SETUP.Replace("ledger.csv", "ledger-2.csv")),
                 _ => null
             });
             page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
@@ -55,6 +56,13 @@ namespace BlazorUI.Tests
             Assert.Contains("\"delimiter\":\";\"", sent);
             Assert.Contains("\"quotestrings\":\"2\"", sent);
             Assert.Contains("\"namespaceDeclarations\":null", sent);
+
+            // The target's file name: written back to the writer's controller.
+            page.Find("div.writer-destination input[name=filename]").Change("ledger-2.csv");
+            page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"controllerType\":1", proxy.Sent[^1]);
+            Assert.Contains("\"properties\":{\"filename\":\"ledger-2.csv\"}", proxy.Sent[^1]);
+            page.WaitForAssertion(() => Assert.Equal("ledger-2.csv", page.Find("div.writer-destination input[name=filename]").GetAttribute("value")));
         }
 
         [Fact]
@@ -81,6 +89,33 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.True(page.Find("div.csv-writer input[name=batchsize]").HasAttribute("disabled")));
             page.WaitForAssertion(() => Assert.Contains("\"committran\":\"\"", proxy.Sent[^1]));
             Assert.Empty(page.FindAll("div.csv-writer p.error"));
+        }
+
+        [Fact]
+        public async Task XmlWriterRefusesASaveWhileAnExportedFieldHasAnInvalidAttributeName()
+        {
+            // An XML writer answering over HTTP (response write on): its exported field "Amount" has the attribute name "a".
+            const string fieldMap = "{\"TransformHash\":\"h2\",\"Capabilities\":3,\"DefinitionToken\":\"t2\",\"Columns\":[]," +
+                "\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\",\"Fields\":[" +
+                "{\"FieldHash\":\"f1\",\"FieldName\":\"Account\",\"Values\":{\"export\":\"True\",\"attribname\":\"acct\"}}," +
+                "{\"FieldHash\":\"f2\",\"FieldName\":\"Amount\",\"Values\":{\"export\":\"True\",\"attribname\":\"a\"}}]}]}";
+            const string setup = "{\"TransformHash\":\"h2\",\"WriterType\":4,\"Options\":{\"initxpath\":\"/Ledger\",\"rewrite\":\"2\"}," +
+                "\"IOController\":{\"Type\":4,\"Properties\":{}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, _) = await RenderDesign(path => path switch
+            {
+                "/integration/fieldmap/get" => Json(fieldMap),
+                "/integration/writersetup/getsetup" => Json(setup),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 4, 1, 800));
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.xml-writer tr.e-row").Count));
+
+            page.Find("div.xml-writer button.writer-save").Click();
+
+            page.WaitForAssertion(() => Assert.Equal("Attribute fields may only contain characters A-Z, 0-9, _, :, .", page.Find("div.xml-writer p.form-error").TextContent));
+            Assert.DoesNotContain("/integration/fieldmap/update", proxy.Asked);
         }
     }
 }

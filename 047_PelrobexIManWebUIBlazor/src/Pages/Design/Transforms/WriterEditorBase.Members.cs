@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Pelrobex.IManWebUI.Blazor.Store.WriterSetupUseCase;
+using Pelrobex.JobDefinition.Model.WriterSetup;
 using Syncfusion.Blazor.Navigations;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
@@ -55,12 +56,14 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             if (_selectionToolbarItems.Count == 0)
                 _selectionToolbarItems.AddRange([_selectAllItem, _deselectAllItem]);
             await InitializeFormEditor();
+            TakeController();
         }
 
         /// <summary>Takes the setup as soon as the store holds it.</summary>
         protected override bool ShouldRender()
         {
             _ = InitializeFormEditor();
+            TakeController();
             return base.ShouldRender();
         }
 
@@ -101,6 +104,28 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             }
             return Task.CompletedTask;
         }
+
+        /// <summary>Another target type: the controller is re-typed with its values replaced; the service's comes back.</summary>
+        protected void OnControllerTypeChanged(int controllerType)
+        {
+            if (Setup?.IOController == null)
+                return;
+            Setup.IOController.Type = controllerType;
+            Setup.IOController.Properties = new Dictionary<string, string>();
+            Dispatcher.Dispatch(new UpdateIOControllerAction(TransformHash, controllerType, new Dictionary<string, string>()));
+        }
+
+        /// <summary>The controller the service hands back after a save replaces the editor's (its options stay the editor's).</summary>
+        private void TakeController()
+        {
+            WriterSetupDto? saved = WriterSetupSlot?.Setup;
+            if (Setup == null || saved?.IOController == null || ReferenceEquals(saved, _controllerSource))
+                return;
+            _controllerSource = saved;
+            Setup.IOController = saved.IOController.JsonClone()!;
+        }
+
+        private WriterSetupDto? _controllerSource;
 
         /// <summary>Save: the writer's check first, then its data.</summary>
         protected async Task SaveAsync()
