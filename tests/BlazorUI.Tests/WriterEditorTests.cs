@@ -117,5 +117,35 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Equal("Attribute fields may only contain characters A-Z, 0-9, _, :, .", page.Find("div.xml-writer p.form-error").TextContent));
             Assert.DoesNotContain("/integration/fieldmap/update", proxy.Asked);
         }
+
+        [Fact]
+        public async Task DbWriterWarnsOfATableTheSourceLacksAndSavesThePickedTableOnTheRecord()
+        {
+            // The record names the table "Ledger", which the source no longer has; it has "Journal" (columns Id, Amount).
+            string setup = WRITER_SETUP.Replace("\"WriterType\":1", "\"WriterType\":2")
+                .Replace("{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}", "{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\",\"Attributes\":{\"table\":\"Ledger\"}}");
+            _bunit.JSInterop.Mode = JSRuntimeMode.Loose;
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, _) = await RenderDesign(path => path switch
+            {
+                "/integration/fieldmap/get" => Json(WRITER_FIELD_MAP),
+                "/integration/writersetup/getsetup" => Json(setup),
+                "/integration/writersetup/update" or "/integration/writersetup/updaterecord" => Json(setup),
+                "/integration/dbwriter/tables" => Json("{\"Tables\":[{\"Id\":\"Journal\"}]}"),
+                "/integration/dbwriter/columns" => Json("{\"Columns\":[{\"Id\":\"Id\"},{\"Id\":\"Amount\"}]}"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 2, 1, 800));
+            page.WaitForAssertion(() => Assert.Equal("The table is not defined and the field drop downs will be empty.", page.Find("div.db-writer p.table-warning").TextContent));
+            Assert.Contains("/integration/dbwriter/columns?transformHash=h2&table=Ledger", proxy.Asked);
+
+            page.Find("div.db-writer select[name=table]").Change("Journal");
+
+            page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/updaterecord", proxy.Asked));
+            Assert.Contains("\"recordHash\":\"w1\",\"attributes\":{\"table\":\"Journal\"}", proxy.Sent[^1]);
+            page.WaitForAssertion(() => Assert.Equal("Id, Amount", page.Find("div.db-writer p.db-writer-columns").TextContent));
+            Assert.Empty(page.FindAll("div.db-writer p.table-warning"));
+        }
     }
 }

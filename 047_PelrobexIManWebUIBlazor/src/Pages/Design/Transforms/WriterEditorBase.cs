@@ -267,7 +267,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
             }
 
             OnFormInitializing();
-            // Selection starts at the first record, and the generated map is keyed from it.
+            // Selection starts at the first record.
             SelectedRecordHash = TopRecordId;
 
             // The field map is the service's (loaded beside the setup), so none is generated here.
