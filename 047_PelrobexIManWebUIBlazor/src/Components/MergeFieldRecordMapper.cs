@@ -24,7 +24,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components
 
             foreach (var recordDto in fields.Records)
             {
-                var record = new MergeFieldRecord { RecordId = recordDto.RecordId };
+                var record = new MergeFieldRecord { RecordId = recordDto.RecordId, Fields = new List<MergeField>() };
                 if (recordDto.Fields != null)
                 {
                     foreach (var fieldDto in recordDto.Fields)

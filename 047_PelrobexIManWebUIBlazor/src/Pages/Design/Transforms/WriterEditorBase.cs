@@ -257,14 +257,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
 
             _mergeFields = EditorSlot?.TransformFields?.TransformFields;
             _mergeFieldRecords.Clear();
-            if (_mergeFields != null)
-            {
-                foreach (TransformFieldsRecordDto record in _mergeFields.Records)
-                {
-                    _mergeFieldRecords.Add(new MergeFieldRecord(record.RecordId, record.Fields
-                        .Select(f => new MergeField { Name = f.Name, DataType = ((Pelrobex.Resources.IntManFieldTypeEnum)f.DataType).ToString() }).ToList()));
-                }
-            }
+            _mergeFieldRecords.AddRange(MergeFieldRecordMapper.Map(_mergeFields));
 
             OnFormInitializing();
             // Selection starts at the first record.
