@@ -39,6 +39,11 @@ namespace Sage.ObjectStore
                 return ObjectStoreFiles.Load(product).FirstOrDefault(item => item.Values.Values.Any(v =>
                     v != null && string.Equals((v is PersistentObject p ? p.StoreKey : v).ToString(), wanted?.ToString(), StringComparison.OrdinalIgnoreCase)));
             }
+            if (member == "Fetch" && args.Length == 0 && typeof(PersistentObject).IsAssignableFrom(product))
+            {
+                // Fetch(): the company's one object of its type (a ledger's settings): the stored one, or a new company's.
+                return ObjectStoreFiles.Load(product).FirstOrDefault() ?? Activator.CreateInstance(product, new object[] { new object[0] });
+            }
             throw new NotSupportedException($"The Sage 200 stand-in does not provide {GetType().Name}.{member}.");
         }
     }

@@ -1,5 +1,7 @@
-// Jobs run by IntManEng whose CSV reader's customers are written into Sage 200 by the Sage 200 connector (107, loaded
-// from the add-in folder as the engine loads connectors), against the Sage 200 stand-in's store.
+// Jobs run by IntManEng whose CSV reader's customers are written into Sage 200 by the Sage 200 connectors, loaded from
+// the add-in folder as the engine loads connectors, against the Sage 200 stand-in's store: 107 (Pelrobex.Connectors.Sage200)
+// and 060 (Pelrobex.Connectors45.Sage200), the .NET-interop add-in that 092's loader takes by its "*.ConnectorDotNet*" file
+// name and runs through its shim, the interop thunk and 081's client.
 using System;
 using System.Data.SqlClient;
 using System.IO;
@@ -15,6 +17,9 @@ namespace Sage200.Tests
     public sealed class Sage200JobTests
     {
         private const string Company = "Demo";
+        private const string Connector = "Pelrobex.Connectors.Sage200";
+        private const string DotNetConnector = "Pelrobex.ConnectorDotNet.Sage200";
+        private const string DotNetCompany = "Demo45";
         private readonly Sage200Fixture _fixture;
 
         public Sage200JobTests(Sage200Fixture fixture)
@@ -22,19 +27,36 @@ namespace Sage200.Tests
             _fixture = fixture;
             Environment.SetEnvironmentVariable("SAGE200_STORE_ROOT", Path.Combine(fixture.Root, "sage200"));
             Directory.CreateDirectory(Path.Combine(fixture.Root, "sage200", Company));
+            Directory.CreateDirectory(Path.Combine(fixture.Root, "sage200", DotNetCompany));
             string addins = Directory.CreateDirectory(Path.Combine(fixture.Root, "Addins")).FullName;
-            foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll").Where(f => Path.GetFileName(f).StartsWith("Sage.") || Path.GetFileName(f) == "Pelrobex.Connectors.Sage200.dll"))
+            foreach (string dll in Directory.GetFiles(AppContext.BaseDirectory, "*.dll").Where(f => Path.GetFileName(f).StartsWith("Sage.") || Path.GetFileName(f) == Connector + ".dll"))
             {
                 File.Copy(dll, Path.Combine(addins, Path.GetFileName(dll)), true);
             }
+            // 060's build goes into the add-ins under the file name of its runtime kind.
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Pelrobex.Connectors45.Sage200.dll"), Path.Combine(addins, DotNetConnector + ".dll"), true);
             using (SqlConnection connection = fixture.Open())
             {
-                new SqlCommand("IF NOT EXISTS (SELECT 1 FROM SYSTEMS WHERE SYSID = 'S200') INSERT INTO SYSTEMS (SYSID, TENANTID, SYSDESC, ORGID, SYSTYPE, ASSEMBLY) VALUES ('S200', 1, 'Sage 200', '" + Company + "', " + (int)eSystemTypeEnum.eSage200 + ", 'Pelrobex.Connectors.Sage200')", connection).ExecuteNonQuery();
+                AddSystem(connection, "S200", Company, Connector);
+                AddSystem(connection, "S200N", DotNetCompany, DotNetConnector);
             }
+        }
+
+        private static void AddSystem(SqlConnection connection, string systemId, string company, string assembly)
+        {
+            var insert = new SqlCommand("IF NOT EXISTS (SELECT 1 FROM SYSTEMS WHERE SYSID = @id) INSERT INTO SYSTEMS (SYSID, TENANTID, SYSDESC, ORGID, SYSTYPE, ASSEMBLY) VALUES (@id, 1, 'Sage 200', @company, @type, @assembly)", connection);
+            insert.Parameters.AddWithValue("@id", systemId);
+            insert.Parameters.AddWithValue("@company", company);
+            insert.Parameters.AddWithValue("@type", (int)eSystemTypeEnum.eSage200);
+            insert.Parameters.AddWithValue("@assembly", assembly);
+            insert.ExecuteNonQuery();
         }
 
         /// <summary>A job whose CSV reader reads one record type and whose Sage 200 transform imports it.</summary>
         private JobDefinition Job(string jobId, string recordId, Sage200ImportType importType, eERPUpdateOperation operation, string[] fields, params string[] lines)
+            => Job(jobId, "S200", Connector, recordId, importType, operation, fields, lines);
+
+        private JobDefinition Job(string jobId, string systemId, string assembly, string recordId, Sage200ImportType importType, eERPUpdateOperation operation, string[] fields, params string[] lines)
         {
             string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, jobId)).FullName;
             File.WriteAllLines(Path.Combine(folder, "in.csv"), lines);
@@ -56,8 +78,8 @@ namespace Sage200.Tests
             {
                 target.CreateField(name, record.FieldByName(name).HashCode).Type = IntManFieldTypeEnum.eString;
             }
-            sage.Options.SetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT, "Pelrobex.Connectors.Sage200");
-            sage.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, "S200");
+            sage.Options.SetProperty(GlobalResources.CUS_CONNECT_ASSEMBLY_NAME_OPT, assembly);
+            sage.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, systemId);
             sage.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, ((int)importType).ToString());
             sage.Options.SetProperty(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT, ((int)operation).ToString());
             return job;
@@ -76,9 +98,9 @@ namespace Sage200.Tests
             return File.Exists(log) ? File.ReadAllText(log) : string.Empty;
         }
 
-        private static string[] StoredCustomers()
+        private static string[] StoredCustomers(string company = Company)
         {
-            ObjectStoreFiles.CompanyFolder = Path.Combine(ObjectStoreFiles.Root, Company);
+            ObjectStoreFiles.CompanyFolder = Path.Combine(ObjectStoreFiles.Root, company);
             var customers = new Sage.Accounting.SalesLedger.Customers();
             customers.Find();
             return customers.Cast<Sage.Accounting.SalesLedger.Customer>().Select(c => (string)c.Reference + ":" + (string)c.Name).OrderBy(s => s).ToArray();
@@ -104,6 +126,27 @@ namespace Sage200.Tests
 
             Assert.True(exitCode == 0, output + Errors());
             Assert.Contains(AuditEntries("S200RCPT"), entry => entry.Contains("Customer [C404] does not exist in the Sales Ledger") && entry.Contains("\"ResultCode\":\"CustomerNotFoundException\""));
+        }
+
+        [Fact]
+        public void TheDotNetConnectorWritesCustomersAndAnUpdateFindsTheStoredAccount()
+        {
+            var (exitCode, output) = _fixture.Run(Job("S45ADD", "S200N", DotNetConnector, "Customer", Sage200ImportType.eSLCustomer, eERPUpdateOperation.eUpdateInsert, new[] { "Reference", "Name" }, "D001,Acme", "D002,Brick"));
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.Equal(new[] { "D001:Acme", "D002:Brick" }, StoredCustomers(DotNetCompany));
+
+            (exitCode, output) = _fixture.Run(Job("S45UPD", "S200N", DotNetConnector, "Customer", Sage200ImportType.eSLCustomer, eERPUpdateOperation.eUpdate, new[] { "Reference", "Name" }, "D001,Acme Ltd", "D009,Nobody"));
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.Equal(new[] { "D001:Acme Ltd", "D002:Brick" }, StoredCustomers(DotNetCompany));
+        }
+
+        [Fact]
+        public void TheDotNetConnectorReportsAReceiptForAnUnknownCustomerThroughTheErrorPath()
+        {
+            var (exitCode, output) = _fixture.Run(Job("S45RCPT", "S200N", DotNetConnector, "SLReceipt", Sage200ImportType.eSLReceipt, eERPUpdateOperation.eUpdateInsert, new[] { "Customer" }, "D404"));
+
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.Contains(AuditEntries("S45RCPT"), entry => entry.Contains("Customer [D404] does not exist in the Sales Ledger") && entry.Contains("\"ResultCode\":\"CustomerNotFoundException\""));
         }
     }
 }

@@ -52,11 +52,10 @@ namespace Sage.Accounting.PriceBook
         Credit,
     }
 
-    public partial class EnumHeadOfficeStatus : Sage.ObjectStore.MetaDataObject
+    public enum EnumHeadOfficeStatus
     {
-        public EnumHeadOfficeStatus(params object[] args) : base(args) { }
-        public static dynamic SubOffice { get; set; }
-        public static dynamic HeadOffice => InvokeStatic(typeof(EnumHeadOfficeStatus), "HeadOffice", new object[0]);
+        SubOffice,
+        HeadOffice,
     }
 
     public partial class FinanceCharge : Sage.ObjectStore.MetaDataObject
