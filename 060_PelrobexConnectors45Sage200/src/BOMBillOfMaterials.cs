@@ -301,7 +301,7 @@ namespace Pelrobex.Connectors45.Sage200
                 switch (_errAction)
                 {
                     // Rethrowing ends the read loop in CreateTransactions, so later bills are not
-                    // processed. The Continue options move on to the next bill.
+                    // processed. Continue and RejectRecord move on to the next bill.
                     case eTransformErrorAction.eTransformErrorActionAbort:
                         {
                             // Throw exception

@@ -276,7 +276,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 				_sageWrap.LogError(transaction, ex, Sage200Rsrc.SC_STK_TFR_ERR);
 
-				// With StopOnError the exception is rethrown with its stack intact. Any other
+				// With Abort the exception is rethrown with its stack intact. Any other
 				// action logs the error and goes on to the next record.
 				switch (_errAction)
 				{
@@ -490,8 +490,8 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(traceableTransaction, ex, Sage200Rsrc.TRACE_ITEM_ERROR);
 
-                // Here both StopOnError and SkipAndReportError rethrow. Only other actions swallow
-                // a failed traceable line.
+                // Here both Abort and RejectRecord rethrow. Only Continue swallows a failed
+                // traceable line.
                 switch (_errAction)
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:

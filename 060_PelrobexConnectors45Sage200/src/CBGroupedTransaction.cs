@@ -277,9 +277,8 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception ex)
             {
-                // Any exception raised while handling the error, including the rethrow for EAbort,
-                // ends up thrown as the original exception. Any other error action swallows the
-                // error without posting or logging.
+                // Any exception raised while handling the error, including the rethrow for Abort,
+                // ends up thrown as the original exception.
                 try
                 {
                     switch (_errAction)

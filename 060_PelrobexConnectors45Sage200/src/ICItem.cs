@@ -391,7 +391,7 @@ namespace Pelrobex.Connectors45.Sage200
                             && _iterator.MoveChild(SAGE200_STOCK_ITEM_LOCATIONS))
                 {
                     // Each child handler logs its own errors and swallows them under
-                    // ContinueProcess. Under StopProcess or StopTransaction they rethrow into the
+                    // Continue. Under Abort or RejectRecord they rethrow into the
                     // catch of CreateEntry.
                     while (_iterator.Read())
                     {
@@ -457,8 +457,8 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     stockItem.Delete();
                 }
-                // At item level StopTransaction only skips this item and carries on with the next
-                // one. The child handlers rethrow StopTransaction, so a bad child row fails the
+                // At item level RejectRecord only skips this item and carries on with the next
+                // one. The child handlers rethrow RejectRecord, so a bad child row fails the
                 // whole item.
                 switch (_errAction)
                 {

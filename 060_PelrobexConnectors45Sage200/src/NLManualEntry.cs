@@ -153,7 +153,7 @@ namespace Pelrobex.Connectors45.Sage200
             catch (Exception ex) {
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_DISC);
 
-                // A header failure stops the import only under ABORT. Under ROLLBACK a failed
+                // A header failure stops the import only under Abort. Under RejectRecord a failed
                 // detail rethrows and lands here, so that whole journal is logged a second time,
                 // never updated, and the next header is processed.
                 switch (_errAction) {
@@ -230,7 +230,7 @@ namespace Pelrobex.Connectors45.Sage200
             catch (Exception ex) {
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_MAN_ENTRY_DTL_ERR);
 
-                // Under CONTINUE a failed line stays attached to the journal with whatever fields
+                // Under Continue a failed line stays attached to the journal with whatever fields
                 // were set before the error, and the journal is still validated and updated.
                 switch (_errAction) {
                     case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:

@@ -160,7 +160,7 @@ namespace Pelrobex.Connectors45.Sage200
 			{
 				_sageWrap.LogError( transaction, ex, Sage200Rsrc.PB_DISCOUNT_IMP_ERR );
 
-				// QUIT_TRANSFORM rethrows and ends the import. CONTINUE_IMPORT and STOP_IMPORT
+				// Abort rethrows and ends the import. Continue and RejectRecord
 				// both swallow the error here, so the loop moves on to the next entry.
 				switch (_errAction)
 				{

@@ -120,7 +120,7 @@ namespace Pelrobex.Connectors45.Sage200
         /// <summary>
         /// Imports one top-level record. It finds or creates the group, applies the customer and
         /// discount child lists, then saves the group again. Errors are logged; Abort rethrows,
-        /// while Skip and Error drop the rest of this record and go on to the next.
+        /// while RejectRecord and Continue drop the rest of this record and go on to the next.
         /// </summary>
         void CreateEntry(Transaction transaction)
         {

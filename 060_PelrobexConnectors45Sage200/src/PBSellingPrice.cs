@@ -167,7 +167,7 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
-                    // Error retries the save once in a new transaction and audits it. A failure
+                    // Continue retries the save once in a new transaction and audits it. A failure
                     // here is not caught and leaves this method.
                     case eTransformErrorAction.eTransformErrorActionContinue:
                         //last ditch effort at saving the record.
@@ -188,7 +188,7 @@ namespace Pelrobex.Connectors45.Sage200
                             _sageWrap.AuditController.OnUpdate(ref transformId, ref t);
                         }
                         break;
-                    // Skip only logs, so the record is left unsaved.
+                    // RejectRecord only logs, so the record is left unsaved.
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //Do what is done in the finally block.
                         break;

@@ -102,7 +102,7 @@ namespace Pelrobex.Connectors45.Sage200
 
         /// <summary>
         /// A failed record is logged and skipped. The exception is rethrown only when the error
-        /// action is Fail, which stops the whole load.
+        /// action is Abort, which stops the whole load.
         /// </summary>
         void CreateEntry    ( Transaction                            transaction     )
         {

@@ -177,7 +177,7 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 string dbErr = string.Empty;
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.PC_PROJ_IMP_ERR);
-                // Only CancelTransfer rethrows. Every other error action logs and goes on to the
+                // Only Abort rethrows. Every other error action logs and goes on to the
                 // next record, leaving any unsaved changes for this project unsaved.
                 switch (_errAction)
                 {

@@ -342,7 +342,7 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(transaction, e, Sage200Rsrc.PL_INV_IMP_ERR);
 
-                // FailImmediately aborts the whole import. Both other actions log the error and
+                // Abort aborts the whole import. Both other actions log the error and
                 // move on to the next header, so this document is not posted.
                 switch (_errAction)
                 {
@@ -532,7 +532,7 @@ namespace Pelrobex.Connectors45.Sage200
                         break;
 
                     // Rethrowing here fails the whole document in CreateEntry, where
-                    // ContinueAndLog then skips to the next header. CancelAndContinue instead
+                    // RejectRecord then skips to the next header. Continue instead
                     // keeps the document and drops only this row.
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //ignored transactions are not followed up so continuing will probably
@@ -643,7 +643,7 @@ namespace Pelrobex.Connectors45.Sage200
                         //can't just ignore as we have to action all fields, ignore this transaction only
                         break;
 
-                    // A failed project row under ContinueAndLog abandons the whole document rather
+                    // A failed project row under RejectRecord abandons the whole document rather
                     // than posting it without the row.
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //ignored transactions are not followed up so continuing will probably
@@ -836,8 +836,8 @@ namespace Pelrobex.Connectors45.Sage200
                         //can't just ignore as we have to action all fields, ignore this transaction only
                         break;
 
-                    // As in the other detail handlers, ContinueAndLog abandons the whole document,
-                    // while CancelAndContinue keeps it without this tax row.
+                    // As in the other detail handlers, RejectRecord abandons the whole document,
+                    // while Continue keeps it without this tax row.
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         //ignored transactions are not followed up so continuing will probably
                         //result in more exceptions unless the transaction hierarchy is invalidated

@@ -135,8 +135,8 @@ namespace Pelrobex.Connectors45.Sage200
 				_sageWrap.AuditController.OnInsert(_transformId, transaction);
 			} catch (Exception e) {
 				_sageWrap.LogError(transaction, e, Sage200Rsrc.PL_PAYMENT_IMP_ERR);
-				// StopTransformationOnError rethrows. Both continue actions log the error and move
-				// on to the next row.
+				// Abort rethrows. RejectRecord and Continue log the error and move on to the next
+				// row.
 				switch (_errAction) {
 					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
 						throw;
@@ -397,8 +397,8 @@ namespace Pelrobex.Connectors45.Sage200
 				sageWrap.AuditController.OnInsert(transformId, transaction);
 			} catch (Exception e) {
 				sageWrap.LogError(transaction, e, Sage200Rsrc.PL_PAYMENT_IMP_ALLOC_DTL_ERR);
-				// Only ContinueAndIgnoreErrors skips a bad detail row. NotifyUser rethrows and
-				// abandons the whole allocation.
+				// Only Continue skips a bad detail row. Abort and RejectRecord rethrow and
+				// abandon the whole allocation.
 				switch (errAction) {
 					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionAbort:
 					case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionRejectRecord:

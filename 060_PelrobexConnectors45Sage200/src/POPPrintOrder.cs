@@ -138,7 +138,7 @@ namespace Pelrobex.Connectors45.Sage200
 
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SOP_PRINT_ORD_ACK_ERR);
 
-                // Only StopAndReportError rethrows. Any other action logs the failure and lets the
+                // Only Abort rethrows. Any other action logs the failure and lets the
                 // loop go on with the next transaction.
                 switch (_errAction)
                 {

@@ -310,8 +310,8 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception ex)
             {
-                // Only ThrowError rethrows here. Every other action logs the header and continues,
-                // including ThrowErrorDeleteParent rethrown from a line.
+                // Only Abort rethrows here. Every other action logs the header and continues,
+                // including RejectRecord rethrown from a line.
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_INV_ERR);
                 switch (_errAction)
                 {

@@ -458,9 +458,9 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception ex)
             {
-                // Each error action treats orders differently. eAbort logs, cancels a newly
-                // created order and rethrows. eLogUpdate saves whatever was built and reports it
-                // as an insert. eRollBack logs, cancels a new order and continues with the next
+                // Each error action treats orders differently. Abort logs, cancels a newly
+                // created order and rethrows. Continue saves whatever was built and reports it
+                // as an insert. RejectRecord logs, cancels a new order and continues with the next
                 // header. An order found by DocumentNo is never cancelled here.
                 switch (_errAction)
                 {
@@ -728,7 +728,7 @@ namespace Pelrobex.Connectors45.Sage200
             if (_isSynching && orderDetail != null)
             {
                 // Marks the line as seen before it is updated, so DeleteUnprocessedLines keeps it
-                // even if the update below fails under eLogUpdate.
+                // even if the update below fails under Continue.
                 _synchronisor.ProcessLine(orderDetail);
             }
 
@@ -783,7 +783,7 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(dtlTransaction, ex, Sage200Rsrc.POP_PO_ORDER_LINE_ERR);
 
-                // Under eLogUpdate a failed line is logged and skipped, and the next detail row is
+                // Under Continue a failed line is logged and skipped, and the next detail row is
                 // processed. The other actions rethrow to CreateEntry's error handling.
                 switch (_errAction)
                 {

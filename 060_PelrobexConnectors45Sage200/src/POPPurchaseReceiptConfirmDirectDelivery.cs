@@ -174,7 +174,7 @@ namespace Pelrobex.Connectors45.Sage200
                             }
                             
                             // Posted only after every detail record has been applied, so with
-                            // Abort or Continue a failing line prevents the post.
+                            // Abort or RejectRecord a failing line prevents the post.
                             popReceiptReturn.Post();
                         }
                         else
@@ -201,7 +201,7 @@ namespace Pelrobex.Connectors45.Sage200
             catch (System.Exception err)
             {
                 _sageWrap.LogError(transaction, err, Sage200Rsrc.POP_PO_RCP_DD_CONF_ERR);
-                // At header level only Abort propagates. Continue and Ignore both swallow the
+                // At header level only Abort propagates. RejectRecord and Continue both swallow the
                 // error and move on to the next receipt.
                 switch (_errAction)
                 {
@@ -312,9 +312,9 @@ namespace Pelrobex.Connectors45.Sage200
             catch (System.Exception err)
             {
                 _sageWrap.LogError(dtlTransaction, err, Sage200Rsrc.POP_PO_RCP_DD_CONF_LINE_ERR);
-                // At line level Continue also rethrows, so one bad line stops the whole receipt.
+                // At line level RejectRecord also rethrows, so one bad line stops the whole receipt.
                 // The header catch then logs the error a second time against the header and skips
-                // to the next record. Only Ignore lets the remaining lines be applied and the
+                // to the next record. Only Continue lets the remaining lines be applied and the
                 // receipt posted.
                 switch (_errAction)
                 {
@@ -353,8 +353,8 @@ namespace Pelrobex.Connectors45.Sage200
             catch (System.Exception err)
             {
                 _sageWrap.LogError(dtlTransaction, err, Sage200Rsrc.POP_PO_RCP_DD_CONF_LINE_ERR);
-                // At line level Continue also rethrows, so one bad line stops the whole receipt.
-                // The header catch then logs it again against the header. Only Ignore lets the
+                // At line level RejectRecord also rethrows, so one bad line stops the whole receipt.
+                // The header catch then logs it again against the header. Only Continue lets the
                 // other lines proceed.
                 switch (_errAction)
                 {
@@ -471,8 +471,8 @@ namespace Pelrobex.Connectors45.Sage200
             catch (System.Exception err)
             {
                 _sageWrap.LogError(traceableTransaction, err, Sage200Rsrc.POP_PO_ORDER_LINE_ERR);
-                // Continue rethrows here too, so a bad serial or batch record aborts the detail
-                // line and, through it, the receipt. Only Ignore skips just this record.
+                // RejectRecord rethrows here too, so a bad serial or batch record aborts the detail
+                // line and, through it, the receipt. Only Continue skips just this record.
                 switch (_errAction)
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:

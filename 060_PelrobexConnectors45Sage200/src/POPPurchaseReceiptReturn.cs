@@ -201,8 +201,8 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception ex)
             {
-                // StopTransaction rethrows. StopTransform and StopConnector log the error and
-                // carry on with the next header. A detail error under StopTransform is rethrown to
+                // Abort rethrows. RejectRecord and Continue log the error and
+                // carry on with the next header. A detail error under RejectRecord is rethrown to
                 // here, logged a second time and then swallowed.
                 receiptReturn.DiscardChanges();
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_RCP_DD_CONF_ERR);
@@ -545,7 +545,7 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.LogError(traceableTransaction, ex, Sage200Rsrc.TRACE_ITEM_ERROR);
                 switch (_errAction)
                 {
-                    // StopConnector logs the error and skips this traceable record. The other
+                    // Continue logs the error and skips this traceable record. The other
                     // values rethrow into UpdateDetailEntry.
                     case eTransformErrorAction.eTransformErrorActionAbort:
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:

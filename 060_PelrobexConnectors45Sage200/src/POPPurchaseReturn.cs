@@ -147,8 +147,8 @@ namespace Pelrobex.Connectors45.Sage200
 
         /// <summary>
         /// Builds, confirms and posts one return. On failure, the error action decides what
-        /// happens: Abort logs, cancels and rethrows; Save logs and posts whatever was built; Skip
-        /// logs and cancels. Ex20579Exception is swallowed with no log, cancel or post.
+        /// happens: Abort logs, cancels and rethrows; Continue logs and posts whatever was built;
+        /// RejectRecord logs and cancels. Ex20579Exception is swallowed with no log, cancel or post.
         /// </summary>
         void CreateEntry(Transaction transaction)
         {            
@@ -375,8 +375,8 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(dtlTransaction, ex, Sage200Rsrc.POP_PO_ORDER_LINE_ERR);
 
-                // With Save, the failed line is logged and dropped while the return carries on.
-                // Abort and Skip rethrow, so CreateEntry aborts the run or cancels the whole
+                // With Continue, the failed line is logged and dropped while the return carries on.
+                // Abort and RejectRecord rethrow, so CreateEntry aborts the run or cancels the whole
                 // return.
                 switch (_errAction)
                 {                    

@@ -226,8 +226,8 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 adjustment.DiscardChanges();
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SC_STK_ADJ_ERR);
-                // ThrowException, Default and LogAndHalt stop the import. Any other action logs
-                // the error, drops this adjustment and moves on to the next record.
+                // Abort, Continue and RejectRecord all rethrow, which stops the import; only an
+                // undefined value logs the error, drops this adjustment and moves on.
                 switch (_errAction)
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:
@@ -409,7 +409,7 @@ namespace Pelrobex.Connectors45.Sage200
             catch (Exception ex)
             {
                 _sageWrap.LogError(traceableTransaction, ex, Sage200Rsrc.TRACE_ITEM_ERROR);
-                // Unlike CreateEntry, Default does not rethrow here. The failing item is logged
+                // Unlike CreateEntry, Continue does not rethrow here. The failing item is logged
                 // and skipped, and the rest of the adjustment continues.
                 switch (_errAction)
                 {

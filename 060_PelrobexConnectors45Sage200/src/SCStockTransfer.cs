@@ -191,7 +191,7 @@ namespace Pelrobex.Connectors45.Sage200
 			{
 				_sageWrap.LogError(transaction, ex, Sage200Rsrc.SC_STK_TFR_ERR);
 
-				// With Stop, the error escapes and ends CreateTransactions. With Skip or Continue,
+				// With Abort, the error escapes and ends CreateTransactions. With Continue or RejectRecord,
 				// the transfer is logged and not posted, and the loop moves on to the next record.
 				switch (_errAction)
 				{
@@ -357,8 +357,8 @@ namespace Pelrobex.Connectors45.Sage200
 			{
 				_sageWrap.LogError(traceableTransaction, ex, Sage200Rsrc.TRACE_ITEM_ERROR);
 
-				// With Stop or Continue, the error reaches CreateEntry and the whole transfer
-				// fails. With Skip, only this traceable line is dropped and Confirm still runs.
+				// With Abort or RejectRecord, the error reaches CreateEntry and the whole transfer
+				// fails. With Continue, only this traceable line is dropped and Confirm still runs.
 				switch (_errAction)
 				{
 					case eTransformErrorAction.eTransformErrorActionAbort:

@@ -302,7 +302,7 @@ namespace Pelrobex.Connectors45.Sage200
             catch (Exception ex)
             {
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_INV_IMP_ERR);
-                // Only TransformThrowError rethrows; every other action logs the error and moves
+                // Only Abort rethrows; every other action logs the error and moves
                 // on to the next document.
                 switch (_errAction)
                 {

@@ -153,8 +153,8 @@ namespace Pelrobex.Connectors45.Sage200
                 }
                 catch (Exception exc)
                 {
-                    // Abort logs and rethrows, which stops the import. Ignore and Email log the
-                    // error and move on to the next record.
+                    // Abort logs and rethrows, which stops the import. Continue and RejectRecord log
+                    // the error and move on to the next record.
                     switch (_errAction)
                     {
                         case eTransformErrorAction.eTransformErrorActionAbort:
@@ -443,9 +443,9 @@ namespace Pelrobex.Connectors45.Sage200
                         sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_ERR);
                         throw;
                     case eTransformErrorAction.eTransformErrorActionContinue:
-                        // Under Ignore the allocation is still validated and committed with
-                        // whatever lines were set, and the log records it as saved. Email rethrows
-                        // to the caller, which logs it under its own policy.
+                        // Under Continue the allocation is still validated and committed with
+                        // whatever lines were set, and the log records it as saved. RejectRecord
+                        // rethrows to the caller, which logs it under its own policy.
                         salesAllocation.Validate();
 
                         using (PersistentObjectTransaction trans = new PersistentObjectTransaction())
@@ -536,7 +536,7 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception exc)
             {
-                // Every detail failure is logged here. Under Ignore the next detail line is still
+                // Every detail failure is logged here. Under Continue the next detail line is still
                 // processed; otherwise the error goes up to AllocateReceipt.
                 sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ALLOC_DTL_ERR);
                 switch (errAction)

@@ -198,7 +198,7 @@ namespace Pelrobex.Connectors45.Sage200
             catch (Exception e)
             {
                 _sageWrap.LogError(transaction, e, Sage200Rsrc.SOP_ADDRESS_IMP_ERR);
-                // Only eFailJob rethrows, keeping the original stack. Any other action logs the
+                // Only Abort rethrows, keeping the original stack. Any other action logs the
                 // error and moves on to the next record.
                 switch (_errAction)
                 {

@@ -296,7 +296,7 @@ namespace Pelrobex.Connectors45.Sage200
 
         /// <summary>
         /// Per detail row, finds the loaded line, sets its quantity and allocates traceable items.
-        /// Errors are logged and rethrown only for Stop and StopWithoutPost.
+        /// Errors are logged and rethrown only for Abort and RejectRecord.
         /// </summary>
         private void UpdateDetailEntry(SOPDespatchReceiptAdjustment receiptReturn, Transaction dtlTransaction, List<long> orderLineIdsProcessed)
         {
@@ -332,8 +332,8 @@ namespace Pelrobex.Connectors45.Sage200
                 switch (_errAction)
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:
-                    // StopWithoutPost rethrows to CreateEntry. Its catch has no case for
-                    // StopWithoutPost, so the error is logged, Post is skipped for the whole
+                    // RejectRecord rethrows to CreateEntry. Its catch has no case for
+                    // RejectRecord, so the error is logged, Post is skipped for the whole
                     // entry, and the next header is processed.
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         throw;

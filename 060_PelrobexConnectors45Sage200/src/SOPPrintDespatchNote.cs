@@ -137,8 +137,8 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SOP_PRINT_DESPATCH_ERR);
 
-                // Abort rethrows after logging and ends the run. Skip, Log and any other value all
-                // carry on with the next record.
+                // Abort rethrows after logging and ends the run. RejectRecord and Continue carry
+                // on with the next record.
                 switch (_errAction)
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:

@@ -132,8 +132,8 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SOP_PRINT_ORD_ACK_ERR);
 
-                // Abort rethrows after logging. Skip, Log and any other value continue with the
-                // next record.
+                // Abort rethrows after logging. RejectRecord and Continue go on with the next
+                // record.
                 switch (_errAction)
                 {
                     case eTransformErrorAction.eTransformErrorActionAbort:

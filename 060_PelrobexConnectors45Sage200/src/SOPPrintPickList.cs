@@ -132,7 +132,7 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.SOP_PRINT_DESPATCH_ERR);
 
-                // Abort rethrows after logging. Skip, Log and any other value move on to the next
+                // Abort rethrows after logging. RejectRecord and Continue move on to the next
                 // record.
                 switch (_errAction)
                 {

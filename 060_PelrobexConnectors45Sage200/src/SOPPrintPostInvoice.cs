@@ -147,8 +147,8 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception e)
             {
-                // Every failure is logged first. Only Abort rethrows and stops the run; both
-                // Ignore actions go on with the next record.
+                // Every failure is logged first. Only Abort rethrows and stops the run;
+                // RejectRecord and Continue go on with the next record.
                 _sageWrap.LogError(transaction, e, Sage200Rsrc.SOP_PRINT_POST_ERR);
 
                 switch (_errAction)

@@ -350,8 +350,8 @@ namespace Pelrobex.Connectors45.Sage200
             }
             catch (Exception e)
             {
-                // RaiseError and IgnoreAndContinue cancel only documents created in this call;
-                // existing documents are never cancelled here. AttemptSave posts whatever was
+                // Abort and RejectRecord cancel only documents created in this call; existing
+                // documents are never cancelled here. Continue posts whatever was
                 // built before the failure and writes the document number back.
                 switch (_errAction)
                 {
@@ -692,8 +692,8 @@ namespace Pelrobex.Connectors45.Sage200
                     return;
                 }
                 _sageWrap.LogError(dtlTransaction, e, Sage200Rsrc.SOP_SO_ORDER_LINE_ERR);
-                // RaiseError and IgnoreAndContinue both rethrow to CreateEntry, which then applies
-                // its document-level action. Only AttemptSave drops the failing line and carries
+                // Abort and RejectRecord both rethrow to CreateEntry, which then applies its
+                // document-level action. Only Continue drops the failing line and carries
                 // on with the next one.
                 switch (_errAction)
                 {
