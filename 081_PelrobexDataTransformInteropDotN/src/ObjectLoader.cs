@@ -66,9 +66,9 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
 
         private static string GetAssemblyPath(string path, string assemblyLoadPath)
         {
-            // A name without a backslash counts as a simple name, e.g. "Foo" in "C:\\Lib" gives
-            // "C:\\Lib\\Foo.dll".
-            if (!path.Contains("\\"))
+            // A name without a directory separator counts as a simple name, e.g. "Foo" in "C:\\Lib"
+            // gives "C:\\Lib\\Foo.dll".
+            if (path.IndexOf(Path.DirectorySeparatorChar) < 0)
             {
                 return Path.Combine(assemblyLoadPath, path + ".dll");
             }
