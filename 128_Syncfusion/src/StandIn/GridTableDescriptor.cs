@@ -234,7 +234,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public override string ToString() => Name;
     }
 
-    public class GridColumnDescriptorCollection : IEnumerable<GridColumnDescriptor>
+    /// <summary>An ICollection, so that a page's markup can list its columns (&lt;Columns&gt;).</summary>
+    public class GridColumnDescriptorCollection : IEnumerable<GridColumnDescriptor>, ICollection
     {
         private readonly List<GridColumnDescriptor> items = new List<GridColumnDescriptor>();
         private readonly GridTableDescriptor owner;
@@ -304,6 +305,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public GridColumnDescriptor FindByMappingName(string mappingName) => items.Find(c => string.Equals(c.MappingName, mappingName, StringComparison.OrdinalIgnoreCase));
         public IEnumerator<GridColumnDescriptor> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+        void ICollection.CopyTo(Array array, int index) => ((ICollection)items).CopyTo(array, index);
+        bool ICollection.IsSynchronized => false;
+        object ICollection.SyncRoot => items;
 
         /// <summary>The columns as a list.</summary>
         internal ArrayList _inner => new ArrayList(items);
