@@ -46,6 +46,7 @@ namespace Pelrobex.IManWebUI.Controls
 
         public override void DataBind()
         {
+            OnDataBinding(EventArgs.Empty);
             EnsureChildControls();
             Bind(_right, RightDataSource);
             Bind(_left, LeftDataSource);
