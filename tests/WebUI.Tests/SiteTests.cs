@@ -1,15 +1,21 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Security.Cryptography.X509Certificates;
 using System.Threading;
+using Pelrobex.Utils.Model;
+using Pelrobex.Utils.Windows.Implementation;
+using Pelrobex.Utils.Windows.Secrets;
 using Xunit;
 
 namespace WebUI.Tests
 {
-    /// <summary>The site folder (bin = this test's output) served by Xsp4Host on a free port, as run-xsp4.sh does.</summary>
+    /// <summary>The site folder assembled and served by the README's start command (012's run-xsp4.sh, without its build
+    /// and database steps) in a temp folder, on a free port.</summary>
     public sealed class SiteFixture : IDisposable
     {
         readonly Process _server;
@@ -18,37 +24,42 @@ namespace WebUI.Tests
 
         public SiteFixture()
         {
-            string output = AppDomain.CurrentDomain.BaseDirectory;
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repo, "012_PelrobexIManWebUI", "run-xsp4.sh")))
+                repo = Path.GetDirectoryName(repo.TrimEnd(Path.DirectorySeparatorChar));
             _root = Path.Combine(Path.GetTempPath(), "webui-tests-" + Guid.NewGuid().ToString("N"));
-            string bin = Directory.CreateDirectory(Path.Combine(_root, "bin")).FullName;
-            foreach (string file in Directory.GetFiles(output))
-                if (file.EndsWith(".dll") || file.EndsWith(".exe"))
-                    File.Copy(file, Path.Combine(bin, Path.GetFileName(file)));
-            foreach (string file in Directory.GetFiles(Path.Combine(output, "site")))
-                File.Copy(file, Path.Combine(_root, Path.GetFileName(file)));
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
 
-            var start = new ProcessStartInfo("mono", $"\"{Path.Combine(bin, "Xsp4Host.exe")}\" --port {port} --root \"{_root}\"")
+            var start = new ProcessStartInfo("bash", $"\"{Path.Combine(repo, "012_PelrobexIManWebUI", "run-xsp4.sh")}\" {port}")
             {
                 UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
             };
-            start.EnvironmentVariables["ASPNETCORE_ENVIRONMENT"] = "Development";
+            start.EnvironmentVariables["SITE_DIR"] = _root;
+            // The site's services find their addresses through the HTTPS certificate of the WebHosting store (README
+            // setup); this run's store holds one made as 043's console makes it.
+            Environment.SetEnvironmentVariable("PELROBEX_CERT_STORE", _root + "-certs");
+            byte[] pfx = CertificateService.CreateCertificate("localhost", CertificateType.HttpsCertificate);
+            using (MachineCertificateStore store = MachineCertificateStore.Open("WebHosting", OpenFlags.ReadWrite))
+                store.Add(new X509Certificate2(pfx, string.Empty, X509KeyStorageFlags.Exportable), pfx);
+            start.EnvironmentVariables["PELROBEX_CERT_STORE"] = _root + "-certs";
+            start.EnvironmentVariables["SITE_NO_BUILD"] = "1";
+            start.EnvironmentVariables["SITE_NO_DB"] = "1";
             _server = Process.Start(start);
             _server.ErrorDataReceived += (s, e) => { };
             _server.BeginErrorReadLine();
-            for (int i = 0; i < 100 && !_server.StandardOutput.ReadLine().StartsWith("Listening"); i++) { }
-            Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromSeconds(90) };
+            for (int i = 0; i < 100 && !(_server.StandardOutput.ReadLine() ?? "Listening").StartsWith("Listening"); i++) { }
+            Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseCookies = false }) { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromSeconds(90) };
         }
 
         public void Dispose()
         {
             Client.Dispose();
             try { _server.Kill(); _server.WaitForExit(5000); } catch (InvalidOperationException) { }
-            try { Directory.Delete(_root, true); } catch (IOException) { }
+            try { Directory.Delete(_root, true); Directory.Delete(_root + "-certs", true); } catch (IOException) { }
         }
     }
 
@@ -78,6 +89,57 @@ namespace WebUI.Tests
             var response = _site.Client.PostAsync("Design/JobConfigurationUploadHandler.ashx", form).Result;
             Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
             Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+        }
+
+        [Fact]
+        public void SignInPageOffersTheLoginAndGrantsNoTicketWhileUsersCannotBeRead()
+        {
+            // W1: Login.aspx (written markup over 012's Login and CustomisedLogin) shows the product's welcome text and the
+            // login form. In Development the users (USERS) are read through the tenant of a signed-in user's DataKey claim,
+            // which a visitor has not got yet: the membership provider cannot look the name up, so no forms ticket is issued
+            // and the site's Application_Error sends the browser to its exception page (README, known limits).
+            string page = _site.Client.GetStringAsync("Login.aspx").Result;
+            Assert.Contains("To get started with iMan please enter your credentials below.", page);
+            Assert.Contains("name=\"LoginCtrl$UserName\"", page);
+
+            var form = new FormUrlEncodedContent(new[]
+            {
+                new KeyValuePair<string, string>("__VIEWSTATE", Hidden(page, "__VIEWSTATE")),
+                new KeyValuePair<string, string>("__EVENTVALIDATION", Hidden(page, "__EVENTVALIDATION")),
+                new KeyValuePair<string, string>("LoginCtrl$UserName", "ADMIN"),
+                new KeyValuePair<string, string>("LoginCtrl$Password", "wrong"),
+                new KeyValuePair<string, string>("LoginCtrl$LoginButton", "Log In"),
+            });
+            var response = _site.Client.PostAsync("Login.aspx", form).Result;
+            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            Assert.DoesNotContain(response.Headers.TryGetValues("Set-Cookie", out var cookies) ? cookies : new string[0], c => c.StartsWith(".ASPXAUTH"));
+        }
+
+        [Fact]
+        public void UploadFormRendersFrom070sMarkupAtItsPath()
+        {
+            // W15: 070's Upload/UploadForm.aspx, placed at /Upload/ by run-xsp4.sh, compiles against 012's UploadForm and
+            // renders the file input and the hidden upload button the page's script clicks.
+            var response = _site.Client.GetAsync("Upload/UploadForm.aspx").Result;
+            string page = response.Content.ReadAsStringAsync().Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("id=\"FileInput\"", page);
+            Assert.Contains("hiddenUploadButton", page);
+        }
+
+        [Fact]
+        public void RefusedAuthorisationShowsTheProvidersError()
+        {
+            // The OAuth result page (written markup) reports a refusal the provider sends back, with the failure image.
+            string page = _site.Client.GetStringAsync("Setup/OAuthAuthorisationResult.aspx?result=error&error=access_denied").Result;
+            Assert.Contains("Authenticating failed. It is possible that the authentication credentials are wrong. access_denied", page);
+            Assert.Contains("images/exclamation-mark.svg", page);
+        }
+
+        static string Hidden(string page, string name)
+        {
+            return System.Text.RegularExpressions.Regex.Match(page, "name=\"" + name + "\" id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
         }
     }
 }
