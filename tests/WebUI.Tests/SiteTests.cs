@@ -131,9 +131,10 @@ namespace WebUI.Tests
         [Fact]
         public void RefusedAuthorisationShowsTheProvidersError()
         {
-            // The OAuth result page (written markup) reports a refusal the provider sends back, with the failure image.
-            string page = _site.Client.GetStringAsync("Setup/OAuthAuthorisationResult.aspx?result=error&error=access_denied").Result;
-            Assert.Contains("Authenticating failed. It is possible that the authentication credentials are wrong. access_denied", page);
+            // The OAuth result page (written markup) reports a refusal the provider sends back, HTML-encoded, with the
+            // failure image (request validation leaves the markup-bearing value to the page, as the site's pages ask).
+            string page = _site.Client.GetStringAsync("Setup/OAuthAuthorisationResult.aspx?result=error&error=access%3Cdenied").Result;
+            Assert.Contains("Authenticating failed. It is possible that the authentication credentials are wrong. access&lt;denied", page);
             Assert.Contains("images/exclamation-mark.svg", page);
         }
 
