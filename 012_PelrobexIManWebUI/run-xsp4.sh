@@ -39,9 +39,11 @@ done
 done
 # the markup written for pages with neither a precompiled class nor a 070 markup file, and the static files they name
 cp -r "$here"/site/markup/. "$here"/site/static/. "$site/"
-# jQuery 3.6.1, which the pages load from jscript/, is Debian's libjs-jquery (the same version)
+# jQuery 3.6.1, which the pages load from jscript/ (as jquery-3.6.1.min.js and jquery.min.js), is Debian's libjs-jquery (the same version)
 mkdir -p "$site/jscript"
-[ -f /usr/share/javascript/jquery/jquery.min.js ] && cp /usr/share/javascript/jquery/jquery.min.js "$site/jscript/jquery-3.6.1.min.js"
+for name in jquery-3.6.1.min.js jquery.min.js; do
+  [ -f /usr/share/javascript/jquery/jquery.min.js ] && cp /usr/share/javascript/jquery/jquery.min.js "$site/jscript/$name"
+done
 
 export ASPNETCORE_ENVIRONMENT="${ASPNETCORE_ENVIRONMENT:-Development}" MONO_IOMAP=all
 [ "${XSP:-}" = xsp4 ] && exec xsp4 --port "$port" --root "$site" --nonstop

@@ -117,15 +117,24 @@ namespace WebUI.Tests
         }
 
         [Fact]
-        public void UploadFormRendersFrom070sMarkupAtItsPath()
+        public void UploadFormFrom070sMarkupTakesAJobFileAndSignalsItsParent()
         {
             // W15: 070's Upload/UploadForm.aspx, placed at /Upload/ by run-xsp4.sh, compiles against 012's UploadForm and
-            // renders the file input and the hidden upload button the page's script clicks.
-            var response = _site.Client.GetAsync("Upload/UploadForm.aspx").Result;
-            string page = response.Content.ReadAsStringAsync().Result;
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            // renders the file input; a file posted through its hidden upload button reaches the page's Upload_Click (kept in
+            // the session for the parent page), which tells the parent page to post back (raiseUploadPostBack).
+            string page = _site.Client.GetStringAsync("Upload/UploadForm.aspx").Result;
             Assert.Contains("id=\"FileInput\"", page);
-            Assert.Contains("hiddenUploadButton", page);
+
+            var form = new MultipartFormDataContent
+            {
+                { new StringContent(Hidden(page, "__VIEWSTATE")), "__VIEWSTATE" },
+                { new StringContent(Hidden(page, "__EVENTVALIDATION")), "__EVENTVALIDATION" },
+                { new StringContent(string.Empty), "btnUpload" },
+                { new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes("<JOB />")), "FileInput", "job.xml" },
+            };
+            var response = _site.Client.PostAsync("Upload/UploadForm.aspx", form).Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("parent.raiseUploadPostBack();", response.Content.ReadAsStringAsync().Result);
         }
 
         [Fact]
