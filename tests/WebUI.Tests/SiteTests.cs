@@ -147,6 +147,19 @@ namespace WebUI.Tests
             Assert.Contains("images/exclamation-mark.svg", page);
         }
 
+        [Fact]
+        public void UnknownPathFallsBackToTheDesignerRouteWhichReachesTheDesignPage()
+        {
+            // W2: Global sends an unknown path to the route name ~/Design/Designer, which RouteConfig maps to the design
+            // page; the page then stops while its services are injected (the connector factory asks the metadata
+            // service with the signed-in user's token), so the site's exception page follows, not the route again.
+            var unknown = _site.Client.GetAsync("").Result;
+            Assert.Equal("/Design/Designer", unknown.Headers.Location.OriginalString);
+            var designer = _site.Client.GetAsync("Design/Designer").Result;
+            Assert.Equal(HttpStatusCode.Redirect, designer.StatusCode);
+            Assert.Equal("/GenericErrorPage.aspx", designer.Headers.Location.OriginalString);
+        }
+
         static string Hidden(string page, string name)
         {
             return System.Text.RegularExpressions.Regex.Match(page, "name=\"" + name + "\" id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
