@@ -3,6 +3,8 @@
 namespace ASP
 {
     public class global_asax : Pelrobex.IManWebUI.Global { }
+
+    public class ProfileCommon : System.Web.Profile.ProfileBase { }
 }
 
 public class global_asax : Pelrobex.IManWebUI.Global { }

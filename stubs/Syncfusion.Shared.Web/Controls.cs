@@ -44,8 +44,14 @@ namespace Syncfusion.Web.UI.WebControls.Shared
         public const string ControlCollectionObjectId = "__sfCallbackControls";
     }
 
-    /// <summary>A text box holding a number.</summary>
-    public class NumericTextBox : TextBox
+    /// <summary>A text box with (optional) spin buttons.</summary>
+    public class BaseSpinTextBox : TextBox
+    {
+        public bool ShowButtons { get; set; } = true;
+    }
+
+    /// <summary>A spin text box holding a number.</summary>
+    public class BaseNumericTextBox : BaseSpinTextBox
     {
         public double Value
         {
@@ -57,7 +63,11 @@ namespace Syncfusion.Web.UI.WebControls.Shared
         public double MaxValue { get; set; } = double.MaxValue;
         public float IncrementStep { get; set; } = 1;
         public int DecimalDigits { get; set; } = 2;
-        public bool ShowButtons { get; set; } = true;
+    }
+
+    /// <summary>A text box holding a number.</summary>
+    public class NumericTextBox : BaseNumericTextBox
+    {
         public string ClientObjectId { get; set; }
     }
 

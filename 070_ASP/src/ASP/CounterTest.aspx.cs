@@ -127,7 +127,7 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.test_countertest_aspx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.test_countertest_aspx @__ctrl) {
             @__ctrl.MasterPageFile = "~/Test/TestHarness.Master";
             this.InitializeCulture();
             // This content template fills MainContentPlaceHolder.

@@ -128,14 +128,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::transformidcontrol_ascx @__BuildControlTransformIdControl() {
+        private global::ASP.transformidcontrol_ascx @__BuildControlTransformIdControl() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::transformidcontrol_ascx @__ctrl;
+            global::ASP.transformidcontrol_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::transformidcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::transformidcontrol_ascx))));
+                @__ctrl = ((global::ASP.transformidcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.transformidcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::transformidcontrol_ascx();
+                @__ctrl = new global::ASP.transformidcontrol_ascx();
             }
             this.TransformIdControl = @__ctrl;
             // User controls need InitializeAsUserControl with the page before use, because it
@@ -153,7 +153,7 @@ namespace ASP {
         }
         
         public void @__DataBindingTransformIdControl(object sender, global::System.EventArgs e) {
-            global::transformidcontrol_ascx Target = ((global::transformidcontrol_ascx)(sender));
+            global::ASP.transformidcontrol_ascx Target = ((global::ASP.transformidcontrol_ascx)(sender));
             global::System.Web.UI.Control Container = ((global::System.Web.UI.Control)(Target.BindingContainer));
             // GetTransformDef runs once per binding in each child, so every child gets the
             // definition that is current at bind time.
@@ -175,14 +175,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::descriptioncontrol_ascx @__BuildControlDescriptionControl() {
+        private global::ASP.descriptioncontrol_ascx @__BuildControlDescriptionControl() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::descriptioncontrol_ascx @__ctrl;
+            global::ASP.descriptioncontrol_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::descriptioncontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::descriptioncontrol_ascx))));
+                @__ctrl = ((global::ASP.descriptioncontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.descriptioncontrol_ascx))));
             }
             else {
-                @__ctrl = new global::descriptioncontrol_ascx();
+                @__ctrl = new global::ASP.descriptioncontrol_ascx();
             }
             this.DescriptionControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -198,7 +198,7 @@ namespace ASP {
         }
         
         public void @__DataBindingDescriptionControl(object sender, global::System.EventArgs e) {
-            global::descriptioncontrol_ascx Target = ((global::descriptioncontrol_ascx)(sender));
+            global::ASP.descriptioncontrol_ascx Target = ((global::ASP.descriptioncontrol_ascx)(sender));
             global::System.Web.UI.Control Container = ((global::System.Web.UI.Control)(Target.BindingContainer));
             Target.TransformDefinition = this.GetTransformDef();
         }
@@ -218,14 +218,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::transformpriority_ascx @__BuildControlTransformPriorityControl() {
+        private global::ASP.transformpriority_ascx @__BuildControlTransformPriorityControl() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::transformpriority_ascx @__ctrl;
+            global::ASP.transformpriority_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::transformpriority_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::transformpriority_ascx))));
+                @__ctrl = ((global::ASP.transformpriority_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.transformpriority_ascx))));
             }
             else {
-                @__ctrl = new global::transformpriority_ascx();
+                @__ctrl = new global::ASP.transformpriority_ascx();
             }
             this.TransformPriorityControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -241,7 +241,7 @@ namespace ASP {
         }
         
         public void @__DataBindingTransformPriorityControl(object sender, global::System.EventArgs e) {
-            global::transformpriority_ascx Target = ((global::transformpriority_ascx)(sender));
+            global::ASP.transformpriority_ascx Target = ((global::ASP.transformpriority_ascx)(sender));
             global::System.Web.UI.Control Container = ((global::System.Web.UI.Control)(Target.BindingContainer));
             Target.TransformDefinition = this.GetTransformDef();
         }
@@ -261,14 +261,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::iocontrollercoordinator_ascx @__BuildControlIOControllerCoordinator() {
+        private global::ASP.iocontrollercoordinator_ascx @__BuildControlIOControllerCoordinator() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::iocontrollercoordinator_ascx @__ctrl;
+            global::ASP.iocontrollercoordinator_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::iocontrollercoordinator_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::iocontrollercoordinator_ascx))));
+                @__ctrl = ((global::ASP.iocontrollercoordinator_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.iocontrollercoordinator_ascx))));
             }
             else {
-                @__ctrl = new global::iocontrollercoordinator_ascx();
+                @__ctrl = new global::ASP.iocontrollercoordinator_ascx();
             }
             this.IOControllerCoordinator = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -422,14 +422,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::writecommittransaction_ascx @__BuildControlCommitTransaction() {
+        private global::ASP.writecommittransaction_ascx @__BuildControlCommitTransaction() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::writecommittransaction_ascx @__ctrl;
+            global::ASP.writecommittransaction_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::writecommittransaction_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::writecommittransaction_ascx))));
+                @__ctrl = ((global::ASP.writecommittransaction_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.writecommittransaction_ascx))));
             }
             else {
-                @__ctrl = new global::writecommittransaction_ascx();
+                @__ctrl = new global::ASP.writecommittransaction_ascx();
             }
             this.CommitTransaction = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -451,7 +451,7 @@ namespace ASP {
         }
         
         public void @__DataBindingCommitTransaction(object sender, global::System.EventArgs e) {
-            global::writecommittransaction_ascx Target = ((global::writecommittransaction_ascx)(sender));
+            global::ASP.writecommittransaction_ascx Target = ((global::ASP.writecommittransaction_ascx)(sender));
             global::System.Web.UI.Control Container = ((global::System.Web.UI.Control)(Target.BindingContainer));
             Target.TransformDefinition = this.GetTransformDef();
         }
@@ -1756,14 +1756,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::auditcontrol_ascx @__BuildControlAuditControl() {
+        private global::ASP.auditcontrol_ascx @__BuildControlAuditControl() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::auditcontrol_ascx @__ctrl;
+            global::ASP.auditcontrol_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::auditcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::auditcontrol_ascx))));
+                @__ctrl = ((global::ASP.auditcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.auditcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::auditcontrol_ascx();
+                @__ctrl = new global::ASP.auditcontrol_ascx();
             }
             this.AuditControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -2002,14 +2002,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::previewgrid_previewgridcontrol_ascx @__BuildControlPreviewGridControl() {
+        private global::ASP.previewgrid_previewgridcontrol_ascx @__BuildControlPreviewGridControl() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::previewgrid_previewgridcontrol_ascx @__ctrl;
+            global::ASP.previewgrid_previewgridcontrol_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::previewgrid_previewgridcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::previewgrid_previewgridcontrol_ascx))));
+                @__ctrl = ((global::ASP.previewgrid_previewgridcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.previewgrid_previewgridcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::previewgrid_previewgridcontrol_ascx();
+                @__ctrl = new global::ASP.previewgrid_previewgridcontrol_ascx();
             }
             this.PreviewGridControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -2041,14 +2041,14 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::savecallback_savecallbackcontrol_ascx @__BuildControlErrorReport() {
+        private global::ASP.savecallback_savecallbackcontrol_ascx @__BuildControlErrorReport() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::savecallback_savecallbackcontrol_ascx @__ctrl;
+            global::ASP.savecallback_savecallbackcontrol_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::savecallback_savecallbackcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::savecallback_savecallbackcontrol_ascx))));
+                @__ctrl = ((global::ASP.savecallback_savecallbackcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.savecallback_savecallbackcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::savecallback_savecallbackcontrol_ascx();
+                @__ctrl = new global::ASP.savecallback_savecallbackcontrol_ascx();
             }
             this.ErrorReport = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -2087,19 +2087,19 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl1);
             global::System.Web.UI.LiteralControl @__ctrl2 = this.@__BuildControl__control2();
             @__parser.AddParsedSubObject(@__ctrl2);
-            global::transformidcontrol_ascx @__ctrl3 = this.@__BuildControlTransformIdControl();
+            global::ASP.transformidcontrol_ascx @__ctrl3 = this.@__BuildControlTransformIdControl();
             @__parser.AddParsedSubObject(@__ctrl3);
             global::System.Web.UI.LiteralControl @__ctrl4 = this.@__BuildControl__control3();
             @__parser.AddParsedSubObject(@__ctrl4);
-            global::descriptioncontrol_ascx @__ctrl5 = this.@__BuildControlDescriptionControl();
+            global::ASP.descriptioncontrol_ascx @__ctrl5 = this.@__BuildControlDescriptionControl();
             @__parser.AddParsedSubObject(@__ctrl5);
             global::System.Web.UI.LiteralControl @__ctrl6 = this.@__BuildControl__control4();
             @__parser.AddParsedSubObject(@__ctrl6);
-            global::transformpriority_ascx @__ctrl7 = this.@__BuildControlTransformPriorityControl();
+            global::ASP.transformpriority_ascx @__ctrl7 = this.@__BuildControlTransformPriorityControl();
             @__parser.AddParsedSubObject(@__ctrl7);
             global::System.Web.UI.LiteralControl @__ctrl8 = this.@__BuildControl__control5();
             @__parser.AddParsedSubObject(@__ctrl8);
-            global::iocontrollercoordinator_ascx @__ctrl9 = this.@__BuildControlIOControllerCoordinator();
+            global::ASP.iocontrollercoordinator_ascx @__ctrl9 = this.@__BuildControlIOControllerCoordinator();
             @__parser.AddParsedSubObject(@__ctrl9);
             global::System.Web.UI.LiteralControl @__ctrl10 = this.@__BuildControl__control6();
             @__parser.AddParsedSubObject(@__ctrl10);
@@ -2107,7 +2107,7 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl11);
             global::System.Web.UI.LiteralControl @__ctrl12 = this.@__BuildControl__control11();
             @__parser.AddParsedSubObject(@__ctrl12);
-            global::writecommittransaction_ascx @__ctrl13 = this.@__BuildControlCommitTransaction();
+            global::ASP.writecommittransaction_ascx @__ctrl13 = this.@__BuildControlCommitTransaction();
             @__parser.AddParsedSubObject(@__ctrl13);
             global::System.Web.UI.LiteralControl @__ctrl14 = this.@__BuildControl__control12();
             @__parser.AddParsedSubObject(@__ctrl14);
@@ -2119,7 +2119,7 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl17);
             global::System.Web.UI.LiteralControl @__ctrl18 = this.@__BuildControl__control67();
             @__parser.AddParsedSubObject(@__ctrl18);
-            global::auditcontrol_ascx @__ctrl19 = this.@__BuildControlAuditControl();
+            global::ASP.auditcontrol_ascx @__ctrl19 = this.@__BuildControlAuditControl();
             @__parser.AddParsedSubObject(@__ctrl19);
             global::System.Web.UI.LiteralControl @__ctrl20 = this.@__BuildControl__control68();
             @__parser.AddParsedSubObject(@__ctrl20);
@@ -2127,11 +2127,11 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl21);
             global::System.Web.UI.LiteralControl @__ctrl22 = this.@__BuildControl__control74();
             @__parser.AddParsedSubObject(@__ctrl22);
-            global::previewgrid_previewgridcontrol_ascx @__ctrl23 = this.@__BuildControlPreviewGridControl();
+            global::ASP.previewgrid_previewgridcontrol_ascx @__ctrl23 = this.@__BuildControlPreviewGridControl();
             @__parser.AddParsedSubObject(@__ctrl23);
             global::System.Web.UI.LiteralControl @__ctrl24 = this.@__BuildControl__control75();
             @__parser.AddParsedSubObject(@__ctrl24);
-            global::savecallback_savecallbackcontrol_ascx @__ctrl25 = this.@__BuildControlErrorReport();
+            global::ASP.savecallback_savecallbackcontrol_ascx @__ctrl25 = this.@__BuildControlErrorReport();
             @__parser.AddParsedSubObject(@__ctrl25);
             global::System.Web.UI.LiteralControl @__ctrl26 = this.@__BuildControl__control76();
             @__parser.AddParsedSubObject(@__ctrl26);

@@ -162,7 +162,7 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.test_documentmatchtest_aspx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.test_documentmatchtest_aspx @__ctrl) {
             @__ctrl.MasterPageFile = "~/Test/TestHarness.Master";
             this.InitializeCulture();
             // Fills MainContentPlaceHolder in TestHarness.Master.

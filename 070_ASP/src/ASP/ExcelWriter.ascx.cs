@@ -172,14 +172,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::transformidcontrol_ascx @__BuildControlTransformIdControl() {
+        private global::ASP.transformidcontrol_ascx @__BuildControlTransformIdControl() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::transformidcontrol_ascx @__ctrl;
+            global::ASP.transformidcontrol_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::transformidcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::transformidcontrol_ascx))));
+                @__ctrl = ((global::ASP.transformidcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.transformidcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::transformidcontrol_ascx();
+                @__ctrl = new global::ASP.transformidcontrol_ascx();
             }
             this.@TransformIdControl = @__ctrl;
             // User controls must be initialized against the hosting page before their properties
@@ -198,8 +198,8 @@ namespace ASP {
         }
         
         public void @__DataBindingTransformIdControl(object sender, System.EventArgs e) {
-            global::transformidcontrol_ascx @__ctrl;
-            @__ctrl = ((global::transformidcontrol_ascx)(sender));
+            global::ASP.transformidcontrol_ascx @__ctrl;
+            @__ctrl = ((global::ASP.transformidcontrol_ascx)(sender));
             object container = @__ctrl.BindingContainer;
             // Each sub-control gets the transform definition from a fresh GetTransformDef() call
             // at bind time, not a copy captured when the tree was built.
@@ -221,14 +221,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::descriptioncontrol_ascx @__BuildControlDescriptionControl() {
+        private global::ASP.descriptioncontrol_ascx @__BuildControlDescriptionControl() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::descriptioncontrol_ascx @__ctrl;
+            global::ASP.descriptioncontrol_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::descriptioncontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::descriptioncontrol_ascx))));
+                @__ctrl = ((global::ASP.descriptioncontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.descriptioncontrol_ascx))));
             }
             else {
-                @__ctrl = new global::descriptioncontrol_ascx();
+                @__ctrl = new global::ASP.descriptioncontrol_ascx();
             }
             this.@DescriptionControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -245,8 +245,8 @@ namespace ASP {
         }
         
         public void @__DataBindingDescriptionControl(object sender, System.EventArgs e) {
-            global::descriptioncontrol_ascx @__ctrl;
-            @__ctrl = ((global::descriptioncontrol_ascx)(sender));
+            global::ASP.descriptioncontrol_ascx @__ctrl;
+            @__ctrl = ((global::ASP.descriptioncontrol_ascx)(sender));
             object container = @__ctrl.BindingContainer;
             @__ctrl.TransformDefinition = this.GetTransformDef();
         }
@@ -266,14 +266,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::transformpriority_ascx @__BuildControlTransformPriorityControl() {
+        private global::ASP.transformpriority_ascx @__BuildControlTransformPriorityControl() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::transformpriority_ascx @__ctrl;
+            global::ASP.transformpriority_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::transformpriority_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::transformpriority_ascx))));
+                @__ctrl = ((global::ASP.transformpriority_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.transformpriority_ascx))));
             }
             else {
-                @__ctrl = new global::transformpriority_ascx();
+                @__ctrl = new global::ASP.transformpriority_ascx();
             }
             this.@TransformPriorityControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -290,8 +290,8 @@ namespace ASP {
         }
         
         public void @__DataBindingTransformPriorityControl(object sender, System.EventArgs e) {
-            global::transformpriority_ascx @__ctrl;
-            @__ctrl = ((global::transformpriority_ascx)(sender));
+            global::ASP.transformpriority_ascx @__ctrl;
+            @__ctrl = ((global::ASP.transformpriority_ascx)(sender));
             object container = @__ctrl.BindingContainer;
             @__ctrl.TransformDefinition = this.GetTransformDef();
         }
@@ -311,14 +311,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::iocontrollercoordinator_ascx @__BuildControlIOControllerCoordinator() {
+        private global::ASP.iocontrollercoordinator_ascx @__BuildControlIOControllerCoordinator() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::iocontrollercoordinator_ascx @__ctrl;
+            global::ASP.iocontrollercoordinator_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::iocontrollercoordinator_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::iocontrollercoordinator_ascx))));
+                @__ctrl = ((global::ASP.iocontrollercoordinator_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.iocontrollercoordinator_ascx))));
             }
             else {
-                @__ctrl = new global::iocontrollercoordinator_ascx();
+                @__ctrl = new global::ASP.iocontrollercoordinator_ascx();
             }
             this.@IOControllerCoordinator = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -679,14 +679,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::writecommittransaction_ascx @__BuildControlCommitTransaction() {
+        private global::ASP.writecommittransaction_ascx @__BuildControlCommitTransaction() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::writecommittransaction_ascx @__ctrl;
+            global::ASP.writecommittransaction_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::writecommittransaction_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::writecommittransaction_ascx))));
+                @__ctrl = ((global::ASP.writecommittransaction_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.writecommittransaction_ascx))));
             }
             else {
-                @__ctrl = new global::writecommittransaction_ascx();
+                @__ctrl = new global::ASP.writecommittransaction_ascx();
             }
             this.@CommitTransaction = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -703,8 +703,8 @@ namespace ASP {
         }
         
         public void @__DataBindingCommitTransaction(object sender, System.EventArgs e) {
-            global::writecommittransaction_ascx @__ctrl;
-            @__ctrl = ((global::writecommittransaction_ascx)(sender));
+            global::ASP.writecommittransaction_ascx @__ctrl;
+            @__ctrl = ((global::ASP.writecommittransaction_ascx)(sender));
             object container = @__ctrl.BindingContainer;
             @__ctrl.TransformDefinition = this.GetTransformDef();
         }
@@ -1935,14 +1935,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::auditcontrol_ascx @__BuildControlAuditControl() {
+        private global::ASP.auditcontrol_ascx @__BuildControlAuditControl() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::auditcontrol_ascx @__ctrl;
+            global::ASP.auditcontrol_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::auditcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::auditcontrol_ascx))));
+                @__ctrl = ((global::ASP.auditcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.auditcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::auditcontrol_ascx();
+                @__ctrl = new global::ASP.auditcontrol_ascx();
             }
             this.@AuditControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -2178,14 +2178,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::previewgrid_previewgridcontrol_ascx @__BuildControlPreviewGridControl() {
+        private global::ASP.previewgrid_previewgridcontrol_ascx @__BuildControlPreviewGridControl() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::previewgrid_previewgridcontrol_ascx @__ctrl;
+            global::ASP.previewgrid_previewgridcontrol_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::previewgrid_previewgridcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::previewgrid_previewgridcontrol_ascx))));
+                @__ctrl = ((global::ASP.previewgrid_previewgridcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.previewgrid_previewgridcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::previewgrid_previewgridcontrol_ascx();
+                @__ctrl = new global::ASP.previewgrid_previewgridcontrol_ascx();
             }
             this.@PreviewGridControl = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -2215,14 +2215,14 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::savecallback_savecallbackcontrol_ascx @__BuildControlErrorReport() {
+        private global::ASP.savecallback_savecallbackcontrol_ascx @__BuildControlErrorReport() {
             global::System.IServiceProvider @serviceProvider = System.Web.HttpRuntime.WebObjectActivator;
-            global::savecallback_savecallbackcontrol_ascx @__ctrl;
+            global::ASP.savecallback_savecallbackcontrol_ascx @__ctrl;
             if ((@serviceProvider != null)) {
-                @__ctrl = ((global::savecallback_savecallbackcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::savecallback_savecallbackcontrol_ascx))));
+                @__ctrl = ((global::ASP.savecallback_savecallbackcontrol_ascx)(System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.savecallback_savecallbackcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::savecallback_savecallbackcontrol_ascx();
+                @__ctrl = new global::ASP.savecallback_savecallbackcontrol_ascx();
             }
             this.@ErrorReport = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -2265,19 +2265,19 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl1);
             global::System.Web.UI.LiteralControl @__ctrl2 = this.@__BuildControl__control2();
             @__parser.AddParsedSubObject(@__ctrl2);
-            global::transformidcontrol_ascx @__ctrl3 = this.@__BuildControlTransformIdControl();
+            global::ASP.transformidcontrol_ascx @__ctrl3 = this.@__BuildControlTransformIdControl();
             @__parser.AddParsedSubObject(@__ctrl3);
             global::System.Web.UI.LiteralControl @__ctrl4 = this.@__BuildControl__control3();
             @__parser.AddParsedSubObject(@__ctrl4);
-            global::descriptioncontrol_ascx @__ctrl5 = this.@__BuildControlDescriptionControl();
+            global::ASP.descriptioncontrol_ascx @__ctrl5 = this.@__BuildControlDescriptionControl();
             @__parser.AddParsedSubObject(@__ctrl5);
             global::System.Web.UI.LiteralControl @__ctrl6 = this.@__BuildControl__control4();
             @__parser.AddParsedSubObject(@__ctrl6);
-            global::transformpriority_ascx @__ctrl7 = this.@__BuildControlTransformPriorityControl();
+            global::ASP.transformpriority_ascx @__ctrl7 = this.@__BuildControlTransformPriorityControl();
             @__parser.AddParsedSubObject(@__ctrl7);
             global::System.Web.UI.LiteralControl @__ctrl8 = this.@__BuildControl__control5();
             @__parser.AddParsedSubObject(@__ctrl8);
-            global::iocontrollercoordinator_ascx @__ctrl9 = this.@__BuildControlIOControllerCoordinator();
+            global::ASP.iocontrollercoordinator_ascx @__ctrl9 = this.@__BuildControlIOControllerCoordinator();
             @__parser.AddParsedSubObject(@__ctrl9);
             global::System.Web.UI.LiteralControl @__ctrl10 = this.@__BuildControl__control6();
             @__parser.AddParsedSubObject(@__ctrl10);
@@ -2301,7 +2301,7 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl19);
             global::System.Web.UI.LiteralControl @__ctrl20 = this.@__BuildControl__control14();
             @__parser.AddParsedSubObject(@__ctrl20);
-            global::writecommittransaction_ascx @__ctrl21 = this.@__BuildControlCommitTransaction();
+            global::ASP.writecommittransaction_ascx @__ctrl21 = this.@__BuildControlCommitTransaction();
             @__parser.AddParsedSubObject(@__ctrl21);
             global::System.Web.UI.LiteralControl @__ctrl22 = this.@__BuildControl__control15();
             @__parser.AddParsedSubObject(@__ctrl22);
@@ -2313,7 +2313,7 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl25);
             global::System.Web.UI.LiteralControl @__ctrl26 = this.@__BuildControl__control66();
             @__parser.AddParsedSubObject(@__ctrl26);
-            global::auditcontrol_ascx @__ctrl27 = this.@__BuildControlAuditControl();
+            global::ASP.auditcontrol_ascx @__ctrl27 = this.@__BuildControlAuditControl();
             @__parser.AddParsedSubObject(@__ctrl27);
             global::System.Web.UI.LiteralControl @__ctrl28 = this.@__BuildControl__control67();
             @__parser.AddParsedSubObject(@__ctrl28);
@@ -2321,11 +2321,11 @@ namespace ASP {
             @__parser.AddParsedSubObject(@__ctrl29);
             global::System.Web.UI.LiteralControl @__ctrl30 = this.@__BuildControl__control73();
             @__parser.AddParsedSubObject(@__ctrl30);
-            global::previewgrid_previewgridcontrol_ascx @__ctrl31 = this.@__BuildControlPreviewGridControl();
+            global::ASP.previewgrid_previewgridcontrol_ascx @__ctrl31 = this.@__BuildControlPreviewGridControl();
             @__parser.AddParsedSubObject(@__ctrl31);
             global::System.Web.UI.LiteralControl @__ctrl32 = this.@__BuildControl__control74();
             @__parser.AddParsedSubObject(@__ctrl32);
-            global::savecallback_savecallbackcontrol_ascx @__ctrl33 = this.@__BuildControlErrorReport();
+            global::ASP.savecallback_savecallbackcontrol_ascx @__ctrl33 = this.@__BuildControlErrorReport();
             @__parser.AddParsedSubObject(@__ctrl33);
             global::System.Web.UI.LiteralControl @__ctrl34 = this.@__BuildControl__control75();
             @__parser.AddParsedSubObject(@__ctrl34);

@@ -645,7 +645,7 @@ namespace ASP {
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.workflow_routesecuritymaintenance_ascx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.workflow_routesecuritymaintenance_ascx @__ctrl) {
             System.Web.UI.WebControls.DropDownList @__ctrl1;
             @__ctrl1 = this.@__BuildControlWorkflowDefDD();
             global::System.Web.UI.IParserAccessor @__parser;

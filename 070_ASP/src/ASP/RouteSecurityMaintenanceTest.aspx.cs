@@ -59,7 +59,7 @@ namespace ASP {
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private workflow_routesecuritymaintenance_ascx @__BuildControlRouteSecurityMaintenance() {
-            global::workflow_routesecuritymaintenance_ascx @__ctrl;
+            global::ASP.workflow_routesecuritymaintenance_ascx @__ctrl;
             @__ctrl = new workflow_routesecuritymaintenance_ascx();
             this.RouteSecurityMaintenance = @__ctrl;
             // Builds the user control's child tree against this page before the ID is set and
@@ -85,7 +85,7 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.test_routesecuritymaintenancetest_aspx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.test_routesecuritymaintenancetest_aspx @__ctrl) {
             @__ctrl.MasterPageFile = "~/Test/TestHarness.Master";
             this.InitializeCulture();
             // Fills MainContentPlaceHolder in TestHarness.Master. The placeholder IDs must match.

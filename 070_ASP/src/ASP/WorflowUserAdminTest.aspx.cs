@@ -56,7 +56,7 @@ namespace ASP {
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private workflow_workflowusers_ascx @__BuildControlWorkflowUsers() {
-            global::workflow_workflowusers_ascx @__ctrl;
+            global::ASP.workflow_workflowusers_ascx @__ctrl;
             @__ctrl = new workflow_workflowusers_ascx();
             this.WorkflowUsers = @__ctrl;
             // Initializes the user control against this page before it is given an ID and added to
@@ -80,7 +80,7 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.test_worflowuseradmintest_aspx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.test_worflowuseradmintest_aspx @__ctrl) {
             // An empty Title is applied before the master page merges in.
             @__ctrl.Title = "";
             @__ctrl.MasterPageFile = "~/Test/TestHarness.Master";

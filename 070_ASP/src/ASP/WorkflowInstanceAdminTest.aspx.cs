@@ -94,7 +94,7 @@ namespace ASP {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private workflow_instanceadmin_ascx @__BuildControlWorkflowInstanceAdmin() {
-            global::workflow_instanceadmin_ascx @__ctrl;
+            global::ASP.workflow_instanceadmin_ascx @__ctrl;
             @__ctrl = new workflow_instanceadmin_ascx();
             this.WorkflowInstanceAdmin = @__ctrl;
             // Must run before the ID is set and before the control is added, so that the user
@@ -159,7 +159,7 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.test_workflowinstanceadmintest_aspx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.test_workflowinstanceadmintest_aspx @__ctrl) {
             // An empty Title is applied here, before the master page supplies its markup.
             @__ctrl.Title = "";
             @__ctrl.MasterPageFile = "~/Test/TestHarness.Master";

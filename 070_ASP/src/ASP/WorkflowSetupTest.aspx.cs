@@ -91,7 +91,7 @@ namespace ASP {
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private workflowsetup_ascx @__BuildControlWorkflowSetup() {
-            global::workflowsetup_ascx @__ctrl;
+            global::ASP.workflowsetup_ascx @__ctrl;
             @__ctrl = new workflowsetup_ascx();
             this.WorkflowSetup = @__ctrl;
             @__ctrl.InitializeAsUserControl(this.Page);
@@ -182,7 +182,7 @@ namespace ASP {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private void @__BuildControlTree(@global::ASP.test_workflowsetuptest_aspx @__ctrl) {
+        private void @__BuildControlTree(global::ASP.test_workflowsetuptest_aspx @__ctrl) {
             @__ctrl.MasterPageFile = "~/Test/TestHarness.Master";
             this.InitializeCulture();
             // Fills MainContentPlaceHolder in TestHarness.Master.

@@ -309,7 +309,7 @@ public class customreader_ascx : global::Pelrobex.IManWebUI.CustomReader {
         System.Web.UI.Control Container = ((System.Web.UI.Control)(Target.BindingContainer));
         // The system type name is converted with the current culture before it is placed in the
         // bound slot.
-        Target.SetDataBoundString(0, global::System.Convert.ToString( ((global::Pelrobex.IManWebUI.CustomReader)(this)).SystemTypeName() , global::System.Globalization.CultureInfo.CurrentCulture));
+        Target.SetDataBoundString(0, global::System.Convert.ToString( this.SystemTypeName() , global::System.Globalization.CultureInfo.CurrentCulture));
     }
 
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -7,7 +7,6 @@ namespace ASP
     /// <summary>
     /// setup_lookuptables_ascx
     /// </summary>
-    [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public partial class setup_lookuptables_ascx : global::Pelrobex.IManWebUI.Setup.LookupTables
     {
         

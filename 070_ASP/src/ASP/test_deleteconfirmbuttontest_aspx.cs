@@ -138,14 +138,14 @@ __ctrl.Text = "\r\n\r\n    ";
         /// configured and the parameterless constructor otherwise.
         /// </summary>
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        private global::savecallback_savecallbackcontrol_ascx @__BuildControlSaveCallbackCtl() {
+        private global::ASP.savecallback_savecallbackcontrol_ascx @__BuildControlSaveCallbackCtl() {
             global::System.IServiceProvider serviceProvider = global::System.Web.HttpRuntime.WebObjectActivator;
-            global::savecallback_savecallbackcontrol_ascx @__ctrl;
+            global::ASP.savecallback_savecallbackcontrol_ascx @__ctrl;
             if ((serviceProvider != null)) {
-                @__ctrl = ((global::savecallback_savecallbackcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::savecallback_savecallbackcontrol_ascx))));
+                @__ctrl = ((global::ASP.savecallback_savecallbackcontrol_ascx)(global::System.Web.HttpRuntime.WebObjectActivator.GetService(typeof(global::ASP.savecallback_savecallbackcontrol_ascx))));
             }
             else {
-                @__ctrl = new global::savecallback_savecallbackcontrol_ascx();
+                @__ctrl = new global::ASP.savecallback_savecallbackcontrol_ascx();
             }
 
             this.SaveCallbackCtl = @__ctrl;
@@ -514,7 +514,7 @@ __ctrl.Text = "\r\n\r\n";
             __ctrl1 = this.@__BuildControl__control2();
             global::System.Web.UI.IParserAccessor @__parser = ((global::System.Web.UI.IParserAccessor)(@__ctrl));
             @__parser.AddParsedSubObject(__ctrl1);
-            global::savecallback_savecallbackcontrol_ascx __ctrl2;
+            global::ASP.savecallback_savecallbackcontrol_ascx __ctrl2;
             __ctrl2 = this.@__BuildControlSaveCallbackCtl();
             @__parser.AddParsedSubObject(__ctrl2);
             global::System.Web.UI.LiteralControl __ctrl3;
