@@ -105,7 +105,7 @@ namespace ASP {
             this.@__BuildControlTree(this);
             this.AddWrappedFileDependencies(test_diagrammertest_aspx.@__fileDependencies);
             // Request validation is off, so posted values containing markup are not rejected.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -1380,7 +1380,7 @@ object[] _parameters = {@__ctrl,null,3349,22,true};			__PageInspector_SetTraceDa
             base.FrameworkInitialize();
             this.@__BuildControlTree(this);
             this.AddWrappedFileDependencies(ASP.genericerrorpage_aspx.@__fileDependencies);
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
         
         [System.Diagnostics.DebuggerNonUserCode()]

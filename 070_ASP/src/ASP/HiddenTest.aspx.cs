@@ -261,7 +261,7 @@ namespace ASP {
             this.AddWrappedFileDependencies(test_hiddentest_aspx.@__fileDependencies);
             // Request validation is off for this page, so posted values containing markup reach
             // the handlers without being rejected.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

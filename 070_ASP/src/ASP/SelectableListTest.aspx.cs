@@ -353,7 +353,7 @@ namespace ASP {
             this.AddWrappedFileDependencies(ASP.test_selectablelisttest_aspx.@__fileDependencies);
             // With request validation disabled, posted values that contain markup reach the page
             // without being rejected.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
 
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -784,7 +784,7 @@ namespace ASP {
             this.AddWrappedFileDependencies(setup_mailoauthsetup_aspx.__fileDependencies);
             // Request validation is turned off for this page. Posted values and query strings
             // reach the page code without the built-in check for markup.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]

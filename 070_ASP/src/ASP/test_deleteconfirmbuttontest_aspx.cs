@@ -575,7 +575,7 @@ __ctrl.Text = "\r\n\r\n";
             this.AddWrappedFileDependencies(global::ASP.test_deleteconfirmbuttontest_aspx.@__fileDependencies);
             // Request validation is off for this page and its controls. Posted values holding
             // markup reach handlers unchanged, without HttpRequestValidationException.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
     }
 }

@@ -540,7 +540,7 @@ __ctrl.Text = "\r\n";
             // Request validation is turned off for this page and its controls. Posted values
             // holding markup reach the page handlers as sent, without
             // HttpRequestValidationException.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
     }
 }

@@ -682,7 +682,7 @@ namespace ASP {
             this.AddWrappedFileDependencies(global::ASP.test_testpage_aspx.@__fileDependencies);
             // Request validation is disabled for this page, so posted form values containing
             // markup are not rejected before the page code sees them.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
         
         [System.Diagnostics.DebuggerNonUserCode()]

@@ -419,7 +419,7 @@ namespace ASP {
             this.AddWrappedFileDependencies(global::ASP.testpage_aspx.@__fileDependencies);
             // Request validation is turned off for this page. Posted values that contain markup
             // are then accepted without the runtime rejecting them.
-            this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled;
+            // this.ValidateRequestMode = System.Web.UI.ValidateRequestMode.Disabled; (Mono's System.Web has no ValidateRequestMode; web.config sets validateRequest="false")
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
