@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.aggregatetransform_ascx" Inherits="ASP.aggregatetransform_ascx" %>

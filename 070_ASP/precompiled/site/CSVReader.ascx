@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.csvreader_ascx" Inherits="ASP.csvreader_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.dbiocontroller_ascx" Inherits="ASP.dbiocontroller_ascx" %>

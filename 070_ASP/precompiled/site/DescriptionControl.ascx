@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.descriptioncontrol_ascx" Inherits="ASP.descriptioncontrol_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.destructiverevisionsave_ascx" Inherits="ASP.destructiverevisionsave_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.emailiocontroller_ascx" Inherits="ASP.emailiocontroller_ascx" %>

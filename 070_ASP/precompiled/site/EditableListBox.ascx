@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.editablelistbox_ascx" Inherits="ASP.editablelistbox_ascx" %>

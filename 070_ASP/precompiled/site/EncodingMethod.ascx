@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.encodingmethod_ascx" Inherits="ASP.encodingmethod_ascx" %>

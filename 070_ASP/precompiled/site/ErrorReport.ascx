@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.errorreport_ascx" Inherits="ASP.errorreport_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.excelreader_ascx" Inherits="ASP.excelreader_ascx" %>

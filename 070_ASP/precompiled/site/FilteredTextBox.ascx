@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.filteredtextbox_ascx" Inherits="ASP.filteredtextbox_ascx" %>

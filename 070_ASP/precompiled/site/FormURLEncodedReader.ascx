@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.formurlencodedreader_ascx" Inherits="ASP.formurlencodedreader_ascx" %>

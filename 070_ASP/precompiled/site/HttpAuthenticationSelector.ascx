@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.httpauthenticationselector_ascx" Inherits="ASP.httpauthenticationselector_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.httppagingsetup_ascx" Inherits="ASP.httppagingsetup_ascx" %>

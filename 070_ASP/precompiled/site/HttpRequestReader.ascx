@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.httprequestreader_ascx" Inherits="ASP.httprequestreader_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.httpthrottlingsetupv2_ascx" Inherits="ASP.httpthrottlingsetupv2_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.sagecrmreader_ascx" Inherits="ASP.sagecrmreader_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.setup_exceptiondisplayhandler_ascx" Inherits="ASP.setup_exceptiondisplayhandler_ascx" %>

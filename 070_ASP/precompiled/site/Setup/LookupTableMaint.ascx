@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.setup_lookuptablemaint_ascx" Inherits="ASP.setup_lookuptablemaint_ascx" %>

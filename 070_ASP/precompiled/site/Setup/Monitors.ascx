@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.setup_monitors_ascx" Inherits="ASP.setup_monitors_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.setup_webuser_ascx" Inherits="ASP.setup_webuser_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.setup_webservicelookup_ascx" Inherits="ASP.setup_webservicelookup_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" ClassName="Precompiled.test_deleteconfirmbuttontest_aspx" Inherits="ASP.test_deleteconfirmbuttontest_aspx" %>

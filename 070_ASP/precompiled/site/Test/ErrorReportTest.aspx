@@ -1,0 +1,1 @@
+<%@ Page Language="C#" ClassName="Precompiled.test_errorreporttest_aspx" Inherits="ASP.test_errorreporttest_aspx" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" ClassName="Precompiled.test_workflowinstanceadmintest_aspx" Inherits="ASP.test_workflowinstanceadmintest_aspx" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" ClassName="Precompiled.test_workflowsetuptest_aspx" Inherits="ASP.test_workflowsetuptest_aspx" %>

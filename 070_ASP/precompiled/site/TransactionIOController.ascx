@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.transactioniocontroller_ascx" Inherits="ASP.transactioniocontroller_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.writecommittransaction_ascx" Inherits="ASP.writecommittransaction_ascx" %>
