@@ -1,4 +1,4 @@
-<%@ Page Title="<%$ Resources:IManAdmin, PAGE_NAME_SETUP %>" Language="C#" MasterPageFile="~/IntManAdmin.Master" Debug="true" ValidateRequestMode="Disabled" CodeBehind="setuppage.aspx.cs" Inherits="Pelrobex.IManWebUI.Setup.SetupPage" %>
+<%@ Page Title="<%$ Resources:IManAdmin, PAGE_NAME_SETUP %>" Language="C#" MasterPageFile="~/IntManAdmin.Master" Debug="true" CodeBehind="setuppage.aspx.cs" Inherits="Pelrobex.IManWebUI.Setup.SetupPage" %>
 <%@ MasterType VirtualPath="~/IntManAdmin.Master" %>
 <%@ Register Src="~/SaveCallBack/SaveCallBackControl.ascx" TagPrefix="uc1" TagName="SaveCallBackControl" %>
 <%@ Register Assembly="Syncfusion.Tools.Web" Namespace="Syncfusion.Web.UI.WebControls.Tools" TagPrefix="syncfusion" %>
