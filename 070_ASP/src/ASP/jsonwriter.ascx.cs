@@ -2003,10 +2003,10 @@ namespace ASP
         {
             global::System.Web.UI.WebControls.Panel @__ctrl = ((global::System.Web.UI.WebControls.Panel)(sender));
             global::Syncfusion.Web.UI.WebControls.Grid.Grouping.GridFormEditCell Container = ((global::Syncfusion.Web.UI.WebControls.Grid.Grouping.GridFormEditCell)(@__ctrl.BindingContainer));
-            // The rewrite-key checkbox is shown only when the rewrite type is RewriteAllJsonData.
+            // The rewrite-key checkbox is shown only when the rewrite type is KeyedText (the keyed replay matches by it).
             // For every other type the panel is hidden, and its checkbox is not rendered in the
             // edit form.
-            @__ctrl.Visible = this.RewriteType() == Pelrobex.Resources.WriterRewriteType.RewriteAllJsonData;
+            @__ctrl.Visible = this.RewriteType() == Pelrobex.Resources.WriterRewriteType.KeyedText;
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
