@@ -52,7 +52,7 @@ namespace WebUI.Tests
             _server.ErrorDataReceived += (s, e) => { };
             _server.BeginErrorReadLine();
             for (int i = 0; i < 100 && !(_server.StandardOutput.ReadLine() ?? "Listening").StartsWith("Listening"); i++) { }
-            Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, UseCookies = false }) { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromSeconds(90) };
+            Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() }) { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromSeconds(90) };
         }
 
         public void Dispose()
@@ -160,9 +160,40 @@ namespace WebUI.Tests
             Assert.Equal("/GenericErrorPage.aspx", designer.Headers.Location.OriginalString);
         }
 
-        static string Hidden(string page, string name)
+        [Fact]
+        public void SetupHostPageShowsItsStopAtTheUserLookupOnTheExceptionPage()
         {
-            return System.Text.RegularExpressions.Regex.Match(page, "name=\"" + name + "\" id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
+            // W6 and W13: the setup page's markup builds on 070's precompiled master and save-callback control and runs
+            // its Page_Load; there it looks the signed-in user up, which needs the data session, and the session needs a
+            // tenant that only a signed-in user's DataKey claim gives. The site's exception page (070's precompiled page)
+            // then shows that stop from the session.
+            var response = _site.Client.GetAsync("Setup/SetupPage.aspx").Result;
+            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            string page = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("id=\"exMessage\"", page);
+            Assert.Contains("Pelrobex.IManWebUI.Setup.SetupPage.AuthoriseGroupBarFunctions", page);
         }
+
+        [Fact]
+        public void ErrorReportShowsAMessageAddedOnPostBack()
+        {
+            // W4 (error report): 070's precompiled test page and error-report control, rendered with the site's master;
+            // a post back adds a message, which the error report hands to the browser.
+            string page = _site.Client.GetStringAsync("Test/ErrorReportTest.aspx").Result;
+            var form = new FormUrlEncodedContent(new[]
+            {
+                new System.Collections.Generic.KeyValuePair<string, string>("__VIEWSTATE", Hidden(page, "__VIEWSTATE")),
+                new System.Collections.Generic.KeyValuePair<string, string>("__EVENTVALIDATION", Hidden(page, "__EVENTVALIDATION")),
+                new System.Collections.Generic.KeyValuePair<string, string>("ctl00$MainContentPlaceHolder$MsgLengthTBox", "6"),
+                new System.Collections.Generic.KeyValuePair<string, string>("ctl00$MainContentPlaceHolder$OpenSingleMsgBtn", "Single Msg"),
+            });
+            var response = _site.Client.PostAsync("Test/ErrorReportTest.aspx", form).Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Matches("This is a single message - [a-z]{6}", response.Content.ReadAsStringAsync().Result);
+        }
+
+        static string Hidden(string page, string name)
+            => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }
 }
