@@ -18,4 +18,10 @@ public abstract class FieldMappingEditFormBase : ComponentBase
 
     // The name's error message, or null.
     protected virtual string NameError => null;
+
+    /// <summary>The edited row's value under a key, or null.</summary>
+    protected string GetValue(string key) => Row?.GetValue(key);
+
+    /// <summary>The edited row's value under a key read as a flag.</summary>
+    protected bool GetBoolValue(string key) => Row?.GetBoolValue(key) ?? false;
 }

@@ -33,6 +33,10 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         /// Options for the record-type column FieldSelect.
         /// </summary>
         private List<KeyValuePair<int, string>> RecordTypeFieldItems
-            => BuildFieldItems(CurrentRecord?.RecordTypeField ?? 0);
+            => BuildFieldItems(SelectedRecord);
+
+        /// <summary>The record's fields as choices, keyed by their position.</summary>
+        private static List<KeyValuePair<int, string>> BuildFieldItems(FieldMapRecordDto record)
+            => record?.Fields.Select((f, i) => new KeyValuePair<int, string>(i, f.FieldName)).ToList() ?? [];
     }
 }

@@ -20,7 +20,7 @@ public class ExcelReader : ReaderEditorBase
     /// <summary>
     /// Only one-to-one is offered; the trailing comma lets entries be added later.
     /// </summary>
-    private static readonly eInputReaderHeirarchyType[] SUPPORTED_HIERARCHY_STYLES = [eInputReaderHeirarchyType.ONE_TO_ONE,];
+    private static readonly eInputReaderHeirarchyType[] SUPPORTED_HIERARCHY_STYLES = [eInputReaderHeirarchyType.eInputReaderHeirarchyFlat,];
     private string _worksheetId = string.Empty;
     private int _headerRows;
     private int _footerRows;
@@ -32,10 +32,9 @@ public class ExcelReader : ReaderEditorBase
     private List<KeyValuePair<int, string>> _hierarchyStyleItems = null!;
 
     /// <summary>
-    /// Keys are the enum's int values and the display text is the member name.
+    /// None offered: the record type positions are not in this version's model.
     /// </summary>
-    private List<KeyValuePair<int, string>> RecordTypeFieldItems { get; } = Enum.GetValues<eRecordTypePosition>()
-                                                                                .Select(c => new KeyValuePair<int, string>(c.GetEnumIntValue(), $"{c}")).ToList();
+    private List<KeyValuePair<int, string>> RecordTypeFieldItems { get; } = [];
 
     #endregion
 }

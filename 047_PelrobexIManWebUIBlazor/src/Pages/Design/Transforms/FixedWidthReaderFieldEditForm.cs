@@ -15,10 +15,10 @@ public class FixedWidthReaderFieldEditForm : FieldMappingEditFormBase
     #region Properties
 
     /// <summary>Position read from the row's properties.</summary>
-    private int Position => Int.Get(this.Row?.Properties, "Position");
+    private int Position => int.TryParse(GetValue("Position"), out int position) ? position : 0;
 
     /// <summary>Length read from the row's properties.</summary>
-    private int Length => Int.Get(this.Row?.Properties, "Length");
+    private int Length => int.TryParse(GetValue("Length"), out int length) ? length : 0;
 
     #endregion
 }

@@ -12,5 +12,5 @@ public partial class JsonReader : PathReaderEditorBase
     /// <summary>
     /// Paths in this reader are checked as JSON Pointers, for example "/items/0/name".
     /// </summary>
-    protected override PathValidator.PathValidationSyntax PathSyntax => PathValidator.PathValidationSyntax.JsonPointer;
+    protected override PathValidator.PathValidationSyntax PathSyntax => PathValidator.PathValidationSyntax.JSON;
 }

@@ -61,14 +61,14 @@ public abstract class PathReaderEditorBase : ReaderEditorBase
     /// True for an HTTP (web service) outcome controller.
     /// </summary>
     protected bool ControllerIsHttp =>
-        string.Equals(Setup?.IOController?.Type, "http", System.StringComparison.OrdinalIgnoreCase);
+        Setup?.IOController?.Type == (int)Pelrobex.Resources.IOControllerType.eHttpController;
 
     /// <summary>
-    /// True when the selected record is stepped.
+    /// True when the selected record is stepped: read per response of a stepped (HTTP) source. This version's
+    /// hierarchy carries no entry points, so a record is stepped only as the top record of an HTTP controller.
     /// </summary>
     protected bool SelectedRecordIsStepped => HierarchySetup is not null
-        && EntryPoints.HasSource(EntryPoint)
-        && !(SelectedRecordIsTop && ResolveRecordPath(SelectedReaderRecord, SelectedMapping) is { Length: > 0 });
+        && ControllerIsHttp && SelectedRecordIsTop && !string.IsNullOrEmpty(EntryPoint);
 
     /// <summary>
     /// Whether the record path column is shown for the selected record.
@@ -94,7 +94,7 @@ public abstract class PathReaderEditorBase : ReaderEditorBase
     /// <summary>
     /// Namespace bindings of the selected record, passed to path validation.
     /// </summary>
-    protected virtual IReadOnlyList<string> ValidationNamespaces => SelectedReaderRecord?.Namespaces;
+    protected virtual IReadOnlyList<string> ValidationNamespaces => Setup?.NamespaceDeclarations;
 
     /// <remarks>
     /// An empty path is accepted without contacting the validation service.
@@ -127,14 +127,14 @@ public abstract class PathReaderEditorBase : ReaderEditorBase
 
     /// <summary>Resolved cache key for the current schema change record.</summary>
     private string CurrentSchemaToken => string.IsNullOrEmpty(_schemaTokenOverride)
-        ? SchemaSchemaToken
+        ? ReaderSchemaSlot.Schema?.DefinitionToken
         : _schemaTokenOverride;
 
     /// <summary>
     /// Null when no setup is loaded or no record matches the selected hash.
     /// </summary>
     protected ReaderRecordDto SelectedReaderRecord
-        => Setup?.Records.FirstOrDefault(r => r.RecordHash == SelectedRecordHash);
+        => Setup?.Records.FirstOrDefault(r => r.RecordId == SelectedRecordId);
 
     /// <summary>
     /// True when the selected record is the setup's top record.
@@ -152,39 +152,23 @@ public abstract class PathReaderEditorBase : ReaderEditorBase
     {
         get
         {
-            // Any missing link in the chain (not top, no mapping, no tree record, no entry point,
-            // no source) gives null.
-            if (!SelectedRecordIsTop ||
-                SelectedMapping is not { } mapping ||
-                HierarchySetup.Deps.RecordOf(SelectedReaderRecord.Node) is not { } treeRecord ||
-                HierarchySetup.EntryPoints.GetValueOrDefault(treeRecord) is not { } entryPoint ||
-                EntryPoints.SourceOf(entryPoint) is not { } source)
+            // Read from the record's own path: this version's hierarchy has no entry points of its own.
+            if (!SelectedRecordIsStepped || RecordPath is not { Length: > 0 } path)
             {
                 return null;
             }
 
-            // An explicit walk on the entry point takes precedence over the mapping's xpath.
-            var path = EntryPoints.WalkOf(entryPoint) ?? string.Empty;
-
-            if (path.Length == 0)
-            {
-                path = mapping.GetValue(VALUE_XPATH) ?? string.Empty;
-            }
-
-            // The result is the source, then the separator, then the path; an empty path gives
-            // null, not a bare source.
-            return path.Length > 0 ? source + EntryPoints.WalkSeparator + path : null;
+            // The result is the source, then the separator, then the path.
+            return EntryPoint + "/" + path;
         }
     }
 
     /// <summary>
-    /// The source-supplied entry point that owns the selected record's
-    /// location, or null.
+    /// The path that locates the selected record (its record attribute), or null.
     /// </summary>
     protected string RecordPath => HierarchySetup is not null
         && (SelectedRecordIsStepped || !SelectedRecordIsTop)
-        && HierarchySetup.EntryPoints.TryGetValue(
-            SelectedReaderRecord.Node, out var entryPoint) && EntryPoints.IsSource(entryPoint)
+        && SelectedReaderRecord?.Attributes.GetValueOrDefault(VALUE_XPATH) is { Length: > 0 } entryPoint
         ? entryPoint
         : null;
 }

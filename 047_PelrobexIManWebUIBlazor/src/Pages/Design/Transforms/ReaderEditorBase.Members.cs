@@ -68,6 +68,14 @@ public abstract partial class ReaderEditorBase
         SeedReaderOptions();
     }
 
+    /// <summary>Readies the editor for its transform: its setup is taken afresh from the store.</summary>
+    protected Task ResetForReaderEditorAsync()
+    {
+        Setup = null;
+        Options = null;
+        return Task.CompletedTask;
+    }
+
     /// <summary>Saves one changed option with the others.</summary>
     protected void OnOptionChanged(string key, string value)
     {

@@ -9,7 +9,7 @@ public partial class XmlReader : PathReaderEditorBase
     /// <summary>
     /// Element paths in this reader are validated with the general path syntax.
     /// </summary>
-    protected override PathValidationSyntax PathSyntax => PathValidationSyntax.Path;
+    protected override PathValidationSyntax PathSyntax => PathValidationSyntax.Xml;
 
     /// <summary>Declared namespaces.</summary>
     protected IReadOnlyList<string> NamespaceDeclarations => _namespaceDeclarations;

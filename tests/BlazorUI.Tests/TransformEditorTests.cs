@@ -1,0 +1,99 @@
+using System.Net.Http;
+using System.Threading.Tasks;
+using Bunit;
+using Microsoft.AspNetCore.Components.Web;
+using Xunit;
+
+namespace BlazorUI.Tests
+{
+    /// <summary>The transform editors opened from /Design's editor host (readers, flatten, hierarchy, tasks, ...).</summary>
+    public sealed partial class PageTests
+    {
+        /// <summary>A reader's field map: one record with two fields and a path column.</summary>
+        private const string READER_FIELD_MAP = "{\"TransformHash\":\"h8\",\"Capabilities\":3,\"DefinitionToken\":\"t8\"," +
+            "\"Columns\":[{\"Key\":\"xpath\",\"Header\":\"Path\",\"Kind\":\"Text\",\"Visible\":true}]," +
+            "\"Records\":[{\"RecordHash\":\"r1\",\"RecordId\":\"Order\",\"Fields\":[" +
+            "{\"FieldHash\":\"f1\",\"FieldName\":\"Code\",\"Values\":{\"xpath\":\"/code\"}}," +
+            "{\"FieldHash\":\"f2\",\"FieldName\":\"Qty\",\"Values\":{\"xpath\":\"/qty\"}}]}]}";
+
+        private static string ReaderSetup(int readerType) => "{\"TransformHash\":\"h8\",\"ReaderType\":" + readerType +
+            ",\"Options\":{\"HeaderRows\":\"1\"},\"IOController\":{\"Type\":1,\"Properties\":{}}," +
+            "\"Records\":[{\"RecordHash\":\"r1\",\"RecordId\":\"Order\"}],\"NamespaceDeclarations\":[]}";
+
+        /// <summary>Opens the reader transform h8 of the given sub-type from /Design; other calls answered by <paramref name="answer"/>.</summary>
+        private async Task<(IRenderedComponent<Pelrobex.IManWebUI.Blazor.Pages.Design.Design> Page, ProxyAnswers Proxy)> OpenReaderEditor(
+            int readerType, System.Func<string, HttpResponseMessage?>? answer = null)
+        {
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, _) = await RenderDesign(path => answer?.Invoke(path) ?? path switch
+            {
+                "/integration/fieldmap/get" => Json(READER_FIELD_MAP),
+                "/integration/fieldmap/update" => Json("{\"FieldMap\":" + READER_FIELD_MAP + ",\"ChildTransformHashes\":[]}"),
+                "/integration/readersetup/getsetup" => Json(ReaderSetup(readerType)),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h8", "ReadOrders", 1, readerType, 1, 800));
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.reader-editor tr.e-row").Count));
+            Assert.Contains("/integration/readersetup/getsetup?transformHash=h8", proxy.Asked);
+            return (page, proxy);
+        }
+
+        [Theory]
+        [InlineData(6)]  // fixed width
+        [InlineData(12)] // JSON
+        [InlineData(3)]  // XML
+        [InlineData(7)]  // Excel
+        [InlineData(2)]  // database
+        [InlineData(14)] // parameter
+        public async Task ReaderEditorOfEachKindShowsItsFieldsAndSavesAChangedOption(int readerType)
+        {
+            var (page, proxy) = await OpenReaderEditor(readerType);
+            Assert.Contains("/qty", page.FindAll("div.reader-editor tr.e-row")[1].TextContent);
+
+            page.WaitForAssertion(() => Assert.Equal("1", page.Find("div.reader-options input[name=HeaderRows]").GetAttribute("value")));
+            page.Find("div.reader-options input[name=HeaderRows]").Change("2");
+            page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/update", proxy.Asked));
+            Assert.Contains("\"HeaderRows\":\"2\"", proxy.Sent[^1]);
+        }
+
+        [Fact]
+        public async Task PathReaderRefusesAFieldPathTheValidationServiceRejects()
+        {
+            var (page, proxy) = await OpenReaderEditor(12, path => path == "/integration/pathvalidator/validatejson"
+                ? Json("{\"IsSuccess\":false,\"Exception\":\"bad pointer\"}")
+                : null);
+
+            await page.FindAll("div.reader-editor tr.e-row")[1].DoubleClickAsync(new MouseEventArgs());
+            page.Find("input.field-mapping-edit-value[data-key=xpath]").Change("qty[");
+            await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/pathvalidator/validatejson", proxy.Asked));
+            Assert.Contains("\"path\":\"qty[\"", proxy.Sent[^1]);
+            Assert.DoesNotContain("/integration/fieldmap/update", proxy.Asked);
+
+            // an empty path is taken without asking the service
+            int asked = proxy.Asked.Count;
+            page.Find("input.field-mapping-edit-value[data-key=xpath]").Change("");
+            await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/fieldmap/update", proxy.Asked));
+            Assert.DoesNotContain("/integration/pathvalidator/validatejson", proxy.Asked.GetRange(asked, proxy.Asked.Count - asked));
+        }
+
+        [Fact]
+        public async Task HttpRequestReaderOffersTheListenerEndpointsAndAssociatesTheChosenOne()
+        {
+            var (page, proxy) = await OpenReaderEditor(13, path => path switch
+            {
+                "/integration/readersetup/httplistenerendpoints" => Json("[{\"EndpointId\":\"ep1\",\"Route\":\"orders/in\",\"Description\":\"Orders in\"}]"),
+                "/integration/readersetup/associatehttplistener" => Json(ReaderSetup(13)),
+                _ => null
+            });
+            Assert.Contains("/integration/readersetup/httplistenerendpoints?transformHash=h8", proxy.Asked);
+            page.WaitForAssertion(() => Assert.Contains("Orders in", page.Find("select.http-listener-endpoint").TextContent));
+
+            page.Find("select.http-listener-endpoint").Change("ep1");
+            page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/associatehttplistener", proxy.Asked));
+            Assert.Contains("\"endpointId\":\"ep1\"", proxy.Sent[^1]);
+        }
+    }
+}
