@@ -95,5 +95,27 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/associatehttplistener", proxy.Asked));
             Assert.Contains("\"endpointId\":\"ep1\"", proxy.Sent[^1]);
         }
+
+        [Fact]
+        public async Task CustomReaderShowsItsConnectorOptionsAndEntitiesAndSavesAChangedOption()
+        {
+            const string custom = "{\"TransformHash\":\"h8\",\"Systems\":[{\"Id\":\"crm\",\"Description\":\"CRM\"}],\"SelectedSystemIds\":[\"crm\"]," +
+                "\"Imports\":[],\"SelectedImportId\":\"accounts\",\"CanChangeImport\":true," +
+                "\"ReaderOptions\":[{\"Id\":\"PAGESIZE\",\"Label\":\"Page size\",\"Value\":\"50\"}]," +
+                "\"Records\":[{\"Id\":\"Account\",\"Description\":\"Accounts\",\"Selected\":true,\"IsTop\":true}]}";
+            _bunit.JSInterop.Mode = JSRuntimeMode.Loose;
+            var (page, proxy) = await OpenReaderEditor(10, path => path switch
+            {
+                "/integration/customreader/getsetup" => Json(custom),
+                "/integration/customreader/updateoptions" => Json(custom.Replace("\"50\"", "\"100\"")),
+                _ => null
+            });
+            Assert.Contains("/integration/customreader/getsetup?transformHash=h8", proxy.Asked);
+            page.WaitForAssertion(() => Assert.Contains("Accounts", page.Find("div.custom-reader-entities").TextContent));
+
+            page.Find("div.custom-reader-option-PAGESIZE input").Change("100");
+            page.WaitForAssertion(() => Assert.Contains("/integration/customreader/updateoptions", proxy.Asked));
+            Assert.Contains("\"PAGESIZE\":\"100\"", proxy.Sent[^1]);
+        }
     }
 }

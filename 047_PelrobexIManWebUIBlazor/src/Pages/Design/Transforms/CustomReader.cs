@@ -62,13 +62,14 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         /// The Fluxor slot that carries the reader's working state - the setup, its options
         /// and its pending and error statuses.
         /// </summary>
-        protected Store.CustomReaderUseCase.CustomReaderEntry CustomReaderSlot { get; }
+        protected Store.CustomReaderUseCase.CustomReaderEntry CustomReaderSlot
+            => EditorSlot?.CustomReader ?? Store.CustomReaderUseCase.CustomReaderEntry.Empty;
 
         /// <summary>
         /// True while the presenter is pending; the control and refresh button are held
         /// until the metadata has been loaded.
         /// </summary>
-        protected bool MetaDataPending => CustomReaderSlot.ReconcilePending || CustomReaderSlot.ChildStatusPending;
+        protected bool MetaDataPending => CustomReaderSlot.IsLoading || CustomReaderSlot.IsBusy;
 
         /// <summary>
         /// True when the settings of a selected connector were changed, so the stored
@@ -79,15 +80,15 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         /// <summary>
         /// The failure the slot recorded for the presenter, shown on the reader's setup stage.
         /// </summary>
-        public string PresenterError => CustomReaderSlot.PresenterError;
+        public string PresenterError => CustomReaderSlot.Setup?.PresenterError;
 
         /// <summary>
-        /// True when the transaction keeps a selection whose connector no longer exists
-        /// (<c>UnMatchedSystems</c>); the control shows an error until the operator
+        /// True when the setup keeps a selection whose connector no longer exists
+        /// (<c>IsMissing</c>); the control shows an error until the operator
         /// reselects or removes them.
         /// </summary>
         public bool HasMissingSystems
-            => _transaction.System?.UnMatchedSystems != null && _transaction.System.UnMatchedSystems.Count > 0;
+            => Systems.Exists(s => s.IsMissing);
 
         /// <summary>
         /// The connector choices for the <c>SYSTEM</c> option. Empty until the setup is loaded.
@@ -116,15 +117,15 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         private int EntityCount => EntityRecords.Count;
 
         /// <summary>
-        /// Projects a new node list on each access; Key is the record type and Parent links to
-        /// another record's type, so a parent type with no matching record leaves that node without
+        /// Projects a new node list on each access; Id is the record's and ParentId links to
+        /// another record's, so a parent with no matching record leaves that node without
         /// a shown parent.
         /// </summary>
         private IReadOnlyList<ReparentTreeNode> EntityNodes => EntityRecords.Select(r => new ReparentTreeNode
         {
-            Key = r.RecordType,
-            Parent = r.Parent,
-            Text = r.Name
+            Id = r.Id,
+            ParentId = r.ParentId,
+            Description = r.Description
         }).ToList();
 
         protected override bool IsHierarchical => true;
