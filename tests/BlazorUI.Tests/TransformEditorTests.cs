@@ -117,5 +117,43 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/integration/customreader/updateoptions", proxy.Asked));
             Assert.Contains("\"PAGESIZE\":\"100\"", proxy.Sent[^1]);
         }
+
+        /// <summary>Opens transform h8 of the given type from /Design, its field map and other calls answered by the test.</summary>
+        private async Task<(IRenderedComponent<Pelrobex.IManWebUI.Blazor.Pages.Design.Design> Page, ProxyAnswers Proxy)> OpenTransformEditor(
+            int transformType, System.Func<string, HttpResponseMessage?> answer)
+        {
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            var (page, proxy, _) = await RenderDesign(path => answer(path) ?? path switch
+            {
+                "/integration/fieldmap/get" => Json(READER_FIELD_MAP),
+                "/integration/fieldmap/update" => Json("{\"FieldMap\":" + READER_FIELD_MAP + ",\"ChildTransformHashes\":[]}"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h8", "Step", transformType, 0, 1, 800));
+            return (page, proxy);
+        }
+
+        [Fact]
+        public async Task FlattenEditorChangesTheRecordToFlattenToOnlyOnceConfirmed()
+        {
+            var (page, proxy) = await OpenTransformEditor(3, path => path switch
+            {
+                "/integration/flattentransform/getsetup" => Json("{\"FlattenToRecordId\":\"Order\",\"ParentRecordIds\":[\"Order\",\"Line\"],\"JoinType\":true}"),
+                "/integration/flattentransform/changeflattento" => Json("{\"OK\":true}"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.flatten-editor tr.e-row").Count));
+            page.WaitForAssertion(() => Assert.Equal("Order", page.Find("select.flatten-to").GetAttribute("value")));
+
+            page.Find("select.flatten-to").Change("Line");
+            await page.Find("button.flatten-to-confirm-cancel").ClickAsync(new MouseEventArgs());
+            Assert.DoesNotContain("/integration/flattentransform/changeflattento", proxy.Asked);
+
+            page.Find("select.flatten-to").Change("Line");
+            await page.Find("button.flatten-to-confirm-ok").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/flattentransform/changeflattento", proxy.Asked));
+            Assert.Contains("\"flattenToRecordId\":\"Line\"", proxy.Sent[^1]);
+        }
     }
 }

@@ -27,11 +27,11 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
         /// state.
         /// </summary>
         private string NameError
-            => GridValidation.ValidateFieldAlias(Row?.FieldName, ExistingFieldNames);
+            => FieldMappingGrid.ValidateFieldName(Row?.FieldName, ExistingFieldNames ?? []);
 
         /// <summary>
         /// Empty text when no row or type is bound.
         /// </summary>
-        private string TypeDescription => FieldMappingTypeDescriptions.DescribeOrEmpty(Row?.FieldType);
+        private string TypeDescription => FieldMappingGrid.FieldTypeOptions.Find(o => o.Key.Equals(Row?.FieldType))?.Value ?? string.Empty;
     }
 }

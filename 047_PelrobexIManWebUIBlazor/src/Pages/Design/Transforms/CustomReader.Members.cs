@@ -18,17 +18,28 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
         /// <summary>The setup last taken into the controls' values.</summary>
         private Pelrobex.JobDefinition.Model.CustomReader.CustomReaderSetupDto _takenSetup;
 
+        protected override async Task OnParametersSetAsync()
+        {
+            await base.OnParametersSetAsync();
+            TakeCustomSetup();
+        }
+
         protected override bool ShouldRender()
         {
-            var setup = CustomReaderSlot.Setup;
-            if (setup != null && !ReferenceEquals(setup, _takenSetup))
-            {
-                _takenSetup = setup;
-                _systemIds = setup.SelectedSystemIds?.ToArray() ?? [];
-                _importId = setup.SelectedImportId;
-                _selectedConnectorChanged = false;
-            }
+            TakeCustomSetup();
             return base.ShouldRender();
+        }
+
+        /// <summary>Takes each new setup the store holds into the controls' values.</summary>
+        private void TakeCustomSetup()
+        {
+            var setup = CustomReaderSlot.Setup;
+            if (setup == null || ReferenceEquals(setup, _takenSetup))
+                return;
+            _takenSetup = setup;
+            _systemIds = setup.SelectedSystemIds?.ToArray() ?? [];
+            _importId = setup.SelectedImportId;
+            _selectedConnectorChanged = false;
         }
 
         private void OnSystemsChanged(string[] systemIds)

@@ -35,15 +35,10 @@ public partial class Flatten : FieldMapEditorBase
     private bool _joinTypeValue;
 
     /// <summary>
-    /// Flatten grids allow renaming and describing fields only.
+    /// Flatten grids allow renaming fields only.
     /// </summary>
     protected override FieldMapCapabilities DefaultCapabilities =>
-        FieldMapCapabilities.Rename | FieldMapCapabilities.Describe;
-
-    /// <summary>
-    /// The child record beneath the selected root; its fields are what the grid edits.
-    /// </summary>
-    protected override FieldMapRecordDto SelectedRecord => _setup?.ChildRecord;
+        FieldMapCapabilities.RenamableFields;
 
     /// <summary>
     /// Inert until a root record is selected: the Flatten To selector and Strict/Lenient toggle
@@ -52,7 +47,7 @@ public partial class Flatten : FieldMapEditorBase
     protected bool FlattenToEnabled => SelectedSetupRecord != null;
 
     /// <summary>The root's Strict (true) / Lenient (false) join setting, with a default.</summary>
-    protected bool StrictJoinEnabled => _setup?.RootRecord?.StrictJoin ?? false;
+    protected bool StrictJoinEnabled => _setup?.JoinType ?? false;
 
     /// <summary>True while the Flatten To change confirmation dialog is visible.</summary>
     public bool FlattenToConfirmVisible => _showFlattenToConfirm;
@@ -64,20 +59,13 @@ public partial class Flatten : FieldMapEditorBase
     {
         // The setup is rebuilt from the field map and the pending confirmation is cleared before
         // any batch edits are flushed.
-        _setup = FlattenSetupLoader.Load(FieldMap);
+        _setup = FlattenSlot.Setup;
         ResetTransientState();
         await FlushBatchEditsAsync();
-        // With no root record there is nothing to flatten, so every field selection is cleared and
-        // the empty state is announced instead of selecting a record.
-        if (_setup.RootRecord == null)
-        {
-            SetAllFieldSelections(selected: false);
-            NotifyFlattenToolsEmpty();
-            return;
-        }
-        // Selecting the root drives the grid, because the child record shown is the one beneath
-        // it.
-        SelectRecord(_setup.RootRecord.Id);
+        // The selectors show the setup's flatten-to record (one of the parent's records) and join type.
+        _flattenToOptions = (_setup?.ParentRecordIds ?? []).Select(id => new RecordOption { Id = id, Label = id }).ToList();
+        _flattenToValue = _setup?.FlattenToRecordId;
+        _joinTypeValue = StrictJoinEnabled;
     }
 
     /// <summary>
@@ -96,7 +84,7 @@ public partial class Flatten : FieldMapEditorBase
         RecordOption parent = SelectedSetupRecord;
         return _setup == null || parent == null
             ? null
-            : new { parentKey = _setup.NextParentKey(), parentRecordId = parent.Id };
+            : new { parentRecordId = parent.Id };
     }
 
     /// <summary>
@@ -109,16 +97,8 @@ public partial class Flatten : FieldMapEditorBase
     /// </summary>
     private async Task<bool> FlushBatchEditsAsync()
     {
-        BatchEditPayload payload = FieldMap?.ExportBatchEdits();
-        // Returns true without a round trip when there is no payload or nothing inserted or
-        // modified; a null list counts as zero.
-        if (payload == null ||
-            ((payload.Inserted?.Records?.Count ?? 0) == 0 && (payload.Modified?.Records?.Count ?? 0) == 0))
-        {
-            return true;
-        }
-        bool saved = await BatchEditorService.SaveAsync(
-            ConfiguredAgentRestClient, FieldMap, FieldMap.ExportBatchEdits());
-        return saved;
+        // The grid's unsaved batch is saved through the field map; nothing pending counts as saved.
+        await CommitBatchAndJournalAsync();
+        return true;
     }
 }
