@@ -155,5 +155,35 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/integration/flattentransform/changeflattento", proxy.Asked));
             Assert.Contains("\"flattenToRecordId\":\"Line\"", proxy.Sent[^1]);
         }
+
+        [Fact]
+        public async Task HierarchyEditorAddsARecordUnderTheSelectedOneAndDeletesOnlyOnceConfirmed()
+        {
+            const string setup = "{\"TransformHash\":\"h8\",\"HierarchyFromRecordId\":\"Order\",\"Records\":[" +
+                "{\"RecordId\":\"Order\",\"RecordHash\":\"r1\"},{\"RecordId\":\"Line\",\"RecordHash\":\"r2\",\"ParentRecordId\":\"Order\"}]}";
+            var (page, proxy) = await OpenTransformEditor(4, path => path switch
+            {
+                "/integration/hierarchyfieldmap/setup" => Json(setup),
+                "/integration/hierarchyfieldmap/addrecord" or "/integration/hierarchyfieldmap/deleterecord" => Json(setup),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Contains("Line", page.Find("div.hierarchy-records").TextContent));
+            Assert.Contains("/integration/hierarchyfieldmap/setup?transformHash=h8", proxy.Asked);
+
+            page.Find("input.hierarchy-record-name").Change("Tax");
+            await page.Find("button.hierarchy-add-record").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/hierarchyfieldmap/addrecord", proxy.Asked));
+            Assert.Contains("\"recordId\":\"Tax\"", proxy.Sent[^1]);
+            Assert.Contains("\"parentRecordId\":\"Order\"", proxy.Sent[^1]);
+
+            await page.Find("button.hierarchy-delete-record").ClickAsync(new MouseEventArgs());
+            Assert.Contains("the records beneath it", page.Find("div.hierarchy-delete-confirm").TextContent);
+            await page.Find("button.hierarchy-delete-confirm-cancel").ClickAsync(new MouseEventArgs());
+            Assert.DoesNotContain("/integration/hierarchyfieldmap/deleterecord", proxy.Asked);
+            await page.Find("button.hierarchy-delete-record").ClickAsync(new MouseEventArgs());
+            await page.Find("button.hierarchy-delete-confirm-ok").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/hierarchyfieldmap/deleterecord", proxy.Asked));
+            Assert.Contains("\"recordId\":\"Order\"", proxy.Sent[^1]);
+        }
     }
 }

@@ -41,14 +41,14 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
         private string NameError
             => Validator != null
                 ? Validator.Invoke(Row)
-                : GridValidation.ValidateFieldAlias(Row?.FieldName, ExistingFieldNames);
+                : FieldMappingGrid.ValidateFieldName(Row?.FieldName, ExistingFieldNames ?? []);
 
         /// <summary>
-        /// Checked against the row's field type, with the key read as zero when no row is bound.
+        /// A whole number from 0 to 99, with the key read as zero when no row is bound.
         /// </summary>
-        private string KeyError => GridValidation.ValidateHierarchicalKey(Row?.FieldType, KeyValue);
+        private string KeyError => KeyValue is < 0 or > 99 ? "The key must be a whole number between 0 and 99." : null;
 
-        private string TypeDescription => FieldMappingTypeDescriptions.DescribeOrEmpty(Row?.FieldType);
+        private string TypeDescription => FieldMappingGrid.FieldTypeOptions.Find(o => o.Key.Equals(Row?.FieldType))?.Value ?? string.Empty;
 
         /// <summary>
         /// The hierarchy record key carried on the mapping. Zero when there is no row.

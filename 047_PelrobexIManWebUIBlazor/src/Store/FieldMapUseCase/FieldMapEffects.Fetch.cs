@@ -6,6 +6,6 @@ namespace Pelrobex.IManWebUI.Blazor.Store.FieldMapUseCase;
 public partial class FieldMapEffects
 {
     /// <summary>The transform's field map from the design service; the hash is escaped into the query.</summary>
-    private static Task<FieldMapDto> FetchFieldMapAsync(HttpClient http, string transformHash) =>
+    internal static Task<FieldMapDto> FetchFieldMapAsync(HttpClient http, string transformHash) =>
         http.GetFromJsonAsync<FieldMapDto>($"{GET_FIELD_MAP_URL}?transformHash={Uri.EscapeDataString(transformHash ?? string.Empty)}");
 }

@@ -33,7 +33,7 @@ public partial class ReaderSetupEffects
     private HttpClient CreateClient() => _httpClientFactory.CreateClient("authorizedClient");
 
     /// <summary>The reader's setup: options, IO controller and records.</summary>
-    private static async Task<ReaderSetupDto> FetchSetupAsync(HttpClient client, string transformHash)
+    internal static async Task<ReaderSetupDto> FetchSetupAsync(HttpClient client, string transformHash)
         => await client.GetFromJsonAsync<ReaderSetupDto>($"{GET_SETUP_URL}?transformHash={Uri.EscapeDataString(transformHash)}");
 
     /// <summary>

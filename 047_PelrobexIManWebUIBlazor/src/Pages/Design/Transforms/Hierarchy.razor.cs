@@ -83,13 +83,13 @@ public partial class Hierarchy : FieldMapEditorBase
 
     private List<ItemModel> _selectionToolbarItems;
 
-    protected HierarchyRecordDto SelectedSetupRecord => _setup?.SelectedRecord;
+    protected HierarchyRecordDto SelectedSetupRecord => _setup?.Records.FirstOrDefault(r => r.RecordId == SelectedRecordId);
 
     /// <summary>
     /// True once the hierarchy setup controls (record panel and toolbar) are usable.
     /// </summary>
     public bool SetupControlsEnabled
-        => _ready;
+        => _setupLoaded;
 
     /// <summary>
     /// Editing of the selected record is blocked while the field panel is open.
@@ -99,21 +99,21 @@ public partial class Hierarchy : FieldMapEditorBase
 
     /// <summary>The edit capabilities of the selected record.</summary>
     public FieldMapCapabilities SelectedCapabilities
-        => _setup?.SelectedRecord?.Capabilities ?? FieldMapCapabilities.None;
+        => (FieldMapCapabilities)(SelectedRecord?.Capabilities ?? (int)FieldMapCapabilities.None);
 
     /// <summary>
     /// True when the selected record's capabilities allow selection.
     /// </summary>
     protected bool SelectedRecordSelectable
-        => (SelectedCapabilities & FieldMapCapabilities.Select) != 0;
+        => (SelectedCapabilities & FieldMapCapabilities.SelectableFields) != 0;
 
     protected bool SelectedRecordRenamable
-        => (SelectedCapabilities & FieldMapCapabilities.Rename) != 0;
+        => (SelectedCapabilities & FieldMapCapabilities.RenamableFields) != 0;
 
     /// <summary>
     /// The parent id a new record is added under; null when none resolves.
     /// </summary>
-    protected string AddParentId => HierarchyCoordinates.ParentIdForAdd(_setup);
+    protected string AddParentId => SelectedSetupRecord?.RecordId ?? _setup?.HierarchyFromRecordId;
 
     /// <summary>
     /// A record can be added only when a parent resolves for it.
@@ -122,7 +122,7 @@ public partial class Hierarchy : FieldMapEditorBase
 
     // Computed only while the delete dialog is open.
     protected string DeleteConfirmMessage => _showDeleteRecordConfirm
-        ? HierarchyDeleteConfirmPolicy.Message(_setup, _pendingDeleteRecordId)
+        ? DeleteMessage(_pendingDeleteRecordId)
         : "";
 
     /// <summary>
@@ -164,20 +164,10 @@ public partial class Hierarchy : FieldMapEditorBase
     /// </summary>
     private async Task<bool> FlushBatchEditsAsync()
     {
-        BatchEditPayload payload = FieldMap?.ExportBatchEdits();
-        if (payload == null ||
-            ((payload.Inserted?.Records?.Count ?? 0) == 0 && (payload.Modified?.Records?.Count ?? 0) == 0))
-        {
-            return true;
-        }
-        // Unlike a plain flush, the new record id is cleared only after a successful save; on
-        // failure it is kept.
-        bool saved = await BatchEditorService.SaveAsync(
-            ConfiguredAgentRestClient, FieldMap, payload);
-        if (saved)
-        {
-            _newRecordId = null;
-        }
-        return saved;
+        // The grid's unsaved batch is saved through the field map; nothing pending counts as saved.
+        // Unlike a plain flush, the new record id is cleared once the save is sent.
+        await CommitBatchAndJournalAsync();
+        _newRecordId = null;
+        return true;
     }
 }
