@@ -185,5 +185,49 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/integration/hierarchyfieldmap/deleterecord", proxy.Asked));
             Assert.Contains("\"recordId\":\"Order\"", proxy.Sent[^1]);
         }
+
+        [Fact]
+        public async Task TranslateEditorShowsTheFirstRecordsFieldsAndSavesAnEditedField()
+        {
+            var (page, proxy) = await OpenTransformEditor(8, _ => null);
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.translate-editor tr.e-row").Count));
+
+            await page.FindAll("div.translate-editor tr.e-row")[1].DoubleClickAsync(new MouseEventArgs());
+            page.Find("input.field-mapping-edit-name").Change("Quantity");
+            await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/fieldmap/update", proxy.Asked));
+            Assert.Contains("\"fieldName\":\"Quantity\"", proxy.Sent[^1]);
+        }
+
+        [Fact]
+        public async Task AggregateEditorAddsACalcRecordAndDeletesOneOnlyOnceConfirmed()
+        {
+            const string aggregate = "{\"TransformHash\":\"h8\",\"Capabilities\":1," +
+                "\"Columns\":[{\"Key\":\"agg\",\"Header\":\"Aggregation\",\"Kind\":\"Text\",\"Visible\":true}]," +
+                "\"Records\":[{\"RecordHash\":\"r1\",\"RecordId\":\"Order\",\"CalcRecords\":[{\"CalcRecordId\":\"c1\",\"Description\":\"Totals\"," +
+                "\"Condition\":\"True\",\"Fields\":[{\"FieldHash\":\"f1\",\"FieldName\":\"Amount\",\"Values\":{\"agg\":\"Sum\"}}]}]}]}";
+            var (page, proxy) = await OpenTransformEditor(11, path => path switch
+            {
+                "/integration/aggregatetransform/get" => Json(aggregate),
+                "/integration/aggregatetransform/createcalcrecord" or "/integration/aggregatetransform/deletecalcrecord" =>
+                    Json("{\"CalcRecordId\":\"c1\",\"Aggregate\":" + aggregate + "}"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Contains("Totals", page.Find("table.aggregate-calc-records").TextContent));
+            Assert.Contains("Sum", page.Find("div.aggregate-editor tr.e-row").TextContent);
+
+            await page.Find("button.aggregate-add-calc-record").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/aggregatetransform/createcalcrecord", proxy.Asked));
+            Assert.Contains("\"recordHash\":\"r1\"", proxy.Sent[^1]);
+            Assert.Contains("\"description\":\"New Calc Record\"", proxy.Sent[^1]);
+
+            await page.Find("button.aggregate-delete-calc-record").ClickAsync(new MouseEventArgs());
+            await page.Find("button.aggregate-delete-confirm-cancel").ClickAsync(new MouseEventArgs());
+            Assert.DoesNotContain("/integration/aggregatetransform/deletecalcrecord", proxy.Asked);
+            await page.Find("button.aggregate-delete-calc-record").ClickAsync(new MouseEventArgs());
+            await page.Find("button.aggregate-delete-confirm-ok").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/aggregatetransform/deletecalcrecord", proxy.Asked));
+            Assert.Contains("\"calcRecordId\":\"c1\"", proxy.Sent[^1]);
+        }
     }
 }

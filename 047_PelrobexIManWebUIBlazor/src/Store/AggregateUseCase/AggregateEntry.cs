@@ -21,5 +21,7 @@ namespace Pelrobex.IManWebUI.Blazor.Store.AggregateUseCase
         public bool IsSaving { get => _isSaving; init => _isSaving = value; }
         private readonly string _errorMessage = null!;
         public string ErrorMessage { get => _errorMessage; init => _errorMessage = value; }
+        /// <summary>The calc record the last change named (a created one), for the editor to select.</summary>
+        public string SelectedCalcRecordId { get; init; }
     }
 }

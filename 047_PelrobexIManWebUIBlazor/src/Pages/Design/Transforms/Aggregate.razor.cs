@@ -62,7 +62,7 @@ public partial class Aggregate : TransformEditorBase
 
     protected AggregateRecordDto? SelectedRecord
     {
-        get { return EditorState()?.SelectedAggregateRecord; }
+        get { return _aggregate?.Records.FirstOrDefault(record => record.RecordId == _selectedRecordId); }
     }
 
     protected List<AggregateCalcRecordDto> CalcRecords
@@ -79,20 +79,19 @@ public partial class Aggregate : TransformEditorBase
         get
         {
             return _calcRecordItems.FirstOrDefault(record =>
-                string.Equals(record.RecordId, _selectedCalcRecordId, StringComparison.OrdinalIgnoreCase));
+                string.Equals(record.CalcRecordId, _selectedCalcRecordId, StringComparison.OrdinalIgnoreCase));
         }
     }
 
     /// <summary>
-    /// The flag is stored as a string, and only an exact "Y" counts as true. Lowercase "y" or a
-    /// missing aggregate both give false.
+    /// The selected record's flag; no aggregate or no selected record gives false.
     /// </summary>
     protected bool DeleteChildRecords
     {
         get
         {
             return _aggregate != null
-                   && _aggregate.DeleteChildRecords == "Y";
+                   && SelectedRecord?.DeleteChildRecords == true;
         }
     }
 

@@ -13,16 +13,17 @@ public partial class Translate : FieldMapEditorBase
     private string? _recordIdEdit;
 
     /// <summary>
-    /// Rows cannot be added here, in both the capabilities and the row-addition override.
+    /// Rows cannot be added here: the capabilities are the base's (adding is no capability flag here) and the
+    /// row-addition override says no.
     /// </summary>
-    protected override FieldMapCapabilities DefaultCapabilities => new(MayAddRows: false);
+    protected override FieldMapCapabilities DefaultCapabilities => base.DefaultCapabilities;
 
     protected override bool AllowRowAdditions => false;
 
     /// <summary>
     /// Translate always edits the first record, whatever record is active.
     /// </summary>
-    protected override FieldMapRecordDto? SelectedRecord => RecordCollectionHelpers.GetFirstRecord(this.FieldMaps);
+    protected override FieldMapRecordDto? SelectedRecord => this.FieldMap?.Records?.FirstOrDefault();
 
     private string? TransactionIdEdit { get; set; }
 
