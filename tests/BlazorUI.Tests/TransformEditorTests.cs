@@ -229,5 +229,45 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/integration/aggregatetransform/deletecalcrecord", proxy.Asked));
             Assert.Contains("\"calcRecordId\":\"c1\"", proxy.Sent[^1]);
         }
+
+        [Fact]
+        public async Task FileTaskEditorNamesTheUnzipFileAndSavesAChangedSource()
+        {
+            var (page, proxy) = await OpenTransformEditor(102, path => path switch
+            {
+                "/integration/filetask/getfiletask" => Json("{\"TaskAction\":1,\"SourcePath\":\"/in\",\"SourceFileFilter\":\"*.csv\",\"DestinationPath\":\"/done\"}"),
+                "/integration/filetask/updatefiletask" => Json("{\"OK\":true}"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("/in", page.Find("input.file-task-source-path").GetAttribute("value")));
+            Assert.Contains("Destination File (optional)", page.Find("div.file-task-editor").TextContent);
+            page.Find("select.file-task-action").Change("eFileTaskUnzipFile");
+            Assert.Contains("Unzip File", page.Find("div.file-task-editor").TextContent);
+
+            page.Find("input.file-task-source-path").Change("/incoming");
+            await page.Find("button.file-task-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/filetask/updatefiletask", proxy.Asked));
+            Assert.Contains("\"sourcePath\":\"/incoming\"", proxy.Sent[^1]);
+        }
+
+        [Fact]
+        public async Task ProcessTaskEditorWaitsForTheMappedFieldsThenSavesAChangedCommand()
+        {
+            var (page, proxy) = await OpenTransformEditor(104, path => path switch
+            {
+                "/integration/processtask/getprocesstask" => Json("{\"Command\":\"run.sh\",\"MaxProcesses\":1}"),
+                "/integration/transformfields/get" => Json("{\"TransformHash\":\"h8\",\"Records\":[]}"),
+                "/integration/processtask/updateprocesstask" => Json("{\"Command\":\"run2.sh\",\"MaxProcesses\":1}"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("run.sh", page.Find("input.process-task-command").GetAttribute("value")));
+            Assert.Contains("/integration/transformfields/get?transformHash=h8", proxy.Asked);
+            page.WaitForAssertion(() => Assert.False(page.Find("input.process-task-command").HasAttribute("disabled")));
+
+            page.Find("input.process-task-command").Change("run2.sh");
+            await page.Find("button.process-task-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/processtask/updateprocesstask", proxy.Asked));
+            Assert.Contains("\"command\":\"run2.sh\"", proxy.Sent[^1]);
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// Editor for the file task transform: source file, destination folder and
 /// destination file.
 /// </summary>
-public class FileTaskControl : TransformEditorBase
+public partial class FileTaskControl : TransformEditorBase
 {
     /// <summary>Loads this transform's setup.</summary>
     protected override void DispatchLoadActions()
@@ -55,7 +55,7 @@ public class FileTaskControl : TransformEditorBase
     /// <summary>
     /// True when the selected direction is unzip.
     /// </summary>
-    protected bool IsUnzip => this.String(FileTask.ParameterDirection) == FileTask.DirectionUnzip;
+    protected bool IsUnzip => this._fileTask?.TaskAction == Pelrobex.Resources.eNonDataFileSystemTask.eFileTaskUnzipFile;
 
     /// <summary>
     /// Label for the destination-file input; under Unzip it names the file to extract.

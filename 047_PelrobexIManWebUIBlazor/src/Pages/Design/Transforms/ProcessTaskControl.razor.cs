@@ -8,7 +8,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Edit control for the end-of-run process task and its merge fields.
 /// </summary>
-public class ProcessTaskControl : TransformEditorBase
+public partial class ProcessTaskControl : TransformEditorBase
 {
     /// <summary>Loads this transform's setup.</summary>
     protected override void DispatchLoadActions()
