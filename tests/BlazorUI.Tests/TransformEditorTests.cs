@@ -269,5 +269,31 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/integration/processtask/updateprocesstask", proxy.Asked));
             Assert.Contains("\"command\":\"run2.sh\"", proxy.Sent[^1]);
         }
+
+        [Fact]
+        public async Task SystemConnectorEditorChangesTheImportTypeOnlyOnceConfirmed()
+        {
+            const string setup = "{\"TransformHash\":\"h8\",\"SystemTypeName\":\"CRM\",\"SystemId\":\"crm1\",\"ImportId\":\"accounts\"," +
+                "\"Systems\":[{\"Id\":\"crm1\",\"Description\":\"Sales CRM\"}]," +
+                "\"ImportTypes\":[{\"Id\":\"accounts\",\"Description\":\"Accounts\"},{\"Id\":\"contacts\",\"Description\":\"Contacts\"}]," +
+                "\"Records\":[{\"RecordHash\":\"r1\",\"RecordId\":\"Order\"}]}";
+            var (page, proxy) = await OpenTransformEditor(90, path => path switch
+            {
+                "/integration/systemconnector/setup" => Json(setup),
+                "/integration/systemconnector/setimport" => Json(setup.Replace("\"ImportId\":\"accounts\"", "\"ImportId\":\"contacts\"")),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Contains("Sales CRM", page.Find("select.system-connector-system").TextContent));
+            Assert.Contains("CRM System", page.Find("div.system-connector-setup").TextContent);
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("div.system-connector-editor tr.e-row").Count));
+
+            page.Find("select.system-connector-import").Change("contacts");
+            await page.Find("button.system-connector-import-confirm-cancel").ClickAsync(new MouseEventArgs());
+            Assert.DoesNotContain("/integration/systemconnector/setimport", proxy.Asked);
+            page.Find("select.system-connector-import").Change("contacts");
+            await page.Find("button.system-connector-import-confirm-ok").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/systemconnector/setimport", proxy.Asked));
+            Assert.Contains("\"importId\":\"contacts\"", proxy.Sent[^1]);
+        }
     }
 }

@@ -91,10 +91,8 @@ public partial class SystemConnector : FieldMapEditorBase
     {
         get
         {
-            // The editor's slot is selected on every read, before the entry is fetched; the
-            // fallback entry carries an empty setup for this transform.
-            _ = Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase.SystemConnectorStateUtils.EnsureSelected(Pelrobex.IManWebUI.Blazor.Object.TransformHash.MintSlotHash(this.TransformHash!), this.EditorSlot);
-            return Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase.SystemConnectorStateUtils.GetBySelection(() => new Pelrobex.IManWebUI.Blazor.Store.SystemConnectorUseCase.SystemConnectorEntry(this.TransformHash!, new Pelrobex.JobDefinition.Model.SystemConnectorSetupDto()));
+            // The transform's entry of the editor state; null until its setup is asked for.
+            return this.EditorSlot?.SystemConnector;
         }
     }
 
@@ -102,9 +100,9 @@ public partial class SystemConnector : FieldMapEditorBase
 
     public bool SetupControlsEnabled => Setup is not null;
 
-    public bool MetaDataPending => Setup?.IsMetaDataPending() == true;
+    public bool MetaDataPending => SystemConnectorSlot?.IsMetaDataPending == true;
 
-    public bool SetupBusy => MetaDataPending || Setup?.IsBusy() == true;
+    public bool SetupBusy => MetaDataPending || SystemConnectorSlot?.IsSaving == true;
 
     public bool ImportConfirmVisible => _showImportConfirm;
 
@@ -112,10 +110,10 @@ public partial class SystemConnector : FieldMapEditorBase
 
     public bool SelectedConnectorChanged => _selectedConnectorChanged;
 
-    public bool SystemMissing => Setup?.IsSystemMissing() == true;
+    public bool SystemMissing => Setup?.SystemMissing == true;
 
     // A connector failure or a fields-fetch failure shows the error style.
-    public string PresenterErrorCssClass => Setup?.Failed() == true ? "e-error" : _fieldsError is not null ? "e-error" : "e-valid-class";
+    public string PresenterErrorCssClass => !string.IsNullOrEmpty(Setup?.PresenterError) ? "e-error" : _fieldsError is not null ? "e-error" : "e-valid-class";
 
     // The locally recorded fields-fetch failure.
     public string? FieldsError => _fieldsError;
@@ -126,32 +124,27 @@ public partial class SystemConnector : FieldMapEditorBase
     public bool ImportTypeEnabled => Setup is not null && !HasOnlyLogKeys();
 
     // The metadata's system type name, or a placeholder until resolved.
-    public string SystemTypeName => Setup?.NormalisedSystemTypeName() ?? FALLBACK_SYSTEM_TYPE_NAME;
+    public string SystemTypeName => string.IsNullOrWhiteSpace(Setup?.SystemTypeName) ? FALLBACK_SYSTEM_TYPE_NAME : Setup.SystemTypeName.Trim();
 
     public string SystemLabel => SystemTypeName + ' ' + "System";
 
-    protected List<SystemConnectorOptionDto> Systems => Setup?.BuildSystemOptionItems() ?? new List<SystemConnectorOptionDto>();
+    protected List<SystemConnectorOptionDto> Systems => Setup?.Systems ?? new List<SystemConnectorOptionDto>();
 
-    protected List<SystemConnectorOptionDto> ImportTypes => Setup?.BuildImportTypeOptionItems() ?? new List<SystemConnectorOptionDto>();
+    protected List<SystemConnectorOptionDto> ImportTypes => Setup?.ImportTypes ?? new List<SystemConnectorOptionDto>();
 
-    protected List<SystemConnectorUpdateOperationDto> UpdateOperations => Setup?.BuildUpdateOperationItems() ?? new List<SystemConnectorUpdateOperationDto>();
+    protected List<SystemConnectorUpdateOperationDto> UpdateOperations => Setup?.UpdateOperations ?? new List<SystemConnectorUpdateOperationDto>();
 
-    protected List<SystemConnectorVisualisationNodeDto> VisualisationNodes => Setup?.BuildVisualisationNodeItems() ?? new List<SystemConnectorVisualisationNodeDto>();
+    protected List<SystemConnectorVisualisationNodeDto> VisualisationNodes => Setup?.VisualisationNodes ?? new List<SystemConnectorVisualisationNodeDto>();
 
-    protected System.Collections.Generic.List<Pelrobex.IManWebUI.Blazor.Components.Visualisation.TransactionVisualisationNode> VisualisationTreeNodes => !this.VisualisationNodes.Any() ? new System.Collections.Generic.List<Pelrobex.IManWebUI.Blazor.Components.Visualisation.TransactionVisualisationNode>() : Pelrobex.IManWebUI.Blazor.Visualisation.VisualisationTreeBuilder.BuildNodes(this.VisualisationNodes);
+    protected System.Collections.Generic.List<Pelrobex.IManWebUI.Blazor.Components.Visualisation.TransactionVisualisationNode> VisualisationTreeNodes => !this.VisualisationNodes.Any() ? new System.Collections.Generic.List<Pelrobex.IManWebUI.Blazor.Components.Visualisation.TransactionVisualisationNode>() : this.VisualisationNodes.Select(n => new Pelrobex.IManWebUI.Blazor.Components.Visualisation.TransactionVisualisationNode { Label = n.IncomingId, MappedLabel = n.MappedId, Mapped = !string.IsNullOrEmpty(n.MappedId), Depth = n.Depth }).ToList();
 
-    protected override FieldMapCapabilities DefaultCapabilities =>
-        HostLayout.SetupController.BuildSystemCapabilities(
-            this.FieldMaps,
-            this.PushedFieldIds,
-            this.Setup?.SourceHash,
-            this.Setup?.Constants);
+    protected override FieldMapCapabilities DefaultCapabilities => base.DefaultCapabilities;
 
-    // The recorded 'System' entry.
-    protected SystemConnectorRecordDto? CurrentSetupRecord => DtoAccessHelpers.FindSetupRecord(this.FieldMaps, CommonConstants.SYSTEM_SETUP_NAME);
+    // The setup's entry for the selected record.
+    protected SystemConnectorRecordDto? CurrentSetupRecord => Setup?.Records.FirstOrDefault(r => r.RecordId == this.SelectedRecordId);
 
-    // The selected view, read from the recorded setup entry.
-    public string CurrentViewValue => Setup?.ResolveView(CurrentSetupRecord?.Value);
+    // The selected view: the record is the view it reads.
+    public string CurrentViewValue => CurrentSetupRecord?.RecordId;
 
     // View dropdown options, each bound as Id and Description.
     public List<SystemConnectorOptionDto> ViewOptions
@@ -164,7 +157,7 @@ public partial class SystemConnector : FieldMapEditorBase
             // The first option is blank so the view dropdown can show no selection.
             List<SystemConnectorOptionDto> options = new() { new SystemConnectorOptionDto { Id = string.Empty, Description = string.Empty } };
 
-            foreach (SystemConnectorFieldsOptionDto entry in Setup?.BuildFieldsOptionItems() ?? new List<SystemConnectorFieldsOptionDto>())
+            foreach (SystemConnectorOptionDto entry in CurrentSetupRecord?.ViewOptions ?? new List<SystemConnectorOptionDto>())
             {
                 options.Add(new SystemConnectorOptionDto { Id = entry.Id, Description = entry.Description });
             }
@@ -220,7 +213,7 @@ public partial class SystemConnector : FieldMapEditorBase
         return items;
     }
 
-    protected override Pelrobex.JobDefinition.Model.FieldMapRecordDto? SelectedRecord => RecordCollectionHelpers.GetSelectedRecord(this.FieldMaps, this.ActiveRecordId);
+    protected override Pelrobex.JobDefinition.Model.FieldMapRecordDto? SelectedRecord => this.FieldMap?.Records?.FirstOrDefault(r => r.RecordId == this.SelectedRecordId);
 
     // The name column's header carries the system type name; the logkey
     // column takes positive integers.
@@ -304,7 +297,7 @@ public partial class SystemConnector : FieldMapEditorBase
         {
             // A null result is cached as an empty field set for the view, so the fetch is not
             // repeated for it.
-            viewFields = await this.DataManager.GetFieldsAsync(this.TransformHash!, viewId) ?? new SystemConnectorFieldsDto { ViewId = viewId };
+            viewFields = await this.DataManager.GetRequiredFields(this.TransformHash!, viewId) ?? new SystemConnectorFieldsDto { ViewId = viewId };
         }
         catch (Exception ex)
         {

@@ -42,7 +42,7 @@ public class SystemConnectorFieldEditForm : ComponentBase
 
         // An id missing from viewFields still sets the name and Selected, but copies no
         // attributes.
-        SystemConnectorFieldDto? field = viewFields?.Fields?.FirstOrDefault(f => f.FieldId == fieldId);
+        SystemConnectorFieldDto? field = viewFields?.Fields?.FirstOrDefault(f => f.Id == fieldId);
         if (field != null)
         {
             // Attributes are written over the row's values key by key; keys the field does not
