@@ -295,5 +295,27 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("/integration/systemconnector/setimport", proxy.Asked));
             Assert.Contains("\"importId\":\"contacts\"", proxy.Sent[^1]);
         }
+
+        [Fact]
+        public async Task FtpTaskEditorOffersDeleteRemoteOnlyForADownloadAndSavesTheChosenSystem()
+        {
+            var (page, proxy) = await OpenTransformEditor(101, path => path switch
+            {
+                "/integration/ftptask/getftptask" => Json("{\"TaskAction\":2,\"LocalDirectory\":\"/out\",\"RemoteDirectory\":\"/in\"}"),
+                "/entityPersistence/ftp" => Json("[{\"FTPId\":\"partner\",\"Description\":\"Partner FTP\"}]"),
+                "/integration/ftptask/updateftptask" => Json("{\"TaskAction\":1}"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("/out", page.Find("input.ftp-task-local-directory").GetAttribute("value")));
+            Assert.True(page.Find("input.ftp-task-delete-remote").HasAttribute("disabled"));
+            page.Find("input.ftp-task-copy").Change(true);
+            page.WaitForAssertion(() => Assert.False(page.Find("input.ftp-task-delete-remote").HasAttribute("disabled")));
+            Assert.Contains("\"taskAction\":1", proxy.Sent[^1]);
+
+            page.WaitForAssertion(() => Assert.Contains("Partner FTP", page.Find("select.ftp-task-system").TextContent));
+            page.Find("select.ftp-task-system").Change("partner");
+            page.WaitForAssertion(() => Assert.Contains("\"ftpSystemId\":\"partner\"", proxy.Sent[^1]));
+            Assert.Contains("/integration/ftptask/updateftptask", proxy.Asked);
+        }
     }
 }

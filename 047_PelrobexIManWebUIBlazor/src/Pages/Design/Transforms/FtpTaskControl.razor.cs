@@ -5,6 +5,7 @@ using Pelrobex.Data.Model.Ftp;
 using Pelrobex.IManWebUI.Blazor.Components;
 using Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
 using Pelrobex.JobDefinition.Model;
+using Pelrobex.Resources;
 
 /// <summary>
 /// Code-behind for the FTP Task Control component. It edits a single FTP Task: the Local and Remote
@@ -34,35 +35,33 @@ public partial class FtpTaskControl : TransformEditorBase
     private IHttpClientFactory HttpClientFactory { get; set; }
 
     /// <summary>
-    /// The controls stay disabled until the base page reports ready.
+    /// The controls stay disabled until the FTP task has loaded.
     /// </summary>
-    protected bool ControlsEnabled => _ready;
+    protected bool ControlsEnabled => _ftpTaskLoaded;
 
     /// <summary>
-    /// Each enable flag defaults to false while no FTP task is loaded.
+    /// Each enable flag defaults to false while no FTP task is loaded: the local file for a download or
+    /// upload, the remote file for all but a folder delete, Delete Remote after a download.
     /// </summary>
-    protected bool EnableLocal => _ftpTask?.Copy ?? false;
+    protected bool EnableLocal => _ftpTask?.TaskAction is eNonDataFTPTask.eFTPTaskDownload or eNonDataFTPTask.eFTPTaskUpload;
 
-    protected bool EnableRemoteFile => _ftpTask?.Export ?? false;
+    protected bool EnableRemoteFile => _ftpTask != null && _ftpTask.TaskAction != eNonDataFTPTask.eFTPTaskDeleteRemoteFolder;
 
-    protected bool EnableDeleteRemote => _ftpTask?.RemoveAfter ?? false;
+    protected bool EnableDeleteRemote => _ftpTask?.TaskAction == eNonDataFTPTask.eFTPTaskDownload;
 
     // True when at least one FTP system is selectable.
-    protected bool HasFtpSystem => FtpTaskControlPolicy.HasFtpSystem(_ftpSystems);
+    protected bool HasFtpSystem => _ftpSystems?.Any() == true;
 
     // The RemoteFileSystemId selector value.
-    protected string RemoteFileSystemId => FtpTaskControlPolicy.RemoteFileSystemId(_ftpTask?.FTPConnection);
+    protected string RemoteFileSystemId => _ftpTask?.FtpSystemId;
 
     protected override async Task OnPageReadyAsync()
     {
         // FTP systems load first so the remote system selector can resolve before mapped fields
         // arrive.
         await LoadFtpSystems();
-        // Mapped fields are fetched only when the source and target are mapped.
-        if (TransformMappingEditor.IsSourceTargetMapped(MapSetup))
-        {
-            await LoadMappedFieldsAsync();
-        }
+        // The mapped fields of the transform in context are asked for beside them.
+        await LoadMappedFieldsAsync();
     }
 
     /// <summary>
@@ -79,38 +78,36 @@ public partial class FtpTaskControl : TransformEditorBase
     /// </summary>
     private async Task SaveAsync()
     {
-        await ApplyAndSaveAsync(OnAfterSaveAsync);
+        await PersistFtpTask();
+        await OnAfterSaveAsync();
     }
 
     /// <summary>
-    /// After a successful save, delivers the merge selection when configured; otherwise refreshes.
+    /// After a save, refreshes.
     /// </summary>
-    private async Task OnAfterSaveAsync()
+    private Task OnAfterSaveAsync()
     {
-        // When the policy says so, delivering the merge selection replaces the plain refresh.
-        if (FtpMergeSelectionPolicy.DeliverAfterSave(_ftpTask))
-        {
-            await DeliverMergedAsync();
-            return;
-        }
         StateHasChanged();
+        return Task.CompletedTask;
     }
 
     private async void OnCopyChanged(ChangeEventArgs e)
     {
-        _ftpTask.Copy = (bool)e.Value;
+        // A copy brings the remote file down to the local one.
+        _ftpTask.TaskAction = (bool)e.Value ? eNonDataFTPTask.eFTPTaskDownload : eNonDataFTPTask.eFTPTaskUpload;
         await PersistFtpTask();
     }
 
     private async void OnExportChanged(ChangeEventArgs e)
     {
-        _ftpTask.Export = (bool)e.Value;
+        // An export sends the local file up to the remote one.
+        _ftpTask.TaskAction = (bool)e.Value ? eNonDataFTPTask.eFTPTaskUpload : eNonDataFTPTask.eFTPTaskDownload;
         await PersistFtpTask();
     }
 
     private async void OnRemoveAfterChanged(ChangeEventArgs e)
     {
-        _ftpTask.RemoveAfter = (bool)e.Value;
+        _ftpTask.DeleteRemote = (bool)e.Value;
         await PersistFtpTask();
     }
 
@@ -121,9 +118,8 @@ public partial class FtpTaskControl : TransformEditorBase
     private async void OnFtpSystemChanged(ChangeEventArgs e)
     {
         string id = e.Value?.ToString();
-        // The connection is resolved by Id against the loaded systems; a missing id goes to the
-        // policy to resolve.
-        _ftpTask.FTPConnection = FtpTaskControlPolicy.FtpConnectionForId(id, _ftpSystems);
+        // The system is resolved by Id against the loaded systems; an id none has clears it.
+        _ftpTask.FtpSystemId = _ftpSystems?.Any(system => system.FTPId == id) == true ? id : null;
         await PersistFtpTask();
     }
 
@@ -132,18 +128,11 @@ public partial class FtpTaskControl : TransformEditorBase
     /// </summary>
     private async Task PersistFtpTask()
     {
-        CryptoTransform crypto = _ftpTask.Cryptography;
-        // Decryption defaults are applied before the task is placed on the save model, so it is
-        // saved with them.
-        FtpTaskControlPolicy.EnsureDecryptionDefaults(crypto);
-
-        // The task and its loaded flag are copied onto the page model before saving, because the
-        // save reads the page model.
-        PageFieldMapping.FtpTask = _ftpTask;
-        PageFieldMapping.FtpTaskLoaded = _ftpTaskLoaded;
-
-        await SaveDataLibraryModelAsync();
+        // The task is saved through the store only once it has loaded.
+        if (_ftpTaskLoaded)
+            Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.FtpTaskUseCase.UpdateFtpTaskAction(TransformHash, _ftpTask));
         StateHasChanged();
+        await Task.CompletedTask;
     }
 
     /// <summary>
@@ -151,8 +140,8 @@ public partial class FtpTaskControl : TransformEditorBase
     /// </summary>
     private async Task LoadMappedFieldsAsync()
     {
-        _mappedFields = await RepositoryClient.GetTransformFieldsAsync(JobDefinition, JobDefinition.Path);
-        // Only records the merge policy accepts are offered.
-        _records = FtpMergeSelectionPolicy.EligibleRecords(_mappedFields);
+        // Taken from the store as they arrive (TakeFtpTask).
+        Dispatcher.Dispatch(new Pelrobex.IManWebUI.Blazor.Store.TransformFieldsUseCase.LoadTransformFieldsAction(TransformHash));
+        await Task.CompletedTask;
     }
 }
