@@ -80,6 +80,33 @@ namespace BlazorUI.Tests
         }
 
         [Fact]
+        public async Task ReaderHierarchySectionRefusesANonAlphanumericOrTakenIdAndAddsUnderTheSelectedRecord()
+        {
+            const string hierarchy = "{\"TransformHash\":\"h8\",\"HierarchyFromRecordId\":\"Order\",\"Records\":[" +
+                "{\"RecordId\":\"Order\",\"RecordHash\":\"r1\"},{\"RecordId\":\"Line\",\"RecordHash\":\"r2\",\"ParentRecordId\":\"Order\"}]}";
+            var (page, proxy) = await OpenReaderEditor(12, path => path switch
+            {
+                "/integration/hierarchyfieldmap/setup" or "/integration/hierarchyfieldmap/addrecord" => Json(hierarchy),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Contains("Line", page.Find("div.reader-hierarchy").TextContent));
+
+            page.Find("input.reader-hierarchy-new-id").Change("Tax Line");
+            await page.Find("button.reader-hierarchy-add-record").ClickAsync(new MouseEventArgs());
+            Assert.Contains("only contain alphanumeric", page.Find("span.reader-hierarchy-error").TextContent);
+            page.Find("input.reader-hierarchy-new-id").Change("Line");
+            await page.Find("button.reader-hierarchy-add-record").ClickAsync(new MouseEventArgs());
+            Assert.Contains("already exists", page.Find("span.reader-hierarchy-error").TextContent);
+            Assert.DoesNotContain("/integration/hierarchyfieldmap/addrecord", proxy.Asked);
+
+            page.Find("input.reader-hierarchy-new-id").Change("Tax");
+            await page.Find("button.reader-hierarchy-add-record").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/hierarchyfieldmap/addrecord", proxy.Asked));
+            Assert.Contains("\"recordId\":\"Tax\"", proxy.Sent[^1]);
+            Assert.Contains("\"parentRecordId\":\"Order\"", proxy.Sent[^1]);
+        }
+
+        [Fact]
         public async Task HttpRequestReaderOffersTheListenerEndpointsAndAssociatesTheChosenOne()
         {
             var (page, proxy) = await OpenReaderEditor(13, path => path switch

@@ -1,3 +1,5 @@
+using Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
+using Pelrobex.IManWebUI.Blazor.Store.HierarchyUseCase;
 using Pelrobex.IManWebUI.Blazor.Store.ReaderSetupUseCase;
 using Pelrobex.JobDefinition.Model.ReaderSetup;
 using Syncfusion.Blazor.Navigations;
@@ -49,11 +51,13 @@ public abstract partial class ReaderEditorBase
     {
         await base.OnParametersSetAsync();
         TakeSetup();
+        TakeHierarchy();
     }
 
     protected override bool ShouldRender()
     {
         TakeSetup();
+        TakeHierarchy();
         return base.ShouldRender();
     }
 
@@ -67,6 +71,25 @@ public abstract partial class ReaderEditorBase
         Options = new Dictionary<string, string>(loaded.Options ?? new Dictionary<string, string>());
         SeedReaderOptions();
     }
+
+    /// <summary>Takes the reader's hierarchy each time the store holds a new one.</summary>
+    private void TakeHierarchy()
+    {
+        if (HierarchySlot.Setup is { } loaded && !ReferenceEquals(loaded, HierarchySetup))
+            HierarchySetup = loaded;
+    }
+
+    private void OnHierarchyAddRequested(ReaderAddRecordRequest request) =>
+        Dispatcher.Dispatch(new AddHierarchyRecordAction(TransformHash, request.RecordId, request.ParentRecordId));
+
+    private void OnHierarchyDeleteRequested(string recordId) =>
+        Dispatcher.Dispatch(new DeleteHierarchyRecordAction(TransformHash, recordId));
+
+    private void OnHierarchyRenameRequested(HierarchyRenameRequest request) =>
+        Dispatcher.Dispatch(new RenameHierarchyRecordAction(TransformHash, request.RecordId, request.NewRecordId));
+
+    private void OnHierarchyReparentRequested(HierarchyReparentRequest request) =>
+        Dispatcher.Dispatch(new ReparentHierarchyRecordAction(TransformHash, request.RecordId, request.NewParentId));
 
     /// <summary>Readies the editor for its transform: its setup is taken afresh from the store.</summary>
     protected Task ResetForReaderEditorAsync()

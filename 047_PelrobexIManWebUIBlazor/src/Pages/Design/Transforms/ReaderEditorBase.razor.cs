@@ -50,6 +50,8 @@ public abstract partial class ReaderEditorBase : FieldMapEditorBase
     {
         base.DispatchLoadActions();
         Dispatcher.Dispatch(new LoadReaderSetupAction(TransformHash));
+        if (IsHierarchical)
+            Dispatcher.Dispatch(new LoadHierarchySetupAction(TransformHash));
     }
 
     protected ReaderSetupEntry ReaderSetupSlot => EditorSlot?.ReaderSetup ?? ReaderSetupEntry.Empty;
