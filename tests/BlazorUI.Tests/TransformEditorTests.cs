@@ -58,6 +58,19 @@ namespace BlazorUI.Tests
         }
 
         [Fact]
+        public async Task FixedWidthReaderEditsAFieldsPositionAndLength()
+        {
+            var (page, proxy) = await OpenReaderEditor(6);
+            await page.FindAll("div.reader-editor tr.e-row")[1].DoubleClickAsync(new MouseEventArgs());
+            page.Find("input.fixed-width-field-position").Change("10");
+            page.Find("input.fixed-width-field-length").Change("4");
+            await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/integration/fieldmap/update", proxy.Asked));
+            Assert.Contains("\"Position\":\"10\"", proxy.Sent[^1]);
+            Assert.Contains("\"Length\":\"4\"", proxy.Sent[^1]);
+        }
+
+        [Fact]
         public async Task PathReaderRefusesAFieldPathTheValidationServiceRejects()
         {
             var (page, proxy) = await OpenReaderEditor(12, path => path == "/integration/pathvalidator/validatejson"
@@ -65,7 +78,7 @@ namespace BlazorUI.Tests
                 : null);
 
             await page.FindAll("div.reader-editor tr.e-row")[1].DoubleClickAsync(new MouseEventArgs());
-            page.Find("input.field-mapping-edit-value[data-key=xpath]").Change("qty[");
+            page.Find("input.path-reader-field-path").Change("qty[");
             await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains("/integration/pathvalidator/validatejson", proxy.Asked));
             Assert.Contains("\"path\":\"qty[\"", proxy.Sent[^1]);
@@ -73,7 +86,7 @@ namespace BlazorUI.Tests
 
             // an empty path is taken without asking the service
             int asked = proxy.Asked.Count;
-            page.Find("input.field-mapping-edit-value[data-key=xpath]").Change("");
+            page.Find("input.path-reader-field-path").Change("");
             await page.Find("button.field-mapping-edit-save").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains("/integration/fieldmap/update", proxy.Asked));
             Assert.DoesNotContain("/integration/pathvalidator/validatejson", proxy.Asked.GetRange(asked, proxy.Asked.Count - asked));

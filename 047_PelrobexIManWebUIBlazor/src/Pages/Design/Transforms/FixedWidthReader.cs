@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Editor for the fixed-width reader transform.
 /// </summary>
-public class FixedWidthReader : ReaderEditorBase
+public partial class FixedWidthReader : ReaderEditorBase
 {
     #region State
 

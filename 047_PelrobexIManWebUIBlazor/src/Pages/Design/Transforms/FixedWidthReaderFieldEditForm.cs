@@ -10,15 +10,19 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// <summary>
 /// Field-mapping edit form for the fixed-width reader.
 /// </summary>
-public class FixedWidthReaderFieldEditForm : FieldMappingEditFormBase
+public partial class FixedWidthReaderFieldEditForm : FieldMappingEditFormBase
 {
     #region Properties
 
+    /// <summary>The row value keys of the field's position and length.</summary>
+    private const string POSITION = "Position";
+    private const string LENGTH = "Length";
+
     /// <summary>Position read from the row's properties.</summary>
-    private int Position => int.TryParse(GetValue("Position"), out int position) ? position : 0;
+    private int Position => int.TryParse(GetValue(POSITION), out int position) ? position : 0;
 
     /// <summary>Length read from the row's properties.</summary>
-    private int Length => int.TryParse(GetValue("Length"), out int length) ? length : 0;
+    private int Length => int.TryParse(GetValue(LENGTH), out int length) ? length : 0;
 
     #endregion
 }

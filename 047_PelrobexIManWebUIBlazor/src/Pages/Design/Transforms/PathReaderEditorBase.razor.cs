@@ -20,7 +20,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// File-tree (Xml/Json) reader transform with a hierarchical setup and a
 /// path-addressed record model.
 /// </summary>
-public abstract class PathReaderEditorBase : ReaderEditorBase
+public abstract partial class PathReaderEditorBase : ReaderEditorBase
 {
     /// <summary>
     /// Keys must match the row values PathReaderFieldEditForm edits through

@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// Reader field-mapping edit row with a path column and a relative-path
 /// checkbox, parameterised on the reader family's path-language syntax.
 /// </summary>
-public class PathReaderFieldEditForm : FieldMappingEditFormBase
+public partial class PathReaderFieldEditForm : FieldMappingEditFormBase
 {
     /// <summary>
     /// Path-language syntax the hosting transform declared.

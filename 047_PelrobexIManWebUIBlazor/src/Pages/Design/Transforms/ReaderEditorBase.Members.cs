@@ -91,6 +91,9 @@ public abstract partial class ReaderEditorBase
     private void OnHierarchyReparentRequested(HierarchyReparentRequest request) =>
         Dispatcher.Dispatch(new ReparentHierarchyRecordAction(TransformHash, request.RecordId, request.NewParentId));
 
+    /// <summary>The grid's row edit form; none (the grid's own) unless the reader has one.</summary>
+    protected virtual Microsoft.AspNetCore.Components.RenderFragment<FieldMappingRow> EditFormTemplate => null;
+
     /// <summary>Readies the editor for its transform: its setup is taken afresh from the store.</summary>
     protected Task ResetForReaderEditorAsync()
     {
