@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
     /// Field-alias form shown from the flatten nodes. Unlike the hierarchical alias form the
     /// type and key controls are omitted.
     /// </summary>
-    public class FlattenFieldEditForm : ComponentBase
+    public partial class FlattenFieldEditForm : ComponentBase
     {
         [Parameter]
         public FieldMappingRow Row { get; set; }

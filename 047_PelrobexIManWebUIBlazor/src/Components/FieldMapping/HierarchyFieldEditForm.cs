@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
     /// Form for a hierarchical parent key or record type field mapping, showing the type and
     /// hierarchy record key, with an optionally editable field name.
     /// </summary>
-    public class HierarchyFieldEditForm : ComponentBase
+    public partial class HierarchyFieldEditForm : ComponentBase
     {
         [Parameter]
         public FieldMappingRow Row { get; set; }

@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// System-side field edit form for the detail dialog — assigns a chosen system connector
 /// field to a field mapping row.
 /// </summary>
-public class SystemConnectorFieldEditForm : ComponentBase
+public partial class SystemConnectorFieldEditForm : ComponentBase
 {
     /// <summary>The row being edited.</summary>
     [Parameter]
