@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
     /// Field-alias form shown from the flatten nodes. Unlike the hierarchical alias form the
     /// type and key controls are omitted.
     /// </summary>
-    public class FlattenFieldEditForm : ComponentBase
+    public partial class FlattenFieldEditForm : ComponentBase
     {
         [Parameter]
         public FieldMappingRow Row { get; set; }
@@ -27,11 +27,11 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping
         /// state.
         /// </summary>
         private string NameError
-            => GridValidation.ValidateFieldAlias(Row?.FieldName, ExistingFieldNames);
+            => FieldMappingGrid.ValidateFieldName(Row?.FieldName, ExistingFieldNames ?? []);
 
         /// <summary>
         /// Empty text when no row or type is bound.
         /// </summary>
-        private string TypeDescription => FieldMappingTypeDescriptions.DescribeOrEmpty(Row?.FieldType);
+        private string TypeDescription => FieldMappingGrid.FieldTypeOptions.Find(o => o.Key.Equals(Row?.FieldType))?.Value ?? string.Empty;
     }
 }
