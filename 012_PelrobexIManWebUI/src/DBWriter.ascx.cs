@@ -93,6 +93,11 @@ namespace Pelrobex.IManWebUI
                 object gridEditMode = ViewState[VIEWSTATE_VAR_FLD_MAP_EDIT_MODE];
                 return gridEditMode != null && (bool)gridEditMode;
             }
+            set
+            {
+                ViewState[VIEWSTATE_VAR_FLD_MAP_EDIT_MODE] = value;
+                SetControlStatus(value);
+            }
         }
 
         private void SetControlStatus(bool gridEditMode)
@@ -295,6 +300,39 @@ namespace Pelrobex.IManWebUI
                 this.MapToTableAutoComplete.DataBind();
                 this.WhereClauseTextBox.DataBind();
                 LoadMappingGrid(selectedHash);
+            }
+            catch (Exception ex)
+            {
+                HandleSingleError(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// The grid's bar buttons are told apart by their tooltips. Start Edit keeps a copy of the table for Cancel
+        /// Changes; Save Changes writes the edited table through SaveGridToTransform(state).
+        /// </summary>
+        protected void FieldMappingGrid_BarButtonItemClicked(object source, ButtonBarItemClickEventArgs e)
+        {
+            try
+            {
+                if (e.ButtonBarItem.Tooltip == "Start Edit")
+                {
+                    FieldMappingGridEditMode = true;
+                    FieldMappingGridState = new FieldMappingGridState() { OldTable = ((DataTable)FieldMappingGrid.DataSource).Copy() };
+                }
+                else if (e.ButtonBarItem.Tooltip == "Save Changes")
+                {
+                    SaveChanges();
+                    FieldMappingGridState state = FieldMappingGridState;
+                    state.NewTable = (DataTable)FieldMappingGrid.DataSource;
+                    FieldMappingGridEditMode = !SaveGridToTransform(state);
+                }
+                else if (e.ButtonBarItem.Tooltip == "Cancel Changes")
+                {
+                    FieldMappingGrid.DataSource = FieldMappingGridState.OldTable;
+                    FieldMappingGridState = null;
+                    FieldMappingGridEditMode = false;
+                }
             }
             catch (Exception ex)
             {

@@ -293,6 +293,36 @@ namespace Pelrobex.IManWebUI
         //
         // Field Mapping GridControl Methods
         //
+        protected void FieldMappingGrid_BarButtonItemClicked(object source, ButtonBarItemClickEventArgs e)
+        {
+            try
+            {
+                if (e.ButtonBarItem.Tooltip == "Start Edit")
+                {
+                    FieldMappingGridEditMode = true;
+                }
+                else if (e.ButtonBarItem.Tooltip == "Save Changes")
+                {
+                    SaveChanges();
+                    FieldMappingGridEditMode = false;
+                }
+                else if (e.ButtonBarItem.Tooltip == "Cancel Changes")
+                {
+                    FieldMappingGridEditMode = false;
+                }
+                else if (e.ButtonBarItem.ButtonBarItemType == ButtonBarItemType.Custom && !FieldMappingGridEditMode)
+                {
+                    // Any custom button other than the move-up one moves the record down.
+                    GridUtils.MoveRecordPosition(FieldMappingGrid, e.ButtonBarItem.Tooltip == FLD_MAP_GRID_BTN_MOVE_UP
+                        ? GridRecordMoveDirection.Up : GridRecordMoveDirection.Down);
+                }
+            }
+            catch (Exception ex)
+            {
+                HandleSingleError(ex.Message);
+            }
+        }
+
         protected void FieldMappingGrid_DataSourceControlRowUpdating(object sender,
                 GridDataSourceControlRowUpdateEventArgs e)
         {

@@ -46,6 +46,11 @@ namespace Pelrobex.IManWebUI
                 Object o = this.ViewState[VIEWSTATE_VAR_FLD_MAP_EDIT_MODE];
                 return o == null ? false : (bool)o;
             }
+            set
+            {
+                this.ViewState[VIEWSTATE_VAR_FLD_MAP_EDIT_MODE] = value;
+                SetControlStatus(value);
+            }
         }
 
         private void SetControlStatus(bool gridEditMode)
@@ -246,6 +251,46 @@ namespace Pelrobex.IManWebUI
         }
 
         #region Business Logic
+
+        /// <summary>
+        /// The grid's bar buttons are told apart by their tooltips. Start Edit keeps a copy of the table for Cancel
+        /// Changes; Save Changes writes the edited table through SaveGridToTransform(state).
+        /// </summary>
+        protected void FieldMappingGrid_BarButtonItemClicked(object source, Syncfusion.Web.UI.WebControls.Grid.Grouping.ButtonBarItemClickEventArgs e)
+        {
+            try
+            {
+                if (e.ButtonBarItem.Tooltip == "Start Edit")
+                {
+                    FieldMappingGridEditMode = true;
+                    FieldMappingGridState = new FieldMappingGridState() { OldTable = ((DataTable)FieldMappingGrid.DataSource).Copy() };
+                }
+                else if (e.ButtonBarItem.Tooltip == "Save Changes")
+                {
+                    SaveChanges();
+                    FieldMappingGridState state = FieldMappingGridState;
+                    state.NewTable = (DataTable)FieldMappingGrid.DataSource;
+                    FieldMappingGridEditMode = !SaveGridToTransform(state);
+                }
+                else if (e.ButtonBarItem.Tooltip == "Cancel Changes")
+                {
+                    FieldMappingGrid.DataSource = FieldMappingGridState.OldTable;
+                    FieldMappingGridState = null;
+                    FieldMappingGridEditMode = false;
+                }
+                else if (e.ButtonBarItem.ButtonBarItemType == Syncfusion.Web.UI.WebControls.Grid.Grouping.ButtonBarItemType.Custom && !FieldMappingGridEditMode)
+                {
+                    // Any custom button other than the move-up one moves the record down.
+                    GridUtils.MoveRecordPosition(FieldMappingGrid, e.ButtonBarItem.Tooltip == FLD_MAP_GRID_BTN_MOVE_UP
+                        ? GridRecordMoveDirection.Up : GridRecordMoveDirection.Down);
+                }
+            }
+            catch (Exception ex)
+            {
+                HandleSingleError(ex.Message);
+            }
+        }
+
 
         private void LoadMappingGrid(string hashId)
         {

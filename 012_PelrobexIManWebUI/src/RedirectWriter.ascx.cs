@@ -173,6 +173,33 @@ namespace Pelrobex.IManWebUI
         #region Grid Events
 
         /// <summary>
+        /// The grid's bar buttons are told apart by their tooltips (Start Edit, Save Changes, Cancel Changes).
+        /// </summary>
+        protected void FieldMappingGrid_BarButtonItemClicked(object source, ButtonBarItemClickEventArgs e)
+        {
+            try
+            {
+                if (e.ButtonBarItem.Tooltip == "Start Edit")
+                {
+                    FieldMappingGridEditMode = true;
+                }
+                else if (e.ButtonBarItem.Tooltip == "Save Changes")
+                {
+                    SaveChanges();
+                    FieldMappingGridEditMode = false;
+                }
+                else if (e.ButtonBarItem.Tooltip == "Cancel Changes")
+                {
+                    FieldMappingGridEditMode = false;
+                }
+            }
+            catch (Exception ex)
+            {
+                HandleSingleError(ex.Message);
+            }
+        }
+
+        /// <summary>
         /// Grid row updates are cancelled and marked handled; the mapping values are read from the
         /// grid controls and written back by SaveChanges instead.
         /// </summary>

@@ -247,6 +247,32 @@ namespace Pelrobex.IManWebUI
 
         #region GridSaveCancel...
 
+        /// <summary>
+        /// The grid's bar buttons are told apart by their tooltips (Start Edit, Save Changes, Cancel Changes).
+        /// </summary>
+        protected void FieldMappingGrid_BarButtonItemClicked(object source, ButtonBarItemClickEventArgs e)
+        {
+            try
+            {
+                if (e.ButtonBarItem.Tooltip == "Start Edit")
+                {
+                    StartEditing();
+                }
+                else if (e.ButtonBarItem.Tooltip == "Save Changes")
+                {
+                    SaveChanges();
+                    FieldMappingGridEditMode = false;
+                }
+                else if (e.ButtonBarItem.Tooltip == "Cancel Changes")
+                {
+                    CancelChanges();
+                }
+            }
+            catch (Exception ex)
+            {
+                HandleSingleError(ex.Message);
+            }
+        }
 
         private void DisplayResults()
         {

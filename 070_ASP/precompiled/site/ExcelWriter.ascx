@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.excelwriter_ascx" Inherits="ASP.excelwriter_ascx" %>

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.redirectwriter_ascx" Inherits="ASP.redirectwriter_ascx" %>
