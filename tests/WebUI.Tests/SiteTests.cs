@@ -193,6 +193,20 @@ namespace WebUI.Tests
             Assert.Matches("This is a single message - [a-z]{6}", response.Content.ReadAsStringAsync().Result);
         }
 
+        [Fact]
+        public void WorkflowUsersGridAsksForItsRowsAndStopsAtTheWorkflowUserQuery()
+        {
+            // W14 (workflow users): 070's precompiled admin test page hosts the precompiled WorkflowUsers control (012's
+            // code-behind), which renders its user grid; the grid's row request reaches BindUserGrid, whose query of the
+            // workflow users needs the data session (no tenant without a signed-in user's DataKey claim), so the site's
+            // exception page shows that stop.
+            string page = _site.Client.GetStringAsync("Test/WorflowUserAdminTest.aspx").Result;
+            Assert.Contains("id=\"ctl00_MainContentPlaceHolder_WorkflowUsers_UserGrid\"", page);
+            var rows = _site.Client.GetAsync("Test/WorflowUserAdminTest.aspx?jqGridID=ctl00_MainContentPlaceHolder_WorkflowUsers_UserGrid").Result;
+            Assert.Equal("/GenericErrorPage.aspx", rows.Headers.Location.OriginalString);
+            Assert.Contains("Pelrobex.IManWebUI.Workflow.WorkflowUsers.BindUserGrid", _site.Client.GetStringAsync("GenericErrorPage.aspx").Result);
+        }
+
         static string Hidden(string page, string name)
             => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" ClassName="Precompiled.workflow_workflowusers_ascx" Inherits="ASP.workflow_workflowusers_ascx" %>
