@@ -254,6 +254,8 @@ namespace Pelrobex.IManWebUI
         {
             try
             {
+                // The three edit buttons are this control's own: the grid takes no default action for them.
+                e.Handled = e.ButtonBarItem.Tooltip == "Start Edit" || e.ButtonBarItem.Tooltip == "Save Changes" || e.ButtonBarItem.Tooltip == "Cancel Changes";
                 if (e.ButtonBarItem.Tooltip == "Start Edit")
                 {
                     StartEditing();
