@@ -152,6 +152,18 @@ namespace Syncfusion.Blazor.Grids
         public string MaxHeight { get; set; }
 
         public string MaxWidth { get; set; }
+
+        public DialogPosition Position { get; set; }
+
+        public bool RestoreFocus { get; set; }
+    }
+
+    /// <summary>Where the edit dialog stands.</summary>
+    public class DialogPosition
+    {
+        public string Top { get; set; }
+
+        public string Left { get; set; }
     }
 
     /// <summary>What the column, settings and event children of a grid register with.</summary>

@@ -60,5 +60,6 @@ namespace Pelrobex.Data.Model.OAuth
         public string ErrorPath { get; set; } = "error";
         public string ResponseMimeType { get; set; } = "application/json";
         public Dictionary<string, string> AuthRequestHeaders { get; set; } = new();
+        public bool UsePkce { get; set; }
     }
 }

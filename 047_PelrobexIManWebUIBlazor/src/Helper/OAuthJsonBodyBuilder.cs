@@ -87,6 +87,22 @@ namespace Pelrobex.IManWebUI.Blazor.Helper
         }
 
         /// <summary>
+        /// Reverses Assemble: the flat path-keyed body of a JSON object. Returns an empty
+        /// dictionary for empty input.
+        /// </summary>
+        public static Dictionary<string, string> Flatten(string json)
+        {
+            var result = new Dictionary<string, string>();
+            if (string.IsNullOrWhiteSpace(json))
+            {
+                return result;
+            }
+
+            FlattenObject(JsonNode.Parse(json).AsObject(), string.Empty, result);
+            return result;
+        }
+
+        /// <summary>
         /// Reverses Assemble by joining nested keys with '/'. For example {"data":{"env":"local"}}
         /// becomes "data/env" = "local". Empty objects produce no entry, and arrays throw.
         /// </summary>

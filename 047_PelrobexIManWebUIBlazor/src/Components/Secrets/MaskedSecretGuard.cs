@@ -18,4 +18,13 @@ public static class MaskedSecretGuard
             throw new System.InvalidOperationException(MessageFor(fieldName));
         }
     }
+
+    /// <summary>Throws when any entry of an edited body is still the stored mask.</summary>
+    public static void RequireTyped(System.Collections.Generic.IDictionary<string, string> body, string fieldName)
+    {
+        if (Pelrobex.Utils.Secrets.HttpHeaderSecrets.HasMasked(body, Pelrobex.Utils.Secrets.SecretDictionaryKind.Body))
+        {
+            throw new System.InvalidOperationException(MessageFor(fieldName));
+        }
+    }
 }

@@ -15,7 +15,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 /// <summary>
 /// Popup listing recent connector load attempts, with a record-count box and a refresh button.
 /// </summary>
-public class ConnectorLoadLogPopup : ComponentBase
+public partial class ConnectorLoadLogPopup : ComponentBase
 {
     [Inject]
     private ConnectorLoadLogDataManager DataManager { get; set; }
@@ -46,7 +46,7 @@ public class ConnectorLoadLogPopup : ComponentBase
         _error = null;
         try
         {
-            _records = await DataManager.GetLastRecordsAsync(_lastRecords);
+            _records = await DataManager.GetConnectorLoadLogRecords(_lastRecords);
         }
         catch (Exception ex)
         {

@@ -32,6 +32,8 @@ public partial class GenericSetupPage : ComponentBase
         { "basicauthorisation", typeof(BasicAuthorisationPage) },
         { "lookuptablespage", typeof(LookupTablesPage) },
         { "usermaintenancepage", typeof(UserMaintenancePage) },
+        { "systemconnectors", typeof(SystemConnectorPage) },
+        { "oauth", typeof(OAuthPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>

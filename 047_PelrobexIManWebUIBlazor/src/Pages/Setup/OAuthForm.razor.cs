@@ -20,6 +20,7 @@ using System.Linq;
 using System.Net.Http.Json;
 using System.Text.Json;
 using System.Threading.Tasks;
+using HttpHeader = Pelrobex.IManWebUI.Blazor.Components.HttpHeader;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 {
@@ -499,9 +500,9 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 foreach (HttpHeader.HttpHeaderItem item in headerList)
                 {
                     // When two rows share a name, the last row wins, so the dictionary can hold
-                    // fewer entries than the grid. Values go through WireValueOf, not the raw
+                    // fewer entries than the grid. Values go through SerializedHeaderValue, not the raw
                     // display value.
-                    result[item.HeaderName] = WireValueOf(item);
+                    result[item.HeaderName] = item.SerializedHeaderValue;
                 }
             }
 
@@ -531,7 +532,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             foreach (HttpHeader.HttpHeaderItem item in headerList)
             {
                 if (!comparison.TryGetValue(item.HeaderName, out string comparisonValue) ||
-                    WireValueOf(item) != comparisonValue)
+                    item.SerializedHeaderValue != comparisonValue)
                 {
                     return false;
                 }

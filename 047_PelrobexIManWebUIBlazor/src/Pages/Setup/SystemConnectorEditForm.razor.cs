@@ -45,8 +45,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         [Inject] protected IOAuthRegistrationHandler OAuthRegistrationHandler { get; set; }
 
         private bool _newRecord { get; set; }
-        private bool CanTestConnection => SelectedConnector?.DefaultVersion?.ConnectorSupports?.Telling ?? false;
-        private bool CanAuthorise => SelectedConnectorAuthorise?.AuthoriseUrl != null;
+        private bool CanTestConnection => (SelectedConnector?.SupportsConnector ?? false) || (SelectedConnector?.SupportsReader ?? false);
+        private bool CanAuthorise => SelectedConnectorAuthorise != null;
         private bool CanRefreshConnector => !_refreshingConnector;
         private bool _refreshingConnector;
         public Connector SelectedConnector { get; set; }
@@ -72,7 +72,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 return matchedConnector;
             }
 
-            matchedConnector = ConnectorsList.FirstOrDefault(c => c.SharedAssembly == assemblyName);
+            matchedConnector = ConnectorsList.FirstOrDefault(c => c.ShortenedAssemblyName == assemblyName);
             
             if (matchedConnector != null) {
                 return matchedConnector;
@@ -80,7 +80,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
             // Only connectors without a shared assembly are searched here, because a
             // shared-assembly match has already been tried above.
-            foreach (var connector in ConnectorsList.Where(c => string.IsNullOrEmpty(c.SharedAssembly))) {
+            foreach (var connector in ConnectorsList.Where(c => string.IsNullOrEmpty(c.ShortenedAssemblyName))) {
                 if (connector.Versions != null) {
                     if (connector.Versions.Any(v => v.VersionedAssembly == assemblyName)) {
                         return connector;
@@ -109,8 +109,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 // If a version is explicitly selected, use that version's auth config
                 if (!string.IsNullOrEmpty(SystemConnector?.ConnectorVersion))
                 {
-                    var selectedVersion = SelectedConnector.Versions?.FirstOrDefault(v => 
-                        v.VersionedAssembly == SelectedConnector.GetVersionedAssembly(SystemConnector.ConnectorVersion));
+                    var selectedVersion = SelectedConnector.FindVersion(SystemConnector.ConnectorVersion);
                     
                     if (selectedVersion != null)
                         return selectedVersion.ConnectorAuthorise;
@@ -141,7 +140,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
             try {
                 ConnectorFactoryInstance connectorFactory =
-                    await MetaDataManager.GetConnectorFactoryInstance(withReload: false);
+                    await MetaDataManager.GetConnectorFactoryInstance(reload: false);
 
                 // A null factory yields an empty list, so later Any and FirstOrDefault calls never
                 // see null.
@@ -220,10 +219,10 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 _refreshingConnector = true;
                 StateHasChanged();
                 
-                await MetaDataManager.InvalidateConnector(SystemConnector.Assembly);
+                await MetaDataManager.InvalidateConnectorCache(SystemConnector.Assembly);
                 
                 ConnectorFactoryInstance connectorFactory =
-                    await MetaDataManager.GetConnectorFactoryInstance(withReload: true);
+                    await MetaDataManager.GetConnectorFactoryInstance(reload: true);
 
                 ConnectorsList = connectorFactory?.Connectors ?? [];
 

@@ -14,7 +14,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 /// Grid page for the system connectors, with a toolbar to refresh the cached connector list and to
 /// open the load log.
 /// </summary>
-public class SystemConnectorPage : ComponentBase
+public partial class SystemConnectorPage : ComponentBase
 {
 	private ConnectorFactoryInstance _connectorFactoryInstance = default!;
 	/// <summary>
@@ -92,7 +92,7 @@ public class SystemConnectorPage : ComponentBase
 				// The cache is invalidated before reloading so that refresh: true fetches a fresh
 				// list and the grid then rebinds to it.
 				await MetaDataManager.InvalidateConnectorCache();
-				_connectorFactoryInstance = await MetaDataManager.GetConnectorFactoryInstance(refresh: true);
+				_connectorFactoryInstance = await MetaDataManager.GetConnectorFactoryInstance(reload: true);
 				await Grid.Refresh();
 
 				_refreshState = RefreshState.Done;
