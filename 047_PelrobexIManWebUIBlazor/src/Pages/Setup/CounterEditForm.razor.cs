@@ -7,7 +7,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 /// <summary>
 /// Edit form bound to one counter.
 /// </summary>
-public class CounterEditForm : ComponentBase
+public partial class CounterEditForm : ComponentBase
 {
     [Parameter]
     public CounterDto Counter { get; set; }

@@ -5,7 +5,7 @@ using System;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 {
-    public class CounterPage : ComponentBase
+    public partial class CounterPage : ComponentBase
     {
 
         [Inject]

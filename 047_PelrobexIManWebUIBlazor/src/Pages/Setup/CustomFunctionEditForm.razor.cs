@@ -84,7 +84,7 @@ public partial class CustomFunctionEditForm : ComponentBase
 
             var result = txt
                 .Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
-                .Select(p => new ExpandoParameter(p))
+                .Select(p => new ExpandoParameter { Name = p })
                 .ToList();
             return result;
         }
@@ -104,7 +104,7 @@ public partial class CustomFunctionEditForm : ComponentBase
             var ccr = new CustomScriptCheckRequest()
             {
                 Function = customFunctionDto.Body,
-                Parameters = _expandoParameters.Select(p => new ExpandoStringParameter(p)).ToList()
+                Parameters = _expandoParameters.Select(p => new ExpandoStringParameter { Name = p.Name, Value = p.Value }).ToList()
             };
 
             CustomScriptCheckResult = await EntityCheckRequestProcessor.Process<CustomScriptCheckRequest, CustomScriptCheckResult>(ccr, "CustomScriptCheck");

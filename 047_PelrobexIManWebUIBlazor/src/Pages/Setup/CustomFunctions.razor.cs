@@ -12,7 +12,7 @@ using Syncfusion.Blazor.Inputs;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
-public class CustomFunctionPage : ComponentBase
+public partial class CustomFunctionPage : ComponentBase
 {
     // Injected services
     [Inject] protected NavigationManager NavigationManager { get; set; } = default!;

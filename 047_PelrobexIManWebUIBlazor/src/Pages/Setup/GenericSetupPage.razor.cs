@@ -34,6 +34,8 @@ public partial class GenericSetupPage : ComponentBase
         { "usermaintenancepage", typeof(UserMaintenancePage) },
         { "systemconnectors", typeof(SystemConnectorPage) },
         { "oauth", typeof(OAuthPage) },
+        { "counters", typeof(CounterPage) },
+        { "customfunctions", typeof(CustomFunctionPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>
