@@ -9,6 +9,11 @@ namespace Pelrobex.Data.Model.CustomProperties
     public class CustomPropertyDto
     {
         /// <summary>
+        /// The maximum length of a string property that has no MaxLength constraint.
+        /// </summary>
+        public const int DefaultMaxLength = 255;
+
+        /// <summary>
         ///     Gets or sets the CustomPropertySetId.
         /// </summary>
         [DataMember]

@@ -36,7 +36,7 @@ public partial class CustomPropertyEditForm : ComponentBase
     [Parameter]
     public EventCallback<CustomPropertyDto> OnSave { get; set; }
 
-    private List<KeyValuePair<CustomPropertyType, string>> PropertyTypes { get; set; } = EnumHelper<CustomPropertyType>.GetEnumStrings();
+    private List<KeyValuePair<CustomPropertyType, string>> PropertyTypes { get; set; } = EnumFormatHelper.GetEnumOptions<CustomPropertyType>().Select(option => new KeyValuePair<CustomPropertyType, string>(option.Key, option.Value)).ToList();
     private Dictionary<string, List<string>> ValidationErrors { get; set; } = new();
     private bool HasValidationErrors => ValidationErrors.Any();
 
@@ -101,7 +101,7 @@ public partial class CustomPropertyEditForm : ComponentBase
     private int MaxLength
     {
         // If no MaxLength constraint exists, the editor shows CustomPropertyDto.DefaultMaxLength.
-        get => Property.Configuration?.CustomPropertyConstraints?.FirstOrDefault(c => c.Type == CustomPropertyConstraintTypeMaxLength)?.Value.ConvertToInt() ?? CustomPropertyDto.DefaultMaxLength;
+        get => Property.Configuration?.CustomPropertyConstraints?.FirstOrDefault(c => c.Type == CustomPropertyConstraintTypeMaxLength)?.Value.ConvertTo<int>() ?? CustomPropertyDto.DefaultMaxLength;
         set 
         {
             // Setting MaxLength only updates an existing constraint; with none present the entered

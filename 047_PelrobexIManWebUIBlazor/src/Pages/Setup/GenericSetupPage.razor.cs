@@ -36,6 +36,7 @@ public partial class GenericSetupPage : ComponentBase
         { "oauth", typeof(OAuthPage) },
         { "counters", typeof(CounterPage) },
         { "customfunctions", typeof(CustomFunctionPage) },
+        { "custompropertysetpage", typeof(CustomPropertySetPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>
