@@ -131,8 +131,14 @@ namespace Syncfusion.Blazor.DropDowns
 
         public void SetFields(string text, string value, string groupBy)
         {
+            // the fields register after the list's first render: show the items again by them
+            var changed = TextField != text || ValueField != value;
             TextField = text;
             ValueField = value;
+            if (changed)
+            {
+                StateHasChanged();
+            }
         }
 
         public void SetEvents(object events)

@@ -1,0 +1,139 @@
+// The setup lists of the setup panel brought in later (system connectors, OAuth, counters, common functions,
+// custom property sets, ...), rendered through the /Setup/{PageType} router and 047's own services as its
+// Program registers them; their calls through the proxy's routes are answered by the test.
+using System.Net;
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
+using Pelrobex.IManWebUI.Blazor.Data;
+using Pelrobex.IManWebUI.Blazor.Pages.Setup;
+using Xunit;
+
+namespace BlazorUI.Tests
+{
+    public sealed partial class PageTests
+    {
+        /// <summary>The proxy, the services Program registers for these pages, and a signed-in Admin.</summary>
+        private async Task<(ProxyAnswers Proxy, IRenderedComponent<GenericSetupPage> Page)> SetupPage(string pageType, Func<string, HttpResponseMessage> answer)
+        {
+            var proxy = Proxy(answer);
+            _bunit.Services.AddScoped<CounterDataManager>();
+            _bunit.Services.AddScoped<FunctionsDataManager>();
+            _bunit.AddAuthorization().SetAuthorized("admin").SetRoles("Admin");
+            await StartStore();
+            return (proxy, _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, pageType)));
+        }
+
+        private static async Task EditFirstRow(IRenderedComponent<GenericSetupPage> page)
+        {
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+        }
+
+        [Fact]
+        public async Task SystemConnectorsListPickTheSavedConnectorTestItAndShowTheLoadLog()
+        {
+            var (proxy, page) = await SetupPage("SystemConnectors", path => path switch
+            {
+                "/entityPersistence/SystemConnection" => Json("[{\"SystemId\":\"ledger\",\"Description\":\"Ledger\",\"Assembly\":\"Acme.net48.Ledger\",\"ConnectorVersion\":\"\"}]"),
+                "/metadata/MetaPresenter/GetLoadedInstance" => Json("{\"connectors\":[{\"connectorName\":\"Ledger\",\"prettifiedName\":\"Acme Ledger\",\"manufacturer\":\"Acme\",\"supportsConnector\":true,\"isLicensed\":true,\"versions\":[{\"manufacturer\":\"Acme\",\"runtimeVersion\":\"net48\",\"connectorName\":\"Ledger\"}]}]}"),
+                "/entityCheck/SystemConnector/SystemConnectorCheck" => Json("{\"Ok\":true}"),
+                "/entityPersistence/ConnectorLoadLog" => Json("[{\"Id\":7,\"Timestamp\":\"2026-01-02T03:04:05\",\"Assembly\":\"Acme.net48.Broken\",\"Error\":\"Could not load type\"}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("Acme.net48.Ledger", page.Find("table.e-table tbody").TextContent));
+            await EditFirstRow(page);
+
+            // the saved assembly picks its connector from 073's list, and the test goes to 007 with it
+            page.WaitForAssertion(() => Assert.Contains("Acme Ledger", page.Find("div.e-edit-dialog select option[selected]").TextContent));
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains(proxy.Sent, body => body.Contains("\"assembly\":\"Acme.net48.Ledger\""));
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Cancel").ClickAsync(new MouseEventArgs());
+
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Load log").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Could not load type", page.Find("div.load-log-table-container").TextContent));
+            Assert.Contains("/entityPersistence/ConnectorLoadLog?lastRecords=0", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task OAuthListWarnOfAnEmptyTokenUrlAndTestTheConfiguration()
+        {
+            var (proxy, page) = await SetupPage("OAuth", path => path switch
+            {
+                "/entityPersistence/OAuth" => Json("[{\"OAuthId\":\"crm\",\"Description\":\"CRM API\",\"FlowType\":0,\"TokenURL\":\"http://localhost/token\",\"Body\":{\"grant_type\":\"client_credentials\",\"client_id\":\"app\"}}]"),
+                "/entitycheck/ConnectionTester/HttpOAuthCheck" => Json("{\"Ok\":true}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("CRM API", page.Find("table.e-table tbody").TextContent));
+            await EditFirstRow(page);
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            // the token URL is required
+            await page.Find("div.e-edit-dialog input[placeholder='Token URL']").ChangeAsync(new ChangeEventArgs { Value = "" });
+            Assert.Contains("must not be empty", page.Find("div.e-edit-dialog p.warning").TextContent);
+            await page.Find("div.e-edit-dialog input[placeholder='Token URL']").ChangeAsync(new ChangeEventArgs { Value = "http://localhost/oauth/token" });
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            // the test sends the body rows as the grid holds them
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Connection succeeded", page.Find("p.test-result").TextContent));
+            Assert.Contains(proxy.Sent, body => body.Contains("http://localhost/oauth/token") && body.Contains("\"client_id\":\"app\""));
+        }
+
+        [Fact]
+        public async Task CountersListAndShowTheValueAsItWillBeWritten()
+        {
+            var (proxy, page) = await SetupPage("Counters", path => path switch
+            {
+                "/entityPersistence/Counters" => Json("[{\"CounterId\":\"inv\",\"Description\":\"Invoice numbers\",\"Prefix\":\"INV\",\"StartingValue\":42,\"CounterLength\":6}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("Invoice numbers", page.Find("table.e-table tbody").TextContent));
+            await EditFirstRow(page);
+            Assert.Equal("INV000042", page.Find("p.counter-materialisation").TextContent);
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            // a prefix longer than the counter leaves no room for the value
+            await page.Find("div.e-edit-dialog input[placeholder='Prefix']").ChangeAsync(new ChangeEventArgs { Value = "INVOICE" });
+            Assert.Contains("longer than the counter length", page.Find("div.e-edit-dialog p.warning").TextContent);
+        }
+
+        [Fact]
+        public async Task CommonFunctionsListFromTheFunctionsController()
+        {
+            var (proxy, page) = await SetupPage("CustomFunctions", path => path switch
+            {
+                "/entityPersistence/Functions" => Json("[{\"Id\":3,\"Name\":\"Pad\",\"Body\":\"function Pad(value, width)\\n{ return value; }\"}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("Pad", page.Find("table.e-table tbody").TextContent));
+            Assert.Contains("/entityPersistence/Functions", proxy.Asked);
+        }
+
+        [Fact]
+        public async Task CustomPropertySetsRefuseAnEmptyNameAndListTheSetsProperties()
+        {
+            var (proxy, page) = await SetupPage("CustomPropertySetPage", path => path switch
+            {
+                "/entityPersistence/custompropertyset" => Json("[{\"CustomPropertySetId\":5,\"Name\":\"Partner details\"}]"),
+                "/entityPersistence/customproperty/GetCustomPropertiesBySetId/5" => Json("[{\"CustomPropertySetId\":5,\"CustomPropertyId\":9,\"Name\":\"Region\",\"Configuration\":{\"CustomPropertyType\":1}}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("Partner details", page.Find("table.e-table tbody").TextContent));
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Add").ClickAsync(new MouseEventArgs());
+            await page.Find("div.e-edit-dialog button.save").ClickAsync(new MouseEventArgs());
+            Assert.Contains("must not be empty", page.Find("div.validation-message").TextContent);
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Cancel").ClickAsync(new MouseEventArgs());
+
+            await page.Find("button.properties").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Region", page.Find("div.e-dialog table.e-table tbody").TextContent));
+        }
+    }
+}
