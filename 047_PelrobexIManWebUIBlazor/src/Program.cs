@@ -106,5 +106,6 @@ builder.Services.AddScoped<SystemConnectorTransformDataManager>();
 builder.Services.AddScoped<TieredLookupDataManager>();
 builder.Services.AddScoped<UserDataManager>();
 builder.Services.AddScoped<WebUserDataManager>();
+builder.Services.AddScoped<WebserviceBehaviourDataManager>();
 
 await builder.Build().RunAsync();

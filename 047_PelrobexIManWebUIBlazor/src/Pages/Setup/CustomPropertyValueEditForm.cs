@@ -29,10 +29,10 @@ public partial class CustomPropertyValueEditForm
     private const int CustomPropertyTypeBoolean = 2;
 
     private bool IsStringType =>
-        PropertyValue?.CustomProperty?.CustomPropertyTypeId == CustomPropertyTypeString;
+        (int?)PropertyValue?.Configuration?.CustomPropertyType == CustomPropertyTypeString;
 
     private bool IsBooleanType =>
-        PropertyValue?.CustomProperty?.CustomPropertyTypeId == CustomPropertyTypeBoolean;
+        (int?)PropertyValue?.Configuration?.CustomPropertyType == CustomPropertyTypeBoolean;
 
     // Boolean values in HTML are typically 'checked' or unchecked
     // This property handles the conversion between 'checked' and our boolean
@@ -45,12 +45,12 @@ public partial class CustomPropertyValueEditForm
 
             // Only "checked" in any letter case reads as true; null, empty or any other text reads
             // as false.
-            return string.Equals(PropertyValue.CustomPropertyValue, "checked", StringComparison.OrdinalIgnoreCase);
+            return string.Equals(PropertyValue.Value, "checked", StringComparison.OrdinalIgnoreCase);
         }
         set
         {
             if (PropertyValue != null)
-                PropertyValue.CustomPropertyValue = value ? "checked" : "unchecked";
+                PropertyValue.Value = value ? "checked" : "unchecked";
         }
     }
 

@@ -37,6 +37,7 @@ public partial class GenericSetupPage : ComponentBase
         { "counters", typeof(CounterPage) },
         { "customfunctions", typeof(CustomFunctionPage) },
         { "custompropertysetpage", typeof(CustomPropertySetPage) },
+        { "webservicebehaviours", typeof(WebserviceBehaviourPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>

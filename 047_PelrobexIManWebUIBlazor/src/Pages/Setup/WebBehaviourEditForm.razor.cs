@@ -53,27 +53,26 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         protected HttpHeaderList HttpHeaderList { get => httpHeaderList; set => httpHeaderList = value; }
 
         /// <summary>
-        /// A new configuration is built on every read. Header names in Keys are shown masked, and
-        /// revealing them is scoped to REVEAL_AREA.
+        /// A new configuration is built on every read. Secret headers (secret, password,
+        /// authorisation and the like) are shown masked, and revealing them is scoped to REVEAL_AREA.
         /// </summary>
         protected HttpHeaderConfiguration HeaderConfiguration => new()
         {
-            DisplayMode = HttpHeaderDisplayMode.Table,
-            Keys = new HashSet<MaskingKey>
-            {
-                Constants.DefaultSecret,
-                Constants.DefaultPassword,
-                    "authorisation"
-            },
-            Options = HttpHeaderOptions.ShowReveal,
-            RevealArea = REVEAL_AREA
+            MaskSecretHeaders = true,
+            ShowRevealAll = true,
+            RevealArea = REVEAL_AREA,
+            RevealId = WebBehaviour?.BehaviourId,
+            DictionaryField = HEADERS_FIELD
         };
 
+        /// <summary>
+        /// The test request: a GET of the test URL under the base URL, with the headers.
+        /// </summary>
         public MaterialisedRequest RequestMaterialisation => new()
         {
-            Verb = WebBehaviour.Verb.ToString(),
-            Uri = new Uri((string.IsNullOrEmpty(WebBehaviour.BaseUrl) ? string.Empty : WebBehaviour.BaseUrl) + (string.IsNullOrEmpty(WebBehaviour.TestUrl) ? string.Empty : (WebBehaviour.TestUrl.StartsWith("/") ? WebBehaviour.TestUrl : "/" + WebBehaviour.TestUrl))),
-            Body = WebBehaviour.Body
+            Method = Pelrobex.Resources.HttpMethod.Get,
+            Url = (string.IsNullOrEmpty(WebBehaviour.BaseUrl) ? string.Empty : WebBehaviour.BaseUrl) + (string.IsNullOrEmpty(WebBehaviour.TestUrl) ? string.Empty : (WebBehaviour.TestUrl.StartsWith("/") ? WebBehaviour.TestUrl : "/" + WebBehaviour.TestUrl)),
+            Headers = HttpHeaderList
         };
 
         #endregion Protected Properties
