@@ -107,5 +107,6 @@ builder.Services.AddScoped<TieredLookupDataManager>();
 builder.Services.AddScoped<UserDataManager>();
 builder.Services.AddScoped<WebUserDataManager>();
 builder.Services.AddScoped<WebserviceBehaviourDataManager>();
+builder.Services.AddScoped<WebserviceLookupDataManager>();
 
 await builder.Build().RunAsync();

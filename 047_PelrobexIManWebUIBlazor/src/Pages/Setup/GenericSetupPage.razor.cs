@@ -38,6 +38,7 @@ public partial class GenericSetupPage : ComponentBase
         { "customfunctions", typeof(CustomFunctionPage) },
         { "custompropertysetpage", typeof(CustomPropertySetPage) },
         { "webservicebehaviours", typeof(WebserviceBehaviourPage) },
+        { "webservicelookups", typeof(WebserviceLookupsPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>

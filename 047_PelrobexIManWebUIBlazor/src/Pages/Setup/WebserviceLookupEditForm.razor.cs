@@ -49,7 +49,14 @@ public partial class WebserviceLookupEditForm : ComponentBase
 
     protected HttpHeaderList HttpHeaderList { get; set; }
 
-    protected HttpHeaderConfiguration HeaderConfiguration => ApreEntityCacheConfigurationService.HttpHeaderConfigurations.FirstOrDefault(x => x.ApiName == "http");
+    protected HttpHeaderConfiguration HeaderConfiguration => new()
+    {
+        MaskSecretHeaders = true,
+        ShowRevealAll = true,
+        RevealArea = REVEAL_AREA,
+        RevealId = WebserviceLookup?.LookupId,
+        DictionaryField = HEADERS_FIELD
+    };
 
     protected WebserviceRequestResult? WebserviceRequestResult { get; set; }
 
@@ -67,9 +74,8 @@ public partial class WebserviceLookupEditForm : ComponentBase
         // empty, so the parameter list is then empty rather than failing.
         _urlExpandoString = new ExpandoStringParameter()
         {
-            OriginalExpandoString = WebserviceLookup.QueryUrl ?? string.Empty,
-            ExpandoParameters = ExpandoStringParser.EnsureParameters(WebserviceLookup.QueryUrl ?? string.Empty, 
-                                ExpandoStringParser.FindParameters(WebserviceLookup.QueryUrl ?? string.Empty).Values.ToList())
+            ExpandoString = WebserviceLookup.QueryUrl ?? string.Empty,
+            ExpandoParameters = ExpandoStringParser.TokenizeExpandoString(WebserviceLookup.QueryUrl ?? string.Empty)
         };
     }
 
@@ -100,11 +106,11 @@ public partial class WebserviceLookupEditForm : ComponentBase
     {
         WebserviceRequestResult = null;
 
-        // Converts editor parameters into the checking service's own parameter type; only Id and
+        // Converts editor parameters into the checking service's own parameter type; only Name and
         // Value are carried over.
         var parameters = _urlExpandoString.ExpandoParameters.Select(x => new Pelrobex.InternalServices.EntityCheck.Model.ExpandoStringParameter()
         {
-            Id = x.Id,
+            Name = x.Name,
             Value = x.Value
         }).ToList();
 
