@@ -20,6 +20,8 @@ namespace BlazorUI.Tests
             var proxy = Proxy(answer);
             _bunit.Services.AddScoped<CounterDataManager>();
             _bunit.Services.AddScoped<FunctionsDataManager>();
+            _bunit.Services.AddScoped<WebserviceBehaviourDataManager>();
+            _bunit.Services.AddScoped<WebserviceLookupDataManager>();
             _bunit.AddAuthorization().SetAuthorized("admin").SetRoles("Admin");
             await StartStore();
             return (proxy, _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, pageType)));
@@ -134,6 +136,71 @@ namespace BlazorUI.Tests
 
             await page.Find("button.properties").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains("Region", page.Find("div.e-dialog table.e-table tbody").TextContent));
+        }
+        [Fact]
+        public async Task CustomPropertyValuesOfAWebUserListAndSave()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/custompropertyvalue/GetCustomPropertyValuesByWebUser/acme" => Json("[{\"CustomPropertyValueId\":4,\"CustomPropertyName\":\"Region\",\"Value\":\"North\",\"Configuration\":{\"CustomPropertyType\":1}}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<CustomPropertyValuePage>(p => p.Add(v => v.WebUserId, "acme"));
+
+            page.WaitForAssertion(() => Assert.Contains("North", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            await page.Find("div.e-edit-dialog input[placeholder='Value']").ChangeAsync(new ChangeEventArgs { Value = "South" });
+            await page.Find("div.e-edit-dialog button.save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains(proxy.Sent, body => body.Contains("South")));
+        }
+
+        [Fact]
+        public async Task WebserviceBehavioursListWarnOfARelativeBaseUrlAndTestTheBehaviour()
+        {
+            var (proxy, page) = await SetupPage("WebserviceBehaviours", path => path switch
+            {
+                "/entityPersistence/WebserviceBehaviour" => Json("[{\"BehaviourId\":\"erp\",\"Description\":\"ERP API\",\"BaseUrl\":\"http://localhost/api\",\"TestUrl\":\"ping\",\"Headers\":{\"Accept\":\"application/json\"}}]"),
+                "/entitycheck/ConnectionTester/WebserviceBehaviourCheck" => Json("{\"Ok\":true,\"Result\":\"pong\"}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("ERP API", page.Find("table.e-table tbody").TextContent));
+            await EditFirstRow(page);
+            Assert.Contains("Accept", page.Find("table.headers tbody").TextContent);
+
+            await page.Find("div.e-edit-dialog input[placeholder='Base URL']").ChangeAsync(new ChangeEventArgs { Value = "localhost/api" });
+            Assert.Contains("absolute http or https", page.Find("div.e-edit-dialog p.warning").TextContent);
+            await page.Find("div.e-edit-dialog input[placeholder='Base URL']").ChangeAsync(new ChangeEventArgs { Value = "http://localhost/api" });
+            Assert.Empty(page.FindAll("div.e-edit-dialog p.warning"));
+
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("pong", page.Find("div.e-edit-dialog").TextContent));
+            Assert.Contains(proxy.Sent, body => body.Contains("http://localhost/api") && body.Contains("application/json"));
+        }
+
+        [Fact]
+        public async Task WebserviceLookupsListTheirBehavioursAndTestWithTheQueryParameters()
+        {
+            var (proxy, page) = await SetupPage("WebserviceLookups", path => path switch
+            {
+                "/entityPersistence/WebserviceLookup" => Json("[{\"LookupId\":\"stock\",\"Description\":\"Stock level\",\"QueryUrl\":\"/stock/%[Item.Code]\",\"ReturnPath\":\"qty\",\"WebBehaviour\":{\"BehaviourId\":\"erp\"}}]"),
+                "/entityPersistence/WebserviceBehaviour" => Json("[{\"BehaviourId\":\"erp\",\"BaseUrl\":\"http://localhost/api\"}]"),
+                "/entitycheck/ConnectionTester/WebserviceLookupCheck" => Json("{\"Ok\":true,\"Result\":\"12\"}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("Stock level", page.Find("table.e-table tbody").TextContent));
+            await EditFirstRow(page);
+            page.WaitForAssertion(() => Assert.Equal("erp", page.Find("div.e-edit-dialog select").GetAttribute("value")));
+
+            // the query URL's parameter gets a value for the test
+            await page.Find("div.e-edit-dialog input[placeholder='Parameter - Item.Code']").ChangeAsync(new ChangeEventArgs { Value = "A100" });
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("12", page.Find("div.e-edit-dialog").TextContent));
+            Assert.Contains(proxy.Sent, body => body.Contains("A100") && body.Contains("/stock/%[Item.Code]"));
         }
     }
 }
