@@ -7,6 +7,10 @@ namespace Pelrobex.InternalServices.EntityCheck.Model
     {
         public LookupDto Lookup { get; set; }
         public List<ExpandoStringParameter> Parameters { get; set; }
+        /// <summary>
+        /// Values of the connection string's numbered tokens (%1, %2, ...), named "1", "2", ...
+        /// </summary>
+        public List<ExpandoStringParameter> ConnectionParameters { get; set; }
     }
 
     public class LookupCheckResult

@@ -92,6 +92,7 @@ builder.Services.AddScoped<FunctionsDataManager>();
 builder.Services.AddScoped<HttpListenerEndpointDataManager>();
 builder.Services.AddScoped<HttpListenerWebUserDataManager>();
 builder.Services.AddScoped<IntegrationEssenceDataManager>();
+builder.Services.AddScoped<LookupDataManager>();
 builder.Services.AddScoped<LookupEntryDataManager>();
 builder.Services.AddScoped<LookupTableDataManager>();
 builder.Services.AddScoped<ManagedDbConnectionDataManager>();

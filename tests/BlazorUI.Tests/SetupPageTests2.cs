@@ -22,6 +22,7 @@ namespace BlazorUI.Tests
             _bunit.Services.AddScoped<FunctionsDataManager>();
             _bunit.Services.AddScoped<WebserviceBehaviourDataManager>();
             _bunit.Services.AddScoped<WebserviceLookupDataManager>();
+            _bunit.Services.AddScoped<LookupDataManager>();
             _bunit.AddAuthorization().SetAuthorized("admin").SetRoles("Admin");
             await StartStore();
             return (proxy, _bunit.Render<GenericSetupPage>(p => p.Add(g => g.PageType, pageType)));
@@ -201,6 +202,23 @@ namespace BlazorUI.Tests
             await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains("12", page.Find("div.e-edit-dialog").TextContent));
             Assert.Contains(proxy.Sent, body => body.Contains("A100") && body.Contains("/stock/%[Item.Code]"));
+        }
+        [Fact]
+        public async Task LookupsListAndTestTheQueryWithItsWhereClauseParameter()
+        {
+            var (proxy, page) = await SetupPage("LookupsPage", path => path switch
+            {
+                "/entityPersistence/Lookup" => Json("[{\"Id\":\"cust\",\"Description\":\"Customer name\",\"ConnectionString\":\"Server=localhost\",\"SqlSelect\":\"name\",\"SqlFrom\":\"customers\",\"SqlWhere\":\"id = '%[Order.Customer]'\"}]"),
+                "/entitycheck/ConnectionTester/LookupCheck" => Json("{\"Ok\":true,\"Columns\":[\"name\"],\"Rows\":[[\"Acme Ltd\"]]}"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+
+            page.WaitForAssertion(() => Assert.Contains("Customer name", page.Find("table.e-table tbody").TextContent));
+            await EditFirstRow(page);
+            await page.Find("div.e-edit-dialog input[placeholder='Parameter - Order.Customer']").ChangeAsync(new ChangeEventArgs { Value = "C042" });
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Acme Ltd", page.Find("div.e-edit-dialog").TextContent));
+            Assert.Contains(proxy.Sent, body => body.Contains("C042") && body.Contains("customers"));
         }
     }
 }

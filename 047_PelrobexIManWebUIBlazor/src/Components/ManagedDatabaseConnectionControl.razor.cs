@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 /// <summary>
 /// A combo box which lists the managed database connections.
 /// </summary>
-public class ManagedDatabaseConnectionControl : ComponentBase
+public partial class ManagedDatabaseConnectionControl : ComponentBase
 {
 #region dependencies
 

@@ -86,6 +86,16 @@ namespace Pelrobex.IManWebUI.Blazor.Utils
         /// </summary>
         public const char REPLACEMENT_CHARACTER = '%';
 
+        /// <summary>
+        /// The number of numbered replacement tokens (%1, %2, ...) in a connection string: the
+        /// highest number used, 0 for none.
+        /// </summary>
+        public static int ReplacementTokenCount(string value)
+        {
+            return string.IsNullOrEmpty(value) ? 0
+                : Regex.Matches(value, Regex.Escape(REPLACEMENT_CHARACTER.ToString()) + @"(\d+)").Select(m => int.Parse(m.Groups[1].Value)).DefaultIfEmpty(0).Max();
+        }
+
         // Bracketed-position token: %[Record.Field].
         private static readonly Regex _bracketedPositionalToken;
 

@@ -10,7 +10,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
     /// Connection-string input with a masked/revealed toggle. Bind to <see cref="Value"/>;
     /// reveal resolves the real value on demand through the secret reveal client.
     /// </summary>
-    public class ConnectionStringReveal : ComponentBase
+    public partial class ConnectionStringReveal : ComponentBase
     {
         private const string DEFAULT_ID = "ConnectionStringReveal";
         private const string DEFAULT_FIELD = "ConnectionString";

@@ -39,6 +39,7 @@ public partial class GenericSetupPage : ComponentBase
         { "custompropertysetpage", typeof(CustomPropertySetPage) },
         { "webservicebehaviours", typeof(WebserviceBehaviourPage) },
         { "webservicelookups", typeof(WebserviceLookupsPage) },
+        { "lookupspage", typeof(LookupsPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>

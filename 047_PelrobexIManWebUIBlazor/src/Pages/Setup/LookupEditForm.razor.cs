@@ -202,7 +202,7 @@ public partial class LookupEditForm : ComponentBase
         builder.AddComponentParameter(113, "ExpandoString", Lookup.SqlWhere);
         // The where clause is parsed into named expando parameters. The component reports both the
         // new string and the parsed parameters through ParametersChanged.
-        builder.AddComponentParameter(114, "Parser", new Func<string, List<ExpandoParameter>>(ParseExpandoParameters));
+        builder.AddComponentParameter(114, "Parser", new Func<string, List<ExpandoParameter>>(ExpandoStringParser.TokenizeExpandoString));
         builder.AddComponentParameter(115, "Enabled", !Lookup.IsInternal);
         builder.AddComponentParameter(116, "ParametersChanged", EventCallback.Factory.Create<ExpandoParameterChangeArgs>(this, OnQueryChanged));
         builder.CloseComponent();
@@ -275,11 +275,12 @@ public partial class LookupEditForm : ComponentBase
                 // This reads every managed connection and filters here, so each connection change
                 // costs a full read.
                 var dbConnections = await DbConnectionDataManager.ReadAsync(new DataManagerRequest(), null) as IEnumerable<DbConnectionDto>;
-                // The ManagedId is whatever follows the prefix. For "ManagedId=abc" the lookup
-                // compares against "abc" with an exact, case-sensitive match, although the prefix
-                // itself matches in any case. If nothing matches, or the record or its count is
-                // missing, the count is zero.
-                return dbConnections?.FirstOrDefault(a => a.ManagedId == connectionString["ManagedId=".Length..])?.ConnectionParameterCount ?? 0;
+                // The managed id is whatever follows the prefix; the data manager lists each
+                // connection under its reference ("ManagedId=abc"), compared with an exact,
+                // case-sensitive match, although the prefix itself matches in any case. If nothing
+                // matches, the count is zero; else it is the replacement tokens of its string.
+                var connection = dbConnections?.FirstOrDefault(a => a.Id == ManagedConnectionReference.For(connectionString["ManagedId=".Length..]));
+                return connection == null ? 0 : ExpandoStringParser.ReplacementTokenCount(connection.ConnectionString);
             }
             catch (Exception)
             {
@@ -337,7 +338,7 @@ public partial class LookupEditForm : ComponentBase
             await RefreshConnectionParameters();
         }
 
-        await Test();
+        await Test(Lookup);
     }
     async Task OnQueryChanged(ExpandoParameterChangeArgs e)
     {
@@ -391,12 +392,12 @@ public partial class LookupEditForm : ComponentBase
                 Parameters = _expandoParameters.Select(p => new ExpandoStringParameter
                 {
                     Name = p.Name,
-                    ParameterString = p.Value
+                    Value = p.Value
                 }).ToList(),
                 ConnectionParameters = _connectionParameters.Select(p => new ExpandoStringParameter
                 {
                     Name = p.Name,
-                    ParameterString = p.Value
+                    Value = p.Value
                 }).ToList()
             };
 
