@@ -86,6 +86,7 @@ builder.Services.AddScoped<CustomPropertyValueDataManager>();
 builder.Services.AddScoped<DesignerIntegrationEssenceDataManager>();
 builder.Services.AddScoped<DbConnectionDataManager>();
 builder.Services.AddScoped<EmailGroupDataManager>();
+builder.Services.AddScoped<FileEventsDataManager>();
 builder.Services.AddScoped<FileSystemSetupDataManager>();
 builder.Services.AddScoped<FtpDataManager>();
 builder.Services.AddScoped<FunctionsDataManager>();

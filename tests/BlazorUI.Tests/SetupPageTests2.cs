@@ -220,5 +220,31 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains("Acme Ltd", page.Find("div.e-edit-dialog").TextContent));
             Assert.Contains(proxy.Sent, body => body.Contains("C042") && body.Contains("customers"));
         }
+        [Fact]
+        public async Task FileEventsListRefuseAnEventOnAStoreWithoutNotificationsAndSaveTheWatchedEvents()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/FileEvent" => Json("[{\"Id\":\"drop\",\"Description\":\"Order drop\",\"Path\":\"/in\",\"WatchType\":1,\"FileSystemId\":\"local\"},{\"Id\":\"bucket\",\"Description\":\"Bucket drop\",\"WatchType\":1,\"FileSystemId\":\"s3\"}]"),
+                "/entityPersistence/FileSystem" => Json("[{\"Id\":\"local\",\"Description\":\"Local disk\",\"Type\":0},{\"Id\":\"s3\",\"Description\":\"S3 store\",\"Type\":3,\"Config\":\"\"}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            _bunit.Services.AddScoped<FileEventsDataManager>();
+            await StartStore();
+
+            var page = _bunit.Render<FileEventsPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Bucket drop", page.Find("table.e-table tbody").TextContent));
+            // an S3 store with no notification queue cannot raise file events: no edit opens
+            await page.FindAll("tr.e-row")[1].ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            Assert.Empty(page.FindAll("div.e-edit-dialog"));
+
+            await page.FindAll("tr.e-row")[0].ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-edit-dialog input[type=checkbox]")[2].ChangeAsync(new ChangeEventArgs { Value = true });
+            await page.Find("div.e-edit-dialog button.save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains(proxy.Sent, body => body.Contains("\"watchType\":3")));
+        }
     }
 }
