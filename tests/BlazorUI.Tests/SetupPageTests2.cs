@@ -246,5 +246,32 @@ namespace BlazorUI.Tests
             await page.Find("div.e-edit-dialog button.save").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains(proxy.Sent, body => body.Contains("\"watchType\":3")));
         }
+        [Fact]
+        public async Task ApiEndpointWebUsersArePermittedAndSavedForTheEndpoint()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/HttpListenerEndpoint" => Json("[{\"HttpListenerEndpointId\":\"stock\",\"Description\":\"Stock levels\",\"HttpMethod\":1,\"Route\":\"/stock\"}]"),
+                "/entityPersistence/HttpListenerWebUser/SelectedUsers/stock" => Json("[{\"UserId\":\"acme\",\"Name\":\"Acme\"}]"),
+                "/entityPersistence/HttpListenerWebUser/DeselectedUsers/stock" => Json("[{\"UserId\":\"globex\",\"Name\":\"Globex\"}]"),
+                "/entityPersistence/HttpListenerWebUser/SaveEndpointWebUsers/stock" => Json("true"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<HttpListenerEndpointPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Stock levels", page.Find("table.e-table tbody").TextContent));
+            await page.Find("button.web-users").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Globex", page.Find("#unassigned-web-users").TextContent));
+
+            // Globex is moved to the permitted users, and the endpoint's users are saved as the list now holds them
+            await page.Find("#unassigned-web-users select").ChangeAsync(new ChangeEventArgs { Value = new[] { "globex" } });
+            await page.Find("button.permit").ClickAsync(new MouseEventArgs());
+            Assert.Contains("Globex", page.Find("#permitted-web-users").TextContent);
+            await page.Find("div.e-dialog button.save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Empty(page.FindAll("div.e-dialog")));
+            Assert.Contains(proxy.Sent, body => body.Contains("acme") && body.Contains("globex"));
+        }
     }
 }

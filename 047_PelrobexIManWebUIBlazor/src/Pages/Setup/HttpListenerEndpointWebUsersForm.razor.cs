@@ -54,7 +54,7 @@ public partial class HttpListenerEndpointWebUsersForm : ComponentBase
             // The list box holds the user's moves between lists, so its data is saved; before it
             // is rendered, the list as loaded is saved instead.
             var dataToSave = PermittedListBox?.GetDataList() ?? PermittedUsers;
-            await WebUserDataManager.SaveEndpointWebUsers(EndpointId, dataToSave);
+            await WebUserDataManager.Save(EndpointId, dataToSave);
             // The form closes only after a successful save; on failure it stays open showing the
             // error.
             await OnClose.InvokeAsync();
