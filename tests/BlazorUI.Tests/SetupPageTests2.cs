@@ -273,5 +273,26 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Empty(page.FindAll("div.e-dialog")));
             Assert.Contains(proxy.Sent, body => body.Contains("acme") && body.Contains("globex"));
         }
+        [Fact]
+        public async Task FileSystemsListAndSaveTheEditedSettingsAsTheirConfig()
+        {
+            var proxy = Proxy(path => path switch
+            {
+                "/entityPersistence/FileSystem" => Json("[{\"Id\":\"partner\",\"Description\":\"Partner Dropbox\",\"Type\":7,\"Config\":\"{\\\"accessToken\\\":\\\"t1\\\",\\\"clientId\\\":\\\"app-key\\\"}\"}]"),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var page = _bunit.Render<FileSystemPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Partner Dropbox", page.Find("table.e-table tbody").TextContent));
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Edit").ClickAsync(new MouseEventArgs());
+            Assert.Equal("app-key", page.Find("div.e-edit-dialog input[placeholder='App key']").GetAttribute("value"));
+
+            await page.Find("div.e-edit-dialog input[placeholder='Access token']").ChangeAsync(new ChangeEventArgs { Value = "token-2" });
+            await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains(proxy.Sent, body => body.Contains("token-2") && body.Contains("app-key")));
+        }
     }
 }

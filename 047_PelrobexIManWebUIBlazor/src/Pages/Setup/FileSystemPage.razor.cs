@@ -8,7 +8,7 @@ using System;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
-public class FileSystemPage : ComponentBase
+public partial class FileSystemPage : ComponentBase
 {
 
     [Inject]
