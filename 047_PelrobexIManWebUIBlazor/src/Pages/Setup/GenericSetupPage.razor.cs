@@ -32,6 +32,14 @@ public partial class GenericSetupPage : ComponentBase
         { "basicauthorisation", typeof(BasicAuthorisationPage) },
         { "lookuptablespage", typeof(LookupTablesPage) },
         { "usermaintenancepage", typeof(UserMaintenancePage) },
+        { "systemconnectors", typeof(SystemConnectorPage) },
+        { "oauth", typeof(OAuthPage) },
+        { "counters", typeof(CounterPage) },
+        { "customfunctions", typeof(CustomFunctionPage) },
+        { "custompropertysetpage", typeof(CustomPropertySetPage) },
+        { "webservicebehaviours", typeof(WebserviceBehaviourPage) },
+        { "webservicelookups", typeof(WebserviceLookupsPage) },
+        { "lookupspage", typeof(LookupsPage) },
     };
 
     private static readonly Dictionary<string, string[]> PageRoleMap = new Dictionary<string, string[]>
