@@ -148,9 +148,11 @@ namespace Pelrobex.Connectors.Sage200
                 {
                     TraceWriter.WriteTrace("Sage200MetaDataExtender - systemDTO is null - " + (value == null).ToString());
 
-                    // create an isolated appdomain
+                    // create an isolated appdomain (.NET has one application domain: there the logon runs in it)
                     //
+#if !NET
                     appDomain = AppDomain.CreateDomain("Sage200AppDomain");
+#endif
 
                     TraceWriter.WriteTrace("Sage200MetaDataExtender - appDomain is null - " + (appDomain == null).ToString());
 
@@ -161,7 +163,11 @@ namespace Pelrobex.Connectors.Sage200
 
                     // create an isolated instance of IsolatedSage200Logon in the new appdomain
                     //
+#if NET
+                    sageLogon = new IsolatedSage200Logon();
+#else
                     sageLogon = (IsolatedSage200Logon)appDomain.CreateInstanceFromAndUnwrap(Assembly.GetExecutingAssembly().Location, typeof(IsolatedSage200Logon).FullName);
+#endif
                     TraceWriter.WriteTrace("Sage200MetaDataExtender - remoteWorker is null - " + (sageLogon == null).ToString());
 
                     TraceWriter.WriteTrace("Sage200MetaDataExtender - SystemId_set - Create IsolatedSage200Logon");

@@ -115,7 +115,8 @@ namespace Acme
                 insert.ExecuteNonQuery();
             }
             File.WriteAllText(Path.Combine(config, GlobalResources.Application_Config_Xml),
-                $"<CONFIG><OPTIONS><OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DB_NET_OPT}\" value=\"{Encryption.EncryptString(ConnectionString())}\" /></OPTIONS></CONFIG>");
+                $"<CONFIG><OPTIONS><OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DB_NET_OPT}\" value=\"{Encryption.EncryptString(ConnectionString())}\" />" +
+                $"<OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DBG_PATH_OPT}\" value=\"{Directory.CreateDirectory(Path.Combine(Root, "Debug")).FullName}\" /></OPTIONS></CONFIG>");
             CompileAddin(OrdersAddin);
 
             _host = new HostBuilder()

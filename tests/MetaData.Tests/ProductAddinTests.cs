@@ -29,16 +29,6 @@ namespace MetaData.Tests
             _fixture = fixture;
         }
 
-        private async Task<T> Get<T>(string action, string query)
-            => await _fixture.Client.GetFromJsonAsync<T>(Api + action + "?" + query, _fixture.Json);
-
-        private async Task<T> Post<T>(string action, object body)
-        {
-            var response = await _fixture.Client.PostAsJsonAsync(Api + action, body, _fixture.Json);
-            response.EnsureSuccessStatusCode();
-            return await response.Content.ReadFromJsonAsync<T>(_fixture.Json);
-        }
-
         private void Sage300Company()
         {
             string install = Directory.CreateDirectory(Path.Combine(_fixture.Root, "programs", "Sage", "Sage 300 ERP")).FullName;
@@ -53,9 +43,9 @@ namespace MetaData.Tests
             Environment.SetEnvironmentVariable("ACCPAC_STORE_ROOT", Path.Combine(_fixture.Root, "store"));
         }
 
-        private void AddSystem(string id, string assembly, string company)
+        internal static void AddSystem(MetaDataFixture fixture, string id, string assembly, string company)
         {
-            using var connection = _fixture.Open();
+            using var connection = fixture.Open();
             var insert = new SqlCommand("INSERT INTO SYSTEMS (SYSID, TENANTID, SYSDESC, SYSTYPE, ASSEMBLY, USERNAME, PASSWORD, ORGID) VALUES (@id, 1, @id, @type, @assembly, 'admin', @password, @company)", connection);
             insert.Parameters.AddWithValue("@id", id);
             insert.Parameters.AddWithValue("@type", (int)eSystemTypeEnum.eCustomConnector);
@@ -65,13 +55,16 @@ namespace MetaData.Tests
             insert.ExecuteNonQuery();
         }
 
-        private async Task<List<string>> Browse(string system, string hash, string import, string view)
+        /// <summary>Loads the system's presenter as the designer does, and gives the fields of one view of one import.</summary>
+        internal static async Task<List<string>> Browse(MetaDataFixture fixture, string system, string hash, string import, string view)
         {
-            Assert.True((await Post<LoadMetaPresenterResponse>(ApiModel.META_LOAD_PRESENTER,
-                new LoadMetaPresenterRequest { JobId = "P1", HashCode = hash, IsReader = false, SystemId = system })).Status);
-            var imports = await Get<GetSupportedImportsResponse>(ApiModel.META_GET_IMPORTS, "jobId=P1&hashCode=" + hash);
+            var response = await fixture.Client.PostAsJsonAsync(Api + ApiModel.META_LOAD_PRESENTER,
+                new LoadMetaPresenterRequest { JobId = "P1", HashCode = hash, IsReader = false, SystemId = system }, fixture.Json);
+            Assert.True(response.IsSuccessStatusCode, await response.Content.ReadAsStringAsync());
+            Assert.True((await response.Content.ReadFromJsonAsync<LoadMetaPresenterResponse>(fixture.Json)).Status);
+            var imports = await fixture.Client.GetFromJsonAsync<GetSupportedImportsResponse>(Api + ApiModel.META_GET_IMPORTS + "?jobId=P1&hashCode=" + hash, fixture.Json);
             Assert.Contains(import, imports.PermittedImports.ConvertAll(i => i.Id));
-            var fields = await Get<GetFieldDescriptionsResponse>(ApiModel.META_GET_FIELDS, $"jobId=P1&hashCode={hash}&importType={import}&viewId={view}");
+            var fields = await fixture.Client.GetFromJsonAsync<GetFieldDescriptionsResponse>(Api + ApiModel.META_GET_FIELDS + $"?jobId=P1&hashCode={hash}&importType={import}&viewId={view}", fixture.Json);
             return fields.FieldDescriptions.Fields.ConvertAll(f => f.Id);
         }
 
@@ -91,10 +84,10 @@ namespace MetaData.Tests
                 Assert.True(sage300.SupportsConnector);
                 Assert.NotEmpty(sage300.Versions.SelectMany(v => v.Functions));
 
-                AddSystem("SAGEPAY", ProductAddins[0], string.Empty);
-                Assert.Contains("Amount", await Browse("SAGEPAY", "P1", "4", "Purchase"));
-                AddSystem("S300", ProductAddins[1], "samltd");
-                Assert.Contains("NAMECUST", await Browse("S300", "P2", "10", "AR0024"));
+                AddSystem(_fixture, "SAGEPAY", ProductAddins[0], string.Empty);
+                Assert.Contains("Amount", await Browse(_fixture, "SAGEPAY", "P1", "4", "Purchase"));
+                AddSystem(_fixture, "S300", ProductAddins[1], "samltd");
+                Assert.Contains("NAMECUST", await Browse(_fixture, "S300", "P2", "10", "AR0024"));
             }
             finally
             {
