@@ -14,8 +14,9 @@ public partial class ActionButton : ComponentBase
     [Parameter]
     public string IconName { get; set; }
 
+    /// <summary>Enabled unless the caller says otherwise (ApiExceptionRenderer, its one caller, passes none).</summary>
     [Parameter]
-    public bool Enabled { get; set; }
+    public bool Enabled { get; set; } = true;
 
     [Parameter]
     public string CssClass { get; set; }

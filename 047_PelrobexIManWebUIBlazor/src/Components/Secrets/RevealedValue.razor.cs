@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
     /// Displays some data that is comprised of multiple fields, some of which are secret,
     /// allowing secret fields to be revealed to an authorised user.
     /// </summary>
-    public class RevealedValue : ComponentBase
+    public partial class RevealedValue : ComponentBase
     {
         private const string DEFAULT_ID = "RevealedValue";
         private const string REVEAL_UNAVAILABLE = "Revealing stored secrets is not available here.";
@@ -136,7 +136,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
                 var client = Services?.GetService(typeof(ISecretRevealClient)) as ISecretRevealClient
                     ?? throw new InvalidOperationException(REVEAL_UNAVAILABLE);
 
-                _revealed = await client.Reveal(
+                _revealed = await client.RevealSecretAsync(
                     RevealArea!,
                     RevealId,
                     RevealField,

@@ -14,7 +14,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
     /// plus an eye button (<see cref="CanReveal"/>) that fetches the real value on
     /// demand through <see cref="ISecretRevealClient"/>.
     /// </summary>
-    public class SecretInput : ComponentBase
+    public partial class SecretInput : ComponentBase
     {
         private const int DEFAULT_MAX_LENGTH = 1000;
         private const string REVEAL_UNAVAILABLE = "Revealing stored secrets is not available here.";
@@ -164,7 +164,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
         }
 
         /// <summary>Stored-secret look, for every mode except Create.</summary>
-        protected string BoxCssClass => Mode == SecretInputMode.Create ? "" : STORED_CSS_CLASS;
+        protected string BoxCssClass => Mode == SecretInputMode.Plain ? "" : STORED_CSS_CLASS;
 
         protected string? ErrorMessage => _error;
 
