@@ -7,7 +7,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring;
 /// <summary>
 /// Table of integration runs, one row per run.
 /// </summary>
-public class RunTable : ComponentBase
+public partial class RunTable : ComponentBase
 {
     /// <summary>
     /// Per-row height (px) used to size the run table's virtualized list — one grid row per run,
