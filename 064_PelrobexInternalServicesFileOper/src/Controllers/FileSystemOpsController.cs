@@ -177,15 +177,15 @@ namespace Pelrobex.InternalServices.FileOperations.Controllers
         }
 
         /// <summary>
-        /// Read the <c>fileSystemId</c> entry from the request's <c>customData</c>,
-        /// or null when it is absent.
+        /// Read the <c>fileSystemId</c> entry from the request's <c>customData</c>, else from the address
+        /// (the explorer names it there, <c>?fileSystemId=</c>, as it does for Open), or null when it is absent.
         /// </summary>
         private string GetFileSystemId(FileManagerDirectoryContent args)
         {
             object fileSystemId;
             if (args?.CustomData == null || !args.CustomData.TryGetValue("fileSystemId", out fileSystemId))
             {
-                return null;
+                return Request?.Query["fileSystemId"].FirstOrDefault();
             }
 
             if (fileSystemId == null)
