@@ -5,7 +5,7 @@ using Pelrobex.JobDefinition.Model.ScriptEvaluator;
 
 namespace Pelrobex.IManWebUI.Blazor.Components.Editor;
 
-public sealed class ImanMonacoInterop : IAsyncDisposable
+public sealed partial class ImanMonacoInterop : IAsyncDisposable
 {
     private const string MODULE_PATH = "./js/iman-vbscript.js";
 
@@ -71,6 +71,7 @@ public sealed class ImanMonacoInterop : IAsyncDisposable
     /// An empty list, not an error, is returned for an unknown editor id or a context without a
     /// transform hash, so field completion just offers nothing.
     /// </summary>
+    [JSInvokable]
     public async Task<IReadOnlyList<FieldCatalogueEntry>> GetFieldsAsync(string editorId)
     {
         if (string.IsNullOrEmpty(editorId)

@@ -116,7 +116,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Editor
             if (!_editorInitialised)
                 return;
 
-            await this.Interop.SetThemeAsync(this.ThemeService.Applied == AppliedTheme.Dark);
+            await this.Interop.SetEditorThemeAsync(this.ThemeService.Applied == AppliedTheme.Dark);
         }
 
         protected override async System.Threading.Tasks.Task OnInitializedAsync()
