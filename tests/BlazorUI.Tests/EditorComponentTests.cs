@@ -3,7 +3,9 @@
 using System.Net;
 using Bunit;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
 using Pelrobex.IManWebUI.Blazor.Components.Editor;
+using Pelrobex.IManWebUI.Blazor.Data;
 using Xunit;
 
 namespace BlazorUI.Tests
@@ -35,6 +37,60 @@ namespace BlazorUI.Tests
             await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Test").ClickAsync(new MouseEventArgs());
             page.WaitForAssertion(() => Assert.Contains(proxy.Sent, body => body.Contains("Pad = value * 2") && body.Contains("\"value\":\"abc\"", StringComparison.OrdinalIgnoreCase)));
             Assert.DoesNotContain(proxy.Sent, body => body.Contains("width"));
+        }
+
+        /// <summary>Opens the CSV writer h2 from /Design with the given target controller (JSON).</summary>
+        private async Task<(IRenderedComponent<Pelrobex.IManWebUI.Blazor.Pages.Design.Design> Page, ProxyAnswers Proxy)> OpenWriterWithTarget(string controller, string updatedController)
+        {
+            string setup = WRITER_SETUP.Replace("\"IOController\":{\"Type\":1,\"SupportedTypes\":[1,4],\"Properties\":{\"filedir\":\"/data\",\"filter\":\"ledger.csv\"}}", "\"IOController\":" + controller);
+            _bunit.AddAuthorization().SetAuthorized("admin");
+            // as Program registers it (the HTTP panel's behaviour list)
+            _bunit.Services.AddScoped<WebserviceBehaviourDataManager>();
+            var (page, proxy, _) = await RenderDesign(path => path switch
+            {
+                "/integration/fieldmap/get" => Json(WRITER_FIELD_MAP),
+                "/integration/writersetup/getsetup" => Json(setup),
+                "/integration/writersetup/updateiocontroller" => Json(setup.Replace(controller, updatedController)),
+                "/entityPersistence/WebserviceBehaviour" => Json("[{\"BehaviourId\":\"Ledger API\",\"BaseUrl\":\"http://localhost/\"}]"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));
+            await page.InvokeAsync(() => page.Instance.OnModelSelected("h2", "WriteLedger", 2, 1, 1, 800));
+            page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("div.writer-destination")));
+            return (page, proxy);
+        }
+
+        [Fact]
+        public async Task WriterFileTargetShowsTheFilePanelAndWritesAByteOrderMarkOnlyForAnEncodingThatHasOne()
+        {
+            var (page, proxy) = await OpenWriterWithTarget("{\"Type\":1,\"SupportedTypes\":[1,4],\"Properties\":{\"filedir\":\"/data\",\"filter\":\"ledger.csv\",\"encoding\":\"utf-8\",\"writebom\":\"true\"}}",
+                "{\"Type\":1,\"SupportedTypes\":[1,4],\"Properties\":{\"filedir\":\"/data\",\"filter\":\"ledger.csv\",\"encoding\":\"us-ascii\",\"writebom\":\"false\"}}");
+            page.WaitForAssertion(() => Assert.Equal("/data", page.Find("div.file-io-controller input[name=filedir]").GetAttribute("value")));
+            Assert.NotNull(page.Find("div.file-io-controller input[name=writebom][checked]"));
+
+            // an encoding without a byte order mark: the option goes, and the whole set is written with writebom false
+            page.Find("div.file-io-controller select[name=encoding]").Change("us-ascii");
+            page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"filter\":\"ledger.csv\"", proxy.Sent[^1]);
+            Assert.Contains("\"encoding\":\"us-ascii\",\"writebom\":\"false\"", proxy.Sent[^1]);
+            Assert.Empty(page.FindAll("div.file-io-controller input[name=writebom]"));
+        }
+
+        [Fact]
+        public async Task WriterHttpTargetShowsTheHttpPanelAndOffersModifyOnlyOnceInsertWrites()
+        {
+            var (page, proxy) = await OpenWriterWithTarget("{\"Type\":4,\"SupportedTypes\":[1,4],\"Properties\":{\"url\":\"http://localhost/ledger\",\"insertop\":\"6\"}}",
+                "{\"Type\":4,\"SupportedTypes\":[1,4],\"Properties\":{\"url\":\"http://localhost/ledger\",\"insertop\":\"4\",\"modifyop\":\"2\"}}");
+            page.WaitForAssertion(() => Assert.Equal("http://localhost/ledger", page.Find(".http-io-url input").GetAttribute("value")));
+            // insert "Don't write": no modify operation to choose
+            Assert.Empty(page.FindAll(".http-io-modifyop"));
+
+            page.Find(".http-io-insertop select").Change("4");
+            page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"url\":\"http://localhost/ledger\"", proxy.Sent[^1]);
+            Assert.Contains("\"insertop\":\"4\"", proxy.Sent[^1]);
+            Assert.Contains("\"modifyop\":\"2\"", proxy.Sent[^1]);
+            page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll(".http-io-modifyop")));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace BlazorUI.Tests
         private const string WRITER_SETUP = "{\"TransformHash\":\"h2\",\"WriterType\":1,\"Options\":{\"delimiter\":\",\",\"quotestrings\":\"2\"," +
             "\"newline\":\"1\",\"writeheaders\":\"True\",\"committran\":\"\",\"filenotran\":\"False\",\"batchsize\":\"0\"}," +
             "\"Commit\":{\"SupportsCommitNoData\":true,\"SupportsCommittableTransaction\":true,\"CommittableTransactionIds\":[\"ReadOrders\"]}," +
-            "\"IOController\":{\"Type\":1,\"SupportedTypes\":[1,4],\"Properties\":{\"filename\":\"ledger.csv\"}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
+            "\"IOController\":{\"Type\":1,\"SupportedTypes\":[1,4],\"Properties\":{\"filedir\":\"/data\",\"filter\":\"ledger.csv\"}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
 
         /// <summary>Opens the CSV writer h2 from /Design; its updates answered by <paramref name="update"/>.</summary>
         private async Task<(IRenderedComponent<Pelrobex.IManWebUI.Blazor.Pages.Design.Design> Page, ProxyAnswers Proxy)> OpenCsvWriter(System.Func<HttpResponseMessage> update)
@@ -58,11 +58,11 @@ namespace BlazorUI.Tests
             Assert.Contains("\"namespaceDeclarations\":null", sent);
 
             // The target's file name: written back to the writer's controller.
-            page.Find("div.writer-destination input[name=filename]").Change("ledger-2.csv");
+            page.Find("div.writer-destination input[name=filter]").Change("ledger-2.csv");
             page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/updateiocontroller", proxy.Asked));
             Assert.Contains("\"controllerType\":1", proxy.Sent[^1]);
-            Assert.Contains("\"properties\":{\"filename\":\"ledger-2.csv\"}", proxy.Sent[^1]);
-            page.WaitForAssertion(() => Assert.Equal("ledger-2.csv", page.Find("div.writer-destination input[name=filename]").GetAttribute("value")));
+            Assert.Contains("\"filedir\":\"/data\",\"filter\":\"ledger-2.csv\"", proxy.Sent[^1]);
+            page.WaitForAssertion(() => Assert.Equal("ledger-2.csv", page.Find("div.writer-destination input[name=filter]").GetAttribute("value")));
         }
 
         [Fact]
@@ -102,10 +102,13 @@ namespace BlazorUI.Tests
             const string setup = "{\"TransformHash\":\"h2\",\"WriterType\":4,\"Options\":{\"initxpath\":\"/Ledger\",\"rewrite\":\"2\"}," +
                 "\"IOController\":{\"Type\":4,\"Properties\":{}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
             _bunit.AddAuthorization().SetAuthorized("admin");
+            // the HTTP target's panel lists the webservice behaviours (its data manager as Program registers it)
+            Microsoft.Extensions.DependencyInjection.ServiceCollectionServiceExtensions.AddScoped<Pelrobex.IManWebUI.Blazor.Data.WebserviceBehaviourDataManager>(_bunit.Services);
             var (page, proxy, _) = await RenderDesign(path => path switch
             {
                 "/integration/fieldmap/get" => Json(fieldMap),
                 "/integration/writersetup/getsetup" => Json(setup),
+                "/entityPersistence/WebserviceBehaviour" => Json("[]"),
                 _ => null
             });
             page.WaitForAssertion(() => Assert.Equal("orders", page.Find("span.design-title").TextContent));

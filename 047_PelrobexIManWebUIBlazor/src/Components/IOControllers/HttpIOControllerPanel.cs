@@ -8,7 +8,7 @@ using Syncfusion.Blazor.DropDowns;
 
 namespace Pelrobex.IManWebUI.Blazor.Components.IOControllers;
 
-public class HttpIOControllerPanel : ComponentBase
+public partial class HttpIOControllerPanel : ComponentBase
 {
     // Property-dictionary keys for the fields the panel doesn't promote to typed
     // parameters.
@@ -169,10 +169,9 @@ public class HttpIOControllerPanel : ComponentBase
             int.TryParse(d.GetValueOrDefault(k)?.Trim() ?? string.Empty, out var v) ? v : fallback;
 
         _behaviourId   = Get(Properties, PROP_WSBEHAVIOUR);
-        _headers       = ConnectionStringParser.ParseHttpHeaders(Get(Properties, PROP_HTTP_HEADERS));
-        // URL-like fields are stored unwrapped for editing; EmitAsync writes _url back as held,
-        // without rewrapping.
-        _url           = MergeFieldUtil.UnwrapMergeFields(Get(Properties, PROP_URL));
+        _headers       = ConnectionStringParser.ParseStringIntoTokens(Get(Properties, PROP_HTTP_HEADERS), true);
+        // URL-like fields are edited as stored; EmitAsync writes _url back as held.
+        _url           = Get(Properties, PROP_URL);
         // A blank or whitespace-only encoding falls back to utf-8; any other value is kept as
         // given, untrimmed and unvalidated.
         _encoding      = string.IsNullOrWhiteSpace(Get(Properties, PROP_ENCODING))
@@ -180,7 +179,7 @@ public class HttpIOControllerPanel : ComponentBase
                             : Get(Properties, PROP_ENCODING);
         _insertOp      = GetInt(Properties, PROP_INSERT_OP, 6);   // default Don't-write
         _updateField   = Get(Properties, PROP_UPDATE_FIELD);
-        _modifyUrl     = MergeFieldUtil.UnwrapMergeFields(Get(Properties, PROP_MODIFY_URL));
+        _modifyUrl     = Get(Properties, PROP_MODIFY_URL);
         // Empty modifyop pairs with insertop == 6 (Don't write Insert) — both
         // halves of the pair must agree, so when we sync from a bag where
         // insertop is Don't write, force modifyop to its Don't-write value too.
@@ -189,7 +188,7 @@ public class HttpIOControllerPanel : ComponentBase
 
         // Read-mode properties.
         _readOp          = GetInt(Properties, PROP_READ_OP, 0);
-        _readTemplate    = MergeFieldUtil.UnwrapMergeFields(Get(Properties, PROP_READ_TEMPLATE));
+        _readTemplate    = Get(Properties, PROP_READ_TEMPLATE);
         // Anything that isn't a parseable boolean, including empty, reads as false.
         _evaluate        = bool.TryParse(Get(Properties, PROP_EVALUATE), out var ev) && ev;
     }
