@@ -51,6 +51,7 @@ namespace BlazorUI.Tests
                 "/integration/fieldmap/get" => Json(WRITER_FIELD_MAP),
                 "/integration/writersetup/getsetup" => Json(setup),
                 "/integration/writersetup/updateiocontroller" => Json(setup.Replace(controller, updatedController)),
+                var p when p.StartsWith("/entityPersistence/DatabaseConnection") => Json("[]"),
                 "/entityPersistence/WebserviceBehaviour" => Json("[{\"BehaviourId\":\"Ledger API\",\"BaseUrl\":\"http://localhost/\"}]"),
                 _ => null
             });
@@ -91,6 +92,20 @@ namespace BlazorUI.Tests
             Assert.Contains("\"insertop\":\"4\"", proxy.Sent[^1]);
             Assert.Contains("\"modifyop\":\"2\"", proxy.Sent[^1]);
             page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll(".http-io-modifyop")));
+        }
+
+        [Fact]
+        public async Task WriterDatabaseTargetShowsTheDatabasePanelAndSavesATypedConnectionString()
+        {
+            var (page, proxy) = await OpenWriterWithTarget("{\"Type\":2,\"SupportedTypes\":[1,2],\"Properties\":{\"connectstring\":\"Server=localhost;Database=ledger\"}}",
+                "{\"Type\":2,\"SupportedTypes\":[1,2],\"Properties\":{\"connectstring\":\"Server=localhost;Database=ledger2\"}}");
+            page.WaitForAssertion(() => Assert.Equal("Server=localhost;Database=ledger", page.Find("div.db-io-controller div.connection-string-reveal input").GetAttribute("value")));
+
+            page.Find("div.db-io-controller div.connection-string-reveal input").Change("Server=localhost;Database=ledger2");
+            page.WaitForAssertion(() => Assert.Contains("/integration/writersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"controllerType\":2", proxy.Sent[^1]);
+            Assert.Contains("\"connectstring\":\"Server", proxy.Sent[^1]);
+            Assert.Contains("ledger2", proxy.Sent[^1]);
         }
     }
 }
