@@ -22,7 +22,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
     /// <summary>
     /// The delete operation.
     /// </summary>
-    public class EmailDeletePanel : EmailPanelBase
+    public partial class EmailDeletePanel : EmailPanelBase
     {
         /// <summary>
         /// Never null: the Records setter replaces null with an empty list.

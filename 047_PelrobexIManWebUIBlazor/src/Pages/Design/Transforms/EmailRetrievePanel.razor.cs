@@ -11,7 +11,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms
     /// Panel for the retrieve operation. FileSystemId and FileSystemIdChanged pair up for two-way
     /// binding.
     /// </summary>
-    public class EmailRetrievePanel : EmailPanelBase
+    public partial class EmailRetrievePanel : EmailPanelBase
     {
         [Parameter]
         public string FileSystemId { get; set; } = "";

@@ -13,7 +13,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
 /// Send section of the email task editor: attachments, file system,
 /// segment per record and message body.
 /// </summary>
-public class EmailSendPanel : EmailPanelBase
+public partial class EmailSendPanel : EmailPanelBase
 {
     /// <summary>The host's records; drives the segment dropdown.</summary>
     [Parameter]
@@ -59,6 +59,10 @@ public class EmailSendPanel : EmailPanelBase
         this.EmailTask.UseInternalStylesheet = value?.UseInternalStylesheet == true;
         await this.OnBodyChanged.InvokeAsync();
     }
+
+    /// <summary>A text box's value as its lines.</summary>
+    private static List<string> Lines(object? value) =>
+        string.IsNullOrEmpty(value?.ToString()) ? [] : [.. value.ToString().Replace("\r", string.Empty).Split('\n')];
 
     private List<string?> SegmentOptions()
     {

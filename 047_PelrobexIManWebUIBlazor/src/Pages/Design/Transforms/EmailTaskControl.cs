@@ -6,6 +6,7 @@ using Pelrobex.Data.Model.Pop;
 using Pelrobex.Data.Model.Smtp;
 using Pelrobex.IManWebUI.Blazor.Components;
 using Pelrobex.JobDefinition.Model;
+using Pelrobex.Resources;
 using Syncfusion.Blazor.Inputs;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Design.Transforms;
@@ -34,13 +35,14 @@ public partial class EmailTaskControl : TransformEditorBase
     #region Mode flags
 
     /// <summary>
-    /// Get-only with no initialiser, so all five mode flags stay false unless set by a constructor.
+    /// The panel shown follows the loaded task's action. This version's action has no mark-read or move value, so
+    /// those two flags stay false.
     /// </summary>
-    private bool IsSend { get; }
+    private bool IsSend => _emailTask?.TaskAction == eEmailTaskAction.eSendMail;
 
-    private bool IsDelete { get; }
+    private bool IsDelete => _emailTask?.TaskAction == eEmailTaskAction.eDeleteMail;
 
-    private bool IsRetrieve { get; }
+    private bool IsRetrieve => _emailTask?.TaskAction == eEmailTaskAction.eRetrieveMail;
 
     private bool IsMarkRead { get; }
 
