@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Linq.Expressions;
 using System.Net.Http;
@@ -24,6 +25,12 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     public TieredLookupDataManager(IHttpClientFactory httpClientFactory)
         : base(BASE_METHOD, httpClientFactory)
     {
+    }
+
+    /// <summary>The grid's rows: the first-level definitions, read from 062's GetEntryDefinitions.</summary>
+    public override Task<IEnumerable<LookupKeyDefinitionDto>> BeforeProcessDataReadingAsync(string method, string additionalParam = "")
+    {
+      return base.BeforeProcessDataReadingAsync(GET_METHOD, additionalParam);
     }
 
     public override async Task<object> Update(DataManager dataManager, object record, [CanBeNull] string keyField,

@@ -35,11 +35,11 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         private LookupKeyDefinitionDto _itemToDelete;
         private bool ShowDelete { get; set; } = false;
         /// <summary>
-        /// Needs both the open dialog and at least one delete permission, so hiding the dialog also
-        /// removes the right to confirm.
+        /// Needs both the open dialog and the confirmation word that 038's delete requires
+        /// (TieredLookupDeleteRequest.DELETE_CONFIRMATION_TEXT), so hiding the dialog also removes the right to confirm.
         /// </summary>
-        protected bool CanConfirmDelete => ShowDelete is true 
-            && (PermissionsFeature.CanDeleteTieredLookups || PermissionsFeature.CanDeleteBranch);
+        protected bool CanConfirmDelete => ShowDelete is true
+            && _deleteConfirmationValue == TieredLookupDeleteRequest.DELETE_CONFIRMATION_TEXT;
 
         private readonly Syncfusion.Blazor.Grids.DialogSettings DialogSettings = new()
         {
