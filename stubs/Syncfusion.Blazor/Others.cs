@@ -283,6 +283,11 @@ namespace Syncfusion.Blazor.RichTextEditor
         [Parameter] public List<ToolbarItemModel> Items { get; set; }
     }
 
+    public class RichTextEditorFontFamily : ComponentBase
+    {
+        [Parameter] public List<DropDownItemModel> Items { get; set; }
+    }
+
     public class RichTextEditorEvents : ComponentBase
     {
         [Parameter] public EventCallback<ActionBeginEventArgs> OnActionBegin { get; set; }

@@ -205,7 +205,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components
                 __builder.AddComponentParameter(19, "Id", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Id));
                 __builder.AddComponentParameter(20, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(_richBody));
                 __builder.AddComponentParameter(21, "ValueChanged", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<System.String>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.String>(this, new System.Func<string, System.Threading.Tasks.Task>(OnRichChanged))));
-                __builder.AddComponentParameter(22, "Records", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Pelrobex.IManWebUI.Blazor.Utils.MergeFieldRecord>>(Records));
+                __builder.AddComponentParameter(22, "Records", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Collections.Generic.List<Pelrobex.IManWebUI.Blazor.Components.MergeFieldRecord>>(Records));
                 __builder.AddComponentParameter(23, "Disabled", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(Disabled));
                 __builder.AddComponentParameter(24, "Height", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.String>(Height));
                 __builder.CloseComponent();

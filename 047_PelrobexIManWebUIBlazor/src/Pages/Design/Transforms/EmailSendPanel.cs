@@ -60,10 +60,6 @@ public partial class EmailSendPanel : EmailPanelBase
         await this.OnBodyChanged.InvokeAsync();
     }
 
-    /// <summary>A text box's value as its lines.</summary>
-    private static List<string> Lines(object? value) =>
-        string.IsNullOrEmpty(value?.ToString()) ? [] : [.. value.ToString().Replace("\r", string.Empty).Split('\n')];
-
     private List<string?> SegmentOptions()
     {
         // The leading empty entry gives a "no segment" choice, so the list is never empty even
