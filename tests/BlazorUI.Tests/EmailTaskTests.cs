@@ -1,5 +1,9 @@
 using System.Linq;
+using System.Text.Json;
 using Bunit;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
+using Pelrobex.IManWebUI.Blazor.Components;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -12,8 +16,9 @@ namespace BlazorUI.Tests
             "\"Body\":[\"Hello\",\"Today's orders\"],\"Attachments\":[],\"Folder\":\"INBOX\"}";
 
         [Fact]
-        public async Task EmailTaskEditorShowsTheSendPanelAndSavesAChangedSubjectAndBody()
+        public async Task EmailTaskEditorShowsTheSendPanelAndSavesAChangedSubject()
         {
+            _bunit.JSInterop.Mode = JSRuntimeMode.Loose;
             var (page, proxy) = await OpenTransformEditor(100, path => path switch
             {
                 "/integration/emailtask/getemailtask" => Json(EMAIL_TASK),
@@ -22,19 +27,54 @@ namespace BlazorUI.Tests
                 _ => null
             });
             page.WaitForAssertion(() => Assert.Equal("Orders", page.Find("div.email-send-panel input.email-send-subject").GetAttribute("value")));
-            Assert.Equal("Hello\nToday's orders", page.Find("textarea.email-send-body").TextContent);
             page.WaitForAssertion(() => Assert.Contains("Office SMTP", page.Find("select.email-send-system").TextContent));
+            // a body not written in the rich form opens as HTML source, with its stylesheet choice
+            Assert.Equal("Edit Rich Text", page.Find("div.email-body-editor button.email-body-mode-toggle").TextContent);
 
             page.Find("input.email-send-subject").Change("Orders today");
             page.WaitForAssertion(() => Assert.Contains("/integration/emailtask/updateemailtask", proxy.Asked));
             Assert.Contains("\"subject\":\"Orders today\"", proxy.Sent[^1]);
-            page.Find("textarea.email-send-body").Change("Hi\nAll orders");
-            page.WaitForAssertion(() => Assert.Contains("\"body\":[\"Hi\",\"All orders\"]", proxy.Sent[^1]));
+        }
+
+        [Fact]
+        public async Task EmailSendPanelEditsItsRichBodyAndAttachmentsThroughTheirEditorsAndSavesThem()
+        {
+            const string sentinel = "<!--iman-wysiwyg:1-->";
+            _bunit.JSInterop.SetupModule("./js/rich-text-toolbar.js").Mode = JSRuntimeMode.Loose;
+            var (page, proxy) = await OpenTransformEditor(100, path => path switch
+            {
+                "/integration/emailtask/getemailtask" => Json(EMAIL_TASK.Replace("[\"Hello\",\"Today's orders\"]", "[\"" + sentinel + "<p>Dear %[Order.Customer]</p>\"]")
+                    .Replace("\"Attachments\":[]", "\"Attachments\":[\"/out/orders.csv\"],\"FileSystemId\":\"local\"")),
+                "/integration/transformfields/get" => Json("{\"TransformHash\":\"h8\",\"Records\":[{\"RecordId\":\"Order\",\"Fields\":[{\"Name\":\"Customer\",\"DataType\":1}]}]}"),
+                "/integration/emailtask/updateemailtask" => Json("{\"OK\":true}"),
+                _ => null
+            });
+            // the stored merge field shows as a chip of a known field; the attachment in its row, an empty row after it
+            page.WaitForAssertion(() => Assert.False(page.Find("div.email-body-editor span.iman-merge-chip[data-token='Order.Customer']").HasAttribute("data-unresolved")));
+            Assert.Equal(new[] { "/out/orders.csv", "" }, page.FindAll("div.attachments-row input").Select(i => i.GetAttribute("value") ?? ""));
+            System.Func<string> sentTask = () => proxy.Sent[^1];
+            JsonElement Saved() => JsonDocument.Parse(sentTask()).RootElement.GetProperty("emailTask");
+
+            // the editor's HTML (as the browser holds it) goes back as tokens: the chip as its field, a stray '%' encoded
+            _bunit.JSInterop.Setup<string>("Reflect.get", _ => true).SetResult(
+                "<p>Dear <span class=\"e-mention-chip\"><span class=\"iman-merge-chip\" data-token=\"Order.Customer\">Order ▸ Customer</span></span>, 50% off</p>");
+            await page.Find("div.email-body-editor div.e-content").TriggerEventAsync("onblur", new FocusEventArgs());
+            page.WaitForAssertion(() => Assert.Equal(sentinel + "<p>Dear %[Order.Customer], 50&#37; off</p>", Saved().GetProperty("body")[0].GetString()));
+
+            // a path typed into the empty row is added; a browsed file replaces the first one
+            page.FindAll("div.attachments-row input")[1].Change("%[Order.Customer].pdf");
+            page.WaitForAssertion(() => Assert.Equal(2, Saved().GetProperty("attachments").GetArrayLength()));
+            var browse = page.FindAll("button.attachments-browse")[0].ClickAsync(new MouseEventArgs());
+            await page.InvokeAsync(() => _bunit.Services.GetRequiredService<IFileSystemBrowseService>().Complete(new FileSystemBrowseResult { Directory = @"C:\out", FileName = "march.csv" }));
+            await browse;
+            page.WaitForAssertion(() => Assert.Equal(@"C:\out\march.csv", Saved().GetProperty("attachments")[0].GetString()));
+            Assert.Equal("%[Order.Customer].pdf", Saved().GetProperty("attachments")[1].GetString());
         }
 
         [Fact]
         public async Task EmailTaskEditorSwitchesToTheDeletePanelAndSavesNothingForAnUnchangedValue()
         {
+            _bunit.JSInterop.Mode = JSRuntimeMode.Loose;
             var (page, proxy) = await OpenTransformEditor(100, path => path switch
             {
                 "/integration/emailtask/getemailtask" => Json(EMAIL_TASK),

@@ -28,8 +28,7 @@ public partial class EmailTaskControl
         if (_mappedFields == null && EditorSlot?.TransformFields?.TransformFields is { } fields)
         {
             _mappedFields = fields;
-            _records = fields.Records.Select(r => new MergeFieldRecord(r.RecordId,
-                r.Fields.Select(f => new MergeField { Name = f.Name, DataType = f.DataType.ToString() }).ToList())).ToList();
+            _records = MergeFieldRecordMapper.Map(fields);
         }
         EmailTask loaded = EmailTaskSlot.EmailTask;
         if (_emailTaskLoaded || loaded == null || EmailTaskSlot.IsLoading)
