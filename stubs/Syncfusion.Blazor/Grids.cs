@@ -178,6 +178,8 @@ namespace Syncfusion.Blazor.Grids
         void SetPageSettings(GridPageSettings settings);
 
         void SetEvents(object events);
+
+        void ColumnChanged();
     }
 
     public class GridColumns : ComponentBase
@@ -241,6 +243,20 @@ namespace Syncfusion.Blazor.Grids
         protected override void OnInitialized()
         {
             Grid?.AddColumn(this);
+        }
+
+        private bool _parametersSet;
+        private string _shownHeaderText;
+
+        /// <summary>A header text changed after the grid drew it is drawn again.</summary>
+        protected override void OnParametersSet()
+        {
+            if (_parametersSet && _shownHeaderText != HeaderText)
+            {
+                Grid?.ColumnChanged();
+            }
+            _parametersSet = true;
+            _shownHeaderText = HeaderText;
         }
 
         public void Dispose()
@@ -421,6 +437,11 @@ namespace Syncfusion.Blazor.Grids
         void IGridParent.SetPageSettings(GridPageSettings settings)
         {
             _pageSettings = settings;
+        }
+
+        void IGridParent.ColumnChanged()
+        {
+            StateHasChanged();
         }
 
         void IGridParent.SetEvents(object events)

@@ -33,11 +33,11 @@ namespace BlazorUI.Tests
             Assert.Contains("Code", page.Find("div.lookup-table-fields tbody").TextContent);
             await page.Find("div.lookup-table-fields tr.e-row").ClickAsync(new MouseEventArgs());
 
-            page.Find("input.field-name").Change("");
+            page.Find("#txtFieldName input").Change("");
             await page.Find("button.field-save").ClickAsync(new MouseEventArgs());
             Assert.Contains("'Name' must not be empty.", page.Find("div.lookup-field-edit p.error").TextContent);
 
-            page.Find("input.field-name").Change("Rate code");
+            page.Find("#txtFieldName input").Change("Rate code");
             await page.Find("button.field-save").ClickAsync(new MouseEventArgs());
             await page.FindAll("div.e-edit-dialog button").Single(b => b.TextContent == "Save").ClickAsync(new MouseEventArgs());
 

@@ -6,6 +6,7 @@ using System.Net.Http;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Pelrobex.IManWebUI.Blazor.Model;
+using Syncfusion.Blazor;
 
 namespace Pelrobex.IManWebUI.Blazor.Data;
 
@@ -39,6 +40,19 @@ public class LookupEntryDataManager : EntityPersistenceDataManager<LookupEntryDt
             throw new ApiException(exp.Message);
         }
     }
+
+    /// <summary>The grid's rows: the current lookup's entries.</summary>
+    public override Task<IEnumerable<LookupEntryDto>> BeforeProcessDataReadingAsync(string method, string additionalParam = "") => GetEntryById(method);
+
+    /// <summary>A new entry belongs to the current lookup.</summary>
+    public override Task<object> Add(DataManager dataManager, object record, string additionalParam)
+    {
+        ((LookupEntryDto)record).LookupId = _context.CurrentLookupId;
+        return base.Add(dataManager, record, additionalParam);
+    }
+
+    /// <summary>The grid's delete goes to the current lookup's entry.</summary>
+    public override Task<object> Remove(DataManager dataManager, object primaryColumnValue, string primaryColumnName, string additionalParam) => Delete(primaryColumnValue);
 
     /// <summary>
     /// Deletes one entry of the current lookup, addressed as basePath/lookupId/entryKey.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Pelrobex.Data.Model.Lookups;
 
 namespace Pelrobex.IManWebUI.Blazor.Store
@@ -10,5 +11,10 @@ namespace Pelrobex.IManWebUI.Blazor.Store
         public LookupTableDto? CurrentLookup { get; private set; }
 
         public string? CurrentLookupId => CurrentLookup?.LookupId;
+
+        /// <summary>The lookup tables the signed-in user may maintain, as the entity service lists them.</summary>
+        public IEnumerable<LookupTableDto> FilteredLookupTables { get; set; } = new List<LookupTableDto>();
+
+        public void SetCurrentLookup(LookupTableDto? lookupTable) => CurrentLookup = lookupTable;
     }
 }

@@ -29,7 +29,7 @@ public partial class LookupEntryEditForm : ComponentBase
     /// <summary>
     /// Falls back to "Value" when no table definition is bound or it has no label.
     /// </summary>
-    protected string ValueLabel => TableDefinition?.ValueLabel ?? "Value";
+    protected string ValueLabel => TableDefinition?.LookupValueLabel ?? "Value";
 
     #region Field Value Changed Handlers
 
@@ -65,9 +65,9 @@ public partial class LookupEntryEditForm : ComponentBase
             // rather than a default.
             return fieldType switch
             {
-                DynamicFieldType.String => JsonSerializer.Deserialize<StringFieldDefinitionDto>(defJson),
-                DynamicFieldType.Numeric => JsonSerializer.Deserialize<NumericFieldDefinitionDto>(defJson),
-                DynamicFieldType.Boolean => JsonSerializer.Deserialize<BooleanFieldDefinitionDto>(defJson),
+                DynamicFieldType.eStringFld => JsonSerializer.Deserialize<StringFieldDefinitionDto>(defJson),
+                DynamicFieldType.eNumericFld => JsonSerializer.Deserialize<NumericFieldDefinitionDto>(defJson),
+                DynamicFieldType.eCheckBox => JsonSerializer.Deserialize<BooleanFieldDefinitionDto>(defJson),
                 _ => null
             };
         }

@@ -65,9 +65,9 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         /// </summary>
         protected Type ComponentType => FieldType switch
         {
-            DynamicFieldType.String => typeof(Control<string>),
-            DynamicFieldType.Numeric => typeof(Control<decimal>),
-            DynamicFieldType.Boolean => typeof(SfSwitch<bool>),
+            DynamicFieldType.eStringFld => typeof(Control<string>),
+            DynamicFieldType.eNumericFld => typeof(Control<decimal>),
+            DynamicFieldType.eCheckBox => typeof(SfSwitch<bool>),
             _ => typeof(Control<string>)
         };
 
@@ -90,7 +90,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 
                 switch (FieldType)
                 {
-                    case DynamicFieldType.String:
+                    case DynamicFieldType.eStringFld:
                         // When the definition is not a StringFieldDefinitionDto, nothing renders
                         // for a String field, so a mismatched definition shows an empty cell
                         // rather than a control with no length limit.
@@ -107,7 +107,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                         }
                         break;
 
-                    case DynamicFieldType.Numeric:
+                    case DynamicFieldType.eNumericFld:
                         if (FieldDefinition is NumericFieldDefinitionDto numDef)
                         {
                             builder.OpenComponent<Control<decimal>>(0);
@@ -128,7 +128,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
                     // Boolean needs no definition check because the switch takes no settings from
                     // the definition.
-                    case DynamicFieldType.Boolean:
+                    case DynamicFieldType.eCheckBox:
                         builder.OpenComponent<SfSwitch<bool>>(0);
                         builder.AddAttribute(1, nameof(SfSwitch<bool>.Checked), GetBoolValue());
                         builder.AddAttribute(2, nameof(SfSwitch<bool>.Disabled), IsReadOnly);

@@ -63,7 +63,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         }
 
         // Static fields for list
-        private static readonly List<EnumOption<DynamicFieldType>> _fieldTypes = EnumOption.FromEnum<DynamicFieldType>();
+        private static readonly List<EnumOption<DynamicFieldType>> _fieldTypes = EnumFormatHelper.GetEnumOptions<DynamicFieldType>();
 
         /// <summary>
         /// Handles field type changes from the dropdown
@@ -143,8 +143,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             builder.AddAttribute(38, "ChildContent", (RenderFragment)(dropDownBuilder =>
             {
                 dropDownBuilder.OpenComponent<DropDownListFieldSettings>(0);
-                dropDownBuilder.AddAttribute(1, "Value", "Value");
-                dropDownBuilder.AddAttribute(2, "Text", "Name");
+                dropDownBuilder.AddAttribute(1, "Value", "Key");
+                dropDownBuilder.AddAttribute(2, "Text", "Value");
                 dropDownBuilder.CloseComponent();
                 dropDownBuilder.OpenComponent<DropDownListEvents<DynamicFieldType, EnumOption<DynamicFieldType>>>(3);
                 dropDownBuilder.AddAttribute(4, "ValueChange", EventCallback.Factory.Create<ChangeEventArgs<DynamicFieldType, EnumOption<DynamicFieldType>>>(this, OnFieldTypeChanged));
@@ -195,7 +195,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             builder.CloseElement();
 
             // String Field Definition
-            if (Field.FieldType == DynamicFieldType.String && Field.DefinitionObject is StringFieldDefinitionDto)
+            if (Field.FieldType == DynamicFieldType.eStringFld && Field.DefinitionObject is StringFieldDefinitionDto)
             {
                 builder.OpenElement(67, "div");
                 builder.AddAttribute(68, "class", "col-md-12");
@@ -272,7 +272,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             }
 
             // Numeric Field Definition
-            if (Field.FieldType == DynamicFieldType.Numeric && Field.DefinitionObject is NumericFieldDefinitionDto)
+            if (Field.FieldType == DynamicFieldType.eNumericFld && Field.DefinitionObject is NumericFieldDefinitionDto)
             {
                 builder.OpenElement(117, "div");
                 builder.AddAttribute(118, "class", "col-md-12");
@@ -327,7 +327,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             }
 
             // Boolean Field Definition
-            if (Field.FieldType == DynamicFieldType.Boolean && Field.DefinitionObject is BoolFieldDefinitionDto)
+            if (Field.FieldType == DynamicFieldType.eCheckBox && Field.DefinitionObject is BooleanFieldDefinitionDto)
             {
                 builder.OpenElement(152, "div");
                 builder.AddAttribute(153, "class", "col-md-4");
@@ -336,8 +336,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 builder.AddAttribute(156, "Enabled", Field.IsEditableFlag);
                 // The true and false labels are stored exactly as typed. An empty box stores
                 // whatever the text box passes back.
-                builder.AddAttribute(157, "Value", GetDefinitionProperty<BoolFieldDefinitionDto, string>(d => d.TrueVal));
-                builder.AddAttribute(158, "ValueChanged", EventCallback.Factory.Create<string>(this, (string val) => UpdateDefinitionProperty<BoolFieldDefinitionDto>(d => d.TrueVal = val)));
+                builder.AddAttribute(157, "Value", GetDefinitionProperty<BooleanFieldDefinitionDto, string>(d => d.TrueVal));
+                builder.AddAttribute(158, "ValueChanged", EventCallback.Factory.Create<string>(this, (string val) => UpdateDefinitionProperty<BooleanFieldDefinitionDto>(d => d.TrueVal = val)));
                 builder.AddAttribute(159, "Placeholder", "True Value");
                 builder.AddAttribute(160, "FloatLabelType", FloatLabelType.Always);
                 builder.AddAttribute(161, "Type", Syncfusion.Blazor.Inputs.InputType.Text);
@@ -349,8 +349,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 builder.OpenComponent<SfTextBox>(164);
                 builder.AddAttribute(165, "ID", "txtFalseVal");
                 builder.AddAttribute(166, "Enabled", Field.IsEditableFlag);
-                builder.AddAttribute(167, "Value", GetDefinitionProperty<BoolFieldDefinitionDto, string>(d => d.FalseVal));
-                builder.AddAttribute(168, "ValueChanged", EventCallback.Factory.Create<string>(this, (string val) => UpdateDefinitionProperty<BoolFieldDefinitionDto>(d => d.FalseVal = val)));
+                builder.AddAttribute(167, "Value", GetDefinitionProperty<BooleanFieldDefinitionDto, string>(d => d.FalseVal));
+                builder.AddAttribute(168, "ValueChanged", EventCallback.Factory.Create<string>(this, (string val) => UpdateDefinitionProperty<BooleanFieldDefinitionDto>(d => d.FalseVal = val)));
                 builder.AddAttribute(169, "Placeholder", "False Value");
                 builder.AddAttribute(170, "FloatLabelType", FloatLabelType.Always);
                 builder.AddAttribute(171, "Type", Syncfusion.Blazor.Inputs.InputType.Text);

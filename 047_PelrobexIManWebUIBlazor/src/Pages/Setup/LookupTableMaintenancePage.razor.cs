@@ -2,8 +2,11 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Pelrobex.Data.Model.Lookups;
+using Pelrobex.IManWebUI.Blazor.Data;
 using Pelrobex.IManWebUI.Blazor.Legacy;
 using Pelrobex.IManWebUI.Blazor.Store;
+using Syncfusion.Blazor;
+using Syncfusion.Blazor.Data;
 using Syncfusion.Blazor.DropDowns;
 using Syncfusion.Blazor.Grids;
 using Syncfusion.Blazor.Inputs;
@@ -19,11 +22,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
     {
         [Inject]
         public LookupTableContext LookupTableContext { get; set; }
+        [Inject]
+        public LookupTableDataManager LookupTableDataManager { get; set; }
         /// <summary>
-        /// The value column is titled with the first field default's name, and shows "Value" when
-        /// there is no current lookup or no field defaults.
+        /// The value column is titled with the table's value label, and shows "Value" when
+        /// there is no current lookup or it has no value label.
         /// </summary>
-        private string ValueColumnHeader => LookupTableContext.CurrentLookup?.FieldDefaults?[0]?.Name ?? "Value";
+        private string ValueColumnHeader => string.IsNullOrEmpty(LookupTableContext.CurrentLookup?.LookupValueLabel) ? "Value" : LookupTableContext.CurrentLookup.LookupValueLabel;
         private SfDropDownList<string, LookupTableDto> _lookupTableMaintenanceDropDown;
         private SfGrid<LookupEntryDto> _lookupEntryGrid { get; set; } = null;
 
@@ -37,7 +42,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         {
             // The check relies on this flag rather than firstRender, so the sync is guaranteed to
             // run at most once for this component instance.
-            if (!_isInitialDropdownBindComplete)
+            if (!_isInitialDropdownBindComplete && _lookupTableMaintenanceDropDown?.DataSource?.Any() == true)
             {
                 _isInitialDropdownBindComplete = true; // One time
                 // The dropdown reference is captured during render, so it is only available after
@@ -49,6 +54,23 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 {
                     await _lookupEntryGrid.Refresh();
                 }
+            }
+        }
+
+        /// <summary>The drop-down's tables: those the entity service lists (entityPersistence/LookupTable).</summary>
+        protected override async Task OnInitializedAsync()
+        {
+            var result = await LookupTableDataManager.ReadAsync(new DataManagerRequest());
+            LookupTableContext.FilteredLookupTables = ((result as DataResult)?.Result ?? result) as IEnumerable<LookupTableDto> ?? new List<LookupTableDto>();
+        }
+
+        /// <summary>The first table becomes current unless the context already holds one of the listed tables.</summary>
+        private void SyncContextToFirstItem(IEnumerable<LookupTableDto> dataSource)
+        {
+            if (dataSource != null && !dataSource.Any(t => t.LookupId == LookupTableContext.CurrentLookupId))
+            {
+                LookupTableContext.SetCurrentLookup(dataSource.FirstOrDefault());
+                StateHasChanged();
             }
         }
 
@@ -87,7 +109,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         /// <summary>
         /// MinHeight 0 lets the edit dialog size itself to its content at a fixed width of 950px.
         /// </summary>
-        private readonly DialogSettings DialogSettings = new DialogSettings { MinHeight = 0, Width = "950px", ShowCloseIcon = true, AllowDragging = true };
+        private readonly DialogSettings DialogSettings = new DialogSettings { MinHeight = "0", Width = "950px", ShowCloseIcon = true, AllowDragging = true };
 
         #endregion grid
 
@@ -119,8 +141,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 contentBuilder.AddAttribute(10, "ChildContent", (RenderFragment)(dropDownBuilder =>
                 {
                     dropDownBuilder.OpenComponent<DropDownListFieldSettings>(0);
-                    dropDownBuilder.AddAttribute(1, "Text", "Name");
-                    dropDownBuilder.AddAttribute(2, "Value", "ID");
+                    dropDownBuilder.AddAttribute(1, "Text", "Description");
+                    dropDownBuilder.AddAttribute(2, "Value", "LookupId");
                     dropDownBuilder.CloseComponent();
                     dropDownBuilder.OpenComponent<DropDownListEvents<string, LookupTableDto>>(3);
                     dropDownBuilder.AddAttribute(4, "ValueChange", EventCallback.Factory.Create<ChangeEventArgs<string, LookupTableDto>>(this, OnLookupTableMaintenanceDropDownChanged));
@@ -143,9 +165,6 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 // Entries Grid
                 contentBuilder.OpenComponent<SfGrid<LookupEntryDto>>(17);
                 contentBuilder.AddAttribute(18, "ID", "lookupEntryGrid");
-                // The grid binds directly to the current lookup's entries and is null when no
-                // lookup is selected.
-                contentBuilder.AddAttribute(19, "DataSource", LookupTableContext.CurrentLookup?.Entries);
                 contentBuilder.AddAttribute(20, "AllowPaging", true);
                 contentBuilder.AddAttribute(21, "AllowSorting", true);
                 contentBuilder.AddAttribute(22, "AllowFiltering", true);
@@ -156,6 +175,12 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 contentBuilder.AddAttribute(27, "Height", "420");
                 contentBuilder.AddAttribute(28, "ChildContent", (RenderFragment)(gridBuilder =>
                 {
+                    // The rows are the current lookup's entries (entityPersistence/LookupEntry/{lookupId}), none
+                    // while no lookup is selected.
+                    gridBuilder.OpenComponent<SfDataManager>(13);
+                    gridBuilder.AddAttribute(14, "AdaptorInstance", typeof(LookupEntryDataManager));
+                    gridBuilder.AddAttribute(15, "Adaptor", Adaptors.CustomAdaptor);
+                    gridBuilder.CloseComponent();
                     gridBuilder.OpenComponent<GridEvents<LookupEntryDto>>(0);
                     gridBuilder.AddAttribute(1, "ActionBegin", EventCallback.Factory.Create<ActionEventArgs<LookupEntryDto>>(this, LookupTableEntryGridActionBeginAsync));
                     gridBuilder.CloseComponent();
@@ -165,6 +190,14 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                     gridBuilder.AddAttribute(5, "AllowEditing", true);
                     gridBuilder.AddAttribute(6, "ShowDeleteConfirmDialog", true);
                     gridBuilder.AddAttribute(7, "Dialog", DialogSettings);
+                    gridBuilder.AddAttribute(16, "Mode", EditMode.Dialog);
+                    gridBuilder.AddAttribute(17, "Template", (RenderFragment<object>)(entry => formBuilder =>
+                    {
+                        formBuilder.OpenComponent<LookupEntryEditForm>(0);
+                        formBuilder.AddAttribute(1, "Entry", entry as LookupEntryDto);
+                        formBuilder.AddAttribute(2, "TableDefinition", LookupTableContext.CurrentLookup);
+                        formBuilder.CloseComponent();
+                    }));
                     gridBuilder.CloseComponent();
                     gridBuilder.OpenComponent<GridPageSettings>(8);
                     gridBuilder.AddAttribute(9, "PageSize", 12);
@@ -175,15 +208,15 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                     gridBuilder.AddAttribute(12, "ChildContent", (RenderFragment)(columnsBuilder =>
                     {
                         columnsBuilder.OpenComponent<GridColumn>(0);
-                        columnsBuilder.AddAttribute(1, "HeaderText", "File");
-                        columnsBuilder.AddAttribute(2, "Field", "FileName");
+                        columnsBuilder.AddAttribute(1, "HeaderText", "Key");
+                        columnsBuilder.AddAttribute(2, "Field", "LookupKey");
+                        columnsBuilder.AddAttribute(8, "IsPrimaryKey", true);
                         columnsBuilder.AddAttribute(3, "Width", "120");
                         columnsBuilder.CloseComponent();
                         columnsBuilder.OpenComponent<GridColumn>(4);
                         columnsBuilder.AddAttribute(5, "HeaderText", ValueColumnHeader);
-                        // Only the first field value is shown as a column, titled by
-                        // ValueColumnHeader.
-                        columnsBuilder.AddAttribute(6, "Field", "FieldValues1");
+                        // Only the lookup value is shown as a column, titled by ValueColumnHeader.
+                        columnsBuilder.AddAttribute(6, "Field", "LookupResult");
                         columnsBuilder.AddAttribute(7, "Width", "250");
                         columnsBuilder.CloseComponent();
                     }));
