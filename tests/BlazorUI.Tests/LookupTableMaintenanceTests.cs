@@ -12,7 +12,7 @@ namespace BlazorUI.Tests
     public sealed partial class PageTests
     {
         [Fact]
-        public async Task LookupTableMaintenanceListsTheFirstTablesEntriesAndSavesAnEditedEntry()
+        public async Task LookupTableMaintenanceListsTheFirstTablesEntriesSavesAnEditedEntryAndDeletesIt()
         {
             var proxy = Proxy(path => path switch
             {
@@ -20,6 +20,7 @@ namespace BlazorUI.Tests
                                                        + "{\"LookupId\":\"CUR\",\"Description\":\"Currencies\"}]"),
                 "/entityPersistence/LookupEntry/VAT" => Json("[{\"LookupId\":\"VAT\",\"LookupKey\":\"S\",\"LookupResult\":\"20\",\"Description\":\"Standard\",\"Fld01\":\"T1\"}]"),
                 "/entityPersistence/LookupEntry" => Json("{\"LookupId\":\"VAT\",\"LookupKey\":\"S\"}"),
+                "/entityPersistence/LookupEntry/VAT/S" => Json("true"),
                 _ => new HttpResponseMessage(HttpStatusCode.NotFound)
             });
             await StartStore();
@@ -41,6 +42,11 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.Contains(proxy.Sent, body => body.Contains("\"lookupResult\":\"17.5\"")));
             Assert.Contains("\"fld01\":\"T9\"", proxy.Sent.Last());
             Assert.Contains("\"lookupId\":\"VAT\"", proxy.Sent.Last());
+
+            // a delete names the current table and the entry's key
+            await page.Find("tr.e-row").ClickAsync(new MouseEventArgs());
+            await page.FindAll("div.e-toolbar button").Single(b => b.TextContent == "Delete").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("/entityPersistence/LookupEntry/VAT/S", proxy.Asked));
         }
 
         [Fact]
