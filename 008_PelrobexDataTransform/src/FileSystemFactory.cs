@@ -95,12 +95,21 @@ namespace Pelrobex.Data.Transform
             if (dto == null)
                 throw new UnknownFileSystemException(fileSystemId, string.Format(TransformRsrc.FILESYSTEM_NOT_FOUND, fileSystemId));
 
+            // Returns the shared native instance, so an entity of type Default is not
+            // built a second time.
+            return dto.Type == Data.Model.FileSystem.FileSystemType.Default ? GetDefaultFileSystem() : Create(dto);
+        }
+
+        /// <summary>
+        /// A new file system of the entity's type over its config, not cached (the entity API's connection
+        /// test builds one from a record not yet saved).
+        /// </summary>
+        public static IFileSystem Create(FileSystemDto dto)
+        {
             switch (dto.Type)
             {
                 case Data.Model.FileSystem.FileSystemType.Default:
-                    // Returns the shared native instance, so an entity of type Default is not
-                    // built a second time.
-                    return GetDefaultFileSystem();
+                    return new FileSystem();
                 case Data.Model.FileSystem.FileSystemType.AmazonS3:
                     return new AwsFileSystem(AwsS3OptionsFactory.FromConfigJson(dto.Config));
                 case Data.Model.FileSystem.FileSystemType.AzureBlob:

@@ -27,6 +27,18 @@ public class DatabaseConnectionController : ControllerBase
         var result = await _mediator.Send(new GetAllRequest());
         return result;
     }
+    /// <summary>
+    /// Every connection's id and description, without its connection string: the pickers that refer to a
+    /// managed connection by its id.
+    /// </summary>
+    [HttpGet]
+    [Route("summaries")]
+    [HasPermission(AuthPPermissions.DatabaseConnectionRead)]
+    public async Task<IEnumerable<DbConnectionDto>> GetSummaries()
+    {
+        var result = await _mediator.Send(new GetAllRequest());
+        return result.Select(c => new DbConnectionDto { Id = c.Id, Description = c.Description }).ToList();
+    }
     [HttpGet]
     [Route("{dataServerId}")]
     [HasPermission(AuthPPermissions.DatabaseConnectionRead)]

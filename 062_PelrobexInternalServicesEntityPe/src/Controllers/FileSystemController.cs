@@ -4,6 +4,9 @@ using Pelrobex.AuthPermissions.AspNetCore;
 using Pelrobex.Data.Model.FileSystem;
 using Pelrobex.Data.Repository.FileSystem;
 using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+using Pelrobex.InternalServices.EntityCheck.Model;
+using Pelrobex.Utils.Windows.Implementation;
+using System.Security.Cryptography.X509Certificates;
 
 namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
 
@@ -68,6 +71,57 @@ public class FileSystemController : ControllerBase
                 Detail = "One or more validation errors occurred. Please check the Config field for proper credentials."
             });
         }
+    }
+    /// <summary>
+    /// The setup form's connection test: the file system of the posted record (its type and config, saved or
+    /// not) lists its root. A failure is reported in the result, not as an error status.
+    /// </summary>
+    [HttpPost]
+    [Route("test")]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.FileSystemCheck)]
+    public TestResult Test([FromBody] FileSystemDto fileSystem)
+    {
+        try
+        {
+            var store = Pelrobex.Data.Transform.FileSystemFactory.Create(fileSystem);
+            try
+            {
+                store.Directory.GetDirectories(store.RootPath);
+            }
+            finally
+            {
+                (store as IDisposable)?.Dispose();
+            }
+            return new TestResult { Ok = true };
+        }
+        catch (Exception ex)
+        {
+            return new TestResult { Ok = false, ExceptionMessage = ex.Message };
+        }
+    }
+    /// <summary>
+    /// A new self-signed certificate for the subject: the PFX (with its private key, under the given password)
+    /// that the record's config keeps, and the public certificate as PEM to register with the cloud provider.
+    /// </summary>
+    [HttpPost]
+    [Route("generate-certificate")]
+    [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.FileSystemCreateUpdate)]
+    public ActionResult<GenerateCertificateResponse> GenerateCertificate([FromBody] GenerateCertificateRequest request)
+    {
+        if (string.IsNullOrWhiteSpace(request.SubjectName))
+        {
+            return BadRequest("A certificate subject (CN) is required.");
+        }
+        using var certificate = X509CertificateLoader.LoadPkcs12(
+            CertificateService.CreateCertificate(request.SubjectName.Trim(), Pelrobex.Utils.Model.CertificateType.SigningCertificate),
+            string.Empty, X509KeyStorageFlags.Exportable);
+        return new GenerateCertificateResponse
+        {
+            PfxBase64 = Convert.ToBase64String(certificate.Export(X509ContentType.Pfx, request.Password ?? string.Empty)),
+            PublicCertificatePem = certificate.ExportCertificatePem()
+        };
     }
     [HttpDelete]
     [Route("{fileSystemId}")]

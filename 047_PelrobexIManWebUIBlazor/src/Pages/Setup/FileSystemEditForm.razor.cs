@@ -61,6 +61,26 @@ public partial class FileSystemEditForm : ComponentBase
         set;
     }
 
+    /// <summary>
+    /// Tests the record as the form holds it (its type and the config of its editors, saved or not) through the
+    /// entity API; a refused request is shown as a failed test.
+    /// </summary>
+    private async Task TestConnectionAsync()
+    {
+        var record = new FileSystemDto { Id = FileSystem.Id, Description = FileSystem.Description, Type = FileSystem.Type, Config = SerializeConfig() };
+        try
+        {
+            var httpResponse = await HttpClient.PostAsJsonAsync(TEST_CONNECTION_ENDPOINT, record);
+            TestResult = httpResponse.IsSuccessStatusCode
+                ? await httpResponse.Content.ReadFromJsonAsync<TestResult>()
+                : new TestResult { ExceptionMessage = $"Test failed ({(int)httpResponse.StatusCode}): {await httpResponse.Content.ReadAsStringAsync()}" };
+        }
+        catch (Exception ex)
+        {
+            TestResult = new TestResult { ExceptionMessage = "Test failed: " + ex.Message };
+        }
+    }
+
     private FileSystemDto _parsedFileSystem;
 
     private string _localPath;
