@@ -62,6 +62,14 @@ public class AutofacBusinessModule : Module
 			.As<IChatHistoryLogger>()
 			.SingleInstance();
 
+		// Its reader over the same folder, for the chat panel's list of earlier conversations.
+		builder.Register(ctx => new JsonFileChatHistoryReader(
+			ResolveHistoryLogDirectory(_configuration),
+			ctx.Resolve<Microsoft.AspNetCore.Http.IHttpContextAccessor>(),
+			new Pelrobex.Utils.FileSystem.Windows.FileSystem()))
+			.As<IChatHistoryReader>()
+			.SingleInstance();
+
 		// Anthropic chat client wrapped with function invocation.
 		builder.Register(ctx => BuildChatClient(_configuration))
 			.As<IChatClient>()

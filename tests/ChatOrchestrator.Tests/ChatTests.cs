@@ -145,6 +145,28 @@ namespace ChatOrchestrator.Tests
             Assert.Equal("NoSuch", Assert.Single(details.GetProperty("unknown").EnumerateArray()).GetString());
         }
 
+        [Fact]
+        public async Task EarlierConversationIsListedAndReopenedFromItsHistoryAndAnUnknownOneIsNotFound()
+        {
+            // The chat panel's history (047 ChatService): /chat-api/Chat/Conversations, which the proxy sends here.
+            _fixture.Model.RouterReply = "plan";
+            _fixture.Model.Reply = new[] { "Two." };
+            await Read(await _fixture.Client.PostAsync("orchestrator-api/Chat/Message", ChatFixture.Json(new
+            {
+                conversationId = "conv-history",
+                transcript = Array.Empty<object>(),
+                userMessage = "How many readers?"
+            })));
+
+            JsonElement list = await Read(await _fixture.Client.GetAsync("orchestrator-api/Chat/Conversations"));
+            JsonElement listed = list.EnumerateArray().Single(c => c.GetProperty("conversationId").GetString() == "conv-history");
+            Assert.Equal("How many readers?", listed.GetProperty("title").GetString());
+
+            JsonElement turns = await Read(await _fixture.Client.GetAsync("orchestrator-api/Chat/Conversations/conv-history"));
+            Assert.Equal("Two.", Assert.Single(turns.EnumerateArray()).GetProperty("assistantText").GetString());
+            Assert.Equal(HttpStatusCode.NotFound, (await _fixture.Client.GetAsync("orchestrator-api/Chat/Conversations/conv-none")).StatusCode);
+        }
+
         private static async Task<JsonElement> Read(HttpResponseMessage response)
         {
             string body = await response.Content.ReadAsStringAsync();

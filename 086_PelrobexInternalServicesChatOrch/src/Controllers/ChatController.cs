@@ -23,16 +23,38 @@ public class ChatController : ControllerBase
 
     private readonly IChatOrchestratorService _chat;
     private readonly IChatHistoryLogger _historyLogger;
+    private readonly IChatHistoryReader _historyReader;
+
+    /// <summary>
+    /// How many of the user's conversations the history list shows (the panel asks for no count).
+    /// </summary>
+    private const int CONVERSATION_LIST_LIMIT = 50;
     /// <summary>
     /// Each serialized update is followed by this newline, so the stream is one JSON object per
     /// line.
     /// </summary>
     private static readonly byte[] NewlineBytes = Encoding.UTF8.GetBytes("\n");
 
-    public ChatController(IChatOrchestratorService chat, IChatHistoryLogger historyLogger)
+    public ChatController(IChatOrchestratorService chat, IChatHistoryLogger historyLogger, IChatHistoryReader historyReader)
     {
         _chat = chat;
         _historyLogger = historyLogger;
+        _historyReader = historyReader;
+    }
+
+    /// <summary>The calling user's most recently active conversations, newest first.</summary>
+    [HttpGet("Conversations")]
+    public Task<IReadOnlyList<ChatConversationSummary>> Conversations(CancellationToken ct)
+    {
+        return _historyReader.ListConversationsAsync(CONVERSATION_LIST_LIMIT, ct);
+    }
+
+    /// <summary>One of the calling user's conversations, its turns oldest first; 404 when it has no such conversation.</summary>
+    [HttpGet("Conversations/{conversationId}")]
+    public async Task<ActionResult<IReadOnlyList<ChatTurnRecord>>> Conversation(string conversationId, CancellationToken ct)
+    {
+        var turns = await _historyReader.GetConversationAsync(conversationId, ct);
+        return turns is null ? NotFound() : Ok(turns);
     }
 
     [HttpPost("Message")]
