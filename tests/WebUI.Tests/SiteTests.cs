@@ -52,6 +52,10 @@ namespace WebUI.Tests
             _server.ErrorDataReceived += (s, e) => { };
             _server.BeginErrorReadLine();
             for (int i = 0; i < 100 && !(_server.StandardOutput.ReadLine() ?? "Listening").StartsWith("Listening"); i++) { }
+            // the tests' host pages (tests/WebUI.Tests/Hosts), for controls whose own pages stop at the signed-in user
+            Directory.CreateDirectory(Path.Combine(_root, "TestHosts"));
+            foreach (string host in Directory.GetFiles(Path.Combine(repo, "tests", "WebUI.Tests", "Hosts")))
+                File.Copy(host, Path.Combine(_root, "TestHosts", Path.GetFileName(host)));
             Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() }) { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromSeconds(90) };
         }
 
@@ -205,6 +209,62 @@ namespace WebUI.Tests
             var rows = _site.Client.GetAsync("Test/WorflowUserAdminTest.aspx?jqGridID=ctl00_MainContentPlaceHolder_WorkflowUsers_UserGrid").Result;
             Assert.Equal("/GenericErrorPage.aspx", rows.Headers.Location.OriginalString);
             Assert.Contains("Pelrobex.IManWebUI.Workflow.WorkflowUsers.BindUserGrid", _site.Client.GetStringAsync("GenericErrorPage.aspx").Result);
+        }
+
+        [Fact]
+        public void UserPreferencesPageLoadsTheUserSettingsFormAndStopsAtTheSignedInUserLookup()
+        {
+            // 070's MemberPages/UserSetup.aspx (the masters' user setup link) places 070's precompiled user settings form
+            // (memberpages_userconfig_ascx, on 012's UserConfig) and binds it; the form reads the signed-in user through
+            // the membership provider, which needs the data session (no tenant without a signed-in user's DataKey claim),
+            // so the site's exception page shows that stop.
+            var response = _site.Client.GetAsync("MemberPages/UserSetup.aspx").Result;
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("ASP.memberpages_userconfig_ascx.__DataBindingUserIdTB", error);
+            Assert.Contains("Pelrobex.IManWebUI.UserConfig.get_MembershipUser", error);
+            Assert.Contains("Pelrobex.Membership.PelrobexMembershipProvider.GetUser", error);
+        }
+
+        [Fact]
+        public void UserSettingsSaveRefusesAnUnconfirmedOrUnauthorisedPasswordChangeBeforeTheUserIsRead()
+        {
+            // The user settings form's Save: a new password that its confirmation does not match is refused with the
+            // form's failure text, and a new password without the current one stops at the current password's validator;
+            // neither reaches the user (which would stop at the missing tenant).
+            string page = _site.Client.GetStringAsync("TestHosts/UserConfigHost.aspx").Result;
+            Func<string, HttpResponseMessage> save = current => _site.Client.PostAsync("TestHosts/UserConfigHost.aspx", new FormUrlEncodedContent(new[]
+            {
+                new KeyValuePair<string, string>("__VIEWSTATE", Hidden(page, "__VIEWSTATE")),
+                new KeyValuePair<string, string>("__EVENTVALIDATION", Hidden(page, "__EVENTVALIDATION")),
+                new KeyValuePair<string, string>("UserConfig$CurrentPassword", current),
+                new KeyValuePair<string, string>("UserConfig$NewPassword", "new-one"),
+                new KeyValuePair<string, string>("UserConfig$ConfirmNewPassword", "new-two"),
+                new KeyValuePair<string, string>("UserConfig$SaveButton", "Save"),
+            })).Result;
+
+            var unconfirmed = save("old");
+            Assert.Equal(HttpStatusCode.OK, unconfirmed.StatusCode);
+            Assert.Contains("Passwords do not match.", unconfirmed.Content.ReadAsStringAsync().Result);
+
+            string withoutCurrent = save(string.Empty).Content.ReadAsStringAsync().Result;
+            Assert.Contains("id=\"UserConfig_CurrentPasswordValidator\" title=\"Password is required.\" style=\"color:Red;\">*</span>", withoutCurrent);
+            Assert.DoesNotContain("Passwords do not match.", withoutCurrent);
+        }
+
+        [Fact]
+        public void WebserviceBehaviourPanelReadsItsBehavioursAndShowsTheReadFailureInThePanel()
+        {
+            // 070's precompiled setup_webservicebehaviour_ascx (on 012's WebserviceBehaviourSetup), loaded from its path
+            // and bound as the setup page does: it builds its grid and reads the stored behaviours through the site's
+            // data access; without a tenant there is no data session, and the panel shows that failure in its own
+            // exception display instead of failing the page.
+            var response = _site.Client.GetAsync("TestHosts/WebserviceBehaviourHost.aspx").Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            string page = response.Content.ReadAsStringAsync().Result;
+            Assert.Contains("<h3>Webservice Behaviour", page);
+            Assert.Contains("id=\"Behaviour_WebserviceBehaviourGrid\"", page);
+            Assert.Matches(@"Behaviour_ExceptionDisplayHandler_ExceptionStringLabel"">System.NullReferenceException[\s\S]*?HibernateQuery\.RetrieveAll[\s\S]*?WebserviceBehaviourSetup\.BindConnectionToDataSources[^\n]*</span>", page);
         }
 
         static string Hidden(string page, string name)
