@@ -75,8 +75,11 @@ namespace WebUI.Tests
         [Fact]
         public void SessionKeepAlivePollIsAnsweredByTheSiteModule()
         {
-            // W16: the session keep-alive module answers the browser's poll; with no session cookie it reports 0
-            var response = _site.Client.GetAsync(".aspnetsession").Result;
+            // W16: the session keep-alive module answers the browser's poll; with no session cookie it reports 0 (a client of
+            // its own: the shared client carries the session the other tests' pages start)
+            HttpResponseMessage response;
+            using (var client = new HttpClient { BaseAddress = _site.Client.BaseAddress })
+                response = client.GetAsync(".aspnetsession").Result;
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal("0", response.Content.ReadAsStringAsync().Result);
             Assert.Contains("no-cache", response.Headers.CacheControl.ToString());
@@ -265,6 +268,20 @@ namespace WebUI.Tests
             Assert.Contains("<h3>Webservice Behaviour", page);
             Assert.Contains("id=\"Behaviour_WebserviceBehaviourGrid\"", page);
             Assert.Matches(@"Behaviour_ExceptionDisplayHandler_ExceptionStringLabel"">System.NullReferenceException[\s\S]*?HibernateQuery\.RetrieveAll[\s\S]*?WebserviceBehaviourSetup\.BindConnectionToDataSources[^\n]*</span>", page);
+        }
+
+        [Fact]
+        public void UserSetupPanelListsTheUsersThroughItsDataSourceAndStopsAtTheUserQuery()
+        {
+            // 070's Setup/Users.ascx markup compiles on 012's Users (grid, data source, the form's GetUser) with the
+            // precompiled user settings form in its grid form, and binds as the setup page binds it: the grid asks
+            // MembershipUserAndProfileODS for the users, whose query needs the data session (no tenant), so the site's
+            // exception page shows that stop.
+            var response = _site.Client.GetAsync("TestHosts/UsersHost.aspx").Result;
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("at Pelrobex.Membership.MembershipUserAndProfileODS.GetMembers", error);
+            Assert.Contains("HibernateQuery.Query", error);
         }
 
         static string Hidden(string page, string name)
