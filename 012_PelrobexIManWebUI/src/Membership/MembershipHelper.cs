@@ -23,11 +23,16 @@ namespace Pelrobex.Membership
             return HibernateQuery.Query<User>(SessionBuilderFactory.CurrentBuilder).FirstOrDefault(u => u.UserId == userId);
         }
 
-        /// <summary>The signed-in user's language, else the request's culture.</summary>
+        /// <summary>The signed-in user's language, else the request's culture. The user forms store the language as its
+        /// three-letter code ("ENG"), which names the neutral culture of that language.</summary>
         public static System.Globalization.CultureInfo CurrentUserCulture()
         {
             string language = GetHibernateUser()?.Language;
-            return string.IsNullOrEmpty(language) ? System.Globalization.CultureInfo.CurrentUICulture : System.Globalization.CultureInfo.GetCultureInfo(language);
+            if (string.IsNullOrEmpty(language))
+                return System.Globalization.CultureInfo.CurrentUICulture;
+            return System.Globalization.CultureInfo.GetCultures(System.Globalization.CultureTypes.NeutralCultures)
+                       .FirstOrDefault(c => string.Equals(c.ThreeLetterISOLanguageName, language, System.StringComparison.OrdinalIgnoreCase))
+                   ?? System.Globalization.CultureInfo.GetCultureInfo(language);
         }
     }
 }
