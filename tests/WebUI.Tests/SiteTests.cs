@@ -52,6 +52,10 @@ namespace WebUI.Tests
             _server.ErrorDataReceived += (s, e) => { };
             _server.BeginErrorReadLine();
             for (int i = 0; i < 100 && !(_server.StandardOutput.ReadLine() ?? "Listening").StartsWith("Listening"); i++) { }
+            // the tests' host pages (tests/WebUI.Tests/Hosts), for controls whose own pages stop at the signed-in user
+            Directory.CreateDirectory(Path.Combine(_root, "TestHosts"));
+            foreach (string host in Directory.GetFiles(Path.Combine(repo, "tests", "WebUI.Tests", "Hosts")))
+                File.Copy(host, Path.Combine(_root, "TestHosts", Path.GetFileName(host)));
             Client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() }) { BaseAddress = new Uri($"http://127.0.0.1:{port}/"), Timeout = TimeSpan.FromSeconds(90) };
         }
 
@@ -71,8 +75,11 @@ namespace WebUI.Tests
         [Fact]
         public void SessionKeepAlivePollIsAnsweredByTheSiteModule()
         {
-            // W16: the session keep-alive module answers the browser's poll; with no session cookie it reports 0
-            var response = _site.Client.GetAsync(".aspnetsession").Result;
+            // W16: the session keep-alive module answers the browser's poll; with no session cookie it reports 0 (a client of
+            // its own: the shared client carries the session the other tests' pages start)
+            HttpResponseMessage response;
+            using (var client = new HttpClient { BaseAddress = _site.Client.BaseAddress })
+                response = client.GetAsync(".aspnetsession").Result;
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             Assert.Equal("0", response.Content.ReadAsStringAsync().Result);
             Assert.Contains("no-cache", response.Headers.CacheControl.ToString());
@@ -205,6 +212,76 @@ namespace WebUI.Tests
             var rows = _site.Client.GetAsync("Test/WorflowUserAdminTest.aspx?jqGridID=ctl00_MainContentPlaceHolder_WorkflowUsers_UserGrid").Result;
             Assert.Equal("/GenericErrorPage.aspx", rows.Headers.Location.OriginalString);
             Assert.Contains("Pelrobex.IManWebUI.Workflow.WorkflowUsers.BindUserGrid", _site.Client.GetStringAsync("GenericErrorPage.aspx").Result);
+        }
+
+        [Fact]
+        public void UserPreferencesPageLoadsTheUserSettingsFormAndStopsAtTheSignedInUserLookup()
+        {
+            // 070's MemberPages/UserSetup.aspx (the masters' user setup link) places 070's precompiled user settings form
+            // (memberpages_userconfig_ascx, on 012's UserConfig) and binds it; the form reads the signed-in user through
+            // the membership provider, which needs the data session (no tenant without a signed-in user's DataKey claim),
+            // so the site's exception page shows that stop.
+            var response = _site.Client.GetAsync("MemberPages/UserSetup.aspx").Result;
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("ASP.memberpages_userconfig_ascx.__DataBindingUserIdTB", error);
+            Assert.Contains("Pelrobex.IManWebUI.UserConfig.get_MembershipUser", error);
+            Assert.Contains("Pelrobex.Membership.PelrobexMembershipProvider.GetUser", error);
+        }
+
+        [Fact]
+        public void UserSettingsSaveRefusesAnUnconfirmedOrUnauthorisedPasswordChangeBeforeTheUserIsRead()
+        {
+            // The user settings form's Save: a new password that its confirmation does not match is refused with the
+            // form's failure text, and a new password without the current one stops at the current password's validator;
+            // neither reaches the user (which would stop at the missing tenant).
+            string page = _site.Client.GetStringAsync("TestHosts/UserConfigHost.aspx").Result;
+            Func<string, HttpResponseMessage> save = current => _site.Client.PostAsync("TestHosts/UserConfigHost.aspx", new FormUrlEncodedContent(new[]
+            {
+                new KeyValuePair<string, string>("__VIEWSTATE", Hidden(page, "__VIEWSTATE")),
+                new KeyValuePair<string, string>("__EVENTVALIDATION", Hidden(page, "__EVENTVALIDATION")),
+                new KeyValuePair<string, string>("UserConfig$CurrentPassword", current),
+                new KeyValuePair<string, string>("UserConfig$NewPassword", "new-one"),
+                new KeyValuePair<string, string>("UserConfig$ConfirmNewPassword", "new-two"),
+                new KeyValuePair<string, string>("UserConfig$SaveButton", "Save"),
+            })).Result;
+
+            var unconfirmed = save("old");
+            Assert.Equal(HttpStatusCode.OK, unconfirmed.StatusCode);
+            Assert.Contains("Passwords do not match.", unconfirmed.Content.ReadAsStringAsync().Result);
+
+            string withoutCurrent = save(string.Empty).Content.ReadAsStringAsync().Result;
+            Assert.Contains("id=\"UserConfig_CurrentPasswordValidator\" title=\"Password is required.\" style=\"color:Red;\">*</span>", withoutCurrent);
+            Assert.DoesNotContain("Passwords do not match.", withoutCurrent);
+        }
+
+        [Fact]
+        public void WebserviceBehaviourPanelReadsItsBehavioursAndShowsTheReadFailureInThePanel()
+        {
+            // 070's precompiled setup_webservicebehaviour_ascx (on 012's WebserviceBehaviourSetup), loaded from its path
+            // and bound as the setup page does: it builds its grid and reads the stored behaviours through the site's
+            // data access; without a tenant there is no data session, and the panel shows that failure in its own
+            // exception display instead of failing the page.
+            var response = _site.Client.GetAsync("TestHosts/WebserviceBehaviourHost.aspx").Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            string page = response.Content.ReadAsStringAsync().Result;
+            Assert.Contains("<h3>Webservice Behaviour", page);
+            Assert.Contains("id=\"Behaviour_WebserviceBehaviourGrid\"", page);
+            Assert.Matches(@"Behaviour_ExceptionDisplayHandler_ExceptionStringLabel"">System.NullReferenceException[\s\S]*?HibernateQuery\.RetrieveAll[\s\S]*?WebserviceBehaviourSetup\.BindConnectionToDataSources[^\n]*</span>", page);
+        }
+
+        [Fact]
+        public void UserSetupPanelListsTheUsersThroughItsDataSourceAndStopsAtTheUserQuery()
+        {
+            // 070's Setup/Users.ascx markup compiles on 012's Users (grid, data source, the form's GetUser) with the
+            // precompiled user settings form in its grid form, and binds as the setup page binds it: the grid asks
+            // MembershipUserAndProfileODS for the users, whose query needs the data session (no tenant), so the site's
+            // exception page shows that stop.
+            var response = _site.Client.GetAsync("TestHosts/UsersHost.aspx").Result;
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("at Pelrobex.Membership.MembershipUserAndProfileODS.GetMembers", error);
+            Assert.Contains("HibernateQuery.Query", error);
         }
 
         static string Hidden(string page, string name)
