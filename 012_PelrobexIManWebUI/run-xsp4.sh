@@ -1,6 +1,10 @@
 #!/usr/bin/env bash
 # Builds 012 (net48), assembles the WebForms site's folder and starts it under Mono's xsp4.
-#   012_PelrobexIManWebUI/run-xsp4.sh [port]     (default 8090; site folder: $SITE_DIR, default /tmp/pelrobex-iman)
+#   012_PelrobexIManWebUI/run-xsp4.sh [port]         the site at "/" over plain HTTP on 127.0.0.1 (default port 8090)
+#   012_PelrobexIManWebUI/run-xsp4.sh --iman [port]  as IIS holds it behind 028's /IMan route: the application /IMan
+#       over HTTPS with the install's HTTPS certificate (WebHosting store under $PELROBEX_CERT_STORE, README setup), for
+#       the certificate's host name, on port 44304 (089's WebConstants.IManIISWebUIPort) unless port names another
+# The site folder is $SITE_DIR (default /tmp/pelrobex-iman).
 # The database is the SQL Server stand-in (stubs/SqlServer/start.sh); the site reads config.xml through Mono's
 # registry as the README's setup writes it. SITE_NO_DB=1 skips starting the stand-in (a test starts its own).
 # Debian's xsp4 (4.2) stops at start on Mono 6.8 (mono/mono#18500), so the site is served by stubs/Xsp4Host, which
@@ -8,7 +12,9 @@
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
 root="$(dirname "$here")"
-port="${1:-8090}"
+iman=""
+if [ "${1:-}" = --iman ]; then iman=1; shift; fi
+port="${1:-}"
 site="${SITE_DIR:-/tmp/pelrobex-iman}"
 
 if [ -z "${SITE_NO_BUILD:-}" ]; then
@@ -46,5 +52,6 @@ for name in jquery-3.6.1.min.js jquery.min.js; do
 done
 
 export ASPNETCORE_ENVIRONMENT="${ASPNETCORE_ENVIRONMENT:-Development}" MONO_IOMAP=all
-[ "${XSP:-}" = xsp4 ] && exec xsp4 --port "$port" --root "$site" --nonstop
-exec mono "$site/bin/Xsp4Host.exe" --port "$port" --root "$site"
+[ -n "$iman" ] && exec mono "$site/bin/Xsp4Host.exe" --vpath /IMan --https ${port:+--port "$port"} --root "$site"
+[ "${XSP:-}" = xsp4 ] && exec xsp4 --port "${port:-8090}" --root "$site" --nonstop
+exec mono "$site/bin/Xsp4Host.exe" --port "${port:-8090}" --root "$site"

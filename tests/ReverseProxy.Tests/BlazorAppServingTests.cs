@@ -18,6 +18,8 @@ using Xunit;
 
 namespace ReverseProxy.Tests
 {
+    // the proxy tests set process-wide variables (certificate store, web root, environment): one at a time
+    [Collection("proxy host")]
     public sealed class BlazorAppServingTests
     {
         private static readonly BindingFlags Static = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
@@ -25,13 +27,21 @@ namespace ReverseProxy.Tests
         private static string BuiltApp => typeof(BlazorAppServingTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>()
                                                                         .Single(a => a.Key == "BlazorWebRoot").Value!;
 
-        private static async Task<WebApplication> StartProxy()
+        /// <param name="routeEnvironment">the ASPNETCORE_ENVIRONMENT under which 089's routes and clusters are read</param>
+        /// <param name="clusters">the test's change to 028's cluster list, if any</param>
+        /// <param name="certificateStore">a store that holds the HTTPS certificate already, else one made as 043 makes it</param>
+        internal static async Task<WebApplication> StartProxy(string routeEnvironment = "Production",
+            Func<IReadOnlyList<Yarp.ReverseProxy.Configuration.ClusterConfig>, IReadOnlyList<Yarp.ReverseProxy.Configuration.ClusterConfig>>? clusters = null,
+            string? certificateStore = null)
         {
             // the proxy's routes and the authorisation server's address are built on the HTTPS certificate's host name
-            Environment.SetEnvironmentVariable("PELROBEX_CERT_STORE", Directory.CreateTempSubdirectory("yarp-certs").FullName);
-            byte[] pfx = CertificateService.CreateCertificate("localhost", CertificateType.HttpsCertificate);
-            using (var store = MachineCertificateStore.Open("WebHosting", OpenFlags.ReadWrite))
-                store.Add(CertificateService.ConvertStringToCertificate(pfx), pfx);
+            Environment.SetEnvironmentVariable("PELROBEX_CERT_STORE", certificateStore ?? Directory.CreateTempSubdirectory("yarp-certs").FullName);
+            if (certificateStore == null)
+            {
+                byte[] pfx = CertificateService.CreateCertificate("localhost", CertificateType.HttpsCertificate);
+                using (var store = MachineCertificateStore.Open("WebHosting", OpenFlags.ReadWrite))
+                    store.Add(CertificateService.ConvertStringToCertificate(pfx), pfx);
+            }
 
             // Program's own builder (Production, the web root named by BLAZOR_PATH)
             Environment.SetEnvironmentVariable("BLAZOR_PATH", BuiltApp);
@@ -48,8 +58,10 @@ namespace ReverseProxy.Tests
 
             builder.Services.AddAuthorization(options => options.AddPolicy("CookieAuthenticationPolicy", policy =>
                 policy.AddAuthenticationSchemes("Cookies").RequireAuthenticatedUser()));
+            Environment.SetEnvironmentVariable("ASPNETCORE_ENVIRONMENT", routeEnvironment);
+            var clusterConfigs = ReverseProxyConfigurationProvider.GetClusterConfigs();
             builder.Services.AddReverseProxy().LoadFromMemory(ReverseProxyConfigurationProvider.GetRouteConfigs(),
-                                                              ReverseProxyConfigurationProvider.GetClusterConfigs());
+                                                              clusters?.Invoke(clusterConfigs) ?? clusterConfigs);
             builder.Services.AddCors(options => options.AddPolicy("customPolicy", policy => policy.AllowAnyOrigin().AllowAnyMethod().AllowAnyHeader()));
             // the issuer Program would have read with the client secret: the authorisation service's address
             typeof(Program).GetField("_authorizationServiceUri", Static)!.SetValue(null,
