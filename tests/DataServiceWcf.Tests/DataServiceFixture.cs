@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Threading;
 using Microsoft.Win32;
@@ -20,6 +21,7 @@ namespace DataServiceWcf.Tests
         private const string Database = "DataServiceWcfTests";
         private static readonly string Port = Environment.GetEnvironmentVariable("SQLSERVER_PORT") ?? "1433";
         private readonly Process _service;
+        private readonly int _port;
 
         public DataServiceFixture()
         {
@@ -44,6 +46,7 @@ namespace DataServiceWcf.Tests
             // The data service listens on the port, the meta presenter on the next one and (under Mono) the connection tester on
             // the one after.
             int port = FreePorts();
+            _port = port;
             File.WriteAllText(Path.Combine(config, GlobalResources.Application_Config_Xml),
                 $"<CONFIG><OPTIONS><OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DB_NET_OPT}\" value=\"{Encryption.EncryptString(ConnectionString)}\" />" +
                 $"<OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_WRK_PATH_OPT}\" value=\"{WorkPath}\" />" +
@@ -99,21 +102,20 @@ namespace DataServiceWcf.Tests
             }
         }
 
-        private static bool Listening(int port)
+        // Mono's net.tcp listener can lose a client that connects while the service is still closing the last session's
+        // channel: a test opens its session only once the service has let go of the one before.
+        public void WaitForSessionsToClose()
         {
-            try
-            {
-                using (var client = new TcpClient())
-                {
-                    client.Connect(IPAddress.Loopback, port);
-                    return true;
-                }
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
+            for (int i = 0; i < 100 && Array.Exists(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpConnections(),
+                connection => connection.LocalEndPoint.Port == _port && (connection.State == TcpState.Established || connection.State == TcpState.CloseWait)); i++)
+                Thread.Sleep(100);
+            Thread.Sleep(200);
         }
+
+        // Read from the system's socket table rather than by connecting: the service's listeners see no connection that
+        // closes before its preamble.
+        private static bool Listening(int port)
+            => Array.Exists(IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners(), endpoint => endpoint.Port == port);
 
         private static int FreePorts()
         {

@@ -27,6 +27,7 @@ namespace DataServiceWcf.Tests
         public DataServiceTests(DataServiceFixture fixture)
         {
             _fixture = fixture;
+            _fixture.WaitForSessionsToClose();
         }
 
         private static TransformRecordField AddField(TransformRecordDefinition record, string name, string position)
