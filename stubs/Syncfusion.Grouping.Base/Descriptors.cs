@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using System.Xml.Serialization;
 
 namespace Syncfusion.Grouping
 {
@@ -200,6 +201,9 @@ namespace Syncfusion.Grouping
 
         public virtual void InitializeFrom(TableDescriptor other)
         {
+            AllowEdit = other.AllowEdit;
+            AllowNew = other.AllowNew;
+            AllowRemove = other.AllowRemove;
             SortedColumns.InitializeFrom(other.SortedColumns, false);
             GroupedColumns.InitializeFrom(other.GroupedColumns, false);
             RecordFilters.Clear();
@@ -456,6 +460,8 @@ namespace Syncfusion.Grouping
 
         public FilterCompareOperator CompareOperator { get; set; }
 
+        /// <summary>Written to XML as CompareText.</summary>
+        [XmlIgnore]
         public object CompareValue
         {
             get => compareValue;

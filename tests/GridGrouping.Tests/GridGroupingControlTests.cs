@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Xml;
 using System.Web.UI;
 using Syncfusion.Grouping;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping;
@@ -56,7 +57,7 @@ namespace GridGrouping.Tests
                 control.RenderControl(new HtmlTextWriter(sw));
                 html = sw.ToString();
             }
-            return Regex.Matches(html, @"\w+ - \d+ Items|" + string.Join("|", Customers)).Cast<Match>().Select(m => m.Value).ToArray();
+            return Regex.Matches(html, @"\w+ - \d+ Items|\w+ group of \d+|" + string.Join("|", Customers)).Cast<Match>().Select(m => m.Value).ToArray();
         }
 
         [Fact]
@@ -110,6 +111,32 @@ namespace GridGrouping.Tests
 
             Assert.Equal(new[] { "Wilson", "Nolan" }, orders.Rows.Cast<System.Data.DataRow>().Select(r => (string)r["Customer"]).ToArray());
             Assert.Equal(new[] { "Wilson", "Nolan" }, RenderedRows(grid));
+        }
+
+        [Fact]
+        public void SchemaWrittenToXmlGivesAFreshGridTheColumnsSortingGroupingAndOptions()
+        {
+            // What SaveViewState writes and LoadViewState applies on a post back (WriteXmlSchema / ApplyXmlSchema).
+            GridGroupingControl grid = BoundGrid(Orders());
+            grid.TableDescriptor.Columns.Add(new GridColumnDescriptor("Customer", "Customer", "Buyer") { Width = 120 });
+            grid.TableDescriptor.Columns.Add(new GridColumnDescriptor("Region"));
+            grid.TableDescriptor.GroupedColumns.Add("Region");
+            grid.TableDescriptor.SortedColumns.Add("Customer", ListSortDirection.Descending);
+            grid.TableDescriptor.AllowRemove = false;
+            grid.TableDescriptor.ChildGroupOptions.CaptionText = "{Category} group of {RecordCount}";
+            var xml = new StringWriter();
+            using (var xw = new XmlTextWriter(xml))
+                grid.WriteXmlSchema(xw);
+
+            GridGroupingControl postedBack = BoundGrid(Orders());
+            postedBack.ApplyXmlSchema(new XmlTextReader(new StringReader(xml.ToString())));
+
+            GridTableDescriptor td = postedBack.TableDescriptor;
+            Assert.Equal(new[] { "Customer", "Region" }, td.Columns.Select(c => c.Name).ToArray());
+            Assert.Equal("Buyer", td.Columns["Customer"].HeaderText);
+            Assert.Equal(120, td.Columns["Customer"].Width);
+            Assert.False(td.AllowRemove);
+            Assert.Equal(new[] { "East group of 2", "Evans", "Ellis", "North group of 1", "Nolan", "West group of 2", "Wilson", "Walker" }, RenderedRows(postedBack));
         }
 
         [Fact]

@@ -271,6 +271,27 @@ namespace WebUI.Tests
         }
 
         [Fact]
+        public void WebserviceBehaviourGridKeepsItsColumnsThroughViewStateAndAPostBack()
+        {
+            // The panel's grid writes its engine's schema (table descriptor) into the page's view state and reads it back on
+            // the post back (GridGroupingControl.SaveViewState / LoadViewState -> ApplyXmlSchema): the posted page shows the
+            // same grid and columns, and the panel reads its behaviours again (the Refresh button of its bar).
+            string page = _site.Client.GetStringAsync("TestHosts/WebserviceBehaviourHost.aspx").Result;
+            string viewState = Hidden(page, "__VIEWSTATE");
+            Assert.NotEqual(string.Empty, viewState);
+            var response = _site.Client.PostAsync("TestHosts/WebserviceBehaviourHost.aspx", new FormUrlEncodedContent(new[]
+            {
+                new KeyValuePair<string, string>("__VIEWSTATE", viewState),
+                new KeyValuePair<string, string>("__EVENTVALIDATION", Hidden(page, "__EVENTVALIDATION")),
+            })).Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            string posted = response.Content.ReadAsStringAsync().Result;
+            Assert.Contains("id=\"Behaviour_WebserviceBehaviourGrid\"", posted);
+            Assert.Contains("Behaviour Id", posted);
+            Assert.DoesNotContain("XmlSerializer", posted);
+        }
+
+        [Fact]
         public void UserSetupPanelListsTheUsersThroughItsDataSourceAndStopsAtTheUserQuery()
         {
             // 070's Setup/Users.ascx markup compiles on 012's Users (grid, data source, the form's GetUser) with the

@@ -1,20 +1,27 @@
 // Written from its callers: the grid's engine (GridEngine), the factory the control gets it from, and the
-// look-and-feel settings it saves and loads. The engine binds the grouping engine to the grid: it makes
+// look-and-feel settings it saves and loads. The engine writes its schema (columns, sorting, grouping, filters,
+// edit settings, options and appearance) as XML for the control's view state; data and records are not written. The engine binds the grouping engine to the grid: it makes
 // the grid's element types, keeps the table and group options and the appearance, and reports the
 // table's changes to the control it belongs to. These classes of the grid web control's own assembly are
 // not among the files.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Xml;
 using System.Xml.Serialization;
+using System.Xml.Schema;
 using Syncfusion.Grouping;
+using Syncfusion.Styles;
 using Syncfusion.Windows.Forms.Grid;
 
 namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 {
-    public class GridEngine : Engine
+    public class GridEngine : Engine, IXmlSerializable
     {
         private GridTableOptionsStyleInfo tableOptions;
         private GridGroupOptionsStyleInfo topLevelGroupOptions;
@@ -114,6 +121,22 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             }
         }
 
+        XmlSchema IXmlSerializable.GetSchema() => null;
+
+        void IXmlSerializable.WriteXml(XmlWriter writer) => GridEngineSchema.Serializer.Serialize(writer, new GridEngineSchema(this));
+
+        void IXmlSerializable.ReadXml(XmlReader reader)
+        {
+            bool empty = reader.IsEmptyElement;
+            reader.ReadStartElement();
+            if (empty)
+                return;
+            reader.MoveToContent();
+            ((GridEngineSchema)GridEngineSchema.Serializer.Deserialize(reader)).ApplyTo(this);
+            reader.MoveToContent();
+            reader.ReadEndElement();
+        }
+
         /// <summary>Reads an engine's layout written as XML (the engine's sort, group and option settings).</summary>
         public static GridEngine CreateFromXml(XmlReader reader)
         {
@@ -143,6 +166,152 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         }
 
         public static int GetGroupCaptionRecordCount(Group group) => group.GetFilteredRecordCount();
+    }
+
+    /// <summary>What the engine writes to XML: its table descriptor and the option and appearance values that are set.</summary>
+    [XmlRoot("Schema")]
+    public class GridEngineSchema
+    {
+        internal static readonly XmlSerializer Serializer = new XmlSerializer(typeof(GridEngineSchema));
+
+        public GridEngineSchema() { }
+
+        internal GridEngineSchema(GridEngine engine)
+        {
+            GridTableDescriptor td = engine.TableDescriptor;
+            DataMember = engine.DataMember;
+            AllowEdit = td.AllowEdit;
+            AllowNew = td.AllowNew;
+            AllowRemove = td.AllowRemove;
+            AllowFilter = td.AllowFilter;
+            FormEditMode = td.FormEditMode;
+            if (!td.Columns.IsDefault)
+                Columns = new List<GridColumnDescriptor>(td.Columns);
+            var visible = new List<string>();
+            foreach (GridVisibleColumnDescriptor c in td.VisibleColumns)
+                visible.Add(c.Name);
+            var all = new List<string>();
+            foreach (GridColumnDescriptor c in td.Columns)
+                all.Add(c.Name);
+            if (!visible.SequenceEqual(all))
+                VisibleColumns = visible;
+            SortedColumns = new List<SortColumnDescriptor>(td.SortedColumns.Cast<SortColumnDescriptor>());
+            GroupedColumns = new List<SortColumnDescriptor>(td.GroupedColumns.Cast<SortColumnDescriptor>());
+            foreach (RecordFilterDescriptor f in td.RecordFilters)
+            {
+                var filter = new FilterSchema { Name = f.Name, MappingName = f.MappingName, Expression = f.Expression, LogicalOperator = f.LogicalOperator };
+                foreach (FilterCondition c in f.Conditions)
+                    filter.Conditions.Add(new FilterCondition(c.CompareOperator, c.CompareText));
+                RecordFilters.Add(filter);
+            }
+            TableOptions = StyleValue.Read(engine.TableOptions, null);
+            TopLevelGroupOptions = StyleValue.Read(engine.TopLevelGroupOptions, null);
+            ChildGroupOptions = StyleValue.Read(engine.ChildGroupOptions, null);
+            NestedTableGroupOptions = StyleValue.Read(engine.NestedTableGroupOptions, null);
+            foreach (KeyValuePair<GridTableCellType, GridTableCellStyleInfo> kv in engine.Appearance.Styles)
+                Appearance.AddRange(StyleValue.Read(kv.Value, kv.Key.ToString()));
+        }
+
+        public string DataMember { get; set; }
+        public bool AllowEdit { get; set; }
+        public bool AllowNew { get; set; }
+        public bool AllowRemove { get; set; }
+        public bool AllowFilter { get; set; }
+        public TableEditMode FormEditMode { get; set; }
+        /// <summary>Empty while the columns are the ones made from the bound fields.</summary>
+        public List<GridColumnDescriptor> Columns { get; set; }
+        /// <summary>Empty while every column is shown in column order.</summary>
+        public List<string> VisibleColumns { get; set; }
+        public List<SortColumnDescriptor> SortedColumns { get; set; }
+        public List<SortColumnDescriptor> GroupedColumns { get; set; }
+        public List<FilterSchema> RecordFilters { get; set; } = new List<FilterSchema>();
+        public List<StyleValue> TableOptions { get; set; }
+        public List<StyleValue> TopLevelGroupOptions { get; set; }
+        public List<StyleValue> ChildGroupOptions { get; set; }
+        public List<StyleValue> NestedTableGroupOptions { get; set; }
+        public List<StyleValue> Appearance { get; set; } = new List<StyleValue>();
+
+        /// <summary>Gives a new engine (no data source) this schema.</summary>
+        internal void ApplyTo(GridEngine engine)
+        {
+            engine.DataMember = DataMember;
+            GridTableDescriptor td = engine.TableDescriptor;
+            td.AllowEdit = AllowEdit;
+            td.AllowNew = AllowNew;
+            td.AllowRemove = AllowRemove;
+            td.AllowFilter = AllowFilter;
+            td.FormEditMode = FormEditMode;
+            foreach (GridColumnDescriptor c in Columns ?? new List<GridColumnDescriptor>())
+                td.Columns.Add(c);
+            if (VisibleColumns != null && VisibleColumns.Count > 0)
+            {
+                td.VisibleColumns.Clear();
+                foreach (string name in VisibleColumns)
+                    td.VisibleColumns.Add(name);
+            }
+            foreach (SortColumnDescriptor s in SortedColumns ?? new List<SortColumnDescriptor>())
+                td.SortedColumns.Add(s);
+            foreach (SortColumnDescriptor s in GroupedColumns ?? new List<SortColumnDescriptor>())
+                td.GroupedColumns.Add(s);
+            foreach (FilterSchema f in RecordFilters)
+                td.RecordFilters.Add(new RecordFilterDescriptor(f.Name, f.LogicalOperator, f.Conditions.ToArray()) { MappingName = f.MappingName, Expression = f.Expression });
+            StyleValue.Write(engine.TableOptions, TableOptions);
+            StyleValue.Write(engine.TopLevelGroupOptions, TopLevelGroupOptions);
+            StyleValue.Write(engine.ChildGroupOptions, ChildGroupOptions);
+            StyleValue.Write(engine.NestedTableGroupOptions, NestedTableGroupOptions);
+            foreach (StyleValue v in Appearance)
+                StyleValue.Write(engine.Appearance[(GridTableCellType)Enum.Parse(typeof(GridTableCellType), v.CellType)], new List<StyleValue> { v });
+        }
+    }
+
+    public class FilterSchema
+    {
+        public string Name { get; set; }
+        public string MappingName { get; set; }
+        public string Expression { get; set; }
+        public FilterLogicalOperator LogicalOperator { get; set; }
+        public List<FilterCondition> Conditions { get; set; } = new List<FilterCondition>();
+    }
+
+    /// <summary>A value set on a style, as invariant text; values that have no text form are not written.</summary>
+    public class StyleValue
+    {
+        [XmlAttribute] public string CellType { get; set; }
+        [XmlAttribute] public string Name { get; set; }
+        [XmlAttribute] public string Value { get; set; }
+
+        internal static List<StyleValue> Read(StyleInfoBase style, string cellType)
+        {
+            var values = new List<StyleValue>();
+            foreach (StyleInfoProperty p in style.Store.ModifiedProperties)
+            {
+                TypeConverter converter = TypeDescriptor.GetConverter(p.PropertyType);
+                object value = style.Store.GetValue(p);
+                if (converter.CanConvertFrom(typeof(string)) && converter.CanConvertTo(typeof(string)))
+                    values.Add(new StyleValue { CellType = cellType, Name = p.PropertyName, Value = value == null ? null : converter.ConvertToInvariantString(value) });
+            }
+            return values;
+        }
+
+        internal static void Write(StyleInfoBase style, List<StyleValue> values)
+        {
+            foreach (StyleValue v in values ?? new List<StyleValue>())
+            {
+                StyleInfoProperty p = Find(style.GetType(), v.Name) ?? Find(style.Store.GetType(), v.Name);
+                if (p != null)
+                    style.SetValue(p, v.Value == null ? null : TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString(v.Value));
+            }
+        }
+
+        /// <summary>The style property of that name declared on the type or its bases.</summary>
+        private static StyleInfoProperty Find(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly))
+                    if (f.FieldType == typeof(StyleInfoProperty) && ((StyleInfoProperty)f.GetValue(null)).PropertyName == name)
+                        return (StyleInfoProperty)f.GetValue(null);
+            return null;
+        }
     }
 
     public static class GridEngineFactory

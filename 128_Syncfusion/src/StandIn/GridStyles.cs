@@ -171,6 +171,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             }
         }
 
+        /// <summary>The styles of the cell types asked for so far.</summary>
+        internal IEnumerable<KeyValuePair<GridTableCellType, GridTableCellStyleInfo>> Styles => styles;
+
         public bool IsModified
         {
             get

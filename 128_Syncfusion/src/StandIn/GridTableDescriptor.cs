@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Web.UI;
+using System.Xml.Serialization;
 using Syncfusion.Grouping;
 
 namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
@@ -137,6 +138,36 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         public override bool GetModified() => base.GetModified() || (columns != null && !columns.IsDefault);
 
+        /// <summary>Takes the other descriptor's columns (keeping the templates and appearance of columns of the same name
+        /// here), visible columns and edit settings, besides its sorting, grouping and filters.</summary>
+        public override void InitializeFrom(TableDescriptor other)
+        {
+            base.InitializeFrom(other);
+            if (!(other is GridTableDescriptor td))
+                return;
+            AllowFilter = td.AllowFilter;
+            FormEditMode = td.FormEditMode;
+            if (td.columns != null && !td.columns.IsDefault)
+            {
+                var merged = new List<GridColumnDescriptor>();
+                foreach (GridColumnDescriptor c in td.columns)
+                {
+                    GridColumnDescriptor mine = Columns[c.Name];
+                    merged.Add(mine == null ? new GridColumnDescriptor() : mine);
+                    merged[merged.Count - 1].CopySettingsFrom(c);
+                }
+                Columns.Clear();
+                foreach (GridColumnDescriptor c in merged)
+                    columns.Add(c);
+            }
+            if (td.visibleColumns != null && td.visibleColumns.Count > 0)
+            {
+                VisibleColumns.Clear();
+                foreach (GridVisibleColumnDescriptor c in td.visibleColumns)
+                    visibleColumns.Add(c.Name);
+            }
+        }
+
         public override void ResetTableDescriptor()
         {
             base.ResetTableDescriptor();
@@ -212,6 +243,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <summary>Position of the column in its table's columns.</summary>
         public int index => TableDescriptor?.Columns.IndexOf(this) ?? -1;
 
+        [XmlIgnore]
         public GridTableDescriptor TableDescriptor { get; internal set; }
 
         public FieldDescriptor FieldDescriptor => TableDescriptor?.Fields[MappingName];
@@ -219,12 +251,26 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public GridTableCellAppearance Appearance => appearance ?? (appearance = new GridTableCellAppearance());
         public bool HasAppearance => appearance != null && appearance.IsModified;
 
-        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridCell))]
+        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridCell)), XmlIgnore]
         public ITemplate ItemTemplate { get; set; }
-        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridCell))]
+        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridCell)), XmlIgnore]
         public ITemplate EditItemTemplate { get; set; }
-        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridCell))]
+        [PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(GridCell)), XmlIgnore]
         public ITemplate HeaderTemplate { get; set; }
+
+        internal void CopySettingsFrom(GridColumnDescriptor other)
+        {
+            Name = other.Name;
+            MappingName = other.MappingName;
+            headerText = other.headerText;
+            Width = other.Width;
+            ReadOnly = other.ReadOnly;
+            AllowSort = other.AllowSort;
+            AllowFilter = other.AllowFilter;
+            AllowGroupByColumn = other.AllowGroupByColumn;
+            AutoCheckBox = other.AutoCheckBox;
+            EditFormColumnIndex = other.EditFormColumnIndex;
+        }
 
         public ITemplate GetItemTemplate() => ItemTemplate;
         public ITemplate GetEditItemTemplate() => EditItemTemplate ?? ItemTemplate;

@@ -1,7 +1,6 @@
-<%@ Page Language="C#" EnableViewState="false" %>
+<%@ Page Language="C#" %>
 <%-- Test host: places the setup panel's Users control (070's markup) and binds it, as the setup page's SetPage does
-     (LoadControl of ~/Setup/Users.ascx, then DataBind), without the setup page's signed-in user check.
-     View state is off: the grid stand-in's engine cannot be written to view state under Mono (README, known limits). --%>
+     (LoadControl of ~/Setup/Users.ascx, then DataBind), without the setup page's signed-in user check. --%>
 <%@ Register Src="~/Setup/Users.ascx" TagName="Users" TagPrefix="uc1" %>
 <script runat="server">
     protected void Page_Load(object sender, EventArgs e) { UserSetup.DataBind(); }
