@@ -104,7 +104,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         public ITemplate GroupCaptionTemplate { get; set; }
         public ITemplate ItemTemplate { get; set; }
+        [TemplateContainer(typeof(GridFormEditCell))]
         public ITemplate FormModeTemplate { get; set; }
+        [TemplateContainer(typeof(GridFormEditCell))]
         public ITemplate InlineFormModeTemplate { get; set; }
         /// <summary>The edit mode of EditFormSettings; setting either sets both.</summary>
         public TableEditMode FormEditMode
@@ -368,7 +370,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public override string ToString() => Name;
     }
 
-    public class GridVisibleColumnDescriptorCollection : IEnumerable<GridVisibleColumnDescriptor>
+    /// <summary>An ICollection, so that a page's markup can list its visible columns (&lt;VisibleColumns&gt;).</summary>
+    public class GridVisibleColumnDescriptorCollection : IEnumerable<GridVisibleColumnDescriptor>, ICollection
     {
         private readonly List<GridVisibleColumnDescriptor> items = new List<GridVisibleColumnDescriptor>();
         public int Count => items.Count;
@@ -391,6 +394,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         public IEnumerator<GridVisibleColumnDescriptor> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
+        void ICollection.CopyTo(Array array, int index) => ((ICollection)items).CopyTo(array, index);
+        bool ICollection.IsSynchronized => false;
+        object ICollection.SyncRoot => items;
 
         /// <summary>The visible columns as a list.</summary>
         internal ArrayList inner => new ArrayList(items);
