@@ -305,6 +305,37 @@ namespace WebUI.Tests
             Assert.Contains("HibernateQuery.Query", error);
         }
 
+        [Fact]
+        public void EmailServerAndGroupPanelsRenderAndStartTheirClientManagers()
+        {
+            // The setup page's "SMTP Servers", "POP3 Servers" and "Email Groups" items load ~/Setup/SmtpServers.ascx,
+            // PopServers.ascx and EmailGrps.ascx (012's code-behinds, the written markup) as SetPage does: each renders and
+            // hands its data to its client manager (the script include and the startup call its PreRender registers).
+            foreach (var panel in new[] { new[] { "SmtpServers", "SMTP Servers", "SmtpServerManager" },
+                new[] { "PopServers", "POP3 Servers", "PopServerManager" }, new[] { "EmailGrps", "Email Groups", "EmailGroupManager" } })
+            {
+                var response = _site.Client.GetAsync("TestHosts/SetupPanelHost.aspx?panel=" + panel[0]).Result;
+                Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+                string page = response.Content.ReadAsStringAsync().Result;
+                Assert.Contains("<h3>" + panel[1] + "</h3>", page);
+                Assert.Contains("src=\"/jscript/Managers/" + panel[2] + ".js\"", page);
+                Assert.Contains("new " + panel[2] + "().init();", page);
+            }
+        }
+
+        [Fact]
+        public void LookupTablesPanelBindsItsGridToTheLookupTablesAndStopsWithoutAConnectionString()
+        {
+            // ~/Setup/LookupTables.ascx (the written markup on 012's LookupTables, with 070's precompiled field and security
+            // controls), loaded and bound as SetPage does: without a tenant the panel gets no connection string for its
+            // data source, and the grid's read of LOOKUPTABLES stops there (as the Lookups panel does).
+            var response = _site.Client.GetAsync("TestHosts/SetupPanelHost.aspx?panel=LookupTables").Result;
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("The ConnectionString property has not been initialized.", error);
+            Assert.Matches(@"SqlDataSourceView\.ExecuteSelect[\s\S]*GridGroupingControl\.DataBind", error);
+        }
+
         static string Hidden(string page, string name)
             => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }
