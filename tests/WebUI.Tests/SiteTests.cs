@@ -305,6 +305,46 @@ namespace WebUI.Tests
             Assert.Contains("HibernateQuery.Query", error);
         }
 
+        [Fact]
+        public void SystemConnectorsPanelRendersItsColumnsAndShowsTheReadFailureInThePanel()
+        {
+            // W7: 070's Setup/SystemConnectors.ascx on 012's SystemConnectors, bound as the setup page binds it. Its
+            // "Connector Type" column is named only by its MappingName, and its header renders under that name; the
+            // connectors' read needs the data session (no tenant), which the panel shows in its own exception display.
+            var response = _site.Client.GetAsync("TestHosts/SystemConnectorsHost.aspx").Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            string page = response.Content.ReadAsStringAsync().Result;
+            Assert.Contains("id=\"Connectors_SystemConnectorsGrid\"", page);
+            Assert.Contains("Connector Type", page);
+            Assert.Matches(@"Connectors_ExceptionDisplayHandler_ExceptionStringLabel"">System.NullReferenceException[\s\S]*?HibernateQuery\.RetrieveAll[\s\S]*?SystemConnectors\.BindConnectionToDataSources", page);
+        }
+
+        [Fact]
+        public void FtpServersPanelRendersItsButtonBarAndShowsTheReadFailureInThePanel()
+        {
+            // W7: 070's Setup/FTPServers.ascx on 012's FTPServers, bound as the setup page binds it: the grid's navigator
+            // bar carries the markup's items (Delete is the fourth), and the servers' read stops at the missing tenant,
+            // shown in the panel's exception display.
+            var response = _site.Client.GetAsync("TestHosts/FTPServersHost.aspx").Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            string page = response.Content.ReadAsStringAsync().Result;
+            Assert.Contains("id=\"FtpServers_FTPServerGrid_td_Delete_3\"", page);
+            Assert.Matches(@"FtpServers_ExceptionDisplayHandler_ExceptionStringLabel"">System.NullReferenceException[\s\S]*?HibernateQuery\.RetrieveAll[\s\S]*?FTPServers\.BindConnectionToDataSources", page);
+        }
+
+        [Fact]
+        public void LookupTableMaintPanelBuildsItsGridAndStopsAtTheSignedInUserForItsTables()
+        {
+            // W8: 070's precompiled setup_lookuptablemaint_ascx builds its grid's columns and binds as the setup page binds
+            // it; the drop-down of lookup tables asks for the signed-in user (AllowedJobs), whose read needs the data
+            // session (no tenant), so the site's exception page shows that stop.
+            var response = _site.Client.GetAsync("TestHosts/LookupTableMaintHost.aspx").Result;
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("Pelrobex.IManWebUI.Setup.LookupTableMaint.AllowedJobs", error);
+            Assert.Contains("Pelrobex.Membership.PelrobexMembershipProvider.GetUser", error);
+        }
+
         static string Hidden(string page, string name)
             => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }

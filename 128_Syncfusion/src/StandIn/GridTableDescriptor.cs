@@ -213,6 +213,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
     {
         private GridTableCellAppearance appearance;
         private string headerText;
+        private string name;
 
         public GridColumnDescriptor() { }
 
@@ -225,7 +226,13 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             this.headerText = headerText;
         }
 
-        public string Name { get; set; }
+        /// <summary>The column's name; a column given none (markup naming only its MappingName) takes its MappingName.</summary>
+        public string Name
+        {
+            get => string.IsNullOrEmpty(name) ? MappingName : name;
+            set => name = value;
+        }
+
         public string MappingName { get; set; }
 
         public string HeaderText
@@ -282,8 +289,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public override string ToString() => Name;
     }
 
-    /// <summary>An ICollection, so that a page's markup can list its columns (&lt;Columns&gt;).</summary>
-    public class GridColumnDescriptorCollection : IEnumerable<GridColumnDescriptor>, ICollection
+    /// <summary>An IList, so that a page's markup can list its columns (&lt;Columns&gt;; a precompiled page adds them
+    /// through IList.Add).</summary>
+    public class GridColumnDescriptorCollection : IEnumerable<GridColumnDescriptor>, IList
     {
         private readonly List<GridColumnDescriptor> items = new List<GridColumnDescriptor>();
         private readonly GridTableDescriptor owner;
@@ -356,6 +364,15 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         void ICollection.CopyTo(Array array, int index) => ((ICollection)items).CopyTo(array, index);
         bool ICollection.IsSynchronized => false;
         object ICollection.SyncRoot => items;
+        int IList.Add(object value) => Add((GridColumnDescriptor)value);
+        bool IList.Contains(object value) => items.Contains(value as GridColumnDescriptor);
+        int IList.IndexOf(object value) => items.IndexOf(value as GridColumnDescriptor);
+        void IList.Insert(int index, object value) => throw new NotSupportedException();
+        void IList.Remove(object value) => throw new NotSupportedException();
+        void IList.RemoveAt(int index) => throw new NotSupportedException();
+        object IList.this[int index] { get => items[index]; set => throw new NotSupportedException(); }
+        bool IList.IsFixedSize => false;
+        bool IList.IsReadOnly => false;
 
         /// <summary>The columns as a list.</summary>
         internal ArrayList _inner => new ArrayList(items);

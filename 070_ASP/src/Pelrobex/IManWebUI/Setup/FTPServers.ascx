@@ -186,6 +186,7 @@
                 </TableDescriptor>
                 <ButtonBars>
                     <syncfusion:NavigatorBar ButtonBackColor="Control">
+                        <BarItems>
                         <syncfusion:ButtonBarItem ButtonBarItemType="Add" />
                         <syncfusion:ButtonBarItem ButtonBarItemType="Save" />
                         <syncfusion:ButtonBarItem ButtonBarItemType="Edit" />
@@ -193,6 +194,7 @@
                         <syncfusion:ButtonBarItem ButtonBarItemType="View" />
                         <syncfusion:ButtonBarItem ButtonBarItemType="Cancel" />
                         <syncfusion:ButtonBarItem ButtonBarItemType="Refresh" />
+                        </BarItems>
                     </syncfusion:NavigatorBar>
                 </ButtonBars>
             </syncfusion:GridGroupingControl>
