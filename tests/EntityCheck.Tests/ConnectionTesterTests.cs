@@ -38,6 +38,24 @@ namespace EntityCheck.Tests
         }
 
         [Fact]
+        public async Task LookupCheckOpensTheDatabaseItsConnectionParametersName()
+        {
+            var request = new LookupCheckRequest
+            {
+                Lookup = new Pelrobex.Data.Model.Lookups.LookupDto
+                {
+                    Id = "CONTEXTUAL", SqlSelect = "DBVERSION", SqlFrom = "SYSOPTS", SqlWhere = "ID = %1",
+                    ConnectionString = "Driver={FreeTDS};Server=127.0.0.1;Port=%1;Database=" + EntityCheckFixture.ProductDatabase + ";Uid=sa;Pwd=unused;TDS_Version=7.4;"
+                },
+                Parameters = new List<ExpandoStringParameter> { new ExpandoStringParameter { Name = "ID", Value = "1" } },
+                ConnectionParameters = new List<ExpandoStringParameter> { new ExpandoStringParameter { Name = "1", Value = _fixture.SqlPort.ToString() } }
+            };
+            LookupCheckResult result = await _fixture.Send<LookupCheckResult>("POST", "/entityCheck-api/ConnectionTester/LookupCheck", request);
+            Assert.True(result.Ok, result.ExceptionMessage);
+            Assert.Equal("6.07", Assert.Single(result.Rows)[0].ToString());
+        }
+
+        [Fact]
         public async Task FtpServerCheckConnectsToTheServer()
         {
             var ftp = new FtpDto { Address = "127.0.0.1", Port = _ftp.Port, UserName = "anonymous", ConnectionType = FTPConnectionType.Passive };

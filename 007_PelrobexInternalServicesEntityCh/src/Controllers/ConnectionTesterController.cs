@@ -324,7 +324,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
                     string[] parms = strlist.ToArray();
 
                     ILookup lookup = _lookupFactory.Value.GetLookupReader(lookupCheckRequest.Lookup);
-                    using (var reader = lookup.GetReader(parms, null, null))
+                    using (var reader = lookup.GetReader(parms, null, lookupCheckRequest.ConnectionParameters?.Select(p => (object)p.Value).ToArray()))
                     {
                         int count = 0;
                         List<object[]> data = new List<object[]>();
