@@ -1,4 +1,5 @@
-// The editor components brought in later (the script editor, the IO controller panels of a writer's target, ...), each
+// The editor components brought in later (the script editor, the IO controller panels of a reader's source and a
+// writer's target, ...), each
 // through the page or editor that renders it, 047's own services as its Program registers them; calls answered by the test.
 using System.Net;
 using Bunit;
@@ -106,6 +107,51 @@ namespace BlazorUI.Tests
             Assert.Contains("\"controllerType\":2", proxy.Sent[^1]);
             Assert.Contains("\"connectstring\":\"Server", proxy.Sent[^1]);
             Assert.Contains("ledger2", proxy.Sent[^1]);
+        }
+
+        [Fact]
+        public async Task WriterHttpListenerTargetShowsTheListenerItAnswers()
+        {
+            const string controller = "{\"Type\":7,\"SupportedTypes\":[7],\"Properties\":{},\"HttpListenerDescription\":\"orders-in - Orders received\"}";
+            var (page, _) = await OpenWriterWithTarget(controller, controller);
+            page.WaitForAssertion(() => Assert.Equal("orders-in - Orders received", page.Find("div.writer-destination div.io-controller-panel input").GetAttribute("value")));
+        }
+
+        /// <summary>Opens the CSV reader h8 with the given source controller (JSON); the service answers a save with <paramref name="updatedController"/>.</summary>
+        private Task<(IRenderedComponent<Pelrobex.IManWebUI.Blazor.Pages.Design.Design> Page, ProxyAnswers Proxy)> OpenReaderWithSource(string controller, string updatedController) =>
+            OpenReaderEditor(1, path => path switch
+            {
+                "/integration/readersetup/getsetup" => Json(ReaderSetup(1).Replace("{\"Type\":1,\"Properties\":{}}", controller)),
+                "/integration/readersetup/updateiocontroller" => Json(ReaderSetup(1).Replace("{\"Type\":1,\"Properties\":{}}", updatedController)),
+                _ => null
+            });
+
+        [Fact]
+        public async Task ReaderFileSourceShowsTheFilePanelAndWritesAChangedFolderWithTheOtherValues()
+        {
+            var (page, proxy) = await OpenReaderWithSource("{\"Type\":1,\"SupportedTypes\":[1,8],\"Properties\":{\"filesystem\":\"local\",\"filedir\":\"/in\",\"filter\":\"*.csv\",\"encoding\":\"utf-8\"}}",
+                "{\"Type\":1,\"SupportedTypes\":[1,8],\"Properties\":{\"filesystem\":\"local\",\"filedir\":\"/in2\",\"filter\":\"*.csv\",\"encoding\":\"utf-8\"}}");
+            page.WaitForAssertion(() => Assert.Equal("/in", page.Find("div.reader-source input[name=filedir]").GetAttribute("value")));
+
+            page.Find("div.reader-source input[name=filedir]").Change("/in2");
+            page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"controllerType\":1", proxy.Sent[^1]);
+            Assert.Contains("\"filedir\":\"/in2\"", proxy.Sent[^1]);
+            Assert.Contains("\"filter\":\"*.csv\"", proxy.Sent[^1]);
+            Assert.Contains("\"filesystem\":\"local\"", proxy.Sent[^1]);
+        }
+
+        [Fact]
+        public async Task ReaderTransactionSourceShowsTheEntityReadFieldAndWritesThePickedField()
+        {
+            var (page, proxy) = await OpenReaderWithSource("{\"Type\":8,\"SupportedTypes\":[1,8],\"Properties\":{\"readfield\":\"Code\"},\"TopRecordFieldIds\":[\"Code\",\"Body\"]}",
+                "{\"Type\":8,\"SupportedTypes\":[1,8],\"Properties\":{\"readfield\":\"Body\"},\"TopRecordFieldIds\":[\"Code\",\"Body\"]}");
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("div.reader-source div.io-controller-panel option[value=Code][selected]")));
+
+            page.Find("div.reader-source div.io-controller-panel select").Change("Body");
+            page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"controllerType\":8", proxy.Sent[^1]);
+            Assert.Contains("\"readfield\":\"Body\"", proxy.Sent[^1]);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 /// Text field for a file system path that raises PathChanged on each edit and can open a browse
 /// dialog for the given FileSystemId.
 /// </summary>
-public class FileSystemPathField : ComponentBase
+public partial class FileSystemPathField : ComponentBase
 {
     [Inject]
     protected IFileSystemBrowseService BrowseService { get; set; }

@@ -102,6 +102,10 @@ public abstract partial class ReaderEditorBase
         return Task.CompletedTask;
     }
 
+    /// <summary>Another source type: the controller is re-typed; the service's setup, with the new type's values, comes back.</summary>
+    protected void OnControllerTypeChanged(int controllerType) =>
+        Dispatcher.Dispatch(new UpdateReaderIOControllerAction(TransformHash, controllerType, null, null));
+
     /// <summary>Saves one changed option with the others.</summary>
     protected void OnOptionChanged(string key, string value)
     {
