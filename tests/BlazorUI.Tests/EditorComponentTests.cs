@@ -153,5 +153,26 @@ namespace BlazorUI.Tests
             Assert.Contains("\"controllerType\":8", proxy.Sent[^1]);
             Assert.Contains("\"readfield\":\"Body\"", proxy.Sent[^1]);
         }
+
+        [Fact]
+        public async Task ReaderSourceSwitchesMonitoringAndResetsTheReadPosition()
+        {
+            const string source = "{\"Type\":3,\"SupportedTypes\":[3],\"Properties\":{},\"SupportsMonitor\":true,\"Monitor\":false,\"SupportsReadPosition\":true,\"ReadPosition\":{\"LastUid\":42}}";
+            var (page, proxy) = await OpenReaderEditor(1, path => path switch
+            {
+                "/integration/readersetup/getsetup" or "/integration/readersetup/updateiocontroller" or "/integration/readersetup/resetreadpositiontozero"
+                    => Json(ReaderSetup(1).Replace("{\"Type\":1,\"Properties\":{}}", source)),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.Contains("(42)", page.Find("div.reader-source div.read-position").TextContent));
+
+            page.Find("div.reader-source input[name=monitor]").Change(true);
+            page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"monitor\":true", proxy.Sent[^1]);
+            Assert.Contains("\"controllerType\":3", proxy.Sent[^1]);
+
+            page.FindAll("div.read-position button").Single(b => b.TextContent == "Reset to start").Click();
+            page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/resetreadpositiontozero", proxy.Asked));
+        }
     }
 }

@@ -106,6 +106,14 @@ public abstract partial class ReaderEditorBase
     protected void OnControllerTypeChanged(int controllerType) =>
         Dispatcher.Dispatch(new UpdateReaderIOControllerAction(TransformHash, controllerType, null, null));
 
+    /// <summary>Switches the source's monitoring, its type and properties left as they are.</summary>
+    protected void OnMonitorChanged(bool monitor) =>
+        Dispatcher.Dispatch(new UpdateReaderIOControllerAction(TransformHash, Setup.IOController.Type, null, monitor));
+
+    /// <summary>Moves the source's read position to now, or back to the start.</summary>
+    protected void OnReadPositionReset(bool toStart) =>
+        Dispatcher.Dispatch(new ResetReadPositionAction(TransformHash, toStart));
+
     /// <summary>Saves one changed option with the others.</summary>
     protected void OnOptionChanged(string key, string value)
     {
