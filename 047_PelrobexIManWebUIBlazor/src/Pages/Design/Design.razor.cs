@@ -24,6 +24,7 @@ public partial class Design : AsyncDisposableFluxorComponent
 {
     private const int OPTIONS_TAB_INDEX         = 0;
     private const int TFM_SETUP_TAB_INDEX       = 1;
+    private const int SECURITY_TAB_INDEX        = 3;
 
     /// <summary>
     /// Index of the first per-Transform editor tab. Tabs 0 to 4 are fixed;

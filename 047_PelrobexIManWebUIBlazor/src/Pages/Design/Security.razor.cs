@@ -24,7 +24,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 
         protected List<UserDetailsViewModel> Users { get; set; } = [];
 
-        protected eSecurityRoles SelectedSecurityRole { get; set; } = eSecurityRoles.None;
+        protected eSecurityRoles SelectedSecurityRole { get; set; } = eSecurityRoles.eScheduleJob;
 
         protected List<UserProjection> UnselectedUsers { get; set; } = [];
 
@@ -46,9 +46,9 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
 
         protected override async Task OnInitializedAsync()
         {
-            // Narrows the subscription to the integration header, so this component re-renders
-            // only when that slice of editor state changes.
-            State.Select(s => s.JobDefinitionModel.IntegrationModel.Item1);
+            // Narrows the subscription to the job definition header, whose model holds the
+            // integration's IntegrationSecurities.
+            State.Select(s => s.Header);
 
             // Both subscriptions rebuild the user lists after the store finishes saving or loading
             // an integration.
@@ -86,8 +86,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
         }
 
         /// <summary>
-        /// Rebuilds both lists from Users for the current role. For OperatingAuthority and None,
-        /// both lists end up empty after the clear.
+        /// Rebuilds both lists from Users for the current role: the users with an
+        /// IntegrationSecurities row of that role are selected, the rest unselected.
         /// </summary>
         private void SetUsersLists()
         {
@@ -109,57 +109,20 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
                 SelectedUsers = [];
             }
 
-            // Administrator users are picked by their AdministratorUser flag. Editor users are
-            // picked by matching dtUserName against the state's SelectedProducer.
-            switch (SelectedSecurityRole)
-            {
-                case eSecurityRoles.Administrator:
-                    SelectedUsers = [.. Users.Where(w => w.AdministratorUser == true).Select(s => new UserProjection
-                    {   UserId = s.UserId,
-                        UserName = s.UserName,
-                    }).OrderBy(o => o.UserName)];
-                    break;
-                case eSecurityRoles.Editor:
-                    // Editor results are not sorted here, unlike the Administrator branch, so they
-                    // keep the order they have in Users.
-                    SelectedUsers = [.. Users.Where(w => w.dtUserName == this.State.Value.SelectedProducer).Select(s => new UserProjection
-                    {   UserId = s.UserId,
-                        UserName = s.UserName,
-                    })];
-                    break;
-                case eSecurityRoles.OperatingAuthority:
-                    break;
-                default:
-                    break;
-            }
+            var roleUserIds = State.Value.JobDefinitionModel?.IntegrationSecurities?
+                .Where(w => w.RoleId == (int)SelectedSecurityRole).Select(s => s.UserId).ToList() ?? [];
 
-            switch (SelectedSecurityRole)
-            {
-                case eSecurityRoles.Administrator:
-                    // The Where conditions in the two switches are exact complements, so each user
-                    // appears in exactly one of the two lists.
-                    UnselectedUsers = [.. Users.Where(w => w.AdministratorUser == false).Select(s => new UserProjection
-                    {   UserId = s.UserId,
-                        UserName = s.UserName,
-                    })];
-                    break;
+            SelectedUsers = [.. Users.Where(w => roleUserIds.Contains(w.Id)).Select(s => new UserProjection
+            {   UserId = s.Id,
+                UserName = s.UserName,
+            }).OrderBy(o => o.UserName)];
 
-                case eSecurityRoles.Editor:
-                    UnselectedUsers = [.. Users.Where(w => w.dtUserName != this.State.Value.SelectedProducer).Select(s => new UserProjection
-                    {   UserId = s.UserId,
-                        UserName = s.UserName,
-                    })];
-                    break;
+            UnselectedUsers = [.. Users.Where(w => !roleUserIds.Contains(w.Id)).Select(s => new UserProjection
+            {   UserId = s.Id,
+                UserName = s.UserName,
+            })];
 
-
-                case eSecurityRoles.OperatingAuthority:
-                    break;
-
-                default:
-                    break;
-            }
-
-            // The unselected list is always sorted by name afterwards, whatever the role.
+            // The unselected list is sorted by name afterwards, as the selected one is.
             UnselectedUsers = [.. UnselectedUsers.OrderBy(o => o.UserName)];
 
             // The refresh is not awaited, and it is skipped before the list box reference has been
@@ -167,6 +130,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
             _selectedUsersDropDown?.RefreshDataSourceAsync();
         }
 		
+
+        private Task RefreshStateAsync() => InvokeAsync(StateHasChanged);
 
         protected async Task EditedIntegration(int extra)
         {
