@@ -1,5 +1,6 @@
 // Stand-in for the smaller Syncfusion.Blazor namespaces that 047 uses: Lists (SfListView), RichTextEditor
-// (SfRichTextEditor as a content-editable area), FileManager (SfFileManager as a plain file list), Diagram
+// (SfRichTextEditor as a content-editable area), FileManager (SfFileManager as a plain file list
+// with a toolbar of buttons and right-click menus that post the file operations to its urls), Diagram
 // (SfDiagramComponent with nodes and connectors as boxes), Layouts (SfSplitter panes), Notifications (SfToast),
 // Calendars (SfDatePicker/SfDateTimePicker as date inputs) and Spinner (SfSpinner).
 using System.Collections.ObjectModel;
@@ -356,7 +357,30 @@ namespace Syncfusion.Blazor.FileManager
 
         public List<TValue> Files { get; set; }
 
-        public object Error { get; set; }
+        public FileDetails Details { get; set; }
+
+        public ErrorDetails Error { get; set; }
+    }
+
+    public class ErrorDetails
+    {
+        public string Code { get; set; }
+
+        public string Message { get; set; }
+    }
+
+    /// <summary>What a "details" request answers for the selected items (or the folder).</summary>
+    public class FileDetails
+    {
+        public string Name { get; set; }
+
+        public string Type { get; set; }
+
+        public string Size { get; set; }
+
+        public string Location { get; set; }
+
+        public string Modified { get; set; }
     }
 
     public class FileOpenEventArgs<TValue>
@@ -400,7 +424,37 @@ namespace Syncfusion.Blazor.FileManager
 
         protected override void OnParametersSet()
         {
-            Host?.SetUrl(Url);
+            Host?.SetUrl(Url, UploadUrl, DownloadUrl);
+        }
+    }
+
+    /// <summary>The toolbar's items, by name (NewFolder, Upload, Cut, Copy, Paste, Delete, Download, Rename, ...).</summary>
+    public class FileManagerToolbarSettings : ComponentBase
+    {
+        [CascadingParameter] internal IFileManagerHost Host { get; set; }
+
+        [Parameter] public List<ToolBarItemModel> ToolbarItems { get; set; }
+
+        protected override void OnParametersSet()
+        {
+            Host?.SetToolbar(ToolbarItems);
+        }
+    }
+
+    /// <summary>The right-click menus' items, by name: on a file, on a folder, on the list's background.</summary>
+    public class FileManagerContextMenuSettings : ComponentBase
+    {
+        [CascadingParameter] internal IFileManagerHost Host { get; set; }
+
+        [Parameter] public string[] File { get; set; }
+
+        [Parameter] public string[] Folder { get; set; }
+
+        [Parameter] public string[] Layout { get; set; }
+
+        protected override void OnParametersSet()
+        {
+            Host?.SetContextMenu(File, Folder, Layout);
         }
     }
 
@@ -420,23 +474,51 @@ namespace Syncfusion.Blazor.FileManager
 
     internal interface IFileManagerHost
     {
-        void SetUrl(string url);
+        void SetUrl(string url, string uploadUrl, string downloadUrl);
+
+        void SetToolbar(List<ToolBarItemModel> items);
+
+        void SetContextMenu(string[] file, string[] folder, string[] layout);
 
         void SetEvents(object events);
     }
 
     /// <summary>
     /// Lists the folder that its AjaxSettings Url answers for (the file manager's "read" request, posted as
-    /// JSON) and opens folders on a click; a file click raises OnFileOpen.
+    /// JSON) and opens folders on a double click; a file raises OnFileOpen. Its toolbar buttons and right-click
+    /// menus do what the file manager does: create, rename, delete, move or copy (cut or copy, then paste),
+    /// details and search post their request to the same Url; upload posts the chosen files as a form to
+    /// UploadUrl; download submits a browser form to DownloadUrl, which answers with the file. The list is read
+    /// again after each change.
     /// </summary>
     public class SfFileManager<TValue> : SfBaseComponent, IFileManagerHost where TValue : FileManagerDirectoryContent, new()
     {
+        private static readonly System.Text.Json.JsonSerializerOptions WebJson = new(System.Text.Json.JsonSerializerDefaults.Web);
+        private static readonly string[] SortFields = { "Name", "Size", "DateModified" };
         private string _url;
+        private string _uploadUrl;
+        private string _downloadUrl;
         private FileManagerEvents<TValue> _events;
+        private string _pathParameter;
         private string _path = "/";
         private List<TValue> _files = new List<TValue>();
         private readonly List<TValue> _selected = new List<TValue>();
         private string _error;
+        private List<ToolBarItemModel> _toolbar = new List<ToolBarItemModel>();
+        private string[] _fileMenu = Array.Empty<string>();
+        private string[] _folderMenu = Array.Empty<string>();
+        private string[] _layoutMenu = Array.Empty<string>();
+        private string[] _menu;
+        private readonly Stack<string> _back = new Stack<string>();
+        private readonly Stack<string> _forward = new Stack<string>();
+        private List<TValue> _clipboard;
+        private string _clipboardPath;
+        private string _clipboardAction;
+        private string _prompt;
+        private string _promptValue;
+        private FileDetails _details;
+        private ViewType? _view;
+        private int _sort = -1;
 
         [Inject] private System.Net.Http.HttpClient Http { get; set; }
 
@@ -452,14 +534,32 @@ namespace Syncfusion.Blazor.FileManager
 
         [Parameter] public bool AllowMultiSelection { get; set; }
 
-        void IFileManagerHost.SetUrl(string url)
+        void IFileManagerHost.SetUrl(string url, string uploadUrl, string downloadUrl)
         {
             var changed = _url != url;
             _url = url;
+            _uploadUrl = uploadUrl;
+            _downloadUrl = downloadUrl;
             if (changed)
             {
                 _ = RefreshFilesAsync();
             }
+        }
+
+        void IFileManagerHost.SetToolbar(List<ToolBarItemModel> items)
+        {
+            if (!ReferenceEquals(_toolbar, items))
+            {
+                _toolbar = items ?? new List<ToolBarItemModel>();
+                InvokeAsync(StateHasChanged);
+            }
+        }
+
+        void IFileManagerHost.SetContextMenu(string[] file, string[] folder, string[] layout)
+        {
+            _fileMenu = file ?? Array.Empty<string>();
+            _folderMenu = folder ?? Array.Empty<string>();
+            _layoutMenu = layout ?? Array.Empty<string>();
         }
 
         void IFileManagerHost.SetEvents(object events)
@@ -467,9 +567,14 @@ namespace Syncfusion.Blazor.FileManager
             _events = events as FileManagerEvents<TValue>;
         }
 
+        /// <summary>The folder shown follows Path only when Path itself changes (the user's navigation stays).</summary>
         protected override void OnParametersSet()
         {
-            _path = Path ?? "/";
+            if (_pathParameter != Path)
+            {
+                _pathParameter = Path;
+                _path = Path ?? "/";
+            }
         }
 
         public string[] SelectedItems => _selected.Select(f => f.Name).ToArray();
@@ -490,21 +595,171 @@ namespace Syncfusion.Blazor.FileManager
             {
                 return;
             }
+            var result = await PostAsync(new TValue { Action = "read", Path = _path, ShowHiddenItems = ShowHiddenItems, Data = Array.Empty<FileManagerDirectoryContent>() });
+            _files = result?.Files ?? new List<TValue>();
+            _selected.Clear();
+            await InvokeAsync(StateHasChanged);
+        }
+
+        /// <summary>Posts a file operation request to the Url; the answer's error (or the failure) is shown.</summary>
+        private async Task<FileManagerResponse<TValue>> PostAsync(TValue request)
+        {
             try
             {
-                var request = new TValue { Action = "read", Path = _path, ShowHiddenItems = ShowHiddenItems, Data = Array.Empty<FileManagerDirectoryContent>() };
                 var response = await System.Net.Http.Json.HttpClientJsonExtensions.PostAsJsonAsync(Http, _url, request);
                 var result = await System.Net.Http.Json.HttpContentJsonExtensions.ReadFromJsonAsync<FileManagerResponse<TValue>>(response.Content);
-                _files = result?.Files ?? new List<TValue>();
-                _error = result?.Error?.ToString();
+                _error = result?.Error?.Message;
+                return result;
             }
             catch (Exception ex) when (ex is System.Net.Http.HttpRequestException or System.Text.Json.JsonException or NotSupportedException)
             {
                 _error = ex.Message;
-                _files = new List<TValue>();
+                return null;
             }
+        }
+
+        /// <summary>Reads the folder again after a change, keeping the change's error.</summary>
+        private async Task ReadAgainAsync()
+        {
+            var error = _error;
+            await RefreshFilesAsync();
+            _error ??= error;
+        }
+
+        /// <summary>The folder of the selected items (a search lists items of other folders).</summary>
+        private string ItemsPath()
+        {
+            return _selected.Count > 0 && !string.IsNullOrEmpty(_selected[0].FilterPath) ? _selected[0].FilterPath : _path;
+        }
+
+        private FileManagerDirectoryContent[] SelectedData()
+        {
+            return _selected.ToArray<FileManagerDirectoryContent>();
+        }
+
+        private Task GoAsync(string path)
+        {
+            _back.Push(_path);
+            _forward.Clear();
+            _path = path;
+            return RefreshFilesAsync();
+        }
+
+        /// <summary>Runs a toolbar or menu item by its name.</summary>
+        private async Task RunAsync(string name)
+        {
+            _menu = null;
+            _details = null;
+            switch (name)
+            {
+                case "Open" when _selected.Count > 0:
+                    await OpenAsync(_selected[^1]);
+                    break;
+                case "Up" when _path.Trim('/').Length > 0:
+                    var parent = _path.TrimEnd('/');
+                    await GoAsync(parent.Substring(0, parent.LastIndexOf('/') + 1));
+                    break;
+                case "Back" when _back.Count > 0:
+                    _forward.Push(_path);
+                    _path = _back.Pop();
+                    await RefreshFilesAsync();
+                    break;
+                case "Forward" when _forward.Count > 0:
+                    _back.Push(_path);
+                    _path = _forward.Pop();
+                    await RefreshFilesAsync();
+                    break;
+                case "NewFolder":
+                    _prompt = name;
+                    _promptValue = "New folder";
+                    break;
+                case "Rename" when _selected.Count > 0:
+                    _prompt = name;
+                    _promptValue = _selected[^1].Name;
+                    break;
+                case "Cut" or "Copy" when _selected.Count > 0:
+                    _clipboard = _selected.ToList();
+                    _clipboardPath = ItemsPath();
+                    _clipboardAction = name == "Cut" ? "move" : "copy";
+                    break;
+                case "Paste" when _clipboard != null:
+                    await PostAsync(new TValue { Action = _clipboardAction, Path = _clipboardPath, Names = _clipboard.Select(f => f.Name).ToArray(),
+                        Data = _clipboard.ToArray<FileManagerDirectoryContent>(), TargetPath = _path });
+                    _clipboard = _clipboardAction == "move" ? null : _clipboard;
+                    await ReadAgainAsync();
+                    break;
+                case "Delete" when _selected.Count > 0:
+                    await PostAsync(new TValue { Action = "delete", Path = ItemsPath(), Names = SelectedItems, Data = SelectedData() });
+                    await ReadAgainAsync();
+                    break;
+                case "Details":
+                    _details = (await PostAsync(new TValue { Action = "details", Path = ItemsPath(), Names = SelectedItems, Data = SelectedData() }))?.Details;
+                    break;
+                case "Refresh":
+                    await RefreshFilesAsync();
+                    break;
+                case "View":
+                    _view = (_view ?? View) == ViewType.Details ? ViewType.LargeIcons : ViewType.Details;
+                    break;
+                case "Grid":
+                    _view = ViewType.Details;
+                    break;
+                case "SortBy":
+                    _sort = (_sort + 1) % SortFields.Length;
+                    break;
+            }
+        }
+
+        /// <summary>Creates the folder or renames the item the prompt was opened for.</summary>
+        private async Task SavePromptAsync()
+        {
+            var request = _prompt == "NewFolder"
+                ? new TValue { Action = "create", Path = _path, Name = _promptValue, Data = Array.Empty<FileManagerDirectoryContent>() }
+                : new TValue { Action = "rename", Path = ItemsPath(), Name = _selected[^1].Name, NewName = _promptValue, Data = SelectedData() };
+            _prompt = null;
+            await PostAsync(request);
+            await ReadAgainAsync();
+        }
+
+        private async Task SearchAsync(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text))
+            {
+                await RefreshFilesAsync();
+                return;
+            }
+            var result = await PostAsync(new TValue { Action = "search", Path = _path, SearchString = "*" + text.Trim() + "*", ShowHiddenItems = ShowHiddenItems });
+            _files = result?.Files ?? new List<TValue>();
             _selected.Clear();
-            await InvokeAsync(StateHasChanged);
+        }
+
+        /// <summary>Posts each chosen file to the UploadUrl as the form the upload takes (path, action, uploadFiles).</summary>
+        private async Task UploadAsync(Microsoft.AspNetCore.Components.Forms.InputFileChangeEventArgs e)
+        {
+            _menu = null;
+            _error = null;
+            try
+            {
+                foreach (var file in e.GetMultipleFiles(int.MaxValue))
+                {
+                    using var form = new System.Net.Http.MultipartFormDataContent
+                    {
+                        { new System.Net.Http.StringContent(_path), "path" },
+                        { new System.Net.Http.StringContent("save"), "action" },
+                        { new System.Net.Http.StreamContent(file.OpenReadStream(long.MaxValue)), "uploadFiles", file.Name }
+                    };
+                    var response = await Http.PostAsync(_uploadUrl, form);
+                    if (!response.IsSuccessStatusCode)
+                    {
+                        _error = await response.Content.ReadAsStringAsync();
+                    }
+                }
+            }
+            catch (Exception ex) when (ex is System.Net.Http.HttpRequestException or IOException)
+            {
+                _error = ex.Message;
+            }
+            await ReadAgainAsync();
         }
 
         private async Task OpenAsync(TValue item)
@@ -516,23 +771,108 @@ namespace Syncfusion.Blazor.FileManager
             }
             if (!args.Cancel && !item.IsFile)
             {
-                _path = (_path.TrimEnd('/') + "/" + item.Name + "/");
-                await RefreshFilesAsync();
+                await GoAsync(ItemsPathOf(item) + item.Name + "/");
             }
         }
 
-        private async Task SelectAsync(TValue item)
+        private string ItemsPathOf(TValue item)
         {
-            if (!AllowMultiSelection)
+            return (string.IsNullOrEmpty(item.FilterPath) ? _path : item.FilterPath).TrimEnd('/') + "/";
+        }
+
+        /// <summary>A click selects the item (with Ctrl, adds it when several may be selected).</summary>
+        private async Task SelectAsync(TValue item, bool add)
+        {
+            _menu = null;
+            if (!AllowMultiSelection || !add)
             {
                 _selected.Clear();
             }
-            _selected.Add(item);
+            if (!_selected.Contains(item))
+            {
+                _selected.Add(item);
+            }
             if (_events != null)
             {
                 await _events.FileSelected.InvokeAsync(new FileSelectEventArgs<TValue> { FileDetails = item, Action = "select" });
             }
         }
+
+        private void OpenMenu(TValue item)
+        {
+            if (!_selected.Contains(item))
+            {
+                _selected.Clear();
+                _selected.Add(item);
+            }
+            _menu = item.IsFile ? _fileMenu : _folderMenu;
+        }
+
+        private IEnumerable<TValue> Shown()
+        {
+            return _sort switch
+            {
+                0 => _files.OrderBy(f => f.Name, StringComparer.OrdinalIgnoreCase),
+                1 => _files.OrderBy(f => f.Size),
+                2 => _files.OrderBy(f => f.DateModified),
+                _ => _files
+            };
+        }
+
+        private static string Label(string name)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(name ?? "", "(?<=[a-z])(?=[A-Z])", " ");
+        }
+
+        /// <summary>One toolbar or menu item: the search box, the upload file chooser, the download form, or a button.</summary>
+        private RenderFragment Item(string name, string text) => builder =>
+        {
+            switch (name)
+            {
+                case "Search":
+                    builder.OpenElement(0, "input");
+                    builder.AddAttribute(1, "type", "search");
+                    builder.AddAttribute(2, "placeholder", text);
+                    builder.AddAttribute(3, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => SearchAsync(e.Value?.ToString())));
+                    builder.CloseElement();
+                    break;
+                case "Upload":
+                    builder.OpenElement(10, "label");
+                    builder.AddAttribute(11, "class", "e-btn");
+                    builder.AddContent(12, text);
+                    builder.OpenComponent<Microsoft.AspNetCore.Components.Forms.InputFile>(13);
+                    builder.AddComponentParameter(14, "OnChange", EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Forms.InputFileChangeEventArgs>(this, UploadAsync));
+                    builder.AddComponentParameter(15, "multiple", true);
+                    builder.AddComponentParameter(16, "style", "display:none");
+                    builder.CloseComponent();
+                    builder.CloseElement();
+                    break;
+                case "Download":
+                    builder.OpenElement(20, "form");
+                    builder.AddAttribute(21, "method", "post");
+                    builder.AddAttribute(22, "action", _downloadUrl);
+                    builder.OpenElement(23, "input");
+                    builder.AddAttribute(24, "type", "hidden");
+                    builder.AddAttribute(25, "name", "downloadInput");
+                    builder.AddAttribute(26, "value", System.Text.Json.JsonSerializer.Serialize(
+                        new TValue { Action = "download", Path = ItemsPath(), Names = SelectedItems, Data = SelectedData() }, WebJson));
+                    builder.CloseElement();
+                    builder.OpenElement(27, "button");
+                    builder.AddAttribute(28, "type", "submit");
+                    builder.AddAttribute(29, "disabled", _selected.Count == 0);
+                    builder.AddContent(30, text);
+                    builder.CloseElement();
+                    builder.CloseElement();
+                    break;
+                default:
+                    builder.OpenElement(40, "button");
+                    builder.AddAttribute(41, "type", "button");
+                    builder.AddAttribute(42, "onclick", EventCallback.Factory.Create(this, () => RunAsync(name)));
+                    builder.AddContent(43, name == "SortBy" && _sort >= 0 ? text + ": " + Label(SortFields[_sort]) : text);
+                    builder.CloseElement();
+                    break;
+            }
+        };
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -544,29 +884,85 @@ namespace Syncfusion.Blazor.FileManager
             builder.AddComponentParameter(8, "ChildContent", ChildContent);
             builder.CloseComponent();
             builder.OpenElement(9, "div");
-            builder.AddAttribute(10, "class", "e-address");
-            builder.AddContent(11, _path);
+            builder.AddAttribute(10, "class", "e-toolbar");
+            foreach (var item in _toolbar.Where(i => i.Visible))
+            {
+                builder.AddContent(11, Item(item.Name, item.Text ?? Label(item.Name)));
+            }
+            builder.CloseElement();
+            builder.OpenElement(12, "div");
+            builder.AddAttribute(13, "class", "e-address");
+            builder.AddContent(14, _path);
             builder.CloseElement();
             if (!string.IsNullOrEmpty(_error))
             {
-                builder.OpenElement(12, "div");
-                builder.AddAttribute(13, "class", "e-error");
-                builder.AddContent(14, _error);
+                builder.OpenElement(15, "div");
+                builder.AddAttribute(16, "class", "e-error");
+                builder.AddContent(17, _error);
                 builder.CloseElement();
             }
-            builder.OpenElement(15, "ul");
-            builder.AddAttribute(16, "id", ID + "_fe_data");
-            foreach (var file in _files)
+            if (_prompt != null)
+            {
+                builder.OpenElement(18, "div");
+                builder.AddAttribute(19, "class", "e-dialog");
+                builder.AddContent(20, Label(_prompt));
+                builder.OpenElement(21, "input");
+                builder.AddAttribute(22, "value", _promptValue);
+                builder.AddAttribute(23, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, e => _promptValue = e.Value?.ToString()));
+                builder.CloseElement();
+                builder.OpenElement(24, "button");
+                builder.AddAttribute(25, "type", "button");
+                builder.AddAttribute(26, "onclick", EventCallback.Factory.Create(this, SavePromptAsync));
+                builder.AddContent(27, "OK");
+                builder.CloseElement();
+                builder.OpenElement(28, "button");
+                builder.AddAttribute(29, "type", "button");
+                builder.AddAttribute(30, "onclick", EventCallback.Factory.Create(this, () => _prompt = null));
+                builder.AddContent(31, "Cancel");
+                builder.CloseElement();
+                builder.CloseElement();
+            }
+            if (_details != null)
+            {
+                builder.OpenElement(32, "div");
+                builder.AddAttribute(33, "class", "e-details");
+                builder.AddContent(34, $"{_details.Name} | {_details.Type} | {_details.Size} | {_details.Location} | {_details.Modified}");
+                builder.CloseElement();
+            }
+            builder.OpenElement(35, "ul");
+            builder.AddAttribute(36, "id", ID + "_fe_data");
+            builder.AddAttribute(37, "oncontextmenu", EventCallback.Factory.Create(this, () => _menu = _layoutMenu));
+            builder.AddEventPreventDefaultAttribute(38, "oncontextmenu", true);
+            foreach (var file in Shown())
             {
                 var item = file;
-                builder.OpenElement(17, "li");
-                builder.AddAttribute(18, "class", _selected.Contains(item) ? "e-list-item e-active" : "e-list-item");
-                builder.AddAttribute(19, "onclick", EventCallback.Factory.Create(this, () => SelectAsync(item)));
-                builder.AddAttribute(20, "ondblclick", EventCallback.Factory.Create(this, () => OpenAsync(item)));
-                builder.AddContent(21, (item.IsFile ? "" : "\U0001F4C1 ") + item.Name);
+                builder.OpenElement(39, "li");
+                builder.AddAttribute(40, "class", _selected.Contains(item) ? "e-list-item e-active" : "e-list-item");
+                builder.AddAttribute(41, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, e => SelectAsync(item, e.CtrlKey)));
+                builder.AddAttribute(42, "ondblclick", EventCallback.Factory.Create(this, () => OpenAsync(item)));
+                builder.AddAttribute(43, "oncontextmenu", EventCallback.Factory.Create(this, () => OpenMenu(item)));
+                builder.AddEventPreventDefaultAttribute(44, "oncontextmenu", true);
+                builder.AddEventStopPropagationAttribute(45, "oncontextmenu", true);
+                builder.AddContent(46, (item.IsFile ? "" : "\U0001F4C1 ") + item.Name);
+                if ((_view ?? View) == ViewType.Details)
+                {
+                    builder.AddContent(47, $" | {(item.IsFile ? item.Size.ToString(CultureInfo.InvariantCulture) : "")} | {item.DateModified:g}");
+                }
                 builder.CloseElement();
             }
             builder.CloseElement();
+            if (_menu != null)
+            {
+                builder.OpenElement(48, "ul");
+                builder.AddAttribute(49, "class", "e-contextmenu");
+                foreach (var name in _menu)
+                {
+                    builder.OpenElement(50, "li");
+                    builder.AddContent(51, Item(name, Label(name)));
+                    builder.CloseElement();
+                }
+                builder.CloseElement();
+            }
             builder.CloseElement();
         }
     }

@@ -338,7 +338,8 @@ namespace Pelrobex.InternalServices.FileOperations.Controllers
                     return StatusCode(403, "Upload is not enabled.");
                 }
 
-                var fileSystem = _fileSystemFactory.Get(fileSystemId);
+                // The explorer names the file system in its upload address (?fileSystemId=) when the form does not.
+                var fileSystem = _fileSystemFactory.Get(fileSystemId ?? Request?.Query["fileSystemId"].FirstOrDefault());
                 if (fileSystem.IsReadOnly)
                 {
                     return StatusCode(403, READ_ONLY_MESSAGE);
