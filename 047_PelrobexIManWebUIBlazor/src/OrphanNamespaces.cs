@@ -5,7 +5,6 @@ namespace Pelrobex.Authorization.Data.Models.Request { }
 namespace Pelrobex.Authorization.Data.Models.ViewModels { }
 namespace Pelrobex.Configuration.Model { }
 namespace Pelrobex.Connectors.Model { }
-namespace Pelrobex.Connectors.Providers.EMail.Pop { }
 namespace Pelrobex.Core.Model.Text { }
 namespace Pelrobex.CoreModelAbstract { }
 namespace Pelrobex.CoreModelAbstract.Security { }

@@ -13,7 +13,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.IOControllers;
 /// Controller panel for the email provider, used as an input source. Every edit is
 /// written back to the consumer as a complete set of style properties.
 /// </summary>
-public class EMailIOControllerPanel : ComponentBase
+public partial class EMailIOControllerPanel : ComponentBase
 {
     // Style keys committed to the source's style properties.
     private const string PROP_HOST                = "host";
