@@ -155,6 +155,31 @@ namespace BlazorUI.Tests
         }
 
         [Fact]
+        public async Task ReaderEMailSourceShowsTheEMailPanelAndWritesAChangedFolderWithTheOtherValues()
+        {
+            const string source = "{\"Type\":5,\"SupportedTypes\":[1,5],\"Properties\":{\"host\":\"mail2\",\"folder\":\"INBOX/Orders\",\"subjectfilter\":\"Order*\"," +
+                "\"dataasattachment\":\"True\",\"deletefromserver\":\"False\",\"encoding\":\"\",\"batchsize\":\"200\"},\"SupportsMonitor\":true,\"Monitor\":true,\"SupportsReadPosition\":true}";
+            var (page, proxy) = await OpenReaderEditor(1, path => path switch
+            {
+                "/integration/readersetup/getsetup" or "/integration/readersetup/updateiocontroller" => Json(ReaderSetup(1).Replace("{\"Type\":1,\"Properties\":{}}", source)),
+                "/entityPersistence/Pop" => Json("[{\"Id\":\"mail1\",\"Description\":\"Sales\",\"Type\":1},{\"Id\":\"mail2\",\"Description\":\"Orders\",\"Type\":2}]"),
+                _ => null
+            });
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("div.email-io-controller select option[value=mail2][selected]")));
+            Assert.Equal("INBOX/Orders", page.Find("div.email-io-controller input[name=folder]").GetAttribute("value"));
+            Assert.Single(page.FindAll("div.reader-source input[name=monitor]"));
+
+            page.Find("div.email-io-controller input[name=folder]").Change("INBOX/Archive");
+            page.WaitForAssertion(() => Assert.Contains("/integration/readersetup/updateiocontroller", proxy.Asked));
+            Assert.Contains("\"controllerType\":5", proxy.Sent[^1]);
+            Assert.Contains("\"folder\":\"INBOX/Archive\"", proxy.Sent[^1]);
+            Assert.Contains("\"host\":\"mail2\"", proxy.Sent[^1]);
+            Assert.Contains("\"subjectfilter\":\"Order*\"", proxy.Sent[^1]);
+            Assert.Contains("\"batchsize\":\"200\"", proxy.Sent[^1]);
+            Assert.Contains("\"dataasattachment\":\"true\"", proxy.Sent[^1]);
+        }
+
+        [Fact]
         public async Task ReaderSourceSwitchesMonitoringAndResetsTheReadPosition()
         {
             const string source = "{\"Type\":3,\"SupportedTypes\":[3],\"Properties\":{},\"SupportsMonitor\":true,\"Monitor\":false,\"SupportsReadPosition\":true,\"ReadPosition\":{\"LastUid\":42}}";
