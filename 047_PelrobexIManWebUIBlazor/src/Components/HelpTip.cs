@@ -5,7 +5,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 /// <summary>
 /// Holds the text for a help tooltip.
 /// </summary>
-public class HelpTip : ComponentBase
+public partial class HelpTip : ComponentBase
 {
     [Parameter]
     public string Text { get; set; }

@@ -7,7 +7,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
     /// of the path in pageRoute.
     /// </summary>
     [Route("/{*pageRoute}")]
-    public class FormEditControlTest : ComponentBase
+    public partial class FormEditControlTest : ComponentBase
     {
         [Inject]
         protected NavigationManager NavigationManager

@@ -7,7 +7,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 /// Page reachable directly at this route.
 /// </summary>
 [Route("/Setup/OAuthMockDiagram")]
-public class OAuthMockDiagram : ComponentBase
+public partial class OAuthMockDiagram : ComponentBase
 {
     /// <summary>
     /// Null until Blazor binds the component reference after render.

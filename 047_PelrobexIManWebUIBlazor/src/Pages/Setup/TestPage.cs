@@ -6,7 +6,7 @@ using Pelrobex.IManWebUI.Blazor.Components.HttpHeader;
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
 [Route("/Setup/TestPage")]
-public class TestPage : ComponentBase
+public partial class TestPage : ComponentBase
 {
     protected HttpHeaderList Headers { get; } = new();
     /// <summary>
