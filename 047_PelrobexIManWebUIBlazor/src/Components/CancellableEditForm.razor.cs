@@ -3,7 +3,7 @@ using Microsoft.AspNetCore.Components.Forms;
 
 namespace Pelrobex.IManWebUI.Blazor.Components;
 
-public class CancellableEditForm : ComponentBase
+public partial class CancellableEditForm : ComponentBase
 {
     private readonly Func<Task> _handleSubmitDelegate;
     private EditContext _editContext;

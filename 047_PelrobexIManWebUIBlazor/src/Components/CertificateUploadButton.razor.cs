@@ -5,7 +5,7 @@ using IJSRuntime = Microsoft.JSInterop.IJSRuntime;
 
 namespace Pelrobex.IManWebUI.Blazor.Components;
 
-public class CertificateUploadButton: ComponentBase
+public partial class CertificateUploadButton: ComponentBase
 {
     /// <summary>
     /// Called when the user selects a file in the browser picker.

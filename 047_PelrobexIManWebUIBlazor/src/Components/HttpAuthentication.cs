@@ -6,7 +6,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 /// <summary>
 /// Authentication settings for the given web behaviour.
 /// </summary>
-public class HttpAuthentication : ComponentBase
+public partial class HttpAuthentication : ComponentBase
 {
     [Parameter]
     public WebBehaviourDto WebBehaviour { get; set; }

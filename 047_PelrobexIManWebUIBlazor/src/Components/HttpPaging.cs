@@ -26,7 +26,7 @@ public class PagingSettings
 /// Paging editor bound to the given web behaviour; the end-of-request status code is held here as
 /// text, unlike the int in PagingSettings.
 /// </summary>
-public class HttpPaging : ComponentBase
+public partial class HttpPaging : ComponentBase
 {
     [Parameter]
     public WebBehaviourDto WebBehaviour { get; set; }

@@ -17,7 +17,7 @@ public record ThrottleLeakyBucketSettings
 /// <summary>
 /// Throttling editor bound to the given web behaviour.
 /// </summary>
-public class HttpThrottling : ComponentBase
+public partial class HttpThrottling : ComponentBase
 {
     [Parameter]
     public WebBehaviourDto WebBehaviour { get; set; }

@@ -7,7 +7,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 /// <summary>
 /// A button with tooltip
 /// </summary>
-public class IconButton : ComponentBase
+public partial class IconButton : ComponentBase
 {
     [Parameter]
     public EventCallback OnClick { get; set; }

@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components;
 /// <summary>
 /// A dropdown that lists Integrations.
 /// </summary>
-public class IntegrationDropDown : ComponentBase
+public partial class IntegrationDropDown : ComponentBase
 {
     [Parameter]
     public string ID { get; set; }

@@ -4,7 +4,7 @@ using Microsoft.JSInterop;
 
 namespace Pelrobex.IManWebUI.Blazor.Components;
 
-public class PreviewControl : ComponentBase, IAsyncDisposable
+public partial class PreviewControl : ComponentBase, IAsyncDisposable
 {
     private const string MODULE_PATH = "./js/preview-control.js";
 

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace Pelrobex.IManWebUI.Blazor.Components;
 
-public class TransformComment : FluxorComponent
+public partial class TransformComment : FluxorComponent
 {
     private const int DEBOUNCE_DELAY_MS = 300;
 

@@ -6,7 +6,7 @@ using Pelrobex.IManWebUI.Blazor.Store.JobDefinitionEditorUseCase;
 
 namespace Pelrobex.IManWebUI.Blazor.Components;
 
-public class TransformPreview : FluxorComponent
+public partial class TransformPreview : FluxorComponent
 {
     private string _jobId = string.Empty;
     private string _json = string.Empty;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace Pelrobex.IManWebUI.Blazor.Components;
 
-public class TransformPriority : FluxorComponent
+public partial class TransformPriority : FluxorComponent
 {
     /// <summary>
     /// The priority starts at 1 and the option list holds only 1 until siblings are counted.

@@ -3,7 +3,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.Secrets
     using Microsoft.AspNetCore.Components;
     using System;
 
-    public class AuthoriseMessage : ComponentBase
+    public partial class AuthoriseMessage : ComponentBase
     {
         private string? message;
 

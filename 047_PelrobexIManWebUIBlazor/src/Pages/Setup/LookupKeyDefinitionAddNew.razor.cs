@@ -15,7 +15,7 @@ public class LookupWithEditDepth
     public LookupKeyDefinitionDto LookupKeyDefinition { get; set; }
 }
 
-public class LookupKeyDefinitionAddNewValue : FluxorComponent
+public partial class LookupKeyDefinitionAddNewValue : FluxorComponent
 {
     private LookupKeyDefinitionEditForm LookupKeyDefinitionEditForm;
 

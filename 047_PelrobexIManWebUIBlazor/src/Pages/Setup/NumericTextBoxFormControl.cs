@@ -8,7 +8,7 @@ using Syncfusion.Blazor.Inputs;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 {
-    public class NumericTextBoxFormControl : ComponentBase
+    public partial class NumericTextBoxFormControl : ComponentBase
     {
         [Parameter]
         public int KeyId { get; set; }

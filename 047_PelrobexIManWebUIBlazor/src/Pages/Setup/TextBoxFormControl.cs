@@ -4,7 +4,7 @@ using Pelrobex.IManWebUI.Blazor.Model;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 {
-    public class TextBoxFormControl : ComponentBase
+    public partial class TextBoxFormControl : ComponentBase
     {
         #region InputProperties
 

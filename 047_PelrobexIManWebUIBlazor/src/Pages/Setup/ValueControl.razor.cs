@@ -21,7 +21,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 /// Holds the lookup key and its definition along with the component type and parameters used to
 /// render an input for that key.
 /// </summary>
-public class ValueControl : ComponentBase
+public partial class ValueControl : ComponentBase
 {
     [Parameter] public LookupKeyDto LookupKey { get; set; } = default!;
     private LookupKeyDto? _lookupKey = default!;

@@ -19,7 +19,7 @@ using Syncfusion.Blazor.RichTextEditor;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup.ValidationControls;
 
-public class RangeValueFormControl : ComponentBase
+public partial class RangeValueFormControl : ComponentBase
 {
 	[Parameter]
 	public ControlValueType ControlValueType { get; set; }
