@@ -152,6 +152,9 @@ namespace BlazorUI.Tests
             });
             Assert.Contains("/integration/customreader/getsetup?transformHash=h8", proxy.Asked);
             page.WaitForAssertion(() => Assert.Contains("Accounts", page.Find("div.custom-reader-entities").TextContent));
+            // the import select's element carries the id that the widget's init names
+            var import = page.Find("input.custom-reader-import");
+            Assert.Contains(_bunit.JSInterop.Invocations, i => i.Identifier == "Pelrobex.Ej2FieldSelect.init" && (string)i.Arguments[0] == import.Id);
 
             page.Find("div.custom-reader-option-PAGESIZE input").Change("100");
             page.WaitForAssertion(() => Assert.Contains("/integration/customreader/updateoptions", proxy.Asked));

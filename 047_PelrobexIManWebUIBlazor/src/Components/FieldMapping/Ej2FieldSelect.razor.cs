@@ -6,7 +6,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FieldMapping;
 /// <summary>
 /// Field selector widget driven through JS interop.
 /// </summary>
-public class Ej2FieldSelect : ComponentBase, IAsyncDisposable
+public partial class Ej2FieldSelect : ComponentBase, IAsyncDisposable
 {
 	/// <summary>
 	/// The widget's JS functions are looked up by these names, so renaming one on either side
