@@ -13,7 +13,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
     /// <summary>
     /// Page for configuring security settings.
     /// </summary>
-    public class SecurityPage : ComponentBase
+    public partial class SecurityPage : ComponentBase
     {
         #region Properties and Fields
 
