@@ -7,7 +7,7 @@ namespace Pelrobex.IManWebUI.Blazor.Store.EditUseCase;
 /// Fluxor feature state for the lookup edit screen.
 /// </summary>
 [FeatureState]
-public class EditState
+public partial class EditState
 {
 	/// <summary>
 	/// Upper bound on the number of key definition levels.

@@ -84,4 +84,62 @@ public partial class TieredLookupFunctionMaterialisation
             StateHasChanged();
         }
     }
+
+    /// <summary>
+    /// Shows the function text for the current state, and asks for one more render only when it changed, so a
+    /// call from OnAfterRenderAsync settles after that render.
+    /// </summary>
+    private void UpdateFunctionDisplay()
+    {
+        string functionText = MaterialisedFunction;
+        if (functionText == _functionText)
+        {
+            return;
+        }
+
+        _functionText = functionText;
+        StateHasChanged();
+    }
+
+    /// <summary>
+    /// The call of 102's TieredLookup(lookupId, returnFields, keyNames, whereVals, mustReturn) that looks this
+    /// lookup up from a transform: the key names are the lookup's (its first tier's, then the distinct names of
+    /// its tiers and of its definitions loaded here), each where value the record's field of that name (%[name]). TieredLookup returns the matched
+    /// key's result and reads no return field, so that argument is empty. A lookup with a tier that has no key
+    /// name is matched by position, TieredLookup(lookupId, returnFields, whereVals, mustReturn), one where value
+    /// a name ("" in place of an unnamed tier). The shown text puts each argument on its own line; the copied
+    /// text is one line, as a transform's expression is.
+    /// </summary>
+    private string CreateMaterialisedFunction(bool forCopy = false)
+    {
+        var lookupTable = EditState.Value.LookupTable;
+        if (lookupTable == null)
+        {
+            return string.Empty;
+        }
+
+        var keyNames = new[] { lookupTable.KeyName }
+            .Concat(EditLookupKeyDefinitionState.Value.DistinctKeys)
+            .Concat(EditLookupKeyDefinitionState.Value.LookupKeyDefinitions
+                .Where(definition => definition.LookupId == lookupTable.LookupId)
+                .Select(definition => definition.KeyName))
+            .Select(keyName => keyName ?? string.Empty)
+            .Distinct()
+            .ToList();
+        bool byName = keyNames.All(keyName => keyName.Length > 0);
+        var whereValues = keyNames.Select(keyName => keyName.Length > 0 ? $"%[{keyName}]" : "\"\"");
+
+        var arguments = new List<string> { Quote(lookupTable.LookupId), Quote(string.Empty) };
+        if (byName)
+        {
+            arguments.Add($"Array({string.Join(", ", keyNames.Select(Quote))})");
+        }
+        arguments.Add($"Array({string.Join(", ", whereValues)})");
+        arguments.Add("True");
+
+        return $"TieredLookup({string.Join(forCopy ? ", " : "," + Environment.NewLine + "    ", arguments)})";
+    }
+
+    /// <summary>A script string literal: quoted, each quote doubled.</summary>
+    private static string Quote(string value) => $"\"{(value ?? string.Empty).Replace("\"", "\"\"")}\"";
 }
