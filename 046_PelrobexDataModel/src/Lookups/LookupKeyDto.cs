@@ -31,5 +31,6 @@ namespace Pelrobex.Data.Model.Lookups
         /// </summary>
         public int ResultId { get; set; }
         public VariantObject ResultValue { get; set; } = string.Empty;
+        public LookupKeyDefinitionDto Definition { get; set; }
     }
 }

@@ -5,6 +5,8 @@ using System.Collections.Generic;
 using Microsoft.AspNetCore.Components;
 
 using Pelrobex.Data.Model.Lookups;
+using Pelrobex.IManWebUI.Blazor.Model;
+using Pelrobex.IManWebUI.Blazor.Pages.Setup.ValidationControls;
 
 public partial class EditControl
 {
@@ -18,10 +20,22 @@ public partial class EditControl
     public LookupKeyDefinitionDto LookupKeyDefinition { get; set; }
 
     /// <summary>
-    /// No setter and no initializer is shown, so these stay null unless assigned in the
-    /// constructor.
+    /// The column's editor gets the key, its column and definition; the key given first, as ValueFormControl takes
+    /// KeyId and the definition from it. An exact key is held in KeyNMin, the column a Simple match reads.
     /// </summary>
-    protected Dictionary<string, object> ComponentParameters { get; }
+    protected Dictionary<string, object> ComponentParameters => new Dictionary<string, object>
+    {
+        { nameof(LookupKey), LookupKey }, { nameof(KeyId), KeyId }, { nameof(LookupKeyDefinition), LookupKeyDefinition },
+        { nameof(ControlValueType), ControlValueType.Minimum }
+    };
 
-    protected System.Type ComponentType { get; }
+    /// <summary>
+    /// The editor of the column's key type: a min/max pair for a range, one value for any other key.
+    /// </summary>
+    protected System.Type ComponentType => LookupKeyDefinition?.LookupKeyType switch
+    {
+        LookupKeyType.Range or LookupKeyType.EditLookupRange or LookupKeyType.Edit2LookupRange => typeof(RangeValueFormControl),
+        LookupKeyType.MultiKey or LookupKeyType.MultiSelectKey or LookupKeyType.MultiValueLookup => null, // its editor, MultiValuePicklistFormControl, is not built yet
+        _ => typeof(FixedValueFormControl)
+    };
 }

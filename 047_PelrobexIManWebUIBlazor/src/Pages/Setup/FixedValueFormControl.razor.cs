@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
-public class FixedValueFormControl : ComponentBase
+public partial class FixedValueFormControl : ComponentBase
 {
     [Parameter]
     public int KeyId
@@ -36,11 +36,16 @@ public class FixedValueFormControl : ComponentBase
     }
 
     /// <summary>
-    /// The child form receives KeyId under the parameter name "DescriptionKeyId".
+    /// The child form receives the key first, as it takes KeyId and the definition from it, then KeyId and the
+    /// definition of this column; the one value is the key's minimum unless the maximum is asked for.
     /// </summary>
-    protected Dictionary<string, object> ComponentParameters => new Dictionary<string, object> { { "DescriptionKeyId", KeyId } };
+    protected Dictionary<string, object> ComponentParameters => new Dictionary<string, object>
+    {
+        { nameof(LookupKey), LookupKey }, { nameof(ValueFormControl.KeyId), KeyId }, { nameof(LookupKeyDefinition), LookupKeyDefinition },
+        { nameof(ValueFormControl.IsMinKey), ControlValueType != ControlValueType.Maximum }
+    };
     /// <summary>
     /// This type is rendered dynamically together with ComponentParameters.
     /// </summary>
-    protected System.Type ComponentType => typeof(FormEditControlPageForm);
+    protected System.Type ComponentType => typeof(ValueFormControl);
 }

@@ -40,7 +40,11 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         /// </summary>
         protected int MaxLength { get; set; } = 50;
 
-        protected string Value { get; set; } = string.Empty;
+        protected string Value
+        {
+            get => LookupEntryValueConverter.GetValue<string>(LookupKey, ControlValueType, KeyId);
+            set => LookupEntryValueConverter.SetValue(LookupKey, ControlValueType, KeyId, value);
+        }
 
         /// <summary>
         /// Extra attributes gathered here can be splatted onto the rendered input.

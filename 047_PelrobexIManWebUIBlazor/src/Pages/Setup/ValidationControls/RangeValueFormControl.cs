@@ -33,8 +33,16 @@ public partial class RangeValueFormControl : ComponentBase
 	/// Parameter sets for the minimum and maximum inputs, which are rendered as dynamic components
 	/// of ComponentType.
 	/// </summary>
-	protected Dictionary<string, object> MinComponentParameters { get; }
-	protected Dictionary<string, object> MaxComponentParameters { get; }
+	protected Dictionary<string, object> MinComponentParameters => BoundParameters(true);
+	protected Dictionary<string, object> MaxComponentParameters => BoundParameters(false);
+	/// <summary>
+	/// The key goes first, as ValueFormControl takes KeyId and the definition from it.
+	/// </summary>
+	private Dictionary<string, object> BoundParameters(bool isMinKey) => new Dictionary<string, object>
+	{
+		{ nameof(LookupKey), LookupKey }, { nameof(KeyId), KeyId }, { nameof(LookupKeyDefinition), LookupKeyDefinition },
+		{ nameof(ValueFormControl.IsMinKey), isMinKey }
+	};
 	/// <summary>
 	/// Private copies of the parameters, apparently kept to detect when an incoming value changes.
 	/// </summary>
@@ -43,5 +51,5 @@ public partial class RangeValueFormControl : ComponentBase
 	LookupKeyDto lookupKey;
 	LookupKeyDefinitionDto lookupKeyDefinition;
 
-	protected Type ComponentType { get; }
+	protected Type ComponentType => typeof(ValueFormControl);
 }
