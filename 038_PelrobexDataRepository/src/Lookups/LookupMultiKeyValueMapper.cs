@@ -5,12 +5,13 @@ namespace Pelrobex.Data.Repository.Lookups
     public static class LookupMultiKeyValueMapper
     {
         /// <summary>
-        /// Only the value text crosses to the DTO; Id and Version stay behind.
+        /// The id and value text cross to the DTO (the editor tells stored values apart by id); Version stays behind.
         /// </summary>
         public static LookupMultiKeyValueDto Build(LookupMultiKeyValue lookupMultiKey)
         {
             return new LookupMultiKeyValueDto
             {
+                Id = lookupMultiKey.Id,
                 LookupValue = lookupMultiKey.LookupValue
             };
         }

@@ -21,12 +21,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
     /// Form control that turns typed text into chips and keeps the collected values in
     /// LookupMultiKeyValues.
     /// </summary>
-    public class MultiValueFormControl : FluxorComponent
+    public partial class MultiValueFormControl : FluxorComponent
     {
         [Inject]
         protected IDispatcher Dispatcher { get; set; }
 
-        protected LookupMultiKeyDto LookupMultiKey { get; set; }
+        [Parameter]
+        public LookupMultiKeyDto LookupMultiKey { get; set; }
 
         protected bool IsVisible { get; set; }
 
@@ -69,13 +70,10 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
             using (TextReader reader = new StringReader(values))
             {
-                var csv = new CsvReader(reader, listSeparator) { TrimFields = true };
-                while (csv.Read())
+                var csv = new Microsoft.VisualBasic.FileIO.TextFieldParser(reader) { Delimiters = new[] { listSeparator }, TrimWhiteSpace = true };
+                while (!csv.EndOfData)
                 {
-                    for (var i = 0; i < csv.FieldsCount; i++)
-                    {
-                        result.Add(csv[i]);
-                    }
+                    result.AddRange(csv.ReadFields());
                 }
                 return result;
             }
@@ -106,7 +104,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             await Task.CompletedTask;
         }
 
-        private HashSet<LookupMultiKeyValueDto> LookupMultiKeyValues { get; }
+        private HashSet<LookupMultiKeyValueDto> LookupMultiKeyValues => LookupMultiKey.Values;
 
         private async Task AddNewValue(string value)
         {
@@ -117,8 +115,6 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             var valueDto = new LookupMultiKeyValueDto
             {
                 Id = _currentAddCounter,
-                LookupKeyValueId = 0,
-                LookupRelatedValueId = null,
                 LookupValue = value
             };
 

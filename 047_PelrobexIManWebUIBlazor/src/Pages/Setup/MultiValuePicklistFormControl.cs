@@ -6,12 +6,13 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Web;
 using Pelrobex.Data.Model.Lookups;
 using Pelrobex.IManWebUI.Blazor.Model;
+using Pelrobex.IManWebUI.Blazor.Store;
 using Pelrobex.IManWebUI.Blazor.Store.MultiValueUseCase;
 using Syncfusion.Blazor.DropDowns;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 {
-    public class MultiValuePicklistFormControl : FluxorComponent
+    public partial class MultiValuePicklistFormControl : FluxorComponent
     {
         private MultiValueFormControl MultiValueFormControl;
         [Inject]
@@ -35,20 +36,39 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         protected int MultiKeyId { get; set; }
 
         /// <summary>
-        /// Multi-keys for the current key definition, read from Fluxor state on every access.
+        /// The multi-key sets, read from Fluxor state on every access (a set belongs to no key definition: any key
+        /// column may take any set).
         /// </summary>
-        protected IEnumerable<LookupMultiKeyDto> LookupMultiKeys
+        protected IEnumerable<LookupMultiKeyDto> LookupMultiKeys => State.Value.MultiKeys;
+
+        /// <summary>The set edited while none is picked; saving it adds it.</summary>
+        private LookupMultiKeyDto NewMultiKey { get; set; } = new LookupMultiKeyDto();
+
+        protected override void OnInitialized()
         {
-            get
+            base.OnInitialized();
+            MultiKeyId = new[] { LookupKey.Key1MultiKey, LookupKey.Key2MultiKey, LookupKey.Key3MultiKey, LookupKey.Key4MultiKey, LookupKey.Key5MultiKey, LookupKey.Key6MultiKey }[KeyId - 1]?.Id ?? 0;
+            Dispatcher.Dispatch(new FetchMultiValuesAction());
+        }
+
+        /// <summary>
+        /// Picks a set for the key column (KeyId 1 to 6) and reads its values; none picked leaves the column without one.
+        /// </summary>
+        protected void SelectMultiKey(int multiKeyId)
+        {
+            MultiKeyId = multiKeyId;
+            var multiKey = LookupMultiKeys.FirstOrDefault(k => k.Id == multiKeyId);
+            switch (KeyId)
             {
-                // A definition with no entry in state yields an empty array instead of null, so
-                // callers can enumerate without a check.
-                if (State.Value.LookupMultiKeys.TryGetValue(LookupKeyDefinition.Id, out var result))
-                {
-                    return result;
-                }
-                return new LookupMultiKeyDto[] { };
+                case 1: LookupKey.Key1MultiKey = multiKey; break;
+                case 2: LookupKey.Key2MultiKey = multiKey; break;
+                case 3: LookupKey.Key3MultiKey = multiKey; break;
+                case 4: LookupKey.Key4MultiKey = multiKey; break;
+                case 5: LookupKey.Key5MultiKey = multiKey; break;
+                case 6: LookupKey.Key6MultiKey = multiKey; break;
             }
+            if (multiKey != null)
+                Dispatcher.Dispatch(new FetchMultiValueAction { Id = multiKeyId });
         }
     }
 }

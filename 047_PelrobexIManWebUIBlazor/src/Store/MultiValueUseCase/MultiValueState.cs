@@ -12,21 +12,17 @@ public class MVState
 }
     
 [FeatureState]
-public class MultiValueState
+public record MultiValueState
 {
 	/// <summary>
 	/// Fluxor needs a parameterless constructor to build the initial feature state.
 	/// </summary>
 	public static readonly MultiValueState Empty = new MultiValueState();
 
-	/// <summary>
-	/// Getter-only properties can only be set in a constructor, so these flags never change after
-	/// creation.
-	/// </summary>
-	public bool IsLoading { get; }
+	public bool IsLoading { get; init; }
 	public bool IsSaving { get; }
 	/// <summary>
 	/// The list starts empty, so readers may enumerate it without a null check.
 	/// </summary>
-	public List<LookupMultiKeyDto> MultiKeys { get; } = [];
+	public List<LookupMultiKeyDto> MultiKeys { get; init; } = [];
 }
