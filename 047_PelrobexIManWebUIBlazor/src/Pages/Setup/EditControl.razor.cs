@@ -30,12 +30,12 @@ public partial class EditControl
     };
 
     /// <summary>
-    /// The editor of the column's key type: a min/max pair for a range, one value for any other key.
+    /// The editor of the column's key type: a min/max pair for a range, a multi-key set for a multi-key, one value for any other key.
     /// </summary>
     protected System.Type ComponentType => LookupKeyDefinition?.LookupKeyType switch
     {
         LookupKeyType.Range or LookupKeyType.EditLookupRange or LookupKeyType.Edit2LookupRange => typeof(RangeValueFormControl),
-        LookupKeyType.MultiKey or LookupKeyType.MultiSelectKey or LookupKeyType.MultiValueLookup => null, // its editor, MultiValuePicklistFormControl, is not built yet
+        LookupKeyType.MultiKey or LookupKeyType.MultiSelectKey or LookupKeyType.MultiValueLookup => typeof(MultiValuePicklistFormControl),
         _ => typeof(FixedValueFormControl)
     };
 }
