@@ -49,6 +49,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             base.OnInitialized();
             MultiKeyId = new[] { LookupKey.Key1MultiKey, LookupKey.Key2MultiKey, LookupKey.Key3MultiKey, LookupKey.Key4MultiKey, LookupKey.Key5MultiKey, LookupKey.Key6MultiKey }[KeyId - 1]?.Id ?? 0;
             Dispatcher.Dispatch(new FetchMultiValuesAction());
+            // a new set, once stored, is the column's set; the next new one starts empty
+            SubscribeToAction<AddMultiValueResult>(result => { NewMultiKey = new LookupMultiKeyDto(); SelectMultiKey(result.LookupMultiKey.Id); StateHasChanged(); });
         }
 
         /// <summary>
