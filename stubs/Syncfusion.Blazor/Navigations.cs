@@ -474,6 +474,8 @@ namespace Syncfusion.Blazor.Navigations
     {
         [Parameter] public RenderFragment ChildContent { get; set; }
 
+        [Parameter] public List<AccordionItem> Items { get; set; }
+
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             OpenRoot(builder, "div", "e-accordion");

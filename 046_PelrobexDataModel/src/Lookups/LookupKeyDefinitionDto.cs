@@ -26,5 +26,8 @@ namespace Pelrobex.Data.Model.Lookups
         /// Allows a catch-all entry at this tier.
         /// </summary>
         public bool AllowCatchAll { get; set; }
+
+        /// <summary>A copy of the definition's members (the Parent is the same instance).</summary>
+        public LookupKeyDefinitionDto Clone() => (LookupKeyDefinitionDto)MemberwiseClone();
     }
 }

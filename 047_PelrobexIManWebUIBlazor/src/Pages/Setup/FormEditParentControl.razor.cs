@@ -6,7 +6,7 @@ using Pelrobex.IManWebUI.Blazor.Store.EditUseCase;
 
 namespace Pelrobex.IManWebUI.Blazor.Pages.Setup;
 
-public class FormEditParentControl : FluxorComponent
+public partial class FormEditParentControl : FluxorComponent
 {
     [Inject]
     protected IState<EditState> EditState

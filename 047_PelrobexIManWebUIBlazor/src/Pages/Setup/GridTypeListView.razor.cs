@@ -41,6 +41,23 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
         protected LookupKeyDto CurrentEditItem { get; set; }
 
+        /// <summary>The definitions of the six key columns; a column with no definition (an empty one) is null.</summary>
+        protected LookupKeyDefinitionDto[] Columns => new[] { LookupKey1Definition, LookupKey2Definition, LookupKey3Definition,
+            LookupKey4Definition, LookupKey5Definition, LookupKey6Definition }.Select(d => d?.Id > 0 ? d : null).ToArray();
+
+        protected static object KeyValue(LookupKeyDto key, int keyId) => keyId switch
+        {
+            1 => key.Key1Min, 2 => key.Key2Min, 3 => key.Key3Min, 4 => key.Key4Min, 5 => key.Key5Min, _ => key.Key6Min
+        };
+
+        protected void OnClickAdd() => CurrentEditItem = new LookupKeyDto { LookupId = EditState.Value.LookupId };
+
+        protected async Task OnEditConfirm(bool confirmed)
+        {
+            await OnSubmit();
+            CurrentEditItem = null;
+        }
+
         protected async Task OnSubmit()
         {
             // An Id of zero marks an item not yet stored, so it is added; any other Id updates the

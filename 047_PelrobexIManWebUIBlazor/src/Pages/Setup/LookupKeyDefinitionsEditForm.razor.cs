@@ -32,13 +32,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 				#endregion Parameters
 
 				#region Parameterised Properties ---------------------
-				protected string EditContext => DtoEditContext.LookupKeyDefinition;
+				protected string EditContext => nameof(LookupKeyDefinitionDto);
 				protected bool Visibility { get; set; } = false;
 				/// <summary>
 				/// Boolean definitions carry no value to enter, so only non-boolean definitions
 				/// require one. False while no DTO is loaded.
 				/// </summary>
-				protected bool RequiresValue { get { return State.Value.Dto != null && State.Value.Dto.DataType != DataTypeEnum.BooleanDataType; } }
+				protected bool RequiresValue { get { return State.Value.EditLookupKeyDefinitions.LastOrDefault() != null && State.Value.EditLookupKeyDefinitions.Last().LookupKeyValueType != Pelrobex.Resources.IntManFieldTypeEnum.eBoolean; } }
 				protected string DeleteMesage { get; set; } = BlazorUIRsrc.LOOKUPKEY_VALUE_DELETE_WO_DEF_OR_KEYS;
 				protected int[] ExpandedIndices { get; set; } = new int[] { };
 
@@ -68,7 +68,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 						// closes instead of showing an empty accordion.
 						if (State.Value.EditLookupKeyDefinitions.Any() == false)
 						{
-								Close();
+								Visibility = false;
 						}
 						await Task.CompletedTask;
 				}
@@ -88,8 +88,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 						// Matching is by reference, so only the instance passed in counts. Boolean
 						// definitions never get the longer warning, even when they have entries.
 						bool hasEntries = State.Value.EditLookupKeyDefinitions.Any(definition => ((definition == item)
-								&& (definition.DataType != DataTypeEnum.BooleanDataType) 
-								&& (definition.LookupKeyDefinitionEntries.Any())));
+								&& (definition.LookupKeyValueType != Pelrobex.Resources.IntManFieldTypeEnum.eBoolean) 
+								&& (definition.HasFurtherTier)));
 
 						// Reset on every call, so the previous item's message never carries over
 						// to the next dialog.

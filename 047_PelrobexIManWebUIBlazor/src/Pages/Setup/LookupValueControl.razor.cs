@@ -39,26 +39,26 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         [Microsoft.AspNetCore.Components.Parameter]
         public ControlValueType ControlValueType { get; set; }
 
-        protected bool IsLoading => EditState.Value.Mode == Pelrobex.IManWebUI.Blazor.Model.EditModes.EditMode.Loading;
+        protected bool IsLoading => EditState.Value.IsLoading;
 
         /// <summary>
         /// Only the control whose depth equals the context length shows the item being edited;
         /// controls at other depths get null.
         /// </summary>
-        public LookupKeyDefinitionDto? LookupKeyDefinition => EditState.Value.Context.Length == EditDepth ? EditState.Value.EditItem.Model : null;
+        public LookupKeyDefinitionDto? LookupKeyDefinition => EditState.Value.Context.Length == EditDepth ? CurrentEditItem : null;
 
         /// <summary>
         /// Depth 1 has no parent. Otherwise the parent is the definition at the previous level
         /// whose value matches the selected context key; for EditDepth 3 both lookups use index 1.
         /// </summary>
-        protected LookupKeyDefinitionDto? ParentDefintionForLookupDefinitionEdit => EditDepth <= 1 ? null : EditState.Value.LookupKeyDefinitionsAtDepth[EditDepth - 2].FirstOrDefault(k => k.LookupValue == EditState.Value.Context[EditDepth - 2]);
+        protected LookupKeyDefinitionDto? ParentDefintionForLookupDefinitionEdit => EditDepth <= 1 ? null : EditState.Value.LookupValueDefinitions[EditDepth - 2].FirstOrDefault(k => k.LookupValue == EditState.Value.Context[EditDepth - 2]);
 
         protected int NextDepth => EditDepth + 1;
 
         /// <summary>
         /// EditDepth is 1-based while the per-depth list is 0-based.
         /// </summary>
-        protected IEnumerable<LookupKeyDefinitionDto> Values => EditState.Value.LookupKeyDefinitionsAtDepth[EditDepth - 1] ?? [];
+        protected IEnumerable<LookupKeyDefinitionDto> Values => EditState.Value.LookupValueDefinitions[EditDepth - 1] ?? [];
 
         protected bool ShowRightHandPain { get; set; } = false;
 
@@ -66,27 +66,24 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         /// A catch-all key counts as valid regardless of edits; any other key counts as valid only
         /// while the form is not dirty.
         /// </summary>
-        protected bool LookupKeyFormValid => LookupKeyDefinitionEditForm is null ? false : LookupKeyDefinitionEditForm.LookupWithEditDepth.Model.LookupKeyType == LookupKeyType.CatchAll ? true : !LookupKeyDefinitionEditForm.IsDirty;
+        protected bool LookupKeyFormValid => LookupKeyDefinitionEditForm is null ? false : LookupKeyDefinitionEditForm.LookupKeyDefinition.LookupKeyType == LookupKeyType.CatchAll ? true : !string.IsNullOrEmpty(LookupKeyDefinitionEditForm.LookupKeyDefinition.LookupValue?.ToString());
 
         protected bool IsEditing { get; } = false;
 
         protected string DeleteMesage { get; private set; } = string.Empty;
 
-        protected async Task AddAllChildICanSee() =>
-            Dispatcher.Dispatch(new MergeLookupKeyDefinitionToDepthAction(NextDepth, ParentDefintionForLookupDefinitionEdit));
-
         protected async Task OnClickSelect(LookupKeyDefinitionDto item) =>
-            Dispatcher.Dispatch(new SelectToDepthAction(EditDepth - 1));
+            Dispatcher.Dispatch(new SelectLookupValueAction(NextDepth, item.LookupValue?.ToString()));
 
         protected async Task OnClickNext(LookupKeyDefinitionDto item) =>
-            SaveDialog?.Show(item);
+            SaveDialog?.Show(item.LookupValue?.ToString());
 
         /// <summary>
         /// The new value inherits the parent id of the first existing sibling, or 0 when this depth
         /// has none yet.
         /// </summary>
         protected async Task OnClickAdd() =>
-            CurrentEditItem = new LookupKeyDefinitionDto { ParentDefinitionId = EditState.Value.LookupKeyDefinitionsAtDepth[EditDepth - 1].FirstOrDefault()?.ParentDefinitionId ?? 0, AllowCatchAll = true, SingletonLookupTable = false, LookupId = LookupKey.LookupId, LookupKeyType = LookupKeyType.Constant, DepthLevel = EditDepth, KeyName = LookupKey.KeyName, LookupKeyHasAKey = LookupKey.ClassRelevance != ClassRelevance.NotApplicable };
+            CurrentEditItem = new LookupKeyDefinitionDto { Parent = ParentDefintionForLookupDefinitionEdit ?? EditState.Value.EntryDefinition, AllowCatchAll = true, LookupId = EditState.Value.LookupId, LookupKeyType = LookupKeyType.Constant, KeyName = Values.FirstOrDefault()?.KeyName ?? string.Empty };
 
         protected async Task OnClickCancelLookupKeyEdit()
         {
@@ -147,11 +144,13 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             {
                 // Copies the edited fields onto the pending item before dispatching the save for
                 // this depth.
-                CurrentEditItem!.LookupKeyType = LookupKeyDefinitionEditForm!.LookupWithEditDepth.LookupKeyDefinition.LookupKeyType;
-                CurrentEditItem!.LookupValue = LookupKeyDefinitionEditForm!.LookupWithEditDepth.LookupKeyDefinition.LookupValue;
-                CurrentEditItem!.AllowCatchAll = LookupKeyDefinitionEditForm!.LookupWithEditDepth.LookupKeyDefinition.AllowCatchAll;
-                CurrentEditItem!.KeyName = LookupKeyDefinitionEditForm!.LookupWithEditDepth.LookupKeyDefinition.KeyName;
-                Dispatcher.Dispatch(new Store.SaveValueLookupKeyDefinitionsAction(EditDepth, ParentDefintionForLookupDefinitionEdit));
+                CurrentEditItem!.LookupKeyType = LookupKeyDefinitionEditForm!.LookupKeyDefinition.LookupKeyType;
+                CurrentEditItem!.LookupValue = LookupKeyDefinitionEditForm!.LookupKeyDefinition.LookupValue;
+                CurrentEditItem!.AllowCatchAll = LookupKeyDefinitionEditForm!.LookupKeyDefinition.AllowCatchAll;
+                CurrentEditItem!.KeyName = LookupKeyDefinitionEditForm!.LookupKeyDefinition.KeyName;
+                // the new value joins its tier, which is then sent (UpdateDefinitionsForValue)
+                Dispatcher.Dispatch(new Store.AddValueLookupKeyDefinitionsAction(EditDepth, ParentDefintionForLookupDefinitionEdit, CurrentEditItem));
+                CurrentEditItem = null;
             }
         }
     }

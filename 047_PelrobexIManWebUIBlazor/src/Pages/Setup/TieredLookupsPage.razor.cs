@@ -112,15 +112,18 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 }
                 else
                 {
-                    Dispatcher.Dispatch(new InitialiseTieredLookupAction(_confirmSaveDialog.Item, created: true));
+                    Dispatcher.Dispatch(new InitialiseTieredLookupAction(_confirmSaveDialog.Item, SaveChanges: true));
                 }
             }
             else
             {
                 Dispatcher.Dispatch(new UnloadForNavigateAwayAction());
-                // When the user declines, navigation resumes to the stored target; for a dropdown
-                // change that target is empty.
-                NavigationManager.NavigateTo(_navigationTarget, false, false);
+                // When the user declines, navigation resumes to the stored target; a dropdown change
+                // (no target) opens the chosen lookup without saving.
+                if (string.IsNullOrEmpty(_navigationTarget))
+                    Dispatcher.Dispatch(new InitialiseTieredLookupAction(_confirmSaveDialog.Item, SaveChanges: false));
+                else
+                    NavigationManager.NavigateTo(_navigationTarget, false, false);
                 _navigationTarget = string.Empty;
             }
             await Task.CompletedTask;
@@ -135,6 +138,12 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
         #region Event Handlers
 
+        protected override void OnInitialized()
+        {
+            base.OnInitialized();
+            Dispatcher.Dispatch(new FetchTieredLookupsAction());
+        }
+
         protected async Task OntieredLookupChanging(Syncfusion.Blazor.DropDowns.SelectEventArgs<LookupKeyDefinitionDto> evtArgs)
         {
             if (EditState.Value.HasChanges)
@@ -145,7 +154,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             }
             else
             {
-                Dispatcher.Dispatch(new InitialiseTieredLookupAction(evtArgs.ItemData, created: false));
+                Dispatcher.Dispatch(new InitialiseTieredLookupAction(evtArgs.ItemData, SaveChanges: false));
                 ShowFormEditParentControl = true;
                 // Yields one tick so the edit control can render and reset its state before the
                 // new lookup is shown.
@@ -156,7 +165,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         #endregion
 
         #region Props
-        protected bool IsLoading => EditLookupKeyDefinitionState.Value.InProgress || EditState.Value.InProgress;
+        protected bool IsLoading => EditLookupKeyDefinitionState.Value.IsLoading || EditState.Value.IsLoading;
         #endregion
     }
 

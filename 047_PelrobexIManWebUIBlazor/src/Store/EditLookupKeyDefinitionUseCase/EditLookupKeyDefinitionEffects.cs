@@ -52,7 +52,7 @@ public class EditLookupKeyDefinitionEffects
     }
 
     [EffectMethod]
-    public async Task HandleFetchTieredLookupsResult(FetchTieredLookupsResult action, IDispatcher dispatcher)
+    public async Task HandleFetchTieredLookupsAction(FetchTieredLookupsAction action, IDispatcher dispatcher)
     {
         List<LookupKeyDefinitionDto> lookupKeyDefinitions = await _dataManager.GetEntryDefinitions();
         dispatcher.Dispatch(new FetchTieredLookupsResult(lookupKeyDefinitions));

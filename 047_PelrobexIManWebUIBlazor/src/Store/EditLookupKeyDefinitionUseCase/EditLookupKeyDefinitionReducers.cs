@@ -31,4 +31,11 @@ public static class EditLookupKeyDefinitionReducers
 
         return state with { IsLoading = false, LookupKeyDefinitions = lookupKeyDefinitions, DistinctKeys = action.DistinctKeyNames };
     }
+
+    [ReducerMethod(typeof(FetchTieredLookupsAction))]
+    public static EditLookupKeyDefinitionState ReduceFetchTieredLookupsAction(EditLookupKeyDefinitionState state) => state with { IsLoading = true };
+
+    [ReducerMethod]
+    public static EditLookupKeyDefinitionState ReduceFetchTieredLookupsResult(EditLookupKeyDefinitionState state, FetchTieredLookupsResult action) =>
+        state with { IsLoading = false, EntryDefinitions = action.LookupKeyDefinitions };
 }

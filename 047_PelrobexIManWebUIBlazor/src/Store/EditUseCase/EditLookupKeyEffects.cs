@@ -13,10 +13,11 @@ public class EditLookupKeyEffects
 	private readonly IDataManager _dataManager;
 	private readonly NavigationManager _navigationManager;
 
-	public EditLookupKeyEffects(IDataManager dataManager, NavigationManager navigationManager)
+	public EditLookupKeyEffects(IDataManager dataManager, NavigationManager navigationManager, IState<EditState> editState)
 	{
 	    _dataManager = dataManager;
 	    _navigationManager = navigationManager;
+	    EditState = editState;
 	}
 	private IState<EditState> _editState;
 
@@ -33,13 +34,6 @@ public class EditLookupKeyEffects
 	public async Task HandleFetchLookupKeysAction(ClearLookupKeysAction action, IDispatcher dispatcher)
 	{
 		dispatcher.Dispatch(new FetchLookupKeysResult(action.EditDepth, new List<LookupKeyDto>(), false));
-		await Task.CompletedTask;
-	}
-
-	[EffectMethod]
-	public async Task HandleFetchLookupKeysResult(FetchLookupKeysResult action, IDispatcher dispatcher)
-	{
-		dispatcher.Dispatch(new FetchLookupKeysResult(EditState.Value.EditDepth, EditState.Value.LookupKeys.ToList(), true));
 		await Task.CompletedTask;
 	}
 
@@ -140,9 +134,9 @@ public class EditLookupKeyEffects
 	[EffectMethod]
 	public async Task HandleSelectLookupValueAction(SelectLookupValueAction action, IDispatcher dispatcher)
 	{
-		// The next level is derived from the last loaded key definition. LastOrDefault yields null
-		// when none are loaded.
-		dispatcher.Dispatch(new GetNextLookupKeyDefinitionsAction(EditState.Value.KeyDefinitions.LastOrDefault(), action.EditDepth));
+		// The next level is the one under the value selected in the tier above it.
+		dispatcher.Dispatch(new GetNextLookupKeyDefinitionsAction(EditState.Value.LookupValueDefinitions[action.EditDepth - 2]
+			.First(value => value.LookupValue?.ToString() == action.SelectedValue), action.EditDepth));
 		await Task.CompletedTask;
 	}
 

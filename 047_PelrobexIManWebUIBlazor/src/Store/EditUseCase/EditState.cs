@@ -7,7 +7,7 @@ namespace Pelrobex.IManWebUI.Blazor.Store.EditUseCase;
 /// Fluxor feature state for the lookup edit screen.
 /// </summary>
 [FeatureState]
-public class EditState
+public partial class EditState
 {
 	/// <summary>
 	/// Upper bound on the number of key definition levels.
@@ -47,9 +47,9 @@ public class EditState
 
 	public bool IsLoading => _isLoading;
 	public int EditDepth => _editDepth;
-	public bool HasChanges { get; }
+	public bool HasChanges { get; init; }
 	public int AddNewLookupKeyId { get; set; }
-	public string LookupId { get; }
+	public string LookupId { get; init; }
 
 	public LookupKeyDefinitionDto EntryDefinition => _entryDefinition;
 	public IEnumerable<LookupKeyDefinitionDto> KeyDefinitions => _keyDefinitions;
@@ -64,5 +64,30 @@ public class EditState
 	/// <summary>
 	/// Context values sent with both key fetches and key saves.
 	/// </summary>
-	public string[] Context { get; }
+	public string[] Context { get; init; } = [];
+
+	/// <summary>
+	/// The path down to the key tier: the lookup, the selected values, then the key names of the key tier's
+	/// definitions, padded so that six key columns follow any depth.
+	/// </summary>
+	public string[] EditContext => Context.Prepend(LookupId).Concat(KeyDefinitions.Select(d => d.KeyName ?? string.Empty))
+		.Concat(Enumerable.Repeat(string.Empty, MAX_KEY_DEFINITIONS)).ToArray();
+
+	/// <summary>The key tier's definitions by key name.</summary>
+	public Dictionary<string, LookupKeyDefinitionDto> CachedLookupKeyDefinition =>
+		KeyDefinitions.GroupBy(d => d.KeyName ?? string.Empty).ToDictionary(g => g.Key, g => g.First());
+
+	/// <summary>The initial state (what the store starts from and returns to when the page is left).</summary>
+	internal static EditState Initial => new();
+
+	/// <summary>A copy with the given members changed.</summary>
+	internal EditState With(bool? isLoading = null, int? editDepth = null, IEnumerable<LookupKeyDefinitionDto> keyDefinitions = null,
+		IEnumerable<LookupKeyDefinitionDto>[] lookupValueDefinitions = null, IEnumerable<LookupKeyDto> lookupKeys = null,
+		List<LookupKeyBatchUpdateEntryDto> pendingUpdates = null, bool? hasChanges = null, string[] context = null) =>
+		new(isLoading ?? _isLoading, _addNewLookupKeyId, _entryDefinition, keyDefinitions ?? _keyDefinitions,
+			lookupValueDefinitions ?? _lookupValueDefinitions, lookupKeys ?? _lookupKeys, pendingUpdates ?? _pendingUpdates)
+		{
+			LookupId = LookupId, Context = context ?? Context, HasChanges = hasChanges ?? HasChanges,
+			_editDepth = editDepth ?? _editDepth
+		};
 }
