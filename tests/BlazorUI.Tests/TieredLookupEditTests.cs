@@ -29,6 +29,10 @@ namespace BlazorUI.Tests
                 "/entityPersistence/LookupKeyDefinition/GetNextKeyDefinitions" => proxy.Sent[^1].Contains("\"UK\"")
                     ? Json($"{{\"IsLookupValueResult\":false,\"LookupKeyDefinitions\":[{Definition(7, "TAX", "", "Product", 0)}],\"DistinctKeyNames\":[]}}")
                     : Json($"{{\"IsLookupValueResult\":true,\"LookupKeyDefinitions\":[{Definition(5, "TAX", "UK", "Country", 13)},{Definition(6, "TAX", "FR", "Country", 13)}],\"DistinctKeyNames\":[]}}"),
+                "/entityPersistence/LookupKeyDefinition/UpdateDefinitionsForValue" =>
+                    Json($"{{\"LookupKeyDefinitions\":[{Definition(5, "TAX", "UK", "Country", 13)},{Definition(6, "TAX", "FR", "Country", 13)},{Definition(8, "TAX", "DE", "Country", 13)}]}}"),
+                "/entityPersistence/LookupKey/HasKeys" => Json("{\"LookupId\":\"TAX\",\"HasKeys\":true}"),
+                "/entityPersistence/LookupKeyDefinition/DeleteFromParent" => Json("{\"Success\":true,\"DistinctKeyNames\":[]}"),
                 "/entityPersistence/LookupKey/GetKeys" or "/entityPersistence/LookupKey/UpdateKeys" =>
                     Json("[{\"Id\":9,\"LookupId\":\"TAX\",\"Key1Min\":{\"ValueType\":\"System.String\",\"Value\":\"Books\"},\"ResultValue\":{\"ValueType\":\"System.String\",\"Value\":\"T0\"}}]"),
                 _ => new HttpResponseMessage(HttpStatusCode.NotFound)
@@ -114,6 +118,31 @@ namespace BlazorUI.Tests
             var saved = proxy.Asked.IndexOf("/entityPersistence/LookupKey/UpdateKeys");
             Assert.True(saved >= 0 && saved < proxy.Asked.LastIndexOf("/entityPersistence/LookupKeyDefinition/GetNextKeyDefinitions"));
             Assert.Contains("\"lookupId\":\"TAX\"", proxy.Sent[proxy.Sent.FindIndex(s => s.Contains("lookupKeyBatchEntries"))]);
+        }
+
+        [Fact]
+        public async Task ValuesAreAddedUnderTheirParentAndDeletedAfterAWarningOfTheirKeys()
+        {
+            var proxy = TieredLookupProxy();
+            var router = await OpenTaxUnderUk();
+
+            // a new value is sent with the rest of its tier, under the lookup's entry definition
+            await router.Find("button.lookup-value-add").ClickAsync(new MouseEventArgs());
+            await router.Find("div.lookup-value-control input[type=text]").ChangeAsync(new ChangeEventArgs { Value = "DE" });
+            await router.Find("button.lookup-value-save").ClickAsync(new MouseEventArgs());
+            router.WaitForAssertion(() => Assert.Equal(new[] { "UK", "FR", "DE" }, router.FindAll("button.lookup-value").Select(b => b.TextContent)));
+            var sent = proxy.Sent.Last(s => s.Contains("\"lookupKeyDefinitions\""));
+            Assert.Contains("\"parent\":{\"id\":4", sent);
+            Assert.Contains("\"Value\":\"FR\"", sent);
+
+            // deleting a value that has keys warns of them first
+            await router.FindAll("button.lookup-value-delete")[1].ClickAsync(new MouseEventArgs());
+            router.WaitForAssertion(() => Assert.Contains("/entityPersistence/LookupKey/HasKeys?lookupId=TAX&lookupKeyContext=FR", proxy.Asked));
+            Assert.Contains("any linked lookup keys for the values will be deleted", router.FindAll("div.e-dialog").Single().TextContent);
+            Assert.DoesNotContain("/entityPersistence/LookupKeyDefinition/DeleteFromParent", proxy.Asked);
+            await ConfirmDialog(router, "Delete value", "OK");
+            router.WaitForAssertion(() => Assert.Equal(new[] { "UK", "DE" }, router.FindAll("button.lookup-value").Select(b => b.TextContent)));
+            Assert.Contains("\"id\":6", proxy.Sent[^1]);
         }
     }
 }
