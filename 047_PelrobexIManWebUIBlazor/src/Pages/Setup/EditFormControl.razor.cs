@@ -58,7 +58,8 @@ using Pelrobex.Data.Model.Lookups;
         
         public string EditContext { get; }
         
-        protected bool IsVisible { get; set; }
+        /// <summary>Open as it is placed: its holder places it while a key is being edited.</summary>
+        protected bool IsVisible { get; set; } = true;
         
       
         private async Task OnConfirmClick(MouseEventArgs args)
