@@ -34,7 +34,7 @@ namespace BlazorUI.Tests
                 "/entityPersistence/LookupKey/HasKeys" => Json("{\"LookupId\":\"TAX\",\"HasKeys\":true}"),
                 "/entityPersistence/LookupKeyDefinition/DeleteFromParent" => Json("{\"Success\":true,\"DistinctKeyNames\":[]}"),
                 "/entityPersistence/LookupKey/GetKeys" or "/entityPersistence/LookupKey/UpdateKeys" =>
-                    Json("[{\"Id\":9,\"LookupId\":\"TAX\",\"Key1Min\":{\"ValueType\":\"System.String\",\"Value\":\"Books\"},\"ResultValue\":{\"ValueType\":\"System.String\",\"Value\":\"T0\"}}]"),
+                    Json("[{\"Id\":9,\"LookupId\":\"TAX\",\"Key3Min\":{\"ValueType\":\"System.String\",\"Value\":\"Books\"},\"ResultValue\":{\"ValueType\":\"System.String\",\"Value\":\"T0\"}}]"),
                 _ => new HttpResponseMessage(HttpStatusCode.NotFound)
             });
             return proxy;
@@ -132,6 +132,7 @@ namespace BlazorUI.Tests
             await router.Find("button.lookup-value-save").ClickAsync(new MouseEventArgs());
             router.WaitForAssertion(() => Assert.Equal(new[] { "UK", "FR", "DE" }, router.FindAll("button.lookup-value").Select(b => b.TextContent)));
             var sent = proxy.Sent.Last(s => s.Contains("\"lookupKeyDefinitions\""));
+            Assert.Contains("\"parentLookupKeyDefinition\":{\"id\":4", sent);
             Assert.Contains("\"parent\":{\"id\":4", sent);
             Assert.Contains("\"Value\":\"FR\"", sent);
 

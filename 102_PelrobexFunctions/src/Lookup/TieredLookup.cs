@@ -54,7 +54,7 @@ namespace Pelrobex.Functions.Lookup
             }
 
             // Passed to the next definition request; it holds the query value only when the
-            // previous tier was of type ResultValue, otherwise empty.
+            // previous tier was of type ResultValue or Tiered, otherwise empty.
             VariantObject lastResult = string.Empty;
             var definitions = new List<LookupKeyDefinitionDto>();
             var lookupKeyQueryParameters = new List<LookupKeyQueryParameter>();
@@ -103,9 +103,9 @@ namespace Pelrobex.Functions.Lookup
                 }
 
                 lookupKeyQueryParameters.Add(query);
-                // The value of a ResultValue tier takes part in selecting the next tier's
-                // definition.
-                lastResult = lookupKeyDefinition.LookupKeyType == LookupKeyType.ResultValue ? query.Value : (VariantObject)string.Empty;
+                // The value of a ResultValue tier, or of a Tiered one (whose values are the definitions
+                // under it, as 038 makes and lists them), takes part in selecting the next tier's definition.
+                lastResult = lookupKeyDefinition.LookupKeyType == LookupKeyType.ResultValue || lookupKeyDefinition.LookupKeyType == LookupKeyType.Tiered ? query.Value : (VariantObject)string.Empty;
 
                 keyDefParent = new int?(lookupKeyDefinition.Id);
                 iteration++;

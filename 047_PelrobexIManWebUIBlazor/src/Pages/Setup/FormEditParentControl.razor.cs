@@ -53,17 +53,16 @@ public partial class FormEditParentControl : FluxorComponent
     public string Visibilty => EditDepth > EditContext.Length - 1 ? "none" : "block";
 
     /// <summary>
-    /// Falls back to an empty definition when the key is not cached. Indexing does no range check,
-    /// so depth plus offset must stay below the context length or an exception is thrown.
+    /// Key column n as the engine's TieredLookup (102) reads it: one key column a tier of the definition chain, the
+    /// lookup's entry first, then one a selected value, so the key tier's first definition is column Context.Length + 2.
+    /// An empty definition where the key tier has none.
     /// </summary>
-    protected LookupKeyDefinitionDto LookupKey1Definition => EditState.Value.CachedLookupKeyDefinition.ContainsKey(EditContext[EditDepth]) ? EditState.Value.CachedLookupKeyDefinition[EditContext[EditDepth]] : new LookupKeyDefinitionDto();
-    protected LookupKeyDefinitionDto LookupKey2Definition => EditState.Value.CachedLookupKeyDefinition.ContainsKey(EditContext[EditDepth + 1]) ? EditState.Value.CachedLookupKeyDefinition[EditContext[EditDepth + 1]] : new LookupKeyDefinitionDto();
-    protected LookupKeyDefinitionDto LookupKey3Definition => EditState.Value.CachedLookupKeyDefinition.ContainsKey(EditContext[EditDepth + 2]) ? EditState.Value.CachedLookupKeyDefinition[EditContext[EditDepth + 2]] : new LookupKeyDefinitionDto();
-    protected LookupKeyDefinitionDto LookupKey4Definition => EditState.Value.CachedLookupKeyDefinition.ContainsKey(EditContext[EditDepth + 3]) ? EditState.Value.CachedLookupKeyDefinition[EditContext[EditDepth + 3]] : new LookupKeyDefinitionDto();
-    protected LookupKeyDefinitionDto LookupKey5Definition => EditState.Value.CachedLookupKeyDefinition.ContainsKey(EditContext[EditDepth + 4]) ? EditState.Value.CachedLookupKeyDefinition[EditContext[EditDepth + 4]] : new LookupKeyDefinitionDto();
-    /// <summary>
-    /// Needs EditDepth + 5 below the context length, which means at least six entries from the
-    /// current depth onward.
-    /// </summary>
-    protected LookupKeyDefinitionDto LookupKey6Definition => EditState.Value.CachedLookupKeyDefinition.ContainsKey(EditContext[EditDepth + 5]) ? EditState.Value.CachedLookupKeyDefinition[EditContext[EditDepth + 5]] : new LookupKeyDefinitionDto();
+    private LookupKeyDefinitionDto KeyColumn(int n) => EditState.Value.KeyDefinitions.ElementAtOrDefault(n - EditState.Value.Context.Length - 2) ?? new LookupKeyDefinitionDto();
+
+    protected LookupKeyDefinitionDto LookupKey1Definition => KeyColumn(1);
+    protected LookupKeyDefinitionDto LookupKey2Definition => KeyColumn(2);
+    protected LookupKeyDefinitionDto LookupKey3Definition => KeyColumn(3);
+    protected LookupKeyDefinitionDto LookupKey4Definition => KeyColumn(4);
+    protected LookupKeyDefinitionDto LookupKey5Definition => KeyColumn(5);
+    protected LookupKeyDefinitionDto LookupKey6Definition => KeyColumn(6);
 }

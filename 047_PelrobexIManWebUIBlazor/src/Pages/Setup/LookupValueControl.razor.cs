@@ -148,8 +148,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 CurrentEditItem!.LookupValue = LookupKeyDefinitionEditForm!.LookupKeyDefinition.LookupValue;
                 CurrentEditItem!.AllowCatchAll = LookupKeyDefinitionEditForm!.LookupKeyDefinition.AllowCatchAll;
                 CurrentEditItem!.KeyName = LookupKeyDefinitionEditForm!.LookupKeyDefinition.KeyName;
-                // the new value joins its tier, which is then sent (UpdateDefinitionsForValue)
-                Dispatcher.Dispatch(new Store.AddValueLookupKeyDefinitionsAction(EditDepth, ParentDefintionForLookupDefinitionEdit, CurrentEditItem));
+                // the new value joins its tier, which is then sent (UpdateDefinitionsForValue) under the new value's parent (the entry at depth 1)
+                Dispatcher.Dispatch(new Store.AddValueLookupKeyDefinitionsAction(EditDepth, CurrentEditItem!.Parent, CurrentEditItem));
                 CurrentEditItem = null;
             }
         }

@@ -73,10 +73,6 @@ public partial class EditState
 	public string[] EditContext => Context.Prepend(LookupId).Concat(KeyDefinitions.Select(d => d.KeyName ?? string.Empty))
 		.Concat(Enumerable.Repeat(string.Empty, MAX_KEY_DEFINITIONS)).ToArray();
 
-	/// <summary>The key tier's definitions by key name.</summary>
-	public Dictionary<string, LookupKeyDefinitionDto> CachedLookupKeyDefinition =>
-		KeyDefinitions.GroupBy(d => d.KeyName ?? string.Empty).ToDictionary(g => g.Key, g => g.First());
-
 	/// <summary>The initial state (what the store starts from and returns to when the page is left).</summary>
 	internal static EditState Initial => new();
 
