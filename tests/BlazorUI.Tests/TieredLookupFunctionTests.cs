@@ -22,7 +22,7 @@ namespace BlazorUI.Tests
             Proxy(_ => new HttpResponseMessage(HttpStatusCode.NotFound));
             await StartStore();
             var entry = new LookupKeyDefinitionDto { Id = 4, LookupId = "TAX", LookupValue = "Tax codes", KeyName = "Country", LookupKeyType = LookupKeyType.Tiered };
-            // the tiered lookup the page has initialised (EditState has no reducer in this tree yet)
+            // the tiered lookup the page has initialised
             _bunit.Services.GetRequiredService<IStore>().Features.Values.OfType<IFeature<EditState>>().Single().RestoreState(
                 new EditState(false, 0, entry, [], [], [], new List<LookupKeyBatchUpdateEntryDto>()));
 
