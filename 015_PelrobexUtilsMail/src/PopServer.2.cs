@@ -167,7 +167,7 @@ namespace Pelrobex.Utils.Mail
 
         public void DeleteMail(Email email)
         {
-            // Uses the current session and never calls Connect itself, unlike the read methods.
+            Connect();
             ActionSuccessful(_mailServer.DeleteByUidl(email.Uidl));
         }
 

@@ -1,6 +1,13 @@
 using System;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using MediatR;
 using Pelrobex.Data.Model.Pop;
+using Pelrobex.Data.Repository.Pop;
+using Pelrobex.Data.Transform;
+using Pelrobex.Data.Transform.IOControllers;
+using Pelrobex.JobDefinition;
 using Pelrobex.Data.Model.Smtp;
 using Pelrobex.Log;
 using Pelrobex.Resources;
@@ -64,6 +71,30 @@ namespace Mail.Tests
             Assert.Equal(1, imap.Count());
         }
 
+        [Fact]
+        public void EmailReaderDeletesEachMailItReadFromThePop3Server()
+        {
+            using var server = new MailServer();
+            Send(server, "Orders 7");
+            Send(server, "Newsletter");
+            var job = new JobDefinition { JobId = "ORDERS" };
+            TransformDefinition reader = job.CreateTransform(null, "ORDERS0", TransformTypes.eRead, (int)eInputReaderType.eCSVReader);
+            reader.IOController.Type = IOControllerType.eEmailController;
+            reader.IOController.SetProperty(GlobalResources.XML_ATTR_EMAIL_IO_HOST, "mailbox");
+            reader.IOController.SetProperty(GlobalResources.XML_ATTR_EMAIL_IO_SUBJECT_FILTER, "Orders*");
+            reader.IOController.SetProperty(GlobalResources.XML_ATTR_EMAIL_IO_DELETE_FROM_SERVER, bool.TrueString);
+            var factory = new EmailServerControllerFactory(new PopServers(Account(EMailServerType.POP3, server.Pop3Port)), Emails);
+            var adapter = new EMailIOControllerAdapter(reader, reader.IOController.Options,
+                new TransformAuditController(job.JobId, 1, "test", false, null, new NoTraces()), factory, null);
+
+            Assert.False(adapter.EOF);
+            Assert.Equal(Csv, adapter.FetchNextBinaryData());
+            Assert.True(adapter.EOF);
+
+            using (var pop = factory.CreateEmailServerController("mailbox", new NullTracerSlim()))
+                Assert.Equal("Newsletter", Assert.Single(pop.RetrieveEmails()).Subject);
+        }
+
         private static void Send(MailServer server, string subject)
         {
             var dto = new SmtpDto { Type = SmtpServerType.Smtp, Host = "127.0.0.1", Port = server.SmtpPort };
@@ -92,6 +123,27 @@ namespace Mail.Tests
                 ConnectTimeout = 10,
                 ReadTimeout = 10
             };
+        }
+
+        /// <summary>The stored mail server the mediator hands out (038's GetByIdRequest).</summary>
+        private sealed class PopServers : IMediator
+        {
+            private readonly PopDto _account;
+
+            public PopServers(PopDto account) => _account = account;
+
+            public Task<TResponse> Send<TResponse>(IRequest<TResponse> request, CancellationToken cancellationToken = default)
+                => Task.FromResult((TResponse)(object)(((GetByIdRequest)(object)request).PopServerId == _account.Id ? _account : null));
+
+            public Task<object> Send(object request, CancellationToken cancellationToken = default) => throw new NotSupportedException();
+            public Task Publish(object notification, CancellationToken cancellationToken = default) => throw new NotSupportedException();
+            public Task Publish<TNotification>(TNotification notification, CancellationToken cancellationToken = default) where TNotification : INotification => throw new NotSupportedException();
+        }
+
+        private sealed class NoTraces : Pelrobex.JobDefinition.Data.ITraceWriter
+        {
+            public void WriteTrace(string jobId, Pelrobex.JobDefinition.Data.TraceEventArgs tracerDto) { }
+            public void Dispose() { }
         }
     }
 }
