@@ -8,6 +8,7 @@ using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.DBEvolution;
+using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Services;
 using Pelrobex.Utils.Windows;
 using Pelrobex.Utils.Windows.Implementation;
@@ -176,8 +177,9 @@ namespace ImanAdminConsole
             try
             {
                 SqlConnectionSetting.Save(_configurationProvider, ConnectionString());
+                Action secrets = SecretsStep(ConnectionString(), _configurationProvider, Status);
                 UseWaitCursor = true;
-                await Task.Run(() => _databaseAdmin.CreateDatabase(null));
+                await Task.Run(() => _databaseAdmin.CreateDatabase(secrets));
                 Status(IManAdminRsrc.DB_CREATED_SUCCESSFULLY);
             }
             catch (Exception error)
@@ -197,8 +199,9 @@ namespace ImanAdminConsole
             {
                 // UpdateDatabase points the configuration at this value, which its readers decrypt.
                 string connectionString = SqlConnectionSetting.Protect(ConnectionString());
+                Action secrets = SecretsStep(ConnectionString(), _configurationProvider, Status);
                 UseWaitCursor = true;
-                await Task.Run(() => _databaseAdmin.UpdateDatabase(connectionString, null));
+                await Task.Run(() => _databaseAdmin.UpdateDatabase(connectionString, secrets));
                 Status(IManAdminRsrc.DB_UPDATED_SUCCESSFULLY);
             }
             catch (Exception error)
@@ -210,6 +213,21 @@ namespace ImanAdminConsole
                 UseWaitCursor = false;
             }
             ProbeButton_Click(sender, e);
+        }
+
+        /// <summary>
+        /// The step DBTransformer runs after the schema: SecretsBootstrap over the database's key hierarchy (initialised
+        /// where absent, with its recovery code; refused where locked), reported in the status list.
+        /// </summary>
+        internal static Action SecretsStep(string connectionString, IConfigurationProvider configurationProvider, Action<string> status)
+        {
+            var bootstrap = new SecretsBootstrap(SecretsAdmin.ForDatabase(connectionString, configurationProvider));
+            return () =>
+            {
+                SecretsBootstrapPreparation preparation = bootstrap.Prepare();
+                if (preparation.Initialisation != null) status("Recovery code: " + preparation.Initialisation.RecoveryCode);
+                status(SecretsBootstrap.SummaryOf(bootstrap.Complete(preparation, status)));
+            };
         }
 
         private async void SampleButton_Click(object sender, EventArgs e)

@@ -1,7 +1,8 @@
 // 043's connection setting and HTTPS certificate as the console keeps them, read back the way the
 // engine, the services and the net10.0 hosts read them: DB_NET through PelrobexDatabaseUtilities,
 // the certificate from the WebHosting store folder ($PELROBEX_CERT_STORE); and the sample jobs the
-// console creates, stored in the product database. One registry root for the class, so one class.
+// console creates, stored in the product database, and the key hierarchy its Create database initialises. One
+// registry root for the class, so one class.
 // The sample jobs need the SQL Server stand-in (SQLSERVER_PORT, default 1433).
 using System;
 using System.IO;
@@ -61,6 +62,17 @@ namespace AdminConsole.Tests
             Directory.CreateDirectory(ConfigDir);
         }
 
+        /// <summary>The console's database service, as Program.Main joins it in a fresh process (the session builder is process-wide).</summary>
+        private static DatabaseAdmin Admin()
+        {
+            SessionBuilderFactory.ReInitialise();
+            IContainer container = Program.BuildContainer();
+            return new DatabaseAdmin(
+                () => SessionBuilderFactory.GetBuilder(SessionBuilderType.NonHttp, container.Resolve<ITenantProvider>(), container.Resolve<IConfigurationProvider>()),
+                () => container.Resolve<ITenantInfo>(), () => container.Resolve<IMediator>(),
+                () => Program.CreateJobDefinitionLoader(container), NullLogger<DatabaseAdmin>.Instance);
+        }
+
         [Fact]
         public void ConsoleShowsTheSetupsConnectionAndSavesOneTheProductReads()
         {
@@ -109,12 +121,7 @@ namespace AdminConsole.Tests
             WriteConfig("<OPTION name=\"DB_NET\" value=\"" + Hex(ConnectionString(database)) + "\" /><OPTION name=\"TRANSLATEDVBSCRIPT\" value=\"True\" />" +
                 "<OPTION name=\"WRK_PATH\" value=\"" + work + "\" /><OPTION name=\"DBG_PATH\" value=\"" + work + "\" />");
 
-            // As Program.Main joins the console's database service.
-            IContainer container = Program.BuildContainer();
-            using (var admin = new DatabaseAdmin(
-                       () => SessionBuilderFactory.GetBuilder(SessionBuilderType.NonHttp, container.Resolve<ITenantProvider>(), container.Resolve<IConfigurationProvider>()),
-                       () => container.Resolve<ITenantInfo>(), () => container.Resolve<IMediator>(),
-                       () => Program.CreateJobDefinitionLoader(container), NullLogger<DatabaseAdmin>.Instance))
+            using (DatabaseAdmin admin = Admin())
             {
                 await admin.CreateSampleDataAsync(null);
             }
@@ -128,6 +135,30 @@ namespace AdminConsole.Tests
             }
             Assert.Equal("PK", Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(Root, "InputData", "S200SOPImport.xlsx")), 0, 2));
             Assert.True(File.Exists(Path.Combine(Root, "InputData", "Docs", "documents", "IN0000000000198.pdf")));
+        }
+
+        [Fact]
+        public void CreateDatabaseInitialisesTheKeyHierarchyBeforeTheRsaKeyStep()
+        {
+            const string database = "AdminConsoleCreate";
+            Execute("master", "DROP DATABASE IF EXISTS " + database);
+            Execute("master", "CREATE DATABASE " + database);
+            string work = Directory.CreateDirectory(Path.Combine(Root, "Work")).FullName;
+            WriteConfig("<OPTION name=\"DB_NET\" value=\"" + Hex(ConnectionString(database)) + "\" /><OPTION name=\"WRK_PATH\" value=\"" + work + "\" />");
+            var status = new System.Collections.Generic.List<string>();
+
+            // As the main form's Create database joins it; the RSA key pair step then stops at the hidden RAKy.dll.
+            using (DatabaseAdmin admin = Admin())
+            {
+                Assert.Throws<DllNotFoundException>(() => admin.CreateDatabase(MainForm.SecretsStep(ConnectionString(database), new WindowsConfigurationProvider(), status.Add)));
+            }
+
+            // What "Secrets..." then shows.
+            SecretsAdmin secrets = SecretsAdmin.ForDatabase(ConnectionString(database), new WindowsConfigurationProvider());
+            SecretsView view = SecretsStatusPresenter.Evaluate(secrets.Status(), secrets.HasEscrow(), true);
+            Assert.Equal("Ready", view.StateText);
+            Assert.True(view.ReissueEnabled && view.RekeyEnabled);
+            Assert.Contains(status, line => line.StartsWith("Recovery code: "));
         }
     }
 }
