@@ -181,7 +181,7 @@ namespace Pelrobex.Scheduler
 
             //handles all cryptographic operations used by FileWatch and JobDefinitionFetcher when checking pki credential keys
             _fileWatchDIBuilder.RegisterMediatr();
-            _fileWatchDIBuilder.RegisterType<WindowsEncryptProvider>().As<IAuthProxyKeyPair>().SingleInstance();
+            _fileWatchDIBuilder.RegisterType<WindowsEncryptProvider>().As<IAuthProxyKeyPair>().As<IEncryptProvider>().SingleInstance();
             // ResolveOptional would pass null if no IConfigurationProvider were registered; one is
             // registered above.
             _fileWatchDIBuilder.Register<ISecretProtector>(c => SecretProtectorFactory.Create(c.ResolveOptional<IConfigurationProvider>()))
