@@ -4,8 +4,9 @@ using System;
 using System.Linq;
 using System.Web.Configuration;
 using System.Web.Security;
-using Pelrobex.Utils.Entities;
-using Pelrobex.Utils.OM;
+using NHibernate.Linq;
+using Pelrobex.Data.Repository.Membership;
+using Pelrobex.Data.Repository.OM;
 
 namespace Pelrobex.Membership
 {
@@ -22,7 +23,7 @@ namespace Pelrobex.Membership
         public static MembershipUserCollection GetNonAdminUsers()
         {
             var users = new MembershipUserCollection();
-            foreach (User user in HibernateQuery.Query<User>(SessionBuilderFactory.CurrentBuilder).Where(u => !u.IsAdmin).OrderBy(u => u.UserId))
+            foreach (User user in SessionBuilderFactory.CurrentBuilder.CurrentSession.Query<User>().Where(u => !u.IsAdmin).OrderBy(u => u.UserId))
                 users.Add(new PelrobexMembershipUser(System.Web.Security.Membership.Provider.Name, user));
             return users;
         }

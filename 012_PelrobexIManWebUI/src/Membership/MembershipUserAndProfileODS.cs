@@ -4,8 +4,9 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Pelrobex.Utils.Entities;
-using Pelrobex.Utils.OM;
+using NHibernate.Linq;
+using Pelrobex.Data.Repository.Membership;
+using Pelrobex.Data.Repository.OM;
 
 namespace Pelrobex.Membership
 {
@@ -17,7 +18,7 @@ namespace Pelrobex.Membership
         public List<PelrobexMembershipUser> GetMembers(string sortData)
         {
             string providerName = System.Web.Security.Membership.Provider.Name;
-            var users = HibernateQuery.Query<User>(SessionBuilderFactory.CurrentBuilder).OrderBy(u => u.UserId).ToList()
+            var users = SessionBuilderFactory.CurrentBuilder.CurrentSession.Query<User>().OrderBy(u => u.UserId).ToList()
                 .Select(u => new PelrobexMembershipUser(providerName, u)).ToList();
             if (string.IsNullOrEmpty(sortData))
                 return users;

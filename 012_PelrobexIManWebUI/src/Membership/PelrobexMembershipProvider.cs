@@ -4,9 +4,10 @@
 using System;
 using System.Linq;
 using System.Web.Security;
+using NHibernate.Linq;
+using Pelrobex.Data.Repository.Membership;
+using Pelrobex.Data.Repository.OM;
 using Pelrobex.Utils;
-using Pelrobex.Utils.Entities;
-using Pelrobex.Utils.OM;
 
 namespace Pelrobex.Membership
 {
@@ -46,7 +47,7 @@ namespace Pelrobex.Membership
 
         public override MembershipUser GetUser(object providerUserKey, bool userIsOnline)
         {
-            User user = HibernateQuery.Query<User>(SessionBuilderFactory.CurrentBuilder).FirstOrDefault(u => u.PkId == (Guid)providerUserKey);
+            User user = SessionBuilderFactory.CurrentBuilder.CurrentSession.Query<User>().FirstOrDefault(u => u.PkId == (Guid)providerUserKey);
             return user == null ? null : new PelrobexMembershipUser(Name, user);
         }
 
@@ -118,7 +119,7 @@ namespace Pelrobex.Membership
 
         private static User Find(string username)
         {
-            return HibernateQuery.Query<User>(SessionBuilderFactory.CurrentBuilder).FirstOrDefault(u => u.UserId == username);
+            return SessionBuilderFactory.CurrentBuilder.CurrentSession.Query<User>().FirstOrDefault(u => u.UserId == username);
         }
     }
 }

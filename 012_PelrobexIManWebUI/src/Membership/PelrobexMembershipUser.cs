@@ -2,7 +2,7 @@
 // a stored user record (USERS) with its admin flag and language.
 using System;
 using System.Web.Security;
-using Pelrobex.Utils.Entities;
+using Pelrobex.Data.Repository.Membership;
 
 namespace Pelrobex.Membership
 {

@@ -5,7 +5,7 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Pelrobex.Membership;
-using Pelrobex.Utils.Entities;
+using Pelrobex.Data.Repository.Membership;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping;
 
 namespace Pelrobex.IManWebUI
