@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -7,6 +8,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
+using Pelrobex.Utils;
 using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Windows.Implementation;
 using Pelrobex.Utils.Windows.Secrets;
@@ -15,7 +17,9 @@ using Xunit;
 namespace WebUI.Tests
 {
     /// <summary>The site folder assembled and served by the README's start command (012's run-xsp4.sh, without its build
-    /// and database steps) in a temp folder, on a free port.</summary>
+    /// and database steps) in a temp folder, on a free port, over the README's setup: the registry (MONO_REGISTRY_PATH)
+    /// names a config folder whose config.xml holds the product database (077's CreateDB.sql on the SQL Server stand-in,
+    /// SQLSERVER_PORT, default 1433).</summary>
     public sealed class SiteFixture : IDisposable
     {
         readonly Process _server;
@@ -48,6 +52,14 @@ namespace WebUI.Tests
             start.EnvironmentVariables["PELROBEX_CERT_STORE"] = _root + "-certs";
             start.EnvironmentVariables["SITE_NO_BUILD"] = "1";
             start.EnvironmentVariables["SITE_NO_DB"] = "1";
+            string config = Directory.CreateDirectory(Path.Combine(_root + "-setup", "Config")).FullName;
+            string key = Directory.CreateDirectory(Path.Combine(_root + "-setup", "registry", "LocalMachine", "software", "wow6432node", "pelrobex")).FullName;
+            File.WriteAllText(Path.Combine(key, "values.xml"), $"<values><value name=\"ConfigPath\" type=\"string\">{config}</value></values>");
+            string connection = "Data Source=127.0.0.1," + (Environment.GetEnvironmentVariable("SQLSERVER_PORT") ?? "1433") + ";Initial Catalog={0};User Id=sa;Password=unused;Encrypt=Yes;TrustServerCertificate=Yes";
+            Execute(string.Format(connection, "master"), "DROP DATABASE IF EXISTS WebUITests", "CREATE DATABASE WebUITests");
+            Execute(string.Format(connection, "WebUITests"), File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CreateDB.sql")));
+            File.WriteAllText(Path.Combine(config, "config.xml"), $"<CONFIG><OPTIONS><OPTION name=\"DB_NET\" value=\"{Encryption.EncryptString(string.Format(connection, "WebUITests"))}\" /></OPTIONS></CONFIG>");
+            start.EnvironmentVariables["MONO_REGISTRY_PATH"] = Path.Combine(_root + "-setup", "registry");
             _server = Process.Start(start);
             _server.ErrorDataReceived += (s, e) => { };
             _server.BeginErrorReadLine();
@@ -63,7 +75,17 @@ namespace WebUI.Tests
         {
             Client.Dispose();
             try { _server.Kill(); _server.WaitForExit(5000); } catch (InvalidOperationException) { }
-            try { Directory.Delete(_root, true); Directory.Delete(_root + "-certs", true); } catch (IOException) { }
+            try { Directory.Delete(_root, true); Directory.Delete(_root + "-certs", true); Directory.Delete(_root + "-setup", true); } catch (IOException) { }
+        }
+
+        static void Execute(string connectionString, params string[] statements)
+        {
+            using (var connection = new SqlConnection(connectionString))
+            {
+                connection.Open();
+                foreach (string sql in statements)
+                    new SqlCommand(sql, connection).ExecuteNonQuery();
+            }
         }
     }
 
@@ -103,8 +125,9 @@ namespace WebUI.Tests
         {
             // W1: Login.aspx (written markup over 012's Login and CustomisedLogin) shows the product's welcome text and the
             // login form. In Development the users (USERS) are read through the tenant of a signed-in user's DataKey claim,
-            // which a visitor has not got yet: the membership provider cannot look the name up, so no forms ticket is issued
-            // and the site's Application_Error sends the browser to its exception page (README, known limits).
+            // which a visitor has not got yet: the site's data session (Global's session builder) is not bound, so the
+            // membership provider cannot look the name up, no forms ticket is issued and the site's Application_Error sends
+            // the browser to its exception page (README, known limits).
             string page = _site.Client.GetStringAsync("Login.aspx").Result;
             Assert.Contains("To get started with iMan please enter your credentials below.", page);
             Assert.Contains("name=\"LoginCtrl$UserName\"", page);
@@ -121,6 +144,8 @@ namespace WebUI.Tests
             Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
             Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
             Assert.DoesNotContain(response.Headers.TryGetValues("Set-Cookie", out var cookies) ? cookies : new string[0], c => c.StartsWith(".ASPXAUTH"));
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Matches(@"Pelrobex\.Data\.Repository\.OM\.ContextualSessionBuilder\.get_CurrentSession[\s\S]*PelrobexMembershipProvider\.ValidateUser", error);
         }
 
         [Fact]
@@ -159,12 +184,16 @@ namespace WebUI.Tests
         {
             // W2: Global sends an unknown path to the route name ~/Design/Designer, which RouteConfig maps to the design
             // page; the page then stops while its services are injected (the connector factory asks the metadata
-            // service with the signed-in user's token), so the site's exception page follows, not the route again.
+            // service, which is not running here, with the request's token), so the site's exception page follows, not
+            // the route again.
             var unknown = _site.Client.GetAsync("").Result;
             Assert.Equal("/Design/Designer", unknown.Headers.Location.OriginalString);
             var designer = _site.Client.GetAsync("Design/Designer").Result;
             Assert.Equal(HttpStatusCode.Redirect, designer.StatusCode);
             Assert.Equal("/GenericErrorPage.aspx", designer.Headers.Location.OriginalString);
+            string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
+            Assert.Contains("id=\"exTrace\"", error);
+            Assert.DoesNotContain("HttpContextUserAuthorizationProvider.get_AuthorizationHeader", error);
         }
 
         [Fact]
@@ -302,7 +331,7 @@ namespace WebUI.Tests
             Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
             string error = _site.Client.GetStringAsync("GenericErrorPage.aspx").Result;
             Assert.Contains("at Pelrobex.Membership.MembershipUserAndProfileODS.GetMembers", error);
-            Assert.Contains("HibernateQuery.Query", error);
+            Assert.Contains("Pelrobex.Data.Repository.OM.ContextualSessionBuilder.get_CurrentSession", error);
         }
 
         [Fact]
