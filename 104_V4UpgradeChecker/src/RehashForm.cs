@@ -62,7 +62,7 @@ namespace V4UpgradeChecker
                 Rehash();
         }
 
-        private void Rehash()
+        private async void Rehash()
         {
             string jobId = JobDropDown.SelectedValue.ToString();
             // The job list is reread here to get the job's path. First throws if the selected job
@@ -90,7 +90,7 @@ namespace V4UpgradeChecker
                 var loader = _container.Resolve<JobDefinitionLoader>();
                 // Saving happens only after the upgrade finishes. Any earlier exception leaves the
                 // job file unchanged.
-                loader.SaveDefinition(jobDefinition).GetAwaiter().GetResult();
+                await loader.SaveDefinition(jobDefinition);
 
                 MessageBox.Show("Success", string.Empty, MessageBoxButtons.OK);
                 this.Cursor = Cursors.Default;

@@ -4,13 +4,15 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Security.Cryptography.X509Certificates;
+using System.Threading;
+using System.Windows.Forms;
 using System.Xml;
-using Autofac;
 using Microsoft.Win32;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
@@ -18,7 +20,6 @@ using Pelrobex.Utils;
 using Pelrobex.Utils.Model;
 using Pelrobex.Utils.Windows.Implementation;
 using Pelrobex.Utils.Windows.Secrets;
-using Pelrobex.Data.Transform.IOC;
 using V4UpgradeChecker;
 using Xunit;
 
@@ -109,7 +110,7 @@ namespace V4UpgradeChecker.Tests
             => new XmlDocument { InnerXml = File.ReadAllText(file) }.SelectNodes("//*[@hashcode]").Cast<XmlNode>().Select(node => node.Attributes["hashcode"].Value).ToArray();
 
         [Fact]
-        public void RehashRestampsTheJobUpgradesItToV4AndSavesIt()
+        public void RehashRestampsTheJobUpgradesItToV4SavesItAndShowsSuccess()
         {
             AddJob("V4RH", TransformTypes.eRead, "Code", "Name");
             string file = Path.Combine(WorkPath, "V4RH.xml");
@@ -120,21 +121,39 @@ namespace V4UpgradeChecker.Tests
             using (MachineCertificateStore store = MachineCertificateStore.Open("WebHosting", OpenFlags.ReadWrite))
                 store.Add(new X509Certificate2(pfx, string.Empty, X509KeyStorageFlags.Exportable), pfx);
 
-            // The rehash form's registrations and its steps (RehashForm.Rehash), on a form that is not shown.
-            var form = (RehashForm)FormatterServices.GetUninitializedObject(typeof(RehashForm));
-            const BindingFlags Private = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
-            typeof(RehashForm).GetMethod("LoadDependencies", Private).Invoke(form, null);
-            var container = (IContainer)typeof(RehashForm).GetField("_container", Private).GetValue(null);
-            var document = new XmlDocument();
-            document.Load(file);
-            typeof(RehashForm).GetMethod("LowLevelXmlRehash", Private).Invoke(form, new object[] { document });
-            var jobDefinition = new JobDefinition(document);
-            Type updaterType = typeof(JobDefinition).Assembly.GetType("Pelrobex.JobDefinition.Update.VersionUpdater4_0");
-            object upgrade = Activator.CreateInstance(updaterType, container.Resolve<TableAdapterFactory>());
-            updaterType.GetMethod("Initialise").Invoke(upgrade, new object[] { jobDefinition });
-            updaterType.GetMethod("Process").Invoke(upgrade, null);
-            container.Resolve<JobDefinitionLoader>().SaveDefinition(jobDefinition).GetAwaiter().GetResult();
+            // The rehash form on a display of its own (Xvfb, ended once this process is), its Rehash button's handler run
+            // once the form is shown, as a click runs it on the form's UI thread.
+            Process xvfb = Process.Start(new ProcessStartInfo("sh", "-c 'Xvfb -displayfd 1 -nolisten tcp & while kill -0 $PPID; do sleep 1; done; kill $!'") { UseShellExecute = false, RedirectStandardOutput = true });
+            Environment.SetEnvironmentVariable("DISPLAY", ":" + xvfb.StandardOutput.ReadLine());
+            string shown = null;
+            var ui = new Thread(() =>
+            {
+                var form = new RehashForm();
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                // The message box the rehash ends with is read and closed, then the form.
+                timer.Tick += (sender, e) =>
+                {
+                    Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(open => open != form);
+                    if (box != null)
+                    {
+                        shown = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                        box.Close();
+                    }
+                    else if (shown != null)
+                        form.Close();
+                };
+                form.Shown += (sender, e) =>
+                {
+                    timer.Start();
+                    typeof(RehashForm).GetMethod("RehashJob_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { form, EventArgs.Empty });
+                };
+                Application.Run(form);
+            }) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromMinutes(1)), "Rehash did not return within a minute");
 
+            Assert.Equal("Success", shown);
             string[] after = Hashes(file);
             Assert.Equal(before.Length, after.Length);
             Assert.Empty(after.Intersect(before));
