@@ -94,7 +94,11 @@ namespace Pelrobex.IntManEng
 				.RegisterVBScript()
 				.RegisterNonCacheableConnectorPool()
 				.RegisterInlineHttpContextFactory()
-				.RegisterInstanceable();
+				.RegisterInstanceable()
+				.RegisterHttpClient()
+				.RegisterMetaData();
+			// An older job is upgraded on opening (061's JobDefinitionUpdater), which takes the metadata client.
+			_builder.RegisterType<ImanAdminConsole.DummyClientAuthenticationHeaderProvider>().As<Pelrobex.InternalServices.Client.IClientAuthenticationHeaderProvider>();
 
 			_container = _builder.Build();
 		}

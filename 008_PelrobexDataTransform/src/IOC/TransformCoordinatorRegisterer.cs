@@ -963,7 +963,13 @@ namespace Pelrobex.Data.Transform.IOC
 
             // The job id and design mode given to the coordinator's resolve reach the session provider factory.
             containerBuilder.RegisterType<SessionProviderFactory>().OnPreparing(AutofacExtensions.ForwardParameters);
-            containerBuilder.Register(c => c.Resolve<SessionProviderFactory>().GetSession().GetAwaiter().GetResult())
+            // The session is opened on this thread (AsyncContext), which holds the scope while the job opens: an older
+            // job's upgrade resolves its updater from the container, which a pool thread would wait on for ever.
+            containerBuilder.Register(c =>
+                {
+                    SessionProviderFactory factory = c.Resolve<SessionProviderFactory>();
+                    return Nito.AsyncEx.AsyncContext.Run(() => factory.GetSession());
+                })
                 .As<ISession>()
                 .InstancePerLifetimeScope();
 
