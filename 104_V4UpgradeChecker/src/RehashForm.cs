@@ -84,8 +84,13 @@ namespace V4UpgradeChecker
 
                 var tableAdapterFactory = _container.Resolve<TableAdapterFactory>();
                 var upgrade = new VersionUpdater4_0(tableAdapterFactory);
+                string version = jobDefinition.Version;
                 upgrade.Initialise(jobDefinition);
                 upgrade.Process();
+                // A job already past 4.0 keeps its version: 105 upgrades a job from the version it carries.
+                if (decimal.TryParse(version, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out decimal kept)
+                    && kept > decimal.Parse(upgrade.Version, System.Globalization.CultureInfo.InvariantCulture))
+                    jobDefinition.Version = version;
 
                 var loader = _container.Resolve<JobDefinitionLoader>();
                 // Saving happens only after the upgrade finishes. Any earlier exception leaves the

@@ -110,11 +110,12 @@ namespace V4UpgradeChecker.Tests
             => new XmlDocument { InnerXml = File.ReadAllText(file) }.SelectNodes("//*[@hashcode]").Cast<XmlNode>().Select(node => node.Attributes["hashcode"].Value).ToArray();
 
         [Fact]
-        public void RehashRestampsTheJobUpgradesItToV4SavesItAndShowsSuccess()
+        public void RehashRestampsTheJobKeepsItsLaterVersionSavesItAndShowsSuccess()
         {
             AddJob("V4RH", TransformTypes.eRead, "Code", "Name");
             string file = Path.Combine(WorkPath, "V4RH.xml");
             string[] before = Hashes(file);
+            string version = new JobDefinition(file).Version;
             // The HTTPS certificate of the setup, which names the address of the engine's metadata client.
             Environment.SetEnvironmentVariable("PELROBEX_CERT_STORE", Path.Combine(_root, "certs"));
             byte[] pfx = CertificateService.CreateCertificate("localhost", CertificateType.HttpsCertificate);
@@ -158,7 +159,9 @@ namespace V4UpgradeChecker.Tests
             Assert.Equal(before.Length, after.Length);
             Assert.Empty(after.Intersect(before));
             Assert.Equal(after.Length, after.Distinct().Count());
-            Assert.Equal(GlobalResources.XML_JOB_DEF_VERSION_4_0_VAL, new JobDefinition(file).Version);
+            // A job past 4.0 is not stamped back to 4.0, so 105 runs it without upgrading it again.
+            Assert.Equal(version, new JobDefinition(file).Version);
+            Assert.NotEqual(GlobalResources.XML_JOB_DEF_VERSION_4_0_VAL, version);
         }
 
         public void Dispose()
