@@ -689,6 +689,8 @@ namespace ConnectorAssemblyTester
         private void EnableDisableRadioButtons()
         {
             //new combination of system and connector type  
+            pushConnectorRdoBtn.Enabled = true;
+            pullConnectorRdoBtn.Enabled = true;
             pushConnectorRdoBtn.Select();
 
             //try to create connector extenders get push/pull accordingly
