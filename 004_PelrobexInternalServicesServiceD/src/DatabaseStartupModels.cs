@@ -28,11 +28,13 @@ namespace Pelrobex.InternalServices.ServiceDefaults
 
         public async Task WaitUntilReadyAsync(CancellationToken cancellationToken)
         {
-            // Cancelling the token cancels the shared task, so every later waiter also sees
-            // cancellation, not only this caller.
-            using (cancellationToken.Register(() => _readyTcs.TrySetCanceled()))
+            // Cancelling the token ends only this caller's wait; the shared task is left as is
+            // for other waiters.
+            var cancelTcs = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
+            using (cancellationToken.Register(() => cancelTcs.TrySetCanceled()))
             {
-                await _readyTcs.Task.ConfigureAwait(false);
+                var completed = await Task.WhenAny(_readyTcs.Task, cancelTcs.Task).ConfigureAwait(false);
+                await completed.ConfigureAwait(false);
                 if (_failure != null)
                     throw new InvalidOperationException("Database readiness check failed.", _failure);
             }

@@ -5,8 +5,8 @@ using System.Threading.Tasks;
 namespace Pelrobex.InternalServices.ServiceDefaults
 {
     /// <summary>
-    /// A one-shot gate: the first call to MarkReady, MarkFailed or a cancellation decides the
-    /// outcome, and later calls are ignored.
+    /// A one-shot gate: the first call to MarkReady or MarkFailed decides the outcome, and later
+    /// calls are ignored. A cancelled token ends only its own caller's wait.
     /// </summary>
     public class ReadinessGate : IReadinessGate
     {
@@ -15,11 +15,8 @@ namespace Pelrobex.InternalServices.ServiceDefaults
 
         public async Task WaitUntilReadyAsync(CancellationToken cancellationToken)
         {
-            // Cancellation cancels the shared task for all waiters, not just this one.
-            using (cancellationToken.Register(() => _ready.TrySetCanceled(cancellationToken)))
-            {
-                await _ready.Task.ConfigureAwait(false);
-            }
+            // Cancellation ends only this caller's wait; the shared task is left for other waiters.
+            await _ready.Task.WaitAsync(cancellationToken).ConfigureAwait(false);
 
             // Checked after the await, so a failure comes out as InvalidOperationException with
             // the original as its inner exception.

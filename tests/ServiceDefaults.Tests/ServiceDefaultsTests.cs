@@ -64,6 +64,25 @@ namespace ServiceDefaults.Tests
         }
 
         [Fact]
+        public async Task AWaiterThatGivesUpLeavesTheGateToTheOthers()
+        {
+            var validator = new SwitchableValidator();
+            using var outer = BuildOuterHost(validator);
+            await outer.StartAsync();
+            var state = outer.Services.GetRequiredService<IDatabaseReadinessState>();
+            using var givenUp = new CancellationTokenSource();
+            var wait = state.WaitUntilReadyAsync(givenUp.Token);
+
+            await validator.FirstFailure.Task.WaitAsync(WAIT);
+            givenUp.Cancel();
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => wait);
+            validator.Ready = true;
+
+            await state.WaitUntilReadyAsync(CancellationToken.None).WaitAsync(WAIT);
+            await outer.StopAsync();
+        }
+
+        [Fact]
         public async Task PortInUseIsRetriedWithAFreshHostUntilItIsFreed()
         {
             var blocker = new TcpListener(IPAddress.Loopback, 0);
