@@ -50,7 +50,20 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
                 {
                     Title = "Pelrobex WebAPI"
                 },
-                Paths = await GeneratePaths()
+                Paths = await GeneratePaths(),
+                Components = new OpenApiComponents()
+                {
+                    SecuritySchemes = new Dictionary<string, OpenApiSecurityScheme>
+                    {
+                        ["basicAuth"] = new OpenApiSecurityScheme()
+                        {
+                            Name = "Authorization",
+                            Type = SecuritySchemeType.Http,
+                            Scheme = "Basic",
+                            In = ParameterLocation.Header,
+                        }
+                    }
+                }
             };
         }
 
@@ -58,7 +71,7 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
         {
             var result = new OpenApiPaths();
             // Endpoints are ordered by route so the output is stable across runs. Two endpoints
-            // sharing a route make the second Add throw, and that exception is not caught here.
+            // sharing a route leave one error entry for that route.
             foreach (var endpoint in _endpoints.OrderBy(e => e.Route))
             {
                 await AddSinglePath(result, endpoint);
@@ -80,10 +93,10 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
             }
             catch (Exception e)
             {
-                // If the catch is reached because the route was already present, this second Add
-                // on the same key throws again and leaves the method.
+                // If the catch is reached because the route was already present, the error entry
+                // replaces the existing entry for that route.
                 var item = CreateErroneousPath(endpoint, e);
-                result.Add(endpoint.Route, item);
+                result[endpoint.Route] = item;
             }
         }
 
@@ -165,7 +178,11 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
                 Type = SecuritySchemeType.Http,
                 Scheme = "Basic",
                 In = ParameterLocation.Header,
-
+                Reference = new OpenApiReference()
+                {
+                    Type = ReferenceType.SecurityScheme,
+                    Id = "basicAuth"
+                },
             };
         }
 
