@@ -116,11 +116,13 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
             TransformRecordField fieldDefinition = null)
         {
             var current = parent;
+            var remaining = nodeDefinitions.Count;
             foreach (var definition in nodeDefinitions)
             {
+                remaining--;
                 if (string.IsNullOrEmpty(definition.Name)) continue;
-                // Every node on a field path is typed from the field, not only the last node.
-                var newProperty = CreateProperty(definition, fieldDefinition);
+                // Only the last node on a field path is typed from the field; earlier nodes are objects.
+                var newProperty = CreateProperty(definition, remaining == 0 ? fieldDefinition : null);
                 if (current.Properties.ContainsKey(definition.Name))
                 {
                     current = current.Properties[definition.Name] as OpenApiSchema;
@@ -143,6 +145,7 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
                 Title = fieldDefinition == null ? nodeDefinition.Name : fieldDefinition.Name,
                 Description = fieldDefinition == null ? nodeDefinition.Name : fieldDefinition.Name,
                 Type = fieldDefinition == null ? "object" : GetFieldType(fieldDefinition.Type),
+                Format = fieldDefinition != null && fieldDefinition.Type == IntManFieldTypeEnum.DateTime ? "date-time" : null,
             };
         }
 
@@ -152,7 +155,7 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
         }
 
         /// <summary>
-        /// Both Any and String map to "string". An unlisted type throws.
+        /// Any, String and DateTime map to "string". An unlisted type throws.
         /// </summary>
         private string GetFieldType(IntManFieldTypeEnum fieldType)
         {
@@ -163,7 +166,7 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
                 case IntManFieldTypeEnum.Boolean:
                     return "boolean";
                 case IntManFieldTypeEnum.DateTime:
-                    return "datetime";
+                    return "string";
                 case IntManFieldTypeEnum.Decimal:
                     return "number";
                 case IntManFieldTypeEnum.Integer:
