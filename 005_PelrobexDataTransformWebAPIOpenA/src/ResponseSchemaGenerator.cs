@@ -115,9 +115,10 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
             foreach (var definition in nodeDefinitions)
             {
                 if (string.IsNullOrEmpty(definition.Name)) continue;
-                // Every node on a field path gets the field's type and name, not only the last
-                // node.
-                var newProperty = CreateProperty(definition, fieldDefinition);
+                // Only the last node on a field path gets the field's type and name; the nodes
+                // before it are objects.
+                var isLast = nodeDefinitions.IndexOf(definition) == nodeDefinitions.Count - 1;
+                var newProperty = CreateProperty(definition, isLast ? fieldDefinition : null);
                 if (current.Properties.ContainsKey(definition.Name))
                 {
                     current = current.Properties[definition.Name] as OpenApiSchema;
@@ -140,6 +141,7 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
                 Title = fieldDefinition == null ? nodeDefinition.Name : fieldDefinition.Name,
                 Description = fieldDefinition == null ? nodeDefinition.Name : fieldDefinition.Name,
                 Type = fieldDefinition == null ? "object" : GetFieldType(fieldDefinition.Type),
+                Format = fieldDefinition != null && fieldDefinition.Type == IntManFieldTypeEnum.DateTime ? "date-time" : null,
             };
         }
 
@@ -149,7 +151,7 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
         }
 
         /// <summary>
-        /// Both Any and String map to "string". An unlisted type throws.
+        /// Any, String and DateTime map to "string". An unlisted type throws.
         /// </summary>
         private string GetFieldType(IntManFieldTypeEnum fieldType)
         {
@@ -160,7 +162,7 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
                 case IntManFieldTypeEnum.Boolean:
                     return "boolean";
                 case IntManFieldTypeEnum.DateTime:
-                    return "datetime";
+                    return "string";
                 case IntManFieldTypeEnum.Decimal:
                     return "number";
                 case IntManFieldTypeEnum.Integer:
