@@ -33,8 +33,8 @@ namespace Pelrobex.Data.Transform.Connectors
                 dependencyResolutionException = dependencyResolutionException.InnerException as DependencyResolutionException;
             }
 
-            // Returns the inner exception of the deepest resolution failure.
-            return dependencyResolutionException.InnerException;
+            // Returns the inner exception of the deepest resolution failure, or that failure itself when it has none.
+            return dependencyResolutionException.InnerException ?? dependencyResolutionException;
         }
     }
 }
