@@ -114,7 +114,9 @@ namespace Pelrobex.Data.Transform
                                 else
                                         transformProcess.Process( iterator, _auditController );
                         } finally {
-                                _connectorPoolManager.ReturnConnector( _tfmDef, connectorDTO, transformProcess );
+                                // A connector that failed to load holds no slot of the pool, so nothing is returned.
+                                if( transformProcess != null )
+                                        _connectorPoolManager.ReturnConnector( _tfmDef, connectorDTO, transformProcess );
                         }
                 }
 

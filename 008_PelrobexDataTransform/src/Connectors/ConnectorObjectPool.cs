@@ -43,16 +43,19 @@ namespace Pelrobex.Data.Transform.Connectors
             // taking the lock.
             _semaphore.Wait();
 
+            try
+            {
             lock (_syncLock)
             {
                 var existing = _objects.FirstOrDefault(i => i.SystemId == systemConnectorDTO.SystemId);
                 if (existing != null)
                 {
-                    // Sage200 items are disposed, reloaded and kept in the list; others are taken
+                    // Sage200 items are taken out, disposed and reloaded; others are taken
                     // out and handed over as they are.
                     if (Sage200Util.IsSage200Connector(systemConnectorDTO))
                     {
                         // Check Global Connectors - Always make a new instance
+                        _objects.Remove(existing);
                         DiposePoolItem(existing);
                         existing.Item = ConnectorLoadDelegateHandler.Load(_connectorLoadDelegate, tfmDef, systemConnectorDTO, designMode);
                     }
@@ -83,6 +86,12 @@ namespace Pelrobex.Data.Transform.Connectors
                 }
 
                 return newPoolItem;
+            }
+            }
+            catch
+            {
+                _semaphore.Release();
+                throw;
             }
         }
 
