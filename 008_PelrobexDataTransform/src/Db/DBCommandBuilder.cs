@@ -53,10 +53,14 @@ namespace Pelrobex.Data.Transform.Db
             if (_dbReplacements.TryGetValue(transaction.TransactionId, out dbStmt))
             {
                 System.Data.Common.DbCommand cmd = dbStmt.InsertCommand;
-                // Parameters are added to the same cached command on every call, so repeated calls
-                // accumulate them.
+                // Parameters are rebuilt on the same cached command on every call.
+                cmd.Parameters.Clear();
                 foreach (var repl in dbStmt.FieldReplacements)
                 {
+                    if (!string.IsNullOrEmpty(repl.FieldCommandText))
+                    {
+                        continue;
+                    }
                     var param = new System.Data.Odbc.OdbcParameter();
                     param.ParameterName = repl.FieldName;
                     // Every field value is bound as BigInt whatever its declared field type.
