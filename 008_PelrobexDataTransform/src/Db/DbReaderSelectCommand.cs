@@ -46,7 +46,10 @@ namespace Pelrobex.Data.Transform.Db
         public DataTable GetSchemaTable(Transaction transaction)
         {
             // An empty table is returned when the provider gives no schema.
-            return ExecuteReader(transaction, CommandBehavior.SchemaOnly).GetSchemaTable() ?? new DataTable();
+            using (DbDataReader reader = ExecuteReader(transaction, CommandBehavior.SchemaOnly))
+            {
+                return reader.GetSchemaTable() ?? new DataTable();
+            }
         }
 
         private DbDataReader ExecuteReader(Transaction transaction, CommandBehavior commandBehavior)
