@@ -40,8 +40,8 @@ namespace Pelrobex.Data.Transform
         #region STATEMENTS
         /// <summary>
         /// Returns null when no statement was built for the transaction's id. The statement's
-        /// command is reused on every call, and each call adds one parameter per field replacement,
-        /// in replacement order.
+        /// command is reused on every call, and each call replaces its parameters with one per field
+        /// replacement that takes a "?" marker, in replacement order.
         /// </summary>
         public DbCommand GenerateInsertClause(Transaction transaction)
         {
@@ -50,10 +50,13 @@ namespace Pelrobex.Data.Transform
                 return null;
 
             DbCommand cmd = dbStatement.InsertCommand;
+            cmd.Parameters.Clear();
             // Parameters are positional "?" markers, so they must be added in the same order as
             // the column list built by BuildInsertStatement.
             foreach (DbFieldReplacement replacement in dbStatement.FieldReplacements)
             {
+                if (!string.IsNullOrEmpty(replacement.FieldCommandText))
+                    continue;
                 OdbcParameter parameter = new OdbcParameter();
                 parameter.ParameterName = replacement.FieldName;
                 parameter.OdbcType = OdbcType.BigInt;
@@ -79,7 +82,7 @@ namespace Pelrobex.Data.Transform
             foreach (TransformRecordDefinition recDef in tfmDef) 
             {
                 string entityName = recDef.Attributes.AttributeByName(GlobalResources.XML_ATTR_DB_WRITE_TABLE);
-                if (!string.IsNullOrEmpty(entityName))
+                if (string.IsNullOrEmpty(entityName))
                     continue;
 
                 // Only fields whose export attribute equals bool.TrueString ("True") become
