@@ -158,8 +158,15 @@ namespace Pelrobex.Data.Transform
                 _status = eConnectionChangeEnum.eFatality;
             }
 
-            // Re-arms the timer after every poll, including failed ones.
-            _timer.Change(this.TimeIntervalMilliSeconds, -1);
+            // Re-arms the timer after every poll, including failed ones, unless Disconnect has
+            // disposed it meanwhile.
+            try
+            {
+                _timer.Change(this.TimeIntervalMilliSeconds, -1);
+            }
+            catch (ObjectDisposedException)
+            {
+            }
         }
 
         private void CheckInitialised()
