@@ -250,8 +250,8 @@ namespace Pelrobex.Data.Transform
 			for (int i = 0; i < count; i++)
 			{
 				FieldCacheItem fieldItem = fields[i];
-				// A null value from the transaction would throw here on ToString.
-				stringBuilder.Append(PadString(callback(transaction, fieldItem).ToString(), fieldItem));
+				// A null value from the transaction is written as an empty, padded field.
+				stringBuilder.Append(PadString(callback(transaction, fieldItem)?.ToString() ?? string.Empty, fieldItem));
 			}
 
 			stringBuilder.Append(_newLine);

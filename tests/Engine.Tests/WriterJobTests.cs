@@ -96,5 +96,21 @@ namespace Engine.Tests
             // Headers are on by default and take the same widths; lines end in CRLF by default.
             Assert.Equal(" CodeName  \r\n C001Acme  \r\n C002Brick \r\n", File.ReadAllText(Path.Combine(folder, "out.txt")));
         }
+
+        [Fact]
+        public void FixedWidthHeaderLeavesTheColumnOfAFieldWithoutAMaptoNameBlank()
+        {
+            var (job, writer, folder) = CustomerJob("FIXNOMAP", eOutputWriterType.eFixedLengthWriter, "out.txt");
+            TransformRecordDefinition record = writer.TopRecordDefinition;
+            record.FieldByName("Code").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_LENGTH, 5);
+            record.FieldByName("Code").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_FLD_LEFT_JUST, false);
+            record.FieldByName("Name").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_POS, 6);
+            record.FieldByName("Name").SetAttribute(GlobalResources.XML_ATTR_FIX_WRITE_TRAN_LENGTH, 6);
+            record.FieldByName("Name").DeleteAttribute("mapto");
+
+            RunJob(job);
+
+            Assert.Equal(" Code      \r\n C001Acme  \r\n C002Brick \r\n", File.ReadAllText(Path.Combine(folder, "out.txt")));
+        }
     }
 }
