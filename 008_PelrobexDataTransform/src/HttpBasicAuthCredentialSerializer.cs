@@ -58,8 +58,8 @@ namespace Pelrobex.Data.Transform
 		public string Pass { get; set; } = string.Empty;
 
 		/// <summary>
-		/// With an empty Pass, User is emitted as is, not encoded, which matches the parse of a
-		/// colon-less token.
+		/// With an empty Pass, a User that already holds a colon is encoded as is; otherwise a
+		/// colon is appended before encoding.
 		/// </summary>
 		public string EncodedToken
 		{
@@ -67,8 +67,8 @@ namespace Pelrobex.Data.Transform
 			{
 				string prefix = (Prefix + " ").TrimStart(new char[] { });
 
-				return string.IsNullOrEmpty(Pass)
-				  ? prefix + User
+				return string.IsNullOrEmpty(Pass) && User.Contains(":")
+				  ? prefix + StringUtils.Base64Encode(User)
 				  : prefix + (StringUtils.Base64Encode(User + ":" + Pass));
 			}
 		}

@@ -71,11 +71,16 @@ namespace Pelrobex.Data.Transform.Webservices
 
                 var requiredToken = (Prefix + " ").TrimStart(Array.Empty<char>());
                 
-                // With an empty Pass the User is emitted unencoded, so a non-basic token
-                // round-trips as prefix plus token, e.g. "Bearer abc".
-                if (string.IsNullOrEmpty(Pass))
+                // With an empty Pass a non-basic token is emitted unencoded, so it round-trips as
+                // prefix plus token, e.g. "Bearer abc"; a basic User is encoded again, with a colon
+                // appended unless it already holds one.
+                if (string.IsNullOrEmpty(Pass) && Prefix != DEFAULT_PREFIX)
                 {
                     return requiredToken + User;
+                }
+                if (string.IsNullOrEmpty(Pass) && User.Contains(":"))
+                {
+                    return requiredToken + StringUtils.Base64Encode(User);
                 }
 
                 return requiredToken + StringUtils.Base64Encode(User + ":" + Pass);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
+using Pelrobex.Data.Model.BasicAuth;
 using Pelrobex.Data.Model.OAuth;
 using Pelrobex.Data.Model.WebBehaviours;
 using Pelrobex.Data.Transform;
@@ -73,6 +74,23 @@ namespace Webservices.Tests
 
             Assert.Equal("{\"orders\":[]}", Connect().Get("orders", behaviour, "utf-8", null, "T1").Value);
             Assert.Equal(2, tokensIssued);
+        }
+
+        [Fact]
+        public void BasicCredentialsWithAnEmptyPasswordAreSentEncoded()
+        {
+            string sent = null;
+            using var server = new LocalServer(c =>
+            {
+                sent = c.Request.Headers["Authorization"];
+                return "{\"orders\":[]}";
+            });
+            // The user "app" with an empty password: base64 of "app:".
+            var credentials = new BasicAuthDto { BasicAuthId = "B1", Headers = new Dictionary<string, string> { { "Authorization", "Basic YXBwOg==" } } };
+            var behaviour = new WebBehaviourDto { BehaviourId = "B1", BaseUrl = server.BaseUrl, AuthenticationType = HttpAuthenticationType.eBasicAuthentication, AuthenticationObject = credentials };
+
+            Assert.Equal("{\"orders\":[]}", Connect().Get("orders", behaviour, "utf-8", null, "T1").Value);
+            Assert.Equal("Basic YXBwOg==", sent);
         }
 
         // eUrl raises ?p= and stops when the page after the last answers the end-of-request status;
