@@ -128,9 +128,12 @@ namespace Pelrobex.Data.Transform {
 
                     long numBytes = fs.Length;
                     byte[] bytes = new byte[numBytes];
-                    // Reads the whole file in one call, which limits a file to the int range of
-                    // bytes.
-                    fs.Read(bytes, 0, (int)numBytes);
+                    // Reads the whole file into one array, which limits a file to the int range of
+                    // bytes; a read may return fewer bytes than asked, so it is repeated.
+                    int offset = 0;
+                    int read;
+                    while (offset < numBytes && (read = fs.Read(bytes, offset, (int)numBytes - offset)) > 0)
+                        offset += read;
                     return bytes;
                 } else {
                     return null;

@@ -149,7 +149,16 @@ namespace Pelrobex.Data.Transform.IOControllers
                     // cannot be handled.
                     long length = fs.Length;
                     var contents = new byte[length];
-                    fs.Read(contents, 0, (int)length);
+                    int offset = 0;
+                    while (offset < length)
+                    {
+                        int read = fs.Read(contents, offset, (int)length - offset);
+                        if (read == 0)
+                        {
+                            break;
+                        }
+                        offset += read;
+                    }
 
                     return contents;
                 }
