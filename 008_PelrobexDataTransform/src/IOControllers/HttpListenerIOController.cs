@@ -108,13 +108,14 @@ namespace Pelrobex.Data.Transform.IOControllers
         }
 
         /// <summary>
-        /// Refreshes the listener context for the next request. The reader flag is not reset, so
-        /// Read returns false after the first row.
+        /// Refreshes the listener context for the next request. The reader flag is reset too, so
+        /// Read yields one row for the new request.
         /// </summary>
         public override void ResetController(Transaction transaction)
         {
             _httpListenerContextFactory.Refresh();
             _hasFetchedController = false;
+            _hasFetchedReader = false;
         }
 
         /// <summary>
@@ -176,7 +177,7 @@ namespace Pelrobex.Data.Transform.IOControllers
         }
 
         /// <summary>
-        /// Returns true once and false on every later call.
+        /// Returns true once and false on every later call, until ResetController.
         /// </summary>
         public bool Read()
         {
