@@ -310,7 +310,7 @@ namespace Pelrobex.Data.Transform
         return null;
       var jval = value as JValue;
       if (jval != null)
-        return jval;
+        return jval.Value;
       // Only scalar values can be returned. If the predicate yields an object or an array, this
       // error reports its runtime type.
       throw new System.ArgumentException(string.Format(
