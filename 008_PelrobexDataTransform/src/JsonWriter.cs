@@ -464,7 +464,7 @@ namespace Pelrobex.Data.Transform
 
 			// Save context for later, so nested children are returned to the right depth
 			InsertItem tempContext = _context;
-			for (int count = 0; count < cloned.Count; count++)
+			while (cloned.Count > 0)
 			{
 				string transId = cloned.Pop();
 				MoveChild(transId);
@@ -609,6 +609,7 @@ namespace Pelrobex.Data.Transform
 						// The flag is cleared so the next commit cycle captures a fresh
 						// transaction for this absolute field.
 						fieldModel.AbsolutePathProcessed = false;
+						if (fieldModel.Transaction == null) continue; // No row captured in this cycle
 						// Absolute fields that come before any relative field in the record reuse
 						// an existing node found anywhere in the document. From the first relative
 						// field onward, later absolute fields create new nodes on all levels.

@@ -81,6 +81,39 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void JsonWriterCommitsAnOrderWithoutLinesWhenALineFieldHasAnAbsolutePath()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, "JSONABS")).FullName;
+            File.WriteAllLines(Path.Combine(folder, "in.csv"), new[] { "H,O1", "L,Widget", "H,O2" });
+            var job = new JobDefinition { JobId = "JSONABS" };
+            TransformDefinition reader = AddFileTransform(job, null, TransformTypes.eRead, (int)eInputReaderType.eCSVReader, folder, "in.csv");
+            reader.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, "1");
+            foreach (var (record, parent, type, field) in new[] { ("Order", null, "H", "OrderNo"), ("Line", "Order", "L", "Item") })
+            {
+                TransformRecordDefinition definition = reader.CreateTransformRecord(record, parent);
+                AddField(definition, "Type", GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "1").SetAttribute(GlobalResources.XML_ATTR_HEIRARCHY_FLD_ONCHANGE, type);
+                AddField(definition, field, GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "2");
+            }
+            // Each order is committed as a document of its own (to the same file); a line's item goes to /first/item.
+            TransformDefinition writer = AddFileTransform(job, reader, TransformTypes.eWrite, (int)eOutputWriterType.eJSONWriter, folder, "out.json");
+            writer.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT, "Order");
+            foreach (var (record, field, path, fieldPath) in new[] { ("Order", "OrderNo", "orders", "no"), ("Line", "Item", "lines", "/first/item") })
+            {
+                writer[record].SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, path);
+                writer[record].FieldByName(field).SetAttribute(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.TrueString);
+                writer[record].FieldByName(field).SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, fieldPath);
+            }
+            writer["Line"].FieldByName("Item").SetAttribute(GlobalResources.XML_ATTR_XML_READ_REL_PATH, false);
+
+            RunJob(job);
+
+            // The last document is O2's, which has no line and so no item.
+            var expected = JObject.Parse("{\"orders\":[{\"no\":\"O2\"}]}");
+            JToken written = JToken.Parse(File.ReadAllText(Path.Combine(folder, "out.json")));
+            Assert.True(JToken.DeepEquals(expected, written), written.ToString());
+        }
+
+        [Fact]
         public void FixedWidthWriterPadsEachFieldToItsWidthUnderAHeader()
         {
             var (job, writer, folder) = CustomerJob("FIXOUT", eOutputWriterType.eFixedLengthWriter, "out.txt");
