@@ -140,7 +140,14 @@ namespace Pelrobex.Data.Transform.Listeners
             {
                 // Re-arms the next poll whatever the outcome. This relies on _timer still being
                 // set, since Disconnect only clears it after callbacks finish.
-                _timer.Change(_pollIntervalMilliseconds, Timeout.Infinite);
+                try
+                {
+                    _timer.Change(_pollIntervalMilliseconds, Timeout.Infinite);
+                }
+                catch (ObjectDisposedException)
+                {
+                    // Disconnect has disposed the timer while this poll was running.
+                }
             }
         }
 
