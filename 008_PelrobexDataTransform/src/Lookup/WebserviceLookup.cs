@@ -166,9 +166,13 @@ namespace Pelrobex.Data.Transform.Lookup
             if (_webserviceLookupDto.CacheLookup)
             {
                 // The cache key is the behaviour id plus the fully transformed URL, so the same
-                // URL under a different behaviour is cached separately. Headers are not part of
-                // the key.
-                cacheKey = $"{_webserviceLookupDto.WebBehaviour?.BehaviourId}-{url}";
+                // URL under a different behaviour is cached separately. The transposed headers are
+                // also part of the key.
+                string headerKey = transposedHeaders == null
+                    ? string.Empty
+                    : string.Join("\n", transposedHeaders.OrderBy(h => h.Key, StringComparer.Ordinal)
+                        .Select(h => $"{h.Key}:{h.Value}"));
+                cacheKey = $"{_webserviceLookupDto.WebBehaviour?.BehaviourId}-{url}\n{headerKey}";
 
                 if (_resultCache.TryGetValue(cacheKey, out lookupResults))
                 {
