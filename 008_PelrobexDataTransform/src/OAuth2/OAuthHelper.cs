@@ -101,7 +101,7 @@ namespace Pelrobex.Data.Transform.OAuth2
                         AddBody(request, auth, requestSettings);
                         break;
                     case Resources.OAuthTokenRequestType.Header: 
-                        SetHeader(request, "", requestSettings);
+                        SetHeader(request, "Authorization", requestSettings);
                         break;
                     case Resources.OAuthTokenRequestType.UrlEncoded:
                         AddUrlEncodedBody(request, requestSettings);
