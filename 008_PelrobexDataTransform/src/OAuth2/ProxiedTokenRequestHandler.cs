@@ -27,9 +27,9 @@ namespace Pelrobex.Data.Transform.OAuth2
         //
         public string GetToken(OAuth auth)
         {
-            // A missing or past expiry fetches a new token. Otherwise the stored token is
-            // decrypted and returned.
-            if (TokenExpired(auth))
+            // A record with no stored token, or a missing or past expiry, fetches a new token.
+            // Otherwise the stored token is decrypted and returned.
+            if (string.IsNullOrEmpty(auth.PersistentToken) || TokenExpired(auth))
             {
                 return GetNewToken(auth);
             }
