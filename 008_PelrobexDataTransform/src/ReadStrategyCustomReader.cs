@@ -61,6 +61,7 @@ namespace Pelrobex.Data.Transform
             {
                 // This field is overwritten per source and read by GetControllerValues and the
                 // finally block, so it must be set before the reader is created.
+                Reader = null;
                 _systemConnectorDTO = _systemConnectorFactory.GetSystemConnector(systemId);
                 Reader = ReadStrategyCustomReaderHelper.CreateCustomReader(_connectorPoolManager, _systemConnectorDTO, TransformDefinition,
                                             AuditController, TestMode, _currentIncomingTransaction);
@@ -71,12 +72,15 @@ namespace Pelrobex.Data.Transform
                     IterateHeirarchicalData(transactionQueue, TransformDefinition.TopRecordDefinition, TransactionFactory.DataContext);
                 });
             }
-            catch (ReadStrategyCustomReadException)
+            catch (ReadStrategyCustomReadException ex)
             {
                 // Any ReadStrategyCustomReadException, including one from reader creation, is
-                // replaced by an invalid-system error naming this system, and the inner exception
-                // is dropped.
-                throw new ReadStrategyCustomReadException(string.Format(TransformRsrc.READ_STRATEGY_CUSTOM_RDR_INVALID_SYSTEM, systemId));
+                // logged and, under Abort, wrapped in an invalid-system error naming this system.
+                ReadStrategyCustomReaderHelper.LogException(TransformDefinition.TransformId, ex, AuditController);
+                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
+                {
+                    throw new ReadStrategyCustomReadException(string.Format(TransformRsrc.READ_STRATEGY_CUSTOM_RDR_INVALID_SYSTEM, systemId), ex);
+                }
             }
             catch (Exception ex)
             {
@@ -90,8 +94,8 @@ namespace Pelrobex.Data.Transform
             }
             finally
             {
-                // Runs even on failure; when reader creation threw, Reader may still hold the
-                // previous source's reader, and the helper ignores a null reader or DTO.
+                // Runs even on failure; when reader creation threw, Reader is null, and the
+                // helper ignores a null reader or DTO.
                 ReadStrategyCustomReaderHelper.ReturnReader(_connectorPoolManager, Reader as IConnectorReader, _systemConnectorDTO, TransformDefinition);
             }
         }

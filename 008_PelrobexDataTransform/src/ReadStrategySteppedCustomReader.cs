@@ -74,6 +74,7 @@ namespace Pelrobex.Data.Transform
             {
                 // The order matters: the system must be resolved before CreateReader, and the
                 // adapter cast before the controller fields are read.
+                Reader = null;
                 _system = _systemConnectorFactory.GetSystemConnector(systemId);
                 Reader = CreateReader();
                 _steppableAdapter = (ISteppableConnectorAdapter)Reader;
@@ -86,11 +87,13 @@ namespace Pelrobex.Data.Transform
                     _ = _intRecordsRead; // This propery triggers the limit counter
 #pragma warning restore CS0168
             }
-            catch (ReadStrategyCustomReadException)
+            catch (ReadStrategyCustomReadException ex)
             {
-                // A custom read failure is rethrown carrying the system id, so the log shows which
-                // source system failed.
-                throw new ReadStrategyCustomReadException(string.Format(TransformRsrc.READ_STRATEGY_CUSTOM_RDR_INVALID_SYSTEM, systemId));
+                // A custom read failure is logged and, under Abort, rethrown carrying the system
+                // id, so the log shows which source system failed.
+                ReadStrategyCustomReaderHelper.LogException(TransformDefinition.TransformId, ex, AuditController);
+                if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
+                    throw new ReadStrategyCustomReadException(string.Format(TransformRsrc.READ_STRATEGY_CUSTOM_RDR_INVALID_SYSTEM, systemId), ex);
             }
             catch (Exception ex)
             {
@@ -103,7 +106,7 @@ namespace Pelrobex.Data.Transform
             finally
             {
                 // The reader always goes back to the pool, even after a failure, or pooled
-                // connectors would leak across systems.
+                // connectors would leak across systems; a reader not created is null.
                 ReadStrategyCustomReaderHelper.ReturnReader(_connectorPoolManager, Reader as IConnectorReader, _system, TransformDefinition);
             }
         }
