@@ -264,7 +264,9 @@ namespace Pelrobex.Data.Transform
             }
             else
             {
-                return Reader.MoveParent();
+                var rc = Reader.MoveParent();
+                _currentStateObject = _steppedControllerParentContext.Pop();
+                return rc;
             }
         }
 
