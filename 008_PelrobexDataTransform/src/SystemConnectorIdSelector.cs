@@ -57,9 +57,10 @@ namespace Pelrobex.Data.Transform
 
         public TransactionIterator CreateIterator(string systemConnectorId)
         {
-            // The id is quoted into the criteria as it is, so an id containing a quote changes the
-            // expression.
-            string criteria = $"{GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD} = '{systemConnectorId}'";
+            // An id holding a single quote is put between double quotes, so the id stays a single
+            // literal within the expression.
+            string quote = systemConnectorId != null && systemConnectorId.Contains("'") ? "\"" : "'";
+            string criteria = $"{GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD} = {quote}{systemConnectorId}{quote}";
 
             string entryPointTransaction = _tfmDef.TopRecordDefinition.RecordId;
             TransactionSelector selector = _trnFctry.CreateTransactionSelector();

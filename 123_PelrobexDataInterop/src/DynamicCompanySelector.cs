@@ -86,11 +86,13 @@ namespace Pelrobex.Data.Interop
 
         /// <summary>
         /// The id is placed inside single quotes in the search text unchanged, for example id "C01"
-        /// gives the field name followed by " = 'C01'".
+        /// gives the field name followed by " = 'C01'"; an id holding a single quote goes inside
+        /// double quotes instead.
         /// </summary>
         public TransactionIterator CreateIterator(string systemConnectorId)
         {
-            TransactionSelector selector = CreateTransactionSelector(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD + " = '" + systemConnectorId + "'");
+            string quote = systemConnectorId != null && systemConnectorId.Contains("'") ? "\"" : "'";
+            TransactionSelector selector = CreateTransactionSelector(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD + " = " + quote + systemConnectorId + quote);
             return selector.Iterator;
         }
 

@@ -97,9 +97,10 @@ namespace Pelrobex.Data.Interop45
 		/// <returns>Returns a Transaction Iterator</returns>
 		public TransactionIterator CreateIterator(string systemConnectorId)
 		{
-			// The id is placed between single quotes in the search text as given, so an id that
-			// contains a quote changes the filter.
-			TransactionSelector dynSelector = this.CreateTransactionSelector(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD + " = '" + systemConnectorId + "'");
+			// An id holding a single quote is put between double quotes, so the id stays a single
+			// literal within the filter.
+			string quote = systemConnectorId != null && systemConnectorId.Contains("'") ? "\"" : "'";
+			TransactionSelector dynSelector = this.CreateTransactionSelector(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD + " = " + quote + systemConnectorId + quote);
 			TransactionIterator iterator = dynSelector.Iterator;
 
 			return iterator;
