@@ -128,6 +128,7 @@ namespace Pelrobex.Data.Transform
 
 			public TransformRecordDefinition RecordDefinition { get; set; }
 			public bool ShortCircuitTrue { get; private set; }
+			public bool Seeded { get; set; }
 			public List<FieldCacheItem> Fields { get; }
 			public Transaction CurrentTransaction { get; set; }
 		}
@@ -171,15 +172,15 @@ namespace Pelrobex.Data.Transform
 
 				if (recordCacheItem.Process)
 				{
-					if (isFirstRecord || !recordCacheItem.CanShortCircuitUpdate)
+					if (recordCacheItem.CalcRecords.Any(c => !c.Seeded) || !recordCacheItem.CanShortCircuitUpdate)
 					{
-						// The first record seeds every field, later records only add multi-value
-						// fields.
+						// The first matching record seeds every field, later records only add
+						// multi-value fields.
 						UpdateCalcRecords(recordCacheItem, tran, isFirstRecord);
 					}
 					// The break skips OnUpdate for this record, so only records before it are
 					// audited as updated.
-					if (shortCircuitProcessedLoop) break;
+					if (shortCircuitProcessedLoop && recordCacheItem.CalcRecords.All(c => c.Seeded)) break;
 				}
 				_auditController.OnUpdate(_tfmId, tran);
 				isFirstRecord = false;
@@ -210,8 +211,9 @@ namespace Pelrobex.Data.Transform
 				// nothing to that summary.
 				if (calcRecCacheItem.ShortCircuitTrue || _vbValueRetriever.BOOL(_vbScriptEvaluator.EvaluateInlineStatement(transaction, calcRecCacheItem.Expression, report), string.Empty))
 				{
-					if (isFirstRecord)
+					if (!calcRecCacheItem.Seeded)
 					{
+						calcRecCacheItem.Seeded = true;
 						// Copies every field of the calc definition from the first record; field
 						// values absent from the source are set as returned by GetValue.
 						foreach (var f in calcRecCacheItem.RecordDefinition)
@@ -251,6 +253,7 @@ namespace Pelrobex.Data.Transform
 				var tran = _tranFactory.CreateNewTransaction(calcRecCacheItem.RecordDefinition);
 				tran.SetTranAttribute(GlobalResources.XML_ATTR_FLD_NAME, calcRecCacheItem.Name);
 				calcRecCacheItem.CurrentTransaction = tran;
+				calcRecCacheItem.Seeded = false;
 				_auditController.OnInsert(_tfmId, tran);
 			}
 		}

@@ -116,6 +116,24 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void SummaryLineIsTakenFromTheFirstLineThatMeetsItsCondition()
+        {
+            string folder = Folder("aggregate-condition");
+            var job = new JobDefinition { JobId = "AGGCONDJOB" };
+            TransformDefinition reader = AddOrderReader(job, folder);
+            TransformDefinition aggregate = job.CreateTransform(reader, job.JobId + job.Transforms.Count, TransformTypes.eAggregate, 0);
+            // One summary line per order from its first line that is not a widget; the lines go.
+            AggregateCalcRecords.Create(aggregate, aggregate["Line"], "NotWidget", "%Item <> \"Widget\"");
+            AggregateCalcRecords.SetDeleteChildRecords(aggregate, "Line", true);
+
+            Assert.Equal(new[]
+            {
+                "\"H\",\"O1\",\"Acme\"", "\"L\",\"Bolt\",\"5\"",
+                "\"H\",\"O2\",\"Brick\"", "\"L\",\"Nut\",\"1\"",
+            }, RunToCsv(job, aggregate, folder));
+        }
+
+        [Fact]
         public void LinesAreTranslatedIntoItemsOfAnotherLayout()
         {
             string folder = Folder("translate");
