@@ -142,13 +142,12 @@ namespace Pelrobex.Data.Transform
                     }
                     if (copyFiles)
                     {
-                        // The source path here is joined onto destPath. When Source is rooted,
-                        // Path.Combine returns Source unchanged.
-                        this._fileSystem.File.Copy(this._fileSystem.Path.Combine(destPath, resolvedFilePath.Source), uniqueTargetFileName, true);
+                        // The source path is used as resolved by the list generator.
+                        this._fileSystem.File.Copy(resolvedFilePath.Source, uniqueTargetFileName, true);
                     }
                     else
                     {
-                        this._fileSystem.File.Move(this._fileSystem.Path.Combine(destPath, resolvedFilePath.Source), uniqueTargetFileName);
+                        this._fileSystem.File.Move(resolvedFilePath.Source, uniqueTargetFileName);
                     }
                 }
                 else

@@ -116,6 +116,37 @@ namespace Engine.Tests
         }
 
         [Fact]
+        public void FileTaskMovesTheFileOfARelativeFolderUnderTheNameOfTheRenameFilter()
+        {
+            string source = Folder("filerename-in"), destination = Folder("filerename-out");
+            File.WriteAllText(Path.Combine(source, "data.txt"), "renamed");
+            var job = new JobDefinition { JobId = "FILERENAME" };
+            TransformDefinition task = job.CreateTransform(null, "FILERENAME1", TransformTypes.eTaskFileSystem, 0);
+            task.Options.SetProperty(GlobalResources.TASK_FILESYS_TASKTYPE_OPT, ((int)eNonDataFileSystemTask.eFileTaskMoveFile).ToString());
+            // The source folder is given relative to the working folder, the fixture's root.
+            task.Options.SetProperty(GlobalResources.TASK_FILESYS_SRC_PATH_OPT, "filerename-in");
+            task.Options.SetProperty(GlobalResources.TASK_FILESYS_SRC_FILE_FILTER_OPT, "*.txt");
+            task.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_PATH_OPT, destination);
+            task.Options.SetProperty(GlobalResources.TASK_FILESYS_DEST_FILE_FILTER_OPT,
+                GlobalResources.TASK_FILESYS_FILENAME_REPLACEMENT + "-done" + GlobalResources.TASK_FILESYS_FILEEXT_REPLACEMENT);
+
+            string workingFolder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(_fixture.Root);
+            (int ExitCode, string Output) run;
+            try
+            {
+                run = _fixture.Run(job);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(workingFolder);
+            }
+
+            Assert.True(run.ExitCode == 0, run.Output);
+            Assert.Equal("renamed", File.ReadAllText(Path.Combine(destination, "data-done.txt")));
+        }
+
+        [Fact]
         public void ScriptTaskChangesTheRecordsTheWriterWrites()
         {
             string folder = Folder("scripttask");
