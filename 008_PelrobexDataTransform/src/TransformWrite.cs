@@ -99,9 +99,9 @@ namespace Pelrobex.Data.Transform
             _commitToTran = _tfmDef.Options.GetProperty( GlobalResources.XML_ATTR_WRITER_COMMIT_OPT );
             _topLevelRecordId = _tfmDef.TopRecordDefinition.RecordId;
 
-            // If commits happen below the top record, batch boundaries shift by one so a new batch
-            // begins on records 1, 1+size and so on, instead of records 0, size and so on.
-            _batchModulusOffset = _commitToTran == _topLevelRecordId ? 0 : 1;
+            // Record counts start at 1, so batch boundaries shift by one and a new batch
+            // begins on records 1, 1+size and so on, at every commit level.
+            _batchModulusOffset = 1;
 
             List<string> transactionExportSequence = GenerateTransactionExportSequence( _tfmDef.TopRecordDefinition );
             
@@ -161,7 +161,19 @@ namespace Pelrobex.Data.Transform
             else
             {
                 var selector = CreateTransactionSelector( _transactionFactory );
-                PerformTransformTransactionSelector( selector );
+                try
+                {
+                    PerformTransformTransactionSelector( selector );
+                }
+                finally
+                {
+                    if ( _writer is IDisposable disposable )
+                    {
+                        disposable.Dispose();
+                    }
+
+                    _writer = null;
+                }
             }
         }
         private void ProcessIterator( TransactionIterator iterator ) 

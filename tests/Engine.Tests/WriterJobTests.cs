@@ -1,10 +1,13 @@
-// Jobs run by IntManEng whose CSV reader's records are written by the XML, JSON and fixed width writers.
+// Jobs run by IntManEng whose CSV reader's records are written by the XML, JSON, fixed width and database writers.
+using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
+using Pelrobex.Utils;
 using Xunit;
 using static Engine.Tests.ReadWriteJobTests;
 
@@ -128,6 +131,47 @@ namespace Engine.Tests
 
             // Headers are on by default and take the same widths; lines end in CRLF by default.
             Assert.Equal(" CodeName  \r\n C001Acme  \r\n C002Brick \r\n", File.ReadAllText(Path.Combine(folder, "out.txt")));
+        }
+
+        [Fact]
+        public void DatabaseWriterUndoesTheBatchOfARejectedRecord()
+        {
+            var product = new SqlConnectionStringBuilder(_fixture.ConnectionString());
+            string odbc = "Driver={FreeTDS};Server=127.0.0.1;Port=" + product.DataSource.Split(',')[1] + ";Database=" + product.InitialCatalog + ";Uid=sa;Pwd=unused;TDS_Version=7.4;";
+            using (var connection = _fixture.Open())
+            {
+                new SqlCommand("CREATE TABLE BATCHCUST (CODE NVARCHAR(10) NOT NULL, NAME NVARCHAR(5) NOT NULL)", connection).ExecuteNonQuery();
+                var store = new SqlCommand("INSERT INTO DBCONNECT (ID, TENANTID, CONDESC, CONNECTSTR) VALUES ('BATCHDB', 1, 'Batch database', @connect)", connection);
+                store.Parameters.AddWithValue("@connect", Encryption.EncryptString(odbc));
+                store.ExecuteNonQuery();
+            }
+            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, "DBBATCH")).FullName;
+            File.WriteAllLines(Path.Combine(folder, "in.csv"), new[] { "C001,Acme", "C002,Brickworks", "C003,Cog" });
+            var job = new JobDefinition { JobId = "DBBATCH", ErrorAction = eTransformErrorAction.eTransformErrorActionRejectRecord };
+            TransformDefinition reader = AddFileTransform(job, null, TransformTypes.eRead, (int)eInputReaderType.eCSVReader, folder, "in.csv");
+            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
+            AddField(record, "CODE", GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "1");
+            AddField(record, "NAME", GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "2");
+            TransformDefinition writer = job.CreateTransform(reader, "DBBATCH2", TransformTypes.eWrite, (int)eOutputWriterType.eDBWriter);
+            writer.IOController.SetProperty(GlobalResources.XML_ATTR_DB_READ_CTL_CONNECTSTR, Encryption.EncryptString("ManagedId=BATCHDB"));
+            writer.Options.SetProperty(GlobalResources.XML_ATTR_DB_WRITE_OP_TYPE_OPT, ((int)eDBWriteSqlOperation.eSQLBldrInsert).ToString());
+            // Customers are committed two at a time: the second one's name is too long for its column, so its batch,
+            // the first two, is rolled back, and the third is written in a batch of its own.
+            writer.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT, "Customer");
+            writer.Options.SetProperty("batchsize", "2");
+            TransformRecordDefinition written = writer["Customer"];
+            written.SetAttribute(GlobalResources.XML_ATTR_DB_WRITE_TABLE, "BATCHCUST");
+            written.FieldByName("CODE").SetAttribute("mapto", "CODE");
+            written.FieldByName("NAME").SetAttribute("mapto", "NAME");
+
+            RunJob(job);
+
+            var rows = new List<string>();
+            using (var connection = _fixture.Open())
+            using (var read = new SqlCommand("SELECT CODE, NAME FROM BATCHCUST ORDER BY CODE", connection).ExecuteReader())
+                while (read.Read())
+                    rows.Add(read.GetString(0) + "," + read.GetString(1));
+            Assert.Equal(new[] { "C003,Cog" }, rows);
         }
 
         [Fact]
