@@ -58,6 +58,11 @@ namespace Pelrobex.Data.Transform.Webservice
 				// endOfRequest is now true and the caller stops after this page.
 				return resp;
 			}
+			catch
+			{
+				endOfRequest = true;
+				return resp;
+			}
 			finally
 			{
 				//restore Uri and body for next request
