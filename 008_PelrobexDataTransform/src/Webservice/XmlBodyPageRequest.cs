@@ -144,7 +144,7 @@ namespace Pelrobex.Data.Transform.Webservice
         }
 
         /// <summary>
-        /// An empty document is returned as is. Otherwise the document's second child node must
+        /// An empty document is returned as is. Otherwise the document's root element must
         /// have the same name as the root of the paging template.
         /// </summary>
         private XmlNode GetDocumentEntry(XmlHelper helper)
@@ -156,7 +156,7 @@ namespace Pelrobex.Data.Transform.Webservice
                     return helper.XmlDocument;
                 }
 
-                var child = helper.XmlDocument.ChildNodes[1];
+                XmlNode child = helper.XmlDocument.DocumentElement;
                 ExceptionExtensions.Check<InvalidXPathExpressionException>(child.Name == _pagingNode.Name, 
                     TransformRsrc.XML_BODY_PAGE_REQUEST_DIFFERENT_OUTER_NODES, 
                     _pagingSettings.PagePath, child.Name, _pagingNode.Name);
