@@ -124,9 +124,18 @@ namespace Pelrobex.Data.Transform
         bool IReader.MoveNext()
         {
             // Any failure during the move is reported as false, and the exception is discarded.
+            // Past the current document's end the next one is fetched, then the move goes to its
+            // first record.
             try
             {
-                base.MoveNext();
+                if (base.EOF)
+                {
+                    MoveNext();
+                }
+                if (!base.EOF)
+                {
+                    base.MoveNext();
+                }
                 return true;
             }
             catch (Exception)
