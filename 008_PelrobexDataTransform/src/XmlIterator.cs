@@ -218,10 +218,10 @@ namespace Pelrobex.Data.Transform
                         return recordCount;
                     }
                     recordCount = _nodes.Count;
-                    // Once 32 have been read, this yields zero or less, so EOF is true at once.
-                    if ((recordCount + _recordsRead) > HEIR_READER_TESTMODE_MAX_RECORDS)
+                    // Once 32 have been read, this yields the current position, so EOF is true at once.
+                    if ((recordCount - _nodePosition + _recordsRead) > HEIR_READER_TESTMODE_MAX_RECORDS)
                     {
-                        recordCount = HEIR_READER_TESTMODE_MAX_RECORDS - _recordsRead;
+                        recordCount = HEIR_READER_TESTMODE_MAX_RECORDS - _recordsRead + (int)_nodePosition;
                     }
                     return recordCount;
                 }
@@ -344,7 +344,7 @@ namespace Pelrobex.Data.Transform
 
         /// <summary>
         /// Accepts "xmlns:prefix='uri'" or "xmlns='uri'". For xmlns:a="urn:x" the result is {"a",
-        /// "urn:x"}; the default form gives an empty prefix. Only double quotes are stripped, and
+        /// "urn:x"}; the default form gives an empty prefix. Double and single quotes are stripped, and
         /// only the text up to a second '=' survives the split.
         /// </summary>
         internal String[] ParseNameSpace(String ns)
@@ -362,7 +362,7 @@ namespace Pelrobex.Data.Transform
                     // Skips "xmlns:" (5 + 1 characters) to leave the prefix.
                     name = nsKey.Substring(5 + 1, nsKey.Length - (5 + 1));
                 }
-                uri = nsValue.Replace("\"", String.Empty); ;
+                uri = nsValue.Replace("\"", String.Empty).Replace("'", String.Empty); ;
                 return new String[] { name, uri };
             }
             else
