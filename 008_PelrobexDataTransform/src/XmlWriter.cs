@@ -641,8 +641,8 @@ namespace Pelrobex.Data.Transform
                     item = item.NextItem;
                     // Advances before the comparison, so the loop stops before writing the cached
                     // item for the record now being written; if the chain ends without a match,
-                    // item is null here and the access throws.
-                    if (item.TransactionId == transId)
+                    // the loop ends at null.
+                    if (item == null || item.TransactionId == transId)
                     {
                         break;
                     }
@@ -1013,6 +1013,10 @@ namespace Pelrobex.Data.Transform
                     if (!fldItem.RelativePath)
                     {
                         fldItem.AbsolutePathProcessed = false;
+                        if (fldItem.Transaction == null)
+                        {
+                            continue;
+                        }
                         System.Xml.XmlNode fieldTemp = GenerateNodeTemplate(fldItem.XPathTokens);
                         WriteValueToNode(fldItem.Transaction, fldItem, GetDeepestToken(fieldTemp, fldItem.XPathTokens));
                         // Cleared so the next commit needs a record to supply the value again.
