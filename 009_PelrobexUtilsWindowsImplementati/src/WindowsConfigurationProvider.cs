@@ -197,9 +197,8 @@ namespace Pelrobex.Utils.Windows.Implementation
                 catch (MissingConfigSettingException)
                 {
                     uri = this.CreateDataServiceAPIURI(SVC_DATASERVICE_DEFAULT_PORT);
-                    // This stores the net.tcp data service option, not the API URI, so the API
-                    // setting stays missing and is rebuilt on each read.
-                    this.SetIManDataServicePort(SVC_DATASERVICE_DEFAULT_PORT);
+                    // Stores the default API URI, so the setting exists on later reads.
+                    this.SetConfigSetting(GlobalResources.SESSION_APP_CONFIG_DATA_API_URI, uri);
                 }
 
                 return new Uri(uri);

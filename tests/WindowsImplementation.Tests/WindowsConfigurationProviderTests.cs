@@ -92,6 +92,17 @@ namespace WindowsImplementation.Tests
         }
 
         [Fact]
+        public void DataServiceApiUriFallsBackToTheDefaultPortAndKeepsTheNetTcpPort()
+        {
+            WriteConfig($"<OPTIONS><OPTION name=\"{GlobalResources.SESSION_APP_CONFIG_DATA_SVC_URI_OPT}\" value=\"net.tcp://localhost:9100/{GlobalResources.SVC_DATASERVICE_URI_REL_PATH}/\" /></OPTIONS>");
+            var provider = new WindowsConfigurationProvider();
+
+            Assert.Equal(8996, provider.DataServiceURI.Port);
+            Assert.Equal(provider.CreateDataServiceAPIURI(8996), StoredOption(GlobalResources.SESSION_APP_CONFIG_DATA_API_URI));
+            Assert.Equal(9100, provider.IManDataServiceURI.Port);
+        }
+
+        [Fact]
         public void WriteIsRefusedWhenTheFileHasNoOptionsNode()
         {
             WriteConfig("<OTHER />");
