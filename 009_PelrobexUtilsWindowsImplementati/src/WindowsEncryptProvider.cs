@@ -371,8 +371,8 @@ namespace Pelrobex.Utils.Windows.Implementation
                     command.Parameters.AddWithValue("@PrivateKey", sysOpt.PrivateKey);
                     // The type is given as VarBinary so that a certificate column can be written
                     // as null; unset certificates stay null.
-                    command.Parameters.Add("@AuthSigningCertificate", SqlDbType.VarBinary).Value = sysOpt.AuthSigningCertificate;
-                    command.Parameters.Add("@AuthEncryptionCertificate", SqlDbType.VarBinary).Value = sysOpt.AuthEncryptionCertificate;
+                    command.Parameters.Add("@AuthSigningCertificate", SqlDbType.VarBinary).Value = (object)sysOpt.AuthSigningCertificate ?? DBNull.Value;
+                    command.Parameters.Add("@AuthEncryptionCertificate", SqlDbType.VarBinary).Value = (object)sysOpt.AuthEncryptionCertificate ?? DBNull.Value;
                     command.Parameters.AddWithValue("@ApiAuthClientSecrets", sysOpt.APIClientSecret);
                     if (connection.State == ConnectionState.Closed) connection.Open();
                     command.ExecuteNonQuery();
