@@ -91,11 +91,11 @@ namespace Pelrobex.Utils.FileSystem.Ftp {
     }
 
     /// <summary>
-    /// Splitting on both '\r' and '\n' with RemoveEmptyEntries also drops blank lines, unlike the
-    /// encoding overload, which keeps them. For "a\r\n\r\nb" this gives ["a", "b"].
+    /// Reads as UTF-8 through the encoding overload, so blank lines are kept. For "a\r\n\r\nb"
+    /// this gives ["a", "", "b"].
     /// </summary>
     public string[] ReadAllLines(string path) {
-      return ReadAllText(path).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+      return ReadAllLines(path, Encoding.UTF8);
     }
 
     public string[] ReadAllLines(string path, Encoding encoding) {

@@ -160,11 +160,11 @@ public class OneDriveFile : IFile
     }
 
     /// <summary>
-    /// Empty entries are dropped, so blank lines vanish. For example, "a\n\nb" yields two lines,
-    /// while the overload that takes an encoding keeps the blank line.
+    /// Reads as UTF-8 through the encoding overload, so blank lines are kept. For example,
+    /// "a\n\nb" yields three lines.
     /// </summary>
     public string[] ReadAllLines(string path)
-        => ReadAllText(path).Split(new[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+        => ReadAllLines(path, Encoding.UTF8);
 
     public string[] ReadAllLines(string path, Encoding encoding)
     {

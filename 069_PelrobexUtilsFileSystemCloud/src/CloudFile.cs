@@ -243,7 +243,7 @@ public class CloudFile : IFile
     }
 
     public string[] ReadAllLines(string path) =>
-        ReadAllText(path).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        ReadAllLines(path, Encoding.UTF8);
 
     public void WriteAllLines(string path, string[] contents) =>
         WriteAllText(path, string.Join(Environment.NewLine, contents));
