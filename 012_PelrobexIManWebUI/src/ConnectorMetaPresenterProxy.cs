@@ -194,6 +194,8 @@ namespace Pelrobex.IManWebUI
             {
                 // Only the channel is replaced, and the factory stays the same.
                 _clientProxy = _channelFactory.CreateChannel();
+                ((IContextChannel)_clientProxy).OperationTimeout = _channelFactory.Endpoint.Binding.OpenTimeout;
+                ((ICommunicationObject)_clientProxy).Faulted += new EventHandler(_channelFactory_Faulted);
             }
         }
 

@@ -160,6 +160,8 @@ namespace Pelrobex.IManWebUI.Setup
             if (sender is IConnectionTester)
             {
                 _clientProxy = _channelFactory.CreateChannel();
+                ((IContextChannel)_clientProxy).OperationTimeout = new TimeSpan(0, 1, 0);
+                ((ICommunicationObject)_clientProxy).Faulted += new EventHandler(_channelFactory_Faulted);
             }
         }
 
