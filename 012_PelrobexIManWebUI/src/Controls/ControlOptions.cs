@@ -5,6 +5,7 @@ namespace Pelrobex.IManWebUI.Controls
     /// <summary>
     /// Aux control options in order to pass parameters to Json
     /// </summary>
+	[System.Serializable]
 	public class ContextOptions
 	{
 		/// <summary>
