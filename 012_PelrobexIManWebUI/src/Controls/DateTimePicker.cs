@@ -86,7 +86,11 @@ namespace Pelrobex.IManWebUI.Controls
                 return DateTime.MinValue;
             }
 
-            set => _internalValue = value;
+            set
+            {
+                _internalValue = value;
+                InputControl.Value = value.ToString("o", CultureInfo.InvariantCulture);
+            }
         }
 
         [Category("Context"), Description("Gets or sets Context Object.")]
