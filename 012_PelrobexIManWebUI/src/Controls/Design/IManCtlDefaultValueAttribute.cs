@@ -19,7 +19,7 @@ namespace Pelrobex.IManWebUI.Controls.Design
     }
 
     internal IManCtlDefaultValueAttribute(Type type, string value)
-      : base(type, value)
+      : base(value)
     {
       _type = type;
     }
