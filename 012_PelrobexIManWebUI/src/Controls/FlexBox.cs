@@ -349,7 +349,7 @@ namespace Pelrobex.IManWebUI.Controls {
         FlexBoxOptions options = new FlexBoxOptions {
           IsHidden = HiddenControl,
           ClientControl = this.ClientID,
-          HiddenValueControl = _hiddenField.ClientID,
+          HiddenValueControl = _hiddenField != null ? _hiddenField.ClientID : null,
           Enabled = this.Enabled,
           PageSize = this.PageSize,
           ListRows = this.ListRows,
