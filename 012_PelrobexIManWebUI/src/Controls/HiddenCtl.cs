@@ -40,9 +40,16 @@ namespace Pelrobex.IManWebUI.Controls
                 return string.Empty;
             }
 
-            // Setting only records the value for the client options. A later read returns the
-            // input's content and replaces what was set.
-            set => _internalValue = value;
+            // Setting records the value for the client options and writes it to the input, so a
+            // later read returns what was set.
+            set
+            {
+                _internalValue = value;
+                if (InputControl != null)
+                {
+                    InputControl.Value = value;
+                }
+            }
         }
 
         [Category("Context"), Description("Gets or sets Context Object.")]

@@ -59,8 +59,7 @@ namespace Pelrobex.IManWebUI.Controls
             }
             set
             {
-                // Unlike the hidden control, setting writes to the input as well as to the
-                // internal value.
+                // Setting writes to the input as well as to the internal value.
                 if (InputControl != null)
                 {
                     InputControl.Value = value;
