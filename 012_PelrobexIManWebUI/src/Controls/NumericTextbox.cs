@@ -67,6 +67,8 @@ namespace Pelrobex.IManWebUI.Controls
 
                 int PosDecimalPoint = format.IndexOf('.');
 
+                if (PosDecimalPoint < 0) { PosDecimalPoint = format.Length; format += "."; }
+
                 format = format.Substring(0, PosDecimalPoint + 1);
 
                 format = format.PadRight(format.Length + decimals, '0');
@@ -301,7 +303,7 @@ namespace Pelrobex.IManWebUI.Controls
             // The step attribute is added only when Decimals is positive.
             if (Decimals > 0)
             {
-                _inputControl.Attributes.Add("step", "1."+new string('0', Decimals));
+                _inputControl.Attributes.Add("step", "0."+new string('0', Decimals - 1)+"1");
             }
         }
 
