@@ -61,8 +61,8 @@ namespace Pelrobex.IManWebUI.Controls
 			{
 				// relative URLs must be fully qualified, otherwise they'll resolve relative to
 				// the currently executing request, rather than relative to this control
-				var updatedUrl = (scriptUrl[0] == '~') ? scriptUrl : "~" + scriptUrl;
-				// A relative URL such as "js/a.js" becomes "~js/a.js" before resolving; a URL
+				var updatedUrl = (scriptUrl[0] == '~') ? scriptUrl : "~/" + scriptUrl;
+				// A relative URL such as "js/a.js" becomes "~/js/a.js" before resolving; a URL
 				// already starting with '~' is used as is.
 				scriptUrl = control.Page.ResolveClientUrl(updatedUrl);
 			}
