@@ -38,10 +38,13 @@ namespace Pelrobex.IManWebUI.Controls
             }
             set
             {
+                ViewState["Enabled"] = value;
                 // InputControl forces child creation, so this check always passes.
                 if (InputControl != null)
                     if (!value)
                         InputControl.Attributes.Add("readonly", "");
+                    else
+                        InputControl.Attributes.Remove("readonly");
             }
         }
 
