@@ -73,9 +73,9 @@ namespace Pelrobex.IManWebUI.Controls
                 var payload = new {ClientId = ClientID, TransformHash, UpdatePanelUniqueId, FieldMappingGridUniqueId };
                 
 
-                // Startup script is registered only on the first page load; the key includes
+                // Startup script is registered on every full page render; the key includes
                 // ClientID so several signalers on one page each register their own script.
-                string script = $"let _fieldMappingChangeSignaler = null; _fieldMappingChangeSignaler = _fieldMappingChangeSignaler ?? new FieldMappingChangeSignaler({JsonConvert.SerializeObject(payload)});";
+                string script = $"var _fieldMappingChangeSignaler = null; _fieldMappingChangeSignaler = _fieldMappingChangeSignaler ?? new FieldMappingChangeSignaler({JsonConvert.SerializeObject(payload)});";
                 ScriptManager.RegisterStartupScript(this, typeof(TranformModelSignalerCtl), "fieldMappingChangeSignalerScript" + ClientID, script, true);
             }
         }
@@ -85,7 +85,8 @@ namespace Pelrobex.IManWebUI.Controls
             base.OnPreRender( e );
 
             // Page is dereferenced without a null check here, unlike the other members.
-            if(!Page.IsPostBack)
+            var currentScriptManager = ScriptManager.GetCurrent(Page);
+            if(!Page.IsPostBack || currentScriptManager == null || !currentScriptManager.IsInAsyncPostBack)
             {
                 RegisterScript();
             }
