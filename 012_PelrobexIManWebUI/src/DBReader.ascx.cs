@@ -662,9 +662,9 @@ namespace Pelrobex.IManWebUI {
 
             string parentId = recordDef.ParentRecordId;
 
-            // The loop bound is the record count while the list holds one more item for the blank
-            // entry, so the last record cannot be matched here.
-            for (int i = 0; i < _transformDef.TransformRecordCount(); i++) {
+            // The loop bound is the item count, which includes the blank entry, so every record
+            // can be matched here.
+            for (int i = 0; i < ParentIdentifierDropDown.Items.Count; i++) {
               if (ParentIdentifierDropDown.Items[i].Text == parentId) {
                 ParentIdentifierDropDown.SelectedIndex = i;
                 break;

@@ -1083,9 +1083,9 @@ namespace Pelrobex.IManWebUI
                     SetParentDataSource();                  
 
                     string parent = tranNode.ParentRecordId;
-                    // The loop runs once per record, but the parent list has an extra blank item
-                    // at index 0. A parent in the last position is therefore never checked.
-                    for (int i = 0; i < _transformDef.TransformRecordCount(); i++)
+                    // The loop runs over the item count, which includes the blank item at index 0,
+                    // so a parent in the last position is checked too.
+                    for (int i = 0; i < ParentTransactionIdDropDown.Items.Count; i++)
                     {
                         // get our parentId saved for the transaction
                         if (ParentTransactionIdDropDown.Items[i].Text == parent)

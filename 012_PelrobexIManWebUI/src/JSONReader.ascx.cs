@@ -902,14 +902,14 @@ namespace Pelrobex.IManWebUI {
                this.HeirarchyFieldDropDownValue = this.TransactionIdDropDown.SelectedItem.Value;
                SetParentDataSource();
                string currentParentId = hierarchyDef.ParentRecordId;
-               // The loop runs over the record count while the list has one extra leading blank
-               // item, so the last parent entry is never compared.
-               for (int i = 0; i < _transformDef.TransformRecordCount(); i++) {
+               // The loop runs over the item count, which includes the leading blank item, so
+               // every parent entry is compared.
+               for (int i = 0; i < ParentTransactionIdDropDown.Items.Count; i++) {
                   if (ParentTransactionIdDropDown.Items[i].Text == currentParentId) {
                      ParentTransactionIdDropDown.SelectedIndex = i;
                      break;
                   }//if (ParentTransactionIdDropDown.Items[i].Text == currentParentId) {
-               }//for (int i = 0; i < _transformDef.TransformRecordCount(); i++) {
+               }//for (int i = 0; i < ParentTransactionIdDropDown.Items.Count; i++) {
             }//if (_transformDef.TransformRecordCount() > 0) {
             this.SetRemoveControlStatus();
             if (errList.Count > 0) {

@@ -1102,9 +1102,9 @@ namespace Pelrobex.IManWebUI
                     SetParentDataSource();
 
                     string parentRecord = recDef.ParentRecordId;
-                    // The loop stops at the record count, but the parent list has one extra blank
-                    // item first. This covers every record item except the last.
-                    for (int i = 0; i < _transformDef.TransformRecordCount(); i++)
+                    // The loop runs over the item count, which includes the blank first item, so
+                    // every record item is covered.
+                    for (int i = 0; i < ParentTransactionIdDropDown.Items.Count; i++)
                     {
                         if (ParentTransactionIdDropDown.Items[i].Text == parentRecord)
                         {
