@@ -121,6 +121,19 @@ namespace WebUI.Tests
         }
 
         [Fact]
+        public void UploadOfSeveralFilesReadsEachFileNotTheFirstAgain()
+        {
+            // W15: each uploaded file is read in turn; an empty first file is passed over and the second, no job
+            // definition, is refused as above (read again, the empty first file would end the request with nothing)
+            var form = new MultipartFormDataContent();
+            form.Add(new ByteArrayContent(new byte[0]), "UploadFiles", "empty.xml");
+            form.Add(new ByteArrayContent(System.Text.Encoding.UTF8.GetBytes("not a job")), "UploadFiles", "job.xml");
+            var response = _site.Client.PostAsync("Design/JobConfigurationUploadHandler.ashx", form).Result;
+            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
+            Assert.Equal("/GenericErrorPage.aspx", response.Headers.Location.OriginalString);
+        }
+
+        [Fact]
         public void SignInPageOffersTheLoginAndGrantsNoTicketWhileUsersCannotBeRead()
         {
             // W1: Login.aspx (written markup over 012's Login and CustomisedLogin) shows the product's welcome text and the

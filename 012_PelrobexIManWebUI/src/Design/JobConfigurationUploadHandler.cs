@@ -42,9 +42,9 @@ namespace Pelrobex.IManWebUI.Design {
 		async Task ProcessUpload(HttpContext context) {
 			try {
 				for (int i = 0; i < context.Request.Files.Count; i++) {
-					// The file is read by the form field name "UploadFiles", not by the loop
-					// index.
-					HttpPostedFile file = HttpContext.Current.Request.Files["UploadFiles"];
+					// The file is read by the loop index, so each uploaded file is processed
+					// once.
+					HttpPostedFile file = HttpContext.Current.Request.Files[i];
 					if (file.ContentLength > 0) {
 						using (System.IO.StreamReader reader = new System.IO.StreamReader(file.InputStream, System.Text.Encoding.UTF8)) {
 							System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
