@@ -83,7 +83,7 @@ namespace Pelrobex.IManWebUI
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
         #endregion
