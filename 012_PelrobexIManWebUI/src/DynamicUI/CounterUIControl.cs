@@ -65,9 +65,9 @@ namespace Pelrobex.IManWebUI.DynamicUI
             }
             set
             {
-                // Null, empty or non-string empty input is stored as an empty string, so the next
-                // read turns it into NEW_VALUE.
-                _value = string.IsNullOrEmpty( value as string ) ? string.Empty : value.ToString();
+                // Null or empty input is stored as an empty string, so the next read turns it
+                // into NEW_VALUE; any other value is stored as its text.
+                _value = ( null == value ) ? string.Empty : value.ToString();
                 // Building the child input here means a value set before rendering is available to
                 // OnPreRender, which reads _inputControl directly.
                 this.EnsureChildControls();
@@ -154,7 +154,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
             // Creates the child input for this grid path too, so option values are read from a
             // built control rather than before CreateChildControls has run.
-            InitializeComponent();
+            EnsureChildControls();
 
             CounterUIControlOption option = new CounterUIControlOption
             {

@@ -81,7 +81,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 			set
 			{
 				// Set the value to the child control
-				_internalValue = (value as string == null ? string.Empty : value.ToString());
+				_internalValue = (value == null ? string.Empty : value.ToString());
 
 				// Ensure that the control has been loaded
 				EnsureChildControls();

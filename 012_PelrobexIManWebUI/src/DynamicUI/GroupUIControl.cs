@@ -212,7 +212,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
             column.EditTypeCustomCreateElement = "createGroupSelectElement";
             column.EditTypeCustomGetValue = "getGroupSelectControlValue";
 
-            InitializeComponent();
+            EnsureChildControls();
 
             GroupUIControlOption option = new GroupUIControlOption
             {
