@@ -69,8 +69,10 @@ namespace Pelrobex.IManWebUI.DynamicUI
         #region public methods
         public override void GenerateControl(PlaceHolder placeholder)
         {
-            // MaxLength 10 and ReadOnly limit input to what the picker writes.
-            var dateTBCtl = new TextBox {ID = placeholder.ID + DATE_TB_CTL_ID, CssClass = "textfield datepicker", Width = new Unit(75, UnitType.Pixel), MaxLength = 10, ReadOnly = true };
+            // MaxLength 10 and the readonly attribute limit input to what the picker writes; the
+            // attribute, unlike ReadOnly, still lets the posted date be read.
+            var dateTBCtl = new TextBox {ID = placeholder.ID + DATE_TB_CTL_ID, CssClass = "textfield datepicker", Width = new Unit(75, UnitType.Pixel), MaxLength = 10 };
+            dateTBCtl.Attributes["readonly"] = "readonly";
             GenerateFormattedControl(placeholder, dateTBCtl);
         }
 
@@ -116,8 +118,9 @@ namespace Pelrobex.IManWebUI.DynamicUI
                 ID = DATE_TB_CTL_ID,
                 CssClass = "textfield datepicker",
                 Width = new Unit(75, UnitType.Pixel),
-                MaxLength = 10, ReadOnly = true
+                MaxLength = 10
             };
+            _dateTBControl.Attributes["readonly"] = "readonly";
 
             GenerateFormattedControl(this, _dateTBControl);
         }
