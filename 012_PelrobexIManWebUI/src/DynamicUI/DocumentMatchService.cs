@@ -19,7 +19,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 	/// The document match service for returning the document match results to the dynamic ui control
 	/// </summary>
 	[AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Required)]
-	[ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+	[ServiceBehavior(IncludeExceptionDetailInFaults = false)]
 	public class DocumentMatchService : IFlexBoxDataService
 	{
 		/// <summary>
