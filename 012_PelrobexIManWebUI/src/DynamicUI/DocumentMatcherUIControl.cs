@@ -85,6 +85,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
 				// Ensure that the control has been loaded
 				EnsureChildControls();
+				_hiddenField.Value = _internalValue;
 			}
 		}
 
@@ -265,7 +266,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 			column.EditTypeCustomGetValue = "getDocMatchControlValue";
 
 			// Initialise the component
-			InitializeComponent();
+			EnsureChildControls();
 
 			// Generate the flex box control option and write the java script block
 			DocumentMatchControlOption option = GenerateDocumentMatchOptions(ClientID);
