@@ -97,7 +97,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
             // page; each instance only adds its own drop-down through initialise.
             var script = "_dynamicUICtlSetupHandler = _dynamicUICtlSetupHandler ||  new dynamicUICtlSetupHandler(); _dynamicUICtlSetupHandler.initialise('" + FldTypeDropDown.ClientID + "');";
 
-            System.Web.UI.ScriptManager.RegisterStartupScript(this, typeof(DynamicUICtlSetup), "STARTUP", script, true);
+            System.Web.UI.ScriptManager.RegisterStartupScript(this, typeof(DynamicUICtlSetup), "STARTUP_" + ClientID, script, true);
         }
 
         #endregion
