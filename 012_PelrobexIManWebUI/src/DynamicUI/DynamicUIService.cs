@@ -11,7 +11,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
     /// </summary>
     [System.ServiceModel.Activation.AspNetCompatibilityRequirements(RequirementsMode =
          System.ServiceModel.Activation.AspNetCompatibilityRequirementsMode.Required)]
-    [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     public class DynamicUIService : IDynamicUIService
     {
         private readonly Pelrobex.Functions.Lookup.ILookupFactory _lookupFactory;
