@@ -36,7 +36,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         public override void Save()
         {
-            _record.SetValue(InternalFieldId, IsEnabled);
+            _record.SetValue(GRID_ROW_DYN_FLD_IS_ENABLED, IsEnabled);
             _record.SetValue(GRID_ROW_DYN_FLD_FMT_NAME, FormattedName);
             _record.SetValue(GRID_ROW_DYN_FLD_FLD_DEF, FieldDefinition);
             // The type is written as an int so the "0" check on reload still applies.
