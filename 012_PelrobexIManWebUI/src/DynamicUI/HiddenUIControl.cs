@@ -76,13 +76,14 @@ namespace Pelrobex.IManWebUI.DynamicUI
 
         #region Render Helpers
         /// <summary>
-        /// This only creates a HiddenCtl with the placeholder-based ID. Nothing here adds it to the
+        /// This creates a HiddenCtl with the placeholder-based ID and adds it to the
         /// placeholder.
         /// </summary>
         public override void GenerateControl(PlaceHolder placeholder)
         {
             Controls.HiddenCtl hiddnCtl = new Controls.HiddenCtl();
             hiddnCtl.ID = placeholder.ID + HIDDEN_CTL_ID;
+            placeholder.Controls.Add(hiddnCtl);
         }
 
         public override object GetControlValue(PlaceHolder placeholder)
