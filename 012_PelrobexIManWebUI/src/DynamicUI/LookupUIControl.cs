@@ -187,6 +187,7 @@ namespace Pelrobex.IManWebUI.DynamicUI
                 TextField = DescriptionField,
                 DataField = DataField,
                 SelectBehaviour = SelectBehaviour,
+                AllowEditableValues = AllowEdit,
                 HideDataField = HideDataField
             };
 
