@@ -178,14 +178,15 @@ namespace Pelrobex.IManWebUI {
 
         try {
           //if things go wrong here... we dont care...
-          ReadInitiator.IsValidReadController();
-          // Runs only when IsValidReadController did not throw; the grid dropdown is zero-based
-          // and the stored position one-based, so index 0 becomes position 1, and an empty
-          // dropdown (index -1) gives 0.
-          onChangePos = HeirarchyFldDropDown.SelectedIndex + 1;
+          // The dropdown is used only when the read controller is valid; the grid dropdown is
+          // zero-based and the stored position one-based, so index 0 becomes position 1, and an
+          // empty dropdown (index -1) gives 0.
+          onChangePos = ReadInitiator.IsValidReadController()
+            ? HeirarchyFldDropDown.SelectedIndex + 1
+            : _transformDef.Options.GetProperty<int>(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS);
         } catch {
-          // Any failure talking to the read controller falls back to the position already stored
-          // in the options.
+          // An invalid read controller, or any failure talking to it, falls back to the position
+          // already stored in the options.
           onChangePos = _transformDef.Options.GetProperty<int>(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS);
         }
         // Captured before the new settings are written so GenerateDifferenceList can compare the

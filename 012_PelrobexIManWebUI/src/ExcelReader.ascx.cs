@@ -266,8 +266,9 @@ namespace Pelrobex.IManWebUI
                 // position falls back to the value already stored in the transform options.
                 try
                 {
-                    ReadInitiator.IsValidReadController();
-                    jeepersCreepersTxHeaderCursor = this.HeirarchyFldDropDown.SelectedIndex + 1;
+                    jeepersCreepersTxHeaderCursor = ReadInitiator.IsValidReadController()
+                        ? this.HeirarchyFldDropDown.SelectedIndex + 1
+                        : _transformDef.Options.GetProperty<int>(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS);
                 }
                 catch
                 {
