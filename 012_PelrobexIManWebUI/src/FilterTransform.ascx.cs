@@ -101,7 +101,7 @@ namespace Pelrobex.IManWebUI
         private void ProcessPostBack()
         {
             // A missing __EVENTTARGET is treated as empty, so the comparison below simply fails
-            // and nothing is rebound.
+            // and nothing is saved.
             string eventTarget = (Request.Params.Get("__EVENTTARGET") == null) ? string.Empty : Request.Params.Get("__EVENTTARGET");
 
             string eventArgument = Request.Params.Get("__EVENTARGUMENT");
@@ -109,7 +109,7 @@ namespace Pelrobex.IManWebUI
             // Save dirty editing of filter expressions
             if (eventTarget == FieldMappingGridUpdatePanel.UniqueID)
             {
-                BindSettingsToControl();
+                SaveFilterStringToTransform(HeirarchyFieldDropDownValue);
             }
         }
 
