@@ -345,6 +345,8 @@ namespace Pelrobex.IManWebUI
                     }
                     else
                     {
+                          RevisionPropagator propagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
+                          propagator.PropagateRevision(revisions, true, null);
                           UpdateTransactionControls(isNewHeirarchialDataSet);
                     }
                 }
@@ -630,9 +632,9 @@ namespace Pelrobex.IManWebUI
                 }
                 else
                 {
-                    // Duplicates are checked only against the first record definition's fields,
-                    // whatever record type is selected in the dropdown.
-                    TransformRecordDefinition transRecord = _transformDef[0];
+                    // Duplicates are checked against the fields of the record type selected in
+                    // the dropdown.
+                    TransformRecordDefinition transRecord = _transformDef.RecordDefByHash(HeirarchyFieldDropDownValue);
                     string hashCode = ((HiddenField)GetEditControl(EDIT_CTL_FLD_HASH_HIDDEN_FLD)).Value;
 
                     // check name doesn't already exist in table 
