@@ -117,6 +117,8 @@ namespace Pelrobex.IManWebUI
         }
         else
         {
+          RevisionPropagator revisionPropagator = new RevisionPropagator(TableAdapterFactory, _transformDef);
+          revisionPropagator.PropagateRevision(revisions, true, null);
           this.UpdateTransactionControls();
         }
       }
