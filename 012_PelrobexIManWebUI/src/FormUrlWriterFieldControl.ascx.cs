@@ -82,13 +82,13 @@ namespace Pelrobex.IManWebUI
     #region Methods
     private void RegisterScript()
     {
-      // The startup key is fixed, so only one script registration is made per page even if several
-      // of these controls render.
+      // The startup key includes the control's client ID, so each rendered control registers its
+      // own startup script.
       ScriptUtils.RegisterClientScript(this, "/js/FormUrlWriterFieldControl.js",true);
       var fieldID = new {isMultiPart = this.IsMultipart, checkBoxID = this.ExportFldChkBox.ClientID, fldTypeID = this.FieldTypeDropDown.ClientID, nameBoxID = this.ParameterNameTB.ClientID};
       string JSONString = JSONConverter.SerializeObject(fieldID);
       string script = "var formURLEncodedWriter = new FormUrlWriterFieldControl("+ JSONString + ");";
-      string key = "FormUrlWriterFieldControlStartup";
+      string key = "FormUrlWriterFieldControlStartup_" + this.ClientID;
       ScriptManager.RegisterStartupScript(this, typeof(FormUrlWriterFieldControl), key, script, true);
     }
     #endregion
