@@ -45,10 +45,10 @@ namespace Pelrobex.IManWebUI
 		protected void Page_Load(Object sender, EventArgs e)
 		{
 			// Without a session the exception details are unavailable.
-            if (HttpContext.Current.Session != null) 
+			// Get error detail from session variable
+            Exception ex = HttpContext.Current.Session != null ? (Exception)HttpSessionHelper.GetSessionVariable(AdminResources.SESS_VAR_GLOB_EXCEPTION) : null;
+            if (ex != null) 
 			{
-				// Get error detail from session variable
-                Exception ex = (Exception)HttpSessionHelper.GetSessionVariable(AdminResources.SESS_VAR_GLOB_EXCEPTION);
 				// Only the innermost exception is shown, so its InnerException is normally null
 				// and the inner panel hidden.
 				ex = ex.GetBaseException() ;  

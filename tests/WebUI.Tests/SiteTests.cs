@@ -418,6 +418,18 @@ namespace WebUI.Tests
             Assert.Contains("Pelrobex.Membership.PelrobexMembershipProvider.GetUser", error);
         }
 
+        [Fact]
+        public void ExceptionPageOpenedWithNoStoredErrorShowsItsFallbackMessage()
+        {
+            // The site's exception page opened directly, in a new session that holds no error (a client of its own: the
+            // shared client's session holds the other tests' errors), shows its fallback text instead of failing.
+            HttpResponseMessage response;
+            using (var client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false }) { BaseAddress = _site.Client.BaseAddress })
+                response = client.GetAsync("GenericErrorPage.aspx").Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("could not complete the request", response.Content.ReadAsStringAsync().Result);
+        }
+
         static string Hidden(string page, string name)
             => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }
