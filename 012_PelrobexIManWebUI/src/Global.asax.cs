@@ -310,6 +310,13 @@ namespace Pelrobex.IManWebUI
                 context.Response.ContentType = "text/html";
                 context.Response.Write(script);
                 // Response.End ends the request here, so nothing below runs for a 401.
+                try
+                {
+                    ContextualSessionBuilder.UnbindSession(context);
+                }
+                catch (Exception)
+                {
+                }
                 context.Response.End();
             }
             // Any raw URL containing "api", in any position, is left alone. Only other error
@@ -320,10 +327,17 @@ namespace Pelrobex.IManWebUI
                 context.Response.TrySkipIisCustomErrors = true;
 
                 // A 403 or 404 becomes a redirect to a known screen chosen from the request path.
-                // The return skips the UnbindSession call below.
+                // The session is unbound here because the return skips the UnbindSession call below.
                 if (code == 403 || code == 404)
                 {
                     //The downside here is that i loss the history, so once they go to another screen its impossible to go back to where they were
+                    try
+                    {
+                        ContextualSessionBuilder.UnbindSession(context);
+                    }
+                    catch (Exception)
+                    {
+                    }
                     Response.Redirect(GetKnownPath(context.Request.Path));
                     return;
                 }
