@@ -10,7 +10,8 @@ namespace Pelrobex.IManWebUI
         /// <summary>
         /// Swaps the current record one place up or down in the DataTable bound as the grid's
         /// DataSource. The grid's source index must equal the row index in that table. With no
-        /// current record, or when already at the first or last row, nothing changes.
+        /// current record, a direction other than Up or Down, or when already at the first or last
+        /// row, nothing changes.
         /// </summary>
         public static void MoveRecordPosition(GridGroupingControl grid, GridRecordMoveDirection moveDirection)
         {
@@ -22,7 +23,8 @@ namespace Pelrobex.IManWebUI
                 DataTable dataTable = (DataTable)grid.DataSource;
                 int currentIndex = currentRecord.GetSourceIndex();
 
-                if ((moveDirection == GridRecordMoveDirection.Up && currentIndex == 0) ||
+                if ((moveDirection != GridRecordMoveDirection.Up && moveDirection != GridRecordMoveDirection.Down) ||
+                    (moveDirection == GridRecordMoveDirection.Up && currentIndex == 0) ||
                     (moveDirection == GridRecordMoveDirection.Down && currentIndex == dataTable.Rows.Count - 1))
                 {
                     return;
