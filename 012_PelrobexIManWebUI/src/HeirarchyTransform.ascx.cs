@@ -210,6 +210,13 @@ namespace Pelrobex.IManWebUI {
             try {
                 SaveTransformId();
                 this.DescriptionControl.Save();
+                if (!FieldMappingGridEditMode) {
+                    CommitPendingChanges();
+                    _transformDef.TransformValiditor =
+                        new HeirarchyTransformValidator();
+                    _transformDef.CommitChanges();
+                    _transformDef.BeginTransaction();
+                }
                 if (FieldMappingGridEditMode) {
                     // Nothing is committed when the grid save returns false, which happens when
                     // destructive changes wait for confirmation. The commit then happens in
@@ -294,8 +301,11 @@ namespace Pelrobex.IManWebUI {
         protected void AddNewTranButton_Click(object sender, EventArgs e) {
             string newTranId = NewTranIDTextBox.Text.Trim();
             // Blank input adds nothing, and an existing id is selected instead of being added
-            // again. The rest of the method still runs with the empty text, so
-            // CopyChildTransactionsDropDown receives an empty item in that case.
+            // again. The rest of the method is skipped for blank input, so
+            // CopyChildTransactionsDropDown never receives an empty item.
+            if (newTranId == string.Empty) {
+                return;
+            }
             if (newTranId != string.Empty) {
                 if (TransactionIdDropDown.Items.FindByText(newTranId) == null) {
                     TransactionIdDropDown.Items.Add(new ListItem(newTranId));
@@ -389,6 +399,11 @@ namespace Pelrobex.IManWebUI {
                         TableTransformAdapter.PropagateRevisionsCallBack
                             (_transformDef, tableAdapter, state.NewTable, _transformDef.RecordDefByHash(state.NewTable.TableName), null, state.RevisionList);
                         SaveToggleSetupPanel();
+                        CommitPendingChanges();
+                        _transformDef.TransformValiditor =
+                            new HeirarchyTransformValidator();
+                        _transformDef.CommitChanges();
+                        _transformDef.BeginTransaction();
                         TriggerChildTransformUIRefresh(state.RevisionList);
                     } else if (e.CallBackType == SaveCallBackEventTypeEnum.CallBackCancel) {
                         // If the user cancels, edit mode stays on so they can keep editing the
