@@ -235,7 +235,7 @@ namespace Pelrobex.IManWebUI {
 
       private void ProcessPostBack() {
          // The update panel posts its own UniqueID as the event target when it refreshes itself;
-         // only that case reloads the grid from the top record.
+         // only that case reloads the grid for the record being edited.
          string eventTarget = ( Request.Params.Get("__EVENTTARGET") == null ) ? String.Empty : Request.Params.Get("__EVENTTARGET");
          string eventArgument = ( Request.Params.Get("__EVENTARGUMENT") == null ) ? String.Empty : Request.Params.Get("__EVENTARGUMENT");
          // grid needs reloading if any dynamic events, otherwise they get lost
@@ -243,7 +243,7 @@ namespace Pelrobex.IManWebUI {
          if( eventTarget == FieldMappingGridUpdatePanel.UniqueID ){
             // The grid's data source does not survive a postback, so it is rebuilt before the
             // grid's own events run, or those events would be lost.
-            LoadMappingGrid(_transformDef.TopRecordDefinition.HashCode);
+            LoadMappingGrid(this.HeirarchyFieldDropDownValue);
          }
       }
 
@@ -277,8 +277,7 @@ namespace Pelrobex.IManWebUI {
             if (this.ReadInitiator.IsValidReadController()) {
                RevisionList rList = this.ReadInitiator.GenerateDifferenceList(_transformDef.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS));
                List<string> messages = new List<string>();
-               // With no differences the preview is shown at once; otherwise nothing is displayed
-               // here.
+               // With no differences the preview is shown at once.
                if (rList.Count == 0) {
                   DisplayResults();
                   return;
@@ -298,6 +297,10 @@ namespace Pelrobex.IManWebUI {
                   // propagate exactly the list that was shown to the user.
                   this.DestructiveChangesSaveCallBack.Tag = rList;
                   this.DestructiveChangesSaveCallBack.ShowSave();
+               } else {
+                  RevisionPropagator revPropagator = new RevisionPropagator(this.TableAdapterFactory, _transformDef);
+                  revPropagator.PropagateRevision(rList, true, null);
+                  DisplayResults();
                }
             }
          } catch (Exception ex) {
@@ -360,7 +363,7 @@ namespace Pelrobex.IManWebUI {
             string hashCode = this.HeirarchyFieldDropDownValue;
             // set the parent id onto the record if it has not been deleted
             if (_transformDef.HasRecordByHash(hashCode)) {
-               this.SetParentIdOnRecord(_transformDef.RecordDefByHash(hashCode), ParentTransactionIdDropDown.SelectedItem.Value);
+               this.SetParentIdOnRecord(_transformDef.RecordDefByHash(hashCode), ParentTransactionIdDropDown.SelectedItem.Text);
             }
             // The hash of the newly selected record becomes the current record for every later
             // step in this handler.
@@ -493,19 +496,22 @@ namespace Pelrobex.IManWebUI {
          for (int i = 0; i < TransactionIdDropDown.Items.Count; i++) {
             if (TransactionIdDropDown.Items[i].Text == idValue) {
                TransactionIdDropDown.SelectedIndex = i;
+               hashValue = TransactionIdDropDown.Items[i].Value;
                break;
             }
          }
          ParentTransactionIdDropDown.DataBind();
          for (int i = 0; i < ParentTransactionIdDropDown.Items.Count; i++) {
-            if (ParentTransactionIdDropDown.Items[i].Value == parentId) {
+            if (ParentTransactionIdDropDown.Items[i].Text == parentId) {
                ParentTransactionIdDropDown.SelectedIndex = i;
                break;
             }
          }
-         // On a duplicate or empty id hashValue stays empty, which leaves the current hierarchy
-         // value empty as well.
-         HeirarchyFieldDropDownValue = hashValue;
+         // On a duplicate id the existing entry's hash is used; an empty id keeps the current
+         // hierarchy value.
+         if (!string.IsNullOrEmpty(hashValue)) {
+            HeirarchyFieldDropDownValue = hashValue;
+         }
       }
 
 
