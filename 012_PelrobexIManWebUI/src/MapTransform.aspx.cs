@@ -733,8 +733,9 @@ namespace Pelrobex.IManWebUI
     {
       LoadMappingGrid(recordHashCode);
       SetTransactionIdentifiers();
-      // Records the selected level after the drop-down is rebuilt, which is normally its first
-      // item.
+      if (TransactionIdentifierDropDown.Items.FindByValue(recordHashCode) != null)
+        TransactionIdentifierDropDown.SelectedValue = recordHashCode;
+      // Records the selected level after the drop-down is rebuilt and set to the level shown.
       HeirarchyFieldDropDownValue = TransactionIdentifierDropDown.SelectedItem.Value;
     }
 
