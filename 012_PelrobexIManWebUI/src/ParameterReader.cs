@@ -219,6 +219,8 @@ namespace Pelrobex.IManWebUI
 					}
 					else
 					{
+						RevisionPropagator prop = new RevisionPropagator(TableAdapterFactory, _transformDef);
+						prop.PropagateRevision(rl, true, null);
 						UpdateTransactionControls();
 					}
 				}
@@ -275,7 +277,7 @@ namespace Pelrobex.IManWebUI
 					// confirmation; the confirm callback then clears or keeps it.
 					FieldMappingGridEditMode = !SaveGridToTransform(state);
 				}
-				else if (e.ButtonBarItem.ButtonBarItemType == ButtonBarItemType.Button)
+				else if (e.ButtonBarItem.ButtonBarItemType == ButtonBarItemType.Button && e.ButtonBarItem.Tooltip != "Cancel Changes")
 				{
 					SaveChanges();
 					e.Handled = false;
