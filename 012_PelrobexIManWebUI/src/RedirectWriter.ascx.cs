@@ -293,6 +293,7 @@ namespace Pelrobex.IManWebUI
             TransformPriorityControl.Save();
             IOControllerCoordinator.Save();
             SaveOptions();
+            SaveChanges();
         }
 
 
