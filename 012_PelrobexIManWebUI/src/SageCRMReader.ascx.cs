@@ -157,7 +157,7 @@ namespace Pelrobex.IManWebUI
             try
             {
                 string curSelection = ERPSystemDD.SelectedValue;
-                string orgIdentifier = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_ACCPAC_COMP_COORD_SYSID_OPT);
+                string orgIdentifier = _transformDef.Options.GetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT);
                 // The system counts as changed when either the caller says so or the selected
                 // system differs from the one saved in the transform options.
                 updatingSystemDropDown = updatingSystemDropDown || curSelection != orgIdentifier;
