@@ -260,7 +260,7 @@ namespace Pelrobex.IManWebUI.Schedule
                     jobSchedule.StartDate = Convert.ToDateTime(record.GetValue(FIELD_START));
                     jobSchedule.EndDate = Convert.ToDateTime(record.GetValue(FIELD_END));
                     jobSchedule.JobId = record.GetValue(FIELD_JOBID).ToString();
-                    jobSchedule.LogonUser = record.GetValue(FIELD_USER).ToString();
+                    jobSchedule.LogonUser = record.GetValue(FIELD_USER)?.ToString();
                     jobSchedule.Password = record.GetValue(FIELD_PASS).ToString();
                     jobSchedule.LastEdit = DateTime.Now;
 
