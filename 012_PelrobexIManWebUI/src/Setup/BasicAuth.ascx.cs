@@ -34,6 +34,8 @@ namespace Pelrobex.IManWebUI.Setup
 
         private string _exception;
 
+        private bool _addingNew;
+
         /// <summary>
         /// This must be set by the hosting page before a test runs. Failed tests report through it.
         /// </summary>
@@ -77,6 +79,7 @@ namespace Pelrobex.IManWebUI.Setup
                         formEditCellRecord = BasicAuthGrid.FormEditCell.CurrentAddNewRecord;
                     }
                    
+                    _addingNew = isNew;
                     BasicAuthGrid.Table.BeginEdit();
                     // The ID is only written for new rows because it is the lookup key used when
                     // saving and deleting.
@@ -159,6 +162,11 @@ namespace Pelrobex.IManWebUI.Setup
                     Record changedRecord = e.Record.GetRecord();
                     BasicHttpAuthEntity httpAuthEntity = HibernateQuery.Retrieve<BasicHttpAuthEntity>(SessionBuilderFactory.CurrentBuilder, changedRecord.GetValue(FIELD_ID));
                     bool isNew = httpAuthEntity == null;
+
+                    if (!isNew && _addingNew)
+                    {
+                        throw new InvalidOperationException("An entry with this ID already exists.");
+                    }
 
                     if (httpAuthEntity == null)
                     {
