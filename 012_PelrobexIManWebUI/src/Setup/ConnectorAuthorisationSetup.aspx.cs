@@ -185,7 +185,7 @@ namespace Pelrobex.IManWebUI.Setup
                 {
                     // get field meta data
                     DynamicField fldMeta  = fieldMeta[i];
-                    ConnectorAuthParameter fld  = additonalPrams[i];
+                    ConnectorAuthParameter fld  = additonalPrams.Where(p => p.ParameterState != AuthParameterState.TokenClaim).ElementAt(i);
 
                     string fldNo          = (i + 1).ToString("00"); // get subsequent field place holder
                     string phName         = $"DynamicFld{fldNo}Placeholder"; // create placeholder for field on form 
@@ -240,7 +240,7 @@ namespace Pelrobex.IManWebUI.Setup
                 {
                     // get field meta data
                     DynamicField fldMeta = fieldMeta[i];
-                    ConnectorAuthParameter fld = additonalPrams[i];
+                    ConnectorAuthParameter fld = additonalPrams.Where(p => p.ParameterState != AuthParameterState.TokenClaim).ElementAt(i);
 
                     string fldNo  = (i + 1).ToString("00"); // get subsequent field place holder
                     string phName = $"DynamicFld{fldNo}Placeholder"; // create placeholder for field on form 
