@@ -430,6 +430,16 @@ namespace WebUI.Tests
             Assert.Contains("could not complete the request", response.Content.ReadAsStringAsync().Result);
         }
 
+        [Fact]
+        public void CustomPropertiesPanelRendersWhenNoPropertySetWasChosen()
+        {
+            // 070's Setup/CustomPropertiesSetup.ascx on 012's CustomPropertiesSetup, loaded as SetPage does in a session
+            // where no property set was chosen first: the panel renders its form instead of failing the page.
+            var response = _site.Client.GetAsync("TestHosts/SetupPanelHost.aspx?panel=CustomPropertiesSetup").Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains("Custom Property Name", response.Content.ReadAsStringAsync().Result);
+        }
+
         static string Hidden(string page, string name)
             => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }

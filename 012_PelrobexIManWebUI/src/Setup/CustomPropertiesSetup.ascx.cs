@@ -34,7 +34,13 @@ namespace Pelrobex.IManWebUI.Setup
 
         protected override void OnPreRender(EventArgs e)
         {
-            int customPropertySetId = (int) Session["CustomPropertySetId"];
+            object customPropertySetIdValue = Session["CustomPropertySetId"];
+            if (customPropertySetIdValue == null)
+            {
+                return;
+            }
+
+            int customPropertySetId = (int) customPropertySetIdValue;
             Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
                 "/jscript/Managers/CustomPropertySetManager.js", true);
             Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this,
