@@ -48,6 +48,7 @@ namespace Pelrobex.IManWebUI.Setup
     /// cannot be followed by a save.
     /// </summary>
     private string exception;
+    private bool addingRecord;
 
     #endregion
     #region methods
@@ -108,6 +109,7 @@ namespace Pelrobex.IManWebUI.Setup
           }
           else
           {
+            addingRecord = true;
             record = ConnectorGrid.FormEditCell.CurrentAddNewRecord;
           }
 
@@ -251,6 +253,13 @@ namespace Pelrobex.IManWebUI.Setup
           }
           Record rec = e.Record.GetRecord();
           EmailServer entity = HibernateQuery.Retrieve<EmailServer>(SessionBuilderFactory.CurrentBuilder, rec.GetValue(FIELD_ID));
+          // A new row whose Id is already stored is refused as a duplicate key.
+          if (entity != null && addingRecord)
+          {
+            exception = string.Format(Pelrobex.IManWebUI.Resources.Exceptions.SETUP_CTL_DUPLICATE_PKEY, rec.GetValue(FIELD_ID));
+            e.Cancel = true;
+            return;
+          }
           // The Id typed in the form is the key. An unknown Id saves a new server, and changing
           // the Id of an existing row adds a new server rather than renaming the old one.
           bool add = entity == null;

@@ -44,6 +44,7 @@ namespace Pelrobex.IManWebUI.Setup
 
     private const string CTL_EXCEPTION_LBL = "ExceptionLabel";
     private string exception;
+    private bool addingRecord;
 
     // Gets an exception thrown by data access and displays the correct text below the record beign edited
     private void EmailServerGrid_ExceptionRaised( object sender , ExceptionRaisedEventArgs e )
@@ -215,6 +216,7 @@ namespace Pelrobex.IManWebUI.Setup
         else
         {
           add = true;
+          addingRecord = true;
           rec = EmailServerGrid.FormEditCell.CurrentAddNewRecord;
         }
 
@@ -281,6 +283,12 @@ namespace Pelrobex.IManWebUI.Setup
 
           MailServer server = HibernateQuery.Retrieve<MailServer>(SessionBuilderFactory.CurrentBuilder , rec.GetValue(FIELD_ID));
           bool add = false;
+          if ( server != null && addingRecord )
+          {
+            exception = string.Format( Exceptions.SETUP_CTL_DUPLICATE_PKEY , rec.GetValue( FIELD_ID ) );
+            e.Cancel = true;
+            return;
+          }
           // No stored row with this ID means the record is new and has to be inserted, not
           // updated.
           if ( server == null )

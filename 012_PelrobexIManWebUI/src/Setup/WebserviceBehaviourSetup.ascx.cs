@@ -46,6 +46,7 @@ namespace Pelrobex.IManWebUI.Setup
         private const string CTL_TRACE_CHK_BOX = "TraceChkBox";
 
         private string exception;
+        private bool addingRecord;
 
         protected System.Web.UI.UpdatePanel GridPanel;
         protected GridGroupingControl WebserviceBehaviourGrid;
@@ -73,6 +74,7 @@ namespace Pelrobex.IManWebUI.Setup
                         bool addMode = WebserviceBehaviourGrid.FormEditCell.CurrentEditRecord == null;
                         Record currentRecord = addMode ? WebserviceBehaviourGrid.FormEditCell.CurrentAddNewRecord
                                                        : WebserviceBehaviourGrid.FormEditCell.CurrentEditRecord;
+                        addingRecord = addMode;
 
                         WebserviceBehaviourGrid.Table.BeginEdit();
 
@@ -155,6 +157,13 @@ namespace Pelrobex.IManWebUI.Setup
 
                     Record updateRec = e.Record.GetRecord();
                     var behaviour = HibernateQuery.Retrieve<WebserviceBehaviour>(SessionBuilderFactory.CurrentBuilder, updateRec.GetValue(FIELD_ID));
+                    // A new record whose id is already stored is refused as a duplicate key.
+                    if (behaviour != null && addingRecord)
+                    {
+                        exception = string.Format(Exceptions.SETUP_CTL_DUPLICATE_PKEY, updateRec.GetValue(FIELD_ID));
+                        e.Cancel = true;
+                        return;
+                    }
                     bool newSave = behaviour == null;
                     if (newSave)
                     {

@@ -38,6 +38,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         // Final vars.
         private string exception;
+        private bool addingRecord;
         private string outerException;
 
         protected System.Web.UI.UpdatePanel GridPanel;
@@ -77,6 +78,7 @@ namespace Pelrobex.IManWebUI.Setup
                     else // Or add new mode
                     {
                         addMode = true;
+                        addingRecord = true;
                         currentRecord = WebserviceLookupGrid.FormEditCell.CurrentAddNewRecord;
                     }
 
@@ -207,6 +209,14 @@ namespace Pelrobex.IManWebUI.Setup
                         // Retrieve the entity based on the DataGrid's key.
                         var setup = HibernateQuery.Retrieve<WebserviceLookupEntity>(SessionBuilderFactory.CurrentBuilder,
                             updateRec.GetValue(FIELD_ID));
+
+                        // A new record whose id is already stored is refused as a duplicate key.
+                        if (setup != null && addingRecord)
+                        {
+                            exception = string.Format(Exceptions.SETUP_CTL_DUPLICATE_PKEY, updateRec.GetValue(FIELD_ID));
+                            e.Cancel = true;
+                            return;
+                        }
 
                         // If not available, create it.
                         var newSave = setup == null;
