@@ -19,9 +19,9 @@ namespace Pelrobex.IManWebUI.Setup
         // Setting null throws, because the labels read the exception at once.
         _exception = value;
 
-        // The full ToString output, stack trace included, goes into a label beside the message.
-        ExceptionStringLabel.Text = _exception.ToString();
-        MessageLabel.Text = _exception.Message;
+        // The full ToString output, stack trace included, goes into a label beside the message when custom errors are off.
+        ExceptionStringLabel.Text = Context.IsCustomErrorEnabled ? string.Empty : HttpUtility.HtmlEncode(_exception.ToString());
+        MessageLabel.Text = HttpUtility.HtmlEncode(_exception.Message);
       }
     }
 
