@@ -216,7 +216,7 @@ namespace Pelrobex.IManWebUI.Setup
             Syncfusion.Web.UI.WebControls.Grid.Grouping.GridRecord record = LookupsGrid.FormEditCell.CurrentEditRecord;
             if (record != null)
             {
-                String value = ((string) record.GetValue("INTLKUPTABLE"));
+                String value = record.GetValue("INTLKUPTABLE") as string;
                 // The index is only meaningful if the drop-down lists the same rows in the same
                 // order as this data source.
                 DataView lookupsDataView = (DataView) LookupTablesDS.Select(new DataSourceSelectArguments());
