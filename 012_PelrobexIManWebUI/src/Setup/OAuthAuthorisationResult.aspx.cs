@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Web;
 using System.Web.UI;
 using MediatR;
@@ -39,7 +40,7 @@ namespace Pelrobex.IManWebUI.Setup
                     oAuthDto.TokenExpiry = authorisationResult.ExpiresAt.ToString();
                     oAuthDto.ProxiedRequestId = OAuthAuthorisationModel.Instance.RequestId.ToString();
 
-                    Mediator.Send(new Data.Repository.OAuth.AddUpdateCommand(oAuthDto));
+                    Task.Run(() => Mediator.Send(new Data.Repository.OAuth.AddUpdateCommand(oAuthDto))).GetAwaiter().GetResult();
 
                     this.UpdateSuccessFail(IManAdmin.CONNECTOR_AUTH_SUCCESS, true);
                 }
