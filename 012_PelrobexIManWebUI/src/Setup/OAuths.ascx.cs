@@ -479,9 +479,9 @@ namespace Pelrobex.IManWebUI.Setup
             // Edits are read into the entity first so that the authorisation uses the values
             // currently in the form.
             OAuth auth = SetAuthSettings(out isAdding);                                                      //Set connect settings
-            // Refresh reloads the entity from the database; for a new, unsaved entity this call
-            // has nothing to reload from and may fail.
-            auth.Refresh();                                                                                     //Refresh the object from db
+            // The entity is evicted so the form values are kept on it and are not written back
+            // through the session cache.
+            auth.Evict();                                                                                       //Evict the object from cache
             // The built model is stored for the separate page that runs authorisation in a new
             // window; only its most recent value is kept.
             OAuthAuthorisationModel.Instance = new OAuthViewstateModel { OAuth = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(() => Mediator.Send(new Data.Repository.OAuth.GetOAuthByIdRequest(auth.OAuthId))) }; //Get the settings encapsulation
