@@ -477,7 +477,7 @@ namespace Pelrobex.IManWebUI.Setup
                     sysCon.ConnectorVersion = string.Empty;
 
                     // Default for the standard (non-versioned) connectors
-                    version = httpConnector.DefaultVersion;
+                    version = httpConnector?.DefaultVersion;
                 }
 
                 // Descrption
@@ -513,7 +513,7 @@ namespace Pelrobex.IManWebUI.Setup
                 // later save of the same Id in add-new mode picks them up.
                 ConnectorAuthorisationModel.Instance = new SystemConnectorAuthViewstateModel()
                 {
-                  ConnectorAuthorise = version.ConnectorAuthorise, 
+                  ConnectorAuthorise = version?.ConnectorAuthorise, 
                   SystemConnector = sysCon
                 };
             }
