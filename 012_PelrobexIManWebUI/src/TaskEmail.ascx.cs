@@ -137,9 +137,14 @@ namespace Pelrobex.IManWebUI
                 _transformDef.CommitChanges();
                 _transformDef.BeginTransaction();
             }
-            catch (Exception)
+            catch (Exception exception)
             {
-                // Errors collected on the job definition are reported, not the exception itself.
+                // Errors collected on the job definition are reported; the exception message is
+                // reported only when none were collected.
+                if (((ICollection)_jobDef.Errors).Count == 0)
+                {
+                    HandleSingleError(exception.Message);
+                }
                 HandleTransformError();
             }
         }

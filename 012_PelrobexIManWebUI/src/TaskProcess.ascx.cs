@@ -65,8 +65,12 @@ namespace Pelrobex.IManWebUI
                 _transformDef.CommitChanges();
                 _transformDef.BeginTransaction();
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                if (_jobDef.Errors.Count == 0)
+                {
+                    HandleSingleError(exception.Message);
+                }
                 HandleTransformError();
             }
         }
