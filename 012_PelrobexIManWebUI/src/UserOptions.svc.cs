@@ -9,7 +9,7 @@ namespace Pelrobex.IManWebUI
     // NOTE: If you change the class name "UserOptions" here, you must also update the reference to "UserOptions" in Web.config.
     // NOTE: In order to launch WCF Test Client for testing this service, please select UserOptions.svc or UserOptions.svc.cs at the Solution Explorer and start debugging.
     [AspNetCompatibilityRequirements(RequirementsMode = AspNetCompatibilityRequirementsMode.Required)]
-    [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = true)]
+    [System.ServiceModel.ServiceBehavior(IncludeExceptionDetailInFaults = false)]
     public class UserOptions : IUserOptions
     {
         private readonly IMediator _mediator;
