@@ -102,6 +102,9 @@ namespace Pelrobex.IManWebUI
         {
             // Only COM exceptions are converted to UtilTestException; any other exception reaches
             // the caller unchanged.
+            // No wrapper exists for types without an implementation, so the test cannot succeed.
+            if (_utlWrapper == null)
+                return false;
             try
             {
                 // If successful, returns true
