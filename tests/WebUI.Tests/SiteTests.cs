@@ -440,6 +440,17 @@ namespace WebUI.Tests
             Assert.Contains("Custom Property Name", response.Content.ReadAsStringAsync().Result);
         }
 
+        [Fact]
+        public void DeletingAStoredAttachmentRemovesThatAttachmentAndNotTheOneAtItsIdsPosition()
+        {
+            // W14 (document viewer): the delete of a stored attachment (Id 1) goes to 012's DocumentAttachmentService,
+            // which removes that attachment; the attachment at list position 1 (Id 9) stays.
+            string items = _site.Client.GetStringAsync("TestHosts/AttachmentDeleteHost.aspx?id=1").Result;
+            Assert.Contains("attachment [7]", items);
+            Assert.Contains("attachment [9]", items);
+            Assert.DoesNotContain("attachment [1]", items);
+        }
+
         static string Hidden(string page, string name)
             => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
     }

@@ -14,8 +14,10 @@ namespace Pelrobex.IManWebUI.Workflow
 	{
 		public string DeleteDocument(string attachmentId)
 		{
-            // Attachment ID received will be an negagive index id which should be converted to positive
-            int localDocId = Math.Abs(Convert.ToInt32(attachmentId));
+            // Attachment ID received is the Id of a stored attachment, or the negative list index of an
+            // unsaved one (as DocumentAttachmentUploader renders them), which is converted to positive
+            int requestedId = Convert.ToInt32(attachmentId);
+            int localDocId = Math.Abs(requestedId);
             int tempId = 0;
 
             WorkflowDocument doc = WorkflowDocumentHelper.CurrentWorkflowDocument;
@@ -25,7 +27,7 @@ namespace Pelrobex.IManWebUI.Workflow
 
             foreach (WorkflowDocumentAttachment attachment in doc.Attachments)
             {
-                if (attachment.Id == localDocId || tempId == localDocId)
+                if (requestedId > 0 ? attachment.Id == localDocId : tempId == localDocId)
                 {
                     attachmentToDelete = attachment;
                     break;
