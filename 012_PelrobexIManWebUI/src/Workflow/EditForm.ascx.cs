@@ -320,7 +320,7 @@ namespace Pelrobex.IManWebUI.Workflow
             switch (fld.Type)
             {
                 case IntManFieldTypeEnum.eBinary:
-                    return typeof (byte);
+                    return typeof (byte[]);
                 case IntManFieldTypeEnum.eBoolean:
                     return typeof (bool);
                 case IntManFieldTypeEnum.eDate:
