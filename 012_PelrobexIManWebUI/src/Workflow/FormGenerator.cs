@@ -116,10 +116,10 @@ namespace Pelrobex.IManWebUI.Workflow
 
                     object dataValue = dynCtl.Value;
                     // A field flagged with the natural-id attribute also sets the document's
-                    // NaturalId; a null value throws here.
+                    // NaturalId; a null value sets it to an empty string.
                     if (fld.Attributes.HasAttribute(GlobalResources.XML_ATTR_WORKFLOW_FLD_NATURALID) &&
                         fld.Attributes.AttributeByName(GlobalResources.XML_ATTR_WORKFLOW_FLD_NATURALID).ConvertTo<bool>())
-                        WorkflowDocumentHelper.CurrentWorkflowDocument.NaturalId = dataValue.ToString();
+                        WorkflowDocumentHelper.CurrentWorkflowDocument.NaturalId = dataValue == null ? string.Empty : dataValue.ToString();
 
                     transaction.SetFieldValue(fldName, dataValue, true);
                 }
