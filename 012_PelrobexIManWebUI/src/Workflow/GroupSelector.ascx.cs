@@ -55,6 +55,7 @@ namespace Pelrobex.IManWebUI.Workflow
                 if (this._userId != value)
                 {
                     this._userId = value;
+                    this._groups = null;
                     this.DataBind();
                 }
             }
