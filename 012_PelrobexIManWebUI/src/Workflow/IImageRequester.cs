@@ -28,6 +28,8 @@ namespace Pelrobex.IManWebUI.Workflow
             }
 
             ExternalImageSystem ies = ConvertIdToSystem(eid);
+            lock (_requesters)
+            {
             if (!_requesters.ContainsKey(ies))
             {
                 Dictionary<string, string> settings = GetConfigurationKeys(ies);
@@ -48,6 +50,7 @@ namespace Pelrobex.IManWebUI.Workflow
             }
 
             return _requesters[ies];
+            }
         }
 
         private static Dictionary<string,string> GetConfigurationKeys(ExternalImageSystem imageSystem)
