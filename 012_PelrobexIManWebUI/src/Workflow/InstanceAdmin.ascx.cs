@@ -118,8 +118,10 @@ namespace Pelrobex.IManWebUI.Workflow
                 this.PostingFrequencyDD.SelectedValue);
                 this.WorkflowInstance.Update();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                GenerateStatusLabel.ForeColor = System.Drawing.Color.Red;
+                GenerateStatusLabel.Text = string.Format("Error whilst saving instance settings.<br />{0}", ex.Message);
             }
         
         }
