@@ -140,9 +140,8 @@ namespace Pelrobex.IManWebUI.Workflow
                 {
                     // Initially select the first item
                     IList<WorkflowDefinition> defs = WorkflowDefinitions;
-                    // With no definitions nothing is bound, and
-                    // AdminFunctionsHelper.WorkflowDefinition may then be null when the
-                    // non-postback block reads RuleBasedSecurity.
+                    // With no definitions nothing is bound, and the non-postback block below is
+                    // skipped while AdminFunctionsHelper.WorkflowDefinition is null.
                     if (defs.Count > 0)
                     {
                         WorkflowDefinition def = defs[0];
@@ -179,7 +178,7 @@ namespace Pelrobex.IManWebUI.Workflow
             }
 
             // Binding at the first non-postback
-            if (!IsPostBack)
+            if (!IsPostBack && AdminFunctionsHelper.WorkflowDefinition != null)
             {
                 if (AdminFunctionsHelper.WorkflowRule != null)
                 {
@@ -239,9 +238,12 @@ namespace Pelrobex.IManWebUI.Workflow
                 // collection uses; a missing key throws and the delete is cancelled.
                 WorkflowRoute route = AdminFunctionsHelper.WorkflowRule.Routes[routeId];
                 AdminFunctionsHelper.WorkflowRule.Routes.Remove(route);
-                // Removing a route also takes Approve from that user, even if the same user still
-                // has another route on this rule.
-                ChangeApprovePermission(route.UserId, false);
+                // Removing a route takes Approve from that user only when no other route in the
+                // current scope still uses that user.
+                if (!HasRouteInScope(route.UserId))
+                {
+                    ChangeApprovePermission(route.UserId, false);
+                }
             }
             catch (Exception exception)
             {
@@ -265,10 +267,15 @@ namespace Pelrobex.IManWebUI.Workflow
                 if (route != null)
                 {
                     string userId = e.RowData[FIELD_ROUTE_USER];
+                    string previousUserId = route.UserId;
                     // Approve is granted to the new user before the route changes; the previous
-                    // user of this route keeps Approve.
+                    // user of this route keeps Approve only while another route in scope uses it.
                     ChangeApprovePermission(userId, true);
                     route.UserId = userId;
+                    if (previousUserId != userId && !HasRouteInScope(previousUserId))
+                    {
+                        ChangeApprovePermission(previousUserId, false);
+                    }
                     route.Condition = e.RowData[FIELD_ROUTE_CONDITION];
                 }
             }
@@ -441,6 +448,14 @@ namespace Pelrobex.IManWebUI.Workflow
             {
                 Security.RemovePermissions(userPerm, WorkflowPermission.Approve);                
             }
+        }
+
+        private bool HasRouteInScope(string userId)
+        {
+            IEnumerable<WorkflowRule> rules = AdminFunctionsHelper.WorkflowDefinition.RuleBasedSecurity
+                ? new[] { AdminFunctionsHelper.WorkflowRule }
+                : WorkflowRules;
+            return rules.Any(rule => rule != null && rule.Routes.Any(r => r != null && r.UserId == userId));
         }
 
         private WorkflowUserPermission GetWorkflowPermissionById(int id)
