@@ -19,7 +19,7 @@ namespace Pelrobex.IManWebUI.Workflow
         {
             WorkflowRule rule = new WorkflowRule
             {
-                RuleId = AdminFunctionsHelper.WorkflowDefinition.Rules.Count,
+                RuleId = NextRuleId(),
                 Description = ruleDescription,
                 Condition = string.Empty
             };
@@ -28,6 +28,19 @@ namespace Pelrobex.IManWebUI.Workflow
             AdminFunctionsHelper.WorkflowDefinition.Update();
             AdminFunctionsHelper.WorkflowRule = rule;
             return new WorkflowRuleDTO(rule);
+        }
+
+        private int NextRuleId()
+        {
+            int next = 0;
+            foreach (WorkflowRule existing in AdminFunctionsHelper.WorkflowDefinition.Rules)
+            {
+                if (existing.RuleId >= next)
+                {
+                    next = existing.RuleId + 1;
+                }
+            }
+            return next;
         }
 
         public void SaveRule(string wkflowRuleGrpId, string wkflowRuleCondition)
