@@ -80,7 +80,8 @@ namespace Pelrobex.IManWebUI.Workflow
 			if (CurrentAction != WorkflowUIAction.Undefined)
 			{
 				// Set the menu selection to the current workflow instance
-				SetSelectedMenuItem(WorkflowDocumentHelper.CurrentInstance.Id.ToString());
+				SetSelectedMenuItem(WorkflowDocumentHelper.CurrentInstance != null
+					? WorkflowDocumentHelper.CurrentInstance.Id.ToString() : ADMIN_MENU_ITEM);
 
 				// Load the current control
 				string ctlToLoad = string.Empty;
@@ -218,6 +219,14 @@ namespace Pelrobex.IManWebUI.Workflow
 
 			// Initialise the action for the item selected
 			WorkflowUIAction action = TranslatePermissionToAction(permissionEnum);
+
+			// Ensure the current user holds the selected permission for this instance
+			if (!IsWorkflowAdministrator() && (permissionEnum == default(WorkflowPermission) ||
+				permissionEnum == WorkflowPermission.Admin ||
+				(Security.AggregateUserPermissions(MembershipHelper.GetCurrentUserId(), instance) & permissionEnum) != permissionEnum))
+			{
+				throw new NotAuthorisedException(string.Format(Exceptions.WKFLOW_NOT_AUTHORISED, ResourceEnumConverter.ConvertToString(action)));
+			}
 
 			// Load the Current Instance into the wizard framework and load the current panel
 			SetRightHandPanel(instance, action, false);
@@ -603,9 +612,7 @@ namespace Pelrobex.IManWebUI.Workflow
 			WorkflowUIAction wkflowAction = Converter.ConvertTo<WorkflowUIAction>(adminTask);
 			
 			// Double-check that the current user is a workflow administrator
-			User currentUser = HibernateQuery.Retrieve<User>(SessionBuilderFactory.CurrentBuilder,
-				System.Web.Security.Membership.GetUser().UserName);
-			if (!currentUser.WorkflowPreferences.WorkflowAdmin)
+			if (!IsWorkflowAdministrator())
 			{
 				// The user is not an administrator - throw a not authorised exception
 				throw new NotAuthorisedException(string.Format(Exceptions.WKFLOW_NOT_AUTHORISED, ResourceEnumConverter.ConvertToString(wkflowAction)));
@@ -628,6 +635,25 @@ namespace Pelrobex.IManWebUI.Workflow
 			// Set the current action & menu item
 			CurrentAction = wkflowAction;
 			SetSelectedMenuItem(ADMIN_MENU_ITEM);
+		}
+
+		/// <summary>
+		/// Determines whether the current user has workflow administrator rights
+		/// </summary>
+		/// <returns>Boolean true if the user is a workflow administrator</returns>
+		private bool IsWorkflowAdministrator()
+		{
+			if (!MembershipHelper.IsFormsAuthentication())
+			{
+				return true;
+			}
+			PelrobexMembershipUser user = (PelrobexMembershipUser) System.Web.Security.Membership.GetUser();
+			if (user.IsAdmin)
+			{
+				return true;
+			}
+			User dbUser = HibernateQuery.Retrieve<User>(SessionBuilderFactory.CurrentBuilder, user.UserName);
+			return dbUser.WorkflowPreferences != null && dbUser.WorkflowPreferences.WorkflowAdmin;
 		}
 
 		#endregion
