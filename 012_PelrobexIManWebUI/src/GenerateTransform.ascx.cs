@@ -477,6 +477,7 @@ namespace Pelrobex.IManWebUI
                 if (TransactionIdDropDown.Items[i].Text == trimmedTran)
                 {
                     TransactionIdDropDown.SelectedIndex = i;
+                    tranHash = TransactionIdDropDown.Items[i].Value;
                     break;
                 }
             }
@@ -494,9 +495,11 @@ namespace Pelrobex.IManWebUI
                 }
             }
 
-            // After a refused add tranHash is still empty, so the stored selection is cleared
-            // rather than pointing at the selected record.
-            HeirarchyFieldDropDownValue = tranHash;
+            // When no item matched, tranHash is still empty here, so the stored selection is kept.
+            if (!string.IsNullOrEmpty(tranHash))
+            {
+                HeirarchyFieldDropDownValue = tranHash;
+            }
         }
 
         // Event handler for the Edit transformation button
@@ -537,10 +540,10 @@ namespace Pelrobex.IManWebUI
             {
                 SaveParentTransactionId();
                 ToggleSetupEditHeirarchyPanel(false);
-            }
 
-            // renable tabstrip navigation
-            EnableTabStrip(true);
+                // renable tabstrip navigation
+                EnableTabStrip(true);
+            }
         }
 
         // Event handler for the cancel button

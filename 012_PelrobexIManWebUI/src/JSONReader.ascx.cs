@@ -545,8 +545,8 @@ namespace Pelrobex.IManWebUI {
             // save transformation Definition attributes
             SaveRecordAttributes(_transformDef.RecordDefByHash(HeirarchyFieldDropDownValue));
             this.ToggleSetupEditHeirarchyPanel(false);
+            EnableTabStrip(true);
          }
-         EnableTabStrip(true);
       }
 
       protected void CancelRecordButton_Click(object sender, EventArgs e) {

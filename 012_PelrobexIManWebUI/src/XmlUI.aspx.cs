@@ -571,6 +571,7 @@ namespace Pelrobex.IManWebUI
                 if (TransactionIdDropDown.Items[i].Text == newTransactionId)
                 {
                     TransactionIdDropDown.SelectedIndex = i;
+                    hashId = TransactionIdDropDown.Items[i].Value;
                     break;
                 }
             }
@@ -584,9 +585,12 @@ namespace Pelrobex.IManWebUI
                     break;
                 }
             }
-            // When no record was created, hashId is still empty here, so the view-state selection
-            // is cleared.
-            HeirarchyFieldDropDownValue = hashId;
+            // When no item matched, hashId is still empty here, so the view-state selection
+            // is kept.
+            if (!string.IsNullOrEmpty(hashId))
+            {
+                HeirarchyFieldDropDownValue = hashId;
+            }
         }
 
         /// <summary>
@@ -630,10 +634,10 @@ namespace Pelrobex.IManWebUI
                 SaveParentTransactionId();
                 SaveRecordAttributes(_transformDef.RecordDefByHash(HeirarchyFieldDropDownValue));
                 ToggleSetupEditHeirarchyPanel(false);
-            }
 
-            //disable heir mode
-            EnableTabStrip(true);
+                //disable heir mode
+                EnableTabStrip(true);
+            }
         }
 
         protected void CancelRecordButton_Click(object sender, System.EventArgs e)
