@@ -53,6 +53,9 @@ namespace Pelrobex.InternalServices.DataService.Extensions {
                     // a partial batch past its interval.
                     var readTask = reader.WaitToReadAsync(cancellationToken).AsTask();
                     var completedTask = await Task.WhenAny(readTask, intervalTask);
+                    // On cancellation, leave the loop so the partial batch is still handed out below.
+                    if (cancellationToken.IsCancellationRequested)
+                        break;
                     // When the delay wins, the pending wait is left as it is. The next loop asks
                     // the reader again.
                     if (completedTask == intervalTask) {
@@ -169,6 +172,9 @@ namespace Pelrobex.InternalServices.DataService.Extensions {
                     // The same interval race as in Batch applies here, so a single slow key cannot
                     // delay the other keys past the interval.
                     var completedTask = await Task.WhenAny(readTask, intervalTask);
+                    // On cancellation, leave the loop so the buffered groups are still handed out below.
+                    if (cancellationToken.IsCancellationRequested)
+                        break;
                     if (completedTask == intervalTask) {
                         // Interval completed, yield all current lists
                         if (currentBatchSize > 0) {
