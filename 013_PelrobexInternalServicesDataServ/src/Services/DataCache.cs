@@ -283,7 +283,8 @@ namespace Pelrobex.InternalServices.DataService.Services
         }
         private string LoadJSONData(string transformHash, string filePath)
         {
-            return LoadXmlDataSet(filePath);
+            string resultSet = LoadXmlDataSet(filePath);
+            return string.IsNullOrEmpty(resultSet) ? null : JSONTransformer.TransformJSONDataset(_jobDefiniton.TransformDefinitionByHash(transformHash), resultSet, _configurationServices);
         }
 
         private void CheckMakeCachePath(ConfigurationServices configurationServices)
