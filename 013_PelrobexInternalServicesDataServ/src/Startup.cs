@@ -47,7 +47,7 @@ namespace Pelrobex.InternalServices.DataService
                 options.SerializerSettings.Converters.Add(new StringEnumConverter());
             });
 
-            services.AddSingleton<DataServiceHub>();
+            services.AddTransient<DataServiceHub>();
             services.AddSignalR().AddJsonProtocol(o => { o.PayloadSerializerOptions.Converters.Add(new TransactionIteratorJsonConverter()); });
           
             services.AddCors(options => {
@@ -93,7 +93,10 @@ namespace Pelrobex.InternalServices.DataService
 
         public void Configure(IApplicationBuilder app)
         {
-            app.UseDeveloperExceptionPage();
+            if (CurrentEnvironment.IsDevelopment())
+            {
+                app.UseDeveloperExceptionPage();
+            }
             
             app.UseRouting();
 

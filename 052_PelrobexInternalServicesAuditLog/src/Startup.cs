@@ -43,7 +43,10 @@ public class Startup
     /// </summary>
     public void Configure(IApplicationBuilder app)
     {
-        app.UseDeveloperExceptionPage();
+        if (CurrentEnvironment.IsDevelopment())
+        {
+            app.UseDeveloperExceptionPage();
+        }
         app.UseRouting();
         app.UseCors("CORSPolicy");
 
@@ -127,7 +130,7 @@ public class Startup
                 });
 
         // Register SignalR hub
-        services.AddSingleton<AuditLogHub>();
+        services.AddTransient<AuditLogHub>();
         services.AddSignalR();
 
         // CORS
