@@ -39,7 +39,7 @@ namespace Pelrobex.Data.Transform.HttpListener
         public static IContainer Container;
         public static void Initialize(HttpConfiguration config)
         {
-            Initialize(config, null);
+            Initialize(config, (IServiceCollection)null);
         }
 
         public static void Initialize(HttpConfiguration config, IServiceCollection services)
