@@ -231,7 +231,10 @@ namespace Pelrobex.Data.Transform.HttpListener.Controllers
                 ? Constants.DEFAULT_RESPONSE_TYPE
                 : responseContext.ResponseContentType;
 
-            respMessage.Content = new StringContent(responseContext.ResponseContext ?? string.Empty, Encoding.UTF8, contentType);
+            respMessage.Content = new StringContent(responseContext.ResponseContext ?? string.Empty, Encoding.UTF8);
+            var textMediaType = MediaTypeHeaderValue.Parse(contentType);
+            textMediaType.CharSet = Encoding.UTF8.WebName;
+            respMessage.Content.Headers.ContentType = textMediaType;
 
             return respMessage;
         }
