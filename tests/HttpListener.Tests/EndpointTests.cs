@@ -30,6 +30,18 @@ namespace HttpListener.Tests
         }
 
         [Fact]
+        public async Task EndpointRedirectsToARelativeAddressAsTheJobGivesIt()
+        {
+            // Unlicensed, the listener admits two requests a second in all: this request takes a second of its own.
+            await Task.Delay(1100);
+            HttpResponseMessage response = await _fixture.Client.PostAsync("/go", new StringContent("/orders/next"));
+            await Task.Delay(1100);
+
+            Assert.Equal(HttpStatusCode.Found, response.StatusCode);
+            Assert.Equal("/orders/next", response.Headers.Location?.OriginalString);
+        }
+
+        [Fact]
         public async Task EndpointWithoutAnonymousAccessChallengesACallerWithoutCredentials()
         {
             HttpResponseMessage response = await _fixture.Client.PostAsync("/secure", new StringContent("https://example.org/next"));

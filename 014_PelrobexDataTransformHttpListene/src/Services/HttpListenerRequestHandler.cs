@@ -284,7 +284,7 @@ namespace Pelrobex.Data.Transform.HttpListener.Services
             // A redirect returns with no body, whatever the job produced.
             if (!string.IsNullOrEmpty(responseContext.RedirectLocation))
             {
-                response.Headers.Location = new Uri(responseContext.RedirectLocation).AbsoluteUri;
+                response.Headers.Location = Uri.TryCreate(responseContext.RedirectLocation, UriKind.Absolute, out var absoluteLocation) && !absoluteLocation.IsFile ? absoluteLocation.AbsoluteUri : responseContext.RedirectLocation;
                 return;
             }
 
