@@ -216,7 +216,7 @@ namespace Pelrobex.Utils.Mail
                 if (insertPosition == -1)
                     throw new UtilException(MailRsrc.EMAIL_TEMPLATE_ILL_FORMED);
                 // template inserted at end of email html"            
-                _composedBody = emailTemplate.Substring(0, insertPosition - 1) + _composedBody +
+                _composedBody = emailTemplate.Substring(0, insertPosition) + _composedBody +
                                 emailTemplate.Substring(insertPosition);
             }
 
@@ -275,16 +275,19 @@ namespace Pelrobex.Utils.Mail
             try
             {
                 var _test = new Uri(location, UriKind.RelativeOrAbsolute);
-                var _breader = new BinaryReader(System.Net.WebRequest.Create(location).GetResponse().GetResponseStream());
-                MemoryStream _buffer = new MemoryStream();
-                byte[] _data = new byte[10000];
-                int _size = _breader.Read(_data, 0, 10000);
-                while (_size > 0)
+                using (var _response = System.Net.WebRequest.Create(location).GetResponse())
+                using (var _breader = new BinaryReader(_response.GetResponseStream()))
                 {
-                    _buffer.Write(_data, 0, _size);
-                    _size = _breader.Read(_data, 0, 10000);
+                    MemoryStream _buffer = new MemoryStream();
+                    byte[] _data = new byte[10000];
+                    int _size = _breader.Read(_data, 0, 10000);
+                    while (_size > 0)
+                    {
+                        _buffer.Write(_data, 0, _size);
+                        _size = _breader.Read(_data, 0, 10000);
+                    }
+                    return _buffer.ToArray();
                 }
-                return _buffer.ToArray();
             }
             catch (Exception ex)
             {

@@ -95,6 +95,16 @@ namespace Mail.Tests
                 Assert.Equal("Newsletter", Assert.Single(pop.RetrieveEmails()).Subject);
         }
 
+        [Fact]
+        public void HtmlBodyIsPlacedWholeBeforeTheTemplatesClosingBodyTag()
+        {
+            var email = new EmailFactory(new Template("<html><body></body></html>")).Create();
+            email.UseInternalStyleSheet = true;
+            email.Body = "<p>Total 42.00</p>";
+
+            Assert.Equal("<html><body><p>Total 42.00</p></body></html>", email.Body);
+        }
+
         private static void Send(MailServer server, string subject)
         {
             var dto = new SmtpDto { Type = SmtpServerType.Smtp, Host = "127.0.0.1", Port = server.SmtpPort };
@@ -138,6 +148,16 @@ namespace Mail.Tests
             public Task<object> Send(object request, CancellationToken cancellationToken = default) => throw new NotSupportedException();
             public Task Publish(object notification, CancellationToken cancellationToken = default) => throw new NotSupportedException();
             public Task Publish<TNotification>(TNotification notification, CancellationToken cancellationToken = default) where TNotification : INotification => throw new NotSupportedException();
+        }
+
+        /// <summary>The configured email template (015's EmailTemplateProvider reads it from the configuration folder).</summary>
+        private sealed class Template : IEmailTemplateProvider
+        {
+            private readonly string _html;
+
+            public Template(string html) => _html = html;
+
+            public string GetTemplate() => _html;
         }
 
         private sealed class NoTraces : Pelrobex.JobDefinition.Data.ITraceWriter
