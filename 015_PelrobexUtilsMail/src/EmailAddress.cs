@@ -68,7 +68,7 @@ namespace Pelrobex.Utils.Mail
                 result = Parse(address);
                 return true;
             }
-            catch (FormatException)
+            catch (Exception ex) when (ex is FormatException || ex is NullReferenceException || ex is ArgumentOutOfRangeException)
             {
                 result = null;
                 return false;
