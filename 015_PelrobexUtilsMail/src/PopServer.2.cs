@@ -51,10 +51,20 @@ namespace Pelrobex.Utils.Mail
 
         /// <summary>
         /// True only after a successful Connect. Each read also sends a POP3 NOOP, so checking this
-        /// costs a server round trip, and a failed NOOP goes through ActionSuccessful's failure
-        /// path.
+        /// costs a server round trip; a failed NOOP clears the flag, so the next Connect opens a
+        /// new session.
         /// </summary>
-        public bool Connected => _mailServer != null && _hasConnected && ActionSuccessful(_mailServer.Pop3Noop());
+        public bool Connected
+        {
+            get
+            {
+                if (_mailServer == null || !_hasConnected)
+                    return false;
+                _hasConnected = _mailServer.Pop3Noop();
+                WriteTrace();
+                return _hasConnected;
+            }
+        }
 
         public void Connect()
         {
