@@ -45,8 +45,8 @@ namespace Pelrobex.Utils.Mail
             _popServer.OAuth2AccessToken = _popDto.Service.AccessToken;
 #pragma warning restore 618
 
-            _popServer.HttpHost = _popDto.Service.ServerName;
-            _popServer.HttpPort = _popDto.Service.ServerPort;
+            _popServer.MailHost = _popDto.Service.ServerName;
+            _popServer.MailPort = _popDto.Service.ServerPort;
         }
 
         public IEnumerable<Email> EmailAllUmessages()
