@@ -52,19 +52,19 @@ namespace Pelrobex.IManWebUI.HttpHandlers.Concur
             {
                 // Only 401, 403, 404 and 500 are rewrapped with a message naming the connector or
                 // invoice; any other status code is rethrown unchanged.
-                if (ex.ErrorCode == 401)
+                if (ex.GetHttpCode() == 401)
                 {
                     throw new HttpException(401, string.Format(HttpHandlersRsrc.CONCUR_EXCEPTION_REQUEST_NOT_AUTHENTICATED, connectorId));
                 }
-                else if (ex.ErrorCode == 403)
+                else if (ex.GetHttpCode() == 403)
                 {
                     throw new HttpException(403, string.Format(HttpHandlersRsrc.CONCUR_EXCEPTION_REQUEST_FORBIDDEN, connectorId));
                 }
-                else if (ex.ErrorCode == 404)
+                else if (ex.GetHttpCode() == 404)
                 {
                     throw new HttpException(404, string.Format(HttpHandlersRsrc.CONCUR_EXCEPTION_REQUEST_NOT_FOUND, entryId));
                 }
-                else if (ex.ErrorCode == 500)
+                else if (ex.GetHttpCode() == 500)
                 {
                     throw new HttpException(500, string.Format(HttpHandlersRsrc.CONCUR_EXCEPTION_REQUEST_SERVER_ERROR, ex.Message));
                 }
