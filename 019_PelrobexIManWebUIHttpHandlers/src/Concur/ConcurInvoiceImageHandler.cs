@@ -44,6 +44,11 @@ namespace Pelrobex.IManWebUI.HttpHandlers.Concur
             catch (Exception ex)
             {
                 LogProxy.WriteToTrace("conc.txt", ex.ToString());
+                if (!(ex is System.Threading.ThreadAbortException))
+                {
+                    HttpException httpEx = ex as HttpException;
+                    context.Response.StatusCode = httpEx != null ? httpEx.GetHttpCode() : 500;
+                }
             }
         }
 
