@@ -267,7 +267,8 @@ namespace Pelrobex.Connectors.SageX3
 			string messages = ProcessResult(result);
 			if (!string.IsNullOrEmpty(messages) && this._auditController != null)
 			{
-				this._auditController.OnWarning(transaction.Definition.TransformDefinition.TransformId, new List<Log.Model.ErrorEntry> { new Log.Model.ErrorEntry { ErrorReason = messages, ResultCode = result.status.ToString() } }, transaction);
+				string transformId = transaction != null ? transaction.Definition.TransformDefinition.TransformId : this._transformId;
+				this._auditController.OnWarning(transformId, new List<Log.Model.ErrorEntry> { new Log.Model.ErrorEntry { ErrorReason = messages, ResultCode = result.status.ToString() } }, transaction);
 			}
 		}
 
@@ -333,6 +334,8 @@ namespace Pelrobex.Connectors.SageX3
 						XmlNode detail_data_fld = this.CreateFieldNode(xDoc, FieldType.Field, this.CreateTransactionMultiplexData(iterator.Item()), "DETAIL_DATA");
 						XmlHelper.InsertNode(detail_data_fld, detail_lin);
 					}
+
+					iterator.MoveParent();
 				}
 			}
 
