@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Pelrobex.Utils.Security;
 
@@ -10,7 +11,7 @@ namespace Pelrobex.Utils.Configuration
 	class IISAppPool : IPermissionConfiguration
 	{
 		/// <summary>
-		/// Rollback applies the Password of the old logon it has read back. The new account's own
+		/// Rollback applies the Password of the supplied old logon for the account it has read back. The new account's own
 		/// password is not used there.
 		/// </summary>
 		private UserIdentity _oldLogon;
@@ -34,6 +35,9 @@ namespace Pelrobex.Utils.Configuration
 			_iisHelper.ChangeIManAppPoolIdentity(newLogon.QualifiedLogin, newLogon.Password);
 			// The old identity is read before the change, so that Rollback can put it back.
 			_oldLogon = UserIdentity.Parse(existingLogon);
+			if (oldLogon != null && !IISHelper.IsDefaultAppPoolUser(_oldLogon.UserName) &&
+				string.Equals(oldLogon.GetNTLogon(), _oldLogon.GetNTLogon(), StringComparison.OrdinalIgnoreCase))
+				_oldLogon = oldLogon;
 
 			string msg = string.Format(UtilsWindowsRsrc.CONFIG_IIS_APP_POOL_CHANGE, _iisHelper.IManAppPoolIdentity);
 			message.Add(new SecurityChangeResult() {Message = msg});
