@@ -18,7 +18,7 @@ namespace Pelrobex.Utils.Configuration
 			// The current logon is read before the change, so that Rollback can put it back.
 			string existingLogon = ServiceSecurity.GetServiceLogonUser(ServiceName);
 			ServiceSecurity.ChangeServiceCredentials(ServiceName, newLogon.QualifiedLogin, newLogon.Password);
-			_oldLogon = UserIdentity.Parse(existingLogon);
+			_oldLogon = oldLogon ?? UserIdentity.Parse(existingLogon);
 
 			string msg = string.Format(UtilsWindowsRsrc.CONFIG_SVC_CHANGE, ServiceName);
 			message.Add(new SecurityChangeResult() { Message = msg });
