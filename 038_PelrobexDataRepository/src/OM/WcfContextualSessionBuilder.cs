@@ -15,7 +15,7 @@ namespace Pelrobex.Data.Repository.OM
 
         public void CloseSession()
         {
-            if (GetSessionFactory() != null && GetSessionFactory().GetCurrentSession() != null)
+            if (GetSessionFactory() != null && CurrentSessionContext.HasBind(GetSessionFactory()))
             {
                 GetSessionFactory().GetCurrentSession().Close();
             }

@@ -37,7 +37,7 @@ namespace Pelrobex.Utils.OM
         {
             // The session is closed but stays bound, and its transaction is neither committed nor
             // rolled back here.
-            if (GetSessionFactory() != null && GetSessionFactory().GetCurrentSession() != null)
+            if (GetSessionFactory() != null && CurrentSessionContext.HasBind(GetSessionFactory()))
             {
                 GetSessionFactory().GetCurrentSession().Close();
             }
