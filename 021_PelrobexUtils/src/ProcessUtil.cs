@@ -16,8 +16,10 @@ namespace Pelrobex.Utils
             info.UseShellExecute = true;
 
             process.StartInfo = info;
-            process.Start();
-            process.WaitForExit();
+            if (process.Start())
+            {
+                process.WaitForExit();
+            }
         }
 
         public static void StartWithCredentials(this Process process, string command, string user, SecureString password)
