@@ -236,13 +236,13 @@ namespace Pelrobex.Utils
 
                     case REG_SZ:
                         // Decodes only the byte count the call reported, not the whole buffer.
-                        return Encoding.Unicode.GetString(data, 0, realCount);
+                        return Encoding.Unicode.GetString(data, 0, realCount).TrimEnd('\0');
 
                     case REG_EXPAND_SZ:
                         // References such as %SystemRoot% are expanded with this process's
                         // environment.
                         return Environment.ExpandEnvironmentVariables(
-                            Encoding.Unicode.GetString(data, 0, realCount));
+                            Encoding.Unicode.GetString(data, 0, realCount).TrimEnd('\0'));
 
                     case REG_MULTI_SZ:
                         string stringData = Encoding.Unicode.GetString(data, 0, realCount);
