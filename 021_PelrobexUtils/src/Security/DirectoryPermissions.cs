@@ -20,9 +20,9 @@ namespace Pelrobex.Utils.Security
             {
                 if (accessRule.AccessControlType.Equals(AccessControlType.Allow))
                 {
-                    // Rights are compared as numbers, not as bit sets: any allow rule, inherited
-                    // or explicit, whose value is at least the desired one counts.
-                    if (accessRule.FileSystemRights.CompareTo(desiredFileSystemRights) >= 0
+                    // Rights are compared as bit sets: any allow rule, inherited
+                    // or explicit, that grants all the desired bits counts.
+                    if ((accessRule.FileSystemRights & desiredFileSystemRights) == desiredFileSystemRights
                         && accessRule.IdentityReference.Equals(saccount))
                     {
                         foundRights = true;
@@ -49,7 +49,7 @@ namespace Pelrobex.Utils.Security
                                             new NTAccount(groupOrAccountName),
                                             desiredFileSystemRights,
                                             InheritanceFlags.None,
-                                            PropagationFlags.NoPropagateInherit,
+                                            PropagationFlags.None,
                                             AccessControlType.Allow);
             dSecurity.AddAccessRule(fsAccessRuleContainers);
             // InheritOnly makes this rule apply to subfolders and files but not the folder.
