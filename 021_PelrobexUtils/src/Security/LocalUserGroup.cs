@@ -72,14 +72,14 @@ namespace Pelrobex.Utils.Security
         }
 
         /// <summary>
-        /// Matches "domain/user" in lower case as a substring of each member's path. So "corp/svc"
-        /// also matches a member "CORP/svcadmin".
+        /// Matches "/domain/user" in lower case as the end of each member's path. So "corp/svc"
+        /// does not match a member "CORP/svcadmin".
         /// </summary>
         private static DirectoryEntry FindUserInGroup(UserIdentity logon, DirectoryEntry grp) {
             string userLogon = (logon.Domain + "/" + logon.UserName).ToLower();
             foreach (object member in (System.Collections.IEnumerable)grp.Invoke("Members", new object[0])) {
 				using (var mde = new DirectoryEntry(member)) {
-                    if (mde.Path.ToLower().Contains(userLogon))
+                    if (mde.Path.ToLower().EndsWith("/" + userLogon))
                         return mde;
                 }
             }
