@@ -94,11 +94,17 @@ namespace Pelrobex.Utils.Data {
 			// Create a command and prepare it for execution
 			var cmd = new OdbcCommand (query, connection);
 
-			// Open the connection and return the reader
-			connection.Open ();
-			// CloseConnection ties the connection to the reader, so closing the reader closes the
-			// connection it created.
-			return cmd.ExecuteReader (CommandBehavior.CloseConnection);
+			try {
+				// Open the connection and return the reader
+				connection.Open ();
+				// CloseConnection ties the connection to the reader, so closing the reader closes the
+				// connection it created.
+				return cmd.ExecuteReader (CommandBehavior.CloseConnection);
+			} catch {
+				cmd.Dispose ();
+				connection.Dispose ();
+				throw;
+			}
 		}
 
 		public DbDataReader ExecuteReader (IDbConnection databaseConnection, string query) {
