@@ -99,10 +99,18 @@ namespace Pelrobex.Utils.Data
             var cmd = new OleDbCommand (query, connection);
 
             // Open the connection and return the reader
-            connection.Open();
-            // CloseConnection ties the connection to the reader, so closing the reader closes the
-            // connection it created.
-            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                connection.Open();
+                // CloseConnection ties the connection to the reader, so closing the reader closes the
+                // connection it created.
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                connection.Dispose();
+                throw;
+            }
         }
 
         public DbDataReader ExecuteReader(IDbConnection databaseConnection, string query)
