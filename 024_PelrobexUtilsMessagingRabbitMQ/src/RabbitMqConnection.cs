@@ -86,9 +86,9 @@ public sealed class RabbitMqConnection : IAsyncDisposable, IDisposable
     {
         ThrowIfDisposed();
 
-        // Fast path without the lock once a connection exists.
+        // Fast path without the lock once an open connection exists.
         IConnection? connection = Volatile.Read(ref _connection);
-        if (connection != null)
+        if (connection != null && connection.IsOpen)
         {
             return connection;
         }
@@ -98,7 +98,7 @@ public sealed class RabbitMqConnection : IAsyncDisposable, IDisposable
         {
             // Checked again under the lock: another caller may have connected while this one
             // waited.
-            if (_connection != null)
+            if (_connection != null && _connection.IsOpen)
             {
                 return _connection;
             }
@@ -140,7 +140,9 @@ public sealed class RabbitMqConnection : IAsyncDisposable, IDisposable
             _connectFailure = null;
             // Written last, after the state it depends on, so a lock-free reader that sees the
             // connection also sees its Settings.
+            IConnection? staleConnection = _connection;
             Volatile.Write(ref _connection, newConnection);
+            staleConnection?.Dispose();
 
             return newConnection;
         }
