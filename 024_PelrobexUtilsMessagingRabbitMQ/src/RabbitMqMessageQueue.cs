@@ -29,7 +29,7 @@ namespace Pelrobex.Utils.Messaging.RabbitMQ
     private readonly Channel<Delivery> _deliveries = Channel.CreateUnbounded<Delivery>();
 
     // The consumer channel and its registration, read on the receipt hot path without locking. The lock
-    // guards only creation and retirement; publication goes through Volatile.Write.
+    // guards only creation and retirement; publication goes through Volatile.Write or Interlocked.Exchange.
     private readonly SemaphoreSlim _consumerLock = new SemaphoreSlim(initialCount: 1, maxCount: 1);
     private IChannel _consumerChannel;
     private BrokerCancellableConsumer _consumer;
@@ -300,7 +300,15 @@ namespace Pelrobex.Utils.Messaging.RabbitMQ
         // Publish the consumer only once it is registered: a settle pairing a fresh consumer channel with an
         // old tag would be a broker channel error, not a skip.
         Volatile.Write(ref _consumer, consumer);
-        Volatile.Write(ref _consumerChannel, channel);
+        Interlocked.Exchange(ref _consumerChannel, channel);
+        // A dispose that ran before the channel was published never saw it; whichever side takes it
+        // out of the field disposes it.
+        if (Volatile.Read(ref _disposed) == 1)
+        {
+          if (Interlocked.CompareExchange(ref _consumerChannel, null, channel) == channel)
+            await channel.DisposeAsync().ConfigureAwait(false);
+          throw new System.ObjectDisposedException(Name);
+        }
       }
       finally
       {
