@@ -113,7 +113,8 @@ namespace Pelrobex.Validation
             if (string.IsNullOrWhiteSpace(url))
                 return true;
 
-            string trimmed = url.Trim();
+            // Uri reads '\' as '/' in http(s) URLs, so the authority split below must do the same.
+            string trimmed = url.Trim().Replace('\\', '/');
 
             // A leading "//" would let the value name a host without any scheme, which would slip
             // past the "://" split below.
@@ -166,6 +167,9 @@ namespace Pelrobex.Validation
             // Blank is reported as not blocked. Callers reject a missing host separately.
             if (string.IsNullOrWhiteSpace(host))
                 return false;
+
+            // A trailing dot marks a fully qualified name and names the same host.
+            host = host.TrimEnd('.');
 
             // "localhost" and "*.localhost" always resolve to the loopback address.
             if (string.Equals(host, "localhost", StringComparison.OrdinalIgnoreCase)
