@@ -150,6 +150,8 @@ namespace Pelrobex.Workflow
                         if (_matchDef.MatchToleranceOperation == MatchOperation.Amount)
                             return (destNumberVal - srcNumberVal) < tolerance &&
                                    (destNumberVal - srcNumberVal) >= 0;
+                        if (srcNumberVal == 0)
+                            return destNumberVal == srcNumberVal;
                             return (destNumberVal/srcNumberVal*100) < (tolerance + 100);
 
                     case IntManFieldTypeEnum.eString:
@@ -205,6 +207,10 @@ namespace Pelrobex.Workflow
                 {
                     sourceIterator.Read();
                     destinationTransaction = null;
+                    if (!sourceIterator.EOF)
+                    {
+                        sourceTransaction = sourceIterator.Item();
+                    }
                 }
             }
             if (sourceIterator.HasParent())
@@ -276,9 +282,12 @@ namespace Pelrobex.Workflow
             _sourceDef = AsyncHelpers.RunSync(() => WorkflowServices.Resolve<JobDefinitionLoader>().OpenJobDefinition(_sourceWkflowInstance.JobId)).TransformDefinitionByHash(_sourceWkflowInstance.TransformHash);
             InitialiseSourceTransaction();
 
-            _srcToleranceFieldId = GetSourceToleranceField(_destinationDef.TopRecordDefinition, _matchDef.MatchToleranceField);
+            if (!string.IsNullOrEmpty(_matchDef.MatchToleranceField))
+            {
+                _srcToleranceFieldId = GetSourceToleranceField(_destinationDef.TopRecordDefinition, _matchDef.MatchToleranceField);
 
-            CheckToleranceOperation(_srcToleranceFieldId);
+                CheckToleranceOperation(_srcToleranceFieldId);
+            }
         }
 
         private string GetSourceToleranceField(TransformRecordDefinition destRecDef, string destTolFldId)
