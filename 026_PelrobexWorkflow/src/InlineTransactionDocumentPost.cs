@@ -118,6 +118,8 @@ namespace Pelrobex.Workflow
     private void OnPeekMessage(object sender, PeekCompletedEventArgs e)
     {
       ErrorEntry errorEntry = null;
+      if (_transactionCompleteStatus != InlineTransactionSuccess.Processing)
+        return;
       try
       {
         Message msg = _msgQueue.EndReceive(e.AsyncResult);
@@ -155,7 +157,8 @@ namespace Pelrobex.Workflow
       }
       catch (Exception exc)
       {
-        _pendingMessages.Add(new ErrorEntry()
+        _transactionCompleteStatus = InlineTransactionSuccess.CompletedWithErrors;
+        AddMessage(new ErrorEntry()
         {
           ErrorReason = string.Format(WorkflowRsrc.INLINE_TRAN_POST_ERROR, 
             System.Environment.NewLine, exc.Message),
@@ -171,7 +174,7 @@ namespace Pelrobex.Workflow
     {
       if (!UnpostWorkflowDoc())
       {
-        _pendingMessages.Add(new ErrorEntry
+        AddMessage(new ErrorEntry
         {
           ErrorReason = string.Format(WorkflowRsrc.INLINE_TRAN_POST_ERROR_COULD_NOT_ROLLBACK),
           TransformId = _workflowDocumentIdStr,
@@ -187,13 +190,14 @@ namespace Pelrobex.Workflow
       if (!_isStarted)
       {
         ScheduleQueueManager.CancelMessage(_scheduleMsgId);
-        _pendingMessages.Add(new ErrorEntry
+        AddMessage(new ErrorEntry
         {
           ErrorReason = WorkflowRsrc.INLINE_TRAN_POST_START_TIMEOUT,
           TransformId = _workflowDocumentIdStr,
           LogType = LogEntryType.Error
         });
         _transactionCompleteStatus = InlineTransactionSuccess.CompletedWithErrors;
+        AttemptTransactionRollback();
       }
     }
 
