@@ -34,12 +34,15 @@ namespace Pelrobex.Workflow
       string uniqueDocId = inlineTransactionDocPost.Process(workflowDocument, transaction, comment);
       // Dictionary.Add throws if this document Id is already tracked, so the same document cannot
       // have two posts tracked at once.
-      _runningTransactions.Add(uniqueDocId, inlineTransactionDocPost);
+      lock (_runningTransactions)
+        _runningTransactions.Add(uniqueDocId, inlineTransactionDocPost);
       return uniqueDocId;
     }
 
     public static InlineTransactionPostResult GetPostProgress(string uniqueId)
     {
+      lock (_runningTransactions)
+      {
       // Unknown ids, including ids already finished and removed, report CompletedWithErrors with
       // no messages.
       if (!_runningTransactions.ContainsKey(uniqueId))
@@ -59,6 +62,7 @@ namespace Pelrobex.Workflow
       }
 
       return postingProgress;
+      }
     }
   }
 }
