@@ -133,9 +133,9 @@ namespace Pelrobex.Workflow
                                 { 
                                     index = parentCount;
                                 }
-                                DataRow pre = parentResults[index];
+                                DataRow pre = parentResults[index - 1];
                                 fromRow = result.NewRow();
-                                pre.ItemArray = fromRow.ItemArray;
+                                fromRow.ItemArray = pre.ItemArray;
                                 parentResults.Add(fromRow);
                                 fromRow = null;
                                 children++;
@@ -148,7 +148,7 @@ namespace Pelrobex.Workflow
                             for(int pt = 0;pt < parentCount; pt++)
                             {
                                 counter++;
-                                CopyFieldsOntoRow(fromRow, newRow);
+                                CopyFieldsOntoRow(fromRow, parentResults[counter - 1]);
                             }
                         }
                     }
