@@ -96,7 +96,7 @@ namespace Pelrobex.Workflow
             WorkflowUserPermission approverPerm = HibernateQuery
               .Query<WorkflowUserPermission>(SessionBuilderFactory.CurrentBuilder)
               .Where(u => u.Definition == definition && (u.Permission & WorkflowPermission.Approve) == WorkflowPermission.Approve && userId == u.User.UserId)
-              .First();
+              .FirstOrDefault();
             if (approverPerm != null)
               Security.RemovePermissions(approverPerm, WorkflowPermission.Approve);
           }
