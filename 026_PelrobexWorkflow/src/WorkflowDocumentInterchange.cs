@@ -50,13 +50,10 @@ namespace Pelrobex.Workflow
                 CheckCreateSessionFactory();
                 _transformDef = new TransformDefinition(transformDefinition);
                 _data = TransactionFactory.CreateTransactionStructure();
-                // The image field layout is read from the first transform definition only; later
-                // calls with a different definition reuse that cached layout.
-                if (!_hasCachedImageFields)
-                {
-                    CacheImageFields();
-                    _hasCachedImageFields = true;
-                }
+                // The image field layout is read again from each call's transform definition.
+                _imageFields.Clear();
+                CacheImageFields();
+                _hasCachedImageFields = true;
                 ConstructPostedDocuments(uniqueClientId);
                 return _data.OuterXml;
             }
@@ -169,8 +166,8 @@ namespace Pelrobex.Workflow
         }
 
         /// <summary>
-        /// Each document is marked posted right after its transaction is added, so a failure
-        /// part-way leaves earlier documents posted even though no XML is returned.
+        /// Documents are marked posted only after every transaction has been added, so a
+        /// reconstruction failure leaves all of them unposted.
         /// </summary>
         private void ConstructPostedDocuments(string uniqueClientId)
         {
@@ -192,6 +189,9 @@ namespace Pelrobex.Workflow
                 Transaction transaction = TransactionFactory.ReconstructTransaction(_transformDef, document.Document, WorkflowServices.ConfigurationServices);
                 SetImageFieldsToTransaction(transaction, document);
                 TransactionFactory.InsertTransaction(_data, transaction);
+            }
+            foreach (WorkflowDocument document in documents)
+            {
                 document.Posted = true;
                 document.Update();
             }
