@@ -180,17 +180,22 @@ namespace Pelrobex.Workflow
                     messageList.Clear();
 
                     htmlBuilder.Clear();
+                    currInstance = null;
                     User currUser = GetUser(msg.UserId);
-                    // The subject names the instance of the user's first message, even when the
-                    // digest covers several instances.
-                    string subject = EmailSubject(currUser, msg.WorkflowInstance);
-                    currEmail = CreateEmail(currUser, subject);
+                    currEmail = null;
+                    if (currUser != null)
+                    {
+                        // The subject names the instance of the user's first message, even when the
+                        // digest covers several instances.
+                        string subject = EmailSubject(currUser, msg.WorkflowInstance);
+                        currEmail = CreateEmail(currUser, subject);
+                    }
                 }
-                // Adds the instance heading using the previous instance's description, and only
+                // Adds the instance heading using the current message's instance description, and only
                 // when the instance changes.
-                if (currInstance != null && currInstance != msg.WorkflowInstance)
+                if (msg.WorkflowInstance != null && currInstance != msg.WorkflowInstance)
                 {
-                    htmlBuilder.AddText(currInstance.Description, GlobalResources.EMAIL_HTML_HEADER);
+                    htmlBuilder.AddText(msg.WorkflowInstance.Description, GlobalResources.EMAIL_HTML_HEADER);
                 }
                 // A status heading is added whenever the status differs from the previous
                 // message's, which includes across a change of user.
@@ -238,8 +243,8 @@ namespace Pelrobex.Workflow
         {
             if (user == null)
             {
-                // GetUser can return no user for an id that no longer exists; this stops the run
-                // instead of sending an unaddressed email.
+                // The daily digest skips ids that no longer have a user; any other null user stops
+                // the run instead of sending an unaddressed email.
                 throw new ArgumentNullException("user", "User cannot be null");
             }
 
