@@ -435,7 +435,7 @@ namespace Pelrobex.ReverseProxy.Yarp
             // X-XSRF-TOKEN header.
             Microsoft.AspNetCore.Antiforgery.AntiforgeryTokenSet tokens = antiforgery.GetAndStoreTokens(context);
             context.Response.Cookies.Append(tokens.HeaderName!, tokens.RequestToken!,
-                new CookieOptions { HttpOnly = true, Secure = true, SameSite = SameSiteMode.None });
+                new CookieOptions { HttpOnly = false, Secure = true, SameSite = SameSiteMode.None });
             await next();
           });
 
