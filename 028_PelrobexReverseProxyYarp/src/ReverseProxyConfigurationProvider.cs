@@ -66,8 +66,8 @@ public static class ReverseProxyConfigurationProvider
 	{
 		var config = GetReverseProxyConfig();
 
-		// Only PathRemovePrefix is carried into the YARP transform dictionaries; the Host, Cookie
-		// and Set values and the WebSocket flag are dropped here.
+		// PathRemovePrefix, the original Host flag and the Cookie header setting each become a
+		// YARP transform dictionary; the WebSocket flag is dropped here.
 		return config.Routes.Select(route => new global::Yarp.ReverseProxy.Configuration.RouteConfig
 		{
 			RouteId = route.Key,
@@ -78,7 +78,12 @@ public static class ReverseProxyConfigurationProvider
 			{
 				Path = route.Value.Match.Path
 			},
-			Transforms = route.Value.Transforms.Select(transform => new Dictionary<string, string> { { "PathRemovePrefix", transform.PathRemovePrefix } }).ToList()
+			Transforms = route.Value.Transforms.SelectMany(transform => new[]
+			{
+				new Dictionary<string, string> { { "PathRemovePrefix", transform.PathRemovePrefix } },
+				new Dictionary<string, string> { { "RequestHeaderOriginalHost", transform.RequestHeaderOriginalHost.ToString().ToLowerInvariant() } },
+				new Dictionary<string, string> { { "RequestHeader", transform.RequestHeader }, { "Set", transform.Set } }
+			}).ToList()
 		}).ToList();
 	}
 
