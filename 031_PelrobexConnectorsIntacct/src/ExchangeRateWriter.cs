@@ -237,6 +237,11 @@ namespace Pelrobex.Connectors.Intacct
             return rateCacheEntry;
         }
 
+        private static string QuoteQueryValue(string value)
+        {
+            return "'" + (value ?? String.Empty).Replace("'", "''") + "'";
+        }
+
         private static bool IsAtExchangeRate(Transaction output)
         {
             return (output.Definition.ParentRecord != null);
@@ -245,7 +250,7 @@ namespace Pelrobex.Connectors.Intacct
         private string GetExchangeRateRecordNo(string exchangeRateName, string fromCurrency)
         {
             // Create a new filter to query for exchange rates
-            string filter = "TYPENAME = " + exchangeRateName + " AND FROM_CURRENCY = " + fromCurrency;
+            string filter = "TYPENAME = " + QuoteQueryValue(exchangeRateName) + " AND FROM_CURRENCY = " + QuoteQueryValue(fromCurrency);
 
             IntacctERPLookup erpLookup = new IntacctERPLookup();
             erpLookup.Initialise(_systemConnectorDTO, new BaseUrlProvider(), _httpConnection, _tfmDef.TransformId);
