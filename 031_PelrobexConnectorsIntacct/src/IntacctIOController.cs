@@ -31,11 +31,10 @@ namespace Pelrobex.Connectors.Intacct
         HttpConnection _httpConnection;
         IntacctProcessRequester _intactProcessRequest;
         /// <summary>
-        /// Static, so every instance shares the last assigned base URL and fetch flag; constructing
-        /// a second controller resets both for the first.
+        /// Held per instance, so each controller keeps its own base URL and fetch flag while paging.
         /// </summary>
-        static string _baseUrl;
-        static bool _hasFetched;
+        string _baseUrl;
+        bool _hasFetched;
         PageRequestHandler<string> _pageHandler;
         string _body;
         IPagingHandler _pager;
@@ -81,8 +80,7 @@ namespace Pelrobex.Connectors.Intacct
             }
 
             _auditController = auditController;
-            // Cleared here so the first page request of this controller starts a fresh fetch, even
-            // after an earlier instance set the shared flag.
+            // Cleared here so the first page request of this controller starts a fresh fetch.
             _hasFetched = false;
             _intactProcessRequest = new IntacctProcessRequester(_httpConnection, _system, _baseUrl, _tfmDef.TransformId);
         }
@@ -319,7 +317,7 @@ namespace Pelrobex.Connectors.Intacct
                 {
                     // this is the first time the integration has ran
                     lastRunDateAndTime = DateTime.Now.ToUniversalTime();
-                    lastRunDate = lastRunDateAndTime.ToString();
+                    lastRunDate = lastRunDateAndTime.ToString(format);
                 }
 
                 // The stored date is updated before the download runs, so a failed run still moves
