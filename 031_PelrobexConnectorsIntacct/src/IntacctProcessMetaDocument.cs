@@ -125,6 +125,7 @@ namespace Pelrobex.Connectors.Intacct
 				{
 					import.Add(record);
 				}
+				record = import.Records.First(a => a.Id == record.Id);
 
 				// populate record fields if no fields are found
 				if (import.Records.Where(a => a.Id == record.Id && a.Fields.Count() == 0).Count() > 0)
@@ -326,8 +327,8 @@ namespace Pelrobex.Connectors.Intacct
 		private static int GetFieldOrder(RecordAttributes record)
 		{
 			//The first transaction will have no attributes, so we assign 1 to it
-			int initialOrder = (record.Fields.Where(x => x.Attributes.Count > 0).Count() <= 0 || record.Fields.Where(x => x.Attributes.Count > 0).LastOrDefault(a => a.Attributes["fieldOrder"] != null).Attributes["fieldOrder"] == null)
-				? 1 : Convert.ToInt32(record.Fields.Where(x => x.Attributes.Count > 0).LastOrDefault(a => a.Attributes["fieldOrder"] != null).Attributes["fieldOrder"]) + 1;
+			var lastOrdered = record.Fields.LastOrDefault(a => a.Attributes.ContainsKey("fieldOrder") && a.Attributes["fieldOrder"] != null);
+			int initialOrder = lastOrdered == null ? 1 : Convert.ToInt32(lastOrdered.Attributes["fieldOrder"]) + 1;
 			return initialOrder;
 		}
 
@@ -337,8 +338,8 @@ namespace Pelrobex.Connectors.Intacct
 			// fieldOrder, fall back to the next free order after all fields. Otherwise use one
 			// less than that field's order, so a legacy custom field sorts just before it: a
 			// "state" field at order 12 gives 11.
-			int initialOrder = (record.Fields.Where(x => x.Id == postNodeCustom).Count() <= 0 || record.Fields.Where(x => x.Id == postNodeCustom).LastOrDefault(a => a.Attributes["fieldOrder"] != null).Attributes["fieldOrder"] == null)
-				? GetFieldOrder(record) : Convert.ToInt32(record.Fields.Where(x => x.Id == postNodeCustom).LastOrDefault(a => a.Attributes["fieldOrder"] != null).Attributes["fieldOrder"]) - 1;
+			var postNodeField = record.Fields.Where(x => x.Id == postNodeCustom).LastOrDefault(a => a.Attributes.ContainsKey("fieldOrder") && a.Attributes["fieldOrder"] != null);
+			int initialOrder = postNodeField == null ? GetFieldOrder(record) : Convert.ToInt32(postNodeField.Attributes["fieldOrder"]) - 1;
 
 			return initialOrder;
 		}
