@@ -77,8 +77,8 @@ namespace Pelrobex.Connectors.Intacct
                 }
 
                 // Restores the words that were hidden inside quoted values, after the split is
-                // done. Note that "&" inside a value also comes back as "and".
-                translatedFilter = translatedFilter.Replace("TEMPSTRINGANOPERAT", "and").Replace("TEMPSTRINGOOPERAT", "or");
+                // done, in their original case. "&" inside a value comes back escaped for XML.
+                translatedFilter = Regex.Replace(translatedFilter, "TEMPSTRINGOPERAT([012]+)X", m => RestoreHiddenWord(m.Groups[1].Value));
 
                 return translatedFilter;
             }
@@ -159,14 +159,12 @@ namespace Pelrobex.Connectors.Intacct
                     int orgLen = inString.Length;
                     // The replacement is case-insensitive and works on substrings, so "Oregon"
                     // becomes a placeholder too. It is restored again after translation.
-                    inString = Regex.Replace(inString, "and", "TEMPSTRINGANOPERAT", RegexOptions.IgnoreCase);
-                    inString = Regex.Replace(inString, "or", "TEMPSTRINGOOPERAT", RegexOptions.IgnoreCase);
-                    inString = inString.Replace("&", "TEMPSTRINGANOPERAT");
+                    inString = Regex.Replace(inString, "and|or|&", m => HideWord(m.Value), RegexOptions.IgnoreCase);
 
                     // Strips the surrounding quote, because the value is placed inside the value
                     // element instead.
                     inString = inString.Trim().StartsWith("'") ? inString.Trim().Substring(1) : inString;
-                    inString = inString.Trim().EndsWith("'") ? inString.Trim().Substring(0, inString.Length - 1) : inString;
+                    inString = inString.Trim().EndsWith(c.ToString()) ? inString.Trim().Substring(0, inString.Trim().Length - 1) : inString;
 
                     // Increment post the end of the quote so when we are back in the loop we are post the filter
                     posClosingQuote++;
@@ -327,6 +325,27 @@ namespace Pelrobex.Connectors.Intacct
             return (c == '\'' || c == '\"');
         }
 
+        private static string HideWord(string word)
+        {
+            string code = string.Empty;
+            foreach (char ch in word)
+                code += ch == '&' ? "2" : char.IsUpper(ch) ? "1" : "0";
+            return "TEMPSTRINGOPERAT" + code + "X";
+        }
+
+        private static string RestoreHiddenWord(string code)
+        {
+            if (code == "2")
+                return "&amp;";
+            char[] chars = (code.Length == 3 ? "and" : "or").ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
+            {
+                if (code[i] == '1')
+                    chars[i] = char.ToUpper(chars[i]);
+            }
+            return new string(chars);
+        }
+
         private int LookAhead(string query, int currentPosition)
         {
             int len = query.Length;
@@ -338,7 +357,7 @@ namespace Pelrobex.Connectors.Intacct
                 if (query[currentPosition + 1] == '\'')
                     return 2;
                 else
-                    return 1;
+                    return 0;
             }
             return 0;
         }
