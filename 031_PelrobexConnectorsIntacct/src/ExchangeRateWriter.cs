@@ -116,7 +116,7 @@ namespace Pelrobex.Connectors.Intacct
             {
                 // The start date is normalised to MM/dd/yyyy, the same format used to match
                 // existing entries by date.
-                value = IntacctTypeConverter.ParseDate(value).ToString(Constants.DATE_FORMAT);
+                value = IntacctTypeConverter.ParseDate(value).ToString(Constants.DATE_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
             }
 
             base.WriteNodeValue(transaction, fldCacheItem, fieldNode, value);
@@ -152,7 +152,7 @@ namespace Pelrobex.Connectors.Intacct
                 // The date is matched as exact text, so existing entries must come back from the
                 // service in MM/dd/yyyy.
                 string xPath = string.Format("exchangerateentry[EFFECTIVE_START_DATE='{0}']",
-                    effectiveStartDateTime.ToString(Constants.DATE_FORMAT));
+                    effectiveStartDateTime.ToString(Constants.DATE_FORMAT, System.Globalization.CultureInfo.InvariantCulture));
                 // Find the exchange rate entry with the matching effective start date
                 XmlNode exchangeRateNode = XmlHelper.GetNode(xPath, _currentExchangeRateEntry.ExchangeRateNode as XmlNode);
                 // If we can't find an exchange rate that matches the effective date then we don't have to do anything here

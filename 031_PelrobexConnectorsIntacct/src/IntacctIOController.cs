@@ -300,13 +300,13 @@ namespace Pelrobex.Connectors.Intacct
             DateTime now = DateTime.Now.Date;
             DateTime lastRunDateAndTime = DateTime.MinValue.Date;
             string format = "MM/dd/yyyy";
-            var lastRunDate = lastRunDateAndTime.ToString(format);
+            var lastRunDate = lastRunDateAndTime.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
 
             //If we are into Design mode and have TimeSpan then set time based on the options set during design.
             if (_designMode && !string.IsNullOrEmpty(_timeSpan))
             {
                 lastRunDateAndTime = now.Subtract(TimeSpanHelper.Parse(_timeSpan));
-                lastRunDate = lastRunDateAndTime.ToString(format);
+                lastRunDate = lastRunDateAndTime.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
             }
             else
             {
@@ -317,12 +317,12 @@ namespace Pelrobex.Connectors.Intacct
                 {
                     // this is the first time the integration has ran
                     lastRunDateAndTime = DateTime.Now.ToUniversalTime();
-                    lastRunDate = lastRunDateAndTime.ToString(format);
+                    lastRunDate = lastRunDateAndTime.ToString(format, System.Globalization.CultureInfo.InvariantCulture);
                 }
 
                 // The stored date is updated before the download runs, so a failed run still moves
                 // the next start date forward.
-                _connectorSettingsManager.UpdateEntry("INTACCT", "INTACCT Last Run Date/Time", lookup, LookupDescription(_system, _tfmDef), DateTime.UtcNow.Date.ToString(format));
+                _connectorSettingsManager.UpdateEntry("INTACCT", "INTACCT Last Run Date/Time", lookup, LookupDescription(_system, _tfmDef), DateTime.UtcNow.Date.ToString(format, System.Globalization.CultureInfo.InvariantCulture));
             }
 
             return lastRunDate;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
@@ -132,10 +133,11 @@ namespace Pelrobex.Connectors.Intacct
 
         /// <summary>
         /// Subtotals are rebuilt only when the mapped output already holds a subtotals element.
-        /// Otherwise `_subTotalsNode` keeps its previous value.
+        /// Otherwise `_subTotalsNode` is cleared.
         /// </summary>
         private void DeleteAndGenerateSubTotalsNode(Transaction transaction, XmlNode transactionNode)
         {
+            _subTotalsNode = null;
             var existingSubTotalsNode = XmlHelper.GetNode("subtotals", transactionNode);
             if (existingSubTotalsNode != null)
             {
@@ -250,7 +252,7 @@ namespace Pelrobex.Connectors.Intacct
                     var fieldDataType = fldDefinition.HasAttribute("datatype") ? fldDefinition.AttributeByName("datatype") : "date";
                     if (fieldDataType == "date")
                     {
-                        base.WriteNodeValue(transaction, fldCacheItem, fieldNode, result.ToString("MM/dd/yyyy"));
+                        base.WriteNodeValue(transaction, fldCacheItem, fieldNode, result.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                         return;
                     }
                     WriteDateNode(fieldNode, "year", result.Year);
