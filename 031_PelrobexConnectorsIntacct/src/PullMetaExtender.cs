@@ -35,6 +35,7 @@ namespace Pelrobex.Connectors.Intacct
                 {
                     _metaDocument = IntacctProcessMetaDocument.PopulateSystems(value);
                     _connectorSettings = value;
+                    _currentImportId = null;
                 }
             }
         }

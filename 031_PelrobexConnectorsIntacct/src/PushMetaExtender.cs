@@ -49,6 +49,7 @@ namespace Pelrobex.Connectors.Intacct
                     AddTemplatedImports(document,value);
                     _metaDocument = document;
                     _connectorSettings = value;
+                    _currentImportId = null;
                 }
             }
         }

@@ -44,6 +44,7 @@ namespace Pelrobex.Connectors.Acumatica
                 {
                     _metaDocument = PopulateSystems(value);
                     _connectorSettings = value;
+                    _currentImportId = null;
                 }
             }
         }

@@ -45,6 +45,7 @@ namespace Pelrobex.Connectors.Acumatica
                 {
                     _metaDocument = PopulateSystems(value);
                     _connectorSettings = value;
+                    _currentImportId = null;
                 }
             }
         }

@@ -60,6 +60,7 @@ namespace Pelrobex.Connectors.Salesforce
                     _connectorSettings = value;
                     _metaRetriever = new SyncedMetaRetriever(client, false);
                     _metaDocument = _metaRetriever.GenerateMetaForImports();
+                    _currentImportId = null;
                 }
             }
         }

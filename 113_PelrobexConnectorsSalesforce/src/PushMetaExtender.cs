@@ -51,6 +51,7 @@ namespace Pelrobex.Connectors.Salesforce
                 if (_connectorSettings == null || _connectorSettings.SystemId != value.SystemId)
                 {
                     _connectorSettings = value;
+                    _currentImportId = null;
                     try
                     {
                         ForceClient client = new ForceClient(value);
