@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Pelrobex.Resources;
 
 namespace Pelrobex.Connectors.Intacct
@@ -27,19 +28,19 @@ namespace Pelrobex.Connectors.Intacct
             switch (timePortion)
             {
                 case "d":
-                    return TimeSpan.FromDays(Double.Parse(amountString));
+                    return TimeSpan.FromDays(Double.Parse(amountString, CultureInfo.InvariantCulture));
 
                 case "h":
-                    return TimeSpan.FromHours(Double.Parse(amountString));
+                    return TimeSpan.FromHours(Double.Parse(amountString, CultureInfo.InvariantCulture));
 
                 case "m":
-                    return TimeSpan.FromMinutes(Double.Parse(amountString));
+                    return TimeSpan.FromMinutes(Double.Parse(amountString, CultureInfo.InvariantCulture));
 
                 case "s":
-                    return TimeSpan.FromSeconds(Double.Parse(amountString));
+                    return TimeSpan.FromSeconds(Double.Parse(amountString, CultureInfo.InvariantCulture));
 
                 case "f":
-                    return TimeSpan.FromMilliseconds(Double.Parse(amountString));
+                    return TimeSpan.FromMilliseconds(Double.Parse(amountString, CultureInfo.InvariantCulture));
 
                 // Ticks are parsed as Int64, so unlike the other units "2.5z" throws instead of
                 // being accepted.
