@@ -69,8 +69,8 @@ public class AddinLoader<T>
             var assembly = AssemblyLoadContext.Default.LoadFromAssemblyPath(fileName);
             foreach (var item in assembly.GetExportedTypes())
             {
-                // Interfaces are skipped because they cannot be instantiated.
-                if (ObjectLoaderProvider.IsAssignable<T>(item) && !item.IsInterface)
+                // Interfaces and abstract classes are skipped because they cannot be instantiated.
+                if (ObjectLoaderProvider.IsAssignable<T>(item) && !item.IsInterface && !item.IsAbstract)
                 {
                     // Instances are created only while a handler is subscribed, so with no
                     // subscriber the types are scanned but nothing is constructed.
