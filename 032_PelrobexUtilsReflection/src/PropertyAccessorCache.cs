@@ -62,8 +62,8 @@ public class PropertyAccessorCache
     public PropertyAccessor GetAccessor(object referenceObject, string propertyName)
     {
         var objectType = referenceObject.GetType();
-        // The cache key is the short type name plus the property name, e.g. "Order-Total".
-        var keyName = objectType.Name + "-" + propertyName;
+        // The cache key is the assembly-qualified type name plus the property name.
+        var keyName = objectType.AssemblyQualifiedName + "-" + propertyName;
         if (!_accessorCache.ContainsKey(keyName))
         {
             var accessor = new PropertyAccessor(GetPropertyInfo(propertyName, objectType));
@@ -76,7 +76,7 @@ public class PropertyAccessorCache
     public void SetProperty(object referenceObject, string propertyName, object value)
     {
         var objectType = referenceObject.GetType();
-        var keyName = objectType.Name + "-" + propertyName;
+        var keyName = objectType.AssemblyQualifiedName + "-" + propertyName;
         // Design mode bypasses the emitted accessors on every call. PropertyInfo lookups are still
         // cached in _infoCache.
         if (_designMode || !_accessorCache.ContainsKey(keyName))
@@ -100,7 +100,7 @@ public class PropertyAccessorCache
     public object GetProperty(object referenceObject, string propertyName)
     {
         var objectType = referenceObject.GetType();
-        var keyName = objectType.Name + "-" + propertyName;
+        var keyName = objectType.AssemblyQualifiedName + "-" + propertyName;
         if (_designMode || !_accessorCache.ContainsKey(keyName))
         {
             var propInfo = GetPropertyInfo(propertyName, objectType);
@@ -119,7 +119,7 @@ public class PropertyAccessorCache
     public Type GetPropertyType(object referenceObject, string propertyName)
     {
         var objectType = referenceObject.GetType();
-        var keyName = objectType.Name + "-" + propertyName;
+        var keyName = objectType.AssemblyQualifiedName + "-" + propertyName;
         if (_designMode || !_accessorCache.ContainsKey(keyName))
         {
             var propInfo = GetPropertyInfo(propertyName, objectType);
@@ -143,7 +143,7 @@ public class PropertyAccessorCache
     /// </summary>
     private PropertyInfo GetPropertyInfo(string propertyName, Type objectType)
     {
-        var keyName = objectType.Name + "-" + propertyName;
+        var keyName = objectType.AssemblyQualifiedName + "-" + propertyName;
         if (!_infoCache.ContainsKey(keyName))
         {
             var propInfo = objectType.GetProperty(propertyName, BindingFlags.Instance |
