@@ -88,7 +88,14 @@ namespace Pelrobex.InternalServices.Client
 
                 // Reached only on success, because ProcessErrorResponse always throws. Without
                 // caller options, property names match case-insensitively.
-                return await JsonSerializer.DeserializeAsync<TResponse>(await response.Content.ReadAsStreamAsync(), jsonSerializerOptions ?? _jsonSerializerOptions, cancellationToken);
+                string responseStr = await response.Content.ReadAsStringAsync();
+
+                if (string.IsNullOrWhiteSpace(responseStr))
+                {
+                    return default;
+                }
+
+                return JsonSerializer.Deserialize<TResponse>(responseStr, jsonSerializerOptions ?? _jsonSerializerOptions);
             }
             catch (HttpRequestException ex)
             {

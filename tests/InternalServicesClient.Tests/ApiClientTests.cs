@@ -59,6 +59,14 @@ namespace InternalServicesClient.Tests
         }
 
         [Fact]
+        public async Task A_delete_answered_with_no_content_returns_no_result()
+        {
+            var (client, _) = Client((_, _) => Task.FromResult(new HttpResponseMessage(HttpStatusCode.NoContent)));
+
+            Assert.Null(await client.Delete<Job>("http://localhost/jobs/J1"));
+        }
+
+        [Fact]
         public async Task A_network_failure_becomes_an_ApiClientException_holding_it()
         {
             var (client, _) = Client((_, _) => throw new HttpRequestException("connection refused"));
