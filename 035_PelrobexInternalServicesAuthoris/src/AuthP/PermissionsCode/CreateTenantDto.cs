@@ -34,6 +34,6 @@ namespace Pelrobex.InternalServices.Authorisation.AuthP.PermissionsCode
         }
 
         public override string ToString() =>
-            $"{nameof(TenantName)}: {TenantName}, {nameof(Email)}: {Email}, {nameof(Password)}: {Password}, {nameof(Version)}: {Version}";
+            $"{nameof(TenantName)}: {TenantName}, {nameof(Email)}: {Email}, {nameof(Password)}: ********, {nameof(Version)}: {Version}";
     }
 }
