@@ -20,9 +20,7 @@ public class CounterKeyMap : ClassMap<CounterKey>
     {
         Table(TABLE_ID);
 
-        // Maps ID as an identity column and also declares a composite key of counter, tenant and
-        // key.
-        Id(x => x.Id, FIELD_ID).Unique().GeneratedBy.Identity();
+        // The key of a row is counter, tenant and key, as the table's primary key is.
         CompositeId()
             .KeyProperty(x => x.CounterId, FIELD_COUNTER_ID)
             .KeyProperty(x => x.TenantId, FIELD_TENANTID)
