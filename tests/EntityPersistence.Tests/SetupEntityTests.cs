@@ -6,14 +6,20 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
+using Autofac;
+using MediatR;
+using Pelrobex.Data.Model.Counters;
 using Pelrobex.Data.Model.DbConnection;
 using Pelrobex.Data.Model.HttpListenerEndpoints;
 using Pelrobex.Data.Model.Integration;
 using Pelrobex.Data.Model.Schedules;
 using Pelrobex.Data.Model.SystemConnector;
+using Pelrobex.Data.Transform.IOC;
+using Pelrobex.Functions.Counter;
 using Pelrobex.InternalServices.OAuthBff.Client;
 using Pelrobex.Resources;
 using Pelrobex.Utils.DTO;
+using Pelrobex.Utils.Windows.Implementation;
 using Xunit;
 
 namespace EntityPersistence.Tests
@@ -106,6 +112,26 @@ namespace EntityPersistence.Tests
             var revealed = await _api.Send<string>("GET", "/entity-api/SecretReveal/DatabaseConnection/HR/ConnectionString");
             Assert.Equal((HttpStatusCode.OK, "Server=hr;Password=s3cret"), (revealed.Status, revealed.Body));
             Assert.Equal(HttpStatusCode.NotFound, (await _api.Send<string>("GET", "/entity-api/SecretReveal/DatabaseConnection/HR/Description")).Status);
+        }
+
+        [Fact]
+        public async Task NextNumberShownOnTheCountersPageIsNotTakenFromTheJobs()
+        {
+            await _api.Send<CounterDto>("POST", "/entity-api/Counters", new CounterDto { CounterId = "ORD", Description = "Orders", Prefix = "O", Suffix = "", EvaluateFormula = "", Step = 1, StartingValue = 1, CounterLength = 6 });
+            var counter = (await _api.Send<CounterDto>("GET", "/entity-api/Counters/ORD")).Body;
+
+            // The engine's counter function (102) and the counters page, which shows the next number read-only.
+            var builder = new ContainerBuilder();
+            builder.RegisterSessionBuilder().RegisterMediatrWithStaticMultiTenancy();
+            builder.RegisterType<WindowsConfigurationProvider>().As<Pelrobex.Utils.Model.IConfigurationProvider>();
+            using var container = builder.Build();
+            string Next(bool readOnly)
+            {
+                using var scope = container.BeginLifetimeScope();
+                return new CounterGenerator(counter, scope.Resolve<IMediator>(), null).GetNextSequence(readOnly).GetAwaiter().GetResult();
+            }
+
+            Assert.Equal(new[] { "O00001", "O00002", "O00002", "O00002", "O00003" }, new[] { Next(false), Next(true), Next(true), Next(false), Next(false) });
         }
 
         /// <summary>Jobs as the product keeps them: a JOBDETAIL row each.</summary>

@@ -10,7 +10,7 @@ namespace Pelrobex.Data.Repository.Counters {
     [Serializable]
     public class IncrementCounterCommand : IRequest<CounterKeyDto>, ISerializableRequest {
         /// <summary>
-        /// With readOnlyRequest set, a new key is not saved. An existing key is still incremented.
+        /// With readOnlyRequest set, nothing is saved: a new key is not stored and an existing key is not incremented.
         /// </summary>
         public IncrementCounterCommand(string counterId, string counterKey, int startingValue = 1, int incrementBy = 1, bool readOnlyRequest = false) {
             CounterId = counterId;

@@ -24,8 +24,12 @@ namespace Pelrobex.Data.Repository.Counters {
             if (exists)
             {
                 // Returns the value after this increment. For example, a stored 5 with IncrementBy
-                // 1 returns 6.
-                return CounterKeyMapper.Build(existingCounterKey!);
+                // 1 returns 6. A read-only request stores nothing and returns that same value.
+                var counterKeyDto = CounterKeyMapper.Build(existingCounterKey!);
+                if (request.ReadOnlyRequest) {
+                    counterKeyDto.NextValue += request.IncrementBy;
+                }
+                return counterKeyDto;
             }
 
             // The first call returns StartingValue itself, not StartingValue plus IncrementBy.
@@ -42,7 +46,12 @@ namespace Pelrobex.Data.Repository.Counters {
         /// Runs a bulk UPDATE in the database. Zero affected rows means the key does not exist yet.
         /// </summary>
         private async Task<(bool,CounterKey?)> TryGetUpdateCounterKey(IncrementCounterCommand request) {
-            var recordsUpdated = await _repository.Query<CounterKey>()
+            var recordsUpdated = request.ReadOnlyRequest
+                ? await _repository.Query<CounterKey>()
+                    .Where(ctrKey => ctrKey.CounterId == request.CounterId &&
+                     ctrKey.Key == request.CounterKey)
+                    .CountAsync()
+                : await _repository.Query<CounterKey>()
             .Where(ctrKey => ctrKey.CounterId == request.CounterId &&
                  ctrKey.Key == request.CounterKey)
                 .UpdateBuilder()
