@@ -37,7 +37,7 @@ public sealed class CustomPropertyMap : ClassMap<CustomProperty>
         // Inverse means the values own the CUSTOMPROPERTYID column; AllDeleteOrphan deletes every
         // value row together with the property.
         HasMany(x => x.InternalPropertyValues)
-            .AsList(x => x.Column("CUSTOMPROPERTYVALUEID"))
+            .AsBag()
             .KeyColumns.Add(FOREIGN_KEYS)
             .Table("CUSTOMPROPERTYVALUES")
             .Inverse()

@@ -34,7 +34,7 @@ namespace Pelrobex.Data.Repository.CustomPropertySets
 
             // Inverse, so each property's own set reference writes the key. Deleting a set
             // cascades to its properties and removes orphans.
-            this.HasMany(x => x.InternalProperties).AsList(col => col.Column("CUSTOMPROPERTYID"))
+            this.HasMany(x => x.InternalProperties).AsBag()
                 .KeyColumns.Add(FOREIGN_KEYS).Table("CUSTOMPROPERTIES")
                 .Inverse()
                 .Cascade
