@@ -191,8 +191,8 @@ public class HibernateRepository
         catch (StaleObjectStateException Ex)
         {
             // Reloads the entity before rethrowing so the caller holds current state when it sees
-            // the conflict; a second conflict during this refresh recurses again.
-            await RefreshObject(obj);
+            // the conflict; a second conflict during this refresh propagates to the caller.
+            await _session.RefreshAsync(obj);
             throw new StaleObjectStateException(Ex.EntityName, Ex.Identifier);
         }
         catch (Exception e)
@@ -335,7 +335,12 @@ public class HibernateRepository
         if (queryModel.TenantIsPartOfKey == false)
         {
             //can't just use session.get<some object>, this is the case for some Load Targets and this.QueryUsingCompositeKey for now
-            return await QueryUsingCompositeExpression<T>(entityId, queryModel);
+            var expressionResult = await QueryUsingCompositeExpression<T>(entityId, queryModel);
+            if (expressionResult != null && lockMode != null)
+            {
+                await _session.RefreshAsync(expressionResult, lockMode);
+            }
+            return expressionResult;
         }
 
         return await QueryUsingCompositeKey<T>(entityId, lockMode, uninitialisedEntity, queryModel);
@@ -399,7 +404,7 @@ public class HibernateRepository
         {
             foreach (var keyProperty in queryModel.KeyProperties)
             {
-                var keyPropertyValue = typeof(T).GetProperty(keyProperty.Name)!.GetValue(entityId);
+                var keyPropertyValue = entityId.GetType().GetProperty(keyProperty.Name)!.GetValue(entityId);
                 var left = Expression.Property(parameter, keyProperty.Name);
                 var right = Expression.Constant(keyPropertyValue);
                 var lxQuery = Expression.Lambda<Func<T, bool>>(Expression.Equal(left, right), parameter);
