@@ -25,6 +25,8 @@ namespace Pelrobex.Data.Repository.HttpListenerEndpoints
             {
                 endpoint = await _repository.Retrieve<HttpListenerEndpoint>(request.HttpEndpointId);
             }
+            //If no endpoint is found, then it has no users and it doesn't matter.
+            if (endpoint == null) return true;
             // Refreshes from the database so that users and the property set are current.
             await _repository.RefreshObject(endpoint);
 
