@@ -9,7 +9,7 @@ namespace Pelrobex.Data.Repository.HttpListenerEndpoints
   /// Returns the plain endpoint settings without users or the full property set; only the set's id
   /// is carried.
   /// </summary>
-  internal class GetByIdHandler : IRequestHandler<GetByIdRequest, HttpListenerEndpointDto>
+  internal class GetByIdHandler : IRequestHandler<GetByIdRequest, Pelrobex.Data.Model.HttpListenerEndpoints.HttpListenerEndpointDto>
   {
     private readonly HibernateRepository _repository;
 
@@ -18,7 +18,7 @@ namespace Pelrobex.Data.Repository.HttpListenerEndpoints
       _repository = repository;
     }
 
-    public async Task<HttpListenerEndpointDto> Handle(GetByIdRequest request, CancellationToken cancellationToken)
+    public async Task<Pelrobex.Data.Model.HttpListenerEndpoints.HttpListenerEndpointDto> Handle(GetByIdRequest request, CancellationToken cancellationToken)
     {
       var endpoint = await _repository.Retrieve<HttpListenerEndpoint>(request.EndpointId);
 
