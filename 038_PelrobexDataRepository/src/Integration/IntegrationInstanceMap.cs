@@ -38,9 +38,9 @@ namespace Pelrobex.Data.Repository.Integration
       // Inverse means the child rows own the foreign key. Removing a child from the set deletes
       // its row through AllDeleteOrphan.
       HasMany(x => x.InternalIntegrationSecurity).ExtraLazyLoad().Fetch.Select().AsSet().KeyColumns.Add(FOREIGN_KEYS).Table("USERAUTH").Inverse().Cascade.AllDeleteOrphan();
-      // Only changed columns are written. The VERSION column rejects stale concurrent updates.
+      // Only changed columns are written. The changed columns' old values reject stale concurrent updates.
       DynamicUpdate();
-      OptimisticLock.Version();
+      OptimisticLock.Dirty();
     }
   }
 }
