@@ -105,7 +105,7 @@ namespace Pelrobex.Data.Repository.Lookups
                 case LookupEntryFilterComparisonOperator.NotEqual:
                     // Under SQL null semantics, NOT(col = v) excludes rows whose column is NULL;
                     // add a null test to keep them.
-                    return Restrictions.Not(Restrictions.Eq(property, comparison.Value));
+                    return Restrictions.Or(Restrictions.IsNull(property), Restrictions.Not(Restrictions.Eq(property, comparison.Value)));
                 case LookupEntryFilterComparisonOperator.LessThan:
                     return Restrictions.Lt(property, comparison.Value);
                 case LookupEntryFilterComparisonOperator.LessThanOrEqual:
