@@ -21,9 +21,8 @@ namespace Pelrobex.Data.Repository.Lookups
 		}
 
 		/// <summary>
-		/// Parents are processed before the child. When the child is new (Id 0), its Parent is
-		/// replaced with the saved parent so that it points at the parent's stored Id. A child that
-		/// already exists keeps the Parent it came with.
+		/// Parents are processed before the child. The child's Parent is replaced with the saved
+		/// parent so that it points at the parent's stored Id, whether the child is new or existing.
 		/// </summary>
 		private async Task<Model.Lookups.LookupKeyDefinitionDto> ProcessRecursive(Model.Lookups.LookupKeyDefinitionDto currentLookupKeyDefinition)
 		{
@@ -32,6 +31,7 @@ namespace Pelrobex.Data.Repository.Lookups
 			if (currentLookupKeyDefinition.Parent != null)
 			{
 				parent = await ProcessRecursive(currentLookupKeyDefinition.Parent);
+				currentLookupKeyDefinition.Parent = parent;
 			}
 
 			if (currentLookupKeyDefinition.Id == 0)
