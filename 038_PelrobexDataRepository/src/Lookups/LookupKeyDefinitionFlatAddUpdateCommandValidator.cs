@@ -78,7 +78,8 @@ namespace Pelrobex.Data.Repository.Lookups
         /// </summary>
         private bool HasDuplicateValue(IList<LookupKeyDefinition> existingDefinitions, LookupKeyDefinitionDto lookupKeyDefinition, ValidationContext<LookupKeyDefinitionFlatAddUpdateCommand> ctx) 
         {
-            var hasDuplicateValue = existingDefinitions.Any(i => i.Id != lookupKeyDefinition.Id && i.LookupValue == lookupKeyDefinition.LookupValue);
+            var hasDuplicateValue = existingDefinitions.Any(i => i.Id != lookupKeyDefinition.Id && i.LookupValue == lookupKeyDefinition.LookupValue)
+                || ctx.InstanceToValidate.LookupKeyDefinitions.Any(i => !ReferenceEquals(i, lookupKeyDefinition) && i.LookupValue == lookupKeyDefinition.LookupValue);
 
             if (hasDuplicateValue)
             {
