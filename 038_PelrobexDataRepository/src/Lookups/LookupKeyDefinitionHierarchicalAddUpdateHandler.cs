@@ -49,8 +49,7 @@ namespace Pelrobex.Data.Repository.Lookups
             {
                 if (parent != null)
                 {
-                    // Only new definitions are relinked to the parent returned by the recursive
-                    // save. On update the parent comes from the incoming object as given.
+                    // New definitions are relinked to the parent returned by the recursive save.
                     currentLookupKeyDefinition.Parent = parent;
                 }
 
@@ -62,6 +61,12 @@ namespace Pelrobex.Data.Repository.Lookups
             }
             else
             {
+                if (parent != null)
+                {
+                    // Existing definitions are also linked to the saved parent.
+                    currentLookupKeyDefinition.Parent = parent;
+                }
+
                 var lookupKeyDefinitionDb = await _repository.Retrieve<LookupKeyDefinition>(currentLookupKeyDefinition.Id);
 
                 // An existing definition may only be updated under the lookup it already belongs
