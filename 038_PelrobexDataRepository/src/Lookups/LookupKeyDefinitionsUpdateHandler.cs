@@ -78,7 +78,7 @@ namespace Pelrobex.Data.Repository.Lookups
         {
             var lookupKeyDefinition = LookupKeyDefinitionMapper.Build(lookupKeyDefinitionDto);
 
-            await _repository.Update(lookupKeyDefinition);
+            await _repository.Insert(lookupKeyDefinition);
 
             return LookupKeyDefinitionMapper.Build(lookupKeyDefinition);
         }
