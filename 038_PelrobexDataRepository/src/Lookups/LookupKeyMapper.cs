@@ -99,40 +99,41 @@ namespace Pelrobex.Data.Repository.Lookups
         }
 
         /// <summary>
-        /// The six multi-key lookups run concurrently, and each task writes only its own slot, so
+        /// The six multi-key lookups take turns on the repository, and each task writes only its own slot, so
         /// no two tasks touch the same property.
         /// </summary>
         private static async Task AssociateMultiKeys(LookupKeyDto lookupKeyDto, LookupKey lookupKey,
             HibernateRepository repository)
         {
+            var sessionGate = new System.Threading.SemaphoreSlim(1, 1);
             var key1MultiKeyFeed = Task.Run(async () =>
             {
-                lookupKey.Key1MultiKey = await GetMultiKey(lookupKeyDto.Key1MultiKey, repository);
+                lookupKey.Key1MultiKey = await GetMultiKeyInTurn(lookupKeyDto.Key1MultiKey, repository, sessionGate);
             });
 
             var key2MultiKeyFeed = Task.Run(async () =>
             {
-                lookupKey.Key2MultiKey = await GetMultiKey(lookupKeyDto.Key2MultiKey, repository);
+                lookupKey.Key2MultiKey = await GetMultiKeyInTurn(lookupKeyDto.Key2MultiKey, repository, sessionGate);
             });
 
             var key3MultiKeyFeed = Task.Run(async () =>
             {
-                lookupKey.Key3MultiKey = await GetMultiKey(lookupKeyDto.Key3MultiKey, repository);
+                lookupKey.Key3MultiKey = await GetMultiKeyInTurn(lookupKeyDto.Key3MultiKey, repository, sessionGate);
             });
 
             var key4MultiKeyFeed = Task.Run(async () =>
             {
-                lookupKey.Key4MultiKey = await GetMultiKey(lookupKeyDto.Key4MultiKey, repository);
+                lookupKey.Key4MultiKey = await GetMultiKeyInTurn(lookupKeyDto.Key4MultiKey, repository, sessionGate);
             });
 
             var key5MultiKeyFeed = Task.Run(async () =>
             {
-                lookupKey.Key5MultiKey = await GetMultiKey(lookupKeyDto.Key5MultiKey, repository);
+                lookupKey.Key5MultiKey = await GetMultiKeyInTurn(lookupKeyDto.Key5MultiKey, repository, sessionGate);
             });
 
             var key6MultiKeyFeed = Task.Run(async () =>
             {
-                lookupKey.Key6MultiKey = await GetMultiKey(lookupKeyDto.Key6MultiKey, repository);
+                lookupKey.Key6MultiKey = await GetMultiKeyInTurn(lookupKeyDto.Key6MultiKey, repository, sessionGate);
             });
 
             // WhenAll completes only after all six loads finish; a failure in one does not cancel
@@ -159,6 +160,20 @@ namespace Pelrobex.Data.Repository.Lookups
             if (lookupMultiKey == null || lookupMultiKey.Id == 0)
                 return null;
             return await repository.Retrieve<LookupMultiKey>(lookupMultiKey.Id);
+        }
+
+        private static async Task<LookupMultiKey> GetMultiKeyInTurn(LookupMultiKeyDto lookupMultiKey,
+            HibernateRepository repository, System.Threading.SemaphoreSlim sessionGate)
+        {
+            await sessionGate.WaitAsync();
+            try
+            {
+                return await GetMultiKey(lookupMultiKey, repository);
+            }
+            finally
+            {
+                sessionGate.Release();
+            }
         }
     }
 }
