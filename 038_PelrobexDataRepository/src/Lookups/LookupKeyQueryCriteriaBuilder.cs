@@ -55,7 +55,7 @@ namespace Pelrobex.Data.Repository.Lookups
         {
             criteria.Add(Restrictions.Eq(
                 CreateProjection(parameter.LookupKeyValueType, $"Key{parameterNumber}Min"),
-                parameter.Value.ToString()));
+                QueryValue(parameter)));
         }
 
         private static void CreateRangeCriterion(ICriteria criteria, LookupKeyQueryParameter parameter,
@@ -65,10 +65,10 @@ namespace Pelrobex.Data.Repository.Lookups
             // 15 and 20, but not 10.
             criteria.Add(Restrictions.And(Restrictions.Lt(
                     CreateProjection(parameter.LookupKeyValueType, $"Key{parameterNumber}Min"),
-                    parameter.Value.ToString()),
+                    QueryValue(parameter)),
                 Restrictions.Ge(
                     CreateProjection(parameter.LookupKeyValueType, $"Key{parameterNumber}Max"),
-                    parameter.Value.ToString())));
+                    QueryValue(parameter))));
         }
 
         private static void CreateMultikeyCriterion(ICriteria criteria, LookupKeyQueryParameter parameter,
@@ -142,6 +142,16 @@ namespace Pelrobex.Data.Repository.Lookups
             }
 
             return Projections.Cast(projectionType, Projections.Property(parameterName));
+        }
+
+        /// <summary>
+        /// A date key is compared against its date projection, so its value is bound as a date, not as text.
+        /// </summary>
+        private static object QueryValue(LookupKeyQueryParameter parameter)
+        {
+            return parameter.LookupKeyValueType == IntManFieldTypeEnum.eDate
+                ? Convert.ToDateTime(parameter.Value.Value)
+                : parameter.Value.ToString();
         }
 
         private static string CastValue(IntManFieldTypeEnum fieldType, VariantObject value)
