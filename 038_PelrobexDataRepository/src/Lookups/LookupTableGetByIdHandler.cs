@@ -44,8 +44,8 @@ namespace Pelrobex.Data.Repository.Lookups
             }
 
             // The user needs every one of the table's JobIds, not just one, unlike the list
-            // handler. Admins are not exempt from this check.
-            if (table != null && table.LookupAuthorisation != null)
+            // handler. Admins skip this check.
+            if (table != null && table.LookupAuthorisation != null && !AccountUtil.IsAdmin(_userProvider))
             {
                 foreach (var authorisation in table.LookupAuthorisation.Values.ToList())
                 {
