@@ -18,7 +18,7 @@ namespace Pelrobex.Data.Repository.OM
         {
             if (instance.Type == typeof(string))
             {
-                instance.Default(string.Empty);
+                instance.Default("''");
             }
             else
             {
