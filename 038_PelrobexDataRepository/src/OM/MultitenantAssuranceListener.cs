@@ -57,6 +57,11 @@ namespace Pelrobex.Data.Repository.OM
             if (@event.Entity.GetType().Name != RepositoryRsrc.SYSOPT_TYPENAME)
             {
                 ((DomainObject) @event.Entity).TenantId = ResolveTenantId(@event.Session);
+                var tidIndex = Array.IndexOf(@event.Persister.PropertyNames, TENANT_ID_PROPERTY);
+                if (tidIndex != -1)
+                {
+                    @event.State[tidIndex] = ((DomainObject) @event.Entity).TenantId;
+                }
             }
 
             return false;
@@ -99,6 +104,11 @@ namespace Pelrobex.Data.Repository.OM
             if (@event.Entity.GetType().Name != RepositoryRsrc.SYSOPT_TYPENAME)
             {
                 ((DomainObject) @event.Entity).TenantId = ResolveTenantId(@event.Session);
+                var tidIndex = Array.IndexOf(@event.Persister.PropertyNames, TENANT_ID_PROPERTY);
+                if (tidIndex != -1)
+                {
+                    @event.State[tidIndex] = ((DomainObject) @event.Entity).TenantId;
+                }
             }
             return Task.FromResult(false);
         }
