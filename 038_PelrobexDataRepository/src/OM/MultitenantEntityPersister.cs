@@ -30,7 +30,7 @@ namespace Pelrobex.Data.Repository.OM
 			// update statement, any index values returned from GetPropertyIndex will be off if some portion of the
 			// parameters are missing. We must use includeProperty to find how many slots were skipped and
 			// subtract the difference from tenantIdIndex.
-			foreach (var flag in includeProperty)
+			foreach (var flag in includeProperty.Take(tenantIdIndex))
 			{
 				if (!flag) 
 					tenantIdIndex--;
