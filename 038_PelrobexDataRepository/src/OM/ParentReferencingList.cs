@@ -87,6 +87,9 @@ namespace Pelrobex.Data.Repository.OM
         {
             foreach (var item in _list)
             {
+                if (item == null)
+                    continue;
+
                 array[arrayIndex] = item;
                 arrayIndex++;
             }
