@@ -82,7 +82,7 @@ namespace Pelrobex.Data.Repository.OM
 
             // Only a variant with no value going into a non-nullable parameter is replaced by a
             // type default; nullable parameters receive DBNull.
-            if (((VariantObject)value).Value is null && !parameter.IsNullable)
+            if (((VariantObject)value)?.Value is null && !parameter.IsNullable)
             {
                 //comparing relies on key so must not be DbNull as is not equal to itself!
                 switch (parameter.DbType)
@@ -172,8 +172,8 @@ namespace Pelrobex.Data.Repository.OM
 
         public object Replace(object original, object target, object owner)
         {
-            // Returns a copy of the target, not of the original.
-            return DeepCopy(target);
+            // Returns a copy of the original.
+            return DeepCopy(original);
         }
 
         /// <summary>
