@@ -12,8 +12,7 @@ namespace Pelrobex.Data.Repository.Schedules
     public static class SchedulesMapper
     {
         /// <summary>
-        /// LastEdit and LastRunDate are set to the current time, not copied from the row, so
-        /// callers never see the stored values.
+        /// LastEdit and LastRunDate are copied from the row, so callers see the stored values.
         /// </summary>
         public static SchedulesDto Build(JobSchedule jobSchedule)
         {
@@ -35,8 +34,8 @@ namespace Pelrobex.Data.Repository.Schedules
                 UniqueClientId = jobSchedule.UniqueClientId ?? string.Empty,
                 StartDate = jobSchedule.StartDate,
                 EndDate = jobSchedule.EndDate,
-                LastEdit = DateTime.Now,
-                LastRunDate = DateTime.Now
+                LastEdit = jobSchedule.LastEdit,
+                LastRunDate = jobSchedule.LastRunDate
             };
         }
 
@@ -72,8 +71,8 @@ namespace Pelrobex.Data.Repository.Schedules
         }
 
         /// <summary>
-        /// Overwrites the tracked row in place; unlike insert, the timestamps are taken from the
-        /// transfer form.
+        /// Overwrites the tracked row in place; the last-run date is taken from the transfer form,
+        /// and LastEdit is stamped now, so the scheduler sees the schedule changed.
         /// </summary>
         public static JobSchedule Build(SchedulesDto scheduleDto, JobSchedule scheduleDb)
         {
@@ -97,7 +96,7 @@ namespace Pelrobex.Data.Repository.Schedules
             scheduleDb.UniqueClientId = scheduleDto.UniqueClientId ?? string.Empty;
             scheduleDb.StartDate = scheduleDto.StartDate;
             scheduleDb.EndDate = scheduleDto.EndDate;
-            scheduleDb.LastEdit = scheduleDto.LastEdit;
+            scheduleDb.LastEdit = DateTime.Now;
             scheduleDb.LastRunDate = scheduleDto.LastRunDate;
 
             return scheduleDb;
