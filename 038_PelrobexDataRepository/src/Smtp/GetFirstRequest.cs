@@ -24,9 +24,13 @@ namespace Pelrobex.Data.Repository.Smtp
 
     public async Task<SmtpDto> Handle(GetFirstRequest request, CancellationToken cancellationToken)
     {
-      // Takes the first row in whatever order the query returns; if there are no rows, a null is
-      // passed to the mapper.
+      // Takes the first row in whatever order the query returns; if there are no rows, null is
+      // returned.
       MailServer smtpServer = _repository.Query<MailServer>().FirstOrDefault();
+      if (smtpServer == null)
+      {
+        return null;
+      }
       return await Task.FromResult(SmtpMapper.Build(smtpServer));
     }
   }
