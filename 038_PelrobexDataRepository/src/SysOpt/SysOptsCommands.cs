@@ -18,8 +18,9 @@ namespace Pelrobex.Data.Repository.SysOpt
 
         public async Task<SysOptsDto> Handle(GetRequest request, CancellationToken cancellationToken)
         {
-            // Only the first options row is used. An empty table hands null to the mapper.
-            return SysOptsMapper.Build((await _repository.RetrieveAll<Pelrobex.Data.Repository.SysOpt.SysOpts>()).FirstOrDefault());
+            // Only the first options row is used. An empty table yields a null result.
+            var sysOpts = (await _repository.RetrieveAll<Pelrobex.Data.Repository.SysOpt.SysOpts>()).FirstOrDefault();
+            return sysOpts == null ? null : SysOptsMapper.Build(sysOpts);
         }
     }
 
