@@ -63,12 +63,12 @@ namespace Pelrobex.Data.Repository.WebBehaviours
         }
 
         /// <summary>
-        /// BehaviourId is not copied, so the record keeps its stored id. Description is copied
-        /// without a null check, unlike the other strings.
+        /// BehaviourId is not copied, so the record keeps its stored id. Null strings from the DTO
+        /// become empty strings, except TestUrl, which is copied as given.
         /// </summary>
         public static WebserviceBehaviour Build(WebBehaviourDto webBehaviour, WebserviceBehaviour webserviceBehaviourDb)
         {
-            webserviceBehaviourDb.Description = webBehaviour.Description;
+            webserviceBehaviourDb.Description = webBehaviour.Description ?? string.Empty;
             webserviceBehaviourDb.BaseUrl = webBehaviour.BaseUrl ?? string.Empty;
             webserviceBehaviourDb.AuthenticationType = webBehaviour.AuthenticationType;
             webserviceBehaviourDb.AuthenticationId = webBehaviour.AuthenticationId ?? string.Empty;
