@@ -38,8 +38,8 @@ namespace Pelrobex.Data.Repository.WebBehaviours
         }
 
         /// <summary>
-        /// Null strings from the DTO become empty strings, except BehaviourId and TestUrl, which
-        /// are copied as given.
+        /// Null strings from the DTO become empty strings, except BehaviourId, which is copied as
+        /// given.
         /// </summary>
         public static WebserviceBehaviour Build(WebBehaviourDto webBehaviour)
         {
@@ -58,13 +58,13 @@ namespace Pelrobex.Data.Repository.WebBehaviours
                 ErrorMessagePath = webBehaviour.ErrorMessagePath ?? string.Empty,
                 Trace = webBehaviour.Trace,
                 Headers = new Dictionary<string, string>(webBehaviour.Headers ?? new Dictionary<string, string>()),
-                TestUrl = webBehaviour.TestUrl
+                TestUrl = webBehaviour.TestUrl ?? string.Empty
             };
         }
 
         /// <summary>
         /// BehaviourId is not copied, so the record keeps its stored id. Null strings from the DTO
-        /// become empty strings, except TestUrl, which is copied as given.
+        /// become empty strings.
         /// </summary>
         public static WebserviceBehaviour Build(WebBehaviourDto webBehaviour, WebserviceBehaviour webserviceBehaviourDb)
         {
@@ -81,7 +81,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
             webserviceBehaviourDb.Trace = webBehaviour.Trace;
             // Copied into a new dictionary so later edits to the DTO do not change the entity.
             webserviceBehaviourDb.Headers = new Dictionary<string, string>(webBehaviour.Headers ?? new Dictionary<string, string>());
-            webserviceBehaviourDb.TestUrl = webBehaviour.TestUrl;
+            webserviceBehaviourDb.TestUrl = webBehaviour.TestUrl ?? string.Empty;
 
             return webserviceBehaviourDb;
         }

@@ -63,7 +63,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
 
         /// <summary>
         /// Defaults give an anonymous, unthrottled, unpaged behaviour with empty strings, so a new
-        /// record has no nulls in these fields. TestUrl and Headers are left null.
+        /// record has no nulls in these fields. Headers is left null.
         /// </summary>
         private void Initialise()
         {
@@ -78,6 +78,7 @@ namespace Pelrobex.Data.Repository.WebBehaviours
             ErrorIDPath = string.Empty;
             ErrorMessagePath = string.Empty;
             Trace = false;
+            TestUrl = string.Empty;
         }
     }
 }
