@@ -176,6 +176,7 @@ namespace Pelrobex.Connectors.SageAccpac
         /// </summary>
         private void OpenConnection(string systemId)
         {
+              CloseConnection();
               _accpacInterface = new AccpacInterface ();
               _accpacInterface.OpenSession (SystemConnectorLookup.Get(systemId));
         }
