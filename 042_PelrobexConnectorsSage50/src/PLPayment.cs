@@ -267,7 +267,7 @@ namespace Pelrobex.Connectors.Sage50
             {
                 if (allocateAmount == 0.0)
                 {
-                    allocateAmount = GetSplitValue(invoiceData);
+                    allocateAmount = Math.Max(0.0, GetSplitValue(invoiceData));
                 }
 
                 if (allocateAmount > 0.0)

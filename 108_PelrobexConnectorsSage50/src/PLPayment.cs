@@ -354,7 +354,7 @@ namespace Pelrobex.Connectors.Sage50
             {
                 if (allocateAmount == 0)
                 {
-                    allocateAmount = GetSplitValue(splitData);
+                    allocateAmount = Math.Max(0, GetSplitValue(splitData));
                 }
 
                 //Only allocate if there is something to do and room in the payment left
