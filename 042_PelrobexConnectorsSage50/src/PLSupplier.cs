@@ -169,6 +169,8 @@ namespace Pelrobex.Connectors.Sage50
                     case eTransformErrorAction.Skip:
                         // Under Skip the record is still saved with whatever fields were set
                         // before the error and audited as inserted or updated.
+                        if (supplier == null)
+                            break;
                         supplier.Update();
                         if (isNewEntry)
                         {

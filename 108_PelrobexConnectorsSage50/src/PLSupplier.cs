@@ -184,8 +184,8 @@ namespace Pelrobex.Connectors.Sage50
 				_sageWrap.LogError(transaction, e, Sage50Rsrc.PL_SUPPLIER_IMP_ERR);
 
 				// TRANSFORM_SAVE writes whatever fields were set before the failure and records an
-				// audit entry. It relies on supplier being non-null at that point. TRANSFORM_LOG
-				// only logs the error.
+				// audit entry, when a supplier was found or created. TRANSFORM_LOG only logs the
+				// error.
 				switch (_errAction)
 				{
 					case eTransformErrorAction.eTransformErrorActionAbort:
@@ -194,6 +194,8 @@ namespace Pelrobex.Connectors.Sage50
 						}
 					case eTransformErrorAction.eTransformErrorActionContinue:
 						{
+							if (supplier == null)
+								break;
 							supplier.Update();
 
 							if (isNew)
