@@ -219,8 +219,8 @@ namespace Pelrobex.Connectors.Sage50
             _sageWrap.SetField(tran, DETAILS, trn.GetValueNullReturn(DETAILS));
             _sageWrap.SetField(tran, DATE, DateTime.Now.ToLongDateString());
             _sageWrap.SetField(tran, REFERENCE, trn.GetValueNullReturn(REFERENCE));
-            // The cost is the total returned for all components, not a per-unit price.
-            _sageWrap.SetField(tran, "COST_PRICE", cost);
+            // The cost passed in is the total for all components; it is divided by the quantity to give a per-unit price.
+            _sageWrap.SetField(tran, "COST_PRICE", cost / (double)quantity);
             _sageWrap.SetField(tran, QUANTITY, quantity);
             _sageWrap.SetField(tran, TYPE, transType);
 
@@ -248,7 +248,7 @@ namespace Pelrobex.Connectors.Sage50
             sage50.StockPost post = (sage50.StockPost)_application.CreateObject("StockPost");
             sage50.StockTran tran = (sage50.StockTran)_sageWrap.Add(post.Items);
             sage50.Field stockCode = _sageWrap.GetField(stockRecord, STOCK_CODE);
-            _sageWrap.SetField(post.Header, STOCK_CODE, stockRecord);
+            _sageWrap.SetField(post.Header, STOCK_CODE, stockCode.Value);
             _sageWrap.SetField(tran, STOCK_CODE, stockCode.Value);
             // DETAILS holds the code of the product being processed, so each component movement
             // records which assembly drew it.

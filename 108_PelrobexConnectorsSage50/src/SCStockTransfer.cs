@@ -160,8 +160,8 @@ namespace Pelrobex.Connectors.Sage50
                 totalCost += MoveStockOut(key, requiredStock[key], StockTransType.sdoMO, trn);
             }
 
-            // The product line gets the total cost of all components as COST_PRICE, not a per-unit
-            // cost.
+            // The product line gets the total cost of all components, divided by the quantity into
+            // a per-unit COST_PRICE.
             MoveStockIn(stockRecord, transType, trn, quantity, totalCost);
         }
 
@@ -197,7 +197,7 @@ namespace Pelrobex.Connectors.Sage50
             _sageWrap.SetField(tran, DETAILS, trn.GetValueNullReturn(DETAILS));
             _sageWrap.SetField(tran, DATE, DateTime.Now.ToLongDateString());
             _sageWrap.SetField(tran, REFERENCE, trn.GetValueNullReturn(REFERENCE));
-            _sageWrap.SetField(tran, "COST_PRICE", cost);
+            _sageWrap.SetField(tran, "COST_PRICE", cost / (double)quantity);
             _sageWrap.SetField(tran, QUANTITY, quantity);
             _sageWrap.SetField(tran, TYPE, transType);
 
@@ -224,7 +224,7 @@ namespace Pelrobex.Connectors.Sage50
 
             var stockCode = _sageWrap.GetField(stockRecord, STOCK_CODE);
 
-            _sageWrap.SetField(sp.Header, STOCK_CODE, stockRecord);
+            _sageWrap.SetField(sp.Header, STOCK_CODE, stockCode.Value);
 
             _sageWrap.SetField(tran, STOCK_CODE, stockCode.Value);
             _sageWrap.SetField(tran, DETAILS, _stockCode);
