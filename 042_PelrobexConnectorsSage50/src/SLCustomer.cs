@@ -86,6 +86,7 @@ namespace Pelrobex.Connectors.Sage50
         {
             sage50.SalesRecord salesRec = null;
             bool isNewCustomer = false;
+            bool saveAttempted = false;
 
             try
             {
@@ -160,6 +161,7 @@ namespace Pelrobex.Connectors.Sage50
 
                 // Nothing is saved before this call. Any exception above leaves the record unsaved
                 // unless the Log branch below saves it.
+                saveAttempted = true;
                 salesRec.Update();
 
                 // Auditing happens only after the save, and records an insert or an update to
@@ -178,10 +180,12 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     case eTransformErrorAction.Abort:
                         throw;
-                    // Log saves whatever fields were set before the failure and audits the record
-                    // as though it had succeeded.
+                    // When a record exists and the failure came before the save, Log saves whatever
+                    // fields were set and audits the record as though it had succeeded.
                     case eTransformErrorAction.Log:
                         // attempt to save anyway
+                        if (salesRec == null || saveAttempted)
+                            break;
                         salesRec.Update();
 
                         if(isNewCustomer)

@@ -111,6 +111,7 @@ namespace Pelrobex.Connectors.Sage50
         {
 			interop::SalesRecord customer = null;
             Boolean isInsert = false;
+            Boolean saveAttempted = false;
 
             try
             {
@@ -186,6 +187,7 @@ namespace Pelrobex.Connectors.Sage50
 
                 // Nothing is saved until this call, so an exception raised earlier leaves the
                 // record unsaved unless the error action is SkipAndSave.
+                saveAttempted = true;
                 customer.Update();
 
                 if (isInsert == true)
@@ -215,8 +217,12 @@ namespace Pelrobex.Connectors.Sage50
                         break;
 
                     case Pelrobex.Resources.eTransformErrorAction.eTransformErrorActionContinue:
-                        // customer is still null here if the failure came from the lookup or from
-                        // CreateObject.
+                        // Nothing is saved when no customer was found or created, or when the
+                        // save was already tried.
+                        if (customer == null || saveAttempted)
+                        {
+                            break;
+                        }
                         customer.Update();
 
                         if (isInsert == true)
