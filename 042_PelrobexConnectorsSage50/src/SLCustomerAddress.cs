@@ -99,7 +99,7 @@ namespace Pelrobex.Connectors.Sage50
                         customerAddress = (CustomerAddress)_application.CreateCustomerAddress();
                         // The new line id is the current address count plus one. For example, with
                         // 3 addresses the new one loads as line 4.
-                        object lineId = ((CustomerAddresses)_application.CreateCustomerAddresses()).Count + 1;
+                        object lineId = GetNextAddressLineId(customerRef);
                         object acc = customerRef;
                         customerAddress.Load(ref acc, ref lineId);
                         // New entries default to delivery addresses. An AddressType field further
@@ -253,6 +253,21 @@ namespace Pelrobex.Connectors.Sage50
                 lineIdRef = lineId;
             }
             return null;
+        }
+
+        private int GetNextAddressLineId(string customerReference)
+        {
+            int lineId = 1;
+            object lineIdRef = lineId;
+            object customerRef = customerReference;
+
+            CustomerAddress addr = (CustomerAddress)_application.CreateCustomerAddress();
+            while (addr.Load(ref customerRef, ref lineIdRef))
+            {
+                lineId = lineId + 1;
+                lineIdRef = lineId;
+            }
+            return lineId;
         }
 
         private void DisposeObj(IDisposable obj)

@@ -89,11 +89,9 @@ namespace Pelrobex.Connectors.Sage50
 
                         customerHeader = (CustomerAddress)_application.CreateCustomerAddress();
 
-                        var customergoodies = (CustomerAddresses)_application.CreateCustomerAddresses();
-
-                        // The new address takes the slot after the current count; this is reached
+                        // The new address takes the customer's first free slot; this is reached
                         // only when no existing address matched the Description.
-                        object cusIndex = customergoodies.Count + 1;
+                        object cusIndex = GetNextAddressLineId(customerRef);
                         object id = customerRef;
                         customerHeader.Load(ref id, ref cusIndex);
 
@@ -318,6 +316,22 @@ namespace Pelrobex.Connectors.Sage50
             }
 
             return null;
+        }
+
+        private int GetNextAddressLineId(string customerReference)
+        {
+            int t = 1;
+            object i = t;
+            object id = customerReference;
+
+            CustomerAddress o = (CustomerAddress)_application.CreateCustomerAddress();
+
+            while (o.Load(ref id, ref i))
+            {
+                i = ++t;
+            }
+
+            return t;
         }
 
         private void DisposeObj(IDisposable obj)
