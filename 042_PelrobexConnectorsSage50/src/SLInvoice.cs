@@ -261,7 +261,7 @@ namespace Pelrobex.Connectors.Sage50
                     case eTransformErrorAction.SaveAndLog:
                         _sageWrap.LogError(transaction, e, Sage50Rsrc.SL_INV_IMP_ERR_SAVED);
                         // save whetever was created
-                        customer.Update();
+                        if (invoice != null) invoice.Update();
                         _sageWrap.AuditController.OnInsert(_transformId, transaction);
                         break;
                     case eTransformErrorAction.Log:
@@ -297,7 +297,7 @@ namespace Pelrobex.Connectors.Sage50
                 // The SERVICE_FLAG field however needs to be consistent
                 if (!String.IsNullOrEmpty(transaction.GetValueNullReturn("SERVICE_FLAG") as string))
                     _sageWrap.SetFieldByEnumeratedType(invoiceItem, "SERVICE_FLAG", transaction, typeof(InvoiceItemType));
-                else if (invoice.Type == InvoiceType.sdoServiceInvoice || invoice.Type == InvoiceType.sdoServiceCredit)
+                else if (invoice.Type == (InvoiceType)264 || invoice.Type == (InvoiceType)279)
                     _sageWrap.SetField(invoiceItem, "SERVICE_FLAG", InvoiceItemType.sdoItemQtyService);
 
                 string stockCode = transaction.HasField("STOCK_CODE") && transaction.IsFieldSet("STOCK_CODE") ? transaction.GetValue<string>("STOCK_CODE") : String.Empty;

@@ -91,8 +91,8 @@ namespace Pelrobex.Connectors.Sage50
 		//---------------------------------------------------------------------
 		private void CreateEntry(Transaction transaction)
 		{
-			// These are declared outside the try block so the catch can still reach the customer
-			// record when the error action is TRANSFORM_SAVE.
+			// These are declared outside the try block so the catch can still reach the invoice
+			// when the error action is TRANSFORM_SAVE.
 			SalesRecord customer	= null;
 			InvoicePost invoice		= null;
 			CurrencyData currency	= null;
@@ -281,8 +281,8 @@ namespace Pelrobex.Connectors.Sage50
 				Console.WriteLine(e.Message);
 
 				// TRANSFORM_STOP rethrows and ends the import. TRANSFORM_SAVE and TRANSFORM_LOG
-				// log the error and move on to the next entry. SAVE also records an insert audit,
-				// even though no invoice update has succeeded.
+				// log the error and move on to the next entry. SAVE first saves whatever invoice was
+				// built and records an insert audit.
 				switch (_errAction)
 				{
 					case eTransformErrorAction.eTransformErrorActionAbort:
@@ -294,9 +294,9 @@ namespace Pelrobex.Connectors.Sage50
 					case eTransformErrorAction.eTransformErrorActionContinue:
 						{
 							_sageWrap.LogError(transaction, e, Sage50Rsrc.SL_INV_IMP_ERR_SAVED);
-							if (customer != null)
+							if (invoice != null)
 							{
-								customer.Update();
+								invoice.Update();
 							}
 
 							_sageWrap.AuditController.OnInsert(_transformId, transaction);
@@ -340,8 +340,8 @@ namespace Pelrobex.Connectors.Sage50
 				}
 				else
 				{
-					if (invoice.Type == InvoiceType.sdoServiceInvoice ||
-						invoice.Type == InvoiceType.sdoServiceCredit)
+					if (invoice.Type == InvoiceType.sdoServicePrinted ||
+						invoice.Type == InvoiceType.sdoServiceCreditPrinted)
 					{
 						_sageWrap.SetField(detail, "SERVICE_FLAG", InvoiceItemType.sdoItemQtyService);
 					}
