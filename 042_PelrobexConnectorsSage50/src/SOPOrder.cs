@@ -193,7 +193,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(orderPost.Header, "PAYMENT_REF", transaction);
                 _sageWrap.SetField(orderPost.Header, "BANK_CODE", transaction);
 
-                // With no PAYMENT_TYPE, the header gets payment type 0. "SR" also maps to 0.
+                // With no PAYMENT_TYPE, the header gets payment type 0. "SR" maps to sdoSR.
                 sage50.TransType transType = 0;
                 if (transaction.HasField("PAYMENT_TYPE") && transaction.IsFieldSet("PAYMENT_TYPE"))
                 {
@@ -429,7 +429,7 @@ namespace Pelrobex.Connectors.Sage50
                     _sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", orderItem, "NominalRecord", "ACCOUNT_REF", customer, "DEF_NOM_CODE");
 
                     _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER",
-                        orderItem, "NominalRecord", "ACCOUNT_REF",
+                        orderItem, "DepartmentData", "NUMBER",
                         customer, "DEPT_NUMBER");
                 }
                 else
@@ -455,7 +455,7 @@ namespace Pelrobex.Connectors.Sage50
                 decimal discountAmount = decimal.Round((qty * (price)) * (tranDiscount / 100), 2);
                 decimal totalAmount = qty * price;
 
-                _sageWrap.SetField(orderItem, "NET_AMOUNT", totalAmount);
+                _sageWrap.SetField(orderItem, "NET_AMOUNT", totalAmount - discountAmount);
 
                 // An explicit DISCOUNT_AMOUNT is turned into a percentage of qty * price. For
                 // example, 15 on 2 * 50 gives ADD_DISC_RATE 15. The price check keeps the division
@@ -472,6 +472,7 @@ namespace Pelrobex.Connectors.Sage50
                         tranDiscount = (tranDiscount/(qty * price)) * 100;
 
                         _sageWrap.SetField(orderItem, "ADD_DISC_RATE", tranDiscount);
+                        _sageWrap.SetField(orderItem, "NET_AMOUNT", totalAmount - discountAmount);
                         
                     }
                 }
@@ -588,7 +589,7 @@ namespace Pelrobex.Connectors.Sage50
                     return sage50.TransType.sdoSA;
 
                 case "SR":
-                    return 0;
+                    return sage50.TransType.sdoSR;
             }
 
             try

@@ -213,7 +213,7 @@ namespace Pelrobex.Connectors.Sage50
                 // Payment Details
                 _sageWrap.SetField(order.Header, "PAYMENT_REF", transaction);
                 _sageWrap.SetField(order.Header, "BANK_CODE", transaction);
-                // Without a PAYMENT_TYPE the type stays 0. "SR" also maps to 0.
+                // Without a PAYMENT_TYPE the type stays 0. "SR" maps to sdoSR.
                 TransType payType = 0;
                 if (transaction.HasField("PAYMENT_TYPE") && transaction.IsFieldSet("PAYMENT_TYPE"))
                 {
@@ -459,7 +459,7 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // Load from Customer
                     _sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", detail, "NominalRecord", "ACCOUNT_REF", customer, "DEF_NOM_CODE");
-                    _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", detail, "NominalRecord", "ACCOUNT_REF", customer, "DEPT_NUMBER");
+                    _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", detail, "DepartmentData", "NUMBER", customer, "DEPT_NUMBER");
                 }
                 else
                 {
@@ -488,8 +488,8 @@ namespace Pelrobex.Connectors.Sage50
                 
                 decimal amount = qtyOrdered * unitPrice;
 
-                // Set NET AMOUNT - Automatically re-calculated based on DISCOUNT AMOUNT.
-                _sageWrap.SetField(detail, "NET_AMOUNT", amount);
+                // Set NET AMOUNT less the discount amount; set again below from a given DISCOUNT AMOUNT.
+                _sageWrap.SetField(detail, "NET_AMOUNT", amount - lineDiscountAmount);
                 
                 // Use given DISCOUNT AMOUNT
                 if (unitPrice != 0.0M && transaction.HasField("DISCOUNT_AMOUNT") && transaction.IsFieldSet("DISCOUNT_AMOUNT"))
@@ -506,6 +506,7 @@ namespace Pelrobex.Connectors.Sage50
                         // Re-calculate item Discount Percentage (ADD_DISC_RATE)
                         itemDiscount = (lineDiscountAmount / (qtyOrdered * unitPrice)) * 100M;
                         _sageWrap.SetField(detail, "ADD_DISC_RATE", itemDiscount);
+                        _sageWrap.SetField(detail, "NET_AMOUNT", amount - lineDiscountAmount);
                     }
                 }
 
@@ -628,12 +629,12 @@ namespace Pelrobex.Connectors.Sage50
         private TransType TranslatePaymentType(string paymentType)
         {
 
-            // "SA" and "SR" are shortcuts, and "SR" returns 0. Other values must parse to sdoSA or
+            // "SA" and "SR" are shortcuts for sdoSA and sdoSR. Other values must parse to sdoSA or
             // sdoSR by name or number.
             switch (paymentType)
             {
                 case "SA": return TransType.sdoSA; // Sales
-                case "SR": return 0; // Sales Return
+                case "SR": return TransType.sdoSR; // Sales Return
             }
 
             try
