@@ -62,6 +62,12 @@ namespace Pelrobex.Connectors.Sage50
 				{
 					SetupData setupData = (SetupData)_application.CreateObject(nameof(SetupData));
 
+					// SetupData holds a single row, read by position 1.
+					if (!setupData.Read(1))
+					{
+						throw new Sage50ImportException("Could not open SetupData table");
+					}
+
 					_baseCurrency = Read<byte>(setupData, "BASE_CURRENCY");
 					_hasSetBaseCurrency = true;
 				}

@@ -69,6 +69,13 @@ namespace Pelrobex.Connectors.Sage50
           // The base currency is read from the SetupData object under the field name BASE_CURRENCY
           // and converted to a byte, so a value above 255 fails in Read.
           var sageBaseCurrency = (interop.sage50.SetupData)_application.CreateObject("SetupData");
+
+          // SetupData holds a single row, read by position 1.
+          if (!sageBaseCurrency.Read(1))
+          {
+            throw new Sage50ImportException("Could not open SetupData table");
+          }
+
           _baseCurrency = Read<byte>(sageBaseCurrency, "BASE_CURRENCY");
           _hasSetBaseCurrency = true;
         }
