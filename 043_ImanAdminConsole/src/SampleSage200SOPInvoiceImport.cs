@@ -29,8 +29,8 @@ namespace ImanAdminConsole
             jobDef.TransformDefinition(READ_TRANSFORM).IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, inputDir);
             
             // This builds an expression, not a path: for "C:\Data\OutputData" it gives
-            // "C:\Data\OutputData" & %ConsolidationID & ".pdf", one PDF per consolidation id.
-            String filesetName = string.Format("\"{0}\" & %ConsolidationID & \".pdf\"", exportDir);
+            // "C:\Data\OutputData\" & %ConsolidationID & ".pdf", one PDF per consolidation id.
+            String filesetName = string.Format("\"{0}{1}\" & %ConsolidationID & \".pdf\"", exportDir.TrimEnd(System.IO.Path.DirectorySeparatorChar), System.IO.Path.DirectorySeparatorChar);
             // The field "ExportFile" on "SOPDespatchReceiptAdjustment" inside "PreInvoiceMap" must
             // all exist in the resource XML.
             jobDef.TransformDefinition(PRE_INV_TFM)["SOPDespatchReceiptAdjustment"].FieldByName("ExportFile").SetAttribute("value", filesetName);
