@@ -107,7 +107,13 @@ namespace Pelrobex.Scripting.Eval.VbScript.RuntimeSupport
                 return string.Empty;
             }
 
-            double value = Convert.ToDouble(expression, CultureInfo.InvariantCulture);
+            double value;
+
+            if (!TryCoerceToNumber(expression, out value))
+            {
+                value = Convert.ToDouble(expression, CultureInfo.InvariantCulture);
+            }
+
             NumberFormatInfo info = (NumberFormatInfo)CultureInfo.CurrentCulture.NumberFormat.Clone();
 
             if (numDigitsAfterDecimal >= 0)
@@ -860,6 +866,13 @@ namespace Pelrobex.Scripting.Eval.VbScript.RuntimeSupport
                         break;
                     case NumericTokenKind.DecimalPoint:
                         passedDecimal = true;
+
+                        // With no integer placeholders, the integer digits go just before the point.
+                        if (integerPlaceholders.Count == 0)
+                        {
+                            builder.Append(integerText);
+                        }
+
                         builder.Append(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
                         break;
                     case NumericTokenKind.Exponent:
