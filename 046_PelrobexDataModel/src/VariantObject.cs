@@ -205,10 +205,10 @@ namespace Pelrobex.Data.Model
         /// </summary>
         public static bool operator ==(VariantObject lhs, VariantObject rhs)
         {
-            // A null lhs makes Equals throw NullReferenceException, and the catch turns that into
-            // false. So null == null through this overload gives false.
+            // A null lhs equals only a null rhs. Any exception from Equals counts as not equal.
             try
             {
+                if (lhs is null) return rhs is null;
                 return lhs.Equals(rhs);
             }
             catch (Exception)
@@ -227,7 +227,7 @@ namespace Pelrobex.Data.Model
             // equals the variant 5, but the string "5" stays text here.
             try
             {
-                var o = new VariantObject(rhs);
+                var o = rhs as VariantObject ?? new VariantObject(rhs);
                 return lhs.Equals(o);
             }
             catch (Exception)
@@ -259,9 +259,11 @@ namespace Pelrobex.Data.Model
         /// </summary>
         public static bool operator !=(VariantObject lhs, VariantObject rhs)
         {
-            // Mirrors ==: a null lhs, or any other exception, counts as not equal.
+            // Mirrors ==: two nulls are equal, and a null lhs with a non-null rhs, or any other
+            // exception, counts as not equal.
             try
             {
+                if (lhs is null) return !(rhs is null);
                 return !lhs.Equals(rhs);
             }
             catch (Exception)
@@ -277,7 +279,7 @@ namespace Pelrobex.Data.Model
         {
             try
             {
-                var o = new VariantObject(rhs);
+                var o = rhs as VariantObject ?? new VariantObject(rhs);
                 return !lhs.Equals(o);
             }
             catch (Exception)
@@ -451,7 +453,7 @@ namespace Pelrobex.Data.Model
 
             // Save the type for deserialisation
             var valueType = value.ValueType?.ToString() ?? "System.String";
-            // The type name is written out, but Read never uses it to rebuild the value.
+            // The type name is written out, and Read uses it to keep decimals and strings as written.
             writer.WriteString(nameof(VariantObject.ValueType), valueType);
 
             // Save the data for deserialisation
@@ -481,8 +483,9 @@ namespace Pelrobex.Data.Model
         }
 
         /// <summary>
-        /// Only the Value property is used. Its JSON token kind and the string parsing decide the
-        /// resulting type, so text such as "12" comes back as an int and not as a string.
+        /// A ValueType property read before Value keeps decimals and strings as written. Otherwise
+        /// the JSON token kind and the string parsing decide the resulting type, so text such as
+        /// "12" comes back as an int.
         /// </summary>
         public override VariantObject Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options)
         {
@@ -493,6 +496,7 @@ namespace Pelrobex.Data.Model
             // Returns null if the object has no Value property, or if the value is neither a
             // number nor a string, such as null or true.
             VariantObject value = null;
+            string valueType = null;
 
             // Loop through the contents of the object
             while (reader.Read())
@@ -509,15 +513,25 @@ namespace Pelrobex.Data.Model
                 // the loop, because only a single token is consumed.
                 reader.Read();
 
+                if (propValue == nameof(VariantObject.ValueType))
+                {
+                    valueType = reader.TokenType == JsonTokenType.String ? reader.GetString() : null;
+                }
+
                 // Check for the Value type
                 if (propValue == nameof(VariantObject.Value))
                 {
                     if (reader.TokenType == JsonTokenType.Number)
                     {
-                        // Integers in the short or int range become int variants. Larger whole
-                        // numbers and fractions become decimals. Doubles are used only beyond the
-                        // decimal range, and converting them to a decimal then throws.
-                        if (reader.TryGetInt16(out var shortVal))
+                        // A decimal ValueType keeps the decimal. Otherwise integers in the short or
+                        // int range become int variants. Larger whole numbers and fractions become
+                        // decimals. Doubles are used only beyond the decimal range, and converting
+                        // them to a decimal then throws.
+                        if (valueType == typeof(decimal).ToString() && reader.TryGetDecimal(out var typedDec))
+                        {
+                            value = new VariantObject(typedDec);
+                        }
+                        else if (reader.TryGetInt16(out var shortVal))
                         {
                             value = new VariantObject((int)shortVal);
                         }
@@ -536,7 +550,9 @@ namespace Pelrobex.Data.Model
                     }
                     else if (reader.TokenType == JsonTokenType.String)
                     {
-                        value = new VariantObject(reader.GetString());
+                        value = valueType == typeof(string).ToString()
+                            ? new VariantObject((object)reader.GetString())
+                            : new VariantObject(reader.GetString());
                     }
                 }
             }

@@ -31,5 +31,15 @@ namespace DataModel.Tests
             Assert.Equal(new VariantObject(12), numberBack.LookupValue);
             Assert.Equal(new VariantObject("ABC"), textBack.LookupValue);
         }
+
+        [Fact]
+        public void LookupTextOfDigitsStaysTextThroughTheJsonRoundTrip()
+        {
+            var code = new LookupKeyDefinitionDto { LookupValue = new VariantObject((object)"00123") };
+
+            var codeBack = JsonSerializer.Deserialize<LookupKeyDefinitionDto>(JsonSerializer.Serialize(code));
+
+            Assert.Equal(new VariantObject((object)"00123"), codeBack.LookupValue);
+        }
     }
 }
