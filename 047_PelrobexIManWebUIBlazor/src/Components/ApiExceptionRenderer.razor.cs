@@ -173,6 +173,7 @@ public partial class ApiExceptionRenderer: ComponentBase
             builder.AddComponentParameter(44, "ButtonText", ShowTechnicalDetails ? "Hide" : "Show");
             builder.AddComponentParameter(45, "IconName", ShowTechnicalDetails ? "hide.svg" : "see.svg");
             builder.AddComponentParameter(46, "OnClick", EventCallback.Factory.Create(this, ToggleTechnicalDetails));
+            builder.AddComponentParameter(48, "Enabled", true);
             builder.CloseComponent();
             builder.CloseElement();
 
