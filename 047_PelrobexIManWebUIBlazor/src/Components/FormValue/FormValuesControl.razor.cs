@@ -43,6 +43,9 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FormValue
         // Current edit item
         internal FormValueItem? CurrentEditItem { get; set; } = null;
 
+        // Key of the listed item at the time editing started
+        private string? CurrentEditOriginalKey = null;
+
         // Available parameters for creation
         internal List<ParameterOption> AvailableParameters { get; set; } = new();
 
@@ -77,6 +80,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FormValue
                 // A clone is edited so that cancelling the dialog leaves the listed item
                 // untouched; values are copied back only on confirm.
                 CurrentEditItem = item.Clone();
+                CurrentEditOriginalKey = item.Key;
                 await FormValueDialog.ShowAsync();
             }
         }
@@ -85,10 +89,9 @@ namespace Pelrobex.IManWebUI.Blazor.Components.FormValue
         {
             if (confirmed && CurrentEditItem != null)
             {
-                // Lookup uses the key held in the clone, so a key typed in the dialog that differs
-                // from the stored one finds no entry and the edit is silently dropped; the
-                // key-change branch below can only assign an equal key.
-                var formvalue = FormValues.Find(x => x.Key == CurrentEditItem.Key);
+                // Lookup uses the key recorded when editing started, so a key typed in the dialog
+                // can be applied by the key-change branch below.
+                var formvalue = FormValues.Find(x => x.Key == CurrentEditOriginalKey);
                 if (formvalue != null)
                 {
                     formvalue.Value = CurrentEditItem.Value;
