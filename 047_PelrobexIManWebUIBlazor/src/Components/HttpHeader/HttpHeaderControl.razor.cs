@@ -295,6 +295,10 @@ public partial class HttpHeaderControl : ComponentBase
 
     protected void ResetReveal()
     {
+        if (Item != null && Item.Revealed)
+        {
+            HideRevealed();
+        }
         _showSecret = false;
         _revealing = false;
         _revealError = null;
