@@ -241,9 +241,9 @@ public partial class TransformSetupShell : FluxorComponent
         if (((EditorOptions<TransformPreview>)UserOptionsService.Options).Value.IsEnabled &&
             (SetupLoadedState.Value || UserOptionsService.HasUnrefreshedResourceChange))
         {
-            // This only sets the flag without scheduling a reset, so the pulse stays on until some
-            // other path clears it.
+            // Sets the flag and schedules the timer that clears it.
             _attentionPulse = true;
+            SchedulePulseReset();
         }
     }
 
