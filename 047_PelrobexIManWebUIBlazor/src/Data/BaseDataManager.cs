@@ -307,8 +307,7 @@ namespace Pelrobex.IManWebUI.Blazor.Data
         }
 
         /// <summary>
-        /// An empty success body does not return default. It falls through to ThrowException, which
-        /// fails to parse an empty string as JSON.
+        /// An empty success body returns default.
         /// </summary>
         protected static async Task<T> ProcessResponse<T>(HttpResponseMessage response)
         {
@@ -329,6 +328,7 @@ namespace Pelrobex.IManWebUI.Blazor.Data
                 {
                     throw;
                 }
+                return default;
             }
             throw ThrowException(responseString);
         }
