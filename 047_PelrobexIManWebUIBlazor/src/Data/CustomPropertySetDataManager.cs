@@ -37,10 +37,10 @@ namespace Pelrobex.IManWebUI.Blazor.Data
         }
 
         /// <summary>
-        /// Declared with new, so this hides rather than overrides the base method; it runs only
-        /// when called through this type, not through a base reference.
+        /// Overrides the base method, so it runs whether called through this type or through a
+        /// base reference.
         /// </summary>
-        public new async Task<object> InsertAsync(DataManager dataManager, object value, string key)
+        public override async Task<object> InsertAsync(DataManager dataManager, object value, string key)
         {
             if (value is CustomPropertySetDto propertySet)
             {
@@ -51,7 +51,7 @@ namespace Pelrobex.IManWebUI.Blazor.Data
             return await base.InsertAsync(dataManager, value, key);
         }
 
-        public new async Task<object> UpdateAsync(DataManager dataManager, object value, string keyField, string key)
+        public override async Task<object> UpdateAsync(DataManager dataManager, object value, string keyField, string key)
         {
             if (value is CustomPropertySetDto propertySet)
             {
