@@ -13,8 +13,8 @@ using Pelrobex.IManWebUI.Blazor.Pages.Setup.Authorisation;
 namespace Pelrobex.IManWebUI.Blazor.Data
 {
   /// <summary>
-  /// Grid data manager for system connectors. While an OAuth authorisation is pending, adds and
-  /// removes are sent as one add-or-update request carrying the authorisation id.
+  /// Grid data manager for system connectors. While an OAuth authorisation is pending, adds are
+  /// sent as one add-or-update request carrying the authorisation id.
   /// </summary>
   public class SystemConnectorDataManager : NotifyingDataManager<SystemConnectorDTO>
   {
@@ -41,11 +41,8 @@ namespace Pelrobex.IManWebUI.Blazor.Data
     public override async Task<object> Remove(DataManager dataManager, [CanBeNull] object record,
         string primaryColumnName, [CanBeNull] string additionalParam)
     {
-      // A remove during a pending authorisation is posted as an add-or-update of the record, not
-      // as a delete.
-      return _authorisationState.HasState
-        ? await PostForAuthorisation(dataManager, record)
-        : await base.Remove(dataManager, record, primaryColumnName, additionalParam);
+      // A remove is always sent as a delete, whether or not an authorisation is pending.
+      return await base.Remove(dataManager, record, primaryColumnName, additionalParam);
     }
 
     #endregion
