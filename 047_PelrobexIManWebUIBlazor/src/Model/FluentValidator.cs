@@ -20,8 +20,8 @@ public class FluentValidator<TValidator> : ComponentBase where TValidator : IVal
     [Inject] private ValidatorFactory ValidatorFactory { get; set; }
 
     /// <summary>
-    /// One message store is shared by both handlers, so each validation pass replaces every message
-    /// this component has added.
+    /// One message store is shared by both handlers; a submit replaces every message this component
+    /// has added, and a field change replaces only that field's messages.
     /// </summary>
     protected override void OnInitialized()
     {
@@ -76,9 +76,9 @@ public class FluentValidator<TValidator> : ComponentBase where TValidator : IVal
 
         var valResult = validator.Validate(context);
 
-        // Clears the whole store, so messages left for other fields by an earlier submit are
-        // removed too.
-        messages.Clear();
+        // Clears only this field's messages, so messages left for other fields by an earlier
+        // submit stay.
+        messages.Clear(fieldIdentifier);
 
         foreach (var err in valResult.Errors)
         {
@@ -112,12 +112,19 @@ public class FluentValidator<TValidator> : ComponentBase where TValidator : IVal
             if(nextToken.EndsWith("]"))
             {
                 nextToken = nextToken.Substring(0, nextToken.Length - 1);
-                // Reads the element through the indexer property "Item", converting the index text
-                // to the indexer's parameter type, such as "2" to an int.
-                System.Reflection.PropertyInfo prop = obj.GetType().GetProperty("Item");
-                var type = prop.GetIndexParameters()[0].ParameterType;
-                object indexOb = Convert.ChangeType(nextToken, type);
-                newObj = prop.GetValue(obj, new[] { indexOb });
+                // Reads an array element directly; otherwise reads the element through the indexer
+                // property "Item", converting the index text to the indexer's parameter type, such as "2" to an int.
+                if (obj is Array array)
+                {
+                    newObj = array.GetValue(Convert.ToInt32(nextToken));
+                }
+                else
+                {
+                    System.Reflection.PropertyInfo prop = obj.GetType().GetProperty("Item");
+                    var type = prop.GetIndexParameters()[0].ParameterType;
+                    object indexOb = Convert.ChangeType(nextToken, type);
+                    newObj = prop.GetValue(obj, new[] { indexOb });
+                }
             }
             else
             {
