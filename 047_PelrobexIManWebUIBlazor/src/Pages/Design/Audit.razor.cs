@@ -274,7 +274,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
         /// </summary>
         private async void OnStateHasChanged(object? sender, EventArgs e)
         {
-            ResetSelectionFromState();
+            await ResetSelectionFromState();
             await InvokeAsync(StateHasChanged);
         }
 
@@ -296,7 +296,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Design
                     x.ReportGroupId == State.Value.SelectedReportGroup);
 
             SetReportGroupSelectedIndex();
-            await SetEmailGroupIndex();
+            if (SelectedReportGroupModel is not null)
+                await SetEmailGroupIndex();
             SelectedAlertGroupIndex = AlertReportGroups.FindIndex(x =>
                 x.ReportGroupId == State.Value.JobDefinitionModel.AlertGroup);
         }
