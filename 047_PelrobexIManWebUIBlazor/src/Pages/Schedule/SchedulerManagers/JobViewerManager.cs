@@ -132,7 +132,10 @@ public partial class JobViewerManager : IJobViewerManager
             else
             {
                 System.Console.WriteLine("Hub is not connected, attempting to start connection");
-                await _hubConnection.StartAsync();
+                if (_hubConnection.State == HubConnectionState.Disconnected)
+                {
+                    await _hubConnection.StartAsync();
+                }
                 if (_hubConnection.State == HubConnectionState.Connected)
                 {
                     System.Console.WriteLine($"Connection established, joining group");
@@ -152,8 +155,8 @@ public partial class JobViewerManager : IJobViewerManager
         catch (Exception ex)
         {
             var errorEntry = CreateSignalRErrorEntry($"Error in ListenToIntegration: {ex.Message}", integrationId);
-            await AddEntry(errorEntry);
             await ClearEntries();
+            await AddEntry(errorEntry);
         }
     }
 
