@@ -60,7 +60,7 @@ public partial class CustomFunctionEditForm : ComponentBase
     }
 
     /// <summary>
-    /// Reads the text between the first '(' and the end of the first line, e.g. "f(a, b)\n..."
+    /// Reads the text between the first '(' and the last ')' of the first line, e.g. "f(a, b) {\n..."
     /// gives parameters "a" and "b". Any parsing exception yields no parameters.
     /// </summary>
     private List<ExpandoParameter> Arguments(string code)
@@ -78,7 +78,7 @@ public partial class CustomFunctionEditForm : ComponentBase
             if ((a == 0 && b == -2) || a == 0 && b < c || b == 0 && a < c)
                 return [];
 
-            var txt = code.Substring(a, c - a - 1);
+            var txt = code.Substring(a, code.LastIndexOf(')', c) - a);
             if (txt == "()")
                 return [];
 
