@@ -41,8 +41,15 @@ using Pelrobex.Data.Model.Smtp;
         protected override async Task OnParametersSetAsync()
         {
             // Runs on every parameter set, not only the first. A failed check throws from the
-            // processor and stops OnParametersSetAsync before later steps.
-            await TestConnection(EmailGroup); // Ensures connection is tested before proceeding
+            // processor and is caught here so the form still renders.
+            try
+            {
+                await TestConnection(EmailGroup); // Ensures connection is tested before proceeding
+            }
+            catch (Exception)
+            {
+                // The form must stay usable so the group can be created or corrected.
+            }
         }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)
