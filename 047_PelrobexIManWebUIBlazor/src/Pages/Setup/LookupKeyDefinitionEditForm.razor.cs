@@ -69,9 +69,9 @@ public partial class LookupKeyDefinitionEditForm : ComponentBase
 
     private async Task ConfirmChange(bool save)
     {
-        // The original value is written back only when save is false; a true result leaves the
+        // The confirmed value is written back only when save is true; a false result leaves the
         // definition unchanged.
-        if (!save)
+        if (save)
         {
             // Update the original object with the confirmed value
             LookupWithEditDepth.LookupKeyDefinition.LookupValue = (VariantObject)(object)ChangeDialog.Item;
