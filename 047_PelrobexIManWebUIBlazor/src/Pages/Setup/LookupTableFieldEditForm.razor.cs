@@ -136,6 +136,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             builder.AddAttribute(32, "class", "col-md-4");
             builder.OpenComponent<SfDropDownList<DynamicFieldType, EnumOption<DynamicFieldType>>>(33);
             builder.AddAttribute(34, "Enabled", Field.IsEditableFlag);
+            builder.AddAttribute(34, "Value", Field.FieldType);
             builder.AddAttribute(35, "DataSource", _fieldTypes);
             builder.AddAttribute(36, "Placeholder", "Field Type");
             // A fixed tab index places the type dropdown in the form's tab order.
@@ -210,7 +211,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 builder.OpenElement(74, "div");
                 builder.AddAttribute(75, "class", "form-check");
                 builder.OpenElement(76, "input");
-                builder.AddAttribute(77, "Enabled", Field.IsEditableFlag);
+                builder.AddAttribute(77, "disabled", !Field.IsEditableFlag);
                 builder.AddAttribute(78, "class", "form-check-input");
                 builder.AddAttribute(79, "type", "checkbox");
                 builder.AddAttribute(80, "id", "caseSensitive");
@@ -233,7 +234,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 builder.OpenElement(89, "div");
                 builder.AddAttribute(90, "class", "form-check");
                 builder.OpenElement(91, "input");
-                builder.AddAttribute(92, "Enabled", Field.IsEditableFlag);
+                builder.AddAttribute(92, "disabled", !Field.IsEditableFlag);
                 builder.AddAttribute(93, "class", "form-check-input");
                 builder.AddAttribute(94, "type", "checkbox");
                 builder.AddAttribute(95, "id", "uppercase");
@@ -254,7 +255,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 builder.OpenElement(104, "div");
                 builder.AddAttribute(105, "class", "form-check");
                 builder.OpenElement(106, "input");
-                builder.AddAttribute(107, "Enabled", Field.IsEditableFlag);
+                builder.AddAttribute(107, "disabled", !Field.IsEditableFlag);
                 builder.AddAttribute(108, "class", "form-check-input");
                 builder.AddAttribute(109, "type", "checkbox");
                 builder.AddAttribute(110, "id", "rightJustify");
