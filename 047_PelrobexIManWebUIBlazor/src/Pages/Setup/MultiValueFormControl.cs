@@ -43,7 +43,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         /// </summary>
         protected void AddNewValue(MouseEventArgs args)
         {
-            var inputValues = AddNewTextBox.Value.Trim();
+            var inputValues = (AddNewTextBox.Value ?? string.Empty).Trim();
             var values = GetValues(inputValues);
             if (values.Count > 1 && LookupMultiKeyValues.Count > 0)
             {
