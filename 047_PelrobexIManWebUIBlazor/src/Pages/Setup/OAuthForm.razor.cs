@@ -323,8 +323,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             {
                 // A copy is taken so that later edits, such as Clear on a switch to two-legged,
                 // never change the shared static template.
-                OAuthConfig.RefreshRequestBody =
-                        new Dictionary<string, string>(OAuthBodyTemplates.ThreeLeggedProxyRequestTemplate);
+                OAuthConfig.RefreshRequestBody = GetRefreshBodyTemplate();
                 return;
             }
 
