@@ -96,7 +96,7 @@ public partial class OAuthSequenceDiagram : ComponentBase, IDisposable
     /// </summary>
     internal string BuildAuthorizationUrl()
     {
-        var parts = OAuthConfig?.AuthoriseURL.Split('?');
+        var parts = (OAuthConfig?.AuthoriseURL ?? string.Empty).Split('?');
         var existingQuery = QueryHelpers.ParseQuery(parts.Length > 1 ? parts[1] : string.Empty);
 
         AddQueryParameter(existingQuery, "state", "STATE_VALUE");
