@@ -62,6 +62,20 @@ namespace BlazorUI.Tests
         }
 
         [Fact]
+        public async Task SchedulingOptionsThatFailToLoadAreReportedToTheHostPage()
+        {
+            Proxy(_ => new HttpResponseMessage(HttpStatusCode.InternalServerError) { Content = new StringContent("database unavailable") });
+            await StartStore();
+            Exception reported = null;
+
+            _bunit.Render<SchedulingOptionsPage>(p => p.Add(x => x.OnError, (Exception e) => reported = e));
+
+            // the host page shows the failure rather than the defaults a later toggle would save
+            Assert.NotNull(reported);
+            Assert.Contains("database unavailable", reported.Message);
+        }
+
+        [Fact]
         public async Task SchedulingOptionsSaveTheToggleAsItChangesAndKeepTheGridAsLoaded()
         {
             var proxy = Proxy(path => path == "/entityPersistence/SchedulingOptions"

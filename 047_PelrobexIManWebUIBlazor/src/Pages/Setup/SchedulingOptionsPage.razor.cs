@@ -122,6 +122,7 @@ public partial class SchedulingOptionsPage: ComponentBase
         catch (Exception ex)
         {
             Console.WriteLine($"Failed to load scheduling options: {ex.Message}");
+            await OnError.InvokeAsync(ex);
         }
         finally
         {
