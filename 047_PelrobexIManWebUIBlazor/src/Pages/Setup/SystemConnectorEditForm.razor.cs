@@ -123,10 +123,10 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         public string SystemTypeValue { get; set; }
 
         async Task<OAuthRegistrationResponse> RegisterAuthorisation() {
-            // This always uses the default version's authorise id, even when another version is
-            // selected, and it throws if the default version or its auth config is null.
+            // This uses the authorise id of the selected version's auth config, falling back to
+            // the default version as SelectedConnectorAuthorise does.
             SystemConnectorRegistrationRequest request = new SystemConnectorRegistrationRequest() {
-                AuthType = SelectedConnector.DefaultVersion.ConnectorAuthorise.AuthoriseId,
+                AuthType = SelectedConnectorAuthorise.AuthoriseId,
                 Entity = SystemConnector
             };
             
