@@ -103,6 +103,22 @@ namespace BlazorUI.Tests
         }
 
         [Fact]
+        public async Task UserMaintenanceFormShowsTheErrorWhenTheRolesReplyIsEmpty()
+        {
+            Proxy(path => path switch
+            {
+                "/manage/users/id/u1" => Json("{\"Id\":\"u1\",\"UserName\":\"jsmith\",\"Email\":\"j.smith@example.com\",\"RoleNames\":[\"Admin\"]}"),
+                "/manage/roles" => new HttpResponseMessage(HttpStatusCode.OK),
+                _ => new HttpResponseMessage(HttpStatusCode.NotFound)
+            });
+            await StartStore();
+
+            var form = _bunit.Render<UserMaintenanceEditForm>(p => p.Add(x => x.User, new Pelrobex.Authorization.Data.Models.ViewModels.UserDetailsViewModel { Id = "u1" }));
+
+            form.WaitForAssertion(() => Assert.Contains("API connection error", form.Find("p.error").TextContent));
+        }
+
+        [Fact]
         public async Task UserProfileChangesThePasswordThroughTheUserManagementRoute()
         {
             var proxy = Proxy(path => path switch

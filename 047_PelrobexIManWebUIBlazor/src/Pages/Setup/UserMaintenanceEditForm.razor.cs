@@ -48,8 +48,8 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 await RefreshUserFromApi();
             }
 
-            // Any exception from the role request goes unhandled out of the lifecycle method,
-            // because GetAvailableRoles has no try/catch.
+            // Any exception from the role request is caught in GetAvailableRoles and shown as an
+            // error banner.
             AvailableRoles = await GetAvailableRoles();
         }
 
@@ -101,23 +101,34 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         }
 
         /// <summary>
-        /// A failed status returns an empty list, so no role can be picked; a JSON null body would
-        /// throw at the loop.
+        /// A failed status returns an empty list, so no role can be picked; a network error or a
+        /// null or invalid body also returns an empty list and sets the error banner.
         /// </summary>
         private async Task<List<RoleItem>> GetAvailableRoles()
         {
             var roles = new List<RoleItem>();
             
-            var client = GetHttpClient();
-            var response = await client.GetAsync("manage/roles");
-
-            if (response.IsSuccessStatusCode)
+            try
             {
-                var rolesList = JsonSerializer.Deserialize<List<string>>(await response.Content.ReadAsStringAsync());
-                foreach (var role in rolesList!)
+                var client = GetHttpClient();
+                var response = await client.GetAsync("manage/roles");
+
+                if (response.IsSuccessStatusCode)
                 {
-                    roles.Add(new RoleItem { Value = role, Text = role });
+                    var rolesList = JsonSerializer.Deserialize<List<string>>(await response.Content.ReadAsStringAsync())
+                        ?? throw new JsonException("Role list response was empty.");
+                    foreach (var role in rolesList)
+                    {
+                        roles.Add(new RoleItem { Value = role, Text = role });
+                    }
                 }
+            }
+            catch (Exception ex)
+            {
+                Logger.LogError(ex, "Error fetching roles from API");
+                ApiError = true;
+                ErrorMessage = $"API connection error: {ex.Message}";
+                roles.Clear();
             }
 
             return roles;
