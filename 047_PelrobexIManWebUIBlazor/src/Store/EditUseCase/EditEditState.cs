@@ -191,16 +191,16 @@ public class EditEditState
 
     public static async Task<List<LookupKeyDto>> GetKeys(int lookupId, string[] lookupKeyContext)
     {
-        // Each filter stacks on the previous ones, so a context of length n keeps only records
-        // that pass every precedence test from 1 up to n. An empty context skips every filter and
+        // At most one filter runs, so a context of length n keeps only records whose definition
+        // has precedence n (6 for longer contexts). An empty context skips every filter and
         // returns all records. A null context throws on Length. Records with no definition must
         // not be present once any filter runs, since the null-forgiving access would throw.
         return await Task.FromResult(LookupRecords
-            .If(lookupKeyContext.Length != 0, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 1))
-            .If(lookupKeyContext.Length > 1, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 2))
-            .If(lookupKeyContext.Length > 2, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 3))
-            .If(lookupKeyContext.Length > 3, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 4))
-            .If(lookupKeyContext.Length > 4, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 5))
+            .If(lookupKeyContext.Length == 1, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 1))
+            .If(lookupKeyContext.Length == 2, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 2))
+            .If(lookupKeyContext.Length == 3, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 3))
+            .If(lookupKeyContext.Length == 4, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 4))
+            .If(lookupKeyContext.Length == 5, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 5))
             .If(lookupKeyContext.Length > 5, x => x.Where(y => y.LookupKeyDefinition!.Precedence == 6))
             .ToList());
     }
@@ -345,9 +345,8 @@ public class EditEditState
             else
             {
                 // The next Id is one past the current maximum. For example, with Ids up to 11 the
-                // new record gets 12. Max throws on an empty list, so at least one record must
-                // remain after the deletions.
-                var id = LookupRecords.Max(x => x.Id);
+                // new record gets 12. With no records left the new record gets 1.
+                var id = LookupRecords.Select(x => x.Id).DefaultIfEmpty(0).Max();
 
                 newUpdateItem.Id = id + 1;
 
