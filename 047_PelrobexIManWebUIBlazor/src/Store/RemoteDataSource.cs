@@ -94,11 +94,11 @@ public partial class RemoteDataSource : IDataManager
 
     public async Task<List<LookupKeyDto>> GetKeys(string lookupId, string[] lookupKeyContext)
     {
-        // Context values are joined with commas and inserted unescaped, so a value containing a
-        // comma, ampersand or equals sign alters the query; e.g. ["a","b"] becomes
-        // lookupKeyContext=a,b. An empty array sends an empty value and a null array throws.
-        var context = string.Join(",", lookupKeyContext.Select(c => c));
-        return await Get<List<LookupKeyDto>>($"LookupKey/GetKeys?lookupId={lookupId}&lookupKeyContext={context}");
+        // Context values are joined with commas and the joined value is escaped, so a value
+        // containing a comma is still split by the service; e.g. ["a","b"] becomes
+        // lookupKeyContext=a%2Cb. An empty array sends an empty value and a null array throws.
+        var context = Uri.EscapeDataString(string.Join(",", lookupKeyContext.Select(c => c)));
+        return await Get<List<LookupKeyDto>>($"LookupKey/GetKeys?lookupId={Uri.EscapeDataString(lookupId)}&lookupKeyContext={context}");
     }
 
     public async Task<LookupMultiKeyDto> GetMultiKeyById(int id)
@@ -125,10 +125,10 @@ public partial class RemoteDataSource : IDataManager
 
     public async Task<HasKeysResult> HasKeys(string lookupId, string[] lookupKeyContext)
     {
-        // Same comma-joined, unescaped encoding as GetLookupKeys, so both endpoints see the same
+        // Same comma-joined, escaped encoding as GetLookupKeys, so both endpoints see the same
         // context for the same input.
-        var context = string.Join(",", lookupKeyContext.Select(c => c));
-        return await Get<HasKeysResult>($"LookupKey/HasKeys?lookupId={lookupId}&lookupKeyContext={context}");
+        var context = Uri.EscapeDataString(string.Join(",", lookupKeyContext.Select(c => c)));
+        return await Get<HasKeysResult>($"LookupKey/HasKeys?lookupId={Uri.EscapeDataString(lookupId)}&lookupKeyContext={context}");
     }
 
     public async Task<LookupKeyDefinitionDeleteFromParentResult> LookupKeyDefinitionDeleteFromParent(LookupKeyDefinitionDeleteFromParentDto request)
