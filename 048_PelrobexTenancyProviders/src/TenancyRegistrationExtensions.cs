@@ -9,7 +9,7 @@ namespace Pelrobex.Tenancy.Providers
     {
         public static ContainerBuilder RegisterMultitenantStrategy(this ContainerBuilder builder)
         {
-            builder.RegisterType<TenantProviderException>()
+            builder.RegisterType<ClaimsBasedMultitenantStrategy>()
                 .As<ITenantIdentificationStrategy>()
                 .SingleInstance();
             return builder;
