@@ -188,6 +188,12 @@ namespace Pelrobex.Utils.FTP
 
     public void UploadFile(string localFile, string remoteFile, bool overWriteExisting)
     {
+      // An existing remote file is left untouched unless overwriting is allowed.
+      if (!overWriteExisting && _ftpConnection.GetSizeByName(remoteFile) >= 0)
+      {
+        return;
+      }
+
       byte[] bytes = _fileSystem.File.ReadAllBytes(localFile);
       BinData bd = new BinData();
       bd.AppendBinary(bytes);
@@ -207,9 +213,12 @@ namespace Pelrobex.Utils.FTP
       {
         if (deleteFiles)
         {
-          // DeleteTree works on the current remote directory, so the target is entered first.
+          // DeleteTree works on the current remote directory, so the target is entered first
+          // and the previous directory is restored afterwards.
+          string previousDirectory = CurrentDirectory;
           CurrentDirectory = directory;
           HandleFTPResult(_ftpConnection.DeleteTree());
+          CurrentDirectory = previousDirectory;
         }
         HandleFTPResult(_ftpConnection.RemoveRemoteDir(directory));
       }

@@ -123,6 +123,14 @@ namespace Chilkat
             return Run("PutFile", () => Check(_client.UploadFile(localFilePath, remoteFilePath, FtpRemoteExists.Overwrite), remoteFilePath));
         }
 
+        /// <summary>The size in bytes of a remote file; -1 when there is none.</summary>
+        public int GetSizeByName(string filename)
+        {
+            long size = -1;
+            Run("GetSizeByName", () => size = _client.GetFileSize(filename));
+            return (int)size;
+        }
+
         public bool DeleteRemoteFile(string remoteFilePath)
         {
             return Run("DeleteRemoteFile", () => _client.DeleteFile(remoteFilePath));

@@ -54,6 +54,22 @@ namespace Ftp.Tests
         }
 
         [Fact]
+        public void UploadWithoutOverwriteKeepsTheExistingRemoteFile()
+        {
+            string folder = _server.NewFolder("keep");
+            File.WriteAllText(Path.Combine(folder, "orders.csv"), "old");
+            using (IFtpServerController ftp = Controller(_server.Port))
+            {
+                ftp.Connect();
+                ftp.CurrentDirectory = "/keep";
+                ftp.UploadFile(LocalFile("new"), "orders.csv", false);
+                ftp.UploadFile(LocalFile("note"), "notes.txt", false);
+            }
+            Assert.Equal("old", File.ReadAllText(Path.Combine(folder, "orders.csv")));
+            Assert.Equal("note", File.ReadAllText(Path.Combine(folder, "notes.txt")));
+        }
+
+        [Fact]
         public void DownloadWithDeleteWritesTheLocalFileAndRemovesTheRemoteOne()
         {
             string remote = Path.Combine(_server.NewFolder("download"), "in.csv");
@@ -83,6 +99,24 @@ namespace Ftp.Tests
             {
                 ftp.Connect();
                 ftp.DeleteRemoteDirectory("/trash/old", true);
+            }
+
+            Assert.False(Directory.Exists(folder));
+        }
+
+        [Fact]
+        public void DeletingARemoteFolderByItsRelativeNameRemovesIt()
+        {
+            _server.NewFolder("attic");
+            string folder = _server.NewFolder("attic/old");
+            File.WriteAllText(Path.Combine(folder, "a.csv"), "a");
+
+            using (IFtpServerController ftp = Controller(_server.Port))
+            {
+                ftp.Connect();
+                ftp.CurrentDirectory = "/attic";
+                ftp.DeleteRemoteDirectory("old", true);
+                Assert.Equal("/attic", ftp.CurrentDirectory);
             }
 
             Assert.False(Directory.Exists(folder));
