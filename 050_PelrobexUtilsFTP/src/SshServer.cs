@@ -75,10 +75,11 @@ namespace Pelrobex.Utils.FTP
       // The SFTP subsystem must be initialised before any directory or file call.
       HandleFTPResult(_sshConnection.InitializeSftp());
 
-      _SSHHandle = _sshConnection.OpenDir(CurrentDirectory);
       // Resolves the starting directory to an absolute path, used as the base for relative file
       // names.
       _SSHDirectory = _sshConnection.RealPath(GlobalResources.GLOB_STR_DOT, string.Empty);
+      _SSHHandle = _sshConnection.OpenDir(_SSHDirectory);
+      HandleFTPResult(!string.IsNullOrEmpty(_SSHHandle));
       _homeDirectory = _SSHDirectory;
     }
 
@@ -207,6 +208,14 @@ namespace Pelrobex.Utils.FTP
       byte[] bytes = _fileSystem.File.ReadAllBytes(localFile);
       BinData bd = new BinData();
       bd.LoadBinary(bytes);
+
+      if (!overWriteExisting)
+      {
+        // createNew fails when the remote file already exists.
+        string newFileHandle = _sshConnection.OpenFile(remoteFile, FTP_SSH_MODE_WRITE, FTP_SSH_WRITE_MODE_WRITENEW);
+        HandleFTPResult(!string.IsNullOrEmpty(newFileHandle));
+        HandleFTPResult(_sshConnection.CloseHandle(newFileHandle));
+      }
 
       HandleFTPResult(_sshConnection.UploadBd(bd, remoteFile));
     }
