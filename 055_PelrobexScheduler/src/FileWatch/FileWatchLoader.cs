@@ -56,6 +56,7 @@ namespace Pelrobex.Scheduler.FileWatch
         private bool _dbConnectionLossLogged;
         private Action<IJobScheduleEntity, ConfigurationServices> _eventToRaise;
         private bool _isDisposed;
+        private Task _tableLoadTask;
         private readonly ConfigurationServices _configurationServices;
         private readonly IMessageQueueFactory _messageQueueFactory;
         private readonly IFileSystemFactory _fileSystemFactory;
@@ -88,8 +89,9 @@ namespace Pelrobex.Scheduler.FileWatch
         private void FileWatchTableChangeTimerCallback(object state)
         {
             // The task is not awaited, so the callback returns at the first await; exceptions are
-            // handled inside and the timer is re-armed only when the load completes.
-            FileWatchTableChangeTimePrivate();
+            // handled inside and the timer is re-armed only when the load completes. The task is
+            // kept so Shutdown can wait for it.
+            _tableLoadTask = FileWatchTableChangeTimePrivate();
         }
 
         private async Task FileWatchTableChangeTimePrivate()
@@ -512,7 +514,6 @@ namespace Pelrobex.Scheduler.FileWatch
             // Set first so that callbacks still running stop re-arming their timers.
             _isDisposed = true;
 
-            _durableDbConnection.Dispose();
             _filewatchTableChangeTimer.Change(-1, -1);
             _listenerCheckConnectionTimer.Change(-1, -1);
 
@@ -522,9 +523,11 @@ namespace Pelrobex.Scheduler.FileWatch
             WaitHandle otherWaitHandle = new AutoResetEvent(false);
             _listenerCheckConnectionTimer.Dispose(otherWaitHandle);
 
-            // Waits until any running timer callback has finished, so no callback can re-create a
-            // watcher after the watchers are removed below.
+            // Waits until any running timer callback and table load have finished, so nothing can
+            // re-create a watcher after the watchers are removed below.
             waitHandle.WaitOne();
+            _tableLoadTask?.Wait();
+            _durableDbConnection.Dispose();
             otherWaitHandle.WaitOne();  
             foreach (FileWatchAggregate fileWatchAggregate in FileWatchers())
             {
