@@ -387,7 +387,7 @@ namespace Pelrobex.Scheduler.FileWatch
             WriteTrace("FileWatch - Running Event (Win32Exception) - " + processToRun.JobId + " - " + e);
 
             // A Win32Exception, typically the process failing to start, is logged and swallowed;
-            // any other exception is rethrown from the timer callback after logging.
+            // any other exception is also logged and not rethrown from the timer callback.
             return;
          }
          catch (Exception e)
@@ -396,7 +396,7 @@ namespace Pelrobex.Scheduler.FileWatch
 
             WriteTrace("FileWatch - Running Event (EXCEPTION) - " + processToRun.JobId + " - " + e);
 
-            throw;
+            return;
          }
          finally
          {
