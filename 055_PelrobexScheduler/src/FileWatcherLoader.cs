@@ -107,7 +107,9 @@ namespace Pelrobex.Scheduler
                         // Result code 1 marks a link going invalid and -1 marks it valid again;
                         // both are logged as ERROR entries.
                         WriteLogEntry(oWatcherConfig.JobId,
-                                      AppDomain.CurrentDomain.ApplicationIdentity.FullName,
+                                      AppDomain.CurrentDomain.ApplicationIdentity != null
+                                          ? AppDomain.CurrentDomain.ApplicationIdentity.FullName
+                                          : AppDomain.CurrentDomain.FriendlyName,
                                       String.Format(GlobalResources.FileWatcher_Msg_LinkInvalid,
                                                     oWatcherConfig.Path, oWatcherConfig.WatcherId), 1);
                     }
@@ -128,7 +130,9 @@ namespace Pelrobex.Scheduler
                         _alsFileWatchers.Add(oWatcher);
 
                         WriteLogEntry(oWatcherConfig.JobId,
-                                      AppDomain.CurrentDomain.ApplicationIdentity.FullName,
+                                      AppDomain.CurrentDomain.ApplicationIdentity != null
+                                          ? AppDomain.CurrentDomain.ApplicationIdentity.FullName
+                                          : AppDomain.CurrentDomain.FriendlyName,
                                       String.Format(GlobalResources.FileWatcher_Msg_LinkValid,
                                                     oWatcherConfig.Path, oWatcherConfig.WatcherId), -1);
                     }
