@@ -59,12 +59,12 @@ namespace Pelrobex.Scheduler
 
         public override string Message
         {
-            get { return _message; }
+            get { return _message ?? base.Message; }
         }
 
         public override Exception GetBaseException()
         {
-            return _originalException;
+            return _originalException ?? base.GetBaseException();
         }
 
         #endregion

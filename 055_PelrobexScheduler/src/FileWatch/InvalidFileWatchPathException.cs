@@ -33,13 +33,13 @@ namespace Pelrobex.Scheduler.FileWatch
 
         /// <summary>
         /// Comes from _message, which only the config constructor sets; the other constructors
-        /// leave it null.
+        /// fall back to the message they were given.
         /// </summary>
-        public override string Message => _message;
+        public override string Message => _message ?? base.Message;
 
         public override Exception GetBaseException()
         {
-            return _originalException;
+            return _originalException ?? base.GetBaseException();
         }
 
         public string JobId => _jobId;
