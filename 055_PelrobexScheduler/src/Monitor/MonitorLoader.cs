@@ -225,8 +225,8 @@ namespace Pelrobex.Scheduler.Monitor
             }
         }
         /// <summary>
-        /// Matches by MonitorId, not by the hash triple; aggregates whose row is absent or was
-        /// skipped are stopped.
+        /// Matches by the hash triple (tenant, job and TfmHash); aggregates whose row is absent or
+        /// was skipped are stopped.
         /// </summary>
         private void RemoveDeletedMonitors(List<MonitorEntity> processedMonitors)
         {
@@ -235,7 +235,7 @@ namespace Pelrobex.Scheduler.Monitor
             {
                 if (!processedMonitors.Exists(delegate (MonitorEntity i)
                 {
-                    return aliveMonitorAggregate.Monitor.MonitorId == i.MonitorId;
+                    return aliveMonitorAggregate.IsMonitor(i);
                 }))
                 {
                     WriteTrace("RemoveDeletedMonitors", "Removing - " + aliveMonitorAggregate.HashID, _configurationServices);
