@@ -227,6 +227,7 @@ namespace Pelrobex.Scheduler
             }
             catch (Exception ex)
             {
+                ProcessException(ex);
             }
 
             finally
