@@ -280,9 +280,10 @@ public abstract class PollingFileSystemWatcherBase : IFileSystemWatcher
 		if (pumpSubscription != null)
 		{
 			// The shared pump is not owned by this watcher, so there is nothing to signal or
-			// wait for here; just detach and discard any debounce state.
+			// wait for here; just detach and deliver any pending debounced changes, which the
+			// pump may already have committed.
 			pumpSubscription.Dispose();
-			CancelDebounce();
+			OnDebounceElapsed(null);
 
 			return;
 		}
@@ -294,9 +295,6 @@ public abstract class PollingFileSystemWatcherBase : IFileSystemWatcher
 		catch (ObjectDisposedException)
 		{
 		}
-
-		// Pending debounced changes are dropped rather than delivered when the watcher stops.
-		CancelDebounce();
 
 		try
 		{
@@ -310,6 +308,10 @@ public abstract class PollingFileSystemWatcherBase : IFileSystemWatcher
 
 		changeSource?.Dispose();
 		cts?.Dispose();
+
+		// Pending debounced changes may already be committed to the feed, so they are delivered
+		// rather than dropped when the watcher stops.
+		OnDebounceElapsed(null);
 	}
 
 	private async Task RunLoopAsync(CancellationToken cancellationToken)
@@ -501,16 +503,6 @@ public abstract class PollingFileSystemWatcherBase : IFileSystemWatcher
 		foreach (var change in toRaise)
 		{
 			RaiseChange(change);
-		}
-	}
-
-	private void CancelDebounce()
-	{
-		lock (_debounceLock)
-		{
-			_debounceTimer?.Dispose();
-			_debounceTimer = null;
-			_pending.Clear();
 		}
 	}
 
