@@ -17,6 +17,7 @@ public sealed class QueueChangePump : IWatcherChangePump
 	private readonly string _checkpointKey;
 	private readonly object _syncLock = new();
 	private readonly List<Subscription> _subscriptions = new();
+	private readonly System.Threading.AsyncLocal<bool> _onLoop = new();
 
 	private CancellationTokenSource _cts;
 	private Task _loopTask;
@@ -119,7 +120,8 @@ public sealed class QueueChangePump : IWatcherChangePump
 			}
 		}
 
-		StopLoop(cts, loopTask);
+		// A callback on the loop cannot wait for its own loop; it only cancels it.
+		StopLoop(cts, _onLoop.Value ? null : loopTask);
 	}
 
 	private static void StopLoop(CancellationTokenSource cts, Task loop)
@@ -152,7 +154,19 @@ public sealed class QueueChangePump : IWatcherChangePump
 	{
 		// The source is created on the loop thread and disposed in the finally, so each run owns
 		// its own source.
-		var source = _sourceFactory.Invoke() ?? new NullWatcherChangeSource();
+		_onLoop.Value = true;
+		IWatcherChangeSource source;
+
+		try
+		{
+			source = _sourceFactory.Invoke() ?? new NullWatcherChangeSource();
+		}
+		catch (Exception exception)
+		{
+			DispatchError(exception);
+
+			return;
+		}
 		var checkpoint = LoadCheckpoint();
 
 		try
