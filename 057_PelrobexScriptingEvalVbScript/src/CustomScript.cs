@@ -67,9 +67,13 @@ namespace Pelrobex.Scripting.Eval.VbScript
 
                 var firstParen = Code.IndexOf('(');
                 var lastParen = Code.IndexOf(')');
-                // Only the first line is inspected; with no line break lastChar is -1 and
-                // Substring below throws.
+                // Only the first line is inspected; with no line break the whole code is that
+                // line.
                 var lastChar = Code.IndexOfAny(new[] { '\r', '\n' });
+                if (lastChar == -1)
+                {
+                    lastChar = Code.Length;
+                }
                 if (firstParen == -1 && lastParen == -1)
                 {
                     return 0;
