@@ -73,8 +73,8 @@ namespace Pelrobex.Scripting.Eval.VbScript
         }
 
         /// <summary>
-        /// A name clash is rejected only for new functions or unknown ids; an update with an
-        /// existing id may take any name, including another function's.
+        /// A name clash is rejected for new functions or unknown ids; an update with an
+        /// existing id may keep its own name but not take another function's.
         /// </summary>
         private void Validate(CustomScript customFunction)
         {
@@ -86,7 +86,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
 
             IFunction existingFunction = this[customFunction.Name];
 
-            if (oldScript == null && existingFunction != null)
+            if (existingFunction != null && (oldScript == null || ((CustomScript)existingFunction).Id != customFunction.Id))
             {
                 throw new DuplicateFunctionException(string.Format(VBScriptParserRsrc.FUNCTION_ALREADY_DEFINED, customFunction.Name));
             }
