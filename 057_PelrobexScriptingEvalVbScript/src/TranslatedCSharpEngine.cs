@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -113,6 +114,11 @@ public class TranslatedCSharpEngine : IScriptEngine, IDisposable
         _stubMethodCache.Clear();
 
         byte[] stubBytes = _fileSystem.File.ReadAllBytes(stubDllPath);
+        if (_stubLoadContext != null)
+        {
+            try { _stubLoadContext.Unload(); } catch { /* best-effort */ }
+            _stubLoadContext = null;
+        }
         _stubLoadContext = new AssemblyLoadContext(null, isCollectible: true);
 
         using (var stream = new MemoryStream(stubBytes))
@@ -318,6 +324,10 @@ public class TranslatedCSharpEngine : IScriptEngine, IDisposable
             {
                 throw WrapTranslationException(ex, 0);
             }
+            // A redefinition also evicts every other per-name entry, because their compiled
+            // assemblies hold the old body of this function.
+            if (_functionDefs.ContainsKey(name))
+                _compiledByName.Clear();
             _functionDefs[name] = statement;
             // Evicting the per-name entry forces the next call through CompileAndCacheFunction
             // with the new body.
@@ -521,9 +531,11 @@ public class TranslatedCSharpEngine : IScriptEngine, IDisposable
     {
         string renamedFuncCode = VBScriptSourceScanner.ReplaceWholeWord(funcCode, funcName, "xfn0");
         // The function is renamed to xfn0 before hashing, so identical bodies registered under
-        // different names share one compiled assembly. Library code is part of the key, but other
-        // function definitions and added objects count only by number.
-        string baseHash = ComputeHash(renamedFuncCode + string.Join("|", _libraryCode) + "|deps:" + _functionDefs.Count + "|obj:" + _addedObjects.Count);
+        // different names share one compiled assembly. Library code and the other function
+        // definitions are part of the key, but added objects count only by number.
+        string baseHash = ComputeHash(renamedFuncCode + string.Join("|", _libraryCode) + "|deps:"
+            + string.Join("|", _functionDefs.Where(kvp => !kvp.Key.Equals(funcName, StringComparison.OrdinalIgnoreCase)).Select(kvp => kvp.Value))
+            + "|obj:" + _addedObjects.Count);
 
         if (!_compiledFunctions.TryGetValue(baseHash, out CompiledFunction compiled))
         {
@@ -903,9 +915,9 @@ public class TranslatedCSharpEngine : IScriptEngine, IDisposable
         if (token.Equals("Null", StringComparison.OrdinalIgnoreCase)) return DBNull.Value;
 
         // Integers are tried before doubles, so "3" stays an int and "3.5" becomes a double parsed
-        // with the current culture.
+        // with the invariant culture.
         if (int.TryParse(token, out int intVal)) return intVal;
-        if (double.TryParse(token, out double dblVal)) return dblVal;
+        if (double.TryParse(token, NumberStyles.Float, CultureInfo.InvariantCulture, out double dblVal)) return dblVal;
 
         // Anything unrecognised is passed as its raw text.
         return token;
@@ -1145,7 +1157,10 @@ public class TranslatedCSharpEngine : IScriptEngine, IDisposable
 
     private static string ComputeHash(string input)
     {
-        return Convert.ToBase64String(_sha.ComputeHash(Encoding.UTF8.GetBytes(input)));
+        lock (_sha)
+        {
+            return Convert.ToBase64String(_sha.ComputeHash(Encoding.UTF8.GetBytes(input)));
+        }
     }
 
     public void Dispose()

@@ -65,6 +65,19 @@ namespace Scripting.Tests
         }
 
         [Fact]
+        public void RedefinedHelperIsUsedByTheFunctionThatCallsIt()
+        {
+            var (evaluator, _) = Setup();
+            evaluator.AddCode("Function AddOne(n)\n  AddOne = n + 1\nEnd Function");
+            evaluator.AddCode("Function Scaled(n)\n  Scaled = AddOne(n) * 10\nEnd Function");
+            Assert.Equal(20, System.Convert.ToInt32(evaluator.EvaluateInlineStatement("Scaled(1)")));
+
+            evaluator.AddCode("Function AddOne(n)\n  AddOne = n + 2\nEnd Function");
+
+            Assert.Equal(30, System.Convert.ToInt32(evaluator.EvaluateInlineStatement("Scaled(1)")));
+        }
+
+        [Fact]
         public void RuntimeErrorIsReportedAtTheLineTheUserWrote()
         {
             var (evaluator, transaction) = Setup();
