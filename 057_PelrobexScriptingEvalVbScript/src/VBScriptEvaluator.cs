@@ -38,6 +38,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
         public void Reset()
         {
             _scriptWrapper.Reset();
+            _scriptedFunctionCache.Clear();
         }
 
         public void AddObject(object obj, string objectName = "", bool addMembers = true)
