@@ -294,6 +294,8 @@ namespace Pelrobex.Scripting.Eval.VbScript
                     resolved = resolved.Substring(0, start) + fldVal + resolved.Substring(end + 1);
                     
                     var newOffsetStart = start + fldVal.Length;
+                    if (lineOffset.Length <= Math.Max(newOffsetStart, lastOffsetPos))
+                        Array.Resize(ref lineOffset, Math.Max(lineOffset.Length * 2, Math.Max(newOffsetStart, lastOffsetPos) + 1));
                     UpdateOffSetArray(lineOffset, lastOffsetPos, newOffsetStart, offset);
 
                     // Net growth of this substitution: value length minus the name and the % sign.
@@ -301,7 +303,7 @@ namespace Pelrobex.Scripting.Eval.VbScript
                     // counted.
                     offset = offset + fldVal.Length - fldName.Length - 1;
                     lastOffsetPos = newOffsetStart + 1;
-                    start = end - tmpString.Length + fldVal.Length + 1;
+                    start = start + fldVal.Length;
                 }
                 else
                 {

@@ -78,6 +78,15 @@ namespace Scripting.Tests
         }
 
         [Fact]
+        public void ReplacedFieldValueWithPercentSignIsInsertedAsText()
+        {
+            var (evaluator, _) = Setup();
+            var replacements = new List<TransformTaskFieldReplacement> { new TransformTaskFieldReplacement { FieldId = "Rate", Value = "50%" } };
+
+            Assert.Equal("50% off", evaluator.EvaluateInlineStatement(replacements, "%Rate & \" off\""));
+        }
+
+        [Fact]
         public void RuntimeErrorIsReportedAtTheLineTheUserWrote()
         {
             var (evaluator, transaction) = Setup();
