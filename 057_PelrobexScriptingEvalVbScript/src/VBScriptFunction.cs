@@ -48,9 +48,9 @@ namespace Pelrobex.Scripting.Eval.VbScript
                 int innerLineUB = lineOffset.GetUpperBound(0);
                 int innerLineUHSz = FUN_WRAP_ASSIGN_STATEMENT.Length;
 
-                // The new length is the upper bound plus the prefix length, one less than old
-                // length plus prefix length. Example: length 10 with prefix 7 gives 9 + 7 = 16.
-                Array.Resize<int>(ref lineOffset, innerLineUB + innerLineUHSz);
+                // The new length is the upper bound plus one plus the prefix length, the old
+                // length plus prefix length. Example: length 10 with prefix 7 gives 9 + 1 + 7 = 17.
+                Array.Resize<int>(ref lineOffset, innerLineUB + 1 + innerLineUHSz);
 
                 for (int i = innerLineUHSz; i < lineOffset.Length; i++)
                     lineOffset[i] = lineOffset[i] + innerLineUHSz;
