@@ -13,7 +13,7 @@ namespace Pelrobex.Utils.FileSystem.OneDrive;
 public class OneDriveFileInfo : FileInfoBase
 {
     readonly GraphClient _graph;
-    readonly string _path;
+    string _path;
     /// <summary>
     /// Caches the result of one GetItem call. A null value with _loaded set means the item was not
     /// found, and it is not fetched again until Refresh or Delete.
@@ -180,7 +180,13 @@ public class OneDriveFileInfo : FileInfoBase
 
     public override FileSystemStream Create() => FileSystem.File.Create(_path);
     public override StreamWriter CreateText() => FileSystem.File.CreateText(_path);
-    public override void MoveTo(string destFileName) => FileSystem.File.Move(_path, destFileName);
+    public override void MoveTo(string destFileName)
+    {
+        FileSystem.File.Move(_path, destFileName);
+        _path = destFileName;
+        _metadata = null;
+        _loaded = false;
+    }
     public override FileSystemStream Open(FileMode mode) => FileSystem.File.Open(_path, mode);
     public override FileSystemStream Open(FileMode mode, FileAccess access) => FileSystem.File.Open(_path, mode, access);
     public override FileSystemStream Open(FileMode mode, FileAccess access, FileShare share) => FileSystem.File.Open(_path, mode, access, share);
