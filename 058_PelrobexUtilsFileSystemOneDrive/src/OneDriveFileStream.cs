@@ -34,10 +34,15 @@ public class OneDriveFileStream : FileSystemStream
             _inner.Flush();
             if (_onDispose != null)
             {
-                // Exceptions from the callback are swallowed, so a failed upload leaves the caller
-                // with no error.
+                // Exceptions from the callback are rethrown after the stream is released, so a
+                // failed upload reaches the caller.
                 try { _onDispose(_inner); }
-                catch { }
+                catch
+                {
+                    _disposed = true;
+                    base.Dispose(disposing);
+                    throw;
+                }
             }
             _disposed = true;
         }
