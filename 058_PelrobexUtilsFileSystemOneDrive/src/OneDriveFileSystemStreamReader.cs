@@ -26,8 +26,8 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
 
         public override TextReader CreateStreamReader(string path)
         {
-            // OpenOrCreate means reading a missing path creates it rather than throwing.
-            return new StreamReader(_fileSystem.FileStream.New(path, FileMode.OpenOrCreate, FileAccess.Read));
+            // Open means reading a missing path throws rather than creating it.
+            return new StreamReader(_fileSystem.FileStream.New(path, FileMode.Open, FileAccess.Read));
         }
 
         #endregion
