@@ -32,9 +32,8 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
 
       public override TextWriter CreateStreamWriter(string path, bool append)
       {
-         // With append false, OpenOrCreate writes from the start without truncating, so a shorter
-         // text leaves old bytes at the end.
-         return new StreamWriter(_fileSystem.FileStream.New(path, append ? FileMode.Append : FileMode.OpenOrCreate));
+         // With append false, Create truncates an existing file, so no old bytes remain at the end.
+         return new StreamWriter(_fileSystem.FileStream.New(path, append ? FileMode.Append : FileMode.Create));
       }
 
       #endregion
