@@ -201,12 +201,13 @@ namespace Pelrobex.Connectors45.Sage200
                 }
                 else
                 {
-                    // With delete enabled and the delete flag set, a delete is audited here. The
-                    // update-mode check is then skipped, and the record is still populated, saved
-                    // and audited as an update below.
+                    // With delete enabled and the delete flag set, the bill is deleted and the
+                    // delete is audited here. The finally block still runs.
                     if (this._isDeleting && IsBooleanFieldSetTrue(transaction, GlobalResources.TFM_SYSTEM_FLD_DELETE_TRN))
                     {
+                        bomRecord.Delete();
                         _sageWrap.AuditController.OnDelete(ref _transformId, ref transaction);
+                        return;
                     }
                     else if (!this._isUpdating)
                     {
@@ -556,7 +557,8 @@ namespace Pelrobex.Connectors45.Sage200
                         this._sageWrap.SetField(bomOperationLine, "CommentText", transaction);
                         this._sageWrap.SetField(bomOperationLine, "ShowCommentOnReport", transaction);
 
-                        bomRecord.BuildPackageSelector.DefaultBuildPackage.BomOperationLineCollection.Add(bomOperationLine);
+                        if (isNew)
+                            bomRecord.BuildPackageSelector.DefaultBuildPackage.BomOperationLineCollection.Add(bomOperationLine);
                     }
                     break;
                 }

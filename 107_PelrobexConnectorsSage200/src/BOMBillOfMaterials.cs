@@ -221,8 +221,10 @@ namespace Pelrobex.Connectors.Sage200
                     // The Bill of material record Is present on the Sage 200 data base
                     if (this._isDeleting && this.IsBooleanFieldSetTrue(transaction, GlobalResources.TFM_SYSTEM_FLD_DELETE_TRN))
                     {
-                        // Log the delete
+                        // Delete the bill and log the delete
+                        curBom.Delete();
                         this._sageWrap.AuditController.OnDelete(this._transformId, transaction);
+                        return;
                     }
                     else if (!this._isUpdating)
                     {
@@ -232,8 +234,8 @@ namespace Pelrobex.Connectors.Sage200
                 }
 
 
-                // When the BOM already exists and updating is off, the method has returned above
-                // unless a delete flag applied. Header fields are then overwritten only from
+                // When the BOM already exists and updating is off, or a delete flag applied, the
+                // method has returned above. Header fields are then overwritten only from
                 // fields present in the transaction.
                 this._bomRecord = curBom;
                 this._sageWrap.SetField(curBom, "Reference", transaction);
@@ -561,7 +563,8 @@ namespace Pelrobex.Connectors.Sage200
                         //It's a comment line
                         this._sageWrap.SetField(curBomOperationLine, "CommentText", transaction);
                         this._sageWrap.SetField(curBomOperationLine, "ShowCommentOnReport", transaction);
-                        bomRecord.BuildPackageSelector.DefaultBuildPackage.BomOperationLineCollection.Add(curBomOperationLine);
+                        if (isNewOperationLine)
+                            bomRecord.BuildPackageSelector.DefaultBuildPackage.BomOperationLineCollection.Add(curBomOperationLine);
                         break;
                 }
 

@@ -140,6 +140,40 @@ namespace Sage200.Tests
             Assert.Equal(new[] { "D001:Acme Ltd", "D002:Brick" }, StoredCustomers(DotNetCompany));
         }
 
+        private static string[] StoredBills(string company)
+        {
+            ObjectStoreFiles.CompanyFolder = Path.Combine(ObjectStoreFiles.Root, company);
+            return ObjectStoreFiles.Load(typeof(Sage.Manufacturing.BusinessObjects.BillOfMaterials.BomRecord)).Select(b => (string)b["StockCode"]).ToArray();
+        }
+
+        [Fact]
+        public void ABillOfMaterialsFlaggedForDeleteIsDeleted()
+        {
+            ObjectStoreFiles.CompanyFolder = Path.Combine(ObjectStoreFiles.Root, Company);
+            var bill = new Sage.Manufacturing.BusinessObjects.BillOfMaterials.BomRecord();
+            bill["StockCode"] = "B001";
+            bill.Update();
+
+            var (exitCode, output) = _fixture.Run(Job("S200BOMDEL", "BillOfMaterials", Sage200ImportType.eBillOfMaterials, eERPUpdateOperation.eAll, new[] { "StockCode", GlobalResources.TFM_SYSTEM_FLD_DELETE_TRN }, "B001,true"));
+
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.Empty(StoredBills(Company));
+        }
+
+        [Fact]
+        public void TheDotNetConnectorDeletesABillOfMaterialsFlaggedForDelete()
+        {
+            ObjectStoreFiles.CompanyFolder = Path.Combine(ObjectStoreFiles.Root, DotNetCompany);
+            var bill = new Sage.Manufacturing.BusinessObjects.BillOfMaterials.BomRecord();
+            bill["StockCode"] = "B001";
+            bill.Update();
+
+            var (exitCode, output) = _fixture.Run(Job("S45BOMDEL", "S200N", DotNetConnector, "BillOfMaterials", Sage200ImportType.eBillOfMaterials, eERPUpdateOperation.eAll, new[] { "StockCode", GlobalResources.TFM_SYSTEM_FLD_DELETE_TRN }, "B001,true"));
+
+            Assert.True(exitCode == 0, output + Errors());
+            Assert.Empty(StoredBills(DotNetCompany));
+        }
+
         [Fact]
         public void TheDotNetConnectorReportsAReceiptForAnUnknownCustomerThroughTheErrorPath()
         {
