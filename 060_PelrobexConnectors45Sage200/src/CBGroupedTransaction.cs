@@ -347,7 +347,7 @@ namespace Pelrobex.Connectors45.Sage200
                     if (Enum.IsDefined(typeof(Sage.Accounting.BankBatchTypeEnum), instTypeNu))
                     {
                         instTypeEnum = (Sage.Accounting.BankBatchTypeEnum)instTypeNu;
-                        if (instTypeEnum != Sage.Accounting.BankBatchTypeEnum.Sales || instTypeEnum != Sage.Accounting.BankBatchTypeEnum.SalesPayment)
+                        if (instTypeEnum != Sage.Accounting.BankBatchTypeEnum.Sales && instTypeEnum != Sage.Accounting.BankBatchTypeEnum.SalesPayment)
                         {
                             throw new Sage200ImportException(string.Format(Sage200Rsrc.INVALID_INSTRUMENT_TYPE, instrTransVal));
                         }
