@@ -286,9 +286,14 @@ namespace Pelrobex.Connectors45.Sage200
                         // above zero: 12 gives 12, while 0 or -3 keeps 1. The value is stored to 7
                         // decimal places.
                         Decimal multiBaseUnits = Decimal.One;
+                        Decimal parsedBaseUnits;
                         if (!(multipleOfBaseUnit is Decimal))
                         {
-                            Decimal.TryParse(multipleOfBaseUnit as string, out multiBaseUnits);
+                            if (Decimal.TryParse(multipleOfBaseUnit as string, out parsedBaseUnits)
+                                && parsedBaseUnits > Decimal.Zero)
+                            {
+                                multiBaseUnits = parsedBaseUnits;
+                            }
                         }
                         else if ((Decimal)multipleOfBaseUnit > Decimal.Zero)
                         {

@@ -243,15 +243,18 @@ namespace Pelrobex.Connectors.Sage200
                     }
                     if (transaction.HasField(FIELD_BASE_UOM_RATIO) && transaction.IsFieldSet(FIELD_BASE_UOM_RATIO))
                     {
-                        // A positive decimal is used as given, and a decimal of zero or less keeps
-                        // the default ratio of 1. A string is parsed, so "2.5" gives 2.5. An
-                        // unparseable string leaves 0, because TryParse writes zero on failure.
-                        // The result is rounded to 7 places.
+                        // A positive value is used as given, and a value of zero or less or an
+                        // unparseable string keeps the default ratio of 1. A string is parsed, so
+                        // "2.5" gives 2.5. The result is rounded to 7 places.
                         object stockRatioVal = transaction.GetValueNullReturn(FIELD_BASE_UOM_RATIO);
                         decimal stockRatio = 1.0m;
+                        decimal parsedRatio;
                         if (!(stockRatioVal is decimal))
                         {
-                            decimal.TryParse(stockRatioVal as string, out stockRatio);
+                            if (decimal.TryParse(stockRatioVal as string, out parsedRatio) && parsedRatio > 0.0m)
+                            {
+                                stockRatio = parsedRatio;
+                            }
                         }
                         else if ((Decimal)stockRatioVal > 0.0m)
                         {
