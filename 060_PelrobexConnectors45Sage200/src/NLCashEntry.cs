@@ -259,7 +259,7 @@ namespace Pelrobex.Connectors45.Sage200
                             {
                                 bsChgNom = BankSettlementNominalChargeFactory.Factory.CreateNew();
                                 bsChgNom.Warnings += new BusinessObject.WarningHandler(_sageWrap.Transaction_Warnings);
-                                if (entType == JournalEntryTypeEnum.BankReceipt)
+                                if (entType == JournalEntryTypeEnum.MiscellaneousPayment)
                                 {
                                     net += tranAmt;
                                 }

@@ -203,9 +203,8 @@ namespace Pelrobex.Connectors.Sage200 {
                             } else {
                                 nomCharge = BankSettlementNominalChargeFactory.Factory.CreateNew();
                                 nomCharge.Warnings += new BusinessObject.WarningHandler(_sageWrap.Transaction_Warnings);
-                                // Entry type is only ever ReceiptTax or PaymentTax here, so this
-                                // test is never true and every charge is subtracted.
-                                if (jType == JournalEntryTypeEnum.Payment) {
+                                // A charge adds to a payment's total and is taken off a receipt's.
+                                if (jType == JournalEntryTypeEnum.PaymentTax) {
                                     totalEntries += g;
                                 }
                                 else {
