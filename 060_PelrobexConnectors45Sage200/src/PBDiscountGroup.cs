@@ -175,7 +175,7 @@ namespace Pelrobex.Connectors45.Sage200
         /// </summary>
         CustomerDiscountGroup CreateCustomerDiscountGroup(Transaction transaction)
         {
-            CustomerDiscountGroup result = new CustomerDiscountGroup();
+            CustomerDiscountGroup result = null;
             bool newRecord = false;
 
             var name = transaction.GetFieldValues<string>("Name");
@@ -213,6 +213,11 @@ namespace Pelrobex.Connectors45.Sage200
             // The collection is shared by every record, so the name filter is cleared before the
             // next lookup.
             _customerDiscountGroups.Query.Filters.Clear();
+
+            if (result == null)
+            {
+                return null;
+            }
 
             // Name is the lookup key, so it is written only on a new group; an existing group
             // keeps its stored name.
@@ -497,7 +502,7 @@ namespace Pelrobex.Connectors45.Sage200
                                     {
                                         // check that this discount has not been added already
                                         var cl = new Query();
-                                        cl.Filters.Add(new Filter(nameof(CustomerItemDiscount.CustomerDiscountGroup), item_discount));
+                                        cl.Filters.Add(new Filter(nameof(CustomerItemDiscount.StockItemDiscount), item_discount));
                                         customerDiscountGroup.StockItemDiscounts.Find(cl);
 
                                         // When the group already lists the discount, nothing is

@@ -169,12 +169,11 @@ namespace Pelrobex.Connectors.Sage200
 
 		/// <summary>
 		/// Finds a group by name, or creates one, and sets its description. If the group exists but
-		/// Update is off, or is missing but Insert is off, the unsaved new object from the first
-		/// line is used instead. It then gets only a Description and is saved without a Name.
+		/// Update is off, or is missing but Insert is off, null is returned and the record is skipped.
 		/// </summary>
 		private CustomerDiscountGroup CreateCustomerDiscountGroup(Transaction transaction)
 		{
-			CustomerDiscountGroup customerDiscountGroup = new CustomerDiscountGroup();
+			CustomerDiscountGroup customerDiscountGroup = null;
 			bool isNew = false;
 			string name = transaction.GetValue<string>("Name");
 			Int32 max = 20; // Name can only be 20 characters long
@@ -206,6 +205,10 @@ namespace Pelrobex.Connectors.Sage200
 			// The shared collection keeps its query between records, so the filter is cleared
 			// before the next lookup.
 			_customerDiscountGroups.Query.Filters.Clear();
+			if (customerDiscountGroup == null)
+			{
+				return null;
+			}
 			// Name is set only on a new group because the name is the lookup key. An existing
 			// group was already matched by it.
 			if (isNew)
@@ -428,7 +431,7 @@ namespace Pelrobex.Connectors.Sage200
 									if (stockItemDis != null)
 									{
 										Sage.ObjectStore.Query queryCDG = new Sage.ObjectStore.Query();
-										queryCDG.Filters.Add(new Sage.ObjectStore.Filter("CustomerDiscountGroup", stockItemDis));
+										queryCDG.Filters.Add(new Sage.ObjectStore.Filter("StockItemDiscount", stockItemDis));
 										customerDiscountGroup.StockItemDiscounts.Find(queryCDG);
 										// The discount is added only when the group does not
 										// already hold it, because adding a duplicate fails.

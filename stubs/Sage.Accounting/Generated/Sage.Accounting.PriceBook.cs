@@ -221,5 +221,6 @@ namespace Sage.Accounting.PriceBook
     {
         public CustomerItemDiscount(params object[] args) : base(args) { }
         public static dynamic CustomerDiscountGroup => InvokeStatic(typeof(CustomerItemDiscount), "CustomerDiscountGroup", new object[0]);
+        public static dynamic StockItemDiscount => InvokeStatic(typeof(CustomerItemDiscount), "StockItemDiscount", new object[0]);
     }
 }
