@@ -228,11 +228,10 @@ namespace Pelrobex.Connectors45.Sage200
                         PCProjectItemTypeEnum itemType = Converter.ConvertTo<PCProjectItemTypeEnum>(t.GetFieldValues("PCProjectItemTypeID"));
                         string itemId = (string)t.GetFieldValues("Code");
                         PCProjectItemInfoView initialChildItem = null;
-                        // Matching always searches the immediate children of the root, whatever
-                        // the current depth, so a nested group or item is only reused when a
-                        // root-level child has the same type and code. Otherwise a new node is
-                        // created on every run.
-                        foreach (PCProjectItemInfoView item in tree.GetImmediateChildren(tree.RootProjectItemUniqueIdentity))
+                        // Matching searches the immediate children of the current parent, so a
+                        // nested group or item is reused when a sibling under that parent has the
+                        // same type and code.
+                        foreach (PCProjectItemInfoView item in tree.GetImmediateChildren(parentIdentity))
                         {
                             // A node is reused only when both type and code match, so a cost group
                             // and a cost item sharing a code stay separate.
