@@ -192,6 +192,10 @@ namespace Pelrobex.Connectors45.Sage200
                     TransformId = _transformId
                 });
             }
+            else
+            {
+                throw new Sage200ImportException(Sage200Rsrc.SOP_PRINT_ORD_ACK_NO_DOCUMENT);
+            }
 
             // Update print settings
             MarkOrderAsPrinted(orderCoordinator);

@@ -142,7 +142,7 @@ namespace Pelrobex.Connectors.Sage200
 
             obj.Populate();
 
-            // An order number that matches no order is neither printed nor reported as an error.
+            // An order number that matches no order is reported as an error.
             if( obj.OrderReturnItems.Count > 0 )
             {
                 // new reporting framework
@@ -159,6 +159,10 @@ namespace Pelrobex.Connectors.Sage200
                 // Runs only after RunReport returns, so an exception from the report leaves the
                 // print status unchanged.
                 obj.UpdatePrintStatus();
+            }
+            else
+            {
+                throw new Sage200ImportException(Sage200Rsrc.SOP_PRINT_ORD_ACK_NO_DOCUMENT);
             }
         }
 
