@@ -664,7 +664,7 @@ namespace Pelrobex.Connectors45.Sage200
         private void CacheDetailFields(Transaction transaction)
         {
             _tranHasMatchMethodFld =
-                transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_BY_FLD);
+                transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_METHOD_FLD);
 
             // The flag is never reset, so detail fields are cached once per run.
             _cachedDetailFields = true;

@@ -405,7 +405,7 @@ namespace Pelrobex.Connectors.Sage200
 
 			// Runs once, on the first detail record, and assumes every detail record carries the
 			// same columns.
-			this._tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_BY_FLD);
+			this._tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_METHOD_FLD);
 			this._cachedDetailFields = true;
 		
 		}
