@@ -847,16 +847,16 @@ namespace Pelrobex.Connectors45.Sage200
             bool deliveryDirectFromSupplier = false;
             WarehouseStockItemView warehouseStockItem = null;
 
-            // When the DeliveryDirectFromSupplier field is present and set, the warehouse lookup
-            // is skipped entirely, even if the value is false. Any value that does not parse as a
-            // boolean counts as false.
+            // When the DeliveryDirectFromSupplier field is present and set to true, the warehouse
+            // lookup is skipped. Any value that does not parse as a boolean counts as false.
             if (_tranHasDirectDelivery &&
                 transaction.IsFieldSet("DeliveryDirectFromSupplier"))
             {
                 Boolean.TryParse(transaction.GetFieldValues("DeliveryDirectFromSupplier").ToString(),
                     out deliveryDirectFromSupplier);
             }
-            else
+
+            if (! deliveryDirectFromSupplier)
             {
                 var wsis = new WarehouseStockItemViews();
 

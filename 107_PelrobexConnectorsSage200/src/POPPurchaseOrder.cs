@@ -754,14 +754,14 @@ namespace Pelrobex.Connectors.Sage200
             bool        directDelivery  = false;        
             WarehouseStockItemView warehouseStockItem = null;
 
-            // When the feed has the direct delivery field, no warehouse check is done, and a value
-            // that does not parse is read as false. In that case the line gets neither a direct
-            // address nor a warehouse item.
+            // When the feed's direct delivery field is true, no warehouse check is done. A value
+            // that does not parse is read as false.
             if (_tranHasDirectDelivery && transaction.IsFieldSet("DeliveryDirectFromSupplier"))
             {                
                 bool.TryParse( transaction.GetValue("DeliveryDirectFromSupplier").ToString(), out directDelivery);
             }
-            else
+
+            if (!directDelivery)
             {
                 // If no direct delivery is found in the import file then look it up from the
                 // warehouse location. 
