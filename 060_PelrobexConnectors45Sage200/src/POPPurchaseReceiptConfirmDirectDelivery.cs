@@ -372,9 +372,11 @@ namespace Pelrobex.Connectors45.Sage200
 
         public void ProcessTraceableDetail(Sage.Accounting.POP.POPReceiptReturnItem popReceiptReturnItem, Pelrobex.Data.Transform.InteropThunk.Transaction detailTransaction)
         {
-            // The stock quantity is set to the whole outstanding stock quantity before any serial
-            // or batch numbers are attached.
-            popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+            // When no line quantity is imported, the stock quantity is set to the whole outstanding
+            // stock quantity before any serial or batch numbers are attached.
+            string quantityField = "LineUnitQuantity";
+            if (detailTransaction.HasField(ref quantityField) == false || detailTransaction.IsFieldSet(ref quantityField) == false)
+                popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
             Sage.Accounting.Stock.TraceablePOPGoodsInAdjustment adjustment = (Sage.Accounting.Stock.TraceablePOPGoodsInAdjustment)popReceiptReturnItem.TraceableAdjustment;
             // The warning is registered on the adjustment before any numbers are generated or
             // added.

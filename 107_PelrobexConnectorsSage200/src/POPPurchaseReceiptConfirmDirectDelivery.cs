@@ -299,10 +299,11 @@ namespace Pelrobex.Connectors.Sage200
     public void ProcessTraceableDetail(POPReceiptReturnItem popReceiptReturnItem, Pelrobex.Data.Transform.Transaction detailTransaction)
     {
       /*
-       * Default behaviour is to update the Stock Unit Quantity according 
-       * to the Stock Unit Outstanding Quantity.
+       * When no line quantity is imported, the default behaviour is to update the
+       * Stock Unit Quantity according to the Stock Unit Outstanding Quantity.
        */
-      popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+      if (!(detailTransaction.HasField("LineUnitQuantity") && detailTransaction.IsFieldSet("LineUnitQuantity")))
+        popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
 
       // Add allowable warnings.
       TraceablePOPGoodsInAdjustment traceableItem = (TraceablePOPGoodsInAdjustment)popReceiptReturnItem.TraceableAdjustment;

@@ -366,9 +366,10 @@ namespace Pelrobex.Connectors.Sage200
 
         public void ProcessTraceableDetail(POPReceiptReturnItem popReceiptReturnItem, Transaction detailTransaction)
         {
-            // For traceable lines the stock quantity starts as the full outstanding quantity
-            // before numbers are generated or items are selected.
-            popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+            // For traceable lines with no line quantity supplied, the stock quantity starts as the
+            // full outstanding quantity before numbers are generated or items are selected.
+            if (!(detailTransaction.HasField("LineUnitQuantity") && detailTransaction.IsFieldSet("LineUnitQuantity")))
+                popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
             TraceablePOPGoodsInAdjustment traceableAdjustment = (TraceablePOPGoodsInAdjustment)popReceiptReturnItem.TraceableAdjustment;
             Application.AllowableWarnings.Add(traceableAdjustment, typeof(Ex20602Exception));
             Application.AllowableWarnings.Add(traceableAdjustment, typeof(Ex20864Exception));
