@@ -381,9 +381,10 @@ namespace Pelrobex.Connectors45.Sage200
 
         public void ProcessTraceableDetail(Sage.Accounting.POP.POPReceiptReturnItem popReceiptReturnItem, Transaction detailTransaction)
         {
-            // The stock quantity is set to the full outstanding quantity before the traceable
-            // adjustment is read from the item.
-            popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+            // When no line quantity is supplied, the stock quantity is set to the full outstanding
+            // quantity before the traceable adjustment is read from the item.
+            if (!(detailTransaction.HasField("LineUnitQuantity") && detailTransaction.IsFieldSet("LineUnitQuantity")))
+                popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
 
             Sage.Accounting.Stock.TraceablePOPGoodsInAdjustment traceableAdjustment = (Sage.Accounting.Stock.TraceablePOPGoodsInAdjustment)popReceiptReturnItem.TraceableAdjustment;
             //Supressed warnings
@@ -429,10 +430,10 @@ namespace Pelrobex.Connectors45.Sage200
                     if (_iterator.MoveChild(SAGE200_POP_RCP_RTN_DTL_TRACEABLE_ITEM))
                     {
                         hasChild = true;
+                        // Populate is called once, before the traceable records are matched.
+                        traceableAdjustment.Populate();
                         while (_iterator.Read())
                         {
-                            // Populate is called before every traceable record is matched.
-                            traceableAdjustment.Populate();
                             AddTraceableItem(traceableItems, traceableType, _iterator.Item);
                         }
                     }

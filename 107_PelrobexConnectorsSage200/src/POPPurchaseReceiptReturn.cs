@@ -409,11 +409,11 @@ namespace Pelrobex.Connectors.Sage200
                         // Recorded so the finally block moves back to the line level only when the
                         // iterator actually entered the traceable children.
                         hasItems = true;
+                        // Populate runs once, before the items are added, so existing traceable
+                        // entries are available to match against.
+                        traceableAdjustment.Populate();
                         while (_iterator.Read())
                         {
-                            // Populate runs before each item is added so existing traceable
-                            // entries are available to match against.
-                            traceableAdjustment.Populate();
                             AddTraceableItem(traceableItems, traceableType, _iterator.Item());
                         }
                     }
