@@ -55,7 +55,7 @@ namespace Pelrobex.Connectors45.Sage200
 				// resolve straight from the application root.
 				string reportFilePath = Path.Combine(Path.Combine(Application.RootPath, "reporting\\default"), reportFileName);
                 exporter.Load(reportFilePath);
-                const ExportFlags flags = ExportFlags.DefaultedCriteriaReadOnly | ExportFlags.ReportInPreviewMode;
+                const ExportFlags flags = ExportFlags.DefaultedCriteriaReadOnly;
                 // File export and printing are independent; when both are asked for, the report
                 // runs twice, file first.
                 if (!string.IsNullOrEmpty(exportFilePath))
