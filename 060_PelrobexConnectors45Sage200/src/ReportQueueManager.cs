@@ -58,24 +58,27 @@ namespace Pelrobex.Connectors45.Sage200 {
 		}
 
         /// <summary>
-        /// Blocks until the worker replies. Requests and replies match only because each queue
-        /// holds a single item.
+        /// Blocks until the worker replies. Requests and replies match because the lock keeps one
+        /// request in flight at a time.
         /// </summary>
         public static void RunReport(ReportRequest request) {
-            _requestQueue.Enqueue(request);
-            ReportReply reply = _replyQueue.Dequeue();
-            // This exception type is matched by name; the worker is replaced with a fresh STA
-            // thread and the request is retried exactly once.
-            if (reply.Success == ReplySuccess.Exception && reply.Exception.GetType().FullName ==
-                "Sage.Expressions.ExpressionUndefinedException") {
-                // This restart happens outside _syncLock, so it can race with Start or Shutdown.
-                _reportProcessor.Abort();
-                _reportProcessor = null;
-                _reportProcessor = new Thread(ProcessReport);
-                _reportProcessor.SetApartmentState(ApartmentState.STA);
-                _reportProcessor.Start(); //This is in a private member for some reason
+            ReportReply reply;
+            lock (_syncLock) {
                 _requestQueue.Enqueue(request);
                 reply = _replyQueue.Dequeue();
+                // This exception type is matched by name; the worker is replaced with a fresh STA
+                // thread and the request is retried exactly once.
+                if (reply.Success == ReplySuccess.Exception && reply.Exception.GetType().FullName ==
+                    "Sage.Expressions.ExpressionUndefinedException") {
+                    // This restart happens inside _syncLock, so it cannot race with Start or Shutdown.
+                    _reportProcessor.Abort();
+                    _reportProcessor = null;
+                    _reportProcessor = new Thread(ProcessReport);
+                    _reportProcessor.SetApartmentState(ApartmentState.STA);
+                    _reportProcessor.Start(); //This is in a private member for some reason
+                    _requestQueue.Enqueue(request);
+                    reply = _replyQueue.Dequeue();
+                }
             }
             // On failure the original exception object is rethrown on the calling thread.
             if (reply.Success == ReplySuccess.Exception)

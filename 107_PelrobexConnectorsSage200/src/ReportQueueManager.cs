@@ -57,10 +57,13 @@ namespace Pelrobex.Connectors.Sage200
 
 		public static void RunReport(ReportRequest request)
 		{
-			_requestQueue.Enqueue(request);
-			// This waits for the next reply, so the request/reply pairing relies on one report
-			// being in flight at a time.
-			ReportReply reply = _replyQueue.Dequeue();
+			ReportReply reply;
+			// The lock keeps one report in flight at a time, so each caller takes its own reply.
+			lock (_syncLock)
+			{
+				_requestQueue.Enqueue(request);
+				reply = _replyQueue.Dequeue();
+			}
 			if (reply.Success == ReplySuccess.Exception)
 			{
 				throw reply.Exception;
