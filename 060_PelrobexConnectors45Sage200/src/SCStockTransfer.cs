@@ -93,6 +93,8 @@ namespace Pelrobex.Connectors45.Sage200
 		private void CreateEntry(Transaction transaction)
 		{
 			LocationMovementTransfer transfer = new LocationMovementTransfer();
+			BinItemWarehouseViews fromBinItems = null;
+			BinItemWarehouseViews toBinItems = null;
 
 			try
 			{
@@ -111,7 +113,7 @@ namespace Pelrobex.Connectors45.Sage200
 				// destination.
 				binFrom = String.IsNullOrEmpty(binFrom) ? DEFAULT_UNSPECIFIED_BIN : binFrom;
 
-				Sage.Accounting.Stock.Views.BinItemWarehouseViews fromBinItems
+				fromBinItems
 					= new BinItemWarehouseViews();
 
 				Sage.ObjectStore.Query fromBinQry = new Sage.ObjectStore.Query();
@@ -138,7 +140,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 				binTo = String.IsNullOrEmpty(binTo) ? DEFAULT_UNSPECIFIED_BIN : binTo;
 
-                Sage.Accounting.Stock.Views.BinItemWarehouseViews toBinItems
+                toBinItems
                     = new BinItemWarehouseViews();
 
                 Sage.ObjectStore.Query toBinQry = new Sage.ObjectStore.Query();
@@ -206,6 +208,8 @@ namespace Pelrobex.Connectors45.Sage200
 			finally
 			{
 				DisposeObj(transfer);
+				DisposeObj(fromBinItems);
+				DisposeObj(toBinItems);
 
 				// A failure partway through traceable processing can leave the iterator on a child
 				// record. Moving back to the parent keeps the outer Read loop stepping over

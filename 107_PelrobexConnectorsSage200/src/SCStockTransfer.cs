@@ -102,6 +102,8 @@ namespace Pelrobex.Connectors.Sage200
 			// The transfer is created outside the try so the finally block can always dispose it,
 			// even when a lookup fails.
 			LocationMovementTransfer transfer = new LocationMovementTransfer();
+			BinItemWarehouseViews views = null;
+			BinItemWarehouseViews toViews = null;
 			try
 			{
 				// Add mandatory fields
@@ -121,7 +123,7 @@ namespace Pelrobex.Connectors.Sage200
 				// An empty or missing bin name defaults to the "Unspecified" bin for both the
 				// source and the destination.
 				binFrom = string.IsNullOrEmpty(binFrom) ? DEFAULT_UNSPECIFIED_BIN : binFrom;
-				BinItemWarehouseViews views = new BinItemWarehouseViews();
+				views = new BinItemWarehouseViews();
 				Sage.ObjectStore.Query query = new Sage.ObjectStore.Query();
 				// A location is matched on item, warehouse name and bin name together. If none
 				// matches, the record is rejected with those three values in the message.
@@ -137,7 +139,7 @@ namespace Pelrobex.Connectors.Sage200
 				binTo = string.IsNullOrEmpty(binTo) ? DEFAULT_UNSPECIFIED_BIN : binTo;
 
 				string warehouseTo = transaction.GetValueNullReturn("LocationTo") as string;
-				BinItemWarehouseViews toViews = new BinItemWarehouseViews();
+				toViews = new BinItemWarehouseViews();
 				Sage.ObjectStore.Query queryTo = new Sage.ObjectStore.Query();
 				queryTo.Filters.Add(new Sage.ObjectStore.Filter("ItemDbKey", item.PrimaryKey.GetDbKey()));
 				queryTo.Filters.Add(new Sage.ObjectStore.Filter("Name", warehouseTo));
@@ -197,6 +199,8 @@ namespace Pelrobex.Connectors.Sage200
 			{
 				// dispose of the transfer Transaction
 				DisposeObj(transfer);
+				DisposeObj(views);
+				DisposeObj(toViews);
 				// if not the "StockTransfer" Transaction, we should be using MoveParent
 				if (_iterator.Item().TransactionId != SAGE200_STK_TFR)
 					_iterator.MoveParent();
