@@ -406,7 +406,7 @@ namespace Pelrobex.Connectors45.Sage200
                 _sageWrap.SetField(customer, "OfficeType", transaction);
                 // OfficeType is set first, so the value from this entry decides whether the
                 // head-office fields below are applied.
-                if (customer.OfficeType == EnumHeadOfficeStatus.HeadOffice)
+                if (customer.OfficeType == EnumHeadOfficeStatus.SubOffice)
                 {
                     _sageWrap.SetField(customer, "AssociatedHeadOfficeAccount", transaction);
                     _sageWrap.SetField(customer.CustomerStatementSettings, "ProduceStatementsForCustomer", transaction);
@@ -456,18 +456,21 @@ namespace Pelrobex.Connectors45.Sage200
                         throw;
                     case eTransformErrorAction.eTransformErrorActionContinue:
                         _sageWrap.LogError(transaction, e, Sage200Rsrc.SL_CUST_IMP_ERR);
-                        using (PersistentObjectTransaction t = new PersistentObjectTransaction())
+                        if (customer != null)
                         {
-                            customer.Update();
-                            t.Commit();
-                        }
-                        if (insert)
-                        {
-                            _sageWrap.AuditController.OnInsert(_transformId, transaction);
-                        }
-                        else
-                        {
-                            _sageWrap.AuditController.OnUpdate(_transformId, transaction);
+                            using (PersistentObjectTransaction t = new PersistentObjectTransaction())
+                            {
+                                customer.Update();
+                                t.Commit();
+                            }
+                            if (insert)
+                            {
+                                _sageWrap.AuditController.OnInsert(_transformId, transaction);
+                            }
+                            else
+                            {
+                                _sageWrap.AuditController.OnUpdate(_transformId, transaction);
+                            }
                         }
                         break;
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:

@@ -471,8 +471,7 @@ namespace Pelrobex.Connectors.Sage200
 				Console.WriteLine(ex.Message);
 
 				// FailFast logs and rethrows, which stops the run. Skip only logs. Report also
-				// tries to save the customer despite the error. If customer is still null because
-				// the lookup failed, that save throws out of the catch.
+				// saves the customer despite the error, when the lookup got as far as one.
 				switch (_errAction)
 				{
 					case eTransformErrorAction.eTransformErrorActionAbort:
@@ -480,18 +479,21 @@ namespace Pelrobex.Connectors.Sage200
 						throw;
 					case eTransformErrorAction.eTransformErrorActionContinue:
 						_sageWrap.LogError(transaction, ex, Sage200Rsrc.SL_CUST_IMP_ERR);
-						using (PersistentObjectTransaction t = new PersistentObjectTransaction())
+						if (customer != null)
 						{
-							customer.Update();
-							t.Commit();
-						}
-						if (isAdding)
-						{
-							_sageWrap.AuditController.OnInsert(_transformId, transaction);
-						}
-						else
-						{
-							_sageWrap.AuditController.OnUpdate(_transformId, transaction);
+							using (PersistentObjectTransaction t = new PersistentObjectTransaction())
+							{
+								customer.Update();
+								t.Commit();
+							}
+							if (isAdding)
+							{
+								_sageWrap.AuditController.OnInsert(_transformId, transaction);
+							}
+							else
+							{
+								_sageWrap.AuditController.OnUpdate(_transformId, transaction);
+							}
 						}
 						break;
 					case eTransformErrorAction.eTransformErrorActionRejectRecord:
