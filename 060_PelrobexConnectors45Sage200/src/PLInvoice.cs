@@ -44,6 +44,7 @@ namespace Pelrobex.Connectors45.Sage200
         private bool _tranHasInstrumentType;
         private bool _tranHasPostedDocTotalFld;
         private bool _tranHasURNFld;
+        private bool _useFirstNominalLine;
         private string _transformId;
 
         void ISage200Import.Initialise(string transformId, TransactionIterator iterator, Pelrobex.Resources.eERPUpdateOperation updateOperation, eTransformErrorAction errorAction, Sage200APIWrapper wrapper)
@@ -210,6 +211,7 @@ namespace Pelrobex.Connectors45.Sage200
                     if (transIterator.HasChild(SAGE200_PL_INV_DTL))
                     {
                         decimal netValue = 0;
+                        _useFirstNominalLine = true;
                         if (transIterator.MoveChild(SAGE200_PL_INV_DTL))
                         {
                             int INVDLC = 0;
@@ -221,10 +223,10 @@ namespace Pelrobex.Connectors45.Sage200
                             _iterator.MoveParent();
                         }
 
-                        // When PLInvoiceDetail children exist, this assignment replaces any
+                        // When PLInvoiceDetail children exist, their amounts are added to any
                         // NetValue that project lines added above. For example, detail amounts of
-                        // 100.00 and 25.50 give 125.50.
-                        purchaseInvoice.NetValue = netValue;
+                        // 100.00 and 25.50 add 125.50.
+                        purchaseInvoice.NetValue += netValue;
                     }
 
                     if (transIterator.HasChild(SAGE200_PL_INV_TAX_DTL))
@@ -494,7 +496,7 @@ namespace Pelrobex.Connectors45.Sage200
 
             try
             {
-                if (purchaseInvoice.NominalAnalysisItems.Count == 0)
+                if (_useFirstNominalLine && purchaseInvoice.NominalAnalysisItems.Count == 1)
                 {
                     nominalAnaLine = purchaseInvoice.NominalAnalysisItems[0];
                 }
@@ -502,6 +504,7 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     nominalAnaLine = (NominalAnalysisItem)purchaseInvoice.NominalAnalysisItems.AddNew();
                 }
+                _useFirstNominalLine = false;
 
                 _sageWrap.SetField(nominalAnaLine, "NominalSpecification", _sageWrap.CreateNonimalSpec(transaction));
                 _sageWrap.SetField(nominalAnaLine, "Narrative", transaction);

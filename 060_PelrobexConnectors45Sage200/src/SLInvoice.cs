@@ -45,6 +45,7 @@ namespace Pelrobex.Connectors45.Sage200
         private bool _tranHasInstrumentType;
         private bool _tranHasPostedDocTotalFld;
         private bool _tranHasURNFld;
+        private bool _useFirstNominalLine;
         private string _transformId;
 
         #region ISage200Import Members 
@@ -197,6 +198,7 @@ namespace Pelrobex.Connectors45.Sage200
                 if (_iterator.HasChild(SAGE200_SL_INV_DTL))
                 {
                     var netValue = 0.0M;
+                    _useFirstNominalLine = true;
                     if (_iterator.MoveChild(SAGE200_SL_INV_DTL))
                     {
                         var counter = 0;
@@ -207,7 +209,7 @@ namespace Pelrobex.Connectors45.Sage200
                         }
                         _iterator.MoveParent();
                     }
-                    ((TradingInstrument)salesInvoice).NetValue = netValue;
+                    ((TradingInstrument)salesInvoice).NetValue += netValue;
                 }
 
                 // Tax Analysis Lines
@@ -416,7 +418,7 @@ namespace Pelrobex.Connectors45.Sage200
 
         /// <summary>
         /// Adds one nominal analysis line from a detail row and adds its amount to netValue, which
-        /// the caller then sets as the document's NetValue.
+        /// the caller then adds to the document's NetValue.
         /// </summary>
         private void CreateDetailEntry(SalesNotificationInstrument salesInvoice, Transaction transaction, ref bool useFirstTaxLine, ref decimal netValue)
         {
@@ -425,7 +427,7 @@ namespace Pelrobex.Connectors45.Sage200
             _sageWrap.AuditController.OnProcess(_transformId, transaction);
             try
             {
-                if (((TradingInstrument)salesInvoice).NominalAnalysisItems.Count == 0)
+                if (_useFirstNominalLine && ((TradingInstrument)salesInvoice).NominalAnalysisItems.Count == 1)
                 {
                     nominalLine = ((TradingInstrument)salesInvoice).NominalAnalysisItems[0];
                 }
@@ -433,6 +435,7 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     nominalLine = (NominalAnalysisItem)((TradingInstrument)salesInvoice).NominalAnalysisItems.AddNew();
                 }
+                _useFirstNominalLine = false;
 
                 _sageWrap.SetField(nominalLine, "NominalSpecification", _sageWrap.CreateNonimalSpec(transaction));
                 _sageWrap.SetField(nominalLine, "Narrative", transaction);

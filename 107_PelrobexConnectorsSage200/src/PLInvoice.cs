@@ -48,6 +48,7 @@ namespace Pelrobex.Connectors.Sage200
 		private bool _tranHasPostedDocTotalFld = false;
 		private const string FIELD_POSTED_DOC_TOTAL = "PostedDocumentTotal";			// [decimal] Posted Document Total
 		private bool _tranHasURNFld = false;
+		private bool _useFirstNominalLine = false;
 
 		private const string INVOICE_TEXT_INSTR_TYPE = "INVOICE";
 		private const string OPEN_BAL_INVOICE_TEXT_INSTR_TYPE = "OPENBALINVOICE";
@@ -238,6 +239,7 @@ namespace Pelrobex.Connectors.Sage200
 
 					if ((_iterator.HasChild(SAGE200_PL_INV_DTL)) && (_iterator.MoveChild(SAGE200_PL_INV_DTL)))
 					{
+						_useFirstNominalLine = true;
 						while (_iterator.Read())
 						{
 							CreateDetailEntry(npi, _iterator.Item(), ref useFirstTaxLine);
@@ -475,7 +477,7 @@ namespace Pelrobex.Connectors.Sage200
 
 			try
 			{
-				if (purchaseInvoice.NominalAnalysisItems.Count == 0)
+				if (_useFirstNominalLine && purchaseInvoice.NominalAnalysisItems.Count == 1)
 				{
 					nai = purchaseInvoice.NominalAnalysisItems[0];
 				}
@@ -483,6 +485,7 @@ namespace Pelrobex.Connectors.Sage200
 				{
 					nai = purchaseInvoice.NominalAnalysisItems.AddNew() as NominalAnalysisItem;
 				}
+				_useFirstNominalLine = false;
 
 				_sageWrap.SetField(nai, "NominalSpecification", _sageWrap.CreateNonimalSpec(transaction));
 				_sageWrap.SetField(nai, "Narrative", transaction);

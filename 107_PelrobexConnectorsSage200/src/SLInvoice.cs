@@ -47,6 +47,7 @@ namespace Pelrobex.Connectors.Sage200
 		bool							_tranHasInstrumentType;
 		bool							_tranHasPostedDocTotalFld;
 		bool							_tranHasURNFld;
+		bool							_useFirstNominalLine;
 		string							_transformId;
 
 		#endregion
@@ -206,6 +207,7 @@ namespace Pelrobex.Connectors.Sage200
 				if ( _iterator.HasChild(SAGE200_SL_INV_DTL) && _iterator.MoveChild(SAGE200_SL_INV_DTL) )
 				{
 					int count1 = 0;
+					_useFirstNominalLine = true;
 					while (_iterator.Read())
 					{
 						count1++;
@@ -438,12 +440,13 @@ namespace Pelrobex.Connectors.Sage200
 
 			try
 			{
-				// A new instrument starts with no nominal lines, so this branch indexes position 0
-				// of an empty collection.
-				if (salesInvoice.NominalAnalysisItems.Count == 0)
+				// The first detail row reuses the instrument's single default nominal line; later
+				// rows add new lines.
+				if (_useFirstNominalLine && salesInvoice.NominalAnalysisItems.Count == 1)
 					nom = salesInvoice.NominalAnalysisItems[ 0 ];
 				else
 					nom = salesInvoice.NominalAnalysisItems.AddNew() as NominalAnalysisItem;
+				_useFirstNominalLine = false;
 
 				_sageWrap.SetField(nom, "NominalSpecification", _sageWrap.CreateNonimalSpec(transaction));
 				_sageWrap.SetField(nom, "Narrative", transaction);
