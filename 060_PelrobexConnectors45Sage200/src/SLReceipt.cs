@@ -391,7 +391,11 @@ namespace Pelrobex.Connectors45.Sage200
                             // gives a receipt line of 80.
                             if ((isReceipt && allocatedCredit > allocatedDebit) || (!isReceipt && allocatedCredit < allocatedDebit))
                             {
-                                if (isReceipt)
+                                if (receiptDetail == null)
+                                {
+                                    // Only existing items are matched, so there is no receipt line to cut down.
+                                }
+                                else if (isReceipt)
                                 {
                                     receiptDetail.AllocateThisTime = allocatedDebit;
                                 }

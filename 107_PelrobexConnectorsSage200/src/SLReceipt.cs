@@ -584,7 +584,11 @@ namespace Pelrobex.Connectors.Sage200
                                 // reduce by the difference as have said that the main item should be held back; does the 
                                 // main item get set back
 
-                                if (isReceiptDocument)
+                                if (documentEntry == null)
+                                {
+                                    // Only existing items are matched, so there is no main entry to cut down.
+                                }
+                                else if (isReceiptDocument)
                                 {
                                     documentEntry.AllocateThisTime = debitAllocTot;
                                 }
