@@ -946,6 +946,12 @@ namespace Pelrobex.Connectors45.Sage200
                         // Serial
                         // Unit qty = 1
                         _sageWrap.SetFieldDecimal(item, "Quantity", 1m, 5);
+                        adjustedQty -= 1m;
+                        if (adjustedQty <= 0)
+                        {
+                            // No quantity left to consume
+                            return 0;
+                        }
                     }
                 }
             }

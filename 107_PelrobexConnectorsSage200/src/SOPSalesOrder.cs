@@ -1235,6 +1235,7 @@ namespace Pelrobex.Connectors.Sage200
                         else
                         {
                             this._sageWrap.SetFieldDecimal(adjustmentItem, "Quantity", 1m, 5);
+                            qtyLeftToAllocate -= 1m;
                         }
                     }
                 }
