@@ -81,6 +81,11 @@ namespace Pelrobex.Connectors45.Sage200
                 //
                 if (!_isConnected)
                 {
+                    if (_application == null)
+                    {
+                        Sage200AssemblyResolver.AddResolver();
+                        _application = new Application();
+                    }
                     Connect(system);
                     connectionCreated = true;
                 }
