@@ -90,13 +90,11 @@ namespace Pelrobex.Connectors.Runtime.Function
         code.Append(")");
         code.AppendLine("  {");
         code.AppendLine($"    var parameters = new System.Collections.Generic.List<object>({function.Parameters.Count});");
+        // Optional arguments keep their positions; trailing null ones are removed so that Invoke
+        // fills missing trailing parameters from their defaults.
         foreach (ConnectorFunctionParameter parameter in function.Parameters)
-        {
-          if (!parameter.IsOptional)
-            code.AppendLine("    parameters.Add(" + parameter.Name + ");");
-          else
-            code.AppendLine("    if (" + parameter.Name + " != null) { parameters.Add(" + parameter.Name + "); }");
-        }
+          code.AppendLine("    parameters.Add(" + parameter.Name + ");");
+        code.AppendLine($"    while (parameters.Count > {function.Parameters.Count(p => !p.IsOptional)} && parameters[parameters.Count - 1] == null) {{ parameters.RemoveAt(parameters.Count - 1); }}");
         code.AppendLine("    return __functionRuntime.FunctionInterop(\"" + function.Name + "\", sysConnectId, parameters.ToArray());");
         code.AppendLine("  }");
       }

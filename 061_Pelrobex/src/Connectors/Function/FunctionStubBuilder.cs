@@ -105,11 +105,12 @@ namespace Pelrobex.Connectors.Function
           }
           else
           {
-            // Null optional arguments are left out of the array. Invoke then fills missing
-            // trailing parameters from their defaults.
-            sb.AppendLine("    if (" + param.Name + " != null) { parameters.Add(" + param.Name + "); }");
+            // Optional arguments keep their positions; trailing null ones are removed below so
+            // that Invoke fills missing trailing parameters from their defaults.
+            sb.AppendLine("    parameters.Add(" + param.Name + ");");
           }
         }
+        sb.AppendLine(string.Format("    while (parameters.Count > {0} && parameters[parameters.Count - 1] == null) {{ parameters.RemoveAt(parameters.Count - 1); }}", functionSignature.Parameters.Count(p => !p.IsOptional)));
         sb.AppendLine("    return __functionRuntime.FunctionInterop(\"" + functionSignature.Name + "\", sysConnectId, parameters.ToArray());");
 
         sb.AppendLine("  }");
