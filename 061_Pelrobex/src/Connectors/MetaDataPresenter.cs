@@ -94,7 +94,7 @@ namespace Pelrobex.Connectors
             {
                 // Reader options only come from type 299 connectors whose extender implements
                 // ICustomReader; in every other case an empty list is returned.
-                if ((int)_connectorType.SystemConnectorType == 299)
+                if (_connectorType != null && (int)_connectorType.SystemConnectorType == 299)
                 {
                     var reader = _extender as ICustomReader;
                     if (reader != null)
@@ -109,7 +109,7 @@ namespace Pelrobex.Connectors
         {
             // Other connector types, and extenders without ICustomReader, skip validation without
             // error.
-            if ((int)_connectorType.SystemConnectorType == 299)
+            if (_connectorType != null && (int)_connectorType.SystemConnectorType == 299)
             {
                 var reader = _extender as ICustomReader;
                 reader?.ValidateSettings(transformDefinition, options, optionValues);
