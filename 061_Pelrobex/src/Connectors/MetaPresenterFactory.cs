@@ -246,7 +246,7 @@ namespace Pelrobex.Connectors
             if (disposing && _metaPresenters != null)
             {
                 ResetFactory();
-                _metaPresenters = null;
+                _metaPresenters = new Dictionary<string, MetaDataPresenter>();
             }
         }
 
