@@ -27,7 +27,7 @@ namespace Pelrobex.Connectors.Service
             get
             {
                 string hostName = ConfigurationUtil.IManDataServiceURI().GetComponents(UriComponents.Host, UriFormat.Unescaped);
-                int port = Convert.ToInt32(ConfigurationUtil.IManDataServiceURI().GetComponents(UriComponents.Port, UriFormat.Unescaped)) +1;
+                int port = ConfigurationUtil.IManDataServiceURI().Port +1;
                 var uri = new UriBuilder("net.tcp", hostName, port, CONNECTOR_PRESENTER_SVC_PATH).Uri;
                 return uri;
             }
