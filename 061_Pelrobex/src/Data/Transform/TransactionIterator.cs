@@ -174,18 +174,27 @@ namespace Pelrobex.Data.Transform {
         public void Delete()
         {
             if (_current.ParentNode != null) {
-                int oldPosition = _position - 1;
-                XmlHelper.DeleteNode(_current);
+                int oldPosition = _position;
+                // The records before the deleted one are counted from the node itself, because after
+                // MoveFirst the position runs one ahead of the enumerator.
+                int previousRecords = 0;
+                for (XmlNode previous = _current.PreviousSibling; previous != null; previous = previous.PreviousSibling) {
+                    previousRecords++;
+                }
                 // The count is cached before the deletion is tallied, because Count is computed as
                 // the cached count minus the deleted count.
                 CacheCount();
+                XmlHelper.DeleteNode(_current);
                 _deletedCount++;
-                _position = 0;
+                if (_entryNodeIsTransaction) {
+                    return;
+                }
                 ResetForwardOnlyEnumerator();
-                //  Move back to the original position
-                for (int i = 0; i < oldPosition; i++) {
+                //  Move back to the record before the deleted one, which takes the position before
+                for (int i = 0; i < previousRecords; i++) {
                     Read();
                 }
+                _position = oldPosition - 1;
             }
         }
 
@@ -504,7 +513,7 @@ namespace Pelrobex.Data.Transform {
             if (_emptyDataset) {
                 return;
             }
-            for (var i = 0; i < _nodeState.Count; i++) {
+            for (var i = _nodeState.Count; i > 0; i--) {
                 PopState();
             }
             _isEoF = false;
