@@ -394,6 +394,7 @@ namespace Pelrobex.Data.Transform
             {
                 _iterator = null;
                 _iteratorOpen = false;
+                _currentPosition = 0;
                 // Reset drops search criteria, the return transaction and the context node, so a
                 // selector must be set up again before it is reopened.
                 _transactionSelectBuilder.Reset();
