@@ -55,5 +55,24 @@ namespace JobDefinition.Tests
             Assert.Equal(new[] { "O1", "O2", "O3", "O4" }, visited);
             Assert.Equal(3, factory.Data.SelectNodes("/DATA/*/RECORD").Count);
         }
+
+        [Fact]
+        public void SearchOnAChildRecordSelectsTheOrdersHoldingAMatchingLine()
+        {
+            var factory = new TransactionFactory(OrderReader("NAVSEARCH"));
+            AddOrder(factory, "O1", "Widget", "Bolt");
+            AddOrder(factory, "O2", "Nut");
+            AddOrder(factory, "O3", "Bolt");
+
+            TransactionSelector selector = factory.CreateTransactionSelector();
+            selector.ReturnTransaction = "Order";
+            selector.AddSearch("Line", "Item = 'Bolt'");
+            selector.Open();
+
+            var found = new List<string>();
+            while (selector.Read())
+                found.Add((string)selector.Item.GetValue("OrderNo"));
+            Assert.Equal(new[] { "O1", "O3" }, found);
+        }
     }
 }

@@ -183,9 +183,9 @@ namespace Pelrobex.Data.Transform
 
                 if (!hasFilter && hasCondition)
                 {
-                    // Add closing filter brackets
+                    // Add the filter brackets around the descendant conditions
 
-                    conditionString += "]";
+                    conditionString = "[." + GlobalResources.XML_XPATH_SEPARATOR + conditionString + "]";
                     hasCondition = false;
                 }
 
@@ -198,12 +198,11 @@ namespace Pelrobex.Data.Transform
                     string condition = _paths[tranId];
                     if (hasFilter && !hasCondition)
                     {
-                        conditionString = conditionString + "[." + GlobalResources.XML_XPATH_SEPARATOR;
                         hasCondition = true;
                     }
 
                     if (conditionString.Length > 0 &&
-                        !conditionString.EndsWith(GlobalResources.XML_XPATH_SEPARATOR, StringComparison.InvariantCulture))
+                        conditionString[0] != '[' && conditionString[0] != '/')
                     {
                         conditionString = GlobalResources.XML_XPATH_SEPARATOR + conditionString;
                     }
@@ -473,7 +472,7 @@ namespace Pelrobex.Data.Transform
             foreach (string recordId in _paths.Keys)
             {
                 // Every searched record must be the return record or one of its descendants.
-                if (_returnRecordId != recordId && !IsRecordParentToReturn(_returnRecordId, recordId))
+                if (_returnRecordId != recordId && IsRecordParentToReturn(_returnRecordId, recordId))
                 {
                     throw new InvalidTransformParameterException(GetType().Name, TransformDataRsrc.TRAN_SELECT_BLDR_SEARCH_CHILD_TO_RTN);
                 }
