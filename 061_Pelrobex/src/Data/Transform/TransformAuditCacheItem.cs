@@ -238,7 +238,10 @@ namespace Pelrobex.Data.Transform
             {
                 int value;
                 // An event type never added counts as 0.
-                return _processCounters.TryGetValue(eventType, out value) ? value : 0;
+                lock (_writeLock)
+                {
+                    return _processCounters.TryGetValue(eventType, out value) ? value : 0;
+                }
             }
             /// <summary>
             /// Adds the process summary counter event.
