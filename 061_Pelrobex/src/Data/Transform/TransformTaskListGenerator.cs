@@ -436,6 +436,7 @@ namespace Pelrobex.Data.Transform
 			// Only the first cache list is used; the check above guarantees there is a single
 			// record id key.
 			foreach (TransformTaskListModelItem cacheItem in _cache.Values.Cast<List<TransformTaskListModelItem>>().First()) {  
+				replacement.Clear();
 				GenerateValueListWithTransaction(replacement , cacheItem.Tokens , transaction , false);
 				replacement.ForEach(li => { result.Add(PerformSubstitution(cacheItem.Statement, cacheItem.Tokens, li));});
 			}
