@@ -288,8 +288,8 @@ namespace Pelrobex.JobDefinition
         }
 
         /// <summary>
-        /// Calculation records are updated before the base. FieldByName here assumes that every
-        /// calculation record holds the field.
+        /// Calculation records are updated before the base. Calculation records that lack the
+        /// field are skipped.
         /// </summary>
         void ITransformTableAdapter.ChangeFieldType(RecordRevision revision, RevisionList revisionPropagateList)
         {
@@ -299,7 +299,10 @@ namespace Pelrobex.JobDefinition
             // secondly update the transform def
             foreach (var fld in GetCalcRecNodesForRecDef(TransformDefinition[recordId]))
             {
-                fld.FieldByName(revision.FieldName).Type = revision.FieldType;
+                if (fld.HasField(revision.FieldName))
+                {
+                    fld.FieldByName(revision.FieldName).Type = revision.FieldType;
+                }
             }
 
             base.ChangeFieldType(revision, revisionPropagateList);
