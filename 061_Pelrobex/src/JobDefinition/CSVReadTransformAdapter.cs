@@ -324,7 +324,7 @@ namespace Pelrobex.JobDefinition {
                     extraDataRows = 0;
                     if (extraDataRows >= 0) {
                         // Take the first header row whose column count matches the record length.
-                        for (int i = extraDataRows; i < HeaderRows; i++) {
+                        for (int i = extraDataRows; i < HeaderRows && i < _loadedData.Count; i++) {
                             if (_loadedData[i].Length == recordLen) {
                                 string[] headerFld = _loadedData[i];
                                 for (int headingIdx = 0; headingIdx < headerFld.Length; headingIdx++) {
@@ -401,9 +401,6 @@ namespace Pelrobex.JobDefinition {
 
         void IReadInitiator.RecordDifferenceList(TransformRecordDefinition existingDefinition, TransformRecordDefinition newDefinition, RevisionList revisionList) {
             int recordLen = newDefinition.FieldCount();
-            // The new record length is stored first. Position mapping then compares against the
-            // previous stored length, read from this same attribute, so this order matters.
-            existingDefinition.Attributes.SetAttribute(GlobalResources.XML_ATTR_CSV_READ_RECLEN, recordLen);
 
             string onChangeFieldValue = GetOnChangeValueFromRecordDefinition(newDefinition);
             
@@ -420,6 +417,9 @@ namespace Pelrobex.JobDefinition {
                 // manually set up renaming of fields. Hence the set-up of dataField the first time the transform is run.
                 GenerateDifferenceListForHeadingMapping(existingDefinition, newDefinition, revisionList);
             }
+            // The new record length is stored last. Position mapping compares against the
+            // previous stored length, read from this same attribute, so this order matters.
+            existingDefinition.Attributes.SetAttribute(GlobalResources.XML_ATTR_CSV_READ_RECLEN, recordLen);
         }
 
         private void GenerateDifferenceListForHeadingMapping(TransformRecordDefinition existingDefinition, TransformRecordDefinition newDefinition, RevisionList revisionList) {
