@@ -633,10 +633,9 @@ namespace Pelrobex.JobDefinition
                         {
                             // This fires when no field is yet mapped from this import name, or
                             // when the hash-matched field has a different name. If transformFld is
-                            // null, the right-hand check is only reached when the left side is
-                            // false, and it would then throw.
+                            // null, the right-hand check treats the names as different.
                             if (recordDefinition.FieldsByAttributeValue(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, importFldName).Count == 0 ||
-                                mapFldName != transformFld.Name)
+                                mapFldName != transformFld?.Name)
                             {
                                 RecordRevision revision = new RecordRevision(origMapFldName, mapFldName, RevisionType.ChangeFieldMap)
                                 {
@@ -668,7 +667,7 @@ namespace Pelrobex.JobDefinition
                                     {
                                         RecordId = recordId,
                                         FieldType = fieldType,
-                                        FieldHash = transformFld.HashCode
+                                        FieldHash = hashCode
                                     });
                                     // A type change takes precedence: the map change is already
                                     // queued, and no attribute revision is added for this row.
