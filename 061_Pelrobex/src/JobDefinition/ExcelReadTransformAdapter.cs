@@ -127,7 +127,7 @@ namespace Pelrobex.JobDefinition
           int logicalSearchStart = GetApproximateStartPositionForHeader(onChangeFieldValue);
           if (logicalSearchStart >= 0)
           {
-            for (int i = logicalSearchStart; i < HeaderRows; i++)
+            for (int i = logicalSearchStart; i < HeaderRows && i < _loadedData.Count; i++)
             {
               // An exact width match with the widest data row is preferred; the wider-or-equal
               // pass below is the fallback.
@@ -150,7 +150,7 @@ namespace Pelrobex.JobDefinition
 
             if (fieldsMapped == false)
             {
-              for (int i = logicalSearchStart; i < HeaderRows; i++)
+              for (int i = logicalSearchStart; i < HeaderRows && i < _loadedData.Count; i++)
               {
                 if (GetEstimatedDataLength(_loadedData[i]) >= greatestCount)
                 {
