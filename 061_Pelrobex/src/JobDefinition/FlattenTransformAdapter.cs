@@ -169,7 +169,8 @@ namespace Pelrobex.JobDefinition
 
         /// <summary>
         /// For flattened records the field keeps its generated name, so a rename upstream changes
-        /// only its type and sends a type-change revision under the flattened name and record.
+        /// only its type and recorded import name, and sends a type-change revision under the
+        /// flattened name and record.
         /// </summary>
         public override void RenameField(RecordRevision revision, RevisionList revisionPropagateList)
         {
@@ -179,6 +180,7 @@ namespace Pelrobex.JobDefinition
                 if (flattenFld != null)
                 {
                     flattenFld.Type = revision.FieldType;
+                    flattenFld.SetAttribute(Pelrobex.Resources.GlobalResources.XML_ATTR_IMPORT_FLD_NAME, revision.NewFieldName);
 
                     RecordRevision propRevision = new RecordRevision(flattenFld.Name, String.Empty, RevisionType.ChangeFldType);
                     propRevision.RecordId = flattenFld.RecordDefinition.RecordId;
