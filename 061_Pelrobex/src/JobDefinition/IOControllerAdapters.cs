@@ -141,6 +141,8 @@ namespace Pelrobex.JobDefinition {
 
                     return data;
                 }
+                // No matching file is left to read, so this entry in the snapshot is skipped.
+                if (_matchingFiles != null) _recordPos++;
                 return null;
             }
             finally {
