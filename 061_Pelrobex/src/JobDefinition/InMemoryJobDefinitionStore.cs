@@ -55,8 +55,9 @@ namespace Pelrobex.JobDefinition
 
             // Replaces the security list wholesale; an empty list in the incoming state clears the
             // stored one.
+            var securities = state.IntegrationSecurities.ToList();
             loadedState.IntegrationSecurities.Clear();
-            loadedState.IntegrationSecurities.AddRange(state.IntegrationSecurities);
+            loadedState.IntegrationSecurities.AddRange(securities);
         }
 
         public bool Remove(ITenantProvider tenantProvider, string userId)
@@ -75,8 +76,24 @@ namespace Pelrobex.JobDefinition
             }
 
             LoadedJobDefinitionState loadedState = loadedJobDefinitionsByTenant.LoadedJobDefinitionStates.FirstOrDefault(s => s.UserId == userId);
-            // ConcurrentBag.TryTake removes an arbitrary item, not necessarily the one just found.
-            return loadedState != null && loadedJobDefinitionsByTenant.LoadedJobDefinitionStates.TryTake(out loadedState);
+            // Removes exactly the state just found.
+            return loadedState != null && TryRemoveState(loadedJobDefinitionsByTenant.LoadedJobDefinitionStates, loadedState);
+        }
+
+        private static bool TryRemoveState(ConcurrentBag<LoadedJobDefinitionState> bag, LoadedJobDefinitionState target)
+        {
+            lock (bag)
+            {
+                var kept = new List<LoadedJobDefinitionState>();
+                var removed = false;
+                while (bag.TryTake(out var item))
+                {
+                    if (!removed && ReferenceEquals(item, target)) removed = true;
+                    else kept.Add(item);
+                }
+                foreach (var item in kept) bag.Add(item);
+                return removed;
+            }
         }
 
         public List<KeyValuePair<int, LoadedJobDefinitionsByTenant>> GetAll()
@@ -98,9 +115,8 @@ namespace Pelrobex.JobDefinition
             if (_store.TryGetValue(tenantId, out var def))
             {
                 var state = def.LoadedJobDefinitionStates.FirstOrDefault(s => s.JobDefinition?.JobId == jobId);
-                // TryTake overwrites state with whichever item it removes, which may differ from
-                // the match found above.
-                if (state != null && def.LoadedJobDefinitionStates.TryTake(out state))
+                // Removes exactly the match found above.
+                if (state != null && TryRemoveState(def.LoadedJobDefinitionStates, state))
                 {
                     return state.JobDefinition;
                 }
