@@ -348,6 +348,7 @@ namespace Pelrobex.JobDefinition
                 : DEFAULT_FLAT_DS_RECORD_ID;
 
             TransformRecordDefinition tfmRecDef;
+            List<string> reusedFieldNames = null;
 
             // A disconnected record gets a fresh hash and the unaltered id, because it is never
             // added to the transform and cannot clash there.
@@ -365,6 +366,7 @@ namespace Pelrobex.JobDefinition
             {
                 // Reuse the existing top-level record rather than creating a duplicate.
                 tfmRecDef = TransformDefinition.TopRecordDefinition;
+                reusedFieldNames = tfmRecDef.FieldIds();
             }
             else
             {
@@ -386,8 +388,10 @@ namespace Pelrobex.JobDefinition
             // giving each a field name that is unique within the record.
             foreach (SchemaField srcFld in srcRec.Fields)
             {
-                // Fields are only added, never cleared, so a reused record gains extra renamed
-                // fields when a name already exists, for example "id" becoming a unique variant.
+                // Fields are only added, never cleared; on a reused record a field whose name was
+                // already there is skipped rather than added again under a unique variant.
+                if (reusedFieldNames != null && reusedFieldNames.Contains(srcFld.Name))
+                    continue;
                 string uniqueFieldName = tfmRecDef.GenerateUniqueFieldName(srcFld.Name);
                 TransformRecordField tfmFld = tfmRecDef.CreateField(uniqueFieldName);
                 tfmFld.Type = MapFieldType(srcFld.DataType);
