@@ -129,6 +129,10 @@ namespace Pelrobex.JobDefinition
             }
             var result = new JobDefinition(loadFile);
             result.ConcurrentInstances = instance.MaxInstances;
+            if (instance.IntegrationId != result.JobId)
+            {
+                throw new JobDefinitionException(string.Format(JobDefinitionRsrc.JOB_DEF_NON_MATCHING_JOB_ID, instance.IntegrationId, result.JobId));
+            }
             // An upgrade also saves the job, so opening an old file rewrites it on disk; the
             // definition is then rebuilt from its upgraded XML and the upgrade messages are
             // carried across.
@@ -261,9 +265,12 @@ namespace Pelrobex.JobDefinition
 
         public bool HasAutosavedVersion(string jobId)
         {
-            // Looks up the name derived from the job id without making it unique, so a job whose
-            // config file got a generated unique name is checked under the wrong path.
-            var autosavedFile = DetermineConfigurationFileBase(jobId, false, _configurationServices) + AUTOSAVE_EXTENSION;
+            // Uses the config file name from the repository record; without a record it falls
+            // back to the name derived from the job id.
+            var integrationInstance = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync<IntegrationInstanceDto>(async () => await RetrieveIntegrationInstance(jobId, false));
+            var autosavedFile = integrationInstance != null
+                ? _fileSystem.Path.ChangeExtension(integrationInstance.ConfigurationFile, AUTOSAVE_EXTENSION)
+                : DetermineConfigurationFileBase(jobId, false, _configurationServices) + AUTOSAVE_EXTENSION;
             string autsavedPath = _fileSystem.Path.Combine(_configurationProvider.WorkPath, autosavedFile);
             return _fileSystem.File.Exists(autsavedPath);
         }
