@@ -42,8 +42,8 @@ namespace Pelrobex.JobDefinition
                 {
                     readInitiator.InitialiseTransformRecords();
                     revisionList.Add(new RecordRevision(RevisionType.NoTransformRecordDefinition));
-                    // Returns before the commit, so the transaction opened above is left open on
-                    // this path.
+                    // Commits the transaction opened above before returning on this path.
+                    transformDef.JobDefinition.CommitChanges();
                     return revisionList;
                 }
 
@@ -128,7 +128,7 @@ namespace Pelrobex.JobDefinition
                         for (var valueIndex = 0; valueIndex < onChangeFieldValues.Count; valueIndex++)
                         {
                             var newRecordDefName = onChangeFieldValues[valueIndex];
-                            readInitiator.GenerateRecordDefinition(newRecordDefName, string.Empty, false);
+                            readInitiator.GenerateRecordDefinition(newRecordDefName, string.Empty, false).ParentRecordId = transformDef[0].RecordId;
                             var revision = new RecordRevision(RevisionType.NewRecord);
                             revision.RecordId = newRecordDefName;
                             revision.ParentId = transformDef[0].RecordId;
