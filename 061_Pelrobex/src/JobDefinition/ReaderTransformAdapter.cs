@@ -129,7 +129,7 @@ namespace Pelrobex.JobDefinition
                 // instead.
                 if (!recordDef.HasField(revision.FieldName))
                 {
-                    return;
+                    continue;
                 }
                 recordDef.DeleteFieldByName(revision.FieldName);
                 revisionPropagateList.Add(revision);
