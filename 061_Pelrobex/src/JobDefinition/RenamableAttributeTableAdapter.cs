@@ -175,10 +175,11 @@ namespace Pelrobex.JobDefinition
                 fldDef1.HashCode = TransformDefinition.JobDefinition.GenerateHash();
                 fldDef2.HashCode = aggRev[1].NewFieldHash;
                 fldDef1.HashCode = aggRev[0].NewFieldHash;
-                // The same revision object is reused and its record id is overwritten for each
-                // output record, so it is added once per record with a changed id.
-                revision.RecordId = recordId;
-                revisionPropagateList.Add(revision);
+                // A copy of the revision is made for each output record, so each one carries its
+                // own record id.
+                RecordRevision newRevision = revision.MemberwiseClone();
+                newRevision.RecordId = recordId;
+                revisionPropagateList.Add(newRevision);
             });
         }
         #endregion
