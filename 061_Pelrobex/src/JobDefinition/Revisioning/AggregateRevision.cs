@@ -49,9 +49,10 @@ namespace Pelrobex.JobDefinition.Revisioning
             }
             set
             {
-                // Setting by index inserts and shifts the items; it does not replace the existing
-                // item.
-                Insert(index, value);
+                // Setting by index replaces the existing item.
+                value.RevisionType = RevisionType;   // Ensure that the revision types match across all sub revisions.
+                value.RecordId = RecordId;           // Ensure that the record id matches its parent
+                _revisions[index] = value;
             }
         }
 
