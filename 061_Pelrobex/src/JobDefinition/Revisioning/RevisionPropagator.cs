@@ -170,9 +170,10 @@ public class RevisionPropagator
         //first check Those that are changes are not deleted for example NewField followed by DeleteField
         RevisionList lower=new RevisionList();
         //iterate backwards so as to remove duplicate
-        for (int i = revisions.Count - 1; i >= 0; i--)
+        RecordRevision[] snapshot = revisions.ToArray();
+        for (int i = snapshot.Length - 1; i >= 0; i--)
         {
-            RecordRevision item = revisions[i];
+            RecordRevision item = snapshot[i];
             RecordRevision fldSwap;
             if (IsFieldSwap(revisions, item, out fldSwap))
             {
