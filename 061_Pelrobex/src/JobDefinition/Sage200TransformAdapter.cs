@@ -99,7 +99,7 @@ namespace Pelrobex.JobDefinition
                 {
                     return fld.Name;
                 }
-                else if (field == GlobalResources.XML_GENERIC_TYPE_ATTR)
+                else if (field == GlobalResources.XML_ATTR_FLD_TYPE || field == GlobalResources.XML_GENERIC_TYPE_ATTR)
                 {
                     return fld.Type;
                 }
