@@ -176,10 +176,11 @@ namespace Pelrobex.JobDefinition.Schema
                 }
             }
 
-            // This reads HeaderRows - 1 without the range check FieldNames does, so it relies on
-            // HeaderRows being at least 1 and within the buffered rows whenever HasHeader is set.
-            var headerRow = _options.HasHeader && _rows.Count > 0
-                ? _rows[_options.HeaderRows - 1]
+            // This reads HeaderRows - 1 with the same range check FieldNames does, so a header row
+            // that is absent from the buffered rows falls back to positional names.
+            var headerIdx = _options.HeaderRows - 1;
+            var headerRow = _options.HasHeader && headerIdx >= 0 && headerIdx < _rows.Count
+                ? _rows[headerIdx]
                 : null;
 
             for (int col = 0; col < columnsAtKey; col++)
