@@ -69,14 +69,14 @@ namespace Pelrobex.JobDefinition.Schema
                 foreach (var rec in newSnapshot.Records)
                 {
                     // Records without a parent are top-level and already covered by the field
-                    // diff; each child is reported as new and attached to the previous top
-                    // record's id.
+                    // diff; each child is reported as new, with direct children of the top record
+                    // attached to the previous top record's id.
                     if (string.IsNullOrEmpty(rec.ParentRecordId))
                         continue;
                     result.NewRecords.Add(new SchemaRevision(SchemaRevisionType.NewRecord)
                     {
                         RecordId = rec.RecordId,
-                        ParentId = topId
+                        ParentId = rec.ParentRecordId == newSnapshot.TopRecord?.RecordId ? topId : rec.ParentRecordId
                     });
                 }
                 return result;
