@@ -164,6 +164,9 @@ namespace Pelrobex.JobDefinition.Schema
         private void ApplyNewRecord(TransformDefinition tfmDef, SchemaSnapshot projected, SchemaRevision revision, IReaderSchemaStrategy strategy, RevisionList toPropagate, Dictionary<SchemaRecord, string> createdIdByProjectedRecord)
         {
             SchemaRecord snapRec = ResolveProjectedRecord(projected, revision.MatchKey, revision.RecordId);
+            // A new record needs a real match by key or id, not the top-record fallback.
+            if (snapRec != null && !(revision.MatchKey != null && string.Equals(snapRec.MatchKey, revision.MatchKey, StringComparison.Ordinal)) && !string.Equals(snapRec.RecordId, revision.RecordId, StringComparison.Ordinal))
+                snapRec = null;
             if (snapRec == null)
                 throw new JobDefinitionException(string.Format("Record '{0}' (match key '{1}') is not present in the detected schema.", revision.RecordId, revision.MatchKey));
 
