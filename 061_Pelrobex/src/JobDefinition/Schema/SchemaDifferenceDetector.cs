@@ -132,7 +132,8 @@ namespace Pelrobex.JobDefinition.Schema
                 SchemaRecord curRec = currentSnapshot.Records[i];
                 // Unmatched current records, including those sharing a key already matched by an
                 // earlier one, become new-record revisions.
-                if (curRec.MatchKey != null && matchedCurrentKeys.Contains(curRec.MatchKey))
+                if (curRec.MatchKey != null && matchedCurrentKeys.Contains(curRec.MatchKey)
+                    && object.ReferenceEquals(currentByMatchKey[curRec.MatchKey], curRec))
                     continue;
 
                 results.Revisions.Add(new SchemaRevision(SchemaRevisionType.NewRecord)
