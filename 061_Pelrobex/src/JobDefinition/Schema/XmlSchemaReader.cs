@@ -206,6 +206,10 @@ namespace Pelrobex.JobDefinition.Schema
             if (name.Namespace == XNamespace.None)
                 return name.LocalName;
 
+            // The xml namespace is bound to the reserved "xml" prefix and is never declared.
+            if (name.Namespace == XNamespace.Xml)
+                return "xml:" + name.LocalName;
+
             // Recording namespaces in order of first qualified use gives the declaration order in
             // the snapshot.
             if (!_namespacesInUse.Contains(name.Namespace))
