@@ -71,11 +71,22 @@ public class OneDriveFile : IFile
         => Open(path, mode, access, FileShare.None);
 
     /// <summary>
-    /// Only the access value decides the result: Read opens a download stream and every other
-    /// access starts an empty write buffer. Mode and share are not consulted.
+    /// Read access opens a download stream. Otherwise Append, Open and OpenOrCreate load the
+    /// existing content into the buffer, and the other modes start an empty write buffer. Share is
+    /// not consulted.
     /// </summary>
     public FileSystemStream Open(string path, FileMode mode, FileAccess access, FileShare share)
-        => access == FileAccess.Read ? OpenRead(path) : OpenWrite(path);
+    {
+        if (access == FileAccess.Read) return OpenRead(path);
+        if (mode == FileMode.Append) return OpenAppend(path);
+        if (mode == FileMode.Open || mode == FileMode.OpenOrCreate)
+        {
+            var stream = OpenAppend(path);
+            stream.Position = 0;
+            return stream;
+        }
+        return OpenWrite(path);
+    }
 
     public StreamWriter AppendText(string path) => new StreamWriter(OpenAppend(path));
     public StreamReader OpenText(string path) => new StreamReader(OpenRead(path));
