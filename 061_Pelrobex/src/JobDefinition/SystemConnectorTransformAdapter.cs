@@ -342,14 +342,15 @@ namespace Pelrobex.JobDefinition
                     {
                         // The field is re-pointed when no field carries this import name yet, or
                         // when the mapped name differs from the field found by hash.
-                        if (recordDefinition.FieldsByAttributeValue(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, importFldName).Count == 0 || fldName != existingFld.Name)
+                        if (recordDefinition.FieldsByAttributeValue(GlobalResources.XML_ATTR_IMPORT_FLD_NAME, importFldName).Count == 0 || existingFld == null || fldName != existingFld.Name)
                         {
                             RecordRevision hashRevision = new RecordRevision(importFldName, null, RevisionType.ChangeFieldHash) { RecordId = importRecordId, FieldHash = recordDefinition.FieldByName(fldName).HashCode, NewFieldHash = hashCode };
                             hashRevision.Attributes.Add(GlobalResources.XML_ATTR_LOG_DEF_FLD_LOGKEY, dr[GlobalResources.XML_ATTR_LOG_DEF_FLD_LOGKEY]);
                             revisions.Add(hashRevision);
 
                             // The field is being re-pointed, so it must not also be deleted.
-                            RecordRevision deleteRevision = revisions.FirstOrDefault(rev => rev.FieldName == fldName && rev.RevisionType == RevisionType.DeleteField);
+                            string fldImportName = recordDefinition.FieldByName(fldName).AttributeByName(GlobalResources.XML_ATTR_IMPORT_FLD_NAME);
+                            RecordRevision deleteRevision = revisions.FirstOrDefault(rev => rev.FieldName == fldImportName && rev.RevisionType == RevisionType.DeleteField);
                             if (deleteRevision != null)
                             {
                                 revisions.Remove(deleteRevision);
@@ -359,7 +360,7 @@ namespace Pelrobex.JobDefinition
                             // must hold a field with this import name.
                             if (parentFld.Type != fieldType)
                             {
-                                revisions.Add(new RecordRevision(importFldName, string.Empty, RevisionType.ChangeFldType) { RecordId = importRecordId, FieldType = fieldType, FieldHash = existingFld.HashCode });
+                                revisions.Add(new RecordRevision(importFldName, string.Empty, RevisionType.ChangeFldType) { RecordId = importRecordId, FieldType = fieldType, FieldHash = hashCode });
                             }
                         }
                     }
