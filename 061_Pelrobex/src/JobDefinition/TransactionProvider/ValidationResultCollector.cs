@@ -86,9 +86,16 @@ namespace Pelrobex.JobDefinition.TransactionProvider
             }
             lock (this._lock)
             {
-                // Every matching status overwrites the stored one, so the last status received
-                // wins even after the terminal signal.
-                this._transformStatus = transformStatus;
+                // Every matching status overwrites the stored one until a terminal status has
+                // been stored; after that the terminal status is kept.
+                TransformStatus stored = this._transformStatus;
+                if (stored == null
+                 || (stored.Status != TransformStatusOptions.Completed
+                  && stored.Status != TransformStatusOptions.Cancelled
+                  && stored.Status != TransformStatusOptions.Error))
+                {
+                    this._transformStatus = transformStatus;
+                }
             }
             if (transformStatus.Status == TransformStatusOptions.Completed
              || transformStatus.Status == TransformStatusOptions.Cancelled
