@@ -293,7 +293,7 @@ namespace Pelrobex.JobDefinition
                     // A new id that another transform in the job already uses is refused.
                     // Re-assigning the current value skips this check through the inequality
                     // above.
-                    if (_jobDef.HasTransform(value) == true)
+                    if (StandaloneMode == false && _jobDef.HasTransform(value) == true)
                     {
                         throw new JobDefinitionException(string.Format(JobDefinitionRsrc.JOB_DEF_DUPLICATE_TRANSFORM_ID, _transformId, value));
                     }
@@ -301,7 +301,7 @@ namespace Pelrobex.JobDefinition
                     // Children are re-pointed before the own id changes. ChildrenTransforms looks
                     // them up by the current _transformId, so after the change they could no
                     // longer be found.
-                    foreach (TransformDefinition item in ChildrenTransforms)
+                    foreach (TransformDefinition item in ChildrenTransforms ?? new List<TransformDefinition>())
                     {
                         item.ParentId = value;
                     }
@@ -328,6 +328,7 @@ namespace Pelrobex.JobDefinition
                 // The change test is made before any assignment, so the re-prioritisation below
                 // compares against the value held on entry.
                 bool parentHasChanged = _parentId != value;
+                string origParent = _parentId;
 
                 // only set the inherted values if the transform type can support a parent
                 if (TransformType != TransformTypes.eRead && string.IsNullOrEmpty(_parentId))
@@ -336,7 +337,6 @@ namespace Pelrobex.JobDefinition
                     SetInheritableValues();
                 };
 
-                string origParent = _parentId;
                 _parentId = value;
                 // The parentid attribute is written on every set, even when the value is
                 // unchanged.
@@ -375,8 +375,14 @@ namespace Pelrobex.JobDefinition
             {
                 _transformType = value;
                 // Setting a Reader or Writer type creates a fresh IOController and appends its
-                // node. Setting such a type again appends another controller node.
+                // node. Any controller node already present is removed first.
                 SetAttribute("type", ((int)value).ToString());
+
+                XmlNode oldIocNode = _transformDefinitionNode.SelectSingleNode(GlobalResources.XML_IOCTRL_OUTER_NODE);
+                if (oldIocNode != null)
+                {
+                    _transformDefinitionNode.RemoveChild(oldIocNode);
+                }
 
                 //transform related IOControllers are strongly typed-they
                 //must correspond to the transform types of calling parents
@@ -473,7 +479,7 @@ namespace Pelrobex.JobDefinition
                     int.TryParse(origPriorityStr, out origPriority);
                 }
 
-                if (value <= 0 && value > siblingCount)
+                if (value <= 0 || value > siblingCount)
                 {
                     throw new ArgumentOutOfRangeException("Priority", string.Format("Priority must be in range [{0}-{1}].", 1, siblingCount));
                 }
@@ -769,11 +775,11 @@ namespace Pelrobex.JobDefinition
         /// definition the method will throw an InvalidOperationException.</exception>
         public TransformRecordDefinition CreateTransformRecord(string recordId, TransformRecordDefinition incomingRecDef)
         {
-            // With a sibling record, the new record takes the sibling's parent and the sibling's
-            // hashcode. The hash check in the overload below then rejects it while the sibling is
-            // still present. Without a sibling, a fresh job hash is used.
+            // With a sibling record, the new record takes the sibling's parent. A record of another
+            // transform also gives its hashcode, which ties the two transforms' records together; a
+            // sibling in this transform, or no sibling, gives a fresh job hash.
             return CreateTransformRecord(recordId, incomingRecDef != null ? incomingRecDef.ParentRecordId : string.Empty,
-                                         incomingRecDef != null ? incomingRecDef.HashCode : this.JobDefinition.GenerateHash());
+                                         incomingRecDef != null && incomingRecDef.TransformDefinition != this ? incomingRecDef.HashCode : this.JobDefinition.GenerateHash());
         }
 
         /// <summary>
