@@ -33,8 +33,8 @@ namespace Pelrobex.JobDefinition
         }
 
         /// <summary>
-        /// The flag is passed on, but ValidateChildTransforms never reads it: rehashing depends
-        /// only on whether every match succeeds.
+        /// The flag is passed on; ValidateChildTransforms rehashes only when it is set and every
+        /// match succeeds.
         /// </summary>
         public void Validate(bool rehashChildTransforms)
         {
@@ -142,7 +142,7 @@ namespace Pelrobex.JobDefinition
                     }
                 }
             }
-            if (dependencyListValid)
+            if (dependencyListValid && rehashChildTransforms)
             {
                 RehashChildTransforms();
             }
