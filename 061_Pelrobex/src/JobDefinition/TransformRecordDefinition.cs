@@ -84,6 +84,10 @@ namespace Pelrobex.JobDefinition
                     }
                     catch(Exception)
                     {
+                        if (_recordId != oldRecordId)
+                        {
+                            SetRecordId(oldRecordId);
+                        }
                         RepositionChildren(oldRecordId, children);
                         throw;
                     }
