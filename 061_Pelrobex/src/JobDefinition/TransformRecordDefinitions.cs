@@ -81,10 +81,11 @@ namespace Pelrobex.JobDefinition
             // index alone.
             if (_hashIndex.Remove(recDef))
             {
-                // The rebuild runs before the name index removal and reads the name index, so the
-                // record being removed is still grouped under its parent after this call.
+                // The rebuild runs after the name index removal and reads the name index, so the
+                // removed record is no longer grouped under its parent after this call.
+                var removed = _nameIndex.Remove(recDef);
                 RebuildParentIndex();
-                return _nameIndex.Remove(recDef);
+                return removed;
             }
 
             return false;
