@@ -49,5 +49,22 @@ namespace JobDefinition.Tests
             Assert.Throws<JobDefinitionException>(() => code.Name = "Name");
             Assert.Equal(new[] { "CustomerCode", "Name" }, record.FieldIds().ToArray());
         }
+
+        [Fact]
+        public void FieldLeftWithoutATypeLoadsBackAndARenamedLoadedFieldReadsItsNewName()
+        {
+            var jobDef = new Pelrobex.JobDefinition.JobDefinition();
+            jobDef.CreateTransform(null, "RDR00001", TransformTypes.eRead, (int)eInputReaderType.eCSVReader)
+                .CreateTransformRecord("Customer").CreateField("Code");
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            jobDef.SaveDocument(file);
+
+            var loaded = new Pelrobex.JobDefinition.JobDefinition(file);
+            File.Delete(file);
+            TransformRecordField code = loaded.TransformDefinitionByHash("RDR00001").RecordDefById("Customer").FieldByName("Code");
+            code.Name = "CustomerCode";
+
+            Assert.Equal("CustomerCode", code.AttributeByName(GlobalResources.XML_ATTR_FLD_NAME));
+        }
     }
 }

@@ -92,6 +92,7 @@ namespace Pelrobex.JobDefinition
                     // index has no key to move.
                     HashCollection?.ChangeKey(this, value);
                     _hashCode = value;
+                    _attributeCache.Remove("hashcode");
                 }
             }
         }
@@ -122,6 +123,7 @@ namespace Pelrobex.JobDefinition
                     _fieldAttribs.SetAttribute(GlobalResources.XML_ATTR_FLD_NAME, value);
                     NameCollection?.ChangeKey(this, value);
                     _fieldName = value;
+                    _attributeCache.Remove(GlobalResources.XML_ATTR_FLD_NAME);
                 }
             }
         }
@@ -136,7 +138,7 @@ namespace Pelrobex.JobDefinition
             set
             {
                 // Type goes through SetAttribute so the attribute cache sees the new numeric
-                // value. Name and HashCode skip this path and do not update the cache.
+                // value. Name and HashCode skip this path and refresh the cache in their own setters.
                 SetAttribute(GlobalResources.XML_ATTR_FLD_TYPE, Convert.ToInt32(value).ToString());
                 _fieldType = value;
             }
@@ -263,12 +265,12 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         private XmlNode Create(string name, string hashCode)
         {
-            // New fields start with an empty type attribute. Re-reading such a node through the
-            // XmlNode constructor would fail to parse the type.
+            // New fields start with the type attribute holding the default numeric type, so
+            // re-reading such a node through the XmlNode constructor parses the type.
             var fieldNode = _docHelper.GenerateNode(GlobalResources.XML_NODE_FLD_HDR);
             var fieldAttr = new AttributeHelper(fieldNode);
             fieldAttr.SetAttribute(GlobalResources.XML_ATTR_FLD_NAME, name);
-            fieldAttr.SetAttribute(GlobalResources.XML_ATTR_FLD_TYPE, string.Empty);
+            fieldAttr.SetAttribute(GlobalResources.XML_ATTR_FLD_TYPE, Convert.ToInt32(_fieldType).ToString());
             fieldAttr.SetAttribute("hashcode", hashCode);
             _fieldName = name;
             _hashCode = hashCode;
