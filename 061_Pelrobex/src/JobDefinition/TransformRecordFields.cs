@@ -80,6 +80,13 @@ namespace Pelrobex.JobDefinition
                     var tmpHashItems = _internalHashIndex;
                     var tmpNameItems = _internalNameIndex;
 
+                    var dupHash = tmpHashItems.GroupBy(i => i.HashCode).FirstOrDefault(g => g.Count() > 1);
+                    ExceptionExtensions.Check<DuplicateKeyException>(dupHash == null,
+                        JobDefinitionRsrc.TFM_DEF_DUP_VALUE, "HashCode", dupHash?.Key);
+                    var dupName = tmpNameItems.GroupBy(i => i.Name).FirstOrDefault(g => g.Count() > 1);
+                    ExceptionExtensions.Check<DuplicateKeyException>(dupName == null,
+                        JobDefinitionRsrc.TFM_DEF_DUP_VALUE, "Name", dupName?.Key);
+
                     _internalHashIndex = new HashIdx();
 
                     tmpHashItems.ToList().ForEach(i =>
@@ -96,11 +103,10 @@ namespace Pelrobex.JobDefinition
 
                     tmpNameItems.ToList().ForEach(i =>
                     {
-                        i.HashCollection = null;
                         i.NameCollection = null;
                         i.EnableDuplicateChecks = true;
-                        // Re-adding goes through the keyed collections, so duplicates allowed
-                        // during sequential mode throw here.
+                        // Re-adding goes through the keyed collections; duplicates allowed
+                        // during sequential mode are rejected before the indices are replaced.
                         _internalNameIndex.Add(i);
                     });
                 }
@@ -146,8 +152,11 @@ namespace Pelrobex.JobDefinition
             if (_fastAccess)
             {
                 string nameValue = string.Empty;
-                // A field the indexer rejects is added only to the hash index. The name is checked
-                // for duplicates before the hash code is.
+                // A field the indexer rejects is added only to the hash index. The hash code is checked
+                // for duplicates before the name is.
+                ExceptionExtensions.Check<DuplicateKeyException>(!_internalHashIndex.Contains(field.HashCode),
+                    JobDefinitionRsrc.TFM_DEF_DUP_VALUE, "HashCode", field.HashCode);
+
                 if (_indexer.Invoke(field, out nameValue))
                 {
                     ExceptionExtensions.Check<DuplicateKeyException>(!_internalNameIndex.Contains(nameValue),
@@ -155,9 +164,6 @@ namespace Pelrobex.JobDefinition
                     
                     _internalNameIndex.Add(field);
                 }
-                    
-                ExceptionExtensions.Check<DuplicateKeyException>(!_internalHashIndex.Contains(field.HashCode),
-                    JobDefinitionRsrc.TFM_DEF_DUP_VALUE, "HashCode", field.HashCode);
 
                 _internalHashIndex.Add(field);
             }
@@ -190,10 +196,8 @@ namespace Pelrobex.JobDefinition
 
         public void CopyTo(TransformRecordField[] array, int arrayIndex)
         {
+            // Copies from the name index, matching Count and enumeration.
             _internalNameIndex.CopyTo(array, arrayIndex);
-            // Both indices copy from the same start, so the hash entries overwrite the name
-            // entries.
-            _internalHashIndex.CopyTo(array, arrayIndex);
         }
 
         #endregion
