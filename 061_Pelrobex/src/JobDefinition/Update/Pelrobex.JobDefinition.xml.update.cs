@@ -183,9 +183,9 @@ namespace Pelrobex.JobDefinition.Update
                 // in hierarchical file read, new property "rec type length" has been added.
                 if (tfmDef.TransformType == TransformTypes.eRead && tfmDef.TransformSubType == 6)
                 {
-                    // Unlike the other steps, this call passes true as the final argument to
+                    // Like the other steps, this call passes false as the final argument to
                     // SetProperty.
-                    tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_FIX_READ_HIER_REC_TYPE_LENGTH, DEF_RECTYPE_LENGTH.ToString(), true);
+                    tfmDef.Options.SetProperty(GlobalResources.XML_ATTR_FIX_READ_HIER_REC_TYPE_LENGTH, DEF_RECTYPE_LENGTH.ToString(), false);
                 }
             }
             this._jobDef.Version = this.Version;
