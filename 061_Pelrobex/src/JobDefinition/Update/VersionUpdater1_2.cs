@@ -70,6 +70,7 @@ namespace Pelrobex.JobDefinition.Update
             // The final false argument matches the "overwrite=false" form shown in the layout
             // comment.
             transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE, string.Empty, false);
+            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITE_NAMESPACE, string.Empty, false);
             foreach (TransformRecordDefinition recordDef in transformDef)
             {
                 recordDef.SetAttribute(GlobalResources.XML_ATTR_XML_WRITE_NAMESPACE, string.Empty);
