@@ -26,7 +26,7 @@ namespace Pelrobex.JobDefinition.Update
             {
                 if (transformDef.TransformType == TransformTypes.eRead && transformDef.TransformSubType == 3)
                 {
-                    transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_WRITE_INIT_PATH_NAMESPACE, string.Empty, true);
+                    transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT, string.Empty, false);
                 }
             }
 
