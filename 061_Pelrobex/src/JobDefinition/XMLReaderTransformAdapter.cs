@@ -261,19 +261,23 @@ namespace Pelrobex.JobDefinition
         {
             if (record != null && record.ChildrenRecords.Count > 0)
             {
-                foreach (TransformRecordDefinition child in record.ChildrenRecords)
+                foreach (TransformRecordDefinition child in record.ChildrenRecords.ToList())
                 {
                     DetectEmtpyRecords(child);
+                }
 
-                    // A record with no fields of its own gets removed and its xpath prefixed onto
-                    // each child, so "a" over "b" yields a child xpath of "a/b".
-                    if (record.FieldCount() == 0)
+                // A record with no fields of its own gets removed and its xpath prefixed onto
+                // each child, so "a" over "b" yields a child xpath of "a/b". The children are read
+                // again here, as a folded child has handed its own children up to this record.
+                if (record.FieldCount() == 0)
+                {
+                    foreach (TransformRecordDefinition child in record.ChildrenRecords)
                     {
                         string parentPath = record.Attributes.AttributeByName(GlobalResources.XML_ATTR_XML_READ_XPATH);
                         string childPath = child.Attributes.AttributeByName(GlobalResources.XML_ATTR_XML_READ_XPATH);
                         child.Attributes.SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, parentPath + GlobalResources.XML_XPATH_SEPARATOR + childPath);
-                        TransformDefinition.DeleteRecord(record.RecordId, true); 
                     }
+                    TransformDefinition.DeleteRecord(record.RecordId, true);
                 }
             }
         }
@@ -480,9 +484,12 @@ namespace Pelrobex.JobDefinition
                         a => XNamespace.Get(a.Value))
                     .ToDictionary(g => g.Key, g => g.First());
 
-                // ToDictionary throws on duplicate keys, so redeclaring the same prefix on a
-                // nested element makes this fail.
-                outputSpaces = outputSpaces.Concat(y).ToDictionary(x => x.Key, x => x.Value);
+                // When the same prefix is redeclared on a nested element, the first declaration
+                // found in the document is kept.
+                foreach (var kv in y)
+                {
+                    if (!outputSpaces.ContainsKey(kv.Key)) outputSpaces.Add(kv.Key, kv.Value);
+                }
             }
 
             return outputSpaces;
