@@ -85,9 +85,8 @@ namespace Pelrobex.Connectors.Cybersource
             }
             request.merchantReferenceCode = merchantTransactionIdentifier;
             request.orderRequestToken = transaction.GetValueNullReturn("orderRequestToken") as string;
-            // The same orderRequestToken value is sent as both orderRequestToken and
-            // linkToRequest.
-            request.linkToRequest = transaction.GetValueNullReturn("orderRequestToken") as string;
+            // linkToRequest carries the identifier of a prior request, when one is supplied.
+            request.linkToRequest = transaction.GetValueNullReturn("linkToRequest") as string;
 
             // Each section object is created only when the map has fields for it. Unmapped
             // sections stay null.

@@ -74,7 +74,7 @@ namespace Pelrobex.Connectors.Cybersource
 
 			request.orderRequestToken = transaction.GetValueNullReturn(CybersourceConstants.FIELD_ORD_REQUEST_TOKEN) as string;
 
-			request.linkToRequest = transaction.GetValueNullReturn(CybersourceConstants.FIELD_ORD_REQUEST_TOKEN) as string;
+			request.linkToRequest = transaction.GetValueNullReturn("linkToRequest") as string;
 
 			List<FieldAttributes> fields = _wrapper.GetFieldsForObject(transaction, CybersourceConstants.REQ_OBJ_BILL_TO);
 			// Each sub-object is created only when at least one field is mapped to it. Unmapped
