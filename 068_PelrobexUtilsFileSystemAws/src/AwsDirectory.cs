@@ -287,6 +287,10 @@ namespace Pelrobex.Utils.FileSystem.Aws
             var (destBucket, destKey) = _mapper.Map(destDirName);
             var normalizedSourceKey = NormalizePrefix(sourceKey);
             var normalizedDestKey = NormalizePrefix(destKey);
+            if (sourceBucket == destBucket && normalizedDestKey.StartsWith(normalizedSourceKey, StringComparison.Ordinal))
+            {
+                throw new IOException($"The destination '{destDirName}' is the source directory or lies inside it.");
+            }
 
             var request = new ListObjectsV2Request
             {

@@ -103,6 +103,15 @@ namespace FileSystem.Aws.Tests
         }
 
         [Fact]
+        public void MoveIntoItsOwnSubfolderIsRefusedAndKeepsTheFiles()
+        {
+            _fs.File.WriteAllText(_bucket + "/m/x.txt", "x");
+
+            Assert.Throws<System.IO.IOException>(() => _fs.Directory.Move(_bucket + "/m", _bucket + "/m/sub"));
+            Assert.Equal("x", _fs.File.ReadAllText(_bucket + "/m/x.txt"));
+        }
+
+        [Fact]
         public void WatcherRaisesCreatedFromBucketNotifications()
         {
             var sqs = AwsSqsClientBuilder.Build(_options);
