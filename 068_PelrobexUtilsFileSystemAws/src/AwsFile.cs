@@ -54,7 +54,7 @@ namespace Pelrobex.Utils.FileSystem.Aws
             using var reader = new StreamReader(OpenRead(path), encoding);
             var lines = new List<string>();
             // While EndOfStream is false, ReadLine returns a line, so the null-forgiving operator
-            // holds. Empty lines are kept here, unlike in ReadAllLines(string).
+            // holds. Empty lines are kept here, as in ReadAllLines(string).
             while (!reader.EndOfStream)
             {
                 lines.Add(reader.ReadLine()!);
@@ -345,10 +345,14 @@ namespace Pelrobex.Utils.FileSystem.Aws
         public string[] ReadAllLines(string path)
         {
             var text = ReadAllText(path);
-            // Splitting on both characters with RemoveEmptyEntries drops blank lines. For example,
-            // "a\r\n\r\nb" yields ["a", "b"], whereas ReadAllLines(path, encoding) keeps empty
-            // lines.
-            return text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            // Lines are read one at a time so blank lines are kept. For example,
+            // "a\r\n\r\nb" yields ["a", "", "b"], matching ReadAllLines(path, encoding).
+            var lines = new List<string>();
+            using var lineReader = new StringReader(text);
+            string? line;
+            while ((line = lineReader.ReadLine()) != null)
+                lines.Add(line);
+            return lines.ToArray();
         }
 
         /// <summary>

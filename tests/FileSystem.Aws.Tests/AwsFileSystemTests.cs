@@ -112,6 +112,20 @@ namespace FileSystem.Aws.Tests
         }
 
         [Fact]
+        public void FailedUploadReachesTheWriter()
+        {
+            Assert.ThrowsAny<AmazonS3Exception>(() => _fs.File.WriteAllText("missing" + _bucket + "/a.txt", "a"));
+        }
+
+        [Fact]
+        public void ReadAllLinesKeepsBlankLines()
+        {
+            _fs.File.WriteAllText(_bucket + "/lines.txt", "a\r\n\r\nb");
+
+            Assert.Equal(new[] { "a", "", "b" }, _fs.File.ReadAllLines(_bucket + "/lines.txt"));
+        }
+
+        [Fact]
         public void WatcherRaisesCreatedFromBucketNotifications()
         {
             var sqs = AwsSqsClientBuilder.Build(_options);
