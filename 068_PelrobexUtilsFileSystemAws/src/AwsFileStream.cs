@@ -45,6 +45,9 @@ namespace Pelrobex.Utils.FileSystem.Aws
                     }
                     catch
                     {
+                        _disposed = true;
+                        base.Dispose(disposing);
+                        throw;
                     }
                 }
                 _disposed = true;
