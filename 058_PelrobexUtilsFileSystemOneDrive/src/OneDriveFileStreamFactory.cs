@@ -101,12 +101,15 @@ internal sealed class OneDriveFileStreamFactory : IFileStreamFactory
 #endif
 
     /// <summary>
-    /// Only the name of the FileStream is used. The returned stream starts empty and has no upload
-    /// callback, so no content is read from the wrapped stream or written to the drive.
+    /// The FileStream's content is copied into the returned stream, which has no upload callback,
+    /// so nothing is written to the drive.
     /// </summary>
     public FileSystemStream Wrap(FileStream fileStream)
     {
         if (fileStream == null) throw new ArgumentNullException("fileStream");
-        return new OneDriveFileStream(new MemoryStream(), fileStream.Name);
+        var memoryStream = new MemoryStream();
+        fileStream.CopyTo(memoryStream);
+        memoryStream.Position = 0;
+        return new OneDriveFileStream(memoryStream, fileStream.Name);
     }
 }

@@ -119,9 +119,11 @@ namespace Pelrobex.Utils.FileSystem.Aws
         {
             if (fileStream == null)
                 throw new ArgumentNullException(nameof(fileStream));
-            // Only the name of the local stream is kept; the new stream starts empty over a
-            // MemoryStream and never reads the file's contents.
-            return new AwsFileStream(new MemoryStream(), fileStream.Name);
+            // The local stream's contents are copied into a MemoryStream that backs the new stream.
+            var memoryStream = new MemoryStream();
+            fileStream.CopyTo(memoryStream);
+            memoryStream.Position = 0;
+            return new AwsFileStream(memoryStream, fileStream.Name);
         }
 
 #if NET

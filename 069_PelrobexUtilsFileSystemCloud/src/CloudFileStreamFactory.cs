@@ -218,9 +218,12 @@ internal sealed class CloudFileStreamFactory : IFileStreamFactory
     public FileSystemStream Wrap(FileStream fileStream)
     {
         if (fileStream == null) throw new ArgumentNullException(nameof(fileStream));
-        // Only the name is kept: the stream starts empty, none of the file stream's content is
-        // copied, and disposing it uploads nothing because no callback is set.
-        return new CloudFileStream(new MemoryStream(), fileStream.Name);
+        // The file stream's content is copied into the new stream; disposing it uploads nothing
+        // because no callback is set.
+        var memoryStream = new MemoryStream();
+        fileStream.CopyTo(memoryStream);
+        memoryStream.Position = 0;
+        return new CloudFileStream(memoryStream, fileStream.Name);
     }
 
 #if NET
