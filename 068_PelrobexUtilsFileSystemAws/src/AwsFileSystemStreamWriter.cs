@@ -27,7 +27,7 @@ namespace Pelrobex.Utils.FileSystem.Aws
             return new System.IO.StreamWriter(
                 append
                     ? _fileSystem.FileStream.New(path, System.IO.FileMode.Append)
-                    : _fileSystem.FileStream.New(path, System.IO.FileMode.OpenOrCreate));
+                    : _fileSystem.FileStream.New(path, System.IO.FileMode.Create));
         }
     }
 }
