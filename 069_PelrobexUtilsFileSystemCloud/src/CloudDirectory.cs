@@ -190,6 +190,12 @@ namespace Pelrobex.Utils.FileSystem.Cloud
                         // back in.
                         directories.Add(_mapper.ToPath(container, dirPath.TrimEnd('/')));
                     }
+
+                    // Subfolders are searched at every level whether or not their own name matches.
+                    if (searchOption == SearchOption.AllDirectories && !string.IsNullOrEmpty(simpleName))
+                    {
+                        directories.UnionWith(ListDirectories(_mapper.ToPath(container, dirPath.TrimEnd('/')), searchPattern, searchOption));
+                    }
                 }
             }
 
@@ -273,9 +279,9 @@ namespace Pelrobex.Utils.FileSystem.Cloud
                 blobsToDelete.Add(blobItem.Name);
             }
 
-            // Without recursion, any blob at all under the prefix, including a folder marker,
+            // Without recursion, any blob under the prefix other than this folder's own marker
             // counts as content and throws.
-            if (!recursive && blobsToDelete.Count > 0)
+            if (!recursive && blobsToDelete.Any(n => n != normalizedPrefix && n != normalizedPrefix + ".imanfolder"))
             {
                 throw new IOException($"The directory '{path}' is not empty.");
             }

@@ -55,6 +55,18 @@ namespace FileSystem.Cloud.Tests
         }
 
         [Fact]
+        public void EmptyFolderDeletesWithoutRecursionAndNestedFoldersAreListed()
+        {
+            _fs.Directory.CreateDirectory(_container + "/top/empty");
+            _fs.File.WriteAllText(_container + "/top/a/b/c.txt", "c");
+
+            Assert.Equal(new[] { _container + "/top/a", _container + "/top/a/b", _container + "/top/empty" },
+                _fs.Directory.GetDirectories(_container + "/top", "*", SearchOption.AllDirectories).OrderBy(d => d));
+            _fs.Directory.Delete(_container + "/top/empty");
+            Assert.False(_fs.Directory.Exists(_container + "/top/empty"));
+        }
+
+        [Fact]
         public void DirectoryMovesAndOnlyRecursiveDeleteEmptiesIt()
         {
             _fs.File.WriteAllText(_container + "/from/x/y.txt", "y");
