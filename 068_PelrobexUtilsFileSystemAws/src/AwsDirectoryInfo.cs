@@ -58,7 +58,7 @@ namespace Pelrobex.Utils.FileSystem.Aws
         {
             get
             {
-                var parent = FileSystem.Path.GetDirectoryName(_path);
+                var parent = FileSystem.Path.GetDirectoryName(_path.TrimEnd('/'));
                 return parent != null ? FileSystem.DirectoryInfo.New(parent) : null;
             }
         }

@@ -92,7 +92,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
         {
             get
             {
-                var parentPath = FileSystem.Path.GetDirectoryName(_path);
+                var parentPath = FileSystem.Path.GetDirectoryName(_path.TrimEnd('/'));
                 return parentPath != null ? FileSystem.DirectoryInfo.New(parentPath) : null;
             }
         }
@@ -103,7 +103,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
             {
                 var rootPath = FileSystem.Path.GetPathRoot(_path);
                 // Uses this folder itself as root when no root can be taken from the path.
-                return FileSystem.DirectoryInfo.New(rootPath ?? _path);
+                return FileSystem.DirectoryInfo.New(string.IsNullOrEmpty(rootPath) ? _path : rootPath);
             }
         }
 
