@@ -213,7 +213,13 @@ public class OneDriveFileInfo : FileInfoBase
 
 #if NET
     // Newer frameworks' members; a drive item is never a link.
-    public override void MoveTo(string destFileName, bool overwrite) => FileSystem.File.Move(_path, destFileName, overwrite);
+    public override void MoveTo(string destFileName, bool overwrite)
+    {
+        FileSystem.File.Move(_path, destFileName, overwrite);
+        _path = destFileName;
+        _metadata = null;
+        _loaded = false;
+    }
     public override FileSystemStream Open(FileStreamOptions options) => FileSystem.File.Open(_path, options);
     public override string LinkTarget => null;
     public override void CreateAsSymbolicLink(string pathToTarget) => throw new NotSupportedException("Symbolic links are not supported for OneDrive.");

@@ -15,7 +15,7 @@ namespace Pelrobex.Utils.FileSystem.Aws
     {
         private readonly IAmazonS3 _s3;
         private readonly S3PathMapper _mapper;
-        private readonly string _path;
+        private string _path;
         private GetObjectMetadataResponse _metadata;
 
         public AwsFileInfo(IFileSystem fileSystem, IAmazonS3 s3Client, S3PathMapper mapper, string path)
@@ -181,8 +181,10 @@ namespace Pelrobex.Utils.FileSystem.Aws
 
         public override void MoveTo(string destFileName)
         {
-            // This instance keeps its old path and any cached metadata after the move.
+            // This instance then points at the new path, and its cached metadata is dropped.
             FileSystem.File.Move(_path, destFileName);
+            _path = destFileName;
+            _metadata = null;
         }
 
         public override FileSystemStream Open(FileMode mode)
@@ -238,7 +240,12 @@ namespace Pelrobex.Utils.FileSystem.Aws
 
 #if NET
         // The members that newer frameworks add, mapped onto the file operations.
-        public override void MoveTo(string destFileName, bool overwrite) => FileSystem.File.Move(_path, destFileName, overwrite);
+        public override void MoveTo(string destFileName, bool overwrite)
+        {
+            FileSystem.File.Move(_path, destFileName, overwrite);
+            _path = destFileName;
+            _metadata = null;
+        }
         public override FileSystemStream Open(FileStreamOptions options) => FileSystem.File.Open(_path, options);
 
         /// <summary>

@@ -20,7 +20,7 @@ public class CloudFileInfo : FileInfoBase
 {
     private readonly CloudClientFactory _factory;
     private readonly BlobPathMapper _mapper;
-    private readonly string _path;
+    private string _path;
 
     private BlobProperties? _properties;
     private bool _propertiesLoaded;
@@ -208,6 +208,10 @@ public class CloudFileInfo : FileInfoBase
     public override void MoveTo(string destFileName)
     {
         FileSystem.File.Move(_path, destFileName);
+        _path = destFileName;
+        _properties = null;
+        _propertiesLoaded = false;
+        _exists = false;
     }
 
     public override FileSystemStream Open(FileMode mode)
@@ -260,7 +264,12 @@ public class CloudFileInfo : FileInfoBase
 
 #if NET
     // The members that newer frameworks add, mapped onto the file operations.
-    public override void MoveTo(string destFileName, bool overwrite) => FileSystem.File.Move(_path, destFileName, overwrite);
+    public override void MoveTo(string destFileName, bool overwrite)
+    {
+        FileSystem.File.Move(_path, destFileName, overwrite);
+        _path = destFileName;
+        _propertiesLoaded = false;
+    }
     public override FileSystemStream Open(FileStreamOptions options) => FileSystem.File.Open(_path, options);
 
     /// <summary>

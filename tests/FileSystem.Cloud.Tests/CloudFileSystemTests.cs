@@ -67,6 +67,21 @@ namespace FileSystem.Cloud.Tests
         }
 
         [Fact]
+        public void MovedFileInfoFollowsTheFile()
+        {
+            _fs.File.WriteAllText(_container + "/old.txt", "moved");
+            var file = _fs.FileInfo.New(_container + "/old.txt");
+            Assert.True(file.Exists);
+
+            file.MoveTo(_container + "/new.txt");
+
+            Assert.Equal(_container + "/new.txt", file.FullName);
+            Assert.True(file.Exists);
+            using var reader = file.OpenText();
+            Assert.Equal("moved", reader.ReadToEnd());
+        }
+
+        [Fact]
         public void DirectoryMovesAndOnlyRecursiveDeleteEmptiesIt()
         {
             _fs.File.WriteAllText(_container + "/from/x/y.txt", "y");
