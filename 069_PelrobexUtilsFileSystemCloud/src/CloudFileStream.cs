@@ -33,11 +33,10 @@ public class CloudFileStream : FileSystemStream
             _inner.Flush();
             if (_onDispose != null)
             {
-                // Upload failures are swallowed, so a failed write is silent to the caller.
-                try { _onDispose(_inner); }
-                catch { /* swallow or log */ }
+                // Upload failures propagate to the caller, so a failed write is not silent.
+                _onDispose(_inner);
             }
-            // Marked disposed even when the upload fails, so the upload is never retried.
+            // Marked disposed only after the upload succeeds, so a failed upload can be retried.
             _disposed = true;
         }
         base.Dispose(disposing);

@@ -82,6 +82,12 @@ namespace FileSystem.Cloud.Tests
         }
 
         [Fact]
+        public void FailedUploadReachesTheWriter()
+        {
+            Assert.ThrowsAny<Azure.RequestFailedException>(() => _fs.File.WriteAllText("Not_A_Container/a.txt", "a"));
+        }
+
+        [Fact]
         public void DirectoryMovesAndOnlyRecursiveDeleteEmptiesIt()
         {
             _fs.File.WriteAllText(_container + "/from/x/y.txt", "y");
