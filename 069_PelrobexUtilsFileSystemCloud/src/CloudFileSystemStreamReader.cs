@@ -15,11 +15,11 @@ public class CloudFileSystemStreamReader : FileSystemStreamReaderBase
     }
 
     /// <summary>
-    /// OpenOrCreate means reading a missing path creates it instead of failing.
+    /// Open means reading a missing path fails instead of creating it.
     /// </summary>
     public override TextReader CreateStreamReader(string path)
     {
         return new StreamReader(
-            _fileSystem.FileStream.New(path, FileMode.OpenOrCreate, FileAccess.Read));
+            _fileSystem.FileStream.New(path, FileMode.Open, FileAccess.Read));
     }
 }
