@@ -24,10 +24,10 @@ public class CloudFileSystemStreamWriter : FileSystemStreamWriterBase
 
     public override TextWriter CreateStreamWriter(string path, bool append)
     {
-        // OpenOrCreate does not truncate, so writing shorter text over a longer blob leaves the
-        // old tail in place.
+        // Create truncates an existing file, so writing shorter text over a longer blob leaves
+        // no old tail in place.
         return append
             ? new StreamWriter(_fileSystem.FileStream.New(path, FileMode.Append))
-            : new StreamWriter(_fileSystem.FileStream.New(path, FileMode.OpenOrCreate));
+            : new StreamWriter(_fileSystem.FileStream.New(path, FileMode.Create));
     }
 }
