@@ -419,6 +419,15 @@ namespace WebUI.Tests
         }
 
         [Fact]
+        public void FileEventAddedWithABlankIdIsDeletedByItsBlankKey()
+        {
+            // 070's Setup/FileEvents.ascx: a file event added with the ID left blank is stored with an empty WATCHID; the
+            // grid's delete sends that empty key and removes the row.
+            string page = _site.Client.GetStringAsync("TestHosts/FileEventsHost.aspx").Result;
+            Assert.Contains("deleted 1", page);
+        }
+
+        [Fact]
         public void ExceptionPageOpenedWithNoStoredErrorShowsItsFallbackMessage()
         {
             // The site's exception page opened directly, in a new session that holds no error (a client of its own: the

@@ -368,9 +368,9 @@ namespace ASP
       dataSource.SelectCommand = "SELECT [WATCHID], [WATCHDESC], [PATH], [FILTER], [JOBID], [WATCHTYPE] FROM [FILEEVENTS]";
       dataSource.UpdateCommand = "UPDATE [FILEEVENTS] SET [WATCHDESC] = @WATCHDESC, [PATH] = @PATH, [FILTER] = @FILTER, [JOBID] = @JOBID, [WATCHTYPE] = @WATCHTYPE WHERE [WATCHID] = @WATCHID";
 
-      // WATCHID is the only delete key. Because an empty string becomes NULL, "= @WATCHID" matches
-      // no row, so nothing is deleted.
-      dataSource.DeleteParameters.Add(CreateParameter("WATCHID", TypeCode.String, true));
+      // WATCHID is the only delete key. An empty string is kept as-is, so "= @WATCHID" matches
+      // a row that was stored with a blank ID.
+      dataSource.DeleteParameters.Add(CreateParameter("WATCHID", TypeCode.String, false));
 
       dataSource.UpdateParameters.Add(CreateParameter("WATCHDESC", TypeCode.String, false));
       dataSource.UpdateParameters.Add(CreateParameter("PATH", TypeCode.String, false));
