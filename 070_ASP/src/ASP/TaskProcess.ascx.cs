@@ -442,6 +442,7 @@ namespace ASP {
             @__ctrl.ApplyStyleSheetSkin(this.Page);
             @__ctrl.ID = "PasswordTextBox";
             @__ctrl.CssClass = "textfield medium";
+            @__ctrl.TextMode = System.Web.UI.WebControls.TextBoxMode.Password;
             @__ctrl.DataBinding += new System.EventHandler(this.__DataBindingPasswordTextBox);
             __PageInspector_SetTraceData(new System.Object[] { @__ctrl, null, 4337, 106, false });
             return @__ctrl;
@@ -454,6 +455,9 @@ namespace ASP {
             // Unlike the other fields, the value comes from GetPassword rather than the shared
             // property lookup.
             @__ctrl.Text = System.Convert.ToString(this.GetPassword(), System.Globalization.CultureInfo.CurrentCulture);
+            // A password box renders no value of its own; the stored one is kept masked, so Save
+            // and Refresh post it back unchanged.
+            @__ctrl.Attributes["value"] = @__ctrl.Text;
         }
 
         [global::System.Diagnostics.DebuggerNonUserCode()]
