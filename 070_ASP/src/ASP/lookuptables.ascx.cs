@@ -326,8 +326,8 @@ namespace ASP
     "[SHOWKEY]) VALUES (@LOOKUPID, @LKUPKEY, @LKUPRESULT, @LKUPDESC, @LKUPVALDESC, @SHOW" +
     "KEY)";
             @__ctrl.SelectCommand = "SELECT [LOOKUPID], [LKUPKEY], [LKUPRESULT], [LKUPDESC], [LKUPVALDESC], [SHOWKEY] FROM" +
-    " [LOOKUPTABLES]";
-            @__ctrl.UpdateCommand = "UPDATE [LOOKUPTABLES] SET [LKUPKEY] = @LKUPKEY, [LKUPRESULT] = @LKUPRESULT, [LKUPDESC" +
+    " [LOOKUP]";
+            @__ctrl.UpdateCommand = "UPDATE [LOOKUP] SET [LKUPKEY] = @LKUPKEY, [LKUPRESULT] = @LKUPRESULT, [LKUPDESC" +
     "] = @LKUPDESC, [LKUPVALDESC] = @LKUPVALDESC, [SHOWKEY] = @SHOWKEY WHERE [LOOKUPID]" +
     " = @LOOKUPID";
             // Delete uses only the id parameter. Update and insert each take the full set of six.
