@@ -520,8 +520,8 @@ namespace ASP {
             @__ctrl.TemplateControl = this;
             @__ctrl.ApplyStyleSheetSkin(this.Page);
             @__ctrl.ID = "RequiredFieldValidator1";
-            // This validator also targets LookupKeyTextBox, in the same "RequiredFields" group.
-            @__ctrl.ControlToValidate = "LookupKeyTextBox";
+            // This validator targets LookupResultTextBox, in the same "RequiredFields" group.
+            @__ctrl.ControlToValidate = "LookupResultTextBox";
             @__ctrl.Display = System.Web.UI.WebControls.ValidatorDisplay.Dynamic;
             @__ctrl.ErrorMessage = "A value is required.";
             @__ctrl.ToolTip = "A value is required.";
