@@ -153,9 +153,9 @@ namespace Pelrobex.IManWeb.Schedule
             JobSchedulesGrid.ID = "JobSchedulesGrid";
             JobSchedulesGrid.AutoFormat = "VS 2008";
             JobSchedulesGrid.ShowGroupDropArea = false;
-            // The bound data is cached in ViewState so the grid can rebuild records on postback
-            // without re-querying; large schedule lists grow the page payload.
-            JobSchedulesGrid.DataSourceCachingMode = DataSourceCachingMode.ViewState;
+            // The bound data is cached in the server-side session so the grid can rebuild records on
+            // postback without re-querying; large schedule lists grow the session size.
+            JobSchedulesGrid.DataSourceCachingMode = DataSourceCachingMode.Session;
             JobSchedulesGrid.PostBackOnRowDblClick = true;
             BuildTableDescriptor(JobSchedulesGrid.TableDescriptor);
             BuildButtonBars(JobSchedulesGrid.ButtonBars);
