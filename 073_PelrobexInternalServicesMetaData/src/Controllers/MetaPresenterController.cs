@@ -120,9 +120,8 @@ namespace Pelrobex.InternalServices.MetaData.Controllers
             }
 
             // When importType is empty, the extender's ImportType is left as is and the document
-            // is still indexed by the empty query value, so the stored ImportType only passes the
-            // check above and is not used for the lookup.
-            var retval = await Task.FromResult(customConnectorExtender.MetaDataDocument[importType].Records);
+            // is indexed by that stored ImportType.
+            var retval = await Task.FromResult(customConnectorExtender.MetaDataDocument[customConnectorExtender.ImportType].Records);
             return new ViewsResponse{Views = retval};
         }
 
