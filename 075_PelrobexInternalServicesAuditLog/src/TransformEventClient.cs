@@ -62,7 +62,8 @@ namespace Pelrobex.InternalServices.AuditLog.Client {
 
             // When the connection is not connected there is no server group to leave, so only the
             // local registry entry is removed.
-            if (_hubConnection?.State == HubConnectionState.Connected) {
+            if (_hubConnection?.State == HubConnectionState.Connected
+                && !_subscribers.Any(s => s.IntegrationId == subscriber.IntegrationId)) {
                 await _hubConnection.InvokeAsync("UnJoinIntegration", subscriber.IntegrationId);
             }
         }

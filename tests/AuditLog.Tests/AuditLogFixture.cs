@@ -78,12 +78,15 @@ namespace AuditLog.Tests
             return connection;
         }
 
-        public async Task<HubConnection> ConnectAsync(string hub)
-        {
-            HubConnection connection = new HubConnectionBuilder()
+        public HubConnection Connection(string hub)
+            => new HubConnectionBuilder()
                 .WithUrl(new Uri(Server.BaseAddress, hub), HttpTransportType.LongPolling,
                     options => options.HttpMessageHandlerFactory = _ => Server.CreateHandler())
                 .Build();
+
+        public async Task<HubConnection> ConnectAsync(string hub)
+        {
+            HubConnection connection = Connection(hub);
             await connection.StartAsync();
             return connection;
         }

@@ -11,6 +11,7 @@ using System.Threading.Channels;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.DependencyInjection;
+using Pelrobex.InternalServices.AuditLog.Client;
 using Pelrobex.InternalServices.AuditLog.Model;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
@@ -111,6 +112,34 @@ namespace AuditLog.Tests
             await connection.InvokeAsync("RequestMissedEventsForIntegration", "TEJOB1", live.Sequence);
             Assert.Equal(live.Sequence, await catchUps.Reader.ReadAsync());
             Assert.False(events.Reader.TryRead(out _));
+        }
+
+        [Fact]
+        public async Task OneOfAnIntegrationsTwoSubscribersLeavingKeepsTheOthersEvents()
+        {
+            var events = Channel.CreateUnbounded<TransformEventDto[]>();
+            await using var client = new TransformEventClient(new Connections(_fixture), new TransformEventSubscribers());
+            var leaving = new Subscriber("TEJOB3", null);
+            await client.SubscribeAsync(leaving);
+            await client.SubscribeAsync(new Subscriber("TEJOB3", events.Writer));
+            await client.UnsubscribeAsync(leaving);
+
+            await _fixture.Host.Services.GetRequiredService<ITransformEventQueue>().QueueAsync(new TransformEventWorkItem
+                { IntegrationId = "TEJOB3", InstanceId = "6", TransformId = "T1", TransformType = 1, Timestamp = DateTime.UtcNow, TenantId = "1." });
+
+            Assert.Equal("TEJOB3", Assert.Single(await events.Reader.ReadAsync().AsTask().WaitAsync(TimeSpan.FromSeconds(30))).IntegrationId);
+        }
+
+        private sealed class Subscriber(string integrationId, ChannelWriter<TransformEventDto[]> events) : ITransformEventSubscriber
+        {
+            public string IntegrationId => integrationId;
+            public void OnEventsReceived(TransformEventDto[] batch) => events?.TryWrite(batch);
+            public void OnCatchUpComplete(long fromSequence, long currentSequence) { }
+        }
+
+        private sealed class Connections(AuditLogFixture fixture) : ITransformEventHubConnectionFactory
+        {
+            public HubConnection Create() => fixture.Connection("hubs/transformevent");
         }
     }
 }
