@@ -23,6 +23,7 @@ public class DataServiceClient : IDataServiceClient
     /// </summary>
     private readonly HashSet<IDataServiceSubscriber> _dataServiceSubscribers;
     private HubConnection? _hubConnection;
+    private bool _handlersRegistered;
 
     public DataServiceClient(
         DataServiceUrlProvider urlProvider,
@@ -74,21 +75,26 @@ public class DataServiceClient : IDataServiceClient
 
         // Each handler walks the current set, so a subscriber removed later stops receiving
         // messages.
-        GetHubConnection().On<TransformStatus>("ReceiveTransformStatusFromSignalR", (status) =>
+        if (!_handlersRegistered)
         {
-            foreach (var subscriber in _dataServiceSubscribers)
-            {
-                subscriber.TransformStatusChange(status);
-            }
-        });
+            _handlersRegistered = true;
 
-        GetHubConnection().On<DataServiceResult>("ReceiveDataFromSignalR", (data) =>
-        {
-            foreach (var subscriber in _dataServiceSubscribers)
+            GetHubConnection().On<TransformStatus>("ReceiveTransformStatusFromSignalR", (status) =>
             {
-                subscriber.OnDataServiceResult(data);
-            }
-        });
+                foreach (var subscriber in _dataServiceSubscribers)
+                {
+                    subscriber.TransformStatusChange(status);
+                }
+            });
+
+            GetHubConnection().On<DataServiceResult>("ReceiveDataFromSignalR", (data) =>
+            {
+                foreach (var subscriber in _dataServiceSubscribers)
+                {
+                    subscriber.OnDataServiceResult(data);
+                }
+            });
+        }
 
         if (GetHubConnection().State == HubConnectionState.Disconnected)
         {
