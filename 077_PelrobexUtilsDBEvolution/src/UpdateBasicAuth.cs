@@ -74,11 +74,10 @@ namespace Pelrobex.Utils.DBEvolution
                         // Base64-encoded. Characters outside ASCII become '?'. For example "a:b"
                         // becomes "YTpi".
                         string encodedToken = Convert.ToBase64String(Encoding.ASCII.GetBytes(string.Format("{0}:{1}", userId, password)));
-                        // The result looks like "Authorization=Basic YTpi;". The join below adds
-                        // another ';', so the stored value is "...YTpi;;" followed by the old
-                        // tokens.
-                        string basicAuth = string.Format("{0}={1} {2};", headerToken, authPfx, encodedToken);
-                        headers.Add(basicAuthId, Encryption.EncryptString($"{basicAuth};{additionalToken}"));
+                        // The result looks like "Authorization=Basic YTpi". The join below adds
+                        // one ';' before the old tokens, if there are any.
+                        string basicAuth = string.Format("{0}={1} {2}", headerToken, authPfx, encodedToken);
+                        headers.Add(basicAuthId, Encryption.EncryptString(string.IsNullOrEmpty(additionalToken) ? basicAuth : $"{basicAuth};{additionalToken}"));
                     }
                 }
             }
