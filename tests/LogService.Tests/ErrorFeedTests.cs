@@ -1,11 +1,15 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Security.Claims;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.AspNetCore.TestHost;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Pelrobex.Log.Model;
 using Pelrobex.LogService.Dequeue;
@@ -15,7 +19,8 @@ using Xunit;
 namespace LogService.Tests
 {
     // 080's live error feed (job LG2): entries put on the log view queue reach the SignalR clients that
-    // joined that integration, and no others. Development start, as 080 runs without the authorization server.
+    // joined that integration, and no others. Development start, as 080 runs without the authorization server; a request
+    // with a token carries tenant 1's DataKey claim, as the validated token would, and one without a token has no tenant.
     public class ErrorFeedTests
     {
         [Fact]
@@ -23,13 +28,14 @@ namespace LogService.Tests
         {
             Environment.SetEnvironmentVariable("MSMQ_QUEUE_ROOT", Path.Combine(Path.GetTempPath(), "msmq-logservice-" + Guid.NewGuid().ToString("N")));
             using IHost host = await new HostBuilder()
-                .ConfigureWebHost(web => web.UseTestServer().UseEnvironment(Environments.Development).UseStartup<Startup>())
+                .ConfigureWebHost(web => web.UseTestServer().UseEnvironment(Environments.Development).UseStartup<Startup>()
+                    .ConfigureServices(services => services.AddTransient<IStartupFilter, TokenUser>()))
                 .StartAsync();
             TestServer server = host.GetTestServer();
 
             HubConnection connection = new HubConnectionBuilder()
                 .WithUrl(new Uri(server.BaseAddress, "hubs/errorEntries"), HttpTransportType.LongPolling,
-                    options => options.HttpMessageHandlerFactory = _ => server.CreateHandler())
+                    options => { options.HttpMessageHandlerFactory = _ => server.CreateHandler(); options.AccessTokenProvider = () => Task.FromResult("token"); })
                 .Build();
             var received = new TaskCompletionSource<ErrorEntry>(TaskCreationOptions.RunContinuationsAsynchronously);
             connection.On<ErrorEntry>("ReceiveErrorEntries", entry => received.TrySetResult(entry));
@@ -45,6 +51,28 @@ namespace LogService.Tests
             Assert.Equal(1, first.TenantId);
             Assert.StartsWith("Error Reason for test SignalR receive", first.ErrorReason);
             await connection.DisposeAsync();
+
+            HubConnection anonymous = new HubConnectionBuilder()
+                .WithUrl(new Uri(server.BaseAddress, "hubs/errorEntries"), HttpTransportType.LongPolling,
+                    options => options.HttpMessageHandlerFactory = _ => server.CreateHandler())
+                .Build();
+            await anonymous.StartAsync();
+            await Assert.ThrowsAsync<HubException>(() => anonymous.InvokeAsync("JoinJob", new SignalRGroup { JobId = "job1" }));
+            await anonymous.DisposeAsync();
+        }
+
+        private sealed class TokenUser : IStartupFilter
+        {
+            public Action<IApplicationBuilder> Configure(Action<IApplicationBuilder> next) => app =>
+            {
+                app.Use((context, nextMiddleware) =>
+                {
+                    if (context.Request.Headers.Authorization.Count > 0)
+                        context.User = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim("DataKey", "1.") }, "Test"));
+                    return nextMiddleware(context);
+                });
+                next(app);
+            };
         }
     }
 }

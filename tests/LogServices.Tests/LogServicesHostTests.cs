@@ -2,7 +2,8 @@
 // feed on :7086 and 052's audit log on :7250, over HTTPS with the certificate of the machine's WebHosting store. The
 // registry names the config folder, whose config.xml holds the encrypted connection string (DB_NET) of a product database
 // made by 077's CreateDB.sql through the SQL Server stand-in; the MSMQ stand-in keeps its queues under $MSMQ_QUEUE_ROOT.
-// The hubs start in the Development environment (anonymous: production validates tokens at the authorization server).
+// The hubs start in the Development environment (anonymous: production validates tokens at the authorization server),
+// so a client there has no tenant.
 using System;
 using System.Data.SqlClient;
 using System.IO;
@@ -10,6 +11,7 @@ using System.Net.Http;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.SignalR;
 using Microsoft.AspNetCore.SignalR.Client;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Win32;
@@ -149,19 +151,13 @@ namespace LogServices.Tests
             Assert.Fail("The entry did not reach AUDITLOG.");
         }
 
-        /// <summary>LG2: the error feed on :7086 sends a queued error to the clients that joined its integration.</summary>
+        /// <summary>LG2: the error feed on :7086 answers; its anonymous client has no tenant's DataKey claim, so it joins no
+        /// integration's group.</summary>
         [Fact]
         public async Task ErrorFeedServesOnItsPort()
         {
             await using HubConnection connection = await LogServicesFixture.ConnectAsync("https://localhost:7086/hubs/errorEntries");
-            var received = new TaskCompletionSource<ErrorEntry>(TaskCreationOptions.RunContinuationsAsynchronously);
-            connection.On<ErrorEntry>("ReceiveErrorEntries", entry => received.TrySetResult(entry));
-            await connection.InvokeAsync("JoinJob", new SignalRGroup { JobId = "FEEDJOB" });
-
-            using (var client = new HttpClient(LogServicesFixture.Handler()))
-                (await client.GetAsync("https://localhost:7086/Home?integrationId=FEEDJOB")).EnsureSuccessStatusCode();
-
-            Assert.Equal("FEEDJOB", (await received.Task.WaitAsync(TimeSpan.FromSeconds(20))).ProcessId);
+            await Assert.ThrowsAsync<HubException>(() => connection.InvokeAsync("JoinJob", new SignalRGroup { JobId = "FEEDJOB" }));
         }
 
         /// <summary>LG3: the audit log's query hub on :7250 takes a client into a query's group.</summary>

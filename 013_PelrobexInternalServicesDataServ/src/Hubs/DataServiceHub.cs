@@ -19,7 +19,7 @@ namespace Pelrobex.InternalServices.DataService.Hubs
 
         public Task<bool> CancelTransform(string jobId, string transformHash)
         {
-            var tenantId = TenantClaim.From(Context.User) ?? 1;
+            var tenantId = TenantClaim.From(Context.User) ?? throw new HubException("Tenant could not be determined.");
             var key = TransformCancellationKey.For(tenantId, jobId, transformHash);
             return Task.FromResult(_cancellationRegistry.Cancel(key));
         }

@@ -13,13 +13,20 @@ public class ErrorEntryHub : Hub
     private static readonly ConcurrentDictionary<string, bool> GroupStatus = new();
     private readonly IMessageQueue _msgQueue;
     private const double MESSAGE_QUEUE_WAITING_TIME = 1000;
-    private bool _showMessages = true;
+    private volatile bool _showMessages = true;
 
     public ErrorEntryHub(IMessageQueue msgQueue)
     {
         _msgQueue = msgQueue;
         // Fire and forget
         _= Task.Run(()=> ReceiveErrorEntries());
+    }
+
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+            _showMessages = false;
+        base.Dispose(disposing);
     }
 
     public async Task JoinJob(SignalRGroup signalRGroup)
@@ -55,15 +62,18 @@ public class ErrorEntryHub : Hub
                 // Notify all clients of the error and continue processing other messages
                 ErrorEntry erre = new()
                 {
-                    ErrorReason = "Error while receiving messages: " + ex.Message
+                    ErrorReason = "Error while receiving messages."
                 };
+                if (!_showMessages)
+                    break;
                 await Clients.All.SendAsync("ReceiveErrorEntries", erre);
+                await Task.Delay(TimeSpan.FromMilliseconds(MESSAGE_QUEUE_WAITING_TIME));
             }
         }
     }
     private string CreateGroupName(SignalRGroup signalRGroup)
     {
-        var tenantId = GetTenantIdFromToken() ?? "1";
+        var tenantId = GetTenantIdFromToken() ?? throw new HubException("Tenant could not be determined.");
         var groupName = $"{tenantId}_{signalRGroup.JobId}";
         return groupName;
     }
