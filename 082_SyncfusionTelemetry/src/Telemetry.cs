@@ -37,15 +37,17 @@ namespace Syncfusion.Telemetry
             }
 
             // Every call rebuilds the client from the passed options, disposing the previous one.
+            TelemetryClient client;
             lock (Lock)
             {
                 _client?.Dispose();
                 _client = new TelemetryClient(options);
+                client = _client;
+                client.TrackComponent(componentName);
             }
 
-            if (_client != null)
+            if (client != null)
             {
-                _client.TrackComponent(componentName);
                 var logTask = LogTelemetryAsync();
                 // When this returns true the caller blocks until the flush finishes; otherwise the
                 // flush runs in the background.
@@ -151,15 +153,17 @@ namespace Syncfusion.Telemetry
                 return;
             }
 
+            TelemetryClient client;
             lock (Lock)
             {
                 _client?.Dispose();
                 _client = new TelemetryClient(options);
+                client = _client;
+                client.TrackFeature(componentName, featureName);
             }
 
-            if (_client != null)
+            if (client != null)
             {
-                _client.TrackFeature(componentName, featureName);
                 var logTask = LogTelemetryAsync();
                 if (ShouldWaitForTelemetryFlush())
                 {
