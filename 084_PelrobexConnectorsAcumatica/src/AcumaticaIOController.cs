@@ -111,7 +111,7 @@ namespace Pelrobex.Connectors.Acumatica
         /// <summary>
         /// Rewrites outgoing detail lines so that matched lines update existing ones by id and
         /// unmatched existing lines are deleted. The body is returned unchanged when a key field or
-        /// the comparison field is unset.
+        /// the comparison field is unset, or when no record with the key exists yet.
         /// </summary>
         private string MergeUpdate(string data, Transaction transaction, string[] transactionKeys)
         {
@@ -131,6 +131,10 @@ namespace Pelrobex.Connectors.Acumatica
             // match lines. Example: ".../SO|001?$expand=Details&$select=Details/InventoryID".
             var uri = Url + "/" + transactionKey + "?$expand=Details&$select=Details/" + field;
             var existingRecord = GetExistingRecord(uri, transactionKey);
+            if (existingRecord == null)
+            {
+                return data; // no existing record to merge with, so the body is sent as new
+            }
 
             try
             {
@@ -193,6 +197,10 @@ namespace Pelrobex.Connectors.Acumatica
             try
             {
                 return HttpConnection.Get(uri, WebserviceBehaviour, CharacterEncoding, "application/json", "application/json", null, transformId);
+            }
+            catch (WebserviceException<string> ex) when (ex.Response?.StatusCode == HttpStatusCode.NotFound)
+            {
+                return null;
             }
             catch (Exception ex)
             {

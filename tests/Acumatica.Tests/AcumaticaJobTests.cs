@@ -64,7 +64,11 @@ namespace Acumatica.Tests
         }
 
         /// <summary>A job: a CSV reader of customers (CustomerID, CustomerName) and the Acumatica connector writing them.</summary>
-        private JobDefinition WriteJob(string jobId, string systemId, params string[] lines)
+        private JobDefinition WriteJob(string jobId, string systemId, params string[] lines) =>
+            WriteJob(jobId, systemId, "Customer", new[] { "CustomerID", "CustomerName" }, eERPUpdateOperation.eUpdateInsert, lines);
+
+        /// <summary>A job: a CSV reader of records of the given fields and the Acumatica connector writing them.</summary>
+        private JobDefinition WriteJob(string jobId, string systemId, string recordType, string[] fields, eERPUpdateOperation operation, string[] lines)
         {
             string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, jobId)).FullName;
             File.WriteAllLines(Path.Combine(folder, "in.csv"), lines);
@@ -72,18 +76,18 @@ namespace Acumatica.Tests
             TransformDefinition reader = job.CreateTransform(null, jobId + "R", TransformTypes.eRead, (int)eInputReaderType.eCSVReader);
             reader.IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, folder);
             reader.IOController.SetProperty(GlobalResources.XML_ATTR_FILE_FILTER, "in.csv");
-            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
-            AddField(record, "CustomerID").SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "1");
-            AddField(record, "CustomerName").SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "2");
+            TransformRecordDefinition record = reader.CreateTransformRecord(recordType);
+            for (int i = 0; i < fields.Length; i++)
+                AddField(record, fields[i]).SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, (i + 1).ToString());
             TransformDefinition writer = job.CreateTransform(reader, jobId + "W", TransformTypes.eCustomConnector, 0, CONNECTOR);
             writer.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, systemId);
-            writer.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, "Customer");
-            writer.Options.SetProperty(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT, ((int)eERPUpdateOperation.eUpdateInsert).ToString());
+            writer.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, recordType);
+            writer.Options.SetProperty(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT, ((int)operation).ToString());
             writer.AuditDefinition.ErrorAction = eTransformErrorAction.eTransformErrorActionAbort;
             // With its import chosen, the connector takes the reader's records as the designer adds them.
             new CustomConnectorTransformSetup().InitialiseTransform(writer, reader);
             foreach (TransformRecordField field in record)
-                writer["Customer"].CreateField(field.Name, field.HashCode).Type = field.Type;
+                writer[recordType].CreateField(field.Name, field.HashCode).Type = field.Type;
             return job;
         }
 
@@ -123,6 +127,17 @@ namespace Acumatica.Tests
             var (read, readOutput) = _fixture.Run(ReadJob("ACREAD", folder));
             Assert.True(read == 0, readOutput + Errors());
             Assert.Equal(new[] { "\"C001\",\"Acme\"", "\"C002\",\"Brick\"" }, File.ReadAllLines(Path.Combine(folder, "out.csv")));
+        }
+
+        [Fact]
+        public void SyncOfAnOrderTheSiteDoesNotHoldYetCreatesIt()
+        {
+            var (exitCode, output) = _fixture.Run(WriteJob("ACSYNC", "ACUMATICA", "SalesOrder", new[] { "OrderType", "OrderNbr", "UpdateComparisonField" },
+                eERPUpdateOperation.eSynchroniseImplicit, new[] { "SO,000001,InventoryID" }));
+
+            Assert.True(exitCode == 0, output + Errors());
+            JsonArray stored = (JsonArray)JsonNode.Parse(File.ReadAllText(Path.Combine(_store, "SalesOrder.json")));
+            Assert.Equal("000001", (string)stored[0]["OrderNbr"]["value"]);
         }
 
         [Fact]
