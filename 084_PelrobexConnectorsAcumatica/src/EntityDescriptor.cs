@@ -34,13 +34,13 @@ namespace Pelrobex.Connectors.Acumatica
             ExceptionExtensions.Check<AcumaticaException>(entityName.Length < 4, entityName + " is very short");
 
             
-           // For INQ, the first ten characters are dropped; for any other prefix, four; the prefix
+           // For INQ and for any other prefix, the first four characters are dropped; the prefix
            // test itself ignores case.
            return new EntityDescriptor
                 {
                     IsEntityInquiry = entityName.Substring(0, 3).ToLower() == ATTRIB_INQUIRY_ENTITY_ID.ToLower(),
                     Entity = entityName.Substring(0, 3) == ATTRIB_INQUIRY_ENTITY_ID
-                        ? entityName.Substring(10, entityName.Length - 10)
+                        ? entityName.Substring(4, entityName.Length - 4)
                         : entityName.Substring(4, entityName.Length - 4)
                 };
         }
