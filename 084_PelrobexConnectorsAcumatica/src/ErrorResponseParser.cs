@@ -31,7 +31,7 @@ namespace Pelrobex.Connectors.Acumatica
             var firstProperty = responseObject.Properties().FirstOrDefault();
             // A body that starts with "id" is a record echo carrying per-field errors; any other
             // body is a flat error object.
-            if (firstProperty.Name == "id")
+            if (firstProperty?.Name == "id")
             {
                 ParseInlinedDataResponseObject(parsedResponse, responseObject);
             }
