@@ -70,9 +70,9 @@ namespace Pelrobex.Connectors.Acumatica.Lookup
             String cachePrefix = null;
             if (_webserviceLookupDto.CacheLookup)
             {
-                // The cache key combines the behaviour id and the URL, so the same URL under
-                // different behaviours is cached separately.
-                cachePrefix = _webserviceLookupDto.WebBehaviour?.BehaviourId + "-" + url;
+                // The cache key combines the behaviour id, the URL, the filter body and the expand name,
+                // so the same URL under different behaviours, filters or expands is cached separately.
+                cachePrefix = _webserviceLookupDto.WebBehaviour?.BehaviourId + "-" + url + "-" + data + "-" + expand;
                 // A cached hit skips the HTTP request entirely and counts toward CacheHits.
                 if (_resultCache.TryGetValue(cachePrefix, out results))
                 {
