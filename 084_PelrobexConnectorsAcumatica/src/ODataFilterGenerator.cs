@@ -19,10 +19,10 @@ namespace Pelrobex.Connectors.Acumatica
             { ">"     ,   "gt" }
         };
         static string[] _valueOperators = new string[] {
-            "="     ,
             "<>"    ,
             "<="    ,
             ">="    ,
+            "="     ,
             "<"     ,
             ">"
         };
@@ -67,9 +67,9 @@ namespace Pelrobex.Connectors.Acumatica
                 result += "{";
                 result += "\"value\": " + "\"" + inquiryValues[i] + "\"";
                 result += "}";
-                if (inquiryParameterFields.Length > 2)
+                if (inquiryParameterFields.Length > 1)
                 {
-                    if (i < inquiryParameterFields.Length - 2)
+                    if (i < inquiryParameterFields.Length - 1)
                     {
                         result += ",";
                     }
