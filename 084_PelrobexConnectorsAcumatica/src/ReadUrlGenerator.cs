@@ -239,7 +239,7 @@ namespace Pelrobex.Connectors.Acumatica// Acumatica
         {
             if (sb.Length > 0)
             {
-                if (sb[sb.Length-1].ToString() != "/")
+                if (sb[sb.Length-1].ToString() != "/" && sb[sb.Length-1].ToString() != ",")
                 {
                     sb.Append(",");
                 }
@@ -249,9 +249,9 @@ namespace Pelrobex.Connectors.Acumatica// Acumatica
             // itself.
             if (parentRecords.ParentRecord != null)
             {
+                AppendSlashSeparatedListRecursively(sb, parentRecords.ParentRecord);
                 sb.Append(parentRecords.RecordId);
                 sb.Append("/");
-                AppendSlashSeparatedListRecursively(sb, parentRecords.ParentRecord);
             }
         }
     }
