@@ -100,6 +100,18 @@ namespace InternalServicesClient.Tests
         }
 
         [Fact]
+        public async Task Closing_a_hash_drops_its_reader_and_writer_presenters()
+        {
+            var (client, calls) = Client(Replies);
+            await Load(client, "J1", "H1");
+            await client.LoadWriterPresenter(new LoadWriterPresenterRequest { JobId = "J1", HashCode = "H1", ConnectorString = "abc" });
+
+            await client.ClosePresenter("J1", "H1");
+
+            Assert.Equal(PresenterState.NotLoaded, client.MetaPresenterState("J1", "H1"));
+        }
+
+        [Fact]
         public async Task Invalidating_a_connector_escapes_its_name_and_closes_every_cached_presenter()
         {
             var (client, calls) = Client(Replies);

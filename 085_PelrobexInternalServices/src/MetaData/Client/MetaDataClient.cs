@@ -218,12 +218,9 @@ public class MetaDataClient : IMetaDataClient
 
     public async Task ClosePresenter(string jobId, string hashId)
     {
-        // The cache entry is removed before the post, so it is gone even if closing on the service
-        // fails.
-        MetaPresenterCacheItem metaPresenterCacheItem =
-            _metaPresenterCache.FirstOrDefault(x => x.JobId == jobId && x.HashCode == hashId);
-        if (metaPresenterCacheItem != null)
-            _metaPresenterCache.Remove(metaPresenterCacheItem);
+        // All cache entries for this job and hash are removed before the post, so they are gone even
+        // if closing on the service fails.
+        _metaPresenterCache.RemoveAll(x => x.JobId == jobId && x.HashCode == hashId);
         await Post<CloseMetaPresenterRequest, CloseMetaPresenterResponse>("CloseMetaPresenter",
             new CloseMetaPresenterRequest { JobId = jobId, HashCodes = new List<string>() { hashId } });
     }
