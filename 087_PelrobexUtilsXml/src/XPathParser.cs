@@ -141,7 +141,7 @@ namespace Pelrobex.Utils.Xml
                 
                 case AllowedTokens.EoF:
                     // If the input produced no step tokens, _current can still be null here.
-                    if (!_current.IsEmpty) _result.Add(_current);
+                    if (_current != null && !_current.IsEmpty) _result.Add(_current);
                     break;
 
                 case AllowedTokens.OpenPredicate:

@@ -52,6 +52,12 @@ namespace Xml.Tests
         }
 
         [Fact]
+        public void BlankPathIsRefusedAsAParseError()
+        {
+            Assert.Throws<XPathParseException>(() => new XPathParser().Parse(" "));
+        }
+
+        [Fact]
         public void NodeDefinitionsRoundTripToTheirXPath()
         {
             XmlNSManager namespaces = OrdersNamespace();
