@@ -69,7 +69,8 @@ namespace Pelrobex.Utils.Xml
             if (e.NewParent is XmlDocument &&
                 !(e.Node is XmlProcessingInstruction) &&
                 !(e.Node is XmlDeclaration) &&
-                !(e.Node is XmlWhitespace))
+                !(e.Node is XmlWhitespace) &&
+                e.Node is XmlElement)
             {
                 foreach (XmlNS ns in _namespaces)
                 {
@@ -212,16 +213,15 @@ namespace Pelrobex.Utils.Xml
         }
         private void AddNamespaceWriteDeclaration(XmlNS namespc)
         {
-            // skip the 1st child node, then find the first node that is neither whitespace
-            // nor a document type; that is the root node
+            // find the first child node that is an element; that is the root node
             XmlNode node = _xmlHelper.GetNode(GlobalResources.XML_XPATH_SEPARATOR);
-            // Starts at index 1, so the first child of the node matched by the separator path is
-            // never taken as the root.
-            for (int i = 1; i < node.ChildNodes.Count; i++)
+            // Starts at index 0, so the first child of the node matched by the separator path may
+            // be taken as the root.
+            for (int i = 0; i < node.ChildNodes.Count; i++)
             {
                 XmlNode nodeTest = node.ChildNodes[i];
 
-                if (nodeTest.NodeType != XmlNodeType.Whitespace && nodeTest.NodeType != XmlNodeType.DocumentType)
+                if (nodeTest.NodeType == XmlNodeType.Element)
                 {
                     AddNamespaceWriteDeclaration(namespc, nodeTest, false);
                     return;

@@ -80,5 +80,19 @@ namespace Xml.Tests
 
             Assert.Equal("2", document.GetNode("/" + path).Attributes["id"].Value);
         }
+
+        [Fact]
+        public void AddedNamespaceIsDeclaredOnTheRootElement()
+        {
+            XmlHelper bare = XmlHelper.LoadXml("<Orders/>", false);
+            new XmlNSManager(bare, false).AddNamespace("o=urn:orders");
+            Assert.Equal("urn:orders", bare.XmlDocument.DocumentElement.GetAttribute("xmlns:o"));
+
+            XmlHelper built = new XmlHelper();
+            new XmlNSManager(built, false).AddNamespace("o=urn:orders");
+            built.XmlDocument.AppendChild(built.XmlDocument.CreateComment("orders"));
+            built.XmlDocument.AppendChild(built.XmlDocument.CreateElement("Orders"));
+            Assert.Equal("urn:orders", built.XmlDocument.DocumentElement.GetAttribute("xmlns:o"));
+        }
     }
 }
