@@ -32,11 +32,17 @@ namespace Pelrobex.Utils.Xml
 
 
         /// <summary>
-        /// The value goes between single quotes unescaped, so a value containing a quote yields a
-        /// different expression.
+        /// The value is inserted as an XPath string literal built by XPathLiteral.
         /// </summary>
-        const string ATTRIB_WITH_VAL_XPATH_FMT = "{0}[@{1}='{2}']";
+        const string ATTRIB_WITH_VAL_XPATH_FMT = "{0}[@{1}={2}]";
         const string ATTRIB_WITHOUT_VAL_XPATH_FMT = "{0}[@{1}]";
+
+        private static string XPathLiteral(string value)
+        {
+            if (!value.Contains("'")) return "'" + value + "'";
+            if (!value.Contains("\"")) return "\"" + value + "\"";
+            return "concat('" + value.Replace("'", "',\"'\",'") + "')";
+        }
 
         public string SelectableXPath
         {
@@ -51,7 +57,7 @@ namespace Pelrobex.Utils.Xml
                 // An empty AttributeValue is treated like a missing one, so the result only tests
                 // that the attribute exists, e.g. "item[@id]" rather than "item[@id='']".
                 if (!string.IsNullOrEmpty(AttributeValue))
-                    return string.Format(ATTRIB_WITH_VAL_XPATH_FMT, nodeName, attribName, AttributeValue);
+                    return string.Format(ATTRIB_WITH_VAL_XPATH_FMT, nodeName, attribName, XPathLiteral(AttributeValue));
 
                 return string.Format(ATTRIB_WITHOUT_VAL_XPATH_FMT, nodeName, attribName);
             }
