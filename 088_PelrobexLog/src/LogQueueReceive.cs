@@ -177,6 +177,7 @@ namespace Pelrobex.Log
                 {
                     //wait on db to come back and send notification
                     _dbReconnectEvent.Wait();
+                    _dbReconnectEvent.Reset();
                 }
             }
             catch (Exception ex)
@@ -200,10 +201,10 @@ namespace Pelrobex.Log
         async Task MessageQueueOpen(bool success, string exceptionMessage)
         {
             // A failed startup arrives as success false, and its message becomes the exception.
-            if (!success)
-                throw new Exception(exceptionMessage);
             try
             {
+                if (!success)
+                    throw new Exception(exceptionMessage);
                 _msgQueue = _messageSystem.MessageQueueFactory
                     .Create(_logQueueNameProvider.LogQueueName);
                 // Runs until cancellation. Each pass handles at most one entry.

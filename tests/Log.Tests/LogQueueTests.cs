@@ -9,6 +9,8 @@ using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 using Pelrobex.Resources;
 using Pelrobex.Tenancy.Model;
 using Pelrobex.Utils;
+using Pelrobex.Utils.Model;
+using Pelrobex.Utils.Services;
 using Pelrobex.Utils.Messaging.Model;
 using Pelrobex.Utils.Messaging.Windows;
 using Xunit;
@@ -103,6 +105,26 @@ namespace Log.Tests
             Assert.Equal("kept", insert.Parameters["@RESULTREASON"].Value);
             IMessage<ErrorEntry> kept = await PeekLogQueue();
             Assert.Equal("kept", kept.Body.ErrorReason);
+        }
+
+        [Fact]
+        public async Task AfterAReconnectAFailingInsertWaitsForTheNextOne()
+        {
+            Send(new ErrorEntry { ProcessId = "job-3", ErrorReason = "retried" });
+            int inserts = 0;
+            var db = new Mock<IDurableDbConnection>();
+            db.Setup(d => d.ExecuteNonQuery(It.IsAny<SqlCommand>())).Callback(() => Interlocked.Increment(ref inserts)).Returns(false);
+            var configuration = Mock.Of<IConfigurationProvider>(c => c.DebugPath == Directory.CreateDirectory(_queueRoot).FullName);
+            var services = new ConfigurationServices(new Pelrobex.Utils.FileSystem.Windows.FileSystem(), configuration);
+            var receiver = new LogQueueReceive(new MessageSystem(), services, db.Object, _names);
+            _ = Task.Run(() => receiver.Run(CancellationToken.None));
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref inserts) == 1, TimeSpan.FromSeconds(30)));
+
+            db.Raise(d => d.DbReconnectEvent += null, null, new DurableDbReconnectEventArgs(DurableDbReconnectEventEnum.Connected));
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref inserts) >= 2, TimeSpan.FromSeconds(30)));
+            await Task.Delay(1000);
+
+            Assert.Equal(2, Volatile.Read(ref inserts));
         }
     }
 }
