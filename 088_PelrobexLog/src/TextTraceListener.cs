@@ -18,6 +18,7 @@ namespace Pelrobex.Log
     {
         internal TextWriter _writer;         // the underlying TextWriter
         private string _fileName;
+        private readonly object _sync = new object();
 
         public TextTraceListener(string fileName, string name): base(name)
         {
@@ -30,8 +31,11 @@ namespace Pelrobex.Log
         {
             get
             {
-                EnsureWriter();
-                return _writer;
+                lock (_sync)
+                {
+                    EnsureWriter();
+                    return _writer;
+                }
             }
             set
             {
@@ -48,17 +52,20 @@ namespace Pelrobex.Log
         }
         public override void Close()
         {
-            if (_writer != null)
+            lock (_sync)
             {
-                try
+                if (_writer != null)
                 {
-                    _writer.Close();
+                    try
+                    {
+                        _writer.Close();
+                    }
+                    catch (ObjectDisposedException) { }
                 }
-                catch (ObjectDisposedException) { }
+                // Clearing the writer lets the next write reopen the file, as long as _fileName is
+                // still set.
+                _writer = null;
             }
-            // Clearing the writer lets the next write reopen the file, as long as _fileName is
-            // still set.
-            _writer = null;
         }
         protected override void Dispose(bool disposing)
         {
@@ -93,55 +100,63 @@ namespace Pelrobex.Log
         /// </devdoc>
         public override void Flush()
         {
-            if (!EnsureWriter())
+            lock (_sync)
             {
-                return;
+                if (!EnsureWriter())
+                {
+                    return;
+                }
+                try
+                {
+                    _writer.Flush();
+                }
+                catch (ObjectDisposedException) { }
             }
-            try
-            {
-                _writer.Flush();
-            }
-            catch (ObjectDisposedException) { }
         }
 
         [ResourceExposure(ResourceScope.None)]
         public override void Write(string message)
         {
-            if (!EnsureWriter())
+            lock (_sync)
             {
-                return;
+                if (!EnsureWriter())
+                {
+                    return;
+                }
+                // A writer that was already closed makes the write a no-op instead of an exception.
+                if (NeedIndent) WriteIndent();
+                try
+                {
+                    _writer.Write(message);
+                }
+                catch (ObjectDisposedException) { }
             }
-            // A writer that was already closed makes the write a no-op instead of an exception.
-            if (NeedIndent) WriteIndent();
-            try
-            {
-                _writer.Write(message);              
-            }
-            catch (ObjectDisposedException) { }            
         }
 
         [ResourceExposure(ResourceScope.None)]
         public override void WriteLine(string message)
         {
-            if (!EnsureWriter())
-            {             
-                return;
-            }
-            if (NeedIndent)
-                WriteIndent();
-            try
+            lock (_sync)
             {
-                // Example: "yyyy-MM-dd HH:mm:ss:fffffff - 12 - message". The seven fraction digits
-                // follow a colon, not a dot.
-                var now = DateTime.Now;
-               var formMsg = String.Format("{0} - {1} - {2}", now.ToString("yyyy-MM-dd HH:mm:ss:fffffff"),
-                    Thread.CurrentThread.ManagedThreadId, message);
-                _writer.WriteLine(formMsg);
-                // The next write starts with the indent, as in the base TraceListener.
-                NeedIndent = true;
+                if (!EnsureWriter())
+                {
+                    return;
+                }
+                if (NeedIndent)
+                    WriteIndent();
+                try
+                {
+                    // Example: "yyyy-MM-dd HH:mm:ss:fffffff - 12 - message". The seven fraction digits
+                    // follow a colon, not a dot.
+                    var now = DateTime.Now;
+                    var formMsg = String.Format("{0} - {1} - {2}", now.ToString("yyyy-MM-dd HH:mm:ss:fffffff"),
+                        Thread.CurrentThread.ManagedThreadId, message);
+                    _writer.WriteLine(formMsg);
+                    // The next write starts with the indent, as in the base TraceListener.
+                    NeedIndent = true;
+                }
+                catch (ObjectDisposedException) { }
             }
-            catch (ObjectDisposedException) { }
-
         }
         private static Encoding GetEncodingWithFallback(Encoding encoding)
         {
