@@ -157,8 +157,8 @@ namespace Pelrobex.Utils
 
                             var val = propInfo.GetValue(ex, null);
                             // Compares string forms, so 5 and "5" are equal; a null property value
-                            // or expected value throws NullReferenceException here.
-                            if (val.ToString() != exceptionValues[index].ToString())
+                            // matches only a null expected value.
+                            if ((val == null ? null : val.ToString()) != (exceptionValues[index] == null ? null : exceptionValues[index].ToString()))
                             {
                                 ThrowAssertFailedException(string.Format(EXCEPTION_TRACE_EX_PROP_MISMATCH_FMT
                                                                            , property
