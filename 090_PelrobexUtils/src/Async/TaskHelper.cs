@@ -16,10 +16,11 @@ namespace Pelrobex.Utils.Async
 
             Task CompletedTask = await Task.WhenAny( task, Timeout );
 
-            // success() also runs when the task faulted or was canceled in time. Its exception is
-            // not awaited here.
+            // If the task faulted or was canceled in time, awaiting it rethrows that outcome and
+            // success() is not called.
             if ( CompletedTask == task )
             {
+                await task;
                 success();
             } else
             {

@@ -13,9 +13,10 @@ namespace Pelrobex.Utils.AsyncUtils
         public static async Task AwaitWithTimeout(this Task task, int timeoutMiliseconds, Action success, Action error)
         {
             // Reference equality with the original task tells completion from timeout; a faulted
-            // or cancelled task still counts as success.
+            // or cancelled task is rethrown by the await, and success() is not called.
             if (await Task.WhenAny(task, Task.Delay(timeoutMiliseconds)) == task)
             {
+                await task;
                 success();
             }
             else
