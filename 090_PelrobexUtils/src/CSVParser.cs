@@ -99,7 +99,7 @@ namespace Pelrobex.Utils
 
                 if (firstChar == '\'' || firstChar == '"')
                 {
-                    if (firstChar == str[len-1])
+                    if (len > 1 && firstChar == str[len-1])
                         str = str.Substring(1, len-2);
     
                     str = str.Replace(ESCAPED_QUOTE_CHARS, QUOTE_MARK.ToString());
@@ -153,7 +153,8 @@ namespace Pelrobex.Utils
             {
                 if (_parsedLineBuffer.Count == 0)
                 {
-                    Monitor.Wait(_parsedLineBuffer);
+                    if (!_parseComplete)
+                        Monitor.Wait(_parsedLineBuffer);
                     _ = EOF ? throw new InvalidOperationException(UtilsRsrc.CSV_PARSE_EOF):0;
                 }
 
