@@ -74,8 +74,9 @@ namespace Pelrobex.Utils.Collections
         public void Add(K key, V value)
         {
             // Evicts the least recently used entry before adding, so the count never goes above
-            // capacity. A duplicate key still evicts, then throws from the dictionary after the
-            // new node is already in the list.
+            // capacity. A duplicate key throws before anything is evicted or added.
+            if (_cacheMap.ContainsKey(key))
+                throw new ArgumentException("An item with the same key has already been added.", nameof(key));
             if (_cacheMap.Count >= _capacity)
                 RemoveFirst();
 
@@ -85,6 +86,7 @@ namespace Pelrobex.Utils.Collections
             _cacheMap.Add(key, node);
         }
 
+        [MethodImplAttribute(MethodImplOptions.Synchronized)]
         public bool RemoveFirst()
         {
 			try
