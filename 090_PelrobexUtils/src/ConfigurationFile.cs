@@ -159,7 +159,7 @@ namespace Pelrobex.Utils
 		/// <param name="value">Value of config setting</param>
 		public void SetConfigSetting(string config, string value)
 		{
-			var namespaceDoc = new XmlDocument();
+			var namespaceDoc = _configDoc;
 
 			try
 			{
@@ -177,9 +177,8 @@ namespace Pelrobex.Utils
 
 				if (confSetting == null)
 				{
-					// The new node belongs to a separate document, so AppendChild into _configDoc
-					// throws and gets reported as MissingConfigSettingException for any setting
-					// not yet present.
+					// The new node is created by _configDoc so it can be appended under the
+					// OPTIONS node.
 					confSetting = namespaceDoc.CreateNode("element", GlobalResources.XML_OPTION_NODE, "");
 
 					var nameAttrib = namespaceDoc.CreateAttribute(GlobalResources.XML_OPTION_NAME_ATTR);
@@ -195,8 +194,7 @@ namespace Pelrobex.Utils
 				{
 					// Create this attribute
 					valueAttrib = namespaceDoc.CreateAttribute(GlobalResources.XML_OPTION_VALUE_ATTR);
-					// Attributes from namespaceDoc cannot be attached to _configDoc nodes, so
-					// creating a value attribute fails the same way.
+					// The value attribute is created by _configDoc as well, so it can be attached.
 					valueAttrib.Value = value;
 					confSetting.Attributes.SetNamedItem(valueAttrib);
 				}

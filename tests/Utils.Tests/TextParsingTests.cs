@@ -30,5 +30,41 @@ namespace Utils.Tests
             var pastEnd = Task.Run(() => Assert.Throws<InvalidOperationException>(() => parser.NextLine()));
             Assert.True(pastEnd.Wait(5000), "NextLine past the end did not return");
         }
+
+        [Fact]
+        public void SelectorSplitsOnWholeOperatorsOutsideQuotesEachTimeItIsRead()
+        {
+            var tokeniser = new StringTokeniser("and|or", true);
+            tokeniser.ParseString("size = 2 and color = 'red'");
+            Assert.Equal(new[] { "size = 2", "and", "color = 'red'" }, tokeniser.Select(t => t.Value));
+
+            tokeniser.ParseString("code = '' and size = 2");
+            var expected = new[] { "code = ''", "and", "size = 2" };
+            Assert.Equal(expected, tokeniser.Select(t => t.Value));
+            Assert.Equal(expected, tokeniser.Select(t => t.Value));
+        }
+
+        [Fact]
+        public void BitTextOneAndZeroConvertToBoolean()
+        {
+            Assert.Equal(true, Converter.ConvertFrom(IntManFieldTypeEnum.eBoolean, "1"));
+            Assert.Equal(false, Converter.ConvertFrom(IntManFieldTypeEnum.eBoolean, "0"));
+        }
+
+        [Fact]
+        public void RelativePathWithoutABaseUrlIsKept()
+        {
+            Assert.Equal("orders?page=2", UriUtility.ConditionalURLBuild("", "orders?page=2"));
+        }
+
+        [Fact]
+        public void SettingsFileTakesNewOptionsAndValues()
+        {
+            var file = new ConfigurationFile(new MemoryStream(Encoding.UTF8.GetBytes("<CONFIG><OPTIONS><OPTION name=\"JobPath\" /></OPTIONS></CONFIG>")));
+            file.SetConfigSetting("WorkPath", "/srv/work");
+            file.SetConfigSetting("JobPath", "/srv/jobs");
+            Assert.Equal("/srv/work", file.ConfigurationSetting("WorkPath"));
+            Assert.Equal("/srv/jobs", file.ConfigurationSetting("JobPath"));
+        }
     }
 }
