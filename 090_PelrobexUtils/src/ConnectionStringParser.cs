@@ -57,7 +57,7 @@ namespace Pelrobex.Utils
                 if (!string.IsNullOrEmpty(property))
                 {
                     int delimiterIndex = 0;
-                    var key = ParseString(property, unescape, ASSIGNMENT, ref delimiterIndex);
+                    var key = ParseString(property, unescape, ASSIGNMENT, ref delimiterIndex).Trim();
                     // Delimiter index beyond the length means no '=' was found in the token, so
                     // "abc" alone is rejected.
                     if (string.IsNullOrEmpty(key) || delimiterIndex > property.Length)
@@ -65,7 +65,7 @@ namespace Pelrobex.Utils
                         throw new FormatException(string.Format(UtilsRsrc.CONNECT_STRING_PARSE_INVALID_TOKEN_FMT, property));
                     }
 
-                    // Example: "Server = x " gives key "Server " (untrimmed) and value "x".
+                    // Example: "Server = x " gives key "Server" and value "x".
                     var value = property.Substring(delimiterIndex + 1).Trim();
                     if (unescape)
                     {
