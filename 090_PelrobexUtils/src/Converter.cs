@@ -117,6 +117,14 @@ namespace Pelrobex.Utils
                 return (T)Enum.Parse(dest, stringValue, true);
             }
 
+            // there could be multiple representations of bool in the source data
+            if (dest == typeof(bool))
+            {
+                int intVal = 0;
+                if (int.TryParse(value.ToString(), out intVal))
+                    return (T)(object)(intVal != 0 ? true : false);
+            }
+
             try
             {
                 // there will almost certainly be a lot of calls to convert data of this type

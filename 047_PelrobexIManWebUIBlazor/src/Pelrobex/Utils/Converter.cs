@@ -87,6 +87,10 @@ namespace Pelrobex.Utils
                     return (T)System.Enum.Parse(oType, sValue, true);
                 }
             }
+            else if (oType == typeof(bool) && int.TryParse(value.ToString(), out int numVal))
+            {
+                return (T)(object)(numVal != 0);
+            }
             try
             {
                 // A non-string value makes Invoke throw, which is swallowed, so only ChangeType
