@@ -27,7 +27,7 @@ namespace Pelrobex.Utils.Windows.Implementation
         /// RSA modulus size in bits used by InitialiseKeys; it sets the largest plaintext
         /// EncryptString can take in one block.
         /// </summary>
-        private const int KEY_LENGTH = 1024;
+        private const int KEY_LENGTH = 2048;
         private IConfigurationProvider _configProvider;
 
         public WindowsEncryptProvider()

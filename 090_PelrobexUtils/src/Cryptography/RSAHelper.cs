@@ -23,7 +23,7 @@ namespace Pelrobex.Utils.Cryptography
         /// <summary>
         /// Length of the key we generate using the RSA algorithm
         /// </summary>
-        private const int KEY_LENGTH = 1024;
+        private const int KEY_LENGTH = 2048;
         /// <summary>
         /// Key generator dll wrapper function signatures
         /// </summary>
