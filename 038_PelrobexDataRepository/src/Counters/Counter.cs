@@ -14,8 +14,7 @@ public class Counter : CRUDDomainObject<Counter>
     public Counter()
     {
         Initialise();
-        // Only the parameterless constructor creates an empty key map; the session-builder
-        // constructor leaves it null until the mapping sets it.
+        // Both constructors create an empty key map; the mapping replaces it on load.
         InternalCounterKeys = new Dictionary<string, CounterKey>();
         SetProxiedDictionary();
     }
@@ -23,6 +22,7 @@ public class Counter : CRUDDomainObject<Counter>
     public Counter(ISessionBuilder sessionBuilder): base(sessionBuilder)
     {
         Initialise();
+        InternalCounterKeys = new Dictionary<string, CounterKey>();
     }
     
     public virtual string CounterId { get; set; }

@@ -29,13 +29,14 @@ namespace Pelrobex.Utils.Entities
         }
 
         /// <summary>
-        /// This constructor neither creates the dictionary nor builds CounterKeys. Both stay null
-        /// until InternalCounterKeys is assigned, for example by NHibernate on load.
+        /// This constructor creates an empty dictionary and builds CounterKeys. Both are replaced
+        /// when InternalCounterKeys is assigned, for example by NHibernate on load.
         /// </summary>
         public Counter(ISessionBuilder sessionBuilder)
             : base(sessionBuilder)
         {
             Initialise();
+            InternalCounterKeys = new Dictionary<string, CounterKey>();
         }
         #endregion
 
