@@ -48,20 +48,22 @@ namespace Pelrobex.Utils.Entities
 
         /// <summary>
         /// Save resets the created and updated stamps to now and clears any deletion. The base Save
-        /// is not called here.
+        /// is then called to persist the entity.
         /// </summary>
         public override void Save()
         {
             DateCreated = DateUpdated = DateTimeOffset.UtcNow;
             DateDeleted = null;
+            base.Save();
         }
 
         /// <summary>
-        /// Update only refreshes DateUpdated and does not call the base Update.
+        /// Update refreshes DateUpdated and then calls the base Update.
         /// </summary>
         public override void Update()
         {
             MarkUpdated();
+            base.Update();
         }
     }
 }
