@@ -13,7 +13,7 @@ namespace Pelrobex.Utils.Entities
     /// <summary>
     /// Represents the persisted file event definitions
     /// </summary>
-    public class FileEvent : CRUDDomainObject<Lookup>
+    public class FileEvent : CRUDDomainObject<FileEvent>
     {
         #region Constructors
 
