@@ -112,8 +112,9 @@ namespace Pelrobex.Utils.Entities
 
         private void SerializeCredentials()
         {
-            // If credentials were never read or set, _credentials is null and an encrypted empty
-            // string is stored in place of the existing value.
+            // If credentials were never read or set, the existing stored value is kept; a new
+            // user with no stored value gets an encrypted empty string.
+            if (!_hasDecryptedCredentials && CredentialsInternal != null) return;
             CredentialsInternal = RSAHelper.EncryptString(_credentials?.ToString() ?? string.Empty);
         }
 
