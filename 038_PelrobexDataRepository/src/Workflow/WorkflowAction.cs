@@ -9,7 +9,7 @@ namespace Pelrobex.Data.Repository.Workflow
     /// <summary>
     /// One user's action on a workflow document, keyed by Id together with the tenant.
     /// </summary>
-    public class WorkflowAction : CRUDDomainObject<WorkflowDefinition>
+    public class WorkflowAction : CRUDDomainObject<WorkflowAction>
     {
         public WorkflowAction()
         {

@@ -9,7 +9,7 @@ namespace Pelrobex.Utils.Entities
     /// <summary>
     /// Represents an action on a workflow document assigned to a single user
     /// </summary>
-    public class WorkflowAction : CRUDDomainObject<WorkflowDefinition>
+    public class WorkflowAction : CRUDDomainObject<WorkflowAction>
     {
         public WorkflowAction()
             : base()
