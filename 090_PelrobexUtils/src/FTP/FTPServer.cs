@@ -188,6 +188,10 @@ namespace Pelrobex.Utils.FTP
         /// <param name="remoteFile"></param>
         public void UploadFile(string localFile, string remoteFile, bool overWriteExisting)
         {
+            if (!overWriteExisting && _ftpConnection.GetSizeByName(remoteFile) >= 0)
+            {
+                return;
+            }
             HandleFTPResult(_ftpConnection.PutFile(localFile, remoteFile));
         }
 
@@ -215,8 +219,10 @@ namespace Pelrobex.Utils.FTP
                 {
                     // DeleteTree works on the current remote directory, so the method must change
                     // into it first.
+                    string originalDirectory = CurrentDirectory;
                     CurrentDirectory = directory;
                     HandleFTPResult(_ftpConnection.DeleteTree());
+                    CurrentDirectory = originalDirectory;
                 }
                 HandleFTPResult(_ftpConnection.RemoveRemoteDir(directory));
             }
