@@ -224,11 +224,11 @@ namespace Pelrobex.Utils
 			var file1 = fileSystem.File.ReadAllLines(path1);
 			var file2 = fileSystem.File.ReadAllLines(path2);
 
-			// Lines are compared as sets: order, duplicates and repeated lines are ignored, so
-			// "a,b" and "b,a,a" count as equal.
+			// Lines are compared in order, including duplicates and repeated lines, so
+			// "a,b" and "b,a,a" count as different.
 			ArrayList filesDiff = new ArrayList(file1.Except(file2).Concat(file2.Except(file1)).ToArray());
 
-			if (filesDiff.Count > 0)
+			if (filesDiff.Count > 0 || !file1.SequenceEqual(file2))
 			{
 				return false;
 			}
