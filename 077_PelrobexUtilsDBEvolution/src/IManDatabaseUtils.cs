@@ -197,8 +197,8 @@ namespace Pelrobex.Utils.DBEvolution
             versionCommand.CommandText = DB_VERSION_SELECT;
 
 
-            // The cast fails if DBVERSION holds a non-string type.
-            string dbVersion = (string) versionCommand.ExecuteScalar();
+            // A database null in DBVERSION reads as null.
+            string dbVersion = versionCommand.ExecuteScalar() as string;
 
             if (string.IsNullOrEmpty(dbVersion))
             {

@@ -183,7 +183,7 @@ namespace Pelrobex.Utils
 
             DbCommand dbCommand = connection.CreateCommand();
             dbCommand.CommandText = DB_VERSION_SELECT;
-            String dbVersionGot = (String)dbCommand.ExecuteScalar();
+            String dbVersionGot = dbCommand.ExecuteScalar() as String;
 
             // A SYSOPTS row with a null or blank DBVERSION counts the same as a database with no
             // AUDITLOG table at all.
