@@ -337,16 +337,19 @@ namespace Pelrobex.Utils.Mail
             try
             {
                 new Uri(location, UriKind.RelativeOrAbsolute);
-                BinaryReader input = new BinaryReader(WebRequest.Create(location).GetResponse().GetResponseStream());
-                MemoryStream buffer = new MemoryStream();
-                byte[] contents = new byte[10000];
-                int read = input.Read(contents, 0, 10000);
-                while (read > 0)
+                using (WebResponse response = WebRequest.Create(location).GetResponse())
+                using (BinaryReader input = new BinaryReader(response.GetResponseStream()))
+                using (MemoryStream buffer = new MemoryStream())
                 {
-                    buffer.Write(contents, 0, read);
-                    read = input.Read(contents, 0, 10000);
+                    byte[] contents = new byte[10000];
+                    int read = input.Read(contents, 0, 10000);
+                    while (read > 0)
+                    {
+                        buffer.Write(contents, 0, read);
+                        read = input.Read(contents, 0, 10000);
+                    }
+                    return buffer.ToArray();
                 }
-                return buffer.ToArray();
             }
             catch (Exception ex)
             {
