@@ -34,7 +34,7 @@ namespace Pelrobex.Utils.Mail
             }
             if (pos >= 0)
             {
-                Address = address.Substring(pos + 1, address.Length - pos - 2).Trim();
+                Address = address.Substring(pos + 1, Math.Max(0, address.Length - pos - 2)).Trim();
             }
             else
             {
