@@ -192,16 +192,29 @@ namespace Pelrobex.Utils.Mail
         public string LastErrorMessage => _mailServer == null ? string.Empty : ChilkatErrorHandler.GenerateError(_mailServer.LastErrorXml);
 
         /// <summary>
-        /// Returns true or throws. If a session is already open, Connect does nothing and
-        /// Disconnect then ends that existing session.
+        /// False when no session can be opened. An open session is checked and left open.
         /// </summary>
         public bool CanConnect
         {
             get
             {
-                Connect();
-                Disconnect();
-                return true;
+                if (_hasConnected)
+                {
+                    return Connected;
+                }
+                try
+                {
+                    Connect();
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+                finally
+                {
+                    Disconnect();
+                }
             }
         }
 

@@ -279,9 +279,23 @@ namespace Pelrobex.Utils.Mail
         {
             get 
             { 
-                Connect();
-                Disconnect();
-                return true;
+                if (_hasConnected)
+                {
+                    return Connected;
+                }
+                try
+                {
+                    Connect();
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+                finally
+                {
+                    Disconnect();
+                }
             }
         }
 
