@@ -27,7 +27,7 @@ namespace Pelrobex.Utils.Mappings
             References(x => x.CustomPropertySet).Column(FIELD_CUSTOM_PROPERTY_SET_ID).Cascade.None().Not.Nullable();
             // Inverse: each value's own CustomProperty reference writes the foreign key. Values
             // removed from the list are deleted.
-            HasMany(x => x.InternalPropertyValues).Inverse().AsList(x =>  x.Column("CUSTOMPROPERTYVALUEID")).KeyColumn(FIELD_CUSTOM_PROPERTY_ID).Cascade.AllDeleteOrphan().Table("CUSTOMPROPERTYVALUES");
+            HasMany(x => x.InternalPropertyValues).Inverse().AsBag().OrderBy("CUSTOMPROPERTYVALUEID").KeyColumn(FIELD_CUSTOM_PROPERTY_ID).Cascade.AllDeleteOrphan().Table("CUSTOMPROPERTYVALUES");
         }
     }
 }
