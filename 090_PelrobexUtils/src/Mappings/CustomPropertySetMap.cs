@@ -21,7 +21,7 @@ namespace Pelrobex.Utils.Mappings
             Map(x => x.Name).Column(FIELD_NAME).Not.Nullable().Length(64);
             // Inverse, so each property must point back to this set. Deleting the set deletes its
             // properties, and through them their values.
-            HasMany(x => x.InternalProperties).Inverse().AsList(x => x.Column("CUSTOMPROPERTYID")).KeyColumn(FIELD_CUSTOM_PROPERTY_SET_ID).Cascade.AllDeleteOrphan().Table("CUSTOMPROPERTIES");
+            HasMany(x => x.InternalProperties).Inverse().AsBag().KeyColumn(FIELD_CUSTOM_PROPERTY_SET_ID).Cascade.AllDeleteOrphan().Table("CUSTOMPROPERTIES");
         }
     }
 }
