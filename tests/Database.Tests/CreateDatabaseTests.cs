@@ -10,6 +10,7 @@ using NHibernate;
 using NHibernate.Cfg;
 using NHibernate.Dialect;
 using NHibernate.Linq;
+using Pelrobex.Data.Repository.HttpListenerEndpoints;
 using Pelrobex.Data.Repository.Integration;
 using Pelrobex.Data.Repository.OM;
 using Pelrobex.Data.Repository.Workflow;
@@ -132,6 +133,36 @@ namespace Database.Tests
                 Assert.Equal("Every hour", schedule.Description);
                 Assert.Equal(new byte[] { 1, 2, 3 }, session.Query<WorkflowDocumentAttachment>().Single().DocumentBytes);
             }
+        }
+
+        [Fact]
+        public void StaleEndpointUpdateIsRefusedInsteadOfOverwriting()
+        {
+            using (var session = _fixture.SessionFactory.OpenSession())
+            using (var transaction = session.BeginTransaction())
+            {
+                session.Save(new HttpListenerEndpoint { HttpListenerEndpointId = "ORDERS", Description = "Orders", Route = "orders", TenantId = DatabaseFixture.TenantId, DateCreated = DateTimeOffset.UtcNow, DateUpdated = DateTimeOffset.UtcNow });
+                transaction.Commit();
+            }
+
+            using (var first = _fixture.SessionFactory.OpenSession())
+            using (var second = _fixture.SessionFactory.OpenSession())
+            {
+                var mine = first.Query<HttpListenerEndpoint>().Single(e => e.HttpListenerEndpointId == "ORDERS");
+                var theirs = second.Query<HttpListenerEndpoint>().Single(e => e.HttpListenerEndpointId == "ORDERS");
+                using (var transaction = first.BeginTransaction())
+                {
+                    mine.Description = "Sales orders";
+                    mine.DateUpdated = DateTimeOffset.UtcNow;
+                    transaction.Commit();
+                }
+
+                theirs.Description = "Web orders";
+                Assert.Throws<StaleObjectStateException>(() => second.Flush());
+            }
+
+            using (var session = _fixture.SessionFactory.OpenSession())
+                Assert.Equal("Sales orders", session.Query<HttpListenerEndpoint>().Single(e => e.HttpListenerEndpointId == "ORDERS").Description);
         }
     }
 }

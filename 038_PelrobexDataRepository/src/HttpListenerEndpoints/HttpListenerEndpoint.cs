@@ -149,9 +149,10 @@ namespace Pelrobex.Data.Repository.HttpListenerEndpoints
         .ParentKeyColumns.Add(PARENT_FOREIGN_KEYS)
         .ChildKeyColumns.Add(CHILD_FOREIGN_KEYS)
         .Table(JOINT_TABLE_NAME);
-      // Only changed columns are written, and concurrent edits are detected through the version.
+      // Only changed columns are written, and concurrent edits of them are detected by comparing
+      // their loaded values.
       DynamicUpdate();
-      OptimisticLock.Version();
+      OptimisticLock.Dirty();
     }
   }
 }

@@ -51,10 +51,10 @@ namespace Pelrobex.Utils.Mappings
             // the joint table.
             HasManyToMany(x => x.WebUsers).Cascade.SaveUpdate().Table(JOINT_TABLE_NAME);
 
-            // Only changed columns are written. The version check makes a stale concurrent update
-            // fail instead of overwriting.
+            // Only changed columns are written. The dirty check compares the changed columns' old
+            // values, so a stale concurrent update of them fails instead of overwriting.
             DynamicUpdate();
-            OptimisticLock.Version();
+            OptimisticLock.Dirty();
         }
     }
 }
