@@ -232,10 +232,9 @@ namespace Pelrobex.Data.Repository.Lookups
             // With dynamic updates only changed columns go into the UPDATE statement, which keeps
             // the statements short for a row this wide with over eighty mapped columns.
             DynamicUpdate();
-            // Optimistic locking by version means a concurrent change is detected through a
-            // version value rather than by comparing every column. No version property is mapped
-            // in this class, so the check depends on how the entity is versioned elsewhere.
-            OptimisticLock.Version();
+            // No version property is mapped, so dirty locking compares the loaded values of the
+            // changed columns, and a stale concurrent update fails instead of overwriting.
+            OptimisticLock.Dirty();
         }
     }
 }

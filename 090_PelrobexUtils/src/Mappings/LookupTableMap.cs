@@ -213,10 +213,10 @@ namespace Pelrobex.Utils.Mappings {
 			// relies on the session holding the loaded state, so a detached entity that is
 			// reattached may not have that state to compare against.
 			this.DynamicUpdate();
-			// Version locking makes the UPDATE's WHERE clause check a version value instead of
-			// comparing old column values. A stale write then touches zero rows and NHibernate
+			// Dirty locking makes the UPDATE's WHERE clause compare the loaded values of the
+			// changed columns, as no version property is mapped. A stale write then touches zero rows and NHibernate
 			// reports a stale-state failure rather than silently overwriting.
-			this.OptimisticLock.Version();
+			this.OptimisticLock.Dirty();
 
 		}
 	}
