@@ -626,8 +626,9 @@ namespace Pelrobex.Utils.Net
         {
             if (e.StreamEvent == StreamEvent.Flush)
             {
-                // Each flush rewrites the full buffer from position 0. A second flush on the same
-                // request tries to send the body again after ContentLength has already been fixed.
+                // The first flush writes the full buffer from position 0. Later flushes of the same
+                // stream send nothing, because ContentLength has already been fixed.
+                _inputStream.OnStreamEvent -= new EventableStreamEventHandler(stream_OnStreamEvent);
                 WriteStreamToRequest(_request);
             }
         }
@@ -725,8 +726,8 @@ namespace Pelrobex.Utils.Net
         {
             // These are the headers that HttpWebRequest manages itself or exposes as properties.
             // Copying them through the indexer would throw an ArgumentException. Accept, Referer
-            // and others already come across in CopyHttpWebRequestProperties, while Range, Expect
-            // and Connection are not carried over at all.
+            // and others already come across in CopyHttpWebRequestProperties, Range is carried over
+            // through AddRange, while Expect and Connection are not carried over at all.
             List<string> headersExcludedFromCopy = new List<string>()
             {
                 "accept",
@@ -751,6 +752,36 @@ namespace Pelrobex.Utils.Net
                 if (!headersExcludedFromCopy.Contains(key.ToLower(CultureInfo.InvariantCulture)))
                 {
                     newHttpWebRequest.Headers[key] = originalHttpWebRequest.Headers[key];
+                }
+            }
+
+            CopyRangeHeader(originalHttpWebRequest, newHttpWebRequest);
+        }
+
+        private void CopyRangeHeader(HttpWebRequest originalHttpWebRequest, HttpWebRequest newHttpWebRequest)
+        {
+            string range = originalHttpWebRequest.Headers["Range"];
+            if (string.IsNullOrEmpty(range) || range.IndexOf('=') < 0)
+            {
+                return;
+            }
+
+            int equals = range.IndexOf('=');
+            string unit = range.Substring(0, equals).Trim();
+            foreach (string spec in range.Substring(equals + 1).Split(','))
+            {
+                string[] bounds = spec.Trim().Split('-');
+                if (bounds[0].Length == 0)
+                {
+                    newHttpWebRequest.AddRange(unit, -long.Parse(bounds[1], CultureInfo.InvariantCulture));
+                }
+                else if (bounds[1].Length == 0)
+                {
+                    newHttpWebRequest.AddRange(unit, long.Parse(bounds[0], CultureInfo.InvariantCulture));
+                }
+                else
+                {
+                    newHttpWebRequest.AddRange(unit, long.Parse(bounds[0], CultureInfo.InvariantCulture), long.Parse(bounds[1], CultureInfo.InvariantCulture));
                 }
             }
         }
