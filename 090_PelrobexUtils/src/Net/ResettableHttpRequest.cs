@@ -474,6 +474,7 @@ namespace Pelrobex.Utils.Net
                 Stream dataStream = request.GetRequestStream();
                 _inputStream.WriteTo(dataStream);
                 dataStream.Flush();
+                dataStream.Close();
             }
 
             else
@@ -564,9 +565,11 @@ namespace Pelrobex.Utils.Net
                     case "host":
                     case "if-modified-since":
                     case "transfer-encoding":
-                    case "range":
                     case "referer":
                     case "proxy-connection":
+                        break;
+                    case "range":
+                        CopyRange(originalHttpWebRequest.Headers[sKey], newHttpWebRequest);
                         break;
                     default:
                         newHttpWebRequest.Headers[sKey] = originalHttpWebRequest.Headers[sKey];
@@ -575,6 +578,23 @@ namespace Pelrobex.Utils.Net
 
             }
 
+        }
+
+        private static void CopyRange(string rangeValue, HttpWebRequest newHttpWebRequest)
+        {
+            int eq = rangeValue.IndexOf('=');
+            string specifier = rangeValue.Substring(0, eq).Trim();
+            foreach (string part in rangeValue.Substring(eq + 1).Split(','))
+            {
+                string[] bounds = part.Trim().Split('-');
+                if (bounds[0].Length == 0)
+                    newHttpWebRequest.AddRange(specifier, -long.Parse(bounds[1], CultureInfo.InvariantCulture));
+                else if (bounds[1].Length == 0)
+                    newHttpWebRequest.AddRange(specifier, long.Parse(bounds[0], CultureInfo.InvariantCulture));
+                else
+                    newHttpWebRequest.AddRange(specifier, long.Parse(bounds[0], CultureInfo.InvariantCulture),
+                        long.Parse(bounds[1], CultureInfo.InvariantCulture));
+            }
         }
 
 
