@@ -33,6 +33,9 @@ namespace Pelrobex.Utils.Net
             if (string.IsNullOrEmpty(secondFragment))
                 return firstFragment;
 
+            if (string.IsNullOrEmpty(firstFragment))
+                return secondFragment;
+
             // Two separate queries cannot be merged: "a?x=1" with "b?y=2" throws.
             if (firstFragment.Contains("?") && secondFragment.Contains("?") && secondFragment[0] != '?')
                 throw new ArgumentException(string.Format(UtilsRsrc.URI_BUILD_SECOND_FRAG_CONTAINS_QUERY, firstFragment,
