@@ -170,12 +170,14 @@ namespace Pelrobex.Utils
 				// status other than 200 returns false.
 				request.Timeout = 5000;
 				request.Credentials = CredentialCache.DefaultNetworkCredentials;
-				HttpWebResponse response = (HttpWebResponse)request.GetResponse();
+				using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+				{
 				
 				if (response.StatusCode == HttpStatusCode.OK)
 					return true;
 				
 				return false;
+				}
 			}
 			catch
 			{
