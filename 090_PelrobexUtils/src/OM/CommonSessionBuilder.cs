@@ -85,8 +85,15 @@ namespace Pelrobex.Utils.OM
             if (session != null)
             {
                 // Pending changes are written at request end without a transaction begun here.
-                session.Flush();
-                session.Close();
+                try
+                {
+                    session.Flush();
+                }
+                finally
+                {
+                    session.Close();
+                    context.Items[_constSessionKey] = null;
+                }
             }
             
             // Clears the item so a later CurrentSession read in the same request opens a fresh
