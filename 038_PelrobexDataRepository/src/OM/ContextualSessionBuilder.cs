@@ -29,8 +29,14 @@ namespace Pelrobex.Data.Repository.OM
             var session = CurrentSessionContext.Unbind(SessionBuilderFactory.CurrentBuilder.GetSessionFactory());
             if (session == null)
                 return;
-            session.Flush();
-            session.Close();
+            try
+            {
+                session.Flush();
+            }
+            finally
+            {
+                session.Close();
+            }
         }
     }
 }

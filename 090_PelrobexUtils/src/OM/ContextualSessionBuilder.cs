@@ -62,8 +62,14 @@ namespace Pelrobex.Utils.OM
             var session = CurrentSessionContext.Unbind(sessionFactory);
             if (session == null)
                 return;
-            session.Flush();
-            session.Close();
+            try
+            {
+                session.Flush();
+            }
+            finally
+            {
+                session.Close();
+            }
         }
     }
 }
