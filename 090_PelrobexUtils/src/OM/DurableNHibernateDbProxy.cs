@@ -96,6 +96,12 @@ namespace Pelrobex.Utils.OM
         /// </summary>
         DurableDbReconnectEventEnum _lastStatus = DurableDbReconnectEventEnum.Disconnected;
 
+        /// <summary>
+        /// Set once a probe has reported a status, so only a known status is replayed to new
+        /// subscribers.
+        /// </summary>
+        bool _statusKnown;
+
         
         #endregion
 
@@ -125,7 +131,8 @@ namespace Pelrobex.Utils.OM
                 this._connectionChanged += value;
 
                 // Apply to late bindings
-                RaiseConnectionChangeStatus(_lastStatus);
+                if (value != null && _statusKnown)
+                    value(this, new DurableDbReconnectEventArgs(_lastStatus));
 
             }
 
@@ -269,8 +276,8 @@ namespace Pelrobex.Utils.OM
         /// <param name="entityId">the associated ID</param>
         public void Delete<T>(object entityId)
         {
-            // A missing id is ignored silently. The delete is written when CloseSession unbinds,
-            // because UnbindSession flushes before closing.
+            // A missing id is ignored silently. The delete is flushed before the session is
+            // unbound, so write failures reach the caller.
             try
             {
                 
@@ -283,6 +290,7 @@ namespace Pelrobex.Utils.OM
                     return;
                 //Delete the objecet
                 session.Delete(obj);
+                session.Flush();
             }
             catch (Exception ex)
             {
@@ -487,6 +495,7 @@ namespace Pelrobex.Utils.OM
                 // Fires only on a change of state; repeated reports of the same state are dropped.
                 // Handlers run on the calling thread, which may be the timer thread.
                 _lastStatus = connectionState;
+                _statusKnown = true;
                 //Raise event with value
                 if (_connectionChanged != null)
                     _connectionChanged(this, new DurableDbReconnectEventArgs(_lastStatus));
@@ -500,9 +509,9 @@ namespace Pelrobex.Utils.OM
         /// <returns>true if the exception is for a SQL exception</returns>
         private bool IsSQLConnectionException(Exception ex)
         {
-            // Exact type test; a wrapping exception whose inner exception is a SqlException does
-            // not count.
-            return ex is System.Data.SqlClient.SqlException;
+            // A SqlException counts directly or when wrapped in an NHibernate ADOException.
+            return ex is System.Data.SqlClient.SqlException
+                || (ex is ADOException && ex.InnerException is System.Data.SqlClient.SqlException);
         }
 
         #endregion
