@@ -170,7 +170,9 @@ namespace Pelrobex.Utils.OM
                 // BuildConfiguration evaluates the mappings here. The written Configuration
                 // includes the sql_exception_converter setting, so cached loads keep
                 // SqlExceptionConverter.
-                serialiser.Serialize(streamInto, cfg.BuildConfiguration());
+                NHibernate.Cfg.Configuration builtConfiguration = cfg.BuildConfiguration();
+                serialiser.Serialize(streamInto, builtConfiguration);
+                cfg = Fluently.Configure(builtConfiguration);
             }
 
             
