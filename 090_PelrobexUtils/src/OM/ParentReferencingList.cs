@@ -86,6 +86,10 @@ namespace Pelrobex.Utils.OM
         {
             foreach (var t in _list)
             {
+                if (t == null)
+                {
+                    continue;
+                }
                 array[arrayIndex] = t;
                 arrayIndex++;
             }
