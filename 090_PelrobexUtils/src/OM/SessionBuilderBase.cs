@@ -6,12 +6,15 @@ using Pelrobex.Utils;
 namespace Pelrobex.Utils.OM
 {
     using System;
+    using System.Collections.Generic;
     using System.Data.SqlClient;
 
     public abstract class SessionBuilderBase : ISessionBuilder
     {
         private static ISessionFactory _sessionFactory;
         private static readonly object _syncLock = new object();
+        private static readonly Dictionary<SessionBuilderType, ISessionFactory> _sessionFactories =
+            new Dictionary<SessionBuilderType, ISessionFactory>();
 
         protected abstract SessionBuilderType BuilderType { get; }
 
@@ -37,12 +40,16 @@ namespace Pelrobex.Utils.OM
 
         public virtual ISessionFactory GetSessionFactory()
         {
-            if (_sessionFactory == null)
+            lock (_syncLock)
             {
-                _sessionFactory = BuildSessionFactory(BuilderType);
-            }
+                if (!_sessionFactories.TryGetValue(BuilderType, out _sessionFactory))
+                {
+                    _sessionFactory = BuildSessionFactory(BuilderType);
+                    _sessionFactories[BuilderType] = _sessionFactory;
+                }
 
-            return _sessionFactory;
+                return _sessionFactory;
+            }
         }
 
         public NHibernate.Cfg.Configuration GetConfiguration()
