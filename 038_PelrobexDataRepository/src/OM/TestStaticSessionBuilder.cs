@@ -52,9 +52,14 @@ namespace Pelrobex.Data.Repository.OM
             {
                 ISession session = CurrentSessionContext.Unbind(sessionFactory);
                 if (session is null) return;
-                // A flush failure throws before Close, leaving the unbound session open.
-                session.Flush();
-                session.Close();
+                try
+                {
+                    session.Flush();
+                }
+                finally
+                {
+                    session.Close();
+                }
                 session = null;
             }
         }

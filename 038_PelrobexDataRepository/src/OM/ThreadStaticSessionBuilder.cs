@@ -46,8 +46,14 @@ namespace Pelrobex.Data.Repository.OM
                 // session is unbound.
                 ISession session = CurrentSessionContext.Unbind(sessionFactory);
                 if (session is null) return;
-                session.Flush();
-                session.Close();
+                try
+                {
+                    session.Flush();
+                }
+                finally
+                {
+                    session.Close();
+                }
                 session = null;
             }
         }

@@ -59,8 +59,14 @@ namespace Pelrobex.Utils.OM
                 if (session == null)
                     return;
                 // Pending changes are written here, outside any transaction begun by this class.
-                session.Flush();
-                session.Close();
+                try
+                {
+                    session.Flush();
+                }
+                finally
+                {
+                    session.Close();
+                }
                 session = null;
             }
         }
