@@ -125,9 +125,9 @@ namespace Pelrobex.Utils
 		{
 			TimeSpan endTime = DateTime.Now.TimeOfDay.Subtract(startTime);
 
-			// Only the Seconds component (0 to 59) of the gap is used, not the total, so the
-			// offset is under one minute; a negative gap makes Next throw.
-			return new DateTime(1, 1, 1).Add(startTime.Add(new TimeSpan(0, 0, RandomInteger(0, endTime.Seconds))));
+			// The whole gap in seconds is used, so the offset spans the range up to now; a
+			// negative gap makes Next throw.
+			return new DateTime(1, 1, 1).Add(startTime.Add(new TimeSpan(0, 0, RandomInteger(0, (int)endTime.TotalSeconds))));
 		}
 
 		#endregion
