@@ -186,7 +186,12 @@ namespace Pelrobex.Utils.Secrets.Keys
             // Callers always receive a copy, so their changes or clearing never touch the cached
             // bytes.
             if (_cache.TryGetValue(record.KeyRef, out CachedDek cached) && cached.ExpiresUtc > now)
-                return cached.Copy();
+            {
+                byte[] hit = cached.Copy();
+
+                if (hit != null)
+                    return hit;
+            }
 
             IKekProvider provider = _kekResolver(record.KekLocator);
 
@@ -205,6 +210,8 @@ namespace Pelrobex.Utils.Secrets.Keys
 
             CachedDek fresh = new CachedDek(dek, now.Add(_ttl));
 
+            byte[] result = fresh.Copy();
+
             // A concurrent unwrap of the same key replaces the earlier entry. The replaced entry's
             // bytes are zeroed, and copies already taken are unaffected.
             _cache.AddOrUpdate(record.KeyRef, fresh, (key, previous) =>
@@ -213,7 +220,7 @@ namespace Pelrobex.Utils.Secrets.Keys
                 return fresh;
             });
 
-            return fresh.Copy();
+            return result;
         }
 
         private static void VerifyCanary(SecretKeyRecord record, byte[] dek)
@@ -243,6 +250,8 @@ namespace Pelrobex.Utils.Secrets.Keys
         {
             private readonly byte[] _dek;
 
+            private bool _cleared;
+
             public CachedDek(byte[] dek, DateTime expiresUtc)
             {
                 // The array is held by reference, so whoever passed it in must not reuse or clear
@@ -253,9 +262,15 @@ namespace Pelrobex.Utils.Secrets.Keys
 
             public DateTime ExpiresUtc { get; }
 
+            /// <summary>
+            /// A copy of the key bytes, or null once the entry has been cleared.
+            /// </summary>
             public byte[] Copy()
             {
-                return (byte[])_dek.Clone();
+                lock (_dek)
+                {
+                    return _cleared ? null : (byte[])_dek.Clone();
+                }
             }
 
             /// <summary>
@@ -263,7 +278,11 @@ namespace Pelrobex.Utils.Secrets.Keys
             /// </summary>
             public void Clear()
             {
-                Array.Clear(_dek, 0, _dek.Length);
+                lock (_dek)
+                {
+                    Array.Clear(_dek, 0, _dek.Length);
+                    _cleared = true;
+                }
             }
         }
     }
