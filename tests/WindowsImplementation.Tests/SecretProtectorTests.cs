@@ -27,19 +27,24 @@ namespace WindowsImplementation.Tests
             X509Certificate2 kek = CertificateService.ConvertStringToCertificate(
                 CertificateService.CreateCertificate("Pelrobex Key Encryption", CertificateType.EncryptionCertificate));
             _certificateStore.Add(kek);
+            AddKey(SecretContext.ForColumn(1, SysOptsSecrets.TABLE, SysOptsSecrets.API_AUTH_CLIENT_SECRETS).Scope);
+        }
 
-            IKekProvider provider = SecretProtectorFactory.KekProviderFor(_certificateStore, CertificateKekProvider.LOCATOR_SCHEME + kek.Thumbprint);
+        private SecretKeyRecord AddKey(string scope)
+        {
+            IKekProvider provider = SecretProtectorFactory.KekProviderFor(_certificateStore, CertificateKekProvider.LOCATOR_SCHEME + _certificateStore.Thumbprint);
             byte[] dek = AesGcmCipher.NewKey();
             var record = new SecretKeyRecord
             {
                 TenantId = 1,
-                Scope = SecretContext.ForColumn(1, SysOptsSecrets.TABLE, SysOptsSecrets.API_AUTH_CLIENT_SECRETS).Scope,
+                Scope = scope,
                 WrappedDek = provider.WrapKey(dek),
                 KekLocator = provider.Locator,
                 Algorithm = SecretKeyRecord.AES_256_GCM,
                 State = SecretKeyState.Active
             };
             record.Canary = DekResolver.BuildCanary(dek, _keyStore.Add(record));
+            return record;
         }
 
         [Fact]
@@ -65,6 +70,26 @@ namespace WindowsImplementation.Tests
             Assert.True(status.IsLocked);
             Assert.False(status.RequiresRekey);
             Assert.Equal(1u, status.KeyRef);
+        }
+
+        [Fact]
+        public void RekeyOfOneScopeKeepsTheTenantWideKeyTheOtherScopesStillUse()
+        {
+            SecretKeyRecord tenantWide = AddKey(SecretScope.TENANT_WIDE);
+            string scope = SecretContext.ForColumn(1, SysOptsSecrets.TABLE, SysOptsSecrets.API_AUTH_CLIENT_SECRETS).Scope;
+
+            RekeyResult result = new SecretRekey(_keyStore, locator => SecretProtectorFactory.KekProviderFor(_certificateStore, locator),
+                new NoValues(), new[] { scope }).Run(1);
+
+            Assert.Equal(scope, Assert.Single(result.Scopes).Scope);
+            Assert.Empty(result.RetiredTenantWideKeyRefs);
+            Assert.Equal(SecretKeyState.Active, tenantWide.State);
+        }
+
+        private sealed class NoValues : IRekeyTarget
+        {
+            public IReadOnlyList<RekeyCandidate> Candidates(SecretColumn column) => new RekeyCandidate[0];
+            public void Replace(RekeyCandidate candidate, string text, byte[] bytes) { }
         }
 
         private sealed class MemoryCertificateStore : ICertificateStore

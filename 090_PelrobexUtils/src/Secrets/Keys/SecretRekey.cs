@@ -257,7 +257,13 @@ namespace Pelrobex.Utils.Secrets.Keys
         private System.Collections.Generic.IReadOnlyList<uint> RetireTenantWideKeys(int tenantId)
         {
             var retired = new List<uint>();
-            foreach (SecretKeyRecord record in _keyStore.GetActiveAll(tenantId).Where(r => r.IsTenantWide))
+            IReadOnlyList<SecretKeyRecord> active = _keyStore.GetActiveAll(tenantId);
+            if (SecretManifest.Scopes.Any(scope =>
+                !active.Any(r => !r.IsTenantWide && SecretScope.Matches(scope, r.Scope))))
+            {
+                return retired;
+            }
+            foreach (SecretKeyRecord record in active.Where(r => r.IsTenantWide))
             {
                 Retire(record);
                 retired.Add(record.KeyRef);
