@@ -20,7 +20,7 @@ namespace Pelrobex.Utils.Security {
 			// checking
 			foreach (FileSystemAccessRule dsAccessRule in ds.GetAccessRules(true, true, typeof(NTAccount))) {
 				if (dsAccessRule.AccessControlType.Equals(AccessControlType.Allow)) {
-					if (dsAccessRule.FileSystemRights.CompareTo(desiredFileSystemRights) >= 0 && dsAccessRule.IdentityReference.Equals(desiredAccount)) {
+					if ((dsAccessRule.FileSystemRights & desiredFileSystemRights) == desiredFileSystemRights && dsAccessRule.IdentityReference.Equals(desiredAccount)) {
 						found = true;
 						break;
 					}
@@ -44,7 +44,7 @@ namespace Pelrobex.Utils.Security {
 				new NTAccount(groupOrAccountName),
 				desiredFileSystemRights,
 				InheritanceFlags.None,
-				PropagationFlags.NoPropagateInherit,
+				PropagationFlags.None,
 				AccessControlType.Allow
 				);
 			ds.AddAccessRule(rule1);
