@@ -67,13 +67,13 @@ namespace Pelrobex.Utils.Security {
         }
 
         private static DirectoryEntry FindUserInGroup(UserIdentity logon, DirectoryEntry grp) {
-            // Member paths end in "domain/name", so the lowercased "domain/name" is matched as a
-            // substring of each lowercased member path.
-            string match = (logon.Domain + "/" + logon.UserName).ToLower();
+            // Member paths end in "domain/name", so the lowercased "/domain/name" is matched against
+            // the end of each lowercased member path.
+            string match = ("/" + logon.Domain + "/" + logon.UserName).ToLower();
 
             foreach(object member in (System.Collections.IEnumerable)grp.Invoke("Members")) {
                 using (DirectoryEntry user = new DirectoryEntry(member)) {
-                    if (user.Path.ToLower().Contains(match))
+                    if (user.Path.ToLower().EndsWith(match))
                         return user;
                 }
             }
