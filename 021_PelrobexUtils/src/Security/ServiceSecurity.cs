@@ -116,9 +116,9 @@ namespace Pelrobex.Utils.Security
         public static bool ServiceRunningDefaultUser(string serviceName)
         {
             string account = GetServiceLogonUser(serviceName);
-            // An account with no domain part or a local domain is parsed as it is. Any other
-            // account is parsed with the machine name put in front of it.
-            UserIdentity account1 = (UserIdentity.Parse(account).LocalDomain ? UserIdentity.Parse(account) : UserIdentity.Parse(Environment.MachineName + "\\" + account));
+            // The account is parsed as it is: a name with no domain part counts as local, and a
+            // domain-qualified name, such as the system authority account, keeps its own domain.
+            UserIdentity account1 = UserIdentity.Parse(account);
             // The system account's name is looked up from its well-known SID because the name
             // differs between OS languages.
             string localisedSystemAccountName = account1.Domain + "\\" + SecurityIdentity.GetLocalisedNameFromWellKnownSid(WELL_KNOWN_SID_TYPE.WinLocalSystemSid);
