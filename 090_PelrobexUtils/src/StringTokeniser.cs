@@ -89,8 +89,8 @@ namespace Pelrobex.Utils
                     }
                     else if (inQuote == 1 && quoteChar == thisChar && !prevIsQuote)
                     {
-                        // A quote right after a single quote does not close the section. So with
-                        // '' as an escape, a quoted section stays open.
+                        // The quote that opens a section is not counted as a previous quote, so
+                        // '' opens and closes an empty literal.
                         inQuote = 0;
                     }
                 }
@@ -119,6 +119,8 @@ namespace Pelrobex.Utils
                                 // then we are outside the 'terminating character'
                                 // ie: given two 'or' and 'order s.no' is different to 'ors.no'
                                 if ((normalisedExpression[i + tok_ptr] != tk[tok_ptr]) ||
+                                    ((tok_ptr == 0) && (tlen > 1) && char.IsLetter(tk[0]) &&
+                                    (i > 0) && char.IsLetterOrDigit(normalisedExpression[i - 1])) ||
                                     ((tlen > 1) && (tok_ptr + 1 == tlen) &&
                                     char.IsLetter(tk[tok_ptr]) &&
                                     ((i + tok_ptr + 1) < slen) &&
@@ -208,7 +210,7 @@ namespace Pelrobex.Utils
                 }
 
                 // Only a single quote sets this flag, so only '' acts as an escape, not "".
-                prevIsQuote = thisChar == '\'';
+                prevIsQuote = thisChar == '\'' && inQuote == 0;
             }
 
 
@@ -231,11 +233,13 @@ namespace Pelrobex.Utils
 
         public IEnumerator<StringTokeniserToken> GetEnumerator()
         {
+            Reset();
             return this;
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
+            Reset();
             return this;
         }
 
