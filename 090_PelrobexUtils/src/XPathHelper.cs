@@ -79,6 +79,8 @@ namespace Pelrobex.Utils
                 // keeps its own copy of the data.
                 _document = new XPathDocument(reader);
             }
+
+            _navigator = _document.CreateNavigator();
         }
         #endregion
 
@@ -208,14 +210,14 @@ namespace Pelrobex.Utils
         /// </param>
         public static void InsertNode(XPathNavigator sourceNavigator, XPathNavigator destinationNavigator)
         {
-            // A root source is re-selected via the root path before insertion.
+            // A root source is replaced by its document element before insertion.
             if (sourceNavigator.NodeType == XPathNodeType.Root)
             {
-                sourceNavigator = sourceNavigator.SelectSingleNode("/");
+                sourceNavigator = sourceNavigator.SelectSingleNode("/*");
             }
 
-            // The destination's content is inserted as a sibling after the source's position.
-            sourceNavigator.InsertAfter(destinationNavigator);
+            // The source's content is appended as the last child of the destination.
+            destinationNavigator.AppendChild(sourceNavigator);
         }
 
         /// <summary>
