@@ -391,11 +391,12 @@ namespace Pelrobex.Utils
         /// </param>
         public static void InsertNode(XmlNode sourceNode, XmlNode destinationNode)
         {
-            // When the source is a whole document, it is swapped for whatever the root path
-            // selects before insertion.
+            // When the source is a whole document, it is swapped for a copy of its root element,
+            // taken into the destination's document, before insertion.
             if (sourceNode.NodeType == XmlNodeType.Document)
             {
-                sourceNode = sourceNode.SelectSingleNode("/");
+                XmlDocument destinationDocument = destinationNode as XmlDocument ?? destinationNode.OwnerDocument;
+                sourceNode = destinationDocument.ImportNode(((XmlDocument)sourceNode).DocumentElement, true);
             }
 
             // Inserting after LastChild appends the source as the final child. If the destination
