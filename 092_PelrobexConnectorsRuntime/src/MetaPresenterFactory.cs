@@ -109,7 +109,7 @@ namespace Pelrobex.Connectors.Runtime
             var cacheKey = GenerateCacheKey(jobId, hashCode, tenantInfo);
 
             // Disposes the extender before removing it. The overload that takes a list of hashes
-            // only removes entries and never disposes them.
+            // does the same for each entry.
             if (_customMetaExtenderCache.TryGetValue(cacheKey, out var extender))
             {
                 (extender as IDisposable)?.Dispose();
@@ -128,6 +128,8 @@ namespace Pelrobex.Connectors.Runtime
 
                 if (validConnector)
                 {
+                    (GetMetaExtender(jobId, hashCode, tenantInfo) as IDisposable)?.Dispose();
+
                     _customMetaExtenderCache.Remove(cacheKey);
                 }
             }
