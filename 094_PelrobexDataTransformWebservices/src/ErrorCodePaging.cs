@@ -43,8 +43,10 @@ namespace Pelrobex.Data.Transform.Webservices
             initialBody = body;
             try
             {
-                ExecuteRequest(ref requestUri, ref body, ref endOfRequest, headers, pageHandler);
-                // The probe response is discarded; only the first page is returned.
+                // Only the probe's status counts: a pager's own end on the probed page makes that
+                // page the last, not this one. The probe response is discarded; only the first page
+                // is returned.
+                endOfRequest = IsExpectedException(ExecuteRequest(ref requestUri, ref body, ref endOfRequest, headers, pageHandler));
                 return response;
             }
             finally
@@ -61,7 +63,9 @@ namespace Pelrobex.Data.Transform.Webservices
             {
                 var response = NextHandler.PageRequest(ref requestUri, ref body, ref endOfRequest,
                     headers, pageHandler);
-                endOfRequest = IsExpectedException(response);
+                // An inner end counts only from a pager that decides it; one that leaves the end to the
+                // reader passes on the innermost handler's end after every page.
+                endOfRequest = IsExpectedException(response) || endOfRequest && !NextHandler.DeferEOFToReader;
                 return response;
             }
             catch (WebserviceException<T> ex)

@@ -131,6 +131,29 @@ namespace Webservices.Tests
             Assert.Equal(new[] { 1, 2, 3 }, pages);
         }
 
+        // A pager that finds the last page itself ends there, also when an end-of-request status is set.
+        [Fact]
+        public void ResponsePagingWithAnEndStatusStopsAtTheLastPage()
+        {
+            using var server = new LocalServer(c =>
+            {
+                var page = int.Parse(c.Request.QueryString["p"] ?? "1");
+                return page < 3 ? $"{{\"page\":{page},\"next\":\"items?p={page + 1}\"}}" : "{\"page\":3}";
+            });
+            var behaviour = new WebBehaviourDto { BehaviourId = "P2", BaseUrl = server.BaseUrl, PagingType = Paging.eJSONResponse, PageSettings = "{\"PagePath\":\"next\",\"EndOfRequestStatusCode\":404}" };
+            var connection = Connect();
+            var pager = PagingFactory.Get(behaviour);
+
+            string url = "items", body = null;
+            var endOfRequest = false;
+            var pages = new List<int>();
+            while (!endOfRequest && pages.Count < 5)
+                pages.Add((int)JObject.Parse(pager.PageRequest(ref url, ref body, ref endOfRequest, new Dictionary<string, string>(),
+                    (u, b, h) => connection.Get(u, behaviour, "utf-8", h, "T1")).Value)["page"]);
+
+            Assert.Equal(new[] { 1, 2, 3 }, pages);
+        }
+
         [Fact]
         public void LeakyBucketResendsWhileTheServiceAnswersTheThrottleStatus()
         {

@@ -53,9 +53,9 @@ namespace Pelrobex.Data.Transform.Webservice
 				//ie this always does a check up front for the next request. if it
 				//throws an exception we are at the end of the correct data already,
 				//otherwise we carry on.
-				ExecuteRequest(ref requestUri, ref body, ref endOfRequest, headers, pageHandler);
-				// The look-ahead response is discarded. If it returned the configured code,
-				// endOfRequest is now true and the caller stops after this page.
+				// The look-ahead response is discarded. Only its status counts: if it returned the
+				// configured code, endOfRequest is now true and the caller stops after this page.
+				endOfRequest = IsExpectedException(ExecuteRequest(ref requestUri, ref body, ref endOfRequest, headers, pageHandler));
 				return resp;
 			}
 			catch
@@ -76,8 +76,10 @@ namespace Pelrobex.Data.Transform.Webservice
 			try
 			{
 				IResponse<T> response = NextHandler.PageRequest(ref requestUri, ref body, ref endOfRequest, headers, pageHandler);
-				// A response that completes with the configured status also counts as the end.
-				endOfRequest = IsExpectedException(response);
+				// A response that completes with the configured status also counts as the end, and so
+				// does the end from a pager that decides it; one that leaves the end to the reader
+				// leaves the flag as it came in.
+				endOfRequest = IsExpectedException(response) || endOfRequest && !NextHandler.DeferEOFToReader;
 				return response;
 			}
 			catch (WebserviceException<T> we) //result of expected client error code, treat as EOF request
