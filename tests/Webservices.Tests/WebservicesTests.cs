@@ -1,12 +1,17 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
+using MediatR;
+using Moq;
 using Newtonsoft.Json.Linq;
 using Pelrobex.Data.Model.BasicAuth;
 using Pelrobex.Data.Model.OAuth;
 using Pelrobex.Data.Model.WebBehaviours;
+using Pelrobex.Data.Repository.OAuth;
 using Pelrobex.Data.Transform;
 using Pelrobex.Data.Transform.Webservices;
 using Pelrobex.Resources;
+using Pelrobex.Utils;
 using Xunit;
 
 namespace Webservices.Tests
@@ -74,6 +79,34 @@ namespace Webservices.Tests
 
             Assert.Equal("{\"orders\":[]}", Connect().Get("orders", behaviour, "utf-8", null, "T1").Value);
             Assert.Equal(2, tokensIssued);
+        }
+
+        [Fact]
+        public void RejectedPersistedTokenIsClearedAndANewOneFetched()
+        {
+            using var server = new LocalServer(c =>
+            {
+                if (c.Request.Url.AbsolutePath == "/token")
+                    return "{\"access_token\":\"tok-new\"}";
+                if (c.Request.Headers["Authorization"] != "Bearer tok-new")
+                    c.Response.StatusCode = 401;
+                return "{\"orders\":[]}";
+            });
+            var saved = new List<string>();
+            var mediator = new Mock<IMediator>();
+            mediator.Setup(m => m.Send(It.IsAny<AddUpdateCommand>(), It.IsAny<CancellationToken>()))
+                .ReturnsAsync((AddUpdateCommand c, CancellationToken _) => { saved.Add(c.OAuthDto.PersistentToken); return c.OAuthDto; });
+            var oauth = new OAuthDto
+            {
+                OAuthId = "O3", PersistToken = true, PersistentToken = Encryption.EncryptString("tok-old"), TokenURL = server.BaseUrl + "token",
+                TokenRequestType = OAuthTokenRequestType.UrlEncoded, TokenRequestSettings = "grant_type=client_credentials", ResponseMimeType = "application/json",
+                TokenPath = "access_token", AuthHeaderToken = "Authorization", AuthenticatedPrefix = "Bearer %[token]"
+            };
+            var behaviour = new WebBehaviourDto { BehaviourId = "A3", BaseUrl = server.BaseUrl, AuthenticationType = HttpAuthenticationType.eOAuth20, AuthenticationObject = oauth };
+            var audit = new AuditProxy();
+
+            Assert.Equal("{\"orders\":[]}", new HttpConnection(audit, null, HandlerFactoryFactory.Create(mediator.Object, audit, null)).Get("orders", behaviour, "utf-8", null, "T1").Value);
+            Assert.Equal("", saved[0]);
         }
 
         [Fact]

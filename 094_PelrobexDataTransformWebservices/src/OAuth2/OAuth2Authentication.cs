@@ -58,8 +58,8 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
             // Blocks on the mediator query because Initialise is synchronous. An empty or null id
             // throws ArgumentException before any query is sent.
             _authSettings = AsyncHelpers.RunSync(async () => await GetAuthorisationEntity(authenticationId));
-            // The handler is chosen once from the settings as they are now. A persisted token
-            // picks the database handler here, and later changes to the settings do not switch it.
+            // The handler is chosen from the settings as they are now. A persisted token
+            // picks the database handler here, until a rejected token is cleared.
             _tokenRequest = _handlerFactory.Get(_authSettings);
         }
 
@@ -121,7 +121,8 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
                 _tokenResponse = null;
                 // The persisted token is blanked so the next GetToken cannot hand back the same
                 // rejected value.
-                _authSettings.PersistentToken = string.Empty;
+                ClearPersistentToken();
+                _tokenRequest = _handlerFactory.Get(_authSettings);
                 // The request is reset before headers are applied again, so the retry starts from
                 // a fresh request.
                 request.Reset();
@@ -154,7 +155,9 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
         private void ClearPersistentToken()
         {
             _authSettings.PersistentToken = string.Empty;
-            _authSettings = AsyncHelpers.RunSync(async () => await _mediator.Send(new AddUpdateCommand(_authSettings)));
+            // Only a persisted token is stored, so only then is the cleared one saved.
+            if (_authSettings.PersistToken)
+                _authSettings = AsyncHelpers.RunSync(async () => await _mediator.Send(new AddUpdateCommand(_authSettings)));
         }
 
         /// <summary>
