@@ -57,8 +57,7 @@ namespace Pelrobex.Data.Transform.Webservices
             ExceptionExtensions.Check<InvalidPagingPropertyException>(pagingSettings.PageIncrement > 0,  WebservicesRsrc.HTTP_PAGE_INCREMENT_IS_ZERO_EXCEPTION, webserviceBehaviour.BehaviourId);
                 
             _pagingSettings = pagingSettings;
-            // A missing base URL becomes empty, so the Substring below starts after the port
-            // offset only.
+            // A missing base URL becomes empty, so the whole rebuilt address is passed on.
             _webserviceBaseUrl = string.IsNullOrEmpty(webserviceBehaviour.BaseUrl) ? string.Empty : webserviceBehaviour.BaseUrl;
         }
 
@@ -84,7 +83,9 @@ namespace Pelrobex.Data.Transform.Webservices
 
             url.Builder.Query = query.ToString();
 
-            requestUri = url.Builder.ToString().Substring(_webserviceBaseUrl.Length + url.UriOffset);
+            requestUri = _webserviceBaseUrl.Length == 0
+                            ? url.Builder.Uri.AbsoluteUri
+                            : url.Builder.ToString().Substring(_webserviceBaseUrl.Length + url.UriOffset);
             return NextHandler.PageRequest(ref requestUri, ref body, ref endOfRequest, headers, pageHandler);
         }
 

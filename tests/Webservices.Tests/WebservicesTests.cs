@@ -187,6 +187,19 @@ namespace Webservices.Tests
             Assert.Equal(new[] { 1, 2, 3 }, pages);
         }
 
+        // With no base URL a full address keeps its scheme and host when the page number is added.
+        [Fact]
+        public void UrlPagingWithoutABaseUrlSendsTheWholeAddress()
+        {
+            var behaviour = new WebBehaviourDto { BehaviourId = "P3", PagingType = Paging.eUrl, PageSettings = "{\"PagePath\":\"p\",\"PageStart\":1,\"PageIncrement\":1}" };
+            string url = "http://example.com/items", body = null, sent = null;
+            var endOfRequest = false;
+
+            PagingFactory.Get(behaviour).PageRequest<string>(ref url, ref body, ref endOfRequest, new Dictionary<string, string>(), (u, b, h) => { sent = u; return null; });
+
+            Assert.Equal("http://example.com/items?p=1", sent);
+        }
+
         [Fact]
         public void LeakyBucketResendsWhileTheServiceAnswersTheThrottleStatus()
         {

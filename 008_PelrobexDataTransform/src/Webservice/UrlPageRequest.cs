@@ -62,7 +62,10 @@ namespace Pelrobex.Data.Transform.Webservice
             }
 
             url.Builder.Query = query.ToString();
-            requestUri = url.Builder.ToString().Substring(_webserviceBaseUrl.Length + url.UriOffset);
+            // With no base URL the whole rebuilt address is passed on.
+            requestUri = _webserviceBaseUrl.Length == 0
+                            ? url.Builder.Uri.AbsoluteUri
+                            : url.Builder.ToString().Substring(_webserviceBaseUrl.Length + url.UriOffset);
             // The increment is added after the URI is built. With PageStart 0 and PageIncrement
             // 50, the pages sent are 0, 50, 100 and so on.
             _pageCount += _pagingSettings.PageIncrement;
