@@ -326,7 +326,7 @@ public class JobDefinitionClient : IJobDefinitionClient
         // Post the model without its diagram model.
         model.DiagramModel = null;
 
-        var body = new { Model = model, SaveType = 2 };
+        var body = new { Model = model, SaveType = SAVE_TYPE_SAVED };
         var response = await _apiClient.Post<object, SaveIntegrationResult>($"{_baseUrl}{SAVE_INTEGRATION_PATH}", body);
         // The integration id is read after apply runs, so it reflects any change the callback made
         // to it.
