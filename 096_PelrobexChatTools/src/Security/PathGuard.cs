@@ -59,8 +59,8 @@ public static class PathGuard
                 continue;
             }
 
-            // A separator or a rooted value would let the join reach outside its directory.
-            if (entry.Value.IndexOfAny(SEPARATORS) >= 0 || Path.IsPathRooted(entry.Value))
+            // A separator, a rooted value or the parent-directory token would let the join reach outside its directory.
+            if (entry.Value.IndexOfAny(SEPARATORS) >= 0 || Path.IsPathRooted(entry.Value) || entry.Value == "..")
             {
                 return $"{entry.Key} must be a file name or wildcard within its directory, not a path.";
             }
