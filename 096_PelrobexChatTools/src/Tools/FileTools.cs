@@ -16,7 +16,7 @@ namespace Pelrobex.Chat.Tools.Tools
                 return $"File not found: {filePath}";
             }
             var fileContent = await File.ReadAllTextAsync(filePath);
-            var lines = fileContent.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);   
+            var lines = fileContent.Split(new[] { "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);   
             if (lines.Length == 0)
             {
                 return JsonSerializer.Serialize(new CsvFileInfo(Array.Empty<string>(), new List<string[]>()));
