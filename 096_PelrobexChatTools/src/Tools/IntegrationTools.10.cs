@@ -170,10 +170,8 @@ public partial class IntegrationTools
 				}
 				else
 				{
-					// Unmapped fields take the column of the same name, else keep their current one.
-					var existing = columnIds.FirstOrDefault(c => string.Equals(c, field.FieldName, StringComparison.OrdinalIgnoreCase))
-						?? (field.Values.TryGetValue(MAP_TO_COLUMN_KEY, out var current) && current != null ? current : string.Empty);
-					columnId = existing;
+					// Unmapped fields are cleared.
+					columnId = string.Empty;
 				}
 
 				// Every field of the record is rewritten, not just the mapped ones. This is what
