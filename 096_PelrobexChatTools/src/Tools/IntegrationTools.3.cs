@@ -632,9 +632,14 @@ namespace Pelrobex.Chat.Tools.Tools
                         "Designer.");
                 }
 
-                // The result of the rename call is not inspected. Success is reported as long as
-                // no exception is thrown.
-                await _client.RenameRecordAsync(trimmedHash, current, renamed);
+                // Success is reported only when the server's records carry the new id.
+                var renameResult = await _client.RenameRecordAsync(trimmedHash, current, renamed);
+
+                if (renameResult?.Records?.Any(r => r.RecordId == renamed) != true)
+                {
+                    return ToolError.Json(
+                        $"The server did not confirm the rename of record '{current}' on transform '{trimmedHash}'.");
+                }
 
                 return JsonSerializer.Serialize(new
                 {
