@@ -193,6 +193,10 @@ public partial class IntegrationTools
 
       // 2. Lists the subfolders and the matching files, file names sorted case-insensitively and capped at MAX_LISTED_FILES with the truncation flagged
       string filter = string.IsNullOrWhiteSpace(pattern) ? "*" : pattern.Trim();
+      if (filter.IndexOfAny(new[] { '/', '\\' }) >= 0 || System.IO.Path.IsPathRooted(filter))
+      {
+         return Task.FromResult(ToolError.Json("pattern must be a file name wildcard such as *.db, without any folder part."));
+      }
       try
       {
          if (!_context.FileSystem.Directory.Exists(trimmedPath))
