@@ -267,7 +267,7 @@ public class LookupTableTools
     }
 
     // A freshly constructed DTO carries no defaults either - every FldNN slot the call does not
-    // name stays unset.
+    // name is taken from the existing entry, if there is one, and otherwise stays unset.
     var entry = new LookupEntryDto
     {
       LookupId     = table.LookupId ,
@@ -276,8 +276,15 @@ public class LookupTableTools
       Description  = description ?? string.Empty ,
     } ;
 
-    // Without fieldsJson no FldNN is set, so an update through AddOrUpdateAsync sends every slot
-    // unset.
+    var existing = ( await _entryClient.ListAsync ( table.LookupId ) ).FirstOrDefault ( e => string.Equals ( e.LookupKey , entry.LookupKey , StringComparison.Ordinal ) ) ;
+    if ( existing != null )
+    {
+      if ( description == null ) entry.Description = existing.Description ;
+      foreach ( var stored in NonEmptyEntrySlots ( existing ) ) typeof ( LookupEntryDto ).GetProperty ( stored.Key )?.SetValue ( entry , stored.Value ) ;
+    }
+
+    // Without fieldsJson no FldNN is changed, so an update through AddOrUpdateAsync keeps the
+    // stored slot values.
     if ( fieldValues.Count > 0 )
     {
       var fields = EnabledFields ( table ) ;
