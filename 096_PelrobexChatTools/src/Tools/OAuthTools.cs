@@ -335,18 +335,36 @@ public class OAuthTools
         if (!dto.IsFormUrl)
         {
             // A JSON token request is sent from BodyJson, so serialise Body into it.
-            var bodyJson = new JsonObject();
+            var bodyJson = ExistingBodyJson(dto.BodyJson);
+            if (makeCredentialsInHeader)
+            {
+                bodyJson.Remove(BODY_CLIENT_ID);
+                bodyJson.Remove(BODY_CLIENT_SECRET);
+            }
             foreach (var pair in dto.Body)
             {
                 bodyJson[pair.Key] = pair.Value;
             }
-            // BodyJson is replaced, not merged. Any earlier BodyJson content not present in Body
-            // is dropped.
+            // Body entries are merged over any earlier BodyJson object, so content not present in
+            // Body is kept.
             dto.BodyJson = bodyJson.ToJsonString();
             dto.Body = new Dictionary<string, string>();
         }
 
         return null;
+    }
+
+    /// <summary>The stored BodyJson as an object, or an empty object when it is absent or not an object.</summary>
+    private static JsonObject ExistingBodyJson(string bodyJson)
+    {
+        try
+        {
+            return (string.IsNullOrWhiteSpace(bodyJson) ? null : JsonNode.Parse(bodyJson) as JsonObject) ?? new JsonObject();
+        }
+        catch (JsonException)
+        {
+            return new JsonObject();
+        }
     }
 
     /// <summary>Writes one body./header. entry, refusing secret-carrying names.</summary>
