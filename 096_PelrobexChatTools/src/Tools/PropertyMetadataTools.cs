@@ -180,10 +180,11 @@ public class PropertyMetadataTools
 
         // 1) Inline content is unambiguous — probe it as an in-memory JSON document.
         string? inlineContent = Get(properties, PROP_JSON_CONTENT) ?? Get(properties, PROP_CONTENT);
-        // Inline content wins over filedir and filter, even when both are set. It runs before the
-        // controller check, so any controller that carries jsoncontent or content is probed as
-        // JSON.
-        if (!string.IsNullOrWhiteSpace(inlineContent))
+        // Inline content wins over filedir and filter, even when both are set. Only the file
+        // controller reads it; any other controller falls through to the controller check below.
+        if (!string.IsNullOrWhiteSpace(inlineContent)
+            && (string.Equals(controllerClass, FILE_CONTROLLER_CLASS, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(resolvedControllerType, FILE_CONTROLLER_ENUM, StringComparison.OrdinalIgnoreCase)))
         {
             string inline = _jsonSchemaTools.DetectJsonSchemaFromString(inlineContent, NullIfBlank(Get(properties, PROP_ROOT_PATH)));
             // The source is recorded as the literal "content" (the PROP_CONTENT value), not as a
