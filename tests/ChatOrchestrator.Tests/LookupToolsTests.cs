@@ -1,5 +1,6 @@
-// The chat tools' lookups (096's LookupTableTools) over stand-ins of the entity persistence clients that keep what is
-// written: an entry's value changed without its fields keeps its stored fields and description.
+// The chat tools' lookups (096's LookupTableTools, SetupItemTools) over stand-ins of the entity persistence clients that
+// keep what is written: an entry's value changed without its fields keeps its stored fields and description; a SQL
+// lookup is shown without the password of its connection string.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -24,6 +25,26 @@ namespace ChatOrchestrator.Tests
 
             LookupEntryDto stored = entries.Stored.Single();
             Assert.Equal(("21", "Standard", "0.2"), (stored.LookupResult, stored.Description, stored.Fld01));
+        }
+
+        [Fact]
+        public async Task ASqlLookupIsShownWithoutItsPassword()
+        {
+            var lookup = new LookupDto { Id = "CUST", ConnectionString = "Server=db1;Database=Sales;User Id=reader;Password=s3cret" };
+            var tools = new SetupItemTools(new Lookups(lookup), null, null, null, null, null, null, null, null, null, null, null);
+
+            string shown = await tools.GetLookup("CUST");
+
+            Assert.Contains("db1", shown);
+            Assert.DoesNotContain("s3cret", shown);
+        }
+
+        private sealed class Lookups(LookupDto lookup) : IEntityPersistenceLookupClient
+        {
+            public Task<IReadOnlyList<LookupDto>> ListAsync(CancellationToken ct = default) => Task.FromResult<IReadOnlyList<LookupDto>>(new[] { lookup });
+            public Task<LookupDto> GetAsync(string lookupId, CancellationToken ct = default) => Task.FromResult(lookup);
+            public Task<LookupDto> AddOrUpdateAsync(LookupDto dto, CancellationToken ct = default) => Task.FromResult(dto);
+            public Task<bool> DeleteAsync(string lookupId, CancellationToken ct = default) => Task.FromResult(false);
         }
 
         private sealed class Tables : IEntityPersistenceLookupTableClient

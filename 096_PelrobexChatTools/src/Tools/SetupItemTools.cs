@@ -78,6 +78,7 @@ public class SetupItemTools
     {
         [TYPE_DATABASE_CONNECTIONS] = (tools, id) => tools.GetDatabaseConnection(id),
         [TYPE_SYSTEM_CONNECTORS] = (tools, id) => tools.GetSystemConnector(id),
+        [TYPE_WEBSERVICE_BEHAVIOURS] = (tools, id) => tools.GetWebserviceBehaviourItem(id),
         [TYPE_BASIC_AUTH] = (tools, id) => tools.GetBasicAuth(id),
         [TYPE_SMTP] = (tools, id) => tools.GetSmtp(id),
         [TYPE_FTP] = (tools, id) => tools.GetFtp(id),
@@ -212,6 +213,19 @@ public class SetupItemTools
     {
         var connector = await _systemConnectorClient.GetAsync(id, CancellationToken.None);
         return connector == null ? null : ProjectSystemConnector(connector);
+    }
+
+    private async Task<object?> GetWebserviceBehaviourItem(string id)
+    {
+        var all = await _webserviceClient.ListAsync(CancellationToken.None);
+        var behaviour = all.FirstOrDefault(b => string.Equals(b.BehaviourId, id, StringComparison.OrdinalIgnoreCase));
+        if (behaviour == null)
+        {
+            return null;
+        }
+
+        behaviour.Headers = HeaderRedactor.RedactValues(behaviour.Headers);
+        return behaviour;
     }
 
     private async Task<object?> GetBasicAuth(string id)
@@ -402,6 +416,10 @@ public class SetupItemTools
     public async Task<string> GetLookups()
     {
         var lookups = await _lookupClient.ListAsync(CancellationToken.None);
+        foreach (var l in lookups)
+        {
+            l.ConnectionString = ConnectionStringRedactor.Redact(l.ConnectionString);
+        }
         return JsonSerializer.Serialize(lookups);
     }
 
@@ -424,6 +442,7 @@ public class SetupItemTools
                 return ToolError.Json($"Lookup '{lookupId}' not found.");
             }
 
+            lookup.ConnectionString = ConnectionStringRedactor.Redact(lookup.ConnectionString);
             return JsonSerializer.Serialize(lookup);
         }
         catch (Exception ex)
@@ -592,15 +611,16 @@ public class SetupItemTools
                 writer.WriteStartObject();
                 foreach (var property in doc.RootElement.EnumerateObject())
                 {
-                    // Only top-level property names are tested; a secret nested inside an object
-                    // or array value is written through unchanged.
+                    // Property names are tested at every level; object and array values are
+                    // walked so a nested secret is redacted too.
                     if (IsSensitivePropertyName(property.Name))
                     {
                         writer.WriteString(property.Name, REDACTED_PLACEHOLDER);
                     }
                     else
                     {
-                        property.WriteTo(writer);
+                        writer.WritePropertyName(property.Name);
+                        WriteRedactedValue(writer, property.Value);
                     }
                 }
                 writer.WriteEndObject();
@@ -615,6 +635,40 @@ public class SetupItemTools
         }
     }
 
+    private static void WriteRedactedValue(Utf8JsonWriter writer, JsonElement element)
+    {
+        switch (element.ValueKind)
+        {
+            case JsonValueKind.Object:
+                writer.WriteStartObject();
+                foreach (var property in element.EnumerateObject())
+                {
+                    if (IsSensitivePropertyName(property.Name))
+                    {
+                        writer.WriteString(property.Name, REDACTED_PLACEHOLDER);
+                    }
+                    else
+                    {
+                        writer.WritePropertyName(property.Name);
+                        WriteRedactedValue(writer, property.Value);
+                    }
+                }
+                writer.WriteEndObject();
+                break;
+            case JsonValueKind.Array:
+                writer.WriteStartArray();
+                foreach (var item in element.EnumerateArray())
+                {
+                    WriteRedactedValue(writer, item);
+                }
+                writer.WriteEndArray();
+                break;
+            default:
+                element.WriteTo(writer);
+                break;
+        }
+    }
+
     private static bool IsSensitivePropertyName(string name)
     {
         if (string.IsNullOrEmpty(name))
@@ -623,10 +677,8 @@ public class SetupItemTools
         }
 
         var lower = name.ToLowerInvariant();
-        // This set of name parts is narrower than SECRET_NAME_PARTS: "connectionstring",
-        // "clientid" and "tenantid" are not redacted here unless they contain one of these four
-        // parts.
-        return lower.Contains("key") || lower.Contains("secret") || lower.Contains("password") || lower.Contains("token");
+        // The same name parts as SECRET_NAME_PARTS mark a property as a secret.
+        return SECRET_NAME_PARTS.Any(p => lower.Contains(p));
     }
 
     /// <summary>
@@ -770,8 +822,6 @@ public class SetupItemTools
         {
             // Confirms the item exists before anything is deleted.
             var current = await GetSetupItem(canonical, itemId);
-            // A webserviceBehaviours type has no GET handler, so GetSetupItem reports it as
-            // unsupported and it never reaches deletion here.
             var record = JsonSerializer.Deserialize<JsonElement>(current);
             if (record.ValueKind == JsonValueKind.Object && record.TryGetProperty("error", out _))
             {
