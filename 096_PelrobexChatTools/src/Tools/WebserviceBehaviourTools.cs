@@ -144,6 +144,22 @@ public class WebserviceBehaviourTools
 
         try
         {
+            if (await _client.GetAsync(behaviourId) is not null)
+            {
+                return ToolError.Json($"Webservice behaviour already exists: {behaviourId}");
+            }
+        }
+        catch (Exception ex) when (ex.Message.Contains("NoMatchingEntityException"))
+        {
+            // No behaviour with this id exists yet, so creation goes ahead.
+        }
+        catch (Exception ex)
+        {
+            return ToolError.Json($"Could not retrieve webservice behaviour '{behaviourId}': {ex.Message}");
+        }
+
+        try
+        {
             var created = await _client.CreateOrUpdateAsync(dto);
 
             // Redact header values before serialising - headers may contain secrets.
