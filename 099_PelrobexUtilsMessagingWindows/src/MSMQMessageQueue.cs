@@ -103,9 +103,9 @@ namespace Pelrobex.Utils.Messaging.Windows
             }
             catch (MessageQueueException ex)
             {
-                // Only a timeout whose exception text contains this exact English sentence returns
-                // null. Every other MessageQueueException is rethrown.
-                if (ex.Message.Contains(@"Timeout for the requested operation has expired."))
+                // Only a timeout (IOTimeout error code) returns null. Every other
+                // MessageQueueException is rethrown.
+                if (ex.MessageQueueErrorCode == MessageQueueErrorCode.IOTimeout)
                 {
                     return null;
                 }
@@ -134,7 +134,7 @@ namespace Pelrobex.Utils.Messaging.Windows
             }
             catch (MessageQueueException ex)
             {
-                if (ex.Message.Contains(@"Timeout for the requested operation has expired."))
+                if (ex.MessageQueueErrorCode == MessageQueueErrorCode.IOTimeout)
                 {
                     return null;
                 }
@@ -287,10 +287,9 @@ namespace Pelrobex.Utils.Messaging.Windows
                     for (int i = 0; i < msgToBeCheck.Count; i++)
                     {
                         IMessage<T>? msg = GetMessageById<T>(msgToBeCheck[i], receiveMode);
-                        // Only the message for the last matching id is returned. Earlier matches
-                        // are still fetched and, in receive mode, removed. With three matches, the
-                        // first two leave the queue unreturned and the third is returned.
-                        if (msg is object && i == msgToBeCheck.Count - 1)
+                        // The first matching message fetched is returned. Later matches stay in
+                        // the queue for later passes.
+                        if (msg is object)
                         {
                             // Awaiting a completed task just yields msg.
                             return await Task.FromResult(msg);

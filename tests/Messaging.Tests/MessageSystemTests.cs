@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using Pelrobex.Utils.Messaging.Model;
 using Pelrobex.Utils.Messaging.Windows;
@@ -71,6 +72,20 @@ namespace Messaging.Tests
             IMessageQueue queue = _messageSystem.MessageQueueFactory.Create(_path);
 
             Assert.Null(await queue.Receive<Entry>(200));
+        }
+
+        [Fact]
+        public async Task PollingTakesTheFirstOfSameLabelledMessagesAndKeepsTheRest()
+        {
+            Send("first", "reply");
+            Send("second", "reply");
+            IMessageQueue queue = _messageSystem.MessageQueueFactory.Create(_path);
+
+            using var timeout = new CancellationTokenSource(10000);
+            IMessage<Entry> polled = await queue.PollListenQueueForMessage<Entry>(timeout.Token, "reply", ReceiveMode.Pop);
+
+            Assert.Equal("first", polled.Body.Text);
+            Assert.Equal("second", (await queue.Receive<Entry>(0)).Body.Text);
         }
     }
 }
