@@ -42,10 +42,9 @@ namespace Pelrobex.Functions.Counter
                 findCounter = _counters.Value.GetOrAdd(counterId, new CounterGenerator(counter, _mediator, _scriptEvaluator));
             }
 
-            // The shared generator gets the latest caller's transaction, and the key formula is
+            // Each caller gets its own generator bound to its transaction, and the key formula is
             // evaluated against it.
-            findCounter.Transaction = transaction;
-            return findCounter;
+            return findCounter.ForTransaction(transaction);
         }
     }
 
@@ -82,6 +81,11 @@ namespace Pelrobex.Functions.Counter
         }
 
         public Transaction? Transaction { get; set; }
+
+        internal CounterGenerator ForTransaction(Transaction transaction)
+        {
+            return new CounterGenerator(_counterDto, _mediator, _scriptEvaluator) { Transaction = transaction };
+        }
 
         public async Task<string> GetNextSequence(bool readOnly)
         {
