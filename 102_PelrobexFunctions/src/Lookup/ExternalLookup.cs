@@ -264,7 +264,7 @@ namespace Pelrobex.Functions.Lookup
 
          DbDataReader reader;
 
-         if (_lookupDto.UseSafeLookup && string.IsNullOrEmpty(whereClauseOverride))
+         if (_lookupDto.UseSafeLookup && string.IsNullOrEmpty(whereClauseOverride) && whereVals != null)
          {
             int wildCardIndex;
 
@@ -335,6 +335,7 @@ namespace Pelrobex.Functions.Lookup
          {
             if (!reader.HasRows)
             {
+               reader.Close();
                throw new LookupException(string.Format(FunctionsRsrc.ERR_LOOKUP_NO_RESULTS, _lookupDto.Id));
             }
          }
