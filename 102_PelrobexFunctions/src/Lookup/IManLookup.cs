@@ -179,6 +179,7 @@ namespace Pelrobex.Functions.Lookup
 
          if (mustReturnValue && !reader.HasRows)
          {
+            reader.Close();
             throw new LookupException(string.Format(FunctionsRsrc.ERR_LOOKUP_NO_RESULTS, _lookupDto.Id));
          }
 
