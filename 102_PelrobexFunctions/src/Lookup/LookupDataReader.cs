@@ -84,12 +84,14 @@ namespace Pelrobex.Functions.Lookup {
         /// </summary>
         public object LookupScalar(string returnField, object[] whereVals, bool mustReturnValue, string whereClauseOverride) {
             //connect to the database
+            string savedWhere = _lookupEntity.SqlWhere;
             try {
-
-                OpenLookup(true, whereVals);
+                _openResult = null;
 
                 if (!String.IsNullOrEmpty(whereClauseOverride))
                     _lookupEntity.SqlWhere = whereClauseOverride;
+
+                OpenLookup(true, whereVals);
 
                 int rowCount = _openResult.Rows.Count;
 
@@ -114,6 +116,7 @@ namespace Pelrobex.Functions.Lookup {
             }
             finally {
                 _openResult = null;
+                _lookupEntity.SqlWhere = savedWhere;
             }
         }
 
@@ -142,29 +145,30 @@ namespace Pelrobex.Functions.Lookup {
 
             if (!_lookupEntity.IsInternal) {
                 //prepare a connection to the database
-                if (_db == null) {
+                if (_db == null)
                     _db = DatabaseFactory.GetDatabase(cstr.IsManaged ? cstr.ManagedConnectionString : cstr.ConnectionString);
-                    _connection = _db.OpenConnection(String.Empty);
-                    IDataReader reader = null;
-                    reader = _db.ExecuteReader(_connection, ConstructSqlStatement(includeWhere, whereVals));
+                using (_connection = _db.OpenConnection(String.Empty))
+                using (IDataReader reader = _db.ExecuteReader(_connection, ConstructSqlStatement(includeWhere, whereVals))) {
                     if (_isCached) {
                         object[] tmp = new object[reader.FieldCount];
                         reader.GetValues(tmp);
                         _resultCache.Add(key, tmp);
                     }
+                    _openResult.Load(reader);
                 }
             }
             else { 
                 // Internal lookups are handled here
                 _lookupEntity.SqlSelect = GlobalResources.GLOB_STR_ASTERISK;
-                _lookupEntity.SqlFrom = GlobalResources.LOOKUP_INTERNAL_TABLE + " where " + GlobalResources.LOOKUP_INTERNAL_FLD_TABLE_ID + "='" +
-                                        EscapeSqlValue(_lookupEntity.InternalLookupTable) + "'";
-                _lookupEntity.SqlWhere = " and " + GlobalResources.LOOKUP_INTERNAL_FLD_TABLE_PKEY + "='%1'";
+                _lookupEntity.SqlFrom = GlobalResources.LOOKUP_INTERNAL_TABLE;
+                _lookupEntity.SqlWhere = GlobalResources.LOOKUP_INTERNAL_FLD_TABLE_ID + "='" +
+                                        EscapeSqlValue(_lookupEntity.InternalLookupTable) + "'" +
+                                        (includeWhere ? " and " + GlobalResources.LOOKUP_INTERNAL_FLD_TABLE_PKEY + "='%1'" : String.Empty);
 
             // prepare an sql statement to the Internal lookups, using the lookup entity
             using (SqlConnection con = new SqlConnection(PelrobexDataUtils.ConnectionString()))
             {
-                using (SqlDataAdapter da = new SqlDataAdapter(ConstructSqlStatement(includeWhere, whereVals), con))
+                using (SqlDataAdapter da = new SqlDataAdapter(ConstructSqlStatement(true, whereVals), con))
                 {
                     //launch statement and return a results dataset
                     da.Fill(_openResult);
