@@ -121,9 +121,9 @@ namespace Pelrobex.Scripting.Eval.VbScript.RuntimeSupport
                 info.NumberDecimalDigits = numDigitsAfterDecimal;
             }
 
-            // -1 forces a comma separator regardless of culture; 0 removes grouping. Other values
-            // leave the culture's separator unchanged.
-            if (groupDigits == -1)
+            // -1 forces a comma separator unless the culture's decimal separator is a comma; 0
+            // removes grouping. Other values leave the culture's separator unchanged.
+            if (groupDigits == -1 && info.NumberDecimalSeparator != ",")
             {
                 info.NumberGroupSeparator = ",";
             }

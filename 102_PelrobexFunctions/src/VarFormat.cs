@@ -92,9 +92,9 @@ namespace Pelrobex.Functions
             if (numDigitsAfterDecimal >= 0)
                 numberFormat.NumberDecimalDigits = numDigitsAfterDecimal;
 
-            // Only -1 and 0 change the group separator; any other value keeps the current
-            // culture's separator.
-            if (groupDigits == -1)
+            // Only -1 and 0 can change the group separator, and -1 keeps it when the culture's
+            // decimal separator is a comma; any other value keeps the current culture's separator.
+            if (groupDigits == -1 && numberFormat.NumberDecimalSeparator != ",")
                 numberFormat.NumberGroupSeparator = ",";
             else if (groupDigits == 0)
                 numberFormat.NumberGroupSeparator = string.Empty;
@@ -130,10 +130,12 @@ namespace Pelrobex.Functions
             if (expression == null || expression == DBNull.Value) return string.Empty;
 
             DateTime dt;
-            // Anything that is not a DateTime and does not parse as one yields an empty string
-            // rather than an exception.
+            // A number is read as a date serial. Anything else that is not a DateTime and does not
+            // parse as one yields an empty string rather than an exception.
             if (expression is DateTime dtVal)
                 dt = dtVal;
+            else if (IsNumeric(expression))
+                dt = DateTime.FromOADate(System.Convert.ToDouble(expression, expression is string ? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture));
             else if (!DateTime.TryParse(expression.ToString(), out dt))
                 return string.Empty;
 
@@ -247,11 +249,11 @@ namespace Pelrobex.Functions
             string lower = format.ToLowerInvariant();
             switch (lower)
             {
-                case "general date": return FormatDateTime(expression, 0);
-                case "long date": return FormatDateTime(expression, 1);
-                case "short date": return FormatDateTime(expression, 2);
-                case "long time": return FormatDateTime(expression, 3);
-                case "short time": return FormatDateTime(expression, 4);
+                case "general date": return NullIfEmpty(FormatDateTime(expression, 0));
+                case "long date": return NullIfEmpty(FormatDateTime(expression, 1));
+                case "short date": return NullIfEmpty(FormatDateTime(expression, 2));
+                case "long time": return NullIfEmpty(FormatDateTime(expression, 3));
+                case "short time": return NullIfEmpty(FormatDateTime(expression, 4));
                 case "medium date":
                     // Medium Date always uses the two-digit year pattern, for example 01-Jan-24,
                     // and the month abbreviation follows the current culture.
@@ -264,13 +266,14 @@ namespace Pelrobex.Functions
                     return null;
                 case "general number":
                     return ConvertToString(expression);
-                case "currency": return FormatCurrency(expression);
+                case "currency": return IsNonNumericText(expression) ? null : FormatCurrency(expression);
                 // Fixed passes a group flag of 0, so the separator is removed: 1234.567 gives
                 // "1234.57".
-                case "fixed": return FormatNumber(expression, 2, -1, 0, 0);
-                // Standard passes -1 and forces "," as the group separator whatever the culture.
-                case "standard": return FormatNumber(expression, 2, -1, 0, -1);
-                case "percent": return FormatPercent(expression, 2);
+                case "fixed": return IsNonNumericText(expression) ? null : FormatNumber(expression, 2, -1, 0, 0);
+                // Standard passes -1, which uses "," as the group separator unless the culture's
+                // decimal separator is a comma.
+                case "standard": return IsNonNumericText(expression) ? null : FormatNumber(expression, 2, -1, 0, -1);
+                case "percent": return IsNonNumericText(expression) ? null : FormatPercent(expression, 2);
                 case "scientific":
                     if (IsNumeric(expression))
                         return System.Convert.ToDouble(expression, CultureInfo.InvariantCulture).ToString("0.00E+00", CultureInfo.InvariantCulture);
@@ -291,7 +294,7 @@ namespace Pelrobex.Functions
         {
             // A numeric string in a date branch is impossible here; callers pass only numeric
             // values or OA dates, and the conversion throws on anything else.
-            double value = System.Convert.ToDouble(expression, CultureInfo.InvariantCulture);
+            double value = System.Convert.ToDouble(expression, expression is string ? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture);
             string[] sections = SplitFormatSections(format);
             if (sections.Length > 1)
                 return FormatNumberMultiSection(value, sections);
@@ -386,9 +389,8 @@ namespace Pelrobex.Functions
             int intDigits = 0;
             int decDigits = 0;
             bool useThousands = format.Contains(",");
-            // Any "e" or "E" anywhere, even inside quoted text, switches the section to scientific
-            // output.
-            bool isScientific = format.ToLowerInvariant().Contains("e");
+            // An "e" or "E" outside quoted text switches the section to scientific output.
+            bool isScientific = false;
 
             // Check for percent multiplier
             bool isPercent = format.Contains("%");
@@ -399,6 +401,7 @@ namespace Pelrobex.Functions
             {
                 if (ch == '"') { inQuote = !inQuote; continue; }
                 if (inQuote) continue;
+                if (ch == 'e' || ch == 'E') isScientific = true;
                 if (ch == '.') { hasDecimal = true; continue; }
                 // Placeholders are counted only outside quotes, and after the first "." every one
                 // counts as a decimal digit.
@@ -527,7 +530,7 @@ namespace Pelrobex.Functions
 
             var sb = new StringBuilder();
             sb.Append("0.");
-            for (int i = 0; i < Math.Max(2, decimals); i++) sb.Append('0');
+            for (int i = 0; i < decimals; i++) sb.Append('0');
             sb.Append(hasUppercase ? 'E' : 'e');
             sb.Append(hasSign ? '+' : '-');
             for (int i = 0; i < totalSignificant; i++) sb.Append('0');
@@ -883,10 +886,10 @@ namespace Pelrobex.Functions
         private static bool ConvertToBoolean(object value)
         {
             if (value is bool b) return b;
-            // Only bool, int, double and string are checked; other numeric types such as long or
-            // decimal always read as false.
+            // Bool, numeric types and string are checked; any other type reads as false.
             if (value is int i) return i != 0;
             if (value is double d) return d != 0;
+            if (!(value is string) && IsNumeric(value)) return System.Convert.ToDouble(value, CultureInfo.InvariantCulture) != 0;
             if (value is string s)
             {
                 // "true" and "false" are tried before numbers, so "0" and "1" are decided
@@ -895,6 +898,16 @@ namespace Pelrobex.Functions
                 if (double.TryParse(s, out var dbl)) return dbl != 0;
             }
             return false;
+        }
+
+        private static string NullIfEmpty(string text)
+        {
+            return string.IsNullOrEmpty(text) ? null : text;
+        }
+
+        private static bool IsNonNumericText(object expression)
+        {
+            return expression is string && !IsNumeric(expression);
         }
 
         /// <summary>
