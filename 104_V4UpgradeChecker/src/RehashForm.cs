@@ -64,6 +64,8 @@ namespace V4UpgradeChecker
 
         private async void Rehash()
         {
+            if (JobDropDown.SelectedValue == null)
+                return;
             string jobId = JobDropDown.SelectedValue.ToString();
             // The job list is reread here to get the job's path. First throws if the selected job
             // is no longer listed.
