@@ -442,7 +442,7 @@ namespace Pelrobex.Connectors.Sage200
         /// <param name="transaction"></param>
         private void CacheDetailFields(Transaction transaction)
         {
-            _tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_BY_FLD);
+            _tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_METHOD_FLD);
             _cachedDetailFields = true;
         }
 
