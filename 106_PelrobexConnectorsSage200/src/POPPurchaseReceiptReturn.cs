@@ -347,10 +347,12 @@ namespace Pelrobex.Connectors.Sage200
 
         public void ProcessTraceableDetail(POPReceiptReturnItem popReceiptReturnItem, Transaction detailTransaction)
         {
-            // The whole outstanding stock quantity is set on traceable lines before the adjustment
-            // is read, which replaces any stock quantity derived from the LineUnitQuantity set by
-            // the caller.
-            popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+            // When no LineUnitQuantity is supplied, the whole outstanding stock quantity is set on
+            // traceable lines before the adjustment is read.
+            if (!(detailTransaction.HasField("LineUnitQuantity") && detailTransaction.IsFieldSet("LineUnitQuantity")))
+            {
+                popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+            }
 
             TraceablePOPGoodsInAdjustment adjustment = (TraceablePOPGoodsInAdjustment)popReceiptReturnItem.TraceableAdjustment;
 
@@ -400,11 +402,11 @@ namespace Pelrobex.Connectors.Sage200
                 if (_iterator.HasChild(SAGE200_POP_RCP_RTN_DTL_TRACEABLE_ITEM) && _iterator.MoveChild(SAGE200_POP_RCP_RTN_DTL_TRACEABLE_ITEM))
                 {
                     hasTraceableAdjustmentItems = true;
+                    // Populate is called once before the traceable records are matched against the
+                    // adjustment items.
+                    adjustment.Populate();
                     while (_iterator.Read())
                     {
-                        // Populate is called before each traceable record is matched against the
-                        // adjustment items.
-                        adjustment.Populate();
                         AddTraceableItem(adjustmentItems, traceableType, _iterator.Item());
                     }
                 }
