@@ -431,7 +431,10 @@ namespace Pelrobex.Connectors.Sage200
 
 
                 account = coaSegments[0];
-                costCenter = coaSegments[1];
+                if (upperBound > 0)
+                {
+                    costCenter = coaSegments[1];
+                }
                 if (upperBound == 2)
                 {
                     department = coaSegments[2];
@@ -845,7 +848,7 @@ namespace Pelrobex.Connectors.Sage200
                         throw new Sage200ImportException(
                             String.Format(Sage200Rsrc.GENERIC_FIELD_REFERENCE_ERROR, transactionFieldId, foreignValue));
                     }
-                    _accessorCache.SetProperty(sageObject, transactionFieldId, null);
+                    _accessorCache.SetProperty(sageObject, sageFieldId, null);
                 }
             }
         }
