@@ -138,15 +138,23 @@ namespace Pelrobex.Connectors.Sage200
                 }
 
                 int count = 0;
+                int maxLength = precision + 4;
+                string candidate;
 
                 // Tries "title - 1", "title - 2" and so on until Sage accepts the title. Any
-                // SageAccountingException on set counts as a clash, so a title Sage always rejects
-                // would keep this loop running.
+                // SageAccountingException on set counts as a clash. The title is shortened so
+                // longer suffixes still fit, and the attempts stop once no title text would remain.
                 do
                 {
                     count++;
+                    string suffix = string.Format(" - {0}", count);
+                    if (suffix.Length >= maxLength)
+                    {
+                        throw new InvalidOperationException(string.Format("Batch title '{0}' could not be set.", title));
+                    }
+                    candidate = (title.Length + suffix.Length > maxLength ? title.Substring(0, maxLength - suffix.Length) : title) + suffix;
                 }
-                while (PutUniqueBatchTitle(entry, string.Format("{0} - {1}", title, count)) == false);
+                while (PutUniqueBatchTitle(entry, candidate) == false);
 
                 _sageWrap.SetField(entry, "BatchReferenceNo", transaction);
                 _sageWrap.SetField(entry, "BatchDate", transaction);
