@@ -169,6 +169,11 @@ namespace Pelrobex.Connectors.Sage200
         private void RunProductGroupJob(Transaction transaction)
         {
             var productGroupDiscount = CreateProductGroupDiscount(transaction);
+            if (productGroupDiscount == null)
+            {
+                return;
+            }
+
             var hasField = false;
 
             // A set DiscountPercentValue on the header means a flat-rate discount. Otherwise the
@@ -281,6 +286,11 @@ namespace Pelrobex.Connectors.Sage200
             // accumulating into the next Find.
             _productGroupDiscounts.Query.Filters.Clear();
 
+            if (productGroupDiscount == null)
+            {
+                return null;
+            }
+
             if (_isNewDiscount == true)
             {
                 productGroupDiscount.ProductGroup = productGroup;
@@ -366,9 +376,14 @@ namespace Pelrobex.Connectors.Sage200
         private void RunStockItemDiscountJob(Transaction transaction)
         {
             var stockItemDiscount = CreateStockItemDiscount(transaction);
-            // Unlike the product-group path, this checks only that the field exists in the layout,
-            // not that it is set on the record.
-            var flatRateUsed = transaction.HasField("DiscountPercentValue");
+            if (stockItemDiscount == null)
+            {
+                return;
+            }
+
+            // As in the product-group path, this checks that the field exists in the layout and
+            // is set on the record.
+            var flatRateUsed = transaction.HasField("DiscountPercentValue") && transaction.IsFieldSet("DiscountPercentValue");
 
             if (flatRateUsed)
             {
@@ -399,9 +414,9 @@ namespace Pelrobex.Connectors.Sage200
                     var qtyChild = _iterator.Item();
                     _sageWrap.AuditController.OnProcess(_transformId, qtyChild);
 
-                    // The child's DiscountType is cast with no -1 offset, unlike the header value.
-                    var discountType = qtyChild.GetValue<int>(DISCOUNT_TYPE);
-                    stockItemDiscount.DiscountType = (DiscountTypeEnum)discountType;
+                    // The child's DiscountType is the discount or surcharge type of the break.
+                    var discountType = qtyChild.GetValue<DiscountOrSurchargeTypeEnum>(DISCOUNT_TYPE);
+                    stockItemDiscount.DiscountType = _discountType;
 
                     UpdateStockItemDiscount(stockItemDiscount);
 
@@ -459,7 +474,7 @@ namespace Pelrobex.Connectors.Sage200
                     _sageWrap.SetFieldDecimal(stockItemQuantityDiscountBreak, "DiscountPercentValue", qtyChild, DECIMAL_PLACES);
                     _sageWrap.SetField(stockItemQuantityDiscountBreak, "DiscountValuePercentage", discountValue);
 
-                    stockItemQuantityDiscountBreak.DiscountOrSurchargeType = _discountClass;
+                    stockItemQuantityDiscountBreak.DiscountOrSurchargeType = discountType;
                     stockItemQuantityDiscountBreak.Update();
 
                     if (_isNewDetail || _isNewDiscount)
@@ -506,6 +521,11 @@ namespace Pelrobex.Connectors.Sage200
             }
 
             _stockItemDiscounts.Query.Filters.Clear();
+
+            if (stockItemDiscount == null)
+            {
+                return null;
+            }
 
             if (_isNewDiscount == true)
             {
@@ -555,6 +575,7 @@ namespace Pelrobex.Connectors.Sage200
                 query.Filters.Add(new Filter("Name", unitValue));
                 _units.Find(query);
                 var unit = _units.First;
+                _units.Query.Filters.Clear();
 
                 // UnitException always throws, so unit is never dereferenced while null.
                 if (unit == null)
