@@ -133,12 +133,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				priceBand = _sageWrap.QueryLookupTable(priceGroup, _priceBands, "Name") as PriceBand;
 				
-				priceBandFilter = new Sage.ObjectStore.Filter("PriceBand", priceGroup);
-
 				stockPrices = item.StockItemPrices;
+				priceBandFilter = new Sage.ObjectStore.Filter("PriceBand", priceBand.PriceBand);
 				// The filter narrows the item's price collection to the requested band, so at most
 				// one price should match.
-				stockPrices.Query.Filters.Add(new Sage.ObjectStore.Filter("PriceBand", priceBand.PriceBand));
+				stockPrices.Query.Filters.Add(priceBandFilter);
 				stockPrices.Find();
 
 				if ( stockPrices.Count != 0 && stockPrices.Count == 1 )
@@ -184,14 +183,15 @@ namespace Pelrobex.Connectors.Sage200
 
                     case eTransformErrorAction.eTransformErrorActionContinue:
 						{
-							using (Sage.ObjectStore.PersistentObjectTransaction poTran = new Sage.ObjectStore.PersistentObjectTransaction())
+							if (stockPrice != null)
 							{
-								stockPrice.Update();
+								using (Sage.ObjectStore.PersistentObjectTransaction poTran = new Sage.ObjectStore.PersistentObjectTransaction())
+								{
+									stockPrice.Update();
 
-								poTran.Commit();
+									poTran.Commit();
+								}
 							}
-
-							_sageWrap.AuditController.OnInsert(_transformId, transaction);
 
 							if (isInsert)
 								_sageWrap.AuditController.OnInsert(_transformId, transaction);
