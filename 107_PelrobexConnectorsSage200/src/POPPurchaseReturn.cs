@@ -226,6 +226,8 @@ namespace Pelrobex.Connectors.Sage200
                 _sageWrap.SetFieldDecimal(poPReturn, "ExchangeRate", transaction, 6);
                 //remove lock surpress warning of delivery date being empty
                 Sage.Accounting.Application.AllowableWarnings.Delete(poPReturn, typeof(Ex21190Exception));
+                //allow this warning so confirm and post go through
+                Sage.Accounting.Application.AllowableWarnings.Add(poPReturn, typeof(Ex20579Exception));
 
                 //cofirm the return
                 poPReturn.Confirm();
