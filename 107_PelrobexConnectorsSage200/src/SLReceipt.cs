@@ -449,7 +449,9 @@ namespace Pelrobex.Connectors.Sage200
             bool moveParent = false;
             // Receipts sit on the credit side of the customer's allocation entries and payments on
             // the debit side. Every side choice below follows this flag.
-            bool isReceiptDocument = salesReceipt is SalesBankReceiptInstrument;
+            bool isReceiptDocument = salesReceipt != null
+                ? salesReceipt is SalesBankReceiptInstrument
+                : IsReceiptInstrumentType(transaction);
 
             SalesAllocationAdjustment receiptAllocation = null;
 
@@ -821,6 +823,17 @@ namespace Pelrobex.Connectors.Sage200
         private void CacheTransactionFields(Transaction transaction)
         {
             _tranHasURNFld = transaction.HasField("URN");
+        }
+
+        private static bool IsReceiptInstrumentType(Transaction transaction)
+        {
+            String transType = transaction.GetValueNullReturn(FIELD_INSTRUMENT_TYPE) as String;
+            int typeVal;
+
+            return String.IsNullOrEmpty(transType)
+                || transType == RECEIPT_TEXT_INSTR_TYPE
+                || (Int32.TryParse(transType, out typeVal)
+                    && typeVal == (int)CreateInstrumentTypeEnum.SalesBankReceipt);
         }
 
         /// <summary>
