@@ -311,10 +311,11 @@ namespace Pelrobex.Connectors.Sage200
 
           object  bo  = detailTransaction.GetValueNullReturn(FIELD_DTL_SOP_AUTO_SEL_SERIALS);
           // Auto select applies only to serial items and only when the field parses as true; it
-          // returns before any child rows, which are then not read, and before Confirm is called.
+          // confirms the selection and returns before any child rows, which are then not read.
           if (bo != null && bool.TryParse(bo.ToString(),out autoSelSerials) == true && autoSelSerials == true)
 					{
             traceableAdjustment.AutoSelect();
+            traceableAdjustment.Confirm();
             return;
           }
 				}
