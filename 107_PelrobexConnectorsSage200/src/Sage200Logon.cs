@@ -138,6 +138,11 @@ namespace Pelrobex.Connectors.Sage200
 
                     TraceWriter.WriteTrace("Sage200Logon - Logon - SynchroniseClientFiles");
 
+                    if (this._application == null)
+                    {
+                        this._application = new Sage.Accounting.Application();
+                    }
+
                     // prepare the object store metadata
                     this._application.GetType().GetMethod("InitialiseObjectStoreMetaData", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
 
