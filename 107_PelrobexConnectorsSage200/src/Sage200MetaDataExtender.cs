@@ -72,9 +72,10 @@ namespace Pelrobex.Connectors.Sage200
 
             try
             {
-                // Loads the assembly found at this type's own location, whatever name was
+                // Loads the assembly found at this type's own location when its name was
                 // requested.
-                System.Reflection.Assembly ObjFound = Utils.Reflection.ObjectLoader.LoadAssemblyExact(this.GetType().Assembly.Location);
+                System.Reflection.Assembly ownAssembly = this.GetType().Assembly;
+                System.Reflection.Assembly ObjFound = string.Equals(new AssemblyName(args.Name).Name, ownAssembly.GetName().Name, StringComparison.OrdinalIgnoreCase) ? Utils.Reflection.ObjectLoader.LoadAssemblyExact(ownAssembly.Location) : null;
 
                 if (ObjFound != null)
                 {
