@@ -171,7 +171,11 @@ namespace Pelrobex.Connectors.Sage50
                 SplitData data = (SplitData)_sageWrap.Add(txnPost.Items);
 
                 //Get header data for use with splits
-                HeaderData invoice = GetInvoice(supplier, trn);
+                HeaderData invoice = null;
+                if (_sageWrap.FieldMapped(trn, FIELD_INVOICE_REF) || _sageWrap.FieldMapped(trn, FIELD_FIRST_SPLIT))
+                {
+                    invoice = GetInvoice(supplier, trn);
+                }
 
                 //Default fields
                 _sageWrap.SetField(data, FIELD_TYPE, _sageWrap.Read<byte>(txnPost.Header, FIELD_TYPE));
@@ -180,7 +184,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(data, FIELD_TAX_CODE, trn, (short)9);
                 //Set gross (net + tax)
                 _sageWrap.SetField(data, FIELD_NET_AMOUNT, trn,
-                    GetInvoiceValue(invoice));
+                    invoice != null ? GetInvoiceValue(invoice) : 0D);
                 _sageWrap.SetField(data, FIELD_TAX_AMOUNT, (double)0);
 
                 //Copy key fields from header
