@@ -318,7 +318,7 @@ namespace Pelrobex.Connectors.Sage50
                 if (isServiceItem)
                 {
                     _sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", popItem, "NominalRecord", "ACCOUNT_REF", customer, "DEF_NOM_CODE");
-                    _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", popItem, "NominalRecord", "ACCOUNT_REF", customer, "DEPT_NUMBER");
+                    _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", popItem, "DepartmentData", "NUMBER", customer, "DEPT_NUMBER");
                 }
                 else
                 {
