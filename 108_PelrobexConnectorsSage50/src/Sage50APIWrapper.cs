@@ -818,7 +818,10 @@ namespace Pelrobex.Connectors.Sage50
       }
 
       // The do-while tests the first row before MoveNext, so a single-row list is still checked.
-      linkRef.MoveFirst();
+      if (!linkRef.MoveFirst())
+      {
+        return false;
+      }
 
       do
       {
