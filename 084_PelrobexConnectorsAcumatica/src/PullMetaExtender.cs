@@ -183,9 +183,9 @@ namespace Pelrobex.Connectors.Acumatica
                 {
                     // iterate over the properties of the inquiry
                     var properties = innerModel.AllOf.FirstOrDefault(a => a.Reference == null).Properties;
-                    // Each array-typed property of the inquiry results adds its own
-                    // "inquiryExpand" option and record, and the same import is added again for
-                    // each one. Non-array and empty-named properties are ignored.
+                    // The first array-typed property of the inquiry results adds the
+                    // "inquiryExpand" option and record, and the import is added once.
+                    // Non-array and empty-named properties are ignored.
                     foreach (var property in properties)
                     {
                         string inquiryField = property.Key;
@@ -200,6 +200,7 @@ namespace Pelrobex.Connectors.Acumatica
                         resultImport.Options.Add("inquiryExpand", inquiryField);
                         CreateRecordRecursive(resultImport, property.Value.Items, property.Key, false, connectorSettings);
                         output.AddImport(resultImport);
+                        break;
                     }
                 }
                 else
