@@ -146,9 +146,9 @@ namespace Pelrobex.Connectors.Sage200 {
                         // A non-zero header tax value marks the journal as a tax entry, which
                         // later forces the goods value to be set.
                         isTaxEntry = (decimal)_sageWrap.GetField(nomBankCashJnl, "ChequeTaxValue") != 0.0M;
-                        _sageWrap.SetField(nomBankCashJnl.ChequeToAccountCurrencyRate, "CurrencyToRate", transaction.GetValue("ChequeToAccountCurrencyRate"));
-                        _sageWrap.SetField(nomBankCashJnl.BankChequeToBaseCurrencyRate, "CurrencyToRate", transaction.GetValue("BankChequeToBaseCurrencyRate"));
                     }
+                    _sageWrap.SetField(nomBankCashJnl.ChequeToAccountCurrencyRate, "CurrencyToRate", transaction, "ChequeToAccountCurrencyRate");
+                    _sageWrap.SetField(nomBankCashJnl.BankChequeToBaseCurrencyRate, "CurrencyToRate", transaction, "BankChequeToBaseCurrencyRate");
                 } 
 
                 if (_iterator.HasChild(SAGE200_NOM_CASH_JNL_DTL)) {
