@@ -67,8 +67,13 @@ namespace Pelrobex.Connectors.Sage200
         /// </summary>
         public static void RunReport(ReportRequest request)
         {
-            _requestQueue.Enqueue(request);
-            ReportReply reply = _replyQueue.Dequeue();
+            ReportReply reply;
+            // The lock keeps one report in flight at a time, so each caller takes its own reply.
+            lock (_syncLock)
+            {
+                _requestQueue.Enqueue(request);
+                reply = _replyQueue.Dequeue();
+            }
 
             if (reply.Success == ReplySuccess.Exception)
                 throw reply.Exception;

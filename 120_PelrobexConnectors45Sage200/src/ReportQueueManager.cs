@@ -68,10 +68,15 @@ namespace Pelrobex.Connectors45.Sage200
         /// </summary>
         public static void RunReport(ReportRequest request)
         {
-            //to process request
-            _requestQueue.Enqueue(request);
-            // to process result
-            ReportReply reply = _replyQueue.Dequeue();
+            ReportReply reply;
+            // The lock keeps one report in flight at a time, so each caller takes its own reply.
+            lock (_syncLock)
+            {
+                //to process request
+                _requestQueue.Enqueue(request);
+                // to process result
+                reply = _replyQueue.Dequeue();
+            }
 
             if (reply.Success == ReplySuccess.Exception)
             {
