@@ -264,6 +264,10 @@ namespace Pelrobex.Connectors.Sage200
                 // whether this counts as an update.
                 salesOrder = this.GetDocumentIfExists(documentNo);
                 isUpdating = salesOrder != null;
+                if (isUpdating)
+                {
+                    salesOrderType = SOPDocumentTypeEnum.Order;
+                }
                 // In insert-only mode an existing document is left untouched and nothing is
                 // audited.
                 if(!(this._isUpdating || this._isDeleting) && isUpdating)
@@ -1181,6 +1185,7 @@ namespace Pelrobex.Connectors.Sage200
                         }
                         this._iterator.MoveParent();
                     }
+                    allocation.Confirm();
                     return;
                 }
 
