@@ -362,7 +362,7 @@ namespace Pelrobex.Connectors.Sage50
 					default:
 						case "S3":
 					{
-						bool useDefaultNominalCodes = stockCode == "S3";
+						bool useDefaultNominalCodes = stockCode == "S3" || string.IsNullOrEmpty(stockCode);
 						StockRecord stockItem = null;
 
 						if (useDefaultNominalCodes)

@@ -79,6 +79,42 @@ namespace Sage50.Tests
             return job;
         }
 
+        /// <summary>A CSV reader of headers ("H" lines), each followed by its lines ("L" lines), feeding the connector.</summary>
+        private JobDefinition HeaderLineJob(string jobId, Sage50ImportType importType, string header, string[] headerFields, string line, string[] lineFields, params string[] lines)
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, jobId)).FullName;
+            File.WriteAllLines(Path.Combine(folder, "in.csv"), lines);
+            var job = new JobDefinition { JobId = jobId, ErrorAction = eTransformErrorAction.eTransformErrorActionRejectRecord };
+            TransformDefinition reader = job.CreateTransform(null, jobId + "R", TransformTypes.eRead, (int)eInputReaderType.eCSVReader);
+            reader.IOController.SetProperty(GlobalResources.XML_ATTR_DIRECTORY_LOC, folder);
+            reader.IOController.SetProperty(GlobalResources.XML_ATTR_FILE_FILTER, "in.csv");
+            reader.Options.SetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, "1");
+            foreach (var (id, parent, type, fields) in new[] { (header, (string)null, "H", headerFields), (line, header, "L", lineFields) })
+            {
+                TransformRecordDefinition record = parent == null ? reader.CreateTransformRecord(id) : reader.CreateTransformRecord(id, parent);
+                string[] columns = new[] { "Type" }.Concat(fields).ToArray();
+                for (int i = 0; i < columns.Length; i++)
+                {
+                    TransformRecordField field = record.CreateField(columns[i]);
+                    field.Type = IntManFieldTypeEnum.eString;
+                    field.SetAttribute(GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, (i + 1).ToString());
+                    if (i == 0)
+                        field.SetAttribute(GlobalResources.XML_ATTR_HEIRARCHY_FLD_ONCHANGE, type);
+                }
+            }
+            TransformDefinition connector = job.CreateTransform(reader, jobId + "C", TransformTypes.eCustomConnector, 0, "Pelrobex.Connectors.Sage50");
+            connector.Options.SetProperty(GlobalResources.SYS_CONNECT_SYSID_OPT, "S50");
+            connector.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, ((int)importType).ToString());
+            new CustomConnectorTransformSetup().InitialiseTransform(connector, reader);
+            foreach (TransformRecordDefinition record in reader)
+            {
+                TransformRecordDefinition target = connector.RecordDefById(record.RecordId);
+                foreach (TransformRecordField field in record)
+                    target.CreateField(field.Name, field.HashCode).Type = IntManFieldTypeEnum.eString;
+            }
+            return job;
+        }
+
         private string[] AuditEntries(string jobId)
             => Directory.GetFiles(Path.Combine(_fixture.Root, "msmq", "private$", "pelrobexlogqueue")).Select(File.ReadAllText)
                 .Where(entry => entry.Contains("\"ProcessId\":\"" + jobId + "\"")).ToArray();
@@ -119,6 +155,26 @@ namespace Sage50.Tests
             // Only the receipt to the ledger's bank account is posted.
             XElement posted = Assert.Single(XElement.Load(Path.Combine(_company, "HeaderData.xml")).Elements("record"));
             Assert.Equal("1200", (string)posted.Attribute("BANK_CODE"));
+        }
+
+        [Fact]
+        public void AnInvoiceLineWithoutAStockCodeTakesTheCustomersNominalCode()
+        {
+            File.WriteAllText(Path.Combine(_company, "SalesRecord.xml"), "<table key=\"ACCOUNT_REF\"><record ACCOUNT_REF=\"C007\" NAME=\"Acme\" CURRENCY=\"0\" DEF_NOM_CODE=\"4000\" DEF_TAX_CODE=\"1\" DEPT_NUMBER=\"0\" DISCOUNT_RATE=\"0\" DEL_NAME=\"\" DEL_ADDRESS_1=\"\" DEL_ADDRESS_2=\"\" DEL_ADDRESS_3=\"\" DEL_ADDRESS_4=\"\" DEL_ADDRESS_5=\"\" ADDRESS_1=\"\" ADDRESS_2=\"\" ADDRESS_3=\"\" ADDRESS_4=\"\" ADDRESS_5=\"\" TELEPHONE=\"\" CONTACT_NAME=\"\" DUNS_NUMBER=\"\" SETTLEMENT_DISC_RATE=\"0\" SETTLEMENT_DUE_DAYS=\"0\" /></table>");
+            File.WriteAllText(Path.Combine(_company, "SetupData.xml"), "<table><record BASE_CURRENCY=\"0\" INVOICE_CARR_NOMINAL=\"4000\" INVOICE_CARR_DEPT=\"0\" /></table>");
+            File.WriteAllText(Path.Combine(_company, "CurrencyData.xml"), "<table><record EXCHANGE_RATE=\"1\" /></table>");
+            File.WriteAllText(Path.Combine(_company, "ControlData.xml"), "<table><record T0_RATE=\"0\" T1_RATE=\"20\" /></table>");
+            File.WriteAllText(Path.Combine(_company, "NominalRecord.xml"), "<table key=\"ACCOUNT_REF\"><record ACCOUNT_REF=\"4000\" /></table>");
+            JobDefinition job = HeaderLineJob("S50INV", Sage50ImportType.eSalesInvoice, "SLInvoice", new[] { "ACCOUNT_REF", "CARR_NET", "CARR_TAX_CODE" },
+                "SLInvoiceDetail", new[] { "SERVICE_FLAG", "STOCK_CODE", "DESCRIPTION", "DETAIL_TEXT", "QTY_ORDER", "UNIT_PRICE" }, "H,C007,0,0", "L,1,,Consulting,Two days,2,50");
+
+            var (exitCode, output) = _fixture.Run(job);
+
+            Assert.True(exitCode == 0, output + string.Join("\n", Directory.GetFiles(Path.Combine(_fixture.Root, "Debug")).Select(File.ReadAllText)));
+            XElement item = Assert.Single(XElement.Load(Path.Combine(_company, "InvoiceItem.xml")).Elements("record"));
+            Assert.Equal("4000", (string)item.Attribute("NOMINAL_CODE"));
+            // The customer's default tax code (20%) on the 100.00 line.
+            Assert.Equal(20m, (decimal)item.Attribute("TAX_AMOUNT"));
         }
     }
 }
