@@ -546,7 +546,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(detail, "TAX_RATE", taxRate);
 
                 // Calculate correct TAX AMOUNT (for Tax Calculation overriding if neccessary)
-                decimal lineDiscTotal = decimal.Round((amount) * (taxRate / 100M), 2);
+                decimal lineDiscTotal = decimal.Round((amount - lineDiscountAmount) * (taxRate / 100M), 2);
                 // The tax flag is set before the tax amount is written, so the amount given here
                 // is the one used for the line.
                 _sageWrap.SetField(detail, "TAX_FLAG", 1);
