@@ -368,8 +368,9 @@ namespace Pelrobex.Connectors45.Sage200
                     (bool.TryParse(detailTransaction.GetValueNullReturn(FIELD_DTL_SOP_AUTO_SEL_SERIALS)?.ToString(), out var tmpb) && tmpb))
                 {
                     tra.AutoSelect();
-                    // Returns without calling Confirm. moveParent is still false, so the finally
-                    // block leaves the iterator where it is.
+                    // Confirms the selection and returns. moveParent is still false, so the
+                    // finally block leaves the iterator where it is.
+                    tra.Confirm();
                     return;
                 }
 

@@ -351,6 +351,7 @@ namespace Pelrobex.Connectors45.Sage200
                     if (autoSelValue != null && Boolean.TryParse(autoSelValue.ToString(), out autoSelectTraceable) && autoSelectTraceable) 
                     {
                         traceableAdjustment.AutoSelect();
+                        traceableAdjustment.Confirm();
                         return;
                     }
                 }
