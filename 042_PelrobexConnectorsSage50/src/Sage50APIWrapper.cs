@@ -694,8 +694,11 @@ namespace Pelrobex.Connectors.Sage50
 				return false;
 			}
 
-			// The first record is examined even if MoveFirst reports no rows.
-			transactionStub.MoveFirst();
+			// An empty list has no first record to examine.
+			if (!transactionStub.MoveFirst())
+			{
+				return false;
+			}
 
 			do
 			{
