@@ -359,7 +359,7 @@ namespace Pelrobex.Connectors.Sage50
 				if (stockIem)
 				{
 					_sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", salesLine, "NominalRecord", "ACCOUNT_REF", customer, "DEF_NOM_CODE");
-					_sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", salesLine, "NominalRecord", "ACCOUNT_REF", customer, "DEPT_NUMBER");
+					_sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", salesLine, "DepartmentData", "NUMBER", customer, "DEPT_NUMBER");
 				}
 				else
 				{
