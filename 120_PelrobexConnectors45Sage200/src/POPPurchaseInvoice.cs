@@ -390,7 +390,7 @@ namespace Pelrobex.Connectors45.Sage200
         /// <param name="transaction">The transaction.</param>
         private void CacheDetailFields(Transaction transaction)
         {
-            _tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_BY_FLD);
+            _tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_METHOD_FLD);
             _cachedDetailFields = true;
         }
 

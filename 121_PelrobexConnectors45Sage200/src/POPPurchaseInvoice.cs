@@ -665,7 +665,7 @@ namespace Pelrobex.Connectors45.Sage200
 		private void CacheDetailFields(Pelrobex.Data.Transform.Transaction transaction)
 		{
 			// Taken from the first detail row of the run and reused for all later rows.
-			_tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_BY_FLD);
+			_tranHasMatchMethodFld = transaction.HasField(GlobalResources.SAGE_200_FLD_DTL_MATCH_METHOD_FLD);
 			_cachedDetailFields = true;
 		}
 
