@@ -396,10 +396,12 @@ namespace Pelrobex.Connectors45.Sage200
 
         public void ProcessTraceableDetail(POPReceiptReturnItem popReceiptReturnItem, Pelrobex.Data.Transform.Transaction detailTransaction)
         {
-            // The stock-unit quantity is reset to the full outstanding quantity before traceable
-            // details are applied. LineUnitQuantity was taken from the record just before this
-            // call.
-            popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+            // When no LineUnitQuantity is supplied, the stock-unit quantity is set to the full
+            // outstanding quantity before traceable details are applied.
+            if (!(detailTransaction.HasField("LineUnitQuantity") && detailTransaction.IsFieldSet("LineUnitQuantity")))
+            {
+                popReceiptReturnItem.StockUnitQuantity = popReceiptReturnItem.StockUnitOutstandingQuantity;
+            }
                      
             // This is going to add a traceable record to receipt items which are traceable and just allow the saving of the total receipt
             TraceablePOPGoodsInAdjustment traceableAdjustment = (TraceablePOPGoodsInAdjustment)popReceiptReturnItem.TraceableAdjustment;
@@ -449,9 +451,9 @@ namespace Pelrobex.Connectors45.Sage200
                         // This is set before the loop so the finally returns to the parent even
                         // when an item throws.
                         adjItemsReplaced = true;
+                        traceableAdjustment.Populate();
                         while (_iterator.Read())
                         {
-                            traceableAdjustment.Populate();
                             AddTraceableItem(adjustmentItems, tableableType, _iterator.Item());
                         }
                     }
