@@ -171,8 +171,7 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     string sTaxCode = (string)transaction.GetValueNullReturn("TaxCode");
                     int iTaxCode = 0;
-                    // A missing or non-integer tax code leaves the tax, the tax value and both
-                    // exchange rates unset.
+                    // A missing or non-integer tax code leaves the tax and the tax value unset.
                     if (!String.IsNullOrEmpty(sTaxCode) && Int32.TryParse(sTaxCode, out iTaxCode))
                     {
                         _sageWrap.SetField(nle, "TaxCode", _sageWrap.GetTaxCodeById(iTaxCode));
@@ -180,13 +179,13 @@ namespace Pelrobex.Connectors45.Sage200
                         decimal chqTaxVal = (decimal)_sageWrap.GetField(nle, "ChequeTaxValue");
                         // A non-zero header tax value later forces ChequeGoodsValue to be set.
                         hasTax = chqTaxVal != decimal.Zero;
-
-                        //Set the currency rate details
-                        _sageWrap.SetField(nle.ChequeToAccountCurrencyRate, 
-                            "CurrencyToRate", transaction.GetFieldValues("ChequeToAccountCurrencyRate"));
-                        _sageWrap.SetField(nle.BankChequeToBaseCurrencyRate,
-                            "CurrencyToRate", transaction.GetFieldValues("BankChequeToBaseCurrencyRate"));
                     }
+
+                    //Set the currency rate details
+                    _sageWrap.SetField(nle.ChequeToAccountCurrencyRate, 
+                        "CurrencyToRate", transaction, "ChequeToAccountCurrencyRate");
+                    _sageWrap.SetField(nle.BankChequeToBaseCurrencyRate,
+                        "CurrencyToRate", transaction, "BankChequeToBaseCurrencyRate");
                 }
 
                 //Check for a charges child section

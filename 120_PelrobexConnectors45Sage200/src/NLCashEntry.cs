@@ -151,8 +151,7 @@ namespace Pelrobex.Connectors45.Sage200
                     // tax code
                     string taxCode = (string)transaction.GetValueNullReturn("TaxCode");
                     int iTaxCode = 0;
-                    // Header tax is applied only when TaxCode parses as an integer. The exchange
-                    // rates are set only on this path too.
+                    // Header tax is applied only when TaxCode parses as an integer.
                     if (!string.IsNullOrEmpty(taxCode) && int.TryParse(taxCode, out iTaxCode))
                     {
                         this._sageWrap.SetField(instr, "TaxCode", this._sageWrap.GetTaxCodeById(iTaxCode));
@@ -162,10 +161,10 @@ namespace Pelrobex.Connectors45.Sage200
                         // Uses the tax value after rounding to 2 places, so a value that rounds to
                         // zero leaves hasTaxCode false.
                         hasTaxCode = (taxValue != 0M);
-
-                        this._sageWrap.SetField(instr.ChequeToAccountCurrencyRate, "CurrencyToRate", transaction.GetValue("ChequeToAccountCurrencyRate"));
-                        this._sageWrap.SetField(instr.BankChequeToBaseCurrencyRate, "CurrencyToRate", transaction.GetValue("BankChequeToBaseCurrencyRate"));
                     }
+
+                    this._sageWrap.SetField(instr.ChequeToAccountCurrencyRate, "CurrencyToRate", transaction, "ChequeToAccountCurrencyRate");
+                    this._sageWrap.SetField(instr.BankChequeToBaseCurrencyRate, "CurrencyToRate", transaction, "BankChequeToBaseCurrencyRate");
                 }
 
                 if (this._iterator.HasChild(NLCashEntry.SAGE200_NOM_CASH_JNL_DTL))

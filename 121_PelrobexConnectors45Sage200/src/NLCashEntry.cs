@@ -151,11 +151,9 @@ namespace Pelrobex.Connectors45.Sage200
                         // A nonzero header tax value forces ChequeGoodsValue to be written further
                         // down.
                         hasTax = (decimal)_sageWrap.GetField(nomCashInstr, "ChequeTaxValue") != decimal.Zero;
-                        // The exchange rates are set only when the header tax code parses;
-                        // otherwise they keep their defaults.
-                        _sageWrap.SetField(nomCashInstr.ChequeToAccountCurrencyRate, "CurrencyToRate", transaction.GetValue("ChequeToAccountCurrencyRate"));
-                        _sageWrap.SetField(nomCashInstr.BankChequeToBaseCurrencyRate, "CurrencyToRate", transaction.GetValue("BankChequeToBaseCurrencyRate"));
                     }
+                    _sageWrap.SetField(nomCashInstr.ChequeToAccountCurrencyRate, "CurrencyToRate", transaction, "ChequeToAccountCurrencyRate");
+                    _sageWrap.SetField(nomCashInstr.BankChequeToBaseCurrencyRate, "CurrencyToRate", transaction, "BankChequeToBaseCurrencyRate");
                 }
 
                 if (_iterator.HasChild(SAGE200_NOM_CASH_JNL_DTL)
