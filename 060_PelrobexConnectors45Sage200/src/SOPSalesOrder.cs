@@ -217,6 +217,7 @@ namespace Pelrobex.Connectors45.Sage200
                 if (_tranHasDocumentNoFld == true && transaction.IsFieldSet("DocumentNo") == true) { documentNo = transaction.GetFieldValues<string>("DocumentNo"); }
                 salesOrder = GetDocumentIfExists(documentNo);
                 updatingDeleting = salesOrder != null ? true : false;
+                if (updatingDeleting) { documentType = SOPDocumentTypeEnum.Order; }
                 // An existing document is left untouched, and not audited, when neither update nor
                 // delete is enabled.
                 if (_isUpdating == false && _isDeleting == false && updatingDeleting == true) { return; }

@@ -270,6 +270,10 @@ namespace Pelrobex.Connectors45.Sage200
                 }
                 salesOrder = this.GetDocumentIfExists(documentNo);
                 documentExists = (salesOrder != null);
+                if (documentExists)
+                {
+                    documentType = SOPDocumentTypeEnum.Order;
+                }
 
                 // Check if we should skip this record
                 if (!this._isUpdating && !this._isDeleting && documentExists)
@@ -1037,8 +1041,7 @@ namespace Pelrobex.Connectors45.Sage200
             // Check is there is a child transaction before disabling warning
             var hasDetailChildren = this._iterator.HasChild(SAGE200_SOP_ORD_DTL_TRACEABLE_ALLOC);
             // With child allocation rows present, each row selects its own adjustment item and the
-            // method returns early. In that case the adjustment.Confirm at the end is reached only
-            // on the line-level path.
+            // method confirms and returns early.
             var adjustment = (TraceableSOPAllocationAdjustment)itemLine.TraceableAllocationAdjustment;
             
             Application.AllowableWarnings.Add(adjustment, typeof(Ex20581Exception));
@@ -1062,7 +1065,7 @@ namespace Pelrobex.Connectors45.Sage200
                         }
                         this._iterator.MoveParent();
                     }
-                    // This return skips adjustment.Confirm below.
+                    adjustment.Confirm();
                     return;
                 }
                 else
