@@ -9,12 +9,21 @@ namespace Pelrobex.Connectors.Sage50
     /// </summary>
     public class Sage50Lookup : ISage50Lookup, IDisposable
     {
+        private static readonly object resolverLock = new object();
+        private static bool resolverInitialised;
+
         /// <summary>Constructor.</summary>
         public Sage50Lookup() 
         { 
-            // The resolver is registered before any interop type is used, and constructing each
-            // instance adds another handler.
-            AssemblyResolver.Initialise(); 
+            // The resolver is registered once, before any interop type is used.
+            lock (resolverLock)
+            {
+                if (!resolverInitialised)
+                {
+                    AssemblyResolver.Initialise();
+                    resolverInitialised = true;
+                }
+            }
         }
 
         /// <summary>Perform a lookup.</summary>
