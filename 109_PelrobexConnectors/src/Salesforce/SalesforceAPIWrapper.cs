@@ -105,8 +105,7 @@ namespace Pelrobex.Connectors.Salesforce
             catch (Exception e)
             {
                 Console.WriteLine("\nFailed to create account, error message was: \n" + e.Message);
-                Console.Write("\nHit return to continue...");
-                Console.ReadLine();
+                throw;
             }
         }
 
