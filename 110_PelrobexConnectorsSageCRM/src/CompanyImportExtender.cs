@@ -441,7 +441,7 @@ namespace Pelrobex.Connectors.SageCRM
         private void SetSolutionFields(ref bool isInserting, crmrecord record, Transaction transaction, crmrecord parentRecord, Transaction parentTransaction)
         {
             // Only solutions inserted under a case inherit the case's reference id.
-            if (isInserting && parentTransaction.TransactionId == "cases")
+            if (isInserting && parentTransaction != null && parentTransaction.TransactionId == "cases")
             {
                 string referenceId = parentTransaction.GetValueNullReturn("case_referenceid") as string;
                 string[] lookupReturn = null;
@@ -812,7 +812,7 @@ namespace Pelrobex.Connectors.SageCRM
 
         private void InsertLinkedRecordForCase(bool isRecordInsert, crmrecord parent, Transaction parentTransaction, crmrecord record, Transaction transaction)
         {
-            if (isRecordInsert && parentTransaction.TransactionId == "cases")
+            if (isRecordInsert && parentTransaction != null && parentTransaction.TransactionId == "cases")
             {
                 int caseId = Converter.ConvertTo<int>(GetParentIdValue(parent, parentTransaction).value);
                 int solutionId = Converter.ConvertTo<int>(SOAPTransactionHelper.FieldByName(record, "solutionid").value);
