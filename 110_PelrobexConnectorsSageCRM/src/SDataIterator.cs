@@ -107,6 +107,8 @@ namespace Pelrobex.Connectors.SageCRM
 				_iterator = new Stack<XPathNodeIterator>();
 				_fieldPositions = new Dictionary<string, int[]>();
 				_query = value;
+				_currentPos = 0;
+				_pageCnt = 0;
 				// Runs the first request at once, so total count and page size are known before
 				// any MoveNext.
 				LoadReader(SDataRequester.RunRequest(_query.GetNextQuery(), _system));
@@ -177,7 +179,7 @@ namespace Pelrobex.Connectors.SageCRM
 		{
 			// At the top level, once every loaded page has been read, the next page is requested;
 			// with 20 per page, after 20 records the second page loads.
-			if (_currentDepth == 1 && _currentPos == (_pageSize * _pageCnt))
+			if (_query != null && _currentDepth == 1 && _currentPos == (_pageSize * _pageCnt))
 			{
 				LoadReader(SDataRequester.RunRequest(_query.GetNextQuery(), _system));
 			}
@@ -302,6 +304,7 @@ namespace Pelrobex.Connectors.SageCRM
 			// document is re-selected.
 			if (_currentDepth == 1 && _currentPos >= _pageSize )
 			{
+				_pageCnt = 0;
 				LoadReader(SDataRequester.RunRequest(_query.GetFirstPageQuery(), _system));
 			}
 			else if (_currentDepth > 1)
