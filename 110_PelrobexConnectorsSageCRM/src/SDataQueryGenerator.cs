@@ -229,7 +229,7 @@ namespace Pelrobex.Connectors.SageCRM
             {
                 int nextSeparatorIndx = query.IndexOf(PARAM_DELIMITER, pageStartParamIndex);
                 int pageParamSeparatorIndex = query.IndexOf(PARAM_ASSIGN, pageStartParamIndex);
-                if (pageParamSeparatorIndex >= 0 && pageParamSeparatorIndex < nextSeparatorIndx)
+                if (pageParamSeparatorIndex >= 0 && (nextSeparatorIndx < 0 || pageParamSeparatorIndex < nextSeparatorIndx))
                 {
                     // If the value is not a number, TryParse leaves startIndex at 0, so the next
                     // page starts at pageSize rather than pageSize + 1.
@@ -262,7 +262,7 @@ namespace Pelrobex.Connectors.SageCRM
                 result = query;
                 string pageParams = this.ConstructParameter(result, PARAM_PAGE_START, startIndex);
                 // count is only added when absent, so a count already in the query is kept.
-                if (result.IndexOf(PARAM_PAGE_PAGE_SIZE) < 0)
+                if (result.IndexOf(QUERY_PARAM_INDICATOR + PARAM_PAGE_PAGE_SIZE + PARAM_ASSIGN) < 0 && result.IndexOf(PARAM_DELIMITER + PARAM_PAGE_PAGE_SIZE + PARAM_ASSIGN) < 0)
                 {
                     pageParams += this.ConstructParameter(pageParams, PARAM_PAGE_PAGE_SIZE, pageSize);
                 }

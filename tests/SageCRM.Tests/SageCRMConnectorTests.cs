@@ -140,6 +140,17 @@ namespace SageCRM.Tests
         }
 
         [Fact]
+        public void QueryOfAnEntityWhoseNameHoldsCountPagesOnwards()
+        {
+            // "Account" holds "count", and with no filter nothing follows the paging parameters.
+            SDataQueryGenerator query = new SDataQueryGenerator(true, "Account", string.Empty);
+
+            Assert.EndsWith("/Account?startIndex=1&count=100", query.GetNextQuery());
+            Assert.EndsWith("/Account?startIndex=101&count=100", query.GetNextQuery());
+            Assert.EndsWith("/Account?startIndex=201&count=100", query.GetNextQuery());
+        }
+
+        [Fact]
         public void WrongPasswordIsRefusedAndLeavesNoLogonOpen()
         {
             SystemConnectorDTO system = new SystemConnectorDTO { SystemId = "CRM", ConnectionString = _system.ConnectionString, UserId = "admin", Password = "wrong" };
