@@ -232,17 +232,17 @@ namespace Pelrobex.Connectors.SageCRM
 
                     if (recId == "person")
                     {
-                        // This "type" field is added with no check for an existing one, so calling
-                        // this twice on the same record gives duplicates.
+                        // This "type" field is added only when the record does not have one yet.
                         attributes = new FieldAttributes(); 
                         attributes.Id = "type";
                         attributes.Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC;
                         attributes.FieldType = IntManFieldTypeEnum.ERPText;
-                        record.Fields.Add(attributes);
+                        if (!record.Contains(attributes.Id))
+                            record.Fields.Add(attributes);
 
                         if (SystemSettings.Instance.Version == SageCRMVersion.Version70)
                         {
-                            WriteMissingFieldsFromSOAPRecord(record, "comp_", "company");
+                            WriteMissingFieldsFromSOAPRecord(record, "pers_", "person");
                         }
                         else
                         {
@@ -257,13 +257,15 @@ namespace Pelrobex.Connectors.SageCRM
                     attributes.Id = "addr_isdefault";
                     attributes.Description = SageCRMRsrc.SOAP_FLD_ADDRESS_DEFAULT_ADDRESS_DESC;
                     attributes.FieldType = IntManFieldTypeEnum.ERPInteger;
-                    record.Fields.Add(attributes);
+                    if (!record.Contains(attributes.Id))
+                        record.Fields.Add(attributes);
 
                     attributes = new FieldAttributes();
                     attributes.Id = "type";
                     attributes.Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC;
                     attributes.FieldType = IntManFieldTypeEnum.ERPText;
-                    record.Fields.Add(attributes);
+                    if (!record.Contains(attributes.Id))
+                        record.Fields.Add(attributes);
                     break;
 
                 case "phone" :
@@ -274,7 +276,8 @@ namespace Pelrobex.Connectors.SageCRM
                         attributes.Id = "type";
                         attributes.Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC;
                         attributes.FieldType = IntManFieldTypeEnum.ERPText;
-                        record.Fields.Add(attributes);
+                        if (!record.Contains(attributes.Id))
+                            record.Fields.Add(attributes);
                     }
                     break;
             }
