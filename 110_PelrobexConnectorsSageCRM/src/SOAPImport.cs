@@ -183,6 +183,7 @@ namespace Pelrobex.Connectors.SageCRM
 					return null;
 				}
 				TransactionMapItem mapItem = _transactionProcessMap[transaction.TransactionId];
+				bool nestedParentInserted = false;
 				for (int i = 0; i < mapItem.ChildItems.Count; i++)
 				{
 					string child = mapItem.ChildItems[i];
@@ -230,7 +231,8 @@ namespace Pelrobex.Connectors.SageCRM
                                 if (_isSyncing && !isRecordInsert)
                                 {
                                     string idField = SOAPTransactionHelper.CRMFieldName(deleteIdField);
-                                    string idValue = SOAPTransactionHelper.FieldByName(childRecord, idField).value;
+                                    // A child that failed returns no record; its own id keeps it off the delete list.
+                                    string idValue = childRecord != null ? SOAPTransactionHelper.FieldByName(childRecord, idField).value : Convert.ToString(tranForDelete.GetValueNullReturn(deleteIdField));
                                     recordsToDelete.Remove(idValue);
                                 }
 
@@ -271,8 +273,9 @@ namespace Pelrobex.Connectors.SageCRM
 						// that follow can see its new id.
 						if (isRecordInsert && commitType == CommitType.Nested)
 						{
-							if (mapItem.ChildAssociationSplit == -1 || mapItem.ChildAssociationSplit == i)
+							if (!nestedParentInserted && (mapItem.ChildAssociationSplit == -1 || mapItem.ChildAssociationSplit == i))
 							{
+								nestedParentInserted = true;
 								InsertRecord(transaction, commitType, record);
 
 								extender.OnInsertUpdate(isRecordInsert, parent, parentTransaction, record, transaction, transaction.TransactionId, _logon.SessionHeader, _webservice);
