@@ -105,9 +105,10 @@ namespace Pelrobex.Connectors.SageCRM
                 {
                     string key = value + "-" + recordAttribs.Id;
 
-                    // The status field is added once per import and record. AddImportSuccessField
+                    // The status field is added once per import and record, and again when the
+                    // record has been reloaded without it. AddImportSuccessField
                     // also checks for it, so a repeat adds nothing.
-                    if (!_fieldUpdateFlag.ContainsKey(key) || !_fieldUpdateFlag[key])
+                    if (!_fieldUpdateFlag.ContainsKey(key) || !_fieldUpdateFlag[key] || !recordAttribs.Contains(GlobalResources.SAGE_200_IMPORT_STATUS_FLD))
                     {
                         AddImportSuccessField(recordAttribs);
                         _fieldUpdateFlag[key] = true;
