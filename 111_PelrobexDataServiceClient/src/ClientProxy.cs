@@ -57,7 +57,22 @@ namespace Pelrobex.DataService.Client
         /// </summary>
         public bool IsAlive()
         {
-            return Proxy.OpenClient().IsAlive();
+            try
+            {
+                return Proxy.OpenClient().IsAlive();
+            }
+            catch (Exception ex)
+            {
+                try
+                {
+                    HandleDataServiceCommFault(ex);
+                    return Proxy.OpenClient().IsAlive();
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
         }
 
         /// <summary>
