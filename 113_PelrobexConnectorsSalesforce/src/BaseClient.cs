@@ -305,14 +305,18 @@ namespace Pelrobex.Connectors.Salesforce
                 }
                 catch (WebException e)
                 {
-                    // A WebException with no response is swallowed and retried; if both attempts
-                    // fail this way, default(T) is returned.
+                    // A WebException with no response is retried; if the last attempt fails this
+                    // way, or with 401, it is rethrown.
                     maxAttempt++;
                     if (e.Response != null)
                     {
                         var response1 = (HttpWebResponse) e.Response;
                         if (response1.StatusCode == HttpStatusCode.Unauthorized)
                         {
+                            if (maxAttempt >= 2)
+                            {
+                                throw;
+                            }
                             AuthToken = GetAuthToken();
                         }
                         else
@@ -324,6 +328,10 @@ namespace Pelrobex.Connectors.Salesforce
                             }
                             throw new SalesforceException(errorPayload, e);
                         }
+                    }
+                    else if (maxAttempt >= 2)
+                    {
+                        throw;
                     }
                 }
 
