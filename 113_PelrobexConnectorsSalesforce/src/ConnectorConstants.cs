@@ -11,7 +11,7 @@ namespace Pelrobex.Connectors.Salesforce
         /// Format used for the If-Modified-Since header when asking only for metadata changed after
         /// the last query.
         /// </summary>
-        public const string UTC_FORMAT = "dd MMM yyyy HH:mm:ss z";
+        public const string UTC_FORMAT = "ddd, dd MMM yyyy HH:mm:ss 'GMT'";
         public const string OPTION_LAST_META_QUERY_HEADER = "If-Modified-Since";
         public const string OPTION_CONTENT_TYPE = "ContentType";
         public const string OPTION_ACCEPT = "Accept";
