@@ -59,6 +59,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
         protected override void BeforeParents(DescribeSObjectResultSmall descripton)
         {
+            _childIds.Clear();
             Writer.WriteStartObject();
             Writer.WritePropertyName("graphs");
             Writer.WriteStartArray();
@@ -143,13 +144,9 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                     // close the SOQL string literal.
                     var clientQuery = "SELECT id, (SELECT id FROM " + childName + ") FROM " + _parentId + " WHERE Id = '" + EscapeSoql(parentId) + "'";
                     var str = client.Query(clientQuery);
-                    // If the query returns null, the previous parent's result stays in _syncObject
-                    // and is read again below.
-                    if (str != null)
-                    {
-                        _syncObject = JObject.Parse(str);
-                    }
-                    _childIds = _syncObject["records"].FirstOrDefault()?[childName]?["records"]?.Select(c => c[ID_FIELD].ToString())?.ToList() ?? new List<string>();
+                    // If the query returns null, this parent contributes no existing children.
+                    _syncObject = str != null ? JObject.Parse(str) : null;
+                    _childIds.AddRange(_syncObject?["records"]?.FirstOrDefault()?[childName]?["records"]?.Select(c => c[ID_FIELD].ToString())?.ToList() ?? new List<string>());
                     _childId = description.name;
                     _atFirstChild = false;
                 }
@@ -206,9 +203,9 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 Writer.WritePropertyName(referenceField);
                 if (string.IsNullOrWhiteSpace(parentId))
                 {
-                    // With no known parent id, this points at the response id of the subrequest
-                    // tagged BatchTag plus "1", for example "@{B1.id}" when BatchTag is "B".
-                    Writer.WriteValue(string.Format("@{{{0}{1}.id}}", BatchTag, 1));
+                    // With no known parent id, this points at the response id of the parent's
+                    // own subrequest, for example "@{B1.id}" when its reference id is "B1".
+                    Writer.WriteValue(string.Format("@{{{0}.id}}", transaction.ParentTransaction.GetTransactionAttribute(REFERENCE_ID)));
                 }
                 else
                 {
