@@ -31,7 +31,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             // Sending is I/O bound and parsing the response is CPU bound, so they run as separate
             // pipeline steps.
             _pipeline = new Pipeline<BaseMessage>(errAction)
-                .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController))
+                .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController, errAction))
                 .CPUBoundStep(message => PostProcessTransactionTree(message, tfmDef, auditController))
                 .HandleCompletion(auditController, tfmDef.TransformId);
         }
