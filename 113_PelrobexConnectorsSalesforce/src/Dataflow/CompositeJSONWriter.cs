@@ -81,9 +81,9 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
 
         protected override void ProcessChild(Transaction parent, Transaction child, ChildRelationshipSmall relationship, DescribeSObjectResultSmall description)
         {
-            // An empty parent Id makes the child refer to the parent's reference in the same batch
+            // Without a saved parent Id the child refers to the parent's reference in the same batch
             // instead of to a saved record.
-            String parentId = parent.HasField(ID_FIELD) && parent.IsFieldSet(ID_FIELD) ? parent.GetValue<string>(ID_FIELD) : String.Empty;
+            String parentId = parent.HasField(ID_FIELD) && parent.IsFieldSet(ID_FIELD) ? parent.GetValue<string>(ID_FIELD) : String.Format("@{{{0}.id}}", parent.GetTransactionAttribute(REFERENCE_ID));
             WriteObject(child, description, relationship.field, parentId);
         }
 
@@ -135,9 +135,9 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 this.Writer.WritePropertyName(referenceField);
                 if (String.IsNullOrWhiteSpace(parentId))
                 {
-                    // Produces a composite reference such as "@{Tag1.id}" when BatchTag is "Tag".
-                    // The suffix is always 1, so every child points at the first sub-request's
-                    // reference id.
+                    // ProcessChild always passes the saved Id or the parent's own reference, so this
+                    // fallback to the first sub-request's reference, such as "@{Tag1.id}" when
+                    // BatchTag is "Tag", is not reached from it.
                     this.Writer.WriteValue(String.Format("@{{{0}{1}.id}}", this.BatchTag, 1));
                 }
                 else
