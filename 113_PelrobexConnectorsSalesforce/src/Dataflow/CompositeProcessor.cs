@@ -1,11 +1,13 @@
 using Pelrobex.Log;
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Pelrobex.JobDefinition;
 using Pelrobex.Data.Transform;
 using Pelrobex.Resources;
 using Pelrobex.Connectors.Salesforce.Dataflow.Model;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 
 namespace Pelrobex.Connectors.Salesforce.Dataflow
 {
@@ -143,11 +145,36 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             ITransformAuditController auditController)
         {
             CompositeResponseRoot responseRoot = null;
+
+            if(message.IsError)
+            {
+                auditController.WriteTrace(
+                    tfmDef.TransformId, 
+                    TraceType.PlainText, 
+                    TraceLevel.Trace, 
+                    "Salesforce", 
+                    $"Error response: [{message.Response}]");
+
+                // Every record of the batch is audited with the error; under Stop the run then ends.
+                var errors = new List<ErrorEntry> { new ErrorEntry { ErrorReason = message.Response, ResultCode = "Salesforce" } };
+                var transactions = new TransactionIterator(message.State, Version6Helper.ConfigurationServices);
+                while(transactions.Read())
+                {
+                    auditController.OnError(tfmDef.TransformId, errors, transactions.Item());
+                }
+
+                if(tfmDef.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
+                {
+                    throw new SalesforceException(message.Response, "", "");
+                }
+
+                return message;
+            }
             
             try
             {
-                // When the post failed, Response holds an error text rather than JSON, so this
-                // call typically throws and the attempt fails.
+                // When the post failed, Response holds an error text rather than JSON, so such
+                // messages are returned above before this call.
                 responseRoot = JsonConvert.DeserializeObject<CompositeResponseRoot>(message.Response);
             }
             catch(Exception ex)
