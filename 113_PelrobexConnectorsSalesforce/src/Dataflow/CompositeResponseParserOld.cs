@@ -148,7 +148,9 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             // no body. Any other 2xx status throws.
             if(response.httpStatusCode == 201 || response.httpStatusCode == 204)
             {
-                SuccessBody success = JsonConvert.DeserializeObject<SuccessBody>(response.body.ToString());
+                SuccessBody success = response.httpStatusCode == 201
+                    ? JsonConvert.DeserializeObject<SuccessBody>(response.body.ToString())
+                    : null;
                 
                 if(response.httpStatusCode == 201)
                 {
