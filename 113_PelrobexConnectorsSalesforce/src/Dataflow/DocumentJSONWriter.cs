@@ -172,13 +172,16 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         }
 
         /// <summary>
-        /// Throws unless FilePath is present, set, and names a file that exists. This check applies
-        /// even when the bytes are later read from a binary field.
+        /// Throws unless FilePath is present, set, and names a file that exists. The file check is
+        /// skipped when the bytes are read from a binary field.
         /// </summary>
         private void CheckFilePathField(Transaction transaction)
         {
             var containsField = transaction.HasField(FLD_FILE_NAME) && transaction.IsFieldSet(FLD_FILE_NAME);
             containsField.Check<DocumentException>(SalesforceRsrc.DOCUMENT_FILE_IS_NOT_SET);
+
+            if (transaction.GetType(FLD_FILE_NAME) == IntManFieldTypeEnum.eBinary)
+                return;
 
             var filePath = transaction.GetValue<string>(FLD_FILE_NAME);
             File.Exists(filePath).Check<DocumentException>(SalesforceRsrc.DOCUMENT_FILE_PATH_INVALID, filePath);
