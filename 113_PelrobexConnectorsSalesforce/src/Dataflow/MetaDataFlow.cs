@@ -25,10 +25,10 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             SetSkippedObjects();
 
             // Each block's parallelism is derived from half the processor count, so on 8 cores
-            // this is 16, the next is 4 and the third is 1; on a single core the integer halving
-            // gives 0, which the options reject.
-            var executionBlockOptions1 = new ExecutionDataflowBlockOptions { MaxDegreeOfParallelism = (Environment.ProcessorCount / 2) * 4, SingleProducerConstrained = true, EnsureOrdered = false };
-            var executionBlockOptions2 = new ExecutionDataflowBlockOptions { MaxDegreeOfParallelism = (Environment.ProcessorCount / 2) * 1, SingleProducerConstrained = true, EnsureOrdered = false };
+            // this is 16, the next is 4 and the third is 1; on a single core the halving is
+            // raised to 1 so every block keeps a positive parallelism.
+            var executionBlockOptions1 = new ExecutionDataflowBlockOptions { MaxDegreeOfParallelism = Math.Max(1, Environment.ProcessorCount / 2) * 4, SingleProducerConstrained = true, EnsureOrdered = false };
+            var executionBlockOptions2 = new ExecutionDataflowBlockOptions { MaxDegreeOfParallelism = Math.Max(1, Environment.ProcessorCount / 2) * 1, SingleProducerConstrained = true, EnsureOrdered = false };
             var executionBlockOptions3 = new ExecutionDataflowBlockOptions { MaxDegreeOfParallelism = 1, SingleProducerConstrained = true, EnsureOrdered = false };
 
             // Reserves the name before the remote call so lookups running in parallel see it as
