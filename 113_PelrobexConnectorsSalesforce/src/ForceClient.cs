@@ -224,8 +224,8 @@ namespace Pelrobex.Connectors.Salesforce
                 throw new SalesforceException(string.Format(SalesforceRsrc.EXCEPTION_QUERY_LENGTH, selectString.Length, 10000), "", "");
             }
 
-            // Unlike Lookup, this query is not URL-encoded before it goes into the URL.
-            string path = string.Format(QUERY, selectString);
+            // As in Lookup, the query is URL-encoded before it goes into the URL.
+            string path = string.Format(QUERY, HttpUtility.UrlEncode(selectString, Encoding.UTF8));
 
             string suffix = FormatUrl(AuthToken.instance_url, API_VERSION, path);
 

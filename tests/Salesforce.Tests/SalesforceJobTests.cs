@@ -146,6 +146,42 @@ namespace Salesforce.Tests
         }
 
         [Fact]
+        public void AReadersWhereOptionWithAnAmpersandSelectsTheMatchingAccount()
+        {
+            File.WriteAllText(Path.Combine(_org, "Account.xml"), "<records><record><Id>001A</Id><Name>Smith &amp; Sons</Name><Phone>0100</Phone></record>" +
+                "<record><Id>001B</Id><Name>Smith</Name><Phone>0200</Phone></record></records>");
+            var definition = new JobDefinition { JobId = "SFWHERE" };
+            TransformDefinition transform = definition.CreateTransform(null, "SFWHERER", TransformTypes.eRead, (int)eInputReaderType.eCustomReader, Connector);
+            transform.Options.SetProperty(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT, "Account");
+            transform.Options.SetProperty(SFContants.READER_OPTION_WHERE, "Name = 'Smith & Sons'");
+            TransformRecordDefinition record = transform.CreateTransformRecord("Account");
+            string[] fields = { "Name", "Phone" };
+            foreach (string name in fields)
+                record.CreateField(name).Type = IntManFieldTypeEnum.eString;
+            var accounts = new System.Collections.Generic.List<string>();
+            // A fresh session reads this test's OAuth row (its server's token address), and none is left to the next test.
+            Pelrobex.Utils.OM.SessionBuilderFactory.ReInitialise();
+            try
+            {
+                Pelrobex.Utils.OM.SessionBuilderFactory.GetBuilder(Pelrobex.Utils.OM.SessionBuilderType.NonHttp);
+                var reader = new PullDataInterop(transform, false, SystemConnectorLookup.Get("SF"));
+                reader.MoveNextSource();
+                while (reader.Read())
+                {
+                    var values = new object[fields.Length];
+                    reader.GetValues(transform.RecordDefById("Account"), fields, values);
+                    accounts.Add(string.Join(",", values));
+                }
+            }
+            finally
+            {
+                Pelrobex.Utils.OM.SessionBuilderFactory.ReInitialise();
+            }
+
+            Assert.Equal(new[] { "Smith & Sons,0100" }, accounts);
+        }
+
+        [Fact]
         public void AUserTheOrganisationLacksIsRefusedAndNothingIsWritten()
         {
             var (exitCode, output) = _fixture.Run(WriteJob("SFREFUSED", "SFBAD", "Acme,0123"));
