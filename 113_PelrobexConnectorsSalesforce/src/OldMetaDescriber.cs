@@ -66,6 +66,7 @@ namespace Pelrobex.Connectors.Salesforce
         /// </summary>
         public void GenerateDescriptions(string importId, bool isWrite, string lastQueried)
         {
+            _exceptions = new ConcurrentBag<Exception>();
             DescribeSObjectResultSmall sObjectDescribe = _client.Describe(importId);
 
             _objectDescriptions.TryAdd(importId, sObjectDescribe);
@@ -81,8 +82,7 @@ namespace Pelrobex.Connectors.Salesforce
                 GenerateDescriptions(sObjectDescribe, cts);
             }
 
-            // Only the first collected failure is reported; failures added during earlier calls
-            // stay in the bag and make later calls throw too.
+            // Only the first collected failure of this call is reported.
             if (_exceptions.Count > 0)
             {
                 throw new SalesforceException(_exceptions.First().Message,"","");
@@ -132,7 +132,7 @@ namespace Pelrobex.Connectors.Salesforce
             //wait for all of these to finish
             foreach (Task task in tasks)
             {
-                task.GetAwaiter().GetResult();
+                Task.WaitAny(task);
             }
 
             tasks.Clear();
@@ -142,6 +142,7 @@ namespace Pelrobex.Connectors.Salesforce
             _objectDescriptions.Keys.ToList().ForEach(key =>
             {
                 var description = _objectDescriptions[key];
+                if (description == null) return;
 
                 var refFields = GetReferenceFields(description);
 
@@ -159,7 +160,7 @@ namespace Pelrobex.Connectors.Salesforce
             //wait for all of these to finish
             foreach (Task task in tasks)
             {
-                task.GetAwaiter().GetResult();
+                Task.WaitAny(task);
             }
         }
 
