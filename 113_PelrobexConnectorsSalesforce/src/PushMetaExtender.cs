@@ -50,13 +50,15 @@ namespace Pelrobex.Connectors.Salesforce
                 // calls the service. Assigning null throws on the SystemId read.
                 if (_connectorSettings == null || _connectorSettings.SystemId != value.SystemId)
                 {
-                    _connectorSettings = value;
+                    _connectorSettings = null;
+                    _metaDocument = null;
                     _currentImportId = null;
                     try
                     {
                         ForceClient client = new ForceClient(value);
                         _metaRetriever = new SyncedMetaRetriever(client, true);
                         _metaDocument = _metaRetriever.GenerateMetaForImports();
+                        _connectorSettings = value;
                     }
                     catch (AggregateException aggex)
                     {
@@ -64,8 +66,8 @@ namespace Pelrobex.Connectors.Salesforce
                         // rethrown unchanged.
                         Trace(aggex.InnerExceptions[0].Message);
                         Trace(aggex.InnerExceptions[0].StackTrace);
-                        // _connectorSettings already holds the new value here, so setting the same
-                        // system again will not retry the retrieval.
+                        // _connectorSettings is still null here, so setting the same system again
+                        // retries the retrieval.
                         throw;
                     }
                 }
