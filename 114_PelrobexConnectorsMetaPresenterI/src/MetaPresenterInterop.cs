@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
@@ -130,6 +131,7 @@ namespace Pelrobex.Connectors.MetaPresenterInterop
 			{
 				var s = new MemoryStream((byte[])system);
 				var formatter = new BinaryFormatter();
+				formatter.Binder = new SystemConnectorBinder();
 				var dtoSystem = (SystemConnectorDTO)formatter.Deserialize(s);
 				GetMetaExtender(isReader, assembly).ConnectorSettings = dtoSystem;
 			}
@@ -295,6 +297,41 @@ namespace Pelrobex.Connectors.MetaPresenterInterop
 		private CustomConnectorLoader.AssemblyConnectorModel GetAssemblyModel(string assembly)
 		{
 			return _assemblyModels.ContainsKey(assembly) ? _assemblyModels[assembly] : null;
+		}
+
+		private sealed class SystemConnectorBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				var type = Type.GetType(typeName + ", " + assemblyName, false);
+				if (type == null || !IsAllowed(type))
+				{
+					throw new SerializationException("Type not permitted: " + typeName);
+				}
+				return type;
+			}
+
+			private static bool IsAllowed(Type type)
+			{
+				if (type.IsArray)
+				{
+					return IsAllowed(type.GetElementType());
+				}
+				if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) ||
+					type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid))
+				{
+					return true;
+				}
+				if (type.IsGenericType)
+				{
+					var def = type.GetGenericTypeDefinition();
+					var known = def == typeof(List<>) || def == typeof(Dictionary<,>) || def == typeof(KeyValuePair<,>) ||
+						(type.Assembly == typeof(object).Assembly && type.BaseType != null && type.BaseType.IsGenericType &&
+						 type.BaseType.GetGenericTypeDefinition() == typeof(EqualityComparer<>));
+					return known && type.GetGenericArguments().All(IsAllowed);
+				}
+				return type.Assembly == typeof(SystemConnectorDTO).Assembly;
+			}
 		}
 
 		private static void LogError(Exception ex)
