@@ -221,7 +221,7 @@ namespace Pelrobex.Connectors.Sage50
             StockPost post = (StockPost)_application.CreateObject("StockPost");
             StockTran stockLevel = (StockTran)_sageWrap.Add(post.Items);
             Field stockCodeField = _sageWrap.GetField(stockRecord, STOCK_CODE);
-            _sageWrap.SetField(post.Header, STOCK_CODE, (object)stockRecord);
+            _sageWrap.SetField(post.Header, STOCK_CODE, stockCodeField.Value);
             _sageWrap.SetField(stockLevel, STOCK_CODE, stockCodeField.Value);
             _sageWrap.SetField(stockLevel, DETAILS, _stockCode);
             _sageWrap.SetField(stockLevel, DATE, DateTime.Now.ToLongDateString());
