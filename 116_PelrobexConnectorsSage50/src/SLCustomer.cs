@@ -132,7 +132,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.BulkSetField(sageSL, _customerFields, transaction);
 
                 // some special processing for certain fields (done only when the record is created)
-                if ((insert) && (transaction.HasField("CURRENCY")) && (transaction.HasField("CURRENCY")))
+                if ((insert) && (transaction.HasField("CURRENCY")) && (transaction.IsFieldSet("CURRENCY")))
                 {
                     string curCode = transaction.GetValue("CURRENCY") as string;
                     int curRef = 0;
@@ -182,6 +182,10 @@ namespace Pelrobex.Connectors.Sage50
 
                     case eTransformErrorAction.XML_TRAN_ERR_ACTION_WRITE_CONTINUE:
                         // save the record; as long as there are no more errors like this we'll be ok
+                        if (sageSL == null)
+                        {
+                            break;
+                        }
                         sageSL.Update();
                         if (insert)
                         {
