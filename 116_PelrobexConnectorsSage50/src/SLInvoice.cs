@@ -286,7 +286,8 @@ namespace Pelrobex.Connectors.Sage50
                     case eTransformErrorAction.DoNotSaveAndContinue:
                         _sageWrap.LogError(transaction, ex, Sage50Rsrc.SL_INV_IMP_ERR_SAVED);
 
-                        customer.Update();
+                        if (customer != null)
+                            customer.Update();
                         _sageWrap.AuditController.OnInsert(_transformId, transaction);
                         break;
                     case eTransformErrorAction.DoNotSaveAndContinueNotLog:
@@ -323,7 +324,9 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // Check if we are dealing with a Sales Invoice or Credit: invSIN = 2, invSCR = 4
                     if (invoice.Type == interop.sage50.InvoiceType.invTypeSIN
-                        || invoice.Type == interop.sage50.InvoiceType.invTypeSCR)
+                        || invoice.Type == interop.sage50.InvoiceType.invTypeSCR
+                        || invoice.Type == interop.sage50.InvoiceType.invTypeSRI
+                        || invoice.Type == interop.sage50.InvoiceType.invTypeSRC)
                         _sageWrap.SetField(invoiceItem, "SERVICE_FLAG", interop.sage50.InvoiceItemType.invItemTypeNonStock);
                 }
 
