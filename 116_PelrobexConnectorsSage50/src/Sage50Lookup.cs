@@ -24,6 +24,11 @@ namespace Pelrobex.Connectors.Sage50
                     this._sage50Wrapper.Dispose();
                     this._sage50Wrapper = null;
                 }
+                if (this._logon != null)
+                {
+                    this._logon.Close();
+                    this._logon = null;
+                }
                 this._logon = this.OpenCompany(systemId);
                 this._sage50Wrapper = new Sage50APIWrapper(this._logon.Application, string.Empty, null);
                 this._systemId = systemId;
