@@ -575,14 +575,13 @@ namespace Pelrobex.Connectors.SageCRM
                             object val = transaction.GetValue(fieldId);
                             
                             // The isdefault field is not written to the address. It only marks the
-                            // address as the parent's primary. Either "Y" or any value that
-                            // bool.TryParse accepts sets defaultAddr.
+                            // address as the parent's primary. Either "Y" or a value that
+                            // bool.TryParse reads as true sets defaultAddr.
                             if (fieldId.EndsWith("isdefault"))
                             {
                                 bool isDefault = false;
-                                // TryParse returns true for "False" as well, so any parseable
-                                // boolean marks the address as default.
-                                if (Boolean.TryParse(val.ToString(), out isDefault) || val.ToString() == "Y")
+                                // Only a parsed value of true marks the address as default.
+                                if ((Boolean.TryParse(val.ToString(), out isDefault) && isDefault) || val.ToString() == "Y")
                                 {
                                     defaultAddr = true;
                                 }
