@@ -272,6 +272,20 @@ namespace Pelrobex.Connectors.SageCRM
                         // every row. Once one field's captions match the hint, later fields skip
                         // this step.
                         DetermineLanguageField(DetermineCaptionFields(iterator), iterator, languageHintValue);
+                        if (_languageCached)
+                        {
+                            // entries read before the language was known hold blank descriptions
+                            lock (_dropDownValues)
+                            {
+                                _dropDownValues.Clear();
+                            }
+                            if (recordPtr > 0)
+                            {
+                                fields.Clear();
+                                recordPtr = -1;
+                                continue;
+                            }
+                        }
                     }
 
                     // populate the picklist values for the CRM field
