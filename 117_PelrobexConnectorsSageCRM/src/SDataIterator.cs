@@ -87,6 +87,8 @@ namespace Pelrobex.Connectors.SageCRM
                 _iterator = new Stack<XPathNodeIterator>();
                 _fieldPositions = new Dictionary<string, int[]>();
                 _query = value;
+                _pageCnt = 0;
+                _currentPos = 0;
                 LoadReader(SDataRequester.RunRequest(_query.GetNextQuery(), _system));
                 _currentDepth = 1;
                 _totalTopRecordCount = GetTotalRecordCount();
@@ -258,9 +260,12 @@ namespace Pelrobex.Connectors.SageCRM
         public void MoveBeforeFirst()
         {
             // Once past the first page, the first page is requested again because earlier pages
-            // are not kept. The page counter keeps increasing with each reload.
+            // are not kept. The page counter starts again from the first page.
             if ((_currentDepth == 1) && (_currentPos >= _pageSize))
+            {
+                _pageCnt = 0;
                 LoadReader(SDataRequester.RunRequest(_query.GetFirstPageQuery(), _system));
+            }
             else
             {
                 if (_currentDepth > 1)
