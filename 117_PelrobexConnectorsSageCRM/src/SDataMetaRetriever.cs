@@ -458,7 +458,7 @@ namespace Pelrobex.Connectors.SageCRM
 
 					qname			= GetTypeName(qname);
 
-					if (metaType == SDataTypes.typeType && qname != TYPE_ANY)	// cull list of types that are below resource level
+					if (metaType == SDataTypes.typeType && qname != GetTypeName(TYPE_ANY))	// cull list of types that are below resource level
 					{
 						SystemImport					import		= GetCreateImport(ret, qname);
 
@@ -544,7 +544,8 @@ namespace Pelrobex.Connectors.SageCRM
 							{
 								string				value		= attrib.Value;
 
-								import.Name				= value;
+								if (qname == importId)
+									import.Name			= value;
 								record.Description		= value;
 
 								if (recordCache.ContainsKey(qname))
