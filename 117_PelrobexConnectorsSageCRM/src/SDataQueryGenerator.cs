@@ -247,9 +247,9 @@ namespace Pelrobex.Connectors.SageCRM
 				int						termPos		= query.IndexOf(PARAM_DELIMITER, startPos);
 				int						valPos		= query.IndexOf(PARAM_ASSIGN, startPos);
 
-				// If startIndex is the last parameter, termPos is -1 and this condition fails, so
-				// the else branch computes the new value from start=1.
-				if (valPos >= 0 && valPos < termPos)
+				// If startIndex is the last parameter, termPos is -1 and the value runs to the end
+				// of the query.
+				if (valPos >= 0 && (termPos < 0 || valPos < termPos))
 				{
 					string					value		= termPos >= 0 ? query.Substring(valPos + 1, termPos - valPos - 1) : query.Substring(valPos + 1);
 
@@ -284,7 +284,7 @@ namespace Pelrobex.Connectors.SageCRM
 				ret							= query;
 
 				string						append		= ConstructParameter(ret, PARAM_PAGE_START, start);
-				if (ret.IndexOf(PARAM_PAGE_PAGE_SIZE) < 0)
+				if (ret.IndexOf(QUERY_PARAM_INDICATOR + PARAM_PAGE_PAGE_SIZE + PARAM_ASSIGN) < 0 && ret.IndexOf(PARAM_DELIMITER + PARAM_PAGE_PAGE_SIZE + PARAM_ASSIGN) < 0)
 				{
 					append						+= ConstructParameter(append, PARAM_PAGE_PAGE_SIZE, pageSize);
 				}
