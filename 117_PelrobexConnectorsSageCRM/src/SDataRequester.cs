@@ -97,9 +97,9 @@ namespace Pelrobex.Connectors.SageCRM
             using (StreamReader reader = new StreamReader(stream, Encoding.UTF8))
             {
                 XmlReaderSettings settings = new XmlReaderSettings();
-                // DTDs are allowed, but with no resolver nothing outside the payload is fetched
+                // DTDs are not allowed, and with no resolver nothing outside the payload is fetched
                 // while parsing.
-                settings.ProhibitDtd = false;
+                settings.ProhibitDtd = true;
                 settings.XmlResolver = null;
                 // The body is read as UTF-8 whatever charset the response declares. The full text
                 // is traced before parsing, so an unparseable body still shows up in the trace.
