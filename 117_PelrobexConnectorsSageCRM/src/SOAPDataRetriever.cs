@@ -232,7 +232,7 @@ namespace Pelrobex.Connectors.SageCRM
 
                     if (SystemSettings.Instance.Version == SageCRMVersion.Version70)
                     {
-                        WriteMissingFieldsFromSOAPRecord(record, "comp_", "company");
+                        WriteMissingFieldsFromSOAPRecord(record, "pers_", "person");
                         break;
                     }
 
