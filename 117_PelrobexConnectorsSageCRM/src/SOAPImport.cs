@@ -212,6 +212,7 @@ namespace Pelrobex.Connectors.SageCRM
                 }
 
                 TransactionMapItem mapItem = _transactionProcessMap[transaction.TransactionId];
+                bool nestedParentInserted = false;
 
                 for (int i = 0; i < mapItem.ChildItems.Count; i++)
                 {
@@ -257,7 +258,8 @@ namespace Pelrobex.Connectors.SageCRM
                                 if (_isSyncing && !isRecordInsert)
                                 {
                                     string childIdFieldName = SOAPTransactionHelper.CRMFieldName(childIdField);
-                                    string childIdValue = SOAPTransactionHelper.FieldByName(result, childIdFieldName).value;
+                                    // A child that failed returns no record; its own id keeps it off the delete list.
+                                    string childIdValue = result != null ? SOAPTransactionHelper.FieldByName(result, childIdFieldName).value : Convert.ToString(child.GetValueNullReturn(childIdField));
 
                                     // Each child found in the source is removed from the stored
                                     // list. The ids left over at the end are the ones deleted.
@@ -301,8 +303,9 @@ namespace Pelrobex.Connectors.SageCRM
                         TraceWriter.WriteTrace("CreateEntry - Nested - Before Expected Insert - mapItem.ChildAssociationSplit - i" + i);
 
                         // Expected Insert
-                        if (isRecordInsert && commitType == CommitType.Nested && (mapItem.ChildAssociationSplit == -1 || mapItem.ChildAssociationSplit == i))
+                        if (isRecordInsert && commitType == CommitType.Nested && !nestedParentInserted && (mapItem.ChildAssociationSplit == -1 || mapItem.ChildAssociationSplit == i))
                         {
+                            nestedParentInserted = true;
                             InsertRecord(transaction, commitType, record);
                             extender.OnInsertUpdate(isRecordInsert, parent, parentTransaction, record, transaction, transaction.TransactionId, _logon.SessionHeader, _webservice);
                         }
