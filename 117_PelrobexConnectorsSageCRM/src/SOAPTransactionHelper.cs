@@ -439,9 +439,10 @@ namespace Pelrobex.Connectors.SageCRM
 
                 case IntManFieldTypeEnum.eDate:
                     field.type = crmrecordtype.datetime;
-                    // Parsing follows the current culture, and text it cannot parse throws. For
-                    // example, "2005-03-16 01:03:15" becomes "2005-03-16T01:03:15Z".
-                    field.value = DateTime.Parse(value.ToString()).ToString("yyyy-MM-ddTHH:mm:ssZ"); //"2005-03-16T01:03:15Z";
+                    // Parsing follows the current culture, and text it cannot parse throws. The
+                    // parsed local time is converted to UTC, so on a machine at UTC
+                    // "2005-03-16 01:03:15" becomes "2005-03-16T01:03:15Z".
+                    field.value = DateTime.Parse(value.ToString()).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ"); //"2005-03-16T01:03:15Z";
                     break;
                 case IntManFieldTypeEnum.eBoolean:
                     field.type = crmrecordtype.@string;

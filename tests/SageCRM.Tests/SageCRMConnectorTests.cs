@@ -151,6 +151,26 @@ namespace SageCRM.Tests
         }
 
         [Fact]
+        public void DateWrittenOnAMachineAheadOfUtcIsSentInUtc()
+        {
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            try
+            {
+                Environment.SetEnvironmentVariable("TZ", "Etc/GMT-2");
+                TimeZoneInfo.ClearCachedData();
+
+                recordfield field = SOAPTransactionHelper.CreateField("comp_createddate", IntManFieldTypeEnum.eDate, "2005-03-16 01:03:15", 0);
+
+                Assert.Equal("2005-03-15T23:03:15Z", field.value);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        [Fact]
         public void WrongPasswordIsRefusedAndLeavesNoLogonOpen()
         {
             SystemConnectorDTO system = new SystemConnectorDTO { SystemId = "CRM", ConnectionString = _system.ConnectionString, UserId = "admin", Password = "wrong" };
