@@ -30,10 +30,16 @@ namespace Pelrobex.Connectors.SagePay
             // The import type is parsed first, so a bad option fails before the connection
             // settings are decrypted.
             SagePayImportType importType = GetImportType(transformDef);
+            ISagePayTransaction import = CreateImportObject(importType);
+            if (import == null)
+            {
+                throw new FormatException(string.Format(SagePayRsrc.INVALID_IMPORT_ID,
+                                                        (int) importType, transformDef.TransformId));
+            }
             SagePayWrapper wrapper = CreateWrapper(importType, system, transformDef.TransformId, auditController);
             // The handler takes ownership of the wrapper and disposes it when the handler is
             // disposed.
-            _import = CreateImportObject(importType);
+            _import = import;
             _import.Initialise(transformDef.TransformId, iterator, updateOperation, errAction, wrapper);
         }
 
