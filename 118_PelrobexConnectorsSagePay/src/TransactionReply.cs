@@ -23,7 +23,7 @@ namespace Pelrobex.Connectors.SagePay
             private set { _postValues["VPSTxId"] = value; }
         }
 
-        protected virtual void DeconstructPostReply(string postReply)
+        protected override void DeconstructPostReply(string postReply)
         {
             // Blank lines are dropped. Each remaining line needs a key before its first '=' or
             // parsing throws.
