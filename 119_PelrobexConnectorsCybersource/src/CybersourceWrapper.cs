@@ -306,6 +306,7 @@ namespace Pelrobex.Connectors.Cybersource
             {
                 // The client is reused between runs; CloseConnection sets it back to null so the
                 // next run builds a fresh one.
+                if (_processor != null && _processor.State == CommunicationState.Faulted) CloseConnection();
                 if (_processor == null) CreateProcessor();
                 ReplyMessage reply = _processor.runTransaction(request);
 
