@@ -61,7 +61,8 @@ namespace Pelrobex.Connectors45.Sage200
                         fileioPerm.Demand();
                         var version = assembly.GetName().Version;
                         TraceWriter.WriteTrace("FindCore200 - Load Ok... " + filePath);
-                        if (installDir.EndsWith(version.Major + @"." + version.Minor) || installDir.EndsWith(version.Major.ToString() + version.Minor + version.Build))
+                        var installDirName = installDir.TrimEnd('\\');
+                        if (installDirName.EndsWith(version.Major + @"." + version.Minor) || installDirName.EndsWith(version.Major.ToString() + version.Minor + version.Build))
                         {
                             TraceWriter.WriteTrace("FindCore200 - Detected... " + installDir);
                             _probingPaths.Add(probingPath);
