@@ -166,8 +166,11 @@ namespace Pelrobex.Connectors45.Sage200
 					// enabled and the record carries the delete flag; otherwise it is skipped.
 					if (_isDeleting && IsBooleanFieldSetTrue(transaction, GlobalResources.TFM_SYSTEM_FLD_DELETE_TRN))
 					{
+						bomRecord.Delete();
+
 						// Perform audit 
 						_sageWrap.AuditController.OnDelete(_transformId, transaction);
+						return;
 					}
 					else if (!_isUpdating)
 					{
@@ -478,7 +481,10 @@ namespace Pelrobex.Connectors45.Sage200
 					{
 						_sageWrap.SetField(bomOperationLine, "CommentText", transaction);
 						_sageWrap.SetField(bomOperationLine, "ShowCommentOnReport", transaction);
-						bomRecord.BuildPackageSelector.DefaultBuildPackage.BomOperationLineCollection.Add(bomOperationLine);
+						if (isNew)
+						{
+							bomRecord.BuildPackageSelector.DefaultBuildPackage.BomOperationLineCollection.Add(bomOperationLine);
+						}
 						break;
 					}
 				}
