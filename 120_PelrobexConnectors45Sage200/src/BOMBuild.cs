@@ -281,6 +281,7 @@ namespace Pelrobex.Connectors45.Sage200
             // Auto-selection replaces child matching. Child traceable records are not read on this
             // path.
             tmpTraceableAdj.AutoSelect();
+            tmpTraceableAdj.Confirm();
             return;
           }
         }
