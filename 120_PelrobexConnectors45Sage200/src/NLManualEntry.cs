@@ -110,14 +110,20 @@ namespace Pelrobex.Connectors45.Sage200
                     batchTitle = batchTitle.Substring(0, titleLen);
                 }
 
-                // Tries "Title - 1", "Title - 2" and so on, looping until SetField accepts a
-                // title.
+                // Tries "Title - 1", "Title - 2" and so on, while the suffixed title still fits
+                // the field, until SetField accepts a title; otherwise the last rejection is raised.
                 int titleCtr = 0;
+                bool titleSet;
                 do
                 {
                     titleCtr++;
+                    titleSet = this.PutUniqueBatchTitle(journal, string.Format("{0} - {1}", batchTitle, titleCtr));
                 }
-                while (!this.PutUniqueBatchTitle(journal, string.Format("{0} - {1}", batchTitle, titleCtr)));
+                while (!titleSet && string.Format("{0} - {1}", batchTitle, titleCtr + 1).Length <= titleLen + 4);
+                if (!titleSet)
+                {
+                    this._sageWrap.SetField(journal, "BatchTitle", string.Format("{0} - {1}", batchTitle, titleCtr));
+                }
 
                 this._sageWrap.SetField(journal, "BatchReferenceNo", transaction);
                 this._sageWrap.SetField(journal, "BatchDate", transaction);
@@ -197,7 +203,8 @@ namespace Pelrobex.Connectors45.Sage200
                         throw;
 
                     // The batch is saved with Update but never posted, leaving it pending for
-                    // later attention, and is then audited as inserted.
+                    // later attention, and is then audited as inserted. A batch that cannot be
+                    // saved is logged as discarded.
                     case eTransformErrorAction.Hold:
                         this._sageWrap.LogError(
                             transaction,
@@ -205,14 +212,25 @@ namespace Pelrobex.Connectors45.Sage200
                             Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_HELD
                         );
 
-                        using (PersistentObjectTransaction tran = new PersistentObjectTransaction())
+                        try
                         {
-                            journal.Update();
-                            journals.Update();
-                            tran.Commit();
-                        }
+                            using (PersistentObjectTransaction tran = new PersistentObjectTransaction())
+                            {
+                                journal.Update();
+                                journals.Update();
+                                tran.Commit();
+                            }
 
-                        this._sageWrap.AuditController.OnInsert(this._transformId, transaction);
+                            this._sageWrap.AuditController.OnInsert(this._transformId, transaction);
+                        }
+                        catch (Exception holdEx)
+                        {
+                            this._sageWrap.LogError(
+                                transaction,
+                                holdEx,
+                                Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_DISC
+                            );
+                        }
                         break;
 
                     // Under Continue the whole journal is dropped, including when a detail row
