@@ -509,7 +509,8 @@ namespace Pelrobex.Connectors45.Sage200
             StockItemDiscount sageStockItemDiscount = CreateStockItemDiscount(transaction);
 
             // Now Determine if Stock Item Disocunt or a Group.  
-            bool isStockItem = transaction.HasField("DiscountPercentValue");
+            bool isStockItem = transaction.HasField("DiscountPercentValue") &&
+                               transaction.IsFieldSet("DiscountPercentValue");
 
             if (isStockItem)
             {
@@ -623,7 +624,7 @@ namespace Pelrobex.Connectors45.Sage200
                             }
                             _sageWrap.SetFieldDecimal(quantityBreak, "DiscountPercentValue", childTransaction, DECIMAL_PLACES);
                             _sageWrap.SetField(quantityBreak, "DiscountValuePercentage", discountPercentValue);
-                            quantityBreak.DiscountOrSurchargeType = _discountClass;
+                            quantityBreak.DiscountOrSurchargeType = childTransaction.GetValue<DiscountOrSurchargeTypeEnum>(DISCOUNT_TYPE);
                             
                             quantityBreak.Update();
 
