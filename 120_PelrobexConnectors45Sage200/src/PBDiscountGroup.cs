@@ -199,8 +199,8 @@ namespace Pelrobex.Connectors45.Sage200
 		/// <returns>The customer discount group</returns>
 		private CustomerDiscountGroup CreateCustomerDiscountGroup(Transaction transaction)
 		{
-			// Initialize a new discount group
-			CustomerDiscountGroup customerDiscountGroup = new CustomerDiscountGroup();
+			// The discount group stays null when the update operation does not allow this record
+			CustomerDiscountGroup customerDiscountGroup = null;
 			// This is true only when no group has this name and INSERT is allowed.
 			bool isInsert = false;
 
@@ -239,6 +239,11 @@ namespace Pelrobex.Connectors45.Sage200
 			// The collection is shared across records, so the name filter is cleared here to keep
 			// it from narrowing the next lookup.
 			_customerDiscountGroups.Query.Filters.Clear();
+
+			if (customerDiscountGroup == null)
+			{
+				return null;
+			}
 
 			// The name is the lookup key, so it is written only on insert and existing groups keep
 			// theirs.
