@@ -349,7 +349,7 @@ namespace Pelrobex.Connectors45.Sage200
 								bool GenerateDiscountInstrument = false;
 								// A missing or unparseable GenerateDiscountInstrument value raises
 								// Ex10280Exception, so the whole allocation fails.
-								if (genDiscInstrumentFldExists && bool.TryParse(transaction.GetValueNullReturn(FIELD_GEN_DISC_INSTRUMENT) as string, out GenerateDiscountInstrument))
+								if (genDiscInstrumentFldExists && bool.TryParse(transaction.GetValueNullReturn(FIELD_GEN_DISC_INSTRUMENT) as string, out GenerateDiscountInstrument) && GenerateDiscountInstrument)
 									purchasePaymentAllocation.GenerateDiscountInstrument();
 								else
 									throw new Ex10280Exception();
@@ -555,8 +555,11 @@ namespace Pelrobex.Connectors45.Sage200
 				if (Enum.IsDefined(typeof(CreateInstrumentTypeEnum), instrumentTypeNumerical))
 				{
 					optionalInstrumentEnum = (CreateInstrumentTypeEnum)instrumentTypeNumerical;
-					if (optionalInstrumentEnum != CreateInstrumentTypeEnum.BankPaymentInvoiceRun ||
-						!(optionalInstrumentEnum == CreateInstrumentTypeEnum.FromHeader)) //Not interested.
+					// Only receipt and payment instruments (or the header's default) are taken, as in
+					// the text form.
+					if (optionalInstrumentEnum != CreateInstrumentTypeEnum.BankReceipt &&
+						optionalInstrumentEnum != CreateInstrumentTypeEnum.BankPayment &&
+						optionalInstrumentEnum != CreateInstrumentTypeEnum.FromHeader)
 					{
 						throw new Sage200ImportException(string.Format(Sage200Rsrc.INVALID_INSTRUMENT_TYPE, instrumentInEnumEquivalentValue));
 					}
