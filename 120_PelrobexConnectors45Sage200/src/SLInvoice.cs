@@ -49,6 +49,8 @@ namespace Pelrobex.Connectors45.Sage200
         private bool _tranHasInstrumentType = false;
         private bool _tranHasPostedDocTotalFld = false;
         private bool _tranHasURNFld = false;
+        // Whether the next detail line may take the instrument's default nominal item.
+        private bool _useFirstNominalLine = false;
         private string _transformId;
 
         #endregion
@@ -182,7 +184,8 @@ namespace Pelrobex.Connectors45.Sage200
                         }
                         catch (Ex10752Exception)
                         {
-                            // Reference in use, no need to log
+                            // Reference in use, the record is rejected
+                            throw;
                         }
                     }
                 }
@@ -191,6 +194,7 @@ namespace Pelrobex.Connectors45.Sage200
                 SetExchangeRate(salesInvoice, customer, transaction);
 
                 bool useFirstTaxLine = true;
+                _useFirstNominalLine = true;
 
                 // There are three passes, in this order: nominal lines from the details, then
                 // explicit tax rows, then inline tax from detail rows that carry a TaxCode.
@@ -343,7 +347,8 @@ namespace Pelrobex.Connectors45.Sage200
                         }
                         catch (Ex10752Exception)
                         {
-                            // Reference in use, no need to log
+                            // Reference in use, the record is rejected
+                            throw;
                         }
                     }
                 }
@@ -417,7 +422,9 @@ namespace Pelrobex.Connectors45.Sage200
 
             try
             {
-                if (salesInvoice.NominalAnalysisItems.Count == 0)
+                // The first detail row takes the instrument's single default nominal item; later
+                // rows, or an instrument without one, add new items.
+                if (_useFirstNominalLine && salesInvoice.NominalAnalysisItems.Count == 1)
                 {
                     nominalAnalysisItem = salesInvoice.NominalAnalysisItems[0];
                 }
@@ -425,6 +432,7 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     nominalAnalysisItem = (NominalAnalysisItem)salesInvoice.NominalAnalysisItems.AddNew();
                 }
+                _useFirstNominalLine = false;
                 _sageWrap.SetField(nominalAnalysisItem, "NominalSpecification", _sageWrap.CreateNonimalSpec(transaction));
                 _sageWrap.SetField(nominalAnalysisItem, "Narrative", transaction);
                 _sageWrap.SetFieldDecimal(nominalAnalysisItem, "Amount", transaction);
