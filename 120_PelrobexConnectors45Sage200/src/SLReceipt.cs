@@ -167,8 +167,8 @@ namespace Pelrobex.Connectors45.Sage200
                         }
                     case eTransformErrorAction.SaveAndContinue:
                         {
-                            // Validation Error - Save Anyway
-                            if (!(ex is CustomerNotFoundException) && ex is BankNotFoundException)
+                            // Validation Error - Save Anyway, unless the receipt has no customer or bank
+                            if (salesReceipt != null && !(ex is CustomerNotFoundException) && !(ex is BankNotFoundException) && !(ex is NotSupportedException))
                             {
                                 using (PersistentObjectTransaction persistentTran = new PersistentObjectTransaction())
                                 {
@@ -310,7 +310,7 @@ namespace Pelrobex.Connectors45.Sage200
         public static void AllocateReceipt(SalesBankInstrument salesReceipt, Transaction transaction, TransactionIterator iterator, Sage200APIWrapper sageWrap, eTransformErrorAction errAction, String receiptDetailRecId, Customer customer, DateTime allocateDate, Decimal allocationValue)
         {
             bool isMoveChild = false;
-            bool isReceiptDoc = salesReceipt is SalesBankReceiptInstrument;
+            bool isReceiptDoc = salesReceipt != null ? salesReceipt is SalesBankReceiptInstrument : !IsPaymentRow(transaction);
             SalesAllocationAdjustment allocAdjustement = null;
             Boolean hasGenDisc = transaction.HasField(FIELD_GEN_DISC_INSTRUMENT);
             Boolean hasAllocationDateFld = transaction.HasField("AllocationDate");
@@ -686,6 +686,13 @@ namespace Pelrobex.Connectors45.Sage200
             }
 
             return receiptType;
+        }
+
+        private static Boolean IsPaymentRow(Transaction transaction)
+        {
+            String instrType = transaction.GetValueNullReturn(FIELD_INSTRUMENT_TYPE) as String;
+            Int32 tryInstrType;
+            return instrType == PAYMENT_TEXT_INSTR_TYPE || (Int32.TryParse(instrType, out tryInstrType) && tryInstrType == (Int32)CreateInstrumentTypeEnum.CreatePayment);
         }
 
         private void DisposeObj(IDisposable obj)
