@@ -577,7 +577,9 @@ namespace Pelrobex.Connectors45.Sage200
             var lineCount = salesOrder.Lines.Count;
             for (int i = 0; i < lineCount; i++)
             {
-                this.CancelLine(salesOrder.Lines[0] as SOPStandardItemLine);
+                var itemLine = salesOrder.Lines[0] as SOPStandardItemLine;
+                if (itemLine != null)
+                    this.CancelLine(itemLine);
                 salesOrder.Lines[0].CancelLine();
             }
             salesOrder.Cancel();
@@ -1117,8 +1119,9 @@ namespace Pelrobex.Connectors45.Sage200
                             else
                             {
                                 // Non-serialised matching items are each set to a quantity of 1,
-                                // and remQty is not reduced on this path.
+                                // and remQty is reduced by that amount.
                                 this._sageWrap.SetFieldDecimal(adjustmentItem, "Quantity", decimal.One, 5);
+                                remQty -= decimal.One;
                             }
                         }
                     }
