@@ -132,12 +132,12 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_DISC);
 
-                // Only Stop rethrows here. A detail error rethrown under
-                // StopAndTryToRollbackTransaction lands here and is logged without being rethrown,
-                // so that journal is not written and the next header is processed.
+                // Stop and StopAndTryToRollbackTransaction rethrow here. Under any other action the
+                // error is logged, that journal is not written and the next header is processed.
                 switch (_errAction)
                 {
                     case eTransformErrorAction.Stop:
+                    case eTransformErrorAction.StopAndTryToRollbackTransaction:
                         throw;
                 }
             }
