@@ -230,7 +230,7 @@ namespace Pelrobex.Connectors45.Sage200
                         var existingItem = default(PCProjectItemInfoView);
 
                         // try and find the existing project item
-                        foreach (PCProjectItemInfoView projectItem in tree.GetImmediateChildren(tree.RootProjectItemUniqueIdentity))
+                        foreach (PCProjectItemInfoView projectItem in tree.GetImmediateChildren(parentIdentity))
                             if (projectItem.PCProjectItemType == typeValue && projectItem.Code == itemCode)
                             {
                                 existingItem = projectItem;
