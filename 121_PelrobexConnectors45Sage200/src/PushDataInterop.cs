@@ -348,7 +348,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 				default:
 					{
-						return null;
+						throw new FormatException(string.Format(Sage200Rsrc.INVALID_IMPORT_ID, transId, _transformDef.TransformId));
 					}
 			}
 		}
