@@ -58,6 +58,8 @@ namespace Pelrobex.Connectors45.Sage200
         private Boolean _tranHasInstrumentType = false;
         private Boolean _tranHasPostedDocTotalFld = false;
         private Boolean _tranHasURNFld = false;
+        //** Whether the next detail line may take the instrument's default nominal item.
+        private Boolean _useFirstNominalLine = false;
 
         #endregion Member Variables
 
@@ -224,6 +226,7 @@ namespace Pelrobex.Connectors45.Sage200
                 if (this._iterator.HasChild(SAGE200_SL_INV_DTL))
                 {
                     netValue = 0;
+                    _useFirstNominalLine = true;
                     if (this._iterator.MoveChild(SAGE200_SL_INV_DTL))
                     {
                         int count = 0;
@@ -488,9 +491,10 @@ namespace Pelrobex.Connectors45.Sage200
             try
             {
                 // Create new item
-                if (salesInvoice.NominalAnalysisItems.Count == 0)
+                if (_useFirstNominalLine && salesInvoice.NominalAnalysisItems.Count == 1)
                 {
                     nominal = salesInvoice.NominalAnalysisItems[0];
+                    _useFirstNominalLine = false;
                 }
                 else
                 {
