@@ -85,7 +85,18 @@ namespace Pelrobex.Connectors45.Sage300
                         typesList.Add(parameters[i].GetType());
                     }
                 }
-                return target.GetType().GetMethod(method, typesList.ToArray()).Invoke(target, parameters);
+                try
+                {
+                    return target.GetType().GetMethod(method, typesList.ToArray()).Invoke(target, parameters);
+                }
+                catch (TargetInvocationException tiex)
+                {
+                    if (tiex.InnerException != null)
+                    {
+                        throw tiex.InnerException;
+                    }
+                    throw;
+                }
             }
             catch (TargetInvocationException tiex)
             {
