@@ -95,6 +95,26 @@ namespace Sage300.Tests
         }
 
         [Fact]
+        public void CompanyWithoutOptionalFieldsOpensAndItsViewsWork()
+        {
+            string company = Directory.CreateDirectory(Path.Combine(_company.Root, "store", "NOOPTFLD")).FullName;
+            File.WriteAllText(Path.Combine(company, "AR0024.xml"),
+                "<view id=\"AR0024\" description=\"Customers\" keys=\"IDCUST\"><field name=\"IDCUST\" /><field name=\"NAMECUST\" /></view>");
+            var system = _company.System;
+            system.Company = "nooptfld";
+
+            using (var accpac = new AccpacInterface())
+            {
+                accpac.OpenSession(system);
+                accpac.OpenView("AR0024", "AR0024");
+                InsertCustomer(accpac, "C300", "Plain Ltd");
+
+                var duplicate = Assert.Throws<AccpacInterfaceException>(() => InsertCustomer(accpac, "C300", "Again"));
+                Assert.Equal("Record already exists in view AR0024 (IDCUST=C300).", duplicate.Message);
+            }
+        }
+
+        [Fact]
         public void UnknownCompanyFailsToOpenWithTheSessionError()
         {
             var system = _company.System;

@@ -694,7 +694,7 @@ namespace Pelrobex.Connectors45.Sage300
                 // Only a DBLinkException from opening this view means optional fields are off. The
                 // session's error list is cleared so those messages don't get folded into the next
                 // GenerateAccpacError.
-                OpenView(OPT_FLD_DTL_VIEW_ID, OPT_FLD_DTL_VIEW_ID);
+                _openViews.Add(OPT_FLD_DTL_VIEW_ID, AccpacAssemblyLoader.ExecuteFunction(_dbLink, "OpenView", new object[] { OPT_FLD_DTL_VIEW_ID }));
                 _optionalFieldsActivated = true;
             }
             catch (Exception e)
