@@ -28,7 +28,6 @@ namespace Pelrobex.Connectors45.Sage300
             _sageViewWrapper.OpenView("AR0024", "AR0024");  // AR0024	AR Customer MSF	Description
             _sageViewWrapper.OpenView("OE0630", "OE0630");  // OE0630	Simulate Order	Customer Order Maintenance
             _sageViewWrapper.OpenView("IC0310", "IC0310");  // IC0310	Inventory MSF	Description
-            _sageViewWrapper.OpenView("IC0330", "IC0330");  // IC0330	Sales Tax Items MSF	Tax code by item
             _sageViewWrapper.OpenView("IC0750", "IC0750");  // IC0750	Unit of Measure MSF	Conversion factors
             _sageViewWrapper.OpenView("IC0290", "IC0290");  // IC0290	Item Whse MSF	View
 
@@ -58,7 +57,7 @@ namespace Pelrobex.Connectors45.Sage300
 
             // Purchase
             _sageViewWrapper.Put("TX0003", "TTYPE", 1);
-            ExceptionExtensions.Check<AccpacInterfaceException>(_sageViewWrapper.Read("AR0024"), "Error calculating AccpacCalcCustPrice. Could not find Customer Tax Group [{0}].", taxGroup);
+            ExceptionExtensions.Check<AccpacInterfaceException>(_sageViewWrapper.Read("TX0003"), "Error calculating AccpacCalcCustPrice. Could not find Customer Tax Group [{0}].", taxGroup);
 
             #endregion Customer Details.
 
@@ -138,14 +137,13 @@ namespace Pelrobex.Connectors45.Sage300
             // Get the cost
             if (_sageViewWrapper.GetValue<bool>("IC0310", "STOCKITEM"))
             {
-                // For non-stock items no key is put, so the read below uses whatever key IC0290
-                // already holds, and failing that all costs are zero.
+                // For non-stock items no key is put and all costs are zero.
                 _sageViewWrapper.Put("IC0290", "ITEMNO", itemNo);
                 _sageViewWrapper.Put("IC0290", "LOCATION", _sageViewWrapper.GetValue("OE0630", "LOCATION"));
             }
 
             // either not a stock item, or no cost info
-            if (!_sageViewWrapper.Read("IC0290"))
+            if (!_sageViewWrapper.GetValue<bool>("IC0310", "STOCKITEM") || !_sageViewWrapper.Read("IC0290"))
             {
                 PutValueToField("OE0630", "STDCOST", 0, false, fieldIds, values);
                 PutValueToField("OE0630", "MOSTREC", 0, false, fieldIds, values);
@@ -280,7 +278,7 @@ namespace Pelrobex.Connectors45.Sage300
                 _sageViewWrapper.Put("IC0330", "ITEMNO", item);
 
                 // Set the Tax Class
-                _sageViewWrapper.Put("IC0330", "ITEMNO", taxAuthority);
+                _sageViewWrapper.Put("IC0330", "AUTHORITY", taxAuthority);
 
                 if (_sageViewWrapper.Read("IC0330"))
                     return _sageViewWrapper.GetValue<int>("IC0330", "SALESTAXCL");
