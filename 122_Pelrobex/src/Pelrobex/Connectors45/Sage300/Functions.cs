@@ -205,7 +205,7 @@ namespace Pelrobex.Connectors45.Sage300
             // A one-element result is unwrapped to a scalar; longer arrays are returned as is, and
             // an empty array also returns as is.
             return returnObj is Array
-                ? (returnObj as Array).Length > 1
+                ? (returnObj as Array).Length != 1
                     ? returnObj
                     : (returnObj as Array).GetValue(0)
                 : returnObj;
