@@ -196,6 +196,7 @@ namespace Pelrobex.Connectors45.Sage300 {
         }
 
         private void OpenConnection() {
+            this.CloseConnection ();
             this._accpacInterface = new AccpacInterface ();
             this._accpacInterface.OpenSession ( this._system );
         }
