@@ -148,8 +148,13 @@ namespace Pelrobex.Data.Interop
                         iterator = CreateIterator(_xmlDocument, _transformDef);
                     }
 
-                    // A new transformer is created per id, but only the last one reaches the
-                    // finally block, so earlier ones are not disposed here.
+                    // A new transformer is created per id; the previous one is disposed first,
+                    // and the last one is disposed in the finally block.
+                    if (transformer is IDisposable)
+                    {
+                        ((IDisposable)transformer).Dispose();
+                    }
+                    transformer = null;
                     transformer = CreateTransforrmObject(system.Assembly);
 
                     transformer.Initialise(_transformDef, iterator, _testMode, errorAction, updateOperation, system, _auditController);
