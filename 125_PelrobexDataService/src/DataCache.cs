@@ -99,6 +99,8 @@ namespace Pelrobex.DataService
             }
 
             cacheItem.XmlDataLocation = xmlDataSetFilePath;
+            cacheItem.Exception = null;
+            cacheItem.JSONTransformData = null;
 
             // JSON is derived only from a non-empty result set.
             if (!string.IsNullOrEmpty(resultSet))
@@ -201,23 +203,32 @@ namespace Pelrobex.DataService
                 {
                     transformId = transformDefn.TransformId;
 
-                    var filePath = CreateSaveFilePath(transformId, XML_DATA_FILE_SFX);
-
-                    if (File.Exists(filePath))
+                    try
                     {
-                        _cache.MergeSafe(transformId, 
-                            new DataCacheItem(transformId)
-                            {
-                                TransformDefinition = transformDefn,
-                                JSONTransformData = LoadDataSet(transformId),
-                                XmlDataLocation = filePath
-                            });
+                        var filePath = CreateSaveFilePath(transformId, XML_DATA_FILE_SFX);
 
-                        LoadDataCache(transformId);
+                        if (File.Exists(filePath))
+                        {
+                            _cache.MergeSafe(transformId, 
+                                new DataCacheItem(transformId)
+                                {
+                                    TransformDefinition = transformDefn,
+                                    JSONTransformData = LoadDataSet(transformId),
+                                    XmlDataLocation = filePath
+                                });
+
+                            LoadDataCache(transformId);
+                        }
+                        else
+                        {
+                            WriteTrace("LoadDataCache", "No File Exists - " + filePath);
+
+                            CascadeDeleteCacheItems(transformId);
+                        }
                     }
-                    else
+                    catch (Exception err)
                     {
-                        WriteTrace("LoadDataCache", "No File Exists - " + filePath);
+                        WriteTrace("LoadDataCache", "ERROR - " + err.Message);
 
                         CascadeDeleteCacheItems(transformId);
                     }
@@ -382,14 +393,17 @@ namespace Pelrobex.DataService
                 }
             };
 
-            TryFileOperation(action);
+            if (!TryFileOperation(action))
+            {
+                throw new DataCacheException("Cache file could not be written - " + filePath);
+            }
 
             return filePath;
         }
 
         /// <summary>
-        /// Runs the action once. On IOException it waits 20 ms and returns false, while other
-        /// exceptions propagate.
+        /// Runs the action up to FILE_RETRIES times, waiting 20 ms after each IOException, and
+        /// returns false if every attempt fails, while other exceptions propagate.
         /// </summary>
         private bool TryFileOperation(Action action)
         {
@@ -398,18 +412,21 @@ namespace Pelrobex.DataService
                 Thread.Sleep(FILE_OPERATION_SLEEP_MS);
             };
 
-            try
+            for (var attempt = 0; attempt < FILE_RETRIES; attempt++)
             {
-                action();
+                try
+                {
+                    action();
 
-                return true;
+                    return true;
+                }
+                catch (IOException)
+                {
+                    onRetry();
+                }
             }
-            catch (IOException)
-            {
-                onRetry();
 
-                return false;
-            }
+            return false;
         }
 
         /// <summary>
