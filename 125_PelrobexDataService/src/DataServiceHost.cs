@@ -53,6 +53,7 @@ namespace Pelrobex.DataService
       if (disposing)
       {
         CloseSesion();
+        Close();
       }
     }
   }
