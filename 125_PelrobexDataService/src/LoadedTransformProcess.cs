@@ -37,15 +37,23 @@ namespace Pelrobex.DataService
 
             // The instance lives in the other domain and only a proxy is returned here; JobId is
             // passed as the single constructor argument.
-            TransformProcess = (TransformProcess)_appDomain.CreateInstanceAndUnwrap(
-                Assembly.GetExecutingAssembly().FullName,
-                typeof(TransformProcess).FullName,
-                true,
-                BindingFlags.Default,
-                null,
-                new object[] { JobId },
-                null,
-                null);
+            try
+            {
+                TransformProcess = (TransformProcess)_appDomain.CreateInstanceAndUnwrap(
+                    Assembly.GetExecutingAssembly().FullName,
+                    typeof(TransformProcess).FullName,
+                    true,
+                    BindingFlags.Default,
+                    null,
+                    new object[] { JobId },
+                    null,
+                    null);
+            }
+            catch
+            {
+                AppDomain.Unload(_appDomain);
+                throw;
+            }
         }
 
         private void WriteToTrace(string method, string message)
