@@ -39,6 +39,7 @@ namespace Pelrobex.DataService
         /// </summary>
         private readonly BlockingQueue<ProcessRequest> _requestQueue = new BlockingQueue<ProcessRequest>(1);
         private readonly BlockingQueue<ProcessResult> _replyQueue = new BlockingQueue<ProcessResult>(1);
+        private readonly object _callLock = new object();
 
         #endregion Fields
 
@@ -60,7 +61,15 @@ namespace Pelrobex.DataService
             _outerSTAThread.Start();
 
             _requestQueue.Enqueue(new ProcessRequest { RequestType = RequestType.Initialise });
-            ProcessReply();
+            try
+            {
+                ProcessReply();
+            }
+            catch
+            {
+                _requestQueue.Enqueue(new ProcessRequest { RequestType = RequestType.Terminate });
+                throw;
+            }
         }
 
         #endregion Constructor
@@ -79,8 +88,11 @@ namespace Pelrobex.DataService
 
         public void CancelRunningTransform()
         {
-            _requestQueue.Enqueue(new ProcessRequest { RequestType = RequestType.Cancel });
-            ProcessReply();
+            lock (_callLock)
+            {
+                _requestQueue.Enqueue(new ProcessRequest { RequestType = RequestType.Cancel });
+                ProcessReply();
+            }
         }
 
         /// <summary>
@@ -89,8 +101,11 @@ namespace Pelrobex.DataService
         /// </summary>
         public object RunTransform(object state)
         {
-            _requestQueue.Enqueue(new ProcessRequest { RequestType = RequestType.Run });
-            ProcessReply();
+            lock (_callLock)
+            {
+                _requestQueue.Enqueue(new ProcessRequest { RequestType = RequestType.Run });
+                ProcessReply();
+            }
             return state;
         }
 
