@@ -132,12 +132,15 @@ namespace Pelrobex.DataService
         {
             // Moves one job per call. The next job is queued from TransformComplete's finally, so
             // a batch advances one job per completion.
-            if (_synchronousJobs.Count > 0)
+            lock (_synchronousJobs)
             {
-                var job = _synchronousJobs[0];
-                WriteToTrace("QueueNextJob", $"TransformId - {job.TransformId}");
-                QueueItem(_syncThreadPool, job);
-                _synchronousJobs.Remove(job);
+                if (_synchronousJobs.Count > 0)
+                {
+                    var job = _synchronousJobs[0];
+                    WriteToTrace("QueueNextJob", $"TransformId - {job.TransformId}");
+                    QueueItem(_syncThreadPool, job);
+                    _synchronousJobs.Remove(job);
+                }
             }
         }
 
