@@ -52,11 +52,16 @@ namespace Pelrobex.IOControllers.HttpController
         {
             if (!string.IsNullOrEmpty(Url))
             {
+                try
                 {
                     // Any HTTP error or unreachable host surfaces as an exception from
-                    // GetResponse, not as a false result.
+                    // GetResponse, which is reported as a false result.
                     using (OpenConnection(Url).GetResponse())
                         return true;
+                }
+                catch (WebException)
+                {
+                    return false;
                 }
             }
             return false;
@@ -165,6 +170,8 @@ namespace Pelrobex.IOControllers.HttpController
                 oWebRequest.UserAgent = GlobalResources.HTTP_HEADER_USER_AGENT_IE9;
             else
                 oWebRequest.UserAgent = UserAgent;
+            if (!string.IsNullOrEmpty(_proxy))
+                oWebRequest.Proxy = new WebProxy(_proxy);
             return oWebRequest;
         }
     }
