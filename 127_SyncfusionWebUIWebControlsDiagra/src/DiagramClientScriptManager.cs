@@ -447,7 +447,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         /// <param name="sVal">The float value to assign the specified construction parameter.</param>
         public void SetConstructionParam( EParam eParam, float sVal)
         {
-            SetConstructionParamInternal( eParam, sVal.ToString());
+            SetConstructionParamInternal( eParam, sVal.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
         }
 
         /// <summary>
@@ -1493,7 +1493,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                     point is CentralPort ? "true" : "false",
                     DiagramUtils.NRound(pnPortPosition.X), DiagramUtils.NRound(pnPortPosition.Y),
                     DiagramUtils.NRound(x), DiagramUtils.NRound(y),
-                    nRectSize, nRectSize,
+                    nRectSize.ToString(System.Globalization.NumberFormatInfo.InvariantInfo), nRectSize.ToString(System.Globalization.NumberFormatInfo.InvariantInfo),
                     point.ConnectionPointType.ToString(),
                     point.ConnectionsLimit,
                     point.Connections.Count);
