@@ -33,7 +33,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		#region Public methods
 		public void Clear()
 		{
-			m_ncClipValues.Clear();
+			if (m_ncClipValues != null)
+				m_ncClipValues.Clear();
 		}
 
 		public void CopySelectedNodes(DiagramWebControl dwcHostControl)
