@@ -331,7 +331,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                 }
                                 else if (node is Syncfusion.Windows.Forms.Diagram.Group)
                                 {
-                                    nodeLabelCollection = ((Syncfusion.Windows.Forms.Diagram.PathNode)node).Labels;
+                                    nodeLabelCollection = ((Syncfusion.Windows.Forms.Diagram.Group)node).Labels;
                                 }
 
                                 Dictionary<string, object> LabelsDictionary = convertSerializer.ConvertToType<Dictionary<string, object>>(values["Labels"]);
