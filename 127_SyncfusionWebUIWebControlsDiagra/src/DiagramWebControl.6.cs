@@ -97,7 +97,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             }
             catch( SerializationException )
             {
-                //we catch this exception and don't need to do anything with it 
+                //the exception is passed on to the caller
+                throw;
             }
             finally
             {
@@ -108,8 +109,14 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         virtual public void LoadSoap( string fileName )
         {
             FileStream s = new FileStream(fileName, FileMode.Open);
-            LoadSoap( s );
-            s.Close();
+            try
+            {
+                LoadSoap( s );
+            }
+            finally
+            {
+                s.Close();
+            }
         } 
 
         #region ( actions on a diagram )
