@@ -301,7 +301,9 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 
             Size size = src.Size;
 
-            Bitmap bmp = new Bitmap(size.Width, src.Size.Height);
+            Bitmap bmp = new Bitmap(size.Width, src.Size.Height, src.PixelFormat);
+            if ((src.PixelFormat & PixelFormat.Indexed) != 0)
+                bmp.Palette = src.Palette;
             System.Drawing.Rectangle rec = new System.Drawing.Rectangle(0, 0, src.Width, src.Height);
 
             BitmapData dataSrc = src.LockBits(rec, ImageLockMode.ReadWrite, src.PixelFormat);
