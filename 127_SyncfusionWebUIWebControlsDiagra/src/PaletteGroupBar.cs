@@ -998,6 +998,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                 if( pItem.Palette == palette )
                 {
                     Palettes.Remove( pItem );
+                    break;
                 }
             }
         }
