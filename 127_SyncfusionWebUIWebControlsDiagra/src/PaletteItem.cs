@@ -176,7 +176,13 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         public PaletteItem this[int index]
         {
             get { return ((PaletteItem)List[index]); }
-            set { List[index] = value; }
+            set
+            {
+                PaletteItem oldItem = (PaletteItem)List[index];
+                List[index] = value;
+                oldItem.PropertyChanged -= new ExpandProperyChangedEventHandler(OnItemExpandProperyChanged);
+                value.PropertyChanged += new ExpandProperyChangedEventHandler(OnItemExpandProperyChanged);
+            }
         }
 
         #region data
