@@ -20,9 +20,9 @@ namespace Syncfusion
         static DiagramWebAssembly()
         {
             DiagramWebAssembly.RootNamespace = "Syncfusion.Diagram.Web";
-            // The assembly loaded here is the one that holds SharedWebAssembly; Name and
+            // The assembly loaded here is the one that holds DiagramWebAssembly; Name and
             // RootNamespace are taken from it and from the literal below.
-            DiagramWebAssembly.Assembly = typeof(SharedWebAssembly).Assembly;
+            DiagramWebAssembly.Assembly = typeof(DiagramWebAssembly).Assembly;
             string fullName = DiagramWebAssembly.Assembly.FullName;
             // FullName has the form "Name, Version=..., Culture=..., PublicKeyToken=...", so the
             // text before the first comma is the simple name.
