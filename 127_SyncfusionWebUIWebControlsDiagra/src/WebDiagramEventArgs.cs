@@ -417,7 +417,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         protected bool m_bIsHeadEndPoint = false;
         protected string m_sToolName = string.Empty;
         /// <summary>
-        /// This hides NodeEventArgs.m_sNodeName; it holds the raw name as passed, not decoded, and
+        /// This hides NodeEventArgs.m_sNodeName; it holds the decoded name, and
         /// all model lookups in this class use it.
         /// </summary>
         protected string m_sNodeName = string.Empty;
@@ -446,15 +446,15 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             m_nHeadPortId = sHeadPortId;
             m_bIsTailEndPoint = sTailEnd;
             m_bIsHeadEndPoint = sHeadEnd;
-            m_sNodeName = sNodeName;
+            m_sNodeName = NodeCoding.Decode(sNodeName);
 
             m_sToolName = sToolName;
 
-            // The node name is used raw, without decoding, for this lookup; the connector flag is
+            // The decoded node name is used for this lookup; the connector flag is
             // fixed at construction and does not follow later model changes.
-            if (this.DiagramWebControl.Model.Nodes[sNodeName] is ConnectorBase ||
-                this.DiagramWebControl.Model.Nodes[sNodeName] is BezierCurve ||
-                this.DiagramWebControl.Model.Nodes[sNodeName] is SplineNode)
+            if (this.DiagramWebControl.Model.Nodes[m_sNodeName] is ConnectorBase ||
+                this.DiagramWebControl.Model.Nodes[m_sNodeName] is BezierCurve ||
+                this.DiagramWebControl.Model.Nodes[m_sNodeName] is SplineNode)
                 m_nIsConnector = true;
             else
                 m_nIsConnector = false;
