@@ -263,10 +263,10 @@ public class GridExcelExport : GridExportBase
         get
         {
             // Whenever SheetIndex is above zero and the workbook has no more than SheetIndex
-            // sheets, this getter appends a new sheet on every access. A non-zero SheetIndex then
+            // sheets, this getter appends sheets until it has more. A non-zero SheetIndex then
             // always resolves to the last sheet, not the sheet at that position. Zero resolves to
             // the first sheet.
-            if (SheetIndex > 0 && _workbook.Worksheets.Count <= SheetIndex)
+            while (SheetIndex > 0 && _workbook.Worksheets.Count <= SheetIndex)
                 _workbook.Worksheets.Create();
             if (_workbook == null)
                 return null;
@@ -378,7 +378,7 @@ public class GridExcelExport : GridExportBase
         else if (this.ConverterOptionsExt == ConverterOptionsExt.Visible && _gridGroupingControl.PageSize != 0 && !_gridGroupingControl.PageManager.EnableOnDemandPaging)
         {
             if (_gridGroupingControl.TableDescriptor.GroupedColumns.Count > 0)
-                pageelements = PartialExport(childTable, PageInfo.VisiblePage.TopRow, _gridGroupingControl.PageSize + (_gridGroupingControl.TopLevelGroupOptions.ShowFilterBar ? 1 : 0));
+                pageelements = PartialExport(childTable, PageInfo.VisiblePage.TopRow, Math.Max(PageInfo.VisiblePage.TopRow, 1) - 1 + _gridGroupingControl.PageSize + (_gridGroupingControl.TopLevelGroupOptions.ShowFilterBar ? 1 : 0));
             else
                 pageelements = PartialExport(childTable, PageInfo.VisiblePage.TopRow, PageInfo.VisiblePage.BottomRow);
         }
@@ -509,8 +509,9 @@ public class GridExcelExport : GridExportBase
 
 
         // Continues the same enumerator after the header. It adds the element count of the first
-        // nested table of every expanded record to vNestedCount. That field is never reset, so
-        // repeated calls on one exporter keep adding to it.
+        // nested table of every expanded record to vNestedCount. That field is reset here, so
+        // each call counts afresh.
+        vNestedCount = 0;
         while (items.MoveNext())
         {
 
@@ -518,7 +519,7 @@ public class GridExcelExport : GridExportBase
             if (element.Kind == DisplayElementKind.Record)
             {
                 Record rec = Element.GetRecord(element);
-                if (rec.IsExpanded)
+                if (rec.IsExpanded && rec.NestedTables.Count > 0)
                     vNestedCount += rec.NestedTables[0].ChildTable.Elements.Count;
             }
 
@@ -683,6 +684,8 @@ public class GridExcelExport : GridExportBase
         var colSetDesc = tableDesc.ColumnSets;
         if (tableDesc.TopLevelGroupOptions.ShowCaption)
             rowCount = index+1;
+        maxleft = 0;
+        left.Clear();
 
         for (int colIdx = 0; colIdx < tableDesc.VisibleColumns.Count; colIdx++)
         {
@@ -847,8 +850,8 @@ public class GridExcelExport : GridExportBase
                 if (summaryColumn.DisplayColumn == colDesc.Name)
                 {
                     // colOffset is the 1-based sheet column of the matching visible column. If a
-                    // summary's display column is not visible, colOffset keeps its previous value,
-                    // which is 0 for the first summary.
+                    // summary's display column is not visible, colOffset keeps its previous value;
+                    // for the first summary it stays 0 and that summary is not written.
                     colOffset = colIdx + 1;
                     CopyStyles(table.Appearance.SummaryFieldCell, CellStyleInfoType.SummaryRow, rowIdx, colIdx + 1);
                     CopyBorders(GridTableCellType.SummaryFieldCell, rowIdx, colIdx + 1);
@@ -859,6 +862,8 @@ public class GridExcelExport : GridExportBase
                     CopyBorders(GridTableCellType.SummaryEmptyCell, rowIdx, colIdx + 1);
                 }
             }
+            if (colOffset == 0)
+                continue;
             ExportRecordRow(rowIdx, colOffset, summaryColumn.GetDisplayText(summaryRowElem.ParentGroup));
             var eventArgs = new ExcelExportEventArgs(Sheet[rowIdx, colOffset], summaryRowElem);
             OnFormatExcelCell(eventArgs);
@@ -948,8 +953,8 @@ public class GridExcelExport : GridExportBase
     private int maxleft;
     protected override void ExportRecordRow( GridTableCellStyleInfo style, int rowIdx, int colIdx, GridRangeInfo gridRange, string value, int i)
     {
-        // Header variant: maxleft is never reset, so the offset keeps growing across every column
-        // set header exported by this instance.
+        // Header variant: maxleft is reset for each column header row, so the offset grows across
+        // the column set headers of that row.
         left.Add((gridRange.Left));
         if (i == 0)
         {
