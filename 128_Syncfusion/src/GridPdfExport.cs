@@ -659,10 +659,12 @@ public partial class GridPdfExport : GridExportBase
     protected void ColumnCount(GridTable gd)
     {
         int recCount = gd.Records.Count;
+        if (recCount == 0)
+            return;
 
-        // This reads the first nested table of the first record, so a table with no records or no
-        // relations throws here. Each level adds one to the indent and records its parent's column
-        // count.
+        // This reads the first nested table of the first record, so a table with no relations
+        // throws here; a table with no records adds no level. Each level adds one to the indent
+        // and records its parent's column count.
         NestedTable nested = gd.Records[0].NestedTables[0];
         ChildTable cTable = nested.ChildTable;
 
@@ -695,9 +697,8 @@ public partial class GridPdfExport : GridExportBase
 
         colCnt.Add(colCount);
 
-        // Unlike the GridTable overload, the record count is not checked first, so an empty child
-        // table throws here.
-        if (cTable.Records[0].NestedTables.Count > 0)
+        // As in the GridTable overload, the record count is checked first.
+        if (cTable.Records.Count > 0 && cTable.Records[0].NestedTables.Count > 0)
         {
             ColumnCount(cTable);
         }
@@ -712,8 +713,10 @@ public partial class GridPdfExport : GridExportBase
             addval = Convert.ToInt32(indent[i]) + Convert.ToInt32(colCnt[i]);
             ccnt.Add(addval);
         }
-        // The list is sorted so the last entry is the largest. If no level was added, ccnt is
-        // empty and indexing it throws.
+        // The list is sorted so the last entry is the largest. If no level was added, the current
+        // column count is kept.
+        if (ccnt.Count == 0)
+            return CCount;
         ccnt.Sort();
         int lastVal = Convert.ToInt32(ccnt[ccnt.Count - 1]);
         return lastVal;
@@ -760,8 +763,9 @@ public partial class GridPdfExport : GridExportBase
                 {
                     // With several rows per record, a non-caption element is skipped and the
                     // element after it is exported. Of each pair only the second element is used,
-                    // and if MoveNext returns false here the loop acts on Current past the end.
-                    enumerator.MoveNext();
+                    // and if MoveNext returns false here the loop ends.
+                    if (!enumerator.MoveNext())
+                        break;
                     rowElem = (Element)enumerator.Current;
                     IterateItems(childTable.ParentTable, rowElem, ref groupIdx);
                 }
@@ -786,6 +790,7 @@ public partial class GridPdfExport : GridExportBase
     public IEnumerable ExportRange(ChildTable cTable, int startIdx, int EndIdx)
     {
         int exCount = 0;
+        vNestedCount = 0;
         IEnumerator en = cTable.DisplayElements.GetEnumerator();
         List<Element> renderList = new List<Element>();
         // The table caption is put in front of the range. If the table is itself a caption,
@@ -830,9 +835,7 @@ public partial class GridPdfExport : GridExportBase
                 Record rec = Element.GetRecord(el);
                 if (rec.IsExpanded)
                 {
-                    // This total is kept in a field and is never reset, so calling ExportRange a
-                    // second time on the same instance adds the earlier nested rows to the end
-                    // index again.
+                    // This total is kept in a field and is reset at the start of each call.
                     vNestedCount += rec.NestedTables[0].ChildTable.Elements.Count;
                 }
             }
@@ -849,7 +852,7 @@ public partial class GridPdfExport : GridExportBase
         // of expanded nested tables, so a range of 10 records with two header rows and five nested
         // rows reads display elements up to index 17.
         EndIdx = EndIdx + exCount + vNestedCount;
-        for (int i = startIdx; i < EndIdx; i++)
+        for (int i = startIdx; i < EndIdx && i < cTable.DisplayElements.Count; i++)
         {
             Element el = cTable.DisplayElements[i];
             renderList.Add(el);
