@@ -605,9 +605,8 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
         colCount = ((Syncfusion.Web.UI.WebControls.Grid.Grouping.GridChildTable)cTable).ParentTable.ParentTableDescriptor.Columns.Count;
         colCnt.Add(colCount);
 
-        // Unlike the overload above, this one does not check for records first, so the child must
-        // have at least one.
-        if (((Syncfusion.Grouping.Group)cTable).Records[0].NestedTables.Count > 0)
+        // Like the overload above, recursion stops when the child has no records.
+        if (((Syncfusion.Grouping.Group)cTable).Records.Count > 0 && ((Syncfusion.Grouping.Group)cTable).Records[0].NestedTables.Count > 0)
         {
 
                 ColumnCount(cTable);
@@ -846,6 +845,7 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
     public IEnumerable PartialExport(Syncfusion.Grouping.ChildTable cTable, int startIdx, int EndIdx)
     {
         int i = 0;
+        this.vNestedCount = 0;
         IEnumerator enumerator = ((IEnumerable)cTable.DisplayElements).GetEnumerator();
         List<Element> newElement = new List<Element>();
         if (cTable.IsCaption() == false)
@@ -890,8 +890,8 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
                 if (record.IsExpanded == true)
                 {
                     ndTable = record.NestedTables[0].ChildTable;
-                    // vNestedCount is an instance field and is not reset, so rows counted by an
-                    // earlier call are added again to later ranges.
+                    // vNestedCount is reset at the start of each call, so only rows of this table
+                    // are counted.
                     this.vNestedCount = this.vNestedCount + ndTable.Elements.Count;
                 }
             }
@@ -1222,10 +1222,10 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
             if (isLastSummaryRow == false)
             {
                 wordRow = wordTable.Rows[curCapIndex] as WTableRow;
-                // A non-last summary is written into the preceding caption row at column vColCnt -
-                // 1. This relies on a caption having been processed first, so that curCapIndex
+                // A non-last summary is written into the preceding caption row at column vColCnt.
+                // This relies on a caption having been processed first, so that curCapIndex
                 // points at it.
-                textRange = wordRow.Cells[vColCnt - 1].AddParagraph().AppendText(sumColDesc.GetDisplayText((summaryRowElem as Element).ParentGroup).ToString()) as WTextRange;
+                textRange = wordRow.Cells[vColCnt].AddParagraph().AppendText(sumColDesc.GetDisplayText((summaryRowElem as Element).ParentGroup).ToString()) as WTextRange;
                 for (int c = 0; c < descriptor.VisibleColumns.Count; c++)
                 {
                     CopyStyles(table.Appearance.SummaryFieldCell, CellStyleInfoType.CaptionRow, curCapIndex, c, wordTable);
@@ -1420,10 +1420,9 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
                         if (_gridGroupingControl.NestedTableGroupOptions.ShowCaption == false && !val)
                         {
                             val = true;
-                            // This return leaves ProcessChildTable entirely, not just the switch.
-                            // Any elements after the first caption are not exported, and the
-                            // trailing row removal below is skipped.
-                            return;
+                            // This leaves only the switch; the elements after the caption are
+                            // still exported.
+                            break;
                         }
                         else
                         this.ProcessGroupCaption((GridCaptionRow)rowElem, ref gridRowCount, childTable, gIdx, childGrid);
@@ -1440,8 +1439,7 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
             }
         }
             // Removes the last row of the nested table. Rows are reserved by ResetCells and then
-            // filled by index, so one spare row is left over and dropped here. If the caption
-            // branch above returns early, this line is never reached and the spare row stays.
+            // filled by index, so one spare row is left over and dropped here.
             childGrid.Rows.Remove(childGrid.Rows.LastItem as WTableRow);
     }
 
