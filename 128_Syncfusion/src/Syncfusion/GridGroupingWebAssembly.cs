@@ -55,7 +55,7 @@ namespace Syncfusion
 			//tries to find a loaded assembly by its name
 			Assembly[] Assemblies = AppDomain.CurrentDomain.GetAssemblies();
 			for (int i=0;i<Assemblies.Length;++i)
-				if (Assemblies[i].GetName().Name == e.Name)
+				if (Assemblies[i].GetName().Name == e.Name || Assemblies[i].FullName == e.Name)
 					return Assemblies[i];
 
 			// A null return means no match, and the runtime then reports the load failure.
