@@ -336,7 +336,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.AjaxMode
 				HtmlGenericControl tHCellDiv = new HtmlGenericControl("div");
 				gcs = gridTable.GetTableCellStyle(rowIndex, col);
 				// Only the width of a covered range becomes a ColumnSpan. Its height is ignored,
-				// and the covered columns are still visited one by one.
+				// and the covered columns are skipped after this cell.
 				if (coveredRange.Width > 1 || coveredRange.Height > 1)
 				{
 					gridCell.ColumnSpan = coveredRange.Width;
@@ -454,6 +454,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.AjaxMode
 							tr.Cells.Add(gridCell);
 							break;
 					}
+				}
+				if (coveredRange.Width > 1)
+				{
+					col = Math.Max(col, coveredRange.Right);
 				}
 			}
 			return tr;
