@@ -57,12 +57,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
                     string propertyName = property.Name;
                     if ( i == 0)
                     {
-                        Type type = property.PropertyType;
+                        Type type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
                         DataColumn dc = new DataColumn(propertyName, type);
                         dt.Columns.Add( dc);
                     }
 
-                    dt.Rows[i][propertyName] = property.GetValue( o);
+                    dt.Rows[i][propertyName] = property.GetValue( o) ?? DBNull.Value;
                 }
                 i++;
             }
