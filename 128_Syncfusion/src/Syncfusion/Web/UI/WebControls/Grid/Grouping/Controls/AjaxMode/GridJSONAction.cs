@@ -115,7 +115,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Controls.AjaxMode
                             fdescriptor.Conditions.Add(GetFilterOperator(typecheck), filterDescriptor.ToList()[2].Value);
                         // Filters whose value is empty, or is only a bare wildcard, are dropped so
                         // a cleared filter box does not restrict the rows.
-                        if (!fdescriptor.Conditions[0].CompareValue.Equals(string.Empty) && !fdescriptor.Conditions[0].CompareValue.Equals("*"))
+                        if (!string.Empty.Equals(fdescriptor.Conditions[0].CompareValue) && !"*".Equals(fdescriptor.Conditions[0].CompareValue))
                         {
                             filtering.Add(fdescriptor);
                         }
