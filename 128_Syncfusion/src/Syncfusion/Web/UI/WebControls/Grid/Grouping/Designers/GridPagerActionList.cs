@@ -118,9 +118,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Designers
              items.Add(new DesignerActionHeaderItem("GridPagerItem"));
              items.Add(new DesignerActionHeaderItem("CollectionEditor"));
              items.Add(new DesignerActionPropertyItem("PageSize", "Page Size", "GridPagerItem", "Size of the Page."));
-             // Any paging control found causes the first one to be written into PagingControlID
-             // each time the panel is built, overwriting the user's choice.
-             if (this.Controls[0] != null)
+             // When no PagingControlID is set, the first paging control found is written into
+             // PagingControlID as the panel is built.
+             if (string.IsNullOrEmpty(PagingControlID) && this.Controls[0] != null)
                  PagingControlID = this.Controls[0];
              items.Add(new DesignerActionPropertyItem("PagingControlID", "PagingControl ID", "GridPagerItem", "ID of the PagingControl."));
              items.Add(new DesignerActionPropertyItem("Skin", "Skin", "GridPagerItem", "AutoFormat Skin."));
