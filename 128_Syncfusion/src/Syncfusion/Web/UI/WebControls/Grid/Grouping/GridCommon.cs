@@ -385,9 +385,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         }
         public static string GetRecordId(Record r)
         {
-            // Records of kind Record that have a parent child table get an id based on their
+            // Add-new records that have a parent child table get an id based on their
             // display position instead of their source index.
-            if (r.Kind == DisplayElementKind.Record && r.ParentChildTable != null)
+            if (r.Kind == DisplayElementKind.AddNewRecord && r.ParentChildTable != null)
             {
                 int idx = r.ParentChildTable.DisplayElements.IndexOf(r);
                 return "#ADDNEW" + idx.ToString() + "#";
