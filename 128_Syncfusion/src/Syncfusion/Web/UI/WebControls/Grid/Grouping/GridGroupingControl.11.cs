@@ -141,7 +141,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping {
       Record rec = cTable.DisplayElements[bottomIndex].GetRecord();
       // EndIndex falls back to 0 when the bottom element has no record.
       if (rec != null && ((Element)rec).Kind == DisplayElementKind.Record) {
-        gTable.EndIndex = cTable.Records.IndexOf(rec);
+        gTable.EndIndex = gTable.Records.IndexOf(rec);
       } else {
         gTable.EndIndex = 0;
       }
@@ -332,9 +332,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping {
               i++;
             } else if (temp.Kind == DisplayElementKind.Caption) {
               ParseGroupsAndCreatePages(cTable, temp.ParentGroup, ref curDisplayElementIndex, pic);
-              // A nested caption counts toward the total only when its group is the child table
-              // itself; subgroup entries are counted through their own recursion.
-              if (temp.ParentGroup == temp.ParentChildTable)
+              // A nested caption counts toward the total only when its group is a subgroup rather
+              // than the child table itself.
+              if (temp.ParentGroup != temp.ParentChildTable)
                 i++;
             } else {
               // Once the page is full, trailing elements are attached to it, and the index is
