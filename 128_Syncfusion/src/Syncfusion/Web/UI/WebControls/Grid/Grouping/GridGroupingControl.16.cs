@@ -756,7 +756,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         RecordChangedEventArgs rcea = new RecordChangedEventArgs(gt.CurrentRecord,
                                                                                  RecordChangedType.Add, -1, -1);
                         ggc.Engine.OnSourceListRecordChanged(rcea);
-                        if (gt.SourceList != null)
+                        if (gt.SourceList != null && gt.TableDescriptor.ParentTableDescriptor != null)
                             gt.SourceList.Add(item);
                     }
                 }

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Web.UI;
+using Syncfusion.Web.UI.WebControls.Grid.Grouping;
+using Xunit;
+
+namespace GridGrouping.Tests
+{
+    public class Mends40Grid1Tests
+    {
+        public class Order
+        {
+            public string Region { get; set; }
+            public string Customer { get; set; }
+            public int Amount { get; set; }
+        }
+
+        private static List<Order> Orders() => new List<Order>
+        {
+            new Order { Region = "West", Customer = "Wilson", Amount = 30 },
+            new Order { Region = "East", Customer = "Evans", Amount = 10 },
+            new Order { Region = "West", Customer = "Walker", Amount = 50 },
+            new Order { Region = "East", Customer = "Ellis", Amount = 40 },
+            new Order { Region = "North", Customer = "Nolan", Amount = 20 },
+        };
+
+        private static GridGroupingControl BoundGrid(IList<Order> orders)
+        {
+            var grid = new GridGroupingControl { ID = "Orders" };
+            new Page().Controls.Add(grid);
+            grid.DataSource = orders;
+            grid.DataBind();
+            return grid;
+        }
+
+        private static string Render(Control control)
+        {
+            using (var sw = new StringWriter())
+            {
+                control.RenderControl(new HtmlTextWriter(sw));
+                return sw.ToString();
+            }
+        }
+
+        [Fact]
+        public void NewRecordEndedOnAListBoundGridIsAddedOnce()
+        {
+            List<Order> orders = Orders();
+            GridGroupingControl grid = BoundGrid(orders);
+            // As the site's field grids do: the page keeps the rows itself, so the data source insert is skipped.
+            grid.DataSourceControlRowAdding += (s, e) => { e.Cancel = true; e.Handled = true; };
+
+            var added = grid.Table.AddNewRecord;
+            added.BeginEdit();
+            added.SetValue("Region", "South");
+            added.SetValue("Customer", "Sanders");
+            added.SetValue("Amount", 60);
+            grid.Table.EndEdit();
+
+            Assert.Equal(1, orders.Count(o => o.Customer == "Sanders"));
+            Assert.Equal(1, Regex.Matches(Render(grid), "Sanders").Count);
+        }
+    }
+}
