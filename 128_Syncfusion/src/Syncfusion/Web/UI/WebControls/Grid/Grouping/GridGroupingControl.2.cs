@@ -842,15 +842,15 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             get
             {
-                // An absent entry means Separate. The setter stores null for Separate, so only
-                // Collapse is kept.
+                // An absent entry means Collapse. The setter stores null for Collapse, so only
+                // Separate is kept.
                 object val = ViewState["BorderCollapse"];
-                if (val == null) return BorderCollapse.Separate;
+                if (val == null) return BorderCollapse.Collapse;
                 return (BorderCollapse)val;
             }
             set
             {
-                if (value != BorderCollapse.Separate)
+                if (value != BorderCollapse.Collapse)
                 {
                     ViewState["BorderCollapse"] = value;
                 }
