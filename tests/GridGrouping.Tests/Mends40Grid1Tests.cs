@@ -62,5 +62,19 @@ namespace GridGrouping.Tests
             Assert.Equal(1, orders.Count(o => o.Customer == "Sanders"));
             Assert.Equal(1, Regex.Matches(Render(grid), "Sanders").Count);
         }
+
+        [Fact]
+        public void CustomFilterWithTwoConditionsBecomesOneFilter()
+        {
+            GridGroupingControl grid = BoundGrid(Orders());
+            // The custom filter dialog posts the column's element id and one line per filter:
+            // name, logical operator, then operator and value pairs, tab separated.
+            ((IPostBackEventHandler)(object)grid).RaisePostBackEvent(
+                "FILTER:FB:Custom~Orders~FB~0~_TOPGROUP_^Amount:Amount\tAnd\tGreaterThan\t15\tLessThan\t45");
+
+            Assert.Equal(1, grid.TableDescriptor.RecordFilters.Count);
+            string html = Render(grid);
+            Assert.Equal(new[] { "Wilson", "Ellis", "Nolan" }, Regex.Matches(html, "Wilson|Evans|Walker|Ellis|Nolan").Cast<Match>().Select(m => m.Value).ToArray());
+        }
     }
 }

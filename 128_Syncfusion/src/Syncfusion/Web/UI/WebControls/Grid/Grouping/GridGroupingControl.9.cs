@@ -783,14 +783,15 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
                 }
                 // The pre-increment consumes the value after each operator, so an odd number of
-                // trailing fields throws. The same descriptor is added once per pair.
+                // trailing fields throws. The descriptor is added once, after all pairs.
                 recFDNew.Conditions.Add(ftemp, strTemp[++i]);                
                 if (gcd.Appearance.AnyCell.Format != null)
                 {
                     recFDNew.Format = gcd.Appearance.AnyCell.Format;
                 }
-                gcd.TableDescriptor.RecordFilters.Add(recFDNew);
             }
+            if (strTemp.Length > 2)
+                gcd.TableDescriptor.RecordFilters.Add(recFDNew);
         }
 
         private void ResizeColumn(string activeElement, string assistElement)
