@@ -613,10 +613,14 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                     #region ComboBox
 
                     case "ComboBox":
-                        // The "DM" and "VM" entries are in this same collection, so each of them
-                        // also produces its own drop-down when its value is not null.
+                        // The "DM" and "VM" entries are in this same collection; they hold field
+                        // names only, so they are skipped and produce no drop-down.
                         foreach (KeyValuePair<object, object> ComboOBJEntry in ComboBoxCollection)
                         {
+                            if (object.Equals(ComboOBJEntry.Key, "DM") || object.Equals(ComboOBJEntry.Key, "VM"))
+                            {
+                                continue;
+                            }
                             DerivedDropDownList hiddenEEComboBox = new DerivedDropDownList();
                             hiddenEEComboBox.ID = this.ID + "_" + ComboOBJEntry.Key + "_HiddenEEComboBox";
                             hiddenEEComboBox.Style.Add(HtmlTextWriterStyle.Visibility, "hidden");
