@@ -364,14 +364,14 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                     return true;
                 return (bool)ViewState["HotTrackButtons"];
             }
-            // Only true is written and false clears the entry. Because the getter returns true for
-            // a missing entry, setting false has no lasting effect here.
+            // False is stored explicitly rather than removed, because the getter returns true for
+            // a missing entry.
             set
             {
                 if ((value == true))
                     ViewState["HotTrackButtons"] = value;
                 else
-                    ViewState["HotTrackButtons"] = null;
+                    ViewState["HotTrackButtons"] = false;
             }
         }
 
@@ -674,7 +674,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         }
 
         [Category("Behavior"),
-        DefaultValue(false),
+        DefaultValue(true),
         Description("Enable to Save EmptyValue for ExcelEditMode.")]
         public bool SaveEmpty
         {
