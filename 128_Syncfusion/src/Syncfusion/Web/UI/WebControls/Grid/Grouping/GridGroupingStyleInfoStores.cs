@@ -107,6 +107,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
     internal class  GridPropertyTypeDefaultStyleTypeConverter: ExpandableObjectConverter {
 		public override bool CanConvertTo(ITypeDescriptorContext context, System.Type destinationType)
 		{
+			if (destinationType == typeof(InstanceDescriptor))
+				return true;
 			return base.CanConvertTo (context, destinationType);
 		}
         public override object ConvertTo(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, System.Type destinationType)
