@@ -63,11 +63,11 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         public IDictionary<string, string> ConvertToJson()
         {
-            // ToLower() without arguments lowercases with the current thread culture, so the
-            // exported keys can differ between cultures. Under tr-TR, for example,
-            // "IListException" becomes a key that starts with a dotless i. Two keys that lowercase
+            // Keys are lowercased with the invariant culture, so the exported keys are the same
+            // in every culture. Under tr-TR, for example, "IListException" still starts with a
+            // dotted i. Two keys that lowercase
             // to the same text make ToDictionary throw an ArgumentException.
-            return this.Resources.ToDictionary(k => k.Key.ToString(CultureInfo.CurrentCulture).ToLower(), k => k.Value);
+            return this.Resources.ToDictionary(k => k.Key.ToString(CultureInfo.CurrentCulture).ToLower(CultureInfo.InvariantCulture), k => k.Value);
         }
 
         #endregion
