@@ -661,7 +661,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// belongs to it. The script removes itself from the load list after its first run, so it
         /// runs only once. During an async postback it has to be registered through ScriptManager
         /// to reach the client. ScriptManager.GetCurrent returns null when the page has no
-        /// ScriptManager, which makes this line throw.
+        /// ScriptManager, in which case the page's client script manager is used.
         /// </summary>
         private void SetPagerWidth(string gridID, string pagerID)
         {
@@ -670,7 +670,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             builder.Append("function " + functionId + "() { var grid = $('div[id*=" + gridID + "XXtablescrollerXX]').get(0) ? ($('div[id*=" + gridID + "XXtablescrollerXX]').get(0).clientWidth -2) : $('#" + gridID + " table[id*=" + gridID + "]').get(0).clientWidth;");
             builder.Append("if (new SF_DOM({ UTIL: null }).sfBrowser().safari) $('#" + pagerID + "').css('width', grid+2); else $('#" + pagerID + "').css('width', grid-7);var gridObj = __EssentialGridCollection.Get('" + gridID + "');gridObj.pagerID='" + pagerID + "'; Sys.Application.remove_load(" + functionId + "); };");
             builder.Append("Sys.Application.add_load(" + functionId + ");");
-            if (ScriptManager.GetCurrent(Page).IsInAsyncPostBack)
+            if (ScriptManager.GetCurrent(Page) != null && ScriptManager.GetCurrent(Page).IsInAsyncPostBack)
                 ScriptManager.RegisterStartupScript(this, this.GetType(), functionId, builder.ToString(), true);
             else
                 Page.ClientScript.RegisterStartupScript(this.GetType(), functionId, builder.ToString(), true);
@@ -712,9 +712,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 if (_startRowIndex >= _totalRowCount)
                 {
                     // Moves the start back to the first row of the last page. With 25 rows and 10
-                    // per page it becomes 25 - 5 = 20. With 30 rows it becomes 30 itself, which is
-                    // one past the last row.
-                    _startRowIndex = _totalRowCount - (_totalRowCount % _maximumRows);
+                    // per page it becomes 20. With 30 rows it becomes 20 as well, the start of the
+                    // last full page.
+                    _startRowIndex = ((_totalRowCount - 1) / _maximumRows) * _maximumRows;
                 }
                 _pagingContainer.SetPagingParameters(_startRowIndex, _maximumRows, true);
                 return;
