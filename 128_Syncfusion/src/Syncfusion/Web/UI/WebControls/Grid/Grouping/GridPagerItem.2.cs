@@ -266,8 +266,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 	    }
 
         /// <summary>
-        /// Only indexes 0 and 1 can be recreated from view state. Index 2 throws even though it is
-        /// listed among the known types.
+        /// Recreates the item for the given index of the known types when view state is loaded.
+        /// Any other index throws.
         /// </summary>
         protected override object CreateKnownType(int index)
 	    {
@@ -278,6 +278,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 	            case 1:
 	                return new NumericGridPagerItem();
 	            case 2:
+	                return new EditUpdateGridPagerItem();
 	            default:
 	                throw new ArgumentOutOfRangeException("index");
 	        }
