@@ -47,6 +47,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 				if (value != this.Visible)
 				{
 					ViewState["Visible"] = value;
+					OnItemChanged();
 				}
 			}
 		}
