@@ -196,7 +196,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 }
                 else
                 {
-                    ProcessColumnSets(style, tableDescriptor.Columns, tableDescriptor.ColumnSets.GetColumnSetDescriptor(visibleColumn.Name), ref i);
+                    ProcessColumnSets(style, tableDescriptor.Columns, tableDescriptor.ColumnSets.GetColumnSetDescriptor(visibleColumn.Name), ref i, gridRow1);
                 }
                 
                 // Each inner column gets an equal share of the spanned outer width, taking outer
@@ -259,7 +259,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                     }
                     else
                     {
-                        ProcessColumnSets(recordElement, (GridTable)table.ParentTable, style, tableDescriptor.ColumnSets.GetColumnSetDescriptor(visibleColumn.Name), ref i, gridRow);
+                        ProcessColumnSets(recordElement, (GridTable)table.ParentTable, style, tableDescriptor.ColumnSets.GetColumnSetDescriptor(visibleColumn.Name), ref i, gridRow1);
                     }
                 }
                 isFirstRow = false;
@@ -490,13 +490,17 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         private void ProcessColumnSets(GridTableCellStyleInfo style, GridColumnDescriptorCollection columns, GridColumnSetDescriptor colSetDesc, ref int colIdx)
         {
+            ProcessColumnSets(style, columns, colSetDesc, ref colIdx, gridRow);
+        }
+
+        private void ProcessColumnSets(GridTableCellStyleInfo style, GridColumnDescriptorCollection columns, GridColumnSetDescriptor colSetDesc, ref int colIdx, PdfGridRow row)
+        {
             for (int j = 0; j < colSetDesc.ColumnSpans.Count; j++)
             {
                 GridColumnSpanDescriptor spanDesc = colSetDesc.ColumnSpans[j];
                 string columnText = columns.GetColumnDescriptor(spanDesc.Name).HeaderText;
-                // Each column span in a set adds a new PDF row.
-                gridRow = _pdfGrid.Rows.Add();
-                ExportRecordRow(style, colIdx, spanDesc.Range, columnText, j, gridRow);
+                // Each column span in a set is written into the current header row.
+                ExportRecordRow(style, colIdx, spanDesc.Range, columnText, j, row);
             }
         }
 
