@@ -226,9 +226,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 				// converter of the declared cell value type. If neither converter applies, the
 				// value is left unset.
 				TypeConverter converter = TypeDescriptor.GetConverter(typeof(double));
-				if (converter.CanConvertFrom(style.CellValue.GetType()))
+				if (style.CellValue != null && converter.CanConvertFrom(style.CellValue.GetType()))
 					ntb.Value = (double) converter.ConvertFrom(style.CellValue);
-				else 
+				else if (style.CellValue != null)
 				{
 					converter = TypeDescriptor.GetConverter(style.CellValueType);
 					if (converter.CanConvertTo(typeof(double)))
@@ -266,9 +266,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			if (!IsAddNewCell(style))
 			{
 				TypeConverter converter = TypeDescriptor.GetConverter(typeof(double));
-				if (converter.CanConvertFrom(style.CellValue.GetType()))
+				if (style.CellValue != null && converter.CanConvertFrom(style.CellValue.GetType()))
 					ctb.Value = (double) converter.ConvertFrom(style.CellValue);
-				else 
+				else if (style.CellValue != null)
 				{
 					converter = TypeDescriptor.GetConverter(style.CellValueType);
 					if (converter.CanConvertTo(typeof(double)))
