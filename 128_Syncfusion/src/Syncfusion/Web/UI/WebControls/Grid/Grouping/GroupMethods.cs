@@ -187,6 +187,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		public void AddGroupHeader(Element e, bool bIncreaseRowCount)
 		{
 			GroupHeaders.Add(e);
+			if (bIncreaseRowCount)
+				rowCountInPage++;
 		}
 	}
 	#endregion Page Information Class
