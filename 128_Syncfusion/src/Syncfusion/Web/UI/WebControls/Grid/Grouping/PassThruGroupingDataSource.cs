@@ -199,7 +199,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            SetDataSource();
+            if (GridGroupingControl != null && QueryableSourceContext != null && ContextType != null)
+                SetDataSource();
         }
 
         protected override void OnInit(EventArgs e)
