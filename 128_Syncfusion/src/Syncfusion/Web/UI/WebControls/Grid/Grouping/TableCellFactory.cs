@@ -82,9 +82,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 						System.Drawing.Image imVal = ImageUtil.ConvertToImage(DBValue);
 						if (imVal != null)
 						{
-							// The image is served through ImageHolder, which needs the cell's
-							// Page, so the cell is expected to be attached to a page here.
-							Syncfusion.Web.UI.WebControls.Shared.ImageHolder imgHolder = new Syncfusion.Web.UI.WebControls.Shared.ImageHolder(imVal, Size.Empty, cell.Page, null);
+							// The image is served through ImageHolder, which needs a Page; the
+							// new cell has none yet, so the current request's page is used.
+							Page holderPage = cell.Page ?? (HttpContext.Current != null ? HttpContext.Current.Handler as Page : null);
+							Syncfusion.Web.UI.WebControls.Shared.ImageHolder imgHolder = new Syncfusion.Web.UI.WebControls.Shared.ImageHolder(imVal, Size.Empty, holderPage, null);
 							System.Web.UI.WebControls.Image imgFromDB = new System.Web.UI.WebControls.Image();
 							imgFromDB.EnableViewState = false;
 							imgFromDB.ImageUrl = imgHolder.ImgSrc;
