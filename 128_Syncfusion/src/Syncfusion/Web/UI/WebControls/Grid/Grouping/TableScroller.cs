@@ -675,8 +675,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             Table resulttable = null;
             foreach (Control cc2 in container.Controls)
             {
-                // Depth-first search. Once a Table is found the loop breaks; a later sibling's
-                // empty result can overwrite an earlier subtree's find.
+                // Depth-first search. Once a Table is found, directly or in a child's subtree,
+                // the loop breaks.
                 if (cc2 is Table)
                 {
                     resulttable = cc2 as Table;
@@ -684,6 +684,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 }
 
                 resulttable = GetChildTable(cc2);
+                if (resulttable != null)
+                    break;
             }
             return resulttable;
         }
@@ -706,6 +708,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 }
 
                 resultGV = GetChildGridView(cc2);
+                if (resultGV != null)
+                    break;
             }
             return resultGV;
         }
