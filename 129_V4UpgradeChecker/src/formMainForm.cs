@@ -136,6 +136,7 @@ namespace V4UpgradeChecker
                 }
             }
 
+            resultsGridView.CellContentClick -= resultsGridView_CellContentClick;
             resultsGridView.CellContentClick += resultsGridView_CellContentClick;
 
             // Rows are resized after wrapping is enabled so that long messages show in full.
