@@ -131,7 +131,7 @@ namespace Pelrobex.Connectors.Sage50
                 // account's currency.
                 if(isNewCustomer &&
                     transaction.HasField("CURRENCY") &&
-                    transaction.HasField("CURRENCY"))
+                    transaction.IsFieldSet("CURRENCY"))
                 {
                     string currency = transaction.GetValue("CURRENCY") as String;
                     int currIndex = 0;

@@ -158,7 +158,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.BulkSetField(customer, _customerFields, transaction);
 
                 //Set special fields
-                if (isInsert == true && transaction.HasField("CURRENCY") == true && transaction.HasField("CURRENCY") == true)
+                if (isInsert == true && transaction.HasField("CURRENCY") == true && transaction.IsFieldSet("CURRENCY") == true)
                 {
                     string currencyId = transaction.GetValue("CURRENCY") as String;
                     int id = 0;

@@ -140,6 +140,19 @@ namespace Sage50.Tests
         }
 
         [Fact]
+        public void ANewCustomerWithAnEmptyCurrencyIsCreated()
+        {
+            File.WriteAllText(Path.Combine(_company, "SalesRecord.xml"), "<table key=\"ACCOUNT_REF\" />");
+            JobDefinition job = Job("S50CURR", "Customer", Sage50ImportType.eCustomer, new[] { "ACCOUNT_REF", "NAME", "CURRENCY" }, "C011,Acme,");
+
+            var (exitCode, output) = _fixture.Run(job);
+
+            Assert.True(exitCode == 0, output + string.Join("\n", Directory.GetFiles(Path.Combine(_fixture.Root, "Debug")).Select(File.ReadAllText)));
+            XElement customer = Assert.Single(XElement.Load(Path.Combine(_company, "SalesRecord.xml")).Elements("record"));
+            Assert.Equal("C011", (string)customer.Attribute("ACCOUNT_REF"));
+        }
+
+        [Fact]
         public void ReceiptToABankCodeTheLedgerLacksFailsToPostAndIsReported()
         {
             File.WriteAllText(Path.Combine(_company, "SalesRecord.xml"), "<table key=\"ACCOUNT_REF\"><record ACCOUNT_REF=\"C005\" NAME=\"Acme\" CURRENCY=\"0\" /></table>");
