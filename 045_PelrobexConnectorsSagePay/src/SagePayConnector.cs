@@ -55,8 +55,12 @@ namespace Pelrobex.Connectors.SagePay
 			// The import type is resolved and validated before the wrapper is built, so a bad
 			// option fails before the connection string is parsed.
 			SagePayImportType importType = GetImportType(_transformDef);
-			SagePayWrapper wrapper = CreateWrapper(importType, _system, _transformDef.TransformId, auditController);
 			ISagePayTransaction importObject = CreateImportObject(importType);
+			if (importObject == null)
+			{
+				throw new FormatException(string.Format(SagePayRsrc.INVALID_IMPORT_ID, (int)importType, _transformDef.TransformId));
+			}
+			SagePayWrapper wrapper = CreateWrapper(importType, _system, _transformDef.TransformId, auditController);
 
 			importObject.Initialise(_transformDef.TransformId, iterator, _updateOperation , _errAction, wrapper);
 			importObject.CreateTransactions();
