@@ -63,7 +63,7 @@ namespace Pelrobex.Connectors.SagePay
 
         // here we would do our streaming and deconstruction of the XML, but we just parse the simple response as
         // not all types will return the same type of response!!
-        protected virtual void DeconstructPostReply(string postReply)
+        protected override void DeconstructPostReply(string postReply)
         {
             // Parses a reply made of name=value lines separated by CRLF. Blank lines are dropped,
             // and lines separated only by LF stay joined as one line.
