@@ -521,7 +521,7 @@ namespace Pelrobex.Connectors.SageCRM
         private void SetSolutionFields(ref bool isInserting, SageCRMSOAPService72.crmrecord record, Data.Transform.Transaction transaction, SageCRMSOAPService72.crmrecord parentRecord, Data.Transform.Transaction parentTransaction)
         {
             // Solutionlink; if not set to the Cases referenceid giving an incorrect match
-            if (isInserting && parentTransaction.TransactionId == "cases")
+            if (isInserting && parentTransaction != null && parentTransaction.TransactionId == "cases")
             {
                 string referenceid = parentTransaction.GetValueNullReturn("case_referenceid") as string;
                 string[] retVals = null;
@@ -990,7 +990,7 @@ namespace Pelrobex.Connectors.SageCRM
             Transaction transaction)
         {
             // Solutionlink; if not set to the Cases referenceid then you get an incorrect match!
-            if (isRecordInsert && parentTransaction.TransactionId == "cases")
+            if (isRecordInsert && parentTransaction != null && parentTransaction.TransactionId == "cases")
             {
                 // The link pairs the parent case id with the solution's own id. Both must already
                 // exist, so this runs after the solution is written.
