@@ -143,7 +143,7 @@ namespace Pelrobex.Connectors.SageCRM
             // The position counts records across pages, so a new page is requested when it reaches
             // pageSize × pages loaded. For example, with 50 per page and one page loaded, the 51st
             // MoveNext fetches page two.
-            if ((_currentDepth == 1) && (_currentPos == (_pageSize * _pageCnt)))
+            if ((_query != null) && (_currentDepth == 1) && (_currentPos == (_pageSize * _pageCnt)))
                 LoadReader(SDataRequester.RunRequest(_query.GetNextQuery(), _system));
 
             if (_nodeListIterator.MoveNext())
