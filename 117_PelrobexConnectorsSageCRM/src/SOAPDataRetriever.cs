@@ -228,7 +228,8 @@ namespace Pelrobex.Connectors.SageCRM
                     // Added before the version check, so every person record gets the link type
                     // field whatever the version.
                     FieldAttributes fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.eString };
-                    record.Fields.Add(fa);
+                    if (!record.Contains(fa.Id))
+                        record.Fields.Add(fa);
 
                     if (SystemSettings.Instance.Version == SageCRMVersion.Version70)
                     {
@@ -243,9 +244,11 @@ namespace Pelrobex.Connectors.SageCRM
                 case "address":
                     
                     fa = new FieldAttributes() { Id = "addr_isdefault", Description = SageCRMRsrc.SOAP_FLD_ADDRESS_DEFAULT_ADDRESS_DESC, FieldType = IntManFieldTypeEnum.eLongInt };
-                    record.Fields.Add(fa);
+                    if (!record.Contains(fa.Id))
+                        record.Fields.Add(fa);
                     fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.eString };
-                    record.Fields.Add(fa);
+                    if (!record.Contains(fa.Id))
+                        record.Fields.Add(fa);
                     break;
 
                 case "phone":
@@ -255,7 +258,8 @@ namespace Pelrobex.Connectors.SageCRM
                     if (SystemSettings.Instance.Version == SageCRMVersion.Version71)
                     {
                         fa = new FieldAttributes() { Id = "type", Description = SageCRMRsrc.SOAP_FLD_LINK_ENTITY_TYPE_DESC, FieldType = IntManFieldTypeEnum.eString };
-                        record.Fields.Add(fa);
+                        if (!record.Contains(fa.Id))
+                            record.Fields.Add(fa);
                     }
                     break;
             }
