@@ -121,9 +121,9 @@ namespace Pelrobex.Connectors.SageCRM
                     recordId = value + "-" + recordAttribs.Id;
 
                     // UpdateImport still runs on every set. This flag only stops each record from
-                    // being extended and re-sorted more than once.
+                    // being extended and re-sorted more than once, unless it was reloaded without the field.
                     if (!_fieldUpdateFlag.ContainsKey(recordId) ||
-                        !_fieldUpdateFlag[recordId]) {
+                        !_fieldUpdateFlag[recordId] || !recordAttribs.Contains(GlobalResources.SAGE_200_IMPORT_STATUS_FLD)) {
 
                         // The field is added before sorting so that it takes its place by
                         // description.
