@@ -517,9 +517,7 @@ namespace Pelrobex.Connectors.SageCRM
                     string typeName = complexType.Name;
                     SDataTypes typeInfo = GetTypeFromName(typeName);
                     typeName = GetTypeName(typeName);
-                    // After the suffix is removed the name cannot contain "--", so the TYPE_ANY
-                    // check here never matches.
-                    if (typeInfo == SDataTypes.typeType && typeName != TYPE_ANY)
+                    if (typeInfo == SDataTypes.typeType && typeName != GetTypeName(TYPE_ANY))
                     {
                         SystemImport import = GetCreateImport(metaDataDocument, typeName);
                         metaDataDocument.AddImport(import);
@@ -603,7 +601,8 @@ namespace Pelrobex.Connectors.SageCRM
                                 if ((prefix == NAMESPACE_SME) && (localName == ELEM_ATTRIB_LABEL))
                                 {
                                     string value = attribute.Value;
-                                    sageCRMImport.Name = value;
+                                    if (elementName == importId)
+                                        sageCRMImport.Name = value;
                                     record.Description = value;
 
                                     // The label is also copied onto every cached record with the
