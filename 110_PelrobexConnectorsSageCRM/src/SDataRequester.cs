@@ -92,11 +92,11 @@ namespace Pelrobex.Connectors.SageCRM
 
                 using (StreamReader streamReader = new StreamReader(responseStream, System.Text.Encoding.UTF8))
                 {
-                    //set the settings - DTDs are allowed but external resources are never resolved
+                    //set the settings - DTDs are not allowed and external resources are never resolved
                     XmlReaderSettings settings = new XmlReaderSettings();
-                    // DTDs are parsed, but with a null XmlResolver no external entity or DTD is
+                    // DTDs are refused, and with a null XmlResolver no external entity or DTD is
                     // fetched.
-                    settings.DtdProcessing = DtdProcessing.Parse;
+                    settings.DtdProcessing = DtdProcessing.Prohibit;
                     settings.XmlResolver = null;
 
                     //get the result as a string
