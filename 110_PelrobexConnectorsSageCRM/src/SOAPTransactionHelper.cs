@@ -426,9 +426,9 @@ namespace Pelrobex.Connectors.SageCRM
                     break;
                 case IntManFieldTypeEnum.Date:
                     field.type = crmrecordtype.datetime;
-                    // The value is parsed with the current culture and written with a literal "Z"
-                    // suffix. The clock time is not shifted to UTC.
-                    field.value = DateTime.Parse(value.ToString()).ToString("yyyy-MM-ddTHH:mm:ssZ");
+                    // The value is parsed with the current culture, converted from local time to UTC
+                    // and written with a "Z" suffix.
+                    field.value = DateTime.Parse(value.ToString()).ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ");
                     break;
                 case IntManFieldTypeEnum.Boolean:
                     field.type = crmrecordtype.@string;
