@@ -389,6 +389,11 @@ namespace Pelrobex.Connectors.SageCRM
             // The language column is held in static fields that Initialise does not clear. The
             // first match decides the column for every entity and field from then on.
             DetermineLanguageField(DetermineCaptionFields(iterator), iterator, languageHint);
+            // pick lists read before the language was known hold blank captions
+            if (_languageCached)
+            {
+               _dropDownValueCache.Clear();
+            }
          }
          SortedDictionary<string, string> pickListCache = PopulatePickListValues(iterator, fieldPickListModel.Entity, fieldPickListModel.FieldName);
          fieldPickListModel.PickListCache = pickListCache;
