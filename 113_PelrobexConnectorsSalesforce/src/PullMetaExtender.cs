@@ -56,10 +56,12 @@ namespace Pelrobex.Connectors.Salesforce
                 // system again reuses the cached document.
                 if (_connectorSettings == null || _connectorSettings.SystemId != value.SystemId)
                 {
+                    _connectorSettings = null;
+                    _metaDocument = new MetaDataDocument();
                     ForceClient client = new ForceClient(value);
-                    _connectorSettings = value;
                     _metaRetriever = new SyncedMetaRetriever(client, false);
                     _metaDocument = _metaRetriever.GenerateMetaForImports();
+                    _connectorSettings = value;
                     _currentImportId = null;
                 }
             }
