@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Pelrobex.Connectors.Salesforce.Dataflow.Model;
@@ -6,6 +7,7 @@ using Pelrobex.Data.Transform;
 using Pelrobex.JobDefinition;
 using Pelrobex.Log;
 using Pelrobex.Resources;
+using ErrorEntry = Pelrobex.Log.Model.ErrorEntry;
 
 namespace Pelrobex.Connectors.Salesforce.Dataflow
 {
@@ -101,6 +103,24 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             TransformDefinition tfmDef, ITransformAuditController auditController)
         {
             CompositeGraphResponse response = null;
+            if (message.IsError)
+            {
+                auditController.WriteTrace(tfmDef.TransformId, TraceType.PlainText, TraceLevel.Trace,
+                    "Salesforce", "Error response: " + message.Response);
+                // Every record of the batch is audited with the error; under Stop the run then ends.
+                var errors = new List<ErrorEntry> { new ErrorEntry { ErrorReason = message.Response, ResultCode = "Salesforce" } };
+                var transactions = new TransactionIterator(message.State, Version6Helper.ConfigurationServices);
+                while (transactions.Read())
+                {
+                    auditController.OnError(tfmDef.TransformId, errors, transactions.Item());
+                }
+                if (tfmDef.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionAbort)
+                {
+                    throw new SalesforceException(message.Response, "");
+                }
+                return message;
+            }
+
             try
             {
                 response = JsonConvert.DeserializeObject<CompositeGraphResponse>(message.Response);
