@@ -371,8 +371,9 @@ namespace Pelrobex.Connectors45.Sage200
                         && traceableAuto)
                     {
                         adjustment.AutoSelect();
-                        // Returning here skips the child lines and Confirm. traceableMoved is
-                        // still false, so the finally block leaves the iterator alone.
+                        adjustment.Confirm();
+                        // Returning here skips the child lines. traceableMoved is still false, so
+                        // the finally block leaves the iterator alone.
                         return;
                     }
 

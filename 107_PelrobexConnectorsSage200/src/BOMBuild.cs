@@ -324,8 +324,9 @@ namespace Pelrobex.Connectors.Sage200
                     {
                         //Auto generate and do not check for child
                         tAdjust.AutoSelect();
-                        // Returns before the child records are read and before Confirm. moveChild
-                        // is still false, so the iterator is not moved.
+                        tAdjust.Confirm();
+                        // Returns before the child records are read. moveChild is still false, so
+                        // the iterator is not moved.
                         return;
                     }
                 }
