@@ -240,15 +240,21 @@ namespace Pelrobex.Connectors.Sage200
                     case eTransformErrorAction.eTransformErrorActionContinue:
                         _sageWrap.LogError(transaction, ex, Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_HELD);
 
-                        using (PersistentObjectTransaction pot = new PersistentObjectTransaction())
+                        // An entry that cannot be saved (or was never created) is logged as discarded.
+                        try
                         {
-                            // Entry may still be null if the failure came from the factory call,
-                            // in which case this update throws from inside the catch.
-                            entry.Update();
-                            entries.Update();
-                            pot.Commit();
+                            using (PersistentObjectTransaction pot = new PersistentObjectTransaction())
+                            {
+                                entry.Update();
+                                entries.Update();
+                                pot.Commit();
+                            }
+                            _sageWrap.AuditController.OnInsert(_transformId, transaction);
                         }
-                        _sageWrap.AuditController.OnInsert(_transformId, transaction);
+                        catch (Exception holdEx)
+                        {
+                            _sageWrap.LogError(transaction, holdEx, Sage200Rsrc.NOM_MAN_ENTRY_IMP_ERR_DISC);
+                        }
                         break;
 
                     // Disregard error and save whole Transaction
