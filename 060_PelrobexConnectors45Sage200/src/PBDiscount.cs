@@ -401,9 +401,8 @@ namespace Pelrobex.Connectors45.Sage200
 		{
 			StockItemDiscount stockItemDiscount = CreateStockItemDiscount( transaction );
 
-			// Only the field's presence is checked here, not whether it is set, so a layout with
-			// this column always takes the flat-rate path.
-			if (transaction.HasField( "DiscountPercentValue" ) == true)
+			// As in the product group path, the field must be in the layout and set on the record.
+			if (transaction.HasField( "DiscountPercentValue" ) && transaction.IsFieldSet( "DiscountPercentValue" ))
 			{
 				stockItemDiscount.FlatRateUsed = true;
 				stockItemDiscount.FlatRateValue = transaction.GetFieldValues<decimal>( "DiscountPercentValue" );
@@ -502,7 +501,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 						_sageWrap.SetField( stockItemQtyDiscBreak, "DiscountValuePercentage", discountVal );
 
-						stockItemQtyDiscBreak.DiscountOrSurchargeType = _discountClass;
+						stockItemQtyDiscBreak.DiscountOrSurchargeType = child.GetFieldValues<DiscountOrSurchargeTypeEnum>( DISCOUNT_TYPE );
 						stockItemQtyDiscBreak.Update();
 
 						if (newDetailEntry == true || _isNewDiscount == true)
