@@ -162,13 +162,13 @@ namespace Pelrobex.Connectors45.Sage200
                     {
                         try
                         { 
-                            // When the row allows duplicates, the reference check still runs but
-                            // an Ex10752Exception from it is ignored; any other exception goes to
-                            // the outer handler.
+                            // A reference already in use (Ex10752Exception), like any other
+                            // exception, goes to the outer handler and the record is rejected.
                             salesInvoice.ValidateReference(customer, salesInvoice.InstrumentNo, salesInvoice.InstrumentDate);
                         }
                         catch (Ex10752Exception)
                         {
+                            throw;
                         }
                     }
                 }
@@ -363,6 +363,7 @@ namespace Pelrobex.Connectors45.Sage200
                         }
                         catch (Ex10752Exception)
                         {
+                            throw;
                         }
                     }
                 }

@@ -189,8 +189,9 @@ namespace Pelrobex.Connectors.Sage200
 						{
 							siHeader.ValidateReference(customer, siHeader.InstrumentNo, siHeader.InstrumentDate);
 						}
-						catch ( Sage.Accounting.Exceptions.Ex10752Exception )	// Ignore dup reference, overwrite it.
+						catch ( Sage.Accounting.Exceptions.Ex10752Exception )	// Reference in use, the record is rejected
 						{
+							throw;
 						}
 					}
 				}
@@ -358,8 +359,9 @@ namespace Pelrobex.Connectors.Sage200
 						{
 							siHeader.ValidateReference(customer, siHeader.InstrumentNo, siHeader.InstrumentDate);
 						}
-						catch ( Sage.Accounting.Exceptions.Ex10752Exception )	// Ignore dup reference, overwrite it.
+						catch ( Sage.Accounting.Exceptions.Ex10752Exception )	// Reference in use, the record is rejected
 						{
+							throw;
 						}
 					}
 				}

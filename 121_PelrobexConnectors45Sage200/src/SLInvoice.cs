@@ -190,14 +190,15 @@ namespace Pelrobex.Connectors45.Sage200
                     {
                         try
                         {
-                            // Only the non-unique reference exception is swallowed. Any other
-                            // exception from ValidateReference fails the document.
+                            // A non-unique reference, like any other exception from
+                            // ValidateReference, fails the document.
                             instrument.ValidateReference(customer, instrument.InstrumentNo, instrument.InstrumentDate);
                         }
                         catch (Ex10752Exception ) //** invoice reference not unique
                         {
                             //** Only happens if  INSTRUMENT_REFNO_CHECK_INCLUDE is set to Yes, and is due to a code where only the
                             //** the payment terms code on the customer balance differ; Invoice1 @ 30 days, Invoice1 @ 20 days
+                            throw;
                         }
                     }
                 }
@@ -404,6 +405,7 @@ namespace Pelrobex.Connectors45.Sage200
                         {
                             //** Only happens if  INSTRUMENT_REFNO_CHECK_INCLUDE is set to Yes, and is due to a code where only the
                             //** the payment terms code on the customer balance differ; Invoice1 @ 30 days, Invoice1 @ 20 days
+                            throw;
                         }
                     }
                 }
