@@ -161,10 +161,10 @@ namespace Pelrobex.Connectors45.Sage200
                             _sageWrap.LogError(transaction, exc, Sage200Rsrc.SL_RECEIPT_IMP_ERR);
                             throw;
                         case eTransformErrorAction.eTransformErrorActionContinue:
-                            // Only a missing bank takes this path. The instrument is saved again,
-                            // its URN is written back, the log marks it as saved and the record
-                            // counts as inserted. Every other error is only logged.
-                            if (!(exc is CustomerNotFoundException) && exc is BankNotFoundException)
+                            // A validation error takes this path unless the receipt has no customer
+                            // or bank. The instrument is saved again, its URN is written back, the log
+                            // marks it as saved and the record counts as inserted. Those are only logged.
+                            if (salesReceipt != null && !(exc is CustomerNotFoundException) && !(exc is BankNotFoundException) && !(exc is NotSupportedException))
                             {
                                 // We've wrote the instrument to the database so
                                 // we need to update the URN field so the data corresponds to reality
@@ -296,7 +296,7 @@ namespace Pelrobex.Connectors45.Sage200
         {
             bool iterated = false;
 
-            bool isReceipt = (salesReceipt is SalesBankReceiptInstrument);
+            bool isReceipt = salesReceipt != null ? (salesReceipt is SalesBankReceiptInstrument) : IsReceiptInstrumentType(transaction);
             SalesAllocationAdjustment salesAllocation = null;
             bool hasGenerateDiscountFld = transaction.HasField(FIELD_GEN_DISC_INSTRUMENT);
             bool hasAllocationDateFld = transaction.HasField("AllocationDate");
@@ -621,6 +621,14 @@ namespace Pelrobex.Connectors45.Sage200
             allocationEntries.Query = oldQuery;
             allocationEntries.Find();
             return view;
+        }
+
+        private static bool IsReceiptInstrumentType(Transaction transaction)
+        {
+            string read = transaction.GetValueNullReturn(FIELD_INSTRUMENT_TYPE) as string;
+            int value;
+            return string.IsNullOrEmpty(read) || read == RECEIPT_TEXT_INSTR_TYPE
+                || (int.TryParse(read, out value) && value == (int)CreateInstrumentTypeEnum.SalesReceipt);
         }
 
         /// <summary>

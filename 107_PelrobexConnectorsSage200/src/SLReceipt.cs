@@ -236,11 +236,12 @@ namespace Pelrobex.Connectors.Sage200
                         throw;
 
                     case eTransformErrorAction.eTransformErrorActionContinue:
-                        // Under Save, the instrument is posted despite the error only when the
-                        // exception is a BankNotFoundException. Any other error is just logged as
-                        // unsaved.
-                        if (!(ex is CustomerNotFoundException)
-                            && ex is BankNotFoundException)
+                        // Under Save, the instrument is posted despite a validation error, unless
+                        // the receipt has no customer or bank; those are just logged as unsaved.
+                        if (bankInstrument != null
+                            && !(ex is CustomerNotFoundException)
+                            && !(ex is BankNotFoundException)
+                            && !(ex is NotSupportedException))
                         {
                             using (PersistentObjectTransaction trans = new PersistentObjectTransaction())
                             {
