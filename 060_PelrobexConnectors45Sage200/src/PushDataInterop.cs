@@ -164,7 +164,7 @@ namespace Pelrobex.Connectors45.Sage200
                 case Sage200ImportType.ePCAdjustment:
                     return new PCAdjustment();
                 default:
-                    return null;
+                    throw new FormatException(string.Format(Sage200Rsrc.INVALID_IMPORT_ID, _propertyBag.ImportType, _propertyBag.TransformId));
             }
         }
 

@@ -196,7 +196,7 @@ namespace Pelrobex.Connectors.Sage200
             }
 
             // Reached for defined values that have no case above.
-            return null;
+            throw new FormatException(string.Format(Sage200Rsrc.INVALID_IMPORT_ID, loadId, _transformDef.TransformId));
         }
 
         private void OpenCompany(SystemConnectorDTO system)

@@ -173,7 +173,7 @@ namespace Pelrobex.Connectors45.Sage200
                 case Sage200ImportType.eTimesheet:
                     return new Timesheet();
             }
-            return null;
+            throw new System.FormatException(string.Format(Sage200Rsrc.INVALID_IMPORT_ID, importType, _transformDef.TransformId));
         }
         private void OpenCompany(Pelrobex.Utils.DTO.SystemConnectorDTO system)
         {

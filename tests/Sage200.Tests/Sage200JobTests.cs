@@ -175,6 +175,14 @@ namespace Sage200.Tests
         }
 
         [Fact]
+        public void AnImportTypeWithoutAnImportIsReportedAsInvalid()
+        {
+            var (exitCode, output) = _fixture.Run(Job("S200ALLOC", "SalesOrder", Sage200ImportType.eSOAllocate, eERPUpdateOperation.eUpdateInsert, new[] { "DocumentNo" }, "SO1"));
+
+            Assert.Contains("did not resolve to a valid import", output + Errors() + string.Concat(AuditEntries("S200ALLOC")));
+        }
+
+        [Fact]
         public void TheDotNetConnectorReportsAReceiptForAnUnknownCustomerThroughTheErrorPath()
         {
             var (exitCode, output) = _fixture.Run(Job("S45RCPT", "S200N", DotNetConnector, "SLReceipt", Sage200ImportType.eSLReceipt, eERPUpdateOperation.eUpdateInsert, new[] { "Customer" }, "D404"));
