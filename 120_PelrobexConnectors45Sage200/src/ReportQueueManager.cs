@@ -15,8 +15,8 @@ namespace Pelrobex.Connectors45.Sage200
     internal class ReportQueueManager
     {
         /// <summary>
-        /// Capacity 1 on both queues keeps at most one request and one reply in flight, so each
-        /// caller's reply pairs with the request it just queued.
+        /// Callers take turns under _syncLock, so at most one request and one reply are in flight
+        /// and each caller's reply pairs with the request it just queued.
         /// </summary>
         private static readonly BlockingQueue<ReportRequest> _requestQueue = new BlockingQueue<ReportRequest>(1);
         private static readonly BlockingQueue<ReportReply> _replyQueue = new BlockingQueue<ReportReply>(1);
@@ -76,13 +76,10 @@ namespace Pelrobex.Connectors45.Sage200
                 _requestQueue.Enqueue(request);
                 // to process result
                 reply = _replyQueue.Dequeue();
-            }
 
-            if (reply.Success == ReplySuccess.Exception)
-            {
-                // For this exception, the processor thread is replaced and the request is queued
-                // again before the exception is rethrown.
-                if (reply.Exception.GetType().Name == "Sage.Expressions.ExpressionUndefinedException")
+                // For this exception, the processor thread is replaced and the request is run once
+                // more; the retry's reply is the one returned.
+                if (reply.Success == ReplySuccess.Exception && reply.Exception.GetType().FullName == "Sage.Expressions.ExpressionUndefinedException")
                 {
                     _reportProcessor.Abort();
                     _reportProcessor = null;
@@ -90,8 +87,9 @@ namespace Pelrobex.Connectors45.Sage200
                     _reportProcessor.SetApartmentState(ApartmentState.STA);
                     _reportProcessor.Start();
                     _requestQueue.Enqueue(request);
+                    reply = _replyQueue.Dequeue();
                 }
-            }               
+            }
 
             if (reply.Success == ReplySuccess.Exception)
             {
