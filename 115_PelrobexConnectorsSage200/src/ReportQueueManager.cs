@@ -13,8 +13,8 @@ namespace Pelrobex.Connectors.Sage200
     {
         private static Thread _reportProcessor;
         /// <summary>
-        /// Capacity 1 on both queues means one request and one reply are in flight at a time, so
-        /// each caller gets the reply to its own request.
+        /// Callers take turns under _syncLock, so one request and one reply are in flight at a time
+        /// and each caller gets the reply to its own request.
         /// </summary>
         static BlockingQueue<ReportRequest> _requestQueue = new BlockingQueue<ReportRequest>(1);
         static BlockingQueue<ReportReply> _replyQueue = new BlockingQueue<ReportReply>(1);
