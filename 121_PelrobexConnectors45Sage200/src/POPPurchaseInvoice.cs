@@ -210,7 +210,7 @@ namespace Pelrobex.Connectors45.Sage200
 
 					// This path reads the detail rows twice more, once for nominal lines and once
 					// for tax lines. Both passes must return to the parent level.
-					if (transaction.HasField(FIELD_DTL_POP_PROCESS_AS_PL_INV) && transaction.IsFieldSet(FIELD_DTL_POP_PROCESS_AS_PL_INV))
+					if (invCredCoord.MatchInvoices && transaction.HasField(FIELD_DTL_POP_PROCESS_AS_PL_INV) && transaction.IsFieldSet(FIELD_DTL_POP_PROCESS_AS_PL_INV) && transaction.GetValue<bool>(FIELD_DTL_POP_PROCESS_AS_PL_INV))
 					{
 						PendingPurchaseInvoiceBatchItem pendInvTran = ((pendTran.BatchItems as IList)[0] as PendingPurchaseInvoiceBatchItem);
 
@@ -380,6 +380,10 @@ namespace Pelrobex.Connectors45.Sage200
 			catch (Exception exc)
 			{
 				_sageWrap.LogError(dtlTransaction, exc, Sage200Rsrc.POP_PO_INV_LINE_ERR);
+				if (line != null)
+				{
+					line.IsSelected = false;
+				}
 				switch (_errAction)
 				{
 					case eTransformErrorAction.Stop:
