@@ -205,7 +205,7 @@ namespace Pelrobex.Connectors45.Sage200
                     // The plain ledger path reads the detail rows twice: first to rebuild the
                     // nominal analysis, then to rebuild the tax analysis. Header NetValue and
                     // TaxValue, when set, override the computed totals.
-                    if (transaction.HasField(FIELD_DTL_POP_PROCESS_AS_PL_INV) && transaction.IsFieldSet(FIELD_DTL_POP_PROCESS_AS_PL_INV))
+                    if (popMatchInvCredCoordinator.MatchInvoices && transaction.HasField(FIELD_DTL_POP_PROCESS_AS_PL_INV) && transaction.IsFieldSet(FIELD_DTL_POP_PROCESS_AS_PL_INV) && transaction.GetFieldValues<bool>(FIELD_DTL_POP_PROCESS_AS_PL_INV))
                     {
                         PendingPurchaseInvoiceBatchItem item = popInvPendingEntry.BatchItems[0] as PendingPurchaseInvoiceBatchItem;
 
@@ -383,6 +383,10 @@ namespace Pelrobex.Connectors45.Sage200
             {
                 // Both throw actions rethrow to CreateEntry, which logs the header as well.
                 _sageWrap.LogError(dtlTransaction, ex, Sage200Rsrc.POP_PO_INV_LINE_ERR);
+                if (popInvCredItem != null)
+                {
+                    popInvCredItem.IsSelected = false;
+                }
                 switch (_errAction)
                 {
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:

@@ -286,9 +286,10 @@ namespace Pelrobex.Connectors.Sage200
                 CacheDetailFields(dtlTransaction);
             }
 
+            POPInvCredItem invoice = null;
             try
             {
-                POPInvCredItem invoice = FindReceiptDetailLine(popMatchInvCredCoordinator.InvCredItems, dtlTransaction);
+                invoice = FindReceiptDetailLine(popMatchInvCredCoordinator.InvCredItems, dtlTransaction);
                 long lineId = invoice.POPOrderReturnLineID;
                 invoice.IsSelected = true;
                 // LineUnitQuantity is required on every detail record; this step does not check
@@ -323,6 +324,10 @@ namespace Pelrobex.Connectors.Sage200
             catch (Exception x)
             {
                 _sageWrap.LogError(dtlTransaction, x, Sage200Rsrc.POP_PO_INV_LINE_ERR);
+                if (invoice != null)
+                {
+                    invoice.IsSelected = false;
+                }
                 // Unlike the header, Skip rethrows here, so the whole header fails. Only
                 // SkipAndNotify and SkipAndContinue drop just this line and let the header post
                 // without it.

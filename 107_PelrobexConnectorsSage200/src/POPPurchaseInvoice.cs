@@ -310,6 +310,9 @@ namespace Pelrobex.Connectors.Sage200
 			} catch (Exception ex) {
 
 				this._sageWrap.LogError(dtlTransaction, ex, Sage200Rsrc.POP_PO_INV_LINE_ERR);
+				if (popInvCredItem != null) {
+					popInvCredItem.IsSelected = false;
+				}
 
 				switch (this._errAction) {
 					case eTransformErrorAction.eTransformErrorActionAbort: throw;
