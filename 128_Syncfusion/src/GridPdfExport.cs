@@ -833,7 +833,7 @@ public partial class GridPdfExport : GridExportBase
             if (el.Kind == DisplayElementKind.Record)
             {
                 Record rec = Element.GetRecord(el);
-                if (rec.IsExpanded)
+                if (rec.IsExpanded && rec.NestedTables.Count > 0)
                 {
                     // This total is kept in a field and is reset at the start of each call.
                     vNestedCount += rec.NestedTables[0].ChildTable.Elements.Count;

@@ -887,7 +887,7 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
             {
                 Syncfusion.Grouping.Record record = (Element.GetRecord(rowElem));
                 Syncfusion.Grouping.ChildTable ndTable = null;
-                if (record.IsExpanded == true)
+                if (record.IsExpanded == true && record.NestedTables.Count > 0)
                 {
                     ndTable = record.NestedTables[0].ChildTable;
                     // vNestedCount is reset at the start of each call, so only rows of this table
