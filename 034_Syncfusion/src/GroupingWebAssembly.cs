@@ -57,11 +57,11 @@ namespace Syncfusion
             
             System.Reflection.Assembly[] loadedAssemblies = System.AppDomain.CurrentDomain.GetAssemblies();
 
-            // Unlike the prefix checks, this compares the loaded simple name to the whole
-            // requested string, so a full display name with version never matches here.
+            // The loaded simple name is compared to the requested string, and the loaded full
+            // name too, so a full display name with version also matches here.
             for (int i=0; i<loadedAssemblies.Length; i++)
             {
-                if (loadedAssemblies[i].GetName().Name == e.Name)
+                if (loadedAssemblies[i].GetName().Name == e.Name || loadedAssemblies[i].FullName == e.Name)
                 {
                     return loadedAssemblies[i];
                 }
