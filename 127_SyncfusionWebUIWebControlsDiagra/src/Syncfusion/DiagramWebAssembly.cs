@@ -32,7 +32,7 @@ namespace Syncfusion
 
         /// <summary>
         /// Handler for an AppDomain AssemblyResolve event: the shared base and core assemblies are
-        /// matched by prefix first, then any loaded assembly with exactly the requested simple
+        /// matched by prefix first, then any loaded assembly with exactly the requested simple or full
         /// name.
         /// </summary>
         public static Assembly AssemblyResolver(object sender, ResolveEventArgs e)
@@ -43,11 +43,10 @@ namespace Syncfusion
                 return SharedBaseAssembly.Assembly;
             if (e.Name.StartsWith(CoreAssembly.Name))
                 return CoreAssembly.Assembly;
-            // e.Name is normally a full display name, so this exact compare against a simple name
-            // only matches when the request carries no version or culture part.
+            // e.Name is normally a full display name, so the loaded full name is compared too.
             Assembly[] assemblies = System.AppDomain.CurrentDomain.GetAssemblies();
             for (int i = 0; i < assemblies.Length; i++)
-                if (assemblies[i].GetName().Name == e.Name)
+                if (assemblies[i].GetName().Name == e.Name || assemblies[i].FullName == e.Name)
                     return assemblies[i];
             // Returning null lets the runtime continue its own failure handling for the request.
             return null;
