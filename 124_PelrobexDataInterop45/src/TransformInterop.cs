@@ -155,6 +155,11 @@ namespace Pelrobex.Data.Interop45
                     }
                     // Create the transformation...
 
+                    if (process is IDisposable)
+                    {
+                        ((IDisposable)process).Dispose();
+                    }
+                    process = null;
                     process = this.CreateTransforrmObject(system.Assembly);
 
                     // Initialse the transfrom process / object...
@@ -186,8 +191,8 @@ namespace Pelrobex.Data.Interop45
 
             finally
             {
-                // Only the process from the last loop pass is disposed here; earlier passes
-                // replace the reference without disposing.
+                // Only the process from the last loop pass is left to dispose here; earlier
+                // passes were disposed in the loop.
                 if (process != null && process is IDisposable)
                 {
                     ((IDisposable)process).Dispose();
