@@ -77,11 +77,10 @@ namespace Pelrobex.InternalServices.DataService.Services
             // The raw result is written to disk even when it is empty, which overwrites the
             // previous file.
             string xmlDataLocation = SaveResultSetToDisk(transformHash, resultSet);
-            // An empty result keeps the previously transformed JSON instead of transforming
-            // nothing.
-            string jsonTransformData = (!string.IsNullOrEmpty(resultSet)) ? JSONTransformer.TransformJSONDataset(transformDefinition, resultSet, _configurationServices) : priorCacheItem?.JSONTransformData;
+            // JSON is derived only from a non-empty result set.
+            string jsonTransformData = (!string.IsNullOrEmpty(resultSet)) ? JSONTransformer.TransformJSONDataset(transformDefinition, resultSet, _configurationServices) : null;
 
-            DataCacheItem dataItem = (priorCacheItem != null) ? (priorCacheItem with { TransformDefinition = transformDefinition, XmlDataLocation = xmlDataLocation, JSONTransformData = jsonTransformData }) : new DataCacheItem(transformHash, transformDefinition, jsonTransformData, xmlDataLocation, null);
+            DataCacheItem dataItem = (priorCacheItem != null) ? (priorCacheItem with { TransformDefinition = transformDefinition, XmlDataLocation = xmlDataLocation, JSONTransformData = jsonTransformData, Exception = null }) : new DataCacheItem(transformHash, transformDefinition, jsonTransformData, xmlDataLocation, null);
             
             _cache.AddOrUpdate(transformHash, dataItem, (key, oldValue) => dataItem);
         }
@@ -180,19 +179,28 @@ namespace Pelrobex.InternalServices.DataService.Services
                 foreach (TransformDefinition transformDefinition in _jobDefiniton.TransformsByParentHash(parentTransformHash))
                 {
                     transformHash = transformDefinition.HashCode;
-                    string dataSetXmlFile = CreateSaveFilePath(transformHash, XML_DATA_FILE_SFX);
-                    if (_fileSystem.File.Exists(dataSetXmlFile))
+                    try
                     {
-                        DataCacheItem cacheItem = new DataCacheItem(transformHash, transformDefinition, LoadDataSet(transformHash), dataSetXmlFile, null);
-                        _cache.AddOrUpdate(transformHash, cacheItem, (key, oldValue) => cacheItem);
-                        // Load any children
-                        LoadDataCache(transformHash);
+                        string dataSetXmlFile = CreateSaveFilePath(transformHash, XML_DATA_FILE_SFX);
+                        if (_fileSystem.File.Exists(dataSetXmlFile))
+                        {
+                            DataCacheItem cacheItem = new DataCacheItem(transformHash, transformDefinition, LoadDataSet(transformHash), dataSetXmlFile, null);
+                            _cache.AddOrUpdate(transformHash, cacheItem, (key, oldValue) => cacheItem);
+                            // Load any children
+                            LoadDataCache(transformHash);
+                        }
+                        else
+                        {
+                            WriteTrace("LoadDataCache", "No File Exists - " + dataSetXmlFile);
+                            // Without a data file this transform and all its descendants are dropped,
+                            // so stale files below it are deleted.
+                            CascadeDeleteCacheItems(transformHash);
+                        }
                     }
-                    else
+                    catch (Exception e)
                     {
-                        WriteTrace("LoadDataCache", "No File Exists - " + dataSetXmlFile);
-                        // Without a data file this transform and all its descendants are dropped,
-                        // so stale files below it are deleted.
+                        WriteTrace("LoadDataCache", "ERROR - " + e.Message);
+                        // Only this transform and its descendants are dropped; its siblings still load.
                         CascadeDeleteCacheItems(transformHash);
                     }
                 }
@@ -322,18 +330,21 @@ namespace Pelrobex.InternalServices.DataService.Services
         private string SaveResultSetToDisk(string transformHash, string resultSet)
         {
             string filePath = CreateSaveFilePath(transformHash, XML_DATA_FILE_SFX);
-            TryFileOperation(() =>
+            if (!TryFileOperation(() =>
             {
                 using (TextWriter textWriter = _fileSystem.StreamWriter.CreateStreamWriter(filePath, false))
                 {
                     textWriter.Write(resultSet);
                 }
-            });
+            }))
+            {
+                throw new DataCacheException("Cache file could not be written - " + filePath);
+            }
             return filePath;
         }
         /// <summary>
-        /// Makes a single attempt. An IOException waits briefly and returns false rather than
-        /// retrying, and any other exception propagates.
+        /// Makes up to FILE_RETRIES attempts, waiting briefly after each IOException, and returns
+        /// false if every attempt fails; any other exception propagates.
         /// </summary>
         private bool TryFileOperation(Action action)
         {
@@ -348,7 +359,8 @@ namespace Pelrobex.InternalServices.DataService.Services
                 catch (IOException)
                 {
                     System.Threading.Thread.Sleep(FILE_OPERATION_SLEEP_MS);
-                    return false;
+                    if (++count >= FILE_RETRIES)
+                        return false;
                 }
             }
         }
