@@ -12,7 +12,7 @@ using Xunit;
 
 namespace GridGrouping.Tests
 {
-    public class Mends40Grid2Tests
+    public class GridEditorAndPagerTests
     {
         public class Product
         {

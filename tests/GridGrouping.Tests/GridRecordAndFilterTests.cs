@@ -8,7 +8,7 @@ using Xunit;
 
 namespace GridGrouping.Tests
 {
-    public class Mends40Grid1Tests
+    public class GridRecordAndFilterTests
     {
         public class Order
         {
