@@ -1,4 +1,4 @@
-// Job LG3, audit log query: AUDITLOG rows, written as the log committer (088 LogQueueReceive) writes them, come back
+// Audit log query: AUDITLOG rows, written as the log committer (088 LogQueueReceive) writes them, come back
 // through POST api/auditlog/query as result batches to the hub group of the query, and through GET instance/{id}.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Job LG3 / B4, live transform events: a job run by the engine (105's Main) signals its start, each transform's end with
+// Live transform events: a job run by the engine (105's Main) signals its start, each transform's end with
 // its counts and its end on the transform event queue, which 052 reads: each event is written to TRANSFORMEVENT, kept in
 // the catch-up cache and sent to the clients that joined its integration; a client asking for what it missed gets the
 // cached events of its integration after the sequence it names.

@@ -1,4 +1,4 @@
-// Job CH1 (the AI assistant): a chat message through ChatController as 086's Startup joins it. The router's one-word
+// The AI assistant: a chat message through ChatController as 086's Startup joins it. The router's one-word
 // call picks the mode, which picks the base prompt and the tools the model is offered; the reply, the tool calls the
 // model made and the turn's history file come back, and a rating lands on the stored turn.
 using System;

@@ -1,4 +1,4 @@
-// Jobs E7/DS1: the designer asks 013 to run one transform of a stored job (POST /DataService/ExecuteTransform) and the
+// The designer asks 013 to run one transform of a stored job (POST /DataService/ExecuteTransform) and the
 // transform's records and status reach the SignalR clients that joined the job's group on /hubs/dataServices.
 using System;
 using System.Collections.Concurrent;

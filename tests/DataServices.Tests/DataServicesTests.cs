@@ -1,4 +1,4 @@
-// Job DS1's host: 037's Program started as the service runs (its own process, Development: 013 anonymous) on a machine
+// The data services host: 037's Program started as the service runs (its own process, Development: 013 anonymous) on a machine
 // whose registry names the config folder, whose config.xml names a product database that does not exist yet, and whose
 // WebHosting store holds the HTTPS certificate the service address is built on. The service waits for the database
 // (004's DatabaseStartupHostedService retrying the readiness check) and only then serves 013 on :7297.

@@ -1,4 +1,4 @@
-// Job B8 end to end: a tiered lookup made through 062's LookupKeyDefinition/LookupKey controllers with the requests
+// Tiered lookups end to end: a tiered lookup made through 062's LookupKeyDefinition/LookupKey controllers with the requests
 // 047's /Setup/TieredLookups page sends (entry, a value, the key tier under it, a key with the columns as the page
 // fills them), then read by the engine's function, 102's InlineFunctions.TieredLookup, over the same database
 // through 038's handlers registered as 008's TransformCoordinatorRegisterer registers them (static tenant 1).

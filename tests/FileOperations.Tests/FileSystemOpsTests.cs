@@ -1,4 +1,4 @@
-// The file explorer's operations (064 FileSystemOpsController, called by the Blazor explorer B14) on the local disk:
+// The file explorer's operations (064 FileSystemOpsController, called by the Blazor file explorer) on the local disk:
 // list, write (upload), read (download) and delete, with the rules they rest on: the product's own folders stay
 // hidden, and each write action needs its right.
 using System.IO;

@@ -1,4 +1,4 @@
-// Job HL1 (E8): an endpoint stored in HTTPLISTENERENDPOINTS answers a request by running its job inline, and the
+// An endpoint stored in HTTPLISTENERENDPOINTS answers a request by running its job inline, and the
 // listener's authentication rule for endpoints that do not allow anonymous callers.
 using System.Linq;
 using System.Net;

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Integration.Tests
 {
-    /// <summary>The designer's jobs on the loaded job definition: IN1 integrations, IN3/IN4 a reader's setup, IN9 scripts.</summary>
+    /// <summary>The designer's jobs on the loaded job definition: integrations, a reader's setup, scripts.</summary>
     [Collection(nameof(IntegrationFixture))]
     public sealed class DesignTests
     {

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace LogService.Tests
 {
-    // 080's live error feed (job LG2): entries put on the log view queue reach the SignalR clients that
+    // 080's live error feed: entries put on the log view queue reach the SignalR clients that
     // joined that integration, and no others. Development start, as 080 runs without the authorization server; a request
     // with a token carries tenant 1's DataKey claim, as the validated token would, and one without a token has no tenant.
     public class ErrorFeedTests

@@ -118,7 +118,7 @@ namespace LogServices.Tests
             _fixture = fixture;
         }
 
-        /// <summary>LG1: an entry written to the log queue as the engine writes it is committed to AUDITLOG.</summary>
+        /// <summary>An entry written to the log queue as the engine writes it is committed to AUDITLOG.</summary>
         [Fact]
         public async Task LoggedEntryIsCommittedToTheAuditLog()
         {
@@ -151,7 +151,7 @@ namespace LogServices.Tests
             Assert.Fail("The entry did not reach AUDITLOG.");
         }
 
-        /// <summary>LG2: the error feed on :7086 answers; its anonymous client has no tenant's DataKey claim, so it joins no
+        /// <summary>The error feed on :7086 answers; its anonymous client has no tenant's DataKey claim, so it joins no
         /// integration's group.</summary>
         [Fact]
         public async Task ErrorFeedServesOnItsPort()
@@ -160,7 +160,7 @@ namespace LogServices.Tests
             await Assert.ThrowsAsync<HubException>(() => connection.InvokeAsync("JoinJob", new SignalRGroup { JobId = "FEEDJOB" }));
         }
 
-        /// <summary>LG3: the audit log's query hub on :7250 takes a client into a query's group.</summary>
+        /// <summary>The audit log's query hub on :7250 takes a client into a query's group.</summary>
         [Fact]
         public async Task AuditLogHubServesOnItsPort()
         {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace MetaData.Tests
 {
-    // Job MD2: connector images and control of the connector catalogue the service keeps per tenant.
+    // Connector images and control of the connector catalogue the service keeps per tenant.
     [Collection(nameof(MetaDataFixture))]
     public sealed class ConnectorCacheTests
     {

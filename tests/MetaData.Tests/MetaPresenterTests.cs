@@ -10,7 +10,7 @@ using Xunit;
 
 namespace MetaData.Tests
 {
-    // Job MD1: a designer loads the presenter of a system's connector and browses its imports, views and fields,
+    // A designer loads the presenter of a system's connector and browses its imports, views and fields,
     // validates reader options against it, and closes it.
     [Collection(nameof(MetaDataFixture))]
     public sealed class MetaPresenterTests

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace MetaData.Tests
 {
-    // Job MD1 with the product's own connector add-ins, built for net10.0 and copied into the Addins folder as the
+    // Connector metadata with the product's own connector add-ins, built for net10.0 and copied into the Addins folder as the
     // README's setup does: SagePay (its imports from its embedded metadata) and Sage 300 (its company on the Sage 300
     // stand-in, found through CommonProgramFiles(x86), the registry's A4WNET and ACCPAC_STORE_ROOT).
     [Collection(nameof(MetaDataFixture))]

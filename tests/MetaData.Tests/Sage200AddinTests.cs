@@ -9,7 +9,7 @@ using Xunit;
 
 namespace MetaData.Tests
 {
-    // Job MD1 with the Sage 200 connector of each generation, copied into the Addins folder as the README's setup does,
+    // Connector metadata with the Sage 200 connector of each generation, copied into the Addins folder as the README's setup does,
     // with the Sage 200 stand-in's assemblies and a company folder under SAGE200_STORE_ROOT: 107 under its own name
     // (092's Core loader), 060 under its runtime kind's name (092's Framework loader: shim, interop thunk, 081's client).
     [Collection(nameof(MetaDataFixture))]

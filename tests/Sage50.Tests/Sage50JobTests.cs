@@ -1,4 +1,4 @@
-// Jobs run by IntManEng whose system connector transform (E4) writes to a Sage 50 company through the Sage 50
+// Jobs run by IntManEng whose system connector transform writes to a Sage 50 company through the Sage 50
 // connector (108), against the SDO stand-in's company folder; what is written is read back with the connector's lookup.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// SC4: the daily housekeeping job of the timed scheduler prunes each tenant's audit rows past its retention.
+// The daily housekeeping job of the timed scheduler prunes each tenant's audit rows past its retention.
 using System;
 using System.Reflection;
 using System.Threading.Tasks;

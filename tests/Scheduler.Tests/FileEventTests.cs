@@ -1,4 +1,4 @@
-// SC2: a file arriving in a watched folder (FILEEVENTS row) makes the service run the row's job through IntManEng.
+// A file arriving in a watched folder (FILEEVENTS row) makes the service run the row's job through IntManEng.
 using System.IO;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// SC3: a monitor (MONITOR row naming a job's e-mail reader) listens to the reader's mailbox; a mail there makes the
+// A monitor (MONITOR row naming a job's e-mail reader) listens to the reader's mailbox; a mail there makes the
 // service run the job through IntManEng, which reads the mail's attachment.
 using System.IO;
 using System.Text;

@@ -1,4 +1,4 @@
-// SC1: a schedule (SCHEDULES row of a job) that falls due makes the service run the job through IntManEng.
+// A schedule (SCHEDULES row of a job) that falls due makes the service run the job through IntManEng.
 using System;
 using System.Collections.Generic;
 using System.IO;

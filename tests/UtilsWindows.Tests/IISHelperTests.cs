@@ -6,7 +6,7 @@ using Xunit;
 
 namespace UtilsWindows.Tests
 {
-    // Admin console job AC7: recycle the IMan app pool, its 32-bit flag and idle timeout (IISManager -> IISHelper).
+    // The admin console recycles the IMan app pool and sets its 32-bit flag and idle timeout (IISManager -> IISHelper).
     public class IISHelperTests
     {
         private const string CONFIG =

@@ -97,7 +97,7 @@ namespace WebUI.Tests
         [Fact]
         public void SessionKeepAlivePollIsAnsweredByTheSiteModule()
         {
-            // W16: the session keep-alive module answers the browser's poll; with no session cookie it reports 0 (a client of
+            // The session keep-alive module answers the browser's poll; with no session cookie it reports 0 (a client of
             // its own: the shared client carries the session the other tests' pages start)
             HttpResponseMessage response;
             using (var client = new HttpClient { BaseAddress = _site.Client.BaseAddress })
@@ -110,7 +110,7 @@ namespace WebUI.Tests
         [Fact]
         public void UploadOfAFileThatIsNoJobConfigurationIsRefused()
         {
-            // W15: the upload handler refuses a file that is not a job definition before any job is stored. It writes a
+            // The upload handler refuses a file that is not a job definition before any job is stored. It writes a
             // JSON error and ends the response; under Mono that Response.End aborts the async handler's thread, so the
             // site's Application_Error sends the browser to its exception page instead (README, known limits).
             var form = new MultipartFormDataContent();
@@ -123,7 +123,7 @@ namespace WebUI.Tests
         [Fact]
         public void UploadOfSeveralFilesReadsEachFileNotTheFirstAgain()
         {
-            // W15: each uploaded file is read in turn; an empty first file is passed over and the second, no job
+            // Each uploaded file is read in turn; an empty first file is passed over and the second, no job
             // definition, is refused as above (read again, the empty first file would end the request with nothing)
             var form = new MultipartFormDataContent();
             form.Add(new ByteArrayContent(new byte[0]), "UploadFiles", "empty.xml");
@@ -136,7 +136,7 @@ namespace WebUI.Tests
         [Fact]
         public void SignInPageOffersTheLoginAndGrantsNoTicketWhileUsersCannotBeRead()
         {
-            // W1: Login.aspx (written markup over 012's Login and CustomisedLogin) shows the product's welcome text and the
+            // Login.aspx (written markup over 012's Login and CustomisedLogin) shows the product's welcome text and the
             // login form. In Development the users (USERS) are read through the tenant of a signed-in user's DataKey claim,
             // which a visitor has not got yet: the site's data session (Global's session builder) is not bound, so the
             // membership provider cannot look the name up, no forms ticket is issued and the site's Application_Error sends
@@ -164,7 +164,7 @@ namespace WebUI.Tests
         [Fact]
         public void UploadFormFrom070sMarkupTakesAJobFileAndSignalsItsParent()
         {
-            // W15: 070's Upload/UploadForm.aspx, placed at /Upload/ by run-xsp4.sh, compiles against 012's UploadForm and
+            // 070's Upload/UploadForm.aspx, placed at /Upload/ by run-xsp4.sh, compiles against 012's UploadForm and
             // renders the file input; a file posted through its hidden upload button reaches the page's Upload_Click (kept in
             // the session for the parent page), which tells the parent page to post back (raiseUploadPostBack).
             string page = _site.Client.GetStringAsync("Upload/UploadForm.aspx").Result;
@@ -195,7 +195,7 @@ namespace WebUI.Tests
         [Fact]
         public void UnknownPathFallsBackToTheDesignerRouteWhichReachesTheDesignPage()
         {
-            // W2: Global sends an unknown path to the route name ~/Design/Designer, which RouteConfig maps to the design
+            // Global sends an unknown path to the route name ~/Design/Designer, which RouteConfig maps to the design
             // page; the page then stops while its services are injected (the connector factory asks the metadata
             // service, which is not running here, with the request's token), so the site's exception page follows, not
             // the route again.
@@ -212,7 +212,7 @@ namespace WebUI.Tests
         [Fact]
         public void SetupHostPageShowsItsStopAtTheUserLookupOnTheExceptionPage()
         {
-            // W6 and W13: the setup page's markup builds on 070's precompiled master and save-callback control and runs
+            // The setup page's markup builds on 070's precompiled master and save-callback control and runs
             // its Page_Load; there it looks the signed-in user up, which needs the data session, and the session needs a
             // tenant that only a signed-in user's DataKey claim gives. The site's exception page (070's precompiled page)
             // then shows that stop from the session.
@@ -227,7 +227,7 @@ namespace WebUI.Tests
         [Fact]
         public void ErrorReportShowsAMessageAddedOnPostBack()
         {
-            // W4 (error report): 070's precompiled test page and error-report control, rendered with the site's master;
+            // Error report: 070's precompiled test page and error-report control, rendered with the site's master;
             // a post back adds a message, which the error report hands to the browser.
             string page = _site.Client.GetStringAsync("Test/ErrorReportTest.aspx").Result;
             var form = new FormUrlEncodedContent(new[]
@@ -245,7 +245,7 @@ namespace WebUI.Tests
         [Fact]
         public void WorkflowUsersGridAsksForItsRowsAndStopsAtTheWorkflowUserQuery()
         {
-            // W14 (workflow users): 070's precompiled admin test page hosts the precompiled WorkflowUsers control (012's
+            // Workflow users: 070's precompiled admin test page hosts the precompiled WorkflowUsers control (012's
             // code-behind), which renders its user grid; the grid's row request reaches BindUserGrid, whose query of the
             // workflow users needs the data session (no tenant without a signed-in user's DataKey claim), so the site's
             // exception page shows that stop.
@@ -381,7 +381,7 @@ namespace WebUI.Tests
         [Fact]
         public void SystemConnectorsPanelRendersItsColumnsAndShowsTheReadFailureInThePanel()
         {
-            // W7: 070's Setup/SystemConnectors.ascx on 012's SystemConnectors, bound as the setup page binds it. Its
+            // 070's Setup/SystemConnectors.ascx on 012's SystemConnectors, bound as the setup page binds it. Its
             // "Connector Type" column is named only by its MappingName, and its header renders under that name; the
             // connectors' read needs the data session (no tenant), which the panel shows in its own exception display.
             var response = _site.Client.GetAsync("TestHosts/SystemConnectorsHost.aspx").Result;
@@ -395,7 +395,7 @@ namespace WebUI.Tests
         [Fact]
         public void FtpServersPanelRendersItsButtonBarAndShowsTheReadFailureInThePanel()
         {
-            // W7: 070's Setup/FTPServers.ascx on 012's FTPServers, bound as the setup page binds it: the grid's navigator
+            // 070's Setup/FTPServers.ascx on 012's FTPServers, bound as the setup page binds it: the grid's navigator
             // bar carries the markup's items (Delete is the fourth), and the servers' read stops at the missing tenant,
             // shown in the panel's exception display.
             var response = _site.Client.GetAsync("TestHosts/FTPServersHost.aspx").Result;
@@ -408,7 +408,7 @@ namespace WebUI.Tests
         [Fact]
         public void LookupTableMaintPanelBuildsItsGridAndStopsAtTheSignedInUserForItsTables()
         {
-            // W8: 070's precompiled setup_lookuptablemaint_ascx builds its grid's columns and binds as the setup page binds
+            // 070's precompiled setup_lookuptablemaint_ascx builds its grid's columns and binds as the setup page binds
             // it; the drop-down of lookup tables asks for the signed-in user (AllowedJobs), whose read needs the data
             // session (no tenant), so the site's exception page shows that stop.
             var response = _site.Client.GetAsync("TestHosts/LookupTableMaintHost.aspx").Result;
@@ -452,7 +452,7 @@ namespace WebUI.Tests
         [Fact]
         public void DeletingAStoredAttachmentRemovesThatAttachmentAndNotTheOneAtItsIdsPosition()
         {
-            // W14 (document viewer): the delete of a stored attachment (Id 1) goes to 012's DocumentAttachmentService,
+            // Document viewer: the delete of a stored attachment (Id 1) goes to 012's DocumentAttachmentService,
             // which removes that attachment; the attachment at list position 1 (Id 9) stays.
             string items = _site.Client.GetStringAsync("TestHosts/AttachmentDeleteHost.aspx?id=1").Result;
             Assert.Contains("attachment [7]", items);
