@@ -881,22 +881,22 @@ namespace Pelrobex.IManWebUI
             {
                 ArrayList errors = new ArrayList();
                 string hdrLenStr = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_HDRLEN);
-                // When parsing fails, TryParse sets num to 0, so the control shows 0 and the error
+                // When parsing fails, TryParse sets headerLength to 0, so the control shows 0 and the error
                 // is reported with the others.
-                decimal num;
-                if (!decimal.TryParse(hdrLenStr, out num))
+                decimal headerLength;
+                if (!decimal.TryParse(hdrLenStr, out headerLength))
                 {
                     errors.Add(new FormatException(string.Format(Pelrobex.IManWebUI.Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_HDRLEN, hdrLenStr, typeof(int).Name)));
                 }
-                FieldHeaderTextBox.Value = num;
+                FieldHeaderTextBox.Value = headerLength;
 
                 string ftrLenStr = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_FILE_READ_FTRLEN);
-                decimal num2;
-                if (!decimal.TryParse(ftrLenStr, out num2))
+                decimal footerLength;
+                if (!decimal.TryParse(ftrLenStr, out footerLength))
                 {
                     errors.Add(new FormatException(string.Format(Pelrobex.IManWebUI.Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_FILE_READ_FTRLEN, ftrLenStr, typeof(int).Name)));
                 }
-                FooterTextBox.Value = num2;
+                FooterTextBox.Value = footerLength;
                 // Each binding step has its own catch, so one bad option is reported without
                 // stopping the rest from binding.
                 try

@@ -392,13 +392,13 @@ namespace Pelrobex.IManWebUI {
       if (HeirarchicalDataSet()) {        
         List<string> onChangeFieldValues = ReadInitiator.OnChangeFieldValues();
 
-        int Total7 = onChangeFieldValues.Count;
+        int onChangeFieldCount = onChangeFieldValues.Count;
 
         strBuilder.Append("<table border=\"0\" width=\"100%\" cellspacing=\"0\" cellpadding=\"0\">");
         strBuilder.Append("<tr><th width=\"30%\">ID</th><th width=\"70%\">Record Type [" + System.Web.HttpUtility.HtmlEncode(HeirarchyFldDropDown.SelectedValue) + "]</th></tr>");
         // Rows are numbered from 1 and alternate odd and even classes starting at "odd"; both the
         // header value and the cell values are HTML encoded.
-        for (int i = 0; i < Total7; i++)
+        for (int i = 0; i < onChangeFieldCount; i++)
         {
           string onChangeFieldValue = onChangeFieldValues[i];
           if (i % 2 != 0)

@@ -1045,11 +1045,11 @@ namespace Pelrobex.IManWebUI
                     if (hierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat)
                     {
                         int fieldPos = -1;
-                        var jos = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS);
+                        var onChangePos = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS);
 						// On a failed parse TryParse sets fieldPos to 0, which leaves the field
 						// selection unchanged.
-						if(!int.TryParse(jos, out fieldPos))
-                            err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, jos, typeof(int).Name))); 
+						if(!int.TryParse(onChangePos, out fieldPos))
+                            err.Add(new FormatException(String.Format(Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION, GlobalResources.XML_ATTR_CSV_READ_TRANHDR_ONCHANGEPOS, onChangePos, typeof(int).Name))); 
                         PopulateFieldListForHeirarchy(ReadInitiator.FieldNames(), fieldPos);
                         
                         string parentId = transDef.ParentRecordId;

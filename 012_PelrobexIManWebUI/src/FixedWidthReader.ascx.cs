@@ -956,9 +956,9 @@ namespace Pelrobex.IManWebUI
                 FieldHeaderTextBox.Value = hdrLength;
 
                 string footerLen = _transformDef.Options.GetProperty(GlobalResources.XML_ATTR_FILE_READ_FTRLEN);
-                decimal fterLength;
+                decimal footerLength;
 
-                if (!decimal.TryParse(footerLen, out fterLength))
+                if (!decimal.TryParse(footerLen, out footerLength))
                 {
                     typeErrors.Add(new FormatException(string.Format(
                         Pelrobex.IManWebUI.Resources.Exceptions.TRANSFORM_BIND_FORMAT_EXCEPTION,
@@ -967,7 +967,7 @@ namespace Pelrobex.IManWebUI
                         typeof(int).Name)));
                 }
 
-                FooterTextBox.Value = fterLength;
+                FooterTextBox.Value = footerLength;
 
                 // If the heirarchy option cannot be read, the form falls back to flat and reports
                 // the bad value.

@@ -962,10 +962,10 @@ namespace Pelrobex.IManWebUI
             ctls.Add(new CtlEnable { Id = CancelRecordButton.ClientID, Enabled = !enable });
             tLayout.Controls = ctls;
 
-            string tStipInfo = Pelrobex.Utils.Xml.JSONConverter.SerializeObject(tLayout);
+            string layoutJson = Pelrobex.Utils.Xml.JSONConverter.SerializeObject(tLayout);
             // The script guards on _tfmLayout, so it does nothing on pages without that client
             // object.
-            string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + tStipInfo + "); };";
+            string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + layoutJson + "); };";
             ScriptManager.RegisterStartupScript(Page, typeof(Page), ClientID + Guid.NewGuid().ToString(), script, true);
         }
 

@@ -131,9 +131,9 @@ namespace Pelrobex.IManWebUI.Controls
 
                 // EscapeHtml escapes characters such as '<' and '>' in strings so values cannot
                 // break out of the script block.
-                var serializ8Options = JsonConvert.SerializeObject(options, Formatting.None, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeHtml });
+                var serializedOptions = JsonConvert.SerializeObject(options, Formatting.None, new JsonSerializerSettings { StringEscapeHandling = StringEscapeHandling.EscapeHtml });
 
-                var script = "AutoComplete(" + serializ8Options + ");";
+                var script = "AutoComplete(" + serializedOptions + ");";
 
                 // The key includes ClientID, so each instance registers its own init script
                 // exactly once.

@@ -105,8 +105,8 @@ namespace Pelrobex.IManWebUI.Controls
 
 				// Angle brackets are escaped so item text cannot close the surrounding script
 				// block.
-				var serializ8Options = EscapeMarkupInJson(JSONConverter.SerializeObject(options));
-				var script = "var selectableListControl" + UniqueID + " = new SelectableListCtl(" + serializ8Options + ");";
+				var serializedOptions = EscapeMarkupInJson(JSONConverter.SerializeObject(options));
+				var script = "var selectableListControl" + UniqueID + " = new SelectableListCtl(" + serializedOptions + ");";
 
 				// A new GUID in the key makes every call register a separate startup script rather
 				// than replacing an earlier one.

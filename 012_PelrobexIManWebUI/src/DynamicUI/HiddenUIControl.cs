@@ -81,9 +81,9 @@ namespace Pelrobex.IManWebUI.DynamicUI
         /// </summary>
         public override void GenerateControl(PlaceHolder placeholder)
         {
-            Controls.HiddenCtl hiddnCtl = new Controls.HiddenCtl();
-            hiddnCtl.ID = placeholder.ID + HIDDEN_CTL_ID;
-            placeholder.Controls.Add(hiddnCtl);
+            Controls.HiddenCtl hiddenCtl = new Controls.HiddenCtl();
+            hiddenCtl.ID = placeholder.ID + HIDDEN_CTL_ID;
+            placeholder.Controls.Add(hiddenCtl);
         }
 
         public override object GetControlValue(PlaceHolder placeholder)

@@ -80,12 +80,12 @@ namespace Pelrobex.IManWebUI.Setup
         public void Save(Record record)
         {
             string lookupId = LookupId;            
-            foreach(Record record1 in FieldSetup.Table.Records)
+            foreach(Record fieldRow in FieldSetup.Table.Records)
             {
                 // FieldId is stored as text because the DataTable columns are untyped; Convert
                 // parses it back to int and throws if it is missing or not numeric.
-                int fieldId = Convert.ToInt32(record1.GetValue("FieldId"));                
-                GridRowRecordDynamicField fldRowRecord = new GridRowRecordDynamicField(lookupId, record1, fieldId);
+                int fieldId = Convert.ToInt32(fieldRow.GetValue("FieldId"));                
+                GridRowRecordDynamicField fldRowRecord = new GridRowRecordDynamicField(lookupId, fieldRow, fieldId);
                 GridRecordDynamicField fldRecord = new GridRecordDynamicField(lookupId, record, fieldId);
 
                 fldRecord.FieldType = fldRowRecord.FieldType;

@@ -311,12 +311,12 @@ namespace Pelrobex.IManWebUI.Setup
             {
                 return string.Empty;
             }
-            object obj2 = record.GetValue(fieldName);
-            if (obj2 == null)
+            object value = record.GetValue(fieldName);
+            if (value == null)
             {
                 return string.Empty;
             }
-            return obj2.ToString();
+            return value.ToString();
         }
 
         /// <summary>
