@@ -64,13 +64,12 @@ namespace Pelrobex.IManWebUI {
 		public string AssemblyName { get; set; }
 
 		public object Clone() {
-			NodeTag clone = new NodeTag(TransformType,
+			return new NodeTag(TransformType,
 				NodeHashCode,
 				TransformSubType,
 				AssemblyName) {
 					UnknownTransform = UnknownTransform
 				};
-			return clone;
 		}
 
 		/// <summary>

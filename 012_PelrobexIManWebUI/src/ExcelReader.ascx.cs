@@ -724,13 +724,12 @@ namespace Pelrobex.IManWebUI
 
         protected List<KeyValuePair<Enum, String>> MappingStyles()
         {
-            var list = new List<KeyValuePair<Enum, String>> {
+            return new List<KeyValuePair<Enum, String>> {
                                                   new KeyValuePair<Enum,String>(
                                                       MappingStylesType.eByFieldHeadingLoose, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingLoose)),
                                                   new KeyValuePair<Enum,String>(
                                                       MappingStylesType.eByFieldHeadingStrict, ResourceEnumConverter.ConvertToString(MappingStylesType.eByFieldHeadingStrict))
             };
-            return list;
         }
 
         /// <summary>

@@ -216,12 +216,11 @@ namespace Pelrobex.IManWebUI
             // rows here; Save writes them back with the matching ToKeyValueString.
             System.Collections.Generic.Dictionary<string, string> headers = Pelrobex.Utils.ConnectionStringParser.ParseStringIntoTokens(_controller.GetProperty("httpheaders"), true);
 
-            List<Controls.HttpHeaderItem> returnValue = headers.Select(kp => new Controls.HttpHeaderItem
+            return headers.Select(kp => new Controls.HttpHeaderItem
             {
                 HeaderName = kp.Key
               , Value      = kp.Value
             }).ToList();
-            return returnValue;
         }
 
         protected string GetProperty(string propertyName)

@@ -36,8 +36,7 @@ namespace Pelrobex.IManWebUI
     {
       get
       {
-        bool _commitNoData = TransformDefinition.Options.GetProperty<bool>( GlobalResources.XML_ATTR_WRITER_FILE_NO_TRAN  );
-        return _commitNoData;
+        return TransformDefinition.Options.GetProperty<bool>( GlobalResources.XML_ATTR_WRITER_FILE_NO_TRAN  );
       }
     }
 
@@ -49,8 +48,7 @@ namespace Pelrobex.IManWebUI
         if (!TransformDefinition.Options.HasProperty("batchsize"))
           return 0;
 
-        int _batchSize = TransformDefinition.Options.GetProperty<int>("batchsize");
-        return _batchSize;
+        return TransformDefinition.Options.GetProperty<int>("batchsize");
       }
     }
 

@@ -344,8 +344,7 @@ namespace Pelrobex.Workflow
 
         private TransactionIterator GenerateSourceIterator(Transaction headerTransaction)
         {
-            TransactionIterator result = new TransactionIterator(headerTransaction.Data.OwnerDocument, _sourceDef, WorkflowServices.ConfigurationServices);
-            return result;
+            return new TransactionIterator(headerTransaction.Data.OwnerDocument, _sourceDef, WorkflowServices.ConfigurationServices);
         }
 
         private static DocumentMatchDefinition GetMatchDefinition(TransformDefinition transformDefinition)

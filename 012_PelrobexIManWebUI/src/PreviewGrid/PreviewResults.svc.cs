@@ -22,8 +22,7 @@ namespace Pelrobex.IManWebUI.PreviewGrid
         {
             try
             {
-                var results = GetPreviewResult(transformId);
-                return results;
+                return GetPreviewResult(transformId);
             }
             catch (Exception exc)
             {

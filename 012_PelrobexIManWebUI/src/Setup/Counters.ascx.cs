@@ -141,8 +141,7 @@ namespace Pelrobex.IManWebUI.Setup
                     var counterGenerator = new CounterGenerator(lookupCounterDto, Mediator, null);
                     // GetNextSequence is called with true for display. Whether it also advances
                     // the counter depends on CounterGenerator.
-                    var nextNumber = await counterGenerator.GetNextSequence(true);
-                    return nextNumber;
+                    return await counterGenerator.GetNextSequence(true);
 
                 }; // executeGetNextNumberAsync
 

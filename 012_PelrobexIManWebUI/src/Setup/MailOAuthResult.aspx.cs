@@ -62,8 +62,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         private AuthorisationResult GetAuthentication()
         {
-            AuthorisationResult authResult = this.ConnectorAuthRequester.GetResult(MailOAuthModel.Instance.RequestId.ToString(), null);
-            return authResult;
+            return this.ConnectorAuthRequester.GetResult(MailOAuthModel.Instance.RequestId.ToString(), null);
         }
     }
 }

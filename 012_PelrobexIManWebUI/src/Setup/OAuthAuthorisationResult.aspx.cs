@@ -73,8 +73,7 @@ namespace Pelrobex.IManWebUI.Setup
 
         private AuthorisationResult GetAuthentication()
         {
-            AuthorisationResult authResult = this.ConnectorAuthRequester.GetResult(ConnectorAuthorisationModel.Instance.RequestId.ToString(), null);
-            return authResult;
+            return this.ConnectorAuthRequester.GetResult(ConnectorAuthorisationModel.Instance.RequestId.ToString(), null);
         }
     }
 }

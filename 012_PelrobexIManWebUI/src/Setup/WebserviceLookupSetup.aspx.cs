@@ -152,10 +152,9 @@ namespace Pelrobex.IManWebUI.Setup
         protected List<HttpHeaderItem> Items(GridFormEditCell container)
         {
             var rtnVal = ConnectionStringParser.ParseStringIntoTokens(GetFieldValue(FIELD_HDRS, container), true);
-            var rtnLst = rtnVal
+            return rtnVal
                 .Select(kp => new HttpHeaderItem { HeaderName = kp.Key, Value = kp.Value })
                 .ToList();
-            return rtnLst;
         }
 
         protected List<KeyValuePair<Enum, string>> ContentTypes()

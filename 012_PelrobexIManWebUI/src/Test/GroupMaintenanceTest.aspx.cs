@@ -115,8 +115,7 @@ namespace Pelrobex.IManWebUI.Test
             TransformDefinition transDef = new TransformDefinition(DEF_STR);
             // FieldByName looks up the field by its name attribute, so renaming WorkflowGroup in
             // the XML breaks this lookup.
-            TransformRecordField fld = transDef[0].FieldByName("WorkflowGroup");
-            return fld;
+            return transDef[0].FieldByName("WorkflowGroup");
         }
     }
 }

@@ -22,36 +22,26 @@ namespace Pelrobex.IManWebUI.WebServices
 
         public async Task<CustomPropertySetDto> GetCustomPropertySet(int customPropertySetId)
         {
-            CustomPropertySetDto result =
-                await _mediator.Send(new GetCustomPropertySetRequest(customPropertySetId)).ConfigureAwait(false);
-            return result;
+            return await _mediator.Send(new GetCustomPropertySetRequest(customPropertySetId)).ConfigureAwait(false);
         }
 
         public async Task<IEnumerable<CustomPropertySetDto>> GetCustomPropertySets()
         {
-            IEnumerable<CustomPropertySetDto> result =
-                await _mediator.Send(new GetAllRequest()).ConfigureAwait(false);
-            return result;
+            return await _mediator.Send(new GetAllRequest()).ConfigureAwait(false);
         }
 
         public async Task<CustomPropertySetDto> AddOrUpdateCustomPropertySet(CustomPropertySetDto customPropertySet)
         {
-            CustomPropertySetDto updatedCustomPropertySet =
-                await _mediator.Send(new AddUpdateCommand(customPropertySet)).ConfigureAwait(false);
-            return updatedCustomPropertySet;
+            return await _mediator.Send(new AddUpdateCommand(customPropertySet)).ConfigureAwait(false);
         }
 
         public async Task<bool> CanDeleteCustomPropertySet(int customPropertySetId)
         {
-            bool canDelete =
-                await _mediator.Send(new CanDeleteCustomPropertySetRequest(customPropertySetId)).ConfigureAwait(false);
-            return canDelete;
+            return await _mediator.Send(new CanDeleteCustomPropertySetRequest(customPropertySetId)).ConfigureAwait(false);
         }
         public async Task<bool> DeleteCustomPropertySet(int customPropertySetId)
         {
-            bool successful =
-                await _mediator.Send(new DeleteCommand(customPropertySetId)).ConfigureAwait(false);
-            return successful;
+            return await _mediator.Send(new DeleteCommand(customPropertySetId)).ConfigureAwait(false);
         }
     }
 }

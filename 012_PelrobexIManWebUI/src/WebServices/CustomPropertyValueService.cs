@@ -23,8 +23,7 @@ namespace Pelrobex.IManWebUI.WebServices
 
         public async Task<WebUserDto> GetWebUser(string webUserId)
         {
-            WebUserDto logon = await _mediator.Send(new GetByIdRequest(webUserId)).ConfigureAwait(false);
-            return logon;
+            return await _mediator.Send(new GetByIdRequest(webUserId)).ConfigureAwait(false);
         }
 
         public async Task<IEnumerable<CustomPropertyValueDto>> GetCustomPropertyValues(string webUserId)
@@ -34,9 +33,7 @@ namespace Pelrobex.IManWebUI.WebServices
 
         public async Task<CustomPropertyValueDto> UpdateCustomPropertyValue(CustomPropertyValueDto customPropertyValue)
         {
-            CustomPropertyValueDto property =
-                await _mediator.Send(new UpdatePropertyValueCommand(customPropertyValue)).ConfigureAwait(false);
-            return property;
+            return await _mediator.Send(new UpdatePropertyValueCommand(customPropertyValue)).ConfigureAwait(false);
         }
     }
 }

@@ -22,19 +22,16 @@ namespace Pelrobex.IManWebUI.WebServices
 
         public async Task<IEnumerable<HttpListenerEndpointDto>> GetHttpListenerEndpoints()
         {
-            IEnumerable<HttpListenerEndpointDto> endpoints = await _mediator.Send(new GetAllRequest()).ConfigureAwait(false);
-            return endpoints;
+            return await _mediator.Send(new GetAllRequest()).ConfigureAwait(false);
         }
 
         public async Task<HttpListenerEndpointDto> AddOrUpdateHttpListenerEndpoint(HttpListenerEndpointDto endpoint)
         {
-            HttpListenerEndpointDto updatedEndpoint = await _mediator.Send(new AddUpdateCommand(endpoint)).ConfigureAwait(false);
-            return updatedEndpoint;
+            return await _mediator.Send(new AddUpdateCommand(endpoint)).ConfigureAwait(false);
         }
         public async Task<bool> DeleteHttpListenerEndpoint(string httpListenerEndpointId)
         {
-            bool successful = await _mediator.Send(new DeleteCommand(httpListenerEndpointId)).ConfigureAwait(false);
-            return successful;
+            return await _mediator.Send(new DeleteCommand(httpListenerEndpointId)).ConfigureAwait(false);
         }
         public async Task<IEnumerable<KeyValuePair<int, string>>> GetCustomPropertySets(string httpListenerEndpointId)
         {
@@ -57,14 +54,12 @@ namespace Pelrobex.IManWebUI.WebServices
         }
         public async Task<bool> IsUniqueRoute(IsUniqueRouteDto isUniqueRouteDto)
         {
-            bool result = await _mediator.Send(new IsRouteUniqueRequest(isUniqueRouteDto)).ConfigureAwait(false);
-            return result;
+            return await _mediator.Send(new IsRouteUniqueRequest(isUniqueRouteDto)).ConfigureAwait(false);
         }
         private async Task<bool> IsCustomPropertySetIdDdEnabled(HttpListenerEndpointDto endpoint)
         {
-            bool result = await
+            return await
                  _mediator.Send(new CanCustomPropertySetChangeRequest(endpoint.HttpListenerEndpointId)).ConfigureAwait(false);
-            return result;
         }
     }
 }

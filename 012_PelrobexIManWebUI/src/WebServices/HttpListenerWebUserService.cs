@@ -20,22 +20,17 @@ namespace Pelrobex.IManWebUI.WebServices
 
         public async Task<IEnumerable<PermittedWebUserDto>> SelectedUsers(string httpEndpointId)
         {
-            IEnumerable<PermittedWebUserDto> users =
-                await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, true)).ConfigureAwait(false);
-            return users;
+            return await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, true)).ConfigureAwait(false);
         }
 
         public async Task<IEnumerable<PermittedWebUserDto>> DeselectedUsers(string httpEndpointId)
         {
-            IEnumerable<PermittedWebUserDto> users =
-                await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, false)).ConfigureAwait(false);
-            return users;
+            return await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, false)).ConfigureAwait(false);
         }
 
         public async Task<bool> SaveEndpointWebUsers(string httpEndpointId, IEnumerable<PermittedWebUserDto> selectedUsers)
         {
-            bool successful = await _mediator.Send(new SavePermittedWebUsersCommand(httpEndpointId, selectedUsers)).ConfigureAwait(false);
-            return successful;
+            return await _mediator.Send(new SavePermittedWebUsersCommand(httpEndpointId, selectedUsers)).ConfigureAwait(false);
         }
     }
 }

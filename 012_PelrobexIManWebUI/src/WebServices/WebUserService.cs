@@ -21,23 +21,20 @@ namespace Pelrobex.IManWebUI.WebServices
 
         public async Task<IEnumerable<WebUserDto>> GetWebUsers()
         {
-            IEnumerable<WebUserDto> webUsers = await _mediator.Send(new GetAllRequest()).ConfigureAwait(false);
-            return webUsers;
+            return await _mediator.Send(new GetAllRequest()).ConfigureAwait(false);
         }
 
         public async Task<string> GetNewGuid() => await Task.FromResult(Guid.NewGuid().ToString().ToLowerInvariant());
 
         public async Task<WebUserDto> AddOrUpdateWebUser(WebUserDto webUser)
         {
-            WebUserDto updatedWebUser = await _mediator.Send(new AddUpdateCommand(webUser))
+            return await _mediator.Send(new AddUpdateCommand(webUser))
                 .ConfigureAwait(false);
-            return updatedWebUser;
         }
 
         public async Task<bool> DeleteWebUser(string webUserId)
         {
-            bool successful = await _mediator.Send(new DeleteCommand(webUserId)).ConfigureAwait(false);
-            return successful;
+            return await _mediator.Send(new DeleteCommand(webUserId)).ConfigureAwait(false);
         }
     }
 }

@@ -87,16 +87,14 @@ namespace Pelrobex.IManWebUI.HttpHandlers.Concur
         private SystemConnectorDTO GetSystemConnector(string connectorId)
         {
             SystemConnector connector = HibernateQuery.Retrieve<SystemConnector>(SessionBuilderFactory.CurrentBuilder, connectorId, true);
-            SystemConnectorDTO system = new SystemConnectorDTO { SystemId = connector.Id };
-            return system;
+            return new SystemConnectorDTO { SystemId = connector.Id };
         }
 
         private WebserviceBehaviour GetWebServiceBehaviour(Utils.DTO.SystemConnectorDTO system)
         {
             // Connector settings are looked up by the system id of the connector built from the
             // given id.
-            WebserviceBehaviour connector = HibernateQuery.Retrieve<WebserviceBehaviour>(SessionBuilderFactory.CurrentBuilder, system.SystemId, true);
-            return connector;
+            return HibernateQuery.Retrieve<WebserviceBehaviour>(SessionBuilderFactory.CurrentBuilder, system.SystemId, true);
         }
 
         private string GetRequestURL(string entryId)
