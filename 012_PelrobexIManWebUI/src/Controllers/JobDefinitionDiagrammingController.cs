@@ -182,7 +182,7 @@ namespace Pelrobex.IManWebUI.Controllers
                     _jobDef.DeleteTransformByHash(nodeHash);
                     // The definition was read before deletion, so its type is still known here;
                     // only readers of this sub type ask the mediator to detach the job.
-                    if (transformDefinition.TransformType == TransformTypes.eRead && transformDefinition.TransformSubType == 13 && _mediator != null)
+                    if (transformDefinition.TransformType == TransformTypes.eRead && transformDefinition.TransformSubType == (int)eInputReaderType.eHttpRequestReader && _mediator != null)
                         await _mediator.Send(new DisassociateJobCommand(_jobDef.JobId));
                 }
             }

@@ -104,11 +104,11 @@ namespace Pelrobex.IManWebUI.Design
 
                 _jobDef.DeleteTransformByHash(hash);
 
-                // The job is sent the DisassociateJobCommand only after a Reader of sub-type 13
+                // The job is sent the DisassociateJobCommand only after an HTTP request reader
                 // has been deleted. The transform is already gone from the job when the command is
                 // sent.
                 if (tfmDef.TransformType == TransformTypes.eRead
-                        && tfmDef.TransformSubType == 13
+                        && tfmDef.TransformSubType == (int)eInputReaderType.eHttpRequestReader
                         && _mediator != null) {
                     await _mediator.Send(new DisassociateJobCommand(_jobDef.JobId));
                 }

@@ -57,7 +57,7 @@ namespace Pelrobex.IManWebUI.Setup
                 SqlException ex = (SqlException)evexception;
                 // SQL Server error 2627 is a unique or primary key violation, reported with the
                 // counter id typed into the form.
-                if (ex.Number == 2627)
+                if (ex.Number == (int)SqlExceptionInfo.PRIMARY_KEY_VIOLATION)
                 {
                     TextBox countersid = CountersGrid.FormEditCell.FindControl("CountersIdTB") as TextBox;
                     this.exception = string.Format(Resources.Exceptions.SETUP_CTL_DUPLICATE_PKEY, countersid.Text);

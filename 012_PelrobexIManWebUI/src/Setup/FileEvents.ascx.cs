@@ -41,7 +41,7 @@ namespace Pelrobex.IManWebUI.Setup
 
 				// SQL Server error 2627 is a primary key or unique constraint violation, so the
 				// entered watch ID already exists.
-				if (sqlEx.Number == 2627)
+				if (sqlEx.Number == (int)SqlExceptionInfo.PRIMARY_KEY_VIOLATION)
 				{
 					TextBox idText = FileEventGrid.FormEditCell.FindControl("WatchIDTB") as TextBox;
 

@@ -176,7 +176,7 @@ namespace Pelrobex.IManWebUI.Setup
                 SqlException ex = (SqlException)evexception;
                 // SQL Server error 2627 is a unique or primary key violation, shown as a duplicate
                 // lookup key message naming the key being added.
-                if (ex.Number == 2627)
+                if (ex.Number == (int)SqlExceptionInfo.PRIMARY_KEY_VIOLATION)
                 {
                     var currecord = e.Table.AddNewRecord;
                     var lookupId = string.Empty;

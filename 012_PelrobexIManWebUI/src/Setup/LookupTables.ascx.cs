@@ -53,7 +53,7 @@ namespace Pelrobex.IManWebUI.Setup
 
                 // SQL Server error 2627 is a unique or primary key violation, reported with the
                 // entered lookup table id.
-                if (sqlException.Number == 2627)
+                if (sqlException.Number == (int)SqlExceptionInfo.PRIMARY_KEY_VIOLATION)
                 {
                     exception = String.Format(MessageRes.SETUP_CTL_DUPLICATE_PKEY, HttpUtility.HtmlEncode(LookupTablesIdTB.Text));
                 }

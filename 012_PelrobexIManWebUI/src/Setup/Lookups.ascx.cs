@@ -31,7 +31,7 @@ namespace Pelrobex.IManWebUI.Setup
 
                 // SQL Server error 2627 is a unique or primary key violation, so the message names
                 // the lookup id that was entered instead of the raw server text.
-                if (sqlException.Number == 2627)
+                if (sqlException.Number == (int)SqlExceptionInfo.PRIMARY_KEY_VIOLATION)
                 {
                     TextBox lockupsIdTB = LookupsGrid.FormEditCell.FindControl("LookupsIdTB") as TextBox;
                     exception = String.Format(MessageRes.SETUP_CTL_DUPLICATE_PKEY, HttpUtility.HtmlEncode(lockupsIdTB.Text));
