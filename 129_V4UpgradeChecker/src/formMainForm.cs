@@ -319,9 +319,9 @@ namespace V4UpgradeChecker
                 {
                     AddEntryToGrid(dt, Severity.Message, entry.JobId, Resource.HAS_FLATTEN, Resource.FLATTEN_LINK);
                 } 
-                // An eWrite transform is reported only when its subtype is exactly 2.
+                // An eWrite transform is reported only when its subtype is exactly eDBWriter.
                 if (transformDefinition.TransformType == TransformTypes.eWrite &&
-                                                                 transformDefinition.TransformSubType == 2)
+                                                                 transformDefinition.TransformSubType == (int)eOutputWriterType.eDBWriter)
                 {
                     AddEntryToGrid(dt, Severity.Message, entry.JobId, Resource.HAS_DB_WRITER, Resource.DB_WRITE);
                 }
