@@ -119,7 +119,7 @@ namespace Pelrobex.IManWebUI
             string script = "if (_tfmLayout) { _tfmLayout.enableControls(" + str + "); };";
             // A fresh Guid is added to the script key so that several calls in one request each
             // register their own script instead of being dropped as duplicates.
-            ScriptManager.RegisterStartupScript(this.Page, (Type)typeof(Page), this.ClientID + Guid.NewGuid().ToString(), script, true);
+            ScriptManager.RegisterStartupScript(this.Page, typeof(Page), this.ClientID + Guid.NewGuid().ToString(), script, true);
         }
 
         private FieldMappingGridState FieldMappingGridState

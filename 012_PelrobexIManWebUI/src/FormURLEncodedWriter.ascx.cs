@@ -337,7 +337,7 @@ namespace Pelrobex.IManWebUI {
 			if ((value == null) || (value is System.DBNull) || ((value as String) == "")) {
 				return FormUrlMultipartParameterType.Field;
 			}
-			return (Pelrobex.Resources.FormUrlMultipartParameterType)Utils.Converter.ConvertTo<Pelrobex.Resources.FormUrlMultipartParameterType>(value);
+			return Utils.Converter.ConvertTo<Pelrobex.Resources.FormUrlMultipartParameterType>(value);
 		}
 
 		protected List<KeyValuePair<Enum, String>> GetFieldTypeList() {
@@ -476,7 +476,7 @@ namespace Pelrobex.IManWebUI {
 		}
 
 		protected Pelrobex.Resources.WriterRewriteType RewriteType() {
-			return (Pelrobex.Resources.WriterRewriteType)Pelrobex.Utils.Converter.
+			return Pelrobex.Utils.Converter.
 				ConvertTo<Pelrobex.Resources.WriterRewriteType>(this.ResponseTypeDropDown.SelectedValue);
 		}
 
@@ -493,7 +493,7 @@ namespace Pelrobex.IManWebUI {
 		}
 
 		protected Pelrobex.Resources.PostURLType FormPostURLType() {
-			return (Pelrobex.Resources.PostURLType)Pelrobex.Utils.Converter.
+			return Pelrobex.Utils.Converter.
 				ConvertTo<Pelrobex.Resources.PostURLType>(this.PostURLTypeDropDown.SelectedValue);
 		}
  

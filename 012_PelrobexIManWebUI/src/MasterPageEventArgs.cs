@@ -24,7 +24,7 @@ namespace Pelrobex.IManWebUI
         {
             EventType = (MasterPageEventEnum) info.GetValue(SERIALISE_EVENTTYPE_NAME,typeof(MasterPageEventEnum));
             // Tag must itself be serializable, or saving this object fails.
-            Tag = (object) info.GetValue(SERIALISE_TAG_NAME,typeof(object));
+            Tag = info.GetValue(SERIALISE_TAG_NAME,typeof(object));
             Cancel = info.GetBoolean(SERIALISE_CANCEL_NAME);
         }
 

@@ -305,7 +305,7 @@ namespace Pelrobex.IManWebUI.Schedule
 
             Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/UserOptions.js");
 
-            var script = (string) $"var _userOptions = _userOptions || new UserOptions('..', '{HttpUtility.JavaScriptStringEncode(userDto.Options)}');";
+            var script = $"var _userOptions = _userOptions || new UserOptions('..', '{HttpUtility.JavaScriptStringEncode(userDto.Options)}');";
             ScriptManager.RegisterStartupScript(this, typeof(IntManAdmin), "userOptsStartup", script, true);
 
             Pelrobex.IManWebUI.Controls.ScriptUtils.RegisterClientScript(this, "/jscript/ScreenDivider.js");

@@ -239,7 +239,7 @@ namespace Pelrobex.IManWebUI.Setup
                 eSystemTypeEnum sysType = (eSystemTypeEnum)Enum.Parse(typeof(eSystemTypeEnum), sysVal.ToString());
 
                 //Return the SelectIndex of the enum type selected, substracting 1 to exclude the undefined type
-                return System.Convert.ToInt32((eSystemTypeEnum)(sysType - 1));
+                return System.Convert.ToInt32(sysType - 1);
             }
             return 0;
         }

@@ -389,7 +389,7 @@ namespace Pelrobex.IManWebUI.Setup
     /// <returns>the password</returns>
     private string GetPasswordCtlValue()
     {
-      return ((PasswordField)this.GetEditControl<PasswordField>(EDIT_CTL_PASSWORD)).Password;
+      return this.GetEditControl<PasswordField>(EDIT_CTL_PASSWORD).Password;
     }
 
     /// <summary>

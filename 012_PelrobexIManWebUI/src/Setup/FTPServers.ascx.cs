@@ -169,48 +169,48 @@ namespace Pelrobex.IManWebUI.Setup
 				if (isAppendMode)
 				{
 					record.SetValue(FIELD_ID, idText.Text);
-					((FTPServerSettings)data).FTPId = idText.Text;
+					data.FTPId = idText.Text;
 				}
 
 				TextBox descText = FTPServerGrid.FormEditCell.FindControl(CTL_DESC) as TextBox;
 				record.SetValue(FIELD_DESCRIPTION, descText.Text);
-				((FTPServerSettings)data).Description = descText.Text;
+				data.Description = descText.Text;
 
 				TextBox ftpAddressText = FTPServerGrid.FormEditCell.FindControl(CTL_ADDRESS) as TextBox;
 				record.SetValue(FIELD_ADDRESS, ftpAddressText.Text);
-				((FTPServerSettings)data).Address = ftpAddressText.Text;
+				data.Address = ftpAddressText.Text;
 
 				NumericTextbox portNumText = FTPServerGrid.FormEditCell.FindControl(CTL_PORT) as NumericTextbox;
 				record.SetValue(FIELD_PORT, Convert.ToInt32(portNumText.Value));
-				((FTPServerSettings)data).Port = Convert.ToInt32(portNumText.Value);
+				data.Port = Convert.ToInt32(portNumText.Value);
 
 				TextBox userNameText = FTPServerGrid.FormEditCell.FindControl(CTL_USER) as TextBox;
 				record.SetValue(FIELD_USERNAME, userNameText.Text);
-				((FTPServerSettings)data).UserName = userNameText.Text;
+				data.UserName = userNameText.Text;
 
 				//add password to grid and data fields
                 string pwd = GetPasswordCtlValue();
 				record.SetValue(FIELD_PASSWORD, pwd);
-				((FTPServerSettings)data).Password = pwd;
+				data.Password = pwd;
 
 				DropDownList connectionTypeDD = FTPServerGrid.FormEditCell.FindControl(CTL_CONN_TYPE) as DropDownList;
 
                 FTPConnectionType connType = (FTPConnectionType)Enum.Parse(typeof(FTPConnectionType), connectionTypeDD.SelectedValue, true);
                 record.SetValue(FIELD_CONNECTION_TYPE, connType);
-                ((FTPServerSettings)data).ConnectionType = connType;
+                data.ConnectionType = connType;
 
 
 				CheckBox sslCheckBox = FTPServerGrid.FormEditCell.FindControl(CTL_SSL) as CheckBox;
 				record.SetValue(FIELD_SSL, sslCheckBox.Checked);
-				((FTPServerSettings)data).SSL = sslCheckBox.Checked;
+				data.SSL = sslCheckBox.Checked;
 
                 sslCheckBox = FTPServerGrid.FormEditCell.FindControl(CTL_IMPLICIT_SSL) as CheckBox;
                 record.SetValue(FIELD_IMPLICIT_SSL, sslCheckBox.Checked);
-                ((FTPServerSettings)data).ImplicitSSL = sslCheckBox.Checked;
+                data.ImplicitSSL = sslCheckBox.Checked;
 
 				CheckBox sshCheckBox = FTPServerGrid.FormEditCell.FindControl(CTL_SSH) as CheckBox;
 				record.SetValue(FIELD_SSH, sshCheckBox.Checked);
-				((FTPServerSettings)data).SSH = sshCheckBox.Checked;
+				data.SSH = sshCheckBox.Checked;
 
 				TextBox sshPKeyText = FTPServerGrid.FormEditCell.FindControl(CTL_SSH_PKEY) as TextBox;
 				// Removes outer whitespace and turns CRLF into LF before encrypting, so the same
@@ -219,25 +219,25 @@ namespace Pelrobex.IManWebUI.Setup
 				// An empty key is stored as an empty string rather than an encrypted empty value.
 				s = (string.IsNullOrEmpty(s))?string.Empty:EncryptValue(s);
 				record.SetValue(FIELD_SSH_PKEY, s);
-				((FTPServerSettings)data).SSHPrivateKey = s;
+				data.SSHPrivateKey = s;
 
 				NumericTextbox connectTimeout = FTPServerGrid.FormEditCell.FindControl(CTL_CONNECT_TIMEOUT) as NumericTextbox;
 				record.SetValue(FIELD_CONNECT_TIMEOUT, Convert.ToInt32(connectTimeout.Value));
-				((FTPServerSettings)data).ConnectTimeOut = Convert.ToInt32(connectTimeout.Value);
+				data.ConnectTimeOut = Convert.ToInt32(connectTimeout.Value);
 
 				NumericTextbox idleTimeout = FTPServerGrid.FormEditCell.FindControl(CTL_IDLE_TIMEOUT) as NumericTextbox;
 				record.SetValue(FIELD_IDLE_TIMEOUT, Convert.ToInt32(idleTimeout.Value));
-				((FTPServerSettings)data).IdleTimeOut = Convert.ToInt32(idleTimeout.Value);
+				data.IdleTimeOut = Convert.ToInt32(idleTimeout.Value);
 
 				// Save inserts the entity and Update changes it. The entity is written before the
 				// grid edit ends, so a persistence failure leaves the grid edit open.
 				if (isAppendMode)
 				{
-					((FTPServerSettings)data).Save();
+					data.Save();
 				}
 				else
 				{
-					((FTPServerSettings)data).Update();
+					data.Update();
 				}
 
 				FTPServerGrid.Table.EndEdit();
