@@ -57,7 +57,7 @@ namespace Pelrobex.IManWebUI.Setup
                 SqlException ex = (SqlException)evexception;
                 // SQL Server error 2627 is a unique or primary key violation, reported with the
                 // counter id typed into the form.
-                if (ex.Number == 2627)
+                if (ex.Number == (int)SqlExceptionInfo.PRIMARY_KEY_VIOLATION)
                 {
                     TextBox countersid = CountersGrid.FormEditCell.FindControl("CountersIdTB") as TextBox;
                     this.exception = string.Format(Resources.Exceptions.SETUP_CTL_DUPLICATE_PKEY, countersid.Text);
@@ -141,8 +141,7 @@ namespace Pelrobex.IManWebUI.Setup
                     var counterGenerator = new CounterGenerator(lookupCounterDto, Mediator, null);
                     // GetNextSequence is called with true for display. Whether it also advances
                     // the counter depends on CounterGenerator.
-                    var nextNumber = await counterGenerator.GetNextSequence(true);
-                    return nextNumber;
+                    return await counterGenerator.GetNextSequence(true);
 
                 }; // executeGetNextNumberAsync
 
@@ -240,7 +239,7 @@ namespace Pelrobex.IManWebUI.Setup
                 eSystemTypeEnum sysType = (eSystemTypeEnum)Enum.Parse(typeof(eSystemTypeEnum), sysVal.ToString());
 
                 //Return the SelectIndex of the enum type selected, substracting 1 to exclude the undefined type
-                return System.Convert.ToInt32((eSystemTypeEnum)(sysType - 1));
+                return System.Convert.ToInt32(sysType - 1);
             }
             return 0;
         }

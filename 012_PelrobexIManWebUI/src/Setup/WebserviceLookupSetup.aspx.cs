@@ -152,10 +152,9 @@ namespace Pelrobex.IManWebUI.Setup
         protected List<HttpHeaderItem> Items(GridFormEditCell container)
         {
             var rtnVal = ConnectionStringParser.ParseStringIntoTokens(GetFieldValue(FIELD_HDRS, container), true);
-            var rtnLst = rtnVal
+            return rtnVal
                 .Select(kp => new HttpHeaderItem { HeaderName = kp.Key, Value = kp.Value })
                 .ToList();
-            return rtnLst;
         }
 
         protected List<KeyValuePair<Enum, string>> ContentTypes()
@@ -311,12 +310,12 @@ namespace Pelrobex.IManWebUI.Setup
             {
                 return string.Empty;
             }
-            object obj2 = record.GetValue(fieldName);
-            if (obj2 == null)
+            object value = record.GetValue(fieldName);
+            if (value == null)
             {
                 return string.Empty;
             }
-            return obj2.ToString();
+            return value.ToString();
         }
 
         /// <summary>
