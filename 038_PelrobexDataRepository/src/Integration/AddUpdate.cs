@@ -77,8 +77,7 @@ namespace Pelrobex.Data.Repository.Integration
     private long DetermineNextSequence(string jobId)
     {
       var auditLog = _repository.Query<AuditLog>().Where(i => i.ProcessId == jobId).OrderByDescending(i => i.InstanceId).FirstOrDefault();
-      var nextValue = auditLog?.InstanceId ?? 0;
-      return nextValue;
+      return auditLog?.InstanceId ?? 0;
     }
   }
 }

@@ -23,9 +23,7 @@ namespace Pelrobex.Data.Repository.Lookups
             }
 
             // A non-empty Id with no stored row also falls through to create.
-            var result = lookup == null ? await CreateLookup(request.LookupDto) : await UpdateLookupEntity(lookup, request.LookupDto);
-
-            return result;
+            return lookup == null ? await CreateLookup(request.LookupDto) : await UpdateLookupEntity(lookup, request.LookupDto);
         }
 
         private async Task<LookupDto> UpdateLookupEntity(Lookup lookupDb, LookupDto lookupDto)

@@ -22,9 +22,7 @@ namespace Pelrobex.Data.Repository.Lookups
             var query = new LookupEntry { LookupId = request.LookupEntryDto.LookupId, LookupKey = request.LookupEntryDto.LookupKey };
             var lookupEntry = await this._repository.Retrieve<LookupEntry>(query);
 
-            var result = lookupEntry == null ? await CreateLookupEntry(request.LookupEntryDto) : await UpdateLookupEntry(lookupEntry, request.LookupEntryDto);
-
-            return result;
+            return lookupEntry == null ? await CreateLookupEntry(request.LookupEntryDto) : await UpdateLookupEntry(lookupEntry, request.LookupEntryDto);
         }
 
         private async Task<LookupEntryDto> UpdateLookupEntry(LookupEntry lookupEntryDb, LookupEntryDto lookupEntryDto)

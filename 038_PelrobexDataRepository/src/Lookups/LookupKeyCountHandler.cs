@@ -24,8 +24,7 @@ namespace Pelrobex.Data.Repository.Lookups
 			// Replacing the projection with a row count turns the built query into a single 64-bit
 			// count.
 			lookupQueryCriteria.SetProjection(Projections.RowCountInt64());
-			var result = await lookupQueryCriteria.UniqueResultAsync<long>();
-			return result;
+			return await lookupQueryCriteria.UniqueResultAsync<long>();
 		}
 	}
 }

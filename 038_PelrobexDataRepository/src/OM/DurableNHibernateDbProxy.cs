@@ -103,8 +103,7 @@ namespace Pelrobex.Data.Repository.OM
         {
             try
             {
-                var entity = await GetRepository().Retrieve<T>(entityId, false, null);
-                return entity;
+                return await GetRepository().Retrieve<T>(entityId, false, null);
             }
             catch (Exception ex)
             {
@@ -225,8 +224,7 @@ namespace Pelrobex.Data.Repository.OM
         {
             try
             {
-                var entityQuery = GetRepository().Query<T>();
-                return entityQuery;
+                return GetRepository().Query<T>();
             }
             catch (Exception ex)
             {

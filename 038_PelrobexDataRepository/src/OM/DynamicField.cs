@@ -32,8 +32,7 @@ namespace Pelrobex.Data.Repository.OM
             // The id is padded to at least two digits: 5 becomes "05", and 123 stays "123".
             var fieldIdValue = fieldId.ToString("00");
             // Every "__" in the template is replaced, not just the first.
-            var fieldIdField = fieldName.Replace(FIELD_ID_PLACEHOLDER, fieldIdValue);
-            return fieldIdField;
+            return fieldName.Replace(FIELD_ID_PLACEHOLDER, fieldIdValue);
         }
     }
 }

@@ -19,9 +19,7 @@ namespace Pelrobex.Data.Repository.Pop
         {
             // A null or empty id skips the lookup and leads to an insert.
             var scheduleInDb = string.IsNullOrEmpty(request.PopDto.Id) ? null : await _repository.Retrieve<EmailServer>(request.PopDto.Id);
-            PopDto scheduleInDto = scheduleInDb == null ? await CreatePopServer(request.PopDto) : await UpdatePopServer(scheduleInDb, request.PopDto);
-
-            return scheduleInDto;
+            return scheduleInDb == null ? await CreatePopServer(request.PopDto) : await UpdatePopServer(scheduleInDb, request.PopDto);
         }
 
         private async Task<PopDto> UpdatePopServer(

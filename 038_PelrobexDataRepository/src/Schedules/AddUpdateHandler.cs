@@ -27,9 +27,7 @@ namespace Pelrobex.Data.Repository.Schedules
             {
                 scheduleInDb = await _repository.Retrieve<JobSchedule>(request.SchedulesDto.Id);
             }
-            SchedulesDto scheduleInDto = scheduleInDb == null ? await CreateSchedule(request.SchedulesDto) : await UpdateSchedule(scheduleInDb, request.SchedulesDto);
-
-            return scheduleInDto;
+            return scheduleInDb == null ? await CreateSchedule(request.SchedulesDto) : await UpdateSchedule(scheduleInDb, request.SchedulesDto);
         }
 
         private async Task<SchedulesDto> UpdateSchedule(

@@ -75,8 +75,7 @@ namespace Pelrobex.Connectors
             // update option key.
             eERPUpdateOperation updateOp = tfmDef.Options.GetProperty<eERPUpdateOperation>(GlobalResources.SYS_CONNECT_UPDATE_OP_OPT);
             object[] parameters = new object[] { tfmDef, systemConnectorDTO, testMode, onErr, updateOp };
-            ITransformProcess transformProcess = LoadConnectorObject<ITransformProcess>(assemblyName, parameters);
-            return transformProcess;
+            return LoadConnectorObject<ITransformProcess>(assemblyName, parameters);
         }
 
         /// <summary>
@@ -98,8 +97,7 @@ namespace Pelrobex.Connectors
             // The reader constructor takes its arguments in a different order from the transform
             // constructor: definition, test mode, settings.
             object[] parameters = new object[] { tfmDef, testMode, systemConnectorDTO };
-            IConnectorReader transformProcess = LoadConnectorObject<IConnectorReader>(assemblyName, parameters);
-            return transformProcess;
+            return LoadConnectorObject<IConnectorReader>(assemblyName, parameters);
         }
 
         // LoadAddin

@@ -120,8 +120,7 @@ namespace Pelrobex.JobDefinition
         {
             // The hash code is placed directly inside an XPath literal, so a value that contains a
             // single quote breaks the query.
-            var annotation = XmlHelper.GetNode(string.Format("{0}[@{1}='{2}']", ANNOTATION_NODE, "hashcode", hashCode), AnnotationOuter);
-            return annotation;
+            return XmlHelper.GetNode(string.Format("{0}[@{1}='{2}']", ANNOTATION_NODE, "hashcode", hashCode), AnnotationOuter);
         }
 
         private XmlNode CreateAnnotationsNode()

@@ -666,8 +666,7 @@ namespace Pelrobex.JobDefinition {
 
         protected int MaxFieldSize(List<string[]> textFile) {
             // An empty sample gives 0 columns instead of throwing from Max.
-            var longestLen = textFile.Select(line => line.Length).DefaultIfEmpty(0).Max();
-            return longestLen;
+            return textFile.Select(line => line.Length).DefaultIfEmpty(0).Max();
         }
 
         protected virtual bool UseFieldHeaders(string onChangeValue) {

@@ -181,8 +181,7 @@ namespace Pelrobex.JobDefinition
             {
                 this.InitialiseTransformRecords();
 
-                var diffRevisionList = new RevisionList { new RecordRevision(RevisionType.NoTransformRecordDefinition) };
-                return diffRevisionList;
+                return new RevisionList { new RecordRevision(RevisionType.NoTransformRecordDefinition) };
             }
 
             return GenerateDifferences(this.TransformDefinition.TopRecordDefinition);

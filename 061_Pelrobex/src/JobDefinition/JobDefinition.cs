@@ -640,8 +640,7 @@ namespace Pelrobex.JobDefinition {
             }
             while (HasTransformByHash(hashCode));
 
-            var result = CreateTransform(hashCode);
-            return result;
+            return CreateTransform(hashCode);
         }
 
         public TransformDefinition CreateTransform(

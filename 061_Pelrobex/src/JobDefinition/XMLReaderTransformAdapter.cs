@@ -289,9 +289,7 @@ namespace Pelrobex.JobDefinition
 
         private Dictionary<string, string> GetFieldsFromFile()
         {
-            var results = new Dictionary<string, string>();
-            
-            return results;
+            return new Dictionary<string, string>();
         }
         private void AddAttributesAsFields(TransformRecordDefinition recDef, XmlNode node, string parentName, string parentXpath)
         {

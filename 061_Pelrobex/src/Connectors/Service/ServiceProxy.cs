@@ -28,8 +28,7 @@ namespace Pelrobex.Connectors.Service
             {
                 string hostName = ConfigurationUtil.IManDataServiceURI().GetComponents(UriComponents.Host, UriFormat.Unescaped);
                 int port = ConfigurationUtil.IManDataServiceURI().Port +1;
-                var uri = new UriBuilder("net.tcp", hostName, port, CONNECTOR_PRESENTER_SVC_PATH).Uri;
-                return uri;
+                return new UriBuilder("net.tcp", hostName, port, CONNECTOR_PRESENTER_SVC_PATH).Uri;
             }
         }
 

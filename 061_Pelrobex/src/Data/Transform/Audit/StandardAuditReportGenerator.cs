@@ -50,9 +50,7 @@ namespace Pelrobex.Data.Transform.Audit
             // report.
             tfmIds.Add(string.Empty);
 
-            IEnumerable<AuditLog> entries = auditEntries.Where(x => tfmIds.Contains(x.TransformId));
-
-            return entries;
+            return auditEntries.Where(x => tfmIds.Contains(x.TransformId));
         }
     }
 }
