@@ -106,7 +106,7 @@ namespace Pelrobex.Utils.DBEvolution.Samples
             using (var fileStream = File.Create(path, (int) inputFile.Length))
             {
                 byte[] bytesInStream = new byte[inputFile.Length];
-                inputFile.Read(bytesInStream, 0, (int)bytesInStream.Length);
+                inputFile.Read(bytesInStream, 0, bytesInStream.Length);
                 fileStream.Write(bytesInStream, 0, bytesInStream.Length);
             }
         }
