@@ -35,19 +35,19 @@ namespace Pelrobex.Data.Repository.Function
             return await UpdateFunction(function, request.FunctionsDto);
         }
 
-        private async Task<FunctionsDto> UpdateFunction(Functions functionDb, FunctionsDto funtionDto)
+        private async Task<FunctionsDto> UpdateFunction(Functions functionDb, FunctionsDto functionDto)
         {
             // The row is refreshed from the database before the request values are copied onto it,
             // so the update starts from the stored state.
             await _repository.RefreshObject(functionDb);
-            var function = FunctionsMapper.Build(funtionDto, functionDb);
+            var function = FunctionsMapper.Build(functionDto, functionDb);
             await _repository.Update(function);
             return FunctionsMapper.Build(function);
         }
 
-        private async Task<FunctionsDto> CreateFunction(FunctionsDto funtionDto)
+        private async Task<FunctionsDto> CreateFunction(FunctionsDto functionDto)
         {
-            var function = FunctionsMapper.Build(funtionDto);
+            var function = FunctionsMapper.Build(functionDto);
             await _repository.Insert(function);
             return FunctionsMapper.Build(function);
         }

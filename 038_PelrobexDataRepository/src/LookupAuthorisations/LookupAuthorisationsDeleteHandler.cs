@@ -20,11 +20,11 @@ namespace Pelrobex.Data.Repository.LookupAuthorisations
         /// </summary>
         public async Task<bool> Handle(LookupAuthorisationsDeleteCommand request, System.Threading.CancellationToken cancellationToken)
         {
-            var lookupAuthorisatiosn = await _repository.Retrieve<LookupAuthorisation>(request.Id, false);
-            if (lookupAuthorisatiosn == null)
+            var lookupAuthorisation = await _repository.Retrieve<LookupAuthorisation>(request.Id, false);
+            if (lookupAuthorisation == null)
                 return false;
 
-            await _repository.Delete(lookupAuthorisatiosn);
+            await _repository.Delete(lookupAuthorisation);
             return true;
 
         }

@@ -56,7 +56,7 @@ namespace Pelrobex.Data.Repository.Lookups
             // positive Id updates it.
             if (item.Id <= 0)
             {
-                return await CreateLookupDefnition(item);
+                return await CreateLookupDefinition(item);
             }
 
             // No lookup id check is made here before the update.
@@ -74,7 +74,7 @@ namespace Pelrobex.Data.Repository.Lookups
             return LookupKeyDefinitionMapper.Build(lookupKeyDefinition);
         }
 
-        private async Task<LookupKeyDefinitionDto> CreateLookupDefnition(LookupKeyDefinitionDto lookupKeyDefinitionDto)
+        private async Task<LookupKeyDefinitionDto> CreateLookupDefinition(LookupKeyDefinitionDto lookupKeyDefinitionDto)
         {
             var lookupKeyDefinition = LookupKeyDefinitionMapper.Build(lookupKeyDefinitionDto);
 

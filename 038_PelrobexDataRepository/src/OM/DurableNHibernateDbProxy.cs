@@ -362,11 +362,11 @@ namespace Pelrobex.Data.Repository.OM
         {
             if (disposing)
             {
-                WaitHandle succcessfulTimerDispose = new AutoResetEvent(false);
-                _dbReconnectTimer?.Dispose(succcessfulTimerDispose);
+                WaitHandle successfulTimerDispose = new AutoResetEvent(false);
+                _dbReconnectTimer?.Dispose(successfulTimerDispose);
                 // Waits at most half a second for a running probe callback, then continues
                 // disposing anyway.
-                succcessfulTimerDispose.WaitOne(500);
+                successfulTimerDispose.WaitOne(500);
                 _dbReconnectTimer = null;
             }
         }

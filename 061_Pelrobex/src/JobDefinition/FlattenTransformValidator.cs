@@ -28,8 +28,8 @@ namespace Pelrobex.JobDefinition
             }
 
             // check the flatten record
-            String flatteRecId = tranDef.Options.GetProperty(GlobalResources.XML_ATTR_TFM_FLAT_FLATTEN_TO_OPT);
-            if (String.IsNullOrEmpty(flatteRecId))
+            String flattenRecId = tranDef.Options.GetProperty(GlobalResources.XML_ATTR_TFM_FLAT_FLATTEN_TO_OPT);
+            if (String.IsNullOrEmpty(flattenRecId))
             {
                 // added in 5.2 - allow jobs with no flatten record id need to transfer flatten options
                 // from attributes to options -  so this is now ok
@@ -39,16 +39,16 @@ namespace Pelrobex.JobDefinition
 
             // The record is looked up in both transforms, and each missing side gets its own
             // warning.
-            bool tfmRecExists = tranDef.HasRecord(flatteRecId);
-            bool parentRecExists = parentTfmDef.HasRecord(flatteRecId);
+            bool tfmRecExists = tranDef.HasRecord(flattenRecId);
+            bool parentRecExists = parentTfmDef.HasRecord(flattenRecId);
 
             if (!tfmRecExists)
             {
-                AddWarning(String.Format(JobDefinitionRsrc.FLAT_TFM_VALID_UNKNOWN_FLATTEN_RECORD, flatteRecId, tranDef.TransformId));
+                AddWarning(String.Format(JobDefinitionRsrc.FLAT_TFM_VALID_UNKNOWN_FLATTEN_RECORD, flattenRecId, tranDef.TransformId));
             }
             if (!parentRecExists)
             {
-                AddWarning(String.Format(JobDefinitionRsrc.FLAT_TFM_VALID_UNKNOWN_IN_PARENT, flatteRecId, parentTfmDef.TransformId));
+                AddWarning(String.Format(JobDefinitionRsrc.FLAT_TFM_VALID_UNKNOWN_IN_PARENT, flattenRecId, parentTfmDef.TransformId));
             }
 
             // The subtree check indexes the parent by the record id, so it runs only when both
@@ -56,7 +56,7 @@ namespace Pelrobex.JobDefinition
             if (tfmRecExists && parentRecExists)
             {
                 // check if there are any records that need to go in the subtree.
-                CheckNoRecordsInsideTheFlattenedSubtree(tranDef, parentTfmDef, flatteRecId);
+                CheckNoRecordsInsideTheFlattenedSubtree(tranDef, parentTfmDef, flattenRecId);
             }
 
         }

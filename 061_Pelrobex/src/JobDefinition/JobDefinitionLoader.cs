@@ -271,8 +271,8 @@ namespace Pelrobex.JobDefinition
             var autosavedFile = integrationInstance != null
                 ? _fileSystem.Path.ChangeExtension(integrationInstance.ConfigurationFile, AUTOSAVE_EXTENSION)
                 : DetermineConfigurationFileBase(jobId, false, _configurationServices) + AUTOSAVE_EXTENSION;
-            string autsavedPath = _fileSystem.Path.Combine(_configurationProvider.WorkPath, autosavedFile);
-            return _fileSystem.File.Exists(autsavedPath);
+            string autosavedPath = _fileSystem.Path.Combine(_configurationProvider.WorkPath, autosavedFile);
+            return _fileSystem.File.Exists(autosavedPath);
         }
 
         public void CancelAutosavedVersion(string jobId)

@@ -924,14 +924,14 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         /// <param name="recordAttributes">Collection of string values representing attribute names for record definitions.
         /// Use this collection to ensure that all record definitions have the range of attributes.</param>
-        /// <param name="resetExisiting">If set to true will collection all existing records and reset their attributes to specified
+        /// <param name="resetExisting">If set to true will collection all existing records and reset their attributes to specified
         /// attribute name list.</param>
-        public void SetRecordAttributeTemplate(List<string> recordAttributes, bool resetExisiting)
+        public void SetRecordAttributeTemplate(List<string> recordAttributes, bool resetExisting)
         {
             // The template list is held by reference. Later changes to the caller's list affect
             // records created afterwards.
             _recordAttributeTemplate = recordAttributes;
-            if (resetExisiting)
+            if (resetExisting)
             {
                 foreach (TransformRecordDefinition recDef in this)
                 {
@@ -950,12 +950,12 @@ namespace Pelrobex.JobDefinition
         /// </summary>
         /// <param name="fieldAttributes">Collection of string values representing attribute names for field definitions.
         /// Use this collection to ensure that all field definitions have the range of attributes.</param>
-        /// <param name="resetExisiting">If set to true will collection all existing fields and reset their attributes to specified
+        /// <param name="resetExisting">If set to true will collection all existing fields and reset their attributes to specified
         /// attribute name list.</param>
-        public void SetFieldAttributeTemplate(List<string> fieldAttributes, bool resetExisiting)
+        public void SetFieldAttributeTemplate(List<string> fieldAttributes, bool resetExisting)
         {
             _fieldAttributeTemplate = fieldAttributes;
-            if (resetExisiting)
+            if (resetExisting)
             {
                 foreach (TransformRecordDefinition recDef in this)
                 {

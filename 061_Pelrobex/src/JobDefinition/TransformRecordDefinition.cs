@@ -245,11 +245,11 @@ namespace Pelrobex.JobDefinition
                 // Every template attribute the new field lacks is added with an empty value.
                 if (_fieldAttributeTemplate != null)
                 {
-                    foreach (string tmplate in _fieldAttributeTemplate)
+                    foreach (string template in _fieldAttributeTemplate)
                     {
-                        if (!field.Attributes.HasAttribute(tmplate))
+                        if (!field.Attributes.HasAttribute(template))
                         {
-                            field.SetAttribute(tmplate, string.Empty);
+                            field.SetAttribute(template, string.Empty);
                         }
                     }
                 }
@@ -621,8 +621,8 @@ namespace Pelrobex.JobDefinition
             // In standalone mode changes stay local and are not sent to other transforms.
             if (!_tfmDef.StandaloneMode)
             {
-                var revisonPropagator = new RevisionPropagator(null, _tfmDef);
-                revisonPropagator.PropagateRevision(revision, false);
+                var revisionPropagator = new RevisionPropagator(null, _tfmDef);
+                revisionPropagator.PropagateRevision(revision, false);
             }
         }
 

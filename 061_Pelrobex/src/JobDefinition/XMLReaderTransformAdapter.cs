@@ -178,7 +178,7 @@ namespace Pelrobex.JobDefinition
 
             // Runs after every record exists so that field-less wrapper records can be folded into
             // their children in a single pass.
-            DetectEmtpyRecords(TransformDefinition.TopRecordDefinition);
+            DetectEmptyRecords(TransformDefinition.TopRecordDefinition);
         }
 
         /// <summary>
@@ -257,13 +257,13 @@ namespace Pelrobex.JobDefinition
         /// Depth first: children are folded before the parent is checked, so chains of empty
         /// wrappers collapse from the bottom up.
         /// </summary>
-        private void DetectEmtpyRecords(TransformRecordDefinition record)
+        private void DetectEmptyRecords(TransformRecordDefinition record)
         {
             if (record != null && record.ChildrenRecords.Count > 0)
             {
                 foreach (TransformRecordDefinition child in record.ChildrenRecords.ToList())
                 {
-                    DetectEmtpyRecords(child);
+                    DetectEmptyRecords(child);
                 }
 
                 // A record with no fields of its own gets removed and its xpath prefixed onto
@@ -355,7 +355,7 @@ namespace Pelrobex.JobDefinition
             }
 
             // A single child element also makes the node a record, so wrappers are kept and later
-            // folded by DetectEmtpyRecords.
+            // folded by DetectEmptyRecords.
             if (node.ChildNodes.Count == 1)
             {
                 return true;

@@ -322,20 +322,20 @@ namespace Pelrobex.Data.Transform
             var validFieldHashNodes = recordDefinition.FieldHashCodes();
             var recordDataNode = sourceTransaction.Data;
 
-            var removingShildNodes = new List<XmlNode>();
+            var removingChildNodes = new List<XmlNode>();
             foreach( XmlNode childNode in recordDataNode.ChildNodes ) {
                 // With keepExistingChildren, nested child record containers (marked with the
                 // "record" attribute) stay; every other child whose name is not a field hash code
                 // is removed.
                 if(keepExistingChildren && childNode.Attributes.GetNamedItem("record") != null) { continue; }
                 if (!validFieldHashNodes.Contains(childNode.Name)) {
-                    removingShildNodes.Add(childNode);
+                    removingChildNodes.Add(childNode);
                 }
             }
 
             // Deletion happens after the loop because removing nodes while enumerating ChildNodes
             // would disturb the enumeration.
-            removingShildNodes.ForEach( node => { node.DeleteNode(); } );
+            removingChildNodes.ForEach( node => { node.DeleteNode(); } );
             
             // Detaches the reused node from its old parent so it can be inserted somewhere else
             // later.

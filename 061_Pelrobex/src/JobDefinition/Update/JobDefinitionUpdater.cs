@@ -136,7 +136,7 @@ namespace Pelrobex.JobDefinition.Update
                                                 };
 
             // Start on the next updater outside this routine
-            List<IVersionUpdate> psuedoUpdaters = new List<IVersionUpdate>();
+            List<IVersionUpdate> pseudoUpdaters = new List<IVersionUpdate>();
             // This stays false until the job's own version is met. The matching key itself is
             // skipped, and only the keys after it are collected.
             bool                 startFromNext  = false;
@@ -150,10 +150,10 @@ namespace Pelrobex.JobDefinition.Update
                     continue;
                 }
 
-                psuedoUpdaters.Add((IVersionUpdate)allUpdaters[key]);
+                pseudoUpdaters.Add((IVersionUpdate)allUpdaters[key]);
             }
 
-            return psuedoUpdaters;
+            return pseudoUpdaters;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Pelrobex.JobDefinition.Update
         /// </summary>
         public void Process()
         {
-            bool databaseWarningIssused = true;
+            bool databaseWarningIssued = true;
             
             string attr = GlobalResources.XML_ATTR_WRITER_EXPORT_FLD;
             foreach (TransformDefinition transformDef in _jobDef)
@@ -47,10 +47,10 @@ namespace Pelrobex.JobDefinition.Update
                             }
                         }
                     }
-                    if (!databaseWarningIssused)
+                    if (!databaseWarningIssued)
                     {
                         _messages.Add(VersionUpdateRsrc.V403_HAS_DB_WRITE);
-                        databaseWarningIssused = true;
+                        databaseWarningIssued = true;
                     }
                 }
             }
