@@ -175,7 +175,7 @@ namespace Pelrobex.JobDefinition
         /// Keyed by RecordId. The base type handles renames in place, so a changed id does not
         /// break lookups.
         /// </summary>
-        private class RecordIdIdx : MultableKeyedCollection<string, TransformRecordDefinition>
+        private class RecordIdIdx : MutableKeyedCollection<string, TransformRecordDefinition>
         {
             public RecordIdIdx() : base("RecordIdCollection") { }
 
@@ -185,7 +185,7 @@ namespace Pelrobex.JobDefinition
             }
         }
 
-        private class HashcodeIdx : MultableKeyedCollection<string, TransformRecordDefinition>
+        private class HashcodeIdx : MutableKeyedCollection<string, TransformRecordDefinition>
         {
             public HashcodeIdx() : base("HashCollection") { }
 

@@ -270,7 +270,7 @@ namespace Pelrobex.JobDefinition
             void RemoveAt(int index);        
         }
 
-        private class NameIdx : MultableKeyedCollection<string, TransformRecordField>, IInternalIndex<string,TransformRecordField>
+        private class NameIdx : MutableKeyedCollection<string, TransformRecordField>, IInternalIndex<string,TransformRecordField>
         {
             public NameIdx(NameAttributeIndexer indexer) : base("NameCollection")
             {
@@ -312,7 +312,7 @@ namespace Pelrobex.JobDefinition
             }
         }
 
-        private class HashIdx : MultableKeyedCollection<string, TransformRecordField>, IInternalIndex<string, TransformRecordField>
+        private class HashIdx : MutableKeyedCollection<string, TransformRecordField>, IInternalIndex<string, TransformRecordField>
         {
             public HashIdx() : base("HashCollection") { }
 

@@ -11,14 +11,14 @@ namespace Pelrobex.Utils.Collections
     /// item's property named by callbackProperty (an <see cref="IKeyedCollectionCallback{TKey,TItem}"/>) and
     /// clears it on removal; the item calls <see cref="ChangeKey"/> before its key changes.
     /// </summary>
-    public abstract class MultableKeyedCollection<TKey, TItem> : KeyedCollection<TKey, TItem>,
+    public abstract class MutableKeyedCollection<TKey, TItem> : KeyedCollection<TKey, TItem>,
         ICollectionIndex<TKey, TItem>, IKeyedCollectionCallback<TKey, TItem>
     {
         private readonly PropertyInfo _callbackProperty;
 
         public event EventHandler<MutableKeyChangedEventArgs<TKey>> OnKeyChanged;
 
-        protected MultableKeyedCollection(string callbackProperty)
+        protected MutableKeyedCollection(string callbackProperty)
         {
             _callbackProperty = typeof(TItem).GetProperty(callbackProperty);
         }
