@@ -16,7 +16,7 @@ namespace Pelrobex.JobDefinition
     {
     }
 
-    public override bool RecordPropogatesToChildTransform(string parentRecordId)
+    public override bool RecordPropagatesToChildTransform(string parentRecordId)
     {
       return true;
     }

@@ -24,7 +24,7 @@ namespace Pelrobex.JobDefinition
             _loadControllerAdapter = loadControllerAdapter;
         }
 
-        public override bool RecordPropogatesToChildTransform(string parentRecordId)
+        public override bool RecordPropagatesToChildTransform(string parentRecordId)
         {
             return false;
         }

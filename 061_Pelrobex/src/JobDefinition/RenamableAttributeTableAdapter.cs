@@ -29,7 +29,7 @@ namespace Pelrobex.JobDefinition
 
         #region Methods
         #region Public methods
-        public override bool RecordPropogatesToChildTransform(string parentRecordId)
+        public override bool RecordPropagatesToChildTransform(string parentRecordId)
         {
             return false; // no parent record will propogate to child transform, because the record which contains a child tranform can never be renamed/added/deleted etc.
         }

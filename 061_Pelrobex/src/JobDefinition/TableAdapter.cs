@@ -16,7 +16,7 @@ namespace Pelrobex.JobDefinition
     /// </summary>
     public abstract class TableAdapter
     {
-        public abstract bool RecordPropogatesToChildTransform(string parentRecordId);
+        public abstract bool RecordPropagatesToChildTransform(string parentRecordId);
         public abstract List<string> TranslateInputRecordIdToOutputs(string inputRecordId);
         public abstract void RenameField(RecordRevision revision, RevisionList revisionPropagateList);
         public abstract TransformRecordField AddField(string recordId, RecordRevision revision);
