@@ -103,15 +103,15 @@ namespace Pelrobex.JobDefinition
                         {
                             recordDef.Sort(adapter);
                             var recordName = recordDef.RecordId;
-                            var hsfValue = recordDef.FieldById(onChangeFieldPosition).AttributeByName(GlobalResources.XML_ATTR_HEIRARCHY_FLD_ONCHANGE);
+                            var onChangeValue = recordDef.FieldById(onChangeFieldPosition).AttributeByName(GlobalResources.XML_ATTR_HEIRARCHY_FLD_ONCHANGE);
                             
                             // Removing each matched value leaves only the values that have no
                             // record yet. Those are added as new records below.
-                            if (!onChangeFieldValues.Remove(hsfValue))
+                            if (!onChangeFieldValues.Remove(onChangeValue))
                             {
                                 var recordRevision = new RecordRevision(RevisionType.DeleteRecord);
                                 recordRevision.RecordId = recordName;
-                                recordRevision.Message = string.Format(JobDefinitionRsrc.READ_DIFF_DETECT_FLD_TYPE_NOT_DETECTED_MSG, recordName, hsfValue);
+                                recordRevision.Message = string.Format(JobDefinitionRsrc.READ_DIFF_DETECT_FLD_TYPE_NOT_DETECTED_MSG, recordName, onChangeValue);
                                 trimList.Add(recordRevision);
                             }
                             else
@@ -119,7 +119,7 @@ namespace Pelrobex.JobDefinition
                                 // Gives the regenerated comparison record an id unique within this
                                 // transform, built from 8 random characters.
                                 var recordHash = transformDef.GenerateUniqueRecordId(RandomUtils.RandomString(8,true));
-                                var childRecDef = readInitiator.GenerateRecordDefinition(hsfValue, recordHash,true);
+                                var childRecDef = readInitiator.GenerateRecordDefinition(onChangeValue, recordHash,true);
                                 readInitiator.RecordDifferenceList(recordDef, childRecDef, revisionList);
                             }
                         }

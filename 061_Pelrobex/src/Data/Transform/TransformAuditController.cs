@@ -591,14 +591,14 @@ namespace Pelrobex.Data.Transform
         {
             TransformTaskListGenerator tlg = new TransformTaskListGenerator(summary, transactionFactory,
                 _auditDefinitions[transformId].SummaryCounters());
-            List<string> massrdlines = tlg.GenerateResultList();
+            List<string> resultLines = tlg.GenerateResultList();
             StringBuilder sl = new StringBuilder();
 
             // Lines are joined with Environment.NewLine. On platforms where that contains '\r',
             // AddText turns each line into its own paragraph.
-            for (int i = massrdlines.Count, j = 0; j < i; j++)
+            for (int i = resultLines.Count, j = 0; j < i; j++)
             {
-                sl.Append(massrdlines[j]);
+                sl.Append(resultLines[j]);
                 if (j != i - 1)
                 {
                     sl.Append(Environment.NewLine);

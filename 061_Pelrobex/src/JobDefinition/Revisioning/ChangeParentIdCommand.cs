@@ -19,19 +19,19 @@ namespace Pelrobex.JobDefinition.Revisioning
             {
                 // Use the first output name. In this instance it must be assumed that the record rname across all 
                 // target connectors is the same
-                var lis = _adapter.TranslateInputRecordIdToOutputs(targetRevision.RecordId);
+                var outputRecordIds = _adapter.TranslateInputRecordIdToOutputs(targetRevision.RecordId);
                 // Both the record and its new parent take the first output id. An unmapped parent
                 // keeps its input id.
-                if (lis.Count > 0)
+                if (outputRecordIds.Count > 0)
                 {
                     targetRevision = targetRevision.MemberwiseClone();
-                    targetRevision.RecordId = lis[0];
+                    targetRevision.RecordId = outputRecordIds[0];
 
                     // Do similar for the parent.
-                    var lis2 = _adapter.TranslateInputRecordIdToOutputs(targetRevision.NewParentId);
-                    if (lis2.Count > 0)
+                    var outputParentIds = _adapter.TranslateInputRecordIdToOutputs(targetRevision.NewParentId);
+                    if (outputParentIds.Count > 0)
                     {
-                        targetRevision.NewParentId = lis2[0];
+                        targetRevision.NewParentId = outputParentIds[0];
                     }
                 }
             }
