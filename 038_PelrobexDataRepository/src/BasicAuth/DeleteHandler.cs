@@ -20,11 +20,11 @@ namespace Pelrobex.Data.Repository.BasicAuth
         /// </summary>
         public async Task<bool> Handle(DeleteCommand request, CancellationToken cancellationToken)
         {
-            var oAuthDb = await _repository.Retrieve<BasicHttpAuthEntity>(request.BasicAuthId);
-            if (oAuthDb == null)
+            var basicAuthDb = await _repository.Retrieve<BasicHttpAuthEntity>(request.BasicAuthId);
+            if (basicAuthDb == null)
                 return false;
 
-            await _repository.Delete(oAuthDb);
+            await _repository.Delete(basicAuthDb);
             return true;
         }
    }

@@ -18,11 +18,11 @@ namespace Pelrobex.Data.Repository.BasicAuth
         {
             // Passing true asks the lookup to throw when nothing is found, so the null branch
             // below may never be reached.
-            var oAuthDb = await _repository.Retrieve<BasicHttpAuthEntity>(request.BasicAuthId, true);
-            if (oAuthDb == null)
+            var basicAuthDb = await _repository.Retrieve<BasicHttpAuthEntity>(request.BasicAuthId, true);
+            if (basicAuthDb == null)
                 return null;
 
-            return BasicAuthMapper.Build(oAuthDb);
+            return BasicAuthMapper.Build(basicAuthDb);
         }
     }
 }

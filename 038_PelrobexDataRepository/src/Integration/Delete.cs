@@ -69,17 +69,17 @@ namespace Pelrobex.Data.Repository.Integration
 
     private async Task DeleteMonitors(DeleteCommand request)
     {
-      var fileEvents = _repository.Query<MonitorEntity>().Where(evt => evt.JobId == request.IntegrationId);
-      foreach (var fileEvent in fileEvents)
-        await _repository.Delete(fileEvent);
+      var monitors = _repository.Query<MonitorEntity>().Where(evt => evt.JobId == request.IntegrationId);
+      foreach (var monitor in monitors)
+        await _repository.Delete(monitor);
     }
 
     private async Task DisassociateHttpListener(DeleteCommand request)
     {
       // Endpoints are kept and only detached, by setting JobId to an empty string rather than
       // deleting them.
-      var fileEvents = _repository.Query<HttpListenerEndpoint>().Where(endpoint => endpoint.JobId == request.IntegrationId);
-      foreach (var endpoint in fileEvents)
+      var endpoints = _repository.Query<HttpListenerEndpoint>().Where(endpoint => endpoint.JobId == request.IntegrationId);
+      foreach (var endpoint in endpoints)
       {
         endpoint.JobId = string.Empty;
         await _repository.Update(endpoint);

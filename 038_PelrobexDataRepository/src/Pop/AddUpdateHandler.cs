@@ -18,8 +18,8 @@ namespace Pelrobex.Data.Repository.Pop
             CancellationToken cancellationToken)
         {
             // A null or empty id skips the lookup and leads to an insert.
-            var scheduleInDb = string.IsNullOrEmpty(request.PopDto.Id) ? null : await _repository.Retrieve<EmailServer>(request.PopDto.Id);
-            return scheduleInDb == null ? await CreatePopServer(request.PopDto) : await UpdatePopServer(scheduleInDb, request.PopDto);
+            var popServerInDb = string.IsNullOrEmpty(request.PopDto.Id) ? null : await _repository.Retrieve<EmailServer>(request.PopDto.Id);
+            return popServerInDb == null ? await CreatePopServer(request.PopDto) : await UpdatePopServer(popServerInDb, request.PopDto);
         }
 
         private async Task<PopDto> UpdatePopServer(
