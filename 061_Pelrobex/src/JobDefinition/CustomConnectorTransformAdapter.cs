@@ -756,8 +756,8 @@ namespace Pelrobex.JobDefinition
             // Deleted rows and rows not marked for import are ignored. Names are compared exactly,
             // so two names that differ only in case are not counted as duplicates.
             String[] duplicates = (from row in table.Rows.Cast<DataRow>()
-                                    where ((DataRow)row).RowState != DataRowState.Deleted && Convert.ToBoolean(((DataRow)row)[GlobalResources.TRANSFORM_FIELD_MAP_IMPORT_FLAG_FLD])
-                                    select (string)((DataRow)row)[GlobalResources.TFM_SETUP_ERP_MAP_TO_ID_FLD] into x
+                                    where row.RowState != DataRowState.Deleted && Convert.ToBoolean(row[GlobalResources.TRANSFORM_FIELD_MAP_IMPORT_FLAG_FLD])
+                                    select (string)row[GlobalResources.TFM_SETUP_ERP_MAP_TO_ID_FLD] into x
                                     group x by x
                                        into grps
                                     where grps.Count() > 1

@@ -389,7 +389,7 @@ namespace Pelrobex.JobDefinition
 			get
 			{
 				// Any style other than Flat counts as hierarchical.
-				return (eInputReaderHeirarchyType)TransformDefinition.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
+				return TransformDefinition.Options.GetProperty<eInputReaderHeirarchyType>(GlobalResources.XML_ATTR_CSV_READ_HEIRARCHICAL_DS) != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat;
 			}
 		}
 

@@ -238,7 +238,7 @@ namespace Pelrobex.JobDefinition
     public void RecordDifferenceList( TransformRecordDefinition existingDefinition, TransformRecordDefinition newDefinition, RevisionList revisionList )
     {
       // find fields that are missing ( new ) in the transform
-      revisionList.AddRange( newDefinition.Where( fldDef => !existingDefinition.HasField( fldDef.Name ) ).Select( fldDef => (RecordRevision) new RecordRevision( fldDef.Name, string.Empty, RevisionType.NewField )
+      revisionList.AddRange( newDefinition.Where( fldDef => !existingDefinition.HasField( fldDef.Name ) ).Select( fldDef => new RecordRevision( fldDef.Name, string.Empty, RevisionType.NewField )
       {
         RecordId = existingDefinition.RecordId,
         FieldType = IntManFieldTypeEnum.eString,
@@ -246,7 +246,7 @@ namespace Pelrobex.JobDefinition
         );
 
       // find fields that are defunct in the transform ( still exist though, must be managed )
-      revisionList.AddRange( existingDefinition.Where( fldDef => !newDefinition.HasField( fldDef.Name ) ).Select( fldDef => (RecordRevision) new RecordRevision( 
+      revisionList.AddRange( existingDefinition.Where( fldDef => !newDefinition.HasField( fldDef.Name ) ).Select( fldDef => new RecordRevision( 
         fldDef.Name, string.Empty, RevisionType.DeleteField )
       {
         RecordId = existingDefinition.RecordId,FieldType = IntManFieldTypeEnum.eString,  Message = string.Format( GlobalResources.READ_DIFF_DETECT_FLD_NOT_FOUND_MSG, fldDef.Name ) ,
@@ -268,12 +268,12 @@ namespace Pelrobex.JobDefinition
       var revisionList = new RevisionList();
       // find transform fields that are no longer provided
       revisionList.AddRange(existingDefinition.Where(fldDef =>
-          !ParentFields.Any(parentFldDef => parentFldDef.Name == fldDef.Name) && !fieldList.Contains(fldDef.Name)).Select(fldDef => (RecordRevision)new RecordRevision(
+          !ParentFields.Any(parentFldDef => parentFldDef.Name == fldDef.Name) && !fieldList.Contains(fldDef.Name)).Select(fldDef => new RecordRevision(
           fldDef.Name, string.Empty, RevisionType.DeleteField)
           {RecordId = existingDefinition.RecordId, Message = string.Format(JobDefinitionRsrc.HIERARCHICAL_READER_FIELD_NOT_DETECTED, fldDef.Name)}));
 
       // find new fields from input source
-      revisionList.AddRange(fieldList.Where(fldName => !ParentFields.Any(parentFldDef => parentFldDef.Name == fldName) && !existingDefinition.HasField(fldName)).Select(fldName => (RecordRevision)new RecordRevision(
+      revisionList.AddRange(fieldList.Where(fldName => !ParentFields.Any(parentFldDef => parentFldDef.Name == fldName) && !existingDefinition.HasField(fldName)).Select(fldName => new RecordRevision(
               fldName, string.Empty, RevisionType.NewField)
       {
         RecordId = existingDefinition.RecordId,

@@ -261,7 +261,7 @@ namespace Pelrobex.Data.Transform
 
                 case JsonTokenType.True:
                 case JsonTokenType.False:
-                    value = (bool)reader.GetBoolean();
+                    value = reader.GetBoolean();
                     break;
                 default:
                     throw new JsonException(string.Format("Unexpected token type {0} for field {1}", reader.TokenType, fieldName));
