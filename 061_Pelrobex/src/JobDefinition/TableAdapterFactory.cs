@@ -109,11 +109,11 @@ namespace Pelrobex.JobDefinition
                 // tied to this job's id, with non-blocking receive.
                 case eInputReaderType.eHttpRequestReader:
                     LocalMessageQueueNameProvider messageQueueNameProvider = new();
-                    InMemoryMesssageQueueHttpContextStore messsageQueueHttpContextStore = new();
+                    InMemoryMesssageQueueHttpContextStore messageQueueHttpContextStore = new();
                     var messageQueue = _messageSystem.MessageQueueFactory.Create(messageQueueNameProvider.SendQueueName, HttpListenerContextJsonSerializerOptions.Default);
-                    MesssageQueueHttpContextFactory messsageQueueHttpContextFactory = new(messageQueueNameProvider, Pelrobex.Data.Transform.HttpListener.Interchange.ReceiveMode.Peek, tfmDef.JobDefinition.JobId,
-                                                                                                  _messageSystem, messageQueue, messsageQueueHttpContextStore);
-                    return new HttpRequestReaderTransformAdapter(tfmDef, messsageQueueHttpContextFactory, transactionProvider);
+                    MesssageQueueHttpContextFactory messageQueueHttpContextFactory = new(messageQueueNameProvider, Pelrobex.Data.Transform.HttpListener.Interchange.ReceiveMode.Peek, tfmDef.JobDefinition.JobId,
+                                                                                                  _messageSystem, messageQueue, messageQueueHttpContextStore);
+                    return new HttpRequestReaderTransformAdapter(tfmDef, messageQueueHttpContextFactory, transactionProvider);
 
                 case eInputReaderType.eParameterReader:
                     return new ParameterReaderTransformAdapter(tfmDef, transactionProvider);

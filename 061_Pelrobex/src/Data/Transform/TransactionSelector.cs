@@ -23,7 +23,7 @@ namespace Pelrobex.Data.Transform
         private TransactionContext _context;
         private TransactionIterator _iterator;
         private bool _iteratorOpen;
-        private readonly XmlNodeList _worksetSet;
+        private readonly XmlNodeList _workingSet;
         private bool _selectionFromNodeSet = false;
         private int _currentPosition;
 
@@ -51,7 +51,7 @@ namespace Pelrobex.Data.Transform
         internal TransactionSelector(TransactionIterator iterator, TransformDefinition tfmDef, Dictionary<string, Dictionary<int, TransactionFactory.AccessMapStrategy>> accessMaps)
         {
             _tfmDef = tfmDef;
-            _worksetSet = iterator.WorkingSet;
+            _workingSet = iterator.WorkingSet;
             _selectionFromNodeSet = true;
             _transactionSelectBuilder = new TransactionSelectorStringBuilder(tfmDef);
             _accessMaps = accessMaps;
@@ -471,7 +471,7 @@ namespace Pelrobex.Data.Transform
             {
                 // The cast sequence is created once and reused so later pages skip over the same
                 // sequence.
-                _workingSetEnumerable = _workingSetEnumerable ?? _worksetSet.Cast<XmlNode>();
+                _workingSetEnumerable = _workingSetEnumerable ?? _workingSet.Cast<XmlNode>();
 
                 // With PageSize 0, Take(0) gives an empty page. For example, with PageSize 10 the
                 // second call yields items 10 to 19.
