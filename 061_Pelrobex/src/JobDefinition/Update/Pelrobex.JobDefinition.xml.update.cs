@@ -453,7 +453,7 @@ namespace Pelrobex.JobDefinition.Update
                     AddAssemblyAttribute(tfmDef);
                     UpdateImportId(tfmDef);
                     UpdateConnectId(tfmDef);
-                    UpdateTransfromType(tfmDef);
+                    UpdateTransformType(tfmDef);
                 }
                 else if (tfmDef.TransformType == TransformTypes.eRead && tfmDef.TransformSubType.ConvertTo<eInputReaderType>() == eInputReaderType.eSageCRMReader)
                 {
@@ -560,7 +560,7 @@ namespace Pelrobex.JobDefinition.Update
                 }
             }
         }
-        private void UpdateTransfromType(TransformDefinition tfmDef)
+        private void UpdateTransformType(TransformDefinition tfmDef)
         {
             tfmDef.TransformType = TransformTypes.eCustomConnector;
         }
