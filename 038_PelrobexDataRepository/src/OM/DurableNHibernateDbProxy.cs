@@ -103,8 +103,7 @@ namespace Pelrobex.Data.Repository.OM
         {
             try
             {
-                var entity = await GetRepository().Retrieve<T>(entityId, false, null);
-                return entity;
+                return await GetRepository().Retrieve<T>(entityId, false, null);
             }
             catch (Exception ex)
             {
@@ -225,8 +224,7 @@ namespace Pelrobex.Data.Repository.OM
         {
             try
             {
-                var entityQuery = GetRepository().Query<T>();
-                return entityQuery;
+                return GetRepository().Query<T>();
             }
             catch (Exception ex)
             {
@@ -364,11 +362,11 @@ namespace Pelrobex.Data.Repository.OM
         {
             if (disposing)
             {
-                WaitHandle succcessfulTimerDispose = new AutoResetEvent(false);
-                _dbReconnectTimer?.Dispose(succcessfulTimerDispose);
+                WaitHandle successfulTimerDispose = new AutoResetEvent(false);
+                _dbReconnectTimer?.Dispose(successfulTimerDispose);
                 // Waits at most half a second for a running probe callback, then continues
                 // disposing anyway.
-                succcessfulTimerDispose.WaitOne(500);
+                successfulTimerDispose.WaitOne(500);
                 _dbReconnectTimer = null;
             }
         }
