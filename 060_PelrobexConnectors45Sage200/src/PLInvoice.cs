@@ -272,10 +272,10 @@ namespace Pelrobex.Connectors45.Sage200
                 {
                     if (_iterator.MoveChild(SAGE200_PL_INV_PROJECT_DTL))
                     {
-                        int PDlC = 0;
+                        int projectLineCount = 0;
                         while (_iterator.Read())
                         {
-                            PDlC++;
+                            projectLineCount++;
                             //create the tax analysis detail rows
                             CreateTaxDetail(purchaseInvoice, _iterator.Item, supplier, ref useFirstTaxLine, true, "GoodsValue");
 

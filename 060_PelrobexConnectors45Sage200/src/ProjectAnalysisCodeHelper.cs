@@ -23,8 +23,8 @@ namespace Pelrobex.Connectors45.Sage200
 
             // Get only the analysis codes that is used for PC
             PCAnalysisFieldsFactory factory = PCAnalysisFieldsFactory.Factory;
-            IPCAnalysisFieldCollection foo = factory.CreateNew();
-            foreach (PCAnalysisField field in foo)
+            IPCAnalysisFieldCollection pcAnalysisFields = factory.CreateNew();
+            foreach (PCAnalysisField field in pcAnalysisFields)
             {
                 string name = field.Name;
 

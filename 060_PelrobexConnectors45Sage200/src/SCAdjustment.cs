@@ -296,10 +296,10 @@ namespace Pelrobex.Connectors45.Sage200
                     {
                         if (adjustInwards)
                         {
-                            object blah = detailTransaction.GetValueNullReturn(FIELD_AUTO_GEN_SERIAL_START);
+                            object startObj = detailTransaction.GetValueNullReturn(FIELD_AUTO_GEN_SERIAL_START);
                             decimal startNo = 0;
-                            if (blah != null)
-                                decimal.TryParse(blah.ToString(), out startNo);
+                            if (startObj != null)
+                                decimal.TryParse(startObj.ToString(), out startNo);
 
                             ((TraceableGoodsInAdjustment)traceableAdjust).AutoGenerateNumbers(startNo, adjustment.Quantity);
                         }

@@ -218,9 +218,9 @@ namespace Pelrobex.Connectors45.Sage200
                                 ZeroDespatchQuantities(receiptReturnEntry.DespatchReceiptItems, orderLineIdsProcessed);
                             }
 
-                            DateTime b4done = DateTime.Now;
+                            DateTime startTime = DateTime.Now;
                             receiptReturnEntry.Post();
-                            Debug.WriteLine("Time to Post - " + (DateTime.Now - b4done).Seconds);
+                            Debug.WriteLine("Time to Post - " + (DateTime.Now - startTime).Seconds);
                         }
                         else
                         {

@@ -204,9 +204,9 @@ namespace Pelrobex.Connectors45.Sage200
                     }
                 }
             }
-            catch (Exception ex4)
+            catch (Exception ex)
             {
-                _sageWrap.LogError(transaction, ex4, Sage200Rsrc.POP_PO_INV_ERR);
+                _sageWrap.LogError(transaction, ex, Sage200Rsrc.POP_PO_INV_ERR);
                 // The error is logged before the action is chosen. Only Exception stops the run;
                 // Ignore and Warning move on to the next document.
                 switch (_errAction)
