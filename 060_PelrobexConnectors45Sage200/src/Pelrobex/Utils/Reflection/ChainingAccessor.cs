@@ -6,17 +6,17 @@ namespace Pelrobex.Utils.Reflection
     public sealed class ChainingAccessor : IMemberAccessor
     {
         private readonly IMemberAccessor _chain;
-        private readonly IMemberAccessor _pimp;
+        private readonly IMemberAccessor _impl;
 
         public ChainingAccessor(IMemberAccessor impl, IMemberAccessor chain)
         {
-            _pimp = impl;
+            _impl = impl;
             _chain = chain;
         }
 
         public object Get(object target)
         {
-            return _pimp.Get(_chain.Get(target));
+            return _impl.Get(_chain.Get(target));
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace Pelrobex.Utils.Reflection
         /// </summary>
         public void Set(object target, object value)
         {
-            _pimp.Set(_chain.Get(target), value);
+            _impl.Set(_chain.Get(target), value);
         }
     }
 }
