@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Sage.Accounting.SOP.Views;
 
-using FormErrorLevel = Pelrobex.Resources.eTransformErrorAction;
+using TransformErrorAction = Pelrobex.Resources.eTransformErrorAction;
 
 namespace Pelrobex.Connectors.Sage200
 {
@@ -23,7 +23,7 @@ namespace Pelrobex.Connectors.Sage200
 		private Sage.Accounting.Application						_application;
 		private bool																	_cachedDetailFields;
 		private Sage.Accounting.SalesLedger.Customers	_customers;
-		private FormErrorLevel												_errAction;
+		private TransformErrorAction												_errAction;
 		private Pelrobex.Data.Transform.TransactionIterator	_iterator;
 		private Sage200APIWrapper											_sageWrap;
 		private bool																	_tranHasCustomerFld;
@@ -213,11 +213,11 @@ namespace Pelrobex.Connectors.Sage200
 				// only Halt stops the import.
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionAbort:
 						throw;
 
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
-					case FormErrorLevel.eTransformErrorActionContinue:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -279,11 +279,11 @@ namespace Pelrobex.Connectors.Sage200
 				// the whole entry through the header handler.
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-          case FormErrorLevel.eTransformErrorActionContinue:
+          case TransformErrorAction.eTransformErrorActionContinue:
             break;
         }
 			}
@@ -375,11 +375,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case FormErrorLevel.eTransformErrorActionContinue:
+					case TransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -416,11 +416,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case FormErrorLevel.eTransformErrorActionContinue:
+					case TransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}
