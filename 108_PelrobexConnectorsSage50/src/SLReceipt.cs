@@ -260,14 +260,14 @@ namespace Pelrobex.Connectors.Sage50
 
             try
             {
-                IS.TransType flag = (IS.TransType)Enum.Parse(typeof(IS.TransType), docType, true);
+                IS.TransType parsedType = (IS.TransType)Enum.Parse(typeof(IS.TransType), docType, true);
                 // Enum.Parse accepts numbers that match no defined member, so this check rejects
                 // them.
-                if (Enum.IsDefined(typeof(IS.TransType), flag))
+                if (Enum.IsDefined(typeof(IS.TransType), parsedType))
                 {
-                    if (flag == IS.TransType.sdoSA || flag == IS.TransType.sdoSR)
+                    if (parsedType == IS.TransType.sdoSA || parsedType == IS.TransType.sdoSR)
                     {
-                        return flag;
+                        return parsedType;
                     }
                 }
             }

@@ -199,15 +199,15 @@ namespace Pelrobex.Connectors.Sage50
                     // With no TAX_CODE in the source, the account's DEF_TAX_CODE is used.
                     this._sageWrap.SetField(data, "TAX_CODE", this._sageWrap.Read<int>(supplier, "DEF_TAX_CODE"));
                 }
-                decimal num = this._sageWrap.Read<decimal>(data, fields + "NET_AMOUNT");
-                int val = this._sageWrap.Read<int>(data, "TAX_CODE");
-                decimal num3 = this._sageWrap.GetTaxRateByTaxCodeId(val);
+                decimal net = this._sageWrap.Read<decimal>(data, fields + "NET_AMOUNT");
+                int taxCode = this._sageWrap.Read<int>(data, "TAX_CODE");
+                decimal taxRate = this._sageWrap.GetTaxRateByTaxCodeId(taxCode);
                 // Tax is the net amount times the rate, rounded to 2 places with decimal.Round's
                 // default to-even midpoint. For example, 10.05 at 17.5 gives 1.75875, which rounds
                 // to 1.76; 0.125 rounds to 0.12.
-                decimal d = decimal.Round(num * (num3 / 100M), 2);
+                decimal tax = decimal.Round(net * (taxRate / 100M), 2);
                 string field = fields + "TAX_AMOUNT";
-                this._sageWrap.SetField(data, field, d);
+                this._sageWrap.SetField(data, field, tax);
                 // A TAX_AMOUNT supplied by the source overrides the computed value written above.
                 if (transaction.HasField("TAX_AMOUNT") && transaction.IsFieldSet("TAX_AMOUNT"))
                 {

@@ -183,8 +183,8 @@ namespace Pelrobex.Connectors.Sage50
                     allocateAmount = trn.GetValue<double>("AMOUNT");
                 }
                 // AllocatePayment either returns true or throws.
-                bool flag = this.AllocatePayment(payment, supplier, invoice, allocateAmount, isForeignPayment);
-                if (flag)
+                bool allocated = this.AllocatePayment(payment, supplier, invoice, allocateAmount, isForeignPayment);
+                if (allocated)
                 {
                     this._sageWrap.AuditController.OnInsert(this._transformId, trn);
                 }
@@ -211,15 +211,15 @@ namespace Pelrobex.Connectors.Sage50
         /// </summary>
         private double GetInvoiceValue(HeaderData invoice)
         {
-            double num = 0.0;
+            double value = 0.0;
             SplitData link = (SplitData)invoice.Link;
             link.MoveFirst();
             do
             {
-                num += this.GetSplitValue(link);
+                value += this.GetSplitValue(link);
             }
             while (link.MoveNext());
-            return num;
+            return value;
         }
 
         /// <summary>
@@ -282,10 +282,10 @@ namespace Pelrobex.Connectors.Sage50
         private double GetSplitValue(SplitData invoiceData)
         {
             // Outstanding is net plus tax minus paid; for example, 100 + 20 − 30 = 90.
-            double num = this._sageWrap.Read<double>(invoiceData, "NET_AMOUNT");
-            double num2 = this._sageWrap.Read<double>(invoiceData, "TAX_AMOUNT");
-            double num3 = this._sageWrap.Read<double>(invoiceData, "AMOUNT_PAID");
-            return ((num + num2) - num3);
+            double netAmount = this._sageWrap.Read<double>(invoiceData, "NET_AMOUNT");
+            double taxAmount = this._sageWrap.Read<double>(invoiceData, "TAX_AMOUNT");
+            double paidAmount = this._sageWrap.Read<double>(invoiceData, "AMOUNT_PAID");
+            return ((netAmount + taxAmount) - paidAmount);
         }
 
         /// <summary>

@@ -133,8 +133,8 @@ namespace Pelrobex.Connectors.Sage50
             }
             catch (Exception exception)
             {
-                string str = type == TransType.trtPurchaseInvoice ? Sage50Rsrc.PL_INV_IMP_ERR : Sage50Rsrc.SL_INV_IMP_ERR;
-                this._sageWrap.LogError(transaction, exception, str);
+                string errorMessage = type == TransType.trtPurchaseInvoice ? Sage50Rsrc.PL_INV_IMP_ERR : Sage50Rsrc.SL_INV_IMP_ERR;
+                this._sageWrap.LogError(transaction, exception, errorMessage);
                 // HALT rethrows and stops the whole import. Every other policy logs the error and
                 // continues with the next receipt.
                 switch (this._errAction)
