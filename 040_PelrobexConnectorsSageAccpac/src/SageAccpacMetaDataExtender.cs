@@ -131,13 +131,13 @@ namespace Pelrobex.Connectors.SageAccpac
 
             try
             {
-                string flag;
+                string recordKey;
                 foreach (RecordAttributes record in this._metaDataDocument[importId])
                 {
                     // The key combines the import and record ids, e.g. import "5" and record "V1"
                     // give "5-V1".
-                    flag = importId + "-" + record.Id;
-                    if (!this._fieldUpdateFlag.ContainsKey(flag) || !this._fieldUpdateFlag[flag])
+                    recordKey = importId + "-" + record.Id;
+                    if (!this._fieldUpdateFlag.ContainsKey(recordKey) || !this._fieldUpdateFlag[recordKey])
                     {
                         if (!openedConnection)
                         {
@@ -158,7 +158,7 @@ namespace Pelrobex.Connectors.SageAccpac
                         this._accpacInterface.BulkSetFieldNames(record.Id, record);
                         // The flag is set only after filling succeeds, so a record that threw is
                         // retried on the next call.
-                        this._fieldUpdateFlag[flag] = true;
+                        this._fieldUpdateFlag[recordKey] = true;
                     }
                 }
             }
