@@ -516,7 +516,7 @@ namespace Pelrobex.Connectors45.Sage200
             try
             {
                 if (_tranHasDocTypeFld == false || transaction.IsFieldSet(FIELD_DOCUMENT_TYPE) == false) { return DOC_TYPE_DEFAULT; }
-                return (SOPDocumentTypeEnum)Converter.ConvertTo<SOPDocumentTypeEnum>(transaction.GetFieldValues(FIELD_DOCUMENT_TYPE).ToString());
+                return Converter.ConvertTo<SOPDocumentTypeEnum>(transaction.GetFieldValues(FIELD_DOCUMENT_TYPE).ToString());
             }
             catch (Exception)
             {

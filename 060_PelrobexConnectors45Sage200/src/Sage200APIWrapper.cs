@@ -959,7 +959,7 @@ namespace Pelrobex.Connectors45.Sage200
 
                 //Note - enums may have been declared in either case - Case Sensitive on the internal (field) value being assigned to the 
                 if (Enum.IsDefined(propType, value) || 
-                    (int.TryParse((string)value.ToString(), out result) &&
+                    (int.TryParse(value.ToString(), out result) &&
                      Enum.IsDefined(propType, result)))
                 {
                     //this converts enum field value name to found enum value.

@@ -181,7 +181,7 @@ namespace Pelrobex.Connectors.Sage200
 
       // Builds a typed transient list for the catalogue type, wrapping each source object via that
       // type's one-argument constructor.
-      transientDataList = Activator.CreateInstance(typeof(Sage.Accounting.Reporting.TransientDataList<>).MakeGenericType((Type)catalogType)) as IList;
+      transientDataList = Activator.CreateInstance(typeof(Sage.Accounting.Reporting.TransientDataList<>).MakeGenericType(catalogType)) as IList;
 
       foreach (object obj in reportData)
       {
