@@ -472,7 +472,7 @@ namespace Pelrobex.Connectors.Sage50
 
                 // This sets value but Sage takes precedence and will set it
                 // to what we have passed in anyway
-                _sageWrap.SetField(detail, "UNIT_PRICE", transaction, _sageWrap.DetermineCustomerPrice((string)_sageWrap.Read<string>(detail, "STOCK_CODE"), (string)_sageWrap.Read<string>(customer, "ACCOUNT_REF")));
+                _sageWrap.SetField(detail, "UNIT_PRICE", transaction, _sageWrap.DetermineCustomerPrice(_sageWrap.Read<string>(detail, "STOCK_CODE"), _sageWrap.Read<string>(customer, "ACCOUNT_REF")));
 
                 decimal customerDiscount = _sageWrap.Read<decimal>(customer, "DISCOUNT_RATE");
                 decimal itemDiscount = _sageWrap.Read<decimal>(detail, "DISCOUNT_RATE");  // S50 normal invoice DISCOUNT_RATE not ADD_DISC_RATE
@@ -607,7 +607,7 @@ namespace Pelrobex.Connectors.Sage50
                 // to the four invoice and credit types.
                 if (Enum.IsDefined(typeof(InvoiceType), iType))
                 {
-                    switch ((InvoiceType)iType)
+                    switch (iType)
                     {
                         case InvoiceType.sdoServiceInvoice:
                         case InvoiceType.sdoServiceCredit:
@@ -643,7 +643,7 @@ namespace Pelrobex.Connectors.Sage50
 
                 if (Enum.IsDefined(typeof(TransType), pType))
                 {
-                    if ((TransType)pType == TransType.sdoSA || (TransType)pType == TransType.sdoSR)
+                    if (pType == TransType.sdoSA || pType == TransType.sdoSR)
                     {
                         return pType;
                     }

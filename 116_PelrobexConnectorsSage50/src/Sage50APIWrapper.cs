@@ -583,7 +583,7 @@ namespace Pelrobex.Connectors.Sage50
                     throw new Sage50LookupException(string.Format(Sage50Rsrc.LOOKUP_UNKOWN_TYPE, sage50Object));
                 }
 
-                if ((bool)found)
+                if (found)
                 {
                     for (int i = 0; i < returnFields.Length; i++)
                     {
@@ -695,7 +695,7 @@ namespace Pelrobex.Connectors.Sage50
                         bool setF = false;
                         if (bool.TryParse((value as string), out setF))
                         {
-                            return (int)Convert.ToInt32(setF);
+                            return Convert.ToInt32(setF);
                         }
                         else
                         {
