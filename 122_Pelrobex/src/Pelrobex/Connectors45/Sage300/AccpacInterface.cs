@@ -623,7 +623,7 @@ namespace Pelrobex.Connectors45.Sage300
                     // given. The session date is the current local time.
                     AccpacAssemblyLoader.ExecuteMethod(_session, "Open", new object[] { system.UserId.ToUpper(), system.Password, system.Company.ToUpper(), DateTime.Now, 0 });
 
-                    _dbLink = AccpacAssemblyLoader.ExecuteFunction(_session, "OpenDBLink", new object[] { (int)(int)AccpacDBLinkType.accAppLink, (int)(int)AccpacDBLinkFlags.eReadOnly });
+                    _dbLink = AccpacAssemblyLoader.ExecuteFunction(_session, "OpenDBLink", new object[] { (int)AccpacDBLinkType.accAppLink, (int)AccpacDBLinkFlags.eReadOnly });
 
                     // Set before the optional-field test, so an exception from that test still
                     // leaves the session marked connected.
