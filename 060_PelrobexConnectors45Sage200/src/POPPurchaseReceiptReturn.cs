@@ -305,7 +305,7 @@ namespace Pelrobex.Connectors45.Sage200
                 Sage.Accounting.Application.AllowableWarnings.Add(popReceiptReturnItem, typeof(Sage.Accounting.Exceptions.Ex20655Exception));
                 Sage.Accounting.Application.AllowableWarnings.Add(popReceiptReturnItem, typeof(Sage.Accounting.Exceptions.Ex20651Exception));
 
-                // #55342 For updates - when the detail fields have not been mapped in the transform and are set,
+                // For updates - when the detail fields have not been mapped in the transform and are set,
                 // the stock adjustment location should not be overwritten
                 if ((_tranHasDetailWarehouseFld && dtlTransaction.IsFieldSet(FIELD_DTL_POP_WAREHOUSE)) ||
                     (_tranHasDetailBinFld && dtlTransaction.IsFieldSet("BinItem")))
@@ -319,7 +319,7 @@ namespace Pelrobex.Connectors45.Sage200
                     string binName = dtlTransaction.GetValueNullReturn("BinItem") as string;
                     binName = string.IsNullOrEmpty(binName) ? DEFAULT_UNSPECIFIED_BIN : binName;
 
-                    // #56829 - There is a potential for this query to return more than one result, but given that it is just used to 
+                    // There is a potential for this query to return more than one result, but given that it is just used to 
                     // find the binItem that is then modified this shouldn't cause any problem.
                     Sage.ObjectStore.Query binItemWarehouseQuery = new Sage.ObjectStore.Query();
                     binItemWarehouseQuery.Filters.Add(new Sage.ObjectStore.Filter("ItemDbKey", popReceiptReturnItem.StockItem.PrimaryKey.GetDbKey()));
@@ -502,7 +502,7 @@ namespace Pelrobex.Connectors45.Sage200
                         {
                             traceableAdjustmentItem.IsSelected = true;
 
-                            // Due to Batch being a concrete number, it is possible that this value will overflow.  In that case, accept the value up to the Sage max. #43306 
+                            // Due to Batch being a concrete number, it is possible that this value will overflow.  In that case, accept the value up to the Sage max.
                             if (traceableType == Sage.Accounting.Stock.TraceableTypeEnum.TraceableTypeBatch)
                             {
                                 _sageWrap.SetFieldDecimal(traceableAdjustmentItem, "Quantity", traceableTransaction);
