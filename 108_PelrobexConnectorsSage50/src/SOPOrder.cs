@@ -308,14 +308,14 @@ namespace Pelrobex.Connectors.Sage50
                 SopItem detail = (SopItem)_sageWrap.Add(invoice.Items);
 
                 string code = (transaction.HasField("STOCK_CODE") && transaction.IsFieldSet("STOCK_CODE")) ? (transaction.GetValue<string>("STOCK_CODE")) : (string.Empty);
-                string where = code;
+                string stockCode = code;
 
-                _sageWrap.SetField(detail, "STOCK_CODE", where);
+                _sageWrap.SetField(detail, "STOCK_CODE", stockCode);
                 _sageWrap.SetField(detail, "DESCRIPTION", transaction);
 
                 // A stock code that is missing or empty is still looked up. The stock record's
                 // nominal code is the default when none is mapped.
-                StockRecord stockRec = _sageWrap.GetStockCodeByRef(where);
+                StockRecord stockRec = _sageWrap.GetStockCodeByRef(stockCode);
                 _sageWrap.SetField(detail, "NOMINAL_CODE", transaction, _sageWrap.Read<string>(stockRec, "NOMINAL_CODE"));
 
                 // Sage tax code must be used, custom tax code not accepted.
@@ -405,17 +405,17 @@ namespace Pelrobex.Connectors.Sage50
                 }
                 
                 string code = (transaction.HasField("STOCK_CODE") && transaction.IsFieldSet("STOCK_CODE")) ? (transaction.GetValue<string>("STOCK_CODE")) : (string.Empty);
-                string where = code;
+                string stockCode = code;
 
                 // A stock code of "M" marks a comment line and "S3" marks a service line. Any
                 // other code must match a stock record.
-                bool isCommentLine = (where == "M");
-                bool isServiceItem = (where == "S3");
+                bool isCommentLine = (stockCode == "M");
+                bool isServiceItem = (stockCode == "S3");
 
                 StockRecord stockRec = null;
                 if (isCommentLine)
                 {
-                    _sageWrap.SetField(detail, "STOCK_CODE", where);
+                    _sageWrap.SetField(detail, "STOCK_CODE", stockCode);
                     _sageWrap.SetField(detail, "DESCRIPTION", transaction);
                     _sageWrap.SetField(detail, "COMMENT_1", transaction);
                     _sageWrap.SetField(detail, "COMMENT_2", transaction);
@@ -429,20 +429,20 @@ namespace Pelrobex.Connectors.Sage50
                     // existing no stock code row
                     if (isServiceItem)
                     {
-                        _sageWrap.SetField(detail, "STOCK_CODE", where);
+                        _sageWrap.SetField(detail, "STOCK_CODE", stockCode);
                         _sageWrap.SetField(detail, "DESCRIPTION", transaction);
                     }
                     else
                     {
                         // standard stock code row - get the stock data
                         _sageWrap.SetFieldForeignKeyObject(transaction, "STOCK_CODE", detail, "StockRecord", "STOCK_CODE", null, string.Empty);
-                        stockRec = _sageWrap.GetStockCodeByRef(where);
+                        stockRec = _sageWrap.GetStockCodeByRef(stockCode);
 
                         // A standard line whose stock code matches no stock record fails the line
                         // under the error action.
                         if (stockRec == null)
                         {
-                            throw new Sage50ImportException(string.Format(Sage50Rsrc.SOP_ORDER_INVALID_ITEM, where));
+                            throw new Sage50ImportException(string.Format(Sage50Rsrc.SOP_ORDER_INVALID_ITEM, stockCode));
                         }
 
                         _sageWrap.SetField(detail, "DESCRIPTION", transaction, _sageWrap.Read<string>(stockRec, "DESCRIPTION"));

@@ -266,13 +266,13 @@ namespace Pelrobex.Connectors.Sage50
                 // The stock codes "S3" and "M" are handled specially. "M" lines carry only
                 // description and comments. "S3" lines skip the stock lookup and take nominal,
                 // department and tax defaults from the supplier record.
-                bool isComment = (stockCode == "S3");
-                bool isTemplateLine = (stockCode == "M");
+                bool isServiceItem = (stockCode == "S3");
+                bool isCommentLine = (stockCode == "M");
 
                 StockRecord stock = null;
 
                 // These lines get no price, discount or tax, and are audited as inserted here.
-                if (isTemplateLine)
+                if (isCommentLine)
                 {
                     _sageWrap.SetField(invoiceItem, "STOCK_CODE", stockCode);
                     _sageWrap.SetField(invoiceItem, "DESCRIPTION", transaction);
@@ -281,7 +281,7 @@ namespace Pelrobex.Connectors.Sage50
                     _sageWrap.AuditController.OnInsert(_transformId, transaction);
                     return;
                 }
-                else if (isComment)
+                else if (isServiceItem)
                 {
                     _sageWrap.SetField(invoiceItem, "STOCK_CODE", stockCode);
                     _sageWrap.SetField(invoiceItem, "DESCRIPTION", transaction);
@@ -307,7 +307,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(invoiceItem, "COMMENT_1", transaction);
                 _sageWrap.SetField(invoiceItem, "COMMENT_2", transaction);
 
-                if (isComment)
+                if (isServiceItem)
                 {
                     // Defaults for "S3" lines come from the supplier's DEF_NOM_CODE and
                     // DEPT_NUMBER.
@@ -403,7 +403,7 @@ namespace Pelrobex.Connectors.Sage50
                 }
                 else
                 {
-                    if(isComment)
+                    if(isServiceItem)
                     {
                         _sageWrap.SetField(invoiceItem, "TAX_CODE", _sageWrap.Read<int>(customer, "DEF_TAX_CODE"));
                     }

@@ -302,13 +302,13 @@ namespace Pelrobex.Connectors.Sage50
 				string flag = stockCode;
 
 				// Default a flag to indicate a stock item  - Overwrites any value on the record
-				bool stockIem = (flag == "S3");
-				bool comment = (flag == "M");
+				bool isServiceItem = (flag == "S3");
+				bool isCommentLine = (flag == "M");
 
 				StockRecord stockDetails = null;
 
 				// Comment field - only need to basic fields, sage is controlling rest of details
-				if (comment)
+				if (isCommentLine)
 				{
 					// Note these fields must get set in this order. Failure to set the stock code first will cause
 					// the invoice line to not be saved into the Sage 50 database. Failure to set description will 
@@ -326,7 +326,7 @@ namespace Pelrobex.Connectors.Sage50
 					return;
 				}
 
-				if (stockIem)
+				if (isServiceItem)
 				{
 					_sageWrap.SetField(salesLine, "STOCK_CODE", stockCode);
 					_sageWrap.SetField(salesLine, "DESCRIPTION", transaction);
@@ -356,7 +356,7 @@ namespace Pelrobex.Connectors.Sage50
 				_sageWrap.SetField(salesLine, "COMMENT_2", transaction);
 
 				// Nominal code details - because these are only set from the stock record in the API - we need to fetch them.
-				if (stockIem)
+				if (isServiceItem)
 				{
 					_sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", salesLine, "NominalRecord", "ACCOUNT_REF", customer, "DEF_NOM_CODE");
 					_sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", salesLine, "DepartmentData", "NUMBER", customer, "DEPT_NUMBER");
@@ -438,7 +438,7 @@ namespace Pelrobex.Connectors.Sage50
 				}
 				else
 				{
-					if (stockIem)
+					if (isServiceItem)
 					{
 						_sageWrap.SetField(salesLine, "TAX_CODE", _sageWrap.Read<int>(customer, "DEF_TAX_CODE"));
 					}
