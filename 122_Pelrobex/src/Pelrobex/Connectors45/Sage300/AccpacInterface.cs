@@ -402,36 +402,36 @@ namespace Pelrobex.Connectors45.Sage300
         {
             // An unmatched operation leaves the name empty. The call below then finds no method
             // and fails through GenerateAccpacError.
-            string operationFuntion = string.Empty;
+            string operationFunction = string.Empty;
             switch (operation)
             {
                 default:
                     break;
 
 
-                case AccpacOperation.eInit: operationFuntion = "Init";
+                case AccpacOperation.eInit: operationFunction = "Init";
                     break;
-                case AccpacOperation.eProcess: operationFuntion = "Process";
+                case AccpacOperation.eProcess: operationFunction = "Process";
                     break;
-                case AccpacOperation.eInsert: operationFuntion = "Insert";
+                case AccpacOperation.eInsert: operationFunction = "Insert";
                     break;
-                case AccpacOperation.eUpdate: operationFuntion = "Update";
+                case AccpacOperation.eUpdate: operationFunction = "Update";
                     break;
-                case AccpacOperation.eCancel: operationFuntion = "Cancel";
+                case AccpacOperation.eCancel: operationFunction = "Cancel";
                     break;
-                case AccpacOperation.eRecordClear: operationFuntion = "RecordClear";
+                case AccpacOperation.eRecordClear: operationFunction = "RecordClear";
                     break;
-                case AccpacOperation.ePost: operationFuntion = "Post";
+                case AccpacOperation.ePost: operationFunction = "Post";
                     break;
-                case AccpacOperation.eUnlock: operationFuntion = "Unlock";
+                case AccpacOperation.eUnlock: operationFunction = "Unlock";
                     break;
-                case AccpacOperation.eDelete: operationFuntion = "Delete";
+                case AccpacOperation.eDelete: operationFunction = "Delete";
                     break;
             }
 
             try
             {
-                AccpacAssemblyLoader.ExecuteMethod(GetView(viewId), operationFuntion, new object[0]);
+                AccpacAssemblyLoader.ExecuteMethod(GetView(viewId), operationFunction, new object[0]);
             }
             catch (Exception ex)
             {
@@ -749,12 +749,12 @@ namespace Pelrobex.Connectors45.Sage300
                 int count = AccpacAssemblyLoader.GetProperty<int>(errors, "Count");
                 if (count > 0)
                 {
-                    for (int index1 = 0; index1 < count; index1++)
+                    for (int index = 0; index < count; index++)
                     {
-                        object error1 = AccpacAssemblyLoader.GetProperty(_session, "Errors", index1);
+                        object sessionError = AccpacAssemblyLoader.GetProperty(_session, "Errors", index);
 
                         error += string.IsNullOrEmpty(error) ? string.Empty : Environment.NewLine;
-                        error += AccpacAssemblyLoader.GetProperty<string>(error1, "Message");
+                        error += AccpacAssemblyLoader.GetProperty<string>(sessionError, "Message");
                     }
                     return new AccpacInterfaceException(error);
                 }
