@@ -166,13 +166,13 @@ namespace Pelrobex.Connectors.Sage200 {
                                 bool.TryParse(dtlTran.GetValueNullReturn(SAGE200_NOM_CASH_IS_BANK_CHG_FLAG) as string, out isBnkChg);
                             }
 
-                            string gStr = dtlTran.GetValueNullReturn("GrossAmount") as string;
-                            decimal g = 0.0M;
+                            string grossStr = dtlTran.GetValueNullReturn("GrossAmount") as string;
+                            decimal gross = 0.0M;
                             // A missing or non-numeric gross amount fails the whole journal, not
                             // just this line.
-                            if (!decimal.TryParse(gStr, out g)) {
+                            if (!decimal.TryParse(grossStr, out gross)) {
                                 throw new FormatException(
-                                    String.Format(Sage200Rsrc.GENERIC_DEC_CONV_ERROR, gStr, "GrossAmount", transaction.TransactionId));
+                                    String.Format(Sage200Rsrc.GENERIC_DEC_CONV_ERROR, grossStr, "GrossAmount", transaction.TransactionId));
                             }
 
                             if (!isBnkChg) {
@@ -184,18 +184,18 @@ namespace Pelrobex.Connectors.Sage200 {
                                 // Nominal lines add to both totals. For example, lines of 100 and
                                 // 50 with a charge of 5 give goods 150 and entries 150 plus or
                                 // minus 5.
-                                totalGoods += g;
-                                totalEntries += g;
+                                totalGoods += gross;
+                                totalEntries += gross;
 
-                                _sageWrap.SetFieldDecimal(nomBKCashJnlDtl, "GrossAmount", g);
+                                _sageWrap.SetFieldDecimal(nomBKCashJnlDtl, "GrossAmount", gross);
 
                                 _sageWrap.SetField(nomBKCashJnlDtl, "InstrumentDate", dtlTran);
                                 _sageWrap.SetField(nomBKCashJnlDtl, "TransactionAnalysisCode", dtlTran);
                                 if (skipTax) {
                                     string taxStr = dtlTran.GetValueNullReturn("TaxCode") as string;
-                                    int intTaxStr = 0;
-                                    if (!string.IsNullOrEmpty(taxStr) && int.TryParse(taxStr, out intTaxStr)) {
-                                        _sageWrap.SetField(nomBKCashJnlDtl, "TaxCode", _sageWrap.GetTaxCodeById(intTaxStr));
+                                    int taxCodeId = 0;
+                                    if (!string.IsNullOrEmpty(taxStr) && int.TryParse(taxStr, out taxCodeId)) {
+                                        _sageWrap.SetField(nomBKCashJnlDtl, "TaxCode", _sageWrap.GetTaxCodeById(taxCodeId));
                                         _sageWrap.SetFieldDecimal(nomBKCashJnlDtl, "GoodsAmount", dtlTran);
                                         _sageWrap.SetFieldDecimal(nomBKCashJnlDtl, "TaxAmount", dtlTran);
                                     }
@@ -205,13 +205,13 @@ namespace Pelrobex.Connectors.Sage200 {
                                 nomCharge.Warnings += new BusinessObject.WarningHandler(_sageWrap.Transaction_Warnings);
                                 // A charge adds to a payment's total and is taken off a receipt's.
                                 if (jType == JournalEntryTypeEnum.PaymentTax) {
-                                    totalEntries += g;
+                                    totalEntries += gross;
                                 }
                                 else {
-                                    totalEntries -= g;
+                                    totalEntries -= gross;
                                 }
 
-                                _sageWrap.SetFieldDecimal(nomCharge, "Amount", g);
+                                _sageWrap.SetFieldDecimal(nomCharge, "Amount", gross);
                                 _sageWrap.SetField(nomCharge, "NominalSpecification", _sageWrap.CreateNonimalSpec(dtlTran));
                                 _sageWrap.SetField(nomCharge, "Narrative", dtlTran);
                                 nomBankCashJnl.BankCharges.Add(nomCharge);
