@@ -43,8 +43,7 @@ namespace Pelrobex.Connectors45.Sage200
 		{
 			// A name containing a backslash is used as given; otherwise it resolves to
 			// AssemblyPath plus name and ".dll", so "Foo" becomes AssemblyPath\Foo.dll.
-			var absolutePath = path.Contains(@"\") ? path : Path.Combine(AssemblyPath, path + ".dll");
-			return absolutePath;
+			return path.Contains(@"\") ? path : Path.Combine(AssemblyPath, path + ".dll");
 		}
 
 

@@ -170,8 +170,7 @@ namespace Pelrobex.Connectors.Sage200
         flags |= ExportFlags.DialogSuppression;
       }
 
-      bool runStatus = exportService.Run(exportType, exportFilePath, flags);
-      return runStatus;
+      return exportService.Run(exportType, exportFilePath, flags);
     }
 
     private IList BuildTransientData(MetaDataObjectCollection reportData, string catalogName)

@@ -410,8 +410,7 @@ namespace Pelrobex.Connectors.Sage200
         /// <returns>The nominal specification</returns>
         public NominalSpecification CreateNonimalSpec(string account, string costCentre, string department)
         {
-            NominalSpecification spec              =   NominalModuleFactory.Factory.Fetch().CreateNominalSpecification(account, costCentre, department);
-            return spec;
+            return NominalModuleFactory.Factory.Fetch().CreateNominalSpecification(account, costCentre, department);
         }
 
         /// <summary>

@@ -244,8 +244,7 @@ namespace Pelrobex.Connectors.Sage50
                 if (type == StockTransType.stkTransTypeMovementOut)
                 {
                     double qty = _sageWrap.Read<double>(stockLevel, "QUANTITY");
-                    double tranCost = _sageWrap.Read<double>(stockLevel, "COST_PRICE") * qty;
-                    return tranCost;
+                    return _sageWrap.Read<double>(stockLevel, "COST_PRICE") * qty;
                 }
             } while (stockLevel.MovePrev());
             return 0.0d;

@@ -181,8 +181,7 @@ namespace Pelrobex.Connectors45.Sage200 {
             // get the internal ReportHelper type.
             MethodInfo getCatalogMethod = typeof(Sage.Accounting.Reporting.ReportHelper).GetMethod(
                 "GetCatalogType", BindingFlags.NonPublic | BindingFlags.Static);
-            Type theType = getCatalogMethod.Invoke(null, new object[] { catalogName }) as Type;
-            return theType;
+            return getCatalogMethod.Invoke(null, new object[] { catalogName }) as Type;
         }
         #endregion
     }

@@ -101,8 +101,7 @@ namespace Pelrobex.Connectors45.Sage300
 
         private Sage300ImportType Sage300ImportType(TransformDefinition transformDef)
         {
-            var importType = transformDef.Options.GetProperty<Sage300ImportType>(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT);
-            return importType;
+            return transformDef.Options.GetProperty<Sage300ImportType>(GlobalResources.SYS_CONNECT_TRAN_TYPE_OPT);
         }
         #endregion
 
