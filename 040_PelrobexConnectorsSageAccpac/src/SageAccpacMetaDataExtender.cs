@@ -89,7 +89,7 @@ namespace Pelrobex.Connectors.SageAccpac
         {
             IList<SystemImport> invalidFeatures;
             List<string> activeApps;
-            AccpacImportType tenum;
+            AccpacImportType importType;
             try
             {
                 invalidFeatures = new List<SystemImport>();
@@ -98,11 +98,11 @@ namespace Pelrobex.Connectors.SageAccpac
                 foreach (SystemImport feature in _metaDataDocument)
                 {
                     // Each feature Id must parse as an integer. Otherwise Convert.ToInt32 throws.
-                    tenum = (AccpacImportType)Convert.ToInt32(feature.Id);
-                    feature.Name = ResourceEnumConverter.ConvertToString(tenum);
+                    importType = (AccpacImportType)Convert.ToInt32(feature.Id);
+                    feature.Name = ResourceEnumConverter.ConvertToString(importType);
                     // The module id is the two characters after the first character of the enum
                     // name, so "xYZ..." checks "YZ". A name shorter than three characters throws.
-                    if(!activeApps.Contains(tenum.ToString().Substring(1,2)))
+                    if(!activeApps.Contains(importType.ToString().Substring(1,2)))
                     {
                         invalidFeatures.Add(feature);
                     }
