@@ -138,18 +138,18 @@ namespace Pelrobex.Connectors45.Sage300
 
         public static object GetProperty(object target, string property, int index)
         {
-            object t = GetProperty(target, property);
+            object collection = GetProperty(target, property);
             // The named property must be a collection with an "Item" indexer; index is its single
             // argument.
-            return t.GetType().GetProperty("Item").GetValue(t, new object[] { index });
+            return collection.GetType().GetProperty("Item").GetValue(collection, new object[] { index });
         }
 
         public static T GetProperty<T>(object target, string property, int index)
         {
-            object t = GetProperty(target, property);
-            object p = t.GetType().GetProperty("Item").GetValue(t, new object[] { index });
+            object collection = GetProperty(target, property);
+            object item = collection.GetType().GetProperty("Item").GetValue(collection, new object[] { index });
 
-            return (T)p;
+            return (T)item;
         }
 
         public static void DisposeObject(object obj)
