@@ -230,12 +230,12 @@ namespace Pelrobex.Connectors.Sage50
 
 				// Payment type defaults to sdoSR when PAYMENT_TYPE is absent and is stored as a
 				// byte.
-				TransType type2 = TransType.sdoSR;
+				TransType paymentType = TransType.sdoSR;
 				if (transaction.HasField("PAYMENT_TYPE") && transaction.IsFieldSet("PAYMENT_TYPE"))
 				{
-					type2 = TranslatePaymentType(transaction.GetValue("PAYMENT_TYPE") as string);
+					paymentType = TranslatePaymentType(transaction.GetValue("PAYMENT_TYPE") as string);
 				}
-				_sageWrap.SetField(invoice.Header, "PAYMENT_TYPE",			(byte)type2);
+				_sageWrap.SetField(invoice.Header, "PAYMENT_TYPE",			(byte)paymentType);
 				_sageWrap.SetField(invoice.Header, "AMOUNT_PREPAID",		transaction);
 
 				// Create detail records if needed.
