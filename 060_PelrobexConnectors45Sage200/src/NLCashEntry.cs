@@ -204,10 +204,10 @@ namespace Pelrobex.Connectors45.Sage200
                             bool isBnkChg = false;
                             if (_tranHasBnkChgFld)
                             {
-                                String val1 = itemTran.GetValueNullReturn(SAGE200_NOM_CASH_IS_BANK_CHG_FLAG) as String;
+                                String isBankChargeStr = itemTran.GetValueNullReturn(SAGE200_NOM_CASH_IS_BANK_CHG_FLAG) as String;
                                 // An unparsable flag leaves isBnkChg false, so the item is posted
                                 // as a nominal line rather than a bank charge.
-                                Boolean.TryParse(val1, out isBnkChg);
+                                Boolean.TryParse(isBankChargeStr, out isBnkChg);
                             }
 
                             string sTranAmt = itemTran.GetValueNullReturn("GrossAmount") as String;

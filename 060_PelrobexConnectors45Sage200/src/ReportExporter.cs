@@ -175,10 +175,10 @@ namespace Pelrobex.Connectors45.Sage200
 			    if (reportsList.Count == 0)
 			        throw new Sage200ImportException(Sage200Rsrc.REPORT_EXPORTER_NO_RPT);
 
-                object item0 = reportsList[0];
-                var reportProp = item0.GetType().GetProperty("Report");
+                object firstReport = reportsList[0];
+                var reportProp = firstReport.GetType().GetProperty("Report");
 
-                IReport theRpt = reportProp.GetValue(item0, null) as IReport;
+                IReport theRpt = reportProp.GetValue(firstReport, null) as IReport;
                 // When the layout has no settings, new ones are made so the name has somewhere to
                 // go, and this is traced.
                 if (theRpt.PaperLayout.PrinterSettings == null) {

@@ -135,10 +135,10 @@ namespace Pelrobex.Connectors45.Sage200
             get
             {
                 RegistryKey rk = Registry.CurrentUser;
-                RegistryKey sk1 = rk.OpenSubKey(REG_PATH);
-                if (sk1 != null)
+                RegistryKey sageKey = rk.OpenSubKey(REG_PATH);
+                if (sageKey != null)
                 {
-                    object regkeyvalue = sk1.GetValue(REGKEY_VALUE);
+                    object regkeyvalue = sageKey.GetValue(REGKEY_VALUE);
                     if (regkeyvalue != null)
                         return regkeyvalue as string;
                 }

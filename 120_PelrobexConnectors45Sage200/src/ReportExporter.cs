@@ -129,8 +129,8 @@ namespace Pelrobex.Connectors45.Sage200 {
             if ((exportType == ExportType.Printer)
                 && !string.IsNullOrEmpty(printerName)) {
                 // Sage200 example. Allows use of the default printer
-                Type exportType2 = exportService.GetType();
-                PropertyInfo reportsProperty = exportType2.GetProperty("Reports", BindingFlags.Instance | BindingFlags.Public);
+                Type exportServiceType = exportService.GetType();
+                PropertyInfo reportsProperty = exportServiceType.GetProperty("Reports", BindingFlags.Instance | BindingFlags.Public);
                 IList reports = reportsProperty.GetValue(exportService, null) as IList;
                 if (reports.Count == 0) {
                     throw new Sage200ImportException(Sage200Rsrc.REPORT_EXPORTER_NO_RPT);

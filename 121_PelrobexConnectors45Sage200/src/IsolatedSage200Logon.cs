@@ -45,12 +45,12 @@ namespace Pelrobex.Connectors45.Sage200
 
                 TraceWriter.WriteTrace("IsolatedSage200Logon - Logon - Application Opened");
 
-                var flags2 = new LogonFlags()
+                var logonFlags = new LogonFlags()
                 {
                     UnattendedMode = true
                 };
 
-                SAAClientAPI.Logon(flags2, SessionSourceEnum.LoggedInUser);
+                SAAClientAPI.Logon(logonFlags, SessionSourceEnum.LoggedInUser);
                 // Set only after SAAClientAPI.Logon returns, so LogOff disconnects only a session
                 // that was actually opened.
                 _isConnected = true;
