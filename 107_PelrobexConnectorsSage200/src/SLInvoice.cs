@@ -207,11 +207,11 @@ namespace Pelrobex.Connectors.Sage200
 				//Create the detail lines
 				if ( _iterator.HasChild(SAGE200_SL_INV_DTL) && _iterator.MoveChild(SAGE200_SL_INV_DTL) )
 				{
-					int count1 = 0;
+					int detailLineCount = 0;
 					_useFirstNominalLine = true;
 					while (_iterator.Read())
 					{
-						count1++;
+						detailLineCount++;
 
 						CreateDetailEntry(siHeader, _iterator.Item(), ref useFirstTaxLine );
 					}
@@ -224,10 +224,10 @@ namespace Pelrobex.Connectors.Sage200
 				//based on taxes in the detail/tax lines
 				if ( _iterator.HasChild(SAGE200_SL_INV_TAX_DTL) && _iterator.MoveChild(SAGE200_SL_INV_TAX_DTL) )
 				{
-					int count = 0;
+					int taxLineCount = 0;
 					while (_iterator.Read())
 					{
-						count++;
+						taxLineCount++;
 						CreateTaxDetail(siHeader, _iterator.Item(), customer, ref useFirstTaxLine, false );
 					}
 
@@ -237,14 +237,14 @@ namespace Pelrobex.Connectors.Sage200
 				//...and tax held on the detail lines
 				if ( _iterator.HasChild(SAGE200_SL_INV_DTL) && _iterator.MoveChild(SAGE200_SL_INV_DTL) )
 				{
-					int count2 = 0;
+					int detailTaxLineCount = 0;
 					while (_iterator.Read())
 					{
 						Pelrobex.Data.Transform.Transaction taxDetails = _iterator.Item();
 						
 						if ( taxDetails.HasField("TaxCode") && taxDetails.IsFieldSet("TaxCode"))
 						{
-							count2++;
+							detailTaxLineCount++;
 							CreateTaxDetail(siHeader, taxDetails, customer, ref useFirstTaxLine, true );
 						}
 					}
