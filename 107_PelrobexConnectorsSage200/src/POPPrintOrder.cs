@@ -128,22 +128,22 @@ namespace Pelrobex.Connectors.Sage200
 
         public void PrintOrder(string orderReturnNo, bool printOrder, string printFileName, string orderLayout, string printerName)
         {
-            var obj    = new POPPrintOrderCoordinator();
+            var orderCoordinator    = new POPPrintOrderCoordinator();
             var criteriaTable = new Dictionary<string, object>();
 
-            obj.ClearCriteria();
-            obj.SelectSingleOrderReturn = true;
-            obj.SingleOrderReturnNo     = orderReturnNo;
-            obj.ApplyOrdersListFilters();
+            orderCoordinator.ClearCriteria();
+            orderCoordinator.SelectSingleOrderReturn = true;
+            orderCoordinator.SingleOrderReturnNo     = orderReturnNo;
+            orderCoordinator.ApplyOrdersListFilters();
 
             // FROM and TO hold the same number so the report covers this one order.
             criteriaTable.Add( "OrderNo_FROM", orderReturnNo );
             criteriaTable.Add( "OrderNo_TO",   orderReturnNo );
 
-            obj.Populate();
+            orderCoordinator.Populate();
 
             // An order number that matches no order is reported as an error.
-            if( obj.OrderReturnItems.Count > 0 )
+            if( orderCoordinator.OrderReturnItems.Count > 0 )
             {
                 // new reporting framework
                 var layoutToUse = string.IsNullOrEmpty(orderLayout) ? $"Layouts\\{POP_DEFAULT_ORDER_LAYOUT}.layout" : orderLayout;
@@ -158,7 +158,7 @@ namespace Pelrobex.Connectors.Sage200
 
                 // Runs only after RunReport returns, so an exception from the report leaves the
                 // print status unchanged.
-                obj.UpdatePrintStatus();
+                orderCoordinator.UpdatePrintStatus();
             }
             else
             {

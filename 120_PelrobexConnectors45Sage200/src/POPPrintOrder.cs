@@ -209,23 +209,23 @@ using Sage.Accounting.POP;
 		public void PrintOrder(string orderReturnNo, bool printOrder, string printFileName, string orderLayout, string printerName)
 		{
 			string identifier = string.Empty;
-			POPPrintOrderCoordinator soc = new POPPrintOrderCoordinator();
+			POPPrintOrderCoordinator orderCoordinator = new POPPrintOrderCoordinator();
 
 			Dictionary<string, object> criteria = new Dictionary<string, object>();
-			soc.ClearCriteria();
-			soc.SelectSingleOrderReturn = true;
-			soc.SingleOrderReturnNo = orderReturnNo;
-			soc.ApplyOrdersListFilters();
+			orderCoordinator.ClearCriteria();
+			orderCoordinator.SelectSingleOrderReturn = true;
+			orderCoordinator.SingleOrderReturnNo = orderReturnNo;
+			orderCoordinator.ApplyOrdersListFilters();
 
 			// The same number is used as both bounds, so the report selects exactly one order.
 			criteria.Add("OrderNo_FROM", orderReturnNo);
 			criteria.Add("OrderNo_TO", orderReturnNo);
 
-			soc.Populate();					
+			orderCoordinator.Populate();					
 
 			// When no order matches, nothing is printed and no error is raised, so the entry is
 			// still audited as inserted.
-			if(soc.OrderReturnItems.Count > 0)
+			if(orderCoordinator.OrderReturnItems.Count > 0)
 			{
 				// Without a layout, the relative path "Layouts\POP Purchase Order (Single).layout"
 				// is used. A supplied layout is passed through unchanged.
@@ -243,7 +243,7 @@ using Sage.Accounting.POP;
 				});
 	
 				// The print status is updated only after the report request has run.
-				soc.UpdatePrintStatus();
+				orderCoordinator.UpdatePrintStatus();
 			}
 		}
 
