@@ -127,22 +127,22 @@ namespace Pelrobex.Connectors.Sage200
 
 				if (receiptReturn.DespatchReceiptItems.IsEmpty == false)
 				{
-					foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem popDespatchReceiptItem in receiptReturn.DespatchReceiptItems)
+					foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem sopDespatchReceiptItem in receiptReturn.DespatchReceiptItems)
 					{
 						// After the loop this holds the key of the last item only, and
 						// GetDespatchNumber later uses it, so for a multi-document customer
 						// selection the reported number belongs to that last document.
-						sopOrderReturnId	= popDespatchReceiptItem.SOPOrderReturnDbKey.ToString();
+						sopOrderReturnId	= sopDespatchReceiptItem.SOPOrderReturnDbKey.ToString();
 						// Each document gets its own lock entry carrying its number, date,
 						// customer reference, name and value; all must lock before anything is
 						// changed.
 						Sage.Accounting.Common.ConcurrencyLockKey concurrencyLockKey	= new Sage.Accounting.Common.ConcurrencyLockKey("SOPOrder", sopOrderReturnId);
 						Sage.Accounting.Common.ConcurrencyLock concurrencyLock = receiptReturn.LockingCoordinator.CreateConcurrencyLock(concurrencyLockKey);
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.OrderReturnNo));
-						concurrencyLock.AddFieldValue(popDespatchReceiptItem.DocumentDate.ToShortDateString());
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.CustomerReference));
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.CustomerName));
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.DocumentValue).ToString());
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.OrderReturnNo));
+						concurrencyLock.AddFieldValue(sopDespatchReceiptItem.DocumentDate.ToShortDateString());
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.CustomerReference));
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.CustomerName));
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.DocumentValue).ToString());
 					}
 
 					// If any entry fails to lock, the coordinator reports not all locked and the
@@ -255,20 +255,20 @@ namespace Pelrobex.Connectors.Sage200
 				CacheDetailFields(dtlTransaction);
 			}
 
-			Sage.Accounting.SOP.SOPDespatchReceiptItem popDespatchReceiptItem	= null;
+			Sage.Accounting.SOP.SOPDespatchReceiptItem sopDespatchReceiptItem	= null;
 
 			try
 			{
-        popDespatchReceiptItem        = FindDespatchDetailLine(receiptReturn.DespatchReceiptItems, dtlTransaction);
+        sopDespatchReceiptItem        = FindDespatchDetailLine(receiptReturn.DespatchReceiptItems, dtlTransaction);
         // Registering this warning type as allowable lets the quantity be set without it stopping
         // the line.
-        Sage.Accounting.Application.AllowableWarnings.Add(popDespatchReceiptItem, typeof(Sage.Accounting.Exceptions.Ex20655Exception));
+        Sage.Accounting.Application.AllowableWarnings.Add(sopDespatchReceiptItem, typeof(Sage.Accounting.Exceptions.Ex20655Exception));
 
-        _sageWrap.SetField(popDespatchReceiptItem, "Quantity", dtlTransaction);
+        _sageWrap.SetField(sopDespatchReceiptItem, "Quantity", dtlTransaction);
 
-        if (popDespatchReceiptItem.TraceableType != Sage.Accounting.Stock.TraceableTypeEnum.TraceableTypeNone)
+        if (sopDespatchReceiptItem.TraceableType != Sage.Accounting.Stock.TraceableTypeEnum.TraceableTypeNone)
         {
-          ProcessTraceableDetail(popDespatchReceiptItem, dtlTransaction);
+          ProcessTraceableDetail(sopDespatchReceiptItem, dtlTransaction);
         }
 			}
 			catch (Exception e)
@@ -448,18 +448,18 @@ namespace Pelrobex.Connectors.Sage200
 
 			// The first line that matches wins, so when matching by stock item code and the order
 			// holds the item on several lines, only the first of them receives the quantity.
-			foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem popDespatchReceiptItem in popReceiptReturnItems)
+			foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem sopDespatchReceiptItem in popReceiptReturnItems)
 			{
 				if (matchByLine == true)
 				{
-					if (popDespatchReceiptItem.SOPOrderReturnLineDbKey.ToString() == searchValue)
+					if (sopDespatchReceiptItem.SOPOrderReturnLineDbKey.ToString() == searchValue)
 					{
-						return popDespatchReceiptItem;
+						return sopDespatchReceiptItem;
 					}
 				}
-				else if (popDespatchReceiptItem.StockItem != null && popDespatchReceiptItem.StockItem.Code == searchValue)
+				else if (sopDespatchReceiptItem.StockItem != null && sopDespatchReceiptItem.StockItem.Code == searchValue)
 				{
-					return popDespatchReceiptItem;
+					return sopDespatchReceiptItem;
 				}
 			}
 
