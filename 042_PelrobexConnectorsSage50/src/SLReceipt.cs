@@ -158,9 +158,9 @@ namespace Pelrobex.Connectors.Sage50
 
             interop.sage50.HeaderData doc = FindSalesDocument(customer, transaction.GetValue<string>("INV_REF"));
             int split = _sageWrap.Read<int>(doc, "FIRST_SPLIT");
-            double a = transaction.GetValue<double>("AMOUNT");
-            DateTime d = _sageWrap.Read<DateTime>(receipt.Header, "DATE");
-            receipt.AllocatePayment(split, receipt.PostingNumber, a, d);
+            double amount = transaction.GetValue<double>("AMOUNT");
+            DateTime datePosted = _sageWrap.Read<DateTime>(receipt.Header, "DATE");
+            receipt.AllocatePayment(split, receipt.PostingNumber, amount, datePosted);
             //
             // update audit
             try
@@ -218,10 +218,10 @@ namespace Pelrobex.Connectors.Sage50
                 default:
                     try
                     {
-                        interop.sage50.TransType t = (interop.sage50.TransType)Enum.Parse(typeof(interop.sage50.TransType), docType, true);
-                        if (Enum.IsDefined(typeof(interop.sage50.TransType), t))
-                            if (t == interop.sage50.TransType.sdoSA || t == interop.sage50.TransType.sdoSR)
-                                return t;
+                        interop.sage50.TransType parsedType = (interop.sage50.TransType)Enum.Parse(typeof(interop.sage50.TransType), docType, true);
+                        if (Enum.IsDefined(typeof(interop.sage50.TransType), parsedType))
+                            if (parsedType == interop.sage50.TransType.sdoSA || parsedType == interop.sage50.TransType.sdoSR)
+                                return parsedType;
                     }
                     catch (Exception) { }
                     break;
