@@ -333,17 +333,17 @@ namespace Pelrobex.Connectors.Sage50
         {
             try
             {
-                object o = _logon.Application.CreateObject(viewId);
+                object view = _logon.Application.CreateObject(viewId);
                 if (!string.IsNullOrEmpty(objectName))
                 {
                     // The object name is read as a property of the view through late binding, so a
                     // misspelt name throws.
-                    return o.GetType().InvokeMember(objectName, BindingFlags.GetProperty,
-                        null, o, null);
+                    return view.GetType().InvokeMember(objectName, BindingFlags.GetProperty,
+                        null, view, null);
                 }
                 else
                 {
-                    return o;
+                    return view;
                 }
             }
             catch (Exception)
