@@ -301,18 +301,18 @@ namespace Pelrobex.Connectors.Sage50
         {
             CustomerAddress header = (CustomerAddress)_application.CreateObject(SAGE50_SL_CUSTOMER_ADDRESS);
 
-            int t = 1;
-            object i = t;
-            object id = customerReference;
+            int lineId = 1;
+            object lineIdRef = lineId;
+            object customerRef = customerReference;
 
-            CustomerAddress o = (CustomerAddress)_application.CreateCustomerAddress();
+            CustomerAddress addr = (CustomerAddress)_application.CreateCustomerAddress();
 
-            while (o.Load(ref id, ref i))
+            while (addr.Load(ref customerRef, ref lineIdRef))
             {
-                if (o.Description == reference) {
-                    return o;
+                if (addr.Description == reference) {
+                    return addr;
                 }
-                i = ++t;
+                lineIdRef = ++lineId;
             }
 
             return null;
@@ -320,18 +320,18 @@ namespace Pelrobex.Connectors.Sage50
 
         private int GetNextAddressLineId(string customerReference)
         {
-            int t = 1;
-            object i = t;
-            object id = customerReference;
+            int lineId = 1;
+            object lineIdRef = lineId;
+            object customerRef = customerReference;
 
-            CustomerAddress o = (CustomerAddress)_application.CreateCustomerAddress();
+            CustomerAddress addr = (CustomerAddress)_application.CreateCustomerAddress();
 
-            while (o.Load(ref id, ref i))
+            while (addr.Load(ref customerRef, ref lineIdRef))
             {
-                i = ++t;
+                lineIdRef = ++lineId;
             }
 
-            return t;
+            return lineId;
         }
 
         private void DisposeObj(IDisposable obj)
