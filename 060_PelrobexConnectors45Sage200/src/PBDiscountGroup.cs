@@ -66,8 +66,8 @@ namespace Pelrobex.Connectors45.Sage200
                 // MoveFirst only positions on the first record so its id can be read; the Read
                 // loop below then walks all records.
                 _iterator.MoveFirst();
-                var x = _iterator.Item;
-                var tranId = x.TransactionId();
+                var firstTranInFile = _iterator.Item;
+                var tranId = firstTranInFile.TransactionId();
                 // The collections are created before the id check, so they already exist for
                 // Dispose when the check throws.
                 CacheTransactionFields(x);

@@ -53,8 +53,8 @@ namespace Pelrobex.Connectors45.Sage200
             if (!_iterator.EOF)
             {
                 _iterator.MoveFirst();
-                var x = _iterator.Item;
-                var tranId = x.TransactionId();
+                var firstTranInFile = _iterator.Item;
+                var tranId = firstTranInFile.TransactionId();
                 CacheTransactionFields(x);
                 if (tranId != SAGE200_SELLING_PRICE)
                 {

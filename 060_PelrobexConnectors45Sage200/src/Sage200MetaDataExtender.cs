@@ -316,10 +316,10 @@ namespace Pelrobex.Connectors45.Sage200
 
         public string[] AnalysisCodeValues(Application application, string objectType)
         {
-            var x = AnalysisCodeHelper.GetAnalysisCodeMappings(application, objectType).Values;
+            var mappings = AnalysisCodeHelper.GetAnalysisCodeMappings(application, objectType).Values;
 
             // One field per mapping, named by its friendly property name.
-            return x.Select(m => m.FriendlyPropertyName).ToArray();
+            return mappings.Select(m => m.FriendlyPropertyName).ToArray();
         }
 
         public string[] BatchAttributes()
