@@ -30,13 +30,13 @@ namespace Pelrobex.Connectors.Sage200
             RegistryKey rk = Registry.CurrentUser.OpenSubKey(REG_PATH);                        
             if (rk != null)
             {
-                object o = rk.GetValue(REGKEY_VALUE);
+                object regValue = rk.GetValue(REGKEY_VALUE);
 
-                if (o != null)
+                if (regValue != null)
                 {
                     // The "as" cast yields null for non-string registry values, and the
                     // IsNullOrEmpty check below then skips loading.
-                    dllFolder = o as string;
+                    dllFolder = regValue as string;
                 }
             }
 
@@ -48,9 +48,9 @@ namespace Pelrobex.Connectors.Sage200
                     // Reflection is used so the connector has no compile-time tie to this
                     // install's Sage.Common. GetType returns null if the resolver type is absent,
                     // and the next line would then throw.
-                    Type t = Assembly.LoadFrom(pathToLoad).GetType(ASSEMBLY_RESOLVER);
-                    MethodInfo m = t.GetMethod(RESOLVER_METHOD);
-                    m.Invoke(null, null);
+                    Type resolverType = Assembly.LoadFrom(pathToLoad).GetType(ASSEMBLY_RESOLVER);
+                    MethodInfo resolverMethod = resolverType.GetMethod(RESOLVER_METHOD);
+                    resolverMethod.Invoke(null, null);
                 }
             }
         }

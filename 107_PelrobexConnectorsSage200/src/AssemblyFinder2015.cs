@@ -43,11 +43,11 @@ namespace Pelrobex.Connectors.Sage200
 
             if (rk != null)
             {
-                object o = rk.GetValue(REGKEY_VALUE);
+                object regValue = rk.GetValue(REGKEY_VALUE);
 
-                if (o != null)
+                if (regValue != null)
                 {
-                    dllFolder = o as string;
+                    dllFolder = regValue as string;
                 }
 
                 TraceWriter.WriteTrace("FindCore200 - Sage200 Install Path - " + dllFolder);

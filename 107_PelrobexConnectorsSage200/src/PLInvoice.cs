@@ -449,16 +449,16 @@ namespace Pelrobex.Connectors.Sage200
 			if (!_tranHasExchangeRate || !transaction.IsFieldSet(FIELD_EXCHANGE_RATE))
 				return;
 
-			object v = transaction.GetValue(FIELD_EXCHANGE_RATE);
+			object exchangeRate = transaction.GetValue(FIELD_EXCHANGE_RATE);
 			CurrencyCoordinator curCoord = purchaseInvoice.CurrencyCoordinator;
 			// Euro currency suppliers take the rate as a "to" rate, and other non-base currencies
 			// as a "from" rate. Both are rounded to 6 places. A base-currency supplier gets no
 			// defined rate, but the calculated rates are still copied.
 			if (supplier.SupplierAccount.Currency.ThisIsEuroCurrency)
-				_sageWrap.SetFieldDecimal(curCoord, "DefinedCurrencyToRate", v, 6);
+				_sageWrap.SetFieldDecimal(curCoord, "DefinedCurrencyToRate", exchangeRate, 6);
 			else
 				if (!supplier.SupplierAccount.Currency.ThisIsBaseCurrency)
-					_sageWrap.SetFieldDecimal(curCoord, "DefinedCurrencyFromRate", v, 6);
+					_sageWrap.SetFieldDecimal(curCoord, "DefinedCurrencyFromRate", exchangeRate, 6);
 
 			// The document-to-base rate is taken from the coordinator after the defined rate has
 			// been set.
