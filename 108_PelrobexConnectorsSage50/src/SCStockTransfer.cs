@@ -174,10 +174,10 @@ namespace Pelrobex.Connectors.Sage50
 
                 // Free stock is stock held minus stock allocated, e.g. 10 in stock with 3
                 // allocated leaves 7.
-                var n = Convert.ToDecimal(inStock.Value) - Convert.ToDecimal(allocated.Value);
+                var freeStock = Convert.ToDecimal(inStock.Value) - Convert.ToDecimal(allocated.Value);
 
-                if (n < requiredStock[rec]) {
-                    throw new Sage50ImportException(string.Format(Sage50Rsrc.REQUIRED_STOCK_NOT_AVAILABLE, code.Value.ToString(), requiredStock[rec].ToString(), n.ToString()));
+                if (freeStock < requiredStock[rec]) {
+                    throw new Sage50ImportException(string.Format(Sage50Rsrc.REQUIRED_STOCK_NOT_AVAILABLE, code.Value.ToString(), requiredStock[rec].ToString(), freeStock.ToString()));
                 }
             }
         }
