@@ -100,8 +100,8 @@ namespace Pelrobex.Connectors45.Sage200
         {
             foreach (AnalysisCodeValue value in mapping.AnalysisCode.Values)
             {
-                string s = value.Value;
-                if (s == transactionValue || string.IsNullOrEmpty(transactionValue))
+                string codeValue = value.Value;
+                if (codeValue == transactionValue || string.IsNullOrEmpty(transactionValue))
                 {
                     SetAnalysisProperty(sageObject, propertyName, transactionValue);
                     return;

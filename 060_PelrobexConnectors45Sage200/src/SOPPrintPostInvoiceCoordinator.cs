@@ -150,17 +150,17 @@ namespace Pelrobex.Connectors45.Sage200
                 if (!coord.FilteredOrderList.IsEmpty)
                 {                    
                     //-- lock orders
-                    foreach (SOPOrderItemView v in coord.FilteredOrderList)
+                    foreach (SOPOrderItemView orderView in coord.FilteredOrderList)
                     {
                         // Each filtered order gets its own lock entry, keyed on its SOPOrderReturn
                         // id. All entries are taken together by Lock below.
-                        ConcurrencyLockKey key = new ConcurrencyLockKey("SOPOrder", v.SOPOrderReturn.ToString());
-                        ConcurrencyLock c = coord.LockingCoordinator.CreateConcurrencyLock(key);
-                        c.AddFieldValue(v.DocumentNo);
-                        c.AddFieldValue(v.DocumentDate.ToShortDateString());
-                        c.AddFieldValue(v.AccountReference);
-                        c.AddFieldValue(v.AccountName);
-                        c.AddFieldValue(v.DocumentValue.ToString());
+                        ConcurrencyLockKey key = new ConcurrencyLockKey("SOPOrder", orderView.SOPOrderReturn.ToString());
+                        ConcurrencyLock orderLock = coord.LockingCoordinator.CreateConcurrencyLock(key);
+                        orderLock.AddFieldValue(orderView.DocumentNo);
+                        orderLock.AddFieldValue(orderView.DocumentDate.ToShortDateString());
+                        orderLock.AddFieldValue(orderView.AccountReference);
+                        orderLock.AddFieldValue(orderView.AccountName);
+                        orderLock.AddFieldValue(orderView.DocumentValue.ToString());
                     }
 
                     coord.LockingCoordinator.Lock();
@@ -363,9 +363,9 @@ namespace Pelrobex.Connectors45.Sage200
                 var orderItemField = (Field)fi.GetValue(coord);
                 var orderItems = (SOPOrderItems)orderItemField.Value;
                 
-                foreach (SOPOrderItemView v in others)
+                foreach (SOPOrderItemView orderView in others)
                 {
-                    orderItems.Add(v);
+                    orderItems.Add(orderView);
                 } 
             }
         }
