@@ -20,7 +20,7 @@ namespace Pelrobex.Connectors.Sage200
         public static string PrintPostSOPDocument(SOPPrintPostDocumentType documentType, string documentNumber, DateTime invCrdDate, string invoiceLayout, bool printInvoice, string printerName, string printFileName, bool postInvoice, bool printPostReport, string printPostReportFileName)
         {
             // return data to transaction
-            string s = string.Empty;
+            string invoiceCreditNo = string.Empty;
 
             SOPPostInvCredCoordinator postCoord = new SOPPostInvCredCoordinator();
 
@@ -34,7 +34,7 @@ namespace Pelrobex.Connectors.Sage200
                 // print
                 if (postInvoice | printInvoice || !string.IsNullOrEmpty(printFileName))
                 {
-                    s = PrintInvoiceDocument(documentType, ordersToPrintAndPost, invCrdDate, invoiceLayout, printInvoice, printFileName, printerName);
+                    invoiceCreditNo = PrintInvoiceDocument(documentType, ordersToPrintAndPost, invCrdDate, invoiceLayout, printInvoice, printFileName, printerName);
                 }
 
                 // post
@@ -68,7 +68,7 @@ namespace Pelrobex.Connectors.Sage200
                 }
 
 
-                return s;
+                return invoiceCreditNo;
             }
             finally
             {
@@ -81,7 +81,7 @@ namespace Pelrobex.Connectors.Sage200
         public static string PrintInvoiceDocument(SOPPrintPostDocumentType documentType, List<string> documentNumbers, DateTime invCrdDate, string invoiceLayout, bool printInvoice, string printFileName, string printerName)
         {
             // return data to transaction
-            string s = string.Empty;
+            string invoiceCreditNo = string.Empty;
 
             // if analysis contains more than one order, we will in fact add additional orders
             bool hasMultipleOrders = false;
@@ -107,7 +107,7 @@ namespace Pelrobex.Connectors.Sage200
                     creCoord.SingleInvoiceNumber = firstDocumentNumber;
                     // For an existing invoice or credit note, its own number is returned even if
                     // no item is prepared.
-                    s = firstDocumentNumber;
+                    invoiceCreditNo = firstDocumentNumber;
                 }
                 // This is true only for invoices and orders. Returns and credit notes leave it
                 // false.
@@ -173,7 +173,7 @@ namespace Pelrobex.Connectors.Sage200
                             {
                                 // When several items are prepared, the number returned is that of
                                 // the last one.
-                                s = preparedItem.InvoiceCreditNo;
+                                invoiceCreditNo = preparedItem.InvoiceCreditNo;
 
                                 if (printInvoice || !string.IsNullOrEmpty(printFileName))
                                 {
@@ -213,7 +213,7 @@ namespace Pelrobex.Connectors.Sage200
                     }
 
                 }
-                return s;
+                return invoiceCreditNo;
             }
             finally
             {
