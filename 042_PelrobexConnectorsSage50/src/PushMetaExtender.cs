@@ -179,8 +179,8 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // Import ids must parse as integers that match Sage50ImportType values, or
                     // Convert throws.
-                    Sage50ImportType r = (Sage50ImportType)Convert.ToInt32(import.Id);
-                    import.Name = ResourceEnumConverter.ConvertToString(r);
+                    Sage50ImportType importType = (Sage50ImportType)Convert.ToInt32(import.Id);
+                    import.Name = ResourceEnumConverter.ConvertToString(importType);
                 }
                 // A new list is returned, but the import objects in it are the document's own,
                 // renamed in place.
