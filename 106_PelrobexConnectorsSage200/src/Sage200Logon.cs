@@ -107,9 +107,9 @@ namespace Pelrobex.Connectors.Sage200
 		private void CheckCompanyInternal(string companyId)
 		{
 			// Companies are matched by exact, case-sensitive Name, not by an id.
-			foreach (Company tmp in _application.Companies)
+			foreach (Company company in _application.Companies)
 			{
-				if (tmp.Name == companyId)
+				if (company.Name == companyId)
 				{
 					return;
 				}
@@ -159,11 +159,11 @@ namespace Pelrobex.Connectors.Sage200
 			CheckCompanyInternal(companyId);
 
 			// Set the active company.
-			foreach (Company tmp in _application.Companies)
+			foreach (Company company in _application.Companies)
 			{
-				if (tmp.Name == companyId)
+				if (company.Name == companyId)
 				{
-					return tmp;
+					return company;
 				}
 			}
 

@@ -67,17 +67,17 @@ namespace Pelrobex.Connectors45.Sage200
 
                 TraceWriter.WriteTrace("Sage200Logon - Logon - InitialiseObjectStoreMetaData");
 
-                foreach (Company tmp in _application.Companies)
+                foreach (Company company in _application.Companies)
                 {
-                    TraceWriter.WriteTrace("Company found - " + tmp.Name);
+                    TraceWriter.WriteTrace("Company found - " + company.Name);
                         
                     // Companies are matched by Name with an ordinal, case-sensitive comparison,
                     // and the first match wins.
-                    if (tmp.Name == companyId)
+                    if (company.Name == companyId)
                     {
                         TraceWriter.WriteTrace("IsolatedSage200Logon - Logon - Setting Company");
 
-                        _application.ActiveCompany = tmp;
+                        _application.ActiveCompany = company;
 
                         TraceWriter.WriteTrace("IsolatedSage200Logon - Logon - Company Set");
 
