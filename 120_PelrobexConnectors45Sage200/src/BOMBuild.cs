@@ -364,10 +364,10 @@ namespace Pelrobex.Connectors45.Sage200
               // Batch quantity is spread over matching items in order, each capped at its
               // AvailableQuantity. With 10 needed and items of 6 and 8 available, the first gets 6
               // and the second gets 4. The amount adds to any quantity already on the item.
-              var tmp = remainingQty > traceableItem.AvailableQuantity ? traceableItem.AvailableQuantity : remainingQty;
+              var adjustQty = remainingQty > traceableItem.AvailableQuantity ? traceableItem.AvailableQuantity : remainingQty;
 
-              remainingQty -= tmp;
-              traceableItem.Quantity += tmp;
+              remainingQty -= adjustQty;
+              traceableItem.Quantity += adjustQty;
 
               if (remainingQty == 0)
                 break;
