@@ -332,14 +332,14 @@ namespace Pelrobex.Connectors.Sage200
                 return BankBatchTypeEnum.SalesBankReceiptBatch;
             }
 
-            int i = 0;
+            int instrTypeNo = 0;
             var ret = BankBatchTypeEnum.SalesBankPaymentBatch;
             //  check what the value is; could be SALESRECEIPT or SALESPAYMENT as string or number
-            if (int.TryParse(instrType, out i))
+            if (int.TryParse(instrType, out instrTypeNo))
             {
-                if (Enum.IsDefined(typeof(BankBatchTypeEnum), i))
+                if (Enum.IsDefined(typeof(BankBatchTypeEnum), instrTypeNo))
                 {
-                    ret = (BankBatchTypeEnum)i;
+                    ret = (BankBatchTypeEnum)instrTypeNo;
                     if (ret != BankBatchTypeEnum.SalesBankReceiptBatch &&
                         ret != BankBatchTypeEnum.SalesBankPaymentBatch)
                     {

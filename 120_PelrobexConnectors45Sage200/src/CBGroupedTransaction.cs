@@ -287,14 +287,14 @@ namespace Pelrobex.Connectors45.Sage200
       if (String.IsNullOrEmpty(instrType))
         return BankBatchTypeEnum.BankReceipt;
 
-      int tmp = 0;
+      int instrTypeNo = 0;
       BankBatchTypeEnum instrumentType = BankBatchTypeEnum.BankPayment;
 
-      if (int.TryParse(instrType, out tmp))
+      if (int.TryParse(instrType, out instrTypeNo))
       {
-        if (Enum.IsDefined(typeof(BankBatchTypeEnum), tmp))
+        if (Enum.IsDefined(typeof(BankBatchTypeEnum), instrTypeNo))
         {
-          instrumentType = (BankBatchTypeEnum)tmp;
+          instrumentType = (BankBatchTypeEnum)instrTypeNo;
 
           if (instrumentType != BankBatchTypeEnum.BankReceipt && instrumentType != BankBatchTypeEnum.BankPayment)
           {
