@@ -136,12 +136,12 @@ namespace Pelrobex.Connectors.Sage200
                 IsolatedSage200Logon sageLogon = null;
                 AppDomain appDomain = null;
 
-                TraceWriter.WriteTrace("Sage200MetaDataExtender - SystemId_set - " + (value == null ? null : ((object)value).ToString()));
+                TraceWriter.WriteTrace("Sage200MetaDataExtender - SystemId_set - " + (value == null ? null : value.ToString()));
                 // Setting the same SystemId again keeps the metadata already loaded and skips a
                 // new logon. A null value throws here once a system has been set.
                 if ((this._system != null) && this._system.SystemId == value.SystemId)
                 {
-                    TraceWriter.WriteTrace("Sage200MetaDataExtender - SystemId_set - Exit _systemId already - " + (value == null ? null : ((object)value).ToString()));
+                    TraceWriter.WriteTrace("Sage200MetaDataExtender - SystemId_set - Exit _systemId already - " + (value == null ? null : value.ToString()));
                     return;
                 }
 
