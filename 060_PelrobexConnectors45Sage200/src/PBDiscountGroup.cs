@@ -70,7 +70,7 @@ namespace Pelrobex.Connectors45.Sage200
                 var tranId = firstTranInFile.TransactionId();
                 // The collections are created before the id check, so they already exist for
                 // Dispose when the check throws.
-                CacheTransactionFields(x);
+                CacheTransactionFields(firstTranInFile);
                 if (tranId != SAGE200_PB_DISCOUNT_GROUP)
                 {
                     throw new Exception(string.Format(Sage200Rsrc.INVALID_ENTRY_TRAN_ID, tranId, SAGE200_PB_DISCOUNT_GROUP));

@@ -55,7 +55,7 @@ namespace Pelrobex.Connectors45.Sage200
                 _iterator.MoveFirst();
                 var firstTranInFile = _iterator.Item;
                 var tranId = firstTranInFile.TransactionId();
-                CacheTransactionFields(x);
+                CacheTransactionFields(firstTranInFile);
                 if (tranId != SAGE200_SELLING_PRICE)
                 {
                     throw new Exception(string.Format(Sage200Rsrc.INVALID_ENTRY_TRAN_ID, tranId, SAGE200_SELLING_PRICE));
