@@ -290,8 +290,8 @@ namespace Pelrobex.Connectors.Sage50
             }
         }
 
-        private void CreateDetailEntry(PopPost invoice,
-            Transaction transaction, sdoRecord customer)
+        private void CreateDetailEntry(PopPost order,
+            Transaction transaction, sdoRecord supplier)
         {
             // Take a snapshot of the data stream for audit
             _sageWrap.AuditController.OnProcess(_transformId, transaction);
@@ -300,7 +300,7 @@ namespace Pelrobex.Connectors.Sage50
             {
                 // The line is added to the order before its fields are set, so it exists on the
                 // order even when a later step throws.
-                PopItem item = (PopItem)_sageWrap.Add(invoice.Items);
+                PopItem item = (PopItem)_sageWrap.Add(order.Items);
 
                 // Service flag influences other fields
                 if (!string.IsNullOrEmpty(transaction.GetValueNullReturn("SERVICE_FLAG") as string))
@@ -376,9 +376,9 @@ namespace Pelrobex.Connectors.Sage50
                 if (isFreeText)
                 {
                     _sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", item,
-                        "NominalRecord", "ACCOUNT_REF", customer, "DEF_NOM_CODE");
+                        "NominalRecord", "ACCOUNT_REF", supplier, "DEF_NOM_CODE");
                     _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", item,
-                        "NominalRecord", "ACCOUNT_REF", customer, "DEPT_NUMBER");
+                        "NominalRecord", "ACCOUNT_REF", supplier, "DEPT_NUMBER");
                 }
                 else
                 {
@@ -418,7 +418,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(item, "DISCOUNT_RATE", transaction);
 
                 // figure out the global discount against the customer
-                decimal discountRate = _sageWrap.Read<decimal>(customer, "DISCOUNT_RATE");
+                decimal discountRate = _sageWrap.Read<decimal>(supplier, "DISCOUNT_RATE");
                 decimal itemDiscountRate = _sageWrap.Read<decimal>(item, "DISCOUNT_RATE");
 
                 // use line discount in priority over supplier global discount
@@ -477,7 +477,7 @@ namespace Pelrobex.Connectors.Sage50
                     // use the item or default for the account ref
                     if (isFreeText)
                     {
-                        _sageWrap.SetField(item, "TAX_CODE", _sageWrap.Read<int>(customer, "DEF_TAX_CODE"));
+                        _sageWrap.SetField(item, "TAX_CODE", _sageWrap.Read<int>(supplier, "DEF_TAX_CODE"));
                     }
                     else
                     {

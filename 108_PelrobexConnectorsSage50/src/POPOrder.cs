@@ -90,7 +90,7 @@ namespace Pelrobex.Connectors.Sage50
         /// </summary>
         private void CreateEntry(Transaction transaction)
         {
-            PurchaseRecord po = null;
+            PurchaseRecord supplier = null;
             PopPost pp = null;
             CurrencyData cd = null;
             SDOFile sdoFile = null;
@@ -101,12 +101,12 @@ namespace Pelrobex.Connectors.Sage50
 
                 // Load the supplier account referenced for this invoice...
                 String extRef = transaction.GetValueNullReturn("ACCOUNT_REF") as string;
-                po = _sageWrap.GetSupplierByRef(extRef);
+                supplier = _sageWrap.GetSupplierByRef(extRef);
 
-                if (po == null)
+                if (supplier == null)
                     throw new Sage50ImportException(string.Format(Sage50Rsrc.PL_INVALID_SUPPLIER, extRef));
 
-                sdoRecord supplierRecord = po as sdoRecord;
+                sdoRecord supplierRecord = supplier as sdoRecord;
 
                 // Determine the exchange rate for the supplier
                 cd = (CurrencyData)_application.CreateObject("CurrencyData");
@@ -248,23 +248,23 @@ namespace Pelrobex.Connectors.Sage50
                 if (_iterator.Item().TransactionId != SAGE50_SOP_ORDER)
                     _iterator.MoveParent();
 
-                po = null;
+                supplier = null;
                 sdoFile = null;
             }
         }
 
         /// <summary>
-        /// Adds one item line to the order. The parameter named customer holds the supplier record.
+        /// Adds one item line to the order.
         /// Errors are rethrown for both Fail and LogAndContinue, which aborts the whole order. Only
         /// Ignore drops the line and keeps the order.
         /// </summary>
-        private void CreateDetailEntry(PopPost invoice, Transaction transaction, sdoRecord customer)
+        private void CreateDetailEntry(PopPost order, Transaction transaction, sdoRecord supplier)
         {
             _sageWrap.AuditController.OnProcess(_transformId, transaction);
 
             try
             {
-                PopItem popItem = (PopItem)_sageWrap.Add(invoice.Items);
+                PopItem popItem = (PopItem)_sageWrap.Add(order.Items);
 
                 string serviceFlag = transaction.GetValueNullReturn("SERVICE_FLAG") as string;
 
@@ -317,8 +317,8 @@ namespace Pelrobex.Connectors.Sage50
 
                 if (isServiceItem)
                 {
-                    _sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", popItem, "NominalRecord", "ACCOUNT_REF", customer, "DEF_NOM_CODE");
-                    _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", popItem, "DepartmentData", "NUMBER", customer, "DEPT_NUMBER");
+                    _sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", popItem, "NominalRecord", "ACCOUNT_REF", supplier, "DEF_NOM_CODE");
+                    _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", popItem, "DepartmentData", "NUMBER", supplier, "DEPT_NUMBER");
                 }
                 else
                 {
@@ -348,11 +348,11 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(popItem, "DISCOUNT_RATE", transaction);
 
                 // If the discount rate was not sent through, get from the customer.
-                Decimal customerDiscountRate = _sageWrap.Read<Decimal>(customer, "DISCOUNT_RATE");
+                Decimal supplierDiscountRate = _sageWrap.Read<Decimal>(supplier, "DISCOUNT_RATE");
                 Decimal discountRate = _sageWrap.Read<Decimal>(popItem, "DISCOUNT_RATE");
                 // A zero line rate falls back to the supplier's discount rate. For that reason an
                 // explicit 0% on the line cannot be kept.
-                discountRate = (discountRate == System.Decimal.Zero) ? customerDiscountRate : discountRate;
+                discountRate = (discountRate == System.Decimal.Zero) ? supplierDiscountRate : discountRate;
 
                 // Calculate the "Full Net Amount" and "NetAmount" fields by applying the discount
                 // rate to the item total.
@@ -409,7 +409,7 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     if (isServiceItem)
                     {
-                        _sageWrap.SetField(popItem, "TAX_CODE", _sageWrap.Read<Int32>(customer, "DEF_TAX_CODE"));
+                        _sageWrap.SetField(popItem, "TAX_CODE", _sageWrap.Read<Int32>(supplier, "DEF_TAX_CODE"));
                     }
                     else
                     {

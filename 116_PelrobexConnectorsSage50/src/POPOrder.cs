@@ -242,12 +242,12 @@ namespace Pelrobex.Connectors.Sage50
         /// CreateEntry. A failure is rethrown for throwException and skipTransaction. The
         /// order-level catch then drops the whole order for skipTransaction.
         /// </summary>
-        private void CreateDetailEntry(PopPost invoice, Transaction transaction, sdoRecord customer)
+        private void CreateDetailEntry(PopPost order, Transaction transaction, sdoRecord supplier)
         {
             _sageWrap.AuditController.OnProcess(_transformId, transaction);
             try
             {
-                PopItem invoiceItem = (PopItem)_sageWrap.Add(invoice.Items);
+                PopItem invoiceItem = (PopItem)_sageWrap.Add(order.Items);
 
                 // SERVICE_FLAG is written only when the transaction gives a non-empty value.
                 // Otherwise the item keeps its own value.
@@ -312,10 +312,10 @@ namespace Pelrobex.Connectors.Sage50
                     // Defaults for "S3" lines come from the supplier's DEF_NOM_CODE and
                     // DEPT_NUMBER.
                     _sageWrap.SetFieldForeignKeyObject(transaction, "NOMINAL_CODE", invoiceItem,
-                                                       "NominalRecord", "ACCOUNT_REF", customer,
+                                                       "NominalRecord", "ACCOUNT_REF", supplier,
                                                        "DEF_NOM_CODE");
                     _sageWrap.SetFieldForeignKeyObject(transaction, "DEPT_NUMBER", invoiceItem,
-                                                       "NominalRecord", "ACCOUNT_REF", customer,
+                                                       "NominalRecord", "ACCOUNT_REF", supplier,
                                                        "DEPT_NUMBER");
                 }
                 else
@@ -346,11 +346,11 @@ namespace Pelrobex.Connectors.Sage50
                                    _sageWrap.DetermineSupplierPrice(_sageWrap.Read<string>(invoiceItem, "STOCK_CODE"),
                                                                     purchase_ref));
                 _sageWrap.SetField(invoiceItem, "DISCOUNT_RATE", transaction);
-                Decimal customerDiscount = _sageWrap.Read<Decimal>(customer, "DISCOUNT_RATE");
+                Decimal supplierDiscount = _sageWrap.Read<Decimal>(supplier, "DISCOUNT_RATE");
                 Decimal discountRate = _sageWrap.Read<Decimal>(invoiceItem, "DISCOUNT_RATE");
 
                 // A line discount rate of zero falls back to the supplier's DISCOUNT_RATE.
-                discountRate = (discountRate == Decimal.Zero) ? customerDiscount : discountRate;
+                discountRate = (discountRate == Decimal.Zero) ? supplierDiscount : discountRate;
 
                 Decimal quantity = _sageWrap.Read<Decimal>(invoiceItem, "QTY_ORDER");
                 Decimal unitPrice = _sageWrap.Read<Decimal>(invoiceItem, "UNIT_PRICE");
@@ -405,7 +405,7 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     if(isServiceItem)
                     {
-                        _sageWrap.SetField(invoiceItem, "TAX_CODE", _sageWrap.Read<int>(customer, "DEF_TAX_CODE"));
+                        _sageWrap.SetField(invoiceItem, "TAX_CODE", _sageWrap.Read<int>(supplier, "DEF_TAX_CODE"));
                     }
                     else
                     {
