@@ -347,7 +347,7 @@ namespace Pelrobex.Connectors.Sage50
                 _sageWrap.SetField(popItem, "UNIT_PRICE", transaction, _sageWrap.DetermineSupplierPrice(_sageWrap.Read<string>(popItem, "STOCK_CODE"), PURCHASE_REF));
                 _sageWrap.SetField(popItem, "DISCOUNT_RATE", transaction);
 
-                // If the discount rate was not sent through, get from the customer.
+                // If the discount rate was not sent through, get from the supplier.
                 Decimal supplierDiscountRate = _sageWrap.Read<Decimal>(supplier, "DISCOUNT_RATE");
                 Decimal discountRate = _sageWrap.Read<Decimal>(popItem, "DISCOUNT_RATE");
                 // A zero line rate falls back to the supplier's discount rate. For that reason an
