@@ -1445,66 +1445,66 @@ namespace Pelrobex.Connectors45.Sage200
             // Sets the direct delivery flag first, so the line's direct delivery address is the
             // one being filled.
             popStandardItemLine.DeliveryDirectFromSupplier = true;
-            POPOrdReturnLineDelAddress orderLoneDelAddress = popStandardItemLine.DirectDeliveryAddress;
+            POPOrdReturnLineDelAddress orderLineDelAddress = popStandardItemLine.DirectDeliveryAddress;
 
             _sageWrap.SetField(
-                orderLoneDelAddress,
+                orderLineDelAddress,
                 "DeliveryAddressType",
                 transaction);
 
-            switch (orderLoneDelAddress.DeliveryAddressType)
+            switch (orderLineDelAddress.DeliveryAddressType)
             {
                 // Source 0 marks a free-form address; every field comes from the transaction.
                 case POPDeliveryAddressTypeEnum.ptOther:
                 {
-                    orderLoneDelAddress.Source = 0;
+                    orderLineDelAddress.Source = 0;
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "PostalName",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "AddressLine1",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "AddressLine2",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "AddressLine3",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "AddressLine4",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "City",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "County",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "PostCode",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "Country",
                         transaction);
 
                     _sageWrap.SetField(
-                        orderLoneDelAddress,
+                        orderLineDelAddress,
                         "Contact",
                         transaction);
                     break;
@@ -1520,17 +1520,17 @@ namespace Pelrobex.Connectors45.Sage200
                                     transaction.GetFieldValues(FIELD_DEL_ADDRESS_SUP_CUS_REF)
                                         .ToString());
 
-                        orderLoneDelAddress.Source = customer.PrimaryKey.GetLong();
-                        orderLoneDelAddress.PostalName = customer.Name;
-                        orderLoneDelAddress.AddressLine1 = customer.MainAddress.AddressLine1;
-                        orderLoneDelAddress.AddressLine2 = customer.MainAddress.AddressLine2;
-                        orderLoneDelAddress.AddressLine3 = customer.MainAddress.AddressLine3;
-                        orderLoneDelAddress.AddressLine4 = customer.MainAddress.AddressLine4;
-                        orderLoneDelAddress.City = customer.MainAddress.City;
-                        orderLoneDelAddress.County = customer.MainAddress.County;
-                        orderLoneDelAddress.PostCode = customer.MainAddress.PostCode;
-                        orderLoneDelAddress.Country = customer.MainAddress.Country;
-                        orderLoneDelAddress.Contact = customer.MainAddress.ContactName;
+                        orderLineDelAddress.Source = customer.PrimaryKey.GetLong();
+                        orderLineDelAddress.PostalName = customer.Name;
+                        orderLineDelAddress.AddressLine1 = customer.MainAddress.AddressLine1;
+                        orderLineDelAddress.AddressLine2 = customer.MainAddress.AddressLine2;
+                        orderLineDelAddress.AddressLine3 = customer.MainAddress.AddressLine3;
+                        orderLineDelAddress.AddressLine4 = customer.MainAddress.AddressLine4;
+                        orderLineDelAddress.City = customer.MainAddress.City;
+                        orderLineDelAddress.County = customer.MainAddress.County;
+                        orderLineDelAddress.PostCode = customer.MainAddress.PostCode;
+                        orderLineDelAddress.Country = customer.MainAddress.Country;
+                        orderLineDelAddress.Contact = customer.MainAddress.ContactName;
                     break;
                 }
 
@@ -1542,17 +1542,17 @@ namespace Pelrobex.Connectors45.Sage200
                                     transaction.GetFieldValues(FIELD_DEL_ADDRESS_SUP_CUS_REF)
                                         .ToString());
 
-                        orderLoneDelAddress.Source = supplier.PrimaryKey.GetLong();
-                        orderLoneDelAddress.PostalName = supplier.Name;
-                        orderLoneDelAddress.AddressLine1 = supplier.MainAddress.AddressLine1;
-                        orderLoneDelAddress.AddressLine2 = supplier.MainAddress.AddressLine2;
-                        orderLoneDelAddress.AddressLine3 = supplier.MainAddress.AddressLine3;
-                        orderLoneDelAddress.AddressLine4 = supplier.MainAddress.AddressLine4;
-                        orderLoneDelAddress.City = supplier.MainAddress.City;
-                        orderLoneDelAddress.County = supplier.MainAddress.County;
-                        orderLoneDelAddress.PostCode = supplier.MainAddress.PostCode;
-                        orderLoneDelAddress.Country = supplier.MainAddress.Country;
-                        orderLoneDelAddress.Contact = supplier.MainAddress.ContactName;
+                        orderLineDelAddress.Source = supplier.PrimaryKey.GetLong();
+                        orderLineDelAddress.PostalName = supplier.Name;
+                        orderLineDelAddress.AddressLine1 = supplier.MainAddress.AddressLine1;
+                        orderLineDelAddress.AddressLine2 = supplier.MainAddress.AddressLine2;
+                        orderLineDelAddress.AddressLine3 = supplier.MainAddress.AddressLine3;
+                        orderLineDelAddress.AddressLine4 = supplier.MainAddress.AddressLine4;
+                        orderLineDelAddress.City = supplier.MainAddress.City;
+                        orderLineDelAddress.County = supplier.MainAddress.County;
+                        orderLineDelAddress.PostCode = supplier.MainAddress.PostCode;
+                        orderLineDelAddress.Country = supplier.MainAddress.Country;
+                        orderLineDelAddress.Contact = supplier.MainAddress.ContactName;
                         break;
                     }
             }
