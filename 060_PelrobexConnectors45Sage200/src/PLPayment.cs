@@ -384,7 +384,7 @@ namespace Pelrobex.Connectors45.Sage200
 				// With AllocateByURN true, InstrumentNo must hold a numeric URN, not a document
 				// number.
 				if (transaction.HasField(FIELD_ALLOCATE_BY_URN) && transaction.IsFieldSet(FIELD_ALLOCATE_BY_URN) && transaction.GetFieldValues<bool>(FIELD_ALLOCATE_BY_URN)) {
-					allocEntry = FindDetailByURN2(allocEntries, instrumentNo.ConvertTo<long>());
+					allocEntry = FindDetailByPostedSupplierTran(allocEntries, instrumentNo.ConvertTo<long>());
 				}
 				else {
 					allocEntry = FindDetailByInstrumentNo(allocEntries, instrumentNo);
@@ -434,7 +434,7 @@ namespace Pelrobex.Connectors45.Sage200
 		/// <summary>
 		/// Seeks and returns the allocation entry for the posted ledger entry with the given URN.
 		/// </summary>
-		private static TradingAllocationEntryView FindDetailByURN2(
+		private static TradingAllocationEntryView FindDetailByPostedSupplierTran(
 			TradingAllocationEntryViews allocationEntries, Int64 URN) {
 			
 			// The URN is first resolved to its posted supplier transaction, and entries are

@@ -521,7 +521,7 @@ namespace Pelrobex.Connectors.Sage200
                     (transaction.GetValue<bool>(FIELD_ALLOCATE_BY_URN)))
                 {
                     // If transaction has the URN field and value is set and it is true
-                    newAllocationEntry = FindDetailByURN2(allocationEntries, Converter.ConvertTo<long>(documentNo));
+                    newAllocationEntry = FindDetailByPostedSupplierTran(allocationEntries, Converter.ConvertTo<long>(documentNo));
                 }
                 else
                 {
@@ -581,7 +581,7 @@ namespace Pelrobex.Connectors.Sage200
         /// Looks up the posted supplier entry with this URN and matches entries on its
         /// PLPostedSupplierTran id, compared as strings. Returns null when no entry matches.
         /// </summary>
-        private static TradingAllocationEntryView FindDetailByURN2(TradingAllocationEntryViews allocationEntries, long URN)
+        private static TradingAllocationEntryView FindDetailByPostedSupplierTran(TradingAllocationEntryViews allocationEntries, long URN)
         {
             var postedEntries =PostedPurchaseAccountEntriesFactory.Factory.CreateNew();
             var filter = new Query
