@@ -438,7 +438,7 @@ namespace Pelrobex.Connectors45.Sage200
                                 break;
                             case 2: // item
                                 {
-                                    var im = new Query();
+                                    var itemDiscountQuery = new Query();
 
                                     var itemCode = sub.GetFieldValues<string>("Code");
                                     var unit = sub.GetFieldValues<string>("StockItemUnit");
@@ -490,10 +490,10 @@ namespace Pelrobex.Connectors45.Sage200
 
                                     // The stock-item discount has to match item, unit and name
                                     // together.
-                                    im.Filters.Add(new Filter(nameof(StockItemDiscount.StockItem), item));
-                                    im.Filters.Add(new Filter(nameof(StockItemDiscount.StockItemUnit), su));
-                                    im.Filters.Add(new Filter(nameof(StockItemDiscount.Name), name));
-                                    _stockItemDiscounts.Find(im);
+                                    itemDiscountQuery.Filters.Add(new Filter(nameof(StockItemDiscount.StockItem), item));
+                                    itemDiscountQuery.Filters.Add(new Filter(nameof(StockItemDiscount.StockItemUnit), su));
+                                    itemDiscountQuery.Filters.Add(new Filter(nameof(StockItemDiscount.Name), name));
+                                    _stockItemDiscounts.Find(itemDiscountQuery);
 
                                     StockItemDiscount item_discount = _stockItemDiscounts.First;
                                     _stockItemDiscounts.Query.Filters.Clear();
@@ -501,9 +501,9 @@ namespace Pelrobex.Connectors45.Sage200
                                     if (item_discount != null)
                                     {
                                         // check that this discount has not been added already
-                                        var cl = new Query();
-                                        cl.Filters.Add(new Filter(nameof(CustomerItemDiscount.StockItemDiscount), item_discount));
-                                        customerDiscountGroup.StockItemDiscounts.Find(cl);
+                                        var groupDiscountQuery = new Query();
+                                        groupDiscountQuery.Filters.Add(new Filter(nameof(CustomerItemDiscount.StockItemDiscount), item_discount));
+                                        customerDiscountGroup.StockItemDiscounts.Find(groupDiscountQuery);
 
                                         // When the group already lists the discount, nothing is
                                         // saved for this row.
