@@ -201,21 +201,21 @@ namespace Pelrobex.Connectors45.Sage200
                                     }
 
                                     //Criteria
-                                    var cr = new Dictionary<string, object>();
+                                    var reportCriteria = new Dictionary<string, object>();
                                     // From and To hold equal values, so the report selects exactly
                                     // one invoice or credit by type and number.
-                                    cr.Add("UseAlternativeLayout", "All");
-                                    cr.Add("SOPInvoiceCreditTypeID_FROM", item.InvoiceCreditType);
-                                    cr.Add("SOPInvoiceCreditTypeID_TO", item.InvoiceCreditType);
-                                    cr.Add("InvoiceCreditNo_FROM", item.InvoiceCreditNo);
-                                    cr.Add("InvoiceCreditNo_TO", item.InvoiceCreditNo);
+                                    reportCriteria.Add("UseAlternativeLayout", "All");
+                                    reportCriteria.Add("SOPInvoiceCreditTypeID_FROM", item.InvoiceCreditType);
+                                    reportCriteria.Add("SOPInvoiceCreditTypeID_TO", item.InvoiceCreditType);
+                                    reportCriteria.Add("InvoiceCreditNo_FROM", item.InvoiceCreditNo);
+                                    reportCriteria.Add("InvoiceCreditNo_TO", item.InvoiceCreditNo);
 
                                     //Print Invoice
                                     ReportQueueManager.RunReport(
                                         new ReportRequest
                                             {
                                                 ReportFileName = invoiceLayout,
-                                                Criteria = cr,
+                                                Criteria = reportCriteria,
                                                 ExportFilePath = printFileName,
                                                 Print = printInvoice,
                                                 PrinterName = printerName,
