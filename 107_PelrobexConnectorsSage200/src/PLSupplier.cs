@@ -446,17 +446,17 @@ namespace Pelrobex.Connectors.Sage200
 
             if (!(string.IsNullOrEmpty(code)))
             {
-                Salutation pps = SalutationFactory.Factory.FetchWithSalutationCode(code);
+                Salutation salutation = SalutationFactory.Factory.FetchWithSalutationCode(code);
 
-                if (pps == null)  // create new of type salutation
+                if (salutation == null)  // create new of type salutation
                 {
-                    pps = SalutationFactory.Factory.CreateNew();
-                    pps.Code = code;
-                    pps.Description = code;
-                    pps.IsDefault = false;
-                    pps.Update();
+                    salutation = SalutationFactory.Factory.CreateNew();
+                    salutation.Code = code;
+                    salutation.Description = code;
+                    salutation.IsDefault = false;
+                    salutation.Update();
                 }
-                return pps;
+                return salutation;
             }
             else
             {
