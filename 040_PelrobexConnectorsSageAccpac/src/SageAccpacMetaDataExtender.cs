@@ -89,7 +89,7 @@ namespace Pelrobex.Connectors.SageAccpac
         {
             IList<SystemImport> invalidFeatures;
             List<string> activeApps;
-            AccpacImportType tenum;
+            AccpacImportType importType;
             try
             {
                 invalidFeatures = new List<SystemImport>();
@@ -98,11 +98,11 @@ namespace Pelrobex.Connectors.SageAccpac
                 foreach (SystemImport feature in _metaDataDocument)
                 {
                     // Each feature Id must parse as an integer. Otherwise Convert.ToInt32 throws.
-                    tenum = (AccpacImportType)Convert.ToInt32(feature.Id);
-                    feature.Name = ResourceEnumConverter.ConvertToString(tenum);
+                    importType = (AccpacImportType)Convert.ToInt32(feature.Id);
+                    feature.Name = ResourceEnumConverter.ConvertToString(importType);
                     // The module id is the two characters after the first character of the enum
                     // name, so "xYZ..." checks "YZ". A name shorter than three characters throws.
-                    if(!activeApps.Contains(tenum.ToString().Substring(1,2)))
+                    if(!activeApps.Contains(importType.ToString().Substring(1,2)))
                     {
                         invalidFeatures.Add(feature);
                     }
@@ -131,13 +131,13 @@ namespace Pelrobex.Connectors.SageAccpac
 
             try
             {
-                string flag;
+                string recordKey;
                 foreach (RecordAttributes record in this._metaDataDocument[importId])
                 {
                     // The key combines the import and record ids, e.g. import "5" and record "V1"
                     // give "5-V1".
-                    flag = importId + "-" + record.Id;
-                    if (!this._fieldUpdateFlag.ContainsKey(flag) || !this._fieldUpdateFlag[flag])
+                    recordKey = importId + "-" + record.Id;
+                    if (!this._fieldUpdateFlag.ContainsKey(recordKey) || !this._fieldUpdateFlag[recordKey])
                     {
                         if (!openedConnection)
                         {
@@ -158,7 +158,7 @@ namespace Pelrobex.Connectors.SageAccpac
                         this._accpacInterface.BulkSetFieldNames(record.Id, record);
                         // The flag is set only after filling succeeds, so a record that threw is
                         // retried on the next call.
-                        this._fieldUpdateFlag[flag] = true;
+                        this._fieldUpdateFlag[recordKey] = true;
                     }
                 }
             }

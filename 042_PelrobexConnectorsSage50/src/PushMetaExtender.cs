@@ -179,8 +179,8 @@ namespace Pelrobex.Connectors.Sage50
                 {
                     // Import ids must parse as integers that match Sage50ImportType values, or
                     // Convert throws.
-                    Sage50ImportType r = (Sage50ImportType)Convert.ToInt32(import.Id);
-                    import.Name = ResourceEnumConverter.ConvertToString(r);
+                    Sage50ImportType importType = (Sage50ImportType)Convert.ToInt32(import.Id);
+                    import.Name = ResourceEnumConverter.ConvertToString(importType);
                 }
                 // A new list is returned, but the import objects in it are the document's own,
                 // renamed in place.
@@ -333,17 +333,17 @@ namespace Pelrobex.Connectors.Sage50
         {
             try
             {
-                object o = _logon.Application.CreateObject(viewId);
+                object view = _logon.Application.CreateObject(viewId);
                 if (!string.IsNullOrEmpty(objectName))
                 {
                     // The object name is read as a property of the view through late binding, so a
                     // misspelt name throws.
-                    return o.GetType().InvokeMember(objectName, BindingFlags.GetProperty,
-                        null, o, null);
+                    return view.GetType().InvokeMember(objectName, BindingFlags.GetProperty,
+                        null, view, null);
                 }
                 else
                 {
-                    return o;
+                    return view;
                 }
             }
             catch (Exception)

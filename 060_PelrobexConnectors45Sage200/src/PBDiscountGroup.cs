@@ -66,11 +66,11 @@ namespace Pelrobex.Connectors45.Sage200
                 // MoveFirst only positions on the first record so its id can be read; the Read
                 // loop below then walks all records.
                 _iterator.MoveFirst();
-                var x = _iterator.Item;
-                var tranId = x.TransactionId();
+                var firstTranInFile = _iterator.Item;
+                var tranId = firstTranInFile.TransactionId();
                 // The collections are created before the id check, so they already exist for
                 // Dispose when the check throws.
-                CacheTransactionFields(x);
+                CacheTransactionFields(firstTranInFile);
                 if (tranId != SAGE200_PB_DISCOUNT_GROUP)
                 {
                     throw new Exception(string.Format(Sage200Rsrc.INVALID_ENTRY_TRAN_ID, tranId, SAGE200_PB_DISCOUNT_GROUP));
@@ -438,7 +438,7 @@ namespace Pelrobex.Connectors45.Sage200
                                 break;
                             case 2: // item
                                 {
-                                    var im = new Query();
+                                    var itemDiscountQuery = new Query();
 
                                     var itemCode = sub.GetFieldValues<string>("Code");
                                     var unit = sub.GetFieldValues<string>("StockItemUnit");
@@ -490,10 +490,10 @@ namespace Pelrobex.Connectors45.Sage200
 
                                     // The stock-item discount has to match item, unit and name
                                     // together.
-                                    im.Filters.Add(new Filter(nameof(StockItemDiscount.StockItem), item));
-                                    im.Filters.Add(new Filter(nameof(StockItemDiscount.StockItemUnit), su));
-                                    im.Filters.Add(new Filter(nameof(StockItemDiscount.Name), name));
-                                    _stockItemDiscounts.Find(im);
+                                    itemDiscountQuery.Filters.Add(new Filter(nameof(StockItemDiscount.StockItem), item));
+                                    itemDiscountQuery.Filters.Add(new Filter(nameof(StockItemDiscount.StockItemUnit), su));
+                                    itemDiscountQuery.Filters.Add(new Filter(nameof(StockItemDiscount.Name), name));
+                                    _stockItemDiscounts.Find(itemDiscountQuery);
 
                                     StockItemDiscount item_discount = _stockItemDiscounts.First;
                                     _stockItemDiscounts.Query.Filters.Clear();
@@ -501,9 +501,9 @@ namespace Pelrobex.Connectors45.Sage200
                                     if (item_discount != null)
                                     {
                                         // check that this discount has not been added already
-                                        var cl = new Query();
-                                        cl.Filters.Add(new Filter(nameof(CustomerItemDiscount.StockItemDiscount), item_discount));
-                                        customerDiscountGroup.StockItemDiscounts.Find(cl);
+                                        var groupDiscountQuery = new Query();
+                                        groupDiscountQuery.Filters.Add(new Filter(nameof(CustomerItemDiscount.StockItemDiscount), item_discount));
+                                        customerDiscountGroup.StockItemDiscounts.Find(groupDiscountQuery);
 
                                         // When the group already lists the discount, nothing is
                                         // saved for this row.

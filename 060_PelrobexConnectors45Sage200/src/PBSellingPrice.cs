@@ -53,9 +53,9 @@ namespace Pelrobex.Connectors45.Sage200
             if (!_iterator.EOF)
             {
                 _iterator.MoveFirst();
-                var x = _iterator.Item;
-                var tranId = x.TransactionId();
-                CacheTransactionFields(x);
+                var firstTranInFile = _iterator.Item;
+                var tranId = firstTranInFile.TransactionId();
+                CacheTransactionFields(firstTranInFile);
                 if (tranId != SAGE200_SELLING_PRICE)
                 {
                     throw new Exception(string.Format(Sage200Rsrc.INVALID_ENTRY_TRAN_ID, tranId, SAGE200_SELLING_PRICE));

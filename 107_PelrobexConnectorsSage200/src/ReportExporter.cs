@@ -170,8 +170,7 @@ namespace Pelrobex.Connectors.Sage200
         flags |= ExportFlags.DialogSuppression;
       }
 
-      bool runStatus = exportService.Run(exportType, exportFilePath, flags);
-      return runStatus;
+      return exportService.Run(exportType, exportFilePath, flags);
     }
 
     private IList BuildTransientData(MetaDataObjectCollection reportData, string catalogName)
@@ -181,7 +180,7 @@ namespace Pelrobex.Connectors.Sage200
 
       // Builds a typed transient list for the catalogue type, wrapping each source object via that
       // type's one-argument constructor.
-      transientDataList = Activator.CreateInstance(typeof(Sage.Accounting.Reporting.TransientDataList<>).MakeGenericType((Type)catalogType)) as IList;
+      transientDataList = Activator.CreateInstance(typeof(Sage.Accounting.Reporting.TransientDataList<>).MakeGenericType(catalogType)) as IList;
 
       foreach (object obj in reportData)
       {

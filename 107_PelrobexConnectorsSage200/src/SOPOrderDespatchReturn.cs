@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Sage.Accounting.SOP.Views;
 
-using FormErrorLevel = Pelrobex.Resources.eTransformErrorAction;
+using TransformErrorAction = Pelrobex.Resources.eTransformErrorAction;
 
 namespace Pelrobex.Connectors.Sage200
 {
@@ -23,7 +23,7 @@ namespace Pelrobex.Connectors.Sage200
 		private Sage.Accounting.Application						_application;
 		private bool																	_cachedDetailFields;
 		private Sage.Accounting.SalesLedger.Customers	_customers;
-		private FormErrorLevel												_errAction;
+		private TransformErrorAction												_errAction;
 		private Pelrobex.Data.Transform.TransactionIterator	_iterator;
 		private Sage200APIWrapper											_sageWrap;
 		private bool																	_tranHasCustomerFld;
@@ -127,22 +127,22 @@ namespace Pelrobex.Connectors.Sage200
 
 				if (receiptReturn.DespatchReceiptItems.IsEmpty == false)
 				{
-					foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem popDespatchReceiptItem in receiptReturn.DespatchReceiptItems)
+					foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem sopDespatchReceiptItem in receiptReturn.DespatchReceiptItems)
 					{
 						// After the loop this holds the key of the last item only, and
 						// GetDespatchNumber later uses it, so for a multi-document customer
 						// selection the reported number belongs to that last document.
-						sopOrderReturnId	= popDespatchReceiptItem.SOPOrderReturnDbKey.ToString();
+						sopOrderReturnId	= sopDespatchReceiptItem.SOPOrderReturnDbKey.ToString();
 						// Each document gets its own lock entry carrying its number, date,
 						// customer reference, name and value; all must lock before anything is
 						// changed.
 						Sage.Accounting.Common.ConcurrencyLockKey concurrencyLockKey	= new Sage.Accounting.Common.ConcurrencyLockKey("SOPOrder", sopOrderReturnId);
 						Sage.Accounting.Common.ConcurrencyLock concurrencyLock = receiptReturn.LockingCoordinator.CreateConcurrencyLock(concurrencyLockKey);
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.OrderReturnNo));
-						concurrencyLock.AddFieldValue(popDespatchReceiptItem.DocumentDate.ToShortDateString());
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.CustomerReference));
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.CustomerName));
-						concurrencyLock.AddFieldValue((popDespatchReceiptItem.DocumentValue).ToString());
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.OrderReturnNo));
+						concurrencyLock.AddFieldValue(sopDespatchReceiptItem.DocumentDate.ToShortDateString());
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.CustomerReference));
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.CustomerName));
+						concurrencyLock.AddFieldValue((sopDespatchReceiptItem.DocumentValue).ToString());
 					}
 
 					// If any entry fails to lock, the coordinator reports not all locked and the
@@ -213,11 +213,11 @@ namespace Pelrobex.Connectors.Sage200
 				// only Halt stops the import.
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionAbort:
 						throw;
 
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
-					case FormErrorLevel.eTransformErrorActionContinue:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -255,20 +255,20 @@ namespace Pelrobex.Connectors.Sage200
 				CacheDetailFields(dtlTransaction);
 			}
 
-			Sage.Accounting.SOP.SOPDespatchReceiptItem popDespatchReceiptItem	= null;
+			Sage.Accounting.SOP.SOPDespatchReceiptItem sopDespatchReceiptItem	= null;
 
 			try
 			{
-        popDespatchReceiptItem        = FindDespatchDetailLine(receiptReturn.DespatchReceiptItems, dtlTransaction);
+        sopDespatchReceiptItem        = FindDespatchDetailLine(receiptReturn.DespatchReceiptItems, dtlTransaction);
         // Registering this warning type as allowable lets the quantity be set without it stopping
         // the line.
-        Sage.Accounting.Application.AllowableWarnings.Add(popDespatchReceiptItem, typeof(Sage.Accounting.Exceptions.Ex20655Exception));
+        Sage.Accounting.Application.AllowableWarnings.Add(sopDespatchReceiptItem, typeof(Sage.Accounting.Exceptions.Ex20655Exception));
 
-        _sageWrap.SetField(popDespatchReceiptItem, "Quantity", dtlTransaction);
+        _sageWrap.SetField(sopDespatchReceiptItem, "Quantity", dtlTransaction);
 
-        if (popDespatchReceiptItem.TraceableType != Sage.Accounting.Stock.TraceableTypeEnum.TraceableTypeNone)
+        if (sopDespatchReceiptItem.TraceableType != Sage.Accounting.Stock.TraceableTypeEnum.TraceableTypeNone)
         {
-          ProcessTraceableDetail(popDespatchReceiptItem, dtlTransaction);
+          ProcessTraceableDetail(sopDespatchReceiptItem, dtlTransaction);
         }
 			}
 			catch (Exception e)
@@ -279,11 +279,11 @@ namespace Pelrobex.Connectors.Sage200
 				// the whole entry through the header handler.
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-          case FormErrorLevel.eTransformErrorActionContinue:
+          case TransformErrorAction.eTransformErrorActionContinue:
             break;
         }
 			}
@@ -375,11 +375,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case FormErrorLevel.eTransformErrorActionContinue:
+					case TransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -416,11 +416,11 @@ namespace Pelrobex.Connectors.Sage200
 
 				switch (_errAction)
 				{
-					case FormErrorLevel.eTransformErrorActionAbort:
-					case FormErrorLevel.eTransformErrorActionRejectRecord:
+					case TransformErrorAction.eTransformErrorActionAbort:
+					case TransformErrorAction.eTransformErrorActionRejectRecord:
 						throw;
 
-					case FormErrorLevel.eTransformErrorActionContinue:
+					case TransformErrorAction.eTransformErrorActionContinue:
 						break;
 				}
 			}
@@ -448,18 +448,18 @@ namespace Pelrobex.Connectors.Sage200
 
 			// The first line that matches wins, so when matching by stock item code and the order
 			// holds the item on several lines, only the first of them receives the quantity.
-			foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem popDespatchReceiptItem in popReceiptReturnItems)
+			foreach (Sage.Accounting.SOP.SOPDespatchReceiptItem sopDespatchReceiptItem in popReceiptReturnItems)
 			{
 				if (matchByLine == true)
 				{
-					if (popDespatchReceiptItem.SOPOrderReturnLineDbKey.ToString() == searchValue)
+					if (sopDespatchReceiptItem.SOPOrderReturnLineDbKey.ToString() == searchValue)
 					{
-						return popDespatchReceiptItem;
+						return sopDespatchReceiptItem;
 					}
 				}
-				else if (popDespatchReceiptItem.StockItem != null && popDespatchReceiptItem.StockItem.Code == searchValue)
+				else if (sopDespatchReceiptItem.StockItem != null && sopDespatchReceiptItem.StockItem.Code == searchValue)
 				{
-					return popDespatchReceiptItem;
+					return sopDespatchReceiptItem;
 				}
 			}
 
