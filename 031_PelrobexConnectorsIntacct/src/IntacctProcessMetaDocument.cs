@@ -328,8 +328,7 @@ namespace Pelrobex.Connectors.Intacct
 		{
 			//The first transaction will have no attributes, so we assign 1 to it
 			var lastOrdered = record.Fields.LastOrDefault(a => a.Attributes.ContainsKey("fieldOrder") && a.Attributes["fieldOrder"] != null);
-			int initialOrder = lastOrdered == null ? 1 : Convert.ToInt32(lastOrdered.Attributes["fieldOrder"]) + 1;
-			return initialOrder;
+			return lastOrdered == null ? 1 : Convert.ToInt32(lastOrdered.Attributes["fieldOrder"]) + 1;
 		}
 
 		private static int GetLegacyFieldOrder(RecordAttributes record, string postNodeCustom)
@@ -348,8 +347,7 @@ namespace Pelrobex.Connectors.Intacct
 		{
 			try
 			{
-				XmlNode objectDefinition = IntacctMetaDataFieldsProcessor.GetObjectDefinition(connectorSettings, entityDescriptor, IntacctMetaDataFieldsProcessor.CreateHttpConnection(), "");
-				return objectDefinition;
+				return IntacctMetaDataFieldsProcessor.GetObjectDefinition(connectorSettings, entityDescriptor, IntacctMetaDataFieldsProcessor.CreateHttpConnection(), "");
 			}
 			catch (Exception)
 			{

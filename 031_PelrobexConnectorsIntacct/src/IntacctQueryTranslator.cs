@@ -256,8 +256,7 @@ namespace Pelrobex.Connectors.Intacct
         {
             // This allows us to split on & which is not part of an &amp; side by side
             var splitExpression = "&(?!(amp|apos|quot|lt|gt);)";
-            var filterArray = Regex.Split(filter, splitExpression);
-            return filterArray;
+            return Regex.Split(filter, splitExpression);
         }
 
         private bool CheckAndOperatorExist(ref string filter)

@@ -280,8 +280,7 @@ namespace Pelrobex.Connectors.SageCRM
 				if (_currentRecord != _nodeListIterator.Current.LocalName)
 				{
 					// For the PermissionsArray
-					bool onArray = _nodeListIterator.Current.MoveToParent() && _nodeListIterator.Current.MoveToParent();
-					return onArray;
+					return _nodeListIterator.Current.MoveToParent() && _nodeListIterator.Current.MoveToParent();
 				}
 
 				return false;

@@ -60,8 +60,7 @@ namespace Pelrobex.Connectors.Salesforce
             var items = content.Select(pair =>
                 string.Format("{0}={1}", System.Web.HttpUtility.UrlEncode(pair.Key),
                     System.Web.HttpUtility.UrlEncode(pair.Value)));
-            var formEncodedData = string.Join("&", items);
-            return formEncodedData;
+            return string.Join("&", items);
         }
 
         public string Get(string url)
@@ -70,8 +69,7 @@ namespace Pelrobex.Connectors.Salesforce
             {
                 var headers = GetHeaders();
                 var httpResponse = HttpClient.Get(url, headers);
-                var payload = GetStringFromResponse(httpResponse);
-                return payload;
+                return GetStringFromResponse(httpResponse);
             });
         }
      
@@ -152,8 +150,7 @@ namespace Pelrobex.Connectors.Salesforce
                 // Any other WebException, including one with no response, propagates unchanged.
                 throw;
             }
-            var payload = GetStringFromResponse(httpResponse);
-            return payload;
+            return GetStringFromResponse(httpResponse);
         }
 
         protected string Post(string url, string content)
@@ -164,8 +161,7 @@ namespace Pelrobex.Connectors.Salesforce
                 headers.Add("ContentType", "application/json");
              
                 var httpResponse = HttpClient.Post(url, headers, content);
-                var payload = GetStringFromResponse(httpResponse);
-                return payload;
+                return GetStringFromResponse(httpResponse);
             });
         }
 
@@ -282,8 +278,7 @@ namespace Pelrobex.Connectors.Salesforce
             {
                 using (var reader = new StreamReader((stream)))
                 {
-                    var responsePayload = reader.ReadToEnd();
-                    return responsePayload;
+                    return reader.ReadToEnd();
                 }
             }
         }

@@ -58,8 +58,7 @@ namespace Pelrobex.Connectors.Salesforce
         public string GetObject(TransformDefinition tfmDef, bool designMode)
         {
             string url = GetQueryURL(tfmDef, designMode);
-            string response = Get(url);
-            return response;
+            return Get(url);
         }
 
         public string GetSpecificObject(string type, string id)
@@ -68,8 +67,7 @@ namespace Pelrobex.Connectors.Salesforce
             // than through FormatUrl.
             string url = "{0}/services/data/v41.0/sobjects/{1}/{2}";
             url = string.Format(url, AuthToken.instance_url, type, id);
-            string result = Get(url);
-            return result;
+            return Get(url);
         }
         public string GetNextPage(string nextPageURL)
         {
@@ -77,8 +75,7 @@ namespace Pelrobex.Connectors.Salesforce
             // already starts with a slash.
             string url = "{0}{1}";
             url = string.Format(url, AuthToken.instance_url, nextPageURL);
-            string result = Get(url);
-            return result;
+            return Get(url);
         }
 
         public string PostComposite(string body)
@@ -107,24 +104,21 @@ namespace Pelrobex.Connectors.Salesforce
             string path = string.Format(QUERY, query);
             string url = FormatUrl(AuthToken.instance_url, API_VERSION, path);
             string response = Get(url);
-            var results = ParseLookupResult(response, select, from, where, required);
-            return results;
+            return ParseLookupResult(response, select, from, where, required);
         }
 
         public string PostTree(string objectName, string data)
         {
             string api = string.Format("composite/tree/{0}", objectName);
             string url = FormatUrl(AuthToken.instance_url, API_VERSION, api);
-            var result = Post(url, data);
-            return result;
+            return Post(url, data);
         }
 
         public string Create(string objectName, object data)
         {
             string api = string.Format(OBJECT_SUFFIX, objectName);
             string url = FormatUrl(AuthToken.instance_url, API_VERSION, api);
-            var result = Post(url, data.ToString());
-            return result;
+            return Post(url, data.ToString());
         }
 
         public SuccessResponse CreateWithExternalId(string objectName,  object content, string fieldName, string objectId)
@@ -149,8 +143,7 @@ namespace Pelrobex.Connectors.Salesforce
         {
             string path = string.Format(OBJECT_SUFFIX_WITH_ID, objectName, recordId);
             string url = FormatUrl(AuthToken.instance_url, API_VERSION, path);
-            var result = Delete(url);
-            return result;
+            return Delete(url);
         }
 
         public IList<T> GetObjects<T>()
@@ -169,8 +162,7 @@ namespace Pelrobex.Connectors.Salesforce
             string url = FormatUrl(AuthToken.instance_url, API_VERSION, path);
             string response = Get(url);
 
-            DescribeSObjectResultSmall result = _parser.ParseDescription(response);
-            return result;
+            return _parser.ParseDescription(response);
         }
 
         /// <summary>

@@ -38,8 +38,7 @@ namespace Pelrobex.Connectors.Salesforce
             get
             {
                 // A new Bitmap is created on every read of this property.
-                Bitmap bitmap = new Bitmap(ResourceHelper.GetEmbeddedResource(CONNECTOR_BITMAP, GetType().Assembly));
-                return bitmap;
+                return new Bitmap(ResourceHelper.GetEmbeddedResource(CONNECTOR_BITMAP, GetType().Assembly));
             }
         }
 

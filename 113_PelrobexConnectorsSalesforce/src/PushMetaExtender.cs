@@ -82,8 +82,7 @@ namespace Pelrobex.Connectors.Salesforce
         {
             get
             {
-                List<string> result = new List<string>();
-                return result;
+                return new List<string>();
             }
         }
 
@@ -94,8 +93,7 @@ namespace Pelrobex.Connectors.Salesforce
         {
             get
             {
-                List<string> result = new List<string>();
-                return result;
+                return new List<string>();
             }
         }
 

@@ -1118,8 +1118,7 @@ namespace Pelrobex.Connectors.SageCRM
         {
             string parentFieldName = SOAPTransactionHelper.CRMFieldName(
                 SOAPTransactionHelper.GetIdField(parentTransaction, true));
-            recordfield firstRecordField = SOAPTransactionHelper.FieldByName(parentRecord, parentFieldName);
-            return firstRecordField;
+            return SOAPTransactionHelper.FieldByName(parentRecord, parentFieldName);
         }
 
         private void InsertLinkRecord(bool isRecordInsert, crmrecord parent, Transaction parentTransaction, 

@@ -108,8 +108,7 @@ namespace Pelrobex.Connectors.SageCRM
 
                 StringReader stringReader = new StringReader(respString);
 
-                XmlReader xmlReader = XmlReader.Create(stringReader, settings);
-                return xmlReader;
+                return XmlReader.Create(stringReader, settings);
             }
         }
 

@@ -93,8 +93,7 @@ namespace Pelrobex.Connectors.SagePay
                 throw new FormatException(string.Format(SagePayRsrc.INVALID_IMPORT_ID,
                                                         importIdStr, transformDef.TransformId));
             }
-            SagePayImportType importType = (SagePayImportType) importId;
-            return importType;
+            return (SagePayImportType) importId;
         }
 
         private SagePayWrapper CreateWrapper(SagePayImportType importType, SystemConnectorDTO system, string transformId, ITransformAuditController auditController)
@@ -163,8 +162,7 @@ namespace Pelrobex.Connectors.SagePay
             string rawVal = tokens[setting];
             try
             {
-                T val = Converter.ConvertTo<T>(rawVal);
-                return val;
+                return Converter.ConvertTo<T>(rawVal);
             }
             catch (Exception)
             {

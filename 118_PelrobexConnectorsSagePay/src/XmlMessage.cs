@@ -78,8 +78,7 @@ namespace Pelrobex.Connectors.SagePay
             mainNode.RemoveChild(passwordNode);
             XmlHelper.InsertNode(xh.GenerateNode("signature", signature), mainNode);
             // The XML is URL-encoded as ISO-8859-15 before being posted as a form value.
-            string data = "XML=" + System.Web.HttpUtility.UrlEncode(mainNode.OuterXml, Encoding.GetEncoding("ISO-8859-15"));
-            return data;
+            return "XML=" + System.Web.HttpUtility.UrlEncode(mainNode.OuterXml, Encoding.GetEncoding("ISO-8859-15"));
         }
     }
 }

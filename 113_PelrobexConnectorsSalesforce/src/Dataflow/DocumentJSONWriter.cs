@@ -98,8 +98,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
 
             // The body is materialised synchronously because Process is itself synchronous.
-            var x = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(async () => await multipartFormData.ReadAsByteArrayAsync());
-            return x;
+            return Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(async () => await multipartFormData.ReadAsByteArrayAsync());
 
         }
 
