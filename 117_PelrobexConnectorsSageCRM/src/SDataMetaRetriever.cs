@@ -153,14 +153,14 @@ namespace Pelrobex.Connectors.SageCRM
 			record.Mandatory			= parentRecord == null;
 			record.ParentId				= parentRecord != null ? parentRecord.Id : string.Empty;
 
-			object				samp		= null;
+			object				idFieldName		= null;
 			SageCRMLookup		sageLookup	= new SageCRMLookup();
 
 			string[]			returnFields		= {"bord_name"};
 			string[]			includeBordIds		= {typeName.ToLower()};
 
-			// "samp" is the id field used in sdata to uniquely identify a record
-			samp	= sageLookup.LookupInterop(_system.SystemId, "custom_tables", ref returnFields, ref includeBordIds, "bord_idfield", false);
+			// idFieldName is the id field used in sdata to uniquely identify a record
+			idFieldName	= sageLookup.LookupInterop(_system.SystemId, "custom_tables", ref returnFields, ref includeBordIds, "bord_idfield", false);
 
 			if (particle is XmlSchemaGroupBase)
 			{
@@ -224,8 +224,8 @@ namespace Pelrobex.Connectors.SageCRM
 							field.Id						= name;
 							field.FieldType					= ConvertSchemaType(elemSchemaType);
 
-							if (samp != null)
-								if (field.Id == ((string)samp).ToLower())
+							if (idFieldName != null)
+								if (field.Id == ((string)idFieldName).ToLower())
 									AddIdFieldToTransform(record, field);
 
 							if (!string.IsNullOrEmpty(elemSchemaType.Name) && GetTypeFromName(elemSchemaType.Name) == SDataTypes.typeEnum)

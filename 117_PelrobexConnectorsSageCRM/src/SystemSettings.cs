@@ -64,8 +64,8 @@ namespace Pelrobex.Connectors.SageCRM
                     // characters throws.
                     if (versionString.Length >= 3)
                     {
-                        string rose = versionString.Substring(0, 3);
-                        switch (rose)
+                        string versionPrefix = versionString.Substring(0, 3);
+                        switch (versionPrefix)
                         {
                             case "7.0":
                                 _version = SageCRMVersion.Version70;

@@ -86,8 +86,8 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             getLookupRelationships.LinkTo(lookupObject, options);
             describeChildIterative.LinkTo(joinBlock.Target1, options);
 
-            Stopwatch x = new Stopwatch();
-            x.Start();
+            Stopwatch stopwatch = new Stopwatch();
+            stopwatch.Start();
 
             // The root object is described before the dictionary exists, so it is never recorded
             // in the results.
@@ -107,9 +107,9 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             // the links.
             lookupObject.Completion.Wait();
 
-            x.Stop();
+            stopwatch.Stop();
             var count = _descriptions.Count();
-            var time = x.ElapsedMilliseconds;
+            var time = stopwatch.ElapsedMilliseconds;
         }
 
 

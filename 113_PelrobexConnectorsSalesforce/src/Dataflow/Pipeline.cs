@@ -52,9 +52,9 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             get
             {
                 // Every read of this property attaches another continuation to the last block.
-                var i = _steps.Last();
+                var lastStep = _steps.Last();
 
-                i.Completion.ContinueWith(f =>
+                lastStep.Completion.ContinueWith(f =>
                 {
                     if(_errAction == eTransformErrorAction.eTransformErrorActionAbort && _globalCompletion != null)
                     {
@@ -64,7 +64,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                     }                    
                 });
                 
-                return i.Completion;
+                return lastStep.Completion;
             }
         }
 
@@ -95,13 +95,13 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         /// </summary>
         internal Pipeline<TMessage> End()
         {
-            var i = _steps.Last();
-            var o = new ActionBlock<Try<TMessage>>(attempt => {});
+            var lastStep = _steps.Last();
+            var sink = new ActionBlock<Try<TMessage>>(attempt => {});
 
-            var s = i as ISourceBlock<Try<TMessage>>;
-            s.LinkTo(o, LinkOptions);
+            var source = lastStep as ISourceBlock<Try<TMessage>>;
+            source.LinkTo(sink, LinkOptions);
 
-            _steps.Add(o);
+            _steps.Add(sink);
 
             return this;
         }
@@ -112,13 +112,13 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
         /// </summary>
         internal Pipeline<TMessage> End(Action<Try<TMessage>> action)
         {
-            var i = _steps.Last();
-            var o = new ActionBlock<Try<TMessage>>(action);
+            var lastStep = _steps.Last();
+            var sink = new ActionBlock<Try<TMessage>>(action);
 
-            var s = i as ISourceBlock<Try<TMessage>>;
-            s.LinkTo(o, LinkOptions);
+            var source = lastStep as ISourceBlock<Try<TMessage>>;
+            source.LinkTo(sink, LinkOptions);
 
-            _steps.Add(o);
+            _steps.Add(sink);
 
             return this;
         }
@@ -210,13 +210,13 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             }
             else
             {
-                var i = _steps.Last();
+                var lastStep = _steps.Last();
                 var next = new TransformBlock<Try<TLocalIn>, Try<TLocalOut>>(t => t.Map(stepFunc), options);
 
                 // The as-cast yields null if the previous step's output type differs from
                 // TLocalIn, and the LinkTo call on the next line then throws.
-                var s = i as ISourceBlock<Try<TLocalIn>>;
-                s.LinkTo(next, LinkOptions);
+                var source = lastStep as ISourceBlock<Try<TLocalIn>>;
+                source.LinkTo(next, LinkOptions);
 
                 _steps.Add(next);
             }
