@@ -281,9 +281,9 @@ namespace Pelrobex.Connectors
             foreach (RecordAttributes attrib in Records)
             {
                 sb.AppendLine((String.Format("  {0} - {1} - {2}", attrib.Id, attrib.Description, attrib.Mandatory)));
-                foreach (FieldAttributes attrib1 in attrib.Fields)
+                foreach (FieldAttributes field in attrib.Fields)
                 {
-                    sb.AppendLine(String.Format("    {0} - {1} - {2}", attrib1.Id, attrib1.Description, attrib1.IsWriteBack));
+                    sb.AppendLine(String.Format("    {0} - {1} - {2}", field.Id, field.Description, field.IsWriteBack));
                 }
             }
             return sb.ToString();

@@ -460,18 +460,18 @@ namespace Pelrobex.Connectors.Acumatica
             if (!string.IsNullOrWhiteSpace(system?.ConnectionString))
             {
                 var testDecString = system.ConnectionString;
-                var decString1 = string.Empty;
+                var decryptedString = string.Empty;
                 try
                 {
-                    decString1 = Encryption.DecryptString(system.ConnectionString, string.Empty);
+                    decryptedString = Encryption.DecryptString(system.ConnectionString, string.Empty);
                 }
                 catch
                 {
                     // ignored, this is to check if we can decrypt the string, if we can unable to, then the string is not encrypted.
                 }
-                if (!string.IsNullOrEmpty(decString1))
+                if (!string.IsNullOrEmpty(decryptedString))
                 {
-                    testDecString = decString1;
+                    testDecString = decryptedString;
                 }
                 var parsedString = ConnectionStringParser.ParseStringIntoTokens(testDecString);
                 if (parsedString.TryGetValue(token, out var tokenValue))

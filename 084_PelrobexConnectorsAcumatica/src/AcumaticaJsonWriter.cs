@@ -32,17 +32,17 @@ namespace Pelrobex.Connectors.Acumatica
 
                 var attName = fld.AttributeByName("hasAttribute");
                 var attributeId = new JProperty("value", attName);
-                var jobj1 = new JObject(attributeId);
-                var attribute = new JProperty("AttributeID", jobj1);
+                var attributeIdObject = new JObject(attributeId);
+                var attribute = new JProperty("AttributeID", attributeIdObject);
                 var fieldVal = new JProperty("value", fieldValue);
-                var jobj2 = new JObject(fieldVal);
-                var fieldValue2 = new JProperty("Value", jobj2);
+                var valueObject = new JObject(fieldVal);
+                var valueProperty = new JProperty("Value", valueObject);
                 // Builds {"AttributeID":{"value":name},"Value":{"value":fieldValue}}, the
                 // value-wrapped shape used for every field in this payload.
                 var obj = new JObject
                 {
                     attribute,
-                    fieldValue2
+                    valueProperty
                 };
 
                 var currentNode = (JToken) fieldNode;

@@ -307,9 +307,9 @@ namespace Pelrobex.Connectors.Acumatica
             foreach (string fieldAttribute in fieldAttributes)
             {
                 string fieldName = GenerateFieldName("Attributes", fieldAttribute);
-                FieldAttributes fieldAttributes1 = new FieldAttributes(fieldName, fieldName, AcumaticaUtils.ConvertFieldType("string"));
-                fieldAttributes1.Attributes.Add("hasAttribute", fieldAttribute);
-                record.Add(fieldAttributes1);
+                FieldAttributes attributeField = new FieldAttributes(fieldName, fieldName, AcumaticaUtils.ConvertFieldType("string"));
+                attributeField.Attributes.Add("hasAttribute", fieldAttribute);
+                record.Add(attributeField);
             }
         }
 

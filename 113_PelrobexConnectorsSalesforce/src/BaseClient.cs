@@ -305,8 +305,8 @@ namespace Pelrobex.Connectors.Salesforce
                     maxAttempt++;
                     if (e.Response != null)
                     {
-                        var response1 = (HttpWebResponse) e.Response;
-                        if (response1.StatusCode == HttpStatusCode.Unauthorized)
+                        var errorResponse = (HttpWebResponse) e.Response;
+                        if (errorResponse.StatusCode == HttpStatusCode.Unauthorized)
                         {
                             if (maxAttempt >= 2)
                             {
@@ -316,7 +316,7 @@ namespace Pelrobex.Connectors.Salesforce
                         }
                         else
                         {
-                            var errorPayload = GetStringFromResponse(response1);
+                            var errorPayload = GetStringFromResponse(errorResponse);
                             if (string.IsNullOrWhiteSpace(errorPayload))
                             {
                                 throw;

@@ -164,10 +164,10 @@ namespace Pelrobex.Connectors.Salesforce
             return CONNECTOR_NAME;
         }
 
-        private void Trace(string p1)
+        private void Trace(string message)
         {
             // All traces go to one file named after the connector, e.g. Salesforce.txt.
-            TraceUtility.WriteToTrace($"{CONNECTOR_NAME}.txt", p1);
+            TraceUtility.WriteToTrace($"{CONNECTOR_NAME}.txt", message);
         }
 
     }
