@@ -343,7 +343,7 @@ namespace Pelrobex.Connectors.SageX3
 			XmlHelper.InsertNode(xGroup3Node, xParamNode);
 
 			// Create the empty return fields which are read back from x3.
-			for (int i = 1; i <= 8; i++)
+			for (int i = 1; i <= SageX3Constants.MULTI_PLEX_RTN_FLD_CNT; i++)
 			{
 				string fieldName = string.Format("RTNFLD{0}", i);
 				XmlNode rtnFieldNode = this.CreateFieldNode(xDoc, FieldType.Field, string.Empty, fieldName);
@@ -365,12 +365,12 @@ namespace Pelrobex.Connectors.SageX3
 		private string CreateTransactionMultiplexData(Transaction item)
 		{
 			string sVal = string.Empty;
-			for (int i = 1; i <= 25; i++)
+			for (int i = 1; i <= SageX3Constants.MULTI_PLEX_FLD_CNT; i++)
 			{
 				string fieldName = string.Format("FLD{0}", i);
 				string fieldVal = item.HasField(fieldName) && item.IsFieldSet(fieldName) ? item.GetValue<string>(fieldName) : string.Empty;
 				sVal += fieldVal;
-				if (i < 25)
+				if (i < SageX3Constants.MULTI_PLEX_FLD_CNT)
 				{
 					sVal += "||";
 				}

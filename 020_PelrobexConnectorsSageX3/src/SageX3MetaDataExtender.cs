@@ -370,7 +370,7 @@ namespace Pelrobex.Connectors.SageX3
 
 			AddFieldToRecordAttribute(headerRecord, "SUB_METH", SageX3Rsrc.MULTI_PLEX_FLD_SUB_NAME);
 			AddInputFieldsToImport(headerRecord);
-			AddFieldsToMultiplexImport(headerRecord, 8, "RTNFLD{0}");
+			AddFieldsToMultiplexImport(headerRecord, SageX3Constants.MULTI_PLEX_RTN_FLD_CNT, "RTNFLD{0}");
 
 			AddFieldToRecordAttribute(
 				headerRecord, 
@@ -395,7 +395,7 @@ namespace Pelrobex.Connectors.SageX3
 
 		private void AddInputFieldsToImport(RecordAttributes recAttribs)
 		{
-			AddFieldsToMultiplexImport(recAttribs, 25, "FLD{0}");
+			AddFieldsToMultiplexImport(recAttribs, SageX3Constants.MULTI_PLEX_FLD_CNT, "FLD{0}");
 		}
 
 		private void AddFieldsToMultiplexImport(RecordAttributes recAttribs, int count, string fldPfx)
