@@ -72,7 +72,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                     var label = parentDesc.labelPlural;
                     var operation = DetermineUpdateOperation(parentDesc);
                     var systemImport = new SystemImport(parentDesc.name, parentDesc.label, operation);
-                    ((ICollection<KeyValuePair<string, string>>)systemImport.Options).Add(new KeyValuePair<string, string>("", "/records"));
+                    systemImport.Options.Add(new KeyValuePair<string, string>("", "/records"));
 
                     return systemImport;
                 }
