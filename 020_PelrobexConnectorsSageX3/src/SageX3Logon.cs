@@ -294,8 +294,8 @@ namespace Pelrobex.Connectors.SageX3
             #region Define the binding (we are using http or https)
             // Create the binding based on the endpoint scheme
             HttpBindingBase binding = (endpointAddr.Uri.Scheme == Uri.UriSchemeHttps)
-                                          ? (HttpBindingBase) new BasicHttpsBinding()
-                                          : (HttpBindingBase) new BasicHttpBinding();
+                                          ? new BasicHttpsBinding()
+                                          : new BasicHttpBinding();
 
             // Message and reader limits are set to 10 MB, that is 10485760 bytes, so large
             // description and import replies are accepted.

@@ -154,7 +154,7 @@ namespace Pelrobex.Connectors.Intacct
                 string xPath = string.Format("exchangerateentry[EFFECTIVE_START_DATE='{0}']",
                     effectiveStartDateTime.ToString(Constants.DATE_FORMAT, System.Globalization.CultureInfo.InvariantCulture));
                 // Find the exchange rate entry with the matching effective start date
-                XmlNode exchangeRateNode = XmlHelper.GetNode(xPath, _currentExchangeRateEntry.ExchangeRateNode as XmlNode);
+                XmlNode exchangeRateNode = XmlHelper.GetNode(xPath, _currentExchangeRateEntry.ExchangeRateNode);
                 // If we can't find an exchange rate that matches the effective date then we don't have to do anything here
                 if (exchangeRateNode == null)
                 {

@@ -129,7 +129,7 @@ namespace Pelrobex.Connectors.Acumatica.Lookup
 
                 // The page text is always parsed as JSON above, but it is wrapped as XML when the
                 // content type is not JSON.
-                IWebserviceResult lookupResult = _webserviceLookupDto.ContentType == HttpContentType.eJSON ? new JSONResult() as IWebserviceResult : new XmlResult() as IWebserviceResult;
+                IWebserviceResult lookupResult = _webserviceLookupDto.ContentType == HttpContentType.eJSON ? new JSONResult() : new XmlResult();
                 lookupResult.Initialise(jstr);
                 results.Add(lookupResult);
 
