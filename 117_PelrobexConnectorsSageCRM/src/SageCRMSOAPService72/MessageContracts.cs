@@ -1,4 +1,4 @@
-// Message contracts of the SOAP operations, written from the calls of the client in Reference.14.cs
+// Message contracts of the SOAP operations, written from the calls of the client in Reference.DeleteMetadataMessagesAndClient.cs
 // (the generated Reference files did not hold them).
 namespace Pelrobex.Connectors.SageCRM.SageCRMSOAPService72 {
 
