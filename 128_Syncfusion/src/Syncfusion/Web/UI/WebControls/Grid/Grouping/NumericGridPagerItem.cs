@@ -150,44 +150,44 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="args">the args.</param>
         public override void HandleEvent(CommandEventArgs args)
         {
-            int num = -1;
-            // num2 is the first zero-based page of the block that holds the current start, i is
-            // the block's last page, and j is the block's last row. Example: ButtonCount 5,
-            // PageSize 10, start 73 gives num2 5, i 9 and j 99.
-            int num2 = (_startRowIndex / (ButtonCount * Pager.PageSize)) * ButtonCount;
-            int i = ((num2 + ButtonCount) - 1);
-            int j = (((i + 1) * Pager.PageSize) - 1);
+            int startRow = -1;
+            // blockFirstPage is the first zero-based page of the block that holds the current start, blockLastPage is
+            // the block's last page, and blockLastRow is the block's last row. Example: ButtonCount 5,
+            // PageSize 10, start 73 gives blockFirstPage 5, blockLastPage 9 and blockLastRow 99.
+            int blockFirstPage = (_startRowIndex / (ButtonCount * Pager.PageSize)) * ButtonCount;
+            int blockLastPage = ((blockFirstPage + ButtonCount) - 1);
+            int blockLastRow = (((blockLastPage + 1) * Pager.PageSize) - 1);
             if (string.Equals(args.CommandName, "Prev"))
             {
                 // Prev jumps to the last page of the previous block. With the example above,
                 // (5-1)*10 gives row 40, which is page 5 counted from 1. A result below zero is
                 // clamped to row 0.
-                num = ((num2 - 1) * Pager.PageSize);
-                if (num < 0)
+                startRow = ((blockFirstPage - 1) * Pager.PageSize);
+                if (startRow < 0)
                 {
-                    num = 0;
+                    startRow = 0;
                 }
             }
             else if (string.Equals(args.CommandName, "Next"))
             {
                 // Next jumps to the first row of the following block, 100 in the example. If that
                 // passes the total, it backs off to a full page before the end.
-                num = (j + 1);
-                if (num > _totalRowCount)
+                startRow = (blockLastRow + 1);
+                if (startRow > _totalRowCount)
                 {
-                    num = (_totalRowCount - Pager.PageSize);
+                    startRow = (_totalRowCount - Pager.PageSize);
                 }
             }
             else
             {
                 // Any other command name is a zero-based page index set by CreateNumericLink. A
                 // non-numeric name makes Convert throw a FormatException.
-                num = (Convert.ToInt32(args.CommandName, CultureInfo.InvariantCulture) * Pager.PageSize);
+                startRow = (Convert.ToInt32(args.CommandName, CultureInfo.InvariantCulture) * Pager.PageSize);
             }
-            if (num != -1)
+            if (startRow != -1)
             {
-                Pager.SetPagingParameters(num, Pager.PageSize, true);
-                GridPagerClickEventArgs newArgs = new GridPagerClickEventArgs(num, Pager.MaximumRows, Pager.TotalRowCount, args.CommandName);
+                Pager.SetPagingParameters(startRow, Pager.PageSize, true);
+                GridPagerClickEventArgs newArgs = new GridPagerClickEventArgs(startRow, Pager.MaximumRows, Pager.TotalRowCount, args.CommandName);
                 Pager.OnGridPagerItemClick(newArgs);
             }
         }
@@ -230,27 +230,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             // is rendered.
             if (_maximumRows != 0)
             {
-                int num = _startRowIndex / _maximumRows;
-                int num2 = (_startRowIndex / (ButtonCount * _maximumRows)) * ButtonCount;
-                int i = ((num2 + ButtonCount) - 1);
-                int j = (((i + 1) * _maximumRows) - 1);
+                int currentPage = _startRowIndex / _maximumRows;
+                int blockFirstPage = (_startRowIndex / (ButtonCount * _maximumRows)) * ButtonCount;
+                int blockLastPage = ((blockFirstPage + ButtonCount) - 1);
+                int blockLastRow = (((blockLastPage + 1) * _maximumRows) - 1);
                 // The Prev block link appears only when the current block does not start at page
                 // 0.
-                if (num2 != 0)
+                if (blockFirstPage != 0)
                 {
                     container.Controls.Add(CreateNextPrevLink(PreviousPageText, "Prev", fieldIndex.ToString(CultureInfo.InvariantCulture), PreviousPageImageUrl));
                     container.Controls.Add(new LiteralControl("&nbsp;"));
                 }
                 // The loop stops after ButtonCount pages or at the first page whose start row is
                 // at or past the total. This means the last block can show fewer numbers.
-                for (int k = 0; k < ButtonCount && _totalRowCount > (k + num2) * _maximumRows; k++)
+                for (int k = 0; k < ButtonCount && _totalRowCount > (k + blockFirstPage) * _maximumRows; k++)
                 {
                     // The current page is shown as a label and not a link, so it cannot be
                     // clicked.
-                    if ((k + num2) == num)
+                    if ((k + blockFirstPage) == currentPage)
                     {
                         Label label = new Label();
-                        label.Text = ((k + num2) + 1).ToString(CultureInfo.InvariantCulture);
+                        label.Text = ((k + blockFirstPage) + 1).ToString(CultureInfo.InvariantCulture);
                         label.CssClass = PagerConstants.CurrentItemSkin;
                         if (!Pager.Enabled)
                         {
@@ -260,17 +260,17 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                     }
                     else
                     {
-                        // num3 is the number shown to the user, counted from 1. num4 is the
+                        // pageNumber is the number shown to the user, counted from 1. pageIndex is the
                         // zero-based page index that HandleEvent multiplies by the page size.
-                        int num3 = (((k + num2) + 1));
-                        int num4 = ((k + num2));
-                        container.Controls.Add(CreateNumericLink(num3.ToString(CultureInfo.InvariantCulture), fieldIndex.ToString(CultureInfo.InvariantCulture), num4.ToString(CultureInfo.InvariantCulture)));
+                        int pageNumber = (((k + blockFirstPage) + 1));
+                        int pageIndex = ((k + blockFirstPage));
+                        container.Controls.Add(CreateNumericLink(pageNumber.ToString(CultureInfo.InvariantCulture), fieldIndex.ToString(CultureInfo.InvariantCulture), pageIndex.ToString(CultureInfo.InvariantCulture)));
                     }
                     container.Controls.Add(new LiteralControl("&nbsp;"));
                 }
                 // The Next block link appears only when rows exist after the last row of this
                 // block.
-                if (j < (_totalRowCount - 1))
+                if (blockLastRow < (_totalRowCount - 1))
                 {
                     container.Controls.Add(new LiteralControl("&nbsp;"));
                     container.Controls.Add(CreateNextPrevLink(NextPageText, "Next", fieldIndex.ToString(CultureInfo.InvariantCulture), NextPageImageUrl));
