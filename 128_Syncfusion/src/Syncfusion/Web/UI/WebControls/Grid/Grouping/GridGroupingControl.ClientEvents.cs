@@ -458,7 +458,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         }
                         break;
                     case "FIRST":
-                        ButtonBarItem bi2 = ParseBarButtonID(assistElement);
+                        ButtonBarItem firstItem = ParseBarButtonID(assistElement);
                         // With paging on demand, the start row is set before the toolbar event so
                         // handlers can load the requested slice. _isAlreadyPaged then skips the
                         // built-in paging.
@@ -467,9 +467,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                             PagingOnDemandCount = 0;
                             this.SetPagingParameters(PagingOnDemandCount, this.PageSize, true);
                         }
-                        ButtonBarItemClickEventArgs e2 = new ButtonBarItemClickEventArgs(bi2);
-                        OnBarButtonItemClicked(e2);
-                        if (e2.Handled || this._isAlreadyPaged)
+                        ButtonBarItemClickEventArgs firstArgs = new ButtonBarItemClickEventArgs(firstItem);
+                        OnBarButtonItemClicked(firstArgs);
+                        if (firstArgs.Handled || this._isAlreadyPaged)
                             break;
 
                         DataSourceView view = this.GetData();
@@ -483,7 +483,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         ensureCurrentRecordVisible = true;
                         break;
                     case "LAST":
-                        ButtonBarItem bi3 = ParseBarButtonID(assistElement);
+                        ButtonBarItem lastItem = ParseBarButtonID(assistElement);
                         if (((IPagingContainer)this).IsPagingOnDemand)
                         {
                             // The start row of the last page. Example: 5 pages of 20 rows starts
@@ -491,9 +491,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                             PagingOnDemandCount = (this.Pages - 1) * this.PageSize;
                             this.SetPagingParameters(PagingOnDemandCount, this.PageSize, true);
                         }
-                        ButtonBarItemClickEventArgs e3 = new ButtonBarItemClickEventArgs(bi3);
-                        OnBarButtonItemClicked(e3);
-                        if (e3.Handled || this._isAlreadyPaged)
+                        ButtonBarItemClickEventArgs lastArgs = new ButtonBarItemClickEventArgs(lastItem);
+                        OnBarButtonItemClicked(lastArgs);
+                        if (lastArgs.Handled || this._isAlreadyPaged)
                             break;
                         DataSourceView view1 = this.GetData();
                         if (view1.CanPage)
@@ -508,7 +508,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         break;
 
                     case "PREVPAGE":
-                        ButtonBarItem bi4 = ParseBarButtonID(assistElement);
+                        ButtonBarItem prevPageItem = ParseBarButtonID(assistElement);
                         if (((IPagingContainer)this).IsPagingOnDemand)
                         {
                             // The start row of the previous page, clamped at 0. Example: page 3 of
@@ -518,9 +518,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                                 PagingOnDemandCount = 0;
                             this.SetPagingParameters(PagingOnDemandCount, this.PageSize, true);
                         }
-                        ButtonBarItemClickEventArgs e4 = new ButtonBarItemClickEventArgs(bi4);
-                        OnBarButtonItemClicked(e4);
-                        if (e4.Handled || this._isAlreadyPaged)
+                        ButtonBarItemClickEventArgs prevPageArgs = new ButtonBarItemClickEventArgs(prevPageItem);
+                        OnBarButtonItemClicked(prevPageArgs);
+                        if (prevPageArgs.Handled || this._isAlreadyPaged)
                             break;
 
                         MovePreviousPage();
@@ -528,7 +528,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         break;
 
                     case "NEXTPAGE":
-                        ButtonBarItem bi5 = ParseBarButtonID(assistElement);
+                        ButtonBarItem nextPageItem = ParseBarButtonID(assistElement);
                         if (((IPagingContainer)this).IsPagingOnDemand)
                         {
                             // The start row of the next page. If that passes the total, it is
@@ -538,9 +538,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                                 PagingOnDemandCount = _totalRowCount - (this.PageSize);
                             SetPagingParameters(PagingOnDemandCount, this.PageSize, true);
                         }
-                        ButtonBarItemClickEventArgs e5 = new ButtonBarItemClickEventArgs(bi5);
-                        OnBarButtonItemClicked(e5);
-                        if (e5.Handled || this._isAlreadyPaged)
+                        ButtonBarItemClickEventArgs nextPageArgs = new ButtonBarItemClickEventArgs(nextPageItem);
+                        OnBarButtonItemClicked(nextPageArgs);
+                        if (nextPageArgs.Handled || this._isAlreadyPaged)
                             break;
 
                         MoveNextPage();
@@ -548,10 +548,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         break;
 
                     case "PREV":
-                        ButtonBarItem bi8 = ParseBarButtonID(assistElement);
-                        ButtonBarItemClickEventArgs e8 = new ButtonBarItemClickEventArgs(bi8);
-                        OnBarButtonItemClicked(e8);
-                        if (e8.Handled)
+                        ButtonBarItem prevItem = ParseBarButtonID(assistElement);
+                        ButtonBarItemClickEventArgs prevArgs = new ButtonBarItemClickEventArgs(prevItem);
+                        OnBarButtonItemClicked(prevArgs);
+                        if (prevArgs.Handled)
                             break;
 
                         this.CurrentTable.CurrentRecordManager.Navigate(-1);
@@ -559,10 +559,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         break;
 
                     case "NEXT":
-                        ButtonBarItem bi9 = ParseBarButtonID(assistElement);
-                        ButtonBarItemClickEventArgs e9 = new ButtonBarItemClickEventArgs(bi9);
-                        OnBarButtonItemClicked(e9);
-                        if (e9.Handled)
+                        ButtonBarItem nextItem = ParseBarButtonID(assistElement);
+                        ButtonBarItemClickEventArgs nextArgs = new ButtonBarItemClickEventArgs(nextItem);
+                        OnBarButtonItemClicked(nextArgs);
+                        if (nextArgs.Handled)
                             break;
 
                         this.CurrentTable.CurrentRecordManager.Navigate(1);
@@ -588,10 +588,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                                 {
                                     SetPagingParameters(((newPageIndex - 1) * this.PageSize), this.PageSize, true);
                                 }
-                                ButtonBarItem bi6 = ParseBarButtonID(assistElement);
-                                ButtonBarItemClickEventArgs e6 = new ButtonBarItemClickEventArgs(bi6);
-                                OnBarButtonItemClicked(e6);
-                                if (e6.Handled || this._isAlreadyPaged)
+                                ButtonBarItem goToPageItem = ParseBarButtonID(assistElement);
+                                ButtonBarItemClickEventArgs goToPageArgs = new ButtonBarItemClickEventArgs(goToPageItem);
+                                OnBarButtonItemClicked(goToPageArgs);
+                                if (goToPageArgs.Handled || this._isAlreadyPaged)
                                     break;
                                 this.CurrentPage = newPageIndex;
                                 DoDataBound();
@@ -608,10 +608,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         if (newPageSize < 0)
                             break;
 
-                        ButtonBarItem bi10 = ParseBarButtonID(assistElement);
-                        ButtonBarItemClickEventArgs e10 = new ButtonBarItemClickEventArgs(bi10);
-                        OnBarButtonItemClicked(e10);
-                        if (e10.Handled)
+                        ButtonBarItem pageSizeItem = ParseBarButtonID(assistElement);
+                        ButtonBarItemClickEventArgs pageSizeArgs = new ButtonBarItemClickEventArgs(pageSizeItem);
+                        OnBarButtonItemClicked(pageSizeArgs);
+                        if (pageSizeArgs.Handled)
                             break;
 
                         PageSize = newPageSize;
@@ -696,10 +696,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         break;
 
                     case "CUSTOM":
-                        ButtonBarItem bi1 = ParseBarButtonID(assistElement);
+                        ButtonBarItem customItem = ParseBarButtonID(assistElement);
 
-                        ButtonBarItemClickEventArgs e1 = new ButtonBarItemClickEventArgs(bi1);
-                        OnBarButtonItemClicked(e1);
+                        ButtonBarItemClickEventArgs customArgs = new ButtonBarItemClickEventArgs(customItem);
+                        OnBarButtonItemClicked(customArgs);
                         break;
                     case "DBLCLICK":
                         // The assist element is expected as "x-n", where n is the cell index in
@@ -708,10 +708,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                         OnRecordDoubleClicked(new RecordDoubleClickEventArgs((GridCell)this.CurrentRow.Cells[Convert.ToInt32(str[1])]));
                         break;
                     case "REFRESH":
-                        ButtonBarItem bi7 = ParseBarButtonID(assistElement);
+                        ButtonBarItem refreshItem = ParseBarButtonID(assistElement);
 
-                        ButtonBarItemClickEventArgs e7 = new ButtonBarItemClickEventArgs(bi7);
-                        OnBarButtonItemClicked(e7);
+                        ButtonBarItemClickEventArgs refreshArgs = new ButtonBarItemClickEventArgs(refreshItem);
+                        OnBarButtonItemClicked(refreshArgs);
                         break;
                 }
 
