@@ -145,12 +145,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             get
             {
-                object obj2 = this.ViewState["Width"];
-                if (obj2 == null)
+                object savedValue = this.ViewState["Width"];
+                if (savedValue == null)
                 {
                     return Unit.Empty;
                 }
-                return (Unit)obj2;
+                return (Unit)savedValue;
             }
             set
             {
@@ -167,12 +167,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             get
             {
-                object obj2 = this.ViewState["Height"];
-                if (obj2 == null)
+                object savedValue = this.ViewState["Height"];
+                if (savedValue == null)
                 {
                     return Unit.Empty;
                 }
-                return (Unit)obj2;
+                return (Unit)savedValue;
             }
             set
             {
@@ -187,12 +187,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             get
             {
-                object obj2 = ViewState["Skin"];
-                if (obj2 == null)
+                object savedValue = ViewState["Skin"];
+                if (savedValue == null)
                 {
                     return PagerConstants.Default;
                 }
-                return obj2.ToString();
+                return savedValue.ToString();
             }
             set
             {
@@ -203,12 +203,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             get
             {
-                object obj2 = this.ViewState["Enabled"];
-                if (obj2 == null)
+                object savedValue = this.ViewState["Enabled"];
+                if (savedValue == null)
                 {
                     return true;
                 }
-                return (bool)obj2;
+                return (bool)savedValue;
             }
             set
             {
