@@ -809,7 +809,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 						ConsiderCurrentCachingMode(value);
 					}
    
-					SetViewStateValue(EViewStateKeys.Min, (CachingMode)value);
+					SetViewStateValue(EViewStateKeys.Min, value);
 
 					// This reads the new value, so switching to Virtual does not force a long
 					// callback, while switching from Virtual to another mode does.

@@ -744,7 +744,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                 else if (DiagramStateManager.SharePointMode && savedstate is string &&
                     ((string)savedstate) == "DummyValue")
                 {
-                    DiagramState diagramState = (DiagramState)DiagramStateManager.DiagramStateCollection[DocumentID];
+                    DiagramState diagramState = DiagramStateManager.DiagramStateCollection[DocumentID];
                     if (diagramState != null)
                     {
                         Model = diagramState.DiagramModel;

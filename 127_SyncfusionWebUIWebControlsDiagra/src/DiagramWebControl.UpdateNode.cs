@@ -62,13 +62,13 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                 node.EnableCentralPort = Boolean.Parse(values[propkey].ToString());
                                 break;
                             case "PinPoint":
-                                Dictionary<string, object> pinPointXY = (Dictionary<string, object>)(Dictionary<string, object>)values["PinPoint"];
+                                Dictionary<string, object> pinPointXY = (Dictionary<string, object>)values["PinPoint"];
                                 float X = float.Parse(pinPointXY["X"].ToString());
                                 float Y = float.Parse(pinPointXY["Y"].ToString());
                                 node.PinPoint = new PointF(X, Y);
                                 break;
                             case "Size":
-                                Dictionary<string, object> SizeWandH = (Dictionary<string, object>)(Dictionary<string, object>)values["Size"];
+                                Dictionary<string, object> SizeWandH = (Dictionary<string, object>)values["Size"];
                                 float Width = float.Parse(SizeWandH["Width"].ToString());
                                 float Height = float.Parse(SizeWandH["Height"].ToString());
                                 node.Size = new SizeF(Width, Height);
@@ -96,7 +96,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                     ((Syncfusion.Windows.Forms.Diagram.FilledPath)node).EnableShading = Boolean.Parse(values[propkey].ToString());
                                 break;
                             case "NodeScale":
-                                Dictionary<string, object> NodeScaleValues = (Dictionary<string, object>)(Dictionary<string, object>)values["NodeScale"];
+                                Dictionary<string, object> NodeScaleValues = (Dictionary<string, object>)values["NodeScale"];
                                 float nodeScaleWidth = float.Parse(NodeScaleValues["Width"].ToString());
                                 float nodeScaleHeight = float.Parse(NodeScaleValues["Height"].ToString());
                                 node.NodeScale = new Syncfusion.Windows.Forms.Diagram.PageScale(nodeScaleWidth, nodeScaleHeight);
@@ -509,7 +509,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                                     headDecoratorDictionary[headKey].ToString());
                                                     break;
                                                 case "Size":
-                                                    Dictionary<string, object> headDecoratorSizes = (Dictionary<string, object>)(Dictionary<string, object>)headDecoratorDictionary["Size"];
+                                                    Dictionary<string, object> headDecoratorSizes = (Dictionary<string, object>)headDecoratorDictionary["Size"];
                                                     float width = float.Parse(headDecoratorSizes["Width"].ToString());
                                                     float heith = float.Parse(headDecoratorSizes["Height"].ToString());
                                                     headDecorator.Size = new SizeF(width, heith);
@@ -545,7 +545,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                                      tailDecoratorDictionary[tailKey].ToString());
                                                     break;
                                                 case "Size":
-                                                    Dictionary<string, object> tailDecoratorSizes = (Dictionary<string, object>)(Dictionary<string, object>)tailDecoratorDictionary["Size"];
+                                                    Dictionary<string, object> tailDecoratorSizes = (Dictionary<string, object>)tailDecoratorDictionary["Size"];
                                                     float width = float.Parse(tailDecoratorSizes["Width"].ToString());
                                                     float heith = float.Parse(tailDecoratorSizes["Height"].ToString());
                                                     tailDecorator.Size = new SizeF(width, heith);
@@ -584,7 +584,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                                     headEndPoint.AllowMoveY = Boolean.Parse(headEndPointDictionary[headEndPKey].ToString());
                                                     break;
                                                 case "Location":
-                                                    Dictionary<string, object> headPointXY = (Dictionary<string, object>)(Dictionary<string, object>)headEndPointDictionary["Location"];
+                                                    Dictionary<string, object> headPointXY = (Dictionary<string, object>)headEndPointDictionary["Location"];
                                                     float locationX = float.Parse(headPointXY["X"].ToString());
                                                     float locationY = float.Parse(headPointXY["Y"].ToString());
                                                     headEndPoint.Location = new PointF(locationX, locationY);
@@ -616,7 +616,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                                     tailEndPoint.AllowMoveY = Boolean.Parse(tailEndPointDictionary[tailEndPKey].ToString());
                                                     break;
                                                 case "Location":
-                                                    Dictionary<string, object> headPointXY = (Dictionary<string, object>)(Dictionary<string, object>)tailEndPointDictionary["Location"];
+                                                    Dictionary<string, object> headPointXY = (Dictionary<string, object>)tailEndPointDictionary["Location"];
                                                     float locationX = float.Parse(headPointXY["X"].ToString());
                                                     float locationY = float.Parse(headPointXY["Y"].ToString());
                                                     tailEndPoint.Location = new PointF(locationX, locationY);
