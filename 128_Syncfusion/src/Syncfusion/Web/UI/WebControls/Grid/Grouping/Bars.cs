@@ -303,7 +303,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
                 BuildTemplateMethod te = meField.GetValue(this.buttonTemplate) as BuildTemplateMethod;
 
-                System.Reflection.MemberInfo emb = te.Method as System.Reflection.MethodInfo;
+                System.Reflection.MemberInfo emb = te.Method;
                 System.Reflection.PropertyInfo prop = emb.GetType().GetProperty("Name",
                     System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
 

@@ -54,7 +54,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 				if (o == null)
 					return String.Empty;
 				else
-					return (string) o.ToString();
+					return o.ToString();
 			}
 			set
 			{
@@ -70,7 +70,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 				if (o == null)
 					return String.Empty;
 				else
-					return (string) o.ToString();
+					return o.ToString();
 			}
 			set
 			{
@@ -102,7 +102,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 				if (o == null)
 					return String.Empty;
 				else
-					return (string) o.ToString();
+					return o.ToString();
 			}
 			set
 			{
@@ -134,7 +134,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 				if (o == null)
 					return String.Empty;
 				else
-					return (string) o.ToString();
+					return o.ToString();
 			}
 			set
 			{
@@ -166,7 +166,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 				if (o == null)
 					return String.Empty;
 				else
-					return (string) o.ToString();
+					return o.ToString();
 			}
 			set
 			{

@@ -65,7 +65,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			string captionCssClass = string.Empty, columnCssClass = string.Empty, fieldCssClass = string.Empty;
 			if(UseAutoFormat)
 			{
-				GridAutoFormatSettingBase currentAutoFormatSetting = (GridAutoFormatSettingBase)(OwnAutoFormatImpl.GetCurrentAutoFormat());
+				GridAutoFormatSettingBase currentAutoFormatSetting = OwnAutoFormatImpl.GetCurrentAutoFormat();
 				captionCssClass =  currentAutoFormatSetting.EditFormCaptionCssClass;
 				columnCssClass =  currentAutoFormatSetting.EditFormColumnCssClass;
 				fieldCssClass =  currentAutoFormatSetting.EditFormFieldCssClass;

@@ -90,7 +90,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			{
 				if (textmargin != 1) 
 				{
-						cell.Style.Add("padding", ((int)textmargin).ToString() + "px");
+						cell.Style.Add("padding", textmargin.ToString() + "px");
 				}
 			}
 			else 
@@ -129,7 +129,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			{
 				if (border != 0) 
 				{
-					cell.Style.Add("margin", ((int)border).ToString() + "px");
+					cell.Style.Add("margin", border.ToString() + "px");
 				}
 			}
 			else 

@@ -84,7 +84,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Design
 			barCollection = objValue as BarCollection;
 			// Must run before base.EditValue, because the base editor calls CreateInstance, which
 			// dereferences grid.
-			grid = barCollection.Owner as GridGroupingControl;
+			grid = barCollection.Owner;
 			return base.EditValue(context, provider, objValue);
 		}
 	}
