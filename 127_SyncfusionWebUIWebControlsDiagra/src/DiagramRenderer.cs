@@ -360,8 +360,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         {
             // A disabled view state marks the control as client-only, and
             // BuildScriptManagerConstructionCode passes that flag to the script manager.
-            bool bIsClientOnly = !this.HostControl.EnableViewState;
-            return bIsClientOnly;
+            return !this.HostControl.EnableViewState;
         }
 
         /// <summary>
@@ -873,8 +872,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
         {
             // Maps a 0 to 255 alpha onto 0 to 100 using integer division. For example, 128 gives
             // 12800 / 255 = 50, 255 gives 100 and 0 gives 0.
-            int sOpacity = (nAlpha * 100) / 255;
-            return sOpacity;
+            return (nAlpha * 100) / 255;
         }
 
         #endregion // Overriden methods

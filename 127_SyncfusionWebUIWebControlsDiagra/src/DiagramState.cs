@@ -190,8 +190,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 			double d1               = rect.Width    * (fMagnification / 100f) + resizeRectSize;
 			double d2               = rect.Height   * (fMagnification / 100f) + resizeRectSize;
 			
-			System.Drawing.Size size    = new System.Drawing.Size(NRound(d1), NRound(d2));		
-			return size;
+			return new System.Drawing.Size(NRound(d1), NRound(d2));
 		}
 
 		//Calculating point for magnification

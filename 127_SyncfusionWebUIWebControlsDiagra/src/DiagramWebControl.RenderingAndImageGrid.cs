@@ -222,8 +222,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		#region GetAssociatedRenderer
 		private DiagramRenderer GetAssociatedRenderer()
 		{
-			DiagramRenderer rbDefault = new DiagramRenderer(this);
-			return rbDefault;
+			return new DiagramRenderer(this);
 		}
 		#endregion // GetAssociatedRenderer
 

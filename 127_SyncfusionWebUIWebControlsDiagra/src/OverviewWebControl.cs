@@ -622,8 +622,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		/// </remarks>
 		private OverviewRenderer GetAssociatedRenderer()
 		{
-			OverviewRenderer rbRenderer = new OverviewRenderer( this );
-			return rbRenderer;
+			return new OverviewRenderer( this );
 		}
 
 		/// <summary>
