@@ -718,8 +718,7 @@ public partial class GridPdfExport : GridExportBase
         if (ccnt.Count == 0)
             return CCount;
         ccnt.Sort();
-        int lastVal = Convert.ToInt32(ccnt[ccnt.Count - 1]);
-        return lastVal;
+        return Convert.ToInt32(ccnt[ccnt.Count - 1]);
     }
     /// <summary>
     /// Iterates the elements.

@@ -628,8 +628,7 @@ ConverterOptionsExt ConverterOptionsExt, bool showHeader, bool showFooter)
         // Sorting ascending puts the largest value last. The lists persist across calls, so values
         // from earlier exports also count.
         ccnt.Sort();
-        int final = Convert.ToInt32(ccnt[ccnt.Count - 1]);
-        return final;
+        return Convert.ToInt32(ccnt[ccnt.Count - 1]);
     }
     #region rendering
     /// <summary>

@@ -118,8 +118,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{ 
 			get 
 			{
-				GridTableOptionsStyleInfo si = GridTableOptionsStyleInfo.Default;
-				return si;
+				return GridTableOptionsStyleInfo.Default;
 			} 
 		}
 

@@ -265,9 +265,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             string key;
             ParseElementId(activeElement, out renderId, out elemType, out level, out key);
 
-            object ret = GetTableElementFromKey(key, table);
-
-            return ret;
+            return GetTableElementFromKey(key, table);
         }
 
         /// <summary>
@@ -467,8 +465,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         private static string GetGroupId(Group group)
         {
-            string groupId = group.ParentGroup.Groups.IndexOf(group).ToString();
-            return groupId;
+            return group.ParentGroup.Groups.IndexOf(group).ToString();
         }
         private static string GetHeaderKeyInternal(Element elem, GridColumnDescriptor gcd, string headerTag)
         {

@@ -1015,8 +1015,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         internal bool IsMultiSelectOn()
         {
-            bool retval = (TableOptions.ListBoxSelectionMode == SelectionMode.MultiExtended || TableOptions.ListBoxSelectionMode == SelectionMode.MultiSimple);
-            return retval;
+            return (TableOptions.ListBoxSelectionMode == SelectionMode.MultiExtended || TableOptions.ListBoxSelectionMode == SelectionMode.MultiSimple);
         }
         #endregion
 
@@ -1028,8 +1027,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         internal string CreateElementId(string elemType, int level, string key)
         {
-            string elemID = this.ID + "~" + elemType + "~" + level.ToString() + "~" + key;
-            return elemID;
+            return this.ID + "~" + elemType + "~" + level.ToString() + "~" + key;
         }
         #endregion "Method: CreateElementId"
 
@@ -1037,8 +1035,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         internal string CreateClientElementId(string elemType, int level, string key)
         {
-            string elemID = this.ClientID + "~" + elemType + "~" + level.ToString() + "~" + key;
-            return elemID;
+            return this.ClientID + "~" + elemType + "~" + level.ToString() + "~" + key;
         }
         #endregion "Method: CreateClientElementId"
 
@@ -1363,8 +1360,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         #region PagerControl
         internal bool CheckPagingOnDemand(int startRowIndex)
         {
-            bool isPagingOnDemand = ((IPagingContainer)this).IsPagingOnDemand;
-            return isPagingOnDemand;
+            return ((IPagingContainer)this).IsPagingOnDemand;
         }
         #endregion
 

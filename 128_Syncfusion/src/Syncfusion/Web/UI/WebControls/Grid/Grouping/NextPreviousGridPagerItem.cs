@@ -359,8 +359,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 // Next is possible only while rows remain after the current page. Example: start
                 // 20, maximum 10, total 30 gives 30 < 30, which is false, so the current page is
                 // the last one.
-                bool val = _startRowIndex + _maximumRows < _totalRowCount;
-                return val;
+                return _startRowIndex + _maximumRows < _totalRowCount;
             }
         }
 

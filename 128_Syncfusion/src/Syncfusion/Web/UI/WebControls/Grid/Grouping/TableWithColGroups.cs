@@ -280,8 +280,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             public ExcelEditDescriptor(string type, string elementID) : base(type, elementID) { }
             public string GetRegisteredScripts()
             {
-                string script = GetScript();
-                return script;
+                return GetScript();
             }
             protected override string GetScript()
             {

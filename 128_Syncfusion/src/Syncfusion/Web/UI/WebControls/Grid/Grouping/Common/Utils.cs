@@ -72,17 +72,13 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
         {
             DataSourceView dsv = ds.GetView( string.Empty);
             dsv.Select( new DataSourceSelectArguments(), new DataSourceViewSelectCallback( OnDataSourceViewSelectExecuted));
-            DataTable dtResults = m_oDataSource as DataTable;
-
-			return dtResults;
+			return m_oDataSource as DataTable;
         }
         internal static string ConvertDataSetToString( object oDataSource, XmlWriteMode xwmMode)
         {
 			MemoryStream strSerialize = new MemoryStream();
             ((DataSet)oDataSource).WriteXml( strSerialize, xwmMode);
-			string strResult = CompressData( strSerialize);
-            
-            return strResult;
+            return CompressData( strSerialize);
         }
         internal static string ConvertTypedDataSetToString( object oDataSource, XmlWriteMode xwmMode)
         {
@@ -92,8 +88,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
                 Type t = oDataSource.GetType();
                 MethodInfo mi = t.GetMethod( "WriteXml", new Type[] { typeof( MemoryStream), typeof( XmlWriteMode) });
                 mi.Invoke( oDataSource, new object[] { strSerialize, xwmMode});
-                string strResult = CompressData( strSerialize);
-                return strResult;
+                return CompressData( strSerialize);
             }
             finally
             {
@@ -150,9 +145,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
             MemoryStream strSerialize = new MemoryStream();
             BinaryFormatter bf = new BinaryFormatter();
             bf.Serialize( strSerialize, obj);
-			string strResult = CompressData( strSerialize);
-            
-            return strResult;
+            return CompressData( strSerialize);
         }
         internal static object ConvertObjectFromString( string sData)
         {
@@ -214,9 +207,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
                 obj = list;
             }
             SerializeEntity(obj, strSerialize);
-            string strResult = CompressData(strSerialize);
-
-            return strResult;
+            return CompressData(strSerialize);
         }
 
         internal static object ConvertStringToWCFObject(string sData)
@@ -317,9 +308,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
             MemoryStream strSerialize = new MemoryStream();
             DataContractSerializer serializer = new DataContractSerializer(typeof(string[]));
             serializer.WriteObject(strSerialize, data);
-            string strResult = CompressData(strSerialize);
-
-            return strResult;
+            return CompressData(strSerialize);
         }
 
         // Deserialize the SourceListKeys
@@ -388,14 +377,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Common
             strCompress.Position = 0;
             strCompress.Read(bAllBytesFromCompressedStream, 0, nLengthAfterCompress);
             strCompress.Close();
-            string strResult = Convert.ToBase64String(bAllBytesFromCompressedStream);
-            return strResult;
+            return Convert.ToBase64String(bAllBytesFromCompressedStream);
         }
         static MemoryStream DecompressData(string sData)
         {
             byte[] bAllBytesCompressed = Convert.FromBase64String(sData);
-            MemoryStream strDecompress = new MemoryStream(bAllBytesCompressed);            
-            return strDecompress;
+            return new MemoryStream(bAllBytesCompressed);
         }        
 		static void OnDataSourceViewSelectExecuted( IEnumerable data)
         {

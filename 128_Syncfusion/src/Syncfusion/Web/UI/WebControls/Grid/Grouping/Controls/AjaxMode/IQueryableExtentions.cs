@@ -92,8 +92,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Controls.AjaxMode
                  m.GetParameters().Count() == 2 &&
                  m.GetParameters()[1].ParameterType == typeof(string)).FirstOrDefault();
             MethodInfo generic = method.MakeGenericMethod(ColumnType);
-            MethodCallExpression callExpression = Expression.Call(null, generic, memExp, Expression.Constant(ColumnName, ColumnName.GetType()));
-            return callExpression;            
+            return Expression.Call(null, generic, memExp, Expression.Constant(ColumnName, ColumnName.GetType()));
         }
         /// <summary>
         /// Do sorting for the binding collection
@@ -179,8 +178,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Controls.AjaxMode
         private static MethodCallExpression GetToLowerMethodCallExpression(Expression memExp)
         {
             MethodInfo method = typeof(string).GetMethods().Where(m => m.Name == "ToLower").FirstOrDefault();
-            MethodCallExpression callExpression = Expression.Call(memExp, method);
-            return callExpression;
+            return Expression.Call(memExp, method);
         }
 
         /// <summary>
@@ -302,14 +300,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping.Controls.AjaxMode
                     MethodInfo methodInfo = typeof(string).GetMethods().Where(m => m.Name == filterType.ToString()).FirstOrDefault();
                     if (isCaseSensitive)
                     {
-                        MethodCallExpression callExpression = Expression.Call(nullReferenceExp, methodInfo, Expression.Constant(constValue, typeof(string)));
-                        return callExpression;
+                        return Expression.Call(nullReferenceExp, methodInfo, Expression.Constant(constValue, typeof(string)));
                     }
                     else
                     {
                         MethodCallExpression callExpression = GetToLowerMethodCallExpression(nullReferenceExp);
-                        MethodCallExpression methodCallExpression = Expression.Call((Expression)callExpression, methodInfo, Expression.Constant(constValue.ToString().ToLower(), typeof(string)));
-                        return methodCallExpression;
+                        return Expression.Call((Expression)callExpression, methodInfo, Expression.Constant(constValue.ToString().ToLower(), typeof(string)));
                     }
                 }
                 else
