@@ -149,7 +149,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 					if(bIsPointToAdd)
 						nYPointToRemove = int.Parse( arrArgs[16] );
 						
-						string sUID = arrArgs[c_nControlScrollBarHeight];
+						string sUID = arrArgs[17];
 						int nInsertIndex = int.Parse(arrArgs[18]);
 
 						VertexDropArgs tagVertexDropArg			= new VertexDropArgs(this,nDocX,nDocY,nDocCX,nDocCY,bCtrl,bShift,bAlt,nButton,
@@ -267,7 +267,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 					string sIdLstCanv = arrArgs[14];
 					int nScrollNX = int.Parse( arrArgs[15] );
 					int nScrollNY = int.Parse( arrArgs[16] );
-					int nControlScrollBarHeight = int.Parse( arrArgs[c_nControlScrollBarHeight] );
+					int nControlScrollBarHeight = int.Parse( arrArgs[17] );
 					int nDocScrollBarWidth = int.Parse( arrArgs[18] );
 					string [] sArrCallout = arrArgs[19].Split( new char[] {','} );
 					bool bDocOutOfMemoryCaught = bool.Parse( arrArgs[20] );
