@@ -181,8 +181,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                 float width = right - left;
                 float height = bottom - top;
 
-                double zoomWidth = (Width.Value - 17 - BorderWidth.Value * 2) / width;
-                double zoomHeight = (Height.Value - 17 - BorderWidth.Value * 2) / height;
+                double zoomWidth = (Width.Value - c_nControlScrollBarHeight - BorderWidth.Value * 2) / width;
+                double zoomHeight = (Height.Value - c_nControlScrollBarHeight - BorderWidth.Value * 2) / height;
 
                 double zoomMin = Math.Min(zoomWidth, zoomHeight);
 
