@@ -42,8 +42,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping {
 
         TableRow row = CreateRowFromDisplayElement(curElement, i, gTable, table);
         row.DataBind();
-        RowDataBoundEventArgs egrueda = new RowDataBoundEventArgs(row, curElement);
-        OnRowDataBound(egrueda);
+        RowDataBoundEventArgs rowDataBoundArgs = new RowDataBoundEventArgs(row, curElement);
+        OnRowDataBound(rowDataBoundArgs);
 
         // The inline edit form row is added right after each row of the current record, but never
         // after a group footer, so it sits directly under the edited record.
@@ -107,8 +107,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping {
         if (definitionElement.GroupLevel == 0) {
           TableRow definitionRow = CreateRowFromDisplayElement(definitionElement, cTable.DisplayElements.IndexOf(definitionElement), gTable, table);
           definitionRow.DataBind();
-          RowDataBoundEventArgs egrueda = new RowDataBoundEventArgs(definitionRow, definitionElement);
-          OnRowDataBound(egrueda);
+          RowDataBoundEventArgs rowDataBoundArgs = new RowDataBoundEventArgs(definitionRow, definitionElement);
+          OnRowDataBound(rowDataBoundArgs);
         }
       }
       // With child tables present no record is forced to become current, so the current element is
@@ -188,8 +188,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping {
 
         TableRow row = CreateRowFromDisplayElement(e, topIndex, gTable, table);
         row.DataBind();
-        RowDataBoundEventArgs egrueda = new RowDataBoundEventArgs(row, e);
-        OnRowDataBound(egrueda);
+        RowDataBoundEventArgs rowDataBoundArgs = new RowDataBoundEventArgs(row, e);
+        OnRowDataBound(rowDataBoundArgs);
 
         if (IsEditing && IsInlineFormEditMode() && e.Kind != DisplayElementKind.GroupFooter && e.ParentRecord == CurrentTable.CurrentRecord)
           RenderInlineForm(table, row);
@@ -211,8 +211,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping {
         }
         TableRow row = CreateRowFromDisplayElement(e, skipCount, gTable, table);
         row.DataBind();
-        RowDataBoundEventArgs egrueda = new RowDataBoundEventArgs(row, e);
-        OnRowDataBound(egrueda);
+        RowDataBoundEventArgs rowDataBoundArgs = new RowDataBoundEventArgs(row, e);
+        OnRowDataBound(rowDataBoundArgs);
       }
       // When the page did not fill, a fixed pixel height is moved into a MaxHeight attribute and
       // the height is cleared, so a short page does not leave empty space.
