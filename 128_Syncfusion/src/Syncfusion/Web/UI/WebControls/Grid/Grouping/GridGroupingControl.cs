@@ -734,21 +734,21 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 {
                     if (CellTypesCollection.ContainsKey("ComboBox"))
                     {
-                        List<string> ccc = CellTypesCollection["ComboBox"];
-                        for (int vv = 0; vv < ccc.Count; vv++)
+                        List<string> comboCells = CellTypesCollection["ComboBox"];
+                        for (int comboCellIndex = 0; comboCellIndex < comboCells.Count; comboCellIndex++)
                         {
-                            string[] parsa = ccc[vv].Split(':');
+                            string[] rowAndColumn = comboCells[comboCellIndex].Split(':');
                             // object.Equals matches only when the key is the same string as the
                             // column part; a key of another type never matches.
-                            if (object.Equals(entry.Key, parsa[1]))
+                            if (object.Equals(entry.Key, rowAndColumn[1]))
                             {
-                                ccc.Remove(ccc[vv]);
-                                // Setting vv to -1 restarts the scan from the start after each
+                                comboCells.Remove(comboCells[comboCellIndex]);
+                                // Setting comboCellIndex to -1 restarts the scan from the start after each
                                 // removal, because removing an item shifts the later indices.
-                                vv = -1;
+                                comboCellIndex = -1;
                             }
                         }
-                        CellTypesCollection["ComboBox"] = ccc;
+                        CellTypesCollection["ComboBox"] = comboCells;
                     }
                 }
             }
