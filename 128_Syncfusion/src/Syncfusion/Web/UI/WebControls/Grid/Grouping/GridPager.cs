@@ -34,7 +34,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         int _totalRowCount;
         Design.GridPagerDesigner designer;
         IPagingContainer _pagingContainer;
-        GridPagerItemEventHandler ej;
+        GridPagerItemEventHandler gridPagerItemClick;
         GridLocalizationStrings localization;
         string cssclass;
 
@@ -45,8 +45,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         public event GridPagerItemEventHandler GridPagerItemClick
         {
-            add { ej = (GridPagerItemEventHandler)Delegate.Combine(ej, value); }
-            remove { ej = (GridPagerItemEventHandler)Delegate.Remove(ej, value); }
+            add { gridPagerItemClick = (GridPagerItemEventHandler)Delegate.Combine(gridPagerItemClick, value); }
+            remove { gridPagerItemClick = (GridPagerItemEventHandler)Delegate.Remove(gridPagerItemClick, value); }
         }
 
         public AttributeCollection Attributes
@@ -291,8 +291,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
         public void OnGridPagerItemClick(GridPagerClickEventArgs e)
         {
-            if (ej != null)
-                ej(this, e);
+            if (gridPagerItemClick != null)
+                gridPagerItemClick(this, e);
         }
 
         /// <summary>
