@@ -753,38 +753,38 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
             for (int i = 2; i < strTemp.Length; i++)
             {
-                FilterCompareOperator ftemp = FilterCompareOperator.Equals;
+                FilterCompareOperator compareOperator = FilterCompareOperator.Equals;
                 switch (strTemp[i])
                 {
                     case "Equals":
-                        ftemp = FilterCompareOperator.Equals;
+                        compareOperator = FilterCompareOperator.Equals;
                         break;
                     case "NotEquals":
-                        ftemp = FilterCompareOperator.NotEquals;
+                        compareOperator = FilterCompareOperator.NotEquals;
                         break;
                     case "GreaterThan":
-                        ftemp = FilterCompareOperator.GreaterThan;
+                        compareOperator = FilterCompareOperator.GreaterThan;
                         break;
                     case "GreaterThanOrEqualTo":
-                        ftemp = FilterCompareOperator.GreaterThanOrEqualTo;
+                        compareOperator = FilterCompareOperator.GreaterThanOrEqualTo;
                         break;
                     case "LessThan":
-                        ftemp = FilterCompareOperator.LessThan;
+                        compareOperator = FilterCompareOperator.LessThan;
                         break;
                     case "LessThanOrEqualTo":
-                        ftemp = FilterCompareOperator.LessThanOrEqualTo;
+                        compareOperator = FilterCompareOperator.LessThanOrEqualTo;
                         break;
                     case "Like":
-                        ftemp = FilterCompareOperator.Like;
+                        compareOperator = FilterCompareOperator.Like;
                         break;
                     case "Match":
-                        ftemp = FilterCompareOperator.Match;
+                        compareOperator = FilterCompareOperator.Match;
                         break;
 
                 }
                 // The pre-increment consumes the value after each operator, so an odd number of
                 // trailing fields throws. The descriptor is added once, after all pairs.
-                recFDNew.Conditions.Add(ftemp, strTemp[++i]);                
+                recFDNew.Conditions.Add(compareOperator, strTemp[++i]);                
                 if (gcd.Appearance.AnyCell.Format != null)
                 {
                     recFDNew.Format = gcd.Appearance.AnyCell.Format;
