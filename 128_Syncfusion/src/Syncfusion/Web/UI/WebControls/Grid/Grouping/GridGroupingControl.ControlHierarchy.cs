@@ -850,12 +850,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 					this.TopLevelGroupOptions.BeginUpdate();
 					string val=this.TopLevelGroupOptions.CaptionText;
 					val=Regex.Replace(val,"{RecordCount}",args.TotalRowCount.ToString());
-					int lastvar=args.StartRowIndex+pageSize;
-					if(lastvar>args.TotalRowCount || pageSize==0)
+					int lastShownRow=args.StartRowIndex+pageSize;
+					if(lastShownRow>args.TotalRowCount || pageSize==0)
 					{
-						lastvar=args.TotalRowCount;
+						lastShownRow=args.TotalRowCount;
 					}
-					val=Regex.Replace(val,"{PagingInfo}",string.Format("Showing {0} to {1}",(args.StartRowIndex+1),lastvar));
+					val=Regex.Replace(val,"{PagingInfo}",string.Format("Showing {0} to {1}",(args.StartRowIndex+1),lastShownRow));
 					this.TopLevelGroupOptions.CaptionText=val;
 					this.TopLevelGroupOptions.EndUpdate();
 				}
