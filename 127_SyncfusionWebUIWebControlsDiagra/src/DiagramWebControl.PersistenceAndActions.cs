@@ -379,47 +379,47 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                 MeasureUnits unit = MeasureUnits.Display;
                 SizeF sOffset = new SizeF();
 
-                Node infirst = arSelection.First;
-                Node lastone = arSelection.Last;
-                RectangleF firstsize = infirst.GetBoundingRectangle( unit, false );
-                RectangleF lastsize  = lastone.GetBoundingRectangle( unit, false );
+                Node firstNode = arSelection.First;
+                Node lastNode = arSelection.Last;
+                RectangleF firstBounds = firstNode.GetBoundingRectangle( unit, false );
+                RectangleF lastBounds  = lastNode.GetBoundingRectangle( unit, false );
      
                 // create one action for all action
-                if( infirst != null && lastone!= null )
+                if( firstNode != null && lastNode!= null )
                 {
                     Model.HistoryManager.StartAtomicAction( "Set Spacing" );
-                    RectangleF curentsize;
-                    PointF centerpt;
-                    PointF pt1 =Geometry.CenterPoint(firstsize);
-                    PointF pt2 =Geometry.CenterPoint(lastsize);
-                    float spacingX = 0.0f;
+                    RectangleF currentBounds;
+                    PointF centerPoint;
+                    PointF previousCenter =Geometry.CenterPoint(firstBounds);
+                    PointF lastCenter =Geometry.CenterPoint(lastBounds);
+                    float spacing = 0.0f;
 
                     switch( nSpaceType )
                     {
                     case ItemsSpaceType.SpaceHorizontal:
-                        spacingX = (pt2.X-pt1.X)/(cnt-1);
+                        spacing = (lastCenter.X-previousCenter.X)/(cnt-1);
                         break;
                     case ItemsSpaceType.SpaceVertical:
-                        spacingX = (pt2.Y-pt1.Y)/(cnt-1);
+                        spacing = (lastCenter.Y-previousCenter.Y)/(cnt-1);
                         break;
                     }
 
                     for( int i=1;i<(cnt-1);i++)
                     {
                         Node node = arSelection[i];
-                        curentsize = node.GetBoundingRectangle( unit, false );
-                        centerpt = Geometry.CenterPoint(curentsize);
+                        currentBounds = node.GetBoundingRectangle( unit, false );
+                        centerPoint = Geometry.CenterPoint(currentBounds);
                     
                         switch( nSpaceType )
                         {
                         case ItemsSpaceType.SpaceHorizontal:
-                            sOffset.Width += pt1.X + spacingX - centerpt.X;
+                            sOffset.Width += previousCenter.X + spacing - centerPoint.X;
                             break;
                         case ItemsSpaceType.SpaceVertical:
-                            sOffset.Height += pt1.Y+spacingX - centerpt.Y;
+                            sOffset.Height += previousCenter.Y+spacing - centerPoint.Y;
                             break;
                         }
-                        pt1 = centerpt;
+                        previousCenter = centerPoint;
                         node.Translate(sOffset.Width, sOffset.Height);
                     }
                     Model.HistoryManager.EndAtomicAction();
