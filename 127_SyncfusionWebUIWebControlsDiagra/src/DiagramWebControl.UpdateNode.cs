@@ -511,8 +511,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                                 case "Size":
                                                     Dictionary<string, object> headDecoratorSizes = (Dictionary<string, object>)headDecoratorDictionary["Size"];
                                                     float width = float.Parse(headDecoratorSizes["Width"].ToString());
-                                                    float heith = float.Parse(headDecoratorSizes["Height"].ToString());
-                                                    headDecorator.Size = new SizeF(width, heith);
+                                                    float height = float.Parse(headDecoratorSizes["Height"].ToString());
+                                                    headDecorator.Size = new SizeF(width, height);
                                                     break;
                                                 case "Color":
                                                     headDecorator.FillStyle.Color = Color.FromName(headDecoratorDictionary[headKey].ToString());
@@ -547,8 +547,8 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                                 case "Size":
                                                     Dictionary<string, object> tailDecoratorSizes = (Dictionary<string, object>)tailDecoratorDictionary["Size"];
                                                     float width = float.Parse(tailDecoratorSizes["Width"].ToString());
-                                                    float heith = float.Parse(tailDecoratorSizes["Height"].ToString());
-                                                    tailDecorator.Size = new SizeF(width, heith);
+                                                    float height = float.Parse(tailDecoratorSizes["Height"].ToString());
+                                                    tailDecorator.Size = new SizeF(width, height);
                                                     break;
                                                 case "Color":
                                                     tailDecorator.FillStyle.Color = Color.FromName(tailDecoratorDictionary[tailKey].ToString());
@@ -616,9 +616,9 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                                                     tailEndPoint.AllowMoveY = Boolean.Parse(tailEndPointDictionary[tailEndPKey].ToString());
                                                     break;
                                                 case "Location":
-                                                    Dictionary<string, object> headPointXY = (Dictionary<string, object>)tailEndPointDictionary["Location"];
-                                                    float locationX = float.Parse(headPointXY["X"].ToString());
-                                                    float locationY = float.Parse(headPointXY["Y"].ToString());
+                                                    Dictionary<string, object> tailPointXY = (Dictionary<string, object>)tailEndPointDictionary["Location"];
+                                                    float locationX = float.Parse(tailPointXY["X"].ToString());
+                                                    float locationY = float.Parse(tailPointXY["Y"].ToString());
                                                     tailEndPoint.Location = new PointF(locationX, locationY);
                                                     break;
                                                 case "MeasureUnit":
