@@ -79,30 +79,30 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             HtmlGenericControlEx.SetStyle(ht, CSSStyle.Width, "230px");
             HtmlGenericControlEx.SetStyle(ht, CSSStyle.Height, "60px");
 
-            HtmlTableRow r1 = new HtmlTableRow();
+            HtmlTableRow topRow = new HtmlTableRow();
             HtmlTableCell cell = new HtmlTableCell();
             cell.ID = this.ID + "_TopCell";
 
             HtmlGenericControlEx.SetStyle(cell, CSSStyle.Height, "15px");
-            r1.Controls.Add(cell);
+            topRow.Controls.Add(cell);
 
-            HtmlTableRow r2 = new HtmlTableRow();
+            HtmlTableRow fileRow = new HtmlTableRow();
             cell = new HtmlTableCell();
             cell.ID = this.ID + "_FileCell";
             HtmlGenericControlEx.SetStyle(cell, CSSStyle.Height, "20px");
             HtmlGenericControlEx.SetStyle(cell, CSSStyle.TextAlign, "right");
-            r2.Controls.Add(cell);
+            fileRow.Controls.Add(cell);
 
-            HtmlTableRow r3 = new HtmlTableRow();
+            HtmlTableRow buttonsRow = new HtmlTableRow();
             cell = new HtmlTableCell();
             cell.ID = this.ID + "_ButtonsCell";
             HtmlGenericControlEx.SetStyle(cell, CSSStyle.Height, "10px");
             HtmlGenericControlEx.SetStyle(cell, CSSStyle.TextAlign, "right");
-            r3.Controls.Add(cell);
+            buttonsRow.Controls.Add(cell);
 
-            ht.Controls.Add(r1);
-            ht.Controls.Add(r2);
-            ht.Controls.Add(r3);
+            ht.Controls.Add(topRow);
+            ht.Controls.Add(fileRow);
+            ht.Controls.Add(buttonsRow);
 
             uploadCtrl = new FileUpload();
             uploadCtrl.ID = this.ID + "_OpenFileEl";
