@@ -29,8 +29,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
             table.Rows.Add(row);
             row.ID = this.ID + Utils.GetTableKey(gtable) + "groupdroparea";
-            string key2 = this.ClientID + Utils.GetTableKey(gtable) + "groupdroparea";
-            Scripter.AddElementID(key2);
+            string dropAreaClientId = this.ClientID + Utils.GetTableKey(gtable) + "groupdroparea";
+            Scripter.AddElementID(dropAreaClientId);
 
             row.Height = gtable.DefaultColumnHeaderRowHeight;
 
@@ -61,9 +61,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
                 WebControl control = new WebControl(HtmlTextWriterTag.Div);
                 control.ID = row.ID + "_div";
-                string key1 = key2 + "_div";
-                this.Scripter.AddElementID(key1);
-                this.Scripter.AddElementAttribute(key1, "nowrap", "nowrap");
+                string dropAreaDivClientId = dropAreaClientId + "_div";
+                this.Scripter.AddElementID(dropAreaDivClientId);
+                this.Scripter.AddElementAttribute(dropAreaDivClientId, "nowrap", "nowrap");
                 control.Style.Add("overflow", "hidden");
                 // Custom drop-area text is used only once it has been stored in view state;
                 // otherwise the localized default prompt is shown.
@@ -84,22 +84,22 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             }
             else
             {
-                TableCell cell3 = new TableCell();
-                row.Cells.Add(cell3);
-                cell3.BorderWidth = 0;
-                Table table3 = RenderUtils.CreateTable();
-                table3.ForeColor = Appearance.ColumnHeaderCell.TextColor;
+                TableCell groupedColumnsCell = new TableCell();
+                row.Cells.Add(groupedColumnsCell);
+                groupedColumnsCell.BorderWidth = 0;
+                Table groupedColumnsTable = RenderUtils.CreateTable();
+                groupedColumnsTable.ForeColor = Appearance.ColumnHeaderCell.TextColor;
 
-                cell3.Controls.Add(table3);
+                groupedColumnsCell.Controls.Add(groupedColumnsTable);
 
-                TableRow row3 = new TableRow();
+                TableRow groupedColumnsRow = new TableRow();
                 // The inner row ID gets a random suffix between 0 and 99, so it differs between
                 // renders and two rows can collide.
-                row3.ID = row.ID + "_" + new System.Random().Next(100).ToString();
-                Scripter.AddElementID(row3.ClientID);
-                Scripter.AddElementAttribute(row3.ClientID, "height", gtable.DefaultColumnHeaderRowHeight.ToString() + "px");
-                table3.Rows.Add(row3);
-                row3.BackColor = System.Drawing.SystemColors.Control;
+                groupedColumnsRow.ID = row.ID + "_" + new System.Random().Next(100).ToString();
+                Scripter.AddElementID(groupedColumnsRow.ClientID);
+                Scripter.AddElementAttribute(groupedColumnsRow.ClientID, "height", gtable.DefaultColumnHeaderRowHeight.ToString() + "px");
+                groupedColumnsTable.Rows.Add(groupedColumnsRow);
+                groupedColumnsRow.BackColor = System.Drawing.SystemColors.Control;
 
                 SortColumnDescriptorCollection sorts = gtable.TableDescriptor.GroupedColumns;
                 for (int i = 0; i < sorts.Count; i++)
@@ -108,7 +108,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
                     TableCell groupCell = new TableCell();
                     InitGroupHeader(groupCell, gtable.TableDescriptor.Columns.FindByMappingName(sd.Name), gtable);
-                    row3.Cells.Add(groupCell);
+                    groupedColumnsRow.Cells.Add(groupCell);
                 }
             }
 
