@@ -146,29 +146,29 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			// concurrent add or remove is lost.
 			add
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.bz;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, updated, expected);
 				}
-				while (!ReferenceEquals(handler, handler2));
+				while (!ReferenceEquals(handler, expected));
 			}
 			// This uses the same retry loop as add. Removing a handler that was never added leaves
 			// the list unchanged.
 			remove
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.bz;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, updated, expected);
 				}
-				while (!ReferenceEquals(handler, handler2));
+				while (!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -212,27 +212,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				SelectedRecordsChangedEventHandler handler2;
+				SelectedRecordsChangedEventHandler expected;
 				SelectedRecordsChangedEventHandler handler = this.ca;
 				do
 				{
-					handler2 = handler;
-					SelectedRecordsChangedEventHandler handler3 = (SelectedRecordsChangedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, handler3, handler2);
+					expected = handler;
+					SelectedRecordsChangedEventHandler updated = (SelectedRecordsChangedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				SelectedRecordsChangedEventHandler handler2;
+				SelectedRecordsChangedEventHandler expected;
 				SelectedRecordsChangedEventHandler handler = this.ca;
 				do
 				{
-					handler2 = handler;
-					SelectedRecordsChangedEventHandler handler3 = (SelectedRecordsChangedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, handler3, handler2);
+					expected = handler;
+					SelectedRecordsChangedEventHandler updated = (SelectedRecordsChangedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -271,27 +271,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				TableListChangedEventHandler handler2;
+				TableListChangedEventHandler expected;
 				TableListChangedEventHandler handler = this.cb;
 				do
 				{
-					handler2 = handler;
-					TableListChangedEventHandler handler3 = (TableListChangedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, handler3, handler2);
+					expected = handler;
+					TableListChangedEventHandler updated = (TableListChangedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				TableListChangedEventHandler handler2;
+				TableListChangedEventHandler expected;
 				TableListChangedEventHandler handler = this.cb;
 				do
 				{
-					handler2 = handler;
-					TableListChangedEventHandler handler3 = (TableListChangedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, handler3, handler2);
+					expected = handler;
+					TableListChangedEventHandler updated = (TableListChangedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -327,27 +327,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				TableEventHandler handler2;
+				TableEventHandler expected;
 				TableEventHandler handler = this.cc;
 				do
 				{
-					handler2 = handler;
-					TableEventHandler handler3 = (TableEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, handler3, handler2);
+					expected = handler;
+					TableEventHandler updated = (TableEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				TableEventHandler handler2;
+				TableEventHandler expected;
 				TableEventHandler handler = this.cc;
 				do
 				{
-					handler2 = handler;
-					TableEventHandler handler3 = (TableEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, handler3, handler2);
+					expected = handler;
+					TableEventHandler updated = (TableEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -383,27 +383,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				RecordEventHandler handler2;
+				RecordEventHandler expected;
 				RecordEventHandler handler = this.cd;
 				do
 				{
-					handler2 = handler;
-					RecordEventHandler handler3 = (RecordEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, handler3, handler2);
+					expected = handler;
+					RecordEventHandler updated = (RecordEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				RecordEventHandler handler2;
+				RecordEventHandler expected;
 				RecordEventHandler handler = this.cd;
 				do
 				{
-					handler2 = handler;
-					RecordEventHandler handler3 = (RecordEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, handler3, handler2);
+					expected = handler;
+					RecordEventHandler updated = (RecordEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -439,27 +439,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.ce;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.ce;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -495,27 +495,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.cf;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.cf;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -552,27 +552,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.cg;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GroupEventHandler handler2;
+				GroupEventHandler expected;
 				GroupEventHandler handler = this.cg;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -794,27 +794,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			// the table events.
 			add
 			{
-				GridDataSourceControlRowUpdateEventHandler handler2;
+				GridDataSourceControlRowUpdateEventHandler expected;
 				GridDataSourceControlRowUpdateEventHandler handler = this.ch;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdateEventHandler handler3 = (GridDataSourceControlRowUpdateEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdateEventHandler updated = (GridDataSourceControlRowUpdateEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowUpdateEventHandler handler2;
+				GridDataSourceControlRowUpdateEventHandler expected;
 				GridDataSourceControlRowUpdateEventHandler handler = this.ch;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdateEventHandler handler3 = (GridDataSourceControlRowUpdateEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdateEventHandler updated = (GridDataSourceControlRowUpdateEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -827,27 +827,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowUpdatedEventHandler handler2;
+				GridDataSourceControlRowUpdatedEventHandler expected;
 				GridDataSourceControlRowUpdatedEventHandler handler = this.ci;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdatedEventHandler handler3 = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdatedEventHandler updated = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowUpdatedEventHandler handler2;
+				GridDataSourceControlRowUpdatedEventHandler expected;
 				GridDataSourceControlRowUpdatedEventHandler handler = this.ci;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdatedEventHandler handler3 = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdatedEventHandler updated = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -860,27 +860,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowDeleteEventHandler handler2;
+				GridDataSourceControlRowDeleteEventHandler expected;
 				GridDataSourceControlRowDeleteEventHandler handler = this.cj;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeleteEventHandler handler3 = (GridDataSourceControlRowDeleteEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeleteEventHandler updated = (GridDataSourceControlRowDeleteEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowDeleteEventHandler handler2;
+				GridDataSourceControlRowDeleteEventHandler expected;
 				GridDataSourceControlRowDeleteEventHandler handler = this.cj;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeleteEventHandler handler3 = (GridDataSourceControlRowDeleteEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeleteEventHandler updated = (GridDataSourceControlRowDeleteEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -893,27 +893,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowDeletedEventHandler handler2;
+				GridDataSourceControlRowDeletedEventHandler expected;
 				GridDataSourceControlRowDeletedEventHandler handler = this.ck;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeletedEventHandler handler3 = (GridDataSourceControlRowDeletedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeletedEventHandler updated = (GridDataSourceControlRowDeletedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowDeletedEventHandler handler2;
+				GridDataSourceControlRowDeletedEventHandler expected;
 				GridDataSourceControlRowDeletedEventHandler handler = this.ck;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeletedEventHandler handler3 = (GridDataSourceControlRowDeletedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeletedEventHandler updated = (GridDataSourceControlRowDeletedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -926,27 +926,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowAddingEventHandler handler2;
+				GridDataSourceControlRowAddingEventHandler expected;
 				GridDataSourceControlRowAddingEventHandler handler = this.cl;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddingEventHandler handler3 = (GridDataSourceControlRowAddingEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddingEventHandler updated = (GridDataSourceControlRowAddingEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowAddingEventHandler handler2;
+				GridDataSourceControlRowAddingEventHandler expected;
 				GridDataSourceControlRowAddingEventHandler handler = this.cl;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddingEventHandler handler3 = (GridDataSourceControlRowAddingEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddingEventHandler updated = (GridDataSourceControlRowAddingEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -959,27 +959,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowAddedEventHandler handler2;
+				GridDataSourceControlRowAddedEventHandler expected;
 				GridDataSourceControlRowAddedEventHandler handler = this.cm;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddedEventHandler handler3 = (GridDataSourceControlRowAddedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddedEventHandler updated = (GridDataSourceControlRowAddedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowAddedEventHandler handler2;
+				GridDataSourceControlRowAddedEventHandler expected;
 				GridDataSourceControlRowAddedEventHandler handler = this.cm;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddedEventHandler handler3 = (GridDataSourceControlRowAddedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddedEventHandler updated = (GridDataSourceControlRowAddedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 

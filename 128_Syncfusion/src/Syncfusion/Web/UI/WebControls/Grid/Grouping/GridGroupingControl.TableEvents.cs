@@ -47,30 +47,30 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             // with it, so neither concurrent subscription is lost.
             add
             {
-                GroupEventHandler handler2;
+                GroupEventHandler expected;
                 GroupEventHandler groupExpanded = this.bh;
                 do
                 {
-                    handler2 = groupExpanded;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Combine(handler2, value);
-                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, handler3, handler2);
+                    expected = groupExpanded;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Combine(expected, value);
+                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, updated, expected);
                 }
-                while (groupExpanded != handler2);
+                while (groupExpanded != expected);
             }
             // This is the mirror of add, with the same retry loop. Removing a handler that was
             // never added leaves the delegate unchanged, so the exchange succeeds and the loop
             // exits on the first pass.
             remove
             {
-                GroupEventHandler handler2;
+                GroupEventHandler expected;
                 GroupEventHandler groupExpanded = this.bh;
                 do
                 {
-                    handler2 = groupExpanded;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Remove(handler2, value);
-                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, handler3, handler2);
+                    expected = groupExpanded;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Remove(expected, value);
+                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, updated, expected);
                 }
-                while (groupExpanded != handler2);
+                while (groupExpanded != expected);
             }
         }
 
@@ -110,27 +110,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler sourceListChanged = this.bj;
                 do
                 {
-                    handler2 = sourceListChanged;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, handler3, handler2);
+                    expected = sourceListChanged;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, updated, expected);
                 }
-                while (sourceListChanged != handler2);
+                while (sourceListChanged != expected);
             }
             remove
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler sourceListChanged = this.bj;
                 do
                 {
-                    handler2 = sourceListChanged;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, handler3, handler2);
+                    expected = sourceListChanged;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, updated, expected);
                 }
-                while (sourceListChanged != handler2);
+                while (sourceListChanged != expected);
             }
         }
 
@@ -166,27 +166,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                DisplayElementChangingEventHandler handler2;
+                DisplayElementChangingEventHandler expected;
                 DisplayElementChangingEventHandler displayElementChanging = this.bk;
                 do
                 {
-                    handler2 = displayElementChanging;
-                    DisplayElementChangingEventHandler handler3 = (DisplayElementChangingEventHandler)Delegate.Combine(handler2, value);
-                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, handler3, handler2);
+                    expected = displayElementChanging;
+                    DisplayElementChangingEventHandler updated = (DisplayElementChangingEventHandler)Delegate.Combine(expected, value);
+                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, updated, expected);
                 }
-                while (displayElementChanging != handler2);
+                while (displayElementChanging != expected);
             }
             remove
             {
-                DisplayElementChangingEventHandler handler2;
+                DisplayElementChangingEventHandler expected;
                 DisplayElementChangingEventHandler displayElementChanging = this.bk;
                 do
                 {
-                    handler2 = displayElementChanging;
-                    DisplayElementChangingEventHandler handler3 = (DisplayElementChangingEventHandler)Delegate.Remove(handler2, value);
-                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, handler3, handler2);
+                    expected = displayElementChanging;
+                    DisplayElementChangingEventHandler updated = (DisplayElementChangingEventHandler)Delegate.Remove(expected, value);
+                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, updated, expected);
                 }
-                while (displayElementChanging != handler2);
+                while (displayElementChanging != expected);
             }
         }
 
@@ -224,27 +224,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler categorizedRecords = this.bl;
                 do
                 {
-                    handler2 = categorizedRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, handler3, handler2);
+                    expected = categorizedRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, updated, expected);
                 }
-                while (categorizedRecords != handler2);
+                while (categorizedRecords != expected);
             }
             remove
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler categorizedRecords = this.bl;
                 do
                 {
-                    handler2 = categorizedRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, handler3, handler2);
+                    expected = categorizedRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, updated, expected);
                 }
-                while (categorizedRecords != handler2);
+                while (categorizedRecords != expected);
             }
         }
 
@@ -279,27 +279,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                EventHandler<SerializationEventArgs> handler2;
+                EventHandler<SerializationEventArgs> expected;
                 EventHandler<SerializationEventArgs> onDataSourceSerialization = this.bm;
                 do
                 {
-                    handler2 = onDataSourceSerialization;
-                    EventHandler<SerializationEventArgs> handler3 = (EventHandler<SerializationEventArgs>)Delegate.Combine(handler2, value);
-                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, handler3, handler2);
+                    expected = onDataSourceSerialization;
+                    EventHandler<SerializationEventArgs> updated = (EventHandler<SerializationEventArgs>)Delegate.Combine(expected, value);
+                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, updated, expected);
                 }
-                while (onDataSourceSerialization != handler2);
+                while (onDataSourceSerialization != expected);
             }
             remove
             {
-                EventHandler<SerializationEventArgs> handler2;
+                EventHandler<SerializationEventArgs> expected;
                 EventHandler<SerializationEventArgs> onDataSourceSerialization = this.bm;
                 do
                 {
-                    handler2 = onDataSourceSerialization;
-                    EventHandler<SerializationEventArgs> handler3 = (EventHandler<SerializationEventArgs>)Delegate.Remove(handler2, value);
-                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, handler3, handler2);
+                    expected = onDataSourceSerialization;
+                    EventHandler<SerializationEventArgs> updated = (EventHandler<SerializationEventArgs>)Delegate.Remove(expected, value);
+                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, updated, expected);
                 }
-                while (onDataSourceSerialization != handler2);
+                while (onDataSourceSerialization != expected);
 
             }
         }
@@ -377,27 +377,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                CurrentRecordContextChangeEventHandler handler2;
+                CurrentRecordContextChangeEventHandler expected;
                 CurrentRecordContextChangeEventHandler currentRecordContextChange = this.bn;
                 do
                 {
-                    handler2 = currentRecordContextChange;
-                    CurrentRecordContextChangeEventHandler handler3 = (CurrentRecordContextChangeEventHandler)Delegate.Combine(handler2, value);
-                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, handler3, handler2);
+                    expected = currentRecordContextChange;
+                    CurrentRecordContextChangeEventHandler updated = (CurrentRecordContextChangeEventHandler)Delegate.Combine(expected, value);
+                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, updated, expected);
                 }
-                while (currentRecordContextChange != handler2);
+                while (currentRecordContextChange != expected);
             }
             remove
             {
-                CurrentRecordContextChangeEventHandler handler2;
+                CurrentRecordContextChangeEventHandler expected;
                 CurrentRecordContextChangeEventHandler currentRecordContextChange = this.bn;
                 do
                 {
-                    handler2 = currentRecordContextChange;
-                    CurrentRecordContextChangeEventHandler handler3 = (CurrentRecordContextChangeEventHandler)Delegate.Remove(handler2, value);
-                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, handler3, handler2);
+                    expected = currentRecordContextChange;
+                    CurrentRecordContextChangeEventHandler updated = (CurrentRecordContextChangeEventHandler)Delegate.Remove(expected, value);
+                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, updated, expected);
                 }
-                while (currentRecordContextChange != handler2);
+                while (currentRecordContextChange != expected);
             }
         }
 
@@ -453,27 +453,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordCollapsed = this.bo;
                 do
                 {
-                    handler2 = recordCollapsed;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, handler3, handler2);
+                    expected = recordCollapsed;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, updated, expected);
                 }
-                while (recordCollapsed != handler2);
+                while (recordCollapsed != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordCollapsed = this.bo;
                 do
                 {
-                    handler2 = recordCollapsed;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, handler3, handler2);
+                    expected = recordCollapsed;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, updated, expected);
                 }
-                while (recordCollapsed != handler2);
+                while (recordCollapsed != expected);
             }
         }
 
@@ -509,27 +509,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordValueChangedEventHandler handler2;
+                RecordValueChangedEventHandler expected;
                 RecordValueChangedEventHandler recordValueChanged = this.bp;
                 do
                 {
-                    handler2 = recordValueChanged;
-                    RecordValueChangedEventHandler handler3 = (RecordValueChangedEventHandler)Delegate.Combine(handler2, value);
-                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, handler3, handler2);
+                    expected = recordValueChanged;
+                    RecordValueChangedEventHandler updated = (RecordValueChangedEventHandler)Delegate.Combine(expected, value);
+                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, updated, expected);
                 }
-                while (recordValueChanged != handler2);
+                while (recordValueChanged != expected);
             }
             remove
             {
-                RecordValueChangedEventHandler handler2;
+                RecordValueChangedEventHandler expected;
                 RecordValueChangedEventHandler recordValueChanged = this.bp;
                 do
                 {
-                    handler2 = recordValueChanged;
-                    RecordValueChangedEventHandler handler3 = (RecordValueChangedEventHandler)Delegate.Remove(handler2, value);
-                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, handler3, handler2);
+                    expected = recordValueChanged;
+                    RecordValueChangedEventHandler updated = (RecordValueChangedEventHandler)Delegate.Remove(expected, value);
+                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, updated, expected);
                 }
-                while (recordValueChanged != handler2);
+                while (recordValueChanged != expected);
             }
         }
 
@@ -566,27 +566,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordDeleted = this.bq;
                 do
                 {
-                    handler2 = recordDeleted;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, handler3, handler2);
+                    expected = recordDeleted;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, updated, expected);
                 }
-                while (recordDeleted != handler2);
+                while (recordDeleted != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordDeleted = this.bq;
                 do
                 {
-                    handler2 = recordDeleted;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, handler3, handler2);
+                    expected = recordDeleted;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, updated, expected);
                 }
-                while (recordDeleted != handler2);
+                while (recordDeleted != expected);
             }
         }
 
@@ -628,27 +628,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler invalidatingSummaries = this.br;
                 do
                 {
-                    handler2 = invalidatingSummaries;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, handler3, handler2);
+                    expected = invalidatingSummaries;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, updated, expected);
                 }
-                while (invalidatingSummaries != handler2);
+                while (invalidatingSummaries != expected);
             }
             remove
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler invalidatingSummaries = this.br;
                 do
                 {
-                    handler2 = invalidatingSummaries;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, handler3, handler2);
+                    expected = invalidatingSummaries;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, updated, expected);
                 }
-                while (invalidatingSummaries != handler2);
+                while (invalidatingSummaries != expected);
             }
         }
 
@@ -685,27 +685,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordValueChangingEventHandler handler2;
+                RecordValueChangingEventHandler expected;
                 RecordValueChangingEventHandler recordValueChanging = this.bs;
                 do
                 {
-                    handler2 = recordValueChanging;
-                    RecordValueChangingEventHandler handler3 = (RecordValueChangingEventHandler)Delegate.Combine(handler2, value);
-                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, handler3, handler2);
+                    expected = recordValueChanging;
+                    RecordValueChangingEventHandler updated = (RecordValueChangingEventHandler)Delegate.Combine(expected, value);
+                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, updated, expected);
                 }
-                while (recordValueChanging != handler2);
+                while (recordValueChanging != expected);
             }
             remove
             {
-                RecordValueChangingEventHandler handler2;
+                RecordValueChangingEventHandler expected;
                 RecordValueChangingEventHandler recordValueChanging = this.bs;
                 do
                 {
-                    handler2 = recordValueChanging;
-                    RecordValueChangingEventHandler handler3 = (RecordValueChangingEventHandler)Delegate.Remove(handler2, value);
-                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, handler3, handler2);
+                    expected = recordValueChanging;
+                    RecordValueChangingEventHandler updated = (RecordValueChangingEventHandler)Delegate.Remove(expected, value);
+                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, updated, expected);
                 }
-                while (recordValueChanging != handler2);
+                while (recordValueChanging != expected);
             }
         }
 
@@ -743,27 +743,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler categorizingRecords = this.bt;
                 do
                 {
-                    handler2 = categorizingRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, handler3, handler2);
+                    expected = categorizingRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, updated, expected);
                 }
-                while (categorizingRecords != handler2);
+                while (categorizingRecords != expected);
             }
             remove
             {
-                TableEventHandler handler2;
+                TableEventHandler expected;
                 TableEventHandler categorizingRecords = this.bt;
                 do
                 {
-                    handler2 = categorizingRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, handler3, handler2);
+                    expected = categorizingRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, updated, expected);
                 }
-                while (categorizingRecords != handler2);
+                while (categorizingRecords != expected);
             }
         }
 
@@ -801,27 +801,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                GroupEventHandler handler2;
+                GroupEventHandler expected;
                 GroupEventHandler sortingItemsInGroup = this.bu;
                 do
                 {
-                    handler2 = sortingItemsInGroup;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Combine(handler2, value);
-                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, handler3, handler2);
+                    expected = sortingItemsInGroup;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Combine(expected, value);
+                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, updated, expected);
                 }
-                while (sortingItemsInGroup != handler2);
+                while (sortingItemsInGroup != expected);
             }
             remove
             {
-                GroupEventHandler handler2;
+                GroupEventHandler expected;
                 GroupEventHandler sortingItemsInGroup = this.bu;
                 do
                 {
-                    handler2 = sortingItemsInGroup;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Remove(handler2, value);
-                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, handler3, handler2);
+                    expected = sortingItemsInGroup;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Remove(expected, value);
+                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, updated, expected);
                 }
-                while (sortingItemsInGroup != handler2);
+                while (sortingItemsInGroup != expected);
             }
         }
 
@@ -859,27 +859,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordCollapsing = this.bv;
                 do
                 {
-                    handler2 = recordCollapsing;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, handler3, handler2);
+                    expected = recordCollapsing;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, updated, expected);
                 }
-                while (recordCollapsing != handler2);
+                while (recordCollapsing != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordCollapsing = this.bv;
                 do
                 {
-                    handler2 = recordCollapsing;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, handler3, handler2);
+                    expected = recordCollapsing;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, updated, expected);
                 }
-                while (recordCollapsing != handler2);
+                while (recordCollapsing != expected);
             }
         }
 
@@ -918,27 +918,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                ExceptionRaisedEventHandler handler2;
+                ExceptionRaisedEventHandler expected;
                 ExceptionRaisedEventHandler exceptionRaised = this.bw;
                 do
                 {
-                    handler2 = exceptionRaised;
-                    ExceptionRaisedEventHandler handler3 = (ExceptionRaisedEventHandler)Delegate.Combine(handler2, value);
-                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, handler3, handler2);
+                    expected = exceptionRaised;
+                    ExceptionRaisedEventHandler updated = (ExceptionRaisedEventHandler)Delegate.Combine(expected, value);
+                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, updated, expected);
                 }
-                while (exceptionRaised != handler2);
+                while (exceptionRaised != expected);
             }
             remove
             {
-                ExceptionRaisedEventHandler handler2;
+                ExceptionRaisedEventHandler expected;
                 ExceptionRaisedEventHandler exceptionRaised = this.bw;
                 do
                 {
-                    handler2 = exceptionRaised;
-                    ExceptionRaisedEventHandler handler3 = (ExceptionRaisedEventHandler)Delegate.Remove(handler2, value);
-                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, handler3, handler2);
+                    expected = exceptionRaised;
+                    ExceptionRaisedEventHandler updated = (ExceptionRaisedEventHandler)Delegate.Remove(expected, value);
+                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, updated, expected);
                 }
-                while (exceptionRaised != handler2);
+                while (exceptionRaised != expected);
             }
         }
 
@@ -1001,27 +1001,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordExpanded = this.bx;
                 do
                 {
-                    handler2 = recordExpanded;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, handler3, handler2);
+                    expected = recordExpanded;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, updated, expected);
                 }
-                while (recordExpanded != handler2);
+                while (recordExpanded != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
+                RecordEventHandler expected;
                 RecordEventHandler recordExpanded = this.bx;
                 do
                 {
-                    handler2 = recordExpanded;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, handler3, handler2);
+                    expected = recordExpanded;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, updated, expected);
                 }
-                while (recordExpanded != handler2);
+                while (recordExpanded != expected);
             }
         }
 
