@@ -140,52 +140,52 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 
                     case "UNGROUP":
                         CheckBrowseMode();
-                        GridTable gridTable1 = null;
-                        GridColumnDescriptor columnDescr1 = Utils.GetColumnFromKey(activeElement, this.Table, out gridTable1, out _);
+                        GridTable ungroupTable = null;
+                        GridColumnDescriptor ungroupColumn = Utils.GetColumnFromKey(activeElement, this.Table, out ungroupTable, out _);
 
-                        int newGroupIndex1 = Convert.ToInt32(assistElement);
+                        int ungroupDropIndex = Convert.ToInt32(assistElement);
                         // A -1 target leaves the column where it is, so no move is made below.
-                        if (newGroupIndex1 == -1)
+                        if (ungroupDropIndex == -1)
                         {
-                            newGroupIndex1 = columnDescr1.index;
+                            ungroupDropIndex = ungroupColumn.index;
                         }
 
-                        if (newGroupIndex1 != columnDescr1.index && gridTable1.TableOptions.AllowDragColumns)
+                        if (ungroupDropIndex != ungroupColumn.index && ungroupTable.TableOptions.AllowDragColumns)
                         {
                             // Moving right: the column's own slot is freed before the insert, so
                             // the target shifts down by one. Example: moving index 2 to drop
                             // position 5 ends at index 4.
-                            if (columnDescr1.index < newGroupIndex1)
+                            if (ungroupColumn.index < ungroupDropIndex)
                             {
-                                newGroupIndex1--; 
+                                ungroupDropIndex--; 
                             }
-                            gridTable1.TableDescriptor.Columns.Move(columnDescr1.index, newGroupIndex1);
+                            ungroupTable.TableDescriptor.Columns.Move(ungroupColumn.index, ungroupDropIndex);
                         }
 
                         // The column's sort entry, added when it was grouped, is dropped together
                         // with the grouping.
-                        if (gridTable1.TableDescriptor.SortedColumns.Contains(columnDescr1.MappingName))
-                            gridTable1.TableDescriptor.SortedColumns.Remove(columnDescr1.MappingName);
+                        if (ungroupTable.TableDescriptor.SortedColumns.Contains(ungroupColumn.MappingName))
+                            ungroupTable.TableDescriptor.SortedColumns.Remove(ungroupColumn.MappingName);
 
-                        gridTable1.TableDescriptor.GroupedColumns.Remove(columnDescr1.MappingName);
+                        ungroupTable.TableDescriptor.GroupedColumns.Remove(ungroupColumn.MappingName);
 
                         if (SelectArguments.TotalRowCount != -1)
                             DoDataBound();
 
                         break;
                     case "MOVECOLUMN":
-                        GridTable gridTable2 = null;
-                        GridColumnDescriptor columnDescr2 = Utils.GetColumnFromKey(activeElement, Table, 
-                                                                                  out gridTable2, out bool _);
+                        GridTable movedTable = null;
+                        GridColumnDescriptor movedColumn = Utils.GetColumnFromKey(activeElement, Table, 
+                                                                                  out movedTable, out bool _);
                         int newColIndex = Convert.ToInt32(assistElement);
 
                         // The client sends an index into all columns, but the move is applied to
                         // VisibleColumns, so the index is converted first.
                         int newMovingPos = Utils.ConvertColumnsIndexToVisibleColumnsIndex(newColIndex, 
-                                                            gridTable2.TableDescriptor);
-                        int oldMovingpos = gridTable2.TableDescriptor.VisibleColumns.IndexOf(columnDescr2.Name);
+                                                            movedTable.TableDescriptor);
+                        int oldMovingpos = movedTable.TableDescriptor.VisibleColumns.IndexOf(movedColumn.Name);
 
-                        gridTable2.TableDescriptor.VisibleColumns.Move(oldMovingpos, newMovingPos);
+                        movedTable.TableDescriptor.VisibleColumns.Move(oldMovingpos, newMovingPos);
                         break;
 
                     case "RESIZECOLUMN":
