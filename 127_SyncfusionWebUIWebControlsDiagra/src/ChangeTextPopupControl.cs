@@ -75,41 +75,41 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 			this.tbMainTable.CellSpacing = 0;
 			
 			//Create Row 1
-			HtmlTableRow trRow1 = new HtmlTableRow();
-			HtmlTableCell tdCell1= new HtmlTableCell();
-			tdCell1.ID = this.ID + "_TopCell";
-			HtmlGenericControlEx.SetStyle(tdCell1, CSSStyle.Height, "20px");
-			trRow1.Controls.Add(tdCell1);
+			HtmlTableRow trTopRow = new HtmlTableRow();
+			HtmlTableCell tdTopCell= new HtmlTableCell();
+			tdTopCell.ID = this.ID + "_TopCell";
+			HtmlGenericControlEx.SetStyle(tdTopCell, CSSStyle.Height, "20px");
+			trTopRow.Controls.Add(tdTopCell);
 			//Create Row 2
-			HtmlTableRow trRow2 = new HtmlTableRow();
-			HtmlTableCell tdCell2= new HtmlTableCell();
-			tdCell2.ID = this.ID + "_TextCell";
-			HtmlGenericControlEx.SetStyle(tdCell2, CSSStyle.Height, "125px");
-			HtmlGenericControlEx.SetStyle(tdCell2, CSSStyle.VerticalAlign, "Top");
-			HtmlGenericControlEx.SetStyle(tdCell2, CSSStyle.TextAlign, "Center");
+			HtmlTableRow trTextRow = new HtmlTableRow();
+			HtmlTableCell tdTextCell= new HtmlTableCell();
+			tdTextCell.ID = this.ID + "_TextCell";
+			HtmlGenericControlEx.SetStyle(tdTextCell, CSSStyle.Height, "125px");
+			HtmlGenericControlEx.SetStyle(tdTextCell, CSSStyle.VerticalAlign, "Top");
+			HtmlGenericControlEx.SetStyle(tdTextCell, CSSStyle.TextAlign, "Center");
 			
-			trRow2.Controls.Add(tdCell2);
+			trTextRow.Controls.Add(tdTextCell);
 
 			//Create Row 3
-			HtmlTableRow trRow3 = new HtmlTableRow();
-			HtmlTableCell tdCell3= new HtmlTableCell();
-			tdCell3.ID = this.ID + "_ButtonsCell";
-			HtmlGenericControlEx.SetStyle(tdCell3, CSSStyle.Height, "1px");
-			HtmlGenericControlEx.SetStyle(tdCell3, CSSStyle.TextAlign, "right");
+			HtmlTableRow trButtonsRow = new HtmlTableRow();
+			HtmlTableCell tdButtonsCell= new HtmlTableCell();
+			tdButtonsCell.ID = this.ID + "_ButtonsCell";
+			HtmlGenericControlEx.SetStyle(tdButtonsCell, CSSStyle.Height, "1px");
+			HtmlGenericControlEx.SetStyle(tdButtonsCell, CSSStyle.TextAlign, "right");
 
-			trRow3.Controls.Add(tdCell3);
+			trButtonsRow.Controls.Add(tdButtonsCell);
 
 			//Create Row 4
-			HtmlTableRow trRow4 = new HtmlTableRow();
-			HtmlTableCell tdCell4= new HtmlTableCell();
-			tdCell4.ID = this.ID + "_BottomCell";
-			HtmlGenericControlEx.SetStyle(tdCell4, CSSStyle.Height, "10px");
-			trRow4.Controls.Add(tdCell4);
+			HtmlTableRow trBottomRow = new HtmlTableRow();
+			HtmlTableCell tdBottomCell= new HtmlTableCell();
+			tdBottomCell.ID = this.ID + "_BottomCell";
+			HtmlGenericControlEx.SetStyle(tdBottomCell, CSSStyle.Height, "10px");
+			trBottomRow.Controls.Add(tdBottomCell);
 
-			tbMainTable.Controls.Add(trRow1);
-			tbMainTable.Controls.Add(trRow2);
-			tbMainTable.Controls.Add(trRow3);
-			tbMainTable.Controls.Add(trRow4);
+			tbMainTable.Controls.Add(trTopRow);
+			tbMainTable.Controls.Add(trTextRow);
+			tbMainTable.Controls.Add(trButtonsRow);
+			tbMainTable.Controls.Add(trBottomRow);
 		}
 		private void CreateTextEdit()
 		{
