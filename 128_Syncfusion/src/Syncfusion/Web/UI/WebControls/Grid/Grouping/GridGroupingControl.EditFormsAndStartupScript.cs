@@ -79,15 +79,15 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			masterTable.Width = Unit.Percentage(100);
 			TableRow tableRow = null;
 			TableCell tableCell = null;
-			GridTableCellStyleInfo tableCell1 = null;
+			GridTableCellStyleInfo cellStyle = null;
 			// The caption row is added only when a caption field is set. It spans every edit-form
 			// column, and its text is CaptionFormatString applied to that field's cell text.
 			if(tableDescriptor.EditFormSettings.CaptionDataField != string.Empty)
 			{
 				tableCell = new TableCell();
 				tableRow = new TableRow();
-				tableCell1 = table.GetTableCellStyle(CurrentRow.Record, tableDescriptor.EditFormSettings.CaptionDataField);
-				tableCell.Text = string.Format(tableDescriptor.EditFormSettings.CaptionFormatString, tableCell1.Text);
+				cellStyle = table.GetTableCellStyle(CurrentRow.Record, tableDescriptor.EditFormSettings.CaptionDataField);
+				tableCell.Text = string.Format(tableDescriptor.EditFormSettings.CaptionFormatString, cellStyle.Text);
 				tableCell.CssClass = captionCssClass;
 				tableCell.Width = Unit.Percentage(100);
 				tableCell.Height = Unit.Percentage(100);
@@ -113,10 +113,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			for (int colPosition = rowIndentCount; colPosition < colCount; colPosition++)
 			{
 
-				tableCell1 = table.GetTableCellStyle(currentElementPosition, colPosition);
+				cellStyle = table.GetTableCellStyle(currentElementPosition, colPosition);
 				// Row headers and push-button cells have no value to edit, so they get no field
 				// row.
-				if(!(tableCell1.CellType == "RowHeaderCell" || tableCell1.CellType == "PushButton"))
+				if(!(cellStyle.CellType == "RowHeaderCell" || cellStyle.CellType == "PushButton"))
 				{
 					GridColumnDescriptor columnDescriptor = table.GetColumnDescriptorAt(element, colPosition);
 					if(columnDescriptor != null)
@@ -135,11 +135,11 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 						columnRow.CssClass = fieldCssClass;
 						// headerCell is reused here. The text cell is already in the row, and this
 						// new cell holds the editor.
-						headerCell = CreateCell(tableCell1, element, columnDescriptor,null, CurrentRow, table);
+						headerCell = CreateCell(cellStyle, element, columnDescriptor,null, CurrentRow, table);
 						// The grid cell's CSS class is cleared before InitCell so the field row's
 						// class is not overridden by the grid cell style.
-						tableCell1.CssClass="";
-						InitCell(headerCell, tableCell1, element, columnDescriptor, null, CurrentRow, table);
+						cellStyle.CssClass="";
+						InitCell(headerCell, cellStyle, element, columnDescriptor, null, CurrentRow, table);
 						columnRow.Cells.Add(headerCell);
 					}
 				}
