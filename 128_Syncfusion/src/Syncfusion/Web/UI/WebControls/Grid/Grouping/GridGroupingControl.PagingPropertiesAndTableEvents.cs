@@ -253,9 +253,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             TableRow row = new TableRow();
             table.Rows.Add(row);
 
-            System.Web.UI.WebControls.Table table2 = RenderUtils.CreateTableInsideRow(row);
+            System.Web.UI.WebControls.Table barTable = RenderUtils.CreateTableInsideRow(row);
             ButtonBarRow barRow = new ButtonBarRow(bar, this);
-            table2.Rows.Add(barRow);
+            barTable.Rows.Add(barRow);
             BarEventArgs barEventArgs = new BarEventArgs(barRow);
             // BarCreated fires before DataBind and BarDataBound fires after it, with the same args
             // object. Handlers changing the row in the first event affect what gets bound.
