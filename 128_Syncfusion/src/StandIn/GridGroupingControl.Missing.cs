@@ -15,21 +15,21 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
     public partial class GridGroupingControl
     {
         // Delegate fields of the events whose accessors add and remove handlers directly.
-        private OnSearchTextEventHandler ar;
-        private CreateEngineEventHandler at;
-        private FieldValueEventHandler au;
-        private FieldValueEventHandler av;
-        private GroupEventHandler aw;
-        private GroupEventHandler ax;
-        private TableEventHandler ay;
-        private GroupEventHandler az;
-        private DisplayElementChangedEventHandler ba;
-        private TableListChangedEventHandler bb;
-        private EventHandler<RecordDoubleClickEventArgs> bc;
-        private SelectedRecordsChangedEventHandler bd;
-        private RecordChangedEventHandler be;
-        private RecordEventHandler bf;
-        private RecordChangedEventHandler bg;
+        private OnSearchTextEventHandler searchDataSourceEvent;
+        private CreateEngineEventHandler createEngine;
+        private FieldValueEventHandler queryValue;
+        private FieldValueEventHandler saveValue;
+        private GroupEventHandler groupAdded;
+        private GroupEventHandler groupRemoving;
+        private TableEventHandler currentRecordManagerReset;
+        private GroupEventHandler groupCollapsing;
+        private DisplayElementChangedEventHandler displayElementChanged;
+        private TableListChangedEventHandler sourceListListChangedCompleted;
+        private EventHandler<RecordDoubleClickEventArgs> recordDoubleClicked;
+        private SelectedRecordsChangedEventHandler selectedRecordsChanged;
+        private RecordChangedEventHandler sourceListRecordChanging;
+        private RecordEventHandler recordExpanding;
+        private RecordChangedEventHandler sourceListRecordChanged;
         private GroupEventHandler bh;
         private TableEventHandler bj;
         private DisplayElementChangingEventHandler bk;

@@ -320,8 +320,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("Engine")]
         public event CreateEngineEventHandler CreateEngine
         {
-            add { at += value; }
-            remove { at -= value; }
+            add { createEngine += value; }
+            remove { createEngine -= value; }
         }
 
         /// <summary>
@@ -329,8 +329,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         protected virtual void OnCreateEngine(CreateEngineEventArgs e)
         {
-            if (this.at != null)
-                this.at(this, e);
+            if (this.createEngine != null)
+                this.createEngine(this, e);
             // A handler may supply its own engine. If none does, or there are no handlers, the
             // default factory engine is used, so GridEngine is never null after this call.
             if (e.GridEngine == null)
@@ -344,8 +344,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Description("Lets you provide data for cells before render.")]
         public event FieldValueEventHandler QueryValue
         {
-            add { au += value; }
-            remove { au -= value; }
+            add { queryValue += value; }
+            remove { queryValue -= value; }
         }
 
         /// <summary>
@@ -354,8 +354,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.FieldValueEventArgs"/> instance containing the event data.</param>
         protected virtual void OnQueryValue(FieldValueEventArgs e)
         {
-            if (this.au != null)
-                this.au(this, e);
+            if (this.queryValue != null)
+                this.queryValue(this, e);
         }
 
         /// <summary>
@@ -373,8 +373,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Browsable(false)]
         public event FieldValueEventHandler SaveValue
         {
-            add { av += value; }
-            remove { av -= value; }
+            add { saveValue += value; }
+            remove { saveValue -= value; }
         }
 
         /// <summary>
@@ -383,8 +383,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.FieldValueEventArgs"/> instance containing the event data.</param>
         protected virtual void OnSaveValue(FieldValueEventArgs e)
         {
-            if (this.av != null)
-                this.av(this, e);
+            if (this.saveValue != null)
+                this.saveValue(this, e);
         }
 
         /// <summary>
@@ -419,8 +419,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Description("Occurs when a new group is added in a table after the table was categorized and when a record is changed.")]
         public event GroupEventHandler GroupAdded
         {
-            add { aw += value; }
-            remove { aw -= value; }
+            add { groupAdded += value; }
+            remove { groupAdded -= value; }
         }
 
         /// <summary>
@@ -429,8 +429,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.GroupEventArgs"/> instance containing the event data.</param>
         protected virtual void OnGroupAdded(GroupEventArgs e)
         {
-            if (this.aw != null)
-                this.aw(this, e);
+            if (this.groupAdded != null)
+                this.groupAdded(this, e);
         }
 
         /// <summary>
@@ -452,8 +452,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Description("Occurs when a group is removed from a table after the table was categorized and when a record is changed.")]
         public event GroupEventHandler GroupRemoving
         {
-            add { ax += value; }
-            remove { ax -= value; }
+            add { groupRemoving += value; }
+            remove { groupRemoving -= value; }
         }
 
         /// <summary>
@@ -462,8 +462,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.GroupEventArgs"/> instance containing the event data.</param>
         protected virtual void OnGroupRemoving(GroupEventArgs e)
         {
-            if (this.ax != null)
-                this.ax(this, e);
+            if (this.groupRemoving != null)
+                this.groupRemoving(this, e);
         }
 
         /// <summary>
@@ -483,8 +483,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Description("Occurs when the CurrentRecordManager.Reset method of the CurrentRecordManager is called.")]
         public event TableEventHandler CurrentRecordManagerReset
         {
-            add { ay += value; }
-            remove { ay -= value; }
+            add { currentRecordManagerReset += value; }
+            remove { currentRecordManagerReset -= value; }
         }
 
         /// <summary>
@@ -493,8 +493,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.TableEventArgs"/> instance containing the event data.</param>
         protected virtual void OnCurrentRecordManagerReset(TableEventArgs e)
         {
-            if (this.ay != null)
-                this.ay(this, e);
+            if (this.currentRecordManagerReset != null)
+                this.currentRecordManagerReset(this, e);
         }
 
         /// <summary>
@@ -515,8 +515,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("Table")]
         public event GroupEventHandler GroupCollapsing
         {
-            add { az += value; }
-            remove { az -= value; }
+            add { groupCollapsing += value; }
+            remove { groupCollapsing -= value; }
         }
 
         /// <summary>
@@ -525,8 +525,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.GroupEventArgs"/> instance containing the event data.</param>
         protected virtual void OnGroupCollapsing(GroupEventArgs e)
         {
-            if (this.az != null)
-                this.az(this, e);
+            if (this.groupCollapsing != null)
+                this.groupCollapsing(this, e);
         }
 
         /// <summary>
@@ -546,8 +546,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Browsable(false)]
         public event DisplayElementChangedEventHandler DisplayElementChanged
         {
-            add { ba += value; }
-            remove { ba -= value; }
+            add { displayElementChanged += value; }
+            remove { displayElementChanged -= value; }
         }
 
         /// <summary>
@@ -556,8 +556,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.DisplayElementChangedEventArgs"/> instance containing the event data.</param>
         protected virtual void OnDisplayElementChanged(DisplayElementChangedEventArgs e)
         {
-            if (this.ba != null)
-                this.ba(this, e);
+            if (this.displayElementChanged != null)
+                this.displayElementChanged(this, e);
         }
 
         /// <summary>
@@ -577,8 +577,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("Table")]
         public event TableListChangedEventHandler SourceListListChangedCompleted
         {
-            add { bb += value; }
-            remove { bb -= value; }
+            add { sourceListListChangedCompleted += value; }
+            remove { sourceListListChangedCompleted -= value; }
         }
 
         /// <summary>
@@ -587,8 +587,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.TableListChangedEventArgs"/> instance containing the event data.</param>
         protected virtual void OnSourceListListChangedCompleted(TableListChangedEventArgs e)
         {
-            if (this.bb != null)
-                this.bb(this, e);
+            if (this.sourceListListChangedCompleted != null)
+                this.sourceListListChangedCompleted(this, e);
         }
 
         /// <summary>
@@ -608,8 +608,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("User Action")]
         public event EventHandler<RecordDoubleClickEventArgs> RecordDoubleClicked
         {
-            add { bc += value; }
-            remove { bc -= value; }
+            add { recordDoubleClicked += value; }
+            remove { recordDoubleClicked -= value; }
         }
 
         /// <summary>
@@ -619,8 +619,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         protected virtual void OnRecordDoubleClicked(RecordDoubleClickEventArgs e)
         {
             // This event has no ITableEventsTarget counterpart, so it is never forwarded.
-            if (this.bc != null)
-                this.bc(this, e);
+            if (this.recordDoubleClicked != null)
+                this.recordDoubleClicked(this, e);
         }
 
         /// <summary>
@@ -630,8 +630,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("User Action")]
         public event SelectedRecordsChangedEventHandler SelectedRecordsChanged
         {
-            add { bd += value; }
-            remove { bd -= value; }
+            add { selectedRecordsChanged += value; }
+            remove { selectedRecordsChanged -= value; }
         }
 
         /// <summary>
@@ -640,8 +640,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.SelectedRecordsChangedEventArgs" /> instance containing the event data.</param>
         protected virtual void OnSelectedRecordsChanged(SelectedRecordsChangedEventArgs e)
         {
-            if (this.bd != null)
-                this.bd(this, e);
+            if (this.selectedRecordsChanged != null)
+                this.selectedRecordsChanged(this, e);
         }
 
         void ITableEventsTarget.OnSelectedRecordsChanged(SelectedRecordsChangedEventArgs e)
@@ -662,8 +662,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("Table")]
         public event RecordChangedEventHandler SourceListRecordChanging
         {
-            add { be += value; }
-            remove { be -= value; }
+            add { sourceListRecordChanging += value; }
+            remove { sourceListRecordChanging -= value; }
         }
 
         /// <summary>
@@ -672,8 +672,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.RecordChangedEventArgs"/> instance containing the event data.</param>
         protected virtual void OnSourceListRecordChanging(RecordChangedEventArgs e)
         {
-            if (this.be != null)
-                this.be(this, e);
+            if (this.sourceListRecordChanging != null)
+                this.sourceListRecordChanging(this, e);
         }
 
         /// <summary>
@@ -693,8 +693,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("Table")]
         public event RecordEventHandler RecordExpanding
         {
-            add { bf += value; }
-            remove { bf -= value; }
+            add { recordExpanding += value; }
+            remove { recordExpanding -= value; }
         }
 
         /// <summary>
@@ -703,8 +703,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.RecordEventArgs"/> instance containing the event data.</param>
         protected virtual void OnRecordExpanding(RecordEventArgs e)
         {
-            if (this.bf != null)
-                this.bf(this, e);
+            if (this.recordExpanding != null)
+                this.recordExpanding(this, e);
         }
 
         /// <summary>
@@ -724,8 +724,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Description("Occurs when a record in the underlying datasource is added, removed, or changed and the table was updated.")]
         public event RecordChangedEventHandler SourceListRecordChanged
         {
-            add { bg += value; }
-            remove { bg -= value; }
+            add { sourceListRecordChanged += value; }
+            remove { sourceListRecordChanged -= value; }
         }
 
         /// <summary>
@@ -734,8 +734,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">The <see cref="Syncfusion.Grouping.RecordChangedEventArgs"/> instance containing the event data.</param>
         protected virtual void OnSourceListRecordChanged(RecordChangedEventArgs e)
         {
-            if (this.bg != null)
-                this.bg(this, e);
+            if (this.sourceListRecordChanged != null)
+                this.sourceListRecordChanged(this, e);
         }
 
         /// <summary>

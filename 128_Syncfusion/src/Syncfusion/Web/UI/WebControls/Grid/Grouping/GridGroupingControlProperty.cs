@@ -411,7 +411,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 OnSearchTextEventHandler prev;
-                OnSearchTextEventHandler curr = ar;
+                OnSearchTextEventHandler curr = searchDataSourceEvent;
                 do
                 {
                     prev = curr;
@@ -420,20 +420,20 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                     // the exchange. A lost race re-reads the current list, so no handler added
                     // concurrently is dropped. This is the same lock-free pattern the compiler
                     // uses for field-like events.
-                    curr = System.Threading.Interlocked.CompareExchange(ref ar, next, prev);
+                    curr = System.Threading.Interlocked.CompareExchange(ref searchDataSourceEvent, next, prev);
                 } while (curr != prev);
             }
             remove
             {
                 OnSearchTextEventHandler prev;
-                OnSearchTextEventHandler curr = ar;
+                OnSearchTextEventHandler curr = searchDataSourceEvent;
                 do
                 {
                     prev = curr;
                     OnSearchTextEventHandler next = (OnSearchTextEventHandler)System.Delegate.Remove(prev, value);
-                    // Delegate.Remove returns null once the last handler is gone, which leaves ar
+                    // Delegate.Remove returns null once the last handler is gone, which leaves searchDataSourceEvent
                     // null and makes RaiseOnSearchBoxBeforeUpdatingDataSource skip the call.
-                    curr = System.Threading.Interlocked.CompareExchange(ref ar, next, prev);
+                    curr = System.Threading.Interlocked.CompareExchange(ref searchDataSourceEvent, next, prev);
                 } while (curr != prev);
             }
         }
@@ -445,10 +445,10 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         public bool RaiseOnSearchBoxBeforeUpdatingDataSource(string searchString)
         {
             SearchEventArgs e = new SearchEventArgs(searchString);
-            // ar may be null when there are no subscribers, and invoking a null delegate would
+            // searchDataSourceEvent may be null when there are no subscribers, and invoking a null delegate would
             // throw.
-            if (ar != null)
-                this.ar(this, e);
+            if (searchDataSourceEvent != null)
+                this.searchDataSourceEvent(this, e);
             return e.Cancel;
         }
         public bool ReCreateChildControls
