@@ -48,12 +48,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 GroupEventHandler expected;
-                GroupEventHandler groupExpanded = this.bh;
+                GroupEventHandler groupExpanded = this.groupExpandedHandler;
                 do
                 {
                     expected = groupExpanded;
                     GroupEventHandler updated = (GroupEventHandler)Delegate.Combine(expected, value);
-                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, updated, expected);
+                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpandedHandler, updated, expected);
                 }
                 while (groupExpanded != expected);
             }
@@ -63,12 +63,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             remove
             {
                 GroupEventHandler expected;
-                GroupEventHandler groupExpanded = this.bh;
+                GroupEventHandler groupExpanded = this.groupExpandedHandler;
                 do
                 {
                     expected = groupExpanded;
                     GroupEventHandler updated = (GroupEventHandler)Delegate.Remove(expected, value);
-                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, updated, expected);
+                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpandedHandler, updated, expected);
                 }
                 while (groupExpanded != expected);
             }
@@ -82,9 +82,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             // Checks for subscribers and then invokes the field directly. Overrides that raise the
             // event should keep the null check, because with no subscribers the field is null.
-            if (this.bh != null)
+            if (this.groupExpandedHandler != null)
             {
-                this.bh(this, e);
+                this.groupExpandedHandler(this, e);
             }
         }
 
@@ -111,24 +111,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 TableEventHandler expected;
-                TableEventHandler sourceListChanged = this.bj;
+                TableEventHandler sourceListChanged = this.tableSourceListChanged;
                 do
                 {
                     expected = sourceListChanged;
                     TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
-                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, updated, expected);
+                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.tableSourceListChanged, updated, expected);
                 }
                 while (sourceListChanged != expected);
             }
             remove
             {
                 TableEventHandler expected;
-                TableEventHandler sourceListChanged = this.bj;
+                TableEventHandler sourceListChanged = this.tableSourceListChanged;
                 do
                 {
                     expected = sourceListChanged;
                     TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
-                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, updated, expected);
+                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.tableSourceListChanged, updated, expected);
                 }
                 while (sourceListChanged != expected);
             }
@@ -140,9 +140,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnTableSourceListChanged(TableEventArgs e)
         {
-            if (this.bj != null)
+            if (this.tableSourceListChanged != null)
             {
-                this.bj(this, e);
+                this.tableSourceListChanged(this, e);
             }
         }
 
@@ -167,24 +167,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 DisplayElementChangingEventHandler expected;
-                DisplayElementChangingEventHandler displayElementChanging = this.bk;
+                DisplayElementChangingEventHandler displayElementChanging = this.displayElementChangingHandler;
                 do
                 {
                     expected = displayElementChanging;
                     DisplayElementChangingEventHandler updated = (DisplayElementChangingEventHandler)Delegate.Combine(expected, value);
-                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, updated, expected);
+                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.displayElementChangingHandler, updated, expected);
                 }
                 while (displayElementChanging != expected);
             }
             remove
             {
                 DisplayElementChangingEventHandler expected;
-                DisplayElementChangingEventHandler displayElementChanging = this.bk;
+                DisplayElementChangingEventHandler displayElementChanging = this.displayElementChangingHandler;
                 do
                 {
                     expected = displayElementChanging;
                     DisplayElementChangingEventHandler updated = (DisplayElementChangingEventHandler)Delegate.Remove(expected, value);
-                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, updated, expected);
+                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.displayElementChangingHandler, updated, expected);
                 }
                 while (displayElementChanging != expected);
             }
@@ -196,9 +196,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="DisplayElementChangingEventArgs"/> that contain the event data.</param>
         protected virtual void OnDisplayElementChanging(DisplayElementChangingEventArgs e)
         {
-            if (this.bk != null)
+            if (this.displayElementChangingHandler != null)
             {
-                this.bk(this, e);
+                this.displayElementChangingHandler(this, e);
             }
         }
 
@@ -225,24 +225,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 TableEventHandler expected;
-                TableEventHandler categorizedRecords = this.bl;
+                TableEventHandler categorizedRecords = this.categorizedRecordsHandler;
                 do
                 {
                     expected = categorizedRecords;
                     TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
-                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, updated, expected);
+                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizedRecordsHandler, updated, expected);
                 }
                 while (categorizedRecords != expected);
             }
             remove
             {
                 TableEventHandler expected;
-                TableEventHandler categorizedRecords = this.bl;
+                TableEventHandler categorizedRecords = this.categorizedRecordsHandler;
                 do
                 {
                     expected = categorizedRecords;
                     TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
-                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, updated, expected);
+                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizedRecordsHandler, updated, expected);
                 }
                 while (categorizedRecords != expected);
             }
@@ -254,9 +254,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnCategorizedRecords(TableEventArgs e)
         {
-            if (this.bl != null)
+            if (this.categorizedRecordsHandler != null)
             {
-                this.bl(this, e);
+                this.categorizedRecordsHandler(this, e);
             }
         }
 
@@ -280,24 +280,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 EventHandler<SerializationEventArgs> expected;
-                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.bm;
+                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.onDataSourceSerializationHandler;
                 do
                 {
                     expected = onDataSourceSerialization;
                     EventHandler<SerializationEventArgs> updated = (EventHandler<SerializationEventArgs>)Delegate.Combine(expected, value);
-                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, updated, expected);
+                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.onDataSourceSerializationHandler, updated, expected);
                 }
                 while (onDataSourceSerialization != expected);
             }
             remove
             {
                 EventHandler<SerializationEventArgs> expected;
-                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.bm;
+                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.onDataSourceSerializationHandler;
                 do
                 {
                     expected = onDataSourceSerialization;
                     EventHandler<SerializationEventArgs> updated = (EventHandler<SerializationEventArgs>)Delegate.Remove(expected, value);
-                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, updated, expected);
+                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.onDataSourceSerializationHandler, updated, expected);
                 }
                 while (onDataSourceSerialization != expected);
 
@@ -314,7 +314,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         private SerializationEventArgs RaiseDataSourceSerializationEvent(object dataSource, string value, bool decode)
         {
             SerializationEventArgs e = new SerializationEventArgs();
-            if (this.bm != null)
+            if (this.onDataSourceSerializationHandler != null)
             {
                 if (decode)
                 {
@@ -362,7 +362,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 e.ConvertionType = dataSource != null ? ConvertionType.DataSourceToString : ConvertionType.StringToDataSource;
                 // Handlers may fill or replace fields on e. The caller reads the result from the
                 // returned instance, not from its own arguments.
-                this.bm(this, e);
+                this.onDataSourceSerializationHandler(this, e);
             }
             return e;
         }
@@ -378,24 +378,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 CurrentRecordContextChangeEventHandler expected;
-                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.bn;
+                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.currentRecordContextChangeHandler;
                 do
                 {
                     expected = currentRecordContextChange;
                     CurrentRecordContextChangeEventHandler updated = (CurrentRecordContextChangeEventHandler)Delegate.Combine(expected, value);
-                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, updated, expected);
+                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.currentRecordContextChangeHandler, updated, expected);
                 }
                 while (currentRecordContextChange != expected);
             }
             remove
             {
                 CurrentRecordContextChangeEventHandler expected;
-                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.bn;
+                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.currentRecordContextChangeHandler;
                 do
                 {
                     expected = currentRecordContextChange;
                     CurrentRecordContextChangeEventHandler updated = (CurrentRecordContextChangeEventHandler)Delegate.Remove(expected, value);
-                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, updated, expected);
+                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.currentRecordContextChangeHandler, updated, expected);
                 }
                 while (currentRecordContextChange != expected);
             }
@@ -407,9 +407,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.CurrentRecordContextChangeEventArgs"/> that contain the event data.</param>
         protected virtual void OnCurrentRecordContextChange(CurrentRecordContextChangeEventArgs e)
         {
-            if (this.bn != null)
+            if (this.currentRecordContextChangeHandler != null)
             {
-                this.bn(this, e);
+                this.currentRecordContextChangeHandler(this, e);
             }
         }
 
@@ -454,24 +454,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordCollapsed = this.bo;
+                RecordEventHandler recordCollapsed = this.recordCollapsedHandler;
                 do
                 {
                     expected = recordCollapsed;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
-                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, updated, expected);
+                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsedHandler, updated, expected);
                 }
                 while (recordCollapsed != expected);
             }
             remove
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordCollapsed = this.bo;
+                RecordEventHandler recordCollapsed = this.recordCollapsedHandler;
                 do
                 {
                     expected = recordCollapsed;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
-                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, updated, expected);
+                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsedHandler, updated, expected);
                 }
                 while (recordCollapsed != expected);
             }
@@ -483,9 +483,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordCollapsed(RecordEventArgs e)
         {
-            if (this.bo != null)
+            if (this.recordCollapsedHandler != null)
             {
-                this.bo(this, e);
+                this.recordCollapsedHandler(this, e);
             }
         }
 
@@ -510,24 +510,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 RecordValueChangedEventHandler expected;
-                RecordValueChangedEventHandler recordValueChanged = this.bp;
+                RecordValueChangedEventHandler recordValueChanged = this.recordValueChangedHandler;
                 do
                 {
                     expected = recordValueChanged;
                     RecordValueChangedEventHandler updated = (RecordValueChangedEventHandler)Delegate.Combine(expected, value);
-                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, updated, expected);
+                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.recordValueChangedHandler, updated, expected);
                 }
                 while (recordValueChanged != expected);
             }
             remove
             {
                 RecordValueChangedEventHandler expected;
-                RecordValueChangedEventHandler recordValueChanged = this.bp;
+                RecordValueChangedEventHandler recordValueChanged = this.recordValueChangedHandler;
                 do
                 {
                     expected = recordValueChanged;
                     RecordValueChangedEventHandler updated = (RecordValueChangedEventHandler)Delegate.Remove(expected, value);
-                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, updated, expected);
+                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.recordValueChangedHandler, updated, expected);
                 }
                 while (recordValueChanged != expected);
             }
@@ -539,9 +539,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordValueChangedEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordValueChanged(RecordValueChangedEventArgs e)
         {
-            if (this.bp != null)
+            if (this.recordValueChangedHandler != null)
             {
-                this.bp(this, e);
+                this.recordValueChangedHandler(this, e);
             }
         }
 
@@ -567,24 +567,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordDeleted = this.bq;
+                RecordEventHandler recordDeleted = this.recordDeletedHandler;
                 do
                 {
                     expected = recordDeleted;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
-                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, updated, expected);
+                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeletedHandler, updated, expected);
                 }
                 while (recordDeleted != expected);
             }
             remove
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordDeleted = this.bq;
+                RecordEventHandler recordDeleted = this.recordDeletedHandler;
                 do
                 {
                     expected = recordDeleted;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
-                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, updated, expected);
+                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeletedHandler, updated, expected);
                 }
                 while (recordDeleted != expected);
             }
@@ -596,9 +596,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordDeleted(RecordEventArgs e)
         {
-            if (this.bq != null)
+            if (this.recordDeletedHandler != null)
             {
-                this.bq(this, e);
+                this.recordDeletedHandler(this, e);
             }
 
             // The table reloads after every deletion notification, even when there are no
@@ -629,24 +629,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 TableEventHandler expected;
-                TableEventHandler invalidatingSummaries = this.br;
+                TableEventHandler invalidatingSummaries = this.invalidatingSummariesHandler;
                 do
                 {
                     expected = invalidatingSummaries;
                     TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
-                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, updated, expected);
+                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingSummariesHandler, updated, expected);
                 }
                 while (invalidatingSummaries != expected);
             }
             remove
             {
                 TableEventHandler expected;
-                TableEventHandler invalidatingSummaries = this.br;
+                TableEventHandler invalidatingSummaries = this.invalidatingSummariesHandler;
                 do
                 {
                     expected = invalidatingSummaries;
                     TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
-                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, updated, expected);
+                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingSummariesHandler, updated, expected);
                 }
                 while (invalidatingSummaries != expected);
             }
@@ -658,9 +658,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnInvalidatingSummaries(TableEventArgs e)
         {
-            if (this.br != null)
+            if (this.invalidatingSummariesHandler != null)
             {
-                this.br(this, e);
+                this.invalidatingSummariesHandler(this, e);
             }
         }
 
@@ -686,24 +686,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 RecordValueChangingEventHandler expected;
-                RecordValueChangingEventHandler recordValueChanging = this.bs;
+                RecordValueChangingEventHandler recordValueChanging = this.recordValueChangingHandler;
                 do
                 {
                     expected = recordValueChanging;
                     RecordValueChangingEventHandler updated = (RecordValueChangingEventHandler)Delegate.Combine(expected, value);
-                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, updated, expected);
+                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.recordValueChangingHandler, updated, expected);
                 }
                 while (recordValueChanging != expected);
             }
             remove
             {
                 RecordValueChangingEventHandler expected;
-                RecordValueChangingEventHandler recordValueChanging = this.bs;
+                RecordValueChangingEventHandler recordValueChanging = this.recordValueChangingHandler;
                 do
                 {
                     expected = recordValueChanging;
                     RecordValueChangingEventHandler updated = (RecordValueChangingEventHandler)Delegate.Remove(expected, value);
-                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, updated, expected);
+                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.recordValueChangingHandler, updated, expected);
                 }
                 while (recordValueChanging != expected);
             }
@@ -715,9 +715,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordValueChangingEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordValueChanging(RecordValueChangingEventArgs e)
         {
-            if (this.bs != null)
+            if (this.recordValueChangingHandler != null)
             {
-                this.bs(this, e);
+                this.recordValueChangingHandler(this, e);
             }
         }
 
@@ -744,24 +744,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 TableEventHandler expected;
-                TableEventHandler categorizingRecords = this.bt;
+                TableEventHandler categorizingRecords = this.categorizingRecordsHandler;
                 do
                 {
                     expected = categorizingRecords;
                     TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
-                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, updated, expected);
+                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizingRecordsHandler, updated, expected);
                 }
                 while (categorizingRecords != expected);
             }
             remove
             {
                 TableEventHandler expected;
-                TableEventHandler categorizingRecords = this.bt;
+                TableEventHandler categorizingRecords = this.categorizingRecordsHandler;
                 do
                 {
                     expected = categorizingRecords;
                     TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
-                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, updated, expected);
+                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizingRecordsHandler, updated, expected);
                 }
                 while (categorizingRecords != expected);
             }
@@ -773,9 +773,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnCategorizingRecords(TableEventArgs e)
         {
-            if (this.bt != null)
+            if (this.categorizingRecordsHandler != null)
             {
-                this.bt(this, e);
+                this.categorizingRecordsHandler(this, e);
             }
         }
 
@@ -802,24 +802,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 GroupEventHandler expected;
-                GroupEventHandler sortingItemsInGroup = this.bu;
+                GroupEventHandler sortingItemsInGroup = this.sortingItemsInGroupHandler;
                 do
                 {
                     expected = sortingItemsInGroup;
                     GroupEventHandler updated = (GroupEventHandler)Delegate.Combine(expected, value);
-                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, updated, expected);
+                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortingItemsInGroupHandler, updated, expected);
                 }
                 while (sortingItemsInGroup != expected);
             }
             remove
             {
                 GroupEventHandler expected;
-                GroupEventHandler sortingItemsInGroup = this.bu;
+                GroupEventHandler sortingItemsInGroup = this.sortingItemsInGroupHandler;
                 do
                 {
                     expected = sortingItemsInGroup;
                     GroupEventHandler updated = (GroupEventHandler)Delegate.Remove(expected, value);
-                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, updated, expected);
+                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortingItemsInGroupHandler, updated, expected);
                 }
                 while (sortingItemsInGroup != expected);
             }
@@ -831,9 +831,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="GroupEventArgs"/> that contain the event data.</param>
         protected virtual void OnSortingItemsInGroup(GroupEventArgs e)
         {
-            if (this.bu != null)
+            if (this.sortingItemsInGroupHandler != null)
             {
-                this.bu(this, e);
+                this.sortingItemsInGroupHandler(this, e);
             }
         }
 
@@ -860,24 +860,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordCollapsing = this.bv;
+                RecordEventHandler recordCollapsing = this.recordCollapsingHandler;
                 do
                 {
                     expected = recordCollapsing;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
-                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, updated, expected);
+                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsingHandler, updated, expected);
                 }
                 while (recordCollapsing != expected);
             }
             remove
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordCollapsing = this.bv;
+                RecordEventHandler recordCollapsing = this.recordCollapsingHandler;
                 do
                 {
                     expected = recordCollapsing;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
-                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, updated, expected);
+                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsingHandler, updated, expected);
                 }
                 while (recordCollapsing != expected);
             }
@@ -890,9 +890,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordCollapsing(RecordEventArgs e)
         {
-            if (this.bv != null)
+            if (this.recordCollapsingHandler != null)
             {
-                this.bv(this, e);
+                this.recordCollapsingHandler(this, e);
             }
         }
 
@@ -919,24 +919,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 ExceptionRaisedEventHandler expected;
-                ExceptionRaisedEventHandler exceptionRaised = this.bw;
+                ExceptionRaisedEventHandler exceptionRaised = this.exceptionRaisedHandler;
                 do
                 {
                     expected = exceptionRaised;
                     ExceptionRaisedEventHandler updated = (ExceptionRaisedEventHandler)Delegate.Combine(expected, value);
-                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, updated, expected);
+                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.exceptionRaisedHandler, updated, expected);
                 }
                 while (exceptionRaised != expected);
             }
             remove
             {
                 ExceptionRaisedEventHandler expected;
-                ExceptionRaisedEventHandler exceptionRaised = this.bw;
+                ExceptionRaisedEventHandler exceptionRaised = this.exceptionRaisedHandler;
                 do
                 {
                     expected = exceptionRaised;
                     ExceptionRaisedEventHandler updated = (ExceptionRaisedEventHandler)Delegate.Remove(expected, value);
-                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, updated, expected);
+                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.exceptionRaisedHandler, updated, expected);
                 }
                 while (exceptionRaised != expected);
             }
@@ -948,9 +948,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.ExceptionRaisedEventArgs"/> that contain the event data.</param>
         protected virtual void OnExceptionRaised(ExceptionRaisedEventArgs e)
         {
-            if (this.bw != null)
+            if (this.exceptionRaisedHandler != null)
             {
-                this.bw(this, e);
+                this.exceptionRaisedHandler(this, e);
             }
         }
 
@@ -1002,24 +1002,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             add
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordExpanded = this.bx;
+                RecordEventHandler recordExpanded = this.recordExpandedHandler;
                 do
                 {
                     expected = recordExpanded;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
-                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, updated, expected);
+                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordExpandedHandler, updated, expected);
                 }
                 while (recordExpanded != expected);
             }
             remove
             {
                 RecordEventHandler expected;
-                RecordEventHandler recordExpanded = this.bx;
+                RecordEventHandler recordExpanded = this.recordExpandedHandler;
                 do
                 {
                     expected = recordExpanded;
                     RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
-                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, updated, expected);
+                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordExpandedHandler, updated, expected);
                 }
                 while (recordExpanded != expected);
             }
@@ -1031,9 +1031,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordExpanded(RecordEventArgs e)
         {
-            if (this.bx != null)
+            if (this.recordExpandedHandler != null)
             {
-                this.bx(this, e);
+                this.recordExpandedHandler(this, e);
             }
         }
 
