@@ -42,8 +42,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         protected virtual void OnDataSourceControlRowAdded(GridDataSourceControlRowAddedEventArgs e)
         {
             // Raising the event is skipped when no handler has been attached.
-            if (cm != null)
-                cm(this, e);
+            if (dataSourceControlRowAdded != null)
+                dataSourceControlRowAdded(this, e);
         }
 
         /// <summary>

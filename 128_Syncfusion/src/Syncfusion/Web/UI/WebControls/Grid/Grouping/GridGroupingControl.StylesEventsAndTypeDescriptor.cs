@@ -147,12 +147,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.bz;
+				GroupEventHandler handler = this.groupCollapsed;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupCollapsed, updated, expected);
 				}
 				while (!ReferenceEquals(handler, expected));
 			}
@@ -161,12 +161,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			remove
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.bz;
+				GroupEventHandler handler = this.groupCollapsed;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupCollapsed, updated, expected);
 				}
 				while (!ReferenceEquals(handler, expected));
 			}
@@ -180,9 +180,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			// Only handlers registered on this control are raised. The forwarding target is
 			// notified from the interface method instead.
-			if (this.bz != null)
+			if (this.groupCollapsed != null)
 			{
-				this.bz(this, e);
+				this.groupCollapsed(this, e);
 			}
 		}
 
@@ -213,24 +213,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				SelectedRecordsChangedEventHandler expected;
-				SelectedRecordsChangedEventHandler handler = this.ca;
+				SelectedRecordsChangedEventHandler handler = this.selectedRecordsChanging;
 				do
 				{
 					expected = handler;
 					SelectedRecordsChangedEventHandler updated = (SelectedRecordsChangedEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, updated, expected);
+					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.selectedRecordsChanging, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				SelectedRecordsChangedEventHandler expected;
-				SelectedRecordsChangedEventHandler handler = this.ca;
+				SelectedRecordsChangedEventHandler handler = this.selectedRecordsChanging;
 				do
 				{
 					expected = handler;
 					SelectedRecordsChangedEventHandler updated = (SelectedRecordsChangedEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, updated, expected);
+					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.selectedRecordsChanging, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -242,9 +242,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A SelectedRecordsChangedEventArgs that contains the event data.</param>
 		protected virtual void OnSelectedRecordsChanging(SelectedRecordsChangedEventArgs e)
 		{
-			if (this.ca != null)
+			if (this.selectedRecordsChanging != null)
 			{
-				this.ca(this, e);
+				this.selectedRecordsChanging(this, e);
 			}
 		}
 
@@ -272,24 +272,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				TableListChangedEventHandler expected;
-				TableListChangedEventHandler handler = this.cb;
+				TableListChangedEventHandler handler = this.sourceListListChanged;
 				do
 				{
 					expected = handler;
 					TableListChangedEventHandler updated = (TableListChangedEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, updated, expected);
+					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.sourceListListChanged, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				TableListChangedEventHandler expected;
-				TableListChangedEventHandler handler = this.cb;
+				TableListChangedEventHandler handler = this.sourceListListChanged;
 				do
 				{
 					expected = handler;
 					TableListChangedEventHandler updated = (TableListChangedEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, updated, expected);
+					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.sourceListListChanged, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -301,9 +301,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A TableListChangedEventArgs that contains the event data.</param>
 		protected virtual void OnSourceListListChanged(TableListChangedEventArgs e)
 		{
-			if (this.cb != null)
+			if (this.sourceListListChanged != null)
 			{
-				this.cb(this, e);
+				this.sourceListListChanged(this, e);
 			}
 		}
 
@@ -328,24 +328,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				TableEventHandler expected;
-				TableEventHandler handler = this.cc;
+				TableEventHandler handler = this.invalidatingCounters;
 				do
 				{
 					expected = handler;
 					TableEventHandler updated = (TableEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, updated, expected);
+					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingCounters, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				TableEventHandler expected;
-				TableEventHandler handler = this.cc;
+				TableEventHandler handler = this.invalidatingCounters;
 				do
 				{
 					expected = handler;
 					TableEventHandler updated = (TableEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, updated, expected);
+					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingCounters, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -357,9 +357,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A TableEventArgs that contains the event data.</param>
 		protected virtual void OnInvalidatingCounters(TableEventArgs e)
 		{
-			if (this.cc != null)
+			if (this.invalidatingCounters != null)
 			{
-				this.cc(this, e);
+				this.invalidatingCounters(this, e);
 			}
 		}
 
@@ -384,24 +384,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				RecordEventHandler expected;
-				RecordEventHandler handler = this.cd;
+				RecordEventHandler handler = this.recordDeleting;
 				do
 				{
 					expected = handler;
 					RecordEventHandler updated = (RecordEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, updated, expected);
+					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeleting, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				RecordEventHandler expected;
-				RecordEventHandler handler = this.cd;
+				RecordEventHandler handler = this.recordDeleting;
 				do
 				{
 					expected = handler;
 					RecordEventHandler updated = (RecordEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, updated, expected);
+					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeleting, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -413,9 +413,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A RecordEventArgs that contains the event data.</param>
 		protected virtual void OnRecordDeleting(RecordEventArgs e)
 		{
-			if (this.cd != null)
+			if (this.recordDeleting != null)
 			{
-				this.cd(this, e);
+				this.recordDeleting(this, e);
 			}
 		}
 
@@ -440,24 +440,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.ce;
+				GroupEventHandler handler = this.sortedItemsInGroup;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortedItemsInGroup, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.ce;
+				GroupEventHandler handler = this.sortedItemsInGroup;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortedItemsInGroup, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -469,9 +469,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GroupEventArgs that contains the event data.</param>
 		protected virtual void OnSortedItemsInGroup(GroupEventArgs e)
 		{
-			if (this.ce != null)
+			if (this.sortedItemsInGroup != null)
 			{
-				this.ce(this, e);
+				this.sortedItemsInGroup(this, e);
 			}
 		}
 
@@ -496,24 +496,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.cf;
+				GroupEventHandler handler = this.groupExpanding;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpanding, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.cf;
+				GroupEventHandler handler = this.groupExpanding;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpanding, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -525,9 +525,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GroupEventArgs that contains the event data.</param>
 		protected virtual void OnGroupExpanding(GroupEventArgs e)
 		{
-			if (this.cf != null)
+			if (this.groupExpanding != null)
 			{
-				this.cf(this, e);
+				this.groupExpanding(this, e);
 			}
 		}
 
@@ -553,24 +553,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.cg;
+				GroupEventHandler handler = this.groupSummaryInvalidated;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupSummaryInvalidated, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GroupEventHandler expected;
-				GroupEventHandler handler = this.cg;
+				GroupEventHandler handler = this.groupSummaryInvalidated;
 				do
 				{
 					expected = handler;
 					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, updated, expected);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupSummaryInvalidated, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -582,9 +582,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GroupEventArgs that contains the event data.</param>
 		protected virtual void OnGroupSummaryInvalidated(GroupEventArgs e)
 		{
-			if (this.cg != null)
+			if (this.groupSummaryInvalidated != null)
 			{
-				this.cg(this, e);
+				this.groupSummaryInvalidated(this, e);
 			}
 		}
 
@@ -795,24 +795,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GridDataSourceControlRowUpdateEventHandler expected;
-				GridDataSourceControlRowUpdateEventHandler handler = this.ch;
+				GridDataSourceControlRowUpdateEventHandler handler = this.dataSourceControlRowUpdating;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowUpdateEventHandler updated = (GridDataSourceControlRowUpdateEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.dataSourceControlRowUpdating, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GridDataSourceControlRowUpdateEventHandler expected;
-				GridDataSourceControlRowUpdateEventHandler handler = this.ch;
+				GridDataSourceControlRowUpdateEventHandler handler = this.dataSourceControlRowUpdating;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowUpdateEventHandler updated = (GridDataSourceControlRowUpdateEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.dataSourceControlRowUpdating, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -828,24 +828,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GridDataSourceControlRowUpdatedEventHandler expected;
-				GridDataSourceControlRowUpdatedEventHandler handler = this.ci;
+				GridDataSourceControlRowUpdatedEventHandler handler = this.dataSourceControlRowUpdated;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowUpdatedEventHandler updated = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.dataSourceControlRowUpdated, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GridDataSourceControlRowUpdatedEventHandler expected;
-				GridDataSourceControlRowUpdatedEventHandler handler = this.ci;
+				GridDataSourceControlRowUpdatedEventHandler handler = this.dataSourceControlRowUpdated;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowUpdatedEventHandler updated = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.dataSourceControlRowUpdated, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -861,24 +861,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GridDataSourceControlRowDeleteEventHandler expected;
-				GridDataSourceControlRowDeleteEventHandler handler = this.cj;
+				GridDataSourceControlRowDeleteEventHandler handler = this.dataSourceControlRowDeleting;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowDeleteEventHandler updated = (GridDataSourceControlRowDeleteEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.dataSourceControlRowDeleting, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GridDataSourceControlRowDeleteEventHandler expected;
-				GridDataSourceControlRowDeleteEventHandler handler = this.cj;
+				GridDataSourceControlRowDeleteEventHandler handler = this.dataSourceControlRowDeleting;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowDeleteEventHandler updated = (GridDataSourceControlRowDeleteEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.dataSourceControlRowDeleting, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -894,24 +894,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GridDataSourceControlRowDeletedEventHandler expected;
-				GridDataSourceControlRowDeletedEventHandler handler = this.ck;
+				GridDataSourceControlRowDeletedEventHandler handler = this.dataSourceControlRowDeleted;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowDeletedEventHandler updated = (GridDataSourceControlRowDeletedEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.dataSourceControlRowDeleted, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GridDataSourceControlRowDeletedEventHandler expected;
-				GridDataSourceControlRowDeletedEventHandler handler = this.ck;
+				GridDataSourceControlRowDeletedEventHandler handler = this.dataSourceControlRowDeleted;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowDeletedEventHandler updated = (GridDataSourceControlRowDeletedEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.dataSourceControlRowDeleted, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -927,24 +927,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GridDataSourceControlRowAddingEventHandler expected;
-				GridDataSourceControlRowAddingEventHandler handler = this.cl;
+				GridDataSourceControlRowAddingEventHandler handler = this.dataSourceControlRowAdding;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowAddingEventHandler updated = (GridDataSourceControlRowAddingEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.dataSourceControlRowAdding, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GridDataSourceControlRowAddingEventHandler expected;
-				GridDataSourceControlRowAddingEventHandler handler = this.cl;
+				GridDataSourceControlRowAddingEventHandler handler = this.dataSourceControlRowAdding;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowAddingEventHandler updated = (GridDataSourceControlRowAddingEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.dataSourceControlRowAdding, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -960,24 +960,24 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			add
 			{
 				GridDataSourceControlRowAddedEventHandler expected;
-				GridDataSourceControlRowAddedEventHandler handler = this.cm;
+				GridDataSourceControlRowAddedEventHandler handler = this.dataSourceControlRowAdded;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowAddedEventHandler updated = (GridDataSourceControlRowAddedEventHandler) Delegate.Combine(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.dataSourceControlRowAdded, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
 				GridDataSourceControlRowAddedEventHandler expected;
-				GridDataSourceControlRowAddedEventHandler handler = this.cm;
+				GridDataSourceControlRowAddedEventHandler handler = this.dataSourceControlRowAdded;
 				do
 				{
 					expected = handler;
 					GridDataSourceControlRowAddedEventHandler updated = (GridDataSourceControlRowAddedEventHandler) Delegate.Remove(expected, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, updated, expected);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.dataSourceControlRowAdded, updated, expected);
 				}
 				while(!ReferenceEquals(handler, expected));
 			}
@@ -995,9 +995,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			// This raises only the handlers registered on this control. Nothing is forwarded,
 			// unlike the table events.
-			if (this.ch != null)
+			if (this.dataSourceControlRowUpdating != null)
 			{
-				this.ch(this, e);
+				this.dataSourceControlRowUpdating(this, e);
 			}
 		}
 
@@ -1008,9 +1008,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowUpdatedEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowUpdated(GridDataSourceControlRowUpdatedEventArgs e)
 		{
-			if (this.ci != null)
+			if (this.dataSourceControlRowUpdated != null)
 			{
-				this.ci(this, e);
+				this.dataSourceControlRowUpdated(this, e);
 			}
 		}
 
@@ -1021,9 +1021,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowDeleteEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowDeleting(GridDataSourceControlRowDeleteEventArgs e)
 		{
-			if (this.cj != null)
+			if (this.dataSourceControlRowDeleting != null)
 			{
-				this.cj(this, e);
+				this.dataSourceControlRowDeleting(this, e);
 			}
 		}
 
@@ -1034,9 +1034,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowDeletedEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowDeleted(GridDataSourceControlRowDeletedEventArgs e)
 		{
-			if (this.ck != null)
+			if (this.dataSourceControlRowDeleted != null)
 			{
-				this.ck(this, e);
+				this.dataSourceControlRowDeleted(this, e);
 			}
 		}
 
@@ -1047,9 +1047,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowAddingEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowAdding(GridDataSourceControlRowAddingEventArgs e)
 		{
-			if (this.cl != null)
+			if (this.dataSourceControlRowAdding != null)
 			{
-				this.cl(this, e);
+				this.dataSourceControlRowAdding(this, e);
 			}
 		}
 		#endregion
