@@ -60,18 +60,18 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         private GridDataSourceControlRowDeletedEventHandler dataSourceControlRowDeleted;
         private GridDataSourceControlRowAddingEventHandler dataSourceControlRowAdding;
         private GridDataSourceControlRowAddedEventHandler dataSourceControlRowAdded;
-        private GridTableQueryCoveredRangeEventHandler cn;
-        private GroupDropAreaHandler co;
-        private GridTableCellStyleInfoEventHandler cp;
-        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler cq;
-        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler cr;
-        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler ct;
-        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler cu;
-        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler cv;
-        private BeforeRenderEventHandler cw;
-        private RecreateControlsEventHandler cx;
-        private RecreateControlsEventHandler cy;
-        private GridQueryFilterBarChoicesEventHandler cz;
+        private GridTableQueryCoveredRangeEventHandler queryCoveredRange;
+        private GroupDropAreaHandler onRenderGroupDropArea;
+        private GridTableCellStyleInfoEventHandler queryCellStyleInfo;
+        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler queryCellText;
+        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler saveCellText;
+        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler queryCellFormattedText;
+        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler saveCellFormattedText;
+        private Syncfusion.Windows.Forms.Grid.GridCellTextEventHandler parseCommonFormats;
+        private BeforeRenderEventHandler beforeRender;
+        private RecreateControlsEventHandler preRecreateControls;
+        private RecreateControlsEventHandler postRecreateControls;
+        private GridQueryFilterBarChoicesEventHandler queryFilterBarChoices;
 
         /// <summary>The table options the designer resets to their defaults.</summary>
         internal TableOptionsDefaults GridTableOptionsStyleInfo => new TableOptionsDefaults(this);

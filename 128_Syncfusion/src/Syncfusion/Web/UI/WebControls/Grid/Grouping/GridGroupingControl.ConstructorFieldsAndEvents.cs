@@ -584,8 +584,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             // Unlike most events in this class, these handlers go into a private delegate field
             // instead of the Events list. The field's owner calls it directly.
-            add { cn += value; }
-            remove { cn -= value; }
+            add { queryCoveredRange += value; }
+            remove { queryCoveredRange -= value; }
         }
         #endregion
 
@@ -596,8 +596,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("Table"), Description("Occurs when a group drop area is rendering.")]
         public event GroupDropAreaHandler OnRenderGroupDropArea
         {
-            add { co += value; }
-            remove { co -= value; }
+            add { onRenderGroupDropArea += value; }
+            remove { onRenderGroupDropArea -= value; }
         }
         
         /// <summary>
@@ -608,9 +608,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             // Raising the event is skipped when no handler has been attached, so rendering
             // continues without one.
-            if (co != null)
+            if (onRenderGroupDropArea != null)
             {
-                co(this, e);
+                onRenderGroupDropArea(this, e);
             }
         }
 
@@ -703,8 +703,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             // Raised once for each rendered cell, so handlers here run on every render of every
             // visible cell.
-            add { cp += value; }
-            remove { cp -= value; }
+            add { queryCellStyleInfo += value; }
+            remove { queryCellStyleInfo -= value; }
         }
         
         #endregion
@@ -720,8 +720,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             // The get and set text events each use their own delegate field, so a handler attached
             // to one is not raised for the other.
-            add { cq += value; }
-            remove { cq -= value; }
+            add { queryCellText += value; }
+            remove { queryCellText -= value; }
         }
 
         /// <summary>
@@ -731,8 +731,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         Description("Occurs each time the GridStyleInfo.Text is called to set the raw string that represents the underlying cell's value.")]
         public event GridCellTextEventHandler SaveCellText
         {
-            add { cr += value; }
-            remove { cr -= value; }
+            add { saveCellText += value; }
+            remove { saveCellText -= value; }
         }
 
 
@@ -747,8 +747,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         Description("Occurs each time the GridStyleInfo.Text is called to get the string that represents the underlying cell's value")]
         public event GridCellTextEventHandler QueryCellFormattedText
         {
-            add { ct += value; }
-            remove { ct -= value; }
+            add { queryCellFormattedText += value; }
+            remove { queryCellFormattedText -= value; }
         }
 
         /// <summary>
@@ -758,8 +758,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         Description("Occurs each time the GridStyleInfo.FormattedText is called to set the raw string that represents the underlying cell's value.")]
         public event GridCellTextEventHandler SaveCellFormattedText
         {
-            add { cu += value; }
-            remove { cu -= value; }
+            add { saveCellFormattedText += value; }
+            remove { saveCellFormattedText -= value; }
         }
 
 
@@ -772,8 +772,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         Description("Handle this event to provide support for parsing the formatted string and convert it into the the underlying cell's value.")]
         public event GridCellTextEventHandler ParseCommonFormats
         {
-            add { cv += value; }
-            remove { cv -= value; }
+            add { parseCommonFormats += value; }
+            remove { parseCommonFormats -= value; }
         }
 
         #endregion
@@ -786,8 +786,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         [Category("Look and Feel"), Description("Occurs after Control hierarchy is created, but before rendering.")]
         public event BeforeRenderEventHandler BeforeRender
         {
-            add { cw += value; }
-            remove { cw -= value; }
+            add { beforeRender += value; }
+            remove { beforeRender -= value; }
         }
 
         #endregion
@@ -799,8 +799,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         public event RecreateControlsEventHandler PreRecreateControls
         {
-            add { cx += value; }
-            remove { cx -= value; }
+            add { preRecreateControls += value; }
+            remove { preRecreateControls -= value; }
         }
         
         /// <summary>
@@ -808,8 +808,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         public event RecreateControlsEventHandler PostRecreateControls
         {
-            add { cy += value; }
-            remove { cy -= value; }
+            add { postRecreateControls += value; }
+            remove { postRecreateControls -= value; }
         }
 
         #endregion
@@ -821,8 +821,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         public event GridQueryFilterBarChoicesEventHandler QueryFilterBarChoices
         {
-            add { cz += value; }
-            remove { cz -= value; }
+            add { queryFilterBarChoices += value; }
+            remove { queryFilterBarChoices -= value; }
         }
 
         #endregion

@@ -180,8 +180,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnQueryCellStyleInfo(GridTableCellStyleInfoEventArgs e)
         {
-            if (cp != null)
-                cp(this, e);
+            if (queryCellStyleInfo != null)
+                queryCellStyleInfo(this, e);
         }
 
 
@@ -193,8 +193,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         public virtual void OnQueryFilterBarChoices(GridQueryFilterBarChoicesEventArgs e)
         {
-            if (cz != null)
-                cz(this, e);
+            if (queryFilterBarChoices != null)
+                queryFilterBarChoices(this, e);
         }
 
 
@@ -206,8 +206,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnQueryCellText(GridCellTextEventArgs e)
         {
-            if (cq != null)
-                cq(this, e);
+            if (queryCellText != null)
+                queryCellText(this, e);
         }
 
 
@@ -219,8 +219,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnSaveCellText(GridCellTextEventArgs e)
         {
-            if (cr != null)
-                cr(this, e);
+            if (saveCellText != null)
+                saveCellText(this, e);
         }
 
 
@@ -232,8 +232,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnQueryCellFormattedText(GridCellTextEventArgs e)
         {
-            if (ct != null)
-                ct(this, e);
+            if (queryCellFormattedText != null)
+                queryCellFormattedText(this, e);
         }
 
         /// <summary>
@@ -244,8 +244,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnParseCommonFormats(GridCellTextEventArgs e)
         {
-            if (cv != null)
-                cv(this, e);
+            if (parseCommonFormats != null)
+                parseCommonFormats(this, e);
         }
 
 
@@ -257,8 +257,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnSaveCellFormattedText(GridCellTextEventArgs e)
         {
-            if (cu != null)
-                cu(this, e);
+            if (saveCellFormattedText != null)
+                saveCellFormattedText(this, e);
         }
 
         #endregion
@@ -273,8 +273,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnPreRecreateControls(RecreateControlsEventArgs args)
         {
-            if (cx != null)
-                cx(this, args);
+            if (preRecreateControls != null)
+                preRecreateControls(this, args);
         }
 
 
@@ -283,8 +283,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </summary>
         protected virtual void OnPostRecreateControls(RecreateControlsEventArgs args)
         {
-            if (cy != null)
-                cy(this, args);
+            if (postRecreateControls != null)
+                postRecreateControls(this, args);
         }
 
         #endregion
@@ -859,8 +859,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// </param>
         protected virtual void OnBeforeRender(EventArgs e)
         {
-            if (cw != null)
-                cw(this, e);
+            if (beforeRender != null)
+                beforeRender(this, e);
         }
 
         /// <summary>

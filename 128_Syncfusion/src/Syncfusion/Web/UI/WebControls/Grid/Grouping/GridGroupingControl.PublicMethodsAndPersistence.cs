@@ -1396,8 +1396,8 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e"></param>
         protected virtual void OnQueryCoveredRange(GridTableQueryCoveredRangeEventArgs e)
         {
-            if (cn != null)
-                this.cn(this, e);
+            if (queryCoveredRange != null)
+                this.queryCoveredRange(this, e);
         }
         #endregion
 
