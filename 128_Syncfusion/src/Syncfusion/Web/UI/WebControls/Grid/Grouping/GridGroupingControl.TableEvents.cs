@@ -47,30 +47,30 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             // with it, so neither concurrent subscription is lost.
             add
             {
-                GroupEventHandler handler2;
-                GroupEventHandler groupExpanded = this.bh;
+                GroupEventHandler expected;
+                GroupEventHandler groupExpanded = this.groupExpandedHandler;
                 do
                 {
-                    handler2 = groupExpanded;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Combine(handler2, value);
-                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, handler3, handler2);
+                    expected = groupExpanded;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Combine(expected, value);
+                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpandedHandler, updated, expected);
                 }
-                while (groupExpanded != handler2);
+                while (groupExpanded != expected);
             }
             // This is the mirror of add, with the same retry loop. Removing a handler that was
             // never added leaves the delegate unchanged, so the exchange succeeds and the loop
             // exits on the first pass.
             remove
             {
-                GroupEventHandler handler2;
-                GroupEventHandler groupExpanded = this.bh;
+                GroupEventHandler expected;
+                GroupEventHandler groupExpanded = this.groupExpandedHandler;
                 do
                 {
-                    handler2 = groupExpanded;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Remove(handler2, value);
-                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.bh, handler3, handler2);
+                    expected = groupExpanded;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Remove(expected, value);
+                    groupExpanded = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpandedHandler, updated, expected);
                 }
-                while (groupExpanded != handler2);
+                while (groupExpanded != expected);
             }
         }
 
@@ -82,9 +82,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             // Checks for subscribers and then invokes the field directly. Overrides that raise the
             // event should keep the null check, because with no subscribers the field is null.
-            if (this.bh != null)
+            if (this.groupExpandedHandler != null)
             {
-                this.bh(this, e);
+                this.groupExpandedHandler(this, e);
             }
         }
 
@@ -110,27 +110,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
-                TableEventHandler sourceListChanged = this.bj;
+                TableEventHandler expected;
+                TableEventHandler sourceListChanged = this.tableSourceListChanged;
                 do
                 {
-                    handler2 = sourceListChanged;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, handler3, handler2);
+                    expected = sourceListChanged;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.tableSourceListChanged, updated, expected);
                 }
-                while (sourceListChanged != handler2);
+                while (sourceListChanged != expected);
             }
             remove
             {
-                TableEventHandler handler2;
-                TableEventHandler sourceListChanged = this.bj;
+                TableEventHandler expected;
+                TableEventHandler sourceListChanged = this.tableSourceListChanged;
                 do
                 {
-                    handler2 = sourceListChanged;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.bj, handler3, handler2);
+                    expected = sourceListChanged;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    sourceListChanged = Interlocked.CompareExchange<TableEventHandler>(ref this.tableSourceListChanged, updated, expected);
                 }
-                while (sourceListChanged != handler2);
+                while (sourceListChanged != expected);
             }
         }
 
@@ -140,9 +140,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnTableSourceListChanged(TableEventArgs e)
         {
-            if (this.bj != null)
+            if (this.tableSourceListChanged != null)
             {
-                this.bj(this, e);
+                this.tableSourceListChanged(this, e);
             }
         }
 
@@ -166,27 +166,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                DisplayElementChangingEventHandler handler2;
-                DisplayElementChangingEventHandler displayElementChanging = this.bk;
+                DisplayElementChangingEventHandler expected;
+                DisplayElementChangingEventHandler displayElementChanging = this.displayElementChangingHandler;
                 do
                 {
-                    handler2 = displayElementChanging;
-                    DisplayElementChangingEventHandler handler3 = (DisplayElementChangingEventHandler)Delegate.Combine(handler2, value);
-                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, handler3, handler2);
+                    expected = displayElementChanging;
+                    DisplayElementChangingEventHandler updated = (DisplayElementChangingEventHandler)Delegate.Combine(expected, value);
+                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.displayElementChangingHandler, updated, expected);
                 }
-                while (displayElementChanging != handler2);
+                while (displayElementChanging != expected);
             }
             remove
             {
-                DisplayElementChangingEventHandler handler2;
-                DisplayElementChangingEventHandler displayElementChanging = this.bk;
+                DisplayElementChangingEventHandler expected;
+                DisplayElementChangingEventHandler displayElementChanging = this.displayElementChangingHandler;
                 do
                 {
-                    handler2 = displayElementChanging;
-                    DisplayElementChangingEventHandler handler3 = (DisplayElementChangingEventHandler)Delegate.Remove(handler2, value);
-                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.bk, handler3, handler2);
+                    expected = displayElementChanging;
+                    DisplayElementChangingEventHandler updated = (DisplayElementChangingEventHandler)Delegate.Remove(expected, value);
+                    displayElementChanging = Interlocked.CompareExchange<DisplayElementChangingEventHandler>(ref this.displayElementChangingHandler, updated, expected);
                 }
-                while (displayElementChanging != handler2);
+                while (displayElementChanging != expected);
             }
         }
 
@@ -196,9 +196,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="DisplayElementChangingEventArgs"/> that contain the event data.</param>
         protected virtual void OnDisplayElementChanging(DisplayElementChangingEventArgs e)
         {
-            if (this.bk != null)
+            if (this.displayElementChangingHandler != null)
             {
-                this.bk(this, e);
+                this.displayElementChangingHandler(this, e);
             }
         }
 
@@ -224,27 +224,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
-                TableEventHandler categorizedRecords = this.bl;
+                TableEventHandler expected;
+                TableEventHandler categorizedRecords = this.categorizedRecordsHandler;
                 do
                 {
-                    handler2 = categorizedRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, handler3, handler2);
+                    expected = categorizedRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizedRecordsHandler, updated, expected);
                 }
-                while (categorizedRecords != handler2);
+                while (categorizedRecords != expected);
             }
             remove
             {
-                TableEventHandler handler2;
-                TableEventHandler categorizedRecords = this.bl;
+                TableEventHandler expected;
+                TableEventHandler categorizedRecords = this.categorizedRecordsHandler;
                 do
                 {
-                    handler2 = categorizedRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bl, handler3, handler2);
+                    expected = categorizedRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    categorizedRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizedRecordsHandler, updated, expected);
                 }
-                while (categorizedRecords != handler2);
+                while (categorizedRecords != expected);
             }
         }
 
@@ -254,9 +254,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnCategorizedRecords(TableEventArgs e)
         {
-            if (this.bl != null)
+            if (this.categorizedRecordsHandler != null)
             {
-                this.bl(this, e);
+                this.categorizedRecordsHandler(this, e);
             }
         }
 
@@ -279,27 +279,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                EventHandler<SerializationEventArgs> handler2;
-                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.bm;
+                EventHandler<SerializationEventArgs> expected;
+                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.onDataSourceSerializationHandler;
                 do
                 {
-                    handler2 = onDataSourceSerialization;
-                    EventHandler<SerializationEventArgs> handler3 = (EventHandler<SerializationEventArgs>)Delegate.Combine(handler2, value);
-                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, handler3, handler2);
+                    expected = onDataSourceSerialization;
+                    EventHandler<SerializationEventArgs> updated = (EventHandler<SerializationEventArgs>)Delegate.Combine(expected, value);
+                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.onDataSourceSerializationHandler, updated, expected);
                 }
-                while (onDataSourceSerialization != handler2);
+                while (onDataSourceSerialization != expected);
             }
             remove
             {
-                EventHandler<SerializationEventArgs> handler2;
-                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.bm;
+                EventHandler<SerializationEventArgs> expected;
+                EventHandler<SerializationEventArgs> onDataSourceSerialization = this.onDataSourceSerializationHandler;
                 do
                 {
-                    handler2 = onDataSourceSerialization;
-                    EventHandler<SerializationEventArgs> handler3 = (EventHandler<SerializationEventArgs>)Delegate.Remove(handler2, value);
-                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.bm, handler3, handler2);
+                    expected = onDataSourceSerialization;
+                    EventHandler<SerializationEventArgs> updated = (EventHandler<SerializationEventArgs>)Delegate.Remove(expected, value);
+                    onDataSourceSerialization = Interlocked.CompareExchange<EventHandler<SerializationEventArgs>>(ref this.onDataSourceSerializationHandler, updated, expected);
                 }
-                while (onDataSourceSerialization != handler2);
+                while (onDataSourceSerialization != expected);
 
             }
         }
@@ -314,7 +314,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         private SerializationEventArgs RaiseDataSourceSerializationEvent(object dataSource, string value, bool decode)
         {
             SerializationEventArgs e = new SerializationEventArgs();
-            if (this.bm != null)
+            if (this.onDataSourceSerializationHandler != null)
             {
                 if (decode)
                 {
@@ -362,7 +362,7 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
                 e.ConvertionType = dataSource != null ? ConvertionType.DataSourceToString : ConvertionType.StringToDataSource;
                 // Handlers may fill or replace fields on e. The caller reads the result from the
                 // returned instance, not from its own arguments.
-                this.bm(this, e);
+                this.onDataSourceSerializationHandler(this, e);
             }
             return e;
         }
@@ -377,27 +377,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                CurrentRecordContextChangeEventHandler handler2;
-                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.bn;
+                CurrentRecordContextChangeEventHandler expected;
+                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.currentRecordContextChangeHandler;
                 do
                 {
-                    handler2 = currentRecordContextChange;
-                    CurrentRecordContextChangeEventHandler handler3 = (CurrentRecordContextChangeEventHandler)Delegate.Combine(handler2, value);
-                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, handler3, handler2);
+                    expected = currentRecordContextChange;
+                    CurrentRecordContextChangeEventHandler updated = (CurrentRecordContextChangeEventHandler)Delegate.Combine(expected, value);
+                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.currentRecordContextChangeHandler, updated, expected);
                 }
-                while (currentRecordContextChange != handler2);
+                while (currentRecordContextChange != expected);
             }
             remove
             {
-                CurrentRecordContextChangeEventHandler handler2;
-                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.bn;
+                CurrentRecordContextChangeEventHandler expected;
+                CurrentRecordContextChangeEventHandler currentRecordContextChange = this.currentRecordContextChangeHandler;
                 do
                 {
-                    handler2 = currentRecordContextChange;
-                    CurrentRecordContextChangeEventHandler handler3 = (CurrentRecordContextChangeEventHandler)Delegate.Remove(handler2, value);
-                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.bn, handler3, handler2);
+                    expected = currentRecordContextChange;
+                    CurrentRecordContextChangeEventHandler updated = (CurrentRecordContextChangeEventHandler)Delegate.Remove(expected, value);
+                    currentRecordContextChange = Interlocked.CompareExchange<CurrentRecordContextChangeEventHandler>(ref this.currentRecordContextChangeHandler, updated, expected);
                 }
-                while (currentRecordContextChange != handler2);
+                while (currentRecordContextChange != expected);
             }
         }
 
@@ -407,9 +407,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.CurrentRecordContextChangeEventArgs"/> that contain the event data.</param>
         protected virtual void OnCurrentRecordContextChange(CurrentRecordContextChangeEventArgs e)
         {
-            if (this.bn != null)
+            if (this.currentRecordContextChangeHandler != null)
             {
-                this.bn(this, e);
+                this.currentRecordContextChangeHandler(this, e);
             }
         }
 
@@ -453,27 +453,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordCollapsed = this.bo;
+                RecordEventHandler expected;
+                RecordEventHandler recordCollapsed = this.recordCollapsedHandler;
                 do
                 {
-                    handler2 = recordCollapsed;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, handler3, handler2);
+                    expected = recordCollapsed;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsedHandler, updated, expected);
                 }
-                while (recordCollapsed != handler2);
+                while (recordCollapsed != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordCollapsed = this.bo;
+                RecordEventHandler expected;
+                RecordEventHandler recordCollapsed = this.recordCollapsedHandler;
                 do
                 {
-                    handler2 = recordCollapsed;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.bo, handler3, handler2);
+                    expected = recordCollapsed;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordCollapsed = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsedHandler, updated, expected);
                 }
-                while (recordCollapsed != handler2);
+                while (recordCollapsed != expected);
             }
         }
 
@@ -483,9 +483,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordCollapsed(RecordEventArgs e)
         {
-            if (this.bo != null)
+            if (this.recordCollapsedHandler != null)
             {
-                this.bo(this, e);
+                this.recordCollapsedHandler(this, e);
             }
         }
 
@@ -509,27 +509,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordValueChangedEventHandler handler2;
-                RecordValueChangedEventHandler recordValueChanged = this.bp;
+                RecordValueChangedEventHandler expected;
+                RecordValueChangedEventHandler recordValueChanged = this.recordValueChangedHandler;
                 do
                 {
-                    handler2 = recordValueChanged;
-                    RecordValueChangedEventHandler handler3 = (RecordValueChangedEventHandler)Delegate.Combine(handler2, value);
-                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, handler3, handler2);
+                    expected = recordValueChanged;
+                    RecordValueChangedEventHandler updated = (RecordValueChangedEventHandler)Delegate.Combine(expected, value);
+                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.recordValueChangedHandler, updated, expected);
                 }
-                while (recordValueChanged != handler2);
+                while (recordValueChanged != expected);
             }
             remove
             {
-                RecordValueChangedEventHandler handler2;
-                RecordValueChangedEventHandler recordValueChanged = this.bp;
+                RecordValueChangedEventHandler expected;
+                RecordValueChangedEventHandler recordValueChanged = this.recordValueChangedHandler;
                 do
                 {
-                    handler2 = recordValueChanged;
-                    RecordValueChangedEventHandler handler3 = (RecordValueChangedEventHandler)Delegate.Remove(handler2, value);
-                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.bp, handler3, handler2);
+                    expected = recordValueChanged;
+                    RecordValueChangedEventHandler updated = (RecordValueChangedEventHandler)Delegate.Remove(expected, value);
+                    recordValueChanged = Interlocked.CompareExchange<RecordValueChangedEventHandler>(ref this.recordValueChangedHandler, updated, expected);
                 }
-                while (recordValueChanged != handler2);
+                while (recordValueChanged != expected);
             }
         }
 
@@ -539,9 +539,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordValueChangedEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordValueChanged(RecordValueChangedEventArgs e)
         {
-            if (this.bp != null)
+            if (this.recordValueChangedHandler != null)
             {
-                this.bp(this, e);
+                this.recordValueChangedHandler(this, e);
             }
         }
 
@@ -566,27 +566,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordDeleted = this.bq;
+                RecordEventHandler expected;
+                RecordEventHandler recordDeleted = this.recordDeletedHandler;
                 do
                 {
-                    handler2 = recordDeleted;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, handler3, handler2);
+                    expected = recordDeleted;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeletedHandler, updated, expected);
                 }
-                while (recordDeleted != handler2);
+                while (recordDeleted != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordDeleted = this.bq;
+                RecordEventHandler expected;
+                RecordEventHandler recordDeleted = this.recordDeletedHandler;
                 do
                 {
-                    handler2 = recordDeleted;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.bq, handler3, handler2);
+                    expected = recordDeleted;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordDeleted = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeletedHandler, updated, expected);
                 }
-                while (recordDeleted != handler2);
+                while (recordDeleted != expected);
             }
         }
 
@@ -596,9 +596,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordDeleted(RecordEventArgs e)
         {
-            if (this.bq != null)
+            if (this.recordDeletedHandler != null)
             {
-                this.bq(this, e);
+                this.recordDeletedHandler(this, e);
             }
 
             // The table reloads after every deletion notification, even when there are no
@@ -628,27 +628,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
-                TableEventHandler invalidatingSummaries = this.br;
+                TableEventHandler expected;
+                TableEventHandler invalidatingSummaries = this.invalidatingSummariesHandler;
                 do
                 {
-                    handler2 = invalidatingSummaries;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, handler3, handler2);
+                    expected = invalidatingSummaries;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingSummariesHandler, updated, expected);
                 }
-                while (invalidatingSummaries != handler2);
+                while (invalidatingSummaries != expected);
             }
             remove
             {
-                TableEventHandler handler2;
-                TableEventHandler invalidatingSummaries = this.br;
+                TableEventHandler expected;
+                TableEventHandler invalidatingSummaries = this.invalidatingSummariesHandler;
                 do
                 {
-                    handler2 = invalidatingSummaries;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.br, handler3, handler2);
+                    expected = invalidatingSummaries;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    invalidatingSummaries = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingSummariesHandler, updated, expected);
                 }
-                while (invalidatingSummaries != handler2);
+                while (invalidatingSummaries != expected);
             }
         }
 
@@ -658,9 +658,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnInvalidatingSummaries(TableEventArgs e)
         {
-            if (this.br != null)
+            if (this.invalidatingSummariesHandler != null)
             {
-                this.br(this, e);
+                this.invalidatingSummariesHandler(this, e);
             }
         }
 
@@ -685,27 +685,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordValueChangingEventHandler handler2;
-                RecordValueChangingEventHandler recordValueChanging = this.bs;
+                RecordValueChangingEventHandler expected;
+                RecordValueChangingEventHandler recordValueChanging = this.recordValueChangingHandler;
                 do
                 {
-                    handler2 = recordValueChanging;
-                    RecordValueChangingEventHandler handler3 = (RecordValueChangingEventHandler)Delegate.Combine(handler2, value);
-                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, handler3, handler2);
+                    expected = recordValueChanging;
+                    RecordValueChangingEventHandler updated = (RecordValueChangingEventHandler)Delegate.Combine(expected, value);
+                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.recordValueChangingHandler, updated, expected);
                 }
-                while (recordValueChanging != handler2);
+                while (recordValueChanging != expected);
             }
             remove
             {
-                RecordValueChangingEventHandler handler2;
-                RecordValueChangingEventHandler recordValueChanging = this.bs;
+                RecordValueChangingEventHandler expected;
+                RecordValueChangingEventHandler recordValueChanging = this.recordValueChangingHandler;
                 do
                 {
-                    handler2 = recordValueChanging;
-                    RecordValueChangingEventHandler handler3 = (RecordValueChangingEventHandler)Delegate.Remove(handler2, value);
-                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.bs, handler3, handler2);
+                    expected = recordValueChanging;
+                    RecordValueChangingEventHandler updated = (RecordValueChangingEventHandler)Delegate.Remove(expected, value);
+                    recordValueChanging = Interlocked.CompareExchange<RecordValueChangingEventHandler>(ref this.recordValueChangingHandler, updated, expected);
                 }
-                while (recordValueChanging != handler2);
+                while (recordValueChanging != expected);
             }
         }
 
@@ -715,9 +715,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordValueChangingEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordValueChanging(RecordValueChangingEventArgs e)
         {
-            if (this.bs != null)
+            if (this.recordValueChangingHandler != null)
             {
-                this.bs(this, e);
+                this.recordValueChangingHandler(this, e);
             }
         }
 
@@ -743,27 +743,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                TableEventHandler handler2;
-                TableEventHandler categorizingRecords = this.bt;
+                TableEventHandler expected;
+                TableEventHandler categorizingRecords = this.categorizingRecordsHandler;
                 do
                 {
-                    handler2 = categorizingRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Combine(handler2, value);
-                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, handler3, handler2);
+                    expected = categorizingRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Combine(expected, value);
+                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizingRecordsHandler, updated, expected);
                 }
-                while (categorizingRecords != handler2);
+                while (categorizingRecords != expected);
             }
             remove
             {
-                TableEventHandler handler2;
-                TableEventHandler categorizingRecords = this.bt;
+                TableEventHandler expected;
+                TableEventHandler categorizingRecords = this.categorizingRecordsHandler;
                 do
                 {
-                    handler2 = categorizingRecords;
-                    TableEventHandler handler3 = (TableEventHandler)Delegate.Remove(handler2, value);
-                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.bt, handler3, handler2);
+                    expected = categorizingRecords;
+                    TableEventHandler updated = (TableEventHandler)Delegate.Remove(expected, value);
+                    categorizingRecords = Interlocked.CompareExchange<TableEventHandler>(ref this.categorizingRecordsHandler, updated, expected);
                 }
-                while (categorizingRecords != handler2);
+                while (categorizingRecords != expected);
             }
         }
 
@@ -773,9 +773,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.TableEventArgs"/> that contain the event data.</param>
         protected virtual void OnCategorizingRecords(TableEventArgs e)
         {
-            if (this.bt != null)
+            if (this.categorizingRecordsHandler != null)
             {
-                this.bt(this, e);
+                this.categorizingRecordsHandler(this, e);
             }
         }
 
@@ -801,27 +801,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                GroupEventHandler handler2;
-                GroupEventHandler sortingItemsInGroup = this.bu;
+                GroupEventHandler expected;
+                GroupEventHandler sortingItemsInGroup = this.sortingItemsInGroupHandler;
                 do
                 {
-                    handler2 = sortingItemsInGroup;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Combine(handler2, value);
-                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, handler3, handler2);
+                    expected = sortingItemsInGroup;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Combine(expected, value);
+                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortingItemsInGroupHandler, updated, expected);
                 }
-                while (sortingItemsInGroup != handler2);
+                while (sortingItemsInGroup != expected);
             }
             remove
             {
-                GroupEventHandler handler2;
-                GroupEventHandler sortingItemsInGroup = this.bu;
+                GroupEventHandler expected;
+                GroupEventHandler sortingItemsInGroup = this.sortingItemsInGroupHandler;
                 do
                 {
-                    handler2 = sortingItemsInGroup;
-                    GroupEventHandler handler3 = (GroupEventHandler)Delegate.Remove(handler2, value);
-                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.bu, handler3, handler2);
+                    expected = sortingItemsInGroup;
+                    GroupEventHandler updated = (GroupEventHandler)Delegate.Remove(expected, value);
+                    sortingItemsInGroup = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortingItemsInGroupHandler, updated, expected);
                 }
-                while (sortingItemsInGroup != handler2);
+                while (sortingItemsInGroup != expected);
             }
         }
 
@@ -831,9 +831,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="GroupEventArgs"/> that contain the event data.</param>
         protected virtual void OnSortingItemsInGroup(GroupEventArgs e)
         {
-            if (this.bu != null)
+            if (this.sortingItemsInGroupHandler != null)
             {
-                this.bu(this, e);
+                this.sortingItemsInGroupHandler(this, e);
             }
         }
 
@@ -859,27 +859,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordCollapsing = this.bv;
+                RecordEventHandler expected;
+                RecordEventHandler recordCollapsing = this.recordCollapsingHandler;
                 do
                 {
-                    handler2 = recordCollapsing;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, handler3, handler2);
+                    expected = recordCollapsing;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsingHandler, updated, expected);
                 }
-                while (recordCollapsing != handler2);
+                while (recordCollapsing != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordCollapsing = this.bv;
+                RecordEventHandler expected;
+                RecordEventHandler recordCollapsing = this.recordCollapsingHandler;
                 do
                 {
-                    handler2 = recordCollapsing;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.bv, handler3, handler2);
+                    expected = recordCollapsing;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordCollapsing = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordCollapsingHandler, updated, expected);
                 }
-                while (recordCollapsing != handler2);
+                while (recordCollapsing != expected);
             }
         }
 
@@ -890,9 +890,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordCollapsing(RecordEventArgs e)
         {
-            if (this.bv != null)
+            if (this.recordCollapsingHandler != null)
             {
-                this.bv(this, e);
+                this.recordCollapsingHandler(this, e);
             }
         }
 
@@ -918,27 +918,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                ExceptionRaisedEventHandler handler2;
-                ExceptionRaisedEventHandler exceptionRaised = this.bw;
+                ExceptionRaisedEventHandler expected;
+                ExceptionRaisedEventHandler exceptionRaised = this.exceptionRaisedHandler;
                 do
                 {
-                    handler2 = exceptionRaised;
-                    ExceptionRaisedEventHandler handler3 = (ExceptionRaisedEventHandler)Delegate.Combine(handler2, value);
-                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, handler3, handler2);
+                    expected = exceptionRaised;
+                    ExceptionRaisedEventHandler updated = (ExceptionRaisedEventHandler)Delegate.Combine(expected, value);
+                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.exceptionRaisedHandler, updated, expected);
                 }
-                while (exceptionRaised != handler2);
+                while (exceptionRaised != expected);
             }
             remove
             {
-                ExceptionRaisedEventHandler handler2;
-                ExceptionRaisedEventHandler exceptionRaised = this.bw;
+                ExceptionRaisedEventHandler expected;
+                ExceptionRaisedEventHandler exceptionRaised = this.exceptionRaisedHandler;
                 do
                 {
-                    handler2 = exceptionRaised;
-                    ExceptionRaisedEventHandler handler3 = (ExceptionRaisedEventHandler)Delegate.Remove(handler2, value);
-                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.bw, handler3, handler2);
+                    expected = exceptionRaised;
+                    ExceptionRaisedEventHandler updated = (ExceptionRaisedEventHandler)Delegate.Remove(expected, value);
+                    exceptionRaised = Interlocked.CompareExchange<ExceptionRaisedEventHandler>(ref this.exceptionRaisedHandler, updated, expected);
                 }
-                while (exceptionRaised != handler2);
+                while (exceptionRaised != expected);
             }
         }
 
@@ -948,9 +948,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.ExceptionRaisedEventArgs"/> that contain the event data.</param>
         protected virtual void OnExceptionRaised(ExceptionRaisedEventArgs e)
         {
-            if (this.bw != null)
+            if (this.exceptionRaisedHandler != null)
             {
-                this.bw(this, e);
+                this.exceptionRaisedHandler(this, e);
             }
         }
 
@@ -1001,27 +1001,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
             add
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordExpanded = this.bx;
+                RecordEventHandler expected;
+                RecordEventHandler recordExpanded = this.recordExpandedHandler;
                 do
                 {
-                    handler2 = recordExpanded;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Combine(handler2, value);
-                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, handler3, handler2);
+                    expected = recordExpanded;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Combine(expected, value);
+                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordExpandedHandler, updated, expected);
                 }
-                while (recordExpanded != handler2);
+                while (recordExpanded != expected);
             }
             remove
             {
-                RecordEventHandler handler2;
-                RecordEventHandler recordExpanded = this.bx;
+                RecordEventHandler expected;
+                RecordEventHandler recordExpanded = this.recordExpandedHandler;
                 do
                 {
-                    handler2 = recordExpanded;
-                    RecordEventHandler handler3 = (RecordEventHandler)Delegate.Remove(handler2, value);
-                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.bx, handler3, handler2);
+                    expected = recordExpanded;
+                    RecordEventHandler updated = (RecordEventHandler)Delegate.Remove(expected, value);
+                    recordExpanded = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordExpandedHandler, updated, expected);
                 }
-                while (recordExpanded != handler2);
+                while (recordExpanded != expected);
             }
         }
 
@@ -1031,9 +1031,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         /// <param name="e">A <see cref="Syncfusion.Grouping.RecordEventArgs"/> that contain the event data.</param>
         protected virtual void OnRecordExpanded(RecordEventArgs e)
         {
-            if (this.bx != null)
+            if (this.recordExpandedHandler != null)
             {
-                this.bx(this, e);
+                this.recordExpandedHandler(this, e);
             }
         }
 

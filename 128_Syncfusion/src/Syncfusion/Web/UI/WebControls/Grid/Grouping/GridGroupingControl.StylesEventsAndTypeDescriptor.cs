@@ -146,29 +146,29 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			// concurrent add or remove is lost.
 			add
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.bz;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.groupCollapsed;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupCollapsed, updated, expected);
 				}
-				while (!ReferenceEquals(handler, handler2));
+				while (!ReferenceEquals(handler, expected));
 			}
 			// This uses the same retry loop as add. Removing a handler that was never added leaves
 			// the list unchanged.
 			remove
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.bz;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.groupCollapsed;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.bz, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupCollapsed, updated, expected);
 				}
-				while (!ReferenceEquals(handler, handler2));
+				while (!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -180,9 +180,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			// Only handlers registered on this control are raised. The forwarding target is
 			// notified from the interface method instead.
-			if (this.bz != null)
+			if (this.groupCollapsed != null)
 			{
-				this.bz(this, e);
+				this.groupCollapsed(this, e);
 			}
 		}
 
@@ -212,27 +212,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				SelectedRecordsChangedEventHandler handler2;
-				SelectedRecordsChangedEventHandler handler = this.ca;
+				SelectedRecordsChangedEventHandler expected;
+				SelectedRecordsChangedEventHandler handler = this.selectedRecordsChanging;
 				do
 				{
-					handler2 = handler;
-					SelectedRecordsChangedEventHandler handler3 = (SelectedRecordsChangedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, handler3, handler2);
+					expected = handler;
+					SelectedRecordsChangedEventHandler updated = (SelectedRecordsChangedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.selectedRecordsChanging, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				SelectedRecordsChangedEventHandler handler2;
-				SelectedRecordsChangedEventHandler handler = this.ca;
+				SelectedRecordsChangedEventHandler expected;
+				SelectedRecordsChangedEventHandler handler = this.selectedRecordsChanging;
 				do
 				{
-					handler2 = handler;
-					SelectedRecordsChangedEventHandler handler3 = (SelectedRecordsChangedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.ca, handler3, handler2);
+					expected = handler;
+					SelectedRecordsChangedEventHandler updated = (SelectedRecordsChangedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<SelectedRecordsChangedEventHandler>(ref this.selectedRecordsChanging, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -242,9 +242,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A SelectedRecordsChangedEventArgs that contains the event data.</param>
 		protected virtual void OnSelectedRecordsChanging(SelectedRecordsChangedEventArgs e)
 		{
-			if (this.ca != null)
+			if (this.selectedRecordsChanging != null)
 			{
-				this.ca(this, e);
+				this.selectedRecordsChanging(this, e);
 			}
 		}
 
@@ -271,27 +271,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				TableListChangedEventHandler handler2;
-				TableListChangedEventHandler handler = this.cb;
+				TableListChangedEventHandler expected;
+				TableListChangedEventHandler handler = this.sourceListListChanged;
 				do
 				{
-					handler2 = handler;
-					TableListChangedEventHandler handler3 = (TableListChangedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, handler3, handler2);
+					expected = handler;
+					TableListChangedEventHandler updated = (TableListChangedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.sourceListListChanged, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				TableListChangedEventHandler handler2;
-				TableListChangedEventHandler handler = this.cb;
+				TableListChangedEventHandler expected;
+				TableListChangedEventHandler handler = this.sourceListListChanged;
 				do
 				{
-					handler2 = handler;
-					TableListChangedEventHandler handler3 = (TableListChangedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.cb, handler3, handler2);
+					expected = handler;
+					TableListChangedEventHandler updated = (TableListChangedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<TableListChangedEventHandler>(ref this.sourceListListChanged, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -301,9 +301,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A TableListChangedEventArgs that contains the event data.</param>
 		protected virtual void OnSourceListListChanged(TableListChangedEventArgs e)
 		{
-			if (this.cb != null)
+			if (this.sourceListListChanged != null)
 			{
-				this.cb(this, e);
+				this.sourceListListChanged(this, e);
 			}
 		}
 
@@ -327,27 +327,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				TableEventHandler handler2;
-				TableEventHandler handler = this.cc;
+				TableEventHandler expected;
+				TableEventHandler handler = this.invalidatingCounters;
 				do
 				{
-					handler2 = handler;
-					TableEventHandler handler3 = (TableEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, handler3, handler2);
+					expected = handler;
+					TableEventHandler updated = (TableEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingCounters, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				TableEventHandler handler2;
-				TableEventHandler handler = this.cc;
+				TableEventHandler expected;
+				TableEventHandler handler = this.invalidatingCounters;
 				do
 				{
-					handler2 = handler;
-					TableEventHandler handler3 = (TableEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.cc, handler3, handler2);
+					expected = handler;
+					TableEventHandler updated = (TableEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<TableEventHandler>(ref this.invalidatingCounters, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -357,9 +357,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A TableEventArgs that contains the event data.</param>
 		protected virtual void OnInvalidatingCounters(TableEventArgs e)
 		{
-			if (this.cc != null)
+			if (this.invalidatingCounters != null)
 			{
-				this.cc(this, e);
+				this.invalidatingCounters(this, e);
 			}
 		}
 
@@ -383,27 +383,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				RecordEventHandler handler2;
-				RecordEventHandler handler = this.cd;
+				RecordEventHandler expected;
+				RecordEventHandler handler = this.recordDeleting;
 				do
 				{
-					handler2 = handler;
-					RecordEventHandler handler3 = (RecordEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, handler3, handler2);
+					expected = handler;
+					RecordEventHandler updated = (RecordEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeleting, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				RecordEventHandler handler2;
-				RecordEventHandler handler = this.cd;
+				RecordEventHandler expected;
+				RecordEventHandler handler = this.recordDeleting;
 				do
 				{
-					handler2 = handler;
-					RecordEventHandler handler3 = (RecordEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.cd, handler3, handler2);
+					expected = handler;
+					RecordEventHandler updated = (RecordEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<RecordEventHandler>(ref this.recordDeleting, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -413,9 +413,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A RecordEventArgs that contains the event data.</param>
 		protected virtual void OnRecordDeleting(RecordEventArgs e)
 		{
-			if (this.cd != null)
+			if (this.recordDeleting != null)
 			{
-				this.cd(this, e);
+				this.recordDeleting(this, e);
 			}
 		}
 
@@ -439,27 +439,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.ce;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.sortedItemsInGroup;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortedItemsInGroup, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.ce;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.sortedItemsInGroup;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.ce, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.sortedItemsInGroup, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -469,9 +469,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GroupEventArgs that contains the event data.</param>
 		protected virtual void OnSortedItemsInGroup(GroupEventArgs e)
 		{
-			if (this.ce != null)
+			if (this.sortedItemsInGroup != null)
 			{
-				this.ce(this, e);
+				this.sortedItemsInGroup(this, e);
 			}
 		}
 
@@ -495,27 +495,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.cf;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.groupExpanding;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpanding, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.cf;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.groupExpanding;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cf, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupExpanding, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -525,9 +525,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GroupEventArgs that contains the event data.</param>
 		protected virtual void OnGroupExpanding(GroupEventArgs e)
 		{
-			if (this.cf != null)
+			if (this.groupExpanding != null)
 			{
-				this.cf(this, e);
+				this.groupExpanding(this, e);
 			}
 		}
 
@@ -552,27 +552,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.cg;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.groupSummaryInvalidated;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupSummaryInvalidated, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GroupEventHandler handler2;
-				GroupEventHandler handler = this.cg;
+				GroupEventHandler expected;
+				GroupEventHandler handler = this.groupSummaryInvalidated;
 				do
 				{
-					handler2 = handler;
-					GroupEventHandler handler3 = (GroupEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.cg, handler3, handler2);
+					expected = handler;
+					GroupEventHandler updated = (GroupEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GroupEventHandler>(ref this.groupSummaryInvalidated, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -582,9 +582,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GroupEventArgs that contains the event data.</param>
 		protected virtual void OnGroupSummaryInvalidated(GroupEventArgs e)
 		{
-			if (this.cg != null)
+			if (this.groupSummaryInvalidated != null)
 			{
-				this.cg(this, e);
+				this.groupSummaryInvalidated(this, e);
 			}
 		}
 
@@ -794,27 +794,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 			// the table events.
 			add
 			{
-				GridDataSourceControlRowUpdateEventHandler handler2;
-				GridDataSourceControlRowUpdateEventHandler handler = this.ch;
+				GridDataSourceControlRowUpdateEventHandler expected;
+				GridDataSourceControlRowUpdateEventHandler handler = this.dataSourceControlRowUpdating;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdateEventHandler handler3 = (GridDataSourceControlRowUpdateEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdateEventHandler updated = (GridDataSourceControlRowUpdateEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.dataSourceControlRowUpdating, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowUpdateEventHandler handler2;
-				GridDataSourceControlRowUpdateEventHandler handler = this.ch;
+				GridDataSourceControlRowUpdateEventHandler expected;
+				GridDataSourceControlRowUpdateEventHandler handler = this.dataSourceControlRowUpdating;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdateEventHandler handler3 = (GridDataSourceControlRowUpdateEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.ch, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdateEventHandler updated = (GridDataSourceControlRowUpdateEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdateEventHandler>(ref this.dataSourceControlRowUpdating, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -827,27 +827,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowUpdatedEventHandler handler2;
-				GridDataSourceControlRowUpdatedEventHandler handler = this.ci;
+				GridDataSourceControlRowUpdatedEventHandler expected;
+				GridDataSourceControlRowUpdatedEventHandler handler = this.dataSourceControlRowUpdated;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdatedEventHandler handler3 = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdatedEventHandler updated = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.dataSourceControlRowUpdated, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowUpdatedEventHandler handler2;
-				GridDataSourceControlRowUpdatedEventHandler handler = this.ci;
+				GridDataSourceControlRowUpdatedEventHandler expected;
+				GridDataSourceControlRowUpdatedEventHandler handler = this.dataSourceControlRowUpdated;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowUpdatedEventHandler handler3 = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.ci, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowUpdatedEventHandler updated = (GridDataSourceControlRowUpdatedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowUpdatedEventHandler>(ref this.dataSourceControlRowUpdated, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -860,27 +860,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowDeleteEventHandler handler2;
-				GridDataSourceControlRowDeleteEventHandler handler = this.cj;
+				GridDataSourceControlRowDeleteEventHandler expected;
+				GridDataSourceControlRowDeleteEventHandler handler = this.dataSourceControlRowDeleting;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeleteEventHandler handler3 = (GridDataSourceControlRowDeleteEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeleteEventHandler updated = (GridDataSourceControlRowDeleteEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.dataSourceControlRowDeleting, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowDeleteEventHandler handler2;
-				GridDataSourceControlRowDeleteEventHandler handler = this.cj;
+				GridDataSourceControlRowDeleteEventHandler expected;
+				GridDataSourceControlRowDeleteEventHandler handler = this.dataSourceControlRowDeleting;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeleteEventHandler handler3 = (GridDataSourceControlRowDeleteEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.cj, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeleteEventHandler updated = (GridDataSourceControlRowDeleteEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeleteEventHandler>(ref this.dataSourceControlRowDeleting, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -893,27 +893,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowDeletedEventHandler handler2;
-				GridDataSourceControlRowDeletedEventHandler handler = this.ck;
+				GridDataSourceControlRowDeletedEventHandler expected;
+				GridDataSourceControlRowDeletedEventHandler handler = this.dataSourceControlRowDeleted;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeletedEventHandler handler3 = (GridDataSourceControlRowDeletedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeletedEventHandler updated = (GridDataSourceControlRowDeletedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.dataSourceControlRowDeleted, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowDeletedEventHandler handler2;
-				GridDataSourceControlRowDeletedEventHandler handler = this.ck;
+				GridDataSourceControlRowDeletedEventHandler expected;
+				GridDataSourceControlRowDeletedEventHandler handler = this.dataSourceControlRowDeleted;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowDeletedEventHandler handler3 = (GridDataSourceControlRowDeletedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.ck, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowDeletedEventHandler updated = (GridDataSourceControlRowDeletedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowDeletedEventHandler>(ref this.dataSourceControlRowDeleted, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -926,27 +926,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowAddingEventHandler handler2;
-				GridDataSourceControlRowAddingEventHandler handler = this.cl;
+				GridDataSourceControlRowAddingEventHandler expected;
+				GridDataSourceControlRowAddingEventHandler handler = this.dataSourceControlRowAdding;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddingEventHandler handler3 = (GridDataSourceControlRowAddingEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddingEventHandler updated = (GridDataSourceControlRowAddingEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.dataSourceControlRowAdding, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowAddingEventHandler handler2;
-				GridDataSourceControlRowAddingEventHandler handler = this.cl;
+				GridDataSourceControlRowAddingEventHandler expected;
+				GridDataSourceControlRowAddingEventHandler handler = this.dataSourceControlRowAdding;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddingEventHandler handler3 = (GridDataSourceControlRowAddingEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.cl, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddingEventHandler updated = (GridDataSourceControlRowAddingEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddingEventHandler>(ref this.dataSourceControlRowAdding, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -959,27 +959,27 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			add
 			{
-				GridDataSourceControlRowAddedEventHandler handler2;
-				GridDataSourceControlRowAddedEventHandler handler = this.cm;
+				GridDataSourceControlRowAddedEventHandler expected;
+				GridDataSourceControlRowAddedEventHandler handler = this.dataSourceControlRowAdded;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddedEventHandler handler3 = (GridDataSourceControlRowAddedEventHandler) Delegate.Combine(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddedEventHandler updated = (GridDataSourceControlRowAddedEventHandler) Delegate.Combine(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.dataSourceControlRowAdded, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 			remove
 			{
-				GridDataSourceControlRowAddedEventHandler handler2;
-				GridDataSourceControlRowAddedEventHandler handler = this.cm;
+				GridDataSourceControlRowAddedEventHandler expected;
+				GridDataSourceControlRowAddedEventHandler handler = this.dataSourceControlRowAdded;
 				do
 				{
-					handler2 = handler;
-					GridDataSourceControlRowAddedEventHandler handler3 = (GridDataSourceControlRowAddedEventHandler) Delegate.Remove(handler2, value);
-					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.cm, handler3, handler2);
+					expected = handler;
+					GridDataSourceControlRowAddedEventHandler updated = (GridDataSourceControlRowAddedEventHandler) Delegate.Remove(expected, value);
+					handler = Interlocked.CompareExchange<GridDataSourceControlRowAddedEventHandler>(ref this.dataSourceControlRowAdded, updated, expected);
 				}
-				while(!ReferenceEquals(handler, handler2));
+				while(!ReferenceEquals(handler, expected));
 			}
 		}
 
@@ -995,9 +995,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		{
 			// This raises only the handlers registered on this control. Nothing is forwarded,
 			// unlike the table events.
-			if (this.ch != null)
+			if (this.dataSourceControlRowUpdating != null)
 			{
-				this.ch(this, e);
+				this.dataSourceControlRowUpdating(this, e);
 			}
 		}
 
@@ -1008,9 +1008,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowUpdatedEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowUpdated(GridDataSourceControlRowUpdatedEventArgs e)
 		{
-			if (this.ci != null)
+			if (this.dataSourceControlRowUpdated != null)
 			{
-				this.ci(this, e);
+				this.dataSourceControlRowUpdated(this, e);
 			}
 		}
 
@@ -1021,9 +1021,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowDeleteEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowDeleting(GridDataSourceControlRowDeleteEventArgs e)
 		{
-			if (this.cj != null)
+			if (this.dataSourceControlRowDeleting != null)
 			{
-				this.cj(this, e);
+				this.dataSourceControlRowDeleting(this, e);
 			}
 		}
 
@@ -1034,9 +1034,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowDeletedEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowDeleted(GridDataSourceControlRowDeletedEventArgs e)
 		{
-			if (this.ck != null)
+			if (this.dataSourceControlRowDeleted != null)
 			{
-				this.ck(this, e);
+				this.dataSourceControlRowDeleted(this, e);
 			}
 		}
 
@@ -1047,9 +1047,9 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 		/// <param name="e">A GridDataSourceControlRowAddingEventArgs that contains the event data.</param>
 		protected virtual void OnDataSourceControlRowAdding(GridDataSourceControlRowAddingEventArgs e)
 		{
-			if (this.cl != null)
+			if (this.dataSourceControlRowAdding != null)
 			{
-				this.cl(this, e);
+				this.dataSourceControlRowAdding(this, e);
 			}
 		}
 		#endregion
