@@ -32,6 +32,6 @@ namespace Pelrobex.Utils.Log { }
 namespace Pelrobex.Utils.Retry { }
 namespace Pelrobex.Utils.Web.Mime { }
 namespace Pelrobex.Utils.Xml.Serialisation { }
-// Webservice/ErrorHandler.2.cs aliases Helper from here and never uses it: an empty class lets the alias resolve.
+// Webservice/ErrorHandler.ExceptionAndFactories.cs aliases Helper from here and never uses it: an empty class lets the alias resolve.
 namespace Pelrobex.Utils.Xml.Soap { internal static class Helper { } }
 namespace Pelrobex.Utils.Xml.XSLT { }
