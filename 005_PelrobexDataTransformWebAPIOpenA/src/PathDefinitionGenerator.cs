@@ -194,8 +194,8 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
             {
                 if (jobDef == null) return null;
                 // Only the first root transform, the one with an empty parent, is searched.
-                var userDocum = jobDef.TransformsByParent(string.Empty).FirstOrDefault();
-                var readBodyTransform = GetTransformForBodyRead(userDocum);
+                var rootTransform = jobDef.TransformsByParent(string.Empty).FirstOrDefault();
+                var readBodyTransform = GetTransformForBodyRead(rootTransform);
                 if (readBodyTransform == null) return null;
                 var generator = new RequestSchemaGenerator();
                 return generator.CreateBody(readBodyTransform);
@@ -238,8 +238,8 @@ namespace Pelrobex.Data.Transform.WebAPI.OpenAPI
             // Returns null when there is no job or no matching write transform. The caller then
             // stores a null response under the success code.
             if (jobDef == null) return null;
-            var userDocum = jobDef.TransformsByParent(string.Empty).FirstOrDefault();
-            var writeTransform = GetTransformForResponse(userDocum);
+            var rootTransform = jobDef.TransformsByParent(string.Empty).FirstOrDefault();
+            var writeTransform = GetTransformForResponse(rootTransform);
             if (writeTransform == null) return null;
             var generator = new ResponseSchemaGenerator();
             return generator.CreateBody(writeTransform);

@@ -361,9 +361,9 @@ namespace Pelrobex.Scripting.Eval.VbScript
             if (lastOffsetPos != 0)
             {
                 var value = lineOffset[lastOffsetPos];
-                for (var bubonicPlague = lastOffsetPos - 1; bubonicPlague <= newOffsetStart; bubonicPlague++)
+                for (var pos = lastOffsetPos - 1; pos <= newOffsetStart; pos++)
                 {
-                    lineOffset[bubonicPlague] = offset;
+                    lineOffset[pos] = offset;
                 }
             }
             for (int i = newOffsetStart; i < lineOffset.Length; i++)
