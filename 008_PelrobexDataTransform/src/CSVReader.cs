@@ -23,7 +23,7 @@ namespace Pelrobex.Data.Transform
             _footerRows = tfmDef.Options.GetProperty<int>(GlobalResources.XML_ATTR_FILE_READ_FTRLEN);
             _raggedRight = tfmDef.Options.GetProperty<bool>(GlobalResources.XML_ATTR_CSV_READ_RAGGED);
            
-            _delimiterCharactor = tfmDef.Options.GetProperty<string>(GlobalResources.XML_ATTR_CSV_READ_DELIMITER);
+            _delimiterCharacter = tfmDef.Options.GetProperty<string>(GlobalResources.XML_ATTR_CSV_READ_DELIMITER);
             _mappingStyle = tfmDef.Options.GetProperty<MappingStylesType>(GlobalResources.XML_ATTR_CSV_XL_READ_MAPPING_STYLE);
 
             string allowUnterminatedQuotes = tfmDef.Options.GetProperty<string>(GlobalResources.XML_ATTR_CSV_ALLOWED_UNTERMINATED_QUOTES);
@@ -214,7 +214,7 @@ namespace Pelrobex.Data.Transform
                 }
 
                 string data = _ioAdapter.FetchNextTextData();
-                string separator = _delimiterCharactor;
+                string separator = _delimiterCharacter;
 
                 if (_implementsDynamicSeparator)
                 {
@@ -372,7 +372,7 @@ namespace Pelrobex.Data.Transform
         private int _headerRows;
         private int _footerRows;
         private bool _hasFooters;
-        private string _delimiterCharactor;
+        private string _delimiterCharacter;
         private MappingStylesType _mappingStyle;
         private bool _throwOnMissingField;
         private bool _allowUnterminatedQuotes;

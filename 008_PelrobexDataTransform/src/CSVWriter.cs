@@ -52,17 +52,17 @@ namespace Pelrobex.Data.Transform
 
         public void WriteRecord(Transaction output)
         {
-            string recodeId = output.TransactionId;
+            string recordId = output.TransactionId;
 
             // Records with no exported fields have no cache entry and are silently skipped,
             // including the audit call.
-            if (!_recordCache.ContainsKey(recodeId))
+            if (!_recordCache.ContainsKey(recordId))
                 return;
 
-            WriteRecordInternal(output, recodeId);
+            WriteRecordInternal(output, recordId);
 
             if (_hasWriteCache)
-                _writeCache.SetCacheItem(recodeId, output);
+                _writeCache.SetCacheItem(recordId, output);
 
             _auditController.OnInsert(_tfmDef.TransformId, output);
         }

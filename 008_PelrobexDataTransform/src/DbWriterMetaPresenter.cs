@@ -210,11 +210,11 @@ namespace Pelrobex.Data.Transform
 
 		void AddParametersFromProcedure(SystemImport import, string procedure)
 		{
-			DataTable paramters = _connection.GetSchema("ProcedureParameters", new string[] { procedure });
+			DataTable parameters = _connection.GetSchema("ProcedureParameters", new string[] { procedure });
 
 			RecordAttributes record = new RecordAttributes(procedure, string.Empty, procedure);
 
-			foreach (DataRow param in paramters.Rows)
+			foreach (DataRow param in parameters.Rows)
 			{
 				AddFieldToRecord(record, param["PARAMETER_NAME"].ToString(), string.Empty);
 			}

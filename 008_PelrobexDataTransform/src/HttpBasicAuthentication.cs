@@ -48,8 +48,8 @@ namespace Pelrobex.Data.Transform
       // so stored changes apply at once.
       if (! string.IsNullOrEmpty(_authenticationId))
       {
-        var basicAuthentCred = GetAuthorisation(_authenticationId);
-        _authEntity = basicAuthentCred;
+        var basicAuthCred = GetAuthorisation(_authenticationId);
+        _authEntity = basicAuthCred;
       }
       SetHeaders(request, _authEntity);
       // NextHandler must already be set; the chain builder does this when another handler follows.

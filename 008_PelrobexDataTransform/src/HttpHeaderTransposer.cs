@@ -24,15 +24,15 @@ namespace Pelrobex.Data.Transform
 	internal class HttpHeaderTransposer
 	{
 		public static Dictionary<string, string> Transpose(
-		  Dictionary<string, string> wsBheaviourHeaders,
+		  Dictionary<string, string> wsBehaviourHeaders,
 		  Dictionary<string, string> requestHeaders,
 		  Transaction transaction)
 		{
 			// Without a transaction, values pass through unchanged.
-			var transposedBehaviourHeaders = wsBheaviourHeaders?.ToDictionary(
+			var transposedBehaviourHeaders = wsBehaviourHeaders?.ToDictionary(
 			  kp => kp.Key,
 			  kp => transaction != null ? TransposeWithTransaction(transaction, kp.Key, kp.Value)
-									 : wsBheaviourHeaders[kp.Key]
+									 : wsBehaviourHeaders[kp.Key]
 			) ?? new Dictionary<string, string>();
 
 			var transposedRequestHeaders = requestHeaders?.ToDictionary(
@@ -50,11 +50,11 @@ namespace Pelrobex.Data.Transform
 		/// replacements; a null replacement list is treated as empty.
 		/// </summary>
 		public static Dictionary<string, string> Transpose(
-		  Dictionary<string, string> wsBheaviourHeaders,
+		  Dictionary<string, string> wsBehaviourHeaders,
 		  Dictionary<string, string> requestHeaders,
 		  List<TransformTaskFieldReplacement> fieldReplacements)
 		{
-			var transposedBehaviourHeaders = wsBheaviourHeaders?.ToDictionary(
+			var transposedBehaviourHeaders = wsBehaviourHeaders?.ToDictionary(
 			  kp => kp.Key,
 			  kp => TransposeWithReplacements(fieldReplacements, kp.Key, kp.Value)
 			) ?? new Dictionary<string, string>();

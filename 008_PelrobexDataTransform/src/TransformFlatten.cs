@@ -43,7 +43,7 @@ namespace Pelrobex.Data.Transform
 
 		string _flattenRecordId;
 		bool _useV3Logic;
-		bool _useCarteseian;
+		bool _useCartesian;
 
 		CancellationToken _cancellationToken;
 
@@ -61,8 +61,8 @@ namespace Pelrobex.Data.Transform
 			{
 				_useV3Logic = _tfmDef.Options.GetProperty<bool>(GlobalResources.XML_ATTR_TFM_FLAT_USE_V3_OPT);
 			}
-			_useCarteseian = false;
-			_useCarteseian = _tfmDef.Options.GetProperty<bool>(GlobalResources.XML_ATTR_TFM_FLAT_JOIN_TYPE_OPT);
+			_useCartesian = false;
+			_useCartesian = _tfmDef.Options.GetProperty<bool>(GlobalResources.XML_ATTR_TFM_FLAT_JOIN_TYPE_OPT);
 			_flattenRecordId = _tfmDef.Options.GetProperty<string>(GlobalResources.XML_ATTR_TFM_FLAT_FLATTEN_TO_OPT);
 			_flattenRecDef = _tfmDef[_flattenRecordId];
 			_inputFlattenRecDef = _inputDefinition[_flattenRecordId];
@@ -194,7 +194,7 @@ namespace Pelrobex.Data.Transform
 						var tranStackCount = recordResult.Count; //Number of records being copied. 
 						// Outer-join path: a missing first child still yields one row carrying
 						// only the parent fields.
-						if (!childHasMoved && !_useCarteseian && tranStackCount == 0)
+						if (!childHasMoved && !_useCartesian && tranStackCount == 0)
 						{
 							StuffTransaction(result, inputTransaction, recordMap, false);
 						}
@@ -206,7 +206,7 @@ namespace Pelrobex.Data.Transform
 									  : new List<Transaction>();
 							// Inner join: a child with no rows removes every row built for this
 							// parent.
-							if (_useCarteseian && childResult.Count == 0)
+							if (_useCartesian && childResult.Count == 0)
 							{
 								//If no child transactions and join type is inner-joint then clear out results;
 								recordResult.Clear();
@@ -226,10 +226,10 @@ namespace Pelrobex.Data.Transform
 									{
 										int nextCount = recordCtr++ % tranStackCount;
 										Transaction stackItem = recordResult[nextCount];
-										var destintationTran = _tranFactory.CreateNewTransaction(_flattenRecDef);
-										_auditController.OnProcess(_tfmId, destintationTran);
-										stackItem.CopyTransaction(destintationTran, false);
-										recordResult.Add(destintationTran);
+										var destinationTran = _tranFactory.CreateNewTransaction(_flattenRecDef);
+										_auditController.OnProcess(_tfmId, destinationTran);
+										stackItem.CopyTransaction(destinationTran, false);
+										recordResult.Add(destinationTran);
 									}
 								}
 								recordCtr = 0;
@@ -297,10 +297,10 @@ namespace Pelrobex.Data.Transform
 
 		void StuffTransaction(List<Transaction> result, Transaction inputTransaction, RecordMap recordMap, bool auditEvent)
 		{
-			var destintationTran = _tranFactory.CreateNewTransaction(_flattenRecDef);
-			if (auditEvent) _auditController.OnProcess(_tfmId, destintationTran);
-			CopyFieldsOntoTransaction(inputTransaction, destintationTran, recordMap, null);
-			result.Add(destintationTran);
+			var destinationTran = _tranFactory.CreateNewTransaction(_flattenRecDef);
+			if (auditEvent) _auditController.OnProcess(_tfmId, destinationTran);
+			CopyFieldsOntoTransaction(inputTransaction, destinationTran, recordMap, null);
+			result.Add(destinationTran);
 		}
 
 		void ReleaseDeletedNodes()
@@ -333,7 +333,7 @@ namespace Pelrobex.Data.Transform
 			// For inner join or V3, only records that supply fields to the flat record get a map,
 			// with the target record always first; otherwise every input record gets one, even
 			// with no fields.
-			if (_useCarteseian || _useV3Logic)
+			if (_useCartesian || _useV3Logic)
 			{
 				recordIdList = flattenDef
 					 .GroupBy(fldDef => fldDef.AttributeByName(GlobalResources.XML_GENERIC_IMPORT_ID_ATTR))

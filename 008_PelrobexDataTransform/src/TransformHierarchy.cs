@@ -106,13 +106,13 @@ namespace Pelrobex.Data.Transform
 			{
 				_cancellationToken.ThrowIfCancellationRequested();
 
-				var currentTranasction = _inputSelector.Item;
-				var context = currentTranasction.Context;
+				var currentTransaction = _inputSelector.Item;
+				var context = currentTransaction.Context;
 				// Stores a running 1-based count of parent transactions read so far on each
 				// context.
 				context.AdditionalContext = ++batchedIterations;
 
-				var data = currentTranasction.Data;
+				var data = currentTransaction.Data;
 				var parentRecordToHierarchise = data.SelectSingleNode(hashCodeColumn);
 
 				MakeHierarchyFromContext(data, parentRecordToHierarchise, context);
@@ -263,7 +263,7 @@ namespace Pelrobex.Data.Transform
 			var transformRecord = _tfmDef[_makeToHeirarchyTranId];
 			AddRecordMap(transformRecord);
 			AddRecordMapRecursive(transformRecord);
-			CacheFldsUsedInHeirarchies();
+			CacheFldsUsedInHierarchies();
 		}
 
 		private void AddRecordMapRecursive(TransformRecordDefinition parentRecDef)
@@ -291,22 +291,22 @@ namespace Pelrobex.Data.Transform
 			_recordMap.Add(plc);
 		}
 
-		private void CacheFldsUsedInHeirarchies()
+		private void CacheFldsUsedInHierarchies()
 		{
-			List<string> fldsAcrossHeirarchies = new List<string>();
+			List<string> fldsAcrossHierarchies = new List<string>();
 			foreach (var rec in _recordMap)
 			{
 				// Union keeps first-seen order and drops duplicates, so a field shared by several
 				// records is read once.
-				fldsAcrossHeirarchies = fldsAcrossHeirarchies.Union(rec.InputFields).ToList();
+				fldsAcrossHierarchies = fldsAcrossHierarchies.Union(rec.InputFields).ToList();
 			}
 
 			// Reorders the union into input-field order and drops names the input record lacks;
 			// e.g. union [B, A] over input fields [A, B, C] gives [A, B].
-			fldsAcrossHeirarchies = _inputDefinition[_makeToHeirarchyTranId]
+			fldsAcrossHierarchies = _inputDefinition[_makeToHeirarchyTranId]
 				.Select(i => new
 				{
-					ComparerIndex = fldsAcrossHeirarchies.IndexOf(i.Name),
+					ComparerIndex = fldsAcrossHierarchies.IndexOf(i.Name),
 					Name = i.Name
 				}).Where(x => x.ComparerIndex != -1)
 				.OrderBy(x => x.ComparerIndex == -1 ? 1 : 0) //insertions to the end, to user fields left aligned 
@@ -316,10 +316,10 @@ namespace Pelrobex.Data.Transform
 			{
 				// Each record's fields map to indexes in the shared row, e.g. [B] against [A, B]
 				// gives [1].
-				rec.InputFieldPositions = rec.InputFields.Select(inputFld => fldsAcrossHeirarchies.IndexOf(inputFld)).ToArray();
+				rec.InputFieldPositions = rec.InputFields.Select(inputFld => fldsAcrossHierarchies.IndexOf(inputFld)).ToArray();
 			}
 
-			_inputTransactionAccessMapId = _inputFactory.CreateAccessStrategy(_makeToHeirarchyTranId, fldsAcrossHeirarchies);
+			_inputTransactionAccessMapId = _inputFactory.CreateAccessStrategy(_makeToHeirarchyTranId, fldsAcrossHierarchies);
 		}
 
 		private void SetOptions()

@@ -100,15 +100,15 @@ namespace Pelrobex.Data.Transform
             }
         }
 
-        private async Task RunProcess(Command commmand)
+        private async Task RunProcess(Command command)
         {
             try
             {
                 ProcessStartInfo startInfo = new ProcessStartInfo
                 {
-                    FileName = commmand.Path,
+                    FileName = command.Path,
                     WorkingDirectory = this._workingDirectory,
-                    Arguments = commmand.Arguments,
+                    Arguments = command.Arguments,
                 };
                 if (this._runAsUser)
                 {
@@ -134,7 +134,7 @@ namespace Pelrobex.Data.Transform
                 if (this._tfmDef.AuditDefinition.ReportWarnings && procResults.ExitCode != 0)
                 {
                     string stdErr = string.Join(Environment.NewLine, procResults.StandardError);
-                    string errorReason = string.IsNullOrEmpty (stdErr) ? string.Format(TransformRsrc.TASK_PROCESS_UNKNOWN_RESULT, procResults.ExitCode, commmand) : string.Format(TransformRsrc.TASK_PROCESS_ERROR_RESULT, procResults.ExitCode, commmand, stdErr);
+                    string errorReason = string.IsNullOrEmpty (stdErr) ? string.Format(TransformRsrc.TASK_PROCESS_UNKNOWN_RESULT, procResults.ExitCode, command) : string.Format(TransformRsrc.TASK_PROCESS_ERROR_RESULT, procResults.ExitCode, command, stdErr);
                     List<ErrorEntry> logErrorEntries = new List<ErrorEntry>
                     {
                         new ErrorEntry
@@ -154,7 +154,7 @@ namespace Pelrobex.Data.Transform
             }
             catch (Exception ex)
             {
-                string errorReason = string.Format(TransformRsrc.TASK_PROCESS_COULD_NOT_LAUNCH, commmand.ToString(), Environment.NewLine, ex.Message);
+                string errorReason = string.Format(TransformRsrc.TASK_PROCESS_COULD_NOT_LAUNCH, command.ToString(), Environment.NewLine, ex.Message);
                 // Other error actions fall through, so the failure is silently dropped.
                 switch (this._tfmDef.AuditDefinition.ErrorAction)
                 {

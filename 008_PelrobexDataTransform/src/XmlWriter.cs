@@ -514,8 +514,8 @@ namespace Pelrobex.Data.Transform
             // the parent of the committed record.
             if (string.IsNullOrEmpty(_commitTransaction))
             {
-                var topTransacton = new TransactionIterator(transaction.Data.ParentNode, _tfmDef, configurationServices);
-                _textualRewriter.RewriteValues(_tfmDef, data, topTransacton);
+                var topTransaction = new TransactionIterator(transaction.Data.ParentNode, _tfmDef, configurationServices);
+                _textualRewriter.RewriteValues(_tfmDef, data, topTransaction);
             }
             else
             {
@@ -525,8 +525,8 @@ namespace Pelrobex.Data.Transform
         protected virtual void RewriteValuesOntoTransaction(string data, Transaction transaction, TransactionIterator.IteratorState state, Utils.Services.ConfigurationServices configurationServices)
         {
             // The iterator is rebuilt from the caller's state rather than from the transaction.
-            var topTransacton = new TransactionIterator(state, configurationServices);
-            _textualRewriter.RewriteValues(_tfmDef, data, topTransacton);
+            var topTransaction = new TransactionIterator(state, configurationServices);
+            _textualRewriter.RewriteValues(_tfmDef, data, topTransaction);
         }
         private void RewriteValuesOntoTransaction(byte[] data, Transaction transaction, Utils.Services.ConfigurationServices configurationServices)
         {

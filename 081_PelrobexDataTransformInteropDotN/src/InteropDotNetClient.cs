@@ -57,14 +57,14 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
         {
             if (_runInTestMode)
             {
-                RunIntegationTest(transactionIterator, auditController);
+                RunIntegrationTest(transactionIterator, auditController);
                 return;
             }
 
             _transformProcess.Process(transactionIterator, auditController);
         }
 
-        private void RunIntegationTest(InteropThunk.TransactionIterator transactionIterator, TransformAuditThunker auditController)
+        private void RunIntegrationTest(InteropThunk.TransactionIterator transactionIterator, TransformAuditThunker auditController)
         {
             // Rewinds the iterator so a repeated run sees every transaction from the start.
             transactionIterator.MoveFirst();
@@ -86,8 +86,8 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
                 // trimming.
                 foreach (var fieldName in transaction.FieldNames())
                 {
-                    var trimedName = fieldName.Trim();
-                    if (!transaction.HasFieldAndSet(ref trimedName))
+                    var trimmedName = fieldName.Trim();
+                    if (!transaction.HasFieldAndSet(ref trimmedName))
                     {
                         continue;
                     }
@@ -96,15 +96,15 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
                     var value = transaction.GetFieldValues(ref name) as string;
                     // A set field named "RaiseError" throws with its value as message, to exercise
                     // the engine's error path.
-                    if (trimedName.ToString() == "RaiseError")
+                    if (trimmedName.ToString() == "RaiseError")
                     {
                         throw new System.Exception(value);
                     }
 
                     // Each value becomes e.g. "Field Qty - Value 5", so the output shows which
                     // field each value came from.
-                    object tempVal = $"Field {trimedName} - Value {value}";
-                    transaction.SetFieldValue(ref trimedName, ref tempVal);
+                    object tempVal = $"Field {trimmedName} - Value {value}";
+                    transaction.SetFieldValue(ref trimmedName, ref tempVal);
                 }
 
                 auditController.OnInsert(ref transformId,

@@ -72,7 +72,7 @@ namespace Pelrobex.Data.Transform.Webservices
                     break;
 
                 case ContentType.JSON:
-                    FormatSONResponse(sb, response);
+                    FormatJSONResponse(sb, response);
                     break;
 
                 case ContentType.Xml:
@@ -83,7 +83,7 @@ namespace Pelrobex.Data.Transform.Webservices
             return new WebserviceException<W>(sb.ToString(), ex.WebStatus, ex.Response);
         }
 
-        private void FormatSONResponse(StringBuilder sb, string response)
+        private void FormatJSONResponse(StringBuilder sb, string response)
         {
             try
             {

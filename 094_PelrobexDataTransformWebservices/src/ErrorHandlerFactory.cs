@@ -36,9 +36,9 @@ namespace Pelrobex.Data.Transform.Webservices
 
         private IHttpExecuteHandler CreateAddNewHandler(WebBehaviourDto wsBehaviour)
         {
-            IHttpExecuteHandler errorHanlder = new ErrorHandler(wsBehaviour);
-            _traceCache.Add(wsBehaviour.BehaviourId, errorHanlder);
-            return errorHanlder;
+            IHttpExecuteHandler errorHandler = new ErrorHandler(wsBehaviour);
+            _traceCache.Add(wsBehaviour.BehaviourId, errorHandler);
+            return errorHandler;
         }
     }
 }

@@ -29,13 +29,13 @@ namespace Pelrobex.Data.Transform.Webservices
 
     public class HttpHeaderTransposer
     {
-        public static Dictionary<string, string> Transpose(Dictionary<string, string> wsBheaviourHeaders,
+        public static Dictionary<string, string> Transpose(Dictionary<string, string> wsBehaviourHeaders,
             Dictionary<string, string> requestHeaders,
             Transaction transaction)
         {
             // With no transaction, values are copied as they are. A null dictionary becomes empty
             // so the merge always has two inputs.
-            var transposedBehaviourHeaders = wsBheaviourHeaders?.ToDictionary(kp => kp.Key, kp => transaction == null ? wsBheaviourHeaders[kp.Key] : TransposeWithTransaction(transaction, kp.Key, kp.Value))
+            var transposedBehaviourHeaders = wsBehaviourHeaders?.ToDictionary(kp => kp.Key, kp => transaction == null ? wsBehaviourHeaders[kp.Key] : TransposeWithTransaction(transaction, kp.Key, kp.Value))
                                       ?? new Dictionary<string, string>();
 
             var transposedRequestHeaders = requestHeaders?.ToDictionary(kp => kp.Key, kp => transaction == null ? requestHeaders[kp.Key] : TransposeWithTransaction(transaction, kp.Key, kp.Value))
@@ -44,13 +44,13 @@ namespace Pelrobex.Data.Transform.Webservices
             return GroupTransposedHeaders(transposedBehaviourHeaders, transposedRequestHeaders);
         }
 
-        public static Dictionary<string, string> Transpose(Dictionary<string, string> wsBheaviourHeaders,
+        public static Dictionary<string, string> Transpose(Dictionary<string, string> wsBehaviourHeaders,
             Dictionary<string, string> requestHeaders,
             List<TransformTaskFieldReplacement> fieldReplacements)
         {
             // A null replacement list is passed on as an empty list, so templates are still
             // processed.
-            var transposedBehaviourHeaders = wsBheaviourHeaders?.ToDictionary(kp => kp.Key, kp => TransposeWithReplacements(fieldReplacements, kp.Key, kp.Value))
+            var transposedBehaviourHeaders = wsBehaviourHeaders?.ToDictionary(kp => kp.Key, kp => TransposeWithReplacements(fieldReplacements, kp.Key, kp.Value))
                                              ?? new Dictionary<string, string>();
 
             var transposedRequestHeaders = requestHeaders?.ToDictionary(kp => kp.Key, kp => TransposeWithReplacements(fieldReplacements, kp.Key, kp.Value))

@@ -14,7 +14,7 @@ namespace Pelrobex.Data.Transform.Webservices
     /// </summary>
     public class JSONResponsePageRequest : IPagingHandler
     {
-        private PagingSettings _pagingettings;
+        private PagingSettings _pagingSettings;
         private WebBehaviourDto _webserviceBehaviour;
 
         public void Initialise(PagingSettings pagingSettings, WebBehaviourDto webserviceBehaviour)
@@ -26,7 +26,7 @@ namespace Pelrobex.Data.Transform.Webservices
                 WebservicesRsrc.HTTP_PAGE_RESPONSE_INVALID_BASE_URL_EXCEPTION, webserviceBehaviour.BaseUrl,
                 webserviceBehaviour.BehaviourId);
 
-            _pagingettings = pagingSettings;
+            _pagingSettings = pagingSettings;
             _webserviceBehaviour = webserviceBehaviour;
         }
 
@@ -55,7 +55,7 @@ namespace Pelrobex.Data.Transform.Webservices
                 // Paging ends unless a non-empty link is found. A missing property, a null value
                 // or an empty string all stop it.
                 endOfRequest = true;
-                JProperty token = JSONParser.GetToken(response.Value.ToString(), _pagingettings.PagePath) as JProperty;
+                JProperty token = JSONParser.GetToken(response.Value.ToString(), _pagingSettings.PagePath) as JProperty;
                 if (token != null)
                 {
                     nextUrl = JSONHelper.ValueFromProperty(token)?.ToString();
@@ -77,7 +77,7 @@ namespace Pelrobex.Data.Transform.Webservices
         {
             try
             {
-                new JSONParser().Parse(_pagingettings.PagePath);
+                new JSONParser().Parse(_pagingSettings.PagePath);
                 return true;
             }
             catch

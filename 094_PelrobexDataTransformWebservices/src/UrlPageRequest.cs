@@ -92,15 +92,15 @@ namespace Pelrobex.Data.Transform.Webservices
         /// <summary>
         /// Replaces an existing parameter in place, or appends a new one.
         /// </summary>
-        private void SetParameter(NameValueCollection query, string parameterName, string parmaterValue )
+        private void SetParameter(NameValueCollection query, string parameterName, string parameterValue )
         {
             if( query[parameterName] != null )
             {
-                query[parameterName] = parmaterValue;
+                query[parameterName] = parameterValue;
             }
             else
             {
-                query.Add( parameterName, parmaterValue ) ;
+                query.Add( parameterName, parameterValue ) ;
             }
         }
     }

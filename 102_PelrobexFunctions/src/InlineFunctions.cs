@@ -42,7 +42,7 @@ namespace Pelrobex.Functions
     {
         public InlineFunctions(Pelrobex.Data.Transform.ITransformAuditController auditController,
             Pelrobex.Data.Transform.Webservices.HttpConnection httpConnection,
-            IVbScriptEvaluatorFactory scriptEvaulatorFactory,
+            IVbScriptEvaluatorFactory scriptEvaluatorFactory,
             IMediator mediator,
             ICustomConnectorLookup customConnectorLookup,
             ConfigurationServices configurationServices,
@@ -50,7 +50,7 @@ namespace Pelrobex.Functions
         {
             _auditController = auditController;
             _httpConnection = httpConnection;
-            _scriptEvaulatorFactory = scriptEvaulatorFactory;
+            _scriptEvaluatorFactory = scriptEvaluatorFactory;
             _mediator = mediator;
             _customConnectorLookup = customConnectorLookup;
             _fileSystem = configurationServices.FileSystem;
@@ -61,7 +61,7 @@ namespace Pelrobex.Functions
             // actually uses them.
             _counterFactory = new Lazy<CounterFactory>(() => new CounterFactory(
                 _mediator,
-                _scriptEvaulatorFactory.Get(VBScriptOptions.DefaultOptions)
+                _scriptEvaluatorFactory.Get(VBScriptOptions.DefaultOptions)
                 ));
 
             _webserviceLookupFactory = new Lazy<Pelrobex.Data.Transform.Lookup.WebserviceLookupFactory>(() => new Pelrobex.Data.Transform.Lookup.WebserviceLookupFactory(_mediator));
@@ -115,7 +115,7 @@ namespace Pelrobex.Functions
         private Transaction _transaction;
         private Pelrobex.Data.Transform.ITransformAuditController _auditController;
         private readonly Pelrobex.Data.Transform.Webservices.HttpConnection _httpConnection;
-        private readonly IVbScriptEvaluatorFactory _scriptEvaulatorFactory;
+        private readonly IVbScriptEvaluatorFactory _scriptEvaluatorFactory;
         private readonly IMediator _mediator;
         private readonly ICustomConnectorLookup _customConnectorLookup;
         private readonly Lazy<CounterFactory> _counterFactory;

@@ -56,7 +56,7 @@ namespace Pelrobex.Data.Transform.Connectors
                     {
                         // Check Global Connectors - Always make a new instance
                         _objects.Remove(existing);
-                        DiposePoolItem(existing);
+                        DisposePoolItem(existing);
                         existing.Item = ConnectorLoadDelegateHandler.Load(_connectorLoadDelegate, tfmDef, systemConnectorDTO, designMode);
                     }
                     else
@@ -82,7 +82,7 @@ namespace Pelrobex.Data.Transform.Connectors
                 {
                     var last = _objects[leaseCount - 1];
                     _objects.RemoveAt(leaseCount - 1);
-                    DiposePoolItem(last);
+                    DisposePoolItem(last);
                 }
 
                 return newPoolItem;
@@ -113,7 +113,7 @@ namespace Pelrobex.Data.Transform.Connectors
             _semaphore.Release();
         }
 
-        private void DiposePoolItem(ConnectorObjectPoolItem<T> poolItem)
+        private void DisposePoolItem(ConnectorObjectPoolItem<T> poolItem)
         {
             // Only disposable items are cleared; others stay in the item.
             if (poolItem.Item is IDisposable disposableLease)
@@ -143,7 +143,7 @@ namespace Pelrobex.Data.Transform.Connectors
                 {
                     foreach (var item in _objects)
                     {
-                        DiposePoolItem(item);
+                        DisposePoolItem(item);
                     }
                 }
             }

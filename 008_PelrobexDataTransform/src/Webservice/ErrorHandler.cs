@@ -87,7 +87,7 @@ namespace Pelrobex.Data.Transform.Webservice
 					break;
 
 				case ContentType.JSON:
-					FormatSONResponse(errorBuilder, response);
+					FormatJSONResponse(errorBuilder, response);
 					break;
 
 				case ContentType.Xml:
@@ -98,7 +98,7 @@ namespace Pelrobex.Data.Transform.Webservice
 			return new WebserviceException<W>(errorBuilder.ToString(), ex.WebStatus, ex.Response);
 		}
 
-		private void FormatSONResponse(StringBuilder sb, string response)
+		private void FormatJSONResponse(StringBuilder sb, string response)
 		{
 			try
 			{

@@ -17,7 +17,7 @@ namespace Pelrobex.Data.Transform.Webservice
     public class JSONResponsePageRequest : IPagingHandler
     {
         #region "Member Data"
-        PagingSettings _pagingettings;
+        PagingSettings _pagingSettings;
         WebserviceBehaviour _webserviceBehaviour;
         #endregion
 
@@ -30,7 +30,7 @@ namespace Pelrobex.Data.Transform.Webservice
             ExceptionExtensions.Check<InvalidPagingPropertyException>(!string.IsNullOrEmpty(pagingSettings.PagePath), TransformRsrc.HTTP_PAGE_REPONSE_NO_PATH_EXCEPTION, webserviceBehaviour.BehaviourId);
             ExceptionExtensions.Check<InvalidPagingPropertyException>(UriUtility.IsBaseURL(webserviceBehaviour.BaseUrl), TransformRsrc.HTTP_PAGE_RESPONSE_INVALID_BASE_URL_EXCEPTION, webserviceBehaviour.BaseUrl, webserviceBehaviour.BehaviourId);
 
-            _pagingettings = pagingSettings;
+            _pagingSettings = pagingSettings;
             _webserviceBehaviour = webserviceBehaviour;
         }
 
@@ -53,7 +53,7 @@ namespace Pelrobex.Data.Transform.Webservice
                 // match that is not a property, ends paging.
                 endOfRequest = true;
                 // The response text is parsed again here on every page.
-                JProperty jProp = JSONParser.GetToken(response.Value.ToString(), _pagingettings.PagePath) as JProperty;
+                JProperty jProp = JSONParser.GetToken(response.Value.ToString(), _pagingSettings.PagePath) as JProperty;
                 if (jProp != null)
                 {
                     nextPath = JSONHelper.ValueFromProperty(jProp)?.ToString();
@@ -81,7 +81,7 @@ namespace Pelrobex.Data.Transform.Webservice
             {
                 JSONParser parser = new JSONParser();
                 // The path is parsed only to validate it, and the result is discarded.
-                parser.Parse(_pagingettings.PagePath);
+                parser.Parse(_pagingSettings.PagePath);
             }
             catch (JSONPathParseException)
             {

@@ -75,15 +75,15 @@ namespace Pelrobex.Data.Transform.Webservice
         //
         // Private Methods
         //
-        void SetParameter(System.Collections.Specialized.NameValueCollection query, string parameterName, string parmaterValue)
+        void SetParameter(System.Collections.Specialized.NameValueCollection query, string parameterName, string parameterValue)
         {
             if(query[parameterName] != null)
             {
-                query[parameterName] = parmaterValue;
+                query[parameterName] = parameterValue;
             }
             else
             {
-                query.Add(parameterName, parmaterValue);
+                query.Add(parameterName, parameterValue);
             }
         }
         class ParsedUri

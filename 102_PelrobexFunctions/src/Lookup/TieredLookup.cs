@@ -126,12 +126,12 @@ namespace Pelrobex.Functions.Lookup
                     // Permutation 0 is all false, which is the exact query already run, so the
                     // loop starts at 1. With two catch-all keys the order is [F,T], [T,F], [T,T]:
                     // the last catch-all key is wildcarded first, then the earlier one, then both.
-                    var catchAllPermuations = GeneratePermutationsForCatchAll(allowAllKeys.Length);
+                    var catchAllPermutations = GeneratePermutationsForCatchAll(allowAllKeys.Length);
                     //we handled the 0 case above
                     //this handles the alias AllowAll case.
-                    for (int permutationIdx = 1; permutationIdx < catchAllPermuations.Length; permutationIdx++)
+                    for (int permutationIdx = 1; permutationIdx < catchAllPermutations.Length; permutationIdx++)
                     {
-                        var permutation = catchAllPermuations[permutationIdx];
+                        var permutation = catchAllPermutations[permutationIdx];
                         // Each attempt works on fresh parameter objects, so a "*" set for one
                         // permutation does not carry into the next.
                         var parameters = CopyParameters(lookupKeyQueryParameters);

@@ -68,18 +68,18 @@ public class CodeEmitter
         {
             // Builds the version resource from the assembly attributes, so the title and version
             // inserted above show up in the file's properties.
-            using var win32Resoures = compilation.CreateDefaultWin32Resources(true, false, null, null);
+            using var win32Resources = compilation.CreateDefaultWin32Resources(true, false, null, null);
             // FileMode.Create truncates an existing file, so a failed compile still leaves that
             // file overwritten.
             using var stream        = fileSystem.FileStream.New(filePath, FileMode.Create);
             if (emitPdb)
             {
                 var emitOptions = new EmitOptions(false, DebugInformationFormat.Embedded);
-                result = compilation.Emit(peStream: stream, win32Resources: win32Resoures, options: emitOptions);
+                result = compilation.Emit(peStream: stream, win32Resources: win32Resources, options: emitOptions);
             }
             else
             {
-                result = compilation.Emit(peStream: stream, win32Resources: win32Resoures);
+                result = compilation.Emit(peStream: stream, win32Resources: win32Resources);
             }
         }
         catch (Exception e)
