@@ -345,8 +345,7 @@ namespace Pelrobex.Data.Transform
     {
       try
       {
-        var result = cmd.SelectCmd.ExecuteCommand(_database.Connection as DbConnection, transaction, _transaction);
-        return result;
+        return cmd.SelectCmd.ExecuteCommand(_database.Connection as DbConnection, transaction, _transaction);
       }
       catch (Exception ex)
       {

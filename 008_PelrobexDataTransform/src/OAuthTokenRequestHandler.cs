@@ -93,8 +93,7 @@ namespace Pelrobex.Data.Transform
         /// </summary>
         private static string DescribeRequest(RestRequest request, OAuth auth)
         {
-            var describeString = string.Empty + DescribeMethod(request, auth) + DescribeHeaders(request) + DescribeBody(request);
-            return describeString;
+            return string.Empty + DescribeMethod(request, auth) + DescribeHeaders(request) + DescribeBody(request);
         }
 
         private static string DescribeMethod(RestRequest request, OAuth auth)

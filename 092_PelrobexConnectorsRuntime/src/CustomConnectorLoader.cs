@@ -327,9 +327,7 @@ namespace Pelrobex.Connectors.Runtime
             // Unlike LoadAddin, this method does not log load failures; any exception goes
             // straight to the caller.
             IConnectorByRuntimeLoader connectorByRuntimeLoader = _connectorByRuntimeLoaderFactory.CreateLoader(connectorFileName);
-            AssemblyConnectorModel model = connectorByRuntimeLoader.LoadAddin(true);
-
-            return model;
+            return connectorByRuntimeLoader.LoadAddin(true);
         }
 
         /// <summary>

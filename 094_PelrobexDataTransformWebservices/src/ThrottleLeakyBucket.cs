@@ -78,8 +78,7 @@ namespace Pelrobex.Data.Transform.Webservices
                 try
                 {
                     _throttle.RegisterAction();
-                    var response = NextHandler.OnRequest(request, transformId);
-                    return response;
+                    return NextHandler.OnRequest(request, transformId);
                 }
                 catch (WebserviceException<W> ex)
                 {

@@ -89,8 +89,7 @@ namespace Pelrobex.Connectors.MetaPresenterInterop
 			{
 				var connectorBitmap = GetMetaExtender(isReader, assembly).ConnectorBitmap;
 				var converter = new ImageConverter();
-				var b = (byte[])converter.ConvertTo(connectorBitmap, typeof(byte[]));
-				return b;
+				return (byte[])converter.ConvertTo(connectorBitmap, typeof(byte[]));
 			}
 			catch (Exception ex)
 			{

@@ -101,9 +101,7 @@ namespace Pelrobex.Data.Interop45
 			// literal within the filter.
 			string quote = systemConnectorId != null && systemConnectorId.Contains("'") ? "\"" : "'";
 			TransactionSelector dynSelector = this.CreateTransactionSelector(GlobalResources.SYS_CONNECT_DYN_COMPANY_FLD + " = " + quote + systemConnectorId + quote);
-			TransactionIterator iterator = dynSelector.Iterator;
-
-			return iterator;
+			return dynSelector.Iterator;
 		}
 
 		#endregion

@@ -57,8 +57,7 @@ namespace Pelrobex.Data.Transform.IOControllers
             get
             {
                 // The only field exposed is the full path of the file last read.
-                var result = new List<string> { GlobalResources.TFM_READ_INPUT_FILE_REPLACEMENT };
-                return result;
+                return new List<string> { GlobalResources.TFM_READ_INPUT_FILE_REPLACEMENT };
             }
         }
 

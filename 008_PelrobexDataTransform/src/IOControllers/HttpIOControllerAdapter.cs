@@ -590,13 +590,11 @@ namespace Pelrobex.Data.Transform.IOControllers
 
             if (Replacements != null)
             {
-                var retVal = TransformTaskListGenerator.TransformString(url, null, Replacements);
-                return retVal;
+                return TransformTaskListGenerator.TransformString(url, null, Replacements);
             }
             else if (ParentTransaction != null)
             {
-                var retval = TransformTaskListGenerator.TransformString(url, ParentTransaction);
-                return retval;
+                return TransformTaskListGenerator.TransformString(url, ParentTransaction);
             }
 
             // Reached only when neither context is set. GetNextFetchUrl always sets one before

@@ -100,8 +100,7 @@ namespace Pelrobex.Data.Transform.OAuth2
         /// <returns>A new rest request.</returns>
         private RestRequest GetHttpRequest(OAuth auth)
         {
-            var request = new RestRequest(Method.GET);
-            return request;
+            return new RestRequest(Method.GET);
             
         }
         /// <summary>

@@ -46,9 +46,7 @@ namespace Pelrobex.Data.Transform.HttpListener.Handlers
             // limit to cover them.
             HttpContext.Current.Server.ScriptTimeout = timeout;
 
-            var response = await base.SendAsync(request, cancellationToken);
-
-            return response;
+            return await base.SendAsync(request, cancellationToken);
         }
 
         /// <summary>

@@ -25,9 +25,7 @@ namespace Pelrobex.Data.Transform.HttpListener.Transform
         {           
             // The send is not awaited, so it must finish queuing before the reply can arrive.
             _queueClient.Send(httpListenerContext, httpListenerContext.HttpListenerEndpoint.JobId);
-            IHttpListenerContext<string> context = await _queueClient.GetReplyMessage(httpListenerContext.HttpListenerEndpoint.JobId);
-
-            return context;
+            return await _queueClient.GetReplyMessage(httpListenerContext.HttpListenerEndpoint.JobId);
         }
 
         public void Dispose()

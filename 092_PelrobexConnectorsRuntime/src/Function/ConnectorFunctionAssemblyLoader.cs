@@ -30,8 +30,7 @@ namespace Pelrobex.Connectors.Runtime.Function
                     if (ObjectLoaderProvider.IsAssignable<IConnectorFunctions>(exportedType))
                     {
                         var objectLoaderProvider = new ObjectLoaderProvider(configurationServices);
-                        var connectorFunctions = objectLoaderProvider.LoadObject<IConnectorFunctions>( asm, exportedType.FullName );
-                        return connectorFunctions;
+                        return objectLoaderProvider.LoadObject<IConnectorFunctions>( asm, exportedType.FullName );
                     }
                 }
             }

@@ -118,9 +118,7 @@ namespace Pelrobex.Data.Transform.Webservices.OAuth2
             if (auth == null)
                 throw new ArgumentNullException(nameof(auth));
 
-            string text = string.Empty;
-
-            return text;
+            return string.Empty;
         }
     }
 }

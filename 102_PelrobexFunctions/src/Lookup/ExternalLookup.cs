@@ -120,8 +120,7 @@ namespace Pelrobex.Functions.Lookup
             CheckContextualDatabase(connectionContext);
          }
 
-         DbDataReader reader = ExecuteQuery(whereVals, whereClauseOverride, false, connectionContext);
-         return reader;
+         return ExecuteQuery(whereVals, whereClauseOverride, false, connectionContext);
       }
 
       public object LookupScalar(string returnField, object[] whereVals, string whereClauseOverride, bool mustReturnValue, object[] connectionContext)
@@ -369,8 +368,7 @@ namespace Pelrobex.Functions.Lookup
          }
          else if (result is decimal resultDecimal)
          {
-            double resultDouble = System.Convert.ToDouble(resultDecimal);
-            return resultDouble;
+            return System.Convert.ToDouble(resultDecimal);
          }
 
          return result;

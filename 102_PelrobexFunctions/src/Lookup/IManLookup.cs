@@ -79,8 +79,7 @@ namespace Pelrobex.Functions.Lookup
             whereClauseOverride = string.Format(SQL_WHERE_FMT, _lookupDto.InternalLookupTable);
          }
 
-         DbDataReader reader = ExecuteQuery(whereVals, whereClauseOverride, false);
-         return reader;
+         return ExecuteQuery(whereVals, whereClauseOverride, false);
       }
 
       public object LookupScalar(string returnField, object[] whereVals, string whereClauseOverride, bool mustReturnValue, object[] connectionContext)
@@ -212,8 +211,7 @@ namespace Pelrobex.Functions.Lookup
          else if (result is decimal)
          {
             decimal resultDecimal = (decimal)result;
-            double resultDouble = System.Convert.ToDouble(resultDecimal);
-            return resultDouble;
+            return System.Convert.ToDouble(resultDecimal);
          }
 
          return result;

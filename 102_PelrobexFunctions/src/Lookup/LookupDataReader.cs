@@ -68,8 +68,7 @@ namespace Pelrobex.Functions.Lookup {
                 //launch statement and return a datadreader throuh the sql connection
                 _conn.Open();
 
-                IDataReader ret = _command.ExecuteReader(CommandBehavior.CloseConnection);
-                return ret;
+                return _command.ExecuteReader(CommandBehavior.CloseConnection);
             }
         }
         
