@@ -1569,7 +1569,7 @@ namespace Pelrobex.Scripting.Eval.VbScript.RuntimeSupport
 
             // The +7 keeps the value non-negative. With Monday first (index 1), a Sunday (0) gives
             // (0 - 1 + 7) % 7 + 1 = 7.
-            return ((int)date.DayOfWeek - firstIndex + 7) % 7 + 1;
+            return ((int)date.DayOfWeek - firstIndex + DAYS_IN_WEEK) % DAYS_IN_WEEK + 1;
         }
 
         private static int WeekOfYear(DateTime date, int firstDayOfWeek, int firstWeekOfYear)
@@ -1595,7 +1595,7 @@ namespace Pelrobex.Scripting.Eval.VbScript.RuntimeSupport
                 return week;
             }
 
-            int firstDayIndex = ((int)date.DayOfWeek - (int)ResolveFirstDay(firstDayOfWeek) + 7) % 7;
+            int firstDayIndex = ((int)date.DayOfWeek - (int)ResolveFirstDay(firstDayOfWeek) + DAYS_IN_WEEK) % DAYS_IN_WEEK;
             // This counts the remaining days of the year plus the week's offset. Fewer than four
             // such days means the week's majority falls in January, so it is reported as week 1.
             int daysIntoNextYear = (new DateTime(date.Year, 12, 31) - date.Date).Days + firstDayIndex + 1;

@@ -21,7 +21,7 @@ namespace Pelrobex.Connectors.Runtime.Function
   public class FunctionRuntime : IDisposable
   {
     /// <summary>
-    /// The per-assembly cache size is set by the literal in FunctionListItem, not by this constant.
+    /// The per-assembly cache size that FunctionListItem gives instancing models other than Single.
     /// </summary>
     private const int MAX_INSTANCES = 6;
     private VBScriptEsqueValueRetriever? _valRetriever = null;
@@ -38,7 +38,7 @@ namespace Pelrobex.Connectors.Runtime.Function
         this.Assembly = assembly;
         // A connector with Single instancing keeps one live instance, so a second connection ejects and
         // disposes the first; any other model keeps up to six.
-        int num = this.InstancingModel == ConnectorFunctionInstancing.Single ? 1 : 6;
+        int num = this.InstancingModel == ConnectorFunctionInstancing.Single ? 1 : MAX_INSTANCES;
         this.ConnectorInstances = new LRUCache<string, FunctionRuntime.FunctionAggregate>(num);
         // Ejection disposes the connector object, so an instance taken from the cache must not be
         // held after a later Add can push it out.
