@@ -126,7 +126,7 @@ namespace Pelrobex.Data.Transform.InteropDotNetClient
 
             try
             {
-                loadObject = (T) ObjectLoader.LoadObject<T>(assembly, typeName, parameters);
+                loadObject = ObjectLoader.LoadObject<T>(assembly, typeName, parameters);
             }
             catch (Exception e)
             {
