@@ -144,7 +144,7 @@ namespace Pelrobex.Data.Transform
             // null key and an empty key are treated as the same.
             TransactionKey guid = new TransactionKey()
             {
-                Key = Array.ConvertAll<Object, String>((Object[])transactionToInsert.BulkGetValue(cacheItem.AccessId), i => i == null ? String.Empty : i.ToString()),
+                Key = Array.ConvertAll<Object, String>(transactionToInsert.BulkGetValue(cacheItem.AccessId), i => i == null ? String.Empty : i.ToString()),
                 Transaction = transactionToInsert
             };
 

@@ -137,7 +137,7 @@ namespace Pelrobex.Data.Transform
             iterator.MoveFirst();
             while (iterator.Read())
             {
-                if (((object)iterator.Item().GetValue(fieldCache.KeyField)).ToString() == cacheKey)
+                if (iterator.Item().GetValue(fieldCache.KeyField).ToString() == cacheKey)
                     return iterator.Item();
             }
             throw new JSONWriterRewriteException(string.Format(TransformRsrc.WRITER_WRITEBACK_ERROR, string.Format(TransformRsrc.JSON_KEYED_WRITEBACK_CANNOT_FIND_TRANSACTION, fieldCache.KeyField, cacheKey)));

@@ -88,7 +88,7 @@ namespace Pelrobex.Data.Transform
 			try
 			{
 				GenerateAndResetNonRelativeFields(); // Update the output document with non relative fields
-                string outputData = _isEmpty ? null : (string)_outerToken.ToString();
+                string outputData = _isEmpty ? null : _outerToken.ToString();
 				switch (_rewriteType)
 				{
 					case WriterRewriteType.None:
@@ -260,7 +260,7 @@ namespace Pelrobex.Data.Transform
 				}
 				else
 				{
-					node2 = JSONHelper.MergeNodeTokenPath(tempInsertContext.NestedObjectInsertPoint, recordModel.PathTokens, MergeNodeAction.CreateNewOnAllLevels) as Newtonsoft.Json.Linq.JContainer;
+					node2 = JSONHelper.MergeNodeTokenPath(tempInsertContext.NestedObjectInsertPoint, recordModel.PathTokens, MergeNodeAction.CreateNewOnAllLevels);
 
 					bool isAnonymousArray = IsAnonymousArrayInImmediateChild(recordModel.Path, _tfmDef[recordModel.RecordId]);
 					// Rows of a pathless child under an anonymous top-level array go straight into

@@ -478,7 +478,7 @@ namespace Pelrobex.Data.Transform.IOControllers
         /// </summary>
         private MonitorDto GetMonitor()
         {
-            List<MonitorDto> monitors = (List<MonitorDto>)AsyncHelpers.RunSync<IEnumerable<MonitorDto>>(async () => await _mediator.Send(new GetAllRequest()))
+            List<MonitorDto> monitors = AsyncHelpers.RunSync<IEnumerable<MonitorDto>>(async () => await _mediator.Send(new GetAllRequest()))
                 .Where(m => m.JobId == _tfmDef.JobDefinition.JobId && m.TfmHash == _tfmDef.HashCode && m.Enabled).ToList();
             if(monitors.Count == 1)
             {
