@@ -1,5 +1,5 @@
-// 047's connector authorisation, user maintenance, profile and two-factor pages, and the router (issue 19: B9-B12,
-// B17), rendered as PageTests renders the other pages; the calls through the proxy's routes are answered by the test.
+// 047's connector authorisation, user maintenance, profile and two-factor pages, and the router,
+// rendered as PageTests renders the other pages; the calls through the proxy's routes are answered by the test.
 using System.Net;
 using System.Text;
 using Bunit;

@@ -1,4 +1,4 @@
-// The key column editors of the tiered lookup key dialog (issue 19, B8): 047's EditFormControl renders an editor per
+// The key column editors of the tiered lookup key dialog: 047's EditFormControl renders an editor per
 // key column from its key definition; what is typed lands in the key's KeyNMin/KeyNMax that the save sends.
 using Bunit;
 using Pelrobex.Data.Model.Lookups;

@@ -1,4 +1,4 @@
-// 047's lookup table list and edit form (issue 19: B7), rendered as PageTests renders the other pages; the calls
+// 047's lookup table list and edit form, rendered as PageTests renders the other pages; the calls
 // through the proxy's routes are answered by the test.
 using System.Net;
 using Bunit;

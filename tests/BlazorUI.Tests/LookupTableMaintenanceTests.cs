@@ -1,4 +1,4 @@
-// 047's lookup table maintenance (issue 19, B7) and the B17 lookup field test page, through 047's own page, form and
+// 047's lookup table maintenance and the lookup field test page, through 047's own page, form and
 // data managers; the calls through the proxy's routes to 062's LookupTable and LookupEntry controllers are answered
 // by the test.
 using System.Net;

@@ -1,4 +1,4 @@
-// The markup written for components whose .razor held only a comment (issues 18/19), rendered where 047 places them.
+// The markup written for components whose .razor held only a comment, rendered where 047 places them.
 using System.Net;
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;

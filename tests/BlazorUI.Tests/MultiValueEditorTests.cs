@@ -1,4 +1,4 @@
-// The multi-key editors of a tiered lookup's key column (issue 19, B8) through 047's own components, Fluxor store and
+// The multi-key editors of a tiered lookup's key column through 047's own components, Fluxor store and
 // RemoteDataSource as its Program registers them; their calls through the proxy's routes to 062's
 // LookupMultiKeyController are answered by the test.
 using System.Globalization;

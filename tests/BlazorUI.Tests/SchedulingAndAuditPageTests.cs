@@ -1,4 +1,4 @@
-// 047's schedule, scheduling options and audit log pages (issue 19: B2, B15, B5), rendered as PageTests renders the
+// 047's schedule, scheduling options and audit log pages, rendered as PageTests renders the
 // other pages; the calls through the proxy's routes are answered by the test.
 using System.Net;
 using Bunit;

@@ -1,4 +1,4 @@
-// Editing a tiered lookup tier by tier (issue 19, B8: /Setup/TieredLookups) through 047's own page, tier editors and
+// Editing a tiered lookup tier by tier (/Setup/TieredLookups) through 047's own page, tier editors and
 // store as its Program registers them; the calls through the proxy's routes to 062's LookupKeyDefinitionController
 // and LookupKeyController are answered by the test.
 using System.Net;

@@ -1,4 +1,4 @@
-// The function text that calls the tiered lookup being edited (issue 19, B8), through 047's own component and Fluxor
+// The function text that calls the tiered lookup being edited, through 047's own component and Fluxor
 // store as its Program registers them.
 using System.Net;
 using Bunit;

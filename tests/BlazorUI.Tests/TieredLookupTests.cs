@@ -1,4 +1,4 @@
-// The tiered lookups (issue 19, B8) through 047's own pages and services as its Program registers them; their calls
+// The tiered lookups through 047's own pages and services as its Program registers them; their calls
 // through the proxy's routes to 062's LookupKeyDefinitionController are answered by the test.
 using System.Net;
 using Bunit;
