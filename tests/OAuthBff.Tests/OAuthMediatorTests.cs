@@ -1,4 +1,4 @@
-// Job OB1 of 098 OAuthBff through its OAuthMediatorController: a Register call starts a sign-in with the authorisation
+// 098 OAuthBff through its OAuthMediatorController: a Register call starts a sign-in with the authorisation
 // proxy and hands back the browser's sign-in address; a Merge call fetches that sign-in's result and moves its tokens into
 // the entity. The rules under it: each kind's request type and scope, the validators, and the error of an unknown sign-in.
 using System;

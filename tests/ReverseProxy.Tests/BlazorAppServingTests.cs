@@ -1,4 +1,4 @@
-// Job YP3: the proxy serves the built Blazor UI (047) through its own pipeline (Program.Configure): the host page with
+// The proxy serves the built Blazor UI (047) through its own pipeline (Program.Configure): the host page with
 // its CSP nonce, the fallback of a page route to it, the framework files of the built app. Program.ConfigureServices
 // runs until it reads the OpenIddict client secret through the hidden RAKy.dll; the test registers what follows that
 // point (authorisation policy, reverse proxy routes, CORS) as ConfigureServices does, and no OpenIddict client.

@@ -1,4 +1,4 @@
-// Job W1 through the proxy (issue 20): 028's /IMan route (089's /IMan/{**remainder} to the webformui cluster at
+// The login page through the proxy: 028's /IMan route (089's /IMan/{**remainder} to the webformui cluster at
 // https://<HTTPS certificate's host name>:44304//IMan/) reaches the WebForms site served as IIS holds it, by the README's
 // command `012_PelrobexIManWebUI/run-xsp4.sh --iman [port]` (here without its build and database steps): Xsp4Host with
 // the application /IMan over HTTPS, with the certificate of the same WebHosting store. 089's WebConstants fixes the port
