@@ -16,14 +16,14 @@ namespace Pelrobex.Utils.Mail
 
         public static IResponse<string> ExecutePostUrlEncodedRequest(string url, string body)
         {
-            var httRequest = new ResettableStringHttpRequest(url, Encoding.UTF8.WebName)
+            var httpRequest = new ResettableStringHttpRequest(url, Encoding.UTF8.WebName)
             {
                 Method = "POST",
                 ContentType = URL_FORM_ENCODED_HEADER
             };
-            httRequest.WriteContentToRequest(body);
+            httpRequest.WriteContentToRequest(body);
 
-            return ExecuteHttpRequest(httRequest);
+            return ExecuteHttpRequest(httpRequest);
         }
 
         /// <summary>
@@ -31,13 +31,13 @@ namespace Pelrobex.Utils.Mail
         /// </summary>
         public static IResponse<string> ExecutePostRequest(string url, string body)
         {
-            var httRequest = new ResettableStringHttpRequest(url, Encoding.UTF8.WebName)
+            var httpRequest = new ResettableStringHttpRequest(url, Encoding.UTF8.WebName)
             {
                 Method = "POST"
             };
-            httRequest.WriteContentToRequest(body);
+            httpRequest.WriteContentToRequest(body);
 
-            return ExecuteHttpRequest(httRequest);
+            return ExecuteHttpRequest(httpRequest);
         }
 
 		/// <summary>

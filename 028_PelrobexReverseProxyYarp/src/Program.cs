@@ -178,8 +178,8 @@ namespace Pelrobex.ReverseProxy.Yarp
             {
               // The configured value is read as milliseconds; a missing value converts to 0,
               // giving state tokens a zero lifetime.
-              var dmin = Convert.ToDouble(Configuration[UtilsRsrc.StateTokenLifeTime]);
-              options.SetStateTokenLifetime(TimeSpan.FromMilliseconds(dmin));
+              var stateTokenLifetime = Convert.ToDouble(Configuration[UtilsRsrc.StateTokenLifeTime]);
+              options.SetStateTokenLifetime(TimeSpan.FromMilliseconds(stateTokenLifetime));
 
               options.AllowAuthorizationCodeFlow()
                      .AllowRefreshTokenFlow();

@@ -31,11 +31,11 @@ namespace Pelrobex.Authorization.OpenIdDict.APISupport
 
             // The stored value is expected to be a JSON object mapping each client id to its
             // secret.
-            var secrect = encryptProvider.GetClientSecret();
+            var clientSecrets = encryptProvider.GetClientSecret();
 
-            if (!string.IsNullOrEmpty(secrect))
+            if (!string.IsNullOrEmpty(clientSecrets))
             {
-                var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(secrect);
+                var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(clientSecrets);
 
                 // Retrieve the secret
                 dic.TryGetValue(clientId, out string secret);

@@ -55,17 +55,17 @@ namespace Pelrobex.Utils
 			FileIOPermission fIOP = new FileIOPermission(FileIOPermissionAccess.Write, path);
 			fIOP.Demand();
 			// 260 characters matches the fixed path buffer the native GetTempFileName writes into.
-			StringBuilder stringernoo = new StringBuilder(260);
+			StringBuilder tempFileName = new StringBuilder(260);
 			// A unique id of zero makes the system pick the number and create the empty file; a
 			// return of zero means failure, and the error text is read at once so no other call
 			// resets the last error.
-			if (GetTempFileName(path, prefix, 0, stringernoo) == 0)
+			if (GetTempFileName(path, prefix, 0, tempFileName) == 0)
 			{
 				string s_GetLastFormattedError = GetLastFormattedError(); 
 				throw new UtilException(string.Format((string)UtilsRsrc.FILE_UTIL_CANNOT_CREATE_TEMP_FILE, (object)path,
 					(object)Environment.NewLine, (object)s_GetLastFormattedError));
 			}
-			return stringernoo.ToString();
+			return tempFileName.ToString();
 		}
 
 		public static long DriveFreeSpaceMB(IFileSystem fileSystem, string path)

@@ -80,9 +80,9 @@ namespace Pelrobex.Utils.Security
                 var rule = rules[i] as FileSystemAccessRule; 
                 if (rule.AccessControlType.Equals(AccessControlType.Allow) && rule.IdentityReference.Equals(saccount))
  		        { 
- 			        var removyrule = dSecurity.RemoveAccessRule(rule); 
+ 			        var removed = dSecurity.RemoveAccessRule(rule); 
                     dInfo.SetAccessControl(dSecurity); 
-                    return removyrule;
+                    return removed;
  		        } 	
  	        }
             return false;
