@@ -77,4 +77,3 @@ namespace Pelrobex.ResultsComponent.Model { }
 namespace Pelrobex.Utils.Common { }
 namespace Pelrobex.Utils.JSObjects { }
 namespace Pelrobex.Utils.ResilientHttp { }
-namespace FluxorComponents { }

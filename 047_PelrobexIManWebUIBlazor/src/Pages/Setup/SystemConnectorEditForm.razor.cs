@@ -1,7 +1,7 @@
 using BlazorMonaco;
 using FluentValidation;
 using Fluxor;
-using FluxorComponents;
+using Fluxor.Blazor.Web.Components;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.JSInterop;
