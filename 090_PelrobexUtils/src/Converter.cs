@@ -98,7 +98,7 @@ namespace Pelrobex.Utils
             }
             catch (Exception) {}
 
-            return (T)Convert.ChangeType((object)value, dest);
+            return (T)Convert.ChangeType(value, dest);
         }
 
         public static T ConvertTo<T>(this object value)

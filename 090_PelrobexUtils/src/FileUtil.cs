@@ -39,7 +39,7 @@ namespace Pelrobex.Utils
 			}
 			catch (Exception e)
 			{
-				throw new UtilException(string.Format((string)UtilsRsrc.FILE_UTIL_DELETE_FILE_EXCEPTION, (object)path, (object)Environment.NewLine, (object)e.Message));
+				throw new UtilException(string.Format(UtilsRsrc.FILE_UTIL_DELETE_FILE_EXCEPTION, path, Environment.NewLine, e.Message));
 			}
 		}
 
@@ -62,8 +62,8 @@ namespace Pelrobex.Utils
 			if (GetTempFileName(path, prefix, 0, tempFileName) == 0)
 			{
 				string s_GetLastFormattedError = GetLastFormattedError(); 
-				throw new UtilException(string.Format((string)UtilsRsrc.FILE_UTIL_CANNOT_CREATE_TEMP_FILE, (object)path,
-					(object)Environment.NewLine, (object)s_GetLastFormattedError));
+				throw new UtilException(string.Format(UtilsRsrc.FILE_UTIL_CANNOT_CREATE_TEMP_FILE, path,
+					Environment.NewLine, s_GetLastFormattedError));
 			}
 			return tempFileName.ToString();
 		}
@@ -99,7 +99,7 @@ namespace Pelrobex.Utils
 				// false, even when throwOnInvalid is set.
 				if (throwOnInvalid)
 				{
-					throw new InvalidFileNameException(string.Format((string)UtilsRsrc.INVALID_FILE_NAME, (object)fileName, (object)e.Message), e);
+					throw new InvalidFileNameException(string.Format(UtilsRsrc.INVALID_FILE_NAME, fileName, e.Message), e);
 				}
 				return false;
 			}
