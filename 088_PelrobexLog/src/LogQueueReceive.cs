@@ -140,7 +140,7 @@ namespace Pelrobex.Log
                 {
                     _serviceStartupTimer.Dispose();
                     // (6 * 15000) / 1000 = 90 seconds.
-                    int timeoutSeconds = (int)((SERVICE_STARTUP_WAIT_COUNT_MAX * SERVICE_STARTUP_WAIT_INTERVAL) / 1000);
+                    int timeoutSeconds = (SERVICE_STARTUP_WAIT_COUNT_MAX * SERVICE_STARTUP_WAIT_INTERVAL) / 1000;
                     string msg = string.Format(LogRsrc.MSMQ_STARTUP_TIMEOUT, timeoutSeconds.ToString());
                     ((MessageQueueStartUp)state)(false, msg);
                 }
