@@ -207,8 +207,7 @@ namespace Pelrobex.Utils.Windows.Implementation
 
             // The little endian flag here and in DecryptString must stay paired so that encrypted
             // values still decrypt.
-            string encryptedString = rsa.EncryptStringENC(str, false);
-            return encryptedString;
+            return rsa.EncryptStringENC(str, false);
         }
 
         /// <summary>Legacy RSA ciphertext is decrypted with the same server key.</summary>
@@ -231,8 +230,7 @@ namespace Pelrobex.Utils.Windows.Implementation
 
             ChilkatErrorHandler.HandleChilkatResult(rsa.ImportPrivateKey(privateKey.GetXml()), privateKey);
 
-            string decryptedString = rsa.DecryptStringENC(str, true);
-            return decryptedString;
+            return rsa.DecryptStringENC(str, true);
         }
 
         /// <summary>

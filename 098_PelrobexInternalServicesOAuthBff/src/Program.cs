@@ -46,8 +46,7 @@ namespace Pelrobex.InternalServices.OAuthBff
         public static MultitenantContainer ConfigureMultitenantContainer(IContainer container)
         {
             ITenantIdentificationStrategy tenantIdStrategy = container.ResolveMultitenantStrategy();
-            MultitenantContainer mc = new(tenantIdStrategy, container);
-            return mc;
+            return new MultitenantContainer(tenantIdStrategy, container);
         }
     }
 }

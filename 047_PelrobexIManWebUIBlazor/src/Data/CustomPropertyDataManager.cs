@@ -23,8 +23,7 @@ public class CustomPropertyDataManager : EntityPersistenceDataManager<CustomProp
 
 	public async Task<CustomPropertyDto> AddOrUpdateProperty(CustomPropertyDto property)
 	{
-		var dto = await Post<CustomPropertyDto, CustomPropertyDto>(null, string.Empty, property);
-		return dto;
+		return await Post<CustomPropertyDto, CustomPropertyDto>(null, string.Empty, property);
 	}
 
 	public async Task<bool> DeleteProperty(int customPropertyId)
@@ -56,16 +55,14 @@ public class CustomPropertyDataManager : EntityPersistenceDataManager<CustomProp
 	{
 		if (value is CustomPropertyDto dto)
 		{
-			var response = await DeleteProperty(dto.CustomPropertyId);
-			return response;
+			return await DeleteProperty(dto.CustomPropertyId);
 		}
 
 		// A bare key is used when the grid passes no dto. It must parse as an integer id, else the
 		// base removal handles it.
 		if (int.TryParse(key?.ToString(), out var customPropertyId))
 		{
-			var response = await DeleteProperty(customPropertyId);
-			return response;
+			return await DeleteProperty(customPropertyId);
 		}
 		else
 		{

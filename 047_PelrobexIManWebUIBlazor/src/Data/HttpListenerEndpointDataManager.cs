@@ -30,8 +30,7 @@ public class HttpListenerEndpointDataManager : NotifyingDataManager<HttpListener
 
         if (respMsg.IsSuccessStatusCode)
         {
-            var result = await respMsg.Content.ReadFromJsonAsync<IEnumerable<HttpListenerEndpointDto>>();
-            return result;
+            return await respMsg.Content.ReadFromJsonAsync<IEnumerable<HttpListenerEndpointDto>>();
         }
         else
         {

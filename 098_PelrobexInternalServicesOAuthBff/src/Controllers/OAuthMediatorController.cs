@@ -77,8 +77,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
             var osRequest = new OAuthRegistrationRequest() { Entity = OAuthMapper.ToDto(request.Entity) };
             // The auth type is fixed to "Configurable" here, whereas connectors pass the caller's
             // AuthType and POP3 and SMTP always use "Azure".
-            var oAuthRegistrationResponse = await this.RegisterAuthentication<OAuthRegistrationRequest, OAuthDto, OAuthOAuthMediator>(osRequest, "Configurable");
-            return oAuthRegistrationResponse;
+            return await this.RegisterAuthentication<OAuthRegistrationRequest, OAuthDto, OAuthOAuthMediator>(osRequest, "Configurable");
         }
 
         /// <summary>
@@ -90,8 +89,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         {
             // AuthenticationId must be the Id returned by the matching Register call; a different
             // id fetches another request's result.
-            var authenticationMergeResp = await this.MergeAuthentication<OAuthRegistrationRequest, OAuthDto, OAuthOAuthMediator>(request.AuthenticationId, request.Entity);
-            return authenticationMergeResp;
+            return await this.MergeAuthentication<OAuthRegistrationRequest, OAuthDto, OAuthOAuthMediator>(request.AuthenticationId, request.Entity);
         }
 
 
@@ -107,8 +105,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         {
             // The caller's AuthType is passed through without checking; InitiateOAuthRequest wraps
             // any failure it causes in OAuthMediationException.
-            var oAuthRegistrationResponse = await this.RegisterAuthentication<SystemConnectorRegistrationRequest, SystemConnectorDTO, SystemConnectorOAuthMediator>(request, request.AuthType);
-            return oAuthRegistrationResponse;
+            return await this.RegisterAuthentication<SystemConnectorRegistrationRequest, SystemConnectorDTO, SystemConnectorOAuthMediator>(request, request.AuthType);
         }
 
         /// <summary>
@@ -118,8 +115,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         [HasPermissionAttribute((AuthPPermissions.SystemConnectionCreateUpdate))]
         public async Task<AuthenticationMergeResponse<SystemConnectorDTO>> MergeConnectorAuthentication(SystemConnectorMergeRequest request)
         {
-            var authenticationMergeResp = await this.MergeAuthentication<SystemConnectorRegistrationRequest, SystemConnectorDTO, SystemConnectorOAuthMediator>(request.AuthenticationId, request.Entity);
-            return authenticationMergeResp;
+            return await this.MergeAuthentication<SystemConnectorRegistrationRequest, SystemConnectorDTO, SystemConnectorOAuthMediator>(request.AuthenticationId, request.Entity);
         }
 
         #endregion System Connectors
@@ -130,16 +126,14 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         [HasPermissionAttribute((AuthPPermissions.PopServerCreateUpdate))]
         public async Task<OAuthRegistrationResponse> RegisterPop3Authentication(Pop3RegistrationRequest request)
         {
-            var oAuthRegistrationResponse = await this.RegisterAuthentication<Pop3RegistrationRequest, PopDto, Pop3OAuthMediator>(request, "Azure");
-            return oAuthRegistrationResponse;
+            return await this.RegisterAuthentication<Pop3RegistrationRequest, PopDto, Pop3OAuthMediator>(request, "Azure");
         }
 
         [HttpPost("MergePop3Authentication")]
         [HasPermissionAttribute((AuthPPermissions.PopServerCreateUpdate))]
         public async Task<AuthenticationMergeResponse<PopDto>> MergePop3Authentication(Pop3MergeRequest request)
         {
-            var authenticationMergeResp = await this.MergeAuthentication<Pop3RegistrationRequest, PopDto, Pop3OAuthMediator>(request.AuthenticationId, request.Entity);
-            return authenticationMergeResp;
+            return await this.MergeAuthentication<Pop3RegistrationRequest, PopDto, Pop3OAuthMediator>(request.AuthenticationId, request.Entity);
         }
 
         #endregion Pop3
@@ -150,16 +144,14 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         [HasPermissionAttribute((AuthPPermissions.SmtpServerCreateUpdate))]
         public async Task<OAuthRegistrationResponse> RegisterSmtpAuthentication(SmtpRegistrationRequest request)
         {
-            var oAuthRegistrationResponse = await this.RegisterAuthentication<SmtpRegistrationRequest, SmtpDto, SmtpOAuthMediator>(request, "Azure");
-            return oAuthRegistrationResponse;
+            return await this.RegisterAuthentication<SmtpRegistrationRequest, SmtpDto, SmtpOAuthMediator>(request, "Azure");
         }
 
         [HttpPost("MergeSmtpAuthentication")]
         [HasPermissionAttribute((AuthPPermissions.SmtpServerCreateUpdate))]
         public async Task<AuthenticationMergeResponse<SmtpDto>> MergeSmtpAuthentication(SmtpMergeRequest request)
         {
-            var authenticationMergeResp = await this.MergeAuthentication<SmtpRegistrationRequest, SmtpDto, SmtpOAuthMediator>(request.AuthenticationId, request.Entity);
-            return authenticationMergeResp;
+            return await this.MergeAuthentication<SmtpRegistrationRequest, SmtpDto, SmtpOAuthMediator>(request.AuthenticationId, request.Entity);
         }
         #endregion Smtp
         #endregion OAuthBff
@@ -254,8 +246,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         {
             try
             {
-                var authenticationResult = _connectorAuthRequester.GetResult(authentictionId.ToString(), string.Empty);
-                return authenticationResult;
+                return _connectorAuthRequester.GetResult(authentictionId.ToString(), string.Empty);
 
             }
             catch (Exception ex)

@@ -64,8 +64,7 @@ namespace  Pelrobex.InternalServices.Authorisation.AuthP.PermissionsCode
         public async Task<string> SingleTenantDeleteAsync(Tenant tenant)
         {
             // Nothing is removed on delete, so the tenant's CompanyTenant row remains.
-            string errorString = await Task.FromResult<string>(null);
-            return errorString;
+            return await Task.FromResult<string>(null);
         }
 
         /// <summary>
@@ -77,8 +76,7 @@ namespace  Pelrobex.InternalServices.Authorisation.AuthP.PermissionsCode
         {
             // CompanyName is not changed here, so it keeps the name given when the tenant was
             // created.
-            string errorString = await Task.FromResult<string>(null);
-            return errorString;
+            return await Task.FromResult<string>(null);
         }
     }
 }

@@ -64,8 +64,7 @@ public partial class SmtpServerEditForm : ComponentBase
             Entity = Smtp!
         };
 
-        OAuthRegistrationResponse response = await OAuthRegistrationHandler.Register(registrationRequest, "RegisterSmtpAuthentication");
-        return response;
+        return await OAuthRegistrationHandler.Register(registrationRequest, "RegisterSmtpAuthentication");
     }
 
     private async Task SmtpConnectTest(SmtpEssenceDto smtp)
