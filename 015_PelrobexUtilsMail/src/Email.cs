@@ -189,7 +189,7 @@ namespace Pelrobex.Utils.Mail
             return Body;
         }
 
-        private void SetAddressesToEmail(string addresses, Func<string, string, bool> emailAddresssCreateDelegate,
+        private void SetAddressesToEmail(string addresses, Func<string, string, bool> emailAddressCreateDelegate,
                                             string addressType)
         {
             if (string.IsNullOrWhiteSpace(addresses))
@@ -198,7 +198,7 @@ namespace Pelrobex.Utils.Mail
             try
             {
                 foreach (var address in EmailAddress.ParseEmails(addresses))
-                    emailAddresssCreateDelegate(address.FriendlyName, address.Address);
+                    emailAddressCreateDelegate(address.FriendlyName, address.Address);
             }
             catch (Exception)
             {

@@ -118,10 +118,10 @@ public class Worker : IHostedService
         {
             // The cast assumes the Entity Framework Core OpenIddict store, and it throws with any
             // other store.
-            OpenIddictEntityFrameworkCoreApplication appliationToUpdate = (OpenIddictEntityFrameworkCoreApplication)application;
-            createdDescriptor.ClientType = appliationToUpdate.ClientType;
-            createdDescriptor.ClientId = appliationToUpdate.ClientId;
-            createdDescriptor.ClientSecret = appliationToUpdate.ClientSecret;
+            OpenIddictEntityFrameworkCoreApplication applicationToUpdate = (OpenIddictEntityFrameworkCoreApplication)application;
+            createdDescriptor.ClientType = applicationToUpdate.ClientType;
+            createdDescriptor.ClientId = applicationToUpdate.ClientId;
+            createdDescriptor.ClientSecret = applicationToUpdate.ClientSecret;
         }
         return createdDescriptor;
     }
@@ -364,7 +364,7 @@ public class Worker : IHostedService
                     if (!String.IsNullOrEmpty(newUserId))
                     {
                         // Points the old USERAUTH rows at the new identity user id.
-                        UpdateUserAuhtTable(user.UserId, newUserId);
+                        UpdateUserAuthTable(user.UserId, newUserId);
                     }
                 }
                 catch (Exception)
@@ -418,7 +418,7 @@ public class Worker : IHostedService
         }
     }
 
-    private void UpdateUserAuhtTable(string currentUserId, string newUserId)
+    private void UpdateUserAuthTable(string currentUserId, string newUserId)
     {
         const string updateQuery = @"
                         UPDATE [dbo].[USERAUTH]

@@ -7,7 +7,7 @@ public class BlazorConstants
     /// <summary>
     /// The name of the environment variable that selects Development or Production.
     /// </summary>
-    public const string EnvironmentValriable = "ASPNETCORE_ENVIRONMENT";
+    public const string EnvironmentVariable = "ASPNETCORE_ENVIRONMENT";
 
     public const string Development = "Development";
     public const string Production = "Production";

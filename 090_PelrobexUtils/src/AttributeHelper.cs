@@ -221,20 +221,20 @@ namespace Pelrobex.Utils
         /// <summary>
         /// Copies from one node to another
         /// </summary>
-        /// <param name="srcAtrributeSet">The source atrribute set.</param>
+        /// <param name="srcAttributeSet">The source atrribute set.</param>
         /// <param name="overwrite">Overwrites existing attributes on the node</param>
-        public void CopyAttributesOntoNode(IDictionary<string, string> srcAtrributeSet, bool overwrite)
+        public void CopyAttributesOntoNode(IDictionary<string, string> srcAttributeSet, bool overwrite)
         {
-            if (_node.Attributes != null && srcAtrributeSet != null)
+            if (_node.Attributes != null && srcAttributeSet != null)
             {
-                foreach (var key in srcAtrributeSet.Keys)
+                foreach (var key in srcAttributeSet.Keys)
                 {
                     var hasAttribute = HasAttribute(key);
                     // An existing attribute is replaced only when overwrite is set or its current
                     // value is empty; missing attributes are always added.
                     if (!hasAttribute || (hasAttribute && (overwrite || string.IsNullOrEmpty(AttributeByName(key)))))
                     {
-                        SetAttribute(key, srcAtrributeSet[key]);
+                        SetAttribute(key, srcAttributeSet[key]);
                     }
                 }
             }

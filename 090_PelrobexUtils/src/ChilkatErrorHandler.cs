@@ -119,7 +119,7 @@ namespace Pelrobex.Utils
 
         private static string GenerateResult(XmlNodeList errorNodes)
         {
-            var erroMessage = string.Empty;
+            var errorMessage = string.Empty;
 
             foreach (XmlNode node in errorNodes)
             {
@@ -133,7 +133,7 @@ namespace Pelrobex.Utils
                 // a "name - text," line unless filtered.
                 if (node.ChildNodes.Count > 1)
                 {
-                    erroMessage += GenerateResult(node.ChildNodes);
+                    errorMessage += GenerateResult(node.ChildNodes);
                 }
                 else
                 {
@@ -141,12 +141,12 @@ namespace Pelrobex.Utils
                     // entries that mention the vendor site.
                     if (nodeName != Pelrobex.Resources.GlobalResources.CHILKAT_ERR_LOG_DLL_DATE_NODE && nodeName != Pelrobex.Resources.GlobalResources.CHILKAT_ERR_LOG_UNLOCK_NODE && nodeName != Pelrobex.Resources.GlobalResources.CHILKAT_ERR_LOG_USERNAME_NODE && nodeName != Pelrobex.Resources.GlobalResources.CHILKAT_ERR_LOG_COMPONENT_NODE && !string.IsNullOrEmpty(nodeInnerText) && !nodeInnerText.Contains("www.chilkatsoft.com"))
                     {
-                        erroMessage = string.Format("{0}{1} - {2},{3}", erroMessage, nodeName, nodeInnerText, Environment.NewLine);
+                        errorMessage = string.Format("{0}{1} - {2},{3}", errorMessage, nodeName, nodeInnerText, Environment.NewLine);
                     }
                 }
             }
 
-            return erroMessage;
+            return errorMessage;
         }
     }
 }

@@ -61,9 +61,9 @@ namespace Pelrobex.Utils
 			// resets the last error.
 			if (GetTempFileName(path, prefix, 0, tempFileName) == 0)
 			{
-				string s_GetLastFormattedError = GetLastFormattedError(); 
+				string lastError = GetLastFormattedError(); 
 				throw new UtilException(string.Format(UtilsRsrc.FILE_UTIL_CANNOT_CREATE_TEMP_FILE, path,
-					Environment.NewLine, s_GetLastFormattedError));
+					Environment.NewLine, lastError));
 			}
 			return tempFileName.ToString();
 		}

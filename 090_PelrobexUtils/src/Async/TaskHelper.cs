@@ -9,10 +9,10 @@ namespace Pelrobex.Utils.Async
     /// </summary>
     public static class TaskHelper
     {
-        public static async Task AwaitWithTimeout( this Task task, Int32 timeoutMiliseconds, Action success, Action error )
+        public static async Task AwaitWithTimeout( this Task task, Int32 timeoutMilliseconds, Action success, Action error )
         {
             // The delay does not stop the task, which keeps running after error() is called.
-            Task Timeout = Task.Delay( timeoutMiliseconds );
+            Task Timeout = Task.Delay( timeoutMilliseconds );
 
             Task CompletedTask = await Task.WhenAny( task, Timeout );
 

@@ -7,14 +7,14 @@ namespace Pelrobex.Utils.AsyncUtils
     public static class TaskHelper
     {
         /// <summary>
-        /// Waits for whichever finishes first: the task or a delay of timeoutMiliseconds. The task
+        /// Waits for whichever finishes first: the task or a delay of timeoutMilliseconds. The task
         /// itself keeps running after a timeout, and its exceptions are not observed here.
         /// </summary>
-        public static async Task AwaitWithTimeout(this Task task, int timeoutMiliseconds, Action success, Action error)
+        public static async Task AwaitWithTimeout(this Task task, int timeoutMilliseconds, Action success, Action error)
         {
             // Reference equality with the original task tells completion from timeout; a faulted
             // or cancelled task is rethrown by the await, and success() is not called.
-            if (await Task.WhenAny(task, Task.Delay(timeoutMiliseconds)) == task)
+            if (await Task.WhenAny(task, Task.Delay(timeoutMilliseconds)) == task)
             {
                 await task;
                 success();

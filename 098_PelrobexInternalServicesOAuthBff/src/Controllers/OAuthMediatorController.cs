@@ -240,13 +240,13 @@ namespace Pelrobex.InternalServices.OAuthBff.Controllers
         /// <summary>
         /// Obtains the authentication result of an initiated OAuth workflow.
         /// </summary>
-        /// <param name="authentictionId"></param>
+        /// <param name="authenticationId"></param>
         /// <returns></returns>
-        private AuthorisationResult GetAuthentication(Guid authentictionId)
+        private AuthorisationResult GetAuthentication(Guid authenticationId)
         {
             try
             {
-                return _connectorAuthRequester.GetResult(authentictionId.ToString(), string.Empty);
+                return _connectorAuthRequester.GetResult(authenticationId.ToString(), string.Empty);
 
             }
             catch (Exception ex)

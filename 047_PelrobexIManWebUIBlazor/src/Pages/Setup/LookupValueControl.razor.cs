@@ -60,7 +60,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
         /// </summary>
         protected IEnumerable<LookupKeyDefinitionDto> Values => EditState.Value.LookupValueDefinitions[EditDepth - 1] ?? [];
 
-        protected bool ShowRightHandPain { get; set; } = false;
+        protected bool ShowRightHandPane { get; set; } = false;
 
         /// <summary>
         /// A catch-all key counts as valid regardless of edits; any other key counts as valid only

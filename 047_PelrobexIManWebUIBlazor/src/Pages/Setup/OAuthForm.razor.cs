@@ -300,11 +300,11 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
 
 
             // A null or empty body is filled from the template of the current flow.
-            // GetMinimimalBodyTemplate fills BodyParametersList as a side effect, so no separate
+            // GetMinimalBodyTemplate fills BodyParametersList as a side effect, so no separate
             // loop is needed on this path.
             if (OAuthConfig.Body == null || OAuthConfig.Body.Count == 0)
             {
-                OAuthConfig.Body = GetMinimimalBodyTemplate();
+                OAuthConfig.Body = GetMinimalBodyTemplate();
             }
             else
             {
@@ -453,11 +453,11 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             // clearly matches the previously active flow template.
             if (AreHeadersEquivalent(BodyParametersList, activeTemplate))
             {
-                // The list is cleared first because GetMinimimalBodyTemplate appends rows to
+                // The list is cleared first because GetMinimalBodyTemplate appends rows to
                 // BodyParametersList instead of creating a new list. Without the clear, the
                 // template rows would be added after the old ones.
                 BodyParametersList.Clear();
-                OAuthConfig.Body = GetMinimimalBodyTemplate();
+                OAuthConfig.Body = GetMinimalBodyTemplate();
 
                 // GetRefreshBodyTemplate also appends to RefreshBodyList, so the list must be
                 // emptied first for the same reason.
@@ -562,7 +562,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
             }
         }
 
-        private Dictionary<string, string> GetMinimimalBodyTemplate()
+        private Dictionary<string, string> GetMinimalBodyTemplate()
         {
             // Any flow that is not ThreeLegged gets the client-credentials template.
             Dictionary<string, string> template = OAuthConfig.FlowType == OAuthFlowType.ThreeLegged

@@ -111,10 +111,10 @@ public class RotatePasswordModel<TUser, TKey> : RotatePasswordModel
 			return Page();
 
 		// If no MFA, prompt user to setup for one time
-		var isMFAAtive = await userManager.GetTwoFactorEnabledAsync(user);
+		var isMfaActive = await userManager.GetTwoFactorEnabledAsync(user);
 		// Setup is offered only when enforcement is on and the user has not yet enabled
 		// two-factor.
-		if (!isMFAAtive && _configurationProvider.IsMfaEnforced()) {
+		if (!isMfaActive && _configurationProvider.IsMfaEnforced()) {
 			var email   = await userManager.GetEmailAsync(user);
 			// A one-off setup token lets the anonymous setup page trust the e-mail in the
 			// redirect.
