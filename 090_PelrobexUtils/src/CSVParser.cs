@@ -39,7 +39,7 @@ namespace Pelrobex.Utils
         private bool _endOfFile;
         private volatile bool _parseComplete;
 
-        private char[] _buffer = new char[1024];
+        private char[] _buffer = new char[BUFFER_SIZE];
         private int _currentPosition = 0;
         private int _insertToBlockPosition = 0;
         private int _validBufferSize;
