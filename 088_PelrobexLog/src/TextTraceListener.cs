@@ -170,13 +170,13 @@ namespace Pelrobex.Log
 
         internal bool EnsureWriter()
         {
-            bool flag = true;
+            bool writerReady = true;
             if (_writer == null)
             {
-                flag = false;
+                writerReady = false;
                 if (_fileName == null)
                 {
-                    return flag;
+                    return writerReady;
                 }
                 // UTF-8 without a byte order mark.
                 Encoding encoding = GetEncodingWithFallback(new UTF8Encoding(false));
@@ -193,7 +193,7 @@ namespace Pelrobex.Log
                     {
                         // Opened in append mode with a 4096-byte buffer.
                         _writer = new StreamWriter(fullPath, true, encoding, 4096);
-                        flag = true;
+                        writerReady = true;
                     }
                     catch (IOException)
                     {
@@ -211,12 +211,12 @@ namespace Pelrobex.Log
                 }
                 // After a failed open, _fileName is cleared, so later calls return false at once
                 // without touching the file system.
-                if (!flag)
+                if (!writerReady)
                 {
                     _fileName = null;
                 }               
             }
-            return flag;
+            return writerReady;
         }
     }
 }

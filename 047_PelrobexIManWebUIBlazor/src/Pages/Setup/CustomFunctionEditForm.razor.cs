@@ -71,14 +71,14 @@ public partial class CustomFunctionEditForm : ComponentBase
                 return [];
 
             code = code.Trim();
-            var a = code.IndexOf('(') + 1;
-            var b = code.IndexOf(')') - 1;
-            var c = code.IndexOfAny(['\r', '\n']);
+            var argsStart = code.IndexOf('(') + 1;
+            var argsEnd = code.IndexOf(')') - 1;
+            var firstLineEnd = code.IndexOfAny(['\r', '\n']);
 
-            if ((a == 0 && b == -2) || a == 0 && b < c || b == 0 && a < c)
+            if ((argsStart == 0 && argsEnd == -2) || argsStart == 0 && argsEnd < firstLineEnd || argsEnd == 0 && argsStart < firstLineEnd)
                 return [];
 
-            var txt = code.Substring(a, code.LastIndexOf(')', c) - a);
+            var txt = code.Substring(argsStart, code.LastIndexOf(')', firstLineEnd) - argsStart);
             if (txt == "()")
                 return [];
 
