@@ -29,9 +29,7 @@ namespace Pelrobex.InternalServices.OAuthBff.Client
             baseUrl = UriUtility.ConditionalURLBuild(baseUrl, uri);
             
             // The response is returned as received, without inspecting success.
-            var response = await _apiClient.Post<TRequest, AuthenticationMergeResponse<TResponse>>(baseUrl, mergeRequest);
-
-            return response;
+            return await _apiClient.Post<TRequest, AuthenticationMergeResponse<TResponse>>(baseUrl, mergeRequest);
         }
     }
 }

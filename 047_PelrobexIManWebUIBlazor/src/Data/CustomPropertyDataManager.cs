@@ -34,9 +34,7 @@ public class CustomPropertyDataManager : EntityPersistenceDataManager<CustomProp
 
 	public async Task<IEnumerable<CustomPropertyDto>> GetPropertiesBySet(int customPropertySetId)
 	{
-		var tasks = await Get($"GetCustomPropertiesBySetId/{customPropertySetId}");
-
-		return tasks;
+		return await Get($"GetCustomPropertiesBySetId/{customPropertySetId}");
 	}
 
 	public override async Task<object> InsertAsync(DataManager dataManager, object value, string key)

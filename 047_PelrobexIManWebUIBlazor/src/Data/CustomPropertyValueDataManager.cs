@@ -127,9 +127,7 @@ namespace Pelrobex.IManWebUI.Blazor.Data
                         var options = new JsonSerializerOptions { PropertyNameCaseInsensitive = true };
                         // The backend's returned DTO is handed back to the grid, so values set by
                         // the save show up in the row.
-                        var savedProperty = JsonSerializer.Deserialize<CustomPropertyValueDto>(updatedContent, options);
-
-                        return savedProperty;
+                        return JsonSerializer.Deserialize<CustomPropertyValueDto>(updatedContent, options);
                     }
                     else
                     {

@@ -69,9 +69,7 @@ public class HttpListenerEndpointDataManager : NotifyingDataManager<HttpListener
 
         if (respMsg.IsSuccessStatusCode)
         {
-            var re = await respMsg.Content.ReadFromJsonAsync<IEnumerable<PermittedWebUserDto>>();
-            
-            return re;
+            return await respMsg.Content.ReadFromJsonAsync<IEnumerable<PermittedWebUserDto>>();
         }
         else
         {

@@ -77,9 +77,7 @@ public partial class MetaDataDataManager(IHttpClientFactory httpClientFactory)
                 };
                 // The null-forgiving operator hides a literal "null" body, which deserializes to
                 // null for reference types.
-                var result = JsonSerializer.Deserialize<T>(content, options)!;
-
-                return result;
+                return JsonSerializer.Deserialize<T>(content, options)!;
             }
             throw ThrowException(content);
         }

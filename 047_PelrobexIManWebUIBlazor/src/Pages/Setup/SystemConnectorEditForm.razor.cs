@@ -130,9 +130,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 Entity = SystemConnector
             };
             
-            OAuthRegistrationResponse response = await OAuthRegistrationHandler.Register(request, "RegisterConnectorAuthentication");
-            
-            return response;
+            return await OAuthRegistrationHandler.Register(request, "RegisterConnectorAuthentication");
         }
 
         protected override async Task OnParametersSetAsync() {

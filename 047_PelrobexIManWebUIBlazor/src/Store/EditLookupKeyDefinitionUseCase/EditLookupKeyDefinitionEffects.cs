@@ -126,8 +126,6 @@ public class EditLookupKeyDefinitionEffects
         UpdateValueLookupKeyDefinitionsRequest request = new UpdateValueLookupKeyDefinitionsRequest { LookupId = _editState.Value.LookupId, 
                                                       ParentLookupKeyDefinition = parentDefinition, 
                                                       LookupKeyDefinitions = _editState.Value.LookupValueDefinitions[editDepth - 1].ToList() };
-        UpdateLookupKeyDefinitionsResult result = await _dataManager.UpdateValueDefinitions(request);
-
-        return result;
+        return await _dataManager.UpdateValueDefinitions(request);
     }
 }
