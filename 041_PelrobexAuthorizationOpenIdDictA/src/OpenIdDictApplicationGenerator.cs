@@ -35,10 +35,10 @@ namespace Pelrobex.Authorization.OpenIdDict.APISupport
 
             if (!string.IsNullOrEmpty(clientSecrets))
             {
-                var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(clientSecrets);
+                var secretsByClientId = JsonConvert.DeserializeObject<Dictionary<string, string>>(clientSecrets);
 
                 // Retrieve the secret
-                dic.TryGetValue(clientId, out string secret);
+                secretsByClientId.TryGetValue(clientId, out string secret);
                 // A missing key and an empty secret are treated alike and both throw.
                 if (string.IsNullOrEmpty(secret))
                 {
