@@ -113,7 +113,7 @@ namespace Pelrobex.Utils.Security
 					{
                         // SIDs that no longer map to an account throw here and are skipped by the
                         // catch below.
-                        var t = (NTAccount)((SecurityIdentifier) commonAce.SecurityIdentifier).Translate(typeof (NTAccount));
+                        var t = (NTAccount)commonAce.SecurityIdentifier.Translate(typeof (NTAccount));
                         if (t.Value.ToLower().Contains(groupOrAccountName.ToLower()))
 						{
 							return commonAce;
