@@ -63,8 +63,8 @@ namespace Pelrobex.Utils.Security
         /// </summary>
         public void RemovePermissions(string appGuid, string groupOrAccountName)
         {
-            DCOMPermissions na = DCOMPermissions.Nothing;
-            SetPermissions(appGuid, false, na, groupOrAccountName);
+            DCOMPermissions noPermissions = DCOMPermissions.Nothing;
+            SetPermissions(appGuid, false, noPermissions, groupOrAccountName);
             if (UserAccessControlEntry(appGuid, groupOrAccountName) != null)
             {
                 throw new DCOMPermissionException(string.Format(UtilsWindowsRsrc.DCOM_PERM_REMOVE_EXCEPTION, appGuid));
@@ -101,8 +101,8 @@ namespace Pelrobex.Utils.Security
 			}
 
             // permission entries
-            var rsd = new RawSecurityDescriptor(permBytes, 0);
-            AceEnumerator acl = rsd.DiscretionaryAcl.GetEnumerator();
+            var securityDescriptor = new RawSecurityDescriptor(permBytes, 0);
+            AceEnumerator acl = securityDescriptor.DiscretionaryAcl.GetEnumerator();
             while (acl.MoveNext())
 			{	
                 var ace = acl.Current;
@@ -113,8 +113,8 @@ namespace Pelrobex.Utils.Security
 					{
                         // SIDs that no longer map to an account throw here and are skipped by the
                         // catch below.
-                        var t = (NTAccount)commonAce.SecurityIdentifier.Translate(typeof (NTAccount));
-                        if (t.Value.ToLower().Contains(groupOrAccountName.ToLower()))
+                        var account = (NTAccount)commonAce.SecurityIdentifier.Translate(typeof (NTAccount));
+                        if (account.Value.ToLower().Contains(groupOrAccountName.ToLower()))
 						{
 							return commonAce;
 						}
