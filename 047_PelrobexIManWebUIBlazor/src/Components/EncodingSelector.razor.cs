@@ -65,10 +65,10 @@ namespace Pelrobex.IManWebUI.Blazor.Components
             {
                 var client = HttpClientFactory.CreateClient("authorizedClient");
 
-                var ret = await client.GetFromJsonAsync<List<EncodingDto>>(ENCODINGS_URL);
+                var loaded = await client.GetFromJsonAsync<List<EncodingDto>>(ENCODINGS_URL);
 
-                if (ret != null)
-                    encodings = ret;
+                if (loaded != null)
+                    encodings = loaded;
             }
             catch (Exception ex)
             {

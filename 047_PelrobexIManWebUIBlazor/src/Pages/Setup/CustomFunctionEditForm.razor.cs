@@ -101,13 +101,13 @@ public partial class CustomFunctionEditForm : ComponentBase
             // Cleared first so a failed call does not leave the previous result on screen.
             CustomScriptCheckResult = null;
 
-            var ccr = new CustomScriptCheckRequest()
+            var checkRequest = new CustomScriptCheckRequest()
             {
                 Function = customFunctionDto.Body,
                 Parameters = _expandoParameters.Select(p => new ExpandoStringParameter { Name = p.Name, Value = p.Value }).ToList()
             };
 
-            CustomScriptCheckResult = await EntityCheckRequestProcessor.Process<CustomScriptCheckRequest, CustomScriptCheckResult>(ccr, "CustomScriptCheck");
+            CustomScriptCheckResult = await EntityCheckRequestProcessor.Process<CustomScriptCheckRequest, CustomScriptCheckResult>(checkRequest, "CustomScriptCheck");
 
             if (!CustomScriptCheckResult.CheckOk || !CustomScriptCheckResult.SyntaxOk)
             {
