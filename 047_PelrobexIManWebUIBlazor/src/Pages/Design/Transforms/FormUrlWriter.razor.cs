@@ -49,7 +49,7 @@ public partial class FormUrlWriter : WriterEditorBase
     /// <summary>
     /// True only for the Multipart Post Type option.
     /// </summary>
-    private bool IsMultipart => _postType == 2;
+    private bool IsMultipart => _postType == (int)Pelrobex.Resources.PostURLType.MultipartFormData;
 
     /// <summary>
     /// True when the writer's controller is an HTTP listener.
