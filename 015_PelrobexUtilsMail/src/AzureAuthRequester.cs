@@ -80,7 +80,7 @@ namespace Pelrobex.Utils.Mail
                 var tokenResponse = JsonConvert.DeserializeObject<AzureTokenResponse>(res.Value);
                 authModel.AccessToken = tokenResponse.access_token;
                 authModel.RefreshToken = tokenResponse.refresh_token;
-                authModel.TokenExpiry = System.DateTime.Now.ToUniversalTime().AddSeconds((double)tokenResponse.expires_in).ToString("s");
+                authModel.TokenExpiry = System.DateTime.Now.ToUniversalTime().AddSeconds(tokenResponse.expires_in).ToString("s");
             }
             catch (EmailServiceHttpException exHttp)
             {
