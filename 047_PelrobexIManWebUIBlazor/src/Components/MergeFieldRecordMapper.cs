@@ -51,7 +51,7 @@ namespace Pelrobex.IManWebUI.Blazor.Components
                 // Keys are the enum's integer values, so lookups work from the raw int on the
                 // field DTO. A duplicate integer value would make ToDictionary throw, and that
                 // lands in the catch below.
-                return ((IEnumerable<KeyValuePair<Enum, string>>)ResourceEnumConverter.GetValues(typeof(IntManFieldTypeEnum)))
+                return ResourceEnumConverter.GetValues(typeof(IntManFieldTypeEnum))
                     .ToDictionary(kvp => Convert.ToInt32(kvp.Key), kvp => kvp.Value);
             }
             catch (Exception)

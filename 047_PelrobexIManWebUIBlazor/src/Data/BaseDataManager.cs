@@ -76,7 +76,7 @@ namespace Pelrobex.IManWebUI.Blazor.Data
 
                 // A DataResult with a count is returned only when the grid asks for counts;
                 // otherwise the plain sequence is returned.
-                return dm.RequiresCounts ? new DataResult() { Result = (IEnumerable)dataSource, Count = count } : dataSource;
+                return dm.RequiresCounts ? new DataResult() { Result = dataSource, Count = count } : dataSource;
             }
             catch (Exception ex)
             {

@@ -59,7 +59,7 @@ public partial class CustomPropertyEditForm : ComponentBase
                 Property.Configuration = new CustomPropertyConfiguration();
             }
 
-            var selectedType = (CustomPropertyType)args.Value;
+            var selectedType = args.Value;
             Property.Configuration.CustomPropertyType = selectedType;
             
             // Clear constraints when switching to Boolean (boolean properties don't have constraints)

@@ -107,7 +107,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 {
                     // The row is kept here because the confirmation dialog answers later, after
                     // this handler has returned.
-                    _itemToDelete = (LookupKeyDefinitionDto)args.Data;
+                    _itemToDelete = args.Data;
                     // The grid's own delete is cancelled; the row is removed only through
                     // Delete_Success_Click once the user confirms.
                     args.Cancel = true; // Prevent Syncfusion's default delete action
