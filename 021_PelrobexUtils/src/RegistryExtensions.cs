@@ -140,7 +140,7 @@ namespace Pelrobex.Utils
             // The WOW64 flag selects the 64-bit or 32-bit view explicitly, so the result does not
             // depend on the bitness of this process. The key is opened for reading only.
             var flags = KEY_READ | (access64BitRegistry ? KEY_WOW64_64KEY : KEY_WOW64_32KEY);
-            var result = RegOpenKeyEx(hive, registryPath, 0, (int)flags, out hkey);
+            var result = RegOpenKeyEx(hive, registryPath, 0, flags, out hkey);
 
             if (result != 0)
             {
