@@ -82,11 +82,10 @@ public partial class CustomFunctionEditForm : ComponentBase
             if (txt == "()")
                 return [];
 
-            var result = txt
+            return txt
                 .Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
                 .Select(p => new ExpandoParameter { Name = p })
                 .ToList();
-            return result;
         }
         catch
         {
