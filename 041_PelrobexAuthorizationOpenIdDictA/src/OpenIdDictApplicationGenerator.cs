@@ -31,14 +31,14 @@ namespace Pelrobex.Authorization.OpenIdDict.APISupport
 
             // The stored value is expected to be a JSON object mapping each client id to its
             // secret.
-            var secrect = encryptProvider.GetClientSecret();
+            var clientSecrets = encryptProvider.GetClientSecret();
 
-            if (!string.IsNullOrEmpty(secrect))
+            if (!string.IsNullOrEmpty(clientSecrets))
             {
-                var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(secrect);
+                var secretsByClientId = JsonConvert.DeserializeObject<Dictionary<string, string>>(clientSecrets);
 
                 // Retrieve the secret
-                dic.TryGetValue(clientId, out string secret);
+                secretsByClientId.TryGetValue(clientId, out string secret);
                 // A missing key and an empty secret are treated alike and both throw.
                 if (string.IsNullOrEmpty(secret))
                 {

@@ -30,8 +30,7 @@ public class HttpListenerEndpointDataManager : NotifyingDataManager<HttpListener
 
         if (respMsg.IsSuccessStatusCode)
         {
-            var result = await respMsg.Content.ReadFromJsonAsync<IEnumerable<HttpListenerEndpointDto>>();
-            return result;
+            return await respMsg.Content.ReadFromJsonAsync<IEnumerable<HttpListenerEndpointDto>>();
         }
         else
         {
@@ -70,9 +69,7 @@ public class HttpListenerEndpointDataManager : NotifyingDataManager<HttpListener
 
         if (respMsg.IsSuccessStatusCode)
         {
-            var re = await respMsg.Content.ReadFromJsonAsync<IEnumerable<PermittedWebUserDto>>();
-            
-            return re;
+            return await respMsg.Content.ReadFromJsonAsync<IEnumerable<PermittedWebUserDto>>();
         }
         else
         {

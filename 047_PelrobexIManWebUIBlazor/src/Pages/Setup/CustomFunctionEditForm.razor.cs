@@ -71,22 +71,21 @@ public partial class CustomFunctionEditForm : ComponentBase
                 return [];
 
             code = code.Trim();
-            var a = code.IndexOf('(') + 1;
-            var b = code.IndexOf(')') - 1;
-            var c = code.IndexOfAny(['\r', '\n']);
+            var argsStart = code.IndexOf('(') + 1;
+            var argsEnd = code.IndexOf(')') - 1;
+            var firstLineEnd = code.IndexOfAny(['\r', '\n']);
 
-            if ((a == 0 && b == -2) || a == 0 && b < c || b == 0 && a < c)
+            if ((argsStart == 0 && argsEnd == -2) || argsStart == 0 && argsEnd < firstLineEnd || argsEnd == 0 && argsStart < firstLineEnd)
                 return [];
 
-            var txt = code.Substring(a, code.LastIndexOf(')', c) - a);
+            var txt = code.Substring(argsStart, code.LastIndexOf(')', firstLineEnd) - argsStart);
             if (txt == "()")
                 return [];
 
-            var result = txt
+            return txt
                 .Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
                 .Select(p => new ExpandoParameter { Name = p })
                 .ToList();
-            return result;
         }
         catch
         {
@@ -101,13 +100,13 @@ public partial class CustomFunctionEditForm : ComponentBase
             // Cleared first so a failed call does not leave the previous result on screen.
             CustomScriptCheckResult = null;
 
-            var ccr = new CustomScriptCheckRequest()
+            var checkRequest = new CustomScriptCheckRequest()
             {
                 Function = customFunctionDto.Body,
                 Parameters = _expandoParameters.Select(p => new ExpandoStringParameter { Name = p.Name, Value = p.Value }).ToList()
             };
 
-            CustomScriptCheckResult = await EntityCheckRequestProcessor.Process<CustomScriptCheckRequest, CustomScriptCheckResult>(ccr, "CustomScriptCheck");
+            CustomScriptCheckResult = await EntityCheckRequestProcessor.Process<CustomScriptCheckRequest, CustomScriptCheckResult>(checkRequest, "CustomScriptCheck");
 
             if (!CustomScriptCheckResult.CheckOk || !CustomScriptCheckResult.SyntaxOk)
             {

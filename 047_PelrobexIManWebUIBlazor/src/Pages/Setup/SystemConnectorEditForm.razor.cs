@@ -1,7 +1,7 @@
 using BlazorMonaco;
 using FluentValidation;
 using Fluxor;
-using FluxorComponents;
+using Fluxor.Blazor.Web.Components;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.JSInterop;
@@ -130,9 +130,7 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 Entity = SystemConnector
             };
             
-            OAuthRegistrationResponse response = await OAuthRegistrationHandler.Register(request, "RegisterConnectorAuthentication");
-            
-            return response;
+            return await OAuthRegistrationHandler.Register(request, "RegisterConnectorAuthentication");
         }
 
         protected override async Task OnParametersSetAsync() {
