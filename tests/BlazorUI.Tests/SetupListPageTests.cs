@@ -1,4 +1,4 @@
-// The setup lists of the setup panel brought in later (system connectors, OAuth, counters, common functions,
+// The setup lists of the setup panel (system connectors, OAuth, counters, common functions,
 // custom property sets, ...), rendered through the /Setup/{PageType} router and 047's own services as its
 // Program registers them; their calls through the proxy's routes are answered by the test.
 using System.Net;
