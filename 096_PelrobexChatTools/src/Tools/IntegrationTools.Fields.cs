@@ -122,7 +122,7 @@ public partial class IntegrationTools
 
     // A validated proposal: Apply edits the live model, Value is echoed back to the
     // caller, and Error is populated instead when the value does not parse.
-    // Its parameter list stands in IntegrationTools.8.cs (the fuller declaration).
+    // Its parameter list stands in IntegrationTools.ChangeRecords.cs (the fuller declaration).
     private sealed partial record SettingChange;
 
     /// <summary>
