@@ -89,13 +89,13 @@ public class MetaDataClient : IMetaDataClient
     public PresenterState MetaPresenterState(string jobId, string hashId)
     {
         // Lookup ignores SystemId, so the first entry for this job and hash decides the state.
-        var poo = _metaPresenterCache.FirstOrDefault(x => x.JobId == jobId && x.HashCode == hashId);
-        if (poo == null)
+        var cacheItem = _metaPresenterCache.FirstOrDefault(x => x.JobId == jobId && x.HashCode == hashId);
+        if (cacheItem == null)
         {
             return PresenterState.NotLoaded;
         }
 
-        if (string.IsNullOrEmpty(poo.ImportId))
+        if (string.IsNullOrEmpty(cacheItem.ImportId))
         {
             return PresenterState.PresenterLoaded;
         }
@@ -137,8 +137,8 @@ public class MetaDataClient : IMetaDataClient
             await SupportedImports(jobId, hashId);
         }
 
-        var spud = cacheItem.MetaDataDocument[importType];
-        if (spud == null)
+        var systemImport = cacheItem.MetaDataDocument[importType];
+        if (systemImport == null)
         {
             throw new MetaDataClientException(string.Format(MetaDataClientRsrc.INVALID_IMPORT_ID, nameof(SetImport),
                 importType));
@@ -146,21 +146,21 @@ public class MetaDataClient : IMetaDataClient
 
         // An "isLoaded" option of "True" means the views were fetched already and are served from
         // the cache.
-        if (spud.Options.TryGetValue("isLoaded", out var isLoadedStr) && bool.TryParse(isLoadedStr, out isLoaded) &&
+        if (systemImport.Options.TryGetValue("isLoaded", out var isLoadedStr) && bool.TryParse(isLoadedStr, out isLoaded) &&
             isLoaded)
         {
             cacheItem.ImportId = importType;
-            return spud.Records;
+            return systemImport.Records;
         }
         else
         {
             ViewsResponse response =
                 await this.Get<ViewsResponse>("Views?jobId=" + jobId + "&hashCode=" + hashId + "&importType=" +
                                               importType);
-            spud.Records = response.Views;
+            systemImport.Records = response.Views;
             cacheItem.ImportId = importType;
             // Marks the import so later calls skip the Views request.
-            spud.Options.Add("isLoaded", true.ToString());
+            systemImport.Options.Add("isLoaded", true.ToString());
             return response.Views;
         }
     }
@@ -173,15 +173,15 @@ public class MetaDataClient : IMetaDataClient
         await SetImport(jobId, hashId, importType);
         var cacheItem = GetCachedItem("GetFieldDescriptions", jobId, hashId);
 
-        SystemImport spud = cacheItem.MetaDataDocument[importType];
+        SystemImport systemImport = cacheItem.MetaDataDocument[importType];
 
-        RecordAttributes theMxyzptlk = spud.Records.FirstOrDefault(x => x.Id == viewId);
+        RecordAttributes view = systemImport.Records.FirstOrDefault(x => x.Id == viewId);
 
         // A view marked "hasUpdated" already holds its full field descriptions.
-        if (theMxyzptlk?.Attributes.TryGetValue("hasUpdated", out var strHasUpdated) == true &&
+        if (view?.Attributes.TryGetValue("hasUpdated", out var strHasUpdated) == true &&
             bool.TryParse(strHasUpdated, out hasUpdated) && hasUpdated)
         {
-            return theMxyzptlk;
+            return view;
         }
 
         var uri = "GetFieldDescriptions?" +
@@ -199,14 +199,14 @@ public class MetaDataClient : IMetaDataClient
             return null;
         }
 
-        theMxyzptlk = response.FieldDescriptions;
-        theMxyzptlk.Attributes.Add("hasUpdated", true.ToString());
+        view = response.FieldDescriptions;
+        view.Attributes.Add("hasUpdated", true.ToString());
         // Replaces the summary view with the described one, or appends it when the id is absent.
-        var index = spud.Records.FindIndex(x => x.Id == viewId);
-        if (index != -1) spud.Records[index] = theMxyzptlk;
-        else spud.Records.Add(theMxyzptlk);
+        var index = systemImport.Records.FindIndex(x => x.Id == viewId);
+        if (index != -1) systemImport.Records[index] = view;
+        else systemImport.Records.Add(view);
 
-        return theMxyzptlk;
+        return view;
     }
 
     public async Task<ValidateReaderOptionsResponse> ValidateReaderOptions(
