@@ -89,11 +89,11 @@ namespace Pelrobex.DataService
             ITransformProcess proc = null;
             try
             {
-                var pooledProschecess = GetFreeTransformProcess(job);
+                var pooledProcess = GetFreeTransformProcess(job);
                 // Marked running before queueing. If a failure happens here, the catch clears the
                 // flag again.
-                pooledProschecess.IsRunning = true;
-                proc = pooledProschecess.TransformProcess;
+                pooledProcess.IsRunning = true;
+                proc = pooledProcess.TransformProcess;
                 proc.TransformJob = job;
                 // With CallToPostExecute.Always, TransformComplete runs even when RunTransform
                 // throws, so the flag is reset and the batch moves on.
