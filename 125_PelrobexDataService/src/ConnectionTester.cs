@@ -74,7 +74,7 @@ namespace Pelrobex.DataService
     private static DateTime _lastSendTime = DateTime.MinValue;
 
     [PrincipalPermission(SecurityAction.Demand, Role = DataServiceConstants.WCF_ROLE)]
-    public void SmtpServerTest(SmtpDto smptDto)
+    public void SmtpServerTest(SmtpDto smtpDto)
     {
       ISmtpServer smtpServer = null;
 
@@ -84,7 +84,7 @@ namespace Pelrobex.DataService
 
         var _smtpServerFactory = new SmtpServerFactory(new MediatrStub(), null);
 
-        smtpServer = _smtpServerFactory.CreateSmtpServer(smptDto, new NullTracerSlim());
+        smtpServer = _smtpServerFactory.CreateSmtpServer(smtpDto, new NullTracerSlim());
 
         var isConnected = smtpServer.IsConnected;
 
