@@ -22,8 +22,8 @@ namespace Pelrobex.Services.LogServices
                 ErrorReason = message,
             };
 
-            ConfigurationServices conifgSevices = new ConfigurationServices(new FileSystem(), new WindowsConfigurationProvider());
-            EventLogWriter eventLogWriter = new EventLogWriter(conifgSevices);
+            ConfigurationServices configurationServices = new ConfigurationServices(new FileSystem(), new WindowsConfigurationProvider());
+            EventLogWriter eventLogWriter = new EventLogWriter(configurationServices);
 
             eventLogWriter.WriteErrorToEventLog(errorEntry, false);
         }
