@@ -60,13 +60,13 @@ public class ErrorEntryHub : Hub
             catch (Exception ex)
             {
                 // Notify all clients of the error and continue processing other messages
-                ErrorEntry erre = new()
+                ErrorEntry errorEntry = new()
                 {
                     ErrorReason = "Error while receiving messages."
                 };
                 if (!_showMessages)
                     break;
-                await Clients.All.SendAsync("ReceiveErrorEntries", erre);
+                await Clients.All.SendAsync("ReceiveErrorEntries", errorEntry);
                 await Task.Delay(TimeSpan.FromMilliseconds(MESSAGE_QUEUE_WAITING_TIME));
             }
         }
