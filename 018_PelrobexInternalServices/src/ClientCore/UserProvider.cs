@@ -18,10 +18,10 @@ namespace Pelrobex.InternalServices.ClientCore
         /// </summary>
         public UserProvider(IHttpContextAccessor httpContextAccessor)
         {
-            var principial = httpContextAccessor.HttpContext?.User;
+            var principal = httpContextAccessor.HttpContext?.User;
             // The first "sub" claim wins; duplicates are ignored.
-            UserId = principial?.Claims.FirstOrDefault(c => c.Type == "sub")?.Value;
-            Role = principial?.Claims.Where(c => c.Type == "role").Select(c => c.Value).ToList();
+            UserId = principal?.Claims.FirstOrDefault(c => c.Type == "sub")?.Value;
+            Role = principal?.Claims.Where(c => c.Type == "role").Select(c => c.Value).ToList();
             // Throws for missing, empty or whitespace identifiers, including when there is no
             // HttpContext.
             if (string.IsNullOrWhiteSpace(UserId)) throw new UserProviderException(ClientCoreRsrc.USERPROVIDER_NULL_EXCEPTION);
