@@ -110,8 +110,8 @@ namespace Pelrobex.InternalServices.DataService.Services
 
         private TransformJob GenerateJobInfo(string transformHash, JobDefinition.JobDefinition jobDef)
         {
-            TransformDefinition tfamDef = jobDef.TransformDefinitionByHash(transformHash);
-            return new TransformJob(tfamDef, tfamDef.ParentTransform);
+            TransformDefinition transformDefinition = jobDef.TransformDefinitionByHash(transformHash);
+            return new TransformJob(transformDefinition, transformDefinition.ParentTransform);
         }
         private void WriteToTrace(string method, string message)
         {
