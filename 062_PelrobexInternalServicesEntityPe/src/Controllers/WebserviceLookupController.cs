@@ -76,15 +76,15 @@ public class WebserviceLookupController : ControllerBase
     /// <summary>
     ///     Deletes individual webservice lookup
     /// </summary>
-    /// <param name="webserviceLookupd"></param>
+    /// <param name="webserviceLookupId"></param>
     /// <returns></returns>
     [HttpDelete("{webserviceLookupId}")]
     [HasPermission(AuthPPermissions.WebserviceLookupDelete)]
-    public async Task<bool> Delete([FromRoute(Name = "webserviceLookupId")] string webserviceLookupd)
+    public async Task<bool> Delete([FromRoute(Name = "webserviceLookupId")] string webserviceLookupId)
     {
         // The parameter name differs from the route token, so FromRoute maps it; renaming the
         // route token without updating Name would leave the id unbound.
-        var result = await _mediator.Send(new DeleteWebserviceLookupCommand(webserviceLookupd));
+        var result = await _mediator.Send(new DeleteWebserviceLookupCommand(webserviceLookupId));
         return result;
     }
 }
