@@ -83,9 +83,9 @@ namespace Pelrobex.Chat.Tools.Tools
 				return AuditChange.Invalid(name + " must be a string.");
 			}
 
-			string text2 = value.GetString() ?? string.Empty;
+			string text = value.GetString() ?? string.Empty;
 
-			return new AuditChange(audit => { set(audit, text2); }, null, null);
+			return new AuditChange(audit => { set(audit, text); }, null, null);
 		}
 
 		static AuditChange AuditFlag(JsonElement value, string name, System.Action<AuditDefinitionDto, bool> set)
