@@ -32,9 +32,9 @@ namespace Pelrobex.DataService
 
         #region Constructor
 
-        public DataCache(JobDefinition.JobDefinition jobDefiniton)
+        public DataCache(JobDefinition.JobDefinition jobDefinition)
         {
-            JobDefinition = jobDefiniton;
+            JobDefinition = jobDefinition;
 
             _cache = new ThreadSafeDictionary<string, DataCacheItem>();
 

@@ -25,7 +25,7 @@ namespace Pelrobex.InternalServices.DataService.Services
         private const int FILE_OPERATION_SLEEP_MS = 20;
         private const string CACHE_FILE_SFX = "json";
         private const string XML_DATA_FILE_SFX = "dat";
-        private JobDefinition.JobDefinition _jobDefiniton;
+        private JobDefinition.JobDefinition _jobDefinition;
         private ConfigurationServices _configurationServices;
         private readonly ConcurrentDictionary<string, DataCacheItem> _cache = new ConcurrentDictionary<string, DataCacheItem>();
         private readonly ITenantProvider _tenantProvider;
@@ -35,9 +35,9 @@ namespace Pelrobex.InternalServices.DataService.Services
         /// The cache path must exist before the load, because loading builds every file path from
         /// it. An empty parent hash starts the load at the top-level transforms.
         /// </summary>
-        public DataCache(JobDefinition.JobDefinition jobDefiniton, ConfigurationServices configurationServices)
+        public DataCache(JobDefinition.JobDefinition jobDefinition, ConfigurationServices configurationServices)
         {
-            _jobDefiniton = jobDefiniton;
+            _jobDefinition = jobDefinition;
             _fileSystem = configurationServices.FileSystem;
             _configurationServices = configurationServices;
 
@@ -56,9 +56,9 @@ namespace Pelrobex.InternalServices.DataService.Services
         {
             // Replaces the job definition used for every later path, trace and lookup, so a
             // changed definition changes the file names too.
-            _jobDefiniton = jobDefinition;
+            _jobDefinition = jobDefinition;
 
-            TransformDefinition transformDefinition = _jobDefiniton.TransformDefinitionByHash(transformHash);
+            TransformDefinition transformDefinition = _jobDefinition.TransformDefinitionByHash(transformHash);
             DataCacheItem priorCacheItem = GetCacheItem(transformHash);
             // An existing entry keeps its data and exception and only takes the new definition. A
             // new entry starts with no data.
@@ -72,7 +72,7 @@ namespace Pelrobex.InternalServices.DataService.Services
             WriteTrace("SetDataSet", $"Wrting DS to Cache - {transformHash}");
 
             DataCacheItem priorCacheItem = GetCacheItem(transformHash);
-            TransformDefinition transformDefinition = _jobDefiniton.TransformDefinitionByHash(transformHash);
+            TransformDefinition transformDefinition = _jobDefinition.TransformDefinitionByHash(transformHash);
 
             // The raw result is written to disk even when it is empty, which overwrites the
             // previous file.
@@ -119,7 +119,7 @@ namespace Pelrobex.InternalServices.DataService.Services
             // discarded.
             Action<string> action = (tfmHash) =>
             {
-                TransformDefinition transformDefinition = _jobDefiniton.TransformDefinitionByHash(tfmHash);
+                TransformDefinition transformDefinition = _jobDefinition.TransformDefinitionByHash(tfmHash);
                 Exception getException = (transformHash == tfmHash) ? exception : new DataCacheException(
                     String.Format(DataServiceRsrc.DATA_CACHE_CASCADE_EXCEPTION_MSG, transformDefinition.TransformId, Environment.NewLine, exception.Message)
                     );
@@ -176,7 +176,7 @@ namespace Pelrobex.InternalServices.DataService.Services
             string transformHash = string.Empty;
             try
             {
-                foreach (TransformDefinition transformDefinition in _jobDefiniton.TransformsByParentHash(parentTransformHash))
+                foreach (TransformDefinition transformDefinition in _jobDefinition.TransformsByParentHash(parentTransformHash))
                 {
                     transformHash = transformDefinition.HashCode;
                     try
@@ -250,7 +250,7 @@ namespace Pelrobex.InternalServices.DataService.Services
             {
                 // Problggably the transformhash is not part of this cache so just continue to the childern
             }
-            foreach (TransformDefinition transformDefinition in _jobDefiniton.TransformsByParentHash(transformHash))
+            foreach (TransformDefinition transformDefinition in _jobDefinition.TransformsByParentHash(transformHash))
             {
                 CascadeAction(transformDefinition.HashCode, action);
             }
@@ -292,7 +292,7 @@ namespace Pelrobex.InternalServices.DataService.Services
         private string LoadJSONData(string transformHash, string filePath)
         {
             string resultSet = LoadXmlDataSet(filePath);
-            return string.IsNullOrEmpty(resultSet) ? null : JSONTransformer.TransformJSONDataset(_jobDefiniton.TransformDefinitionByHash(transformHash), resultSet, _configurationServices);
+            return string.IsNullOrEmpty(resultSet) ? null : JSONTransformer.TransformJSONDataset(_jobDefinition.TransformDefinitionByHash(transformHash), resultSet, _configurationServices);
         }
 
         private void CheckMakeCachePath(ConfigurationServices configurationServices)
@@ -372,11 +372,11 @@ namespace Pelrobex.InternalServices.DataService.Services
         private string CreateSaveFilePath(string transformHash, string fileExtension)
         {
             // jobId-transformHash.json
-            return _fileSystem.Path.Combine(_cachePath, _jobDefiniton.JobId + "-" + transformHash + "." + fileExtension);
+            return _fileSystem.Path.Combine(_cachePath, _jobDefinition.JobId + "-" + transformHash + "." + fileExtension);
         }
         private void WriteTrace(string method, string message)
         {
-            Tracer.WriteTrace(_jobDefiniton.JobId, GetType().Name, method, message);
+            Tracer.WriteTrace(_jobDefinition.JobId, GetType().Name, method, message);
         }
 
         /// <summary>
