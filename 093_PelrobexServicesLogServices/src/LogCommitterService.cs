@@ -8,11 +8,11 @@ namespace Pelrobex.Services.LogServices
 {
     public class LogCommitterService : BackgroundService
     {
-        private readonly LogQueueReceive _logQueueReciever;
+        private readonly LogQueueReceive _logQueueReceiver;
 
-        public LogCommitterService(LogQueueReceive logQueueReciever)
+        public LogCommitterService(LogQueueReceive logQueueReceiver)
         {
-            _logQueueReciever = logQueueReciever;
+            _logQueueReceiver = logQueueReceiver;
         }
 
         protected override async Task ExecuteAsync(CancellationToken stoppingToken)
@@ -21,7 +21,7 @@ namespace Pelrobex.Services.LogServices
             try
             {
                 // Runs until stoppingToken is cancelled or the receiver throws.
-                await _logQueueReciever.Run(stoppingToken);
+                await _logQueueReceiver.Run(stoppingToken);
             }
             catch (Exception ex)
             {
