@@ -12,7 +12,7 @@ namespace Pelrobex.Scheduler
     {
         private const string SCHEDULE_MSG_LABEL = "NewSchedule";
 
-        private const int MAX_RECEIEVE_TIME_SECONDS = 5;
+        private const int MAX_RECEIVE_TIME_SECONDS = 5;
 
         /// <summary>
         /// The body is binary-serialised, so the entity type must be serialisable and known to the
@@ -27,7 +27,7 @@ namespace Pelrobex.Scheduler
                 oMsg.Formatter = new BinaryMessageFormatter();
                 oMsg.Label = SCHEDULE_MSG_LABEL;
                 oMsg.Body = jobSchedule;
-                oMsg.TimeToBeReceived = TimeSpan.FromSeconds(MAX_RECEIEVE_TIME_SECONDS);
+                oMsg.TimeToBeReceived = TimeSpan.FromSeconds(MAX_RECEIVE_TIME_SECONDS);
 
                 oMQ.Send(oMsg);
 

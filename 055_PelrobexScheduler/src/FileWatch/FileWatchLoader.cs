@@ -299,12 +299,12 @@ namespace Pelrobex.Scheduler.FileWatch
                 config1.FileSystemId == config2.FileSystemId;
         }
 
-        private void RemoveDeletedFileEvents(List<DomainFileEvent> processedFileWatchs)
+        private void RemoveDeletedFileEvents(List<DomainFileEvent> processedFileWatches)
         {
             WriteTrace("RemoveDeletedFileEvents", "Enter", _configurationServices);
             foreach (FileWatchAggregate aliveFileWatchAggregate in FileWatchers())
             {
-                if (!(from fw in processedFileWatchs
+                if (!(from fw in processedFileWatches
                         where
                         fw.Id == aliveFileWatchAggregate.FileWatcherConfig.WatcherId &&
                         fw.TenantId == aliveFileWatchAggregate.FileWatcherConfig.TenantId
