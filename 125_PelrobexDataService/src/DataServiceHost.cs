@@ -28,12 +28,12 @@ namespace Pelrobex.DataService
 
     protected override void OnClose(TimeSpan timeout)
     {
-      CloseSesion();
+      CloseSession();
       base.OnClose(timeout);
     }
 
     bool _hasClosed = false;
-    private void CloseSesion()
+    private void CloseSession()
     {
       if (_hasClosed == false && SingletonInstance != null)
       {
@@ -52,7 +52,7 @@ namespace Pelrobex.DataService
     {
       if (disposing)
       {
-        CloseSesion();
+        CloseSession();
         Close();
       }
     }
