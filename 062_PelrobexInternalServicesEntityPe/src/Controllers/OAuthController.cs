@@ -31,11 +31,11 @@ public class OAuthController : ControllerBase
         return response;
     }
 
-    [HttpGet("{oathId}")]
+    [HttpGet("{oAuthId}")]
     [HasPermission(AuthPPermissions.OAuthRead)]
-    public async Task<OAuthViewModelDto> GetById(string oathId)
+    public async Task<OAuthViewModelDto> GetById(string oAuthId)
     {
-        var response = await _mediator.Send(new GetOAuthByIdWithViewModelRequest(oathId));
+        var response = await _mediator.Send(new GetOAuthByIdWithViewModelRequest(oAuthId));
 
         return response;
     }
@@ -43,9 +43,9 @@ public class OAuthController : ControllerBase
     [HttpPost]
     [Consumes("application/json")]
     [HasPermission(AuthPPermissions.OAuthCreateUpdate)]
-    public async Task<OAuthViewModelDto> AddOrUpdate(OAuthViewModelDto oath)
+    public async Task<OAuthViewModelDto> AddOrUpdate(OAuthViewModelDto oAuth)
     {
-        var response = await _mediator.Send(new AddUpdateWithViewModelCommand(oath));
+        var response = await _mediator.Send(new AddUpdateWithViewModelCommand(oAuth));
 
         return response;
     }
@@ -62,12 +62,12 @@ public class OAuthController : ControllerBase
         return OAuthMapper.ToViewModel(response);
     }
 
-    [HttpDelete("{oathId}")]
+    [HttpDelete("{oAuthId}")]
     [HasPermission(AuthPPermissions.OAuthDelete)]
-    public async Task<bool> Delete(string oathId)
+    public async Task<bool> Delete(string oAuthId)
     {
         var response =
-            await _mediator.Send(new DeleteCommand(oathId));
+            await _mediator.Send(new DeleteCommand(oAuthId));
 
         return response;
     }
