@@ -24,7 +24,6 @@ public class AuditLogQueryQueue(int capacity) : IAuditLogQueryQueue
     /// <inheritdoc />
     public async ValueTask<AuditLogQueryWorkItem> DequeueAsync(CancellationToken cancellationToken)
     {
-        var workItem = await _queue.Reader.ReadAsync(cancellationToken);
-        return workItem;
+        return await _queue.Reader.ReadAsync(cancellationToken);
     }
 }

@@ -29,8 +29,7 @@ namespace Pelrobex.InternalServices.AuditLog.Services
 
         public async ValueTask<TransformEventWorkItem> DequeueAsync(CancellationToken cancellationToken)
         {
-            var item = await _queue.Reader.ReadAsync(cancellationToken);
-            return item;
+            return await _queue.Reader.ReadAsync(cancellationToken);
         }
     }
 }
