@@ -39,8 +39,7 @@ public sealed class TranscriptTailCacheHandler : DelegatingHandler
             }
         }
 
-        var response = await base.SendAsync(request, cancellationToken).ConfigureAwait(false);
-        return response;
+        return await base.SendAsync(request, cancellationToken).ConfigureAwait(false);
     }
 
     /// <summary>
