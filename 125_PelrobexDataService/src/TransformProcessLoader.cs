@@ -6,8 +6,7 @@ namespace Pelrobex.DataService
         {
             // Each call creates and loads a separate application domain; the caller must dispose
             // the result to unload it.
-            LoadedTransformProcess loadedProcess = new LoadedTransformProcess(jobId);
-            return loadedProcess;
+            return new LoadedTransformProcess(jobId);
         }
     }
 }
