@@ -61,8 +61,6 @@ public class Program
         // The tenant identification strategy is taken from the built container, so it must be
         // registered there before this runs.
         var strategy = container.ResolveMultitenantStrategy();
-        var multitenantContainer = new MultitenantContainer(strategy, container);
-
-        return multitenantContainer;
+        return new MultitenantContainer(strategy, container);
     }
 }

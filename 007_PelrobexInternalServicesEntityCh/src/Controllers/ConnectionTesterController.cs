@@ -272,9 +272,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         {
             try
             {
-                var persistedEntity = await _mediator.Send(request);
-
-                return persistedEntity;
+                return await _mediator.Send(request);
             }
             catch(Exception ex)
             {
@@ -684,8 +682,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
                 Server = await _mediator.Send(new Pelrobex.Data.Repository.Smtp.GetByIdRequest(simpleEmailGroup.SmtpServerId))
             };
 
-            TestResult result = await EmailGroupCheck(fullEmailGrp);
-            return result;
+            return await EmailGroupCheck(fullEmailGrp);
 
         }
 
@@ -704,9 +701,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
                     Value = p.Value
                 }).ToList();
 
-            string newString = TransformTaskListGenerator.TransformString(expandoString, null, expandoValues);
-
-            return newString;
+            return TransformTaskListGenerator.TransformString(expandoString, null, expandoValues);
         }
     }
 }

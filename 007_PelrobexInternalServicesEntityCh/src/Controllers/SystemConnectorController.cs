@@ -163,8 +163,7 @@ namespace Pelrobex.InternalServices.EntityCheck.Controllers
         {
             try
             {
-                T entity = await _mediator.Send(request);
-                return entity;
+                return await _mediator.Send(request);
             }
             catch (Exception e)
             {
