@@ -14,8 +14,7 @@ namespace Pelrobex.InternalServices.DataService
               
         public async Task<bool> WaitForNextTickAsync(CancellationToken cancellationToken)
         {
-            var b = await _periodicTimer.WaitForNextTickAsync(cancellationToken);
-            return b;
+            return await _periodicTimer.WaitForNextTickAsync(cancellationToken);
         }
     }
 }

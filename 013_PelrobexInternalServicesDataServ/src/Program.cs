@@ -36,8 +36,7 @@ namespace Pelrobex.InternalServices.DataService
         public static MultitenantContainer ConfigureMultitenantContainer(IContainer container)
         {
             var tenantIdStrategy = container.ResolveMultitenantStrategy();
-            var mtc = new MultitenantContainer(tenantIdStrategy, container);
-            return mtc;
+            return new MultitenantContainer(tenantIdStrategy, container);
         }
     }
 }

@@ -84,8 +84,7 @@ namespace Pelrobex.InternalServices.DataService
             services.AddHostedService<TransformProcessorHostedService>();
             services.AddSingleton<IBackgroundTaskQueue>(ctx =>            
             {
-                var backGroundTaskQueue =  new TransformProcessTaskQueue(100);
-                return backGroundTaskQueue;
+                return new TransformProcessTaskQueue(100);
             });
                    
         }

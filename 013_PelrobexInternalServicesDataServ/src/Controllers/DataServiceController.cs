@@ -105,9 +105,7 @@ namespace Pelrobex.InternalServices.DataService.Controllers
                 var xmlDoc = new XmlDocument();
                 xmlDoc.LoadXml(dataServiceRequest.JobDefinitionXml);
 
-                var jobDefinition = new JobDefinition.JobDefinition(xmlDoc);
-
-                return jobDefinition;
+                return new JobDefinition.JobDefinition(xmlDoc);
             }
             catch (Exception ex)
             {

@@ -29,9 +29,7 @@ namespace Pelrobex.InternalServices.DataService.Services
         public async ValueTask<ScheduleWorkItem> DequeueAsync(
             CancellationToken cancellationToken)
         {
-            var workItem = await _queue.Reader.ReadAsync(cancellationToken);
-
-            return workItem;
+            return await _queue.Reader.ReadAsync(cancellationToken);
         }
     }
 }

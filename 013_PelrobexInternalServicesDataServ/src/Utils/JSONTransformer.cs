@@ -26,8 +26,7 @@ namespace Pelrobex.InternalServices.DataService.Utils
                 xmlDoc.LoadXml(dataResult);
                 var transactionFactory = new TransactionFactory(tfmDef, xmlDoc, configurationServices);
                 var transactionIterator = transactionFactory.CreateTransactionIterator();
-                var json = JsonSerializer.Serialize(transactionIterator, _serializerOptions.Value);
-                return json;
+                return JsonSerializer.Serialize(transactionIterator, _serializerOptions.Value);
             }
             catch (Exception ex)
             {
