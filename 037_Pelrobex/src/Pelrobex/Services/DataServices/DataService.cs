@@ -151,9 +151,7 @@ namespace Pelrobex.Services.DataServices
             // A multitenant container is created as the root of the container hierarchy.
             var tenantStrategy = new ClaimsBasedMultitenantStrategy(container.Resolve<IHttpContextAccessor>());
 
-            var mtc = new MultitenantContainer(tenantStrategy, container);
-
-            return mtc;
+            return new MultitenantContainer(tenantStrategy, container);
         }
 
         private void WriteToEventLog(Exception ex, string message)
