@@ -142,9 +142,7 @@ namespace Pelrobex.Services.IntegrationServices
         {
             var tenantStrategy = new ClaimsBasedMultitenantStrategy(container.Resolve<Microsoft.AspNetCore.Http.IHttpContextAccessor>());
 
-            var multitenantContainer = new Autofac.Multitenant.MultitenantContainer(tenantStrategy, container);
-
-            return multitenantContainer;
+            return new Autofac.Multitenant.MultitenantContainer(tenantStrategy, container);
         }
 
         private void WriteToEventLog(Exception ex, string message)
