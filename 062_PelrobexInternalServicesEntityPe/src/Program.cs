@@ -50,9 +50,7 @@ namespace Pelrobex.InternalServices.EntityPersistence
             // This strategy comes from AddMultitenantStrategy in Startup.ConfigureServices, so
             // that registration must stay. The strategy picks the tenant for each request.
             var strategy = container.ResolveMultitenantStrategy();
-            var mtc = new MultitenantContainer(strategy, container);
-
-            return mtc;
+            return new MultitenantContainer(strategy, container);
         }
     }
 }

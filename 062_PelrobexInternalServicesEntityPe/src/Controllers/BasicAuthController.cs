@@ -29,9 +29,7 @@ public class BasicAuthController : ControllerBase
 	public async Task<IEnumerable<BasicAuthDto>> Get()
 	{
 		// Returns every record, unpaged.
-		var response = await _mediator.Send(new GetAllRequest());
-
-		return response;
+		return await _mediator.Send(new GetAllRequest());
 	}
 
 	[HttpGet]
@@ -39,9 +37,7 @@ public class BasicAuthController : ControllerBase
 	[HasPermission(AuthPPermissions.BasicAuthRead)]
 	public async Task<BasicAuthDto> GetById(string basicAuthId)
 	{
-		var response = await _mediator.Send(new GetBasicAuthByIdRequest(basicAuthId));
-
-		return response;
+		return await _mediator.Send(new GetBasicAuthByIdRequest(basicAuthId));
 	}
 
 	[HttpPost]
@@ -51,9 +47,7 @@ public class BasicAuthController : ControllerBase
 	{
 		// One POST creates or updates; which of the two happens is decided by the handler from the
 		// DTO.
-		var response = await _mediator.Send(new AddUpdateCommand(basicAuth));
-
-		return response;
+		return await _mediator.Send(new AddUpdateCommand(basicAuth));
 	}
 
 	[HttpDelete]
@@ -63,8 +57,6 @@ public class BasicAuthController : ControllerBase
 	{
 		// The result is the handler's boolean and is returned as the response body rather than
 		// mapped to a status code.
-		var response = await _mediator.Send(new DeleteCommand(basicAuthId));
-
-		return response;
+		return await _mediator.Send(new DeleteCommand(basicAuthId));
 	}
 }

@@ -29,8 +29,6 @@ public class ConnectorLoadLogController : ControllerBase
 	{
 		// The query value is forwarded without validation, so zero or a negative count reaches the
 		// handler as given.
-		var response = await _mediator.Send(new GetLastRecordsRequest { NumberOfRecords = lastRecords });
-
-		return response;
+		return await _mediator.Send(new GetLastRecordsRequest { NumberOfRecords = lastRecords });
 	}
 }

@@ -27,9 +27,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 		public async Task<IEnumerable<CounterDto>> Get()
 		{
 			// Returns all counters, unpaged.
-			var response = await _mediator.Send(new GetAllRequest());
-
-			return response;
+			return await _mediator.Send(new GetAllRequest());
 		}
 
 		[HttpGet]
@@ -37,9 +35,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 		[HasPermission(AuthPPermissions.CountersRead)]
 		public async Task<CounterDto> GetById(string counterId)
 		{
-			var response = await _mediator.Send(new GetCounterByIdRequest(counterId));
-
-			return response;
+			return await _mediator.Send(new GetCounterByIdRequest(counterId));
 		}
 
 		[HttpPost]
@@ -48,9 +44,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 		public async Task<CounterDto> AddOrUpdate(CounterDto counters)
 		{
 			// Create and update share one endpoint; the handler decides which applies.
-			var response = await _mediator.Send(new AddUpdateCommand(counters));
-
-			return response;
+			return await _mediator.Send(new AddUpdateCommand(counters));
 		}
 
 		[HttpDelete]
@@ -59,9 +53,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
 		public async Task<bool> Delete(string counterId)
 		{
 			// A false result still yields HTTP 200 with false in the body.
-			var response = await _mediator.Send(new DeleteCommand(counterId));
-
-			return response;
+			return await _mediator.Send(new DeleteCommand(counterId));
 		}
 	}
 }

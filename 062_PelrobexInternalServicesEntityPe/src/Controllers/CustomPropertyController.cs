@@ -31,8 +31,7 @@ public class CustomPropertyController : ControllerBase
 	{
 		try
 		{
-			var response = await _mediator.Send(new GetPropertyBySetRequest(customPropertySetId));
-			return response;
+			return await _mediator.Send(new GetPropertyBySetRequest(customPropertySetId));
 		}
 		catch (Exception e)
 		{
@@ -50,9 +49,7 @@ public class CustomPropertyController : ControllerBase
 	{
 		try
 		{
-			var response = await _mediator.Send(new GetPropertyByIdRequest(customPropertyId));
-
-			return response;
+			return await _mediator.Send(new GetPropertyByIdRequest(customPropertyId));
 		}
 		catch (Exception e)
 		{
@@ -67,9 +64,7 @@ public class CustomPropertyController : ControllerBase
 	{
 		try
 		{
-			var response = await _mediator.Send(new AddUpdateCommand(customProperty));
-
-			return response;
+			return await _mediator.Send(new AddUpdateCommand(customProperty));
 		}
 		catch (Exception e)
 		{
@@ -84,8 +79,6 @@ public class CustomPropertyController : ControllerBase
 	{
 			// Unlike the other actions, exceptions from the delete propagate with their original
 			// type.
-			var response = await _mediator.Send(new DeleteCommand(customPropertyId));
-
-			return response;
+			return await _mediator.Send(new DeleteCommand(customPropertyId));
 	}
 }

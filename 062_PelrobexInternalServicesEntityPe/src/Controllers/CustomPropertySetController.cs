@@ -26,8 +26,7 @@ public class CustomPropertySetController : ControllerBase
     [HasPermission(AuthPPermissions.CustomPropertySetRead)]
     public async Task<CustomPropertySetDto> GetCustomPropertySet(int customPropertySetId)
     {
-        var result = await _mediator.Send(new GetCustomPropertySetRequest(customPropertySetId));
-        return result;
+        return await _mediator.Send(new GetCustomPropertySetRequest(customPropertySetId));
     }
     [HttpGet]
     [HasPermission(AuthPPermissions.CustomPropertySetRead)]
@@ -44,23 +43,20 @@ public class CustomPropertySetController : ControllerBase
     [HasPermission(AuthPPermissions.CustomPropertySetCreateUpdate)]
     public async Task<CustomPropertySetDto> AddOrUpdateCustomPropertySet([FromBody]CustomPropertySetDto customPropertySet)
     {
-        var result = await _mediator.Send(new AddUpdateCommand(customPropertySet));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(customPropertySet));
     }
     [HttpGet]
     [Route("CanDelete/{customPropertySetId}")]
     [HasPermission(AuthPPermissions.CustomPropertySetRead)]
     public async Task<bool> CanDeleteCustomPropertySet(int customPropertySetId)
     {
-        var result = await _mediator.Send(new CanDeleteCustomPropertySetRequest(customPropertySetId));
-        return result;
+        return await _mediator.Send(new CanDeleteCustomPropertySetRequest(customPropertySetId));
     }
     [HttpDelete]
     [Route("{customPropertySetId}")]
     [HasPermission(AuthPPermissions.CustomPropertySetDelete)]
     public async Task<bool> DeleteCustomPropertySet(int customPropertySetId)
     {
-        var result = await _mediator.Send(new DeleteCommand(customPropertySetId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(customPropertySetId));
     }
 }

@@ -26,8 +26,7 @@ public class CustomPropertyValueController : ControllerBase
     public async Task<IEnumerable<CustomPropertyValueDto>> GetCustomPropertyValuesByWebUser(string webUserId)
     {
         // The web user id is taken as a string straight from the route and passed on unchanged.
-        var result = await _mediator.Send(new GetPropertyValuesByWebUserRequest(webUserId));
-        return result;
+        return await _mediator.Send(new GetPropertyValuesByWebUserRequest(webUserId));
     }
     /// <summary>
     /// Updating needs the Update permission, not Create as on the other controllers.
@@ -37,7 +36,6 @@ public class CustomPropertyValueController : ControllerBase
     [HasPermission(AuthPPermissions.CustomPropertyValueCreateUpdate)]
     public async Task<CustomPropertyValueDto> UpdateCustomPropertyValue([FromBody]CustomPropertyValueDto customPropertyValue)
     {
-        var result = await _mediator.Send(new UpdatePropertyValueCommand(customPropertyValue));
-        return result;
+        return await _mediator.Send(new UpdatePropertyValueCommand(customPropertyValue));
     }
 }

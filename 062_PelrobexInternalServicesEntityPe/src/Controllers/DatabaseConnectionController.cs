@@ -24,8 +24,7 @@ public class DatabaseConnectionController : ControllerBase
     public async Task<IEnumerable<DbConnectionDto>> Get()
     {
         // Returns every connection with no paging or filtering.
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
     /// <summary>
     /// Every connection's id and description, without its connection string: the pickers that refer to a
@@ -44,8 +43,7 @@ public class DatabaseConnectionController : ControllerBase
     [HasPermission(AuthPPermissions.DatabaseConnectionRead)]
     public async Task<DbConnectionDto> GetById(string dataServerId)
     {
-        var result = await _mediator.Send(new GetByIdRequest(dataServerId));
-        return result;
+        return await _mediator.Send(new GetByIdRequest(dataServerId));
     }
     /// <summary>
     /// One POST both inserts and updates; the handler decides which, and only Create permission is
@@ -56,8 +54,7 @@ public class DatabaseConnectionController : ControllerBase
     [HasPermission(AuthPPermissions.DatabaseConnectionCreateUpdate)]
     public async Task<DbConnectionDto> AddOrUpdate([FromBody]DbConnectionDto databaseConnection)
     {
-        var result = await _mediator.Send(new AddUpdateCommand(databaseConnection));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(databaseConnection));
     }
     /// <summary>
     /// The bool result is whatever the handler reports; this action does not turn false into a 404.
@@ -67,7 +64,6 @@ public class DatabaseConnectionController : ControllerBase
     [HasPermission(AuthPPermissions.DatabaseConnectionDelete)]
     public async Task<bool> Delete(string dataServerId)
     {
-        var result = await _mediator.Send(new DeleteCommand(dataServerId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(dataServerId));
     }
 }

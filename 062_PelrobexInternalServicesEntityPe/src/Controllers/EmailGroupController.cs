@@ -23,8 +23,7 @@ public class EmailGroupController : ControllerBase
     [HasPermission(AuthPPermissions.EmailGroupRead)]
     public async Task<IEnumerable<SimpleEmailGroupDto>> Get()
     {
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
     /// <summary>
     /// Insert and update share this action and the Create permission; the handler chooses between
@@ -35,15 +34,13 @@ public class EmailGroupController : ControllerBase
     [HasPermission(AuthPPermissions.EmailGroupCreateUpdate)]
     public async Task<SimpleEmailGroupDto> AddOrUpdate([FromBody]SimpleEmailGroupDto emailGroup)
     {
-        var result = await _mediator.Send(new AddUpdateCommand(emailGroup));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(emailGroup));
     }
     [HttpDelete]
     [Route("{emailGroupId}")]
     [HasPermission(AuthPPermissions.EmailGroupDelete)]
     public async Task<bool> Delete(string emailGroupId)
     {
-        var result = await _mediator.Send(new DeleteCommand(emailGroupId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(emailGroupId));
     }
 }

@@ -24,16 +24,14 @@ public class FileEventController : ControllerBase
     [HasPermission(AuthPPermissions.FileEventRead)]
     public async Task<IEnumerable<FileEventsDto>> Get()
     {
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
     [HttpGet]
     [Route("{fileEventId}")]
     [HasPermission(AuthPPermissions.FileEventRead)]
     public async Task<FileEventsDto> GetById(string fileEventId)
     {
-        var result = await _mediator.Send(new GetByIdRequest(fileEventId));
-        return result;
+        return await _mediator.Send(new GetByIdRequest(fileEventId));
     }
     [HttpPost]
     [Consumes("application/json")]
@@ -41,8 +39,7 @@ public class FileEventController : ControllerBase
     public async Task<FileEventsDto> AddOrUpdate([FromBody]FileEventsDto fileEvent)
     {
         // Add and update both go through this command under the Create permission.
-        var result = await _mediator.Send(new AddUpdateCommand(fileEvent));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(fileEvent));
     }
     /// <summary>
     /// The route template matches GetById, so the HTTP verb alone separates read from delete.
@@ -52,7 +49,6 @@ public class FileEventController : ControllerBase
     [HasPermission(AuthPPermissions.FileEventDelete)]
     public async Task<bool> Delete(string fileEventId)
     {
-        var result = await _mediator.Send(new DeleteCommand(fileEventId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(fileEventId));
     }
 }

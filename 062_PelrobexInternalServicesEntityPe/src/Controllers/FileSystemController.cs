@@ -27,8 +27,7 @@ public class FileSystemController : ControllerBase
     [HasPermission(AuthPPermissions.FileSystemRead)]
     public async Task<IEnumerable<FileSystemDto>> Get()
     {
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
     [HttpGet]
     [Route("{fileSystemId}")]
@@ -36,8 +35,7 @@ public class FileSystemController : ControllerBase
     public async Task<FileSystemDto> GetById(string fileSystemId)
     {
         // Uses a file-system specific request type rather than the shared GetByIdRequest name.
-        var result = await _mediator.Send(new GetFileSystemByIdRequest(fileSystemId));
-        return result;
+        return await _mediator.Send(new GetFileSystemByIdRequest(fileSystemId));
     }
     [HttpPost]
     [Consumes("application/json")]
@@ -128,7 +126,6 @@ public class FileSystemController : ControllerBase
     [HasPermission(AuthPPermissions.FileSystemDelete)]
     public async Task<bool> Delete(string fileSystemId)
     {
-        var result = await _mediator.Send(new DeleteCommand(fileSystemId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(fileSystemId));
     }
 }

@@ -24,16 +24,14 @@ public class FTPController : ControllerBase
     [HasPermission(AuthPPermissions.FTPRead)]
     public async Task<IEnumerable<FtpDto>> Get()
     {
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
     [HttpGet]
     [Route("{ftpId}")]
     [HasPermission(AuthPPermissions.FTPRead)]
     public async Task<FtpDto> GetById(string ftpId)
     {
-        var result = await _mediator.Send(new GetByIdRequest(ftpId));
-        return result;
+        return await _mediator.Send(new GetByIdRequest(ftpId));
     }
     [HttpPost]
     [Consumes("application/json")]
@@ -41,8 +39,7 @@ public class FTPController : ControllerBase
     public async Task<FtpDto> AddOrUpdate([FromBody]FtpDto ftp)
     {
         // Add and update share this command and are guarded only by the Create permission.
-        var result = await _mediator.Send(new AddUpdateCommand(ftp));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(ftp));
     }
     [HttpDelete]
     [Route("{ftpId}")]
@@ -50,7 +47,6 @@ public class FTPController : ControllerBase
     public async Task<bool> Delete(string ftpId)
     {
         // Returns the handler's bool directly; no status code mapping is done here.
-        var result = await _mediator.Send(new DeleteCommand(ftpId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(ftpId));
     }
 }

@@ -24,8 +24,7 @@ public class FunctionsController : ControllerBase
     [HasPermission(AuthPPermissions.FunctionsRead)]
     public async Task<IEnumerable<FunctionsDto>> Get()
     {
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
     [HttpGet]
     [Route("{functionId}")]
@@ -33,8 +32,7 @@ public class FunctionsController : ControllerBase
     public async Task<FunctionsDto> GetById(int functionId)
     {
         // GetByIdRequest here is the Function repository type taking an int.
-        var result = await _mediator.Send(new GetByIdRequest(functionId));
-        return result;
+        return await _mediator.Send(new GetByIdRequest(functionId));
     }
     [HttpPost]
     [Consumes("application/json")]
@@ -42,8 +40,7 @@ public class FunctionsController : ControllerBase
     public async Task<FunctionsDto> AddOrUpdate([FromBody]FunctionsDto functions)
     {
         // Insert and update share this command under the Create permission.
-        var result = await _mediator.Send(new AddUpdateCommand(functions));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(functions));
     }
     [HttpDelete]
     [Route("{functionId}")]
@@ -51,7 +48,6 @@ public class FunctionsController : ControllerBase
     public async Task<bool> Delete(int functionId)
     {
         // The bool from the handler is returned unchanged as the response body.
-        var result = await _mediator.Send(new DeleteCommand(functionId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(functionId));
     }
 }

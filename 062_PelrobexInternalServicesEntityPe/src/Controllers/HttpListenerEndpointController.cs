@@ -24,9 +24,7 @@ public class HttpListenerEndpointController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerEndpointRead)]
     public async Task<IEnumerable<HttpListenerEndpointDto>> Get()
     {
-        var response = await _mediator.Send(new GetAllRequest());
-
-        return response;
+        return await _mediator.Send(new GetAllRequest());
     }
 
     [HttpPost]
@@ -34,8 +32,7 @@ public class HttpListenerEndpointController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerEndpointCreateUpdate)]
     public async Task<HttpListenerEndpointDto> AddOrUpdate(HttpListenerEndpointDto endpoint)
     {
-        var response = await _mediator.Send(new AddUpdateCommand(endpoint));
-        return response;
+        return await _mediator.Send(new AddUpdateCommand(endpoint));
     }
 
     [HttpDelete]
@@ -43,8 +40,7 @@ public class HttpListenerEndpointController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerEndpointDelete)]
     public async Task<bool> Delete(string httpListenerEndpointId)
     {
-        var response = await _mediator.Send(new DeleteCommand(httpListenerEndpointId));
-        return response;
+        return await _mediator.Send(new DeleteCommand(httpListenerEndpointId));
     }
 
     [HttpGet]
@@ -53,8 +49,7 @@ public class HttpListenerEndpointController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerEndpointRead)]
     public async Task<IEnumerable<CustomPropertySetDto>> GetCustomPropertySets(string httpListenerEndpointId)
     {
-        var response = await _mediator.Send(new GetCustomPropertySetsForEndpointRequest(httpListenerEndpointId));
-        return response;
+        return await _mediator.Send(new GetCustomPropertySetsForEndpointRequest(httpListenerEndpointId));
     }
 
     [HttpPost]
@@ -63,7 +58,6 @@ public class HttpListenerEndpointController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerEndpointRead)]
     public async Task<bool> IsUniqueRoute(IsUniqueRouteDto isUniqueRouteDto)
     {
-        var response = await _mediator.Send(new IsRouteUniqueRequest(isUniqueRouteDto));
-        return response;
+        return await _mediator.Send(new IsRouteUniqueRequest(isUniqueRouteDto));
     }
 }

@@ -23,8 +23,7 @@ public class HttpListenerWebUserController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerWebUserRead)]
     public async Task<IEnumerable<PermittedWebUserDto>> SelectedUsers(string httpEndpointId)
     {
-        var response = await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, true));
-        return response;
+        return await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, true));
     }
 
     [HttpGet]
@@ -32,8 +31,7 @@ public class HttpListenerWebUserController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerWebUserRead)]
     public async Task<IEnumerable<PermittedWebUserDto>> DeselectedUsers(string httpEndpointId)
     {
-        var response = await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, false));
-        return response;
+        return await _mediator.Send(new PermittedWebUsersRequest(httpEndpointId, false));
     }
 
     [HttpPost]
@@ -42,7 +40,6 @@ public class HttpListenerWebUserController : ControllerBase
     [HasPermission(AuthPPermissions.HttpListenerWebUserCreateUpdate)]
     public async Task<bool> SaveEndpointWebUsers(string httpEndpointId, IEnumerable<PermittedWebUserDto> selectedUsers)
     {
-        var response = await _mediator.Send(new SavePermittedWebUsersCommand(httpEndpointId, selectedUsers));
-        return response;
+        return await _mediator.Send(new SavePermittedWebUsersCommand(httpEndpointId, selectedUsers));
     }
 }

@@ -32,8 +32,7 @@ public class IntegrationEssenceController : ControllerBase
     public async Task<IEnumerable<IntegrationEssenceDto>> Get()
     {
         var maxIntegrations = _licenseProvider.License is null || !_licenseProvider.IsActivated ? MAX_INTEGRATIONS_FOR_TRIAL : _licenseProvider.Restrictor.MaxJobs;
-        var response = await _mediator.Send(new GetAllIntegrationEssencesRequest(maxIntegrations));
-        return response;
+        return await _mediator.Send(new GetAllIntegrationEssencesRequest(maxIntegrations));
     }
 
     [HttpGet]
@@ -66,7 +65,6 @@ public class IntegrationEssenceController : ControllerBase
     public async Task<bool> UpdateScheduleState([FromBody] IntegrationScheduleStateDto stateUpdate)
     {
         var request = new IntegrationScheduleStateRequest(stateUpdate);
-        var response = await _mediator.Send(request);
-        return response;
+        return await _mediator.Send(request);
     }
 }

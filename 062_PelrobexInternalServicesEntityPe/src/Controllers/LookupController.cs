@@ -23,8 +23,7 @@ public class LookupController : ControllerBase
     [HasPermission(AuthPPermissions.LookupRead)]
     public async Task<IEnumerable<LookupDto>> Get()
     {
-        var response = await _mediator.Send(new LookupGetAllRequest());
-        return response;
+        return await _mediator.Send(new LookupGetAllRequest());
     }
 
     [HttpGet]
@@ -32,8 +31,7 @@ public class LookupController : ControllerBase
     [HasPermission(AuthPPermissions.LookupRead)]
     public async Task<LookupDto> GetById(string lookupId)
     {
-        var response = await _mediator.Send(new LookupGetByIdRequest(lookupId));
-        return response;
+        return await _mediator.Send(new LookupGetByIdRequest(lookupId));
     }
 
 
@@ -42,8 +40,7 @@ public class LookupController : ControllerBase
     [HasPermission(AuthPPermissions.LookupCreateUpdate)]
     public async Task<LookupDto> AddOrUpdate(LookupDto lookup)
     {
-        var response = await _mediator.Send(new LookupAddUpdateCommand(lookup));
-        return response;
+        return await _mediator.Send(new LookupAddUpdateCommand(lookup));
     }
 
     [HttpDelete]
@@ -51,7 +48,6 @@ public class LookupController : ControllerBase
     [HasPermission(AuthPPermissions.LookupDelete)]
     public async Task<bool> Delete(string lookupId)
     {
-        var response = await _mediator.Send(new LookupDeleteCommand(lookupId));
-        return response;
+        return await _mediator.Send(new LookupDeleteCommand(lookupId));
     }
 }

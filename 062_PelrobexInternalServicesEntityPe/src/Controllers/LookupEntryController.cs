@@ -24,8 +24,7 @@ public class LookupEntryController : ControllerBase
     [HasPermission(AuthPPermissions.LookupEntryRead)]
     public async Task<IEnumerable<LookupEntryDto>> Get(string lookupId)
     {
-        var response = await _mediator.Send(new LookupEntryGetCommand(lookupId));
-        return response;
+        return await _mediator.Send(new LookupEntryGetCommand(lookupId));
     }
     
     [HttpPost]
@@ -33,8 +32,7 @@ public class LookupEntryController : ControllerBase
     [HasPermission(AuthPPermissions.LookupEntryCreateUpdate)]
     public async Task<LookupEntryDto> AddOrUpdate(LookupEntryDto entry)
     {
-        var response = await _mediator.Send(new LookupEntryAddUpdateCommand(entry));
-        return response;
+        return await _mediator.Send(new LookupEntryAddUpdateCommand(entry));
     }
 
     [HttpDelete]
@@ -42,7 +40,6 @@ public class LookupEntryController : ControllerBase
     [HasPermission(AuthPPermissions.LookupEntryDelete)]
     public async Task<bool> Delete(string lookupId, string lookupKey)
     {
-        var response = await _mediator.Send(new LookupEntryDeleteCommand(lookupId, lookupKey));
-        return response;
+        return await _mediator.Send(new LookupEntryDeleteCommand(lookupId, lookupKey));
     }
 }

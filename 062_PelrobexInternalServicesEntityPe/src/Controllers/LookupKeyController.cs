@@ -50,8 +50,7 @@ public class LookupKeyController : ControllerBase
     public async Task<List<LookupKeyDto>> UpdateKeys([FromBody] LookupKeyBatchUpdateRequestDto updateRequest)
     {
         var command = new LookupKeyBatchUpdateCommand(updateRequest);
-        var response = await _mediator.Send(command);
-        return response;
+        return await _mediator.Send(command);
     }
 
     private static List<LookupKeyQueryParameter> BuildParameters( IEnumerable<string>? lookupKeyContext)

@@ -21,17 +21,13 @@ public class LookupKeyDefinitionController : ControllerBase
     [HttpGet("GetEntryDefinitions")]
     public async Task<IEnumerable<LookupKeyDefinitionDto>> GetEntryDefinitions()
     {
-        var response = await _mediator.Send(new LookupKeyGetEntryDefinitionsRequest());
-
-        return response;
+        return await _mediator.Send(new LookupKeyGetEntryDefinitionsRequest());
     }
 
     [HttpGet("DistinctKeyNames")]
     public async Task<LookupKeyDistinctDefinitionByNameResult> DistinctKeyNames(string lookupId)
     {
-        var response = await _mediator.Send(new LookupKeyDistinctDefinitionByNameRequest(lookupId));
-
-        return response;
+        return await _mediator.Send(new LookupKeyDistinctDefinitionByNameRequest(lookupId));
     }
 
     [HttpPost("CreateUpdateEntryDefinition")]
@@ -55,8 +51,7 @@ public class LookupKeyDefinitionController : ControllerBase
     public async Task<GetNextLookupKeyDefinitionsResult> GetNextKeyDefinitions(
         [FromBody] GetNextLookupKeyDefinitionsRequest request)
     {
-        var response = await _mediator.Send(request);
-        return response;
+        return await _mediator.Send(request);
     }
 
     [HttpPost("UpdateDefinitionsForNonValue")]

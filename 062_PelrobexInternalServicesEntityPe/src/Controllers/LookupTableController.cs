@@ -22,18 +22,14 @@ public class LookupTableController : ControllerBase
     [HasPermission(AuthPPermissions.LookupTableRead)]
     public async Task<IEnumerable<LookupTableDto>> Get()
     {
-        var response = await _mediator.Send(new LookupTableGetAllRequest());
-
-        return response;
+        return await _mediator.Send(new LookupTableGetAllRequest());
     }
 
     [HttpGet("{lookupTableId}")]
     [HasPermission(AuthPPermissions.LookupTableRead)]
     public async Task<LookupTableDto> GetById(string lookupTableId)
     {
-        var response = await _mediator.Send(new LookupTableGetByIdRequest(lookupTableId));
-
-        return response;
+        return await _mediator.Send(new LookupTableGetByIdRequest(lookupTableId));
     }
 
     [HttpPost]
@@ -41,9 +37,7 @@ public class LookupTableController : ControllerBase
     [HasPermission(AuthPPermissions.LookupTableCreateUpdate)]
     public async Task<LookupTableDto> AddOrUpdate(LookupTableDto lookupTable)
     {
-        var response = await _mediator.Send(new LookupTableAddUpdateCommand(lookupTable));
-
-        return response;
+        return await _mediator.Send(new LookupTableAddUpdateCommand(lookupTable));
     }
 
     [HttpDelete("{lookupTableId}")]

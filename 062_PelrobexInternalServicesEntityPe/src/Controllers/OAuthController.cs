@@ -26,18 +26,14 @@ public class OAuthController : ControllerBase
     [HasPermission(AuthPPermissions.OAuthRead)]
     public async Task<IEnumerable<OAuthViewModelDto>> Get()
     {
-        var response = await _mediator.Send(new GetAllWithViewModelRequest());
-
-        return response;
+        return await _mediator.Send(new GetAllWithViewModelRequest());
     }
 
     [HttpGet("{oAuthId}")]
     [HasPermission(AuthPPermissions.OAuthRead)]
     public async Task<OAuthViewModelDto> GetById(string oAuthId)
     {
-        var response = await _mediator.Send(new GetOAuthByIdWithViewModelRequest(oAuthId));
-
-        return response;
+        return await _mediator.Send(new GetOAuthByIdWithViewModelRequest(oAuthId));
     }
 
     [HttpPost]
@@ -45,9 +41,7 @@ public class OAuthController : ControllerBase
     [HasPermission(AuthPPermissions.OAuthCreateUpdate)]
     public async Task<OAuthViewModelDto> AddOrUpdate(OAuthViewModelDto oAuth)
     {
-        var response = await _mediator.Send(new AddUpdateWithViewModelCommand(oAuth));
-
-        return response;
+        return await _mediator.Send(new AddUpdateWithViewModelCommand(oAuth));
     }
 
     [HttpPost("AddOrUpdateWithAuthorisation")]

@@ -26,9 +26,7 @@ public class PopController : ControllerBase
     [HasPermission(AuthPPermissions.PopServerRead)]
     public async Task<IEnumerable<PopEssenceDto>> Get()
     {
-        var response = await _mediator.Send(new GetAllRequest());
-
-        return response;
+        return await _mediator.Send(new GetAllRequest());
     }
 
     [HttpPost]
@@ -58,9 +56,7 @@ public class PopController : ControllerBase
     [HasPermission(AuthPPermissions.PopServerDelete)]
     public async Task<bool> Delete(string popServerId)
     {
-        var response = await _mediator.Send(new DeleteCommand(popServerId));
-
-        return response;
+        return await _mediator.Send(new DeleteCommand(popServerId));
     }
 
 

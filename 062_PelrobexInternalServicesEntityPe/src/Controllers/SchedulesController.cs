@@ -41,8 +41,7 @@ public class SchedulesController : ControllerBase
     {
         // The permission check runs before this line; a caller without SchedulesRead never reaches
         // the mediator.
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
 
     /// <summary>
@@ -55,8 +54,7 @@ public class SchedulesController : ControllerBase
     {
         // The route value must parse as an int or model binding fails before the handler is
         // called.
-        var result = await _mediator.Send(new GetByIdRequest(scheduleId));
-        return result;
+        return await _mediator.Send(new GetByIdRequest(scheduleId));
     }
     /// <summary>
     /// Gets integration schedules by job id
@@ -69,8 +67,7 @@ public class SchedulesController : ControllerBase
     {
         // The job id stays a string here, unlike the int schedule id, so it is passed to the
         // handler unparsed.
-        var result = await _mediator.Send(new GetSchedulesByJobIdRequest(jobId));
-        return result;
+        return await _mediator.Send(new GetSchedulesByJobIdRequest(jobId));
     }
 
     /// <summary>
@@ -108,8 +105,7 @@ public class SchedulesController : ControllerBase
     public async Task<SchedulesDto> AddOrUpdate(SchedulesDto schedules)
     {
         // The same route both adds and updates; the handler decides which from the posted record.
-        var result = await _mediator.Send(new AddUpdateCommand(schedules));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(schedules));
     }
 
     /// <summary>
@@ -123,8 +119,7 @@ public class SchedulesController : ControllerBase
     public async Task<SchedulesDto> RunNow(RunNowScheduleDto request)
     {
         // Starting a run needs the same permission as editing, not a separate run permission.
-        var result = await _mediator.Send(new RunNowCommand(request));
-        return result;
+        return await _mediator.Send(new RunNowCommand(request));
     }
 
     /// <summary>
@@ -137,7 +132,6 @@ public class SchedulesController : ControllerBase
     public async Task<bool> Delete(int scheduleId)
     {
         // The result is the handler's boolean, passed back unchanged as the response body.
-        var result = await _mediator.Send(new DeleteCommand(scheduleId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(scheduleId));
     }
 }

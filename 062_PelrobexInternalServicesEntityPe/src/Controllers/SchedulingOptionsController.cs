@@ -41,8 +41,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         {
             // Viewing, editing and removing options each need their own collector-options
             // permission.
-            var result = await _mediator.Send(new GetRequest());
-            return result;
+            return await _mediator.Send(new GetRequest());
         }
 
         /// <summary>
@@ -56,8 +55,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         public async Task<SchedulingOptionsDto> AddOrUpdate(SchedulingOptionsDto schedules)
         {
             // One route serves both add and update; the handler chooses between them.
-            var result = await _mediator.Send(new AddUpdateCommand(schedules));
-            return result;
+            return await _mediator.Send(new AddUpdateCommand(schedules));
         }
 
         /// <summary>
@@ -70,8 +68,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         public async Task<bool> Delete(int scheduleOptionId)
         {
             // Deletion takes an int id even though the options are read back as a single object.
-            var result = await _mediator.Send(new DeleteCommand(scheduleOptionId));
-            return result;
+            return await _mediator.Send(new DeleteCommand(scheduleOptionId));
         }
     }
 }

@@ -47,8 +47,7 @@ public class SmtpController : ControllerBase
     [HasPermission(AuthPPermissions.SmtpServerRead)]
     public async Task<IEnumerable<SmtpEssenceDto>> Get()
     {
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
 
     /// <summary>
@@ -93,8 +92,7 @@ public class SmtpController : ControllerBase
     [HasPermission(AuthPPermissions.SmtpServerDelete)]
     public async Task<bool> Delete(string smtpServerId)
     {
-        var result = await _mediator.Send(new DeleteCommand(smtpServerId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(smtpServerId));
     }
 
     /// <summary>

@@ -46,8 +46,7 @@ public class SystemConnectionController : ControllerBase
     [HasPermission(AuthPPermissions.SystemConnectionRead)]
     public async Task<IEnumerable<SystemConnectorDTO>> Get()
     {
-        var result = await _mediator.Send(new GetAllRequest());
-        return result;
+        return await _mediator.Send(new GetAllRequest());
     }
 
     /// <summary>
@@ -60,8 +59,7 @@ public class SystemConnectionController : ControllerBase
     {
         // The id is a string, so any route segment reaches the handler; an unknown id is resolved
         // there.
-        var result = await _mediator.Send(new GetByIdRequest(systemConnectorId));
-        return result;
+        return await _mediator.Send(new GetByIdRequest(systemConnectorId));
     }
 
     /// <summary>
@@ -75,8 +73,7 @@ public class SystemConnectionController : ControllerBase
     public async Task<SystemConnectorDTO> AddOrUpdate(SystemConnectorDTO systemConnector)
     {
         // This path stores the connector as posted, with no merge of sign-in details.
-        var result = await _mediator.Send(new AddUpdateCommand(systemConnector));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(systemConnector));
     }
     
     /// <summary>
@@ -106,8 +103,7 @@ public class SystemConnectionController : ControllerBase
     [HasPermission(AuthPPermissions.SystemConnectionDelete)]
     public async Task<bool> Delete(string systemConnectorId)
     {
-        var result = await _mediator.Send(new DeleteCommand(systemConnectorId));
-        return result;
+        return await _mediator.Send(new DeleteCommand(systemConnectorId));
     }
 
     /// <summary>

@@ -21,8 +21,7 @@ public class UserOptionsController : ControllerBase
     [HttpGet]
     public async Task<UserOptionsDto> Get()
     {
-        var result = await _mediator.Send(new GetRequest());
-        return result;
+        return await _mediator.Send(new GetRequest());
     }
 
     /// <summary>
@@ -32,7 +31,6 @@ public class UserOptionsController : ControllerBase
     [Consumes("application/json")]
     public async Task<UserOptionsDto> AddOrUpdate(UserOptionsDto userOptions)
     {
-        var result = await _mediator.Send(new AddUpdateCommand(userOptions));
-        return result;
+        return await _mediator.Send(new AddUpdateCommand(userOptions));
     }
 }

@@ -25,8 +25,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserRead)]
         public async Task<IEnumerable<WebUserDto?>> Get()
         {
-            var users = await _mediator.Send(new GetAllRequest());
-            return users;
+            return await _mediator.Send(new GetAllRequest());
         }
 
         [HttpGet]
@@ -34,8 +33,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserRead)]
         public async Task<WebUserDto?> GetById(string webUserId)
         {
-            var user = await _mediator.Send(new GetByIdRequest(webUserId));
-            return user;
+            return await _mediator.Send(new GetByIdRequest(webUserId));
         }
 
         [HttpGet]
@@ -59,8 +57,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserCreateUpdate)]
         public async Task<WebUserDto?> AddOrUpdate(WebUserDto webUser)
         {
-            var user = await _mediator.Send(new AddUpdateCommand(webUser));
-            return user;
+            return await _mediator.Send(new AddUpdateCommand(webUser));
         }
 
         /// <summary>
@@ -71,8 +68,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserDelete)]
         public async Task<bool> Delete(string webUserId)
         {
-            var success = await _mediator.Send(new DeleteCommand(webUserId));
-            return success;
+            return await _mediator.Send(new DeleteCommand(webUserId));
         }
     }
 }

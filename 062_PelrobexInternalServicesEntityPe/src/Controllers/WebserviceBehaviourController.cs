@@ -40,8 +40,7 @@ public class WebserviceBehaviourController : ControllerBase
     {
         // Reading needs only WebBehaviourView; add, update and delete each need their own
         // permission.
-        var result = await _mediator.Send(new GetAllWebBehaviourRequest());
-        return result;
+        return await _mediator.Send(new GetAllWebBehaviourRequest());
     }
 
     /// <summary>
@@ -55,8 +54,7 @@ public class WebserviceBehaviourController : ControllerBase
     {
         // A string id is passed straight through, and the handler decides what an unknown id
         // returns.
-        var result = await _mediator.Send(new GetByIdWebBehaviourRequest(webBehaviourId));
-        return result;
+        return await _mediator.Send(new GetByIdWebBehaviourRequest(webBehaviourId));
     }
 
     /// <summary>
@@ -70,8 +68,7 @@ public class WebserviceBehaviourController : ControllerBase
     public async Task<WebBehaviourDto> AddOrUpdate(WebBehaviourDto webBehaviour)
     {
         // The same endpoint adds or updates; the handler decides which from the posted record.
-        var result = await _mediator.Send(new AddUpdateWebBehaviourCommand(webBehaviour));
-        return result;
+        return await _mediator.Send(new AddUpdateWebBehaviourCommand(webBehaviour));
     }
 
     /// <summary>
@@ -84,7 +81,6 @@ public class WebserviceBehaviourController : ControllerBase
     public async Task<bool> Delete(string webBehaviourId)
     {
         // The handler's boolean is returned directly as the response body.
-        var result = await _mediator.Send(new DeleteWebBehaviourCommand(webBehaviourId));
-        return result;
+        return await _mediator.Send(new DeleteWebBehaviourCommand(webBehaviourId));
     }
 }

@@ -40,8 +40,7 @@ public class WebserviceLookupController : ControllerBase
     {
         // The permission check happens before this call, so unauthorised callers never reach the
         // handler.
-        var result = await _mediator.Send(new GetAllWebserviceLookupRequest());
-        return result;
+        return await _mediator.Send(new GetAllWebserviceLookupRequest());
     }
 
     /// <summary>
@@ -54,8 +53,7 @@ public class WebserviceLookupController : ControllerBase
     public async Task<WebserviceLookupDto> GetById(string webserviceLookupId)
     {
         // The id is a string route value, passed through with no parsing.
-        var result = await _mediator.Send(new GetWebserviceLookupByIdRequest(webserviceLookupId));
-        return result;
+        return await _mediator.Send(new GetWebserviceLookupByIdRequest(webserviceLookupId));
     }
 
     /// <summary>
@@ -69,8 +67,7 @@ public class WebserviceLookupController : ControllerBase
     public async Task<WebserviceLookupDto> AddOrUpdate(WebserviceLookupDto webserviceLookup)
     {
         // One route both adds and updates; the handler chooses which.
-        var result = await _mediator.Send(new AddUpdateWebserviceLookupCommand(webserviceLookup));
-        return result;
+        return await _mediator.Send(new AddUpdateWebserviceLookupCommand(webserviceLookup));
     }
 
     /// <summary>
@@ -84,7 +81,6 @@ public class WebserviceLookupController : ControllerBase
     {
         // The parameter name differs from the route token, so FromRoute maps it; renaming the
         // route token without updating Name would leave the id unbound.
-        var result = await _mediator.Send(new DeleteWebserviceLookupCommand(webserviceLookupId));
-        return result;
+        return await _mediator.Send(new DeleteWebserviceLookupCommand(webserviceLookupId));
     }
 }

@@ -27,25 +27,19 @@ namespace Pelrobex.IManWebUI.WebServices
         [HttpGet("GetMultiKeysWithHeaders")]
         public async Task<IEnumerable<LookupMultiKeyDto>> GetMultiKeysWithHeaders()
         {
-            var result = await _mediator.Send(new LookupMultiKeyGetAllOnlyHeadersRequest());
-
-            return result;
+            return await _mediator.Send(new LookupMultiKeyGetAllOnlyHeadersRequest());
         }
 
         [HttpGet("GetById")]
         public async Task<LookupMultiKeyDto> GetById(int id)
         {
-            var result = await _mediator.Send(new LookupMultiKeyGetByIdRequest(id, true));
-
-            return result;
+            return await _mediator.Send(new LookupMultiKeyGetByIdRequest(id, true));
         }
 
         [HttpPost("AddOrUpdate")]
         public async Task<LookupMultiKeyDto> AddOrUpdate([FromBody] LookupMultiKeyDto lookupMultiKeyDto)
         {
-            var result = await _mediator.Send(new LookupMultiKeyAddUpdateCommand(lookupMultiKeyDto));
-
-            return result;
+            return await _mediator.Send(new LookupMultiKeyAddUpdateCommand(lookupMultiKeyDto));
         }
 
 
