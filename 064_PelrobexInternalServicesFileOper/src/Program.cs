@@ -32,9 +32,7 @@ namespace Pelrobex.InternalServices.FileOperations
             var strategy = container.ResolveMultitenantStrategy();
 
             // Actually create the multitenant container.
-            var mtc = new MultitenantContainer(strategy, container);
-
-            return mtc;
+            return new MultitenantContainer(strategy, container);
         }
     }
 }
