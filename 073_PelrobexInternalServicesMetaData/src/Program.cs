@@ -37,8 +37,7 @@ namespace Pelrobex.InternalServices.MetaData
         public static MultitenantContainer ConfigureMultitenantContainer(IContainer container)
         {
             ITenantIdentificationStrategy tenantIdentificationStrategy = container.ResolveMultitenantStrategy();
-            var tenantContainer = new MultitenantContainer(tenantIdentificationStrategy, container);
-            return tenantContainer;
+            return new MultitenantContainer(tenantIdentificationStrategy, container);
         }
     }
 }

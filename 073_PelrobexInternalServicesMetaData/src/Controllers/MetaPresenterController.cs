@@ -43,8 +43,7 @@ namespace Pelrobex.InternalServices.MetaData.Controllers
         [HttpGet("GetLoadedInstance")]
         public async Task<ConnectorFactoryInstance> GetLoadedInstance()
         {
-            var retval = await _customConnectorLoader.GetConnectorFactory();
-            return retval;
+            return await _customConnectorLoader.GetConnectorFactory();
         }
 
 
@@ -224,9 +223,7 @@ namespace Pelrobex.InternalServices.MetaData.Controllers
 
         private async Task<SystemConnectorDTO> GetSystemsById(string systemId)
         {
-            var systemConnectorResponse = await _mediator.Send(new GetByIdRequest(systemId));
-            
-            return systemConnectorResponse;
+            return await _mediator.Send(new GetByIdRequest(systemId));
         }
 
         /// <summary>
