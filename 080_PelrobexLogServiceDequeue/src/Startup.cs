@@ -53,9 +53,7 @@ public class Startup
             IMessageSystem messageSystem = provider.GetRequiredService<IMessageSystem>();
             var queueName = _configuration["ASPNETCORE_TESTQUEUENAME"] ?? ".\\PRIVATE$\\PelrobexLogViewQueue";
 
-            IMessageQueue messageQueue = messageSystem.MessageQueueFactory.Create(queueName);
-
-            return messageQueue;
+            return messageSystem.MessageQueueFactory.Create(queueName);
         });
         services.AddSingleton<ErrorEntryHub>();
         services.AddSignalR();

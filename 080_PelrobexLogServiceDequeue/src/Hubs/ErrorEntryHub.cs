@@ -74,8 +74,7 @@ public class ErrorEntryHub : Hub
     private string CreateGroupName(SignalRGroup signalRGroup)
     {
         var tenantId = GetTenantIdFromToken() ?? throw new HubException("Tenant could not be determined.");
-        var groupName = $"{tenantId}_{signalRGroup.JobId}";
-        return groupName;
+        return $"{tenantId}_{signalRGroup.JobId}";
     }
 
     private string? GetTenantIdFromToken()
