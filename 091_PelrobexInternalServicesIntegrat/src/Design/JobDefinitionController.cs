@@ -30,8 +30,7 @@ public class JobDefinitionController(IMediator mediator, ILoadedJobDefinitionMan
         // With no licence or an unactivated one, the list is capped at MAX_INTEGRATIONS_FOR_TRIAL.
         // Otherwise the licence's MaxJobs is passed to the request.
         int maxJobCnt = _licenseProvider.License is null || !_licenseProvider.IsActivated ? MAX_INTEGRATIONS_FOR_TRIAL : _licenseProvider.Restrictor.MaxJobs;
-        var maxJobs = await _mediator.Send(new GetAllIntegrationEssencesRequest(maxJobCnt));
-        return maxJobs;
+        return await _mediator.Send(new GetAllIntegrationEssencesRequest(maxJobCnt));
     }
 
     [HttpGet]

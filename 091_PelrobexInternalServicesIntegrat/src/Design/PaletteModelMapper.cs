@@ -38,8 +38,7 @@ namespace Pelrobex.InternalServices.Integration.Design
             // and Connectors palettes read this one instance.
             var connectorFactory = Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(async () =>
             {
-                var c = await metaDataClient.GetConnectorFactory();
-                return c;
+                return await metaDataClient.GetConnectorFactory();
             });
 
             return new PaletteModel()
