@@ -66,7 +66,7 @@ namespace Pelrobex.Chat.Tools.Tools
                 }
 
                 // A database writer maps its fields to columns, not to exported fields.
-                if (setup.WriterType == 2)
+                if (setup.WriterType == (int)eOutputWriterType.eDBWriter)
                 {
                     return ToolError.Json("This is a database writer - its fields write to columns, not exported fields. Use MapWriterColumns instead.");
                 }

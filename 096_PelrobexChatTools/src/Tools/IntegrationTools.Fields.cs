@@ -16,7 +16,7 @@ public partial class IntegrationTools
 {
     private static readonly string[] SECRET_PROPERTY_FRAGMENTS = new[] { "password", "secret", "token", "connectstring", "authorization" };
 
-    private static readonly int[] FIELD_OPTION_TRANSFORM_TYPES = { 2, 8, 12 };
+    private static readonly int[] FIELD_OPTION_TRANSFORM_TYPES = { (int)TransformTypes.eWrite, (int)TransformTypes.eTranslate, (int)TransformTypes.eSort };
 
     private static readonly HashSet<TransformTypes> FIELD_MAP_DETAIL_KINDS = new()
     {

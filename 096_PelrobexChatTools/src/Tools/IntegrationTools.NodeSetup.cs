@@ -103,17 +103,17 @@ public partial class IntegrationTools
                 return await _client.GetAggregateAsync(transformHash);
             case TransformTypes.eFilter:
                 return await _client.GetFilterAsync(transformHash);
-            // These cases cast named constants and bare numbers to TransformTypes because the
+            // These cases cast named constants to TransformTypes because the
             // values have no enum member of their own.
             case (TransformTypes)SYSTEM_CONNECTOR_TRANSFORM_TYPE:
                 return await _client.GetSystemConnectorSetupAsync(transformHash);
             // All task-style node types share one client call, which takes the type as an int. The
             // result is wrapped under 'setup'.
-            case (TransformTypes)100:
+            case TransformTypes.eTaskEmail:
             case (TransformTypes)FTP_TASK_TRANSFORM_TYPE:
             case (TransformTypes)FILE_TASK_TRANSFORM_TYPE:
-            case (TransformTypes)103:
-            case (TransformTypes)104:
+            case TransformTypes.eTaskScript:
+            case TransformTypes.eTaskExecute:
                 return new { setup = await _client.GetTaskSetupAsync((int)transformType, transformHash) };
             // Reaching this branch is not a failure. The note steers the caller to
             // GetTransformFields or the Designer instead.
