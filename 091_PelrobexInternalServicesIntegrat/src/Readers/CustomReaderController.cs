@@ -486,7 +486,7 @@ public class CustomReaderController : Controllers.LoadedDefinitionControllerBase
         var tfmDef = ResolveTransform(transformHash, out jobDef);
 
         if ((tfmDef.TransformType != TransformTypes.eRead) ||
-            (tfmDef.TransformSubType != 10))
+            (tfmDef.TransformSubType != (int)eInputReaderType.eCustomReader))
         {
             throw BadRequestException($"Transform '{transformHash}' is not a custom connector reader.");
         }

@@ -192,7 +192,7 @@ public class HierarchyFieldMapController : LoadedDefinitionControllerBase
     private static bool IsPathReader(TransformDefinition tfmDef)
     {
         return tfmDef.TransformType == TransformTypes.eRead &&
-               (tfmDef.TransformSubType == 12 || tfmDef.TransformSubType == 3);
+               (tfmDef.TransformSubType == (int)eInputReaderType.eJSONReader || tfmDef.TransformSubType == (int)eInputReaderType.eXMLReader);
     }
 
     /// <summary>
