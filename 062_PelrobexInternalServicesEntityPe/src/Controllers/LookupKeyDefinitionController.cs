@@ -106,10 +106,8 @@ public class LookupKeyDefinitionController : ControllerBase
     [HttpPost("DeleteTieredLookup")]
     public async Task<bool> DeleteTieredLookup([FromBody] TieredLookupDeleteRequest request)
     {
-        var response = await _mediator.Send(new DeleteTieredLookupCommand
+        return await _mediator.Send(new DeleteTieredLookupCommand
             { LookupId = request.LookupId, ConfirmationText = request.DeleteConfirmationText });
-
-        return response;
     }
 
     private List<LookupKeyDefinitionDto> FlattenHierarchy(LookupKeyDefinitionDto lookupKeyDefinition)

@@ -44,9 +44,7 @@ public class LookupTableController : ControllerBase
     [HasPermission(AuthPPermissions.LookupTableDelete)]
     public async Task<bool> Delete(string lookupTableId)
     {
-        var response =
+        return
             await _mediator.Send(new LookupTableDeleteCommand(lookupTableId));
-
-        return response;
     }
 }

@@ -60,10 +60,8 @@ public class OAuthController : ControllerBase
     [HasPermission(AuthPPermissions.OAuthDelete)]
     public async Task<bool> Delete(string oAuthId)
     {
-        var response =
+        return
             await _mediator.Send(new DeleteCommand(oAuthId));
-
-        return response;
     }
 
     private async Task<OAuthDto> MergeAuthDetailsWithEntity(OAuthAddUpdateWithAuthRequest oAuthServerUpdate)

@@ -43,9 +43,8 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         {
             // Task.FromResult only wraps the already-computed value, so nothing here runs
             // asynchronously. Output is always lower-case, e.g. "3f2b...-..." with no braces.
-            var guid = await Task.FromResult(
+            return await Task.FromResult(
                 Guid.NewGuid().ToString().ToLowerInvariant());
-            return guid;
         }
 
         /// <summary>
