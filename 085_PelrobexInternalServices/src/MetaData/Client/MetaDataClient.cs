@@ -287,11 +287,10 @@ public class MetaDataClient : IMetaDataClient
     /// </summary>
     private MetaPresenterCacheItem GetCachedItem(string operation, string jobId, string hashId)
     {
-        var cacheItem =
+        return
             _metaPresenterCache.FirstOrDefault(x => x.JobId == jobId && x.HashCode == hashId) ??
             throw new MetaDataClientException(string.Format(MetaDataClientRsrc.META_DATA_OPERATION_OUT_OF_ORDER,
                 operation));
-        return cacheItem;
     }
 
     private async Task<TResponse> Post<TRequest, TResponse>(string uri, TRequest request)
