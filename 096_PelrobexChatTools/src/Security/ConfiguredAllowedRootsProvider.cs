@@ -47,11 +47,9 @@ public class ConfiguredAllowedRootsProvider : IAllowedRootsProvider
         }
 
         // With RemoveEmptyEntries and TrimEntries, "a; ;b;" yields "a" and "b".
-        IEnumerable<string> roots = configuredRoots.Split(
+        return configuredRoots.Split(
             new[] { ';' },
             StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
-
-        return roots;
     }
 
     /// <summary>Creates a provider from an explicit list of root directories.</summary>
