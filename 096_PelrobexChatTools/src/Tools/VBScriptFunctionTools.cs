@@ -102,8 +102,8 @@ public class VBScriptFunctionTools
 
         // Blank or whitespace-only arguments count as omitted, so an agent passing "" behaves the
         // same as passing nothing.
-        var trimmedHash = string.IsNullOrWhiteSpace(transformHash) ? (string?)null : transformHash.Trim();
-        var trimmedRecordId = string.IsNullOrWhiteSpace(recordId) ? (string?)null : recordId.Trim();
+        var trimmedHash = string.IsNullOrWhiteSpace(transformHash) ? null : transformHash.Trim();
+        var trimmedRecordId = string.IsNullOrWhiteSpace(recordId) ? null : recordId.Trim();
         // Rejected before any server call: a record can only be chosen within a transform, and
         // silently ignoring it would run a standalone check the caller did not ask for.
         if (trimmedHash is null && trimmedRecordId is not null)
