@@ -422,7 +422,7 @@ public class SystemConnectorTransformController : LoadedDefinitionControllerBase
     {
         if (tfmDef.TransformRecordCount() == 0)
         {
-            ((ITransformSetup) new CustomConnectorTransformSetup()).InitialiseTransform(tfmDef, tfmDef.ParentTransform);
+            new CustomConnectorTransformSetup().InitialiseTransform(tfmDef, tfmDef.ParentTransform);
         }
         if (tfmDef.TransformRecordCount() == 0)
         {
