@@ -29,7 +29,7 @@ namespace Pelrobex.DataService
 
       foreach (OperationDescription op in this.Description.Endpoints[0].Contract.Operations)
       {
-        var dataContractBehavior = op.Behaviors.Find<DataContractSerializerOperationBehavior>() as DataContractSerializerOperationBehavior;
+        var dataContractBehavior = op.Behaviors.Find<DataContractSerializerOperationBehavior>();
 
         // Mono's contract description holds no serializer behaviour yet (Windows adds it with the description)
         if (dataContractBehavior == null)
