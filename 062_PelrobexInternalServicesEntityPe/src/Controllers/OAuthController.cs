@@ -26,28 +26,22 @@ public class OAuthController : ControllerBase
     [HasPermission(AuthPPermissions.OAuthRead)]
     public async Task<IEnumerable<OAuthViewModelDto>> Get()
     {
-        var response = await _mediator.Send(new GetAllWithViewModelRequest());
-
-        return response;
+        return await _mediator.Send(new GetAllWithViewModelRequest());
     }
 
-    [HttpGet("{oathId}")]
+    [HttpGet("{oAuthId}")]
     [HasPermission(AuthPPermissions.OAuthRead)]
-    public async Task<OAuthViewModelDto> GetById(string oathId)
+    public async Task<OAuthViewModelDto> GetById(string oAuthId)
     {
-        var response = await _mediator.Send(new GetOAuthByIdWithViewModelRequest(oathId));
-
-        return response;
+        return await _mediator.Send(new GetOAuthByIdWithViewModelRequest(oAuthId));
     }
 
     [HttpPost]
     [Consumes("application/json")]
     [HasPermission(AuthPPermissions.OAuthCreateUpdate)]
-    public async Task<OAuthViewModelDto> AddOrUpdate(OAuthViewModelDto oath)
+    public async Task<OAuthViewModelDto> AddOrUpdate(OAuthViewModelDto oAuth)
     {
-        var response = await _mediator.Send(new AddUpdateWithViewModelCommand(oath));
-
-        return response;
+        return await _mediator.Send(new AddUpdateWithViewModelCommand(oAuth));
     }
 
     [HttpPost("AddOrUpdateWithAuthorisation")]
@@ -62,14 +56,12 @@ public class OAuthController : ControllerBase
         return OAuthMapper.ToViewModel(response);
     }
 
-    [HttpDelete("{oathId}")]
+    [HttpDelete("{oAuthId}")]
     [HasPermission(AuthPPermissions.OAuthDelete)]
-    public async Task<bool> Delete(string oathId)
+    public async Task<bool> Delete(string oAuthId)
     {
-        var response =
-            await _mediator.Send(new DeleteCommand(oathId));
-
-        return response;
+        return
+            await _mediator.Send(new DeleteCommand(oAuthId));
     }
 
     private async Task<OAuthDto> MergeAuthDetailsWithEntity(OAuthAddUpdateWithAuthRequest oAuthServerUpdate)

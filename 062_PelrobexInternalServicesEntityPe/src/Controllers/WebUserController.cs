@@ -25,8 +25,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserRead)]
         public async Task<IEnumerable<WebUserDto?>> Get()
         {
-            var users = await _mediator.Send(new GetAllRequest());
-            return users;
+            return await _mediator.Send(new GetAllRequest());
         }
 
         [HttpGet]
@@ -34,8 +33,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserRead)]
         public async Task<WebUserDto?> GetById(string webUserId)
         {
-            var user = await _mediator.Send(new GetByIdRequest(webUserId));
-            return user;
+            return await _mediator.Send(new GetByIdRequest(webUserId));
         }
 
         [HttpGet]
@@ -45,9 +43,8 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         {
             // Task.FromResult only wraps the already-computed value, so nothing here runs
             // asynchronously. Output is always lower-case, e.g. "3f2b...-..." with no braces.
-            var guid = await Task.FromResult(
+            return await Task.FromResult(
                 Guid.NewGuid().ToString().ToLowerInvariant());
-            return guid;
         }
 
         /// <summary>
@@ -59,8 +56,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserCreateUpdate)]
         public async Task<WebUserDto?> AddOrUpdate(WebUserDto webUser)
         {
-            var user = await _mediator.Send(new AddUpdateCommand(webUser));
-            return user;
+            return await _mediator.Send(new AddUpdateCommand(webUser));
         }
 
         /// <summary>
@@ -71,8 +67,7 @@ namespace Pelrobex.InternalServices.EntityPersistence.Controllers
         [HasPermission(AuthPPermissions.WebUserDelete)]
         public async Task<bool> Delete(string webUserId)
         {
-            var success = await _mediator.Send(new DeleteCommand(webUserId));
-            return success;
+            return await _mediator.Send(new DeleteCommand(webUserId));
         }
     }
 }

@@ -60,13 +60,13 @@ public class ErrorEntryHub : Hub
             catch (Exception ex)
             {
                 // Notify all clients of the error and continue processing other messages
-                ErrorEntry erre = new()
+                ErrorEntry errorEntry = new()
                 {
                     ErrorReason = "Error while receiving messages."
                 };
                 if (!_showMessages)
                     break;
-                await Clients.All.SendAsync("ReceiveErrorEntries", erre);
+                await Clients.All.SendAsync("ReceiveErrorEntries", errorEntry);
                 await Task.Delay(TimeSpan.FromMilliseconds(MESSAGE_QUEUE_WAITING_TIME));
             }
         }
@@ -74,8 +74,7 @@ public class ErrorEntryHub : Hub
     private string CreateGroupName(SignalRGroup signalRGroup)
     {
         var tenantId = GetTenantIdFromToken() ?? throw new HubException("Tenant could not be determined.");
-        var groupName = $"{tenantId}_{signalRGroup.JobId}";
-        return groupName;
+        return $"{tenantId}_{signalRGroup.JobId}";
     }
 
     private string? GetTenantIdFromToken()

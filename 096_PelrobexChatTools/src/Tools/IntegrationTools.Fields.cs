@@ -16,7 +16,7 @@ public partial class IntegrationTools
 {
     private static readonly string[] SECRET_PROPERTY_FRAGMENTS = new[] { "password", "secret", "token", "connectstring", "authorization" };
 
-    private static readonly int[] FIELD_OPTION_TRANSFORM_TYPES = { 2, 8, 12 };
+    private static readonly int[] FIELD_OPTION_TRANSFORM_TYPES = { (int)TransformTypes.eWrite, (int)TransformTypes.eTranslate, (int)TransformTypes.eSort };
 
     private static readonly HashSet<TransformTypes> FIELD_MAP_DETAIL_KINDS = new()
     {
@@ -122,7 +122,7 @@ public partial class IntegrationTools
 
     // A validated proposal: Apply edits the live model, Value is echoed back to the
     // caller, and Error is populated instead when the value does not parse.
-    // Its parameter list stands in IntegrationTools.8.cs (the fuller declaration).
+    // Its parameter list stands in IntegrationTools.ChangeRecords.cs (the fuller declaration).
     private sealed partial record SettingChange;
 
     /// <summary>
