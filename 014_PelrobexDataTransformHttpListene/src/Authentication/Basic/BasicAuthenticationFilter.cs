@@ -51,8 +51,8 @@ namespace Pelrobex.Data.Transform.HttpListener.Authentication.Basic
                 return;
             }
 
-            // A missing header, a non-Basic scheme, an empty parameter or a value without a colon
-            // all give null and a challenge.
+            // A missing header, a non-Basic scheme, an empty parameter, a parameter that is not
+            // Base64 or a value without a colon all give null and a challenge.
             BasicAuthenticationIdentity basicAuthenticationIdentity = ParseAuthorizationHeader(actionContext);
 
             if (basicAuthenticationIdentity == null)
@@ -162,8 +162,18 @@ namespace Pelrobex.Data.Transform.HttpListener.Authentication.Basic
                 return null;
             }
 
-            if (!BasicAuthHelper.TryGetTokensFromBasicAuthHeaderParameter(authHeader, out var tokens))
+            string[] tokens;
+
+            try
             {
+                if (!BasicAuthHelper.TryGetTokensFromBasicAuthHeaderParameter(authHeader, out tokens))
+                {
+                    return null;
+                }
+            }
+            catch (FormatException)
+            {
+                // The parameter was not valid Base64, which gets the same challenge as a missing one.
                 return null;
             }
 
