@@ -279,7 +279,7 @@ namespace Pelrobex.Utils.Mail
                 TennantId = _popDto.AzureTenantId,
                 TokenExpiry = _popDto.TokenExpiry
             };
-            if (_authRequester.RefreshAuthToken(req, RequestType.Smtp))
+            if (_authRequester.RefreshAuthToken(req, RequestType.Pop))
             {
                 _popDto.TokenExpiry = req.TokenExpiry;
                 _popDto.AccessToken = req.AccessToken;
