@@ -154,8 +154,8 @@ namespace Pelrobex.Utils.Security
                 proc.StartInfo.UseShellExecute = false;
                 proc.StartInfo.RedirectStandardOutput=true;
                 proc.Start();
-                proc.WaitForExit();
                 var rawOutput = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
 	            var exitCode = proc.ExitCode;
         	}
         }
