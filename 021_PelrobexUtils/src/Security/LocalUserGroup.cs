@@ -72,11 +72,12 @@ namespace Pelrobex.Utils.Security
         }
 
         /// <summary>
-        /// Matches "/domain/user" in lower case as the end of each member's path. So "corp/svc"
-        /// does not match a member "CORP/svcadmin".
+        /// Matches "/domain/user" in lower case as the end of each member's path, a local account's
+        /// domain being the machine name as UserAccount looks it up. So "corp/svc" does not match a
+        /// member "CORP/svcadmin".
         /// </summary>
         private static DirectoryEntry FindUserInGroup(UserIdentity logon, DirectoryEntry grp) {
-            string userLogon = (logon.Domain + "/" + logon.UserName).ToLower();
+            string userLogon = ((logon.LocalDomain ? Environment.MachineName : logon.Domain) + "/" + logon.UserName).ToLower();
             foreach (object member in (System.Collections.IEnumerable)grp.Invoke("Members", new object[0])) {
 				using (var mde = new DirectoryEntry(member)) {
                     if (mde.Path.ToLower().EndsWith("/" + userLogon))
