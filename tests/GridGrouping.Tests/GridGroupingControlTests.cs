@@ -4,7 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
+using System.Web;
 using System.Web.UI;
+using System.Web.UI.WebControls;
 using Syncfusion.Grouping;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping;
 using Xunit;
@@ -137,6 +139,29 @@ namespace GridGrouping.Tests
             Assert.Equal(120, td.Columns["Customer"].Width);
             Assert.False(td.AllowRemove);
             Assert.Equal(new[] { "East group of 2", "Evans", "Ellis", "North group of 1", "Nolan", "West group of 2", "Wilson", "Walker" }, RenderedRows(postedBack));
+        }
+
+        public static List<Order> SelectOrders() => Orders();
+
+        public static List<Order> SelectNoOrders() => new List<Order>();
+
+        [Fact]
+        public void RequestNamingAnotherDataSourceLeavesTheGridOnItsOwn()
+        {
+            var page = new Page { EnableEventValidation = false };
+            var scripts = new PlaceHolder { Visible = false };
+            page.Controls.Add(scripts);
+            scripts.Controls.Add(new ScriptManager { ID = "Scripts" });
+            page.Controls.Add(new ObjectDataSource(typeof(GridGroupingControlTests).AssemblyQualifiedName, nameof(SelectOrders)) { ID = "OrdersDS" });
+            page.Controls.Add(new ObjectDataSource(typeof(GridGroupingControlTests).AssemblyQualifiedName, nameof(SelectNoOrders)) { ID = "OtherDS" });
+            var grid = new GridGroupingControl { ID = "Orders", DataSourceID = "OrdersDS" };
+            page.Controls.Add(grid);
+
+            ((IHttpHandler)page).ProcessRequest(new HttpContext(new HttpRequest("Orders.aspx", "http://localhost/Orders.aspx", "OrdersDataSourceID=OtherDS&OrdersDataMember=Other"), new HttpResponse(new StringWriter())));
+
+            Assert.Equal("OrdersDS", grid.DataSourceID);
+            Assert.Equal("", grid.DataMember);
+            Assert.Equal(Customers, RenderedRows(grid));
         }
 
         [Fact]

@@ -500,11 +500,13 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
             }
             if (this.Page != null && this.Page.Application != null)
             {
+                // The hidden fields echo the grid's own DataSourceID and DataMember; a posted value
+                // naming another data source or member is not taken.
                 object DSID = this.Page.Request.Params[this.RenderID + "DataSourceID"];
-                if (DSID != null)
+                if (DSID != null && DSID.ToString() == this.DataSourceID)
                     this.DataSourceID = DSID.ToString();
                 object dataMember = this.Page.Request.Params[this.RenderID + "DataMember"];
-                if (dataMember != null)
+                if (dataMember != null && dataMember.ToString() == this.DataMember)
                     this.DataMember = dataMember.ToString();
             }
         }
