@@ -81,7 +81,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             {
                 try
                 {
-                    LoadBinaryDocument(e.FileName);
+                    LoadBinaryDocument(GetApplicationFilePath(e.FileName));
                 }
                 catch (System.Runtime.Serialization.SerializationException)
                 {
@@ -105,7 +105,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
             }
             else
             {
-                SaveBinaryDocument(e.FileName);
+                SaveBinaryDocument(GetApplicationFilePath(e.FileName));
             }
         }
 
@@ -116,7 +116,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 		protected virtual void OnLoadFromPalette(PaletteEventArgs e)
 		{
 			this.m_rbRenderer.ScriptManager.SetupLeftTopScrollPosition(e.ScrollLeft, e.ScrollTop);
-			Windows.Forms.Diagram.Node newNode = GetNodeFromPalette(e.PalettePath, e.ItemNumber);
+			Windows.Forms.Diagram.Node newNode = GetNodeFromPalette(GetApplicationFilePath(e.PalettePath), e.ItemNumber);
 			
 			if (newNode != null)
 			{

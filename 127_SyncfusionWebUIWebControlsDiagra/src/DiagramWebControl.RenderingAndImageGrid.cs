@@ -630,6 +630,21 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
 			return sAbsolutePath;
 		}
 		#endregion // GetAbsolutePath
+
+		#region GetApplicationFilePath
+		/// <summary>
+		/// Resolves a file path sent by the client, a relative one from the application folder. A
+		/// path that leads outside the application folder is refused.
+		/// </summary>
+		private string GetApplicationFilePath(string sPath)
+		{
+			string sRoot = Path.GetFullPath(this.Page.Request.PhysicalApplicationPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			string sFullPath = Path.GetFullPath(Path.Combine(sRoot, sPath));
+			if (!sFullPath.StartsWith(sRoot, Path.DirectorySeparatorChar == '\\' ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
+				throw new ArgumentException("The file is not inside the application folder.", "sPath");
+			return sFullPath;
+		}
+		#endregion // GetApplicationFilePath
 		#endregion // PRIVATE
 
 		#endregion // Methods

@@ -682,7 +682,7 @@ namespace Syncfusion.Web.UI.WebControls.Diagram
                             case "Image":
                                 if (node is Syncfusion.Windows.Forms.Diagram.BitmapNode)
                                 {
-                                    Bitmap bmp = new System.Drawing.Bitmap(values[propkey].ToString());
+                                    Bitmap bmp = new System.Drawing.Bitmap(GetApplicationFilePath(values[propkey].ToString()));
                                     ((Syncfusion.Windows.Forms.Diagram.BitmapNode)node).Image = bmp;
                                 }
                                 break;                        
