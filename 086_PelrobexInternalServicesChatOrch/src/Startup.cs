@@ -38,19 +38,9 @@ public class Startup
                                                                                       type =
                                                                                           feature?.Error
                                                                                               ?.GetType()
-                                                                                              .FullName,
+                                                                                              .Name,
                                                                                       message =
-                                                                                          feature?.Error?.Message,
-                                                                                      stackTrace =
-                                                                                          feature?.Error
-                                                                                              ?.StackTrace,
-                                                                                      innerException =
-                                                                                          feature?.Error?.InnerException?.Message,
-                                                                                      innerExceptionType =
-                                                                                          feature?.Error
-                                                                                              ?.InnerException
-                                                                                              ?.GetType()
-                                                                                              .FullName
+                                                                                          feature?.Error?.Message
                                                                                   }));
                        }));
 

@@ -13,7 +13,15 @@ using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
+using Autofac.Extensions.DependencyInjection;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.TestHost;
 using Microsoft.Extensions.AI;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using Pelrobex.InternalServices.ChatOrchestrator;
 using Xunit;
 
 namespace ChatOrchestrator.Tests
@@ -165,6 +173,50 @@ namespace ChatOrchestrator.Tests
             JsonElement turns = await Read(await _fixture.Client.GetAsync("orchestrator-api/Chat/Conversations/conv-history"));
             Assert.Equal("Two.", Assert.Single(turns.EnumerateArray()).GetProperty("assistantText").GetString());
             Assert.Equal(HttpStatusCode.NotFound, (await _fixture.Client.GetAsync("orchestrator-api/Chat/Conversations/conv-none")).StatusCode);
+        }
+
+        [Fact]
+        public async Task AFailedRequestOutsideDevelopmentIsAnsweredWithoutTheStackTrace()
+        {
+            // Outside development the program validates tokens at the authorization server, which is not here: its services
+            // are registered as in development, with a default policy that admits the request, and its pipeline is built as
+            // outside development, where the exception handler answers a turn that throws.
+            using IHost host = Host.CreateDefaultBuilder()
+                .UseServiceProviderFactory(new AutofacServiceProviderFactory())
+                .ConfigureAppConfiguration(c => c.AddInMemoryCollection(new Dictionary<string, string>
+                {
+                    ["Chat:Anthropic:ApiKey"] = "test-key",
+                    ["Chat:HistoryLogDirectory"] = _fixture.History
+                }))
+                .ConfigureWebHostDefaults(web => web.UseTestServer().UseEnvironment(Environments.Development)
+                    .ConfigureServices((context, services) =>
+                    {
+                        new Startup(context.HostingEnvironment, context.Configuration).ConfigureServices(services);
+                        services.AddControllers().AddApplicationPart(typeof(Startup).Assembly);
+                        services.AddAuthentication();
+                        services.AddAuthorization(o => o.DefaultPolicy = new AuthorizationPolicyBuilder().RequireAssertion(_ => true).Build());
+                    })
+                    .Configure((context, app) =>
+                    {
+                        context.HostingEnvironment.EnvironmentName = Environments.Production;
+                        new Startup(context.HostingEnvironment, context.Configuration).Configure(app);
+                    }))
+                .ConfigureContainer<ContainerBuilder>((context, builder) => new Startup(null, context.Configuration).ConfigureContainer(builder))
+                .Start();
+
+            HttpResponseMessage response = await host.GetTestClient().PostAsync("orchestrator-api/Chat/Message", ChatFixture.Json(new
+            {
+                conversationId = "conv-failed",
+                transcript = Array.Empty<object>(),
+                userMessage = " "
+            }));
+            string body = await response.Content.ReadAsStringAsync();
+            Assert.Equal(HttpStatusCode.InternalServerError, response.StatusCode);
+            // the type's name and the message, as the other services' error route gives them; no stack trace
+            Assert.DoesNotContain("RunTurnAsync", body);
+            JsonElement error = JsonDocument.Parse(body).RootElement;
+            Assert.Equal("ArgumentException", error.GetProperty("type").GetString());
+            Assert.StartsWith("UserMessage must be non-empty.", error.GetProperty("message").GetString());
         }
 
         private static async Task<JsonElement> Read(HttpResponseMessage response)
