@@ -66,6 +66,9 @@ namespace EntityPersistence.Tests
                 .StartAsync();
         }
 
+        /// <summary>The services of the running host (its endpoints as Startup maps them).</summary>
+        public IServiceProvider Services => _host.Services;
+
         public string ConnectionString(string database = ProductDatabase)
             => "Data Source=127.0.0.1," + _server.Port + ";Initial Catalog=" + database + ";User Id=sa;Password=unused;Encrypt=Yes;TrustServerCertificate=Yes";
 

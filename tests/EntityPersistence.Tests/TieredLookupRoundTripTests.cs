@@ -2,15 +2,23 @@
 // 047's /Setup/TieredLookups page sends (entry, a value, the key tier under it, a key with the columns as the page
 // fills them), then read by the engine's function, 102's InlineFunctions.TieredLookup, over the same database
 // through 038's handlers registered as 008's TransformCoordinatorRegisterer registers them (static tenant 1).
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using System.Security.Claims;
 using System.Text.Json;
 using System.Threading.Tasks;
 using Autofac;
 using MediatR;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Routing;
+using Microsoft.Extensions.DependencyInjection;
 using Pelrobex.Data.Model.Lookups;
 using Pelrobex.Data.Transform.IOC;
 using Pelrobex.Functions;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssionExtensions;
 using Pelrobex.Utils.Services;
 using Pelrobex.Utils.Windows.Implementation;
 using Xunit;
@@ -76,5 +84,30 @@ namespace EntityPersistence.Tests
             Assert.Equal("ZERO", functions.TieredLookup("VATRATE", "", new object[] { "Country", "Product" }, new object[] { "UK", "BOOK" }, true)?.ToString());
         }
 
+        [Fact]
+        public async Task TieredLookupIsChangedAndDeletedOnlyByUsersWithTheLookupKeyRights()
+        {
+            // The host's endpoints under the policies and the signed-in-user rule that 062's Startup adds outside Development.
+            var endpoints = _api.Services.GetRequiredService<EndpointDataSource>().Endpoints.OfType<RouteEndpoint>().ToList();
+            var authorization = new ServiceCollection().AddLogging().AddAuthorization(o => o.AddAuthPermissionToPolicy()).BuildServiceProvider();
+            async Task<bool> Allowed(string route, params AuthPPermissions[] held)
+            {
+                var endpoint = Assert.Single(endpoints, e => e.RoutePattern.RawText == "entity-api/" + route);
+                var policy = await AuthorizationPolicy.CombineAsync(authorization.GetRequiredService<IAuthorizationPolicyProvider>(),
+                    endpoint.Metadata.GetOrderedMetadata<IAuthorizeData>().Append(new AuthorizeAttribute()));
+                var user = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim("DataKey", "1"), new Claim("Permissions", new string(Array.ConvertAll(held, p => (char)(ushort)p))) }, "Bearer"));
+                return (await authorization.GetRequiredService<IAuthorizationService>().AuthorizeAsync(user, policy)).Succeeded;
+            }
+
+            // A user who may only read the tiered lookups.
+            var reader = new[] { AuthPPermissions.LookupKeyRead, AuthPPermissions.LookupKeyDefinitionRead };
+            Assert.False(await Allowed("LookupKey/UpdateKeys", reader));
+            Assert.False(await Allowed("LookupKeyDefinition/UpdateDefinitionsForValue", reader));
+            Assert.False(await Allowed("LookupKeyDefinition/DeleteTieredLookup", reader));
+
+            Assert.True(await Allowed("LookupKey/UpdateKeys", AuthPPermissions.LookupKeyCreateUpdate));
+            Assert.True(await Allowed("LookupKeyDefinition/UpdateDefinitionsForValue", AuthPPermissions.LookupKeyDefinitionCreateUpdate));
+            Assert.True(await Allowed("LookupKeyDefinition/DeleteTieredLookup", AuthPPermissions.LookupKeyDefinitionDelete));
+        }
     }
 }

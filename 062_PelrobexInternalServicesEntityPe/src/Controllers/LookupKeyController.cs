@@ -47,6 +47,7 @@ public class LookupKeyController : ControllerBase
 
     [HttpPost("UpdateKeys")]
     [Consumes("application/json")]
+    [HasPermission(AuthPPermissions.LookupKeyCreateUpdate)]
     public async Task<List<LookupKeyDto>> UpdateKeys([FromBody] LookupKeyBatchUpdateRequestDto updateRequest)
     {
         var command = new LookupKeyBatchUpdateCommand(updateRequest);

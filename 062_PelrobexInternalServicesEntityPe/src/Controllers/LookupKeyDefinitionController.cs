@@ -2,8 +2,10 @@
 
 using MediatR;
 using Microsoft.AspNetCore.Mvc;
+using Pelrobex.AuthPermissions.AspNetCore;
 using Pelrobex.Data.Model.Lookups;
 using Pelrobex.Data.Repository.Lookups;
+using Pelrobex.InternalServices.Authorisation.AuthPermisssion;
 
 namespace Pelrobex.InternalServices.EntityPersistence.Controllers;
 
@@ -31,6 +33,7 @@ public class LookupKeyDefinitionController : ControllerBase
     }
 
     [HttpPost("CreateUpdateEntryDefinition")]
+    [HasPermission(AuthPPermissions.LookupKeyDefinitionCreateUpdate)]
     public async Task<LookupKeyDefinitionDto> CreateUpdateEntryDefinition(
         [FromBody] CreateUpdateTieredLookupRequest request)
     {
@@ -55,6 +58,7 @@ public class LookupKeyDefinitionController : ControllerBase
     }
 
     [HttpPost("UpdateDefinitionsForNonValue")]
+    [HasPermission(AuthPPermissions.LookupKeyDefinitionCreateUpdate)]
     public async Task<UpdateLookupKeyDefinitionsResult> UpdateDefinitionsForNonValue(
         [FromBody] UpdateNonValueLookupKeyDefinitionsRequest request)
     {
@@ -74,6 +78,7 @@ public class LookupKeyDefinitionController : ControllerBase
     }
 
     [HttpPost("UpdateDefinitionsForValue")]
+    [HasPermission(AuthPPermissions.LookupKeyDefinitionCreateUpdate)]
     public async Task<UpdateLookupKeyDefinitionsResult> UpdateDefinitionsForValue(
         [FromBody] UpdateLookupKeyDefinitionsRequest request)
     {
@@ -93,6 +98,7 @@ public class LookupKeyDefinitionController : ControllerBase
     }
 
     [HttpPost("DeleteFromParent")]
+    [HasPermission(AuthPPermissions.LookupKeyDefinitionDelete)]
     public async Task<LookupKeyDefinitionDeleteFromParentResult> DeleteFromParent(
         [FromBody] LookupKeyDefinitionDeleteFromParentDto request)
     {
@@ -104,6 +110,7 @@ public class LookupKeyDefinitionController : ControllerBase
     }
 
     [HttpPost("DeleteTieredLookup")]
+    [HasPermission(AuthPPermissions.LookupKeyDefinitionDelete)]
     public async Task<bool> DeleteTieredLookup([FromBody] TieredLookupDeleteRequest request)
     {
         return await _mediator.Send(new DeleteTieredLookupCommand
