@@ -68,8 +68,8 @@ namespace Pelrobex.Utils.Security {
 
         private static DirectoryEntry FindUserInGroup(UserIdentity logon, DirectoryEntry grp) {
             // Member paths end in "domain/name", so the lowercased "/domain/name" is matched against
-            // the end of each lowercased member path.
-            string match = ("/" + logon.Domain + "/" + logon.UserName).ToLower();
+            // the end of each lowercased member path; a local account's domain is the machine name.
+            string match = ("/" + (logon.LocalDomain ? Environment.MachineName : logon.Domain) + "/" + logon.UserName).ToLower();
 
             foreach(object member in (System.Collections.IEnumerable)grp.Invoke("Members")) {
                 using (DirectoryEntry user = new DirectoryEntry(member)) {
