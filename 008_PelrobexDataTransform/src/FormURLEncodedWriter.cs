@@ -112,11 +112,10 @@ namespace Pelrobex.Data.Transform
             String[] keyPairs = _fieldCache.Where(cacheItem => { return beingComitted.IsFieldSet(cacheItem.FieldName); })
                                  .Select(cacheItem =>
                                             {
-                                                // Names and values are URL-encoded only for a form
-                                                // body; for request parameters they go into the
-                                                // query string as they stand.
-                                                return String.Format(KEY_PAIR_FORMAT, (_postURLType == PostURLType.ParameterisedUrl ? cacheItem.Parameter : System.Web.HttpUtility.UrlEncode(cacheItem.Parameter)),
-                                                                                      (_postURLType == PostURLType.ParameterisedUrl ? beingComitted.GetValue<String>(cacheItem.FieldName) : System.Web.HttpUtility.UrlEncode(beingComitted.GetValue<String>(cacheItem.FieldName))));
+                                                // Names and values are URL-encoded, for a form body
+                                                // and for request parameters alike.
+                                                return String.Format(KEY_PAIR_FORMAT, System.Web.HttpUtility.UrlEncode(cacheItem.Parameter),
+                                                                                      System.Web.HttpUtility.UrlEncode(beingComitted.GetValue<String>(cacheItem.FieldName)));
                                             })
                                  .ToArray();
 

@@ -1,8 +1,11 @@
-// Jobs run by IntManEng whose CSV reader's records are written by the XML, JSON, fixed width and database writers.
+// Jobs run by IntManEng whose CSV reader's records are written by the XML, JSON, fixed width, database and form URL writers.
 using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 using Pelrobex.JobDefinition;
@@ -188,6 +191,60 @@ namespace Engine.Tests
             RunJob(job);
 
             Assert.Equal(" Code      \r\n C001Acme  \r\n C002Brick \r\n", File.ReadAllText(Path.Combine(folder, "out.txt")));
+        }
+
+        [Fact]
+        public void FormUrlWriterSendsEachValueWholeAsARequestParameter()
+        {
+            var port = new TcpListener(IPAddress.Loopback, 0);
+            port.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)port.LocalEndpoint).Port + "/customers/";
+            port.Stop();
+            using var service = new HttpListener();
+            service.Prefixes.Add(url);
+            service.Start();
+            var names = new List<string>();
+            Task serving = Task.Run(() =>
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    HttpListenerContext context = service.GetContext();
+                    string query = context.Request.RawUrl.Substring(context.Request.RawUrl.IndexOf('?'));
+                    names.Add(System.Web.HttpUtility.ParseQueryString(query)["Name"]);
+                    context.Response.Close();
+                }
+            });
+            using (var connection = _fixture.Open())
+            {
+                var behaviour = new SqlCommand("INSERT INTO WSBEHAVIOUR (BEHAVIOURID, TENANTID, URL, AUTHTYPE, THROTTLETYPE, PAGETYPE) VALUES ('FORMURL', 1, @url, @auth, @throttle, @paging)", connection);
+                behaviour.Parameters.AddWithValue("@url", url);
+                behaviour.Parameters.AddWithValue("@auth", (int)HttpAuthenticationType.eNone);
+                behaviour.Parameters.AddWithValue("@throttle", (int)HttpThrottle.eNone);
+                behaviour.Parameters.AddWithValue("@paging", (int)Paging.eNone);
+                behaviour.ExecuteNonQuery();
+            }
+            string folder = Directory.CreateDirectory(Path.Combine(_fixture.Root, "FORMURL")).FullName;
+            File.WriteAllLines(Path.Combine(folder, "in.csv"), new[] { "C001,Fish & Chips", "C002,Acme" });
+            var job = new JobDefinition { JobId = "FORMURL" };
+            TransformDefinition reader = AddFileTransform(job, null, TransformTypes.eRead, (int)eInputReaderType.eCSVReader, folder, "in.csv");
+            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
+            AddField(record, "Code", GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "1");
+            AddField(record, "Name", GlobalResources.XML_ATTR_CSV_READ_TRAN_POS, "2");
+            // Each customer is posted with its fields as the request's parameters, to the behaviour's URL.
+            TransformDefinition writer = job.CreateTransform(reader, "FORMURL2", TransformTypes.eWrite, (int)eOutputWriterType.eFormURLWriter);
+            writer.IOController.SetProperty(GlobalResources.WEBSERVICE_BEHAVIOUR, "FORMURL");
+            writer.Options.SetProperty(GlobalResources.XML_ATTR_WRITER_COMMIT_OPT, "Customer");
+            writer.Options.SetProperty("posttype", ((int)PostURLType.ParameterisedUrl).ToString());
+            foreach (string field in new[] { "Code", "Name" })
+            {
+                writer["Customer"].FieldByName(field).SetAttribute(GlobalResources.XML_ATTR_WRITER_EXPORT_FLD, bool.TrueString);
+                writer["Customer"].FieldByName(field).SetAttribute(GlobalResources.XML_ATTR_XML_READ_XPATH, field);
+            }
+
+            RunJob(job);
+
+            Assert.True(serving.Wait(1000));
+            Assert.Equal(new[] { "Fish & Chips", "Acme" }, names);
         }
     }
 }

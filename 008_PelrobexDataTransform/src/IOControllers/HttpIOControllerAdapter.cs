@@ -32,6 +32,7 @@ namespace Pelrobex.Data.Transform.IOControllers
         private IPagingHandler _pagingHandler;
         private string _url;
         private bool _hasFetched;
+        private bool _isWriteUrlSet;
         private readonly IFileSystem _fileSystem;
         private string _transformId;
         private ITransformAuditController _transformAuditController;
@@ -391,12 +392,15 @@ namespace Pelrobex.Data.Transform.IOControllers
             else if (option == GlobalResources.XML_ATTR_HTTP_IO_CTL_INSERT_URL)
             {
                 // The insert-URL option replaces the read/insert URL until the next
-                // ResetController reloads it from the property.
+                // ResetController reloads it from the property. A URL set here is written as
+                // given: it holds encoded values, whose '%' is no field reference.
                 Url = value.ToString();
+                _isWriteUrlSet = true;
             }
             else if (option == GlobalResources.XML_ATTR_HTTP_IO_CTL_UPDATE_URL)
             {
                 UpdateUrl = value.ToString();
+                _isWriteUrlSet = true;
             }
         }
 
@@ -462,6 +466,7 @@ namespace Pelrobex.Data.Transform.IOControllers
         public override void ResetController(Transaction transaction)
         {
             Url = GetUrl();
+            _isWriteUrlSet = false;
             FirstFetch = true;
             HasFetched = false;
             Transaction = transaction;
@@ -605,7 +610,7 @@ namespace Pelrobex.Data.Transform.IOControllers
         private String GetWriteUrl(Transaction transaction)
         {
             var url = InsertOperation != HttpVerb.ePatch && transaction.HasField(UpdateField) && transaction.IsFieldSet(UpdateField) ? UpdateUrl : Url;
-            return GenerateUrl(url, transaction);
+            return _isWriteUrlSet ? url : GenerateUrl(url, transaction);
         }
 
         private String GetRecordUrlForSteppedGet(String recordId)
