@@ -63,7 +63,7 @@ namespace Pelrobex.Data.Transform
     public static ResettableStringHttpRequest OpenHttpWebRequest(string url, WebserviceBehaviour webserviceBehaviour, HttpVerb method)
     {
       var req = new ResettableStringHttpRequest(PrependBaseUrl(webserviceBehaviour, url), encoding: Encoding.UTF8.WebName);
-      SetRequestHeaders(req, HttpVerb.eGet, null, null, null);
+      SetRequestHeaders(req, method, null, null, null);
       return req;
     }
 
