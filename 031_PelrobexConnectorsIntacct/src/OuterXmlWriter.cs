@@ -185,14 +185,15 @@ namespace Pelrobex.Connectors.Intacct
                     fieldValue = fieldValue.Substring(documentType.Length + 1);
                 }
 
-                // Values are XML-escaped before being placed in the request.
+                // An apostrophe in the value is doubled inside the query's quotes, as the connector's
+                // other queries quote it; values are then XML-escaped before being placed in the request.
                 var postData =  string.Format(@"<readByQuery>
                     <object>{0}</object>
                     <fields>DOCID</fields>
                     <query>{1} = '{2}'</query>
                     <pagesize>1</pagesize>
                     <docparid>{3}</docparid>
-                </readByQuery>", entityDescriptor.Entity, fieldName, SecurityElement.Escape(fieldValue), SecurityElement.Escape(documentType));
+                </readByQuery>", entityDescriptor.Entity, fieldName, SecurityElement.Escape(fieldValue?.Replace("'", "''")), SecurityElement.Escape(documentType));
 
                 postData = _intacctProcessRequester.GetRequestBody(postData);
                 XmlNode result = _intacctProcessRequester.ProcessRequest(postData, "/response/operation/result/data");
