@@ -34,9 +34,10 @@ namespace Pelrobex.Connectors.Intacct
                 if(_connectorSettings == null || _connectorSettings.SystemId != value.SystemId)
                 {
                     _metaDocument = IntacctProcessMetaDocument.PopulateSystems(value);
-                    _connectorSettings = value;
                     _currentImportId = null;
                 }
+                // The settings are always kept, so changed credentials reach the later lookups.
+                _connectorSettings = value;
             }
         }
 

@@ -48,9 +48,10 @@ namespace Pelrobex.Connectors.Intacct
                     var document = new MetaDataDocument(ResourceHelper.GetEmbeddedResource(META_DOCUMENT, GetType().Assembly));
                     AddTemplatedImports(document,value);
                     _metaDocument = document;
-                    _connectorSettings = value;
                     _currentImportId = null;
                 }
+                // The settings are always kept, so changed credentials reach the later lookups.
+                _connectorSettings = value;
             }
         }
         public List<string> CustomFieldAttributes

@@ -4,13 +4,16 @@
 using System;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Engine.Tests;
 using Intacct;
+using Pelrobex.Connectors.Intacct;
 using Pelrobex.JobDefinition;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
+using Pelrobex.Utils.DTO;
 using Xunit;
 
 namespace Intacct.Tests
@@ -21,6 +24,7 @@ namespace Intacct.Tests
         private readonly EngineFixture _fixture;
         private readonly IntacctServer _server;
         private readonly string _store;
+        private readonly string _url;
 
         public IntacctJobTests(EngineFixture fixture)
         {
@@ -32,11 +36,11 @@ namespace Intacct.Tests
             File.WriteAllText(Path.Combine(_store, "users.xml"), "<users><user id=\"admin\" company=\"ACME\" password=\"secret\" /></users>");
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/ia/xml/xmlgw.phtml/";
+            _url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/ia/xml/xmlgw.phtml/";
             probe.Stop();
-            _server = new IntacctServer(url, _store);
-            AddSystem("IACCT", "secret", url);
-            AddSystem("IACCTBAD", "wrong", url);
+            _server = new IntacctServer(_url, _store);
+            AddSystem("IACCT", "secret", _url);
+            AddSystem("IACCTBAD", "wrong", _url);
         }
 
         public void Dispose() => _server.Dispose();
@@ -143,6 +147,22 @@ namespace Intacct.Tests
             Assert.Equal(10, exitCode);
             Assert.Contains("Sign-in information is incorrect", Errors());
             Assert.False(File.Exists(Path.Combine(_store, "CUSTOMER.xml")));
+        }
+
+        [Fact]
+        public void ConnectorExtenderLooksUpWithTheSystemsChangedPassword()
+        {
+            File.WriteAllText(Path.Combine(_store, "CUSTOMER.xml"), "<records><CUSTOMER><RECORDNO>1</RECORDNO><CUSTOMERID>C001</CUSTOMERID><NAME>Acme</NAME></CUSTOMER></records>");
+            var extender = new PushMetaExtender();
+            extender.ConnectorSettings = new SystemConnectorDTO { SystemId = "IACCT", UserId = "admin", Company = "ACME", Password = "secret", ConnectionString = "Url=" + _url };
+            // The system's password is changed in Intacct and then in the system, which the designer sets again.
+            File.WriteAllText(Path.Combine(_store, "users.xml"), "<users><user id=\"admin\" company=\"ACME\" password=\"renewed\" /></users>");
+            extender.ConnectorSettings = new SystemConnectorDTO { SystemId = "IACCT", UserId = "admin", Company = "ACME", Password = "renewed", ConnectionString = "Url=" + _url };
+
+            extender.ImportType = "CUSTOMER";
+
+            // The object's lookup (Intacct's labels) describes the fields.
+            Assert.Equal("NAME  (NAME)", extender.MetaDataDocument["CUSTOMER"].Records.Single().Fields.Single(f => f.Id == "NAME").Description);
         }
     }
 }
