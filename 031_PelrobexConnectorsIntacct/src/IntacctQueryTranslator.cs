@@ -165,6 +165,9 @@ namespace Pelrobex.Connectors.Intacct
                     // element instead.
                     inString = inString.Trim().StartsWith("'") ? inString.Trim().Substring(1) : inString;
                     inString = inString.Trim().EndsWith(c.ToString()) ? inString.Trim().Substring(0, inString.Trim().Length - 1) : inString;
+                    // A doubled apostrophe inside the quotes stands for one apostrophe of the value.
+                    if (c == '\'')
+                        inString = inString.Replace("''", "'");
 
                     // Increment post the end of the quote so when we are back in the loop we are post the filter
                     posClosingQuote++;

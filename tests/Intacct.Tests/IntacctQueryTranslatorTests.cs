@@ -15,5 +15,14 @@ namespace Intacct.Tests
             Assert.Equal("<and><equalto><field> TYPENAME </field><value> Daily Rate </value></equalto>" +
                 "<equalto><field> FROM_CURRENCY </field><value> USD </value></equalto></and>", filter);
         }
+
+        [Fact]
+        public void DoubledApostropheInAQuotedValueBecomesOneApostrophe()
+        {
+            string filter = new IntacctQueryTranslator().TranslateFilter("TYPENAME = 'Bob''s Rate' AND FROM_CURRENCY = 'USD'");
+
+            Assert.Equal("<and><equalto><field> TYPENAME </field><value> Bob&apos;s Rate </value></equalto>" +
+                "<equalto><field> FROM_CURRENCY </field><value> USD </value></equalto></and>", filter);
+        }
     }
 }
