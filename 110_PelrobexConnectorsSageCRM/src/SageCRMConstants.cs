@@ -6,8 +6,8 @@ namespace Pelrobex.Connectors.SageCRM
 		public const string ID = "id";
 
 		/// <summary>
-		/// {0} is the server host and {1} is the next path segment; the scheme is always plain
-		/// http.
+		/// {0} is the server host and {1} is the next path segment; SDataRequester puts the
+		/// connection string's scheme and port in place of the http written here.
 		/// </summary>
 		public const string SDATA_BASE_URL = "http://{0}/sdata/{1}j/sagecrm/-/";
 		public const string SDATA_META_DATA_URL = "http://{0}/sdata/{1}j/sagecrm/-/$schema";
