@@ -1,6 +1,7 @@
 // Jobs run by IntManEng against the Intacct stand-in: a CSV reader's customers written by the Intacct connector (the
 // system connector transform), then read back by the Intacct reader into a CSV file. The connector is found in the
-// add-in folder as the engine finds it; the system's connection string names the stand-in's gateway (Url).
+// add-in folder as the engine finds it; the system's connection string names the stand-in's gateway (Url). The
+// connector's meta extender is also given its system as the designer gives it, and looks up an object's fields.
 using System;
 using System.Data.SqlClient;
 using System.IO;
