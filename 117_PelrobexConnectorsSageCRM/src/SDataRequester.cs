@@ -205,7 +205,8 @@ namespace Pelrobex.Connectors.SageCRM
         private static HttpWebRequest CreateRequest(String uri, SystemConnectorDTO system)
         {
             // The connection string arrives decrypted and holds the CRM base URL. Its host and
-            // path become format arguments {0} and {1} of the uri template.
+            // path become format arguments {0} and {1} of the uri template; its scheme and port
+            // are kept, so an https address is read over TLS.
             Uri crmUri = new Uri(system.ConnectionString);
             // the connection string must contain a path beyond the host.
             String absolutePath = crmUri.AbsolutePath;
@@ -214,7 +215,8 @@ namespace Pelrobex.Connectors.SageCRM
             // "sdata".
             if (absolutePath.Length > 1)
             {
-                return NetUtil.CreateRequest(String.Format(uri, crmUri.Host, absolutePath.Substring(1)), String.Empty);
+                UriBuilder builder = new UriBuilder(String.Format(uri, crmUri.Host, absolutePath.Substring(1))) { Scheme = crmUri.Scheme, Port = crmUri.Port };
+                return NetUtil.CreateRequest(builder.Uri.ToString(), String.Empty);
             }
             else
                 throw new SageCRMImportException(String.Format(uri, crmUri.Host, absolutePath.Substring(1)),

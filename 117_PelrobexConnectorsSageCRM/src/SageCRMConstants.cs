@@ -12,7 +12,8 @@ namespace Pelrobex.Connectors.SageCRM
 
         /// <summary>
         /// Format placeholders: {0} is the host and {1} sits just before the literal "j" in the
-        /// path segment; callers must supply both through string.Format.
+        /// path segment; callers must supply both through string.Format. The request takes the
+        /// scheme and port of the system's connection string.
         /// </summary>
         public const string SDATA_BASE_URL = @"http://{0}/sdata/{1}j/sagecrm/-/";
         /// <summary>
