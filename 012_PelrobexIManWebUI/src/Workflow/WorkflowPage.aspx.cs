@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -316,14 +317,27 @@ namespace Pelrobex.IManWebUI.Workflow
 		/// <param name="inquiryOnly">Boolean true if the document is to be inquiry only</param>
 		private void LoadExistingDocument(string docIdStr, bool inquiryOnly)
 		{
+			// Retrieve the document id from the string
+			int docId = Converter.ConvertTo<int>(docIdStr);
+
+			// A document opens for approval only while it awaits the current user's authorisation in the
+			// current instance, as the list of documents to approve shows them
+			if (!inquiryOnly)
+			{
+				string userId = MembershipHelper.GetCurrentUserId();
+				int instanceId = WorkflowDocumentHelper.CurrentInstance.Id;
+				if (!HibernateQuery.Query<WorkflowAction>(_builder).Any(t => t.Document.Id == docId && t.UserId == userId &&
+					t.Status == WorkflowDocumentStatus.Posted && t.Document.Instance.Id == instanceId))
+				{
+					throw new NotAuthorisedException(string.Format(Exceptions.WKFLOW_NOT_AUTHORISED, ResourceEnumConverter.ConvertToString(WorkflowUIAction.Approve)));
+				}
+			}
+
 			// Set up the current action to ensure the right dynamic ui template is loaded
 			CurrentAction = WorkflowUIAction.Enter;
 
 			// Load the transform definitions
 			WorkflowDocumentHelper.LoadTransformDefinition(WorkflowDocumentHelper.CurrentInstance);
-
-			// Retrieve the document id from the string
-			int docId = Converter.ConvertTo<int>(docIdStr);
 
 			// Load the document and set the current document
 			WorkflowDocument doc = HibernateQuery.Retrieve<WorkflowDocument>(_builder, docId);
