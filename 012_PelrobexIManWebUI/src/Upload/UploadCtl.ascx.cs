@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Web;
 using System.Web.UI;
@@ -53,7 +54,7 @@ namespace Pelrobex.IManWebUI.Upload
             if ( ( Imported != null ) && ( Session[ SESSION_VAR_UPLOAD_RESULT ] != null )
                  && Convert.ToBoolean( Session[ SESSION_VAR_UPLOAD_RESULT ] ) )
             {
-                var files = Session[ SESSION_VAR_FILES ] as HttpFileCollection;
+                var files = Session[ SESSION_VAR_FILES ] as IList<HttpPostedFileBase>;
                 Session[ SESSION_VAR_UPLOAD_RESULT ] = null;
                 Session[ SESSION_VAR_FILES ] = null;
 
@@ -95,7 +96,7 @@ namespace Pelrobex.IManWebUI.Upload
                 if ( Request.Files.Count > 0 )
                 {
                     Session[ SESSION_VAR_UPLOAD_RESULT ] = bool.TrueString;
-                    Session[ SESSION_VAR_FILES ] = Request.Files;
+                    Session[ SESSION_VAR_FILES ] = UploadedFile.Copy( Request.Files );
                 }
             }
             catch ( Exception ex )

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Text;
 using System.Web;
 using System.Web.UI;
@@ -13,7 +15,7 @@ namespace Pelrobex.IManWebUI.Upload
     /// </summary>
     public class UploadedEventArgs
     {
-        internal UploadedEventArgs(HttpFileCollection files)
+        internal UploadedEventArgs(IList<HttpPostedFileBase> files)
         {
             Files = files;
         }
@@ -22,7 +24,43 @@ namespace Pelrobex.IManWebUI.Upload
         /// Gets the list of files uploaded
         /// </summary>
         /// <value></value>
-        public HttpFileCollection Files { get; private set; }
+        public IList<HttpPostedFileBase> Files { get; private set; }
+    }
+
+    /// <summary>
+    /// An uploaded file's name, type and content, copied out of its request so that the page that reads it from the
+    /// session on a later request still has the data (a posted file's stream ends with its request)
+    /// </summary>
+    public class UploadedFile : HttpPostedFileBase
+    {
+        private readonly byte[] _content;
+
+        private UploadedFile(HttpPostedFile file)
+        {
+            FileName = file.FileName;
+            ContentType = file.ContentType;
+            var content = new MemoryStream();
+            file.InputStream.CopyTo(content);
+            _content = content.ToArray();
+        }
+
+        public override string FileName { get; }
+        public override string ContentType { get; }
+        public override int ContentLength { get { return _content.Length; } }
+        public override Stream InputStream { get { return new MemoryStream(_content, false); } }
+
+        /// <summary>
+        /// Copies each file of the request's file collection
+        /// </summary>
+        internal static IList<HttpPostedFileBase> Copy(HttpFileCollection files)
+        {
+            var copies = new List<HttpPostedFileBase>();
+            for (int i = 0; i < files.Count; i++)
+            {
+                copies.Add(new UploadedFile(files[i]));
+            }
+            return copies;
+        }
     }
 
     /// <summary>
@@ -109,9 +147,9 @@ namespace Pelrobex.IManWebUI.Upload
                 if (Request.Files.Count > 0)
                 {
                     Session[SESSION_VAR_UPLOAD_RESULT] = bool.TrueString;
-                    // Stores the request's file collection so the parent page can read it from
+                    // Stores copies of the request's files so the parent page can read them from
                     // session after its postback.
-                    Session[SESSION_VAR_FILES] = Request.Files;
+                    Session[SESSION_VAR_FILES] = UploadedFile.Copy(Request.Files);
                 }
             }
             catch (Exception ex)

@@ -52,12 +52,12 @@ namespace Pelrobex.IManWebUI.Workflow
                 HttpPostedFile postedFile = hfc[i];
                 if (postedFile.ContentLength > 0)
                 {
-                    InsertAttachment(postedFile);
+                    InsertAttachment(new HttpPostedFileWrapper(postedFile));
                 }
             }
         }
 
-        public void InsertAttachment(HttpPostedFile postedFile)
+        public void InsertAttachment(HttpPostedFileBase postedFile)
         {
             if (postedFile.ContentLength > 0)
             {

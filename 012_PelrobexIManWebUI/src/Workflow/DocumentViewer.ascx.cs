@@ -78,7 +78,10 @@ namespace Pelrobex.IManWebUI.Workflow
 
         protected void UploadControl_Imported(object sender, UploadedEventArgs e)
         {
-            uploader.InsertAttachments(e.Files);
+            foreach (HttpPostedFileBase file in e.Files)
+            {
+                uploader.InsertAttachment(file);
+            }
         }
 
         private void GenerateDocumentList()
