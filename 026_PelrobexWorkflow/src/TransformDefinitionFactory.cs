@@ -37,8 +37,8 @@ namespace Pelrobex.Workflow
             string cacheKey = CreateCacheKey(jobId, tfmHash);
             lock (_syncroot)
             {
-                // The lookup and load happen under the lock, so each key is loaded only once even
-                // when calls run at the same time.
+                // The lookup, load and read happen under the lock, so each key is loaded only once
+                // even when calls run at the same time.
                 if (!_workflowDefinitions.ContainsKey(cacheKey))
                 {
                     WorkflowInstance instance = HibernateQuery.Query<WorkflowInstance>(
@@ -49,10 +49,8 @@ namespace Pelrobex.Workflow
                                                         instance.JobId))
                                                         .TransformDefinitionByHash(instance.TransformHash);
                 }
+                return _workflowDefinitions[cacheKey];
             }
-            // This read happens outside the lock; if InvalidateCache clears the cache after the
-            // lock is released, this can throw.
-            return _workflowDefinitions[cacheKey];
         }
 
         public static string CreateCacheKey(string jobId, string tfmHash)
