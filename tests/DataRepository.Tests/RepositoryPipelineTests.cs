@@ -87,7 +87,7 @@ namespace DataRepository.Tests
             Assert.False(connection.Transaction.Committed);
         }
 
-        private static IContainer BuildContainer(RecordingConnection connection)
+        internal static IContainer BuildContainer(DbConnection connection)
         {
             var builder = new ContainerBuilder();
             var repositoryAssembly = typeof(HibernateRepository).Assembly;
@@ -104,8 +104,15 @@ namespace DataRepository.Tests
             builder.RegisterType<NHibernateQueryModelCache>();
             builder.RegisterType<HibernateRepository>();
             builder.RegisterInstance(new TenantInfo(1, "T1", "T1")).As<ITenantInfo>();
+            builder.RegisterInstance(new TestUser()).As<IUserProvider>();
             builder.Register(_ => Factory.Value.WithOptions().Connection(connection).OpenSession()).As<ISession>().InstancePerLifetimeScope();
             return builder.Build();
+        }
+
+        private sealed class TestUser : IUserProvider
+        {
+            public string UserId => "ADMIN";
+            public System.Collections.Generic.List<string> Role => new System.Collections.Generic.List<string>();
         }
 
         /// <summary>A connection with no database behind it: transactions are recorded, commands fail.</summary>

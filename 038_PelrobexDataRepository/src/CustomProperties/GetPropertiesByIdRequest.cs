@@ -37,7 +37,7 @@ public class GetPropertiesByIdHandler : IRequestHandler<GetPropertyByIdRequest, 
             .Where(c => c.CustomPropertyId == request.CustomPropertyId)
             .FirstOrDefaultAsync();
 
-        // When no row matches, customProperty is null and Build throws instead of returning null.
-        return CustomPropertyMapper.Build(customProperty);
+        // When no row matches, customProperty is null and null is returned.
+        return customProperty == null ? null : CustomPropertyMapper.Build(customProperty);
     }
 }

@@ -18,7 +18,8 @@ namespace Pelrobex.Data.Repository.CustomPropertySets
         }
 
         /// <summary>
-        /// Id 0 skips the query. Properties are mapped only when the request asks for them.
+        /// Id 0 skips the query; it, or an id that matches no set, gives null. Properties are mapped only when the
+        /// request asks for them.
         /// </summary>
         public async Task<CustomPropertySetDto> Handle(GetByIdRequest request, CancellationToken cancellationToken)
         {
@@ -28,7 +29,7 @@ namespace Pelrobex.Data.Repository.CustomPropertySets
                 cs = await _repository.Query<CustomPropertySet>().Where(c => c.CustomPropertySetId == request.CustomPropertySetId).FirstOrDefaultAsync();
             }
 
-            return CustomPropertySetMapper.Build(cs, request.IncludeProperties);
+            return cs == null ? null : CustomPropertySetMapper.Build(cs, request.IncludeProperties);
         }
     }
 }

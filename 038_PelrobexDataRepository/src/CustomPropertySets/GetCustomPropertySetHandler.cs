@@ -28,7 +28,7 @@ namespace Pelrobex.Data.Repository.CustomPropertySets
                 cs = await _repository.Query<CustomPropertySet>().Where(c => c.CustomPropertySetId == request.CustomPropertySetId).FirstOrDefaultAsync();
             }
 
-            return CustomPropertySetMapper.Build(cs);
+            return cs == null ? null : CustomPropertySetMapper.Build(cs);
         }
     }
 }

@@ -15,8 +15,7 @@ namespace Pelrobex.Data.Repository.Ftp
         }
 
         /// <summary>
-        /// An empty Id skips the lookup and leaves the server null, which is then passed straight
-        /// to the mapper.
+        /// An empty Id skips the lookup and leaves the server null, which gives a null result.
         /// </summary>
         public async Task<Model.Ftp.FtpDto> Handle(GetByIdRequest request, CancellationToken cancellationToken)
         {
@@ -27,7 +26,7 @@ namespace Pelrobex.Data.Repository.Ftp
                     .Retrieve<FTPServer>(request.FtpServerId, true);
             }
 
-            return FtpServerMapper.Build(ftpServer);
+            return ftpServer == null ? null : FtpServerMapper.Build(ftpServer);
         }
 
     }

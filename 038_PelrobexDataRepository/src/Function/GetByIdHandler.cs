@@ -16,8 +16,7 @@ namespace Pelrobex.Data.Repository.Function
         }
 
         /// <summary>
-        /// An Id of zero skips the lookup and leaves the function null, which is then passed
-        /// straight to the mapper.
+        /// An Id of zero skips the lookup and leaves the function null, which gives a null result.
         /// </summary>
         public async Task<Model.Function.FunctionsDto> Handle(GetByIdRequest request, CancellationToken cancellationToken)
         {
@@ -28,7 +27,7 @@ namespace Pelrobex.Data.Repository.Function
                     .Retrieve<Functions>(request.FunctionsId, true);
             }
 
-            return FunctionsMapper.Build(function);
+            return function == null ? null : FunctionsMapper.Build(function);
         }
 
     }

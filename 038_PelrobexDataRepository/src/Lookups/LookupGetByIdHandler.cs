@@ -19,9 +19,9 @@ namespace Pelrobex.Data.Repository.Lookups
 
 		public async Task<Model.Lookups.LookupDto> Handle(LookupGetByIdRequest request, CancellationToken cancellationToken)
 		{
-			// The result of the retrieval is passed straight to the mapper, so how a missing id
-			// comes out depends on what the mapper does with it.
-			return LookupMapper.Build(await _repository.Retrieve<Lookup>(request.Id));
+			// A missing id gives null.
+			var lookup = await _repository.Retrieve<Lookup>(request.Id);
+			return lookup == null ? null : LookupMapper.Build(lookup);
 		}
 	}
 }

@@ -29,8 +29,8 @@ namespace Pelrobex.Data.Repository.Lookups
 
         public async Task<LookupTableDto> Handle(LookupTableGetByIdRequest request, CancellationToken cancellationToken)
         {
-            // A missing id gives null here. The checks below are skipped for null and the mapper
-            // receives null.
+            // A missing id gives null here. The checks below are skipped for null and null is
+            // returned.
             var table = await _repository.Retrieve<LookupTableEntity>(request.Id);
 
             // Integrations where this user holds the Lookup role, read directly from
@@ -56,7 +56,7 @@ namespace Pelrobex.Data.Repository.Lookups
                 }
             }
 
-            return LookupTableMapper.Build(table);
+            return table == null ? null : LookupTableMapper.Build(table);
         }
     }
 }

@@ -25,12 +25,9 @@ namespace Pelrobex.Data.Repository.WebBehaviours
         
         public async Task<WebBehaviourDto> Handle(GetWebBehaviourByIdRequest request, CancellationToken cancellationToken)
         {
-            // The id is passed straight through; what comes back for an unknown id depends on the
-            // repository.
+            // The id is passed straight through; an unknown id gives null.
             WebserviceBehaviour behaviour = await _repository.Retrieve<WebserviceBehaviour>(request.WebserviceBehaviourId);
-            // Whatever the repository returned, including a missing record, is handed to the
-            // mapper unchanged.
-            return await WebBehaviourMapper.Build(behaviour, _repository, includeAuth: false);
+            return behaviour == null ? null : await WebBehaviourMapper.Build(behaviour, _repository, includeAuth: false);
         }
     }
 }
