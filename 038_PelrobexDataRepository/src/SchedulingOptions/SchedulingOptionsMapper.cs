@@ -33,11 +33,11 @@ namespace Pelrobex.Data.Repository.SchedulingOptions
 
         /// <summary>
         /// Overwrites the tracked row in place and returns that same instance, so the session keeps
-        /// tracking it.
+        /// tracking it. An id of zero names no row and leaves the row's key as it is.
         /// </summary>
         public static ScheduleOpts Build(SchedulingOptionsDto schedulingOption, ScheduleOpts schedulingOptionDb)
         {
-            schedulingOptionDb.Id = schedulingOption.Id;
+            if (schedulingOption.Id != 0) { schedulingOptionDb.Id = schedulingOption.Id; }
             schedulingOptionDb.PauseSchedules = schedulingOption.PauseSchedules;
             schedulingOptionDb.ActiveGrid = schedulingOption.ActiveGrid;
             schedulingOptionDb.AllowRunNowInBlackout = schedulingOption.AllowRunNowInBlackout;
@@ -51,7 +51,7 @@ namespace Pelrobex.Data.Repository.SchedulingOptions
         /// </summary>
         public static ScheduleOpts BuildForOAuthUpdate(SchedulingOptionsDto schedulingOption, ScheduleOpts schedulingOptionDb)
         {
-            schedulingOptionDb.Id = schedulingOption.Id;
+            if (schedulingOption.Id != 0) { schedulingOptionDb.Id = schedulingOption.Id; }
             schedulingOptionDb.PauseSchedules = schedulingOption.PauseSchedules;
             schedulingOptionDb.ActiveGrid = schedulingOption.ActiveGrid;
             schedulingOptionDb.AllowRunNowInBlackout = schedulingOption.AllowRunNowInBlackout;
