@@ -35,11 +35,9 @@ namespace Pelrobex.JobDefinition.Update
                 {
                     transformDef.Options.SetProperty(GlobalResources.SYS_CONNECT_DYN_SYS_CONNECT_OPT, bool.FalseString, false);
                 }
-
-                // The version is set inside the loop. A job with no transforms keeps its old
-                // version after this step.
-                _jobDef.Version = Version;
             }
+
+            _jobDef.Version = Version;
         }
 
         public bool ShouldBackup => false;
