@@ -11,8 +11,8 @@ namespace Pelrobex.JobDefinition
             // repeated.
             if (transformDef.TransformValiditor == null)
             {
-                transformDef.TransformType = TransformTypes.ExportWriter;
-                transformDef.TransformValiditor = new SortTransformValidator();
+                transformDef.TransformType = TransformTypes.eRead;
+                transformDef.TransformValiditor = new CSVInputValidator();
             }
         }
 
@@ -21,7 +21,7 @@ namespace Pelrobex.JobDefinition
             ((ITransformSetup)this).InitialiseTransform(transformDef);
 
             transformDef.ParentId = parentTransformDef.TransformId;
-            // Every parent record is copied into this writer, whatever options are set.
+            // Every parent record is copied into this reader, whatever options are set.
             foreach(TransformRecordDefinition rec in parentTransformDef)
             {
                 transformDef.TableAdapter.AddRecord(rec, rec.RecordId);
