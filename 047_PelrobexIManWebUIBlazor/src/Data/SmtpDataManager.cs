@@ -15,7 +15,7 @@ namespace Pelrobex.IManWebUI.Blazor.Data
 {
   /// <summary>
   /// Grid data manager for mail-server settings. While an OAuth authorisation is pending, adds and
-  /// removes are sent as one add-or-update request carrying the authorisation id instead of the
+  /// updates are sent as one add-or-update request carrying the authorisation id instead of the
   /// normal calls.
   /// </summary>
   public class SmtpDataManager : NotifyingDataManager<SmtpEssenceDto>
@@ -40,14 +40,13 @@ namespace Pelrobex.IManWebUI.Blazor.Data
         : await base.Add(dataManager, record, additionalParam);
     }
 
-    public override async Task<object> Remove(DataManager dataManager, [CanBeNull] object record,
+    public override async Task<object> Update(DataManager dataManager, [CanBeNull] object record,
       [CanBeNull] string primaryColumnName, [CanBeNull] string additionalParam)
     {
-      // A remove during a pending authorisation is also posted as an add-or-update of the record,
-      // not as a delete.
+      // An update during a pending authorisation is also posted as an add-or-update of the record.
       return _authorisationState.HasState
         ? await PostForAuthorisation(dataManager, record)
-        : await base.Remove(dataManager, record, primaryColumnName, additionalParam);
+        : await base.Update(dataManager, record, primaryColumnName, additionalParam);
     }
 
     #endregion
