@@ -23,10 +23,9 @@ namespace Pelrobex.IManWebUI.Blazor.Helper
 
         private static void GenerateSummary(StringBuilder sb, IEnumerable<AuditLogDto> entries)
         {
-            // Substring(0, 10) throws ArgumentOutOfRangeException for a TransformId shorter than
-            // ten characters, and a NullReferenceException for a null one, before the empty check
-            // can run.
-            var processedEntries = entries.Where(entry => entry.ResultCode != "ignored").OrderBy(entry => entry.Id).Select(entry => entry.TransformId.Substring(0, 10)).Where(summary => !string.IsNullOrEmpty(summary)).ToList();
+            // A TransformId is cut to its first ten characters; a shorter or null one is kept as it
+            // is, and the empty check drops a null or empty one.
+            var processedEntries = entries.Where(entry => entry.ResultCode != "ignored").OrderBy(entry => entry.Id).Select(entry => entry.TransformId?.Length > 10 ? entry.TransformId.Substring(0, 10) : entry.TransformId).Where(summary => !string.IsNullOrEmpty(summary)).ToList();
 
             // With no processed entries the summary block is left out entirely, with no
             // placeholder text.
