@@ -91,16 +91,18 @@ namespace BlazorUI.Tests
             Assert.Empty(page.FindAll("div.csv-writer p.error"));
         }
 
-        [Fact]
-        public async Task XmlWriterRefusesASaveWhileAnExportedFieldHasAnInvalidAttributeName()
+        [Theory]
+        [InlineData(4)]
+        [InlineData(1)]
+        public async Task XmlWriterRefusesASaveWhileAnExportedFieldHasAnInvalidAttributeName(int controllerType)
         {
-            // An XML writer answering over HTTP (response write on): its exported field "Amount" has the attribute name "a".
+            // An XML writer answering over HTTP (response write on) or writing a file: its exported field "Amount" has the attribute name "a".
             const string fieldMap = "{\"TransformHash\":\"h2\",\"Capabilities\":3,\"DefinitionToken\":\"t2\",\"Columns\":[]," +
                 "\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\",\"Fields\":[" +
                 "{\"FieldHash\":\"f1\",\"FieldName\":\"Account\",\"Values\":{\"export\":\"True\",\"attribname\":\"acct\"}}," +
                 "{\"FieldHash\":\"f2\",\"FieldName\":\"Amount\",\"Values\":{\"export\":\"True\",\"attribname\":\"a\"}}]}]}";
-            const string setup = "{\"TransformHash\":\"h2\",\"WriterType\":4,\"Options\":{\"initxpath\":\"/Ledger\",\"rewrite\":\"2\"}," +
-                "\"IOController\":{\"Type\":4,\"Properties\":{}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
+            string setup = "{\"TransformHash\":\"h2\",\"WriterType\":4,\"Options\":{\"initxpath\":\"/Ledger\",\"rewrite\":\"2\"}," +
+                "\"IOController\":{\"Type\":" + controllerType + ",\"Properties\":{}},\"Records\":[{\"RecordHash\":\"w1\",\"RecordId\":\"Ledger\"}]}";
             _bunit.AddAuthorization().SetAuthorized("admin");
             // the HTTP target's panel lists the webservice behaviours (its data manager as Program registers it)
             Microsoft.Extensions.DependencyInjection.ServiceCollectionServiceExtensions.AddScoped<Pelrobex.IManWebUI.Blazor.Data.WebserviceBehaviourDataManager>(_bunit.Services);

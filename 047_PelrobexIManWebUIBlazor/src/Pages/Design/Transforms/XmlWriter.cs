@@ -69,13 +69,7 @@ public partial class XmlWriter : WriterEditorBase
 
     internal async Task<string?> ValidateExportedFieldsAsync()
     {
-        // When response write is off, no field is checked at all, so attribute names and paths are
-        // not validated in that mode either.
-        if (!ResponseWriteEnabled)
-        {
-            return null;
-        }
-
+        // Every mode checks attribute names and paths; return paths only with response write on.
         foreach (FieldMapRecordDto record in FieldMap?.Records ?? new List<FieldMapRecordDto>())
         {
             foreach (FieldMapFieldDto field in record.Fields)
@@ -133,7 +127,7 @@ public partial class XmlWriter : WriterEditorBase
     /// </summary>
     private async Task<string?> ValidateReturnPathAsync(FieldMappingRow row)
     {
-        // Repeats the caller's guard so the method also holds when called on its own.
+        // Return paths are only checked while response write is on.
         if (!ResponseWriteEnabled)
         {
             return null;
