@@ -274,6 +274,23 @@ namespace BlazorUI.Tests
             Assert.Contains(proxy.Sent, body => body.Contains("acme") && body.Contains("globex"));
         }
         [Fact]
+        public async Task ApiEndpointWebUsersThatFailedToLoadAreNotSavedEmptyWhenTheFormCloses()
+        {
+            var proxy = Proxy(path => path == "/entityPersistence/HttpListenerEndpoint"
+                ? Json("[{\"HttpListenerEndpointId\":\"stock\",\"Description\":\"Stock levels\",\"HttpMethod\":1,\"Route\":\"/stock\"}]")
+                : new HttpResponseMessage(HttpStatusCode.InternalServerError));
+            await StartStore();
+
+            var page = _bunit.Render<HttpListenerEndpointPage>();
+
+            page.WaitForAssertion(() => Assert.Contains("Stock levels", page.Find("table.e-table tbody").TextContent));
+            await page.Find("button.web-users").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Contains("Error loading users", page.Find("div.e-dialog p.error").TextContent));
+            await page.Find("div.e-dialog button.save").ClickAsync(new MouseEventArgs());
+            page.WaitForAssertion(() => Assert.Empty(page.FindAll("div.e-dialog")));
+            Assert.DoesNotContain("/entityPersistence/HttpListenerWebUser/SaveEndpointWebUsers/stock", proxy.Asked);
+        }
+        [Fact]
         public async Task FileSystemsListAndSaveTheEditedSettingsAsTheirConfig()
         {
             var proxy = Proxy(path => path switch

@@ -21,6 +21,7 @@ public partial class HttpListenerEndpointWebUsersForm : ComponentBase
     private Dictionary<string, object> listbox2Attr = new();
     
     private string ErrorMessage { get; set; }
+    private bool _permittedUsersLoaded;
 
     protected override async Task OnInitializedAsync()
     {
@@ -37,6 +38,7 @@ public partial class HttpListenerEndpointWebUsersForm : ComponentBase
             // with the error shown on the form.
             var selectedUsers = await WebUserDataManager.GetSelectedUsers(EndpointId);
             PermittedUsers = selectedUsers.ToList();
+            _permittedUsersLoaded = true;
 
             var deselectedUsers = await WebUserDataManager.GetDeselectedUsers(EndpointId);
             UnassignedUsers = deselectedUsers.ToList();
@@ -52,11 +54,15 @@ public partial class HttpListenerEndpointWebUsersForm : ComponentBase
         try
         {
             // The list box holds the user's moves between lists, so its data is saved; before it
-            // is rendered, the list as loaded is saved instead.
-            var dataToSave = PermittedListBox?.GetDataList() ?? PermittedUsers;
-            await WebUserDataManager.Save(EndpointId, dataToSave);
-            // The form closes only after a successful save; on failure it stays open showing the
-            // error.
+            // is rendered, the list as loaded is saved instead. Permitted users that failed to load
+            // are not saved, so the endpoint keeps the users it has.
+            if (_permittedUsersLoaded)
+            {
+                var dataToSave = PermittedListBox?.GetDataList() ?? PermittedUsers;
+                await WebUserDataManager.Save(EndpointId, dataToSave);
+            }
+            // The form closes only after a successful save (or none); on failure it stays open
+            // showing the error.
             await OnClose.InvokeAsync();
         }
         catch (Exception ex)
