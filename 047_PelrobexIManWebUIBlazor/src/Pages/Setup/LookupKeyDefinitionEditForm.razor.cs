@@ -74,9 +74,8 @@ public partial class LookupKeyDefinitionEditForm : ComponentBase
         if (save)
         {
             // Update the original object with the confirmed value
-            LookupWithEditDepth.LookupKeyDefinition.LookupValue = (VariantObject)(object)ChangeDialog.Item;
-            // The dialog item is cast through object to VariantObject, which throws if it holds
-            // any other type.
+            LookupWithEditDepth.LookupKeyDefinition.LookupValue = (VariantObject)ChangeDialog.Item;
+            // The dialog item is a string, converted to a VariantObject by its string conversion.
             StateHasChanged();
         }
 
