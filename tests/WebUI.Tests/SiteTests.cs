@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -462,5 +463,19 @@ namespace WebUI.Tests
 
         static string Hidden(string page, string name)
             => System.Text.RegularExpressions.Regex.Match(page, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value;
+    }
+
+    public class WorkflowMasterTests
+    {
+        [Fact]
+        public void WorkflowMasterLoadsItsLastJQueryBeforeThePluginsThatExtendIt()
+        {
+            // 070's workflow master: a jQuery loaded after migrate and jqGrid would replace the copy they extend.
+            var master = new ASP.workflow_workflowui_master();
+            master.GetType().GetMethod("FrameworkInitialize", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(master, null);
+            var paths = ((System.Web.UI.ScriptManager)master.FindControl("PageScriptManager")).Scripts.Select(s => s.Path).ToList();
+            int lastJQuery = paths.FindLastIndex(p => System.Text.RegularExpressions.Regex.IsMatch(p, @"/jquery-\d"));
+            Assert.InRange(lastJQuery, 0, paths.IndexOf("~/jscript/jquery-migrate-1.2.1.min.js") - 1);
+        }
     }
 }

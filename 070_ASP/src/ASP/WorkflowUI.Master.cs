@@ -69,8 +69,9 @@ namespace ASP
             HtmlHead head = new HtmlHead("head");
             IParserAccessor parser = head;
             parser.AddParsedSubObject(new HtmlTitle());
-            // jQuery is loaded here in the head, ahead of every ScriptManager script, so that
-            // jquery-migrate and jqGrid find it already defined.
+            // jQuery is loaded here in the head, ahead of every ScriptManager script; the script
+            // list's own jQuery, first in that list, replaces it before jquery-migrate and jqGrid
+            // extend it.
             parser.AddParsedSubObject(new LiteralControl("\r\n\r\n    <script src=\"../jscript/jquery-1.10.2.min.js\" type=\"text/javascript\"> </script>\r\n\r\n    "));
             parser.AddParsedSubObject(BuildStylesheetLink("../css/IntManWebSite.css"));
             parser.AddParsedSubObject(BuildStylesheetLink("../Controls/Embedded/aristo.css"));
@@ -109,6 +110,7 @@ namespace ASP
 
         private static readonly string[] ScriptPaths =
         {
+            "~/Controls/Embedded/jquery-2.2.4.min.js",
             "~/jscript/jquery-migrate-1.2.1.min.js",
             "~/jscript/grid.locale-en.js",
             "~/jscript/jquery.jqGrid.min.js",
@@ -116,7 +118,6 @@ namespace ASP
             "~/ExternProcedures.js",
             "~/jscript/Encoder.js",
             "~/Workflow/js/WorkflowJSONService.js",
-            "~/Controls/Embedded/jquery-2.2.4.min.js",
             "~/Controls/Embedded/jquery.validate.js",
             "~/Workflow/js/pelrobex.resources.js",
             "~/jscript/AsynchronousSessionAuditor.js"
