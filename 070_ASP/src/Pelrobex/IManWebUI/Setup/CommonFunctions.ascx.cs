@@ -64,6 +64,9 @@ namespace Pelrobex.IManWebUI.Setup
 
             Dictionary<string, string> functions = CommonFunctionsGrid.Data["CommonFunctions"] as Dictionary<string, string>;
             string sFunctionBody = (args.Values["FunctionBody"] == null) ? "" : args.Values["FunctionBody"].ToString();
+            // the row's old entry goes first, so an edited body replaces it and a cleared one deletes it
+            if (args.Values["hashcode"] != null)
+                functions.Remove(args.Values["hashcode"].ToString());
             args.Values["hashcode"] = GenerateFunctionHash(sFunctionBody);
             string hashCode = args.Values["hashcode"].ToString();
             functions[hashCode] = sFunctionBody;
