@@ -594,6 +594,9 @@ namespace Pelrobex.Data.Transform
                 string strVal = string.Empty;
                 if (type == IntManFieldTypeEnum.eBinary) // binary
                 {
+                    // A set field that may not be overwritten keeps its file as it is.
+                    if (!AllowMultipleFieldValsPrivate(fld) && !overWrite && FieldSet(fldNode) && !FieldOverwritablePrivate(fld))
+                        return;
                     strVal = SetBinaryField(fld.Name, value);
                 }
                 else
