@@ -112,10 +112,14 @@ namespace Pelrobex.JobDefinition.Schema
             List<string> keyValues = null;
             if ( options.HierarchyType != eInputReaderHeirarchyType.eInputReaderHeirarchyFlat )
             {
-                string connectString = connection.GetUnwrappedConnectionString();
-                // This second query runs the raw select text with the unwrapped connection string,
-                // without the input transaction used for the schema table.
-                keyValues = database.QueryDatabase( connectString, selectSql )
+                // The key query resolves the select text under the same input transaction as the
+                // schema table.
+                DataTable keyTable = new DataTable();
+                using ( DbDataReader reader = DbReaderSelectProxy.ExecuteQuery( database, inputTransaction == null ? null : tfmDef.TopRecordDefinition, selectSql, inputTransaction, objectLoaderProvider ) )
+                {
+                    keyTable.Load( reader );
+                }
+                keyValues = keyTable
                     .Rows
                     .Cast<DataRow>()
                     .Where( row => options.OnChangeFieldPosition < row.ItemArray.Length )
