@@ -469,10 +469,14 @@ namespace Pelrobex.JobDefinition
 
         private DataTable LoadDataset()
         {
-            // The query runs through the connection string from ConnectionString(), so the ODBC
-            // timeout applies here.
-            var dt = OpenConnection().QueryDatabase(ConnectionString(), Sql);
-            CheckFieldNamesUnique(dt);
+            // The query resolves the select text under the input transaction, as GetSchema does.
+            var dt = new DataTable();
+            var tran = _transactionProvider.GetTransaction();
+            using (var reader = DbReaderSelectProxy.ExecuteQuery(OpenConnection(), tran == null ? null : TransformDefinition.TopRecordDefinition, Sql, tran, new ObjectLoaderProvider(_configurationServices)))
+            {
+                dt.Load(reader);
+            }
+            CheckFieldNamesUnique(dt.CreateDataReader().GetSchemaTable());
             return dt;
         }
 
