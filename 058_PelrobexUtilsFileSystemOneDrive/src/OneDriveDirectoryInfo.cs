@@ -62,14 +62,10 @@ namespace Pelrobex.Utils.FileSystem.OneDrive
         }
 
         public override void Create() => FileSystem.Directory.CreateDirectory(_path);
-        /// <summary>
-        /// Returns info for the combined path without creating the folder; call Create on the
-        /// result to make it.
-        /// </summary>
         public override IDirectoryInfo CreateSubdirectory(string path)
         {
             string combined = FileSystem.Path.Combine(_path, path);
-            return FileSystem.DirectoryInfo.New(combined);
+            return FileSystem.Directory.CreateDirectory(combined);
         }
 
         public override void Delete(bool recursive) => FileSystem.Directory.Delete(_path, recursive);

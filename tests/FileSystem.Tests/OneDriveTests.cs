@@ -53,6 +53,7 @@ namespace FileSystem.Tests
                 Assert.Equal(new[] { "Orders 1.csv" }, fileSystem.Directory.GetFiles("In").Select(f => fileSystem.Path.GetFileName(f)));
                 Assert.Equal("C001,Acme", fileSystem.File.ReadAllText("In/Orders 1.csv"));
                 Assert.Equal("C001,Acme", File.ReadAllText(Path.Combine(root, "store", "v1.0_users_ops@example.org_drive", "In", "Orders 1.csv")));
+                Assert.True(fileSystem.DirectoryInfo.New("In").CreateSubdirectory("Done").Exists);
 
                 // A text writer that appends keeps the old content; one that does not replaces it whole.
                 using (TextWriter writer = fileSystem.StreamWriter.CreateStreamWriter("In/Orders 1.csv", true)) writer.Write("\nC002,Bolt");
