@@ -115,8 +115,7 @@ namespace Pelrobex.Utils.FileSystem.Cloud
         public override IDirectoryInfo CreateSubdirectory(string path)
         {
             var combinedPath = FileSystem.Path.Combine(_path, path);
-            // Only builds the descriptor; nothing is written until Create is called.
-            return FileSystem.DirectoryInfo.New(combinedPath);
+            return FileSystem.Directory.CreateDirectory(combinedPath);
         }
 
         public override void Delete(bool recursive)

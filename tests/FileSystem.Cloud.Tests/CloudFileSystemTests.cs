@@ -67,6 +67,15 @@ namespace FileSystem.Cloud.Tests
         }
 
         [Fact]
+        public void CreatedSubdirectoryExists()
+        {
+            var sub = _fs.DirectoryInfo.New(_container + "/base").CreateSubdirectory("made");
+
+            Assert.Equal(_container + "/base/made", sub.FullName);
+            Assert.True(_fs.Directory.Exists(_container + "/base/made"));
+        }
+
+        [Fact]
         public void MovedFileInfoFollowsTheFile()
         {
             _fs.File.WriteAllText(_container + "/old.txt", "moved");
