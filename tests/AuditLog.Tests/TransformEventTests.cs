@@ -97,7 +97,8 @@ namespace AuditLog.Tests
 
             var queue = _fixture.Host.Services.GetRequiredService<ITransformEventQueue>();
             await queue.QueueAsync(new TransformEventWorkItem { IntegrationId = "TEJOB2", InstanceId = "4", TransformId = "T9", TransformType = 1, Timestamp = DateTime.UtcNow, TenantId = "1." });
-            await queue.QueueAsync(new TransformEventWorkItem { IntegrationId = "TEJOB1", InstanceId = "5", TransformId = "T1", TransformType = 1, Timestamp = DateTime.UtcNow, Processed = 3, Inserted = 2, Errors = 1, TenantId = "1." });
+            await queue.QueueAsync(new TransformEventWorkItem { IntegrationId = "TEJOB1", InstanceId = "5", TransformId = "T1", TransformType = 1, Timestamp = DateTime.UtcNow, Processed = 3, Inserted = 2, Errors = 1, TenantId = "1.",
+                EventKind = Pelrobex.Data.Transform.TransformEventKind.RunEnded, RunOutcome = Pelrobex.Data.Transform.RunOutcome.Failed });
 
             TransformEventDto live = Assert.Single(await events.Reader.ReadAsync().AsTask().WaitAsync(TimeSpan.FromSeconds(30)));
             Assert.Equal(("TEJOB1", "5", 3, 2, 1), (live.IntegrationId, live.InstanceId, live.Processed, live.Inserted, live.Errors));
@@ -106,7 +107,7 @@ namespace AuditLog.Tests
 
             await connection.InvokeAsync("RequestMissedEventsForIntegration", "TEJOB1", live.Sequence - 2);
             TransformEventDto missed = Assert.Single(await events.Reader.ReadAsync().AsTask().WaitAsync(TimeSpan.FromSeconds(30)));
-            Assert.Equal(live.Sequence, missed.Sequence);
+            Assert.Equal((live.Sequence, TransformEventKind.RunEnded, RunOutcome.Failed), (missed.Sequence, missed.EventKind, missed.RunOutcome));
             Assert.Equal(live.Sequence, await catchUps.Reader.ReadAsync());
 
             await connection.InvokeAsync("RequestMissedEventsForIntegration", "TEJOB1", live.Sequence);
