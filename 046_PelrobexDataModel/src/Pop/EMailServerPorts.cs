@@ -41,11 +41,12 @@ namespace Pelrobex.Data.Model.Pop
         }
 
         /// <summary>
-        /// True when the server type is IMAP.
+        /// True when the protocol is TLS, for which Default gives the implicit-TLS port of either
+        /// server type (995 or 993).
         /// </summary>
-        public static bool UsesImplicitTls(EMailServerType type)
+        public static bool UsesImplicitTls(EMailServerType type, PopServerProtocol protocol)
         {
-            return type == EMailServerType.IMAP;
+            return protocol == PopServerProtocol.TLS;
         }
     }
 }
