@@ -443,8 +443,8 @@ namespace Pelrobex.Data.Model
 
         /// <summary>
         /// Writes the object as {"ValueType": "System.Int32", "Value": 5}. A string value is
-        /// written as text, and null becomes an empty string. A date is written in the "u" format,
-        /// for example "2024-01-31 13:45:00Z", with no conversion to UTC.
+        /// written as text, and null becomes an empty string. A date is written in the "o" format,
+        /// for example "2024-01-31T13:45:00.0000000+01:00", which keeps its kind and fractions.
         /// </summary>
         public override void Write(Utf8JsonWriter writer, VariantObject value, JsonSerializerOptions options)
         {
@@ -471,7 +471,7 @@ namespace Pelrobex.Data.Model
             }
             else if (value.ValueType == typeof(DateTime))
             {
-                writer.WriteString(nameof(VariantObject.Value), ((DateTime)value.Value).ToString("u"));
+                writer.WriteString(nameof(VariantObject.Value), ((DateTime)value.Value).ToString("o"));
             }
             else
             {

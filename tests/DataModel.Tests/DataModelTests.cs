@@ -1,3 +1,4 @@
+using System;
 using System.Text.Json;
 using Pelrobex.Data.Model;
 using Pelrobex.Data.Model.Lookups;
@@ -19,6 +20,14 @@ namespace DataModel.Tests
             Assert.Equal(port, EMailServerPorts.Default(type, protocol));
         }
 
+        [Theory]
+        [InlineData(EMailServerType.POP3, PopServerProtocol.TLS, true)]
+        [InlineData(EMailServerType.IMAP, PopServerProtocol.Unsecured, false)]
+        public void ImplicitTlsFollowsTheProtocol(EMailServerType type, PopServerProtocol protocol, bool implicitTls)
+        {
+            Assert.Equal(implicitTls, EMailServerPorts.UsesImplicitTls(type, protocol));
+        }
+
         [Fact]
         public void LookupValueSurvivesTheJsonRoundTrip()
         {
@@ -30,6 +39,29 @@ namespace DataModel.Tests
 
             Assert.Equal(new VariantObject(12), numberBack.LookupValue);
             Assert.Equal(new VariantObject("ABC"), textBack.LookupValue);
+        }
+
+        [Fact]
+        public void LookupDateSurvivesTheJsonRoundTripOutsideUtc()
+        {
+            // TimeZoneInfo.Local reads TZ again once its cache is cleared.
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "America/New_York");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                foreach (var date in new[] { new DateTime(2024, 1, 31, 13, 45, 0, 250, DateTimeKind.Local), new DateTime(2024, 1, 31, 13, 45, 0, 250) })
+                {
+                    var dto = new LookupKeyDefinitionDto { LookupValue = new VariantObject(date) };
+                    var back = JsonSerializer.Deserialize<LookupKeyDefinitionDto>(JsonSerializer.Serialize(dto));
+                    Assert.Equal(date, back.LookupValue.Value);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
         }
 
         [Fact]
