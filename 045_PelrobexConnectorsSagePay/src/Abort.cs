@@ -127,7 +127,9 @@ namespace Pelrobex.Connectors.SagePay
                 case SagePayImportType.ePurchase:
                 case SagePayImportType.eDeferred:
                 case SagePayImportType.eRepeatDeferred:
-                    request.TransactionType = importType;
+                    // The record's TxType names the transaction to cancel; the request itself
+                    // is an abort, so this replaces the TxType that SetFields copied above.
+                    request.TransactionType = SagePayImportType.eAbort;
                     break;
                 default:
                     throw new SagePayException(string.Empty, string.Empty, string.Format(SagePayRsrc.INVALID_TRANSACTION_TYPE_FOR_UNDERLYING_TX, txType));
@@ -147,7 +149,7 @@ namespace Pelrobex.Connectors.SagePay
             {
                 /// log the exception to our file, this call might throw another exception and hide the 
                 // origianl issue with the entry, but we still need to log it to our file
-                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.ePurchase)));
+                _wrapper.LogError(transaction, ex, string.Format(SagePayRsrc.PROCESING_EXCEPTION, ResourceEnumConverter.ConvertToString(SagePayImportType.eAbort)));
 
                 // Only ABORT rethrows. Every other action swallows the logged error, so OnInsert
                 // is skipped for this record and the loop moves to the next.

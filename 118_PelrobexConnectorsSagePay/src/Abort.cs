@@ -5,7 +5,7 @@ using Pelrobex.Resources;
 namespace Pelrobex.Connectors.SagePay
 {
     /// <summary>
-    /// The target type of each request comes from the record's TxType, not from the class name.
+    /// Each request is an abort; the record's TxType names the transaction it cancels.
     /// Only Abort, Deferred and RepeatDeferred are accepted.
     /// </summary>
     internal class Abort : ISagePayTransaction, IDisposable
@@ -67,14 +67,15 @@ namespace Pelrobex.Connectors.SagePay
             msg.MerchantReference = transactionReference;
             _wrapper.SetFields(msg, transaction);
             string txType = transaction.GetValueNullReturn("TxType") as string;
-            // This value replaces the Abort type set above.
+            // This only checks the record's TxType; the switch sets Abort again over the TxType
+            // that SetFields copied.
             SagePayImportType type = SagePayWrapper.ConvertTxTypeToEnum(txType);
             switch (type)
             {
                 case SagePayImportType.Abort:
                 case SagePayImportType.Deferred:
                 case SagePayImportType.RepeatDeferred:
-                    msg.TransactionType = type;
+                    msg.TransactionType = SagePayImportType.Abort;
                     try
                     {
                         _wrapper.RunTransaction(msg, transaction);
