@@ -101,6 +101,8 @@ namespace Pelrobex.IntManEng
 			_builder.RegisterType<ImanAdminConsole.DummyClientAuthenticationHeaderProvider>().As<Pelrobex.InternalServices.Client.IClientAuthenticationHeaderProvider>();
 
 			_container = _builder.Build();
+			// Connectors read their system through the process-wide session builder (061's SystemConnectorLookup), as in the tools.
+			Pelrobex.Utils.OM.SessionBuilderFactory.GetBuilder(Pelrobex.Utils.OM.SessionBuilderType.NonHttp);
 		}
 	}
 }

@@ -78,8 +78,6 @@ namespace Engine.Tests
             foreach (TransformRecordField field in record)
                 target.CreateField(field.Name, field.HashCode).Type = IntManFieldTypeEnum.eString;
 
-            // The connector reads its system's metadata through the current session, which IntManEng leaves unselected.
-            Pelrobex.Utils.OM.SessionBuilderFactory.GetBuilder(Pelrobex.Utils.OM.SessionBuilderType.NonHttp);
             var (exitCode, output) = _fixture.Run(job);
             Pelrobex.Utils.OM.SessionBuilderFactory.ReInitialise();
 
