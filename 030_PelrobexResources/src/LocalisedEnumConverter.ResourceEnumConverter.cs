@@ -29,6 +29,8 @@ namespace Pelrobex.Resources
                     // use the enum type name, an underscore and the member name.
                     string resourceName = _enumType.Name + "_" + ((Enum)value).ToString();
                     string resourceValue;
+                    // One converter serves every thread of its enum type, so the cache is locked.
+                    lock (_lookupResource)
                     if (!_lookupResource.TryGetValue(resourceName, out resourceValue))
                     {
                         // A missing key yields null, and that null is cached too, so each name is
