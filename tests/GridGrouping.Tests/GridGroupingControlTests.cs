@@ -83,6 +83,22 @@ namespace GridGrouping.Tests
         }
 
         [Fact]
+        public void ExpandedGroupButtonShowsTheCustomCollapseImage()
+        {
+            GridGroupingControl grid = BoundGrid(Orders());
+            grid.TableDescriptor.GroupedColumns.Add("Region");
+            grid.TableDescriptor.GroupCollapseImage = "minus.gif";
+            string html;
+            using (var sw = new StringWriter())
+            {
+                grid.RenderControl(new HtmlTextWriter(sw));
+                html = sw.ToString();
+            }
+
+            Assert.Equal(3, Regex.Matches(html, "src=\"minus.gif\"").Count);
+        }
+
+        [Fact]
         public void RecordFilterHidesRecordsThatFailIt()
         {
             GridGroupingControl grid = BoundGrid(Orders());

@@ -81,12 +81,11 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 						image.Src = bCollapse ? this.Images.EBCollapse : this.Images.EBExpand;
 						defaultImgSrc = image.Src;
 					}
-                    // Both branches test GroupCollapseImage, not the image they return. If only
-                    // GroupExpandImage is set, the default image is used for both states.
+                    // Each state takes its own custom image when one is set, else the default image.
                     if (bCollapse)
-                        image.Src = !string.IsNullOrEmpty(TableDescriptor.GroupCollapseImage) ? TableDescriptor.GroupExpandImage : defaultImgSrc;
-                    else
                         image.Src = !string.IsNullOrEmpty(TableDescriptor.GroupCollapseImage) ? TableDescriptor.GroupCollapseImage : defaultImgSrc;
+                    else
+                        image.Src = !string.IsNullOrEmpty(TableDescriptor.GroupExpandImage) ? TableDescriptor.GroupExpandImage : defaultImgSrc;
 					// An empty alt attribute is added so the button image carries no alt text.
 					image.Attributes.Add("alt",string.Empty);
 					cell.Controls.Add(image);
