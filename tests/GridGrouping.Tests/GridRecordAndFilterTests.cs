@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Web;
 using System.Web.UI;
 using Syncfusion.Web.UI.WebControls.Grid.Grouping;
 using Xunit;
@@ -61,6 +62,28 @@ namespace GridGrouping.Tests
 
             Assert.Equal(1, orders.Count(o => o.Customer == "Sanders"));
             Assert.Equal(1, Regex.Matches(Render(grid), "Sanders").Count);
+        }
+
+        [Fact]
+        public void ClientScriptOfAFilteredGridKeepsItsHiddenColumns()
+        {
+            var page = new Page { EnableEventValidation = false };
+            var scripts = new System.Web.UI.WebControls.PlaceHolder { Visible = false };
+            page.Controls.Add(scripts);
+            scripts.Controls.Add(new ScriptManager { ID = "Scripts" });
+            var grid = new GridGroupingControl { ID = "Orders", DataSource = Orders() };
+            page.Controls.Add(grid);
+            page.Load += (s, e) =>
+            {
+                grid.DataBind();
+                grid.TableDescriptor.AllowFilter = true;
+                grid.TableDescriptor.TopLevelGroupOptions.AllowExpressionFilter = true;
+                grid.TableDescriptor.VisibleColumns.Remove("Amount");
+            };
+
+            ((IHttpHandler)page).ProcessRequest(new HttpContext(new HttpRequest("Orders.aspx", "http://localhost/Orders.aspx", ""), new HttpResponse(new StringWriter())));
+
+            Assert.Equal(new[] { "Region", "Customer", "Amount" }, grid.TableDescriptor.Columns.Select(c => c.Name).ToArray());
         }
 
         [Fact]

@@ -26,16 +26,16 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
         {
 
             bool tempAllowExpFilter = gtd.AllowFilter && gtd.TopLevelGroupOptions.AllowExpressionFilter;
-            // This is the same collection as gtd.Columns, so removing hidden columns here changes
-            // the table descriptor itself, not a local copy.
-            var originalColDescriptors = gtd.Columns;
+            // A copy of gtd.Columns, so removing hidden columns here leaves the table descriptor's
+            // columns as they are.
+            var originalColDescriptors = new List<GridColumnDescriptor>(gtd.Columns);
             if (tempAllowExpFilter)
             {
 
                 foreach (var item in gtd.Columns)
                 {
                     if (gtd.VisibleColumns.Find(item.Name) == -1)
-                        originalColDescriptors.Remove(item.Name);
+                        originalColDescriptors.Remove(item);
 
                 }
             }
