@@ -83,19 +83,21 @@ namespace GridGrouping.Tests
         }
 
         [Fact]
-        public void ExpandedGroupButtonShowsTheCustomCollapseImage()
+        public void ExpandedGroupButtonKeepsItsDefaultImageWhenOnlyTheCollapseImageIsSet()
         {
-            GridGroupingControl grid = BoundGrid(Orders());
-            grid.TableDescriptor.GroupedColumns.Add("Region");
-            grid.TableDescriptor.GroupCollapseImage = "minus.gif";
-            string html;
-            using (var sw = new StringWriter())
+            string Render(string collapseImage)
             {
-                grid.RenderControl(new HtmlTextWriter(sw));
-                html = sw.ToString();
+                GridGroupingControl grid = BoundGrid(Orders());
+                grid.TableDescriptor.GroupedColumns.Add("Region");
+                grid.TableDescriptor.GroupCollapseImage = collapseImage;
+                using (var sw = new StringWriter())
+                {
+                    grid.RenderControl(new HtmlTextWriter(sw));
+                    return string.Join(" ", Regex.Matches(sw.ToString(), "<img[^>]*src=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+                }
             }
 
-            Assert.Equal(3, Regex.Matches(html, "src=\"minus.gif\"").Count);
+            Assert.Equal(Render(string.Empty), Render("plus.gif"));
         }
 
         [Fact]

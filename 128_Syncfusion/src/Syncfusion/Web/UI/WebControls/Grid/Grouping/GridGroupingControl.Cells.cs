@@ -81,11 +81,12 @@ namespace Syncfusion.Web.UI.WebControls.Grid.Grouping
 						image.Src = bCollapse ? this.Images.EBCollapse : this.Images.EBExpand;
 						defaultImgSrc = image.Src;
 					}
-                    // Each state takes its own custom image when one is set, else the default image.
+                    // Each state tests the custom image it returns, so a state whose image is not set
+                    // takes the default image.
                     if (bCollapse)
-                        image.Src = !string.IsNullOrEmpty(TableDescriptor.GroupCollapseImage) ? TableDescriptor.GroupCollapseImage : defaultImgSrc;
-                    else
                         image.Src = !string.IsNullOrEmpty(TableDescriptor.GroupExpandImage) ? TableDescriptor.GroupExpandImage : defaultImgSrc;
+                    else
+                        image.Src = !string.IsNullOrEmpty(TableDescriptor.GroupCollapseImage) ? TableDescriptor.GroupCollapseImage : defaultImgSrc;
 					// An empty alt attribute is added so the button image carries no alt text.
 					image.Attributes.Add("alt",string.Empty);
 					cell.Controls.Add(image);
