@@ -26,8 +26,6 @@ namespace Pelrobex.Connectors.Acumatica
             // source can switch the job to the inquiry POST form.
             var isInquiry = Inquiry.IsEntityInquiry(schemaObject, importDescriptor.Entity);
             // adHoc api uses a different POST based call
-            var url = isSteppable ? ReadUrlGenerator.GenerateSeedListForSteppable(transformDef) : ReadUrlGenerator.GenerateUrlForNonSteppable(transformDef);
-            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_INSERT_URL, url);
             // Inquiry reads POST an empty JSON body, and rows are read from the array named by the
             // results property.
             if (importDescriptor.IsEntityInquiry || isInquiry)
@@ -48,6 +46,8 @@ namespace Pelrobex.Connectors.Acumatica
             {
                 transformDef.Options.SetProperty(GlobalResources.XML_ATTR_XML_READ_INIT_PATH_OPT, "/");
             }
+            var url = isSteppable ? ReadUrlGenerator.GenerateSeedListForSteppable(transformDef) : ReadUrlGenerator.GenerateUrlForNonSteppable(transformDef);
+            transformDef.Options.SetProperty(GlobalResources.XML_ATTR_HTTP_IO_CTL_INSERT_URL, url);
             
             TransposeFields(topRecordDef);
 
