@@ -309,6 +309,8 @@ namespace Pelrobex.Connectors.Salesforce
 
         private IntManFieldTypeEnum ConvertSchemaType(FieldType type) {
             switch (type) {
+                case FieldType.id:
+                case FieldType.reference:
                 case FieldType.@string:
                 case FieldType.picklist:
                 case FieldType.multipicklist:
@@ -324,10 +326,7 @@ namespace Pelrobex.Connectors.Salesforce
                     return IntManFieldTypeEnum.eString;
                 case FieldType.boolean:
                     return IntManFieldTypeEnum.eBoolean;
-                case FieldType.reference:
                 case FieldType.@int:
-                case FieldType.id:
-                    // Reference and id fields map to Integer.
                     return IntManFieldTypeEnum.eLongInt;
                 case FieldType.currency:
                 case FieldType.@double:

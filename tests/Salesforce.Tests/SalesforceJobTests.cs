@@ -182,6 +182,24 @@ namespace Salesforce.Tests
         }
 
         [Fact]
+        public void TheConnectorDescribesTheAccountsAlphanumericIdAsText()
+        {
+            // A fresh session reads this test's OAuth row (its server's token address), and none is left to the next test.
+            Pelrobex.Utils.OM.SessionBuilderFactory.ReInitialise();
+            try
+            {
+                Pelrobex.Utils.OM.SessionBuilderFactory.GetBuilder(Pelrobex.Utils.OM.SessionBuilderType.NonHttp);
+                // The designer gives a reader's fields the types of the connector's description of the chosen object.
+                var extender = new PullMetaExtender { ConnectorSettings = SystemConnectorLookup.Get("SF"), ImportType = "Account" };
+                Assert.Equal(IntManFieldTypeEnum.eString, extender.MetaDataDocument["Account"]["Account"]["Id"].FieldType);
+            }
+            finally
+            {
+                Pelrobex.Utils.OM.SessionBuilderFactory.ReInitialise();
+            }
+        }
+
+        [Fact]
         public void AUserTheOrganisationLacksIsRefusedAndNothingIsWritten()
         {
             var (exitCode, output) = _fixture.Run(WriteJob("SFREFUSED", "SFBAD", "Acme,0123"));
