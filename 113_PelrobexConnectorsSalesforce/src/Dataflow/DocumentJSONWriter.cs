@@ -156,7 +156,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
                 
                 // Both omit modes log and continue. Any other mode turns the failure into a
                 // DocumentException and stops the batch.
-                if (_errAction == eTransformErrorAction.eTransformErrorActionRejectRecord || _errAction == eTransformErrorAction.eTransformErrorActionRejectRecord)
+                if (_errAction == eTransformErrorAction.eTransformErrorActionRejectRecord || _errAction == eTransformErrorAction.eTransformErrorActionContinue)
                 {
                     
                     auditController.WriteAuditLog(item.Definition.TransformDefinition.TransformId, new ErrorEntry() { ResultCode = "DocumentException", ErrorReason = msg, LogType = LogEntryType.Error }, item);

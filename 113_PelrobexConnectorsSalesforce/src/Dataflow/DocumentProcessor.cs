@@ -29,8 +29,7 @@ namespace Pelrobex.Connectors.Salesforce.Dataflow
             eTransformErrorAction errAction = tfmDef.AuditDefinition.ErrorAction;
             _pipeline = new Pipeline<BaseMessage>(errAction)
                 /* needs to be serial, JSON is not thread-safe */
-                // halt-on-error builds an all-or-none batch that a bad record stops; the other actions omit the record and go on
-                .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController, errAction == eTransformErrorAction.eTransformErrorActionAbort ? errAction : eTransformErrorAction.eTransformErrorActionRejectRecord))
+                .IOBoundStep(message => ProcessTranactionTree(message, tfmDef, client, auditController, errAction))
                 // we can parallelise the output to the destination
                 .CPUBoundStep(message => Pelrobex.Utils.AsyncUtils.AsyncHelpers.RunSync(async () => await PostProcessTransactionTree(message, tfmDef, auditController)))
                 .HandleCompletion(auditController, tfmDef.TransformId);
