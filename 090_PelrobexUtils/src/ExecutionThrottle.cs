@@ -68,15 +68,15 @@ namespace Pelrobex.Utils
             if (Interlocked.CompareExchange(ref _enabled, 1, 1) != 1)
                 return;
            
-            DateTime now = DateTime.Now;
-            TimeSpan throttle = _throttleInterval - (now - _lastRun);
-            throttle = throttle < TimeSpan.Zero ? TimeSpan.Zero : throttle;
-
-            _eventReset.WaitOne(throttle);
-
             try
             {
                 _semaphore.Wait();
+
+                DateTime now = DateTime.Now;
+                TimeSpan throttle = _throttleInterval - (now - _lastRun);
+                throttle = throttle < TimeSpan.Zero ? TimeSpan.Zero : throttle;
+
+                _eventReset.WaitOne(throttle);
             }
             finally
             {
