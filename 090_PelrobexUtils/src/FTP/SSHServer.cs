@@ -76,10 +76,10 @@ namespace Pelrobex.Utils.FTP
 
             // SFTP must be initialised after authentication and before any file or directory call.
             HandleFTPResult(_sshConnection.InitializeSftp());
-            _SSHHandle = _sshConnection.OpenDir(CurrentDirectory);
             // RealPath(".") resolves the login directory to an absolute path. That path becomes
             // the base for relative file names.
             _SSHDirectory = _sshConnection.RealPath(GlobalResources.GLOB_STR_DOT, string.Empty);
+            _SSHHandle = _sshConnection.OpenDir(CurrentDirectory);
         }
 
         /// <summary>
