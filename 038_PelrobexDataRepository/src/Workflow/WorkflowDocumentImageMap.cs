@@ -25,8 +25,9 @@ namespace Pelrobex.Data.Repository.Workflow
             // bounded one.
             Map(      x => x.DocumentBytes ).Column(FIELD_IMAGE).Length(Int32.MaxValue);
 
-            // Constrained one-to-one: the image shares its primary key with the attachment row.
-            HasOne(x => x.WorkflowDocumentAttachment).Constrained();
+            // One-to-one: the image shares its primary key with the attachment row. The image is
+            // written first and the attachment takes its key, so the image is not constrained.
+            HasOne(x => x.WorkflowDocumentAttachment);
             
             // The database stamps VERSION on every write, so NHibernate reads it back after insert
             // and update; an unsaved entity is detected by the id, not by the version.

@@ -21,9 +21,9 @@ namespace Pelrobex.Utils.Mappings
             Id(x => x.Id, FIELD_ID).GeneratedBy.Identity();
             // int.MaxValue length makes this an unbounded binary column, so large images fit.
             Map(x => x.DocumentBytes).Column(FIELD_IMAGE).Length(int.MaxValue);
-            // Constrained one-to-one: the image needs an existing attachment, matched through the
-            // shared primary key.
-            HasOne(x => x.WorkflowDocumentAttachment).Constrained();
+            // One-to-one through the shared primary key. The image is written first and the
+            // attachment takes its key, so the image is not constrained to the attachment.
+            HasOne(x => x.WorkflowDocumentAttachment);
             //Version Column added to prevent Optimisitic Lock issues on Oracle DB (possibly due to not having a Timestamp field in DB)
             Version(X => X.Version).Column(FIELD_VERSION).Generated.Always().UnsavedValue(null).Access.Property().CustomSqlType("timestamp");
             DynamicUpdate();
