@@ -37,8 +37,8 @@ namespace Pelrobex.Utils
         /// <remarks>This constructor is used to generate the root node if starting from scratch.</remarks>
         public XPathHelper()
         {
-            // The document holds only an XML declaration. _navigator stays null until SetNode is
-            // called.
+            // The document starts empty, as an XML declaration is no XPath node. _navigator stays
+            // null until SetNode is called.
             this.InitialiseDocument();
         }
 
@@ -376,11 +376,7 @@ namespace Pelrobex.Utils
         /// </returns>
         public XPathNavigator GenerateNavigator(string elementName, string data, Attribute nodeAttributes)
         {
-            this._document.CreateNavigator().AppendChildElement(string.Empty, elementName, string.Empty, data);
-
-            // Selecting the last element with that name finds the one just appended, as long as it
-            // is a direct child of the root.
-            return this._document.CreateNavigator().SelectSingleNode(elementName + "[last()]");
+            return this.GenerateNodeInternal(elementName, data);
         }
 
         /// <summary>
@@ -397,12 +393,12 @@ namespace Pelrobex.Utils
         /// </returns>
         private XPathNavigator GenerateNodeInternal(string elementName, string data)
         {
-            // The element is added as the last child of the document root, with an empty prefix
-            // and namespace.
-            this._document.CreateNavigator().AppendChildElement(string.Empty, elementName, string.Empty, data);
+            // The helper's XPathDocument is read-only, so the element is the root of a new
+            // XmlDocument, with an empty prefix and namespace. The caller inserts it where needed.
+            XPathNavigator navigator = new XmlDocument().CreateNavigator();
+            navigator.AppendChildElement(string.Empty, elementName, string.Empty, data);
 
-            // [last()] picks the newest of several same-named children.
-            return this._document.CreateNavigator().SelectSingleNode(elementName + "[last()]");
+            return navigator.SelectSingleNode(elementName);
         }
 
         /// <summary>
@@ -418,9 +414,10 @@ namespace Pelrobex.Utils
             var pi = document.CreateProcessingInstruction("xml", "version=\"1.0\"");
             document.AppendChild(pi);
 
-            // The XPathDocument is read from the serialised text, so later edits to the
-            // XmlDocument would not reach it.
-            this._document = new XPathDocument(new StringReader(document.OuterXml));
+            // The XPathDocument is read through a node reader, because its serialised text, a
+            // declaration with no root element, does not parse. Later edits to the XmlDocument
+            // would not reach it.
+            this._document = new XPathDocument(new XmlNodeReader(document));
         }
 
         #endregion

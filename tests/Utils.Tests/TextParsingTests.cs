@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using System.Xml.XPath;
 using Pelrobex.Resources;
 using Pelrobex.Utils;
 using Pelrobex.Utils.Net;
@@ -65,6 +66,15 @@ namespace Utils.Tests
             file.SetConfigSetting("JobPath", "/srv/jobs");
             Assert.Equal("/srv/work", file.ConfigurationSetting("WorkPath"));
             Assert.Equal("/srv/jobs", file.ConfigurationSetting("JobPath"));
+        }
+
+        [Fact]
+        public void GeneratedNodesAreBuiltIntoOneElement()
+        {
+            var helper = new XPathHelper();
+            XPathNavigator root = helper.GenerateNode("vspaccess");
+            XPathHelper.InsertNode(helper.GenerateNode("command", "version"), root);
+            Assert.Equal("<vspaccess><command>version</command></vspaccess>", root.OuterXml);
         }
     }
 }
