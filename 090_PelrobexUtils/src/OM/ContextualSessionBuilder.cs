@@ -24,17 +24,13 @@ namespace Pelrobex.Utils.OM
         {
             get
             {
-                try
-                {
-                    // Uses the factory's configured current-session context. Any failure,
-                    // including no bound session, falls back to a new unbound session that nothing
-                    // here closes.
-                    return SessionBuilderFactory.CurrentBuilder.GetSessionFactory().GetCurrentSession();
-                }
-                catch (Exception)
-                {
-                    return OpenSession();
-                }
+                // Uses the factory's configured current-session context. With no session bound
+                // yet, one is opened and bound, so UnbindSession closes it; other failures are
+                // thrown to the caller.
+                var sessionFactory = SessionBuilderFactory.CurrentBuilder.GetSessionFactory();
+                if (!CurrentSessionContext.HasBind(sessionFactory))
+                    BindSession(null);
+                return sessionFactory.GetCurrentSession();
             }
         }
 
