@@ -376,7 +376,12 @@ namespace Pelrobex.Utils
         /// </returns>
         public XPathNavigator GenerateNavigator(string elementName, string data, Attribute nodeAttributes)
         {
-            return this.GenerateNodeInternal(elementName, data);
+            // The helper's XPathDocument is read-only, so the element is the root of a new
+            // XmlDocument. The caller inserts it where needed.
+            XPathNavigator navigator = new XmlDocument().CreateNavigator();
+            navigator.AppendChildElement(string.Empty, elementName, string.Empty, data);
+
+            return navigator.SelectSingleNode(elementName);
         }
 
         /// <summary>
