@@ -216,6 +216,9 @@ namespace Pelrobex.Connectors.Sage200
                     }
                 }
 
+                // Reserve first, so that the results below hold the shortages.
+                allocationCoordinator.Reserve();
+
                 // A result counts as a shortage only when QuantityShort is above zero and its
                 // result type is one of those listed.
                 var reservationResultsWithShortages = allocationCoordinator.ReservationResults.OfType<BomProcessingResult>()
@@ -235,6 +238,8 @@ namespace Pelrobex.Connectors.Sage200
                     throw new Sage200ImportException(string.Format(Sage200Rsrc.BOM_BUILD_COULD_NOT_ALLOCATE, allocationErrors));
                 }
 
+                allocationCoordinator.Allocate();
+
                 // bom build
                 if (transaction.HasField(FIELD_BUILD_BOM) && transaction.IsFieldSet(FIELD_BUILD_BOM) && transaction.GetValue<bool>(FIELD_BUILD_BOM))
                 {
@@ -250,7 +255,8 @@ namespace Pelrobex.Connectors.Sage200
                     _sageWrap.SetFieldDecimal(bomFinishedItem, "QuantityToProcess", quantityToBuild, 0);
 
                     bomBuildCoordinator.Prepare();
-                    // The allocation is marked Built and saved only after Prepare returns without
+                    bomBuildCoordinator.Build();
+                    // The allocation is marked Built and saved only after Build returns without
                     // throwing.
                     allocationCoordinator.BomAllocation.BomAllocationStatus = BomAllocationStatus.Built;
                     allocationCoordinator.BomAllocation.Update();
