@@ -191,12 +191,12 @@ namespace Pelrobex.Connectors.Sage200
 
 									poTran.Commit();
 								}
-							}
 
-							if (isInsert)
-								_sageWrap.AuditController.OnInsert(_transformId, transaction);
-							else
-								_sageWrap.AuditController.OnUpdate(_transformId, transaction);
+								if (isInsert)
+									_sageWrap.AuditController.OnInsert(_transformId, transaction);
+								else
+									_sageWrap.AuditController.OnUpdate(_transformId, transaction);
+							}
 							break;
 						}
 				}

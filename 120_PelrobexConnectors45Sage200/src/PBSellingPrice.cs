@@ -184,20 +184,22 @@ namespace Pelrobex.Connectors45.Sage200
 					case eTransformErrorAction.FAIL:
 						throw;
 					case eTransformErrorAction.CONTINUEWITHLOG:
-						using (PersistentObjectTransaction tran = new PersistentObjectTransaction())
+						if (stockItemPrice != null)
 						{
-							stockItemPrice.Update();
-							tran.Commit();
-						}
-						_sageWrap.AuditController.OnInsert(_transformId, transaction);
+							using (PersistentObjectTransaction tran = new PersistentObjectTransaction())
+							{
+								stockItemPrice.Update();
+								tran.Commit();
+							}
 
-						if (isInsert)
-						{
-							_sageWrap.AuditController.OnInsert(_transformId, transaction);
-						}
-						else
-						{
-							_sageWrap.AuditController.OnUpdate(_transformId, transaction);
+							if (isInsert)
+							{
+								_sageWrap.AuditController.OnInsert(_transformId, transaction);
+							}
+							else
+							{
+								_sageWrap.AuditController.OnUpdate(_transformId, transaction);
+							}
 						}
 						break;
 					case eTransformErrorAction.CONTINUE:

@@ -129,6 +129,21 @@ namespace Sage200.Tests
         }
 
         [Fact]
+        public void APriceThatFailsBeforeItIsFoundIsNotCountedAsUpdatedUnderContinue()
+        {
+            JobDefinition job = Job("S200PRICE", "PBSellingPrices", Sage200ImportType.ePBSellPricing, eERPUpdateOperation.eUpdateInsert, new[] { "Item", "PriceBand", "Price" }, "X404,Standard,1.5");
+            job.Transforms.Last().AuditDefinition.ErrorAction = eTransformErrorAction.eTransformErrorActionContinue;
+
+            var (exitCode, output) = _fixture.Run(job);
+
+            // The item lookup fails, so no price is saved: the connector's end event counts an error and no update.
+            Assert.True(exitCode == 0, output + Errors());
+            string end = Directory.GetFiles(Path.Combine(_fixture.Root, "msmq", "pelrobextransformevents")).Select(File.ReadAllText)
+                .Single(e => e.Contains("\"IntegrationId\":\"S200PRICE\"") && e.Contains("\"TransformId\":\"Custom connector\""));
+            Assert.Contains("\"Updated\":0,\"Deleted\":0,\"Errors\":1,", end);
+        }
+
+        [Fact]
         public void TheDotNetConnectorWritesCustomersAndAnUpdateFindsTheStoredAccount()
         {
             var (exitCode, output) = _fixture.Run(Job("S45ADD", "S200N", DotNetConnector, "Customer", Sage200ImportType.eSLCustomer, eERPUpdateOperation.eUpdateInsert, new[] { "Reference", "Name" }, "D001,Acme", "D002,Brick"));
