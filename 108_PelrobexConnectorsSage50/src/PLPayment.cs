@@ -316,7 +316,7 @@ namespace Pelrobex.Connectors.Sage50
                     case eTransformErrorAction.eTransformErrorActionAbort:
                         throw;
                     case eTransformErrorAction.eTransformErrorActionContinue:
-                        throw;
+                        break;
                     case eTransformErrorAction.eTransformErrorActionRejectRecord:
                         break;
                 }
