@@ -195,9 +195,9 @@ namespace Pelrobex.Connectors.Sage50
                 switch (this._errAction)
                 {
                     case eTransformErrorAction.RaiseException:
-                    case eTransformErrorAction.LogErrorContinue:
                         throw;
 
+                    case eTransformErrorAction.LogErrorContinue:
                     case eTransformErrorAction.AbortAudit:
                         return;
                 }
