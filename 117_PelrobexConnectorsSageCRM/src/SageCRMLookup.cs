@@ -260,8 +260,8 @@ namespace Pelrobex.Connectors.SageCRM
             tokeniser.ParseString(query);
             // Non-separator tokens are expected to alternate name, value, name, value. Only even
             // positions are kept. For example, "a=1 and b=2" gives the tokens a,1,b,2 and the
-            // fields a,b. The array size relies on Count being twice the number of pairs.
-            String[] result = new string[tokeniser.Count / 2];
+            // fields a,b. Count also holds the separators, so the array is cut to the names found.
+            String[] result = new string[tokeniser.Count];
 
             int offset = 0;
             int count = 0;
@@ -278,6 +278,7 @@ namespace Pelrobex.Connectors.SageCRM
                 offset++;
             }
 
+            Array.Resize(ref result, count);
             return result;
         }        
         #endregion Local Methods
