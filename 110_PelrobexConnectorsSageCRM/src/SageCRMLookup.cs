@@ -150,23 +150,23 @@ namespace Pelrobex.Connectors.SageCRM
 
 			StringTokeniser st = new StringTokeniser("=|and", false);
 			st.ParseString(query);
-			// With the delimiters counted as tokens, about half of the non-space tokens are field
-			// names, which sizes the array.
-			string[] fields = new string[st.Count / 2];
+			// Count also holds the separators, so the array is cut to the names found.
+			string[] fields = new string[st.Count];
 			int tokenCount = 0;
 			int fieldCount = 0;
-			// Fields will be every second token, i.e. FieldName, Operator, Value, AND, FieldName, Operator, Value...
+			// Fields will be every second token once the separators are skipped, i.e. FieldName, Value, FieldName, Value...
 			foreach (StringTokeniserToken token in st)
 			{
-				if (StringTokeniserTokenType.Space != token.TokenType)
+				if (StringTokeniserTokenType.Operator != token.TokenType)
 				{
-					// Even positions among the non-space tokens are taken as field names.
+					// Even positions among the non-separator tokens are taken as field names.
 					if (tokenCount++ % 2 == 0)
 					{
 						fields[fieldCount++] = token.Value;
 					}
 				}
 			}
+			System.Array.Resize(ref fields, fieldCount);
 			return fields;
 		}
 	}
