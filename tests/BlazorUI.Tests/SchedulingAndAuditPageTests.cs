@@ -3,6 +3,8 @@
 using System.Net;
 using Bunit;
 using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.DependencyInjection;
+using Pelrobex.InternalServices.AuditLog.Client;
 using Pelrobex.IManWebUI.Blazor.Pages.Monitoring;
 using Pelrobex.IManWebUI.Blazor.Pages.Schedule;
 using Pelrobex.IManWebUI.Blazor.Pages.Setup;
@@ -92,9 +94,12 @@ namespace BlazorUI.Tests
         }
 
         [Fact]
-        public async Task AuditLogQuerySaysWhyTheQueryCouldNotStart()
+        public async Task AuditLogQuerySaysWhyTheQueryCouldNotStartAndLeavesTheClientWhenClosed()
         {
             Proxy(_ => new HttpResponseMessage(HttpStatusCode.NotFound));
+            var subscribers = new AuditLogQuerySubscribers();
+            _bunit.Services.AddScoped<IAuditLogQueryClient>(sp => new AuditLogQueryClient(sp.GetRequiredService<IHttpClientFactory>(),
+                sp.GetRequiredService<IAuditLogUrlProvider>(), sp.GetRequiredService<IAuditLogHubConnectionFactory>(), subscribers, "authorizedClient"));
             await StartStore();
 
             var page = _bunit.Render<AuditLogQueryPage>();
@@ -106,6 +111,10 @@ namespace BlazorUI.Tests
             page.WaitForAssertion(() => Assert.StartsWith("Error:", page.Find("p.audit-status").TextContent));
             Assert.NotNull(page.Find("button.audit-search-button"));
             Assert.Empty(page.FindAll("table.e-table tbody tr"));
+
+            // the page closed after the failed run is no longer called by the query client
+            await _bunit.DisposeComponentsAsync();
+            Assert.Empty(subscribers);
         }
     }
 }

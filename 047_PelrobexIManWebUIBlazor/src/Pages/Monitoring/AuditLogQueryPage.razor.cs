@@ -154,22 +154,25 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Monitoring
         {
             StopRenderThrottle();
 
-            // The server is only contacted when a run is still active; a finished or cancelled run
-            // has nothing to stop.
-            if (_isQuerying)
+            try
             {
-                try
+                // The server is only asked to stop a run that is still active; a finished or
+                // cancelled run has nothing to stop.
+                if (_isQuerying)
                 {
                     // Send cancellation request to server
                     await QueryClient.CancelQueryAsync(_currentQueryId);
-
-                    // Unsubscribe from SignalR to prevent memory leak
-                    await QueryClient.UnsubscribeAsync(this);
                 }
-                catch
-                {
-                    // Suppress all errors during disposal
-                }
+            }
+            catch
+            {
+                // Suppress all errors during disposal
+            }
+            finally
+            {
+                // Unsubscribe from SignalR to prevent memory leak: on every dispose, since a run that
+                // failed to start or ended without its callback leaves the page subscribed.
+                _ = QueryClient.UnsubscribeAsync(this);
             }
         }
 
