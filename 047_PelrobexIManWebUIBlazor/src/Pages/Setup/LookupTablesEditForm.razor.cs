@@ -40,6 +40,7 @@ public partial class LookupTablesEditForm : ComponentBase
     private List<IntegrationEssenceDto> UnassociatedJobs { get; set; } = new();
     private HashSet<string> SelectedUnassociatedJobs { get; set; } = new();
     private HashSet<string> SelectedAssociatedJobs { get; set; } = new();
+    private string? JobsLoadError { get; set; }
 
     protected DialogSettings DialogParams { get; } = new DialogSettings { MinHeight = "500px", Width = "800px" };
 
@@ -83,13 +84,13 @@ public partial class LookupTablesEditForm : ComponentBase
             AssociatedJobs = allIntegrationEssences.Where(x => associatedJobIds.Contains(x.IntegrationId)).ToList();
             UnassociatedJobs = allIntegrationEssences.Where(x => !associatedJobIds.Contains(x.IntegrationId)).ToList();
         }
-        catch (Exception)
+        catch (Exception ex)
         {
-            // On any load failure both lists are emptied. A later save then rebuilds
-            // LookupAuthorisation from an empty AssociatedJobs and removes every existing
-            // authorisation.
+            // On any load failure both lists are emptied and the error is shown; a later save
+            // keeps LookupAuthorisation as it is rather than rebuilding it from the empty list.
             AssociatedJobs = new();
             UnassociatedJobs = new();
+            JobsLoadError = $"Error loading jobs: {ex.Message}";
         }
     }
     
@@ -138,6 +139,9 @@ public partial class LookupTablesEditForm : ComponentBase
             SetFieldInLookupTable(LookupTable, $"Fld{fieldIndex}Type", field.FieldType);
             SetFieldInLookupTable(LookupTable, $"Fld{fieldIndex}Def", serializedDef);
         }
+
+        // Jobs that failed to load were never shown, so the table keeps the authorisations it has.
+        if (JobsLoadError != null) return;
 
         // Existing records are indexed by JobId before the dictionary is replaced. Only the first
         // record per JobId is kept, and records with a null JobId are dropped.
