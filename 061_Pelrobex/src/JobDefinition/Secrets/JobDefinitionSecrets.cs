@@ -145,8 +145,8 @@ namespace Pelrobex.JobDefinition.Secrets
                     SecretContext context = Context(tenantId, jobDef, transform, secret);
                     try
                     {
-                        // ReadLegacy returns the stored value unchanged when it cannot read it, so
-                        // plain text is sealed as-is.
+                        // ReadLegacy returns a value it does not recognise unchanged, so plain text
+                        // is sealed as-is; one it recognises but cannot decrypt throws below.
                         secret.Set(this._protector.Protect(this.ReadLegacy(stored, context), context));
                         converted++;
                     }
@@ -196,8 +196,9 @@ namespace Pelrobex.JobDefinition.Secrets
             }
             catch (SecretProtectionException)
             {
-                // A legacy envelope with no key here is passed on unchanged.
-                return stored;
+                // A legacy value with no key here is not plaintext: it is raised, so the caller
+                // reports it and leaves it legacy rather than sealing the ciphertext.
+                throw;
             }
         }
 
