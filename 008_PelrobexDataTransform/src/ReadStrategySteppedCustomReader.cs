@@ -175,9 +175,10 @@ namespace Pelrobex.Data.Transform
         /// </summary>
         protected override bool LoadController(string recordId, Transaction parentTransaction)
         {
+            IBaseReader newReader = null;
             try
             {
-                var newReader = CreateReader();
+                newReader = CreateReader();
                 _steppableAdapter = (ISteppableConnectorAdapter)newReader;
                 SetReadContext(recordId, parentTransaction);
                 (newReader as ISteppableReader).MoveNextSource(recordId);
@@ -189,6 +190,9 @@ namespace Pelrobex.Data.Transform
             }
             catch (Exception ex)
             {
+                // A reader not yet made current goes back to the pool here; a current one goes back when it is popped.
+                if (newReader != Reader)
+                    ReadStrategyCustomReaderHelper.ReturnReader(_connectorPoolManager, newReader as IConnectorReader, _system, TransformDefinition);
                 var ste = new SteppableReaderException(string.Format(TransformRsrc.STEPPED_READ_STEP_EXCEPTION, recordId, ex.Message), ex);
                 if (TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionContinue ||
                     TransformDefinition.AuditDefinition.ErrorAction == eTransformErrorAction.eTransformErrorActionRejectRecord)
@@ -206,6 +210,8 @@ namespace Pelrobex.Data.Transform
         /// </summary>
         protected override void PopReader()
         {
+            if (Reader != _steppedControllerParentContext.Peek().Reader)
+                ReadStrategyCustomReaderHelper.ReturnReader(_connectorPoolManager, Reader as IConnectorReader, _system, TransformDefinition);
             _currentStateObject = _steppedControllerParentContext.Pop();
             Reader = _currentStateObject.Reader;
             _steppableAdapter = (ISteppableConnectorAdapter)Reader;
