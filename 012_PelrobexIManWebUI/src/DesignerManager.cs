@@ -57,9 +57,9 @@ namespace Pelrobex.IManWebUI
         {
             if (disposing)
             {
-                if (_dataServiceClient != null)
+                if (_expressionEvaluator != null)
                 {
-                    try { _dataServiceClient = null; }
+                    try { _expressionEvaluator = null; }
                     catch (Exception) { }
                 }
                 if (_dataServiceClient != null)
