@@ -205,8 +205,9 @@ namespace Pelrobex.Data.Transform
         }
 
         /// <summary>
-        /// Restores the parent reader, its controller state and its read context once a child step
-        /// ends; the stack must hold a matching entry for each step pushed.
+        /// Returns the child step's reader to the pool and restores the parent reader, its controller
+        /// state and its read context once a child step ends; the stack must hold a matching entry
+        /// for each step pushed.
         /// </summary>
         protected override void PopReader()
         {
