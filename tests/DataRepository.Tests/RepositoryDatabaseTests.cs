@@ -64,6 +64,22 @@ namespace DataRepository.Tests
             Assert.False(reader.Read());
         }
 
+        [Fact]
+        public async Task ALookupTableListedForOneOfItsJobsOpensById()
+        {
+            using var connection = _database.Open();
+            new SqlCommand("DELETE FROM LOOKUPSEC; DELETE FROM USERAUTH; DELETE FROM LOOKUPTABLES; DELETE FROM JOBDETAIL;"
+                + " INSERT INTO JOBDETAIL (JOBID, TENANTID, NEXTNO) VALUES ('JOBA', 1, 1), ('JOBB', 1, 1);"
+                + " INSERT INTO USERAUTH (JOBID, TENANTID, USERID, ROLEID) VALUES ('JOBA', 1, 'ADMIN', 2);"
+                + " INSERT INTO LOOKUPTABLES (LOOKUPID, TENANTID) VALUES ('SHARED', 1);"
+                + " INSERT INTO LOOKUPSEC (JOBID, LOOKUPID, TENANTID) VALUES ('JOBA', 'SHARED', 1), ('JOBB', 'SHARED', 1)", connection).ExecuteNonQuery();
+            using var container = RepositoryPipelineTests.BuildContainer(connection);
+            var mediator = container.Resolve<IMediator>();
+
+            Assert.Contains(await mediator.Send(new Pelrobex.Data.Repository.Lookups.LookupTableGetAllRequest()), t => t.LookupId == "SHARED");
+            Assert.Equal("SHARED", (await mediator.Send(new Pelrobex.Data.Repository.Lookups.LookupTableGetByIdRequest("SHARED"))).LookupId);
+        }
+
         public sealed class ProductDatabase : IDisposable
         {
             private const string Name = "DataRepositoryTests";

@@ -103,6 +103,7 @@ namespace DataRepository.Tests
             });
             builder.RegisterType<NHibernateQueryModelCache>();
             builder.RegisterType<HibernateRepository>();
+            builder.RegisterType<UserRolePermissionHelper>();
             builder.RegisterInstance(new TenantInfo(1, "T1", "T1")).As<ITenantInfo>();
             builder.RegisterInstance(new TestUser()).As<IUserProvider>();
             builder.Register(_ => Factory.Value.WithOptions().Connection(connection).OpenSession()).As<ISession>().InstancePerLifetimeScope();

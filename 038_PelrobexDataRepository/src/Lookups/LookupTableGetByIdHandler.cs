@@ -43,16 +43,13 @@ namespace Pelrobex.Data.Repository.Lookups
                 throw new Exception("User does not have access to this lookup table");
             }
 
-            // The user needs every one of the table's JobIds, not just one, unlike the list
-            // handler. Admins skip this check.
+            // The user needs any one of the table's JobIds, as in the list handler. Admins skip
+            // this check.
             if (table != null && table.LookupAuthorisation != null && !AccountUtil.IsAdmin(_userProvider))
             {
-                foreach (var authorisation in table.LookupAuthorisation.Values.ToList())
+                if (!table.LookupAuthorisation.Values.Any(authorisation => integrationIds.Contains(authorisation.JobId)))
                 {
-                    if (!integrationIds.Contains(authorisation.JobId))
-                    {
-                        throw new Exception("User does not have access to this lookup table");
-                    }
+                    throw new Exception("User does not have access to this lookup table");
                 }
             }
 
