@@ -216,17 +216,21 @@ namespace Pelrobex.Utils.FileSystem.Aws
             // Respect writable streams requested via OpenWrite or Create.  When
             // FileAccess is FileAccess.Read we return an in-memory snapshot of
             // the remote object.  Otherwise (Write or ReadWrite) we return a
-            // writable stream that uploads when disposed.  Apart from Append,
-            // which keeps the existing content, the FileMode (Create,
-            // CreateNew, etc.) is largely ignored because an S3 object cannot
-            // be partially updated in this emulation; writes always overwrite
-            // the entire object.
+            // writable stream that uploads the whole object when disposed.
+            // Append, Open and OpenOrCreate start it with the existing content;
+            // the other modes (Create, CreateNew, etc.) start it empty, because
+            // an S3 object cannot be partially updated in this emulation.
             if (mode == System.IO.FileMode.Append)
                 return OpenAppend(path);
             if (access != System.IO.FileAccess.Read)
             {
-                // Any access other than Read gives an overwriting write stream. FileShare is not
-                // consulted here.
+                // FileShare is not consulted here.
+                if (mode == System.IO.FileMode.Open || mode == System.IO.FileMode.OpenOrCreate)
+                {
+                    var stream = OpenAppend(path);
+                    stream.Position = 0;
+                    return stream;
+                }
                 return OpenWrite(path);
             }
 

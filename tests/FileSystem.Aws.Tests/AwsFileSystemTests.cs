@@ -126,6 +126,19 @@ namespace FileSystem.Aws.Tests
         }
 
         [Fact]
+        public void OpenForReadWriteKeepsTheContent()
+        {
+            _fs.File.WriteAllText(_bucket + "/rw.txt", "abc");
+            using (var stream = _fs.File.Open(_bucket + "/rw.txt", System.IO.FileMode.Open))
+            {
+                Assert.Equal('a', stream.ReadByte());
+                stream.WriteByte((byte)'X');
+            }
+
+            Assert.Equal("aXc", _fs.File.ReadAllText(_bucket + "/rw.txt"));
+        }
+
+        [Fact]
         public void WatcherRaisesCreatedFromBucketNotifications()
         {
             var sqs = AwsSqsClientBuilder.Build(_options);
