@@ -196,9 +196,9 @@ namespace Pelrobex.Scheduler
         }
 
         /// <summary>
-        /// Runs on a timer thread. A Win32Exception from starting the process is logged and
-        /// swallowed. Any other exception is logged and rethrown, after the finally block has
-        /// removed the timer.
+        /// Runs on a timer thread. Any exception from starting the process is logged and
+        /// swallowed, as one rethrown here would go unhandled and end the process; the finally
+        /// block removes the timer.
         /// </summary>
         private void RunIntegrationManager(object stateInfo)
         {
@@ -228,7 +228,7 @@ namespace Pelrobex.Scheduler
 
                 WriteTrace("FileWatch - Running Event (EXCEPTION) - " + watcherConfig.JobId + " - " + ex);
 
-                throw;
+                return;
             }
             finally
             {
