@@ -76,5 +76,11 @@ namespace Utils.Tests
             XPathHelper.InsertNode(helper.GenerateNode("command", "version"), root);
             Assert.Equal("<vspaccess><command>version</command></vspaccess>", root.OuterXml);
         }
+
+        [Fact]
+        public void GeneratedNavigatorHoldsItsElement()
+        {
+            Assert.Equal("<command>version</command>", new XPathHelper().GenerateNavigator("command", "version", null).OuterXml);
+        }
     }
 }
