@@ -62,5 +62,18 @@ namespace BlazorUI.Tests
             page.FindAll("div.entry-field input")[1].Change("12.5");
             Assert.Equal("12.5", page.FindAll("div.entry-field input")[1].GetAttribute("value"));
         }
+
+        [Fact]
+        public void LookupTableNumericFieldControlKeepsReadOnlyAndTheDefinitionsBounds()
+        {
+            var entry = new Pelrobex.Data.Model.Lookups.LookupEntryDto { Fld02 = "5" };
+            var control = _bunit.Render<LookupTableNumericFieldControl>(p => p.Add(c => c.Entry, entry).Add(c => c.FieldIndex, 2)
+                .Add(c => c.IsReadOnly, true).Add(c => c.FieldDefinition, new Pelrobex.Data.Model.Lookups.NumericFieldDefinitionDto { MinVal = 1, MaxVal = 10 }));
+
+            Assert.True(control.Find("input").HasAttribute("readonly"));
+            // a value past the maximum is written to the entry as the maximum
+            control.Find("input").Change("50");
+            Assert.Equal("10", entry.Fld02);
+        }
     }
 }

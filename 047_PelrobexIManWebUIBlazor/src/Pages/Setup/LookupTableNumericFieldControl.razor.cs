@@ -80,9 +80,14 @@ namespace Pelrobex.IManWebUI.Blazor.Pages.Setup
                 builder.OpenComponent<SfNumericTextBox<decimal>>(0);
                 builder.AddAttribute(1, "Value", Value);
                 builder.AddAttribute(2, "ValueChanged", EventCallback.Factory.Create<decimal>(this, async value => await OnValueChanged(value)));
-                // The control is always enabled here. IsReadOnly and the definition's bounds are
-                // not applied.
-                builder.AddAttribute(3, "Enabled", true);
+                // IsReadOnly makes the box read-only, and the definition's bounds apply; as in
+                // Control, a maximum no greater than the minimum sets no upper bound.
+                builder.AddAttribute(3, "Readonly", IsReadOnly);
+                if (FieldDefinition != null)
+                {
+                    builder.AddAttribute(4, "Min", (decimal)FieldDefinition.MinVal);
+                    if (FieldDefinition.MaxVal > FieldDefinition.MinVal) builder.AddAttribute(5, "Max", (decimal)FieldDefinition.MaxVal);
+                }
                 builder.CloseComponent();
             }
             else
