@@ -292,8 +292,9 @@ public class EditEditState
 
         List<LookupKeyDto> result = new List<LookupKeyDto>();
 
-        // The batch is projected into new objects. Because of that, the Id assigned to an appended
-        // entry goes to the stored copy, and the request entry keeps the Id it was sent with.
+        // The batch is projected into new objects, keeping each entry's definition so that an
+        // appended key stays in its tier. Because of that, the Id assigned to an appended entry
+        // goes to the stored copy, and the request entry keeps the Id it was sent with.
         foreach (var newUpdateItem in updateRequest.LookupKeyBatchEntries.Select(x => new LookupKeyDto
                  {
                      Id = x.Id,
@@ -314,7 +315,8 @@ public class EditEditState
                      Key5MultiKey = x.Key5MultiKey,
                      Key6Min = x.Key6Min,
                      Key6Max = x.Key6Max,
-                     Key6MultiKey = x.Key6MultiKey
+                     Key6MultiKey = x.Key6MultiKey,
+                     LookupKeyDefinition = x.LookupKeyDefinition
                  }))
         {
             // If the batch holds two entries with the same Id, the later one overwrites the fields
