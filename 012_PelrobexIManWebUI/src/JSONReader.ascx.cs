@@ -312,11 +312,11 @@ namespace Pelrobex.IManWebUI {
       #region "Event Handlers - Field Mapping Grid"
 
       protected void Table_CurrentRecordContextChange(object sender, Syncfusion.Grouping.CurrentRecordContextChangeEventArgs e) {
-         // Starting an add always enters edit mode. Starting an edit is cancelled, and the form is
-         // held open, while the name in the form fails validation.
+         // Starting an add always enters edit mode. Ending an edit leaves it, unless the name in
+         // the form fails validation: then the end is cancelled and the form is held open.
          if (e.Action == Syncfusion.Grouping.CurrentRecordAction.BeginAddNew) {
             FieldMappingGridEditMode = true;
-         } else if (e.Action == Syncfusion.Grouping.CurrentRecordAction.BeginEdit) {
+         } else if (e.Action == Syncfusion.Grouping.CurrentRecordAction.EndEdit) {
             bool failsUniqueValidation;
             ValidateFieldName(e.Record.Kind, out failsUniqueValidation);
             if (failsUniqueValidation) {

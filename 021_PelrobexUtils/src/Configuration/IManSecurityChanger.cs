@@ -116,6 +116,10 @@ namespace Pelrobex.Utils.Configuration
 				// stack trace.
 				throw;
 			}
+
+			// Once every step has changed, the services restart and the app pools recycle, so that
+			// they run under the new account.
+			addedPermissions.ForEach(delegate(IPermissionConfiguration p) { p.PostConfig(messages); });
 		}
 
 		public void RestoreDefaultPermissions(UserIdentity oldUser, List<SecurityChangeResult> messages)
