@@ -40,12 +40,12 @@ namespace Pelrobex.Workflow
         }
 
         /// <summary>
-        /// Counts every workflow action whose status is Posted, across all documents and users.
+        /// Counts the workflow actions still Posted to the route's user under the route's workflow definition.
         /// </summary>
         internal static int OutstandingAuthorisationCount(WorkflowRoute route)
         {
             return HibernateQuery.Query<WorkflowAction>(SessionBuilderFactory.CurrentBuilder)
-                .Where(t => t.Status == WorkflowDocumentStatus.Posted).Count();
+                .Where(t => t.UserId == route.UserId && t.Definition.Id == route.Rule.Definition.Id && t.Status == WorkflowDocumentStatus.Posted).Count();
         }
     }
 }

@@ -35,6 +35,7 @@ namespace Pelrobex.Connectors.Intacct
         private IntacctXmlWriter _insertWriter;
         private UpdateXmlWriter _updateWriter;
         private IntacctXmlWriter _currentWriter;
+        private bool _isParentSkipped;
 
         #endregion
 
@@ -114,14 +115,15 @@ namespace Pelrobex.Connectors.Intacct
         public void WriteRecord(Transaction output)
         {
             // Only parent records trigger the existence check; child records keep the writer
-            // chosen for their parent.
+            // chosen for their parent, and are skipped with a skipped parent.
             if(_isUpdateMode && _useAdvancedUpdate)
             {
                 if(IsAtParent(output))
                 {
                     var query = string.Empty;
                     // In pure Update mode a document that is not found is skipped.
-                    if(!CheckDataExist(_tfmDef, output, _entityDescriptor, out query) && _updateOp == eERPUpdateOperation.eUpdate)
+                    _isParentSkipped = !CheckDataExist(_tfmDef, output, _entityDescriptor, out query) && _updateOp == eERPUpdateOperation.eUpdate;
+                    if(_isParentSkipped)
                         return;
 
                     // In UpdateOrInsert mode this also runs when nothing was found, with an empty
@@ -129,6 +131,8 @@ namespace Pelrobex.Connectors.Intacct
                     output.SetTranAttribute("key", query);
                     _currentWriter = _updateWriter;
                 }
+                else if(_isParentSkipped)
+                    return;
             }
             else
                 _currentWriter = _insertWriter ?? _currentWriter;
