@@ -231,11 +231,11 @@ namespace Pelrobex.Connectors.Sage50
         }
 
         /// <summary>
-        /// Always books a quantity of 1. The transaction's QUANTITY field is not read on this path.
+        /// Books the transaction's QUANTITY.
         /// </summary>
         private void ProcessMovementOut(sage50.StockRecord stockRecord, sage50.StockTransType transType, Transaction trn)
         {
-            MoveStockOut(stockRecord, 1, transType, trn);
+            MoveStockOut(stockRecord, trn.GetValue<decimal>(QUANTITY), transType, trn);
         }
 
         /// <summary>

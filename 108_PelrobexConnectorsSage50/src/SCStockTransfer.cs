@@ -209,8 +209,8 @@ namespace Pelrobex.Connectors.Sage50
 
         private void ProcessMovementOut(StockRecord stockRecord, StockTransType transType, Transaction trn)
         {
-            // Movement out always books exactly one unit; the record's QUANTITY is not read here.
-            MoveStockOut(stockRecord, decimal.One, transType, trn);
+            // Movement out books the record's QUANTITY.
+            MoveStockOut(stockRecord, trn.GetValue<decimal>(QUANTITY), transType, trn);
         }
 
         /// <summary>

@@ -206,9 +206,8 @@ namespace Pelrobex.Connectors.Sage50
 
         private void ProcessMovementOut(StockRecord stockRecord, StockTransType transType, Transaction trn)
         {
-            // A movement-out row always moves exactly one unit, and the row's QUANTITY is not
-            // read.
-            MoveStockOut(stockRecord, 1, transType, trn);
+            // A movement-out row moves the row's QUANTITY.
+            MoveStockOut(stockRecord, trn.GetValue<decimal>(QUANTITY), transType, trn);
         }
 
         /// <summary>

@@ -189,5 +189,20 @@ namespace Sage50.Tests
             // The customer's default tax code (20%) on the 100.00 line.
             Assert.Equal(20m, (decimal)item.Attribute("TAX_AMOUNT"));
         }
+
+        [Fact]
+        public void AMovementOutMovesTheQuantityOfTheRecord()
+        {
+            File.WriteAllText(Path.Combine(_company, "StockRecord.xml"), "<table key=\"STOCK_CODE\"><record STOCK_CODE=\"P001\" /></table>");
+            File.WriteAllText(Path.Combine(_company, "StockTran.xml"), "<table />");
+            // TYPE 9 is a movement out.
+            JobDefinition job = Job("S50MOVE", "SCStockTransfer", Sage50ImportType.eStockTransfer, new[] { "STOCK_CODE", "TYPE", "QUANTITY" }, "P001,9,3");
+
+            var (exitCode, output) = _fixture.Run(job);
+
+            Assert.True(exitCode == 0, output + string.Join("\n", Directory.GetFiles(Path.Combine(_fixture.Root, "Debug")).Select(File.ReadAllText)));
+            XElement movement = Assert.Single(XElement.Load(Path.Combine(_company, "StockTran.xml")).Elements("record"));
+            Assert.Equal(3m, (decimal)movement.Attribute("QUANTITY"));
+        }
     }
 }
