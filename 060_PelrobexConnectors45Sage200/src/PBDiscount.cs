@@ -436,10 +436,9 @@ namespace Pelrobex.Connectors45.Sage200
 
 						_sageWrap.AuditController.OnProcess( _transformId, child );
 
-						int discountTypeInt = child.GetFieldValues<int>( DISCOUNT_TYPE );
-						// Unlike the header's DiscountType, the child's value is cast without the
-						// minus-one shift.
-						stockItemDiscount.DiscountType = (DiscountTypeEnum) discountTypeInt;
+						// The child's DiscountType is the discount or surcharge type of its break;
+						// the structure keeps the header's discount type.
+						stockItemDiscount.DiscountType = _discountType;
 						// The new type is saved before the flat rate is switched off. Each child
 						// repeats both saves.
 						UpdateStockItemDiscount( stockItemDiscount );

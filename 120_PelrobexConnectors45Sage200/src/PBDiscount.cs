@@ -547,10 +547,9 @@ namespace Pelrobex.Connectors45.Sage200
 
                             _sageWrap.AuditController.OnProcess(_transformId, childTransaction);
 
-                            // The child DiscountType is cast directly with no -1 offset, unlike
-                            // the parent value at the start of the run.
-                            int discTpeLink = childTransaction.GetValue<int>(DISCOUNT_TYPE);
-                            sageStockItemDiscount.DiscountType = (DiscountTypeEnum)discTpeLink;
+                            // The child's DiscountType is the discount or surcharge type of its
+                            // break; the structure keeps the header's discount type.
+                            sageStockItemDiscount.DiscountType = _discountType;
 
                             // The discount is saved for every child, before its break is found or
                             // added, so each break refers to a stored discount.
