@@ -32,5 +32,21 @@ namespace JobDefinition.Tests
             Assert.Equal(new byte[] { 1, 2 }, doc.GetBinaryValue("Body"));
             File.Delete(path);
         }
+
+        [Fact]
+        public void ATransactionWhoseOnlySetFieldIsTheLastIsNotEmpty()
+        {
+            var job = new Pelrobex.JobDefinition.JobDefinition { JobId = "LASTSET" };
+            TransformDefinition reader = job.CreateTransform(null, "RDR00001", TransformTypes.eRead, (int)eInputReaderType.eCSVReader);
+            TransformRecordDefinition record = reader.CreateTransformRecord("Customer");
+            record.CreateField("Code").Type = IntManFieldTypeEnum.eString;
+            record.CreateField("Name").Type = IntManFieldTypeEnum.eString;
+            var factory = new TransactionFactory(reader, new ConfigurationServices(new Pelrobex.Utils.FileSystem.Windows.FileSystem(), null));
+            Transaction customer = factory.CreateNewTransaction(reader.RecordDefById("Customer"));
+
+            customer.SetFieldValue("Name", "Acme");
+
+            Assert.False(customer.IsEmpty());
+        }
     }
 }

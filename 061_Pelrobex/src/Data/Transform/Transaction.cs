@@ -432,8 +432,7 @@ namespace Pelrobex.Data.Transform
         public bool IsEmpty()
         {
             bool same = true;
-            // The loop stops before the last field id, so that field is not checked here.
-            for (int i = 0; i < FieldCount - 1; i++)
+            for (int i = 0; i < FieldCount; i++)
             {
                 same = same && !FieldSet(GetFieldNode(FieldName(i), false));
                 if (!same)
