@@ -199,8 +199,10 @@ namespace Pelrobex.JobDefinition
                 fld1.HashCode = TransformDefinition.JobDefinition.GenerateHash();
                 fld2.HashCode = recordFieldRevision[1].NewFieldHash;
                 fld1.HashCode = recordFieldRevision[0].NewFieldHash;
-                revision.RecordId = recordId;
-                revisionPropagateList.Add(revision);
+                // Each output record gets its own copy of the revision, carrying its own record id.
+                RecordRevision newRevision = revision.MemberwiseClone();
+                newRevision.RecordId = recordId;
+                revisionPropagateList.Add(newRevision);
             });
         }
 
