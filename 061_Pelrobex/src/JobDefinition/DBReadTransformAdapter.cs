@@ -560,6 +560,7 @@ namespace Pelrobex.JobDefinition
                 case "system.datetime":
                     return IntManFieldTypeEnum.eDate;
                 case "system.bool":
+                case "system.boolean":
                     return IntManFieldTypeEnum.eBoolean;
                 default:
                     return IntManFieldTypeEnum.eString;
